@@ -1,0 +1,20 @@
+using Core;
+using Game2048;
+using Hall;
+using UnityEngine;
+
+namespace Chess
+{
+	/// <summary>
+	/// Placeholder core for the chess game; Init does nothing yet.
+	/// </summary>
+	public class ChessGamingCoreBase
+	{
+		
+
+		public void Init()
+		{
+
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using FMA;
+using Spine.Unity;
+using Game;
+using FMODUnity;
+
+namespace DDZ
+{
+    /// <summary>
+    /// Singleton with no members yet.
+    /// </summary>
+    public class AdTimeMgr : Singleton<AdTimeMgr>
+    {
+        
+    }
+}

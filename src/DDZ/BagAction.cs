@@ -1,0 +1,13 @@
+namespace DDZ
+{
+    /// <summary>
+    /// 请求背包数据的类型
+    /// </summary>
+    public enum BagAction
+    {
+        /// <summary>
+        /// This is the only member; it is 0, so a default value also means Normal.
+        /// </summary>
+        Normal = 0,//普通
+    }
+}

@@ -1,0 +1,11 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Request that carries only the table and room ids.
+    /// </summary>
+    public class BankruptVo : BaseSendActionVo
+    {
+        public long tableId;
+        public long roomId;
+    }
+}

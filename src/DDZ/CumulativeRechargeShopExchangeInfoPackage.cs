@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace DDZ
+{
+    /// <summary>
+    /// Wraps the exchange reply under "result".
+    /// </summary>
+    public class CumulativeRechargeShopExchangeInfoPackage : BaseNetReadPackage
+    {
+        public CumulativeRechargeShopExchangeResult result { get; set; }
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Reflection;
+using UnityEngine;
+using Debug = UnityEngine.Debug;
+using Object = System.Object;
+
+namespace DDZ
+{
+    /// <summary>
+    /// All Log overloads are compiled away unless UNITY_EDITOR or LOG_OPEN is defined, so their
+    /// argument expressions are not evaluated either.
+    /// </summary>
+    public static class DDZDebug
+    {
+
+
+
+        private const int MAX_LOG_LENGTH = 2048;
+
+        [Conditional("UNITY_EDITOR"), Conditional("LOG_OPEN")]
+        public static void Log(string msg)
+        {
+            Log(DDZCATEGORY.INFO, msg);
+        }
+
+        [Conditional("LOG_OPEN"), Conditional("UNITY_EDITOR")]
+        public static void LogError(string msg)
+        {
+            Log(DDZCATEGORY.ERROR, msg);
+        }
+
+        [Conditional("LOG_OPEN"), Conditional("UNITY_EDITOR")]
+        public static void Log(DDZCATEGORY DDZCATEGORY, string msg)
+        {
+            // Long messages are split into numbered chunks of 2048 characters. A 5000 character
+            // message prints as [1] and [2] at 2048 each, then [3] at 904.
+            if (msg.Length > MAX_LOG_LENGTH)
+            {
+                // The extra 1 only ensures the first loop check passes; length is recomputed from
+                // tmp after that.
+                int length = msg.Length + 1;
+                string tmp = msg;
+                int num = 0;
+                while (length > MAX_LOG_LENGTH)
+                {
+                    num++;
+                    if (DDZCATEGORY == DDZCATEGORY.ERROR)
+                    {
+                        Debug.LogError("[" + num + "] \n" + tmp.Substring(0, MAX_LOG_LENGTH));
+                    }
+                    else
+                    {
+                        Debug.Log("[" + num + "] \n" + tmp.Substring(0, MAX_LOG_LENGTH));
+                    }
+                    tmp = tmp.Substring(MAX_LOG_LENGTH);
+                    length = tmp.Length;
+                }
+                num++;
+                if (DDZCATEGORY == DDZCATEGORY.ERROR)
+                {
+                    Debug.LogError("[" + num + "] \n" + tmp);
+                }
+                else
+                {
+                    Debug.Log("[" + num + "] \n" + tmp);
+                }
+            }
+            else
+            {
+                if (DDZCATEGORY == DDZCATEGORY.ERROR)
+                {
+                    Debug.LogError(msg);
+                }
+                else
+                {
+                    Debug.Log(msg);
+                }
+            }
+        }
+
+        public static string getMemory(Object obj)
+        {
+            // The pinned handle is never freed, so each call leaves the object pinned. Pinning
+            // throws for objects with non-blittable fields.
+            System.IntPtr IntPtr = GCHandle.ToIntPtr(GCHandle.Alloc(obj, GCHandleType.Pinned));
+            string memory = "0x" + IntPtr.ToString("X");
+            return memory;
+        }
+
+        public static void getStackTrace()
+        {
+            var stackTrace = new StackTrace();
+            for (int i = 0; i < stackTrace.FrameCount; ++i)
+            {
+                StackFrame sf = stackTrace.GetFrame(i);
+                MethodBase mb = sf.GetMethod();
+                // GetParameters() prints as an array type name, not the parameter list. File and
+                // line numbers are only present when debug symbols are available.
+                Debug.LogError($"    ==> {sf.GetFileName()}:{sf.GetFileLineNumber()}-{sf.GetFileColumnNumber()} => {mb.Name}({mb.GetParameters()})");
+            }
+        }
+
+
+    }
+}

@@ -1,0 +1,11 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Signs in for an anchor's room.
+    /// </summary>
+    public class DefendingAnchorSiginSend : BaseSendActionVo
+    {
+        public int roomId;
+        public int anchorId;
+    }
+}

@@ -1,0 +1,9 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Request with no fields beyond the base ones.
+    /// </summary>
+    public class DualDanPuzzleInfoSendVo : BaseSendActionVo
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using DDZ.UI;
+using QFramework;
+using Newtonsoft.Json;
+using AIHelpAS;
+
+namespace DDZ
+{
+    /// <summary>
+    /// 饭匠每日任务管理器
+    /// </summary>
+    public class FanjiangMgr : Singleton<FanjiangMgr>
+    {
+    }
+}

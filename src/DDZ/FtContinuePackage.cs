@@ -1,0 +1,7 @@
+namespace DDZ
+{
+    public class FtContinuePackage : BaseNetReadPackage
+    {
+        public FtContinueResult result { get; set; }
+    }
+}

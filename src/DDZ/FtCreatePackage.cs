@@ -1,0 +1,7 @@
+namespace DDZ
+{
+    public class FtCreatePackage : BaseNetReadPackage
+    {
+        public FtCreateResult result { get; set; }
+    }
+}

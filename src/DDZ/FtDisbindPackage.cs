@@ -1,0 +1,7 @@
+namespace DDZ
+{
+    public class FtDisbindPackage : BaseNetReadPackage
+    {
+        public FtDisbindResult result { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DDZ
+{
+    public class FtEnterPackage : BaseNetReadPackage
+    {
+        public FtEnterResult result { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DDZ
+{
+    public class FtReqDisbindAnswerPackage : BaseNetReadPackage
+    {
+        public FtReqDisbindAnswerResult result { get; set; }
+    }
+}

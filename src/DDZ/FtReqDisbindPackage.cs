@@ -1,0 +1,7 @@
+namespace DDZ
+{
+    public class FtReqDisbindPackage : BaseNetReadPackage
+    {
+        public FtReqDisbindResult result { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DDZ
+{
+    public class FtReqReadyPackage : BaseNetReadPackage
+    {
+        public FtReqReadyResult result { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using SimpleJSON;
+
+namespace DDZ
+{
+    public class FtUpdateFriendInfoPackage : BaseNetReadPackage
+    {
+        public FriendList result { get; set; }
+    }
+}

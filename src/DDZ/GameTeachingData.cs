@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using UnityEngine;
+using SimpleJSON;
+
+namespace DDZ
+{
+    public class GameTeachingDataPackage : BaseNetReadPackage
+    {
+        public GameTeachingDataInfo result { get; set; }
+    }
+
+    /// <summary>
+    /// Image guide pages for one mode, shown only when isShow is true.
+    /// </summary>
+    public class GameTeachingDataInfo
+    {
+        public bool isShow { get; set; }
+        public int modeId { get; set; }
+        public List<string> imgGuidePic { get; set; }
+    }
+}

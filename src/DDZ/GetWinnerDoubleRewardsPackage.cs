@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using SimpleJSON;
+
+namespace DDZ
+{
+    public class GetWinnerDoubleRewardsPackage :BaseNetReadPackage
+    {
+        public GetWinnerDoubleRewardsVo result { get; set; }
+    }
+
+    public class GetWinnerDoubleRewardsVo
+    {
+        public List<DDZ.UI.Reward> rewards { get; set; }
+    }
+}

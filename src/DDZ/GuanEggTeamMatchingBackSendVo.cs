@@ -1,0 +1,10 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Returns from matching.
+    /// </summary>
+    public class GuanEggTeamMatchingBackSendVo : BaseSendActionVo
+    {
+        public int roomId { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using DDZ.UI;
+
+namespace DDZ
+{
+	/// <summary>
+	/// iOS subscription revive reply.
+	/// </summary>
+	public class IOSSubQixingRevivePackage : BaseNetReadPackage
+    {
+        public IOSSubQixingReviveResult result { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Reply carrying the last quick start data.
+    /// </summary>
+    public class LastQuickStartDataPackage : BaseNetReadPackage
+    {
+        public LastQuickStartDataVo result { get; set; }
+    }
+}

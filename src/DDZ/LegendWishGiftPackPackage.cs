@@ -1,0 +1,10 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Reply for the wish gift packs.
+    /// </summary>
+    public class LegendWishGiftPackPackage : BaseNetReadPackage
+    {
+        public LegendWishGiftPackResult result { get; set; }
+    }
+}

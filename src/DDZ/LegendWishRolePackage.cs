@@ -1,0 +1,10 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Reply listing roles for the wish.
+    /// </summary>
+    public class LegendWishRolePackage : BaseNetReadPackage
+    {
+        public LegendWishRoleResult result { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Reply to choosing the wish role.
+    /// </summary>
+    public class LegendWishSelectRolePackage : BaseNetReadPackage
+    {
+        public LegendWishSelectRoleResult result { get; set; }
+    }
+}

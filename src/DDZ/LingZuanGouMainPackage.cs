@@ -1,0 +1,10 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Main reply for this pack event.
+    /// </summary>
+    public class LingZuanGouMainPackage : BaseNetReadPackage
+    {
+        public LingZuanGouMainResult result { get; set; }
+    }
+}

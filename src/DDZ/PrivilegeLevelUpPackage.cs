@@ -1,0 +1,10 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Reply carrying the new privilege level.
+    /// </summary>
+    public class PrivilegeLevelUpPackage : BaseNetReadPackage
+    {
+        public PrivilegeLevelUpVo result { get; set; }
+    }
+}

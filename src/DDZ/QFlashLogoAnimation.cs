@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace DDZ
+{
+    /// <summary>
+    /// Empty MonoBehaviour with no behaviour of its own.
+    /// </summary>
+    public class QFlashLogoAnimation : MonoBehaviour
+    {
+    }
+}

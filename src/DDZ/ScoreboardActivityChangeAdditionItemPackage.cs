@@ -1,0 +1,10 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Reply carrying the addition item change result.
+    /// </summary>
+    public class ScoreboardActivityChangeAdditionItemPackage : BaseNetReadPackage
+    {
+        public ScoreboardActivityChangeAdditionItemResult result{ get; set; }
+    }
+}

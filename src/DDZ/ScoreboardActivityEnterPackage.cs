@@ -1,0 +1,10 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Reply whose result is ScoreboardActivityEnterResult.
+    /// </summary>
+    public class ScoreboardActivityEnterPackage : BaseNetReadPackage
+    {
+        public ScoreboardActivityEnterResult result { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Reply carrying scoreboard activity reward info.
+    /// </summary>
+    public class ScoreboardActivityRewardInfoPackage : BaseNetReadPackage
+    {
+        public ScoreboardActivityRewardInfoResult result { get; set; }
+    }
+}

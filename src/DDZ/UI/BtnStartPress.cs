@@ -1,0 +1,16 @@
+using EvmeTia;
+using ThinkingDataSDK;
+using ResKit;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Start button press handler.
+    /// </summary>
+    public class BtnStartPress : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Empty component for the candy event.
+    /// </summary>
+    public class Candy : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Empty reward component for the candy event.
+    /// </summary>
+    public class CandyReward : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Spectator variant with no overrides of its own.
+    /// </summary>
+    public class DDZCanjuMatchFinish2OB : DDZCanjuMatchFinish2
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace DDZ.UI
+{
+    public class DDZCanjuMatchJieSuanOB : DDZCanjuMatchJieSuan
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using EvmeTia;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Declares no members of its own; it only derives from MonoBehaviour.
+    /// </summary>
+    public class ExchangetabItem : MonoBehaviour
+    {
+
+    }
+}

@@ -1,0 +1,15 @@
+using EvmeTia;
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.Events;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Declares no members of its own; it only derives from MonoBehaviour.
+    /// </summary>
+    public class F618Box : MonoBehaviour
+    {
+
+    }
+}

@@ -1,0 +1,14 @@
+using EvmeTia;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Declares no members of its own; it only derives from MonoBehaviour.
+    /// </summary>
+    public class FuhaoduobaoRewardTicketItem : MonoBehaviour
+    {
+        
+    }
+}

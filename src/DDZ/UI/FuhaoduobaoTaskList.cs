@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Declares no members of its own; it only derives from MonoBehaviour.
+    /// </summary>
+    public class FuhaoduobaoTaskList : MonoBehaviour
+    {
+        
+    }
+}

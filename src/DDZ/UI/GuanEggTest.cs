@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace DDZ.UI {
+/// <summary>
+/// Empty behaviour with no fields or methods.
+/// </summary>
+public class GuanEggTest : MonoBehaviour {
+
+}
+}

@@ -1,0 +1,10 @@
+namespace DDZ.UI
+{
+	/// <summary>
+	/// Sends only the miss flag.
+	/// </summary>
+	public class MatchRadarMissInfo : BaseSendActionVo
+	{
+		public bool miss { get; set; }
+	}
+}

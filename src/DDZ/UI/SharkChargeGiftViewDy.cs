@@ -1,0 +1,9 @@
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Gift window used on the DOUYINZB channel.
+    /// </summary>
+    public class SharkChargeGiftViewDy : SharkChargeGiftViewBase
+    {
+    }
+}

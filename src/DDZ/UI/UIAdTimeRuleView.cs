@@ -1,0 +1,23 @@
+using DDZ;
+using DDZ.C2S;
+using DDZ.S2C;
+using DDZ.UI;
+using DDZUtils;
+using QFramework;
+using UnityEngine;
+using UnityEngine.UI;
+using View;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Animated view with no logic of its own.
+    /// </summary>
+    public class UIAdTimeRuleView : UIAniBaseView
+    {
+        public UIAdTimeRuleView()
+        {
+
+        }
+    }
+}

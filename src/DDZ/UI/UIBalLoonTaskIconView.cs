@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+using EvmeTia;
+using ResKit;
+using UnityEngine;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Balloon task icon view.
+    /// </summary>
+    public class UIBalloonTaskIconView : UIBaseView
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using QFramework;
+using GarraTix.FastBuilder;
+using UnityEngine.UI;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Empty rules view for the candy event.
+    /// </summary>
+    public class UICandyCollectionRule : UIBaseView
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using QFramework;
+using GarraTix.FastBuilder;
+using UnityEngine.UI;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Empty sell view for the candy event.
+    /// </summary>
+    public class UICandySell : UIBaseView
+    {
+    }
+}

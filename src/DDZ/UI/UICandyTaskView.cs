@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UIController;
+using DDZ.EnhancedUI.EnhancedScroller;
+
+
+namespace DDZ.UI
+{ 
+    /// <summary>
+    /// An empty component with no behavior of its own.
+    /// </summary>
+    public class UICandyTaskView : MonoBehaviour
+    {
+     
+
+    }
+}

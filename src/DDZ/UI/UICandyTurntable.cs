@@ -1,0 +1,13 @@
+using QFramework;
+using GarraTix.FastBuilder;
+using UnityEngine.UI;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Empty turntable view for the candy event.
+    /// </summary>
+    public class UICandyTurntable : UIBaseView
+    {
+    }
+}

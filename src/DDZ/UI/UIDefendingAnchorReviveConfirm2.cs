@@ -1,0 +1,85 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// 确认界面
+    /// </summary>
+    public class UIDefendingAnchorReviveConfirm2 : UIBaseView
+    {
+        private Button btn_x;
+        private Button cancelBtn;
+        private Button confirmBtn;
+        private Text content;
+        private Text need;
+        public override void initView()
+        {
+            Transform root = transform.Find("ContentRoot");
+            content = root.Find("UIWindowSmall/ContentRoot/NoticeInfo").GetComponent<Text>();
+            need = root.Find("UIWindowSmall/ContentRoot/need").GetComponent<Text>();
+            btn_x = root.Find("UIWindowSmall/ContentRoot/btn_x").GetComponent<Button>();
+            cancelBtn = root.Find("CancelBtn").GetComponent<Button>();
+            confirmBtn = root.Find("ConfirmBtn").GetComponent<Button>();
+        }
+        
+        private void RemoveAllListeners()
+        {
+            btn_x.onClick.RemoveAllListeners();
+            cancelBtn.onClick.RemoveAllListeners();
+            confirmBtn.onClick.RemoveAllListeners();
+        }
+        
+        /// <summary>
+        /// index is unused. The first press clears all three buttons before the callback runs, so
+        /// only one action fires per ShowTip.
+        /// </summary>
+        private void BindCallback(int index, Button button, Action callback,
+            string audioName = "btn_click_positive")
+        {
+            button.onClick.AddListener(() =>
+            {
+                RemoveAllListeners();
+
+                callback?.Invoke();
+                
+                if (SoundMgr.Instance != null)
+                {
+                    SoundMgr.Instance.PlayVoice(audioName);
+                }
+            });
+        }
+        
+        /// <summary>
+        /// Cancel and the close button both run callclose. Either callback may be null.
+        /// </summary>
+        public void ShowTip(string content,string needStr, Action callback, Action callclose)
+        {
+            RemoveAllListeners();
+            ShowDialog(content,needStr);
+            BindCallback(0, confirmBtn, callback,"effect_btn_click");
+            BindCallback(0, cancelBtn, callclose,"effect_btn_close");
+            BindCallback(0, btn_x, callclose,"effect_btn_close");
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+           
+        }
+
+        protected override void OnDisable()
+        {
+            base.OnDisable();
+        
+        }
+
+        public void ShowDialog(string str,string needStr)
+        {
+            content.text = str;
+            need.text = needStr;
+        }
+        
+    }
+}

@@ -1,0 +1,18 @@
+using BestHTTP;
+using Newtonsoft.Json;
+using UnityEngine;
+using QFramework;
+using EvmeTia;
+using UnityEngine.Assertions;
+using UnityEngine.UI;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Declares no members of its own beyond those inherited from UIBaseView.
+    /// </summary>
+    public class UIFestival618 : UIBaseView
+    {
+        
+    }
+}

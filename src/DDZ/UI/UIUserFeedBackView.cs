@@ -1,0 +1,16 @@
+using cfg;
+using solrelio.login;
+using EvmeTia;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DDZ.UI
+{
+    /// <summary>
+    /// Feedback popup with no behaviour of its own beyond UIAniBaseView.
+    /// </summary>
+    public class UIUserFeedBackView : UIAniBaseView
+    {
+        
+    }
+}

@@ -1,0 +1,10 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Only the base id.
+    /// </summary>
+    public class VillageExperienceVo : GetVillageDataBaseSendVo
+    {
+        
+    }
+}

@@ -1,0 +1,9 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Same fields as select.
+    /// </summary>
+    public class VillageRankVo : SelectVillageSendVo
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Reply carrying rewards for a gift.
+    /// </summary>
+    public class ZhouyiGiftRewardPackage : BaseNetReadPackage
+    {
+        public ZhouyiGiftRewardVo result { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty window class. All its behavior comes from UIAniBaseView.
+/// </summary>
+public class UIFanbeiRewardView : UIAniBaseView
+{
+}
