@@ -1,0 +1,32 @@
+// Stand-in for UnityEngine.AsyncOperation: finishes on a later frame, then calls completed.
+using System;
+
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction
+    {
+        Action<AsyncOperation> completedHandlers;
+        Action onDone;
+        public bool isDone { get; private set; }
+        public float progress => isDone ? 1f : 0f;
+        public int priority { get; set; }
+        public bool allowSceneActivation { get; set; } = true;
+
+        public event Action<AsyncOperation> completed
+        {
+            add { if (isDone) value(this); else completedHandlers += value; }
+            remove { completedHandlers -= value; }
+        }
+
+        public AsyncOperation() { Engine.NextFrame(Finish); }
+        internal AsyncOperation(Action onDone) : this() { this.onDone = onDone; }
+
+        void Finish()
+        {
+            if (!allowSceneActivation) { Engine.NextFrame(Finish); return; }
+            onDone?.Invoke();
+            isDone = true;
+            completedHandlers?.Invoke(this);
+        }
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.NetworkReachability.
+namespace UnityEngine
+{
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+}

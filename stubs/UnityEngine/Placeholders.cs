@@ -1,0 +1,86 @@
+// Part of the engine stand-in: blank objects for missing art. A placeholder gives blank children and components
+// on demand, and its components' serialized reference fields are filled with blank objects, as a prefab wires them.
+using System;
+using System.Collections;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        const int MaxDepth = 4;
+
+        internal static GameObject MakeAsset(string name, Type rootTransform = null)
+            => new GameObject(name, true, true, rootTransform);
+
+        internal static Transform MakeChild(Transform parent, string path)
+        {
+            Transform t = parent;
+            foreach (string part in path.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                Transform next = t.FindExisting(part);
+                if (next == null)
+                {
+                    GameObject go = NewChild(t, part);
+                    next = go.transform;
+                }
+                t = next;
+            }
+            return t;
+        }
+
+        static GameObject NewChild(Transform parent, string name)
+        {
+            var go = new GameObject(name, parent.gameObject.isAsset, true, parent.GetType());
+            go.transform.SetParentInternal(parent);
+            return go;
+        }
+
+        internal static Component MakeComponent(GameObject go, Type type)
+        {
+            if (type.IsInterface || type.IsAbstract || !typeof(Component).IsAssignableFrom(type)) return null;
+            if (Depth(go.transform) > MaxDepth) return null;
+            return go.AddComponent(type);
+        }
+
+        static int Depth(Transform t) { int d = 0; for (; t.parent != null; t = t.parent) d++; return d; }
+
+        /// <summary>Fills the serialized fields of a component of the project the way a loaded prefab has them.</summary>
+        internal static void FillReferences(Component c)
+        {
+            if (Depth(c.transform) > MaxDepth) return;
+            for (Type t = c.GetType(); t != null && t.Assembly != typeof(Placeholders).Assembly; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(c) != null) continue;
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    object value = Blank(c.transform, f.FieldType, f.Name);
+                    if (value != null) f.SetValue(c, value);
+                }
+        }
+
+        static object Blank(Transform owner, Type type, string name)
+        {
+            if (type == typeof(GameObject)) return NewChild(owner, name);
+            if (typeof(Transform).IsAssignableFrom(type))
+            {
+                GameObject child = NewChild(owner, name);
+                return type.IsInstanceOfType(child.transform) ? child.transform : child.AddComponent(type);
+            }
+            if (typeof(Component).IsAssignableFrom(type))
+                return type.IsAbstract ? null : NewChild(owner, name).AddComponent(type);
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+                var o = (Object)Activator.CreateInstance(type, true);
+                o.name = name;
+                return o;
+            }
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
+                return Activator.CreateInstance(type);
+            return null;
+        }
+    }
+}

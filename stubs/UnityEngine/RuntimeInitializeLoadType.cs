@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.RuntimeInitializeLoadType.
+namespace UnityEngine
+{
+    public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad }
+}

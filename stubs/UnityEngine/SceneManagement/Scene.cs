@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine.SceneManagement.Scene: a loaded (or unknown) scene by name.
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        internal Scene(string name) { this.name = name; }
+        public string name { get; }
+        public bool isLoaded => name != null && SceneManager.IsLoaded(name);
+        public bool IsValid() => isLoaded;
+        public int buildIndex => SceneManager.BuildIndex(name);
+        public string path => name == null ? null : "Assets/Scenes/" + name + ".unity";
+        public GameObject[] GetRootGameObjects()
+        {
+            var list = new List<GameObject>();
+            foreach (GameObject root in Engine.Roots()) if (root.sceneName == name) list.Add(root);
+            return list.ToArray();
+        }
+    }
+}
