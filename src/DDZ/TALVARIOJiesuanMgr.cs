@@ -16,15 +16,6 @@ using UnityEngine;
 
 namespace DDZ
 {
-    /// <summary>
-    /// Kinds of popup shown after a hand, in queue order.
-    /// </summary>
-    public enum JiesuanPopType
-    {
-        NORMAL_JIESUAN_POP = 0,
-        EFFECT_GOLD_POP = 1
-    }
-
     public class TALVARIOJiesuanMgr : UIJiesuanFourMgr
     {
         private static TALVARIOJiesuanMgr mInstance;

@@ -3,11 +3,6 @@ using UnityEngine;
 
 namespace DDZ.Bridge
 {
-    public enum INEventType
-    {
-        game, ad
-    }
-
     public static class InEventStr
     {
         public static string Funnel = "Funnel_Step";

@@ -11,7 +11,6 @@ namespace DDZ.UI
 {
     public partial class GuideUIComment : MonoBehaviour
     {
-        Transform tipNode;
 
         float[] playSpeeds = new float[] { 1f, 1.5f, 2f };
         List<Action> guideActions = new List<Action>();

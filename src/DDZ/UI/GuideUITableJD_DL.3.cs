@@ -21,7 +21,7 @@ namespace DDZ.UI
     /// A guided or replay table view. It applies server messages queued on DLJingdianManager one at
     /// a time and keeps per-seat screen state in line with those messages.
     /// </summary>
-    public class GuideUITableJD_DL : UITableBaseView
+    public partial class GuideUITableJD_DL : UITableBaseView
     {
         /// <summary>
         /// 处理网络消息

@@ -14,61 +14,9 @@ using DDZ.Gameplay;
 
 namespace DDZ.UI
 {
-    public class GuideUITableTALVARIO : UITableBaseView
+    public partial class GuideUITableTALVARIO : UITableBaseView
     {
 
-
-        //cardPerfab
-        [SerializeField]
-        private GameObject _cardPrefab = null;
-
-        [SerializeField]
-        private GameObject _cardPrefab_M = null;
-
-        //cards
-        //手牌显示
-        private Transform myCardsTran = null;
-        private List<int> mycards;
-        private List<TALVARIOCardEndgameClickable> mycardslist = new List<TALVARIOCardEndgameClickable>();
-        //comments
-        TALVARIOTopComment topCom = null;
-        TALVARIOTipComment tipCom = null;
-        TALVARIOBottomComment bottomCom = null;
-        GuideTALVARIOMyPlayerComment myoperaCom = null;
-        TALVARIORightPlayerComment rightoperaCom = null;
-        TALVARIOLeftPlayerComment leftoperaCom = null;
-        TALVARIOOppositePlayerComment oppositeoperaCom = null;
-
-        //player head
-        TALVARIOHeadPlayerInfo leftPlayerHead;
-        TALVARIOHeadPlayerInfo rightPlayerHead;
-        TALVARIOHeadPlayerInfo myPlayerHead;
-        TALVARIOHeadPlayerInfo oppositePlayerHead;
-
-        //state flags
-        bool tuoguan = false;
-        bool lockCards = false;
-
-        int perBombValue = -1;
-
-        bool isShowAnCardSign = false;
-
-        //狙击狗FX
-        [SerializeField] Transform FXBox;
-        [SerializeField] GameObject sniperAnchorFx;
-        GameObject sniperAnchorObj;
-
-        Queue<int> gameWinPileScoreQueue = new Queue<int>();
-
-
-        [SerializeField] GameObject cardNumObj;
-
-        public List<GameObject> guideSelectCards;
-
-        //selected card for index -1,gameobject
-        TALVARIOCardEndgameClickable idnexCards = null;
-        //current pointerup at gameobject
-        TALVARIOCardEndgameClickable endindexCards = null;
 
         /// <summary>
         /// Drains the win-pile score queue in waves of up to four cards. It stops only once the

@@ -16,7 +16,7 @@ namespace DDZ.UI
     /// Singleton registry that maps each view type to its window name, display layer, prefab path
     /// and optional cache flag.
     /// </summary>
-    public class UGUIConfig : Singleton<UGUIConfig>
+    public partial class UGUIConfig : Singleton<UGUIConfig>
     {
         /// <summary>
         /// Keyed by view type, so each type can be registered only once. Dictionary.Add throws

@@ -9,7 +9,7 @@ namespace DDZ.UI {
     /// Table view for the four-seat game: consumes queued server messages one at a time and drives
     /// the seat heads, play areas, chip bag and tips from them.
     /// </summary>
-    public class UITableGDY : UITableBaseView {
+    public partial class UITableGDY : UITableBaseView {
         /// <summary>
         /// Processes at most one message per call. The canNext flag serialises messages: each
         /// handler clears it and only sets it again once its animation or delay has finished, so

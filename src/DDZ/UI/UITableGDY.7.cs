@@ -15,7 +15,6 @@ namespace DDZ.UI
 {
     public partial class UITableGDY : UITableBaseView
     {
-        private Transform _nodeCuoPai = null;
 
         IEnumerator ShowCuoPai(int cardNum, bool peekSuccess, float waitSecs)
         {

@@ -16,8 +16,6 @@ namespace DDZ.UI
 {
 	public partial class UITableGDY : UITableBaseView
 	{
-		private GDYCardEndgameClickable idnexCards;
-		private GDYCardEndgameClickable endindexCards;
 
         private void SetCardList(List<CardInfo> cardInfoList, Transform ptrans,
 		    List<GDYCardEndgameClickable> savelist, bool initShow = true, List<CardInfo> baseCardInfoList = null)

@@ -21,7 +21,7 @@ using static GMCommand;
 
 namespace DDZ.UI
 {
-    public class UITableGoFastChip : UITableBaseView
+    public partial class UITableGoFastChip : UITableBaseView
     {
         //收到网络消息队列
         public void HandleMessage()

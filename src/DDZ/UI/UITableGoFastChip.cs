@@ -253,7 +253,6 @@ namespace DDZ.UI
 
         #region prefab
 
-        private static Dictionary<string, GameObject> bbEffectDict;
 
         #endregion
         #endregion

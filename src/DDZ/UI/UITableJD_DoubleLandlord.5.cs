@@ -11,33 +11,8 @@ using UnityEngine.UI;
 
 namespace DDZ.UI
 {
-    public class UITableJD_DoubleLandlord : UITableBaseView
+    public partial class UITableJD_DoubleLandlord : UITableBaseView
     {
-        private GameObject _cardPrefab_M;
-        private Transform myCardsTran;
-        private List<int> mycards;
-        private List<int> mycardZhaList;
-        private List<List<int>> tipCard;
-        private DLJDTopComment topCom;
-        private DLJDTipComment tipCom;
-        private DLJDBottomComment bottomCom;
-        private DLJDMyPlayerComment myoperaCom;
-        private DLJDRightPlayerComment rightoperaCom;
-        private DLJDLeftPlayerComment leftoperaCom;
-        private DLJDHeadPlayerInfo leftPlayerHead;
-        private DLJDHeadPlayerInfo rightPlayerHead;
-        private DLJDHeadPlayerInfo myPlayerHead;
-        private UIDizhuMaoFly dizhuMaoFlyCom;
-        private bool canNext;
-        private bool _usedBaseCardItem = false;
-        private bool isBombGoGo;
-        private DoubleLandlord _doubleLandlordView;
-        private Vector2 wideSpace = new Vector2(100, 214);
-        private Vector2 narrowSpace = new Vector2(73, 198);
-        private List<JDCardEndgameClickable> mycardslist = new List<JDCardEndgameClickable>();
-
-        public List<int> basecardShow;
-        private List<int> basecard;
 
         /// <summary>
         /// Coroutine that rebuilds the table from a TableInfo snapshot after joining or

@@ -10,37 +10,8 @@ using UnityEngine.UI;
 
 namespace DDZ.UI
 {
-    public class UITableJD_DoubleLandlord : UITableBaseView
+    public partial class UITableJD_DoubleLandlord : UITableBaseView
     {
-        //自己的牌的transform
-        private Transform myBombSelectFrameTran;
-        private Transform mySelectFrameTran;
-
-        private Transform myCardsTran;
-        private List<int> mycards;
-        private List<int> mycardZhaList;
-        // 顶部组件
-        private DLJDTopComment topCom;
-        // 提示组件
-        private DLJDTipComment tipCom;
-        //右边玩家的操作栏
-        private DLJDRightPlayerComment rightoperaCom;
-        //左边玩家的操作栏
-        private DLJDLeftPlayerComment leftoperaCom;
-
-
-        //左边玩家头像
-        private DLJDHeadPlayerInfo leftPlayerHead;
-        //右边玩家头像
-        private DLJDHeadPlayerInfo rightPlayerHead;
-        //是否要高亮连炸的面板
-        private bool isBombGoGo = false;
-        private bool isBombGoLaizi = false;
-
-        //玩家选牌区域对应所有的炸弹列表
-        private List<List<int>> mycardZhaDict;
-
-        private Transform targetTaskNode;
 
         private void ResetLianZhaCards(Transform ptrans)
         {

@@ -12,7 +12,7 @@ namespace DDZ.UI
     /// 三级厅界面其他类只处理自己的逻辑和操作，自己的牌等非自己的牌的逻辑流程与处理都在此处
     /// 流程相关主要是补牌等用动画模拟发牌的表现方式，以及断线重连的恢复
     /// </summary>
-    public class UITableTALVARIO : UITableBaseView
+    public partial class UITableTALVARIO : UITableBaseView
     {
         #region 标准流程
 
