@@ -29,6 +29,11 @@ namespace UnityEngine
         static readonly object nextFrameLock = new object();
         static bool booted;
 
+        /// <summary>Called each frame after Update, for the stand-ins that run over frame time (tweens, animators).</summary>
+        internal static event Action Updating;
+        /// <summary>Called by Reset, for the stand-ins that keep state of their own.</summary>
+        internal static event Action Resetting;
+
         public static bool QuitRequested { get; internal set; }
         internal static float RealTime => (float)clock.Elapsed.TotalSeconds;
 
@@ -93,6 +98,7 @@ namespace UnityEngine
             Resources.Clear();
             SceneManagement.SceneManager.ResetState();
             Time.ResetState();
+            Resetting?.Invoke();
             QuitRequested = false;
         }
 
@@ -110,6 +116,7 @@ namespace UnityEngine
             ResumeCoroutines(o => o is WaitForFixedUpdate);
             foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) CallMessage(mb, "Update", null);
             RunInvokes();
+            Guard(() => Updating?.Invoke());
             ResumeCoroutines(IsReady);
             foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) CallMessage(mb, "LateUpdate", null);
             ResumeCoroutines(o => o is WaitForEndOfFrame);

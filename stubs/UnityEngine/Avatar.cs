@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.Avatar.
+namespace UnityEngine
+{
+    public class Avatar : Object
+    {
+        public bool isValid => true;
+        public bool isHuman => false;
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.CanvasRenderer: the colour and alpha a UI graphic is drawn with; nothing is drawn.
+namespace UnityEngine
+{
+    public sealed class CanvasRenderer : Component
+    {
+        Color color = Color.white;
+        public void SetColor(Color c) => color = c;
+        public Color GetColor() => color;
+        public void SetAlpha(float alpha) => color.a = alpha;
+        public float GetAlpha() => color.a;
+        public bool cull { get; set; }
+        public bool cullTransparentMesh { get; set; }
+        public int materialCount { get; set; }
+        public void SetMaterial(Material material, int index) { }
+        public void SetTexture(Texture texture) { }
+        public void Clear() { }
+    }
+}

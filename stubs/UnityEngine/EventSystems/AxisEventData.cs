@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.EventSystems.AxisEventData.
+namespace UnityEngine.EventSystems
+{
+    public class AxisEventData : BaseEventData
+    {
+        public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public Vector2 moveVector { get; set; }
+        public MoveDirection moveDir { get; set; }
+    }
+
+    public enum MoveDirection { Left, Up, Right, Down, None }
+}

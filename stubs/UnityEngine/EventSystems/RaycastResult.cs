@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine.EventSystems.RaycastResult.
+namespace UnityEngine.EventSystems
+{
+    public struct RaycastResult
+    {
+        GameObject target;
+        public GameObject gameObject { get => target; set => target = value; }
+        public BaseRaycaster module;
+        public float distance;
+        public float index;
+        public int depth;
+        public int sortingLayer;
+        public int sortingOrder;
+        public Vector3 worldPosition;
+        public Vector3 worldNormal;
+        public Vector2 screenPosition;
+        public int displayIndex;
+        public bool isValid => module != null && gameObject != null;
+        public void Clear() => this = default;
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for UnityEngine.Font: a font by name; no glyphs are rasterised.
+using System;
+
+namespace UnityEngine
+{
+    public sealed class Font : Object
+    {
+        public static event Action<Font> textureRebuilt;
+        internal static Font Default { get; } = new Font("Arial");
+
+        public Font() { }
+        public Font(string name) { this.name = name; }
+
+        public Material material { get; set; } = new Material(Shader.Find("UI/Default Font"));
+        public string[] fontNames { get; set; } = Array.Empty<string>();
+        public bool dynamic => true;
+        public int fontSize => 16;
+        public int lineHeight => 16;
+
+        public void RequestCharactersInTexture(string characters) { }
+        public void RequestCharactersInTexture(string characters, int size) { }
+        public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
+        public bool GetCharacterInfo(char ch, out CharacterInfo info) => GetCharacterInfo(ch, out info, 16, FontStyle.Normal);
+        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) => GetCharacterInfo(ch, out info, size, FontStyle.Normal);
+        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
+        {
+            int w = (int)UI.Text.CharWidth(ch, size == 0 ? 16 : size);
+            info = new CharacterInfo { index = ch, advance = w, glyphWidth = w, glyphHeight = size, size = size, style = style };
+            return true;
+        }
+        public bool HasCharacter(char c) => true;
+        public static Font CreateDynamicFontFromOSFont(string fontname, int size) => new Font(fontname);
+        public static string[] GetOSInstalledFontNames() => Array.Empty<string>();
+    }
+}

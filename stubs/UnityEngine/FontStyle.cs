@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.FontStyle.
+namespace UnityEngine
+{
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+}

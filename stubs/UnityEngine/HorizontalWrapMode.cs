@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.HorizontalWrapMode.
+namespace UnityEngine
+{
+    public enum HorizontalWrapMode { Wrap, Overflow }
+}

@@ -1,0 +1,26 @@
+// Stand-in for UnityEngine.JsonUtility: public and [SerializeField] fields to and from JSON, through System.Text.Json.
+using System;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class JsonUtility
+    {
+        static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+        static readonly JsonSerializerOptions pretty = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+
+        public static string ToJson(object obj) => ToJson(obj, false);
+        public static string ToJson(object obj, bool prettyPrint)
+            => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : options);
+        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
+        public static object FromJson(string json, Type type)
+            => string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize(json, type, options);
+        public static void FromJsonOverwrite(string json, object target)
+        {
+            object read = FromJson(json, target.GetType());
+            if (read == null) return;
+            foreach (var f in target.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+                f.SetValue(target, f.GetValue(read));
+        }
+    }
+}

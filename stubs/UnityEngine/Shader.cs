@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine.Shader: a shader by name, and the global values set on all shaders.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Shader : Object
+    {
+        static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
+        static readonly Dictionary<int, object> globals = new Dictionary<int, object>();
+
+        public static Shader Find(string name) => new Shader { name = name };
+        public static int PropertyToID(string name)
+        {
+            lock (ids)
+            {
+                if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count + 1;
+                return id;
+            }
+        }
+        internal static string NameOf(int id) { lock (ids) foreach (var p in ids) if (p.Value == id) return p.Key; return id.ToString(); }
+
+        public bool isSupported => true;
+        public int maximumLOD { get; set; }
+        public static void SetGlobalFloat(string name, float value) => globals[PropertyToID(name)] = value;
+        public static void SetGlobalFloat(int id, float value) => globals[id] = value;
+        public static void SetGlobalColor(string name, Color value) => globals[PropertyToID(name)] = value;
+        public static void SetGlobalVector(string name, Vector4 value) => globals[PropertyToID(name)] = value;
+        public static void SetGlobalTexture(string name, Texture value) => globals[PropertyToID(name)] = value;
+        public static float GetGlobalFloat(string name) => globals.TryGetValue(PropertyToID(name), out object v) && v is float f ? f : 0f;
+        public static void EnableKeyword(string keyword) => globals[PropertyToID("keyword:" + keyword)] = true;
+        public static void DisableKeyword(string keyword) => globals.Remove(PropertyToID("keyword:" + keyword));
+        public static void WarmupAllShaders() { }
+    }
+}

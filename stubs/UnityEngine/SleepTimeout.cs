@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.SleepTimeout.
+namespace UnityEngine
+{
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.SpriteMeshType.
+namespace UnityEngine
+{
+    public enum SpriteMeshType { FullRect, Tight }
+}

@@ -1,0 +1,62 @@
+// Stand-in for UnityEngine.TextGenerator: the lines and characters of a text, measured as UI.Text measures it.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class TextGenerator
+    {
+        readonly string text;
+        readonly int size;
+        public TextGenerator() { text = ""; size = 14; }
+        internal TextGenerator(UI.Text t) { text = UI.Text.StripTags(t.text ?? "", t.supportRichText); size = t.fontSize; }
+
+        public int characterCount => text.Length;
+        public int characterCountVisible => text.Length;
+        public int lineCount => text.Split('\n').Length;
+        public float GetPreferredWidth(string s, TextGenerationSettings settings)
+        {
+            float w = 0f, max = 0f;
+            foreach (char c in s ?? "") { if (c == '\n') { max = System.Math.Max(max, w); w = 0f; } else w += UI.Text.CharWidth(c, settings.fontSize); }
+            return System.Math.Max(max, w);
+        }
+        public float GetPreferredHeight(string s, TextGenerationSettings settings) => (s ?? "").Split('\n').Length * settings.fontSize * settings.lineSpacing;
+        public IList<UICharInfo> characters
+        {
+            get
+            {
+                var list = new List<UICharInfo>();
+                float x = 0f;
+                foreach (char c in text)
+                {
+                    float w = UI.Text.CharWidth(c, size);
+                    list.Add(new UICharInfo { cursorPos = new Vector2(x, 0f), charWidth = w });
+                    x += w;
+                }
+                return list;
+            }
+        }
+    }
+
+    public struct UICharInfo
+    {
+        public Vector2 cursorPos;
+        public float charWidth;
+    }
+
+    public struct TextGenerationSettings
+    {
+        public Font font;
+        public Color color;
+        public int fontSize;
+        public float lineSpacing;
+        public bool richText;
+        public float scaleFactor;
+        public FontStyle fontStyle;
+        public TextAnchor textAnchor;
+        public bool resizeTextForBestFit;
+        public HorizontalWrapMode horizontalOverflow;
+        public VerticalWrapMode verticalOverflow;
+        public Vector2 generationExtents;
+        public Vector2 pivot;
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.UI.BaseMeshEffect: a component that changes the mesh of its graphic.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public abstract class BaseMeshEffect : UIBehaviour, IMeshModifier
+    {
+        protected Graphic graphic => GetComponent<Graphic>();
+        public virtual void ModifyMesh(Mesh mesh) { }
+        public abstract void ModifyMesh(VertexHelper vh);
+    }
+}

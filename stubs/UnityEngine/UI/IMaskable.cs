@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.UI.IMaskable.
+namespace UnityEngine.UI
+{
+    public interface IMaskable
+    {
+        void RecalculateMasking();
+    }
+}

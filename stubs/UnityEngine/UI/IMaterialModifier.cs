@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.UI.IMaterialModifier.
+namespace UnityEngine.UI
+{
+    public interface IMaterialModifier
+    {
+        Material GetModifiedMaterial(Material baseMaterial);
+    }
+}

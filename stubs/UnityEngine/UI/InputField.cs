@@ -1,0 +1,113 @@
+// Stand-in for UnityEngine.UI.InputField: the text, its limits and validation, and the change and end-edit events.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class InputField : Selectable, IPointerClickHandler, ISubmitHandler, IUpdateSelectedHandler
+    {
+        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
+        public enum InputType { Standard, AutoCorrect, Password }
+        public enum CharacterValidation { None, Integer, Decimal, Alphanumeric, Name, EmailAddress }
+        public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
+        public delegate char OnValidateInput(string text, int charIndex, char addedChar);
+        [Serializable] public class SubmitEvent : UnityEvent<string> { }
+        [Serializable] public class EndEditEvent : UnityEvent<string> { }
+        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
+
+        [SerializeField] protected Text m_TextComponent;
+        [SerializeField] protected Graphic m_Placeholder;
+        [SerializeField] protected string m_Text = "";
+        bool focused;
+
+        public Text textComponent { get => m_TextComponent; set => m_TextComponent = value; }
+        public Graphic placeholder { get => m_Placeholder; set => m_Placeholder = value; }
+        public int characterLimit { get; set; }
+        public ContentType contentType { get; set; }
+        public InputType inputType { get; set; }
+        public CharacterValidation characterValidation { get; set; }
+        public LineType lineType { get; set; }
+        public TouchScreenKeyboardType keyboardType { get; set; }
+        public bool readOnly { get; set; }
+        public bool shouldHideMobileInput { get; set; }
+        public bool multiLine => lineType != LineType.SingleLine;
+        public char asteriskChar { get; set; } = '*';
+        public int caretPosition { get; set; }
+        public int selectionAnchorPosition { get; set; }
+        public int selectionFocusPosition { get; set; }
+        public Color caretColor { get; set; } = Color.black;
+        public Color selectionColor { get; set; }
+        public float caretBlinkRate { get; set; } = 0.85f;
+        public int caretWidth { get; set; } = 1;
+        public bool isFocused => focused;
+        public bool wasCanceled { get; private set; }
+        public OnValidateInput onValidateInput { get; set; }
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+        public SubmitEvent onSubmit { get; set; } = new SubmitEvent();
+        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+        [Obsolete] public OnChangeEvent onValueChange { get => onValueChanged; set => onValueChanged = value; }
+
+        public string text { get => m_Text; set => SetText(value, true); }
+        public void SetTextWithoutNotify(string input) => SetText(input, false);
+
+        void SetText(string value, bool sendCallback)
+        {
+            value ??= "";
+            if (characterLimit > 0 && value.Length > characterLimit) value = value.Substring(0, characterLimit);
+            if (m_Text == value) return;
+            m_Text = value;
+            caretPosition = Math.Min(caretPosition, value.Length);
+            if (m_TextComponent != null) m_TextComponent.text = contentType == ContentType.Password || inputType == InputType.Password ? new string(asteriskChar, value.Length) : value;
+            if (m_Placeholder != null) m_Placeholder.enabled = value.Length == 0;
+            if (sendCallback) onValueChanged.Invoke(m_Text);
+        }
+
+        /// <summary>Types text at the end, through onValidateInput and the content type's validation.</summary>
+        public void Append(string input)
+        {
+            if (readOnly) return;
+            foreach (char c in input ?? "")
+            {
+                char v = onValidateInput != null ? onValidateInput(m_Text, m_Text.Length, c) : Validate(c);
+                if (v != 0) SetText(m_Text + v, true);
+            }
+        }
+        public void Append(char input) => Append(input.ToString());
+        protected char Validate(char c)
+        {
+            switch (contentType)
+            {
+                case ContentType.IntegerNumber: case ContentType.Pin:
+                    return char.IsDigit(c) || (c == '-' && m_Text.Length == 0) ? c : '\0';
+                case ContentType.DecimalNumber:
+                    return char.IsDigit(c) || (c == '.' && !m_Text.Contains(".")) || (c == '-' && m_Text.Length == 0) ? c : '\0';
+                case ContentType.Alphanumeric:
+                    return char.IsLetterOrDigit(c) ? c : '\0';
+                default:
+                    return c == '\n' && !multiLine ? '\0' : c;
+            }
+        }
+
+        public void ActivateInputField() { focused = true; wasCanceled = false; }
+        public void DeactivateInputField()
+        {
+            if (!focused) return;
+            focused = false;
+            onEndEdit.Invoke(m_Text);
+        }
+        public void ForceLabelUpdate() { if (m_TextComponent != null) m_TextComponent.text = m_Text; }
+        public void MoveTextEnd(bool shift) => caretPosition = m_Text.Length;
+        public void MoveTextStart(bool shift) => caretPosition = 0;
+
+        public virtual void OnPointerClick(PointerEventData eventData) { if (IsInteractable()) ActivateInputField(); }
+        public virtual void OnSubmit(BaseEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable()) return;
+            onSubmit.Invoke(m_Text);
+            DeactivateInputField();
+        }
+        public virtual void OnUpdateSelected(BaseEventData eventData) { }
+        public override void OnDeselect(BaseEventData eventData) { DeactivateInputField(); base.OnDeselect(eventData); }
+    }
+}

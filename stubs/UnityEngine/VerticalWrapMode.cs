@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.VerticalWrapMode.
+namespace UnityEngine
+{
+    public enum VerticalWrapMode { Truncate, Overflow }
+}
