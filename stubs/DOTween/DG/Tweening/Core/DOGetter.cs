@@ -1,0 +1,6 @@
+// Stand-in for DOTween's DOGetter and DOSetter delegates.
+namespace DG.Tweening.Core
+{
+    public delegate T DOGetter<out T>();
+    public delegate void DOSetter<in T>(T pNewValue);
+}

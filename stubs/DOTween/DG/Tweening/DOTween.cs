@@ -1,0 +1,192 @@
+// Stand-in for DOTween's DOTween: the running tweens, stepped once a frame by the engine's loop, and the
+// static calls that make, find, pause and kill them.
+using System.Collections.Generic;
+using DG.Tweening.Core;
+using DG.Tweening.Plugins.Options;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public class DOTween
+    {
+        static readonly List<Tween> running = new List<Tween>();
+        static bool hooked;
+
+        public static float timeScale = 1f;
+        public static bool useSmoothDeltaTime;
+        public static bool useSafeMode = true;
+        public static bool showUnityEditorReport;
+        public static bool defaultAutoKill = true;
+        public static bool defaultRecyclable;
+        public static bool defaultTimeScaleIndependent;
+        public static Ease defaultEaseType = Ease.OutQuad;
+        public static AutoPlay defaultAutoPlay = AutoPlay.All;
+        public static LoopType defaultLoopType = LoopType.Restart;
+        public static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
+        public static readonly string Version = "1.2.0";
+
+        internal static void Add(Tween t)
+        {
+            if (!hooked)
+            {
+                hooked = true;
+                Engine.Updating += Update;
+                Engine.Resetting += () => { running.Clear(); timeScale = 1f; };
+            }
+            if (defaultAutoPlay == AutoPlay.None || defaultAutoPlay == (t is Sequence ? AutoPlay.AutoPlayTweeners : AutoPlay.AutoPlaySequences))
+                t.playing = false;
+            running.Add(t);
+        }
+        internal static void Remove(Tween t) => running.Remove(t);
+
+        static void Update()
+        {
+            foreach (Tween t in running.ToArray())
+                if (!t.killed && !t.inSequence) t.Step((t.independentUpdate ? Time.unscaledDeltaTime : Time.deltaTime) * timeScale);
+        }
+
+        static IEnumerable<Tween> Find(object targetOrId)
+        {
+            foreach (Tween t in running.ToArray()) if (!t.killed && t.Matches(targetOrId)) yield return t;
+        }
+
+        public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
+        {
+            if (useSafeMode.HasValue) DOTween.useSafeMode = useSafeMode.Value;
+            if (logBehaviour.HasValue) DOTween.logBehaviour = logBehaviour.Value;
+            return new DOTweenSettings();
+        }
+        public static void SetTweensCapacity(int tweenersCapacity, int sequencesCapacity) { }
+        public static void Clear(bool destroy = false) { foreach (Tween t in running.ToArray()) t.Kill(false); running.Clear(); }
+        public static void ClearCachedTweens() { }
+
+        public static Sequence Sequence() { var s = new Sequence(); Add(s); return s; }
+        public static Sequence Sequence(object target) { Sequence s = Sequence(); s.target = target; return s; }
+
+        internal static TweenerCore<T1, T2, TOpt> Make<T1, T2, TOpt>(TweenerCore<T1, T2, TOpt> t) where TOpt : struct { Add(t); return t; }
+
+        public static TweenerCore<float, float, FloatOptions> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+            => Make(new TweenerCore<float, float, FloatOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
+        public static TweenerCore<double, double, NoOptions> To(DOGetter<double> getter, DOSetter<double> setter, double endValue, float duration)
+            => Make(new TweenerCore<double, double, NoOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
+        public static TweenerCore<int, int, NoOptions> To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
+            => Make(new TweenerCore<int, int, NoOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => (int)System.Math.Round(a + (b - a) * (double)t), (a, b) => a + b));
+        public static TweenerCore<long, long, NoOptions> To(DOGetter<long> getter, DOSetter<long> setter, long endValue, float duration)
+            => Make(new TweenerCore<long, long, NoOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => (long)System.Math.Round(a + (b - a) * (double)t), (a, b) => a + b));
+        public static TweenerCore<Vector2, Vector2, VectorOptions> To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
+            => Make(new TweenerCore<Vector2, Vector2, VectorOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
+        public static TweenerCore<Vector3, Vector3, VectorOptions> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
+            => Make(new TweenerCore<Vector3, Vector3, VectorOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
+        public static TweenerCore<Vector4, Vector4, VectorOptions> To(DOGetter<Vector4> getter, DOSetter<Vector4> setter, Vector4 endValue, float duration)
+            => Make(new TweenerCore<Vector4, Vector4, VectorOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
+        public static TweenerCore<Color, Color, ColorOptions> To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
+            => Make(new TweenerCore<Color, Color, ColorOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
+        public static TweenerCore<Quaternion, Quaternion, NoOptions> To(DOGetter<Quaternion> getter, DOSetter<Quaternion> setter, Quaternion endValue, float duration)
+            => Make(new TweenerCore<Quaternion, Quaternion, NoOptions>(getter, setter, endValue, duration, v => v, v => v, Quaternion.SlerpUnclamped, (a, b) => a * b));
+        public static TweenerCore<string, string, StringOptions> To(DOGetter<string> getter, DOSetter<string> setter, string endValue, float duration)
+            => Make(new TweenerCore<string, string, StringOptions>(getter, setter, endValue, duration, v => v, v => v, RevealText, null));
+        /// <summary>A virtual tween: the setter gets the eased value between two floats.</summary>
+        public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
+        {
+            float v = startValue;
+            return To(() => v, x => { v = x; setter(x); }, endValue, duration).SetEase(defaultEaseType);
+        }
+        public static TweenerCore<Vector3, Vector3[], Vector3ArrayOptions> ToArray(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3[] endValues, float[] durations)
+        {
+            float total = 0f;
+            foreach (float d in durations) total += d;
+            var t = new TweenerCore<Vector3, Vector3[], Vector3ArrayOptions>(getter, setter, endValues, total,
+                v => new[] { v }, v => v.Length == 0 ? Vector3.zero : v[v.Length - 1], (a, b, f) => b, null);
+            return Make(t);
+        }
+
+        /// <summary>The end text shown up to the fraction of its characters, after the start text's rest.</summary>
+        internal static string RevealText(string from, string to, float t)
+        {
+            from ??= ""; to ??= "";
+            int n = (int)System.Math.Round(to.Length * Mathf.Clamp01(t));
+            return to.Substring(0, n) + (n < from.Length ? from.Substring(n) : "");
+        }
+
+        public static int Kill(object targetOrId, bool complete = false)
+        {
+            int n = 0;
+            foreach (Tween t in Find(targetOrId)) { t.Kill(complete); n++; }
+            return n;
+        }
+        public static int KillAll(bool complete = false) => Kill(null, complete);
+        public static int KillAll(bool complete, params object[] idsOrTargetsToExclude)
+        {
+            int n = 0;
+            foreach (Tween t in running.ToArray())
+            {
+                bool keep = false;
+                foreach (object o in idsOrTargetsToExclude) keep |= t.Matches(o);
+                if (!keep) { t.Kill(complete); n++; }
+            }
+            return n;
+        }
+        public static int Complete(object targetOrId, bool withCallbacks = false)
+        {
+            int n = 0;
+            foreach (Tween t in Find(targetOrId)) { t.Complete(withCallbacks); n++; }
+            return n;
+        }
+        public static int CompleteAll(bool withCallbacks = false) => Complete(null, withCallbacks);
+        public static int Pause(object targetOrId)
+        {
+            int n = 0;
+            foreach (Tween t in Find(targetOrId)) if (t.playing) { t.playing = false; Tween.Call(t.onPause); n++; }
+            return n;
+        }
+        public static int PauseAll() => Pause(null);
+        public static int Play(object targetOrId)
+        {
+            int n = 0;
+            foreach (Tween t in Find(targetOrId)) if (!t.playing) { t.playing = true; Tween.Call(t.onPlay); n++; }
+            return n;
+        }
+        public static int PlayAll() => Play(null);
+        public static int Restart(object targetOrId, bool includeDelay = true, float changeDelayTo = -1f)
+        {
+            int n = 0;
+            foreach (Tween t in Find(targetOrId)) { if (changeDelayTo >= 0f) t.delay = changeDelayTo; t.Restart(); n++; }
+            return n;
+        }
+        public static int RestartAll(bool includeDelay = true) => Restart(null, includeDelay);
+        public static int Rewind(object targetOrId, bool includeDelay = true)
+        {
+            int n = 0;
+            foreach (Tween t in Find(targetOrId)) { t.Goto(0f, false); n++; }
+            return n;
+        }
+        public static int TogglePause(object targetOrId)
+        {
+            int n = 0;
+            foreach (Tween t in Find(targetOrId)) { t.playing = !t.playing; n++; }
+            return n;
+        }
+        public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false)
+        {
+            foreach (Tween t in Find(targetOrId)) if (!alsoCheckIfIsPlaying || t.playing) return true;
+            return false;
+        }
+        public static int TotalPlayingTweens()
+        {
+            int n = 0;
+            foreach (Tween t in running) if (t.playing && !t.killed) n++;
+            return n;
+        }
+        public static List<Tween> TweensByTarget(object target, bool playingOnly = false)
+        {
+            var list = new List<Tween>();
+            foreach (Tween t in Find(target)) if (!playingOnly || t.playing) list.Add(t);
+            return list;
+        }
+        public static List<Tween> TweensById(object id, bool playingOnly = false) => TweensByTarget(id, playingOnly);
+        public static List<Tween> PlayingTweens() { var l = new List<Tween>(); foreach (Tween t in running) if (t.playing) l.Add(t); return l; }
+    }
+
+    public enum AutoPlay { None, AutoPlaySequences, AutoPlayTweeners, All }
+    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+}

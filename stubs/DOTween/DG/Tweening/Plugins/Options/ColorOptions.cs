@@ -1,0 +1,5 @@
+// Stand-in for DOTween's ColorOptions.
+namespace DG.Tweening.Plugins.Options
+{
+    public struct ColorOptions { public bool alphaOnly; }
+}

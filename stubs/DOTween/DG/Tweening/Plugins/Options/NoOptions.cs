@@ -1,0 +1,5 @@
+// Stand-in for DOTween's NoOptions.
+namespace DG.Tweening.Plugins.Options
+{
+    public struct NoOptions { }
+}

@@ -1,0 +1,7 @@
+// Stand-in for DOTween's callback delegates.
+namespace DG.Tweening
+{
+    public delegate void TweenCallback();
+    public delegate void TweenCallback<in T>(T value);
+    public delegate float EaseFunction(float time, float duration, float overshootOrAmplitude, float period);
+}
