@@ -8,7 +8,7 @@ namespace UnityEngine
         Action<AsyncOperation> completedHandlers;
         Action onDone;
         public bool isDone { get; private set; }
-        public float progress => isDone ? 1f : 0f;
+        public float progress => Progress;
         public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
 
@@ -20,6 +20,11 @@ namespace UnityEngine
 
         public AsyncOperation() { Engine.NextFrame(Finish); }
         internal AsyncOperation(Action onDone) : this() { this.onDone = onDone; }
+        /// <summary>An operation that finishes when its owner calls Finish (a web request, a download).</summary>
+        internal AsyncOperation(bool finishedByOwner) { }
+        internal virtual float Progress => isDone ? 1f : 0f;
+
+        internal void FinishOnNextFrame() => Engine.NextFrame(Finish);
 
         void Finish()
         {

@@ -1,0 +1,57 @@
+// Stand-in for UnityEngine.AssetBundle: a bundle by name whose loads give blank placeholder assets (missing art).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AssetBundle : Object
+    {
+        static readonly Dictionary<string, AssetBundle> loaded = new Dictionary<string, AssetBundle>();
+
+        internal static AssetBundle Named(string name)
+        {
+            if (!loaded.TryGetValue(name, out AssetBundle b) || b == null) loaded[name] = b = new AssetBundle { name = name };
+            return b;
+        }
+
+        public bool isStreamedSceneAssetBundle => false;
+        public static AssetBundle LoadFromFile(string path) => System.IO.File.Exists(path) ? Named(System.IO.Path.GetFileName(path)) : null;
+        public static AssetBundle LoadFromFile(string path, uint crc) => LoadFromFile(path);
+        public static AssetBundle LoadFromFile(string path, uint crc, ulong offset) => LoadFromFile(path);
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest(() => LoadFromFile(path));
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) => LoadFromFileAsync(path);
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset) => LoadFromFileAsync(path);
+        public static AssetBundle LoadFromMemory(byte[] binary) => binary == null ? null : Named("memory" + binary.Length);
+        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest(() => LoadFromMemory(binary));
+        public static AssetBundle[] GetAllLoadedAssetBundles() => new List<AssetBundle>(loaded.Values).ToArray();
+        public static void UnloadAllAssetBundles(bool unloadAllObjects) => loaded.Clear();
+
+        public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
+        public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
+        public Object LoadAsset(string name, Type type) => Assets.Make(name, type == typeof(Object) ? typeof(GameObject) : type);
+        public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));
+        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => LoadAssetAsync(name, typeof(T));
+        public AssetBundleRequest LoadAssetAsync(string name, Type type) => new AssetBundleRequest(() => LoadAsset(name, type));
+        public Object[] LoadAllAssets() => Array.Empty<Object>();
+        public T[] LoadAllAssets<T>() where T : Object => Array.Empty<T>();
+        public string[] GetAllAssetNames() => Array.Empty<string>();
+        public string[] GetAllScenePaths() => Array.Empty<string>();
+        public bool Contains(string name) => true;
+        public void Unload(bool unloadAllLoadedObjects) { loaded.Remove(name); Destroy(this); }
+    }
+
+    public class AssetBundleCreateRequest : AsyncOperation
+    {
+        AssetBundle bundle;
+        internal AssetBundleCreateRequest(Func<AssetBundle> load) : base(null) { completed += _ => bundle = load(); }
+        public AssetBundle assetBundle => bundle;
+    }
+
+    public class AssetBundleRequest : AsyncOperation
+    {
+        Object loaded;
+        internal AssetBundleRequest(Func<Object> load) : base(null) { completed += _ => loaded = load(); }
+        public Object asset => loaded;
+        public Object[] allAssets => loaded == null ? Array.Empty<Object>() : new[] { loaded };
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.Graphics: drawing calls; nothing is drawn.
+namespace UnityEngine
+{
+    public static class Graphics
+    {
+        public static void Blit(Texture source, RenderTexture dest) { }
+        public static void Blit(Texture source, RenderTexture dest, Material mat) { }
+        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
+        public static void Blit(Texture source, Material mat) { }
+        public static void ExecuteCommandBuffer(Rendering.CommandBuffer buffer) { }
+        public static void DrawTexture(Rect screenRect, Texture texture) { }
+        public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
+        public static void CopyTexture(Texture src, Texture dst) { }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine.Handheld: device calls on a machine with no such device.
+namespace UnityEngine
+{
+    public static class Handheld
+    {
+        public static void Vibrate() { }
+        public static bool PlayFullScreenMovie(string path) => false;
+        public static void StartActivityIndicator() { }
+        public static void StopActivityIndicator() { }
+    }
+}

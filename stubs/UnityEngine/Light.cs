@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.Light: settings kept; nothing is lit.
+namespace UnityEngine
+{
+    public sealed class Light : Behaviour
+    {
+        public LightType type { get; set; } = LightType.Directional;
+        public Color color { get; set; } = Color.white;
+        public float intensity { get; set; } = 1f;
+        public float range { get; set; } = 10f;
+        public float spotAngle { get; set; } = 30f;
+        public LightShadows shadows { get; set; }
+        public float shadowStrength { get; set; } = 1f;
+        public int cullingMask { get; set; } = -1;
+    }
+
+    public enum LightType { Spot, Directional, Point, Area, Rectangle = 3, Disc = 4 }
+    public enum LightShadows { None, Hard, Soft }
+}

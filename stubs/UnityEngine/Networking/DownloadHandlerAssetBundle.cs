@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine.Networking.DownloadHandlerAssetBundle: the response as an asset bundle of placeholders.
+namespace UnityEngine.Networking
+{
+    public sealed class DownloadHandlerAssetBundle : DownloadHandler
+    {
+        readonly string url;
+        public DownloadHandlerAssetBundle(string url, uint crc) { this.url = url; }
+        public AssetBundle assetBundle => isDone ? AssetBundle.Named(System.IO.Path.GetFileName(url)) : null;
+        public static AssetBundle GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerAssetBundle)?.assetBundle;
+    }
+}

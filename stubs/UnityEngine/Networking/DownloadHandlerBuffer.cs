@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.Networking.DownloadHandlerBuffer: keeps the response in memory.
+namespace UnityEngine.Networking
+{
+    public sealed class DownloadHandlerBuffer : DownloadHandler
+    {
+        public static string GetContent(UnityWebRequest www) => www.downloadHandler?.text;
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine.QualitySettings: the settings kept as set.
+namespace UnityEngine
+{
+    public static class QualitySettings
+    {
+        static int level = 2;
+        public static string[] names => new[] { "Low", "Medium", "High" };
+        public static int GetQualityLevel() => level;
+        public static void SetQualityLevel(int index) => level = index;
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) => level = index;
+        public static int antiAliasing { get; set; }
+        public static int vSyncCount { get; set; } = 1;
+        public static float shadowDistance { get; set; } = 40f;
+        public static float shadowNearPlaneOffset { get; set; } = 3f;
+        public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
+        public static int pixelLightCount { get; set; } = 1;
+        public static int masterTextureLimit { get; set; }
+        public static AnisotropicFiltering anisotropicFiltering { get; set; }
+        public static float lodBias { get; set; } = 1f;
+        public static int maxQueuedFrames { get; set; } = 2;
+    }
+
+    public enum ShadowQuality { Disable, HardOnly, All }
+    public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.ScreenCapture: a blank capture of the screen's size (nothing is rendered).
+namespace UnityEngine
+{
+    public static class ScreenCapture
+    {
+        public static Texture2D CaptureScreenshotAsTexture() => new Texture2D(Screen.width, Screen.height);
+        public static Texture2D CaptureScreenshotAsTexture(int superSize) => CaptureScreenshotAsTexture();
+        public static void CaptureScreenshot(string filename) => System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.persistentDataPath, filename), new byte[0]);
+    }
+}

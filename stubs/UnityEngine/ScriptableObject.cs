@@ -1,0 +1,28 @@
+// Stand-in for UnityEngine.ScriptableObject: a data asset; CreateInstance makes one and calls its Awake and OnEnable.
+using System;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var o = (ScriptableObject)Activator.CreateInstance(type, true);
+            o.name = "";
+            foreach (string message in new[] { "Awake", "OnEnable" })
+                Engine.FindMethod(type, message)?.Invoke(o, null);
+            return o;
+        }
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+        public static ScriptableObject CreateInstance(string className) => null;
+        public void SetDirty() { }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class CreateAssetMenuAttribute : Attribute
+    {
+        public string menuName { get; set; }
+        public string fileName { get; set; }
+        public int order { get; set; }
+    }
+}
