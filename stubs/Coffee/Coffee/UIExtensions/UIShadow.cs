@@ -1,0 +1,11 @@
+// Stand-in for Coffee's UIShadow: a shadow of the graphic, as UI.Shadow makes it.
+namespace Coffee.UIExtensions
+{
+    public class UIShadow : UnityEngine.UI.Shadow
+    {
+        public ShadowStyle style { get; set; } = ShadowStyle.Shadow;
+        public float blurFactor { get; set; } = 1f;
+    }
+
+    public enum ShadowStyle { None, Shadow, Outline, Outline8, Shadow3 }
+}

@@ -1,0 +1,24 @@
+// Stand-in for Spine's EventData and Event: an event keyed in an animation.
+namespace Spine
+{
+    public class EventData
+    {
+        public EventData(string name) { Name = name; }
+        public string Name { get; }
+        public int Int { get; set; }
+        public float Float { get; set; }
+        public string String { get; set; }
+        public string AudioPath { get; set; }
+    }
+
+    public class Event
+    {
+        public Event(float time, EventData data) { Time = time; Data = data; }
+        public EventData Data { get; }
+        public float Time { get; }
+        public int Int { get; set; }
+        public float Float { get; set; }
+        public string String { get; set; }
+        public override string ToString() => Data?.Name;
+    }
+}

@@ -1,0 +1,51 @@
+// Stand-in for Spine's Skeleton: its data, skin, colour, scale, and bones and slots made by name on demand.
+using System.Collections.Generic;
+
+namespace Spine
+{
+    public class Skeleton
+    {
+        readonly Dictionary<string, Bone> bones = new Dictionary<string, Bone>();
+        readonly Dictionary<string, Slot> slots = new Dictionary<string, Slot>();
+
+        public Skeleton(SkeletonData data) { Data = data; }
+        public SkeletonData Data { get; }
+        public Skin Skin { get; private set; }
+        public float R { get; set; } = 1f;
+        public float G { get; set; } = 1f;
+        public float B { get; set; } = 1f;
+        public float A { get; set; } = 1f;
+        public float ScaleX { get; set; } = 1f;
+        public float ScaleY { get; set; } = 1f;
+        public float X { get; set; }
+        public float Y { get; set; }
+        public float Time { get; set; }
+        public Bone RootBone => FindBone("root");
+        public ExposedList<Slot> Slots { get { var l = new ExposedList<Slot>(); foreach (Slot s in slots.Values) l.Add(s); return l; } }
+        public ExposedList<Bone> Bones { get { var l = new ExposedList<Bone>(); foreach (Bone b in bones.Values) l.Add(b); return l; } }
+
+        public Bone FindBone(string boneName)
+        {
+            if (boneName == null) return null;
+            if (!bones.TryGetValue(boneName, out Bone b)) bones[boneName] = b = new Bone(boneName);
+            return b;
+        }
+        public Slot FindSlot(string slotName)
+        {
+            if (slotName == null) return null;
+            if (!slots.TryGetValue(slotName, out Slot s)) slots[slotName] = s = new Slot(slotName, RootBone);
+            return s;
+        }
+        public void SetSkin(string skinName) => Skin = Data.FindSkin(skinName);
+        public void SetSkin(Skin newSkin) => Skin = newSkin;
+        public void SetSlotsToSetupPose() { foreach (Slot s in slots.Values) s.SetToSetupPose(); }
+        public void SetBonesToSetupPose() { foreach (Bone b in bones.Values) b.SetToSetupPose(); }
+        public void SetToSetupPose() { SetBonesToSetupPose(); SetSlotsToSetupPose(); }
+        public void SetAttachment(string slotName, string attachmentName) => FindSlot(slotName).Attachment = attachmentName == null ? null : new Attachment(attachmentName);
+        public Attachment GetAttachment(string slotName, string attachmentName) => new Attachment(attachmentName);
+        public void UpdateWorldTransform() { }
+        public void Update(float delta) => Time += delta;
+        public void SetColor(UnityEngine.Color c) { R = c.r; G = c.g; B = c.b; A = c.a; }
+        public UnityEngine.Color GetColor() => new UnityEngine.Color(R, G, B, A);
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for Spine's Skin.
+namespace Spine
+{
+    public class Skin
+    {
+        public Skin(string name) { Name = name; }
+        public string Name { get; }
+        public void AddSkin(Skin skin) { }
+        public void CopySkin(Skin skin) { }
+        public void Clear() { }
+        public override string ToString() => Name;
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for Spine's Slot: a named slot, its colour and attachment.
+namespace Spine
+{
+    public class Slot
+    {
+        public Slot(string name, Bone bone) { Name = name; Bone = bone; }
+        public string Name { get; }
+        public Bone Bone { get; }
+        public float R { get; set; } = 1f;
+        public float G { get; set; } = 1f;
+        public float B { get; set; } = 1f;
+        public float A { get; set; } = 1f;
+        public Attachment Attachment { get; set; }
+        public SlotData Data => new SlotData(Name);
+        public void SetColor(UnityEngine.Color c) { R = c.r; G = c.g; B = c.b; A = c.a; }
+        public UnityEngine.Color GetColor() => new UnityEngine.Color(R, G, B, A);
+        public void SetToSetupPose() { R = G = B = A = 1f; }
+    }
+
+    public class SlotData
+    {
+        public SlotData(string name) { Name = name; }
+        public string Name { get; }
+    }
+
+    public class Attachment
+    {
+        public Attachment(string name) { Name = name; }
+        public string Name { get; }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for TextMeshPro's TMP_FontAsset.
+using UnityEngine;
+
+namespace TMPro
+{
+    public class TMP_FontAsset : ScriptableObject
+    {
+        public Material material;
+        public bool HasCharacter(char c) => true;
+        public bool HasCharacters(string text) => true;
+    }
+}

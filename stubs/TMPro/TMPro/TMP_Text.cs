@@ -1,0 +1,65 @@
+// Stand-in for TextMeshPro's TMP_Text: the text and its settings, measured as UI.Text measures it; nothing is drawn.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    public abstract class TMP_Text : MaskableGraphic
+    {
+        [SerializeField] protected string m_text = "";
+        public virtual string text
+        {
+            get => m_text;
+            set { if (m_text != (value ?? "")) { m_text = value ?? ""; SetVerticesDirty(); } }
+        }
+        public void SetText(string sourceText) => text = sourceText;
+        public void SetText(string format, float arg0) => text = format.Replace("{0}", arg0.ToString());
+        public TMP_FontAsset font { get; set; }
+        public Material fontSharedMaterial { get; set; }
+        public float fontSize { get; set; } = 36f;
+        public bool enableAutoSizing { get; set; }
+        public float fontSizeMin { get; set; } = 18f;
+        public float fontSizeMax { get; set; } = 72f;
+        public FontStyles fontStyle { get; set; }
+        public TextAlignmentOptions alignment { get; set; } = TextAlignmentOptions.TopLeft;
+        public bool richText { get; set; } = true;
+        public bool enableWordWrapping { get; set; } = true;
+        public TextOverflowModes overflowMode { get; set; }
+        public float characterSpacing { get; set; }
+        public float lineSpacing { get; set; }
+        public float wordSpacing { get; set; }
+        public Color32 faceColor { get; set; } = new Color32(255, 255, 255, 255);
+        public Color outlineColor { get; set; } = Color.black;
+        public float outlineWidth { get; set; }
+        public bool isRightToLeftText { get; set; }
+        public int maxVisibleCharacters { get; set; } = 99999;
+        public Vector4 margin { get; set; }
+        public int textLength => m_text.Length;
+        public TMP_TextInfo textInfo => new TMP_TextInfo { characterCount = StripTags().Length, lineCount = StripTags().Split('\n').Length };
+        string StripTags() => Text.StripTags(m_text, richText);
+        public float preferredWidth => GetPreferredValues(m_text).x;
+        public float preferredHeight => GetPreferredValues(m_text).y;
+        public Vector2 GetPreferredValues(string s)
+        {
+            float w = 0f, max = 0f;
+            int lines = 1;
+            foreach (char c in Text.StripTags(s ?? "", richText))
+            {
+                if (c == '\n') { lines++; max = Mathf.Max(max, w); w = 0f; continue; }
+                w += Text.CharWidth(c, (int)fontSize);
+            }
+            return new Vector2(Mathf.Max(max, w), lines * fontSize);
+        }
+        public void ForceMeshUpdate() { }
+        public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing = false) { }
+        public string GetParsedText() => StripTags();
+    }
+
+    public class TMP_TextInfo
+    {
+        public int characterCount;
+        public int lineCount;
+        public int wordCount;
+        public int pageCount = 1;
+    }
+}

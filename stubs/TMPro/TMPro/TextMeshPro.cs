@@ -1,0 +1,9 @@
+// Stand-in for TextMeshPro's TextMeshPro: the 3D text component.
+namespace TMPro
+{
+    public class TextMeshPro : TMP_Text
+    {
+        public int sortingOrder { get; set; }
+        public int sortingLayerID { get; set; }
+    }
+}
