@@ -23,7 +23,7 @@ namespace DDZ
             _realCards = rlCards;
         }
 
-        public override int PatternId => CardPatternType.AllWild;
+        public override int PatternId => (int)CardPatternType.AllWild;
         public override int Point
         {
             get

@@ -578,6 +578,10 @@ namespace DDZ
     //王炸
     public class DeckPattern_joker_JOKER : DeckPatternSpecific
     {
+        public DeckPattern_joker_JOKER() : this(new List<string> { "joker", "JOKER" })
+        {
+        }
+
         public DeckPattern_joker_JOKER(List<string> specificCards) : base(specificCards)
         {
         }
@@ -598,6 +602,10 @@ namespace DDZ
     //四王炸
     public class DeckPattern_joker_joker_JOKER_JOKER : DeckPatternSpecific
     {
+        public DeckPattern_joker_joker_JOKER_JOKER() : this(new List<string> { "joker", "joker", "JOKER", "JOKER" })
+        {
+        }
+
         public DeckPattern_joker_joker_JOKER_JOKER(List<string> specificCards) : base(specificCards)
         {
         }
@@ -622,6 +630,10 @@ namespace DDZ
     }
     //三王炸
     public class DeckPattern_joker_JOKER_JOKER : DeckPatternSpecific{
+        public DeckPattern_joker_JOKER_JOKER() : this(new List<string> { "joker", "JOKER", "JOKER" })
+        {
+        }
+
         public DeckPattern_joker_JOKER_JOKER(List<string> specificCards) : base(specificCards)
         {
         }
@@ -645,6 +657,10 @@ namespace DDZ
     //大王炸
     public class DeckPattern_joker_joker_JOKER : DeckPatternSpecific
     {
+        public DeckPattern_joker_joker_JOKER() : this(new List<string> { "joker", "joker", "JOKER" })
+        {
+        }
+
         public DeckPattern_joker_joker_JOKER(List<string> specificCards) : base(specificCards)
         {
         }

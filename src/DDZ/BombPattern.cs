@@ -35,7 +35,7 @@ namespace DDZ
         public int CommonCardNum => _commonCardNum;
         public int WildCardNum => _wildCards.Count;
 
-        public override int PatternId => CardPatternType.Bomb;
+        public override int PatternId => (int)CardPatternType.Bomb;
         public override int Point => _commonCardsPoint;
         public override long Score
         {

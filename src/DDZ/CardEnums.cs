@@ -160,4 +160,108 @@ namespace DDZ
         ZHADAN = 13,//炸弹
         HUOJIAN = 14,//王炸
     }
+
+    /// <summary>
+    /// 经典斗地主出牌类型（服务端牌型编号）
+    /// </summary>
+    public enum poker_type
+    {
+        REQ_TYPE_DAN = 1,//单张
+        REQ_TYPE_DUI = 2,//对子
+        REQ_TYPE_SANZHANG = 3,//三张
+        REQ_TYPE_SANDAI_1 = 4,//三带一
+        REQ_TYPE_SANDAI_2 = 5,//三带二
+        REQ_TYPE_DANSHUNZI = 6,//单顺
+        REQ_TYPE_SHUANGSHUNZI = 7,//双顺
+        REQ_TYPE_SANSHUNZI = 8,//三顺
+        REQ_TYPE_FEIJIDAI_D = 9,//飞机带单
+        REQ_TYPE_FEIJIDAI_DUI = 10,//飞机带对
+        REQ_TYPE_SIDAI_2DAN = 11,//四带二单
+        REQ_TYPE_SIDAI_2DUI = 12,//四带二对
+        REQ_TYPE_ZHADAN = 13,//炸弹
+        REQ_TYPE_HUOJIAN = 14,//火箭
+    }
+
+    /// <summary>
+    /// 干瞪眼出牌类型，编号同 poker_type
+    /// </summary>
+    public enum UORuleType
+    {
+        S1 = 1,//单张
+        S2 = 2,//对子
+        S3 = 3,//三张
+        S3D1 = 4,//三带一
+        S3D2 = 5,//三带二
+        SD = 6,//单顺
+        SD2 = 7,//双顺
+        S33 = 8,//三顺
+        S34 = 9,//飞机带单
+        S334 = 10,//飞机带对
+        S411 = 11,//四带二单
+        S422 = 12,//四带二对
+        S4 = 13,//炸弹
+        B = 14,//王炸
+    }
+
+    /// <summary>
+    /// 掼蛋出牌类型
+    /// </summary>
+    public enum EDdzCardType
+    {
+        DAN = 1,//单张
+        DUIZI = 2,//对子
+        SANZHANG = 3,//三张
+        SANDAI2 = 5,//三带一对
+        DANSHUN = 6,//单顺
+        SHUANGSHUN = 7,//双顺
+        SANSHUN = 8,//三顺
+    }
+
+    /// <summary>
+    /// 牌型编号，与服务端牌型一致
+    /// </summary>
+    public enum CardPatternType
+    {
+        Single = 1,//单张
+        SandaiOne = 4,//三带一
+        SandaiTwo = 5,//三带二
+        Streak = 6,//顺子
+        FeijiSan = 9,//飞机带单
+        FeijiTwo = 10,//飞机带对
+        SidaiTwo = 11,//四带二
+        SidaiTwoPair = 12,//四带两对
+        Bomb = 13,//炸弹
+        Rocket = 14,//王炸
+        AllWild = 15,//全癞子
+    }
+
+    /// <summary>
+    /// 掼蛋牌的排序值：小王 15，大王 16
+    /// </summary>
+    public enum CardAttribute
+    {
+        BIG_JOKER_15 = 15,
+        LITTLE_JOKER_16 = 16,
+    }
+
+    /// <summary>
+    /// 干瞪眼牌型常量，编号同 poker_type
+    /// </summary>
+    public static class CardDefine
+    {
+        public const int CardTypeSingle = 1;//单张
+        public const int CardTypeDouble = 2;//对子
+        public const int CardTypeThree = 3;//三张
+        public const int CardTypeThree1 = 4;//三带一
+        public const int CardTypeThree1Dui = 5;//三带一对
+        public const int CardTypeDanShun5 = 6;//单顺
+        public const int CardTypeShuangShun6 = 7;//双顺
+        public const int CardTypeSanShun = 8;//三顺
+        public const int CardTypeFeijiWithTwoCards = 9;//飞机带单
+        public const int CardTypeFeijiWithTwoDui = 10;//飞机带对
+        public const int CardTypeFourWithTow = 11;//四带二
+        public const int CardTypeFourWithDui = 12;//四带两对
+        public const int CardTypeBomb = 13;//炸弹
+        public const int CardTypeThree2 = 16;//三张2
+    }
 }

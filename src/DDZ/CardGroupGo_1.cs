@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CardGroupTypeGo = CardGroupHelper.CardGroupType;
+using CardGroupTypeGo = DDZ.CardGroupTypeGo;
 
 namespace DDZ
 {

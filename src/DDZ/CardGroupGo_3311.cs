@@ -28,7 +28,7 @@ namespace DDZ
             if (cardGroup_max != null)
             {
                 cardGroupList.Add(cardGroup_max);
-                QDebug.LogError("max:--------->>>" + LitJson.JsonMapper.ToJson(DDZUtils.CardCommonGo.ConvertCardInfoList2SeverNumList(cardGroup_max.CardList)));
+                QDebug.LogError("max:--------->>>" + LitJson.JsonMapper.ToJson(CardCommonGo.ConvertCardInfoList2SeverNumList(cardGroup_max.CardList)));
             }
             cardGroupGo_min = GetCandidateListMin_3311(laiziArray, dicArray, playedCardGroup);
             // The min hint is added only when a max hint exists and their levels differ, so the
@@ -36,7 +36,7 @@ namespace DDZ
             if (cardGroup_max != null && cardGroupGo_min != null && cardGroup_max.GroupLv != cardGroupGo_min.GroupLv)
             {
                 cardGroupList.Add(cardGroupGo_min);
-                QDebug.LogError("min:--------->>>" + LitJson.JsonMapper.ToJson(DDZUtils.CardCommonGo.ConvertCardInfoList2SeverNumList(cardGroupGo_min.CardList)));
+                QDebug.LogError("min:--------->>>" + LitJson.JsonMapper.ToJson(CardCommonGo.ConvertCardInfoList2SeverNumList(cardGroupGo_min.CardList)));
             }
             return cardGroupList;
         }

@@ -22,6 +22,14 @@ namespace DDZ
         protected const int SINGLE_SORTED_NUM_FOUR_MIN = 4;
 
         /// <summary>
+        /// 按上一出牌组找出候选牌组；飞机类牌组重写它
+        /// </summary>
+        public virtual List<CardGroupGo> GetCandidateCardGroupList(List<CardInfoGo> laiziArray, List<DividedCardGo> dicArray, CardGroupGo playedCardGroup)
+        {
+            return null;
+        }
+
+        /// <summary>
         /// 根据顺序值获取牌等级
         /// </summary>
         /// <param name="sortedNum"></param>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using QFramework;
+//TMPQF using QFramework;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DataConfigTable;
 namespace DDZ
 {
     public class DDZGuanEggCardHelper

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
-using UIKit;
 using UnityEngine;
 
 namespace DDZ

@@ -4,6 +4,8 @@ namespace DDZ
 {
 	public class DeckPattern_joker_joker : DeckPatternSpecific	
 	{
+		public DeckPattern_joker_joker() : base(new List<string> { "joker", "joker" }) { }
+
 		//牌型名称(string)
 		public override string patternName()
 		{
@@ -26,6 +28,8 @@ namespace DDZ
 	}
 	public class DeckPattern_JOKER_JOKER : DeckPatternSpecific	
 	{
+		public DeckPattern_JOKER_JOKER() : base(new List<string> { "JOKER", "JOKER" }) { }
+
 		//牌型名称(string)
 		public override string patternName()
 		{
@@ -123,6 +127,8 @@ namespace DDZ
 	}
 	public class DeckPattern_KKKQ : DeckPattern_XXXYZ	
 	{
+		public DeckPattern_KKKQ() : base(new List<int> { 3, 1 }, 0) { }
+
 		//牌型名称(string)
 		public override string patternName()
 		{
@@ -138,6 +144,8 @@ namespace DDZ
 	}
 	public class DeckPattern_KKKJJ : DeckPattern_XXXYZ	
 	{
+		public DeckPattern_KKKJJ() : base(new List<int> { 3, 2 }, 0) { }
+
 		//牌型名称(string)
 		public override string patternName()
 		{
@@ -150,6 +158,8 @@ namespace DDZ
 	}
 	public class DeckPattern_AAAA45 : DeckPattern_XXXYZ	
 	{
+		public DeckPattern_AAAA45() : base(new List<int> { 4, 1, 1 }, 0) { }
+
 		//牌型名称(string)
 		public override string patternName()
 		{
@@ -165,6 +175,8 @@ namespace DDZ
 	}
 	public class DeckPattern_AAAA4455 : DeckPattern_XXXYZ	
 	{
+		public DeckPattern_AAAA4455() : base(new List<int> { 4, 2, 2 }, 0) { }
+
 		//牌型名称(string)
 		public override string patternName()
 		{

@@ -1,4 +1,4 @@
-using QFramework;
+//TMPQF using QFramework;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Frame;
 using LitJson;
 using UnityEngine;
 

@@ -36,7 +36,7 @@ namespace DDZ
             _maxStartPoint = maxStart;
         }
 
-        public override int PatternId => CardPatternType.Streak;
+        public override int PatternId => (int)CardPatternType.Streak;
         public override int Point => _streakStartPoint;
 
         public int MinPoint => _minStartPoint;
