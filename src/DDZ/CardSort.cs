@@ -1,5 +1,5 @@
 using UnityEngine;
-//TMPQF using QFramework;
+using QFramework;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Linq;

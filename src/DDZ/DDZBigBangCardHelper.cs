@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LitJson;
-//TMPQF using QFramework;
+using QFramework;
 using UnityEngine;
 
 namespace DDZ

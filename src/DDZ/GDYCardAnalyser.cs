@@ -1,4 +1,4 @@
-//TMPQF using QFramework;
+using QFramework;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-//TMPQF using QFramework;
+using QFramework;
 using UnityEngine;
 
 namespace DDZ
