@@ -192,7 +192,7 @@ namespace DDZ{
 			if (num>-1) {
 				return 1;
 			} else {
-				List<List<string>> remove = BaseDeckPattern.groupby(HumanReadableCardHelper.readableList(cards));
+				Dictionary<string, int> remove = BaseDeckPattern.groupby(HumanReadableCardHelper.readableList(cards));
 				if (remove.Count == 1) {
 					return 3;
 				} else {
@@ -230,7 +230,7 @@ namespace DDZ{
 			if (num>-1) {
 				return 1;
 			} else {
-				List<List<string>> remove = BaseDeckPattern.groupby (HumanReadableCardHelper.readableList (topCards));
+				Dictionary<string, int> remove = BaseDeckPattern.groupby (HumanReadableCardHelper.readableList (topCards));
 				//点数相同的郎子炸弹
 				if (remove.Count == 1) {
 					return 3;

@@ -48,6 +48,39 @@ namespace DDZ
 			return dict;
 		}
 	}
+	//炸弹
+	public class DeckPattern_AAAA : DeckPatternAggregate
+	{
+		public DeckPattern_AAAA() : base(4)
+		{
+		}
+		public override string patternName()
+		{
+			return "AAAA";
+		}
+	}
+	//三张
+	public class DeckPattern_KKK : DeckPatternAggregate
+	{
+		public DeckPattern_KKK() : base(3)
+		{
+		}
+		public override string patternName()
+		{
+			return "KKK";
+		}
+	}
+	//对子
+	public class DeckPattern_QQ : DeckPatternAggregate
+	{
+		public DeckPattern_QQ() : base(2)
+		{
+		}
+		public override string patternName()
+		{
+			return "QQ";
+		}
+	}
 	public class DeckPattern_AAAAA : DeckPatternAggregate	
 	{
 		public DeckPattern_AAAAA() : base(5) 
