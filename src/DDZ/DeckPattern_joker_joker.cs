@@ -4,6 +4,8 @@ namespace DDZ
 {
 	public class DeckPattern_joker_joker : DeckPatternSpecific	
 	{
+		public DeckPattern_joker_joker() : base(new List<string> { "joker", "joker" }) { }
+
 		//牌型名称(string)
 		public override string patternName()
 		{
@@ -26,6 +28,8 @@ namespace DDZ
 	}
 	public class DeckPattern_JOKER_JOKER : DeckPatternSpecific	
 	{
+		public DeckPattern_JOKER_JOKER() : base(new List<string> { "JOKER", "JOKER" }) { }
+
 		//牌型名称(string)
 		public override string patternName()
 		{
@@ -42,6 +46,39 @@ namespace DDZ
 			var dict = new Dictionary<string,object>();
 			dict.Add("value",total);
 			return dict;
+		}
+	}
+	//炸弹
+	public class DeckPattern_AAAA : DeckPatternAggregate
+	{
+		public DeckPattern_AAAA() : base(4)
+		{
+		}
+		public override string patternName()
+		{
+			return "AAAA";
+		}
+	}
+	//三张
+	public class DeckPattern_KKK : DeckPatternAggregate
+	{
+		public DeckPattern_KKK() : base(3)
+		{
+		}
+		public override string patternName()
+		{
+			return "KKK";
+		}
+	}
+	//对子
+	public class DeckPattern_QQ : DeckPatternAggregate
+	{
+		public DeckPattern_QQ() : base(2)
+		{
+		}
+		public override string patternName()
+		{
+			return "QQ";
 		}
 	}
 	public class DeckPattern_AAAAA : DeckPatternAggregate	
@@ -123,6 +160,8 @@ namespace DDZ
 	}
 	public class DeckPattern_KKKQ : DeckPattern_XXXYZ	
 	{
+		public DeckPattern_KKKQ() : base(new List<int> { 3, 1 }, 0) { }
+
 		//牌型名称(string)
 		public override string patternName()
 		{
@@ -138,6 +177,8 @@ namespace DDZ
 	}
 	public class DeckPattern_KKKJJ : DeckPattern_XXXYZ	
 	{
+		public DeckPattern_KKKJJ() : base(new List<int> { 3, 2 }, 0) { }
+
 		//牌型名称(string)
 		public override string patternName()
 		{
@@ -150,6 +191,8 @@ namespace DDZ
 	}
 	public class DeckPattern_AAAA45 : DeckPattern_XXXYZ	
 	{
+		public DeckPattern_AAAA45() : base(new List<int> { 4, 1, 1 }, 0) { }
+
 		//牌型名称(string)
 		public override string patternName()
 		{
@@ -165,6 +208,8 @@ namespace DDZ
 	}
 	public class DeckPattern_AAAA4455 : DeckPattern_XXXYZ	
 	{
+		public DeckPattern_AAAA4455() : base(new List<int> { 4, 2, 2 }, 0) { }
+
 		//牌型名称(string)
 		public override string patternName()
 		{
