@@ -5,7 +5,6 @@ using DG.Tweening;
 
 using System.Collections;
 
-using SimpleJSON;
 
 using System.Runtime.CompilerServices;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using SimpleJSON;
 using DDZ.UI;
 
 namespace DDZ

@@ -1,4 +1,3 @@
-using SimpleJSON;
 using DDZ.Table;
 using DDZ.UI;
 
