@@ -129,7 +129,7 @@ namespace DDZ
       this.RegisterMsg();
       DDZGAManagerBridge.Instance.track(INEventType.game, InEventStr.Funnel, new string[4]{ "card1", "GameMgr", "card2", "Login_Start" });
       PluginMonoSingleton<DDZLoginExtern>.Instance.Login();
-      NativeInterface.isNotificationOpened();
+      EvmeTia.NativeInterface.isNotificationOpened();
     }
 
     /// <summary>
@@ -182,7 +182,7 @@ namespace DDZ
         }
         EventCenter.Instance.SendEvent(2032);
         EventCenter.Instance.SendEvent(2033);
-        NativeInterface.isNotificationOpened();
+        EvmeTia.NativeInterface.isNotificationOpened();
         QDebug.Log((object) "切回前台了！！ Application come back from background!!!");
       }
     }

@@ -9,7 +9,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Sequence = DG.Tweening.Sequence;
 using LitJson;
-using DDZ.CardInfo;
 using DDZ.Table;
 using DDZ.UI;
 using Spine.Unity;

@@ -26,7 +26,7 @@ namespace DDZ.IN
         {
         }
 
-        public static void LoadMainDDZAS(byte[] bytes)
+        public static void LoadMainDDZAS(byte[] bytes = null)
         {
             if (DDZAS != null)
             {
