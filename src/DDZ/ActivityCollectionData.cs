@@ -1,4 +1,3 @@
-using cmd;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using UnityEngine;

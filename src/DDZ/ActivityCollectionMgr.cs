@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using DDZUtils;
-using cmd;
 using DDZ.UI;
 using EvmeTia;
 

@@ -1,4 +1,3 @@
-using cmd;
 using DDZ.UI;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using FMA;
 using Spine.Unity;
 using Game;
 using FMODUnity;

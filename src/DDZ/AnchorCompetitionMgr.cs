@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DDZ.UI;
 using QFramework;
-using belnorix.TourUIHelper;
 
 namespace DDZ 
 {

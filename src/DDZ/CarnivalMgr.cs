@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DDZ.UI;
 using QFramework;
-using QTFramework;
 using UnityEngine;
 
 namespace DDZ

@@ -1,5 +1,4 @@
 using DDZ.UI;
-using DDZ.Utils;
 using Newtonsoft.Json;
 using UnityEngine;
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Diagnostics;
 using QFramework;
-using SPA90C46DE;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;

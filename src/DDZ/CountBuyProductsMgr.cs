@@ -1,4 +1,3 @@
-using cs_huanle_shop_data_send;
 using DDZ.UI;
 
 namespace DDZ

@@ -1,7 +1,5 @@
-using cs_hall_data_send;
 using DDZ.UI;
 using EvmeTia;
-using Active;
 
 namespace DDZ
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using DDZ;
 using DDZ.UI;
-using Message;
-using Mirelix.Open;
 
 namespace DDZ
 {

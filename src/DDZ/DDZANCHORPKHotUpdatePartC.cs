@@ -1,5 +1,4 @@
 using DDZ.UI;
-using GameRuntime;
 using System.Collections.Generic;
 namespace DDZ
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DDZ.Table;
 using DDZ.UI;
-using DDZ.Utils;
 using Newtonsoft.Json;
 using UnityEngine;
 

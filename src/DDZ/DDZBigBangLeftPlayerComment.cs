@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DDZ.UI;
 using DG.Tweening;
 using DDZ.Table;
-using QCCommon.Extension;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,6 @@
 using Coffee.UIExtensions;
-using DDZ.Avatar;
 using DDZ.Table;
 using DDZ.UI;
-using HotFunc;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

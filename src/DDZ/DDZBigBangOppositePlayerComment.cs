@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using DigitalOpus.MB.Core;
 using DDZ.UI;
 using DDZ.Table;
-using cmd;
 using UnityEngine;
 using UnityEngine.UI;
-using obvavo.net;
 using Random = UnityEngine.Random;
 
 namespace DDZ

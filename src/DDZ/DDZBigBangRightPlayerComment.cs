@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using GameRuntime;
 using DDZ;
 using DG.Tweening;
 using DDZ.UI;

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DDZ.UI;
 using UnityEngine.EventSystems;
-using DDZ.DouniuTable;
 using DG.Tweening;
 using DDZ;
 using DDZ.Table;

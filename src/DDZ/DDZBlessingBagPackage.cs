@@ -1,4 +1,3 @@
-using MortalProtocol;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

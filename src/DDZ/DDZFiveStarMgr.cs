@@ -1,7 +1,6 @@
 using DDZ;
 using DDZ.UI;
 using QFramework;
-using Cylevio.GSFramework;
 
 
 namespace DDZ

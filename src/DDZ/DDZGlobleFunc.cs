@@ -1,7 +1,5 @@
 using QFramework;
-using SPE556EA1AC;
 using UnityEngine;
-using SPD4D74686;
 
 namespace DDZ
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DDZ;
-using DDZ.Error;
 using DDZ.PersonalInfo;
 using DDZ.Table;
 using DDZ.UI;

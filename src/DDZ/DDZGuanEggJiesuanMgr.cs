@@ -1,14 +1,10 @@
-using cfg;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DDZ;
-using DDZ.Audio;
 using DDZ.Table;
-using DDZGame.Logic.Config;
 using DDZ.UI;
-using MatchOut;
 using ResKit;
 using UIKit;
 

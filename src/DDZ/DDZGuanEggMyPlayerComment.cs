@@ -5,7 +5,6 @@ using DG.Tweening;
 using DDZ.UI;
 using Spine;
 using Spine.Unity;
-using TableCommand.DDZCommand;
 using UnityEngine;
 using UnityEngine.UI;
 

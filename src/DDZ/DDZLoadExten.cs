@@ -1,4 +1,3 @@
-using DDZDownloader;
 using QFramework.FileUpdate;
 using System.IO;
 using EvmeTia;

@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using DDZ.Table;
 using DDZ.UI;
-using SimpleBoyUI;
 using UnityEngine.UI;
 using DG.Tweening;
 using UIKit;
@@ -13,8 +12,6 @@ using UnityEngine.Rendering;
 using UnityEngine.Animations;
 using UnityEngine.EventSystems;
 using FMODUnity;
-using LongDouBoy;
-using ddz.Net.Proto;
 using Framework;
 
 //桌子对象

@@ -1,4 +1,3 @@
-using DynamicMotion;
 
 using DDZ.UI;
 using DDZ.Table;
@@ -10,7 +9,6 @@ using UnityEngine.UI;
 using EvmeTia;
 using QFramework;
 using UIKit;
-using TasksSystem;
 
 namespace DDZ
 {

@@ -1,4 +1,3 @@
-using proto;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;

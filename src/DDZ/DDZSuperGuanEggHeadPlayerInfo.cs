@@ -1,4 +1,3 @@
-using proto;
 using System;
 using DG.Tweening;
 using ResKit;

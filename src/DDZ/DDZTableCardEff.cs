@@ -7,7 +7,6 @@ using System;
 using System.Linq;
 using DDZ.UI;
 using DDZ;
-using DDZ.Meat;
 using Spine.Unity;
 using Cinemachine;
 using DDZ.PersonalInfo;

@@ -1,7 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using DDZ.AnonyMity;
-using DDZ.Net.Proto;
 using DDZ.UI;
 using DDZUtils;
 using DG.Tweening;

@@ -1,12 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
-using DataConfig;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using DDZ.UI;
 using ZXing.Aztec;
 using DDZ.Table;
-using BoardNum;
 
 namespace DDZ
 {

@@ -5,7 +5,6 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using QFramework;
-using GameRuntime;
 using System;
 using DDZ.UI;
 using DDZ.Table;

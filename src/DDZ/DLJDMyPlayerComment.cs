@@ -4,12 +4,10 @@ using System.Collections.Generic;
 using DDZ.Table;
 using DDZ.UI;
 using DG.Tweening;
-using GameRuntime;
 using Spine;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
-using Vexe.Runtime.Extensions;
 
 namespace DDZ
 {

@@ -4,9 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.Collections.Generic;
-using Alviza.LevelSystem;
 using System.Collections;
-using Alviza.Widget;
 
 namespace DDZ
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using DG.Tweening;
 using UnityEngine;
 using DDZ.UI;
-using DDZ.Data;
 using UnityEngine.Events;
 using UnityEngine.UI;
 

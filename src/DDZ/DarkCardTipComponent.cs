@@ -6,7 +6,6 @@ using UnityEngine.Events;
 using UIKit;
 using Newtonsoft.Json;
 using DDZ.UI;
-using Jing;
 using QFramework;
 using UIKit.Extensions;
 using UniFramework.Event;

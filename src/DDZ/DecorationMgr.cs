@@ -1,7 +1,5 @@
 using DDZ.UI;
 using DG.Tweening;
-using MageMirror;
-using MGFramework;
 using Newtonsoft.Json;
 using Spine.Unity;
 using System;

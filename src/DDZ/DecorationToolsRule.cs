@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using DDZ;
 using QFramework;
 using DG.Tweening;
-using UIEffect;
 using Newtonsoft.Json;
 
 namespace DDZ

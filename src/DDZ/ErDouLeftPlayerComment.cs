@@ -4,7 +4,6 @@ using DG.Tweening;
 using DDZ.Table;
 using UnityEngine;
 using UnityEngine.UI;
-using DDZ.Common;
 using DDZ.UI;
 
 namespace DDZ

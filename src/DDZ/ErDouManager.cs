@@ -12,8 +12,6 @@ using DDZ.UI;
 using DDZ.Table;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using DDZ.Common;
-using DDZ.Messaging;
 
 namespace DDZ
 {

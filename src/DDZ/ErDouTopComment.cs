@@ -7,7 +7,6 @@ using EvmeTia;
 using DDZ.Table;
 using DG.Tweening;
 using QFramework;
-using DDZ.Client;
 using DDZ.UI;
 using static DDZ.UI.WinPopPrivilegeTagCom;
 

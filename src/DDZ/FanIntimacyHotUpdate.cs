@@ -1,13 +1,10 @@
 using UnityEngine;
 using DDZ;
-using GameRuntime;
 using QFramework;
-using ProtoCore;
 using DDZ.UI;
 using System.Collections.Generic;
 using QFramework;
 using UnityEngine.UI;
-using GameRuntime;
 using TMPro;
 using Game.Scripts.DDZ.UI.Tab;
 

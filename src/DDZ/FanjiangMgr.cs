@@ -1,7 +1,6 @@
 using DDZ.UI;
 using QFramework;
 using Newtonsoft.Json;
-using AIHelpAS;
 
 namespace DDZ
 {

@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using DDZ.Vo;
 
 namespace DDZ
 {

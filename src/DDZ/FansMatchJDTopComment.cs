@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using DDZ.Team;
 using QFramework;
 using DDZ.Table;
 using DDZ.UI;

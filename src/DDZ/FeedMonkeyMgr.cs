@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvmeTia;
 using QFramework;
-using DDZFramework;
 using UnityEngine;
 
 namespace DDZ

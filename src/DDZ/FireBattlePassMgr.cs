@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DDZ.UI;
-using DDZFramework;
 using QFramework;
 using EvmeTia;
 using UnityEngine;

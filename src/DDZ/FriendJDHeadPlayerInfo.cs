@@ -1,7 +1,6 @@
 using System;
 using DDZ.UI;
 using DG.Tweening;
-using HotUpdate.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;

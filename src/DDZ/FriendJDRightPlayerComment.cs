@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System;
-using IXVIVEL;
-using UI;
-using Face2Face;
 using UnityEngine;
 using DG.Tweening;
 using DG.Tweening.Core;

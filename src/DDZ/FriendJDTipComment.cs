@@ -2,7 +2,6 @@ using UnityEngine;
 using DDZ.UI;
 using UnityEngine.UI;
 using UIKit;
-using IXVIVEL;
 using EvmeTia;
 
 namespace DDZ

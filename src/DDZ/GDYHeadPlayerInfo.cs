@@ -8,7 +8,6 @@ using DDZ;
 using DDZ.Table;
 using DDZ.UI;
 using DDZ.PersonalInfo;
-using DDZHallData;
 using QFramework;
 
 namespace DDZ

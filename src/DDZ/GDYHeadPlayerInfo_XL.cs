@@ -8,7 +8,6 @@ using DDZ.Table;
 using DDZ.UI;
 using DDZ.PersonalInfo;
 using System.Collections.Generic;
-using QChatService;
 
 namespace DDZ
 {

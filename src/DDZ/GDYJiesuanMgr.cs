@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DDZ;
 using DDZ.UI;
-using DDZHallData;
 using UnityEngine;
 using DDZ.PersonalInfo;
 

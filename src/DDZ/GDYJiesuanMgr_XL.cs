@@ -4,7 +4,6 @@ using UnityEngine;
 using DDZ;
 using DDZ.UI;
 using DDZ.PersonalInfo;
-using ConfigModule;
 using DDZ.Table;
 
 namespace DDZ

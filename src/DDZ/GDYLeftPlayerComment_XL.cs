@@ -1,4 +1,3 @@
-using com.QH.QPGame.DDZ;
 using DDZ;
 using DDZ.Table;
 using DDZ.UI;

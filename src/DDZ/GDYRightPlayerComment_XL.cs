@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DDZ.GDYMessageProto;
 using DDZ.Table;
 using DG.Tweening;
 using Spine.Unity;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DDZ.UI;
 using UnityEngine;
-using cocosocket4unity;
 using QFramework;
 
 namespace DDZ

@@ -5,7 +5,6 @@ using DG.Tweening;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UI.Table;
 using UnityEngine;
 using UnityEngine.UI;
 

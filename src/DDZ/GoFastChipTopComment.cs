@@ -1,6 +1,4 @@
-using Arrow.Libraries;
 using DDZ.UI;
-using DDZconst;
 using DG.Tweening;
 using QFramework.Foundation.Tasks;
 using System;

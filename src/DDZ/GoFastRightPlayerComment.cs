@@ -1,4 +1,3 @@
-using DDZProto;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

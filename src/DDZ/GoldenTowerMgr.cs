@@ -4,10 +4,7 @@ namespace DDZ
     using DDZ;
     using DDZ.UI;
     using DG.Tweening;
-    using syredor_game.proto.game.dzapp;
-    using Q1Starter;
     using QFramework;
-    using UI.Base;
     using UnityEngine;
 
     /// <summary>

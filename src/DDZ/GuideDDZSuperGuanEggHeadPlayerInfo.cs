@@ -3,7 +3,6 @@ using DDZ.UI;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using DDZ.Data;
 using DDZ.Table;
 using DDZ.PersonalInfo;
 using UnityEngine.Events;

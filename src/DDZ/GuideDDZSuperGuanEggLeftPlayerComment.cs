@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using MsgProto;
 using UnityEngine;
 using UnityEngine.UI;
 using DDZ.UI;

@@ -1,6 +1,5 @@
 namespace DDZ
 {
-    using Pb;
     using DDZ.UI;
     using System.Collections;
     using System.Collections.Generic;

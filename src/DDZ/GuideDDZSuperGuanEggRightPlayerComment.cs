@@ -1,10 +1,8 @@
-using ExcelConfig;
 using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using Framework;
-using DDZ.Config;
 using DDZ.Table;
 using DDZ.UI;
 using UnityEngine.UI;
@@ -13,7 +11,6 @@ using DG.Tweening;
 using DDZ.Bridge;
 using Game.IPC;
 using System.Linq;
-using DDZ.Home;
 using UserGameToServerMsg = cmd.UserGameToServerMsg;
 using Newtonsoft.Json;
 using TableCardEndShow = DDZ.UI.TableCardEndShow;
@@ -21,10 +18,6 @@ using Spine.Unity;
 using UDecimal = System.Decimal;
 using TableUDecimal = DDZ.Table.TableUDecimal;
 using Newtonsoft.Json.Linq;
-using DDZ.Reelback;
-using Common.BetData;
-using Common.UI;
-using Common.BetDialog;
 
 namespace DDZ
 {

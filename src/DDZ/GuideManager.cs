@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DDZ.Bridge;
-using GameFramework;
-using HotfixServer;
 using LitJson;
 using UnityEngine;
 using QFramework;

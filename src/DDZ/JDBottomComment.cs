@@ -1,4 +1,3 @@
-using GameRuntime;
 using UnityEngine;
 using UnityEngine.UI;
 using DDZ.UI;

@@ -4,9 +4,7 @@ using DG.Tweening;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using HM.DDZ;
 using DDZ.UI;
-using YPClient;
 
 namespace DDZ
 {

@@ -1,6 +1,4 @@
 using System;
-using DDZ.WithDraw;
-using Protos;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -9,7 +7,6 @@ using DDZ.PersonalInfo;
 using DDZ.Table;
 using DDZ.UI;
 using QFramework;
-using IM;
 namespace DDZ
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using Network2.Help;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

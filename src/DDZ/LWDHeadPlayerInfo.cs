@@ -1,5 +1,4 @@
 using System;
-using CFUtilPoolLib;
 using DDZ.PersonalInfo;
 using DDZ.Table;
 using DDZ.UI;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DDZ.UI;
 using DG.Tweening;
-using EllaVia;
 using QFramework;
 using UnityEngine;
 
@@ -12,7 +11,6 @@ using UnityEngine.SceneManagement;
 using Table = DDZ.Table;
 using DDZ;
 
-using AntiCheatService;
 
 namespace DDZ
 {

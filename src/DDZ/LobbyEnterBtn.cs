@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Common;
 using DDZ.UI;
 using HybridCLR;
-using Network;
 using QFramework;
 using Spine.Unity;
 using Table;

@@ -1,4 +1,3 @@
-using Common;
 using DDZ.UI;
 using EvmeTia;
 using UnityEngine;

@@ -2,7 +2,6 @@ using DDZ.UI;
 using Table;
 using UnityEngine;
 using UnityEngine.UI;
-using Network;
 using Spine.Unity;
 
 namespace DDZ

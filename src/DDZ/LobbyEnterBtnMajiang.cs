@@ -1,5 +1,4 @@
 using EvmeTia;
-using UIMjHall;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.EventSystems;

@@ -1,6 +1,4 @@
 using DDZ.UI;
-using OutOfMatchRoom;
-using RankMatch.Runtime.UI;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.Assertions;

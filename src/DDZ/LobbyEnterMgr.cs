@@ -1,16 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using DDZ.UI;
-using ES.UpdateHandle;
-using GameRuntime;
 using Nito.AsyncEx;
 using ResKit;
 using UnityEngine;
 using UnityEngine.Networking;
-using XLua;
 using GameServer = DDZ.UI.GameServer;
 using LitJson;
-using DDZGame.DDZ.Scripts.GameScene.Msg;
 
 namespace DDZ
 {

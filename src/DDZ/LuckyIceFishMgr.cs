@@ -1,6 +1,5 @@
 using System.Linq;
 using DDZ.UI;
-using XLSXContent;
 
 namespace DDZ
 {

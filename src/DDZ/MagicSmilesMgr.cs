@@ -2,10 +2,7 @@ using System;
 using DDZ.Table;
 using UnityEngine;
 using LitJson;
-using Logic;
-using DDZNetworkModel;
 using QF;
-using NativeChannel;   
 namespace DDZ
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using LitJson;
-using DDZNetworkModel;
 using DDZ.UI;
 
 namespace DDZ

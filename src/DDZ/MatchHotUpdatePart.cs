@@ -1,14 +1,11 @@
-using GameRuntime;
 using UnityEngine;
 using System.Collections.Generic;
 using QFramework;
-using ProtoCore;
 using DDZ.UI;
 using UnityEngine.SceneManagement;
 using DDZ;
 using UniFramework.Pooling;
 using TMPro;
-using ChargeSdk;
 using UnityEngine.UI;
 
 

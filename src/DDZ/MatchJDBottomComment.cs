@@ -1,7 +1,5 @@
 using DG.Tweening;
 using DDZ.UI;
-using DDZ.UI.Refactoring;
-using DDZ.Utility;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

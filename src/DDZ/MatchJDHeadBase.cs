@@ -1,7 +1,4 @@
 using DG.Tweening;
-using DDZ.UI.Refactoring;
-using DDZ.Utility;
-using I2.Loc;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

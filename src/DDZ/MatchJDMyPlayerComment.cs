@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using QSequence;
 using QFramework;
 using Newtonsoft.Json.Linq;
 using DDZ.UI;

@@ -1,6 +1,5 @@
 using DDZ.Table;
 using LitJson;
-using Logic;
 using QF;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
-using DDZNetworkModel;
 using DDZ.UI;
 using LitJson;
 using QF;
-using QCommon;
 
 namespace DDZ
 {

@@ -1,5 +1,4 @@
 using DDZ.UI;
-using DDZNetworkModel;
 using QF;
 
 namespace DDZ

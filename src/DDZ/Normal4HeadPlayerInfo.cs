@@ -1,6 +1,5 @@
 using DDZ.PersonalInfo;
 using DDZ.UI;
-using NativeCsharpKit;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using DDZ.UI;
-using DDZ.UIPanel;
 using DDZ.Table;
 using System.Collections.Generic;
 using DG.Tweening;

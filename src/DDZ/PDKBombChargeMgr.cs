@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using BestHTTP;
-using Cryptography;
 using LitJson;
 using Newtonsoft.Json;
-using Service;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SocialPlatforms.Impl;

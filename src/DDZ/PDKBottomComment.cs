@@ -2,7 +2,6 @@ using DDZ.UI;
 using DDZ;
 using UnityEngine;
 using UnityEngine.UI;
-using MspCommon;
 
 namespace DDZ
 {

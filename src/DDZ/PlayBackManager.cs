@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DDZ.Bridge;
-using GameFramework;
-using HotfixServer;
 using LitJson;
 using UnityEngine;
 using QFramework;

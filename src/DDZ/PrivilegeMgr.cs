@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DDZ.UI;
-using jalbetraModel;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TalvaRel.Net;
 using UnityEngine;
 using DDZ.UI;
 using EvmeTia;

@@ -1,7 +1,6 @@
 using DDZ.UI;
 using DDZUtils;
 using LitJson; 
-using Singleton;
 using System;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;

@@ -1,7 +1,5 @@
-using GameRuntime;
 using UnityEngine;
 using QFramework;
-using ProtoCore;
 using DDZ.UI;
 using UnityEngine.SceneManagement;
 using DDZ;

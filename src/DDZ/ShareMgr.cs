@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;
-using CCNetworkPackageDef;
-using Cosmos.Log;
 using Event = Cosmos.Event;
 using System.IO;
 using EvmeTia;

@@ -1,4 +1,3 @@
-using CCNetworkPackageDef;
 using LitJson;
 using QFramework;
 using System.Collections;

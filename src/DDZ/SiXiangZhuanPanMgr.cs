@@ -1,4 +1,3 @@
-using CCNetworkPackageDef;
 using DDZ.UI;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using MyProto;
 using UnityEngine;
 
 namespace DDZ

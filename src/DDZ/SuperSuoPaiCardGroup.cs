@@ -1,5 +1,4 @@
 using DDZ;
-using TasksSystem;
 
 namespace DDZ
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DDZ.UI;
-using belnorix.TourUIHelper;
 
 namespace DDZ 
 {

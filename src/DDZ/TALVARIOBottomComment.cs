@@ -1,7 +1,5 @@
 using DDZ.UI;
 using DG.Tweening;
-using Routs;
-using TalnotiaLog;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;

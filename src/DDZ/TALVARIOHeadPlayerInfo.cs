@@ -1,13 +1,4 @@
-using DDZ.Common.Data;
-using DDZ.Common.Defines;
-using DDZ.Common.Interfaces;
-using DDZ.Common.PropEntry;
-using DDZ.Events;
-using DDZ.FileConfigsDefinition;
-using DDZ.Interfaces;
 using DDZ.PersonalInfo;
-using DDZ.PlayActionSystem.Abstraction;
-using DDZ.Proto;
 using DDZ.Table;
 using DDZ.UI;
 using DG.Tweening;

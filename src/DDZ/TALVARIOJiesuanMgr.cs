@@ -1,15 +1,6 @@
 using AudioKit;
-using DDZ.Common.Define;
-using DDZ.Common.Defines;
-using DDZ.Common.Interfaces;
-using DDZ.Events;
-using DDZ.Gloly;
-using DDZ.Interfaces;
-using DDZ.PlayActionSystem.Abstraction;
-using DDZ.Proto;
 using DDZ.Table;
 using DDZ.UI;
-using QTEffect;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -5,7 +5,6 @@ using DDZ;
 using DDZ.Table;
 using DDZ.UI;
 using DG.Tweening;
-using I2.Loc;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;

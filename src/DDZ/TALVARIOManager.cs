@@ -3,7 +3,6 @@ using DDZ.Table;
 using UnityEngine;
 using System.Collections.Generic;
 using DDZ.UI;
-using GameDefine;
 using System.Runtime.CompilerServices;
 using FMODUnity;
 namespace DDZ

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DDZ.Table;
 using DDZ.UI;
-using DDZDATA;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;

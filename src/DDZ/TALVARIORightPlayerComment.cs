@@ -6,7 +6,6 @@ using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
 using UniFramework.Machine;
 
 namespace DDZ

@@ -1,7 +1,5 @@
-using DDZ.Scene;
 using DDZ.Table;
 using DDZ.UI;
-using FrameWork;
 using UnityEngine;
 using UnityEngine.UI;
 

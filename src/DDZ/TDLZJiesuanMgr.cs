@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using DDZ.Scene;
 using DDZ.Table;
 using DDZ.UI;
-using FrameWork;
 using UnityEngine;
 
 namespace DDZ

@@ -1,6 +1,5 @@
 using DDZ.UI;
 using DG.Tweening;
-using HotUpdate;
 using LitJson;
 using System;
 using System.Collections;

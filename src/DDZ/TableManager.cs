@@ -1,4 +1,3 @@
-using QMsgSDK;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using DDZ;
@@ -7,7 +6,6 @@ using DDZ.Table;
 using DDZ.UI;
 using DDZ.PersonalInfo;
 using UnityEngine.UI;
-using DDZ.Sign;
 using FMODUnity;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using EasyFileSystem;
 using QFramework;
-using RoomConfig;
 using EvmeTia;
 using UnityEngine;
-using DdzSDkMsg;
 using DDZ.UI;
 
 namespace DDZ

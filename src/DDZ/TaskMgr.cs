@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DDZ.UI;
 using DDZ;
-using MilkTea.UI;
 
 namespace DDZ
 {

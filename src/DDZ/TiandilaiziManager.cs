@@ -9,7 +9,6 @@ using DG.Tweening;
 using UnityEngine.UI;
 using DDZ.Table;
 using Telvarel;
-using Cache;
 
 namespace DDZ
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using QFramework;
-using Wtf;
 using DDZ;
 
 namespace DDZ

@@ -1,5 +1,4 @@
 using DDZ.UI;
-using DDZ.Utils;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -7,7 +7,6 @@ using Spine.Unity;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using BottomUpLogic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

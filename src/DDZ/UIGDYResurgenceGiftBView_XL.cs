@@ -3,12 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Client_Protocol;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using UnityEngine.UI.Extensions;
 using DDZ.Table;
-using DDZ.RtsCore;
 
 namespace DDZ
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Ninth.Utils;
 using QF;
 using UnityEngine;
 using UnityEngine.EventSystems;

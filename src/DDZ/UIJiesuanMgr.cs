@@ -1,13 +1,10 @@
-using DDZ.Protocols.GameProto;
 using System.Collections.Generic;
 using DG.Tweening;
 using QFramework;
 using Random = UnityEngine.Random;
 using UnityEngine;
 using Newtonsoft.Json;
-using DDZ.FrameSync;
 using DDZ.Table;
-using DDZ.SDKPlatform;
 using DDZ.UI;
 
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using DDZ.UI;
 using QFramework;
-using UI.Store;
 using UnityEngine;
 using UnityEngine.UI;
 

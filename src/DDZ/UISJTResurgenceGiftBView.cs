@@ -1,13 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DDZ.BridgeGlue;
 using DDZ.Table;
 using DDZ.UI;
-using DDZ.UI.Avatar;
 using Google.Protobuf.Collections;
 using QFramework;
-using TInterface;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,8 +1,6 @@
 using QFramework;
 using UnityEngine;
 using UnityEngine.Networking;
-using CCNetworkPackageDef;
-using Cosmos.Log;
 using Event = Cosmos.Event;
 using LitJson;
 using DDZ.UI;

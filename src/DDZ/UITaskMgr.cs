@@ -1,7 +1,6 @@
 using UnityEngine;
 using DDZ;
 using DDZ.UI;
-using MilkTea.UI;
 
 namespace DDZ
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DDZ.UI;
-using ImmersionOS;
 using QFramework;
 using ResKit;
 using UIKit;

@@ -1,15 +1,8 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Candlelight;
-using Candlelight.UI;
 
 using System;
-using QuabeNixCommon;
 
-using QuabeNixCommon.UI;
-using LuaFramework;
-using QuabeNix;
-using QuabeNix.UI;
 using DDZ.UI;
 
 namespace DDZ

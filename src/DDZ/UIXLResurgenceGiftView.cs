@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using DDZ;
-using DDZ.Const;
-using DDZ.Support;
 using DDZ.Table;
 using DDZ.UI;
 using EvmeTia;

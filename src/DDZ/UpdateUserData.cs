@@ -1,15 +1,10 @@
 using UnityEngine;
-using QuabeNixCommon.UI;
 using System.Linq;
 using System.Runtime.InteropServices;
 
 
 using System;
-using QuabeNix;
-using Candlelight.UI;
 
-using QuabeNix.UI;
-using Candlelight;
 using EvmeTia;
 using DDZ.UI;
 

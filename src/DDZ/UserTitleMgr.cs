@@ -1,11 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Candlelight;
-using Candlelight.UI;
-using Pathfinding;
-using QuabeNixCommon.UI;
-using QuabeNix;
-using QuabeNix.UI;
 using DDZ.UI;
 
 namespace DDZ

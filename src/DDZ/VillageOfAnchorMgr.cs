@@ -1,11 +1,7 @@
-using cmd.item;
 using DDZ;
 using System;
 using System.Collections.Generic;
-using com.talnotia.msg.item;
 using QFramework;
-using packet;
-using com.talnotia.msg.game.pojo;
 using UnityEngine;
 using DDZ.UI;
 using EvmeTia;

@@ -4,7 +4,6 @@ using ResKit;
 using UnityEngine;
 using DDZ.UI;
 using DDZ.Table;
-using DDZ.Bonus;
 
 namespace DDZ
 {

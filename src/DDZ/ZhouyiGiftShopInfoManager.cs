@@ -1,7 +1,5 @@
 using UnityEngine;
 using LitJson;
-using com.talnotia.gf.net.test;
-using com.talnotia.gf.common;
 using System.Collections.Generic;
 using DDZ.UI;
 
