@@ -6,7 +6,6 @@ using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;
 using static EvmeTia.GAManager;
-using static cs_huanle_table_data_send.cs_huanle_table_data_send;
 using Object = UnityEngine.Object;
 
 namespace DDZ
@@ -239,7 +238,7 @@ namespace DDZ
             else
             {
                 Singleton<UserTitleMgr>.Instance.titleRewardAndRefreshGo =
-                    cs_huanle_table_data_send.cs_huanle_table_data_send.InheritGo.TitleInheritRoom;
+                    InheritGo.TitleInheritRoom;
                 
                 // The selected session must be set before the hall opens for that play mode.
                 MonoSingleton<RoomMgr>.Instance.IniteSelectedSessionByPlayMode(playMode);

@@ -3,8 +3,6 @@ using Spine.Unity;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using DDZ;
-using AnimSpine = Spine.AnimationState;
-using SkeletonRenderer = Spine.Unity.SkeletonGraphic;
 using QFramework;
 using DDZ.UI;
 using DG.Tweening;

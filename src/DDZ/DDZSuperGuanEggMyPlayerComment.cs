@@ -6,7 +6,6 @@ using QFramework;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
-using static DDZ.MsgProtoManager;
 using RoomMgr = DDZ.UI.RoomMgr;
 
 namespace DDZ

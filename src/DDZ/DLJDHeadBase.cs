@@ -7,8 +7,6 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.UI;
-using TextCustom = UI.Page.TextCustom;
-using UISelecttableButton = QFramework.UISelecttableButton;
 using UniFramework.Event;
 
 namespace DDZ

@@ -8,7 +8,6 @@ using DDZ.Table;
 using DG.Tweening;
 using QFramework;
 using DDZ.UI;
-using static DDZ.UI.WinPopPrivilegeTagCom;
 
 namespace DDZ
 {

@@ -11,12 +11,9 @@ using DG.Tweening;
 using DDZ.Bridge;
 using Game.IPC;
 using System.Linq;
-using UserGameToServerMsg = cmd.UserGameToServerMsg;
 using Newtonsoft.Json;
-using TableCardEndShow = DDZ.UI.TableCardEndShow;
 using Spine.Unity;
 using UDecimal = System.Decimal;
-using TableUDecimal = DDZ.Table.TableUDecimal;
 using Newtonsoft.Json.Linq;
 
 namespace DDZ

@@ -5,7 +5,6 @@ using Nito.AsyncEx;
 using ResKit;
 using UnityEngine;
 using UnityEngine.Networking;
-using GameServer = DDZ.UI.GameServer;
 using LitJson;
 
 namespace DDZ

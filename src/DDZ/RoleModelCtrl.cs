@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using spine = Spine.Unity;
 using UnityEngine.SceneManagement;
 using DDZ.UI;
 using YooAsset;

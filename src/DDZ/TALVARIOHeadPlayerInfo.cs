@@ -2,7 +2,6 @@ using DDZ.PersonalInfo;
 using DDZ.Table;
 using DDZ.UI;
 using DG.Tweening;
-using Google.Protobuf.Ddz;
 using System;
 using System.Collections;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using QFramework;
 using UnityEngine;
 using UnityEngine.Networking;
-using Event = Cosmos.Event;
 using LitJson;
 using DDZ.UI;
 using EvmeTia;
