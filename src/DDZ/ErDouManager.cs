@@ -5,7 +5,6 @@ using DG.Tweening;
 
 using System.Collections;
 
-using SimpleJSON;
 
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -13,8 +12,6 @@ using DDZ.UI;
 using DDZ.Table;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using DDZ.Common;
-using DDZ.Messaging;
 
 namespace DDZ
 {
