@@ -1,3 +1,4 @@
+using UniFramework.Machine;
 using UniFramework.Singleton;
 using YooAsset;
 

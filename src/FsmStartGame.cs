@@ -1,7 +1,6 @@
 using YooAsset;
 using UniFramework.Machine;
 using UniFramework.Singleton;
-using ProHotfix;
 using UnityEngine;
 using Fish;
 

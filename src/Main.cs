@@ -1,5 +1,3 @@
-using OpenRuntimeExample;
-using DDZ.GLobal;
 using DDZ.UI;
 using System.Collections;
 using UnityEngine;
@@ -11,7 +9,6 @@ using System.Text;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using DDZ.Bridge;
-using DDZ.GameAs;
 using System.Collections.Generic;
 using DDZ.AssetBundles;
 using DDZ;

@@ -1,4 +1,3 @@
-using QFramework;
 using UniFramework.Event;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using QFramework;
-using Shuffle.Game;
 using UnityEngine;
 
 /// <summary>

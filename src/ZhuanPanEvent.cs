@@ -1,5 +1,4 @@
 using UnityEngine;
-using RenbeRa.UI;
 using DDZ;
 
 public class ZhuanPanEvent : MonoBehaviour

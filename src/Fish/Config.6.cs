@@ -2,14 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using cfg;
-using cfg.animation;
-using cfg.battle;
-using cfg.component;
-using cfg.mail;
 using UnityEngine.Playables;
-using BeautifyEffect;
-using cfg.achievement;
 
 namespace Fish {
 public partial class Config {

@@ -1,0 +1,26 @@
+// Plain stand-in for the host app's native interface class: it names the game to enter and its parameters from
+// the settings GAME_ENTER_GAME and GAME_ENTER_PARAMS (environment), and debug mode from GAME_DEBUG_MODE ("1").
+// Purchases get no answer: nothing is paid. Other calls have no effect.
+using System;
+
+namespace AndroidHost
+{
+    public static class UnionNativeInterface
+    {
+        public static object Call(string method, object[] args)
+        {
+            switch (method)
+            {
+                case "GetEnterGame": return Setting("GAME_ENTER_GAME");
+                case "GetEnterParams": return Setting("GAME_ENTER_PARAMS");
+                case "GetDebugMode": return Setting("GAME_DEBUG_MODE") == "1";
+                case "GetLogOn": return false;
+                case "GetCopyRight": return string.Empty;
+                case "GetNotchInfo": return 0;
+                default: return null;
+            }
+        }
+
+        static string Setting(string name) => Environment.GetEnvironmentVariable(name) ?? string.Empty;
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for UnityEngine.AndroidJavaObject: a Java object of the Android side. There is no Java VM here; calls go
+// to the plain stand-in of the Android host app (AndroidHost.JavaClasses), which answers the classes it knows.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        protected readonly string className;
+
+        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+
+        public void Call(string methodName, params object[] args) => AndroidHost.JavaClasses.Call(className, methodName, args);
+        public T Call<T>(string methodName, params object[] args) => Convert<T>(AndroidHost.JavaClasses.Call(className, methodName, args));
+        public void CallStatic(string methodName, params object[] args) => AndroidHost.JavaClasses.Call(className, methodName, args);
+        public T CallStatic<T>(string methodName, params object[] args) => Convert<T>(AndroidHost.JavaClasses.Call(className, methodName, args));
+        public T GetStatic<T>(string fieldName) => Convert<T>(AndroidHost.JavaClasses.Call(className, fieldName, Array.Empty<object>()));
+
+        static T Convert<T>(object value) => value is T t ? t : default;
+
+        public void Dispose() { }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for YooAsset.OfflinePlayModeParameters.
+namespace YooAsset
+{
+    public class OfflinePlayModeParameters : InitializeParameters
+    {
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for YooAsset.ResourceDownloaderOperation: downloads the files of a package that are not on the device.
+// All of the stand-in's content is local, so the list of files to download is empty.
+using System;
+
+namespace YooAsset
+{
+    public class ResourceDownloaderOperation : AsyncOperationBase
+    {
+        public delegate void OnDownloadError(string fileName, string error);
+        public delegate void OnDownloadProgress(int totalDownloadCount, int currentDownloadCount, long totalDownloadBytes, long currentDownloadBytes);
+
+        public int TotalDownloadCount { get; }
+        public long TotalDownloadBytes { get; }
+        public int CurrentDownloadCount { get; private set; }
+        public long CurrentDownloadBytes { get; private set; }
+        public OnDownloadError OnDownloadErrorCallback { get; set; }
+        public OnDownloadProgress OnDownloadProgressCallback { get; set; }
+
+        internal ResourceDownloaderOperation() { }
+
+        public void BeginDownload()
+        {
+            OnDownloadProgressCallback?.Invoke(TotalDownloadCount, CurrentDownloadCount, TotalDownloadBytes, CurrentDownloadBytes);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for YooAsset.SubAssetsOperationHandle: the sub-assets of one location (none in placeholder content).
+namespace YooAsset
+{
+    public class SubAssetsOperationHandle : OperationHandleBase
+    {
+        internal SubAssetsOperationHandle(AssetInfo info, string error) : base(info, error) { }
+    }
+}
