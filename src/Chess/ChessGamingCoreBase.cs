@@ -1,5 +1,4 @@
 using Core;
-using Game2048;
 using Hall;
 using UnityEngine;
 

@@ -63,9 +63,9 @@ namespace Core
         /// <summary>
         /// Runs on this singleton, so the request outlives the caller's object.
         /// </summary>
-        public void HttpGet(string url, Dictionary<string, string> param, Action<HttpResponse> callback)
+        public void HttpGet(string url, Dictionary<string, string> dict, Action<HttpResponse> responseBlock)
         {
-            StartCoroutine(Get(url, param, callback));
+            StartCoroutine(Get(url, dict, responseBlock));
         }
 
         #warning "please use UnityWebRequest to make http post"

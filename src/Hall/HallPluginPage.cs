@@ -5,7 +5,6 @@ using QFramework;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
-using static DDZ.DeviceInfo;
 
 namespace Hall
 {

@@ -251,11 +251,12 @@ namespace Hall
             }
 
             var tcp = currentSDKInfo.tcpsrv;
-            // This one host name is swapped for a fixed address; the port is kept.
+            // This one host name is swapped for the address that the HALL_GAME_SERVER setting gives; the port
+            // is kept.
             if (tcp.ip == "game-server.example")
             {
                 CommonLoadingModel.ShowLoading("正在连接服务器...", 0f, null);
-                NetManager.Instance.Connect("203.0.113.10", tcp.port);
+                NetManager.Instance.Connect(System.Environment.GetEnvironmentVariable("HALL_GAME_SERVER"), tcp.port);
             }
             else
             {

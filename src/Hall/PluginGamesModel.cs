@@ -25,6 +25,7 @@ namespace Hall {
 
         public override IEnumerator InitAsync() {
             NetManager.Instance.RegisterMsg<UserInfoResult>(OnBindUser);
+            NetManager.Instance.RegisterMsg<HallGameListResult>(OnGameData);
             return base.InitAsync();
         }
         
@@ -37,7 +38,12 @@ namespace Hall {
         }
 
         private void OnGameData(MsgResultBase msg) {
-            
+            var list = msg as HallGameListResult;
+            gameInfos = list.games;
+            pageInfos = list.pages;
+            innerGameInfos = list.innerGames;
+            quickStartType = list.quickStartType;
+            TypeEventSystem.Global.Send<EventPluginGameUpdate>();
         }
 
         public GameInfo[] GetGameInfos() {

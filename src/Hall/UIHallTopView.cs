@@ -1,8 +1,6 @@
 using Core;
 using DG.Tweening;
 using QFramework;
-using TimerHelper;
-using Twinkle;
 using UniFramework.Event;
 using UnityEngine;
 using UnityEngine.UI;
