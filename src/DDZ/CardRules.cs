@@ -15,7 +15,7 @@ namespace DDZ
             {
                 // A rank qualifies only with at least two cards and a value above the top card's
                 // rank, and only its first two cards are offered.
-                if (myCardGroup[item].Count >= 2 && CardTransferNew.cardValue[item] > CardTransferNew.cardValue[topCards[0].readableNum])
+                if (myCardGroup[item].Count >= 2 && CardTransfer.CARD_SCORE_MAP[item] > CardTransfer.CARD_SCORE_MAP[topCards[0].readableNum])
                 {
                     result.Add(new List<AllCardInfo> { myCardGroup[item][0], myCardGroup[item][1] });
                 }
@@ -61,12 +61,12 @@ namespace DDZ
                     break;
             }
 
-            return CardTransferNew.cardValue[cardNumEle];
+            return CardTransfer.CARD_SCORE_MAP[cardNumEle];
         }
 
         public string GetBiggerLaiziCard(AllCardInfo v1, AllCardInfo v2)
         {
-            if (CardTransferNew.cardValue[v1.laiZiReadableNum] > CardTransferNew.cardValue[v2.laiZiReadableNum])
+            if (CardTransfer.CARD_SCORE_MAP[v1.laiZiReadableNum] > CardTransfer.CARD_SCORE_MAP[v2.laiZiReadableNum])
             {
                 return v1.laiZiReadableNum;
             }
@@ -87,7 +87,7 @@ namespace DDZ
             List<List<AllCardInfo>> result = new List<List<AllCardInfo>>();
             foreach (var item in myCardGroup.Keys)
             {
-                if (myCardGroup[item].Count >= 3 && CardTransferNew.cardValue[item] > CardTransferNew.cardValue[topCards[0].readableNum])
+                if (myCardGroup[item].Count >= 3 && CardTransfer.CARD_SCORE_MAP[item] > CardTransfer.CARD_SCORE_MAP[topCards[0].readableNum])
                 {
                     result.Add(new List<AllCardInfo> { myCardGroup[item][0], myCardGroup[item][1], myCardGroup[item][2] });
                 }
@@ -122,7 +122,7 @@ namespace DDZ
                     break;
             }
 
-            return CardTransferNew.cardValue[cardNumEle];
+            return CardTransfer.CARD_SCORE_MAP[cardNumEle];
         }
 
         private string GetNormalCard(List<AllCardInfo> cardInfos)
@@ -143,7 +143,7 @@ namespace DDZ
             // read.
             for (int i = 1; i < cardInfos.Count; i++)
             {
-                if (CardTransferNew.cardValue[cardInfos[i].laiZiReadableNum] > CardTransferNew.cardValue[cardNumEle])
+                if (CardTransfer.CARD_SCORE_MAP[cardInfos[i].laiZiReadableNum] > CardTransfer.CARD_SCORE_MAP[cardNumEle])
                 {
                     cardNumEle = cardInfos[i].laiZiReadableNum;
                 }
@@ -185,7 +185,7 @@ namespace DDZ
         protected override List<List<AllCardInfo>> GetValidTips()
         {
             string minCard = GetMinCard();
-            List<string> streakableCards = CardTransferNew.STREAKABLE;
+            List<string> streakableCards = CardTransfer.STREAKABLE;
             List<List<AllCardInfo>> streakStartList = new List<List<AllCardInfo>>();
             List<List<AllCardInfo>> tmp = new List<List<AllCardInfo>>();
             List<int> MaxSortList;
@@ -265,7 +265,7 @@ namespace DDZ
         {
             // A run of pairs is rated by its lowest rank.
             string minCard = GetMinCard(cardInfos);
-            return CardTransferNew.cardValue[minCard];
+            return CardTransfer.CARD_SCORE_MAP[minCard];
         }
 
         private string GetMinCard(List<AllCardInfo> cardInfos)

@@ -19,7 +19,7 @@ namespace DDZ
         {
             // Reads only the first card, so the list must not be empty, and its readableNum must
             // be a key in cardValue.
-            return CardTransferNew.cardValue[cardInfos[0].readableNum];
+            return CardTransfer.CARD_SCORE_MAP[cardInfos[0].readableNum];
         }
     }
     public class CardTypeRocket : CardTypeBase
@@ -52,7 +52,7 @@ namespace DDZ
                 if (4 == count)
                 {
                     // topCards must hold at least one card.
-                    if (CardTransferNew.cardValue[key] > CardTransferNew.cardValue[topCards[0].readableNum])
+                    if (CardTransfer.CARD_SCORE_MAP[key] > CardTransfer.CARD_SCORE_MAP[topCards[0].readableNum])
                     {
                         totalTips.Add(myCardGroup[key]);
                     }

@@ -1806,7 +1806,7 @@ namespace DDZ
                 if (subName.Count >= mainCard.Count)
                 {
                     // Attachments are drawn as combinations of the spare cards, one per trio.
-                    string[][] allitems = PermutationAndCombination<string>.GetCombination(subName.ToArray(), mainCard.Count);
+                    List<string[]> allitems = PermutationAndCombination<string>.GetCombination(subName.ToArray(), mainCard.Count);
                     foreach (var itemSub in allitems)
                     {
                         int mismatch = 0;
@@ -2129,7 +2129,7 @@ namespace DDZ
 
                 if (subName.Count >= mainCard.Count)
                 {
-                    string[][] allitems = PermutationAndCombination<string>.GetCombination(subName.ToArray(), mainCard.Count);
+                    List<string[]> allitems = PermutationAndCombination<string>.GetCombination(subName.ToArray(), mainCard.Count);
                     foreach (var itemSub in allitems)
                     {
                         int mismatch = 0;

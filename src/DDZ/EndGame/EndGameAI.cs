@@ -11,6 +11,7 @@ using DDZ.Bridge;
 using System.Threading.Tasks;
 using System.Linq;
 using System.Diagnostics;
+using Debug = UnityEngine.Debug;
 
 namespace DDZ.EndGame
 {
