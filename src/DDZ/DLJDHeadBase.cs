@@ -1,7 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using DDZ.AnonyMity;
-using DDZ.Net.Proto;
 using DDZ.UI;
 using DDZUtils;
 using DG.Tweening;
@@ -9,8 +7,6 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.UI;
-using TextCustom = UI.Page.TextCustom;
-using UISelecttableButton = QFramework.UISelecttableButton;
 using UniFramework.Event;
 
 namespace DDZ
