@@ -1,4 +1,3 @@
-using QFramework.FileUpdate;
 using System.IO;
 using EvmeTia;
 using UnityEngine;

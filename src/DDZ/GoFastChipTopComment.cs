@@ -1,6 +1,5 @@
 using DDZ.UI;
 using DG.Tweening;
-using QFramework.Foundation.Tasks;
 using System;
 using EvmeTia;
 using UnityEngine;

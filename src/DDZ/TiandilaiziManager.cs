@@ -8,7 +8,6 @@ using System.Collections;
 using DG.Tweening;
 using UnityEngine.UI;
 using DDZ.Table;
-using Telvarel;
 
 namespace DDZ
 {
@@ -155,7 +154,7 @@ namespace DDZ
                 actionList.Enqueue(netpackage);
                 inQuene = true;
                 QDebug.LogError("进入TDLZ匹配队列");
-                Telvarel.Singleton<DefendingAnchorMgr>.Instance._supeiResult = result;
+                Singleton<DefendingAnchorMgr>.Instance._supeiResult = result;
                 EventCenter.Instance.SendEvent<EnableBaseCardItem>(EventTypeEnum.UpdateBaeCardItemEnableInfo.ToInt(), result.enableBaseCardItem);
             }
         }
@@ -249,7 +248,7 @@ namespace DDZ
             vo.mingpaistart = mingpai;
             vo.innerTable = innerTable;
             RoomMgr.Instance.SendReqCheckPOSAni(vo, "normal");
-            Telvarel.Singleton<UserTitleMgr>.Instance.SendReqUserTitle();
+            Singleton<UserTitleMgr>.Instance.SendReqUserTitle();
             //激活天地癞子游戏界面；
             if (!DDZUIMgr.Instance.GetWindowActive<UITableTDLZ>())
             {
