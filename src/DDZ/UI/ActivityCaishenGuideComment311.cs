@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ADevTool;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

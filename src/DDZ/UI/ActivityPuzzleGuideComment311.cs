@@ -5,7 +5,6 @@ using DG.Tweening;
 using DG.Tweening.Core;
 using QFramework;
 using EvmeTia;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Newtonsoft.Json;
-using DDZ.Data;
 
 namespace DDZ.UI
 {

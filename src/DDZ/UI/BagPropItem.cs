@@ -1,4 +1,3 @@
-using ResKit;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;

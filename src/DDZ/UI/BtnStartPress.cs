@@ -1,6 +1,4 @@
 using EvmeTia;
-using ThinkingDataSDK;
-using ResKit;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;

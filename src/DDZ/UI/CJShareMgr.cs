@@ -4,7 +4,6 @@ using System.IO;
 using DDZ.UI;
 using LitJson;
 using EvmeTia;
-using ElroRix.Runtime;
 using QFramework;
 using UnityEngine;
 using UnityEngine.UI;

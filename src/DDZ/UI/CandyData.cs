@@ -1,4 +1,3 @@
-using coreApi.actgql;
 using Google.Protobuf.Collections;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DDZ.UI;
 using LitJson;
 using QFramework;
-using ElroRix.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using System.IO;
 using DDZ.UI;
 using LitJson;
 using QFramework;
-using ElroRix.Runtime;
 using UnityEngine;
 
 namespace DDZ.UI

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DDZ.UI;
 using QFramework;
-using ElroRix.Runtime;
 using UnityEngine;
 
 namespace DDZ.UI

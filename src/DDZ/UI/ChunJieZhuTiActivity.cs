@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using UIKit;
 using UnityEngine;
-using DDZ.Model;
 using UnityEngine.UI;
 
 namespace DDZ.UI

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using QFramework;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

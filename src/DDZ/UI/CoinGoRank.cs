@@ -2,8 +2,6 @@ using DDZ.EnhancedUI.EnhancedScroller;
 using DG.Tweening;
 using QFramework;
 using System;
-using TScrollView;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using DDZ.EnhancedUI.EnhancedScroller;
 using DG.Tweening;
 using QFramework;
 using System;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

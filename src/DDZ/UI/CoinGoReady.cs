@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
-using UIEffect;
 using QFramework;
 using Coffee.UIEffects;
 using TMPro;

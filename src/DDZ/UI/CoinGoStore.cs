@@ -1,7 +1,6 @@
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.Events;
-using UIEffect;
 using QFramework;
 using Coffee.UIEffects;
 using TMPro;

@@ -1,11 +1,8 @@
 using DG.Tweening;
 using DG.Tweening.Plugins.Core.PathCore;
-using Di;
-using com.tuyoogame.op;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using GamePlay;
 using QFramework;
 using Spine.Unity;
 using UnityEngine.Rendering;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UIKit;
 using UnityEngine;
 using QFramework;
 using System;

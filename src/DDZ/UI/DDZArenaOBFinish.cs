@@ -4,9 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Coffee.UIParticle;
 using DG.Tweening;
-using GameRuntime;
-using Tables;
-using XLua;
 
 namespace DDZ.UI
 {

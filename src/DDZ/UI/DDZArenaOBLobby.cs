@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DDZ.Net;
 using DDZ.UI;
 using QFramework;
 using Spine;

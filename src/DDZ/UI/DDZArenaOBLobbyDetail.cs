@@ -1,4 +1,3 @@
-using DDZ.Net;
 using DDZ.UI;
 using QFramework;
 using UnityEngine;

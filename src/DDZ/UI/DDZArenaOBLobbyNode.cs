@@ -1,4 +1,3 @@
-using DDZ.Net;
 using DDZ.UI;
 using UnityEngine;
 using UnityEngine.UI;

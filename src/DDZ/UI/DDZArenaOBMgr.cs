@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using QFramework;
-using UIKit;
 
 namespace DDZ.UI
 {

@@ -1,5 +1,4 @@
 using System.Collections;
-using DDZ.Net;
 using DDZ.UI;
 using QFramework;
 using Spine;

@@ -1,8 +1,6 @@
 using System.Collections;
-using com.tuyoogame.op;
 using DG.Tweening;
 using QFramework;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 using static UnityEngine.UI.Button;

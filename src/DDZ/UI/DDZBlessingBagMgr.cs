@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using PurchaseHelper;
 using UnityEngine.UI;
 
 namespace DDZ.UI

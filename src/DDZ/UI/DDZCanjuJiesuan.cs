@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using EvmeTia;
-using TalnotiaSDK;
 using System.Linq;
 
 namespace DDZ.UI

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using ResKit;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;

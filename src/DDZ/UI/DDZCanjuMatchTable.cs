@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DDZ;
-using DDZ.Common;
 using DG.Tweening;
 using Spine;
 using Spine.Unity;

@@ -1,6 +1,5 @@
 using DDZ.UI;
 using FMODUnity;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

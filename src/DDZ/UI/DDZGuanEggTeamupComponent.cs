@@ -1,8 +1,4 @@
-using Anchor;
-using AnchorGame;
 using DDZ.UI;
-using RenroRen.Poker;
-using UIEffect;
 using UnityEngine;
 using UnityEngine.UI;
 

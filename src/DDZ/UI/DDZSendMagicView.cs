@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 using Newtonsoft.Json;
-using Lib;
 using DDZ.Table;
 using DDZ.PersonalInfo;
 using DG.Tweening;

@@ -1,12 +1,8 @@
-using DDZ.Scripts.FusionSinger;
 using QFramework;
-using QFramework.Packages.TableEditor.CSV;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using UI;
-using UIKit;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Rendering.PostProcessing;

@@ -1,4 +1,3 @@
-using CustMessage;
 using DG.Tweening;
 using System;
 using System.Collections;

@@ -1,10 +1,6 @@
-using cloud.bright.Battle200;
 using DDZ.Bridge;
 using DG.Tweening;
-using HotFix_UI;
-using Rabi;
 using System.Collections.Generic;
-using Table;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

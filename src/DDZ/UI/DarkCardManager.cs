@@ -1,14 +1,11 @@
 using DDZ.Bridge;
 using DG.Tweening;
-using HotFix_UI;
 using LitJson;
 using QFramework;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using VC = Table_Call;
-using VOR = VideoOneRound;
 namespace DDZ.UI
 {
     public partial class DarkCardManager : MonoSingleton<DarkCardManager>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DDZ.UI;
-using Game.Message;
 using System;
 using DG.Tweening;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using DDZ.Table;
 using DDZ.UI;
-using Game.Message;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

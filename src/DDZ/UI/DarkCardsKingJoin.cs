@@ -1,5 +1,4 @@
 using DDZ.UI;
-using Game.Message;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

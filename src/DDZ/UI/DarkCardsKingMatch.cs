@@ -1,5 +1,3 @@
-using BriviTro;
-using DDZModel;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using DDZ.EnhancedUI.EnhancedScroller;
 using System.Collections.Generic;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using HotUpdate;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SDDZ_Protocol;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

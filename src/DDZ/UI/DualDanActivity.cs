@@ -1,12 +1,8 @@
 using UnityEngine;
-using DDZ.Model;
 using LitJson;
 using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using DDZUtils;
-using GameRuntime;
-using GokuRuntime.Common;
 using DG.Tweening.Plugins;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;

@@ -2,14 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DDZ;
-using DDZ.Audio;
-using DDZ.Utils;
-using DDZMsg;
-using albeNix;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using static DDZMsg.DualDan;
 
 namespace DDZ.UI
 {

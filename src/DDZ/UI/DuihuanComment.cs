@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using DDZ.Model;
 using UnityEngine.Events;
-using DDZ.Play;
 
 namespace DDZ.UI
 {

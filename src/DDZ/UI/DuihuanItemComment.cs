@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using UnityEngine;
-using DDZ.Model;
 using UnityEngine.Events;
 
 namespace DDZ.UI

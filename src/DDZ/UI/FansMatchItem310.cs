@@ -350,7 +350,7 @@ namespace DDZ.UI
             {
                 UIFansMatchSignView310.ViewData viewData = new UIFansMatchSignView310.ViewData();
                 viewData.anchorInfo = anchorInfo;
-                DDZ.DDZUIMgr.Instance.OpenWindow<UIFansMatchSignView310>(null,viewData);
+                DDZ.UI.DDZUIMgr.Instance.OpenWindow<UIFansMatchSignView310>(null,viewData);
             }
 
         }
@@ -373,7 +373,7 @@ namespace DDZ.UI
         {
             UIFansMatchRankView310.ViewData viewData = new UIFansMatchRankView310.ViewData();
             viewData.anchorInfo = anchorInfo;
-            DDZ.DDZUIMgr.Instance.OpenWindow<UIFansMatchRankView310>(null,viewData);
+            DDZ.UI.DDZUIMgr.Instance.OpenWindow<UIFansMatchRankView310>(null,viewData);
         }
 
         #endregion

@@ -1,9 +1,6 @@
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
-using UIKit;
-using DDZCommon;
-using DDZ.Net;
 
 namespace DDZ.UI
 {

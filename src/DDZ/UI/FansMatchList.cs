@@ -1,6 +1,5 @@
 namespace DDZ.UI
 {
-    using cmd;
     using DG.Tweening;
     using EnhancedUI.EnhancedScroller;
     using System;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LanviLia.Common;
 using DDZ.UI;
 using QFramework;
 using UnityEngine;

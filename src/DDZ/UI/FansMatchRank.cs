@@ -4,7 +4,6 @@ using DDZ.EnhancedUI.EnhancedScroller;
 using DDZ.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = QFramework.Debug;
 
 namespace DDZ.UI
 {

@@ -1,7 +1,6 @@
 using DDZ.EnhancedUI.EnhancedScroller;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = QFramework.Debug;
 
 namespace DDZ.UI
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using MilaLin.Net.Command;
-using pb;
 using QFramework;
 using UnityEngine;
 using UnityEngine.UI;

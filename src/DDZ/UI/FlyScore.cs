@@ -4,7 +4,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using DG.Tweening;
 using Coffee.UIExtensions;
-using GameRuntime;
 
 namespace DDZ.UI
 {

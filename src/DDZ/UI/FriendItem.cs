@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DDZ.EnhancedUI.EnhancedScroller;
-using FTXMLProtocol;
 using System;
 using UnityEngine.EventSystems;
 using EvmeTia;

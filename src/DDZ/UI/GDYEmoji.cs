@@ -2,7 +2,6 @@ using Spine.Unity;
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 

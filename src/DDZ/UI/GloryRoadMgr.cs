@@ -1,5 +1,3 @@
-using DDZUtils;
-using HotFix_UI;
 using QFramework;
 using System.Collections.Generic;
 using EvmeTia;

@@ -2,8 +2,6 @@ using QFramework;
 using DDZ.EnhancedUI.EnhancedScroller;
 using UnityEngine;
 using UnityEngine.UI;
-using DDZUtils;
-using DDZ.Hall;
 
 namespace DDZ.UI
 {

@@ -2,8 +2,6 @@ using System.Collections;
 using UnityEngine;
 using DDZ.EnhancedUI.EnhancedScroller;
 using QFramework;
-using DDZUtils;
-using DDZ.Hall;
 
 namespace DDZ.UI
 {

@@ -1,10 +1,8 @@
 using DDZ.UI;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using DG.Tweening;
-using GameConfig;
 using Coffee.UIExtensions;
 
 namespace DDZ.UI {

@@ -1,6 +1,5 @@
 using DDZ.EnhancedUI.EnhancedScroller;
 using DDZ.UI;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using UIKit;
 using UnityEngine.UI;
 namespace DDZ.UI
 {

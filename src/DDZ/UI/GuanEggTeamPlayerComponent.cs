@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DDZ.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DDZ.BI;
-using DDZUtils;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ANE_AIHelp;
-using DDZ.BI;
-using MySelf.Model;
 using UnityEngine;
 
 namespace DDZ.UI

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using DDZ.BI;
-using FMODHandle;
 
 namespace DDZ.UI
 {

@@ -1,5 +1,3 @@
-using DDZ.Buried;
-using NiuNiuMessage;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,7 +4,7 @@ using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using static DDZ.DDZUIMgr;
+using static DDZ.UI.DDZUIMgr;
 
 namespace DDZ.UI
 {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using QSequenceAction;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,17 +2,9 @@ using System;
 using System.Collections.Generic;
 using DDZ.Table;
 using FMODUnity;
-using SDK;
 using UnityEngine;
 using UnityEngine.UI;
-using URLImage;
 using QFramework;
-using DarkCard;
-using DDZUtils;
-using HNCard;
-using HNCard.Witch.Card;
-using HNHotUpdate;
-using HNCard.Witch;
 using EvmeTia;
 
 namespace DDZ.UI

@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DDZ.Table;
-using DDZ.Lorsanex.Utility.Protocol.AHS;
 using EvmeTia;
-using EvmeTia.Module.UnityRuntime;
 using UnityEngine;
 using UnityEngine.UI;
 namespace DDZ.UI

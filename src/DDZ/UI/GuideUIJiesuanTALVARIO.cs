@@ -3,14 +3,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using DDZ.Table;
-using AlpacaSound.CardGameCommonView;
 using System.Collections.Generic;
 using Cysharp.Text;
 using System;
 using Spine.Unity;
 using EvmeTia;
-using Alpaca.DAL.DDZ;
-using DDZ.Common;
 
 
 namespace DDZ.UI

@@ -1,13 +1,10 @@
 using DDZ;
-using DDZGamePlay;
 using DG.Tweening;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
-using static DDZ.NetMsg.PB_Util;
 
 
 namespace DDZ.UI

@@ -7,13 +7,8 @@ using UnityEngine.UI;
 using QFramework;
 using EvmeTia;
 using Object = UnityEngine.Object;
-using UI.Common.Entity;
-using UI.Common;
-using AIHelpAS;
 using System;
-using AAA;
 using Cinemachine;
-using DDZ.Tutorial;
 
 namespace DDZ.UI {
     public partial class GuideUITableGDY : UITableBaseView

@@ -7,9 +7,6 @@ using QFramework;
 using UnityEngine.UI;
 using UniFramework.Machine;
 using DG.Tweening;
-using GameBase;
-using GameEvent;
-using GameRuntime;
 
 /// <summary>
 /// 斗地主牌桌ui

@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DDZ;
 using DDZ.Table;
-using AnimateUI;
 
 namespace DDZ.UI
 {

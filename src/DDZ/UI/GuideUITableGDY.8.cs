@@ -5,13 +5,10 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using QF;
 using UnityEngine.EventSystems;
 using QFramework;
 using Cinemachine;
 using Newtonsoft.Json;
-using DDZUtils;
-using DDZ.Common;
 using DDZ.Table;
 
 namespace DDZ.UI

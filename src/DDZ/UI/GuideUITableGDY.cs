@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using AudioKit;
-using DDZUtils;
-using ResKit;
-using UIKit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

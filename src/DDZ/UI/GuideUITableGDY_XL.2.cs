@@ -1,24 +1,13 @@
 using System.Collections;
 using System.Collections.Generic;
-using DDZ.Card;
-using UIEffect;
 using UnityEngine;
 using UnityEngine.UI;
 using QFramework;
-using Cysharp.Threading.Tasks;
-using DDZ.Animation;
 using UniFramework.Event;
 using TMPro;
 using System;
-using RSG;
-using AI.AIEventArgs;
-using DDZUtils;
-using DDZ.Scenes;
-using DDZ.Logic.Matching;
 using DG.Tweening;
 using UnityEngine.UI.Extensions;
-using FGUI.Extensions;
-using DDZ.Local.Config;
 
 namespace DDZ.UI
 {

@@ -6,9 +6,6 @@ using DDZ.Table;
 using DG.Tweening;
 using Ionic.Zlib;
 using QFramework;
-using QFramework.GuideUI;
-using QFramework.Tutorial;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using DDZ;
 using DG.Tweening;
-using Framework.ResKit.Runtime;
 using System;
 using System.Collections;
 using System.Collections.Generic;

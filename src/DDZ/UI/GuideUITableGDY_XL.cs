@@ -1,7 +1,5 @@
-using DDZ.DataMgr;
 using DDZ.UI;
 using QFramework;
-using DrameVikProto;
 using Spine.Unity;
 using System;
 using System.Collections.Generic;

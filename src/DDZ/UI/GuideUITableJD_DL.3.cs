@@ -2,18 +2,12 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using AudioKit;
 using DG.Tweening;
 using DDZ.UI;
 using DDZ.Table;
 using QFramework;
 using UnityEngine.SocialPlatforms;
-using GameRuntime.Base;
-using DDZ.Player;
-using DDZ.System;
 using EvmeTia;
-using NorraNex.Supper.Yw.Util;
-using DDZ.UI.Table.New.Common;
 
 namespace DDZ.UI
 {

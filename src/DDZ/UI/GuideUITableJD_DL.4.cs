@@ -1,13 +1,9 @@
 using System;
-using DDZ.Config;
-using DDZ.Net;
 using DG.Tweening;
 using LitJson;
-using NetProto.Message.Tag;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using static DDZ.UI.GetPackageManager;
 
 namespace DDZ.UI
 {

@@ -1,14 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UIkit;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DDZ.Table;
 using DG.Tweening;
 using QFramework;
-using DDZ.Net;
 
 namespace DDZ.UI
 {

@@ -4,14 +4,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using DDZ.Network;
-using gprotocol;
-using EvdeVo.Agent.Msg;
-using DDZ.SoundModule;
 using UniFramework.Event;
 using UniFramework.Singleton;
 using QFramework;
-using Debug = MyDebug;
 
 namespace DDZ.UI
 {

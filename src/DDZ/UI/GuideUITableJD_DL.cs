@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DDZ.data;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Playables;

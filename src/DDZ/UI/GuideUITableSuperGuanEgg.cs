@@ -1,8 +1,6 @@
 namespace DDZ.UI
 {
     using QFramework;
-    using ResKit;
-    using QDataReport;
     using DG.Tweening;
     using Spine.Unity;
     using System;
@@ -10,13 +8,9 @@ namespace DDZ.UI
     using System.Collections;
     using System.Collections.Generic;
     using EvmeTia;
-    using UIKit;
     using UnityEngine;
     using UnityEngine.EventSystems;
     using UnityEngine.UI;
-    using BZA.HTTP.Protocol;
-    using DDZ.Utility;
-    using ProLocker;
 
     public class GuideUITableSuperGuanEgg : UITableBaseView
     {

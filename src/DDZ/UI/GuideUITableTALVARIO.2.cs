@@ -1,4 +1,3 @@
-using ChatMsg;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using QFramework;
 using Spine.Unity;
-using cn.sharesdk.unity3d;
 using UnityEngine.Timeline;
 using UnityEngine.Animations;
 using UnityEngine.Playables;

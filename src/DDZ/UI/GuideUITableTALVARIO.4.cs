@@ -7,22 +7,11 @@ using UnityEngine.UI;
 using DG.Tweening;
 using QFramework;
 using EvmeTia;
-using DDZ.Game;
 using DDZ.Table;
-using DDZ.Activity;
-using DDZ.JZGame;
-using Gpc2s.share.message.login;
-using Gpc2s.share.message.rule;
-using HareSdk;
-using FYD.ScriptUtil;
 using TMPro;
 using UniFramework.Event;
-using KYX.AI;
-using GameRuntime;
 using Coffee.UIParticle;
-using AssistantUtility;
 using Spine.Unity;
-using ForNative;
 using ImageCropper;
 
 namespace DDZ.UI

@@ -4,7 +4,6 @@ using DDZ.Table;
 using QFramework;
 using UnityEngine;
 using UnityEngine.UI;
-using ZenbeRia.Common;
 using DG.Tweening;
 
 namespace DDZ.UI

@@ -4,13 +4,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using System.Linq;
-using com.ana.tankwar.msg;
 using DDZ.Table;
-using SLGGC;
-using WxAnalysis;
-using GameRuntime;
 using DDZ.UI;
-using DDZ.Gameplay;
 
 namespace DDZ.UI
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DDZ.Table;
 using DG.Tweening;
-using LuaInterface;
 using TMPro;
 using Debug = UnityEngine.Debug;
 using UnityEngine.Rendering;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using DDZ.Table;
-using KFrame;
 using QFramework;
 using Spine.Unity;
 using EvmeTia;

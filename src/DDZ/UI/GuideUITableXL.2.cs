@@ -1,17 +1,11 @@
 using System;
 using System.Collections.Generic;
-using DDZNet;
 using DDZ.UI;
-using DDZUtils;
 using DG.Tweening;
-using GamePB.Room.BaseRoom;
-using GamePB.Room.Majiang;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using DDZ.Lobby;
 using UnityEngine.SceneManagement;
-using DDZModule;
 using DDZ.Table;
 using EvmeTia;
 

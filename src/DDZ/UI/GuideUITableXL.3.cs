@@ -1,26 +1,21 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DDZ.Audio;
-using DDZ.Audio.Module;
 using Spine.Unity;
 using Coffee.UIEffects;
 using DDZ;
 using DDZ.UI;
-using Table;
 using UnityEngine;
 using UnityEngine.UI;
-using DDZ.UIKit;
 using DG.Tweening;
 using QFramework;
 using Debug = UnityEngine.Debug;
 using Random = System.Random;
 using GameCommon = DDZ.GameCommon;
 using GuideManager = DDZ.GuideManager;
-using LobbyMgr = DDZHall.LobbyMgr;
-using SoundMgr = Table.SoundMgr;
+using LobbyMgr = DDZ.UI.LobbyMgr;
+using SoundMgr = DDZ.SoundMgr;
 using TableManager = DDZ.TableManager;
-using DDZHall;
 using Spine;
 
 namespace DDZ.UI

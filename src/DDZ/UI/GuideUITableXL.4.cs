@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
-using TEngine;
 using DDZ.Table;
 using DG.Tweening;
 using YooAsset;

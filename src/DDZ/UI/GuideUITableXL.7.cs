@@ -2,16 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DDZ.Table;
-using qpp;
 using EvmeTia;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 #if !TUANJIE
-using Ty.Game.DBProto.mo;
 #endif
 using DG.Tweening;
-using ResKit;
 
 namespace DDZ.UI
 {

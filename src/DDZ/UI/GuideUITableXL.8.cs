@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Net.System;
 using QFramework;
 using UnityEngine;
 using UnityEngine.UI;
-using QTools.UnityGame.DD;
 
 
 namespace DDZ.UI

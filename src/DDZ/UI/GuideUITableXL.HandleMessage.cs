@@ -1,18 +1,14 @@
-using LibZalbenix;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using DDZ;
 using DDZ.Table;
-using EventCenterEx;
 using DG.Tweening;
 using Spine.Unity;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
-using QFramework.Competition;
-using Sellerio.Utility;
 
 namespace DDZ.UI
 {

@@ -11,9 +11,7 @@ using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.UI;
 using Random = System.Random;
-using Table;
 using DG.Tweening.Core;
-using HSVPicker.Samples.RaycastFilter;
 
 namespace DDZ.UI
 {

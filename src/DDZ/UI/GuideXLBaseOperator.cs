@@ -6,7 +6,6 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
-using DDZ.Common;
 using Spine;
 using Spine.Unity;
 using DDZ.Table;

@@ -5,7 +5,6 @@ using DDZ.PersonalInfo;
 using DDZ.UI;
 using DG.Tweening;
 using DDZ.Table;
-using DDZUtils;
 using Newtonsoft.Json;
 using QFramework;
 using UnityEngine;

@@ -5,7 +5,6 @@ using DG.Tweening;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;
-using NetMessage;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using XTransition;
 namespace DDZ.UI
 {
 #pragma warning disable 1591  

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ttweb;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Proto.CSMsg;
 using UniFramework.Event;
 namespace DDZ.UI
 {

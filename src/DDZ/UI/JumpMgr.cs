@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ElroRix.Share;
 using EvmeTia;
 using UnityEngine;
 namespace DDZ.UI

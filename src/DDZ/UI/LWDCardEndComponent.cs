@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameBase.Res;
 using QFramework;
 using UnityEngine.UI;
 

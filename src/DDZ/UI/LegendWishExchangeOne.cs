@@ -1,5 +1,3 @@
-using DDZ.Data;
-using DDZ.Event;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

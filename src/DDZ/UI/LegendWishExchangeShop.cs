@@ -1,6 +1,4 @@
 using Coffee.UIEffects;
-using DDZ.Data;
-using DDZ.Event;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

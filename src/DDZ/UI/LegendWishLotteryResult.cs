@@ -1,8 +1,5 @@
-using Alarm;
-using Alarm.bean;
 using LitJson;
 using Newtonsoft.Json;
-using Paroxe.DoTween.Examples;
 using QFramework;
 using Spine.Unity;
 using System;

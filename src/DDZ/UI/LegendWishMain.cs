@@ -2,11 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
-using DDZProto;
-using GameRuntime;
 using EvmeTia;
-using DDZUtils;
-using DDZ.Bean;
 
 
 

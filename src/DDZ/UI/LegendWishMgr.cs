@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using qmsg;
 using System;
 
 namespace DDZ.UI

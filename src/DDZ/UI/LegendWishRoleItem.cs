@@ -4,8 +4,6 @@ using UnityEngine.Events;
 using DDZ.UI;
 using System.Collections.Generic;
 using DG.Tweening;
-using DratavoHotUpdate.Scripts.game.dizhu;
-using DratavoHotUpdate.Scripts.util.YouMeng;
 
 namespace DDZ.UI
 {

@@ -1,5 +1,4 @@
 using DDZ.EnhancedUI.EnhancedScroller;
-using FFClient;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FFClient;
 using UnityEngine;
 using UnityEngine.UI;
 using DDZ.EnhancedUI.EnhancedScroller;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FFClient;
 using DDZ.EnhancedUI.EnhancedScroller;
 
 namespace DDZ.UI

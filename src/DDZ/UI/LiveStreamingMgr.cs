@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using FFClient;
 using UnityEngine;
-using DDZ.Component.UI;
 using DDZ.EnhancedUI.EnhancedScroller;
-using LuaCallCs = LuaSupport.LuaCallCs;
 
 namespace DDZ.UI
 {

@@ -1,11 +1,8 @@
-using DDZ.Account;
 using QFramework;
 using System;
-using DDZ.Lobby;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using DDZ.DataProto;
 
 namespace DDZ.UI
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DDZ.DataProto;
-using DDZ.Lobby;
 
 namespace DDZ.UI {
 

@@ -3,12 +3,7 @@ using System;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using BM;
-using BM.Managers;
 using DG.Tweening;
-using BM.DataMgr;
-using cfg;
-using BM.ResourceMgr;
 
 namespace DDZ.UI
 {

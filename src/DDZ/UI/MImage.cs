@@ -1,7 +1,3 @@
-using BM;
-using BM.DataMgr;
-using Framework.Core;
-using Framework.ExtendMono;
 using System;
 using System.Collections;
 using System.Collections.Generic;

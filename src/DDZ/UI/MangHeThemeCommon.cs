@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DDZ.UI;
 using DG.Tweening;
 using JetBrains.Annotations;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 using YooAsset;

@@ -1,11 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using UIKit;
 using UnityEngine;
-using DDZ.Model;
-using DDZUtils;
 using Coffee.UIExtensions;
-using GameRuntime;
 using EvmeTia;
 using UnityEngine.UI;
 

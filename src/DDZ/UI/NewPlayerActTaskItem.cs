@@ -1,6 +1,5 @@
 using DDZ;
 using DDZ.EnhancedUI.EnhancedScroller;
-using UIKit;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using DebugProject;
 using DDZ.EnhancedUI.EnhancedScroller;
 
 namespace DDZ.UI

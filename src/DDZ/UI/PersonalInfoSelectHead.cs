@@ -1,6 +1,5 @@
 using DG.Tweening;
 using System.Linq;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using Coffee.UIExtensions;
 using DG.Tweening;
-using Common.UI.View;
 
 namespace DDZ.UI
 {

@@ -2,20 +2,15 @@ using Spine.Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DDZ.Config;
 using DG.Tweening;
-using DDZ.Msg;
 using QFramework;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DDZ.UI;
-using DDZ.XL;
-using QMsg;
 using EvmeTia;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
-using UIKit;
 
 namespace DDZ.UI
 {

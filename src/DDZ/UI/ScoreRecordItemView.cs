@@ -1,5 +1,4 @@
 using DDZ.EnhancedUI.EnhancedScroller;
-using DDZUtils.Timers;
 using UnityEngine;
 using UnityEngine.UI;
 

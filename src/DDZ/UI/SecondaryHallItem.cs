@@ -1,5 +1,4 @@
 using System;
-using FrameWork;
 using TMPro;
 using EvmeTia;
 using UnityEngine;

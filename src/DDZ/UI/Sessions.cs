@@ -1,4 +1,3 @@
-using Hall.Common.Asset;
 using System.Collections.Generic;
 
 namespace DDZ.UI

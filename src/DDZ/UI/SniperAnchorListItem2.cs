@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using cmd;
-using UIEffect;
 using EvmeTia;
 
 namespace DDZ.UI

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DDZUtils;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;

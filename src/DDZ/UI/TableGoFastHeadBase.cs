@@ -1,4 +1,3 @@
-using DDZ.Msg;
 using DG.Tweening;
 using QFramework;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using DDZ.Game;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using QFramework;
 using DDZ.UI;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QMsg;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;
