@@ -608,7 +608,7 @@ namespace DDZ.UI
                         // This case never touches canNext. The gate is left open from the previous
                         // message, so the next message can be handled straight away.
                         case "round_flow":
-                            TableCallRoundFlow registerPackage11 = ((TableCallRoundFlowPackage)netpackage.registerObj).result;
+                            Table.XLRoundFlowInfo registerPackage11 = ((TableCallRoundFlowPackage)netpackage.registerObj).result;
                             MonoSingleton<GDYManager>.Instance.scoreString = registerPackage11.roundFlow;
                             MonoSingleton<GDYManager>.Instance.currentCoin = GameCommon.ConvertLongNum2DisplayStrStore(registerPackage11.totalDeltaChip);
 

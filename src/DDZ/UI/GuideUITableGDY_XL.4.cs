@@ -735,7 +735,7 @@ namespace DDZ.UI
                             // so the next message is not held.
                             case "round_flow":
                             {
-                                TableCallRoundFlow result14 = ((TableCallRoundFlowPackage)tmsgBody.registerObj).result;
+                                Table.XLRoundFlowInfo result14 = ((TableCallRoundFlowPackage)tmsgBody.registerObj).result;
                                 MonoSingleton<GDYManager_XL>.Instance.scoreString = result14.roundFlow;
                                 MonoSingleton<GDYManager_XL>.Instance.currentCoin = GameCommon.ConvertLongNum2DisplayStrStore(result14.totalDeltaChip);
                                 EventCenter.Instance.SendEvent(61010);

@@ -253,7 +253,7 @@ namespace DDZ.UI
                     }
                     else if (actionName == "chips")
                     {
-                        GuideXLChipsInfo guideXLChipsInfo = ((TableChipsPackage)((object)tMsgBody.registerObj)).result;
+                        Table.XLChipsInfo guideXLChipsInfo = ((TableChipsPackage)((object)tMsgBody.registerObj)).result;
                         int[] deltaChipsMode = guideXLChipsInfo.deltaChipsMode;
                         long[] deltaChips = guideXLChipsInfo.deltaChips;
                         long[] userChips = guideXLChipsInfo.userChips;

@@ -181,7 +181,7 @@ namespace DDZ.UI
             {
                 if (netpackage.registerObj as GameTeachingChoseDataPackage != null)
                 {
-                    GameTeachingChoseResult ret = (netpackage.registerObj as GameTeachingChoseDataPackage).result;
+                    GameTeachingChoseDataInfo ret = (netpackage.registerObj as GameTeachingChoseDataPackage).result;
                     if (ret != null)
                     {
                         // A reply with a null result leaves clicking locked.
