@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Numerics;
-using com.talnotia.gamerule;
 using DDZ.Table;
 using FMODUnity;
 using Spine.Unity;
 using TMPro;
-using Talnotia.uniext.protobuf;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;
@@ -737,7 +735,7 @@ namespace DDZ.UI
                             // so the next message is not held.
                             case "round_flow":
                             {
-                                TableCallRoundFlow result14 = ((TableCallRoundFlowPackage)tmsgBody.registerObj).result;
+                                Table.XLRoundFlowInfo result14 = ((TableCallRoundFlowPackage)tmsgBody.registerObj).result;
                                 MonoSingleton<GDYManager_XL>.Instance.scoreString = result14.roundFlow;
                                 MonoSingleton<GDYManager_XL>.Instance.currentCoin = GameCommon.ConvertLongNum2DisplayStrStore(result14.totalDeltaChip);
                                 EventCenter.Instance.SendEvent(61010);
