@@ -1,17 +1,5 @@
 using DDZ.UI;
 using EvmeTia;
-using UI.AnPaiBattlePass318;
-using UI.TaechiChatRoom;
-using UI.CommonActivity;
-using UI.Gift;
-using UI.LingZuanGou;
-using UI.LongWangDou;
-using UI.UIDaldalinSignIn;
-using UI.UnlimitedGift;
-using UI.UserBackMainNew;
-using UIChaQuGengXin;
-using UIManage;
-using UIModeGuide;
 
 namespace DDZ.UI
 { 

@@ -1,14 +1,6 @@
-using FairyGUI;
 using UnityEngine;
 using DG.Tweening;
-using DDZClient.GameData;
-using DDZClient.Games;
 using DDZ;
-using DDZClient.GameLogic.Games;
-using DDZClient.GameLogic;
-using Common;
-using DDZClient.GameLogic.Base;
-using UIKit;
 
 namespace DDZ.UI
 {

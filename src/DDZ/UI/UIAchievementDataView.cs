@@ -1,5 +1,4 @@
 using DDZ.EnhancedUI.EnhancedScroller;
-using FTXMLProtocol;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using DDZ.UI;
 using QFramework;
-using GarraTix.FastBuilder;
 using UnityEngine;
 using UnityEngine.UI;
 

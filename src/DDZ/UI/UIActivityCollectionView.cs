@@ -1,4 +1,3 @@
-using DDZ.RedPoint;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;

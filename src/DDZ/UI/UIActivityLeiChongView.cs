@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using Proto.ActivitySuper;
 using QFramework;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using QFramework;
-using QTEGame;
 using Spine;
 using Spine.Unity;
 using System;

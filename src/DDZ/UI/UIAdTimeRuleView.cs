@@ -1,12 +1,8 @@
 using DDZ;
-using DDZ.C2S;
-using DDZ.S2C;
 using DDZ.UI;
-using DDZUtils;
 using QFramework;
 using UnityEngine;
 using UnityEngine.UI;
-using View;
 
 namespace DDZ.UI
 {

@@ -1,10 +1,6 @@
 using DDZ;
-using DDZ.C2S;
-using DDZ.S2C;
 using DDZ.UI;
-using DDZUtils;
 using QFramework;
-using View;
 using UnityEngine;
 
 namespace DDZ.UI

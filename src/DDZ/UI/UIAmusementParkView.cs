@@ -1,6 +1,4 @@
-using DDZ.Tool;
 using DG.Tweening;
-using mudleCommon;
 using System;
 using System.Collections;
 using System.Collections.Generic;

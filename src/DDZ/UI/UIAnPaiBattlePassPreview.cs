@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using QFramework;
 using System.Linq;
-using Bear.UI;
 
 namespace DDZ.UI
 {

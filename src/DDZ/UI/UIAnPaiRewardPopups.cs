@@ -5,7 +5,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using QFramework;
-using Bear.UI;
 
 namespace DDZ.UI
 {

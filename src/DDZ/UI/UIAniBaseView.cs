@@ -1,9 +1,6 @@
 using DG.Tweening;
-using FairyGUI;
 using UnityEngine;
 using UnityEngine.UI;
-using DDZClient.GameData;
-using DDZClient.Games;
 
 namespace DDZ.UI
 {

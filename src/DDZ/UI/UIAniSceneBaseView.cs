@@ -1,8 +1,6 @@
 using DG.Tweening;
-using FairyGUI;
 using UnityEngine;
 using UnityEngine.UI;
-using DDZClient.Games;
 
 namespace DDZ.UI
 {

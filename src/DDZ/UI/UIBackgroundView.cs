@@ -1,4 +1,3 @@
-using DDZCommon;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

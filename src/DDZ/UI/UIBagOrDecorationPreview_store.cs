@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using DragonBoat;
 using FMODUnity;
 using QFramework;
 using EvmeTia;

@@ -1,13 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using QFramework;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
-using QH;
 using DG.Tweening;
 using UnityEngine.Sprites;
-using TableCS;
 using System;
 using Newtonsoft.Json.Linq;
 using EvmeTia;

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using EvmeTia;
-using ResKit;
 using UnityEngine;
 
 namespace DDZ.UI

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using DDZ.EnhancedUI.EnhancedScroller;
-using DDZ.Utils;
 using EvmeTia;
-using ResKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using EvmeTia;
-using ThinkingDataSDK;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;

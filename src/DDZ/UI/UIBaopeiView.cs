@@ -1,8 +1,6 @@
-using DDZ.Mgr;
 using Newtonsoft.Json;
 using QFramework;
 using System.Collections;
-using TEngine;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,8 +1,6 @@
 using DDZ.UI;
 using DG.Tweening;
 using QFramework;
-using TEngine;
-using DDZ.Mgr;
 using UnityEngine;
 
 namespace DDZ.UI

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using DDZ.Mgr;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DDZ.UI;
 using DG.Tweening;
-using DORTEZO.Global;
 using Newtonsoft.Json;
 using QFramework;
 using UnityEngine;

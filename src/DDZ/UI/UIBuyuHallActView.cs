@@ -1,5 +1,3 @@
-using DDZ.EnhancedUI.Tools;
-using UIAnimation;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using coreApi.actgql;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using QFramework;
-using GarraTix.FastBuilder;
 using UnityEngine.UI;
 
 namespace DDZ.UI

@@ -2,7 +2,6 @@ namespace DDZ.UI
 {
     using System.Collections.Generic;
     using DG.Tweening;
-    using GameRuntime;
     using UnityEngine;
     using UnityEngine.Events;
     using UnityEngine.UI;

@@ -1,7 +1,6 @@
 namespace DDZ.UI
 {
     using DG.Tweening;
-    using GameRuntime;
     using UnityEngine;
     using UnityEngine.UI;
 

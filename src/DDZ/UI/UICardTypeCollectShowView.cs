@@ -4,7 +4,6 @@ using Spine;
 using Spine.Unity;
 using System.Collections;
 using System.Collections.Generic;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Coffee.UIExtensions;
 using DDZ;
-using DDZHelper;
-using DDZUtils;
 using DG.Tweening;
 using QFramework;
 using EvmeTia;

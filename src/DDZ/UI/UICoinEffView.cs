@@ -1,7 +1,6 @@
 using DDZ;
 using DDZ.UI;
 using System.Collections;
-using UIKit;
 using UnityEngine;
 
 namespace DDZ.UI

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.Events;
-using UIEffect;
 using QFramework;
 using DG.Tweening;
 using Coffee.UIEffects;

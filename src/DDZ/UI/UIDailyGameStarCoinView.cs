@@ -1,10 +1,8 @@
 using DG.Tweening;
 using LitJson;
 using QFramework;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
-using static Message_v2;
 
 namespace DDZ.UI
 {

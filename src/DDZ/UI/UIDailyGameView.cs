@@ -7,10 +7,8 @@ using LitJson;
 using QFramework;
 using System.Collections;
 using System.Collections.Generic;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
-using static Message_v2;
 
 namespace DDZ.UI
 {

@@ -2,10 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using cmd;
-using DDZ.Proto;
 using DDZ.Table;
-using DDZPlatform.NetExtend;
 using DDZ;
 
 namespace DDZ.UI

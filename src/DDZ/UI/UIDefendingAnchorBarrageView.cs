@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Google.Protobuf;
-using auto;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Google.Protobuf;
-using auto;
 
 using System.Collections.Generic;
 using TMPro;

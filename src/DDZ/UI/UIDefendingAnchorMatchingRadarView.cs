@@ -1,4 +1,3 @@
-using Common;
 using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;

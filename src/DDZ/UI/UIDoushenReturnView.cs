@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using FrameWork;
 using Spine.Unity;
 using Spine;
-using UI.Component;
 
 namespace DDZ.UI
 {

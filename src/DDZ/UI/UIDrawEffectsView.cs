@@ -2,10 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DDZ;
-using DDZ.DBModel;
 using DG.Tweening;
-using GameConfig;
-using UIFramework;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,7 +4,6 @@ using TMPro;
 using System;
 using UnityEngine.UI;
 using Newtonsoft.Json;
-using makeloveandwar;
 
 namespace DDZ.UI
 {

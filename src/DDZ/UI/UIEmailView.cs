@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using QFramework;
-using ResKit;
 using DDZ.EnhancedUI.EnhancedScroller;
 using EvmeTia;
 

@@ -4,10 +4,7 @@ using System.Security.Cryptography;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using QGUtilsLib;
-using DDZ.Config;
 using DDZ.UI;
-using DDZ.Model;
 
 namespace DDZ.UI
 {

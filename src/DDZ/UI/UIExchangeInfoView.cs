@@ -1,14 +1,8 @@
 using DG.Tweening;
 using QFramework;
-using QTFramework;
-using ResKit;
 using System;
-using TEngine;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
-using static TEngine.EventCenter;
-using static Utils;
 
 namespace DDZ.UI
 {

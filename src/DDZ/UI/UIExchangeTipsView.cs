@@ -1,9 +1,5 @@
 using DG.Tweening;
 using QFramework;
-using QTFramework;
-using ResKit;
-using TEngine;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,9 +1,5 @@
 using QFramework;
-using QTFramework;
-using ResKit;
-using TEngine;
 using EvmeTia;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -7,8 +7,6 @@ using UnityEngine.UI;
 using UniFramework.Machine;
 using DG.Tweening;
 using DDZ.UI;
-using RedDotV2;
-using static DDZ.UI.UISignV2View;
 
 namespace DDZ.UI
 {

@@ -7,7 +7,6 @@ using System.IO;                                                                
 
 using QFramework;                                                                               // QF框架
 
-using G2_Message;                                                                               // 网络协议
 
 using UnityEngine;                                                                              // Untiy相关
 using UnityEngine.UI;                                                                           // UGUI相关

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DDZ.ResKit;
-using DDZ.ResKit.Gameplay;
 using System.Collections;
 using System.Collections.Generic;
 using DDZ;

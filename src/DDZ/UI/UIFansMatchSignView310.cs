@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DDZ.ResKit;
-using DDZ.ResKit.Gameplay;
 using DDZ;
 using System;
 using UnityEngine.Events;

@@ -1,14 +1,8 @@
-using DDZ.Mahjong;
 using DG.Tweening;
-using ImageCropper.Runtime;
-using QFramework.TapTap;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Table;
 using TMPro;
-using UIEffect;
-using UIKit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using BestHTTP;
 using Newtonsoft.Json;
 using UnityEngine;
 using QFramework;

@@ -1,11 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FENRORIX.XY;
 using DG.Tweening;
 using QFramework;
-using Xy.IN;
 using Coffee.UIExtensions;
-using PointEvent = FENRORIX.XY.Core.PointEvent;
 
 namespace DDZ.UI
 {

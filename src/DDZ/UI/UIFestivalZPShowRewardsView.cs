@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FENRORIX.XY;
 using DG.Tweening;
 
 namespace DDZ.UI

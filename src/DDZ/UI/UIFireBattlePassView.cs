@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DDZ.Framework;
-using DDZ.Network;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

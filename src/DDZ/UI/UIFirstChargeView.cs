@@ -1,6 +1,5 @@
 using System;
 using DDZ;
-using Mosframe;
 using System.Collections.Generic;
 using Coffee.UIExtensions;
 using UnityEngine;

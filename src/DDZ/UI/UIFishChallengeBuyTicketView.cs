@@ -5,7 +5,6 @@ using UnityEngine.Events;
 using UnityEngine;
 using Newtonsoft.Json;
 using Coffee.UIExtensions;
-using HotClick;
 
 
 namespace DDZ.UI

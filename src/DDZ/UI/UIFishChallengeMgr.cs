@@ -1,6 +1,3 @@
-using Config;
-using dizhu;
-using fry;
 using QFramework;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using Raldetra;
-using Table;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.EventSystems;

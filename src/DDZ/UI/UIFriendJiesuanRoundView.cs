@@ -1,10 +1,6 @@
 using DG.Tweening;
-using Led;
-using Raldetra;
 using DDZ.Table;
 using QFramework;
-using Table;
-using TableEntity;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.Animations;

@@ -1,11 +1,8 @@
 using DDZ.EnhancedUI.EnhancedScroller;
 using DG.Tweening;
-using Raldetra;
 using System;
 using System.Collections.Generic;
 using DDZ.Table;
-using Table;
-using TableEntity;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.Animations;

@@ -1,11 +1,9 @@
 using Coffee.UIParticleExtensions;
 using DDZ.EnhancedUI.EnhancedScroller;
-using Raldetra;
 using QFramework;
 using Spine.Unity;
 using System;
 using DDZ.Table;
-using TableEntity;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,4 +1,3 @@
-using Boomlagoon.JSON;
 using DDZ;
 using DDZ.UI;
 using System.Collections.Generic;

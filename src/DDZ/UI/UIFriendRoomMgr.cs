@@ -1,5 +1,3 @@
-using DDZ.Info;
-using DDZ.Message.Base;
 using DDZ.UI;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System;
-using DDZConsts;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,11 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Particle2DUnity;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using Melverix.Game.DataManger;
-using DDZSDK.Vuplex;
 
 namespace DDZ.UI
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using ProductModel;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ResKit;
 using UnityEngine.UI;
 
 namespace DDZ.UI

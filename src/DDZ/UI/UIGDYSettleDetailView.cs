@@ -3,7 +3,6 @@ using DDZ.Table;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-using DDZAnchors;
 
 namespace DDZ.UI
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DDZ.UI;
-using DDZ.UI.Activity;
 using TMPro;
 using EvmeTia;
 using UnityEngine;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DDZ;
-using ResKit;
-using Logger = DDZUtils.Logger;
 
 namespace DDZ.UI
 {

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DDZUtils;
-using DDZ.Serializer;
 using DDZ;
 using DDZ.Table;
-using ResKit;
 
 namespace DDZ.UI
 {

@@ -1,5 +1,4 @@
 using DDZ.UI;
-using UIKit;
 using UnityEngine;
 
 

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
-using ProtobufClass;
-using ResKit;
 //-AddUsing-
 
 namespace DDZ.UI 

@@ -2,7 +2,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine;
 using EvmeTia;
-using DDZ.Assets;
 
 
 namespace DDZ.UI

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using QFramework;
-using AssetsBundle;
-using Rawrshak;
 using System.Collections;
 using System.Collections.Generic;
 using System;

@@ -1,4 +1,3 @@
-using DDZ.Assets;
 using System;
 using EvmeTia;
 using UnityEngine;

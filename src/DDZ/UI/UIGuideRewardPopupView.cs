@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Animations;
 using UnityEngine.Events;
-using DDZ.Common;
 using DG.Tweening;
 
 

@@ -1,7 +1,5 @@
-using DDZ.Games.HundredFlowers.Input;
 using System;
 using System.Collections.Generic;
-using UI.BaseView;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using DDZ.Chess;
-using DDZ.Match;
-using DDZ.Message;
 using DDZ.Table;
 using DG.Tweening;
-using MessageProto;
 using QFramework;
 using Spine.Unity;
-using TableMessageProto;
 using UnityEngine;
 using UnityEngine.UI;
 

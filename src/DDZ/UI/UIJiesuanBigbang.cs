@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using QCachedPrefab;
 using QFramework;
 using DG.Tweening;
 using EvmeTia;
 using UnityEngine.Events;
-using AudioKit;
-using BigBb;
 using DDZ.Table;
 
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using LitJson;
 using System;
 using UnityEngine.UI;
-using DDZ.Ddz.Sniper;
 using DDZ.Table;
 using EvmeTia;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Core;
-using DDZ.Config;
 using DDZ.Table;
 using Newtonsoft.Json.Linq;
 using QFramework;

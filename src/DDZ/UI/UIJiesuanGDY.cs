@@ -3,7 +3,6 @@ using UnityEngine;
 using DDZ.Table;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using DDZAnchors;
 
 
 namespace DDZ.UI

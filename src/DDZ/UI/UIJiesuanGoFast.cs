@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Framework;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using DDZ.Table;
 using System.Collections.Generic;
 using UnityEngine.Events;
-using DDZUtils;
 using EvmeTia;
 
 namespace DDZ.UI

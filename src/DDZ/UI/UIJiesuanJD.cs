@@ -1,5 +1,3 @@
-using CustMessage;
-using DDZUtils;
 using LitJson;
 using System.Collections.Generic;
 using EvmeTia;

@@ -1,16 +1,10 @@
-using DDZCommon;
 using LitJson;
 using System.Collections;
 using System.Collections.Generic;
-using TapDB;
-using UIKit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using DDZ.Anchor;
-using DDZ.Net;
 using DDZ.Table;
-using DDZ.DB;
 using QFramework;
 using EvmeTia;
 

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using QFramework;
 using LitJson;
-using DDZ.UIComponent;
 using DDZ.Table;
 
 namespace DDZ.UI

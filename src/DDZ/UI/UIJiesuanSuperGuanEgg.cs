@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DDZ.Table;
-using DDZ.View;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using DDZ.Table;
 using TMPro;
-using GameProtocol;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

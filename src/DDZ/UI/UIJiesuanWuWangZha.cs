@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.GameCore.HotFix.DDZUtils;
 using DDZ.Table;
 using LitJson;
 using UnityEngine;

@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DDZ.Table;
-using DDZTable;
-using DDZUtils;
-using QFramework.CustomExtension;
 using Spine.Unity;
-using SymmetryBreakStudio.Tools;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;
-using nk;
 
 namespace DDZ.UI
 {

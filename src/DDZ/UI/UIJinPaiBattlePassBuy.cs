@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using ResKit;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using ResKitFramePack;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

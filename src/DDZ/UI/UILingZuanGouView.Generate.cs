@@ -8,13 +8,10 @@ using TMPro;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
-using PopupTips;
 using System.Linq;
 using Spine.Unity;
 using DG;
-using FFClient.Logic.Card;
 using UnityEngine.TextCore;
-using FFClient;
 
 namespace DDZ.UI
 {

@@ -1,9 +1,7 @@
 using UnityEngine.UI;
 using System.Collections;
-using DDZ.Resources;
 using UnityEngine;
 using DG.Tweening;
-using DDZ.Def;
 
 namespace DDZ.UI
 {

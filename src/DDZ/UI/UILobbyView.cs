@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using QFramework;
 using DG.Tweening;
 using GamePlugin;
-using DDZ.OverSea;
 using DDZ.PersonalInfo;
 using EventType = EvmeTia.GAManager.EventType;
 namespace DDZ.UI

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UIKit;
 using QFramework;
 namespace DDZ.UI{
     public class UILuckyHuntMgr:MonoSingleton<UILuckyHuntMgr>{

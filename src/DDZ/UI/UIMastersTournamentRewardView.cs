@@ -1,6 +1,5 @@
 using DDZ.EnhancedUI.EnhancedScroller;
 using DG.Tweening;
-using MarchingBytes;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

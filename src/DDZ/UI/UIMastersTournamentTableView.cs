@@ -2,11 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using DDZ.EnhancedUI.EnhancedScroller;
 using DG.Tweening;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 
-using DDZPool;
 using QFramework;
 
 namespace DDZ.UI

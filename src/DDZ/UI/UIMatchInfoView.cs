@@ -8,8 +8,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Vuplex.WebView;
 using UnityEngine.Video;
-using DDZ.NetPacket;
-using DDZ.PDK;
 
 namespace DDZ.UI
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using UIRuntime;
 using UnityEngine;
 using UnityEngine.UI;
 

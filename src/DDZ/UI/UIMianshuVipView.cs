@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using QFramework;
 using EvmeTia;
-using AIHelp.ChannelModule;
 
 namespace DDZ.UI
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using QFramework;
-using Framework;
 using DDZ.UI;
 
 namespace DDZ.UI

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using DDZ;
-using SimpleJSON;
 using System;
 using Spine.Unity;
 using Random = UnityEngine.Random;

@@ -1,7 +1,5 @@
 using System;
 using Coffee.UIExtensions;
-using QMsgCmdMsg;
-using QMsgCmdEnum;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

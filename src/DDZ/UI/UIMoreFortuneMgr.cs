@@ -1,6 +1,4 @@
 using QFramework;
-using QMsgCmdEnum;
-using QMsgCmdMsg;
 using UnityEngine;
 using UnityEngine.Rendering;
 using EvmeTia;

@@ -3,11 +3,8 @@ using QFramework;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using DB;
-using DDZ.Config;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using SynefenSdk;
 
 namespace DDZ.UI {
     /// <summary>

@@ -1,4 +1,3 @@
-using DDZ.Share;
 using UnityEngine;
 using UnityEngine.UI;
 

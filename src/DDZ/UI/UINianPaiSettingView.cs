@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CustomizeScrollview.Script;
 using UnityEngine.UI.Extensions;
 using EvmeTia;
 

@@ -3,9 +3,6 @@ using UnityEngine;
 using DDZ.UI;
 using UnityEngine.UI;
 using DG.Tweening;
-using MNetwork;
-using MGame;
-using MNetworkCore;
 
 namespace DDZ.UI
 {

@@ -1,5 +1,4 @@
 using DDZ.UI;
-using MELDENEX.Protocol;
 
 namespace DDZ.UI
 {

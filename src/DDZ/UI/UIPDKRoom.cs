@@ -1,4 +1,3 @@
-using GameRuntime;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,6 +1,5 @@
 using LitJson;
 using System.Collections.Generic;
-using UIFrame;
 using UnityEngine;
 using UnityEngine.UI;
 

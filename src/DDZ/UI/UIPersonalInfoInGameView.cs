@@ -1,4 +1,3 @@
-using GameRuntime;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

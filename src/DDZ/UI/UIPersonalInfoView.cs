@@ -1,6 +1,5 @@
 using DDZ;
 using DG.Tweening;
-using System.Runtime.InteropServices.WindowsRuntime;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using Spine.Unity;
-using successful.Mods;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;

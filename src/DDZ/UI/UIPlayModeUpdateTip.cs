@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using static AccountBindOrModifyAccountView;
-using static DDZUIHelper;
-using static PlayerBaseData;
-using static TowerView;
 
 namespace DDZ.UI
 {

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using successful.Mods;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using BestHTTP;
 using DG.Tweening;
 using Spine.Unity;
 

@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
 using System.Text;
-using DDZUtils;
 using Input = UnityEngine.Input;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using successful.Mods;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.EventSystems;

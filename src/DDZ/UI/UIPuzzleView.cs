@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using UI;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

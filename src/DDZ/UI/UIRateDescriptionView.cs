@@ -1,5 +1,3 @@
-using DDZ.common;
-using DDZUtils;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

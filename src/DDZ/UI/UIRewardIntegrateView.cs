@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using ResKit;
 using DDZ.EnhancedUI.EnhancedScroller;
 
 namespace DDZ.UI{

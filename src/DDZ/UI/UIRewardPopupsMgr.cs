@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using DDZ.DataClass3;
 using UnityEngine;
 
 namespace DDZ.UI

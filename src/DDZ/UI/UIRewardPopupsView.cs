@@ -1,4 +1,3 @@
-using DDZ.Utils;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;

@@ -1,14 +1,11 @@
 using DG.Tweening;
-using PlayerData;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using EvmeTia;
-using UI.StarSkyUI;
 using UnityEngine;
 using UnityEngine.UI;
-using UI;
 
 namespace DDZ.UI
 {

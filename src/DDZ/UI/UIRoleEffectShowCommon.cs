@@ -1,13 +1,10 @@
-using Horizon.XLua;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
 using Spine;
-using DDZ.AI;
 using System;
 using FMOD.Studio;
-using AIHelp;
 using DG.Tweening;
 
 namespace DDZ.UI

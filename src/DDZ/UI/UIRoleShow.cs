@@ -1,4 +1,3 @@
-using Horizon.XLua;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DDZ.Util.Common;
 using EvmeTia;
 using UnityEngine.Events;
 using DG.Tweening;

@@ -1,6 +1,4 @@
 using DDZ.PersonalInfo;
-using DDZ.Yang;
-using DDZ.Yang.GuanDan;
 using DG.Tweening;
 using QFramework;
 using System;

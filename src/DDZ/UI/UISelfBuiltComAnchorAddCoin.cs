@@ -1,5 +1,4 @@
 using EvmeTia;
-using UIFrame;
 using UnityEngine.UI;
 using UnityEngine;
 using System;

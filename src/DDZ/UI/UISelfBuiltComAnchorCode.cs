@@ -1,4 +1,3 @@
-using UIFrame;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using DDZ.UI;
-using Mirotra.UIFramework;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Mirotra.UIFramework;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,13 +1,8 @@
 using DDZ.UI;
-using Goedel;
 using Newtonsoft.Json;
-using Mirotra.LZ4;
-using Mirotra.UIFramework;
-using Mirotra.YooAssetExt;
 using System.Security.Cryptography;
 using UnityEngine;
 using UnityEngine.UI;
-using static DDZ.HttpWeCenterMgr;
 
 namespace DDZ.UI
 {

@@ -1,4 +1,3 @@
-using DuiJiRuntime;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DuiJiRuntime;
 using UnityEngine;
 using UnityEngine.UI;
 using YooAsset;

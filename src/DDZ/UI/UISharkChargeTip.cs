@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using EvmeTia;
-using App;
 
 namespace DDZ.UI
 {

@@ -1,5 +1,4 @@
 using DDZ;
-using Game.Protoc;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using QFramework;
 using EvmeTia;
-using EvmeTia.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using ETModel;
 
 using DDZ.UI;
 using EvmeTia;

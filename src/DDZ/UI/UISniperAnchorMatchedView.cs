@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using ETModel;
 
 using DDZ.UI;
 using UnityEngine.UI;

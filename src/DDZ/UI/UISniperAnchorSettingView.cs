@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using DDZ.EnhancedUI.EnhancedScroller;
-using DDZ.EnhancedUI.EnhancedScroller.Examples;
 
 namespace DDZ.UI
 {

@@ -1,5 +1,3 @@
-using DDZ.Stream;
-using hotfix.LuckyWheel;
 using UnityEngine;
 using UnityEngine.UI;
 namespace DDZ.UI

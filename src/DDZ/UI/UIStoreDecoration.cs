@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Mars.Module;
 using DG.Tweening;
 using UnityEngine.UI;
-using TreasureActivityData;
 using Pb;
 using UnityEngine.Events;
 

@@ -1,4 +1,3 @@
-using DDZ.FDS;
 using DG.Tweening;
 using QFramework;
 using System;

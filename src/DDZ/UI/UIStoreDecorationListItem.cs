@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DDZ.EnhancedUI.EnhancedScroller;
-using Refactor_DataCenter;
 using UnityEngine;
 namespace DDZ.UI
 {

@@ -1,6 +1,4 @@
 using DDZ.EnhancedUI.EnhancedScroller;
-using Refactor_DataCenter;
-using UI.Lobby.Decoration.Purchase;
 using UnityEngine;
 namespace DDZ.UI
 {

@@ -1,6 +1,4 @@
-using Refactor_DataCenter;
 using EvmeTia;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

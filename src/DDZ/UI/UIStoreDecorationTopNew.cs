@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Refactor_DataCenter;
 using EvmeTia;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 namespace DDZ.UI

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DDZ.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using DDZUtils;
 using GamePlugin;
 
 namespace DDZ.UI

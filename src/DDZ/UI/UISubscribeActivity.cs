@@ -1,9 +1,6 @@
 using System;
 using DDZ;
-using DDZ.Confs;
-using DDZ.FS;
 using DDZ.UI;
-using DDZUtils;
 using QFramework;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using file;
-using GameEventDefine;
 using UnityEngine;
 using UnityEngine.UI;
 

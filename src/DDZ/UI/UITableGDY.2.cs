@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using DG.Tweening.Core;
 using TMPro;
-using UIEffect;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.PlayerLoop;

@@ -1,4 +1,3 @@
-using UIKit;
 using UnityEngine;
 
 namespace DDZ.UI

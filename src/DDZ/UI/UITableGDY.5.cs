@@ -1,18 +1,12 @@
 namespace DDZ.UI
 {
-    using AIHelpAS;
     using Coffee.UIParticle;
     using DDZ.Table;
-    using DDZAudio;
-    using DDZUtils;
     using System;
     using System.Collections;
     using System.Collections.Generic;
     using System.Linq;
     using EvmeTia;
-    using EvmeTia.Utilities;
-    using EvmeTia.Utilities.Tools;
-    using NorveRex;
     using UnityEngine;
     using UnityEngine.UI;
 

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using LuaFramework;
 using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using MovingType = DDZ.GDYCardEndgameClickable.MovingType;
 using UnityEngine.UI.Extensions;
 using QFramework;
 using DDZ;
@@ -14,7 +12,6 @@ using DDZ.UI;
 using DDZTable = DDZ.Table;
 using System.Collections;
 using UnityEngine.Timeline;
-using Game.UI;
 
 namespace DDZ.UI
 {

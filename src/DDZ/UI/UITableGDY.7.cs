@@ -6,7 +6,6 @@ using QFramework;
 using Spine;
 using Spine.Unity;
 using TMPro;
-using UIKit;
 using UnityEngine;
 using UnityEngine.U2D;
 using UnityEngine.UI;

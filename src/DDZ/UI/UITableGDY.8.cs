@@ -1,6 +1,5 @@
 using DDZ.Table;
 using DDZ.UI;
-using DDZ.Base;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,8 +8,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using System;
 using UnityEngine.EventSystems;
-using QFramework.ddz;
-using PHLib;
 
 namespace DDZ.UI
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DDZUtils;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

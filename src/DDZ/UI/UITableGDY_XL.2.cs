@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using DDZ.Utils;
 using DG.Tweening;
 using QFramework;
 using UnityEngine;

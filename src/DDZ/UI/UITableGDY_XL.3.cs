@@ -1,6 +1,5 @@
 using DDZ.Table;
 using QFramework;
-using QSequence;
 using System;
 using System.Collections;
 using System.Collections.Generic;

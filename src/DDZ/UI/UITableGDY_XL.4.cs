@@ -1,5 +1,4 @@
 using DDZ;
-using DDZ.Notice;
 using DDZ.Table;
 using FMODUnity;
 using Newtonsoft.Json;

@@ -1,20 +1,12 @@
 using UnityEngine;  
 using System.Collections;
 using UnityEngine.UI;
-using DDZ.Match;
 using System.Collections.Generic;
 using System;
 using DG.Tweening;
 using DDZ.Table;
-using DDZ.Protocol;
-using DDZ.Asset;
-using DDZ.User;
-using UIEffect;
 using Cinemachine;
 using QFramework;
-using QAssetBundle.GameEx.LayerExtension;
-using UIKit.GDY;
-using AIHelpAS;
 using Spine;
 
 namespace DDZ.UI {

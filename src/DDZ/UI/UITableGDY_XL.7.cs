@@ -1,4 +1,3 @@
-using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -10,9 +9,7 @@ using QFramework;
 using DDZ.UI;
 using System.Linq;
 using DG.Tweening;
-using QxFramework.Event;
 using System.Collections;
-using CYMJ;
 
 namespace DDZ.UI
 {

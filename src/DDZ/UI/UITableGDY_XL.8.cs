@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DDZ.Table;
 using DG.Tweening;
-using MDll.Perf;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;

@@ -5,12 +5,7 @@ namespace DDZ.UI
     using System.IO;
     using DDZ;
     using YooAsset;
-    using DDZ.UGUIScript;
-    using DDZ.UI.MonoBase;
-    using MahjongMSG;
-    using Packet.Game;
     using QFramework;
-    using Table.MonoBase;
     using UniFramework.Event;
     using UniFramework.Machine;
     using UnityEngine;
@@ -20,8 +15,6 @@ namespace DDZ.UI
     using Random = UnityEngine.Random;
     using File = System.IO.File;
     using UnityEngine.Video;
-    using Settings;
-    using TableOpenSDK;
 
     public partial class UITableGDY_XL : UITableBaseView
     {

@@ -7,7 +7,6 @@ using DG.Tweening.Plugins.Options;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using static GameNetEventProto;
 
 namespace DDZ.UI
 {

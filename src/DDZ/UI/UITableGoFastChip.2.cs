@@ -1,13 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DDZMsg;
 using DG.Tweening;
-using PBMsg;
 using UnityEngine;
 using UnityEngine.UI;
 using DDZ.Table;
-using DDZCardUtils;
 
 namespace DDZ.UI
 {

@@ -3,21 +3,13 @@ using Newtonsoft.Json.Linq;
 using QFramework;
 using System.Collections.Generic;
 using System.Linq;
-using TyCSharp;
 using UnityEngine;
 using DDZ.UI;
 using TMPro;
-using static ThirdPartyAutoEnoughLog;
 using static System.Collections.Specialized.BitVector32;
 using Spine.Unity;
-using HK.Framework.EventSystems;
 using ZXing.Aztec.Internal;
 using System;
-using static Switch;
-using DDZ.Platform.Ty;
-using rebirth_mini.Scripts;
-using DDZ.Internal.Message;
-using static GMCommand;
 
 namespace DDZ.UI
 {

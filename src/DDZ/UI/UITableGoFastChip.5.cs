@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DCloud;
-using NiuNiu;
 using QFramework;
 using DDZ.UI;
 using DDZ.Table;

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DDZ.CardUtility;
-using DDZ.Data;
-using DDZ.Delegate;
 using DDZ.Table;
 using DG.Tweening;
 using UnityEngine;

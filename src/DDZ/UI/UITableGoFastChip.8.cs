@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using Game.Poker;
 using UnityEngine;
-using Game.Poker.PokerMeshTool;
 
 
 namespace DDZ.UI

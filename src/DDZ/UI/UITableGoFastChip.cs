@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework;
-using Game.Record;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;

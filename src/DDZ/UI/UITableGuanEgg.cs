@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using QSerialization;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -11,9 +10,6 @@ using Spine;
 using Spine.Unity;
 using DDZ.Table;
 using DDZ;
-using ResData;
-using NativeGalleryNamespace;
-using com.renrodex.zxing.helper;
 
 
 /// <summary>

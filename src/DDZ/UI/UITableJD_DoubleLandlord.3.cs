@@ -3,15 +3,11 @@ using QFramework;
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using HNotify;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;
-using ResKit;
-using DarkMask;
 using DDZ.Table;
 using UniFramework.Event;
-using GameRuntime;
 
 namespace DDZ.UI
 {

@@ -1,24 +1,11 @@
-using HotfixCore.HotfixScript.GameLogic.CardTable.Tools;
-using HotfixCore.HotfixScript.GameLogic.CardTable.CardTableUI;
 using UnityEngine;
 using UnityEngine.Video;
-using HotfixCore.HotfixScript.GameLogic.CardTable.CardTableUI.Head;
 using UnityEngine.UI;
 using Vuplex.WebView;
 using Spine;
-using HotfixCore.HotfixScript.GameLogic.ChatSystem;
-using DDZUtils;
-using HotfixCore.Script.GameLogic.CardTable.CardTableUI.Article;
-using HotfixCore.HotfixScript.GameLogic.CardTable.CardTableUI.Head.NumberEffect;
-using HotfixCore.HotfixScript.GameLogic.CardTable.CardTableUI.Head.ChatBubbles;
 using DG.Tweening;
 using QFramework;
-using HotfixCore.Script.GameLogic.SetPlay;
 using TMPro;
-using HotfixCore.HotfixScript.GameLogic.Common;
-using HotfixCore.CommonData;
-using HotfixCore.HotfixScript.GameLogic.CardTable.CardTableUI.SpecialEffects;
-using AIHelpAS;
 
 namespace DDZ.UI
 {

@@ -1,10 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using DDZ.Ani;
 using DDZ.Table;
-using DDZ.UI.sub;
-using Framework;
-using FUI.MatchResult;
 using QFramework;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using DDZ;
-using DDZ.Net;
 using DDZ.Table;
 using DG.Tweening;
 using System.Collections;

@@ -2,13 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using I2.Loc;
-using MTEvent;
 using QFramework;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
-using Event = MTEvent.Event;
 
 namespace DDZ.UI
 {

@@ -4,19 +4,14 @@ using System.Linq;
 using DDZ.Table;
 using DG.Tweening;
 using DDZ;
-using DDZ.Statistic;
 using Google.Protobuf;
-using UIEffect;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using FMODUnity;
-using Protocol;
 using Random = UnityEngine.Random;
 using Sequence = DG.Tweening.Sequence;
-using Space.Scripts.NodeAnimation;
 using Coffee.UIExtensions;
-using DDZ.Table.TaskTable;
 using Newtonsoft.Json;
 
 namespace DDZ.UI

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using QFramework;
 using DDZ;
-using DDZLib;
 using DG.Tweening;
 using EvmeTia;
 using Spine.Unity;

@@ -3,13 +3,7 @@ using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
 using DG.Tweening;
-using DDZData;
-using Feature;
-using HotDll;
-using UIEffect;
 using System.Collections;
-using static DDZ.UI.UITableGoldPartner;
-using Lean.Pool;
 
 namespace DDZ.UI
 {

@@ -3,7 +3,6 @@ namespace DDZ.UI
     using System.Collections.Generic;
     using System;
     using DG.Tweening;
-    using ImageTpImportTools;
     using Newtonsoft.Json;
     using QFramework;
     using UnityEngine;

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using DDZ.Protocol;
 using DDZ;
-using DDZ.Rule;
 using DG.Tweening;
 using Newtonsoft.Json.Linq;
 using Spine;
 using Spine.Unity;
-using Unity.Collections.LowLevel.Unsafe;
 
 namespace DDZ.UI
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Text;
 using DDZ.Table;
-using QF;
 using UnityEngine;
 using UnityEngine.UI;
 

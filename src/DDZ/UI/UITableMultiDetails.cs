@@ -1,5 +1,4 @@
 using DDZ.Table;
-using DDZUtils;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Text;
 using DG.Tweening;
-using DDZUtils;
 using UnityEngine;
 using UnityEngine.UI;
 

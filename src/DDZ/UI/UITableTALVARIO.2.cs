@@ -2,17 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Cinemachine.Utility;
-using DDZ.Dizhu.Table;
-using DDZ.GameTableClear;
-using DDZ.MatchSeason;
 using DG.Tweening;
-using garlezo;
-using NewVersion.Utils;
-using proto;
 using Spine.Unity;
-using Table.RoomAnim;
-using UIKit;
-using Unity.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using DDZ.Table;
 using QFramework;
-using QFramework.qcases;
 using Spine;
 using Spine.Unity;
 using System;

@@ -2,28 +2,15 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DDZ.Table;
-using MtuComp;
 using UnityEngine;
-using com.talnotia.gf.net;
 using DDZ;
-using DDZUtils;
-using SecureBox;
 using UnityEngine.UI;
 using DG.Tweening;
 using System;
-using com.talnotia.game.dipai;
-using DDZTdSegmentLog;
-using Plugins.SimpleJson;
-using UIKit;
 using UnityEngine.Serialization;
-using HALL.Task;
 using EvmeTia;
-using Un7zDLC;
 using UnityEngine.Rendering.Universal;
-using Conf;
-using TalnotiaDDZServer;
 using Spine.Unity;
-using ReplayMotorSports;
 
 namespace DDZ.UI
 {

@@ -2,25 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DDZ;
-using DDZ.Common;
-using DDZ.Protocol;
-using DDZ.Protocol.Player;
-using DDZ.Protocol.ReportCenter;
-using DDZ.Protocol.Sns;
-using DDZ.Protocol.Task;
 using DDZ.Table;
 using DDZ.UI;
 using DG.Tweening;
-using GameRuntime;
-using UIFramework;
 using UnityEngine;
 using UnityEngine.UI;
-using FlyTextType = DDZ.Common.FlyTextType;
 using UnityEngine.Events;
 using UniFramework.Event;
-using DDZ.GameCommon.ReportCenter;
-using DDZ.UI.Common;
-using DDZ.Utility;
 
 
 namespace DDZ.UI

@@ -6,9 +6,6 @@ using UnityEngine.Rendering;
 using UnityEngine.EventSystems;
 using TMPro;
 using DG.Tweening;
-using zalbelio.Utility.jd;
-using DDZResProj.jd;
-using DDZResProj;
 using System.Linq;
 
 namespace DDZ.UI

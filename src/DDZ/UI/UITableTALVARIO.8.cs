@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameRuntime;
 using DDZ.Table;
 using UnityEngine;
 using UnityEngine.Networking;

@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using System.Collections;
-using DDZUtils;
 using DG.Tweening;
 using Spine.Unity;
 using FMODUnity;
-using LandeLor.UI;
-using UIKit;
 using Cinemachine;
 using DDZ.Table;
 

@@ -10,7 +10,6 @@ using DDZ;
 using DDZ.UI;
 using DDZ.Table;
 using UnityEngine.EventSystems;
-using TDLZ;
 
 namespace DDZ.UI
 {

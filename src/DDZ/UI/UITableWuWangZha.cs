@@ -1,22 +1,16 @@
-using CardGame.Logic;
 using DDZ;
 using DDZ.Table;
 using DG.Tweening;
 using Newtonsoft.Json;
 using Spine.Unity;
-using SPMiniGames;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using EvmeTia;
-using UIEffect;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using static AnchorCompetitionMgr;
-using static WuWangZhaManager;
-using static JDManager;
 
 namespace DDZ.UI
 {

@@ -4,7 +4,6 @@ using FMODUnity;
 using Spine;
 using Spine.Unity;
 using TMPro;
-using UIEffect;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -12,7 +11,6 @@ using UnityEngine.Rendering.PostProcessing;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using QFramework;
-using QFramework.Toolkits.MultiplyFBs;
 using EvmeTia;
 using DDZ.Table;
 

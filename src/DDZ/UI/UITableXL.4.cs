@@ -1,15 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using QF;
 using UnityEngine;
 using UnityEngine.UI;
-using UniFramework.PropertyBind;
-using Unity.Linq;
 using Spine.Unity;
-using Dt;
 using DDZ.Table;
-using UIKit;
 
 namespace DDZ.UI
 {

@@ -3,11 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DDZ.Table;
 using DG.Tweening;
-using QMsg;
-using QMsg.Common;
 using EvmeTia;
-using EvmeTia.Common;
-using EvmeTia.GUI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,16 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using DDZUtils;
 using QFramework;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UIEffect;
-using DDZProtocol;
-using FixedInt;
-using Framework.Utilit;
-using GameRuntime;
 using YooAsset;
 
 namespace DDZ.UI

@@ -3,7 +3,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using DDZUtils;
 using DDZ.EnhancedUI.EnhancedScroller;
 
 namespace DDZ.UI

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UIController;
 using DDZ.EnhancedUI;
 
 namespace DDZ.UI

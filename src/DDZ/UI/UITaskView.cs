@@ -1,4 +1,3 @@
-using com.melnetix.statenet;
 using DDZ;
 using Google.Protobuf.Collections;
 using Newtonsoft.Json;

@@ -4,7 +4,6 @@ using DG.Tweening;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;
-using ElveVik;
 
 namespace DDZ.UI
 {

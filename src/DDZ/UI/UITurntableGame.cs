@@ -2,7 +2,6 @@ using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using EvmeTia;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

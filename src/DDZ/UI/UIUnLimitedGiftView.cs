@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DDZ.Data;
-using TableProtocol.Helper;
 
 namespace DDZ.UI
 {

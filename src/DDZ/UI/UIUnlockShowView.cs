@@ -4,8 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using DDZ.Config;
-using DDZ.Data;
 using EvmeTia;
 
 namespace DDZ.UI

@@ -1,4 +1,3 @@
-using ddz.Common;
 using DDZ.Table;
 using DG.Tweening;
 using UnityEngine;

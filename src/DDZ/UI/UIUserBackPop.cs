@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using DDZ.RPC_lobby_userback;
 using DG.Tweening;
 using QFramework;
-using QFramework.GameStrategy;
 using UnityEngine;
 using UnityEngine.UI;
 

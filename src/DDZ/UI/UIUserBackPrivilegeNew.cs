@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using DDZ.RPC_lobby_userback;
 using QFramework;
-using QFramework.GameStrategy;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DDZ.RPC_lobby_userback;
 using QFramework;
-using QFramework.GameStrategy;
 using UnityEngine;
 using UnityEngine.UI;
 

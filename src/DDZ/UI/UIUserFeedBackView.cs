@@ -1,5 +1,3 @@
-using cfg;
-using solrelio.login;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;

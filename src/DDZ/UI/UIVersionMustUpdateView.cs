@@ -1,4 +1,3 @@
-using cfg;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using cfg;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;

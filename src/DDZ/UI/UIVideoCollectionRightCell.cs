@@ -1,4 +1,3 @@
-using DDZ.Logic.Msg;
 using DDZ.UI;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using DDZ.Logic.Msg;
 using DDZ.UI;
 
 namespace DDZ.UI

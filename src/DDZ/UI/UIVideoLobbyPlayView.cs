@@ -1,7 +1,6 @@
 using DG.Tweening;
 using System.Collections;
 using EvmeTia;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using DDZ.UI;
 using System.Collections;
-using UIFrame;
 using UnityEngine;
 using UnityEngine.UI;
 

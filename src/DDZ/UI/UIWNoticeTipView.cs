@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using cfg;
 using UnityEngine;
 using UnityEngine.UI;
-using solrelio.sysassist;
-using DDZ.Dictionary.Utils;
 using EvmeTia;
 
 namespace DDZ.UI

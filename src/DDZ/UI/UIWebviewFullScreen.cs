@@ -1,4 +1,3 @@
-using DDZ.Tcp.Protos.room;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

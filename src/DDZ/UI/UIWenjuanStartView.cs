@@ -1,6 +1,5 @@
 using System.Collections;
 using EvmeTia;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,10 +1,8 @@
 namespace DDZ.UI
 {
     using System.Collections.Generic;
-    using UIFrame;
     using UnityEngine;
     using UnityEngine.UI;
-    using Common;
 
     /// <summary>
     /// 限时直购-战令

@@ -4,9 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using QFramework;
-using DDZUtils;
 using EvmeTia;
-using EvmeTia.Util;
 
 namespace DDZ.UI
 {

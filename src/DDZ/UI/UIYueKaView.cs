@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using TMPro;
-using UIKit;
 using UnityEngine;
 using Coffee.UIParticle;
 using UnityEngine.UI;

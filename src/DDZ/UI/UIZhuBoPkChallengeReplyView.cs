@@ -1,6 +1,4 @@
 using DG.Tweening;
-using hotfix;
-using hotfix.LuckyWheel;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using UnityEngine;
-using CElement;
 using System;
 using DDZ.UI;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices.ComTypes;
 using DDZ.UI;
 using EvmeTia;
 using UnityEngine.UI;
-using DouDiZhu;
 namespace DDZ.UI
 {
     public partial class UIZhuBoPkRankingsView : UIAniBaseView

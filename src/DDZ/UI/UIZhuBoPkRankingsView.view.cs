@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DDZ.UI;
 using EvmeTia;
 using UnityEngine.UI;
-using DouDiZhu;
 namespace DDZ.UI
 {
     public partial class UIZhuBoPkRankingsView

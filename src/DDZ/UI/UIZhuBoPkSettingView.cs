@@ -3,7 +3,6 @@ using UnityEngine.Events;
 using System.Collections.Generic;
 using System.Linq;
 using DDZ.UI;
-using DouDiZhu;
 namespace DDZ.UI
 {
     public partial class UIZhuBoPkSettingView : UIAniBaseView

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using DDZ.UI;
 using UnityEngine.UI;
-using DouDiZhu;
 namespace DDZ.UI
 {
     public partial class UIZhuBoPkSettingView

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TweenCallback = DG.Tweening.TweenCallback;
 using Vector3 = UnityEngine.Vector3;
-using UIMgr = DDZ.DDZUIMgr;
+using UIMgr = DDZ.UI.DDZUIMgr;
 
 namespace DDZ.UI
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UIMgr = DDZ.DDZUIMgr;
+using UIMgr = DDZ.UI.DDZUIMgr;
 
 namespace DDZ.UI
 {

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using DDZ.Framework;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Hall.Common.Asset;
 using UnityEngine;
 
 namespace DDZ.UI
