@@ -121,7 +121,7 @@ namespace Fish
 
                 if (item != null)
                 {
-                    item.name = Path.GetFileNameWithoutExtension(assetPath);
+                    item.name = System.IO.Path.GetFileNameWithoutExtension(assetPath);
                     if (parent != null)
                     {
                         Utils.SetParent(item.transform, parent);

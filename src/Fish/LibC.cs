@@ -221,14 +221,14 @@ namespace Fish
         /// </summary>
         private static bool IsInsideDir(string baseDir, string relative)
         {
-            if (string.IsNullOrEmpty(relative) || Path.IsPathRooted(relative))
+            if (string.IsNullOrEmpty(relative) || System.IO.Path.IsPathRooted(relative))
             {
                 return false;
             }
 
             // The trailing separator keeps "/a" from accepting a sibling such as "/ab".
-            var root = Path.GetFullPath(baseDir).TrimEnd('/', '\\') + Path.DirectorySeparatorChar;
-            var full = Path.GetFullPath(Path.Combine(root, relative));
+            var root = System.IO.Path.GetFullPath(baseDir).TrimEnd('/', '\\') + System.IO.Path.DirectorySeparatorChar;
+            var full = System.IO.Path.GetFullPath(System.IO.Path.Combine(root, relative));
             return full.StartsWith(root, StringComparison.Ordinal);
         }
 

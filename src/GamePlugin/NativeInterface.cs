@@ -1,5 +1,4 @@
 using GamePlugin;
-using Hall;
 using MotionFramework.Resource;
 using System;
 using System.Collections;

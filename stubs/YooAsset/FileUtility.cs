@@ -11,5 +11,7 @@ namespace YooAsset
             string dir = Path.GetDirectoryName(filePath);
             if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
         }
+
+        public static long GetFileSize(string filePath) => new FileInfo(filePath).Length;
     }
 }

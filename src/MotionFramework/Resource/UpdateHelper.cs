@@ -1,8 +1,5 @@
 using System;
-using Cysharp.Threading.Tasks;
 using GamePlugin;
-using QFramework;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using YooAsset;

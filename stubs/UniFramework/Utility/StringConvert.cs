@@ -7,13 +7,13 @@ namespace UniFramework.Utility
 {
     public static class StringConvert
     {
-        public static T StringToValue<T>(string str)
+        public static T StringToValue<T>(this string str)
         {
             if (typeof(T).IsEnum) return (T)Enum.Parse(typeof(T), str);
             return (T)Convert.ChangeType(str, typeof(T), CultureInfo.InvariantCulture);
         }
 
-        public static List<T> StringToValueList<T>(string str, char separator)
+        public static List<T> StringToValueList<T>(this string str, char separator)
         {
             var result = new List<T>();
             if (string.IsNullOrEmpty(str)) return result;
