@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AndroidJavaProxy: a C# object that the Java side would call back.
+// Stand-in for UnityEngine.AndroidJavaProxy: a C# object that implements a Java interface; no Java side calls it here.
 namespace UnityEngine
 {
     public class AndroidJavaProxy
