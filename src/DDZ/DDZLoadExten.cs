@@ -1,5 +1,3 @@
-using DDZDownloader;
-using QFramework.FileUpdate;
 using System.IO;
 using EvmeTia;
 using UnityEngine;

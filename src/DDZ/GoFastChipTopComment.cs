@@ -1,8 +1,5 @@
-using Arrow.Libraries;
 using DDZ.UI;
-using DDZconst;
 using DG.Tweening;
-using QFramework.Foundation.Tasks;
 using System;
 using EvmeTia;
 using UnityEngine;
