@@ -9,7 +9,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using UIKit;
 using UnityEngine.Rendering;
-using UnityEngine.Animations;
 using UnityEngine.EventSystems;
 using FMODUnity;
 using Framework;

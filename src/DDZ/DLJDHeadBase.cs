@@ -5,7 +5,6 @@ using DDZUtils;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.Playables;
 using UnityEngine.UI;
 using UniFramework.Event;
 

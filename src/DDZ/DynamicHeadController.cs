@@ -4,7 +4,6 @@ using UnityEngine;
 using Spine.Unity;
 using Spine;
 using System;
-using Spine.Unity.AttachmentTools;
 
 namespace DDZ
 {

@@ -6,14 +6,11 @@ using DDZ.Table;
 using DDZ.UI;
 using DG.Tweening;
 using FMODUnity;
-using ImageCropper.Runtime;
 using Spine.Unity;
-using Spine.Unity.AttachmentTools;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using UnityEngine.Video;
-using UniWebViewSDK;
 using YooAsset;
 
 namespace DDZ

@@ -8,7 +8,6 @@ using DDZ.UI;
 using QFramework;
 using System;
 using Newtonsoft.Json;
-using UnityEngine.Playables;
 using Spine.Unity;
 
 namespace DDZ

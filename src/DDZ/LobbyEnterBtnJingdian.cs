@@ -1,7 +1,6 @@
 using DDZ.UI;
 using EvmeTia;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.EventSystems;
 
 namespace DDZ

@@ -1,6 +1,5 @@
 using EvmeTia;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.EventSystems;
 
 namespace DDZ

@@ -1,6 +1,5 @@
 using DDZ.UI;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.EventSystems;
 
 namespace DDZ

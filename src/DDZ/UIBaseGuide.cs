@@ -5,7 +5,6 @@ using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DDZ.UI;
-using UnityEngine.SocialPlatforms;
 using Spine;
 
 

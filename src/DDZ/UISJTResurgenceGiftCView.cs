@@ -9,7 +9,6 @@ using DDZ.Table;
 using Google.Protobuf;
 using EvmeTia;
 using UnityEngine.EventSystems;
-using UnityEngine.UI.Extensions;
 
 namespace DDZ
 {

@@ -7,7 +7,6 @@ using QFramework;
 using DDZ.Table;
 using DDZ.UI;
 using DDZUtils;
-using Coffee.UIParticle;
 
 namespace DDZ
 {

@@ -1,7 +1,6 @@
 using System;
 using Vector2 = UnityEngine.Vector2;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DG.Tweening;

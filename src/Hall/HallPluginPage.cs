@@ -4,7 +4,6 @@ using DG.Tweening;
 using QFramework;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 namespace Hall
 {

@@ -4,7 +4,6 @@ using QFramework;
 using UniFramework.Event;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 namespace Hall
 {

@@ -7,7 +7,6 @@ using QFramework;
 using Coffee.UIEffects;
 using TMPro;
 using EvmeTia;
-using UnityEngine.UIElements;
 using Image = UnityEngine.UI.Image;
 using Slider = UnityEngine.UI.Slider;
 

@@ -4,7 +4,6 @@ using UnityEngine.Events;
 using QFramework;
 using Coffee.UIEffects;
 using TMPro;
-using UnityEngine.UIElements;
 using Image = UnityEngine.UI.Image;
 using Text = TMPro.TextMeshProUGUI;
 namespace DDZ.UI

@@ -2,7 +2,6 @@ using FMODUnity;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Coffee.UIParticle;
 using DG.Tweening;
 
 namespace DDZ.UI

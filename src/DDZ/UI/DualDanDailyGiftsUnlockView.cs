@@ -6,7 +6,6 @@
 #endregion
 
 using System.Collections.Generic;
-using UniWebViewExt.Misc;
 using UnityEngine;
 using UnityEngine.UI;
 

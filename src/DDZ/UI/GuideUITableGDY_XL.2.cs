@@ -7,7 +7,6 @@ using UniFramework.Event;
 using TMPro;
 using System;
 using DG.Tweening;
-using UnityEngine.UI.Extensions;
 
 namespace DDZ.UI
 {

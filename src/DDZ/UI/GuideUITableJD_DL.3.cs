@@ -6,7 +6,6 @@ using DG.Tweening;
 using DDZ.UI;
 using DDZ.Table;
 using QFramework;
-using UnityEngine.SocialPlatforms;
 using EvmeTia;
 
 namespace DDZ.UI

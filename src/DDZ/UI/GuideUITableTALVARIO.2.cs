@@ -7,8 +7,6 @@ using DG.Tweening;
 using QFramework;
 using Spine.Unity;
 using UnityEngine.Timeline;
-using UnityEngine.Animations;
-using UnityEngine.Playables;
 
 namespace DDZ.UI
 {

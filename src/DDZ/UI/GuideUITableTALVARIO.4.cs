@@ -10,7 +10,6 @@ using EvmeTia;
 using DDZ.Table;
 using TMPro;
 using UniFramework.Event;
-using Coffee.UIParticle;
 using Spine.Unity;
 using ImageCropper;
 

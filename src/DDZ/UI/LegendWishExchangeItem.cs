@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvmeTia;
 using UnityEngine;
-using UnityEngine.U2D;
 using UnityEngine.UI;
 
 namespace DDZ.UI

@@ -7,7 +7,6 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
-using Coffee.UIParticle;
 using TMPro;
 
 namespace DDZ.UI

@@ -4,7 +4,6 @@ using EvmeTia;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using System.Text;
 using System;
 using Newtonsoft.Json;

@@ -7,7 +7,6 @@ using DDZ;
 using DDZ.Table;
 using DDZ.PersonalInfo;
 using DDZ.UI;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using DG.Tweening;
 

@@ -1,4 +1,3 @@
-using Coffee.UIParticleExtensions;
 using DDZ.EnhancedUI.EnhancedScroller;
 using QFramework;
 using Spine.Unity;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Coffee.UIParticle;
 using EvmeTia;
 using DG.Tweening;
 

@@ -1,6 +1,5 @@
 namespace DDZ.UI
 {
-    using Coffee.UIParticle;
     using DDZ.Table;
     using System;
     using System.Collections;

@@ -5,7 +5,6 @@ using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI.Extensions;
 using QFramework;
 using DDZ;
 using DDZ.UI;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Coffee.UIParticleInternal;
 using DDZ.Table;
 using DDZ.UI;
 using DG.Tweening;

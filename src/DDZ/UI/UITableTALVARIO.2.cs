@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Cinemachine.Utility;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;

@@ -4,7 +4,6 @@ using System.Linq;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
-using Coffee.UIParticle;
 using UnityEngine.UI;
 using EvmeTia;
 

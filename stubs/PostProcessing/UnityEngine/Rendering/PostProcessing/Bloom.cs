@@ -1,0 +1,12 @@
+// Stand-in for Post Processing v2's Bloom settings.
+namespace UnityEngine.Rendering.PostProcessing
+{
+    public sealed class Bloom : PostProcessEffectSettings
+    {
+        public FloatParameter intensity = new FloatParameter { value = 0f };
+        public FloatParameter threshold = new FloatParameter { value = 1f };
+        public FloatParameter softKnee = new FloatParameter { value = 0.5f };
+        public FloatParameter diffusion = new FloatParameter { value = 7f };
+        public ColorParameter color = new ColorParameter { value = Color.white };
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for Post Processing v2's parameters: a value and whether it overrides the default.
+using System;
+
+namespace UnityEngine.Rendering.PostProcessing
+{
+    public abstract class ParameterOverride
+    {
+        public bool overrideState;
+    }
+
+    [Serializable]
+    public class ParameterOverride<T> : ParameterOverride
+    {
+        public T value;
+        public ParameterOverride() { }
+        public ParameterOverride(T value, bool overrideState = false) { this.value = value; this.overrideState = overrideState; }
+        public void Override(T x) { overrideState = true; value = x; }
+        public static implicit operator T(ParameterOverride<T> prop) => prop.value;
+    }
+
+    [Serializable] public sealed class FloatParameter : ParameterOverride<float> { }
+    [Serializable] public sealed class IntParameter : ParameterOverride<int> { }
+    [Serializable] public sealed class BoolParameter : ParameterOverride<bool> { }
+    [Serializable] public sealed class ColorParameter : ParameterOverride<Color> { }
+    [Serializable] public sealed class Vector2Parameter : ParameterOverride<Vector2> { }
+    [Serializable] public sealed class Vector4Parameter : ParameterOverride<Vector4> { }
+    [Serializable] public sealed class TextureParameter : ParameterOverride<Texture> { }
+}

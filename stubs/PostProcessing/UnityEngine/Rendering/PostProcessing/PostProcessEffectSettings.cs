@@ -1,0 +1,10 @@
+// Stand-in for Post Processing v2's PostProcessEffectSettings: one effect's parameters.
+namespace UnityEngine.Rendering.PostProcessing
+{
+    public class PostProcessEffectSettings : ScriptableObject
+    {
+        public bool active = true;
+        public BoolParameter enabled = new BoolParameter { value = false };
+        public void SetAllOverridesTo(bool state, bool excludeEnabled = true) { }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for Post Processing v2's PostProcessManager: the volumes it tracks, dropped when the game reloads.
+using System.Collections.Generic;
+
+namespace UnityEngine.Rendering.PostProcessing
+{
+    public sealed class PostProcessManager
+    {
+        static PostProcessManager current;
+        public static PostProcessManager instance => current ??= new PostProcessManager();
+        readonly List<PostProcessVolume> volumes = new List<PostProcessVolume>();
+
+        public void Register(PostProcessVolume volume) { if (!volumes.Contains(volume)) volumes.Add(volume); }
+        public void Unregister(PostProcessVolume volume) => volumes.Remove(volume);
+        public List<PostProcessVolume> GetActiveVolumes() => volumes.FindAll(v => v != null && v.isActiveAndEnabled);
+        /// <summary>Forgets the tracked volumes, as a fresh start of the game has none.</summary>
+        public static void OnGameReload() => current = null;
+    }
+}
