@@ -142,18 +142,18 @@ namespace DDZ
         }
         private void OnAddListener()
         {
-            Framework.EventCenter.Instance.Register(4011, this.UpdateWatchHideTips);
+            EventCenter.Instance.Register(4011, this.UpdateWatchHideTips);
             QMsgService.Instance.RegisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.RegisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
-            Framework.EventCenter.Instance.Register(46000, UpdateMianshuIcon);
+            EventCenter.Instance.Register(46000, UpdateMianshuIcon);
         }
 
         private void OnRemoveListener()
         {
-            Framework.EventCenter.Instance.Unregister(4011, this.UpdateWatchHideTips);
+            EventCenter.Instance.Unregister(4011, this.UpdateWatchHideTips);
             QMsgService.Instance.UnregisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.UnregisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
-            Framework.EventCenter.Instance.Unregister(46000, UpdateMianshuIcon);
+            EventCenter.Instance.Unregister(46000, UpdateMianshuIcon);
         }
 
         void RegisterBtnsEventFunc()
@@ -215,8 +215,8 @@ namespace DDZ
                 {
                     // Runs after the store window opens: closes other windows, then switches the
                     // store to the item tab.
-                    Framework.EventCenter.Instance.SendEvent((int)EventID.CloseWindow);
-                    Framework.EventCenter.Instance.SendEvent((int)EventID.OnStoreTabChangeInGame, "item");
+                    EventCenter.Instance.SendEvent((int)EventID.CloseWindow);
+                    EventCenter.Instance.SendEvent((int)EventID.OnStoreTabChangeInGame, "item");
                 });
                 return;
             }

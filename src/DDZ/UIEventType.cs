@@ -2059,5 +2059,9 @@ public const int UI_LOGINGTIPS_TEST = 11111;             // 模拟登录并显�
         public const int UI_ANPAI_BATTLEPASS_JIESUANCIN = 409001;
         public const int UI_ANPAI_BATTLEPASS_GETALLREWARD = 409002;      //  战令任务界面领取所有可领取任务
         public const int UI_ANPAI_REFRESHBATTLEPASS = 409003;
+
+        public const int ShowDoushenAchievement = 800001569;
+        public const int ShowUIDoushenAchievement = 800001570;
+        public const int UIEVT_FEEDBACK_SEND_MEG = 4206;
     }
 }

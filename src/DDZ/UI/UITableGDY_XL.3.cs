@@ -120,7 +120,7 @@ namespace DDZ.UI
                     MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(1004, MonoSingleton<GDYManager_XL>.Instance.tableseatDict[MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId]);
                     // The user-info refresh is sent only after all four slots have their seat
                     // data.
-                    DDZ.UI.EventCenter.Instance.SendEvent(EventEnum.UPDATE_USERINFO_TABLE);
+                    EventCenter.Instance.SendEvent(EventEnum.UPDATE_USERINFO_TABLE);
                     myoperaCom.tableClock.SetDecoration(1001);
                     leftoperaCom.tableClock.SetDecoration(1002);
                     rightoperaCom.tableClock.SetDecoration(1003);

@@ -145,48 +145,48 @@ namespace DDZ.UI
 			base.OnAddListener();
 
             // Shows the room name, base score and multiplier cap.
-            global::EventCenter.Instance.Register(42032, new global::EventCenter.EventNoneHandler(this.RefreshRoomInfoText));
-            global::EventCenter.Instance.Register(1100, new global::EventCenter.EventNoneHandler(this.UpdateMyChipInfo));
-            global::EventCenter.Instance.Register(60002, new global::EventCenter.EventObjectHandler(this.RefreshMyChip));
-            global::EventCenter.Instance.Register(60003, new global::EventCenter.EventNoneHandler(this.JinbibuzuClose));
-            global::EventCenter.Instance.Register(1310, new global::EventCenter.EventNoneHandler(this.Reconnect2Lobby_Handler));
-            global::EventCenter.Instance.Register(49003, new global::EventCenter.EventNoneHandler(SniperAnchorMatchResult));
-            global::EventCenter.Instance.Register(49004, new global::EventCenter.EventNoneHandler(SniperAnchorGameResult));
-            global::EventCenter.Instance.Register(49005, new global::EventCenter.EventNoneHandler(SniperAnchorPlaySniperEffect));
-            global::EventCenter.Instance.Register(49020, new global::EventCenter.EventNoneHandler(ShowRadarEmpty));
-            global::EventCenter.Instance.Register(12008, new global::EventCenter.EventNoneHandler(this.UpdateDecoratin));
+            EventCenter.Instance.Register(42032, new EventCenter.EventNoneHandler(this.RefreshRoomInfoText));
+            EventCenter.Instance.Register(1100, new EventCenter.EventNoneHandler(this.UpdateMyChipInfo));
+            EventCenter.Instance.Register(60002, new EventCenter.EventObjectHandler(this.RefreshMyChip));
+            EventCenter.Instance.Register(60003, new EventCenter.EventNoneHandler(this.JinbibuzuClose));
+            EventCenter.Instance.Register(1310, new EventCenter.EventNoneHandler(this.Reconnect2Lobby_Handler));
+            EventCenter.Instance.Register(49003, new EventCenter.EventNoneHandler(SniperAnchorMatchResult));
+            EventCenter.Instance.Register(49004, new EventCenter.EventNoneHandler(SniperAnchorGameResult));
+            EventCenter.Instance.Register(49005, new EventCenter.EventNoneHandler(SniperAnchorPlaySniperEffect));
+            EventCenter.Instance.Register(49020, new EventCenter.EventNoneHandler(ShowRadarEmpty));
+            EventCenter.Instance.Register(12008, new EventCenter.EventNoneHandler(this.UpdateDecoratin));
             //新年赛制
-            global::EventCenter.Instance.Register(71000, new global::EventCenter.EventNoneHandler(this.RefrashCompetitionInfo));
-            global::EventCenter.Instance.Register(20100, new global::EventCenter.EventIntHandler(StartSupei));
+            EventCenter.Instance.Register(71000, new EventCenter.EventNoneHandler(this.RefrashCompetitionInfo));
+            EventCenter.Instance.Register(20100, new EventCenter.EventIntHandler(StartSupei));
 			// Keeps playingEffectCount in step with effects started and finished elsewhere.
-			global::EventCenter.Instance.Register(71300, new global::EventCenter.EventIntHandler(this.AddPlayingEffectCount));
-            global::EventCenter.Instance.Register(71103, new global::EventCenter.EventNoneHandler(this.UpdateSystemComRank));
-            global::EventCenter.Instance.Register(71104, new global::EventCenter.EventNoneHandler(this.SendSystemComInfo));
+			EventCenter.Instance.Register(71300, new EventCenter.EventIntHandler(this.AddPlayingEffectCount));
+            EventCenter.Instance.Register(71103, new EventCenter.EventNoneHandler(this.UpdateSystemComRank));
+            EventCenter.Instance.Register(71104, new EventCenter.EventNoneHandler(this.SendSystemComInfo));
 
             //年牌
-            global::EventCenter.Instance.Register(103001, new global::EventCenter.EventNoneHandler(this.UpdateNianpaiSetting));
+            EventCenter.Instance.Register(103001, new EventCenter.EventNoneHandler(this.UpdateNianpaiSetting));
             //镜像玩法相关
-            global::EventCenter.Instance.Register(71501, new global::EventCenter.EventNoneHandler(this.RefrashCardsAfterMirror));
+            EventCenter.Instance.Register(71501, new EventCenter.EventNoneHandler(this.RefrashCardsAfterMirror));
 
 			//新增一个年牌旋转完成回调
-            global::EventCenter.Instance.Register(103002, new global::EventCenter.EventNoneHandler(this.ShowNianPaiMax));
+            EventCenter.Instance.Register(103002, new EventCenter.EventNoneHandler(this.ShowNianPaiMax));
 
-            global::EventCenter.Instance.Register(103003, new global::EventCenter.EventNoneHandler(this.OnNianPaiPlayEnd));
-            global::EventCenter.Instance.Register(10412, new global::EventCenter.EventNoneHandler(this.DefendingAnchorMatchResultHandler));
-            global::EventCenter.Instance.Register(10414, new global::EventCenter.EventNoneHandler(this.DefendingAnchorGameResult));
-            global::EventCenter.Instance.Register(40923, new global::EventCenter.EventNoneHandler(this.UpdateObInfo));
-            global::EventCenter.Instance.Register(40924, new global::EventCenter.EventNoneHandler(this.EnterObClearTable));
-            global::EventCenter.Instance.Register(40925, new global::EventCenter.EventNoneHandler(this.LeaveObResetTable));
+            EventCenter.Instance.Register(103003, new EventCenter.EventNoneHandler(this.OnNianPaiPlayEnd));
+            EventCenter.Instance.Register(10412, new EventCenter.EventNoneHandler(this.DefendingAnchorMatchResultHandler));
+            EventCenter.Instance.Register(10414, new EventCenter.EventNoneHandler(this.DefendingAnchorGameResult));
+            EventCenter.Instance.Register(40923, new EventCenter.EventNoneHandler(this.UpdateObInfo));
+            EventCenter.Instance.Register(40924, new EventCenter.EventNoneHandler(this.EnterObClearTable));
+            EventCenter.Instance.Register(40925, new EventCenter.EventNoneHandler(this.LeaveObResetTable));
 
-			global::EventCenter.Instance.Register(104002, new global::EventCenter.EventNoneHandler(this.OpenDefendingAnchorMain));
-            global::EventCenter.Instance.Register(180052, new global::EventCenter.EventNoneHandler(this.UpdateSupeiAndBtn));
+			EventCenter.Instance.Register(104002, new EventCenter.EventNoneHandler(this.OpenDefendingAnchorMain));
+            EventCenter.Instance.Register(180052, new EventCenter.EventNoneHandler(this.UpdateSupeiAndBtn));
 
             //财神面板任务
-            global::EventCenter.Instance.Register(71400, new global::EventCenter.EventNoneHandler(this.ShowTargetTask));
-            global::EventCenter.Instance.Register(400300, new global::EventCenter.EventNoneHandler(this.ShowBankruptWindow));
+            EventCenter.Instance.Register(71400, new EventCenter.EventNoneHandler(this.ShowTargetTask));
+            EventCenter.Instance.Register(400300, new EventCenter.EventNoneHandler(this.ShowBankruptWindow));
 
-            global::EventCenter.Instance.Register(210703, new global::EventCenter.EventNoneHandler(this.CloseSupei));
-            global::EventCenter.Instance.Register(4206, new global::EventCenter.EventNoneHandler(this.UpdateMyDecoration));
+            EventCenter.Instance.Register(210703, new EventCenter.EventNoneHandler(this.CloseSupei));
+            EventCenter.Instance.Register(4206, new EventCenter.EventNoneHandler(this.UpdateMyDecoration));
 
         }
 
@@ -201,51 +201,51 @@ namespace DDZ.UI
 
             // Each Unregister builds a new delegate; this relies on delegate equality (same method
             // and target) matching the one registered in OnAddListener.
-            global::EventCenter.Instance.Unregister(1100, new global::EventCenter.EventNoneHandler(this.UpdateMyChipInfo));
+            EventCenter.Instance.Unregister(1100, new EventCenter.EventNoneHandler(this.UpdateMyChipInfo));
             // Event 40904 is unregistered here but never registered in OnAddListener.
-            global::EventCenter.Instance.Unregister(40904, new global::EventCenter.EventObjectHandler(this.SetTuoGuanObj));
-            global::EventCenter.Instance.Unregister(60002, new global::EventCenter.EventObjectHandler(this.RefreshMyChip));
-            global::EventCenter.Instance.Unregister(60003, new global::EventCenter.EventNoneHandler(this.JinbibuzuClose));
-            global::EventCenter.Instance.Unregister(1310, new global::EventCenter.EventNoneHandler(this.Reconnect2Lobby_Handler));
-            global::EventCenter.Instance.Unregister(42032, new global::EventCenter.EventNoneHandler(this.RefreshRoomInfoText));
-            global::EventCenter.Instance.Unregister(49003, new global::EventCenter.EventNoneHandler(SniperAnchorMatchResult));
-            global::EventCenter.Instance.Unregister(49004, new global::EventCenter.EventNoneHandler(SniperAnchorGameResult));
-            global::EventCenter.Instance.Unregister(49005, new global::EventCenter.EventNoneHandler(SniperAnchorPlaySniperEffect));
-            global::EventCenter.Instance.Unregister(12008, new global::EventCenter.EventNoneHandler(this.UpdateDecoratin));
-            global::EventCenter.Instance.Unregister(71000, new global::EventCenter.EventNoneHandler(this.RefrashCompetitionInfo));
-            global::EventCenter.Instance.Unregister(20100, new global::EventCenter.EventIntHandler(StartSupei));
-            global::EventCenter.Instance.Unregister(49020, new global::EventCenter.EventNoneHandler(ShowRadarEmpty));
+            EventCenter.Instance.Unregister(40904, new EventCenter.EventObjectHandler(this.SetTuoGuanObj));
+            EventCenter.Instance.Unregister(60002, new EventCenter.EventObjectHandler(this.RefreshMyChip));
+            EventCenter.Instance.Unregister(60003, new EventCenter.EventNoneHandler(this.JinbibuzuClose));
+            EventCenter.Instance.Unregister(1310, new EventCenter.EventNoneHandler(this.Reconnect2Lobby_Handler));
+            EventCenter.Instance.Unregister(42032, new EventCenter.EventNoneHandler(this.RefreshRoomInfoText));
+            EventCenter.Instance.Unregister(49003, new EventCenter.EventNoneHandler(SniperAnchorMatchResult));
+            EventCenter.Instance.Unregister(49004, new EventCenter.EventNoneHandler(SniperAnchorGameResult));
+            EventCenter.Instance.Unregister(49005, new EventCenter.EventNoneHandler(SniperAnchorPlaySniperEffect));
+            EventCenter.Instance.Unregister(12008, new EventCenter.EventNoneHandler(this.UpdateDecoratin));
+            EventCenter.Instance.Unregister(71000, new EventCenter.EventNoneHandler(this.RefrashCompetitionInfo));
+            EventCenter.Instance.Unregister(20100, new EventCenter.EventIntHandler(StartSupei));
+            EventCenter.Instance.Unregister(49020, new EventCenter.EventNoneHandler(ShowRadarEmpty));
 			
-			global::EventCenter.Instance.Unregister(71300, new global::EventCenter.EventIntHandler(this.AddPlayingEffectCount));
-            global::EventCenter.Instance.Unregister(71103, new global::EventCenter.EventNoneHandler(this.UpdateSystemComRank));
-            global::EventCenter.Instance.Unregister(71104, new global::EventCenter.EventNoneHandler(this.SendSystemComInfo));
+			EventCenter.Instance.Unregister(71300, new EventCenter.EventIntHandler(this.AddPlayingEffectCount));
+            EventCenter.Instance.Unregister(71103, new EventCenter.EventNoneHandler(this.UpdateSystemComRank));
+            EventCenter.Instance.Unregister(71104, new EventCenter.EventNoneHandler(this.SendSystemComInfo));
             //年牌
-            global::EventCenter.Instance.Unregister(103001, new global::EventCenter.EventNoneHandler(this.UpdateNianpaiSetting));
+            EventCenter.Instance.Unregister(103001, new EventCenter.EventNoneHandler(this.UpdateNianpaiSetting));
 
             //镜像玩法相关
-            global::EventCenter.Instance.Unregister(71501, new global::EventCenter.EventNoneHandler(this.RefrashCardsAfterMirror));
+            EventCenter.Instance.Unregister(71501, new EventCenter.EventNoneHandler(this.RefrashCardsAfterMirror));
 
-            global::EventCenter.Instance.Unregister(103002, new global::EventCenter.EventNoneHandler(this.ShowNianPaiMax));
+            EventCenter.Instance.Unregister(103002, new EventCenter.EventNoneHandler(this.ShowNianPaiMax));
 
-            global::EventCenter.Instance.Unregister(103003, new global::EventCenter.EventNoneHandler(this.OnNianPaiPlayEnd));
+            EventCenter.Instance.Unregister(103003, new EventCenter.EventNoneHandler(this.OnNianPaiPlayEnd));
 
-            global::EventCenter.Instance.Unregister(10412, new global::EventCenter.EventNoneHandler(this.DefendingAnchorMatchResultHandler));
+            EventCenter.Instance.Unregister(10412, new EventCenter.EventNoneHandler(this.DefendingAnchorMatchResultHandler));
 
-            global::EventCenter.Instance.Unregister(10414, new global::EventCenter.EventNoneHandler(this.DefendingAnchorGameResult));
+            EventCenter.Instance.Unregister(10414, new EventCenter.EventNoneHandler(this.DefendingAnchorGameResult));
 
-            global::EventCenter.Instance.Unregister(40923, new global::EventCenter.EventNoneHandler(this.UpdateObInfo));
-            global::EventCenter.Instance.Unregister(40924, new global::EventCenter.EventNoneHandler(this.EnterObClearTable));
-            global::EventCenter.Instance.Unregister(40925, new global::EventCenter.EventNoneHandler(this.LeaveObResetTable));
+            EventCenter.Instance.Unregister(40923, new EventCenter.EventNoneHandler(this.UpdateObInfo));
+            EventCenter.Instance.Unregister(40924, new EventCenter.EventNoneHandler(this.EnterObClearTable));
+            EventCenter.Instance.Unregister(40925, new EventCenter.EventNoneHandler(this.LeaveObResetTable));
 
-			global::EventCenter.Instance.Unregister(104002, new global::EventCenter.EventNoneHandler(this.OpenDefendingAnchorMain));
-            global::EventCenter.Instance.Unregister(180052, new global::EventCenter.EventNoneHandler(this.UpdateSupeiAndBtn));
+			EventCenter.Instance.Unregister(104002, new EventCenter.EventNoneHandler(this.OpenDefendingAnchorMain));
+            EventCenter.Instance.Unregister(180052, new EventCenter.EventNoneHandler(this.UpdateSupeiAndBtn));
  			
 			//财神面板任务
-			global::EventCenter.Instance.Unregister(71400, new global::EventCenter.EventNoneHandler(this.ShowTargetTask));
-            global::EventCenter.Instance.Unregister(400300, new global::EventCenter.EventNoneHandler(this.ShowBankruptWindow));
+			EventCenter.Instance.Unregister(71400, new EventCenter.EventNoneHandler(this.ShowTargetTask));
+            EventCenter.Instance.Unregister(400300, new EventCenter.EventNoneHandler(this.ShowBankruptWindow));
 			
-            global::EventCenter.Instance.Unregister(210703, new global::EventCenter.EventNoneHandler(this.CloseSupei));
-            global::EventCenter.Instance.Unregister(4206, new global::EventCenter.EventNoneHandler(this.UpdateMyDecoration));
+            EventCenter.Instance.Unregister(210703, new EventCenter.EventNoneHandler(this.CloseSupei));
+            EventCenter.Instance.Unregister(4206, new EventCenter.EventNoneHandler(this.UpdateMyDecoration));
         }
 
 		/// <summary>

@@ -12,7 +12,7 @@ namespace DDZ
     /// All Log overloads are compiled away unless UNITY_EDITOR or LOG_OPEN is defined, so their
     /// argument expressions are not evaluated either.
     /// </summary>
-    public static class DDZDebug
+    public static class QDebug
     {
 
 
@@ -22,17 +22,29 @@ namespace DDZ
         [Conditional("UNITY_EDITOR"), Conditional("LOG_OPEN")]
         public static void Log(string msg)
         {
-            Log(DDZCATEGORY.INFO, msg);
+            Log(CATEGORY.INFO, msg);
         }
 
         [Conditional("LOG_OPEN"), Conditional("UNITY_EDITOR")]
         public static void LogError(string msg)
         {
-            Log(DDZCATEGORY.ERROR, msg);
+            Log(CATEGORY.ERROR, msg);
+        }
+
+        [Conditional("UNITY_EDITOR"), Conditional("LOG_OPEN")]
+        public static void Log(object msg)
+        {
+            Log(CATEGORY.INFO, msg?.ToString() ?? "Null");
         }
 
         [Conditional("LOG_OPEN"), Conditional("UNITY_EDITOR")]
-        public static void Log(DDZCATEGORY DDZCATEGORY, string msg)
+        public static void LogError(object msg)
+        {
+            Log(CATEGORY.ERROR, msg?.ToString() ?? "Null");
+        }
+
+        [Conditional("LOG_OPEN"), Conditional("UNITY_EDITOR")]
+        public static void Log(CATEGORY CATEGORY, string msg)
         {
             // Long messages are split into numbered chunks of 2048 characters. A 5000 character
             // message prints as [1] and [2] at 2048 each, then [3] at 904.
@@ -46,7 +58,7 @@ namespace DDZ
                 while (length > MAX_LOG_LENGTH)
                 {
                     num++;
-                    if (DDZCATEGORY == DDZCATEGORY.ERROR)
+                    if (CATEGORY == CATEGORY.ERROR)
                     {
                         Debug.LogError("[" + num + "] \n" + tmp.Substring(0, MAX_LOG_LENGTH));
                     }
@@ -58,7 +70,7 @@ namespace DDZ
                     length = tmp.Length;
                 }
                 num++;
-                if (DDZCATEGORY == DDZCATEGORY.ERROR)
+                if (CATEGORY == CATEGORY.ERROR)
                 {
                     Debug.LogError("[" + num + "] \n" + tmp);
                 }
@@ -69,7 +81,7 @@ namespace DDZ
             }
             else
             {
-                if (DDZCATEGORY == DDZCATEGORY.ERROR)
+                if (CATEGORY == CATEGORY.ERROR)
                 {
                     Debug.LogError(msg);
                 }

@@ -1,0 +1,26 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class ConstValue
+    {
+        public static class ChargeRebateEvt
+        {
+            public const int TIMER_CHARGEREBATE_REFRESH_RIGHTTIME = 800000035;
+            public const int UPDATE_CHARGEREBATE_CURRENTDATA = 800000036;
+            public const int UPDATE_CHARGEREBATE_GIVEDATA = 800000037;
+            public const int UPDATE_CHARGEREBATE_NOTICEDATA = 800000038;
+        }
+        public static class DaldalinSignInEvt
+        {
+            public const int UPDATE_EXCLUSIVESIGNIN_STATE = 800000039;
+        }
+        public static class LobbyEvt
+        {
+            public const int REFRESH_USERDATA_INFO = 800000040;
+            public const int UPDATE_BAG_DATA = 800000041;
+            public const int UPDATE_EMAIL_UNREAD = 800000042;
+        }
+    }
+}

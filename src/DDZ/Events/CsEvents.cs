@@ -1,0 +1,14 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class CsEvents
+    {
+        public const int SuccessBuyIapByUnifySys = 30210;
+        public const int UI_PAY_CANCEL_BY_USER = 5121;
+        public const int UI_PAY_CONFIRM_BY_USER = 5122;
+        public const int UI_PAY_RE_COUNTDOWN = 401108;
+        public const int UpdateInfo = 800000045;
+    }
+}

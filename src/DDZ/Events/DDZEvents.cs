@@ -1,0 +1,16 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class DDZEvents
+    {
+        public const int DividingSelfGuanEgg_ClickButton = 800000083;
+        public const int TEAMUP_CANCEL_MATCH = 800000084;
+        public const int TEAMUP_CHAT = 800000085;
+        public const int TEAMUP_TEAMMATE_MATCH = 800000086;
+        public const int TEAMUP_TEAM_INFO_UPDATE = 800000087;
+        public const int TEAMUP_TEAM_JOINED = 800000088;
+        public const int TEAMUP_TEAM_NOT_EXIST = 800000089;
+    }
+}

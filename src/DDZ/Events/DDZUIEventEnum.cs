@@ -1,0 +1,14 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class DDZUIEventEnum
+    {
+        public const int DDZUI_BALINKO_ZHANLING_SUCCESS_EVENT = 800000101;
+        public const int DDZUI_BLESSING_BAG_REQ_DATA_SUCCESS = 800000102;
+        public const int DDZUI_BLESSING_BAG_REQ_EXTRACT_SUCCESS = 800000103;
+        public const int DDZUI_BUY_SUCCESS_EVENT = 30210;
+        public const int DDZ_UI_BALINKO_ZHANLING_CELL_CLICK = 800000104;
+    }
+}

@@ -1,0 +1,20 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class DaFuWengEvent
+    {
+        public const int DiceCountUpdate = 800000108;
+        public const int DiceShopOpen = 800000109;
+        public const int MapRefresh = 800000110;
+        public const int RedPointUpdate = 800000111;
+        public const int SomeOneRollFinish = 800000112;
+        public const int TaskDetailRefresh = 800000113;
+        public const int TaskListRefreh = 800000114;
+        public const int TurnTableUserOperateState = 800000115;
+        public const int TurntableFinish = 800000116;
+        public const int TurntableLottery = 800000117;
+        public const int UserOperateState = 800000118;
+    }
+}

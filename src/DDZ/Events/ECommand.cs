@@ -1,0 +1,15 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class ECommand
+    {
+        public const int ClickOverlayRewardsView = 800000138;
+        public const int ReceiveReward = 800000139;
+        public const int ScreenAdjust = 190000;
+        public const int ShowRewardsView = 800000140;
+        public const int TurnableBuySuccess = 30210;
+        public const int XishenZPUpdateView = 800000141;
+    }
+}

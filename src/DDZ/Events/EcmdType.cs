@@ -1,0 +1,12 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class EcmdType
+    {
+        public const int EndGame_CantAfford_Btn_Show_Chang = 4205;
+        public const int EndGame_Click_Pass = 4204;
+        public const int Mine_BackCardUpdate = 4206;
+    }
+}

@@ -1,0 +1,25 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class EventConstant
+    {
+        public const int ChangeDownCardHideCardShowTDLZ = 20130;
+        public const int DestroyTDLZRecorder = 800000411;
+        public const int DismissTableLzPanel = 800000412;
+        public const int PauseCountdown = 800000413;
+        public const int ReturnFakeTable = 800000414;
+        public const int SelectedPlayCardTDLZ = 20203;
+        public const int SetBaseCardShow = 20131;
+        public const int ShowScoreboardBtn = 20301;
+        public const int ShowTableOtherPeopleInfo = 800000415;
+        public const int TDLZAllCardsShow = 800000416;
+        public const int UpdateMyBattleInfoDataPanel = 12008;
+        public const int UpdateUserGold = 1100;
+        public const int dismissMagicExpression = 800000417;
+        public const int jinbibuzuClose = 800000418;
+        public const int reconnect2Lobby = 800000419;
+        public const int startSupei = 800000420;
+    }
+}

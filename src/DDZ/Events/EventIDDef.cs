@@ -1,0 +1,15 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class EventIDDef
+    {
+        public const int AUTO_SHOW_CARDRECORDER = 800000953;
+        public const int BUY_ITEM_SUCCESS = 800000954;
+        public const int CARD_RECORDER_LEFT_COUNT_CHANGE = 800000955;
+        public const int MARKER_SHOW = 800000956;
+        public const int OPEN_SHOW_CARD_RECORDER = 800000957;
+        public const int RECORDER_DATAS = 800000958;
+    }
+}

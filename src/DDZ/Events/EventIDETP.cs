@@ -1,0 +1,16 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class EventIDETP
+    {
+        public const int EnterObClearTable = 40924;
+        public const int LeaveObResetTable = 40925;
+        public const int MirrorAnimEnd = 800000960;
+        public const int OnRecvServerData = 800000961;
+        public const int TableClickBack = 800000962;
+        public const int TableClickBackSuper = 800000963;
+        public const int XLOnClickBackButton = 800000964;
+    }
+}

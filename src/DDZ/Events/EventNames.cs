@@ -1,0 +1,13 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class EventNames
+    {
+        public const int CloseAllPlayChats = 800001082;
+        public const int EVENT_SCORE_RECORD = 800001083;
+        public const int SEND_GDY_LDDZ_ZHONGZI_ANI = 800001084;
+        public const int TableExitStart = 800001085;
+    }
+}

@@ -1,0 +1,24 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class EventType310
+    {
+        public const int FansMatch_CloseSettlementView = 800001086;
+        public const int FansMatch_InTableTips = 800001087;
+        public const int FansMatch_MatchCreateBack = 800001088;
+        public const int FansMatch_MatchListBack = 800001089;
+        public const int FansMatch_MatchRankListBack = 800001090;
+        public const int FansMatch_RankAnchorHistoryBack = 800001091;
+        public const int FansMatch_RankUserHistoryBack = 800001092;
+        public const int FansMatch_ReceiveRewardBack = 800001093;
+        public const int FansMatch_ReceiveRewardFail = 800001094;
+        public const int FansMatch_ReviveConfirm = 800001095;
+        public const int FansMatch_ReviveStart = 800001096;
+        public const int FansMatch_Signup = 800001097;
+        public const int FansMatch_SimpleRulesBack = 800001098;
+        public const int FansMatch_TableShow = 800001099;
+        public const int FansMatch_Update = 800001100;
+    }
+}

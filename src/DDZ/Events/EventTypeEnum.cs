@@ -1,0 +1,18 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class EventTypeEnum
+    {
+        public const int CheckPlayCardsTypeTALVARIO = 800001101;
+        public const int CloseJiesuanEffect = 800001102;
+        public const int EvtModuleCommon_P2C_NoticeUpdateCardTheme = 4206;
+        public const int EvtModuleCommon_P2C_NoticeUpdateGameTheme = 15004;
+        public const int OnJiesuanAnimationEnd = 800001103;
+        public const int OpenGeneralAd = 800001104;
+        public const int SQGetJiesuanPluginInfo = 800001105;
+        public const int UpdateBaeCardItemEnableInfo = 800001106;
+        public const int UpdateBaseCardInfo = 800001107;
+    }
+}

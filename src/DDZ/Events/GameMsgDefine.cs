@@ -1,0 +1,14 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class GameMsgDefine
+    {
+        public const int DefendingAnchorDonateNotify = 800001243;
+        public const int DefendingAnchorDonateRes = 800001244;
+        public const int DefendingAnchorUserInfoNotify = 800001245;
+        public const int LoadMainView = 800001246;
+        public const int ZhongchuDouyinStoreView = 800001247;
+    }
+}

@@ -1,0 +1,16 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class LocalSocketEvent
+    {
+        public const int NewGameNotice = 1311;
+        public const int PlayCardRequest = 800001275;
+        public const int QuickStartError = 1312;
+        public const int Reconnent2Lobby = 800001276;
+        public const int RefreshMyChipInfo = 1100;
+        public const int ReturnFakeTable = 800001277;
+        public const int UpdateSelectedCad = 60001;
+    }
+}

@@ -1,0 +1,33 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class LorsaNexEventType
+    {
+        public const int PayResult = 800001282;
+    }
+
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class LorsanexEventType
+    {
+        public const int CancleBuyToUpdateView = 800001283;
+        public const int ChargeFailed = 800001284;
+        public const int ChargeSucceed = 800001285;
+        public const int CloseStoreView = 800001286;
+        public const int CommonNotifyItemsRewards = 800001287;
+        public const int OnReqDataStatus = 800001288;
+        public const int OnReqSwitch = 800001289;
+        public const int ReqDataOverAndUpdateText = 800001290;
+        public const int StartCharge = 800001291;
+        public const int StoreShowRewardAndClose = 800001292;
+        public const int UpdateCumulativeRechargeView = 800001293;
+        public const int UpdateDailyTreasureHuntView = 800001294;
+        public const int UpdateLeftTime = 800001295;
+        public const int UpdateStoreDataStatus = 800001296;
+        public const int UpdateSupplyBag = 800001297;
+        public const int UpdateTongshengka = 800001298;
+    }
+}

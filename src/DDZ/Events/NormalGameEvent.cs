@@ -1,0 +1,19 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class NormalGameEvent
+    {
+        public const int OnCrushBlockChange = 800001344;
+        public const int ReceiveAcUCollection = 800001345;
+        public const int ReceiveAcUCollectionTabInfo = 800001346;
+        public const int ReceiveCrushWestRoadClick = 800001347;
+        public const int ReceiveCrushWestRoadClickNoITemCount = 800001348;
+        public const int ReceiveCrushWestRoadCollect = 800001349;
+        public const int ReceiveCrushWestRoadInfo = 800001350;
+        public const int ReceiveCrushWestRoadItem = 800001351;
+        public const int ReceiveDiceBaseInfo = 800001352;
+        public const int ReceiveDiceGamePlay = 800001353;
+    }
+}

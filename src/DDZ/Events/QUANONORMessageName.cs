@@ -1,0 +1,15 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class QUANONORMessageName
+    {
+        public const int UI_ACTION_MONSTER_ATTACK = 800001425;
+        public const int UI_ACTION_MONSTER_BASE_REFRESH = 800001426;
+        public const int UI_ACTION_MONSTER_ITEM_REFRESH = 800001427;
+        public const int UI_ACTION_MONSTER_RANK = 800001428;
+        public const int UI_ACTION_MONSTER_TASK_REFRESH = 800001429;
+        public const int UI_ACTION_MONSTER_TASK_REWARD_REFRESH = 800001430;
+    }
+}

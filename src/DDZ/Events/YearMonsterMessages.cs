@@ -1,0 +1,18 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// </summary>
+    public static class YearMonsterMessages
+    {
+        public const int MSG_YEAR_MONSTER_ATTACK_INFO_ERROR_TIP = 800001498;
+        public const int MSG_YEAR_MONSTER_ATTACK_INFO_INIT = 800001499;
+        public const int MSG_YEAR_MONSTER_BAOZHU_COUNT_UPDATE = 800001500;
+        public const int MSG_YEAR_MONSTER_DAILY_GIFT_BTN_REFRESH = 800001501;
+        public const int MSG_YEAR_MONSTER_INFO_INIT = 800001502;
+        public const int MSG_YEAR_MONSTER_RANK_TYPE_1_DATA_INIT = 800001503;
+        public const int MSG_YEAR_MONSTER_RANK_TYPE_2_DATA_INIT = 800001504;
+        public const int MSG_YEAR_MONSTER_TASK_DATA_INIT = 800001505;
+        public const int MSG_YEAR_MONSTER_TASK_RED_POINT_UPDATE = 800001506;
+    }
+}
