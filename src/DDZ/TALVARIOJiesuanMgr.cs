@@ -1,30 +1,12 @@
 using AudioKit;
-using DDZ.Common.Define;
-using DDZ.Common.Defines;
-using DDZ.Common.Interfaces;
-using DDZ.Events;
-using DDZ.Gloly;
-using DDZ.Interfaces;
-using DDZ.PlayActionSystem.Abstraction;
-using DDZ.Proto;
 using DDZ.Table;
 using DDZ.UI;
-using QTEffect;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace DDZ
 {
-    /// <summary>
-    /// Kinds of popup shown after a hand, in queue order.
-    /// </summary>
-    public enum JiesuanPopType
-    {
-        NORMAL_JIESUAN_POP = 0,
-        EFFECT_GOLD_POP = 1
-    }
-
     public class TALVARIOJiesuanMgr : UIJiesuanFourMgr
     {
         private static TALVARIOJiesuanMgr mInstance;

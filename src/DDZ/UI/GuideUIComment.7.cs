@@ -5,13 +5,11 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using static GameDefine;
 
 namespace DDZ.UI
 {
     public partial class GuideUIComment : MonoBehaviour
     {
-        Transform tipNode;
 
         float[] playSpeeds = new float[] { 1f, 1.5f, 2f };
         List<Action> guideActions = new List<Action>();

@@ -2,18 +2,12 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using AudioKit;
 using DG.Tweening;
 using DDZ.UI;
 using DDZ.Table;
 using QFramework;
 using UnityEngine.SocialPlatforms;
-using GameRuntime.Base;
-using DDZ.Player;
-using DDZ.System;
 using EvmeTia;
-using NorraNex.Supper.Yw.Util;
-using DDZ.UI.Table.New.Common;
 
 namespace DDZ.UI
 {
@@ -21,7 +15,7 @@ namespace DDZ.UI
     /// A guided or replay table view. It applies server messages queued on DLJingdianManager one at
     /// a time and keeps per-seat screen state in line with those messages.
     /// </summary>
-    public class GuideUITableJD_DL : UITableBaseView
+    public partial class GuideUITableJD_DL : UITableBaseView
     {
         /// <summary>
         /// 处理网络消息

@@ -1,14 +1,6 @@
-using FairyGUI;
 using UnityEngine;
 using DG.Tweening;
-using DDZClient.GameData;
-using DDZClient.Games;
 using DDZ;
-using DDZClient.GameLogic.Games;
-using DDZClient.GameLogic;
-using Common;
-using DDZClient.GameLogic.Base;
-using UIKit;
 
 namespace DDZ.UI
 {
@@ -16,7 +8,7 @@ namespace DDZ.UI
     /// Singleton registry that maps each view type to its window name, display layer, prefab path
     /// and optional cache flag.
     /// </summary>
-    public class UGUIConfig : Singleton<UGUIConfig>
+    public partial class UGUIConfig : Singleton<UGUIConfig>
     {
         /// <summary>
         /// Keyed by view type, so each type can be registered only once. Dictionary.Add throws

@@ -6,7 +6,6 @@ using QFramework;
 using Spine;
 using Spine.Unity;
 using TMPro;
-using UIKit;
 using UnityEngine;
 using UnityEngine.U2D;
 using UnityEngine.UI;
@@ -15,7 +14,6 @@ namespace DDZ.UI
 {
     public partial class UITableGDY : UITableBaseView
     {
-        private Transform _nodeCuoPai = null;
 
         IEnumerator ShowCuoPai(int cardNum, bool peekSuccess, float waitSecs)
         {

@@ -1,6 +1,5 @@
 using DDZ.Table;
 using DDZ.UI;
-using DDZ.Base;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,15 +8,11 @@ using UnityEngine.UI;
 using DG.Tweening;
 using System;
 using UnityEngine.EventSystems;
-using QFramework.ddz;
-using PHLib;
 
 namespace DDZ.UI
 {
 	public partial class UITableGDY : UITableBaseView
 	{
-		private GDYCardEndgameClickable idnexCards;
-		private GDYCardEndgameClickable endindexCards;
 
         private void SetCardList(List<CardInfo> cardInfoList, Transform ptrans,
 		    List<GDYCardEndgameClickable> savelist, bool initShow = true, List<CardInfo> baseCardInfoList = null)

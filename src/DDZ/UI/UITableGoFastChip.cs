@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework;
-using Game.Record;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -253,7 +251,6 @@ namespace DDZ.UI
 
         #region prefab
 
-        private static Dictionary<string, GameObject> bbEffectDict;
 
         #endregion
         #endregion
