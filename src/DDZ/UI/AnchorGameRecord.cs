@@ -197,7 +197,7 @@ namespace DDZ.UI
                 mButton.interactable = false;
                 // Five seconds later the refresh button is re-enabled and the cooldown notice
                 // hidden; the handle is kept so OnDestroy can cancel it.
-                timeEvent = global::Timer.DelayCallBack(5, _ =>
+                timeEvent = Timer.DelayCallBack(5, _ =>
                 {
                     m_notRefresh_GameObject.SetActive(false);
                     mButton.interactable = true;

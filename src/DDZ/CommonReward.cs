@@ -1,0 +1,14 @@
+namespace DDZ
+{
+    /// <summary>
+    /// One reward item as the server sends it in reward lists.
+    /// </summary>
+    public class CommonReward
+    {
+        public string itemId { get; set; }
+        public long count { get; set; }
+        public string pic { get; set; }
+        public string pic_yuan { get; set; }
+        public string desc { get; set; }
+    }
+}

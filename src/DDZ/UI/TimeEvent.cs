@@ -1,0 +1,14 @@
+namespace DDZ.UI
+{
+    public delegate void TimerCallBack(params object[] param);
+
+    /// <summary>
+    /// One pending Timer.DelayCallBack; Timer.DestroyTimer cancels it.
+    /// </summary>
+    public class TimeEvent
+    {
+        public float endTime;
+        public TimerCallBack callBack;
+        public bool isDestroyed;
+    }
+}

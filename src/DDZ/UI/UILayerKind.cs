@@ -1,0 +1,7 @@
+namespace DDZ.UI
+{
+    public enum UILayerKind
+    {
+        kPopup,
+    }
+}
