@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Text;
 
 namespace DDZ
 {
@@ -21,16 +20,7 @@ namespace DDZ
         /// </summary>
         public static string JsonDumpsStrStrDcit(Dictionary<string, string> dict)
         {
-            StringBuilder sb = new StringBuilder("{");
-            foreach (var kvp in dict)
-            {
-                if (sb.Length > 1)
-                {
-                    sb.Append(", ");
-                }
-                sb.Append(LitJson.JsonMapper.ToJson(kvp.Key)).Append(": ").Append(LitJson.JsonMapper.ToJson(kvp.Value));
-            }
-            return sb.Append('}').ToString();
+            return LitJson.JsonMapper.ToJson(dict);
         }
     }
 }
