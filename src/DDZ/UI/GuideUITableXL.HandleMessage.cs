@@ -1,18 +1,14 @@
-using LibZalbenix;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using DDZ;
 using DDZ.Table;
-using EventCenterEx;
 using DG.Tweening;
 using Spine.Unity;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
-using QFramework.Competition;
-using Sellerio.Utility;
 
 namespace DDZ.UI
 {
@@ -257,7 +253,7 @@ namespace DDZ.UI
                     }
                     else if (actionName == "chips")
                     {
-                        GuideXLChipsInfo guideXLChipsInfo = ((TableChipsPackage)((object)tMsgBody.registerObj)).result;
+                        Table.XLChipsInfo guideXLChipsInfo = ((TableChipsPackage)((object)tMsgBody.registerObj)).result;
                         int[] deltaChipsMode = guideXLChipsInfo.deltaChipsMode;
                         long[] deltaChips = guideXLChipsInfo.deltaChips;
                         long[] userChips = guideXLChipsInfo.userChips;
