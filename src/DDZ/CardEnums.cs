@@ -264,4 +264,34 @@ namespace DDZ
         public const int CardTypeBomb = 13;//炸弹
         public const int CardTypeThree2 = 16;//三张2
     }
+
+    /// <summary>
+    /// 炸弹类型编号，同各玩法 GetBombType 的返回值
+    /// </summary>
+    public static class BombType
+    {
+        public const int BADAO = 1;//四张炸弹
+        public const int WANZHA = 2;//王炸
+        public const int SAN_WANG = 3;//五张炸弹
+        public const int Combo_BOMB_2 = 4;//2连炸
+        public const int Combo_BOMB_3 = 9;//3连炸
+        public const int Combo_BOMB_4 = 15;//4连炸
+        public const int Combo_BOMB_5 = 18;//5连炸
+    }
+
+    /// <summary>
+    /// 出牌类型编号（服务端牌型）
+    /// </summary>
+    public enum DDZCardType
+    {
+        ShunZi = 6,//顺子
+        Liandui = 7,//连对（掼蛋木板）
+        PlaneZero = 8,//飞机不带
+        Wangzha = 8,//掼蛋钢板
+        PlaneOne = 9,//飞机带单
+        PlaneTwo = 10,//飞机带对
+        Zhadan = 13,//炸弹
+        TianWang = 14,//天王炸
+        TonghuaShun = 15,//同花顺
+    }
 }
