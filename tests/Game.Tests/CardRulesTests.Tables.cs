@@ -1,0 +1,229 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using DDZ;
+using DDZ.EndGame;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The modes whose helpers read the card-game framework and the table managers.
+    /// </summary>
+    public partial class CardRulesTests
+    {
+        [Fact]
+        public void ClassicJD()
+        {
+            var trio9 = Cards(C(9), C(9, 1), C(9, 2), C(3));
+            var trio8 = Cards(C(8), C(8, 1), C(8, 2), C(4));
+            Assert.Equal((int)poker_type.REQ_TYPE_SANDAI_1, DDZJDCardHelper.GetCardType(trio9, out int key, out _));
+            Assert.Equal(9, key);
+            Assert.True(DDZJDCardHelper.CanSend(trio9, trio8, 4, 4));
+            Assert.False(DDZJDCardHelper.CanSend(trio8, trio9, 4, 4));
+            Step(DDZJDCardHelperIE.Tips(Cards(C(3), C(9), C(9, 1), C(9, 2), C(11), C(13)), trio8, 4));
+            Assert.Equal(Sorted(trio9), Sorted(DDZJDCardHelperIE.allTips.Single()));
+        }
+
+        [Fact]
+        public void BoomGo()
+        {
+            var bomb9 = Cards(C(9), C(9, 1), C(9, 2), C(9, 3));
+            Assert.Equal(13, DDZBoomGoCardHelper.GetCardType(bomb9, out int key, out _));
+            Assert.Equal(9, key);
+            Assert.True(DDZBoomGoCardHelper.CanSend(bomb9, Bomb7, 13, 13));
+            Assert.False(DDZBoomGoCardHelper.CanSend(Cards(C(6), C(6, 1), C(6, 2), C(6, 3)), Bomb7, 13, 13));
+            Step(DDZJDCardHelperIE.Tips(Cards(C(3), C(9), C(9, 1), C(9, 2), C(9, 3), C(11), 52, 53), Bomb7, 13, true));
+            Assert.Equal(new[] { Sorted(bomb9), Cards(52, 53) }, DDZJDCardHelperIE.allTips.Select(Sorted));
+        }
+
+        [Fact]
+        public void Normal4()
+        {
+            var run6 = Cards(C(6), C(7), C(8), C(9), C(10));
+            var run5 = Cards(C(5), C(6, 1), C(7, 1), C(8, 1), C(9, 1));
+            Assert.Equal(6, Normal4CardHelper.GetCardType(run6, out int key, out _));
+            Assert.Equal(6, key);
+            Assert.True(Normal4CardHelper.CanSend(run6, run5, 6, 6));
+            Assert.False(Normal4CardHelper.CanSend(run5, run6, 6, 6));
+            Step(DDZNormal4CardHelperIE.Tips(Cards(C(3), C(6), C(7), C(8), C(9), C(10), C(13)), run5, 6));
+            Assert.Equal(Sorted(run6), Sorted(DDZNormal4CardHelperIE.allTips.Single()));
+        }
+
+        /// <summary>
+        /// Wild cards (54 and up) stand in for a missing card: the hint pairs one with a 6.
+        /// CardUtil reads the selection the way the table validates a play.
+        /// </summary>
+        [Fact]
+        public void TianDiLaizi()
+        {
+            var groups = CardUtil.GetAllValidCardGroupList(CardCommon.ConvertServerNumList2CardInfoList(Cards(C(6), C(6, 1))), CardCommon.ConvertServerNumList2CardInfoList(Pair5));
+            Assert.Equal(CardGroupType.DOUBLE_CARD, groups.Single().GroupType);
+            Assert.Empty(CardUtil.GetAllValidCardGroupList(CardCommon.ConvertServerNumList2CardInfoList(Cards(C(4), C(4, 1))), CardCommon.ConvertServerNumList2CardInfoList(Pair5)));
+            Step(DDZTDLZCardHelperIE.Tips(Cards(C(3), C(6), C(8), 56), Pair5, 2));
+            Assert.Contains(Cards(C(6), 56), DDZTDLZCardHelperIE.allTips);
+        }
+
+        [Fact]
+        public void LongWangDou()
+        {
+            var plane6 = Cards(C(6), C(6, 1), C(6, 2), C(7), C(7, 1), C(7, 2));
+            var plane5 = Cards(C(5), C(5, 1), C(5, 2), C(6, 3), C(6, 1), C(6, 2));
+            Assert.Equal(8, DDZLongWangDouCardHelper.GetCardType(plane6, out int key, out _));
+            Assert.Equal(6, key);
+            Assert.True(DDZLongWangDouCardHelper.CanSend(plane6, plane5, 8, 8));
+            Assert.False(DDZLongWangDouCardHelper.CanSend(plane5, plane6, 8, 8));
+            Step(DDZLongWangDouCardHelperIE.Tips(Cards(C(3), C(6), C(6, 1), C(6, 2), C(7), C(7, 1), C(7, 2), C(11)), plane5, 8));
+            Assert.Equal(Sorted(plane6), Sorted(DDZLongWangDouCardHelperIE.allTips.Single()));
+        }
+
+        [Fact]
+        public void WuWangZha()
+        {
+            var pairs6 = Cards(C(6), C(6, 1), C(7), C(7, 1), C(8), C(8, 1));
+            var pairs5 = Cards(C(5), C(5, 1), C(6, 2), C(6, 3), C(7, 2), C(7, 3));
+            Assert.Equal(7, DDZWuWangZhaCardHelper.GetCardType(pairs6, out int key, out _));
+            Assert.Equal(6, key);
+            Assert.True(DDZWuWangZhaCardHelper.CanSend(pairs6, pairs5, 7, 7));
+            Assert.False(DDZWuWangZhaCardHelper.CanSend(pairs5, pairs6, 7, 7));
+            Step(DDZWuWangZhaCardHelperIE.Tips(Cards(C(3), C(6), C(6, 1), C(7), C(7, 1), C(8), C(8, 1), C(11)), pairs5, 7));
+            Assert.Equal(Sorted(pairs6), Sorted(DDZWuWangZhaCardHelperIE.allTips.Single()));
+        }
+
+        /// <summary>
+        /// The table keeps the last bomb's type in DDZBigBangManager.topBombTypeId, and CanSend
+        /// reads it when the last play is a bomb.
+        /// </summary>
+        [Fact]
+        public void BigBang()
+        {
+            var four9 = Cards(C(9), C(9, 1), C(9, 2), C(9, 3), C(3), C(12));
+            var four8 = Cards(C(8), C(8, 1), C(8, 2), C(8, 3), C(5), C(10));
+            DDZBigBangManager.Instance.topBombTypeId = 0;
+            Assert.Equal(11, DDZBigBangCardHelper.GetCardType(four9, out int key, out _));
+            Assert.Equal(9, key);
+            Assert.True(DDZBigBangCardHelper.CanSend(four9, four8, 11, 11));
+            Assert.False(DDZBigBangCardHelper.CanSend(four8, four9, 11, 11));
+            DDZBigBangManager.Instance.topBombTypeId = DDZBigBangCardHelper.GetBombType(Bomb7, out _);
+            Assert.True(DDZBigBangCardHelper.CanSend(four9.Take(4).ToList(), Bomb7, 13, 13));
+            Assert.False(DDZBigBangCardHelper.CanSend(Cards(C(6), C(6, 1), C(6, 2), C(6, 3)), Bomb7, 13, 13));
+            DDZBigBangManager.Instance.topBombTypeId = 0;
+            Step(DDZBigBangCardHelperIE.Tips(four9.Concat(Cards(C(10, 1))).ToList(), four8, 11));
+            Assert.Contains(Sorted(Cards(C(9), C(9, 1), C(9, 2), C(9, 3), C(3), C(10, 1))), DDZBigBangCardHelperIE.allTips.Select(Sorted));
+        }
+
+        /// <summary>
+        /// Gan Deng Yan: the table reads a play with the wild cards it keeps in
+        /// GDYManager.allWildSet; a pair beats only the pair one rank below it.
+        /// </summary>
+        [Fact]
+        public void GanDengYan()
+        {
+            var wilds = MonoSingleton<GDYManager>.Instance.allWildSet = new HashSet<int>(Cards(C(3), C(3, 1), C(3, 2), C(3, 3), C(4), C(4, 1), C(4, 2), C(4, 3), 52, 53));
+            var withWild = GDYCardAnalyser.GetPattern(Cards(C(6), C(3)), wilds);
+            Assert.IsType<PairPattern>(withWild);
+            Assert.Equal(6, withWild.Point);
+            Assert.True(GDYCardAnalyser.IsGreater(withWild, Cards(C(6), C(3)), 10, Pair5, -1, wilds));
+            var pair7 = Cards(C(7), C(7, 1));
+            Assert.False(GDYCardAnalyser.IsGreater(GDYCardAnalyser.GetPattern(pair7, wilds), pair7, 10, Pair5, -1, wilds));
+        }
+
+        /// <summary>
+        /// Qi Wang Wu Er San ranks 7 over the jokers, 5 and 2, so a pair of 7s beats a pair of 2s
+        /// and a pair of 6s does not beat a pair of 5s.
+        /// </summary>
+        [Fact]
+        public void QiWangWuErSan()
+        {
+            var wilds = MonoSingleton<TALVARIOManager>.Instance.allWildSet = new HashSet<int>(Cards(C(3), C(3, 1), C(3, 2), C(3, 3)));
+            var pair7 = Cards(C(7), C(7, 1));
+            var pattern = TALVARIOCardAnalyser.GetPattern(pair7, wilds);
+            Assert.IsType<TALVARIOPairPattern>(pattern);
+            Assert.True(TALVARIOCardAnalyser.IsGreater(pattern, pair7, 10, Cards(C(15), C(15, 1)), -1, wilds));
+            var pair6 = Cards(C(6), C(6, 1));
+            Assert.False(TALVARIOCardAnalyser.IsGreater(TALVARIOCardAnalyser.GetPattern(pair6, wilds), pair6, 10, Pair5, -1, wilds));
+        }
+
+        /// <summary>
+        /// Guandan: the level card of hearts (here the 2 of hearts) is wild, and the level rank
+        /// ranks above A.
+        /// </summary>
+        [Fact]
+        public void GuanEgg()
+        {
+            int level = MonoSingleton<DDZGuanEggManager>.Instance.fengRenPeiNum = C(15, 2);
+            Assert.Equal(2, DDZGuanEggCardHelper.GetCardType(Cards(C(12), level), level, out int key));
+            Assert.Equal(C(12), key);
+            var full9 = Cards(C(9), C(9, 1), C(9, 2), C(6), C(6, 1));
+            var full7 = Cards(C(7), C(7, 1), C(7, 2), C(4), C(4, 1));
+            Assert.True(Send(full9, full7));
+            Assert.False(Send(full7, full9));
+            var hand = Cards(C(6), C(6, 1), C(9), C(9, 1), C(11));
+            Step(DDZGuanEggCardHelperIE.Tips(hand, hand, new List<List<int>>(), Cards(C(7), C(7, 1)), 2, level, false));
+            Assert.Contains(Cards(C(9), C(9, 1)), DDZGuanEggCardHelperIE.allTips);
+
+            bool Send(List<int> cards, List<int> top)
+            {
+                int type = DDZGuanEggCardHelper.GetCardType(cards, level, out int value);
+                int topType = DDZGuanEggCardHelper.GetCardType(top, level, out int topValue);
+                return DDZGuanEggCardHelper.CanSend(cards, top, type, topType, value, topValue, level, out _);
+            }
+        }
+
+        [Fact]
+        public void SuperGuanEgg()
+        {
+            int level = MonoSingleton<DDZSuperGuanEggManager>.Instance.fengRenPeiNum = C(15, 2);
+            var pair2 = Cards(C(15), C(15, 1));
+            var pairA = Cards(C(14), C(14, 1));
+            int type = DDZSuperGuanEggCardHelper.GetCardType(pair2, level, out int value);
+            int topType = DDZSuperGuanEggCardHelper.GetCardType(pairA, level, out int topValue);
+            Assert.Equal(2, type);
+            Assert.True(DDZSuperGuanEggCardHelper.CanSend(pair2, pairA, type, topType, value, topValue, level, out _));
+            Assert.False(DDZSuperGuanEggCardHelper.CanSend(pairA, pair2, topType, type, topValue, value, level, out _));
+            Step(DDZSuperGuanEggCardHelperIE.Tips(Cards(C(6), C(15), C(15, 1), C(11)), new List<List<int>>(), pairA, 2, level, false));
+            Assert.Contains(Sorted(pair2), DDZSuperGuanEggCardHelperIE.allTips.Select(Sorted));
+        }
+
+        [Fact]
+        public void DarkCard()
+        {
+            Assert.Equal("shunzi", DarkCardHelper.GetCardType(Cards(C(5), C(6), C(7), C(8), C(9)), out _));
+            Assert.Equal("duizi", DarkCardHelper.GetCardType(Pair5, out _));
+            Assert.Equal(Cards(C(9), C(9, 1), C(9, 2)), Sorted(DarkCardHelper.Tips(Cards(C(6), C(6, 1), C(9), C(9, 1), C(9, 2), C(11))).Single()));
+        }
+
+        /// <summary>
+        /// The endgame solver works on base ranks (3 = 2 ... K = 12, A = 13, 2 = 14). Holding A and
+        /// 3 against K and Q, only leading the A wins; holding K and 3 against A and Q loses.
+        /// </summary>
+        [Fact]
+        public void CanjuSolverFindsTheWinningLead()
+        {
+            var win = MinMaxEngine.max_search(Cards(13, 2), Cards(12, 11), new List<int>());
+            Assert.Equal(1, win.value);
+            Assert.Equal(Cards(13), win.cards);
+            Assert.Equal(0, MinMaxEngine.max_search(Cards(12, 2), Cards(13, 11), new List<int>()).value);
+        }
+
+        /// <summary>
+        /// AIMgr's follow prompt (the TDLZ table's hint) runs over frames and leaves plays that
+        /// beat the last one.
+        /// </summary>
+        [Fact]
+        public void AiFollowPromptGivesLegalPlays()
+        {
+            var ai = MonoSingleton<AIMgr>.Instance;
+            ai.AiTipResultList = null;
+            var hand = Cards(C(3), C(4), C(6), C(6, 1), C(9), C(9, 1), C(9, 2), C(11), C(12), C(12, 1));
+            ai.AI_promptCards(Pair5, hand, 0);
+            Engine.RunUntil(() => ai.AiTipResultList != null, 10);
+            Assert.NotEmpty(ai.AiTipResultList);
+            foreach (var tip in ai.AiTipResultList)
+            {
+                Assert.True(DDZJDCardHelper.CanSend(tip, Pair5, DDZJDCardHelper.GetCardType(tip, out _, out _), 2), string.Join(",", tip));
+            }
+        }
+    }
+}
