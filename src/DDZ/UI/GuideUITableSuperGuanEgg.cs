@@ -1,6 +1,6 @@
+using QFramework;
 namespace DDZ.UI
 {
-    using QFramework;
     using DG.Tweening;
     using Spine.Unity;
     using System;

@@ -1,8 +1,8 @@
+using QFramework;
 namespace DDZ.UI
 {
     using DDZ.Table;
     using DG.Tweening;
-    using QFramework;
     using System;
     using System.Collections.Generic;
     using System.Linq;

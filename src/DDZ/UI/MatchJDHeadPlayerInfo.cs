@@ -1,7 +1,7 @@
+using QFramework;
 namespace DDZ.UI
 {
     using DDZ.PersonalInfo;
-    using QFramework;
     using System;
     using UnityEngine;
     using UnityEngine.UI;
