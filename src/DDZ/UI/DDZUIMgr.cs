@@ -338,7 +338,7 @@ namespace DDZ.UI
                 yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync(tmpuiwindow.PrefabPath, typeof(GameObject), delegate (UnityEngine.Object pref)
                 {
                     StartCoroutine(InnerOpenWindowNew(tmpuiwindow, opencallbanck, curData, pref));
-                }, isKeepLoading: false, isChace: tmpuiwindow.IsCacha);
+                }, isResident: tmpuiwindow.IsCacha);
             }
             yield return null;
         }
