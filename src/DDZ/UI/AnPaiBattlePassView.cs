@@ -133,9 +133,9 @@ namespace DDZ.UI
             this.m_btn_getAllReward_GameObject = components.CurrentObject() as UnityEngine.GameObject;
             this.m_btn_buy_GameObject = components.CurrentObject() as UnityEngine.GameObject;
             this.m_rewardBtnRedPoint_GameObject = components.CurrentObject() as UnityEngine.GameObject;
-            this.m_tab_wushuang_MButton = components.CurrentObject() as DDZ.MButton;
-            this.m_tab_rongyao_MButton = components.CurrentObject() as DDZ.MButton;
-            this.m_tab_chuanqi_MButton = components.CurrentObject() as DDZ.MButton;
+            this.m_tab_wushuang_MButton = components.CurrentObject() as DDZ.UI.MButton;
+            this.m_tab_rongyao_MButton = components.CurrentObject() as DDZ.UI.MButton;
+            this.m_tab_chuanqi_MButton = components.CurrentObject() as DDZ.UI.MButton;
             this.m_TabLayout_RectTransform = components.CurrentObject() as UnityEngine.RectTransform;
             this.m_bg_tabs_RectTransform = components.CurrentObject() as UnityEngine.RectTransform;
             this.m_txt_buy_Text = components.CurrentObject() as UnityEngine.UI.Text;
@@ -501,7 +501,7 @@ namespace DDZ.UI
             GameObject m_UIReward_Received_GameObject = baseItemObject.CurrentObject() as UnityEngine.GameObject;
             UnityEngine.UI.Text m_txt_count_Text = baseItemObject.CurrentObject() as UnityEngine.UI.Text;
             UnityEngine.UI.Text m_txt_rewardName_Text = baseItemObject.CurrentObject() as UnityEngine.UI.Text;
-            DDZ.MButton m_Icon_MButton = baseItemObject.CurrentObject() as DDZ.MButton;
+            DDZ.UI.MButton m_Icon_MButton = baseItemObject.CurrentObject() as DDZ.UI.MButton;
             GameCommon.LoadImage(m_icon_bg_Image, MonoSingleton<AnPaiBattlePassMgr>.Instance.atlasPrefix + "icon_f_apzl_putong.png");
             // With no free reward the item is hidden but the click handler is still bound. It is
             // unreachable while the item is inactive.
@@ -568,7 +568,7 @@ namespace DDZ.UI
             GameObject m_UIReward_Received_GameObject = baseItemObject.CurrentObject() as UnityEngine.GameObject;
             UnityEngine.UI.Text m_txt_count_Text = baseItemObject.CurrentObject() as UnityEngine.UI.Text;
             UnityEngine.UI.Text m_txt_rewardName_Text = baseItemObject.CurrentObject() as UnityEngine.UI.Text;
-            DDZ.MButton m_Icon_MButton = baseItemObject.CurrentObject() as DDZ.MButton;
+            DDZ.UI.MButton m_Icon_MButton = baseItemObject.CurrentObject() as DDZ.UI.MButton;
 
             // Reuses baseItemObject for the second item. item1's references are already taken, so
             // the variable can be overwritten.
@@ -582,7 +582,7 @@ namespace DDZ.UI
             GameObject m_UIReward_Received_GameObject2 = baseItemObject.CurrentObject() as UnityEngine.GameObject;
             UnityEngine.UI.Text m_txt_count_Text2 = baseItemObject.CurrentObject() as UnityEngine.UI.Text;
             UnityEngine.UI.Text m_txt_rewardName_Text2 = baseItemObject.CurrentObject() as UnityEngine.UI.Text;
-            DDZ.MButton m_Icon_MButton2 = baseItemObject.CurrentObject() as DDZ.MButton;
+            DDZ.UI.MButton m_Icon_MButton2 = baseItemObject.CurrentObject() as DDZ.UI.MButton;
 
             GameCommon.LoadImage(m_icon_bg_Image, MonoSingleton<AnPaiBattlePassMgr>.Instance.atlasPrefix + advancedBgName[(int)MonoSingleton<AnPaiBattlePassMgr>.Instance.currentTab]);
             GameCommon.LoadImage(m_icon_bg_Image2, MonoSingleton<AnPaiBattlePassMgr>.Instance.atlasPrefix + advancedBgName[(int)MonoSingleton<AnPaiBattlePassMgr>.Instance.currentTab]);
