@@ -119,14 +119,14 @@ namespace DDZ.UI
 
                     // Server seats are mapped onto the screen positions Self, Left and Right.
                     // Every later per-seat lookup depends on the three seat ids set above.
-                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData((int)EPlayerPosDefine.Self, MonoSingleton<DLJingdianManager>.Instance.tableseatDict[MonoSingleton<DLJingdianManager>.Instance.mySeatId]);
-                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData((int)EPlayerPosDefine.Left, MonoSingleton<DLJingdianManager>.Instance.tableseatDict[MonoSingleton<DLJingdianManager>.Instance.leftSeatId]);
-                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData((int)EPlayerPosDefine.Right, MonoSingleton<DLJingdianManager>.Instance.tableseatDict[MonoSingleton<DLJingdianManager>.Instance.rightSeatId]);
+                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData((int)SeatPositionType.Self, MonoSingleton<DLJingdianManager>.Instance.tableseatDict[MonoSingleton<DLJingdianManager>.Instance.mySeatId]);
+                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData((int)SeatPositionType.Left, MonoSingleton<DLJingdianManager>.Instance.tableseatDict[MonoSingleton<DLJingdianManager>.Instance.leftSeatId]);
+                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData((int)SeatPositionType.Right, MonoSingleton<DLJingdianManager>.Instance.tableseatDict[MonoSingleton<DLJingdianManager>.Instance.rightSeatId]);
 
                     //设置座位框
-                    myoperaCom.tableClock.SetDecoration((int)EPlayerPosDefine.Self);
-                    leftoperaCom.tableClock.SetDecoration((int)EPlayerPosDefine.Left);
-                    rightoperaCom.tableClock.SetDecoration((int)EPlayerPosDefine.Right);
+                    myoperaCom.tableClock.SetDecoration((int)SeatPositionType.Self);
+                    leftoperaCom.tableClock.SetDecoration((int)SeatPositionType.Left);
+                    rightoperaCom.tableClock.SetDecoration((int)SeatPositionType.Right);
 
                     MonoSingleton<DLJingdianManager>.Instance.myGender = MonoSingleton<DLJingdianManager>.Instance.tableseatDict[MonoSingleton<DLJingdianManager>.Instance.mySeatId].sex;
                     MonoSingleton<DLJingdianManager>.Instance.leftGender = MonoSingleton<DLJingdianManager>.Instance.tableseatDict[MonoSingleton<DLJingdianManager>.Instance.leftSeatId].sex;
@@ -1099,17 +1099,17 @@ namespace DDZ.UI
                                 // Each seat's doubling value is kept both for the live multiplier
                                 // and for the end-of-game summary, by screen position.
                                 MonoSingleton<DLJingdianManager>.Instance.mySeatJiabei = jiabeiRet.multi;
-                                MonoSingleton<DLJingdianManager>.Instance.gameFinishGaInfo.SetMulti((int)EPlayerPosDefine.Self, jiabeiRet.multi);
+                                MonoSingleton<DLJingdianManager>.Instance.gameFinishGaInfo.SetMulti((int)SeatPositionType.Self, jiabeiRet.multi);
                             }
                             else if (jiabeiRet.seatId == MonoSingleton<DLJingdianManager>.Instance.leftSeatId)
                             {
                                 MonoSingleton<DLJingdianManager>.Instance.leftSeatJiabei = jiabeiRet.multi;
-                                MonoSingleton<DLJingdianManager>.Instance.gameFinishGaInfo.SetMulti((int)EPlayerPosDefine.Left, jiabeiRet.multi);
+                                MonoSingleton<DLJingdianManager>.Instance.gameFinishGaInfo.SetMulti((int)SeatPositionType.Left, jiabeiRet.multi);
                             }
                             else if (jiabeiRet.seatId == MonoSingleton<DLJingdianManager>.Instance.rightSeatId)
                             {
                                 MonoSingleton<DLJingdianManager>.Instance.rightSeatJiabei = jiabeiRet.multi;
-                                MonoSingleton<DLJingdianManager>.Instance.gameFinishGaInfo.SetMulti((int)EPlayerPosDefine.Right, jiabeiRet.multi);
+                                MonoSingleton<DLJingdianManager>.Instance.gameFinishGaInfo.SetMulti((int)SeatPositionType.Right, jiabeiRet.multi);
                             }
 
                             bottomCom.multiCom.RefreshMultiJiabei();

@@ -1,11 +1,12 @@
 namespace DDZ.UI
 {
     /// <summary>
-    /// Where a checked player sits at the table, as the table managers' SeatIdToIntSeatPosition
-    /// numbers it (1001 is the player's own seat).
+    /// Where a player sits at the table, seen from this client, as the table managers' SeatIdToIntSeatPosition
+    /// numbers it.
     /// </summary>
     public enum SeatPositionType
     {
+        Self = 1001,
         Left = 1002,
         Right = 1003,
         Top = 1004,
