@@ -569,10 +569,10 @@ namespace DDZ.UI
 
         private void QuickStartError()
         {
-            if (tipCom.statSelf != DDZ_UIGame.ROBOT)
+            if (tipCom.statSelf != Operation.EAE_SELFGAMEQUITED)
             {
                 LobbyMgr.Instance.isQuickStart = false;
-                tipCom.UpdateState(DDZ_UIGame.INIT);
+                tipCom.UpdateState(Operation.EAE_NULL);
             }
         }
 
@@ -606,9 +606,9 @@ namespace DDZ.UI
 
             HideTargetTask();
             ClearWinds();
-            bottomCom.UpdateState(DDZ_UIGame.INIT);
-            topCom.UpdateState(DDZ_UIGame.INIT);
-            tipCom.UpdateState(DDZ_UIGame.INIT);
+            bottomCom.UpdateState(Operation.EAE_NULL);
+            topCom.UpdateState(Operation.EAE_NULL);
+            tipCom.UpdateState(Operation.EAE_NULL);
             tipCom.ShowRoomDesc();
             //隐藏aiHead
             myPlayerHead.ChangeAiHeadShow(false);
@@ -632,10 +632,10 @@ namespace DDZ.UI
                 myCardsTran.GetChild(i).gameObject.SetActive(false);
             }
             mycardslist.Clear();
-            myoperaCom.UpdateState(DDZ_UIGame.INIT);
-            leftoperaCom.UpdateState(DDZ_UIGame.INIT);
-            oppositeoperaCom.UpdateState(DDZ_UIGame.INIT);
-            rightoperaCom.UpdateState(DDZ_UIGame.INIT);
+            myoperaCom.UpdateState(Operation.EAE_NULL);
+            leftoperaCom.UpdateState(Operation.EAE_NULL);
+            oppositeoperaCom.UpdateState(Operation.EAE_NULL);
+            rightoperaCom.UpdateState(Operation.EAE_NULL);
             myoperaCom.ResetOrderPic();
             leftoperaCom.ResetOrderPic();
             rightoperaCom.ResetOrderPic();
