@@ -134,9 +134,9 @@ namespace DDZ.UI
                             // changes that happen synchronously are the ones below.
                             MonoSingleton<GDYManager>.Instance.innerTable = 1;
                             MonoSingleton<GDYManager>.Instance.inGame = true;
-                            topCom.UpdateState((int)ETableState.gameTableReady);
-                            bottomCom.UpdateState((int)ETableState.gameTableReady);
-                            tipCom.UpdateState((int)ETableState.gameTableReady);
+                            topCom.UpdateState(Operation.EAE_WAITATLEFTBET);
+                            bottomCom.UpdateState(Operation.EAE_WAITATLEFTBET);
+                            tipCom.UpdateState(Operation.EAE_WAITATLEFTBET);
                             myoperaCom.UpdateState((int)myoperaCom.gameReady);
                             // The left seat reads its gameReady value from rightoperaCom, while
                             // the other seats read their own.

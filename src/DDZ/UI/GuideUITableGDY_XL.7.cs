@@ -638,7 +638,7 @@ namespace DDZ.UI
         {
             MonoSingleton<GDYManager_XL>.Instance.PlayGameWinGoldFly();
             ClearWinds();
-            bottomCom.UpdateState(Status.GAME_WIN);
+            bottomCom.UpdateState(Operation.EAE_SELFGAMEQUITED);
             if (gameWin.settleSeatIds.Contains(MonoSingleton<GDYManager_XL>.Instance.mySeatId))
             {
                 TuoguanStateSet(false);
@@ -693,15 +693,15 @@ namespace DDZ.UI
                 leftoperaCom.GrayOutAllCard();
                 rightoperaCom.GrayOutAllCard();
                 oppositeoperaCom.GrayOutAllCard();
-                myoperaCom.UpdateState(Status.GAME_WIN);
-                leftoperaCom.UpdateState(Status.GAME_WIN);
-                rightoperaCom.UpdateState(Status.GAME_WIN);
-                oppositeoperaCom.UpdateState(Status.GAME_WIN);
+                myoperaCom.UpdateState(Operation.EAE_SELFGAMEQUITED);
+                leftoperaCom.UpdateState(Operation.EAE_SELFGAMEQUITED);
+                rightoperaCom.UpdateState(Operation.EAE_SELFGAMEQUITED);
+                oppositeoperaCom.UpdateState(Operation.EAE_SELFGAMEQUITED);
             }
             else
             {
                 topCom.SetCardMake(false);
-                myoperaCom.UpdateState(Status.GAME_WIN);
+                myoperaCom.UpdateState(Operation.EAE_SELFGAMEQUITED);
             }
             var closeDoor = gameWin.closeDoor;
             if (closeDoor.Count > 0)
