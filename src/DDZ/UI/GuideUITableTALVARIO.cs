@@ -559,10 +559,10 @@ namespace DDZ.UI
         {
             ClearWinds();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanTALVARIO>();
-            myoperaCom.UpdateState((int)GamableState.GAMBLE_PLAYER);
-            leftoperaCom.UpdateState((int)GamableState.GAMBLE_PLAYER);
-            rightoperaCom.UpdateState((int)GamableState.GAMBLE_PLAYER);
-            oppositeoperaCom.UpdateState((int)GamableState.GAMBLE_PLAYER);
+            myoperaCom.UpdateState(Operation.EAE_NULL);
+            leftoperaCom.UpdateState(Operation.EAE_NULL);
+            rightoperaCom.UpdateState(Operation.EAE_NULL);
+            oppositeoperaCom.UpdateState(Operation.EAE_NULL);
 
             leftPlayerHead.Reset();
             rightPlayerHead.Reset();
