@@ -4,7 +4,6 @@ using QFramework;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using UnityEngine.Sprites;
 using System;
 using Newtonsoft.Json.Linq;
 using EvmeTia;

@@ -6,7 +6,6 @@ using QFramework;
 using DG.Tweening;
 using Coffee.UIEffects;
 using TMPro;
-using UnityEngine.UIElements;
 using Image = UnityEngine.UI.Image;
 namespace DDZ.UI
 {

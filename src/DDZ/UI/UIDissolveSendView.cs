@@ -6,7 +6,6 @@ using DG.Tweening;
 using QFramework;
 using EvmeTia;
 using UnityEngine;
-using UnityEngine.Animations;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Coffee.UIParticle;
 using UnityEngine;
-using UnityEngine.U2D;
 using UnityEngine.UI;
 
 namespace DDZ.UI

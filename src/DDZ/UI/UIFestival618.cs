@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using UnityEngine;
 using QFramework;
 using EvmeTia;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 
 namespace DDZ.UI

@@ -3,7 +3,6 @@ using DDZ.Table;
 using QFramework;
 using EvmeTia;
 using UnityEngine;
-using UnityEngine.Animations;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 

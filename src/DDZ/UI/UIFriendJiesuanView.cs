@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using DDZ.Table;
 using EvmeTia;
 using UnityEngine;
-using UnityEngine.Animations;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 

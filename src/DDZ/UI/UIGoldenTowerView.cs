@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using DG.Tweening.Core.Enums;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -2,7 +2,6 @@ using Cysharp.Text;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Animations;
 using UnityEngine.Events;
 using DG.Tweening;
 

@@ -11,7 +11,6 @@ using UnityEngine.Events;
 using System.Linq;
 using Spine.Unity;
 using DG;
-using UnityEngine.TextCore;
 
 namespace DDZ.UI
 {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using EvmeTia;
 using QFramework;
 using System;
-using UnityEngine.Timeline;
 using DG.Tweening;
 using LitJson;
 using Coffee.UIExtensions;

@@ -9,7 +9,6 @@ using System.Linq;
 using Coffee.UIEffects;
 using Newtonsoft.Json.Linq;
 using UnityEngine.EventSystems;
-using UnityEngine.TextCore;
 
 namespace DDZ.UI
 {

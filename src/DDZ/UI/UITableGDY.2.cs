@@ -5,8 +5,6 @@ using DG.Tweening.Core;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.PlayerLoop;
-using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.UI;
 
 namespace DDZ.UI;

@@ -5,13 +5,11 @@ using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI.Extensions;
 using QFramework;
 using DDZ;
 using DDZ.UI;
 using DDZTable = DDZ.Table;
 using System.Collections;
-using UnityEngine.Timeline;
 
 namespace DDZ.UI
 {

@@ -7,7 +7,6 @@ using Spine;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
-using UnityEngine.U2D;
 using UnityEngine.UI;
 
 namespace DDZ.UI

@@ -6,7 +6,6 @@ using DDZ.Table;
 using DDZ.UI;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 

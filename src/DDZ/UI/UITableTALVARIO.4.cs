@@ -9,7 +9,6 @@ using DG.Tweening;
 using System;
 using UnityEngine.Serialization;
 using EvmeTia;
-using UnityEngine.Rendering.Universal;
 using Spine.Unity;
 
 namespace DDZ.UI

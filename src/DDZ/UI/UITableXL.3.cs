@@ -7,7 +7,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.Rendering.PostProcessing;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using QFramework;

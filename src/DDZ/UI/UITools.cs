@@ -1,4 +1,3 @@
-using DG.Tweening.Core.Enums;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

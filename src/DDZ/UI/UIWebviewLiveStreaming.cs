@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Timeline;
 using Vuplex.WebView;
 using Debug = UnityEngine.Debug;
 using System;
