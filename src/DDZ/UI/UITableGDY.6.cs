@@ -10,7 +10,6 @@ using DDZ;
 using DDZ.UI;
 using DDZTable = DDZ.Table;
 using System.Collections;
-using UnityEngine.Timeline;
 
 namespace DDZ.UI
 {
