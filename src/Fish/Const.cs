@@ -20,6 +20,26 @@ namespace Fish
         public const int DESIGN_HEIGHT_DIFF_PORTRAIT = 70;
 
         public const string ACHIIEVEMENT_GUIDE_HAND = "guide_get_reward";
+
+        /// <summary>
+        /// Why a fish left the field, as the server's fish-die reason code gives it.
+        /// </summary>
+        public enum FishDieReason
+        {
+            BULLET,
+            AUTO,
+            BOMB,
+            WORMHOLE,
+            ESCAPED,
+        }
+
+        /// <summary>
+        /// Fish type values of the fish config that the movement code treats apart.
+        /// </summary>
+        public enum FishType
+        {
+            CircleFish,
+        }
     }
 
     public class ItemId

@@ -246,7 +246,7 @@ public class FishController : MonoBehaviour
         ptTail = ptHead;
         cachedTrans.localPosition = ptHead = Vector3.Lerp(wave.path[i - 1], wave.path[i], t);
 
-        if (moveType == FishType.MoveType.Turn || moveType == FishType.MoveType.TurnNotRotate)
+        if (moveType == FishType.MoveType.TurnAndRotate || moveType == FishType.MoveType.TurnNotRotate)
         {
             // Wraps the angle difference into -180..180 so the fish turns the short way. For
             // example, 170 to -170 becomes a +20 turn.

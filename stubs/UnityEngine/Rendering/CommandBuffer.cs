@@ -23,7 +23,9 @@ namespace UnityEngine.Rendering
         public void SetRenderTarget(RenderTargetIdentifier rt, RenderBufferLoadAction loadAction, RenderBufferStoreAction storeAction) { }
         public void ClearRenderTarget(bool clearDepth, bool clearColor, Color backgroundColor) { }
         public void DrawRenderer(Renderer renderer, Material material) { }
-        public void DrawRenderer(Renderer renderer, Material material, int submeshIndex, int shaderPass) { }
+        public void DrawRenderer(Renderer renderer, Material material, int submeshIndex, int shaderPass = -1) { }
+        public void SetGlobalVector(string name, Vector4 value) { }
+        public void SetGlobalColor(string name, Color value) { }
         public void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material) { }
         public void SetGlobalTexture(string name, RenderTargetIdentifier value) { }
         public void SetGlobalFloat(string name, float value) { }

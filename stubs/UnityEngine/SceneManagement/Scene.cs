@@ -17,5 +17,10 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject root in Engine.Roots()) if (root.sceneName == name) list.Add(root);
             return list.ToArray();
         }
+        public void GetRootGameObjects(List<GameObject> rootGameObjects)
+        {
+            rootGameObjects.Clear();
+            rootGameObjects.AddRange(GetRootGameObjects());
+        }
     }
 }
