@@ -126,7 +126,7 @@ namespace GamePlugin
         {
             yield return null;
             var gameType = PluginMonoSingleton<NativeInterface>.Instance.GetEnterGame();
-            var paramsJson = PluginMonoSingleton<NativeInterface>.Instance.GetEnterParams();
+            var paramsJson = PluginMonoSingleton<NativeInterface>.Instance.GetEnterParams(gameType);
             if (paramsJson != "")
             {
                 try
