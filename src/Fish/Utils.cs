@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using UnityEngine.Events;
 using System.Net;
-using UIKit;
 using Ionic.Zlib;
 using DG.Tweening;
 using TMPro;

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-    public static class SceneManager
+    public class SceneManager
     {
         static readonly List<string> loaded = new List<string>();
         static readonly List<(string name, LoadSceneMode mode, Action done)> pending = new List<(string, LoadSceneMode, Action)>();

@@ -1,16 +1,12 @@
 using System;
 using System.Reflection;
 using System.Collections.Generic;
-using ILRuntime.Mono.Cecil;
-using ILRuntime.Mono.Cecil.Cil;
 using ILRuntime.CLR.Method;
 using ILRuntime.CLR.Utils;
 using ILRuntime.Other;
 using ILRuntime.Runtime.Enviorment;
 using ILRuntime.Runtime.Intepreter;
 using ILRuntime.Runtime.Stack;
-using ILRuntime.Runtime.Reflection;
-using ILRuntime.Runtime.Debugger;
 using Fish.Config;
 using AppDomain = ILRuntime.Runtime.Enviorment.AppDomain;
 

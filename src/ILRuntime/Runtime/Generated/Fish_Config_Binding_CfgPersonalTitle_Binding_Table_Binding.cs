@@ -7,7 +7,6 @@ namespace ILRuntime.Runtime.Generated
     using global::ILRuntime.Runtime.Enviorment;
     using global::ILRuntime.Runtime.Intepreter;
     using global::ILRuntime.Runtime.Stack;
-    using global::ILRuntime.Reflection;
     using global::ILRuntime.CLR.Utils;
 
     unsafe internal class Fish_Config_Binding_CfgPersonalTitle_Binding_Table_Binding

@@ -5,7 +5,6 @@ using ILRuntime.CLR.TypeSystem;
 using ILRuntime.CLR.Method;
 using ILRuntime.Runtime.Enviorment;
 using ILRuntime.Runtime.Intepreter;
-using ILRuntime.Runtime.Intepreter.OpCodes;
 using ILRuntime.Runtime.Stack;
 using ILRuntime.CLR.Utils;
 using ILRuntime.Other;

@@ -18,5 +18,12 @@ namespace ILRuntime.CLR.TypeSystem
         }
 
         public IMethod GetVirtualMethod(IMethod method) => method;
+
+        System.Reflection.FieldInfo[] Fields => TypeForCLR.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static);
+
+        /// <summary>Sets field number index (in declaration order) of the target; a boxed struct target is updated in place.</summary>
+        public void SetFieldValue(int index, ref object target, object value, bool skipWriteBack = false) => Fields[index].SetValue(target, value);
+
+        public void SetStaticFieldValue(int index, object value) => Fields[index].SetValue(null, value);
     }
 }
