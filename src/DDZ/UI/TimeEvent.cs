@@ -1,7 +1,5 @@
 namespace DDZ.UI
 {
-    public delegate void TimerCallBack(params object[] param);
-
     /// <summary>
     /// One pending Timer.DelayCallBack; Timer.DestroyTimer cancels it.
     /// </summary>
