@@ -1,13 +1,11 @@
 using DDZ;
 using DDZ.Table;
 using DDZ.UI;
-using DDZUtils;
 using DG.Tweening;
 using Spine.Unity;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UIKit;
 using UniFramework.Event;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
@@ -6,7 +5,6 @@ using DG.Tweening;
 using QFramework;
 using DDZ.Table;
 using DDZ.UI;
-using DDZUtils;
 
 namespace DDZ
 {
