@@ -10,7 +10,6 @@ using DDZ;
 using Spine.Unity;
 using Cinemachine;
 using DDZ.PersonalInfo;
-using UnityEngine.U2D.Animation;
 using YooAsset;
 using UnityEngine.Rendering;
 using Spine;

@@ -13,6 +13,8 @@ namespace DDZ.UI
     /// </summary>
     public class TableGoFastPlayerInfo : TableGoFastHeadBase
     {
+        /// <summary>Whether a seat's card count and warning light show: C_0 hidden, C_1 shown.</summary>
+        public enum CARDSTYLE { C_0, C_1 }
         TableSeat thisSeatInfo;
         private bool isMyHead;
         private int thisSeatId;
