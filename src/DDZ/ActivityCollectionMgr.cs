@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using DDZUtils;
 using DDZ.UI;
 using EvmeTia;
 

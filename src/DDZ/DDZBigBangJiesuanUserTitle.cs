@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DDZ.Framework;
 using DDZ.Table;
 using DDZ.UI;
-using DDZUtils;
 using QFramework;
 using UIKit;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DDZ.UI;
-using DDZUtils;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;

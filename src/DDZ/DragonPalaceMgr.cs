@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DDZ.UI;
-using DDZUtils;
 using QFramework;
 using EvmeTia;
 using UnityEngine;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using DDZ.UI;
-using DDZUtils;
 using Coffee.UIExtensions;
 
 namespace DDZ

@@ -1,7 +1,6 @@
 using DDZ;
 using DDZ.Table;
 using DDZ.UI;
-using DDZUtils;
 using DG.Tweening;
 using Spine.Unity;
 using System;

@@ -1,5 +1,4 @@
 using DDZ.UI;
-using DDZUtils;
 using LitJson; 
 using System;
 using System.Collections.Generic;

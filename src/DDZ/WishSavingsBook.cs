@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DDZ;
-using DDZUtils;
 using QFramework;
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,7 +6,6 @@ using DG.Tweening;
 using QFramework;
 using DDZ.Table;
 using DDZ.UI;
-using DDZUtils;
 using Coffee.UIParticle;
 
 namespace DDZ

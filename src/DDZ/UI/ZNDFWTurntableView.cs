@@ -1,5 +1,4 @@
 using DDZ;
-using DDZUtils;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;

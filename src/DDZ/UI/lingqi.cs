@@ -1,5 +1,4 @@
 using DDZ.Table;
-using DDZUtils;
 using DG.Tweening;
 using EvmeTia;
 using UnityEngine;

@@ -1,6 +1,5 @@
 #region Model
 using System.Collections.Generic;
-using DDZUtils;
 using DDZ;
 using DG.Tweening;
 using UnityEngine;

@@ -1,0 +1,155 @@
+// Plain stand-in for the card games' game server (not rebuilt): a TCP listener on 127.0.0.1 that speaks the client's
+// wire format and answers each request from the request itself. On connect it sends the XOR seed as four hex
+// characters; every frame is four hex characters of length and the payload. The client's payload is JSON XOR-coded
+// with the key stream of seed + length; a reply is zlib-deflated, then XOR-coded the same way. A heart_beat gets the
+// empty frame "0000". Any other request {"cmd", "params": {"action", "userId", ...}} is answered with
+// {"cmd", "result": {"action", "userId", "gameId"}}.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading;
+
+namespace GameServer
+{
+    public sealed class CardGameServer : IDisposable
+    {
+        private readonly TcpListener listener;
+        private readonly int seed;
+        private readonly List<TcpClient> clients = new List<TcpClient>();
+
+        /// <summary>Requests received, as JSON text, in arrival order.</summary>
+        public readonly List<string> Requests = new List<string>();
+
+        public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
+
+        /// <summary>Listens on 127.0.0.1:port (0 picks a free port).</summary>
+        public CardGameServer(int port = 0, int seed = 0x1A2B)
+        {
+            this.seed = seed;
+            listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            new Thread(Accept) { IsBackground = true, Name = "CardGameServer" }.Start();
+        }
+
+        private void Accept()
+        {
+            try
+            {
+                while (true)
+                {
+                    TcpClient client = listener.AcceptTcpClient();
+                    lock (clients) clients.Add(client);
+                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
+                }
+            }
+            catch (SocketException) { }
+            catch (ObjectDisposedException) { }
+        }
+
+        private void Serve(TcpClient client)
+        {
+            try
+            {
+                NetworkStream stream = client.GetStream();
+                Write(stream, Encoding.ASCII.GetBytes(seed.ToString("X4")));
+                while (true)
+                {
+                    int length = Convert.ToInt32(Encoding.ASCII.GetString(Read(stream, 4)), 16);
+                    byte[] payload = Read(stream, length);
+                    Code(payload);
+                    string request = Encoding.UTF8.GetString(payload);
+                    lock (Requests) Requests.Add(request);
+                    string reply = Answer(request);
+                    if (reply == null)
+                        Write(stream, Encoding.ASCII.GetBytes("0000"));
+                    else
+                        Write(stream, Frame(reply));
+                }
+            }
+            catch (IOException) { }
+            catch (ObjectDisposedException) { }
+            catch (JsonException) { }
+            finally
+            {
+                client.Close();
+            }
+        }
+
+        /// <summary>The reply to one request, or null for a heartbeat.</summary>
+        private static string Answer(string request)
+        {
+            JsonNode node = JsonNode.Parse(request);
+            string cmd = (string)node["cmd"];
+            JsonNode parameters = node["params"];
+            string action = (string)parameters?["action"] ?? "";
+            if (cmd == "heart_beat")
+                return null;
+            var result = new JsonObject
+            {
+                ["action"] = action,
+                ["userId"] = parameters?["userId"]?.DeepClone(),
+                ["gameId"] = parameters?["gameId"]?.DeepClone(),
+            };
+            return new JsonObject { ["cmd"] = cmd, ["result"] = result }.ToJsonString();
+        }
+
+        private byte[] Frame(string json)
+        {
+            var deflated = new MemoryStream();
+            using (var zlib = new ZLibStream(deflated, CompressionLevel.Optimal, true))
+            {
+                byte[] bytes = Encoding.UTF8.GetBytes(json);
+                zlib.Write(bytes, 0, bytes.Length);
+            }
+            byte[] payload = deflated.ToArray();
+            Code(payload);
+            byte[] frame = new byte[4 + payload.Length];
+            Encoding.ASCII.GetBytes(payload.Length.ToString("X4")).CopyTo(frame, 0);
+            payload.CopyTo(frame, 4);
+            return frame;
+        }
+
+        /// <summary>XOR with the key stream s = (s * 1103515245 + 12345) / 65536 % 32768, s0 = seed + length.</summary>
+        private void Code(byte[] data)
+        {
+            uint s = (uint)(seed + data.Length);
+            for (int i = 0; i < data.Length; i++)
+            {
+                s = (s * 1103515245u + 12345u) / 65536u % 32768u;
+                data[i] = (byte)(data[i] ^ (byte)(s % 255u));
+            }
+        }
+
+        private static byte[] Read(NetworkStream stream, int count)
+        {
+            byte[] buffer = new byte[count];
+            for (int read = 0; read < count;)
+            {
+                int n = stream.Read(buffer, read, count - read);
+                if (n <= 0) throw new IOException("client closed");
+                read += n;
+            }
+            return buffer;
+        }
+
+        private static void Write(NetworkStream stream, byte[] bytes)
+        {
+            lock (stream) stream.Write(bytes, 0, bytes.Length);
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
+            lock (clients)
+            {
+                foreach (TcpClient client in clients) client.Close();
+            }
+        }
+    }
+}
