@@ -4,7 +4,6 @@ using DDZ.UI;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.Playables;
 using UnityEngine.UI;
 using UniFramework.Event;
 
