@@ -6,11 +6,6 @@ using DG.Tweening;
 using QFramework;
 using DDZ.Table;
 using DDZ.UI;
-<<<<<<< HEAD
-using Coffee.UIParticle;
-=======
-using DDZUtils;
->>>>>>> main
 
 namespace DDZ
 {
