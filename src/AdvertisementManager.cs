@@ -1,3 +1,4 @@
+using DDZ;
 using UnityEngine;
 using System.Collections.Generic;
 using LitJson;

@@ -1,3 +1,4 @@
+using DDZ;
 /// <summary>
 /// Request to claim one reward, addressed by index and colIndex within the given battle pass.
 /// </summary>

@@ -1,3 +1,4 @@
+using DDZ;
 using System.Collections.Generic;
 using System.Numerics;
 using DDZ.UI;

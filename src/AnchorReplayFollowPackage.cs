@@ -1,3 +1,4 @@
+using DDZ;
     public class AnchorReplayFollowPackage : BaseNetReadPackage
     {
         public AnchorReplayFollow result { get; set; }

@@ -1,3 +1,4 @@
+using DDZ;
     public class AnchorReplayPlayPackage : BaseNetReadPackage
     {
         public AnchorReplayPlay result { get; set; }

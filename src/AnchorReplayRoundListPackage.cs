@@ -1,3 +1,4 @@
+using DDZ;
 using System.Collections.Generic;
 
     public class AnchorReplayRoundListPackage : BaseNetReadPackage

@@ -1,3 +1,4 @@
+using DDZ;
 public class BagTabsPackage : BaseNetReadPackage
 {
     /// <summary>

@@ -1,3 +1,4 @@
+using DDZ;
 public class BankruptGiftPackage : BaseNetReadPackage
 {
     public BankruptGiftResult result { get; set; }

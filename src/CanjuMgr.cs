@@ -1,3 +1,4 @@
+using DDZ;
 using CardGame;
 using LitJson;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using DDZ;
 namespace DDZ
 {
 	/// <summary>

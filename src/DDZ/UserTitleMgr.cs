@@ -1,3 +1,4 @@
+using DDZ;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using DDZ.UI;
