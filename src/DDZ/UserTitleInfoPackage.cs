@@ -1,4 +1,5 @@
 using DDZ;
+using DDZ.Table;
 namespace DDZ
 {
 	/// <summary>
