@@ -1,5 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
+using DDZ;
+using DDZ.UI;
 
 /// <summary>
 /// Base view for the window that confirms the delivery address. InitUi binds the fields by child

@@ -1,6 +1,7 @@
 using DDZ.EnhancedUI.EnhancedScroller;
 using UnityEngine;
 using UnityEngine.UI;
+using DDZ;
 
 /// <summary>
 /// 助威记录记录条

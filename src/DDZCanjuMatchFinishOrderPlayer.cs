@@ -1,6 +1,7 @@
 using DDZ.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using DDZ;
 
 public class DDZCanjuMatchFinishOrderPlayer : MonoBehaviour
 {

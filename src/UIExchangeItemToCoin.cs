@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using DDZ;
+using DDZ.UI;
 
 /// <summary>
 /// Window that trades a chosen number of a bag item for coins. The selection always stays between 0

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using DDZ.UI;
 
 /// <summary>
 /// Empty window class. All its behavior comes from UIAniBaseView.

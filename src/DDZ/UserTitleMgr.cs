@@ -1,7 +1,7 @@
-using DDZ;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using DDZ.UI;
+using DDZ.Table;
 
 namespace DDZ
 {
