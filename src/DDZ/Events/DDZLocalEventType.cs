@@ -1,7 +1,8 @@
 namespace DDZ
 {
     /// <summary>
-    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
     /// </summary>
     public static class DDZLocalEventType
     {

@@ -1,7 +1,8 @@
 namespace DDZ
 {
     /// <summary>
-    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
     /// </summary>
     public static class EventID
     {
@@ -168,7 +169,7 @@ namespace DDZ
         public const int RequestPushOffQueue = 800000872;
         public const int ResetAnchorData = 800000873;
         public const int ReturnFakeTable = 800000874;
-        public const int SC_MAIL_UNREAD = 800000875;
+        public const int SC_MAIL_UNREAD = 800000042;
         public const int SELF_POCHAN_DIALY_END = 800000876;
         public const int SET_KEEP_WIN_STREAK_SUCCESS = 800000877;
         public const int SHOW_BACK_LOGINUI = 800000878;
@@ -249,17 +250,18 @@ namespace DDZ
         public const int cardRecoderDataReady = 800000940;
         public const int dizhuLoginReqRspFinish = 800000941;
         public const int guanEggTeamInfoRefresh = 800000942;
-        public const int loginSuccess = 800000943;
-        public const int lostConnect = 800000944;
-        public const int reconnectBarEnded = 800000945;
+        public const int loginSuccess = 3000;
+        public const int lostConnect = 1005;
+        public const int reconnectBarEnded = 100;
         public const int scRefreshHallTxt = 800000946;
         public const int showTipCardsBtn = 800000947;
         public const int startLinkOldRoom = 800000948;
-        public const int userInfoUpdated = 800000949;
+        public const int userInfoUpdated = 1100;
     }
 
     /// <summary>
-    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
     /// </summary>
     public static class EventId
     {
