@@ -3,7 +3,8 @@
 // characters; every frame is four hex characters of length and the payload. The client's payload is JSON XOR-coded
 // with the key stream of seed + length; a reply is zlib-deflated, then XOR-coded the same way. A heart_beat gets the
 // empty frame "0000". Any other request {"cmd", "params": {"action", "userId", ...}} is answered with
-// {"cmd", "result": {"action", "userId", "gameId"}}.
+// {"cmd", "result": {"action", "userId", "gameId"}}. It keeps one player record per user (name and sex from bind_user,
+// chips), which user_info reports; "dizhu"/"login" admits the player (ok 1) with hall settings all off.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +23,14 @@ namespace GameServer
         private readonly TcpListener listener;
         private readonly int seed;
         private readonly List<TcpClient> clients = new List<TcpClient>();
+        private readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
+
+        private class Player
+        {
+            public string name;
+            public int sex;
+            public long chip;
+        }
 
         /// <summary>Requests received, as JSON text, in arrival order.</summary>
         public readonly List<string> Requests = new List<string>();
@@ -82,7 +91,7 @@ namespace GameServer
         }
 
         /// <summary>The reply to one request, or null for a heartbeat.</summary>
-        private static string Answer(string request)
+        private string Answer(string request)
         {
             JsonNode node = JsonNode.Parse(request);
             string cmd = (string)node["cmd"];
@@ -96,6 +105,35 @@ namespace GameServer
                 ["userId"] = parameters?["userId"]?.DeepClone(),
                 ["gameId"] = parameters?["gameId"]?.DeepClone(),
             };
+            int userId = (int?)parameters?["userId"] ?? 0;
+            Player player;
+            lock (players)
+            {
+                if (!players.TryGetValue(userId, out player))
+                    players[userId] = player = new Player { name = "player" + userId };
+                if (cmd == "bind_user")
+                {
+                    player.name = (string)parameters?["name"] ?? player.name;
+                    player.sex = (int?)parameters?["sex"] ?? player.sex;
+                }
+            }
+            if (cmd == "user_info")
+            {
+                result["udata"] = new JsonObject
+                {
+                    ["name"] = player.name, ["sex"] = player.sex, ["purl"] = "", ["chip"] = player.chip,
+                    ["roleInfo"] = new JsonObject { ["level"] = 1 },
+                };
+            }
+            else if (cmd == "dizhu" && action == "login")
+            {
+                result["ok"] = 1;
+                result["hall_info"] = new JsonObject
+                {
+                    ["switchConf"] = new JsonObject(), ["payFailedConf"] = new JsonObject(),
+                    ["gamePlayCountCtrl"] = new JsonObject(), ["hallLayoutAll"] = new JsonObject(), ["sessions"] = new JsonArray(),
+                };
+            }
             return new JsonObject { ["cmd"] = cmd, ["result"] = result }.ToJsonString();
         }
 
