@@ -6,7 +6,28 @@ namespace UnityEngine
         public static int outputSampleRate => 48000;
         public static double dspTime => Time.realtimeSinceStartupAsDouble;
         public static AudioSpeakerMode speakerMode { get; set; } = AudioSpeakerMode.Stereo;
-        public static void GetDSPBufferSize(out int bufferLength, out int numBuffers) { bufferLength = 1024; numBuffers = 4; }
+        public static void GetDSPBufferSize(out int bufferLength, out int numBuffers) { bufferLength = configuration.dspBufferSize; numBuffers = 4; }
+
+        public delegate void AudioConfigurationChangeHandler(bool deviceWasChanged);
+        /// <summary>Raised when the output device or the configuration changes (here only by Reset).</summary>
+        public static event AudioConfigurationChangeHandler OnAudioConfigurationChanged;
+        static AudioConfiguration configuration = new AudioConfiguration { dspBufferSize = 1024, sampleRate = 48000, speakerMode = AudioSpeakerMode.Stereo, numRealVoices = 32, numVirtualVoices = 512 };
+        public static AudioConfiguration GetConfiguration() => configuration;
+        public static bool Reset(AudioConfiguration config)
+        {
+            configuration = config;
+            OnAudioConfigurationChanged?.Invoke(false);
+            return true;
+        }
+    }
+
+    public struct AudioConfiguration
+    {
+        public AudioSpeakerMode speakerMode;
+        public int dspBufferSize;
+        public int sampleRate;
+        public int numRealVoices;
+        public int numVirtualVoices;
     }
 
     public enum AudioSpeakerMode { Mono = 1, Stereo = 2, Quad = 3, Surround = 4, Mode5point1 = 5, Mode7point1 = 6, Prologic = 7 }

@@ -51,6 +51,35 @@ namespace UnityEngine
         public int targetDisplay { get; set; }
 
         public void Render() { }
+        public Matrix4x4 worldToCameraMatrix
+        {
+            get => worldToCamera ?? Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * transform.worldToLocalMatrix;
+            set => worldToCamera = value;
+        }
+        Matrix4x4? worldToCamera;
+        public Matrix4x4 projectionMatrix
+        {
+            get
+            {
+                if (projection.HasValue) return projection.Value;
+                float h = orthographicSize, w = h * aspect, n = nearClipPlane, f = farClipPlane;
+                var m = new Matrix4x4();
+                if (orthographic)
+                {
+                    m.m00 = 1f / w; m.m11 = 1f / h; m.m22 = -2f / (f - n); m.m23 = -(f + n) / (f - n); m.m33 = 1f;
+                }
+                else
+                {
+                    float t = 1f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+                    m.m00 = t / aspect; m.m11 = t; m.m22 = -(f + n) / (f - n); m.m23 = -2f * f * n / (f - n); m.m32 = -1f;
+                }
+                return m;
+            }
+            set => projection = value;
+        }
+        Matrix4x4? projection;
+        public void ResetProjectionMatrix() => projection = null;
+        public void ResetWorldToCameraMatrix() => worldToCamera = null;
 
         float HalfHeightAt(float distance)
             => orthographic ? orthographicSize : distance * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);

@@ -14,5 +14,9 @@ namespace UnityEngine
         public void SetMaterial(Material material, int index) { }
         public void SetTexture(Texture texture) { }
         public void Clear() { }
+        public bool hasRectClipping { get; private set; }
+        public Rect clipRect { get; private set; }
+        public void EnableRectClipping(Rect rect) { clipRect = rect; hasRectClipping = true; }
+        public void DisableRectClipping() => hasRectClipping = false;
     }
 }

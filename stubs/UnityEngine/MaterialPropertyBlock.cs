@@ -11,6 +11,8 @@ namespace UnityEngine
         public void Clear() => values.Clear();
         public void SetFloat(string name, float value) => values[name] = value;
         public void SetFloat(int id, float value) => values[Shader.NameOf(id)] = value;
+        public void SetInt(string name, int value) => values[name] = (float)value;
+        public void SetInt(int id, int value) => values[Shader.NameOf(id)] = (float)value;
         public void SetColor(string name, Color value) => values[name] = value;
         public void SetColor(int id, Color value) => values[Shader.NameOf(id)] = value;
         public void SetVector(string name, Vector4 value) => values[name] = value;

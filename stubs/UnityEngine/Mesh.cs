@@ -4,6 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
+
     public sealed class Mesh : Object
     {
         public Vector3[] vertices { get; set; } = Array.Empty<Vector3>();
@@ -28,6 +30,8 @@ namespace UnityEngine
             bounds = b;
         }
         public void RecalculateNormals() { }
+        public void SetIndices(int[] indices, MeshTopology topology, int submesh) => triangles = indices;
+        public void SetIndices(List<int> indices, MeshTopology topology, int submesh) => triangles = indices.ToArray();
         public void MarkDynamic() { }
         public void UploadMeshData(bool markNoLongerReadable) { }
     }

@@ -11,6 +11,8 @@ namespace UnityEngine
         internal bool loop = true, playOnAwake = true, emissionEnabled = true, shapeEnabled = true;
         internal MinMaxCurve startLifetime = 5f, startSpeed = 5f, startSize = 1f, startRotation = 0f, rateOverTime = 10f, gravityModifier = 0f;
         internal MinMaxGradient startColor = Color.white;
+        internal MinMaxCurve startSizeY = 1f, startSizeZ = 1f;
+        internal bool startSize3D;
         internal int maxParticles = 1000;
         internal ParticleSystemScalingMode scalingMode;
         internal ParticleSystemSimulationSpace simulationSpace;
@@ -67,6 +69,10 @@ namespace UnityEngine
             public float startSpeedMultiplier { get => ps.startSpeed.constant; set => ps.startSpeed = value; }
             public MinMaxCurve startSize { get => ps.startSize; set => ps.startSize = value; }
             public float startSizeMultiplier { get => ps.startSize.constant; set => ps.startSize = value; }
+            public bool startSize3D { get => ps.startSize3D; set => ps.startSize3D = value; }
+            public MinMaxCurve startSizeX { get => ps.startSize; set => ps.startSize = value; }
+            public MinMaxCurve startSizeY { get => ps.startSizeY; set => ps.startSizeY = value; }
+            public MinMaxCurve startSizeZ { get => ps.startSizeZ; set => ps.startSizeZ = value; }
             public MinMaxCurve startRotation { get => ps.startRotation; set => ps.startRotation = value; }
             public MinMaxGradient startColor { get => ps.startColor; set => ps.startColor = value; }
             public MinMaxCurve gravityModifier { get => ps.gravityModifier; set => ps.gravityModifier = value; }

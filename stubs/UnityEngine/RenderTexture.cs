@@ -10,6 +10,12 @@ namespace UnityEngine
 
         public static RenderTexture active { get; set; }
         public int depth { get; set; }
+        public RenderTextureDescriptor descriptor
+        {
+            get => new RenderTextureDescriptor(width, height, format, depth) { msaaSamples = antiAliasing };
+            set { width = value.width; height = value.height; format = value.colorFormat; depth = value.depthBufferBits; antiAliasing = value.msaaSamples; }
+        }
+        public void MarkRestoreExpected() { }
         public RenderTextureFormat format { get; set; }
         public int antiAliasing { get; set; } = 1;
         public bool useMipMap { get; set; }

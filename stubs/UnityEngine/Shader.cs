@@ -21,6 +21,7 @@ namespace UnityEngine
 
         public bool isSupported => true;
         public int maximumLOD { get; set; }
+        public static int globalMaximumLOD { get; set; } = int.MaxValue;
         public static void SetGlobalFloat(string name, float value) => globals[PropertyToID(name)] = value;
         public static void SetGlobalFloat(int id, float value) => globals[id] = value;
         public static void SetGlobalColor(string name, Color value) => globals[PropertyToID(name)] = value;

@@ -2,4 +2,5 @@
 namespace UnityEngine
 {
     public enum SpriteMeshType { FullRect, Tight }
+    public enum SpritePackingMode { Tight, Rectangle }
 }

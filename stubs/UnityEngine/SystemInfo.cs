@@ -22,6 +22,7 @@ namespace UnityEngine
         public static int graphicsDeviceID => 0;
         public static Rendering.GraphicsDeviceType graphicsDeviceType => Rendering.GraphicsDeviceType.Null;
         public static int graphicsShaderLevel => 50;
+        public static bool graphicsUVStartsAtTop => false;
         public static int maxTextureSize => 8192;
         public static bool supportsGyroscope => false;
         public static bool supportsVibration => false;

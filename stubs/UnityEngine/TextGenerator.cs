@@ -20,6 +20,21 @@ namespace UnityEngine
             return System.Math.Max(max, w);
         }
         public float GetPreferredHeight(string s, TextGenerationSettings settings) => (s ?? "").Split('\n').Length * settings.fontSize * settings.lineSpacing;
+        public UICharInfo[] GetCharactersArray() => new List<UICharInfo>(characters).ToArray();
+        public UILineInfo[] GetLinesArray()
+        {
+            var list = new List<UILineInfo>();
+            int start = 0;
+            float top = 0f;
+            foreach (string line in text.Split('\n'))
+            {
+                list.Add(new UILineInfo { startCharIdx = start, height = size, topY = top, leading = 0f });
+                start += line.Length + 1;
+                top -= size;
+            }
+            return list.ToArray();
+        }
+        public IList<UILineInfo> lines => GetLinesArray();
         public IList<UICharInfo> characters
         {
             get
@@ -41,6 +56,14 @@ namespace UnityEngine
     {
         public Vector2 cursorPos;
         public float charWidth;
+    }
+
+    public struct UILineInfo
+    {
+        public int startCharIdx;
+        public int height;
+        public float topY;
+        public float leading;
     }
 
     public struct TextGenerationSettings

@@ -35,7 +35,20 @@ namespace TMPro
         public int maxVisibleCharacters { get; set; } = 99999;
         public Vector4 margin { get; set; }
         public int textLength => m_text.Length;
-        public TMP_TextInfo textInfo => new TMP_TextInfo { characterCount = StripTags().Length, lineCount = StripTags().Split('\n').Length };
+        TMP_TextInfo info;
+        string infoText;
+        /// <summary>The characters, their quads and the links of the text, rebuilt when the text changes.</summary>
+        public TMP_TextInfo textInfo
+        {
+            get
+            {
+                if (info == null || infoText != m_text) { info = TMP_TextInfo.Parse(m_text, richText, (int)fontSize); infoText = m_text; }
+                return info;
+            }
+        }
+        public void UpdateVertexData() { }
+        public void UpdateVertexData(TMP_VertexDataUpdateFlags flags) { }
+        public void UpdateGeometry(Mesh mesh, int index) { }
         string StripTags() => Text.StripTags(m_text, richText);
         public float preferredWidth => GetPreferredValues(m_text).x;
         public float preferredHeight => GetPreferredValues(m_text).y;
@@ -50,16 +63,8 @@ namespace TMPro
             }
             return new Vector2(Mathf.Max(max, w), lines * fontSize);
         }
-        public void ForceMeshUpdate() { }
-        public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing = false) { }
+        public void ForceMeshUpdate() => info = null;
+        public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing = false) => info = null;
         public string GetParsedText() => StripTags();
-    }
-
-    public class TMP_TextInfo
-    {
-        public int characterCount;
-        public int lineCount;
-        public int wordCount;
-        public int pageCount = 1;
     }
 }

@@ -21,6 +21,7 @@ namespace DG.Tweening
         internal LoopType loopType = LoopType.Restart;
         internal Ease ease = DOTween.defaultEaseType;
         internal AnimationCurve easeCurve;
+        internal EaseFunction easeFunction;
         internal float easeOvershoot = 1.70158f;
         internal bool autoKill = DOTween.defaultAutoKill;
         internal bool independentUpdate;
@@ -130,6 +131,7 @@ namespace DG.Tweening
         {
             float t = duration <= 0f ? 1f : Mathf.Clamp01(position / duration);
             if (easeCurve != null) return easeCurve.Evaluate(t);
+            if (easeFunction != null) return easeFunction(t * duration, duration, easeOvershoot, 0f);
             return Core.Easing.EaseManager.Evaluate(ease, t, easeOvershoot);
         }
 

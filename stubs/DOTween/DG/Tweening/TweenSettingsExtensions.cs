@@ -22,10 +22,12 @@ namespace DG.Tweening
             t.loopType = loopType;
             return t;
         }
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { if (t != null) { t.ease = ease; t.easeCurve = null; } return t; }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { if (t != null) { t.ease = ease; t.easeCurve = null; t.easeFunction = null; } return t; }
         public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween { if (t != null) { t.ease = ease; t.easeOvershoot = overshoot; } return t; }
         public static T SetEase<T>(this T t, Ease ease, float amplitude, float period) where T : Tween => SetEase(t, ease);
         public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween { if (t != null) { t.easeCurve = animCurve; t.ease = Ease.INTERNAL_Custom; } return t; }
+        public static T SetEase<T>(this T t, EaseFunction customEase) where T : Tween
+        { if (t != null) { t.easeFunction = customEase; t.easeCurve = null; t.ease = Ease.INTERNAL_Custom; } return t; }
         public static T SetRecyclable<T>(this T t) where T : Tween => t;
         public static T SetRecyclable<T>(this T t, bool recyclable) where T : Tween => t;
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { if (t != null) t.independentUpdate = isIndependentUpdate; return t; }
