@@ -6,7 +6,6 @@ using DDZ.UI;
 using LitJson;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.SocialPlatforms.Impl;
 
 
 namespace DDZ

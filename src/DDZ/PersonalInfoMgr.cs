@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using EvmeTia;
 using UniFramework.Event;
 using UnityEngine;
-using UnityEngine.Developer.Protocol;
 using DDZ.UI;
 using DDZ.PersonalInfo;
 

@@ -8,7 +8,6 @@ using System.Text;
 using DDZ;
 using Fish;
 using Newtonsoft.Json.Linq;
-using Spine.Collections;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;

@@ -24,6 +24,8 @@ namespace UnityEngine
         public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
         public bool Contains(Vector3 p) => Contains(new Vector2(p.x, p.y));
         public bool Overlaps(Rect o) => o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax;
+        public bool Overlaps(Rect o, bool allowInverse)
+            => allowInverse ? MinMaxRect(xMin, yMin, xMax, yMax).Overlaps(MinMaxRect(o.xMin, o.yMin, o.xMax, o.yMax)) : Overlaps(o);
         public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
     }
 }

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using SimpleJson;
 using UniFramework.Event;
 using Coffee.UIExtensions;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using AdvancedInputFieldPlugin;
 using DDZ.EnhancedUI.EnhancedScroller;
 using DDZ.EnhancedUI.EnhancedStaggeredScroller.Tools;
 using DG.Tweening;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using AdvancedInputFieldPlugin;
 using Coffee.UIExtensions;
 using DDZ.EnhancedUI.EnhancedScroller;
 using DDZ.EnhancedUI.EnhancedStaggeredScroller.Tools;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using AdvancedInputFieldPlugin;
 using DDZ.EnhancedUI.EnhancedScroller;
 using ProtoBuf;
 

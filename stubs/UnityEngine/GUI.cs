@@ -1,0 +1,27 @@
+// Stand-in for the immediate-mode GUI (GUI, GUILayout): no screen and no input, so nothing is drawn and no button
+// is ever pressed.
+namespace UnityEngine
+{
+    public class GUI
+    {
+        public static Color color { get; set; } = Color.white;
+        public static bool enabled { get; set; } = true;
+        public static bool Button(Rect position, string text) => false;
+        public static void Label(Rect position, string text) { }
+        public static void Box(Rect position, string text) { }
+    }
+
+    public class GUILayout
+    {
+        public static void Label(string text, params GUILayoutOption[] options) { }
+        public static bool Button(string text, params GUILayoutOption[] options) => false;
+        public static void BeginVertical(params GUILayoutOption[] options) { }
+        public static void EndVertical() { }
+        public static void BeginHorizontal(params GUILayoutOption[] options) { }
+        public static void EndHorizontal() { }
+        public static GUILayoutOption Width(float width) => new GUILayoutOption();
+        public static GUILayoutOption Height(float height) => new GUILayoutOption();
+    }
+
+    public sealed class GUILayoutOption { }
+}
