@@ -131,9 +131,11 @@ namespace DDZ
         /// </summary>
         public static List<CardInfo> FixedCardListSorted(List<CardInfo> srcCardInfo, CardGroupType groupType = CardGroupType.NULL)
         {
+            // Four cards with the first two different and the last two equal: the lone leading
+            // card moves to the end. For example, the order 9,8,8,8 becomes 8,8,8,9.
             if (srcCardInfo.Count == 4)
             {
-                //AABC：单张放到最后
+                //前两张相同后两张相同暂认为是AABC，前BAA，后CBB在最后插入C
                 if ((srcCardInfo[0].SortedNum != srcCardInfo[1].SortedNum) && (srcCardInfo[2].SortedNum == srcCardInfo[3].SortedNum))
                 {
                     var card = srcCardInfo[0];
@@ -143,10 +145,14 @@ namespace DDZ
             }
             else if (srcCardInfo.Count == 5)
             {
-                //AABBB：前面的对子放到最后
-                if ((srcCardInfo[0].SortedNum == srcCardInfo[1].SortedNum) &&
+                //前三张不同后两张不同两张相同，暂认为是AABBC
+                var virtualCondition =
+                    (srcCardInfo[0].SortedNum == srcCardInfo[1].SortedNum) &&
                     (srcCardInfo[2].SortedNum == srcCardInfo[3].SortedNum) &&
-                    (srcCardInfo[0].SortedNum != srcCardInfo[2].SortedNum))
+                    (srcCardInfo[0].SortedNum != srcCardInfo[2].SortedNum);
+                // Five cards that start with two equal pairs of different rank: both leading cards
+                // move to the end, so the rest of the group comes first.
+                if (virtualCondition)
                 {
                     var card0 = srcCardInfo[0];
                     var card1 = srcCardInfo[1];
@@ -155,6 +161,102 @@ namespace DDZ
                     srcCardInfo.Add(card1);
                 }
             }
+            else if (srcCardInfo.Count == 6)
+            {
+                //一模型：如K首位，ABBGGK,K插至尾部，后5个ABBGG对比正整；二模型：如前两张排序隔开，EDDCCAB AABBCC 前2张E插至后尾
+                var firstPattern = (srcCardInfo[1].SortedNum == srcCardInfo[4].SortedNum) &&
+                                  (srcCardInfo[2].SortedNum == srcCardInfo[3].SortedNum)  &&
+                                  (srcCardInfo[1].SortedNum == srcCardInfo[3].SortedNum) &&
+                                  (srcCardInfo[0].SortedNum != srcCardInfo[1].SortedNum);
+                // After this move the list has changed. The second pattern below is then tested
+                // against the new order, not the original one.
+                if (firstPattern)
+                {
+                    var card = srcCardInfo[0];
+                    srcCardInfo.RemoveAt(0);
+                    srcCardInfo.Insert(4, card);
+                }
+
+                var secondPattern = (srcCardInfo[2].SortedNum == srcCardInfo[5].SortedNum) &&
+                                    (srcCardInfo[3].SortedNum == srcCardInfo[4].SortedNum) &&
+                                    (srcCardInfo[2].SortedNum == srcCardInfo[3].SortedNum) &&
+                                    (srcCardInfo[0].SortedNum != srcCardInfo[2].SortedNum);
+                if (secondPattern)
+                {
+                    var card0 = srcCardInfo[0];
+                    var card1 = srcCardInfo[1];
+                    srcCardInfo.RemoveRange(0, 2);
+                    srcCardInfo.Add(card0);
+                    srcCardInfo.Add(card1);
+                }
+            }
+            else if (srcCardInfo.Count == 8)
+            {
+                //飞机最大，三对AABBBBCC,ABBCCDDD,不能按此方法修正
+                var valid1 = (srcCardInfo[0].SortedNum == srcCardInfo[3].SortedNum) &&
+                             (srcCardInfo[1].SortedNum == srcCardInfo[2].SortedNum) &&
+                             (srcCardInfo[0].SortedNum == srcCardInfo[1].SortedNum) &&
+                             (srcCardInfo[0].SortedNum != srcCardInfo[4].SortedNum) &&
+                             (srcCardInfo[0].SortedNum != srcCardInfo[6].SortedNum) &&
+                             (srcCardInfo[4].SortedNum != srcCardInfo[6].SortedNum) &&
+                             (srcCardInfo[4].SortedNum == srcCardInfo[5].SortedNum) &&
+                             (srcCardInfo[6].SortedNum == srcCardInfo[7].SortedNum);
+                // These 8-card layouts are already in display order, so the list is returned
+                // without any move.
+                if (valid1)
+                    return srcCardInfo;
+                var valid2 = (srcCardInfo[0].SortedNum == srcCardInfo[3].SortedNum) &&
+                             (srcCardInfo[1].SortedNum == srcCardInfo[2].SortedNum) &&
+                             (srcCardInfo[0].SortedNum == srcCardInfo[1].SortedNum) &&
+                             (srcCardInfo[0].SortedNum != srcCardInfo[4].SortedNum + 1) &&
+                             (srcCardInfo[4].SortedNum == srcCardInfo[6].SortedNum) &&
+                             (srcCardInfo[4].SortedNum == srcCardInfo[5].SortedNum) &&
+                             (srcCardInfo[6].SortedNum == srcCardInfo[7].SortedNum);
+                if (valid2)
+                    return srcCardInfo;
+
+                var valid3 = (srcCardInfo[2].SortedNum == srcCardInfo[5].SortedNum) &&
+                             (srcCardInfo[3].SortedNum == srcCardInfo[4].SortedNum) &&
+                             (srcCardInfo[2].SortedNum == srcCardInfo[3].SortedNum) &&
+                             (srcCardInfo[0].SortedNum != srcCardInfo[2].SortedNum) &&
+                             (srcCardInfo[0].SortedNum != srcCardInfo[6].SortedNum) &&
+                             (srcCardInfo[2].SortedNum != srcCardInfo[6].SortedNum) &&
+                             (srcCardInfo[0].SortedNum == srcCardInfo[1].SortedNum) &&
+                             (srcCardInfo[6].SortedNum == srcCardInfo[7].SortedNum);
+                // Moves the leading pair behind the four-of-a-kind, giving the order four, pair,
+                // pair.
+                if (valid3)
+                {
+                    var card0 = srcCardInfo[0];
+                    var card1 = srcCardInfo[1];
+                    srcCardInfo.RemoveRange(0, 2);
+                    srcCardInfo.Insert(4, card0);
+                    srcCardInfo.Insert(5, card1);
+                    return srcCardInfo;
+                }
+
+                var valid4 = (srcCardInfo[4].SortedNum == srcCardInfo[7].SortedNum) &&
+                             (srcCardInfo[5].SortedNum == srcCardInfo[6].SortedNum) &&
+                             (srcCardInfo[4].SortedNum == srcCardInfo[5].SortedNum) &&
+                             (srcCardInfo[0].SortedNum != srcCardInfo[4].SortedNum) &&
+                             (srcCardInfo[0].SortedNum != srcCardInfo[2].SortedNum) &&
+                             (srcCardInfo[2].SortedNum != srcCardInfo[4].SortedNum) &&
+                             (srcCardInfo[0].SortedNum == srcCardInfo[1].SortedNum) &&
+                             (srcCardInfo[2].SortedNum == srcCardInfo[3].SortedNum);
+                // Swaps the two halves in place, so the four-of-a-kind at indices 4 to 7 ends up
+                // in front of the two pairs.
+                if (valid4)
+                {
+                    for (int i = 0; i < 4; ++i)
+                    {
+                        var card = srcCardInfo[i];
+                        srcCardInfo[i] = srcCardInfo[i+4];
+                        srcCardInfo[i + 4] = card;
+                    }
+                    return srcCardInfo;
+                }
+            }
+
             return srcCardInfo;
         }
 
