@@ -18,6 +18,11 @@ namespace DDZ
         public static Vector2 RedPointBgDouble = new Vector2(41, 34);
         public static Vector2 RedPointBgMax = new Vector2(50, 34);
 
+        //牌数：每种花色张数，炸弹张数，两副炸弹张数
+        public const int THIRTEEN = 13;
+        public const int FOUR = 4;
+        public const int EIGHT = 8;
+
         private static string QualityPath = "UI/Atlas/comment/item_bg_{0}.png";
 
         #region 按钮、下拉列表事件
