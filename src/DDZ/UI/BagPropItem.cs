@@ -382,7 +382,7 @@ namespace DDZ.UI
             pic_www.ClearImgUrl();
             string cfgItemName = string.Format("item:{0}", item.kindId);
             if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out string effectPath, cfgItemName,
-                    "prefabPath") && item.tabId != (int) DecorationType.DT_HeadImage)
+                    "prefabPath") && item.tabId != (int) DecorationType.UserHead)
             {
                 //先隐藏图片
                 pic_www.gameObject.SetActiveEx(false);

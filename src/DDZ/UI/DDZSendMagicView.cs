@@ -144,9 +144,9 @@ namespace DDZ.UI
             // Only the lookup is cleared; cells created on earlier opens stay under _magicPanel,
             // so each open adds another full set of cells.
             _magicCellDic.Clear();
-                if(Singleton<DecorationMgr>.Instance.decorationList.ContainsKey((int)DecorationListType.Prop))
+                if(Singleton<DecorationMgr>.Instance.decorationList.ContainsKey((int)DecorationType.Prop))
                 {
-                    List<DecorationItem> items = Singleton<DecorationMgr>.Instance.decorationList[(int)DecorationListType.Prop].items;
+                    List<DecorationItem> items = Singleton<DecorationMgr>.Instance.decorationList[(int)DecorationType.Prop].items;
                     List<DecorationItem> privilegeItems = new List<DecorationItem>();
                     List<DecorationItem> freeItems = new List<DecorationItem>();
                     for (int i = 0; i < items.Count; i++)
@@ -197,7 +197,7 @@ namespace DDZ.UI
                         _magicCellDic[decorationItem.kindId] = cell;
                     }
 
-                    foreach (var productItem in Singleton<DecorationMgr>.Instance.decorationList[(int)DecorationListType.Prop].products)
+                    foreach (var productItem in Singleton<DecorationMgr>.Instance.decorationList[(int)DecorationType.Prop].products)
                     {
                         DDZMagicSmilesCell cell = Instantiate(_prefab, _magicPanel);
                         bool isTenIconKindId = Singleton<PersonalInfoMgr>.Instance.kindIdIsTenDic.ContainsKey(productItem.kindId) && Singleton<PersonalInfoMgr>.Instance.kindIdIsTenDic[productItem.kindId];

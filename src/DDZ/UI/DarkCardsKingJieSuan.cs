@@ -247,7 +247,7 @@ namespace DDZ.UI
 
             // Fills rewardData with the equipped head decoration, whose kindId picks the frame
             // below.
-            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationType.Head, out rewardData);
+            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationType.HeadFrame, out rewardData);
 
             string path = "item:" + rewardData.kindId;
 

@@ -203,17 +203,17 @@ namespace DDZ.UI
             Vector3 itemScale = GetItemScale(item.tabId, item.kindId);
             pic_Design.gameObject.SetActive(false);
             pic_www.gameObject.SetActive(false);
-            if (item.tabId == (int)DecorationType.HEADIMG)
+            if (item.tabId == (int)DecorationType.UserHead)
             {
                 GameCommon.SetHeadAvatar(pic_head, item.pic, itemConfigKey);
                 GameObjectEx.SetActiveEx(pic_head.gameObject, true);
                 GameObjectEx.SetActiveEx(picGo.gameObject, false);
             }
-            else if (item.tabId == (int)DecorationType.Eft)
+            else if (item.tabId == (int)DecorationType.Effect)
             {
                 GameObjectEx.SetActiveEx(pic_head.gameObject, false);
                 GameObjectEx.SetActiveEx(picGo.gameObject, true);
-                picGo.GetComponent<RectMask2D>().enabled = item.tabId == (int)DecorationType.HEADFRAME;
+                picGo.GetComponent<RectMask2D>().enabled = item.tabId == (int)DecorationType.HeadFrame;
 
                 Transform container = pic_www.transform;
                 // Removes effect objects a previous item added; Destroy waits until the end of the
@@ -247,7 +247,7 @@ namespace DDZ.UI
             {
                 GameObjectEx.SetActiveEx(pic_head.gameObject, false);
                 GameObjectEx.SetActiveEx(picGo.gameObject, true);
-                picGo.GetComponent<RectMask2D>().enabled = item.tabId == (int)DecorationType.HEADFRAME;
+                picGo.GetComponent<RectMask2D>().enabled = item.tabId == (int)DecorationType.HeadFrame;
                 pic_www.GetComponent<RectTransform>().sizeDelta = GetItemSizeDelta(item.tabId);
 
                 Transform container = pic_www.transform;
@@ -269,8 +269,8 @@ namespace DDZ.UI
                     // These types use images even when they have a prefab; the same list is in
                     // GetItemScale and both must change together.
                     if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out var prefabStrValue, itemConfigKey, "prefabPath")
-                        && item.tabId != (int)DecorationType.ChatBox && item.tabId != (int)DecorationType.Winner_Effect
-                        && item.tabId != (int)DecorationType.CHENGHAO && item.tabId != (int)DecorationType.HEADFRAME && item.tabId != (int)DecorationType.xinling_jiban)
+                        && item.tabId != (int)DecorationType.Bubble && item.tabId != (int)DecorationType.Treasure
+                        && item.tabId != (int)DecorationType.Designation && item.tabId != (int)DecorationType.HeadFrame && item.tabId != (int)DecorationType.xinling_jiban)
                     {//用装饰管理器读出prefab，然后载入
                         pic_www.gameObject.SetActiveEx(false);
                         // The effect gets the parent canvas's sorting order so it draws at the
@@ -282,9 +282,9 @@ namespace DDZ.UI
                     {//不是特效直接载入图片（目前就聊天框没载入图片）
                         if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out var PicstrValue2, itemConfigKey, "imagePath"))
                         {
-                            if (item.tabId == (int)DecorationType.HEADFRAME || item.tabId == (int)DecorationType.HEADIMG)
+                            if (item.tabId == (int)DecorationType.HeadFrame || item.tabId == (int)DecorationType.UserHead)
                                 GameCommon.LoadRawImage(pic_www.GetComponent<RawImage>(), PicstrValue2, ImageSizeType.NativeSize);
-                            else if (item.tabId == (int)DecorationType.CHENGHAO)
+                            else if (item.tabId == (int)DecorationType.Designation)
                                 GameCommon.LoadRawImage(pic_www.GetComponent<RawImage>(), PicstrValue2, ImageSizeType.NativeSizeScale);
                             else
                                 GameCommon.LoadRawImage(pic_www.GetComponent<RawImage>(), PicstrValue2);
@@ -295,7 +295,7 @@ namespace DDZ.UI
                             string localPath = MonoSingleton<PlayerConfigDataMgr>.Instance.GetLocalPicPath(item.kindId.ToString(), (int)DecStatus.HadOwn);
                             if (localPath != "")
                             {
-                                if (item.tabId == (int)DecorationType.HEADFRAME || item.tabId == (int)DecorationType.HEADIMG)
+                                if (item.tabId == (int)DecorationType.HeadFrame || item.tabId == (int)DecorationType.UserHead)
                                     GameCommon.LoadRawImage(pic_www.GetComponent<RawImage>(), localPath, ImageSizeType.NativeSize);
                                 else
                                     GameCommon.LoadRawImage(pic_www.GetComponent<RawImage>(), localPath);
@@ -329,22 +329,22 @@ namespace DDZ.UI
         {
             var itemScale = Vector3.one;
             var ItemConfigKey = $"item:{kindId}";
-            if (tabId == (int)DecorationType.HEADFRAME)
+            if (tabId == (int)DecorationType.HeadFrame)
             {
                 itemScale = new Vector3(0.11f, 0.14f, 0.2f);
                 pic_www.GetComponent<URLRawImage>().imgSizeType = ImageSizeType.NativeSize;
             }
-            else if (tabId == (int)DecorationType.HEADIMG)
+            else if (tabId == (int)DecorationType.UserHead)
             {
                 itemScale = new Vector3(0.12f, 0.16f, 0.2f);
                 pic_www.GetComponent<URLRawImage>().imgSizeType = ImageSizeType.NativeSize;
             }
-            else if (tabId == (int)DecorationType.CHARATER)
+            else if (tabId == (int)DecorationType.Role)
             {
                 itemScale = new Vector3(0.6f, 0.6f, 0.6f);
                 pic_www.GetComponent<URLRawImage>().imgSizeType = ImageSizeType.NativeSize;
             }
-            else if (tabId == (int)DecorationType.Eft)
+            else if (tabId == (int)DecorationType.Effect)
             {
                 itemScale = new Vector3(1f, 1f, 1f);
             }
@@ -364,9 +364,9 @@ namespace DDZ.UI
             }
 
             if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out var prefabStrValue, ItemConfigKey, "prefabPath")
-                      && tabId != (int)DecorationType.Eft
-                      && tabId != (int)DecorationType.ChatBox && tabId != (int)DecorationType.Winner_Effect
-                      && tabId != (int)DecorationType.CHENGHAO && tabId != (int)DecorationType.HEADFRAME
+                      && tabId != (int)DecorationType.Effect
+                      && tabId != (int)DecorationType.Bubble && tabId != (int)DecorationType.Treasure
+                      && tabId != (int)DecorationType.Designation && tabId != (int)DecorationType.HeadFrame
                       && tabId != (int)DecorationType.xinling_jiban)
             {
                 itemScale = new Vector3(0.75f, 0.75f, 0.2f);

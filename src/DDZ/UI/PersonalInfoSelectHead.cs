@@ -354,7 +354,7 @@ namespace DDZ.UI
             // sending a request, so further wear or buy clicks are ignored until this rebuild runs
             // again, normally through one of the refresh events registered in RegisterEvent.
             isClicking = false;
-            headDecorationList = DecorationMgr.Instance.decorationList[(int)EDecorationCategoryType.Head];
+            headDecorationList = DecorationMgr.Instance.decorationList[(int)DecorationType.UserHead];
             // Products whose kindId already appears among owned items are dropped, so a picture
             // the player owns is never also listed for sale. The filtered list is written back
             // onto the list taken from DecorationMgr, and every index below counts against it.
@@ -462,7 +462,7 @@ namespace DDZ.UI
             DecorationRewardData headKuangData;
             // The worn frame is read into headKuangData here and then drawn into both the normal
             // and the custom preview.
-            DecorationMgr.Instance.SetSelfDecorationShow((int)EDecorationCategoryType.KuangToxin, out headKuangData);
+            DecorationMgr.Instance.SetSelfDecorationShow((int)DecorationType.HeadFrame, out headKuangData);
             SetSelfGuajianShow(guaJian_Img);
             // This is the existing canvas on the pendant, raised after SetSelfGuajianShow has
             // configured it.
@@ -560,7 +560,7 @@ namespace DDZ.UI
             {
                 GuajianImg.gameObject.SetActive(true);
                 DecorationRewardData rewardData;
-                DecorationMgr.Instance.SetSelfDecorationShow((int)EDecorationCategoryType.Guajian, out rewardData);
+                DecorationMgr.Instance.SetSelfDecorationShow((int)DecorationType.Pendant, out rewardData);
                 if (rewardData == null)
                 {
                     // With no pendant data the image is made fully transparent rather than
@@ -646,7 +646,7 @@ namespace DDZ.UI
                     return j + 1;
                 }
             }
-            var headItems = DecorationMgr.Instance.decorationList[(int)EDecorationCategoryType.Head].items;
+            var headItems = DecorationMgr.Instance.decorationList[(int)DecorationType.UserHead].items;
             // 默认头像库的头像
             for (int i = 0; i < headItems.Count; i++)
             {
