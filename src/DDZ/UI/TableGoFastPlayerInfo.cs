@@ -249,7 +249,7 @@ namespace DDZ.UI
             UpdateTitle(UserData.Instance.userTitleInfo.titleNameNum + 1, 1, UserData.Instance.userName);
             UpdateUserAvatar(UserData.Instance.purl, UserData.Instance.headKindId);
             DecorationRewardData data;
-            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)WoreDecorationTabType.Mine_Head, out data);
+            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationType.HeadFrame, out data);
             LoadItemPicFromLocalOrWebForLobby(data);
 
             if (_isReconnect)
@@ -262,7 +262,7 @@ namespace DDZ.UI
         public void UpdateMyPlayerDecoratin()
         {
 			DecorationRewardData data;
-            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)WoreDecorationTabType.Mine_Head, out data);
+            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationType.HeadFrame, out data);
             LoadItemPicFromLocalOrWebForLobby(data);
             thisSeatId = MonoSingleton<GoFastManager>.Instance.mySeatId;
 
