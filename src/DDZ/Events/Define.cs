@@ -5,6 +5,11 @@ namespace DDZ
     /// </summary>
     public static class Define
     {
+        // Seat positions as the table managers number them; the magic expressions key their seats by them.
+        public const int MY_POS = 1001;
+        public const int LEFT_POS = 1002;
+        public const int RIGHT_POS = 1003;
+        public const int OPPOSITE_POS = 1004;
         public static class Event
         {
             public const int AddHuoYue = 800000127;
