@@ -43,7 +43,7 @@ namespace DDZ.UI
                     continue;
                 }
                 gc.SetBaseCardAniInitShow();
-                CanvasGroup canvasGroup = gc.gameObject.GetOrAddComponent<CanvasGroup>();
+                CanvasGroup canvasGroup = gc.gameObject.TryAddComponent<CanvasGroup>();
                 canvasGroup.alpha = 0;
                 // The bottom card fades from alpha 0 to 1 over 0.25s while its drop animation
                 // plays.

@@ -371,12 +371,12 @@ namespace DDZ.UI
             MonoSingleton<GDYManager_XL>.Instance.inTable = true;
             LayerUI = LayerMask.NameToLayer("UI");
 
-            _jdTableFxCtrl = transform.gameObject.GetOrAddComponent<GDYTableFxCtrl_XL>();
+            _jdTableFxCtrl = transform.gameObject.TryAddComponent<GDYTableFxCtrl_XL>();
             _jdTableFxCtrl._uiTableGDY = null;
             _jdTableFxCtrl._guideUITableGDY_XL = this;
 
-            tableGuide = transform.Find("UITableGuide").gameObject.GetOrAddComponent<TableGuide>();
-            tableBFGetReward = transform.Find("BottomParent/UITableGetReward").gameObject.GetOrAddComponent<TableBFGetReward>();
+            tableGuide = transform.Find("UITableGuide").gameObject.TryAddComponent<TableGuide>();
+            tableBFGetReward = transform.Find("BottomParent/UITableGetReward").gameObject.TryAddComponent<TableBFGetReward>();
             tableBFGetReward.gameObject.SetActive(false);
 
             // 初始化一些值
@@ -462,7 +462,7 @@ namespace DDZ.UI
             myoperaCom.activeOutCardBtn.onClick.AddListener(() => SendCardsHandler());
             myoperaCom.unactiveHintBtn.onClick.AddListener(() => TipCards());
 
-            selectDiverseOutCard = transform.Find("TableSelectOutCard").gameObject.GetOrAddComponent<GDYSelectOutCard>();
+            selectDiverseOutCard = transform.Find("TableSelectOutCard").gameObject.TryAddComponent<GDYSelectOutCard>();
             selectDiverseOutCard.Init();
             selectDiverseOutCard.gameObject.SetActive(false);
 

@@ -297,13 +297,13 @@ namespace DDZ.UI
             //数据初始化
             MonoSingleton<DLJingdianManager>.Instance.inTable = true;
             LayerUI = LayerMask.NameToLayer("UI");
-            _jdTableFxCtrl = this.gameObject.GetOrAddComponent<DLJDTableFxCtrl>();
+            _jdTableFxCtrl = this.gameObject.TryAddComponent<DLJDTableFxCtrl>();
             // The shared effect controller is pointed at this guide table and not the normal
             // table; it uses whichever of the two references is set.
             _jdTableFxCtrl._uiTableJD = null;
             _jdTableFxCtrl._guideUITableJD = this;
-            tableGuide = this.transform.Find("UITableGuide").gameObject.GetOrAddComponent<TableGuide>();
-            tableBFGetReward = this.transform.Find("BottomParent/UITableGetReward").gameObject.GetOrAddComponent<TableBFGetReward>();
+            tableGuide = this.transform.Find("UITableGuide").gameObject.TryAddComponent<TableGuide>();
+            tableBFGetReward = this.transform.Find("BottomParent/UITableGetReward").gameObject.TryAddComponent<TableBFGetReward>();
             tableBFGetReward.gameObject.SetActive(false);
             // Only this mode's manager keeps its message handlers. Every other game mode's manager
             // is unregistered so that their handlers cannot react while this table is open.
@@ -376,7 +376,7 @@ namespace DDZ.UI
                 SoundMgr.Instance.PlayVoice("effect_btn_click");
                 TipCards();
             });
-            selectDiverseOutCard = transform.Find("TableSelectDiverseOutCard").gameObject.GetOrAddComponent<JDSelectDiverseOutCard>();
+            selectDiverseOutCard = transform.Find("TableSelectDiverseOutCard").gameObject.TryAddComponent<JDSelectDiverseOutCard>();
             selectDiverseOutCard.Init();
             selectDiverseOutCard.gameObject.SetActive(false);
 

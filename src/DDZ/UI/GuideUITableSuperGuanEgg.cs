@@ -293,11 +293,11 @@ namespace DDZ.UI
             MonoSingleton<DDZSuperGuanEggManager>.Instance.inTable = true;
             LayerUI = LayerMask.NameToLayer("UI");
 
-            _jdTableFxCtrl = transform.gameObject.GetOrAddComponent<GuideDDZSuperGuanEggTableFxCtrl>();//特效控制器往桌面对象里面加一个组件
+            _jdTableFxCtrl = transform.gameObject.TryAddComponent<GuideDDZSuperGuanEggTableFxCtrl>();//特效控制器往桌面对象里面加一个组件
             _jdTableFxCtrl._uiTable = this;//把桌子类实例赋值给特效控制组件的桌子实例
 
-            tableGuide = transform.Find("UITableGuide").gameObject.GetOrAddComponent<TableGuide>();
-            tableBFGetReward = transform.Find("BottomParent/UITableGetReward").gameObject.GetOrAddComponent<TableBFGetReward>();
+            tableGuide = transform.Find("UITableGuide").gameObject.TryAddComponent<TableGuide>();
+            tableBFGetReward = transform.Find("BottomParent/UITableGetReward").gameObject.TryAddComponent<TableBFGetReward>();
             tableBFGetReward.gameObject.SetActive(false);
 
             _teamCardTip = transform.Find("BottomParent/otherCardTip").gameObject;
@@ -352,7 +352,7 @@ namespace DDZ.UI
             myoperaCom.activeOutCardBtn.onClick.AddListener(() => { SendCardsHandler(); });
             myoperaCom.unactiveHintBtn.onClick.AddListener(() => { TipCards(); });
 
-            selectDiverseOutCard = transform.Find("TableSelectDiverseOutCard").gameObject.GetOrAddComponent<SuperGuanEggSelectDiverseOutCard>();
+            selectDiverseOutCard = transform.Find("TableSelectDiverseOutCard").gameObject.TryAddComponent<SuperGuanEggSelectDiverseOutCard>();
             selectDiverseOutCard.Init();
             selectDiverseOutCard.gameObject.SetActiveEx(false);
 
