@@ -180,8 +180,8 @@ namespace DDZ.UI
                 .GetLocalPicPath(rewardData.kindId.ToString(), 1);
                 if (localPicPath != "")
                 {
-                    MonoSingleton<ResourceMgr>.Instance.LoadAsync(path: localPicPath, type: typeof(Sprite),
-                        completeCallback: (imgSp) =>
+                    MonoSingleton<ResourceMgr>.Instance.LoadAsync(path: localPicPath, res_type: typeof(Sprite),
+                        callback: (imgSp) =>
                         {
                             // The sprite loads asynchronously. The row may be gone or reused when
                             // the callback runs, and only the destroyed case is checked.

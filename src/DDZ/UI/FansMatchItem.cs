@@ -89,9 +89,9 @@ namespace DDZ.UI
         private void RegisterButtonsEvent()
         {
             m_signBtn_UISoundButton.RemoveAllListeners();
-            m_signBtn_UISoundButton.AddListener(SignBtn, needPlaySound: true, autoAddTriggerState: true);
+            m_signBtn_UISoundButton.AddListener(SignBtn, playSfx: true);
             m_rankBtn_UISoundButton.RemoveAllListeners();
-            m_rankBtn_UISoundButton.AddListener(RankBtn, needPlaySound: true, autoAddTriggerState: true);
+            m_rankBtn_UISoundButton.AddListener(RankBtn, playSfx: true);
         }
 
         private void UnRegisterButtonsEvent()

@@ -184,13 +184,13 @@ namespace DDZ.UI
                         viewData.content = content;
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UICommonRule>(null, viewData);
                 }
-            }, needPlaySound: true, autoAddTriggerState: true);
+            }, playSfx: true);
 
 
             m_closeBtn_UISoundButton.RemoveAllListeners();
-            m_closeBtn_UISoundButton.AddListener(() => { DDZUIMgr.Instance.CloseWindow<FansMatchList>(true, null); }, needPlaySound: true, autoAddTriggerState: true);
+            m_closeBtn_UISoundButton.AddListener(() => { DDZUIMgr.Instance.CloseWindow<FansMatchList>(true, null); }, playSfx: true);
             m_createBtn_UISoundButton.RemoveAllListeners();
-            m_createBtn_UISoundButton.AddListener(() => { FansMatchManager.Instance.SendMsgMatchSetting(); }, needPlaySound: true, autoAddTriggerState: true);
+            m_createBtn_UISoundButton.AddListener(() => { FansMatchManager.Instance.SendMsgMatchSetting(); }, playSfx: true);
             m_forwardBtn_UISoundButton.RemoveAllListeners();
             m_forwardBtn_UISoundButton.AddListener(() =>
             {
@@ -206,7 +206,7 @@ namespace DDZ.UI
                 {
                     m_list_EnhancedScroller.ScrollPosition = curActiveCellIndex * cellItemWidth;
                 }
-            }, needPlaySound: true, autoAddTriggerState: true);
+            }, playSfx: true);
             m_backBtn_UISoundButton.RemoveAllListeners();
             m_backBtn_UISoundButton.AddListener(() =>
             {
@@ -221,7 +221,7 @@ namespace DDZ.UI
                 {
                     m_list_EnhancedScroller.ScrollPosition = curActiveCellIndex * cellItemWidth;
                 }
-            }, needPlaySound: true, autoAddTriggerState: true);
+            }, playSfx: true);
         }
 
         public override void OnRemoveListener()
