@@ -10,5 +10,7 @@ namespace DDZ
         public string pic { get; set; }
         public string pic_yuan { get; set; }
         public string desc { get; set; }
+        public int privilegeLevel { get; set; }
+        public int privilegeMulti { get; set; }
     }
 }

@@ -111,7 +111,7 @@ namespace DDZ.UI
                 return;
             }
             UINoticeTip.Instance.ShowTwoButtonTip("提  示", "钻石不足，是否前往购买？", "取消", "确认",
-                        cb2: () =>
+                        rightAction: () =>
                         {
                             StoreMgr.Instance.ShowStoreView("diamond", StoreReturnView.Lobby);
                         });

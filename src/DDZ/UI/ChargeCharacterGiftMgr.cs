@@ -93,7 +93,7 @@ namespace DDZ.UI {
                                                     .Select(a => new { a, a.item.count })
                                                     .Select(a => new RewardItem(a.a.itemId, a.count))
                                                     .ToList();
-                                UIRewardPopupsMgr.Instance.OpenWindowNormal(rewards, confirmText: "确定");
+                                UIRewardPopupsMgr.Instance.OpenWindowNormal(rewards, okBtnDesc: "确定");
                             }
                         } else {
                             GameCommon.ShowTips(result.errMsg);

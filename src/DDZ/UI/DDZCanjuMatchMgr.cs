@@ -545,7 +545,7 @@ namespace DDZ.UI
                     {
                         MonoSingleton<DDZCanjuMgr>.Instance.SendReqGetHeart();
                     }
-                }, showCloseBtn:true);
+                });
             }
         }
 
