@@ -10,6 +10,7 @@ namespace DDZ
         MATCHING = 1,       // 匹配中
         PLAYING = 2,        // 游戏中
         REVIVING = 3,       // 复活中
-        ELIMINATED = 4      // 被淘汰
+        ELIMINATED = 4,      // 被淘汰
+        OK = 5              // the anchor is defending
     }
 }

@@ -11,6 +11,9 @@ namespace DDZ
         PLAYING = 2,       // 游戏中
         REVIVING = 3,       // 复活中
         WAITING = 4,       // 等待中
-        RESULT = 5        // 结果
+        RESULT = 5,        // 结果
+        NOTBEGIN = 6,       // the defending match has not begun
+        UNMATCH = 7,        // signed up but not drawn
+        WAIT_HEROES = 8     // the anchor waits for challengers
     }
 }

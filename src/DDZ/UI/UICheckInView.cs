@@ -578,7 +578,7 @@ namespace DDZ.UI
                 else {
                     item = GameObject.Instantiate(m_giftPreViewItem_GameObject, m_giftPreViewGroup_RectTransform);
                 }
-                RewardInfo rewardInfo = data.rewards[i];
+                DDZ.RewardInfo rewardInfo = data.rewards[i];
                 UIRuntimeComponents mUIRuntimeComponents = item.GetComponent<UIRuntimeComponents>();
                 mUIRuntimeComponents.Reset();
                 var rewardIcon_zjh_urlimage = mUIRuntimeComponents.CurrentObject() as URLRawImage;
@@ -619,7 +619,7 @@ namespace DDZ.UI
             }
         }
 
-        private void showLotteryRewardInfo(GameObject go, RewardInfo info) {
+        private void showLotteryRewardInfo(GameObject go, DDZ.RewardInfo info) {
             UIRuntimeComponents mUIRuntimeComponents = go.GetComponent<UIRuntimeComponents>();
             mUIRuntimeComponents.Reset();
             var rewardCount_Text_original = mUIRuntimeComponents.CurrentObject() as Text;

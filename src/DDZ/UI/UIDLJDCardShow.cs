@@ -86,11 +86,11 @@ namespace DDZ.UI
             _animation = _kdpAniTrans.GetComponent<Animator>();
 
             item = transform.Find("item");
-            item.Find("icon/img").GetComponent<Button>().RegisterButtonClickEvent(BuyBaseCardItem);
+            GameCommon.RegisterButtonClickEvent(item.Find("icon/img").GetComponent<Button>(), BuyBaseCardItem);
             itemCountBg = item.Find("icon/img/countBg");
             itemCount = itemCountBg.Find("count").GetComponent<Text>();
             btn = item.Find("btn");
-            btn.Find("buy").GetComponent<Button>().RegisterButtonClickEvent(BuyBaseCardItem);
+            GameCommon.RegisterButtonClickEvent(btn.Find("buy").GetComponent<Button>(), BuyBaseCardItem);
             price = btn.Find("buy/price").GetComponent<Text>();
 
             OnAddListener();

@@ -93,7 +93,7 @@ namespace DDZ.UI
                     string httpUrl = (url + afterurl + encodeParamStr + "&sign=" + signStr);
 
                     QDebug.Log(" nicai =" + cededStr);
-                    NativeInterface.Instance.OpenUrl(httpUrl);
+                    GamePlugin.NativeInterface.Instance.OpenUrl(httpUrl);
                 }
                 catch (Exception)
                 {

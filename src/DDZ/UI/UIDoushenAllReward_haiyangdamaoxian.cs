@@ -199,7 +199,7 @@ namespace DDZ.UI
 
         private void CloseView()
         {
-            MonoSingleton<DDZ.DDZUIMgr>.Instance.CloseWindow<UIDoushenAllReward_haiyangdamaoxian>();
+            MonoSingleton<DDZ.UI.DDZUIMgr>.Instance.CloseWindow<UIDoushenAllReward_haiyangdamaoxian>();
         }
     }
 }

@@ -163,7 +163,7 @@ namespace DDZ.UI
 		{
 			// userBackPopItem must not be null, and its rewardList needs at least three entries,
 			// or the indexing below throws.
-			UserBackPopItem item = MonoSingleton<UIUserBackNewActivityMgr>.Instance.userBackPopItem;
+			PushWindowItem item = MonoSingleton<UIUserBackNewActivityMgr>.Instance.userBackPopItem;
 
             List<RewardItem> reward = item.rewardList;
             LoadImage(m_icon1_URLRawImage.gameObject.GetComponent< RawImage>(), reward[0]);

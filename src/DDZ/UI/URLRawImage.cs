@@ -358,19 +358,3 @@ namespace DDZ.UI
     }
 }
 
-
-/// <summary>
-/// Normal leaves the RectTransform size unchanged; only the two native modes resize.
-/// </summary>
-public enum ImageSizeType
-{
-    NativeSize=0,
-    NativeSizeScale=1,
-    Normal=10,
-}
-
-public enum SpecialPanel
-{
-    None,
-    DecorationScene
-}
