@@ -1,5 +1,7 @@
 // The scenes and prefabs that the start routes load by name: each scene's root objects and the components
-// they carry, as the engine would load them from the build.
+// they carry, as the engine would load them from the build. A scene names its scripts as the engine's scene files
+// do; a script that is not in the build is missing from its object, with the engine's warning.
+using System;
 using UnityEngine;
 
 namespace Host
@@ -9,6 +11,35 @@ namespace Host
         public static void Register()
         {
             Engine.Scenes["splash"] = () => new GameObject("SceneSplash").AddComponent<SceneSplash>();
+
+            // The fish launcher: the boot window on the main canvas, and the patch flow's GameLauncher.
+            Engine.Scenes["launcher"] = () =>
+            {
+                GameObject canvas = Blank("main_canvas");
+                canvas.AddComponent<Canvas>();
+                foreach (string node in new[] { "bootLoading", "bootLoadingPortrait", "gift_node" }) canvas.transform.Find(node);
+                AddScript(canvas, "ResourceWindow");
+                AddScript(new GameObject("GameLauncher"), "GameLauncher");
+            };
+
+            // The app shell: the pluginRoot prefab carries Manage.
+            Engine.Prefabs["pluginRoot"] = root => AddScript(root, "GamePlugin.Manage");
+            Engine.Scenes["manage"] = () => Blank("pluginRoot");
+        }
+
+        /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>
+        static GameObject Blank(string name)
+        {
+            GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name));
+            go.name = name;
+            return go;
+        }
+
+        static void AddScript(GameObject go, string typeName)
+        {
+            Type type = typeof(SceneSplash).Assembly.GetType(typeName);
+            if (type == null) Debug.LogWarning($"The referenced script ({typeName}) on this Behaviour (Game Object '{go.name}') is missing!");
+            else go.AddComponent(type);
         }
     }
 }

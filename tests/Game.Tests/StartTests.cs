@@ -1,5 +1,5 @@
-using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -7,21 +7,20 @@ namespace Game.Tests
     public class StartTests : EngineTest
     {
         [Fact]
-        public void SplashAsksForTheLauncherAfterOneSecond()
+        public void SplashLoadsTheLauncherAfterOneSecond()
         {
-            var requested = new List<(string text, float at)>();
-            Application.LogCallback log = (text, stack, type) => { if (text.Contains("'launcher'")) requested.Add((text, Time.time)); };
-            Application.logMessageReceived += log;
+            float loadedAt = -1f;
+            System.Action<Scene, LoadSceneMode> loaded = (scene, mode) => { if (scene.name == "launcher") loadedAt = Time.time; };
+            SceneManager.sceneLoaded += loaded;
             try
             {
                 Assert.True(Host.Program.Start("splash"));
-                Engine.RunUntil(() => requested.Count > 0, 3);
+                Engine.RunUntil(() => loadedAt >= 0f, 3);
             }
-            finally { Application.logMessageReceived -= log; }
+            finally { SceneManager.sceneLoaded -= loaded; }
 
-            Assert.NotNull(Object.FindObjectOfType<SceneSplash>());
-            Assert.Single(requested);
-            Assert.InRange(requested[0].at, 1f, 1.1f);
+            Assert.InRange(loadedAt, 1f, 1.1f);
+            Assert.True(SceneManager.GetSceneByName("launcher").isLoaded);
         }
     }
 }
