@@ -2,7 +2,6 @@ using DDZ.UI;
 using System.Collections;
 using UnityEngine;
 using QFramework;
-using ResKit;
 using UnityEngine.Networking;
 using System;
 using System.Text;
