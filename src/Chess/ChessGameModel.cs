@@ -155,8 +155,8 @@ namespace Chess
 			// This checks seatId before it is overwritten, so the observer test uses the previous
 			// seat, not the one in this message.
 			seatId = d.seatId;
-			// Evaluation tables count as timed games.
-			tableType = d.isEvaluation ? ChessTableType.Time : ChessTableType.Noraml;
+			// Evaluation tables are the cloud-battlefield type.
+			tableType = d.isEvaluation ? ChessTableType.Evaluation : ChessTableType.Noraml;
 
 			DLog.Log(this);
 		}

@@ -16,6 +16,9 @@ namespace GamePlugin
 
         public static string HallSdkUrl {
             get { 
+                // The HALL_SDK_URL setting, when given, points the hall at another account service.
+                if (System.Environment.GetEnvironmentVariable("HALL_SDK_URL") is string url)
+                    return url;
                 if (NativeInterface.isDebugMode)
                     return "https://platform-sim.example/";
                 else

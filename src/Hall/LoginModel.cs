@@ -155,7 +155,7 @@ namespace Hall
                 }
                 else
                 {
-                    uuid = SystemInfo.deviceUniqueIdentifier;
+                    uuid = UnityEngine.SystemInfo.deviceUniqueIdentifier;
                 }
 
                 // Hex output needs no escaping, so the stored value equals the raw hash.

@@ -3,7 +3,6 @@ using Core;
 using DG.Tweening;
 using HybridCLR;
 using QFramework;
-using RTLTMPro;
 using CustomTimer;
 using Hall.Store;
 using UnityEngine.UI;

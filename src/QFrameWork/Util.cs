@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
-using Cysharp.Threading.Tasks;
 using GamePlugin;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,5 +1,6 @@
 // Part of the engine stand-in: makes the asset a load asks for, for Resources and the asset-bundle stand-ins.
-// A prefab registered by the host gets its components; everything else is a blank placeholder of the asked type.
+// A prefab registered by the host gets its components, a text asset shipped under Resources its text; everything
+// else is a blank placeholder of the asked type.
 using System;
 using System.IO;
 
@@ -17,10 +18,19 @@ namespace UnityEngine
                     build(prefab);
                 return type == typeof(Object) || type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
             }
+            if (type == typeof(TextAsset) && ShippedFile(path) is string file)
+                return new TextAsset(File.ReadAllBytes(file)) { name = name };
             if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
             var asset = (Object)Activator.CreateInstance(type, true);
             asset.name = name;
             return asset;
+        }
+
+        /// <summary>A data file that ships with the game under Resources (copied beside the program), any extension.</summary>
+        static string ShippedFile(string path)
+        {
+            string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
+            return Directory.Exists(dir) ? Array.Find(Directory.GetFiles(dir), f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path)) : null;
         }
     }
 }
