@@ -68,7 +68,5 @@ namespace UnityEngine
         public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
         public void CopyPropertiesFromMaterial(Material mat) { foreach (var p in mat.values) values[p.Key] = p.Value; }
         public void SetPass(int pass) { }
-        public void SetShaderPassEnabled(string passName, bool enabled) => values["pass:" + passName] = enabled;
-        public bool GetShaderPassEnabled(string passName) => Get("pass:" + passName, true);
     }
 }

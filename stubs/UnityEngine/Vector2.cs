@@ -23,7 +23,6 @@ namespace UnityEngine
         public Vector2 normalized { get { float m = magnitude; return m > 1E-05f ? this / m : zero; } }
         public void Set(float newX, float newY) { x = newX; y = newY; }
         public void Normalize() => this = normalized;
-        public float SqrMagnitude() => sqrMagnitude;
         public static float SqrMagnitude(Vector2 a) => a.sqrMagnitude;
 
         public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;

@@ -29,8 +29,6 @@ namespace UnityEngine.Rendering
         public void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material) { }
         public void SetGlobalTexture(string name, RenderTargetIdentifier value) { }
         public void SetGlobalFloat(string name, float value) { }
-        public void SetGlobalColor(string name, Color value) { }
-        public void SetGlobalVector(string name, Vector4 value) { }
         public void SetViewProjectionMatrices(Matrix4x4 view, Matrix4x4 proj) { }
     }
 
