@@ -1,3 +1,5 @@
+using DDZ;
+using DDZ.Table;
 namespace DDZ
 {
 	/// <summary>
