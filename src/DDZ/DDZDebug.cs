@@ -37,6 +37,13 @@ namespace DDZ
             Log(CATEGORY.INFO, msg?.ToString() ?? "Null");
         }
 
+        /// <summary>The context object, as the engine's Debug.Log takes one, is not printed.</summary>
+        [Conditional("UNITY_EDITOR"), Conditional("LOG_OPEN")]
+        public static void Log(object msg, object context)
+        {
+            Log(msg);
+        }
+
         [Conditional("LOG_OPEN"), Conditional("UNITY_EDITOR")]
         public static void LogError(object msg)
         {

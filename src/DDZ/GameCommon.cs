@@ -255,26 +255,6 @@ namespace DDZ
         }
 
         /// <summary>
-        /// 火箭
-        /// </summary>
-        /// <param name="cardType"></param>
-        /// <returns></returns>
-        public static bool IsRocket(CardGroupType cardType)
-        {
-
-            return CardGroupType.ROCKET == cardType || CardGroupType.WANG_BOMB_2 == cardType || CardGroupType.WANG_BOMB_3 == cardType;
-        }
-
-        /// <summary>
-        /// 炸弹
-        /// </summary>
-        /// <param name="cardType"></param>
-        public static bool IsBomb(CardGroupType cardType)
-        {
-            return CardGroupType.BOMB == cardType || CardGroupType.BOMB_2 == cardType || CardGroupType.WANG_BOMB_2 == cardType || CardGroupType.BOMB_3 == cardType || CardGroupType.WANG_BOMB_3 == cardType;
-        }
-
-        /// <summary>
         /// 非癞子牌型
         /// </summary>
         /// <param name="cardType"></param>

@@ -8,9 +8,12 @@ namespace YooAsset
         public string PackageName { get; }
         public string AssetPath { get; }
         public Type AssetType { get; }
+        /// <summary>Why the location names no asset of the package; null when it does.</summary>
+        public string Error { get; }
 
-        internal AssetInfo(string packageName, string assetPath, Type assetType)
+        internal AssetInfo(string packageName, string assetPath, Type assetType, string error = null)
         {
+            Error = error;
             PackageName = packageName;
             AssetPath = assetPath;
             AssetType = assetType;

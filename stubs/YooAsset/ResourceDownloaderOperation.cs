@@ -26,6 +26,10 @@ namespace YooAsset
             OnDownloadOverCallback?.Invoke(Status == EOperationStatus.Succeed);
         }
 
+        public bool IsPaused { get; private set; }
+        public void PauseDownload() { IsPaused = true; }
+        public void ResumeDownload() { IsPaused = false; }
+
         /// <summary>Adds another downloader's files to this one.</summary>
         public void Combine(ResourceDownloaderOperation other)
         {

@@ -49,6 +49,13 @@ namespace YooAsset
         public ResourceDownloaderOperation CreateResourceDownloader(string[] tags, int downloadingMaxNumber, int failedTryAgain, int timeout = 60) => new ResourceDownloaderOperation();
         public ResourceDownloaderOperation CreateBundleDownloader(string[] locations, int downloadingMaxNumber, int failedTryAgain, int timeout = 60) => new ResourceDownloaderOperation();
 
+        public ResourceDownloaderOperation CreateBundleDownloader(string location, int downloadingMaxNumber, int failedTryAgain, int timeout = 60) => new ResourceDownloaderOperation();
+
+        /// <summary>Whether the location's bundle must still be fetched; all of the stand-in's content is on the device.</summary>
+        public bool IsNeedDownloadFromRemote(string location) => false;
+
+        public AssetInfo GetAssetInfo(string location) => new AssetInfo(PackageName, location, null, CheckLocationValid(location) ? null : $"Invalid location : {location}");
+
         public ClearUnusedCacheFilesOperation ClearUnusedCacheFilesAsync() => new ClearUnusedCacheFilesOperation();
 
         public void UnloadUnusedAssets() { }
