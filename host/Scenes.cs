@@ -25,6 +25,21 @@ namespace Host
             // The app shell: the pluginRoot prefab carries Manage.
             Engine.Prefabs["pluginRoot"] = root => AddScript(root, "GamePlugin.Manage");
             Engine.Scenes["manage"] = () => Blank("pluginRoot");
+
+            // The card games: the logo layer with its splash text, and DDZGameLauncher, which loads the InLoading view and
+            // then the GameStart prefab that carries Main.
+            Engine.Prefabs["InLoading"] = root => AddScript(root, "DDZ.IN.InLoadingView");
+            Engine.Prefabs["GameStart"] = root => AddScript(root, "Main");
+            Engine.Scenes["main"] = () =>
+            {
+                var logo = new GameObject("LogoLayer");
+                var splash = new GameObject("Splash");
+                splash.transform.SetParent(logo.transform);
+                var tip = new GameObject("initTip");
+                tip.transform.SetParent(splash.transform);
+                tip.AddComponent<UnityEngine.UI.Text>();
+                AddScript(new GameObject("DDZGameLauncher"), "DDZ.IN.DDZGameLauncher");
+            };
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>
