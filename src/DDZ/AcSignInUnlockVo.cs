@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UIKit;
 using Newtonsoft.Json;
 using DDZ.UI;
 

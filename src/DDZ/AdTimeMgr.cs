@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Spine.Unity;
-using Game;
 using FMODUnity;
 
 namespace DDZ

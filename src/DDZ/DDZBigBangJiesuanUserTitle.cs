@@ -5,7 +5,6 @@ using DDZ.Framework;
 using DDZ.Table;
 using DDZ.UI;
 using QFramework;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 using YooAsset;

@@ -5,8 +5,6 @@ using UnityEngine;
 using DDZ;
 using DDZ.Table;
 using DDZ.UI;
-using ResKit;
-using UIKit;
 
 namespace DDZ
 {

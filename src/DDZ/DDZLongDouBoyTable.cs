@@ -7,11 +7,9 @@ using DDZ.Table;
 using DDZ.UI;
 using UnityEngine.UI;
 using DG.Tweening;
-using UIKit;
 using UnityEngine.Rendering;
 using UnityEngine.EventSystems;
 using FMODUnity;
-using Framework;
 
 //桌子对象
 namespace DDZ

@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using EvmeTia;
 using QFramework;
-using UIKit;
 
 namespace DDZ
 {

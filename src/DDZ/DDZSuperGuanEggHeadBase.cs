@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using ResKit;
 using DDZ.UI;
 using UnityEngine;
 using UnityEngine.UI;

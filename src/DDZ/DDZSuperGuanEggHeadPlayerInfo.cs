@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using ResKit;
 using DDZ.UI;
 using DDZ.PersonalInfo;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Spine.Unity;
 using System.Collections.Generic;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

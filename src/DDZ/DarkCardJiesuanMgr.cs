@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DDZ.UI;
-using ResKit;
 using UnityEngine;
 
 namespace DDZ

@@ -3,11 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.Events;
-using UIKit;
 using Newtonsoft.Json;
 using DDZ.UI;
 using QFramework;
-using UIKit.Extensions;
 using UniFramework.Event;
 using EvmeTia;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UIKit;
 using UnityEngine.UI;
 using DDZ;
 using QFramework;

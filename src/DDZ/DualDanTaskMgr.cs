@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DDZ.UI;
 using EvmeTia;
-using UIKit;
 using UnityEngine;
 
 namespace DDZ

@@ -1,5 +1,4 @@
 using DDZ.UI;
-using Framework;
 
 namespace DDZ
 {

@@ -6,7 +6,6 @@ using DG.Tweening.Core;
 using UnityEngine.UI;
 using DDZ.UI;
 using DDZ.Table;
-using UIKit;
 
 namespace DDZ
 {

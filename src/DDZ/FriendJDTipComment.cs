@@ -1,7 +1,6 @@
 using UnityEngine;
 using DDZ.UI;
 using UnityEngine.UI;
-using UIKit;
 using EvmeTia;
 
 namespace DDZ

@@ -1,6 +1,5 @@
 using QFramework;
 using System.Collections.Generic;
-using UIKit;
 using System;
 using DG.Tweening;
 using UnityEngine.UI;

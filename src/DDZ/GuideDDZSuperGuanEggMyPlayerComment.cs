@@ -6,7 +6,6 @@ using Spine.Unity;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UIKit;
 using UniFramework.Event;
 using UnityEngine;
 using UnityEngine.UI;

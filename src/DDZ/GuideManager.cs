@@ -6,7 +6,6 @@ using DDZ.Bridge;
 using LitJson;
 using UnityEngine;
 using QFramework;
-using QFramework.UI;
 using DDZ.UI;
 using Object = UnityEngine.Object;
 

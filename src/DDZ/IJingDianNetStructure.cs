@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UIKit;
 using System.Linq;
 using FMODUnity;
 

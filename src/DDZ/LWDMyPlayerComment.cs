@@ -1,4 +1,3 @@
-using AudioKit;
 using DG.Tweening;
 using QFramework;
 using System.Collections;

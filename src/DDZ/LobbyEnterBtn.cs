@@ -5,7 +5,6 @@ using DDZ.UI;
 using HybridCLR;
 using QFramework;
 using Spine.Unity;
-using Table;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using DDZ.UI;
-using Table;
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;

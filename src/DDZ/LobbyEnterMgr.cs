@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DDZ.UI;
 using Nito.AsyncEx;
-using ResKit;
 using UnityEngine;
 using UnityEngine.Networking;
 using LitJson;

@@ -2,7 +2,6 @@ using System;
 using DDZ.Table;
 using UnityEngine;
 using LitJson;
-using QF;
 namespace DDZ
 {
     /// <summary>

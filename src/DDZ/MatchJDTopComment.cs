@@ -6,7 +6,6 @@ using QFramework;
 using System.Collections;
 using System.Collections.Generic;
 using EvmeTia;
-using UIKit;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

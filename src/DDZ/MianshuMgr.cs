@@ -1,6 +1,5 @@
 using DDZ.Table;
 using LitJson;
-using QF;
 using UnityEngine;
 
 namespace DDZ

@@ -1,6 +1,5 @@
 using DDZ.UI;
 using LitJson;
-using QF;
 
 namespace DDZ
 {

@@ -1,5 +1,4 @@
 using DDZ.UI;
-using QF;
 
 namespace DDZ
 {

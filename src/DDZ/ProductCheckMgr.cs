@@ -1,6 +1,5 @@
 using DDZ;
 using DDZ.UI;
-using Framework.Utility;
 using QFramework;
 
 namespace DDZ

@@ -6,7 +6,6 @@ using UnityEngine.Networking;
 using System.IO;
 using EvmeTia;
 using System;
-using Config;
 using DDZ.UI;
 
 namespace DDZ

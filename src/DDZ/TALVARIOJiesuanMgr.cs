@@ -1,4 +1,3 @@
-using AudioKit;
 using DDZ.Table;
 using DDZ.UI;
 using System.Collections;

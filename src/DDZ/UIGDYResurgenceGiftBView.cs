@@ -1,4 +1,3 @@
-using QF;
 using System;
 using System.Collections;
 using System.Collections.Generic;

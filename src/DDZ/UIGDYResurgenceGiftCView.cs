@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using QF;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UIKit;
 using UniFramework.Event;
 using EvmeTia;
 using DDZ.Table;

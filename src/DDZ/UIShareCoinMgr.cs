@@ -7,7 +7,6 @@ using EvmeTia;
 using DG.Tweening;
 using System.Security.Policy;
 using UnityEngine.UI;
-using Config;
 using DDZ;
 using System.Numerics;
 

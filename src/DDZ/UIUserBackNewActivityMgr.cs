@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using DDZ.UI;
 using QFramework;
-using ResKit;
-using UIKit;
 using UnityEngine;
 using UniFramework.Event;
 

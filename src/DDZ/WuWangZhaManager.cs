@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ResKit;
 using UnityEngine;
 using DDZ.UI;
 using DDZ.Table;

@@ -1,4 +1,3 @@
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;

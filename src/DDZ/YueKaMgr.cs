@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DG.Tweening;
 using FMODUnity;
-using Game;
 
 namespace DDZ
 {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using QFramework;
 using UnityEngine.UI;
 using TMPro;
-using Game.Scripts.DDZ.UI.Tab;
 
 namespace DDZ
 {

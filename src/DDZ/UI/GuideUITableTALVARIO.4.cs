@@ -11,7 +11,6 @@ using DDZ.Table;
 using TMPro;
 using UniFramework.Event;
 using Spine.Unity;
-using ImageCropper;
 
 namespace DDZ.UI
 {

@@ -5,7 +5,6 @@ using DDZ.Table;
 using UnityEngine;
 using DG.Tweening;
 using DG.Tweening.Core;
-using UniFramework.Animation;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Spine.Unity;

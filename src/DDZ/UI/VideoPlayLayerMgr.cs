@@ -1,5 +1,4 @@
 using DDZ.UI;
-using UIFrame;
 using UnityEngine;
 
 namespace DDZ.UI

@@ -1,4 +1,3 @@
-using EasyFramework;
 using UnityEngine;
 using UnityEngine.UI;
 using DDZ.EnhancedUI.EnhancedScroller;

@@ -1,6 +1,4 @@
-using cambrian.resource;
 using DDZ.EnhancedUI.EnhancedScroller;
-using GameRuntime;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

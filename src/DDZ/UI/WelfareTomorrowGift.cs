@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using EvmeTia;
-using EvmeTia.LogUpload;
 
 namespace DDZ.UI
 {

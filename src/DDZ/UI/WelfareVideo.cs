@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.Networking;
 using EvmeTia;
-using EvmeTia.LogUpload;
 namespace DDZ.UI
 {
     /// <summary>

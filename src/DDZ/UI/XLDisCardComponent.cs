@@ -1,6 +1,4 @@
 using System;
-using GameMain;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

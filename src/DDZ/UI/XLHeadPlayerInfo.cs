@@ -6,7 +6,6 @@ using DG.Tweening;
 using System.Collections.Generic;
 using System;
 using UnityEngine.Events;
-using DDZ.Game;
 using DDZ.PersonalInfo;
 
 namespace DDZ.UI

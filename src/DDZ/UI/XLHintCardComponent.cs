@@ -1,4 +1,3 @@
-using GameCfg;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using System.Collections;
-using UIKit;
 using UnityEngine;
 
 namespace DDZ.UI

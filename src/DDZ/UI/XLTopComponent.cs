@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using DDZ.Network408.Common;
 using EvmeTia;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,7 +1,6 @@
 using DDZ;
 using DDZ.EnhancedUI.EnhancedScroller;
 using System.Collections.Generic;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

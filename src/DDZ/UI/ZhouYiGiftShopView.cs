@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ScoreCrush.ScoreCrush2;
 using TMPro;
 using EvmeTia;
 using UnityEngine;

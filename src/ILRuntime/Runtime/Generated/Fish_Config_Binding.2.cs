@@ -11,11 +11,6 @@ using ILRuntime.Runtime.Enviorment;
 using ILRuntime.Runtime.Intepreter;
 using ILRuntime.Runtime.Stack;
 using ILRuntime.Runtime.Generated;
-using Fish.Config;
-using Fish.Config;
-using Fish.Config;
-using Fish.Config;
-using Fish.Config;
 
 namespace ILRuntime.Runtime.Generated
 {
