@@ -45,30 +45,38 @@ namespace DDZ
         private readonly Dictionary<int, List<Delegate>> _handlers = new Dictionary<int, List<Delegate>>();
         private readonly Dictionary<int, TimerEvent> _timers = new Dictionary<int, TimerEvent>();
 
-        public void Register(int id, EventNoneHandler handler) { Add(id, handler); }
-        public void Register(int id, EventIntHandler handler) { Add(id, handler); }
-        public void Register(int id, EventStringHandler handler) { Add(id, handler); }
-        public void Register(int id, EventObjectHandler handler) { Add(id, handler); }
-
-        public void Unregister(int id, EventNoneHandler handler) { Remove(id, handler); }
-        public void Unregister(int id, EventIntHandler handler) { Remove(id, handler); }
-        public void Unregister(int id, EventStringHandler handler) { Remove(id, handler); }
-        public void Unregister(int id, EventObjectHandler handler) { Remove(id, handler); }
-
-        private void Add(int id, Delegate handler)
+        /// <summary>
+        /// Registers a handler under an event id. Callers hand in a method (of no parameter, or of one
+        /// parameter of the type the event carries) or one of the handler delegates above.
+        /// </summary>
+        public void Register(int id, Delegate handler)
         {
             if (handler == null)
                 return;
             if (!_handlers.TryGetValue(id, out var list))
                 _handlers[id] = list = new List<Delegate>();
-            if (!list.Contains(handler))
+            if (list.FindIndex(h => Same(h, handler)) < 0)
                 list.Add(handler);
         }
 
-        private void Remove(int id, Delegate handler)
+        public void Unregister(int id, Delegate handler)
         {
             if (handler != null && _handlers.TryGetValue(id, out var list))
-                list.Remove(handler);
+                list.RemoveAll(h => Same(h, handler));
+        }
+
+        private static bool Same(Delegate a, Delegate b)
+        {
+            return a.Method == b.Method && Equals(a.Target, b.Target);
+        }
+
+        private static void Invoke(Delegate handler, params object[] args)
+        {
+            try { handler.DynamicInvoke(args); }
+            catch (System.Reflection.TargetInvocationException e) when (e.InnerException != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
         }
 
         public void SendEvent(int id)
@@ -88,27 +96,22 @@ namespace DDZ
             // A handler may register or unregister while the event is sent.
             foreach (var handler in list.ToArray())
             {
-                switch (handler)
+                var parameters = handler.Method.GetParameters();
+                if (parameters.Length == 0)
                 {
-                    case EventNoneHandler none:
-                        none();
-                        break;
-                    case EventObjectHandler obj:
-                        obj(value);
-                        break;
-                    case EventStringHandler str:
-                        if (!hasValue || value == null || value is string)
-                            str(value as string);
-                        else
-                            str(value.ToString());
-                        break;
-                    case EventIntHandler num:
-                        if (!hasValue || value == null)
-                            num(0);
-                        else if (value is IConvertible && !(value is string))
-                            num(Convert.ToInt32(value));
-                        break;
+                    Invoke(handler);
+                    continue;
                 }
+                Type type = parameters[0].ParameterType;
+                if (!hasValue || value == null)
+                    Invoke(handler, type.IsValueType ? Activator.CreateInstance(type) : null);
+                else if (type.IsInstanceOfType(value))
+                    Invoke(handler, value);
+                else if (type == typeof(string))
+                    Invoke(handler, value.ToString());
+                else if (type.IsPrimitive && value is IConvertible && !(value is string))
+                    Invoke(handler, Convert.ChangeType(value, type));
+                // A handler whose parameter cannot take the value is not called.
             }
         }
 

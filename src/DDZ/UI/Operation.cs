@@ -13,6 +13,6 @@ namespace DDZ.UI
         public const int EAE_WAITATRIGHTBET = 14;
         public const int EAE_ASCERTAINDIZHU = 20;
         public const int EAE_SELFGAMEQUITED = 199;
-        public const int GDY = DDZTable.TableState.TABLE_STAT_GDY_PLAY;
+        public const int GDY = DDZ.Table.TableState.TABLE_STAT_GDY_PLAY;
     }
 }

@@ -13,6 +13,9 @@ namespace DDZ.UI
     /// </summary>
     public class TableGoFastPlayerInfo : TableGoFastHeadBase
     {
+        /// <summary>Whether a seat's marker (the card count, the lamp) is hidden (C_0) or shown (C_1).</summary>
+        public enum CARDSTYLE { C_0, C_1 }
+
         TableSeat thisSeatInfo;
         private bool isMyHead;
         private int thisSeatId;

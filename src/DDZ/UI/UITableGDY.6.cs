@@ -8,11 +8,12 @@ using UnityEngine.SceneManagement;
 using QFramework;
 using DDZ;
 using DDZ.UI;
-using DDZTable = DDZ.Table;
 using System.Collections;
 
 namespace DDZ.UI
 {
+    using DDZTable = DDZ.Table;
+
     public partial class UITableGDY : UITableBaseView 
     {
         /// <summary>

@@ -2,7 +2,6 @@ namespace ILRuntime.Runtime.Generated
 {
     using global::System;
     using global::System.Reflection;
-    using global::Fish.Config;
     using global::ILRuntime.CLR.TypeSystem;
     using global::ILRuntime.Runtime.Enviorment;
     using global::ILRuntime.Runtime.Intepreter;
