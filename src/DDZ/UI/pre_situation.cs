@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DDZ.EnhancedUI.EnhancedScroller;
-using DDZ.EnhancedUI.EnhancedStaggeredScroller.Tools;
 using DG.Tweening;
 
 namespace DDZ.UI {

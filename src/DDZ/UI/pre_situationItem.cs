@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Coffee.UIExtensions;
 using DDZ.EnhancedUI.EnhancedScroller;
-using DDZ.EnhancedUI.EnhancedStaggeredScroller.Tools;
 using DG.Tweening;
 using ProtoBuf;
 

@@ -21,6 +21,12 @@ namespace DDZ.EnhancedUI.EnhancedScroller
         public CellViewVisibilityChangedDelegate cellViewVisibilityChanged;
         public CellViewWillRecycleDelegate cellViewWillRecycle;
         public ScrollerScrolledDelegate scrollerScrolled;
+        /// <summary>Called each time the padders are set, after the cells in view change.</summary>
+        public System.Action SetPaddersCallback;
+
+        /// <summary>Stand for the cells before and after those in view; active while such cells exist.</summary>
+        public LayoutElement _firstPadder;
+        public LayoutElement _lastPadder;
 
         IEnhancedScrollerDelegate _delegate;
         ScrollRect _scrollRect;
@@ -37,6 +43,8 @@ namespace DDZ.EnhancedUI.EnhancedScroller
         public int StartCellViewIndex { get; private set; }
         public int EndCellViewIndex { get; private set; } = -1;
         public bool IsVertical => scrollDirection == ScrollDirectionEnum.Vertical;
+        /// <summary>The content's horizontal position.</summary>
+        public float ScrollPosX => Container == null ? 0f : Container.anchoredPosition.x;
 
         int Axis => IsVertical ? 1 : 0;
         float ViewSize
@@ -177,7 +185,14 @@ namespace DDZ.EnhancedUI.EnhancedScroller
         /// <summary>Shows the cells that fall inside the view and recycles the others.</summary>
         void RefreshVisible()
         {
-            if (_delegate == null || _cellOffsets.Count == 0) { StartCellViewIndex = 0; EndCellViewIndex = -1; return; }
+            if (_delegate == null || _cellOffsets.Count == 0)
+            {
+                StartCellViewIndex = 0;
+                EndCellViewIndex = -1;
+                if (_firstPadder != null) _firstPadder.gameObject.SetActive(false);
+                if (_lastPadder != null) _lastPadder.gameObject.SetActive(false);
+                return;
+            }
             float start = ScrollPosition, end = start + ViewSize;
             int first = 0, last = _cellOffsets.Count - 1;
             while (first < last && _cellOffsets[first] + _cellSizes[first] < start) first++;
@@ -203,6 +218,31 @@ namespace DDZ.EnhancedUI.EnhancedScroller
             }
             StartCellViewIndex = first;
             EndCellViewIndex = last;
+            SetPadders(first, last);
+        }
+
+        LayoutElement NewPadder(string name)
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(Container, false);
+            return go.AddComponent<LayoutElement>();
+        }
+
+        /// <summary>Sizes the padders to the cells before and after the view, and tells the callback.</summary>
+        void SetPadders(int first, int last)
+        {
+            if (Container == null) return;
+            if (_firstPadder == null) _firstPadder = NewPadder("First Padder");
+            if (_lastPadder == null) _lastPadder = NewPadder("Last Padder");
+            float before = first > 0 ? _cellOffsets[first] - (IsVertical ? padding.top : padding.left) - spacing : 0f;
+            float after = last < _cellOffsets.Count - 1 ? _cellOffsets[_cellOffsets.Count - 1] + _cellSizes[_cellSizes.Count - 1] - _cellOffsets[last + 1] : 0f;
+            if (IsVertical) { _firstPadder.preferredHeight = before; _lastPadder.preferredHeight = after; }
+            else { _firstPadder.preferredWidth = before; _lastPadder.preferredWidth = after; }
+            _firstPadder.gameObject.SetActive(before > 0f);
+            _lastPadder.gameObject.SetActive(after > 0f);
+            _firstPadder.transform.SetAsFirstSibling();
+            _lastPadder.transform.SetAsLastSibling();
+            SetPaddersCallback?.Invoke();
         }
 
         void Place(EnhancedScrollerCellView view, int dataIndex)
