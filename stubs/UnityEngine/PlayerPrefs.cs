@@ -53,6 +53,5 @@ namespace UnityEngine
             lock (gate) File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
         }
 
-        internal static void Reload() { lock (gate) values = null; }
     }
 }
