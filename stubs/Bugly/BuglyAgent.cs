@@ -7,6 +7,4 @@ public static class BuglyAgent
     public static void EnableExceptionHandler() { }
     public static void ConfigCrashReporter(int type, int logLevel) { }
     public static void SetUserId(string userId) => UserId = userId;
-    public static void ConfigDebugMode(bool enable) { }
-    public static void ReportException(System.Exception e, string message) => UnityEngine.Debug.LogException(e);
 }

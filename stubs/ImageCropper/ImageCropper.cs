@@ -15,8 +15,6 @@ public class ImageCropper : MonoBehaviour
         public float selectionMinAspectRatio;
         public float selectionMaxAspectRatio;
         public bool markTextureNonReadable = true;
-        public Vector2 selectionMinSize;
-        public Vector2 selectionMaxSize;
     }
 
     static ImageCropper instance;

@@ -10,7 +10,6 @@ public static class NativeGallery
     public enum MediaType { Image = 1, Video = 2, Audio = 4 }
     public delegate void MediaSaveCallback(bool success, string path);
     public delegate void MediaPickCallback(string path);
-    public delegate void MediaPickMultipleCallback(string[] paths);
 
     public static Permission CheckPermission(PermissionType permissionType, MediaType mediaTypes) => Permission.Denied;
     public static Permission RequestPermission(PermissionType permissionType, MediaType mediaTypes) => Permission.Denied;
@@ -18,16 +17,6 @@ public static class NativeGallery
     public static Permission GetImageFromGallery(MediaPickCallback callback, string title = "", string mime = "image/*")
     {
         callback?.Invoke(null);
-        return Permission.Denied;
-    }
-    public static Permission GetVideoFromGallery(MediaPickCallback callback, string title = "", string mime = "video/*")
-    {
-        callback?.Invoke(null);
-        return Permission.Denied;
-    }
-    public static Permission SaveImageToGallery(byte[] mediaBytes, string album, string filename, MediaSaveCallback callback = null)
-    {
-        callback?.Invoke(false, null);
         return Permission.Denied;
     }
     public static Permission SaveVideoToGallery(string existingMediaPath, string album, string filename, MediaSaveCallback callback = null)

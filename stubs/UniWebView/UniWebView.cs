@@ -86,5 +86,4 @@ public class UniWebViewEmbeddedToolbar
 public static class UniWebViewHelper
 {
     public static string StreamingAssetURLForPath(string path) => "file://" + System.IO.Path.Combine(Application.streamingAssetsPath, path);
-    public static string PersistentDataURLForPath(string path) => "file://" + System.IO.Path.Combine(Application.persistentDataPath, path);
 }

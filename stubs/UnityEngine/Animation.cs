@@ -11,10 +11,7 @@ namespace UnityEngine
         AnimationState playing;
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
-        public bool animatePhysics { get; set; }
-        public AnimationCullingType cullingType { get; set; }
         public bool isPlaying => playing != null && playing.IsRunning;
 
         public AnimationState this[string name] => GetState(name);
@@ -44,22 +41,13 @@ namespace UnityEngine
         public void CrossFade(string animation) => Play(animation);
         public void CrossFade(string animation, float fadeLength) => Play(animation);
         public void CrossFade(string animation, float fadeLength, PlayMode mode) => Play(animation);
-        public AnimationState PlayQueued(string animation) { Play(animation); return playing; }
-        public AnimationState CrossFadeQueued(string animation) => PlayQueued(animation);
         public void Stop() => playing = null;
         public void Stop(string name) { if (playing != null && playing.name == name) playing = null; }
-        public void Rewind() { playing?.Start(); }
-        public void Rewind(string name) => GetState(name)?.Start();
         public void Sample() { }
         public bool IsPlaying(string name) => isPlaying && playing.name == name;
-        public void AddClip(AnimationClip c, string newName) { states[newName] = new AnimationState(c, newName, this); }
-        public void RemoveClip(string name) => states.Remove(name);
-        public void RemoveClip(AnimationClip c) { foreach (var p in new List<KeyValuePair<string, AnimationState>>(states)) if (p.Value.clip == c) states.Remove(p.Key); }
         public AnimationClip GetClip(string name) => states.TryGetValue(name, out AnimationState s) ? s.clip : clip != null && clip.name == name ? clip : null;
-        public int GetClipCount() => states.Count;
         public IEnumerator GetEnumerator() => new List<AnimationState>(states.Values).GetEnumerator();
     }
 
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers }
 }

@@ -11,11 +11,6 @@ namespace UnityEngine
         public WrapMode wrapMode { get; set; }
         public bool legacy { get; set; }
         public bool isLooping => wrapMode == WrapMode.Loop;
-        public Bounds localBounds { get; set; }
         public AnimationEvent[] events { get => clipEvents.ToArray(); set { clipEvents.Clear(); clipEvents.AddRange(value); } }
-        public void AddEvent(AnimationEvent evt) => clipEvents.Add(evt);
-        public void SampleAnimation(GameObject go, float time) { }
-        public void SetCurve(string relativePath, System.Type type, string propertyName, AnimationCurve curve) { }
-        public void ClearCurves() { }
     }
 }

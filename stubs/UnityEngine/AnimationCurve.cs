@@ -15,14 +15,10 @@ namespace UnityEngine
         public Keyframe[] keys { get => list.ToArray(); set { list.Clear(); list.AddRange(value); Sort(); } }
         public int length => list.Count;
         public Keyframe this[int index] => list[index];
-        public WrapMode preWrapMode { get; set; }
-        public WrapMode postWrapMode { get; set; }
 
         void Sort() => list.Sort((a, b) => a.time.CompareTo(b.time));
         public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
         public int AddKey(Keyframe key) { list.Add(key); Sort(); return list.IndexOf(key); }
-        public void RemoveKey(int index) => list.RemoveAt(index);
-        public int MoveKey(int index, Keyframe key) { list.RemoveAt(index); return AddKey(key); }
 
         public float Evaluate(float time)
         {
@@ -42,8 +38,6 @@ namespace UnityEngine
             float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
         }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-            => new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
         public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
             => new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
     }

@@ -14,7 +14,6 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public WrapMode wrapMode { get; set; }
         public int layer { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
         public float length => clip != null ? clip.length : 0f;
         public float time { get => (Time.time - startTime) * speed; set => startTime = Time.time - (speed == 0f ? 0f : value / speed); }
         public float normalizedTime { get => length <= 0f ? 1f : time / length; set => time = value * length; }
@@ -29,6 +28,4 @@ namespace UnityEngine
             }
         }
     }
-
-    public enum AnimationBlendMode { Blend, Additive }
 }

@@ -9,15 +9,9 @@ namespace UnityEngine
             this.name = name ?? ""; this.normalizedTime = normalizedTime; this.length = length; this.speed = speed;
         }
         public bool IsName(string n) => name == n || name.EndsWith("." + n) || n.EndsWith("." + name);
-        public bool IsTag(string tag) => false;
         public float normalizedTime { get; }
         public float length { get; }
         public float speed { get; }
-        public float speedMultiplier => 1f;
         public bool loop => false;
-        public int shortNameHash => Animator.StringToHash(name);
-        public int fullPathHash => Animator.StringToHash("Base Layer." + name);
-        public int nameHash => fullPathHash;
-        public int tagHash => 0;
     }
 }

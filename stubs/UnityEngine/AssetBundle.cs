@@ -13,18 +13,7 @@ namespace UnityEngine
             if (!loaded.TryGetValue(name, out AssetBundle b) || b == null) loaded[name] = b = new AssetBundle { name = name };
             return b;
         }
-
-        public bool isStreamedSceneAssetBundle => false;
-        public static AssetBundle LoadFromFile(string path) => System.IO.File.Exists(path) ? Named(System.IO.Path.GetFileName(path)) : null;
-        public static AssetBundle LoadFromFile(string path, uint crc) => LoadFromFile(path);
-        public static AssetBundle LoadFromFile(string path, uint crc, ulong offset) => LoadFromFile(path);
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest(() => LoadFromFile(path));
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) => LoadFromFileAsync(path);
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset) => LoadFromFileAsync(path);
         public static AssetBundle LoadFromMemory(byte[] binary) => binary == null ? null : Named("memory" + binary.Length);
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest(() => LoadFromMemory(binary));
-        public static AssetBundle[] GetAllLoadedAssetBundles() => new List<AssetBundle>(loaded.Values).ToArray();
-        public static void UnloadAllAssetBundles(bool unloadAllObjects) => loaded.Clear();
 
         public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
@@ -35,7 +24,6 @@ namespace UnityEngine
         public Object[] LoadAllAssets() => Array.Empty<Object>();
         public T[] LoadAllAssets<T>() where T : Object => Array.Empty<T>();
         public string[] GetAllAssetNames() => Array.Empty<string>();
-        public string[] GetAllScenePaths() => Array.Empty<string>();
         public bool Contains(string name) => true;
         public void Unload(bool unloadAllLoadedObjects) { loaded.Remove(name); Destroy(this); }
     }
@@ -52,6 +40,5 @@ namespace UnityEngine
         Object loaded;
         internal AssetBundleRequest(Func<Object> load) : base(null) { completed += _ => loaded = load(); }
         public Object asset => loaded;
-        public Object[] allAssets => loaded == null ? Array.Empty<Object>() : new[] { loaded };
     }
 }

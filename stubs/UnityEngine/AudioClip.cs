@@ -10,10 +10,6 @@ namespace UnityEngine
         public int samples { get; private set; }
         public int channels { get; private set; } = 1;
         public int frequency { get; private set; } = 44100;
-        public bool loadInBackground => false;
-        public AudioDataLoadState loadState { get; private set; } = AudioDataLoadState.Loaded;
-        public AudioClipLoadType loadType => AudioClipLoadType.DecompressOnLoad;
-        public bool preloadAudioData => true;
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
             => new AudioClip
@@ -21,13 +17,8 @@ namespace UnityEngine
                 name = name, samples = lengthSamples, channels = channels, frequency = frequency,
                 length = frequency > 0 ? (float)lengthSamples / frequency : 0f, data = new float[lengthSamples * channels]
             };
-        public bool LoadAudioData() { loadState = AudioDataLoadState.Loaded; return true; }
-        public bool UnloadAudioData() { loadState = AudioDataLoadState.Unloaded; return true; }
         public bool GetData(float[] buffer, int offsetSamples) { Array.Copy(data, offsetSamples, buffer, 0, Math.Max(0, Math.Min(buffer.Length, data.Length - offsetSamples))); return true; }
         public bool SetData(float[] buffer, int offsetSamples) { Array.Copy(buffer, 0, data, offsetSamples, Math.Max(0, Math.Min(buffer.Length, data.Length - offsetSamples))); return true; }
     }
-
-    public enum AudioDataLoadState { Unloaded, Loading, Loaded, Failed }
-    public enum AudioClipLoadType { DecompressOnLoad, CompressedInMemory, Streaming }
     public enum AudioType { UNKNOWN = 0, ACC = 1, AIFF = 2, IT = 10, MOD = 12, MPEG = 13, OGGVORBIS = 14, S3M = 17, WAV = 20, XM = 21, XMA = 22, VAG = 23, AUDIOQUEUE = 24 }
 }

@@ -3,10 +3,7 @@ namespace UnityEngine
 {
     public static class AudioSettings
     {
-        public static int outputSampleRate => 48000;
-        public static double dspTime => Time.realtimeSinceStartupAsDouble;
         public static AudioSpeakerMode speakerMode { get; set; } = AudioSpeakerMode.Stereo;
-        public static void GetDSPBufferSize(out int bufferLength, out int numBuffers) { bufferLength = configuration.dspBufferSize; numBuffers = 4; }
 
         public delegate void AudioConfigurationChangeHandler(bool deviceWasChanged);
         /// <summary>Raised when the output device or the configuration changes (here only by Reset).</summary>

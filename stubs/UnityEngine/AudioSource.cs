@@ -12,15 +12,6 @@ namespace UnityEngine
         public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public int priority { get; set; } = 128;
-        public float spatialBlend { get; set; }
-        public float panStereo { get; set; }
-        public float minDistance { get; set; } = 1f;
-        public float maxDistance { get; set; } = 500f;
-        public bool bypassEffects { get; set; }
-        public bool ignoreListenerPause { get; set; }
-        public bool ignoreListenerVolume { get; set; }
-        public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
-        public AudioRolloffMode rolloffMode { get; set; }
 
         float Played => pausedAt >= 0f ? pausedAt : Time.time - startedAt;
         public bool isPlaying => startedAt >= 0f && pausedAt < 0f && clip != null && (loop || Played * pitch < clip.length);
@@ -29,23 +20,15 @@ namespace UnityEngine
             get => startedAt < 0f || clip == null ? 0f : loop ? Played * pitch % clip.length : Mathf.Min(Played * pitch, clip.length);
             set => startedAt = Time.time - value / (pitch == 0f ? 1f : pitch);
         }
-        public int timeSamples { get => clip == null ? 0 : (int)(time * clip.frequency); set => time = clip == null ? 0f : (float)value / clip.frequency; }
 
         public void Play() { startedAt = Time.time; pausedAt = -1f; }
         public void Play(ulong delay) => Play();
         public void PlayDelayed(float delay) { startedAt = Time.time + delay; pausedAt = -1f; }
-        public void PlayScheduled(double time) => Play();
         public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
         public void Stop() { startedAt = -1f; pausedAt = -1f; }
         public void Pause() { if (startedAt >= 0f && pausedAt < 0f) pausedAt = Time.time - startedAt; }
-        public void UnPause() { if (pausedAt >= 0f) { startedAt = Time.time - pausedAt; pausedAt = -1f; } }
         public void GetSpectrumData(float[] samples, int channel, FFTWindow window) => System.Array.Clear(samples, 0, samples.Length);
-        public void GetOutputData(float[] samples, int channel) => System.Array.Clear(samples, 0, samples.Length);
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
     }
-
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
     public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
                 return list.ToArray();
             }
         }
-        public static int allCamerasCount => allCameras.Length;
 
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
@@ -46,9 +45,6 @@ namespace UnityEngine
         public float aspect { get => (float)pixelWidth / pixelHeight; set { } }
         public DepthTextureMode depthTextureMode { get; set; }
         public bool allowHDR { get; set; }
-        public bool allowMSAA { get; set; }
-        public bool useOcclusionCulling { get; set; }
-        public int targetDisplay { get; set; }
 
         public void Render() { }
         public Matrix4x4 worldToCameraMatrix
@@ -78,8 +74,6 @@ namespace UnityEngine
             set => projection = value;
         }
         Matrix4x4? projection;
-        public void ResetProjectionMatrix() => projection = null;
-        public void ResetWorldToCameraMatrix() => worldToCamera = null;
 
         float HalfHeightAt(float distance)
             => orthographic ? orthographicSize : distance * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
@@ -102,14 +96,11 @@ namespace UnityEngine
         }
         public Vector3 ScreenToWorldPoint(Vector3 screen)
             => ViewportToWorldPoint(new Vector3(screen.x / pixelWidth, screen.y / pixelHeight, screen.z));
-        public Vector3 ScreenToViewportPoint(Vector3 screen) => new Vector3(screen.x / pixelWidth, screen.y / pixelHeight, screen.z);
-        public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
         public Ray ScreenPointToRay(Vector3 screen)
         {
             Vector3 near = ScreenToWorldPoint(new Vector3(screen.x, screen.y, nearClipPlane));
             Vector3 far = ScreenToWorldPoint(new Vector3(screen.x, screen.y, farClipPlane));
             return new Ray(near, far - near);
         }
-        public Ray ViewportPointToRay(Vector3 v) => ScreenPointToRay(ViewportToScreenPoint(v));
     }
 }

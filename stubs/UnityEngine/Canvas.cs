@@ -12,15 +12,11 @@ namespace UnityEngine
         public float planeDistance { get; set; } = 100f;
         public bool overrideSorting { get; set; }
         public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public bool pixelPerfect { get; set; }
         public bool overridePixelPerfect { get; set; }
         public float scaleFactor { get; set; } = 1f;
-        public float referencePixelsPerUnit { get; set; } = 100f;
-        public int targetDisplay { get; set; }
         public AdditionalCanvasShaderChannels additionalShaderChannels { get; set; }
-        public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
         public Canvas rootCanvas
         {
             get
@@ -31,7 +27,6 @@ namespace UnityEngine
                 return root;
             }
         }
-        public int renderOrder => sortingOrder;
         public Rect pixelRect => new Rect(0f, 0f, Screen.width, Screen.height);
 
         public static void ForceUpdateCanvases() => willRenderCanvases?.Invoke();

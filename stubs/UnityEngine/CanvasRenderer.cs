@@ -7,11 +7,7 @@ namespace UnityEngine
         public void SetColor(Color c) => color = c;
         public Color GetColor() => color;
         public void SetAlpha(float alpha) => color.a = alpha;
-        public float GetAlpha() => color.a;
         public bool cull { get; set; }
-        public bool cullTransparentMesh { get; set; }
-        public int materialCount { get; set; }
-        public void SetMaterial(Material material, int index) { }
         public void SetTexture(Texture texture) { }
         public void Clear() { }
         public bool hasRectClipping { get; private set; }

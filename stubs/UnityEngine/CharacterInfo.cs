@@ -9,7 +9,6 @@ namespace UnityEngine
         public int advance { get; set; }
         public int glyphWidth { get; set; }
         public int glyphHeight { get; set; }
-        public int bearing { get; set; }
         public int minX { get; set; }
         public int maxX { get => minX + glyphWidth; set => glyphWidth = value - minX; }
         public int minY { get; set; }

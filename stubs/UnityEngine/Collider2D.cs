@@ -3,11 +3,9 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
         public Bounds bounds => new Bounds(transform.position, Vector3.zero);
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
-        public bool OverlapPoint(Vector2 point) => false;
     }
 
     public class BoxCollider2D : Collider2D
@@ -23,8 +21,6 @@ namespace UnityEngine
     public class PolygonCollider2D : Collider2D
     {
         public Vector2[] points { get; set; } = new Vector2[0];
-        public int pathCount { get; set; } = 1;
-        public void SetPath(int index, Vector2[] points) => this.points = points;
     }
 
     public class EdgeCollider2D : Collider2D
@@ -35,29 +31,15 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public float gravityScale { get; set; } = 1f;
-        public bool isKinematic { get; set; }
         public bool simulated { get; set; } = true;
-        public RigidbodyType2D bodyType { get; set; }
-        public void AddForce(Vector2 force) { velocity += force / mass; }
-        public void AddForce(Vector2 force, ForceMode2D mode) => AddForce(force);
-        public void MovePosition(Vector2 position) => transform.position = position;
         public void Sleep() => velocity = Vector2.zero;
-        public void WakeUp() { }
     }
-
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    public enum ForceMode2D { Force, Impulse }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject => collider != null ? collider.gameObject : null;
         public Transform transform => collider != null ? collider.transform : null;
-        public Vector2 relativeVelocity { get; internal set; }
     }
 
     public struct RaycastHit2D
@@ -77,9 +59,5 @@ namespace UnityEngine
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => default;
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) => default;
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) => new RaycastHit2D[0];
-        public static Collider2D OverlapPoint(Vector2 point) => null;
-        public static Collider2D[] OverlapPointAll(Vector2 point) => new Collider2D[0];
-        public static Collider2D OverlapCircle(Vector2 point, float radius) => null;
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
     }
 }

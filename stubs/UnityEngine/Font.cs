@@ -5,14 +5,12 @@ namespace UnityEngine
 {
     public sealed class Font : Object
     {
-        public static event Action<Font> textureRebuilt;
         internal static Font Default { get; } = new Font("Arial");
 
         public Font() { }
         public Font(string name) { this.name = name; }
 
         public Material material { get; set; } = new Material(Shader.Find("UI/Default Font"));
-        public string[] fontNames { get; set; } = Array.Empty<string>();
         public bool dynamic => true;
         public int fontSize => 16;
         public int lineHeight => 16;
@@ -28,8 +26,5 @@ namespace UnityEngine
             info = new CharacterInfo { index = ch, advance = w, glyphWidth = w, glyphHeight = size, size = size, style = style };
             return true;
         }
-        public bool HasCharacter(char c) => true;
-        public static Font CreateDynamicFontFromOSFont(string fontname, int size) => new Font(fontname);
-        public static string[] GetOSInstalledFontNames() => Array.Empty<string>();
     }
 }

@@ -8,8 +8,6 @@ namespace UnityEngine
         public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
         public static void Blit(Texture source, Material mat) { }
         public static void ExecuteCommandBuffer(Rendering.CommandBuffer buffer) { }
-        public static void DrawTexture(Rect screenRect, Texture texture) { }
         public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
-        public static void CopyTexture(Texture src, Texture dst) { }
     }
 }

@@ -4,8 +4,5 @@ namespace UnityEngine
     public static class Handheld
     {
         public static void Vibrate() { }
-        public static bool PlayFullScreenMovie(string path) => false;
-        public static void StartActivityIndicator() { }
-        public static void StopActivityIndicator() { }
     }
 }

@@ -9,55 +9,29 @@ namespace UnityEngine
         static readonly List<Touch> touchList = new List<Touch>();
 
         public static Vector3 mousePosition { get; set; }
-        public static Vector2 mouseScrollDelta { get; set; }
         public static bool multiTouchEnabled { get; set; } = true;
-        public static bool touchSupported => true;
-        public static bool anyKey => held.Count > 0;
-        public static bool anyKeyDown => held.Count > 0;
         public static int touchCount => touchList.Count;
         public static Touch[] touches => touchList.ToArray();
         public static Vector3 acceleration => Vector3.zero;
-        public static Gyroscope gyro { get; } = new Gyroscope();
-        public static string inputString => "";
-        public static IMECompositionMode imeCompositionMode { get; set; }
-        public static Compass compass { get; } = new Compass();
         public static LocationService location { get; } = new LocationService();
 
         public static Touch GetTouch(int index) => touchList[index];
-        public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => held.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetKey(string name) => false;
         public static bool GetKeyDown(string name) => false;
-        public static bool GetKeyUp(string name) => false;
         public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => held.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => false;
-        public static bool GetButton(string buttonName) => false;
-        public static bool GetButtonDown(string buttonName) => false;
-        public static bool GetButtonUp(string buttonName) => false;
-        public static float GetAxis(string axisName) => 0f;
-        public static float GetAxisRaw(string axisName) => 0f;
-        public static void ResetInputAxes() => held.Clear();
     }
-
-    public enum IMECompositionMode { Auto, On, Off }
 
     public class Gyroscope
     {
         public bool enabled { get; set; }
-        public Quaternion attitude => Quaternion.identity;
-        public Vector3 rotationRate => Vector3.zero;
         public Vector3 gravity => new Vector3(0f, -1f, 0f);
-        public Vector3 userAcceleration => Vector3.zero;
-        public float updateInterval { get; set; }
     }
 
     public class Compass
     {
         public bool enabled { get; set; }
-        public float trueHeading => 0f;
-        public float magneticHeading => 0f;
     }
 
     public class LocationService
@@ -75,7 +49,6 @@ namespace UnityEngine
     {
         public float latitude { get; set; }
         public float longitude { get; set; }
-        public float altitude { get; set; }
         public double timestamp { get; set; }
     }
 }

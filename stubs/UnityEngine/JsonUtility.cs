@@ -15,12 +15,5 @@ namespace UnityEngine
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type type)
             => string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize(json, type, options);
-        public static void FromJsonOverwrite(string json, object target)
-        {
-            object read = FromJson(json, target.GetType());
-            if (read == null) return;
-            foreach (var f in target.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
-                f.SetValue(target, f.GetValue(read));
-        }
     }
 }

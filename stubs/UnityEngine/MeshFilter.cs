@@ -5,6 +5,5 @@ namespace UnityEngine
     {
         Mesh meshValue;
         public Mesh mesh { get => meshValue ??= new Mesh(); set => meshValue = value; }
-        public Mesh sharedMesh { get => mesh; set => mesh = value; }
     }
 }

@@ -7,32 +7,23 @@ namespace UnityEngine
     {
         float playedAt = -1f;
         bool paused;
-        internal float duration = 5f, simulationSpeed = 1f, startDelay;
+        internal float duration = 5f, simulationSpeed = 1f;
         internal bool loop = true, playOnAwake = true, emissionEnabled = true, shapeEnabled = true;
         internal MinMaxCurve startLifetime = 5f, startSpeed = 5f, startSize = 1f, startRotation = 0f, rateOverTime = 10f, gravityModifier = 0f;
         internal MinMaxGradient startColor = Color.white;
         internal MinMaxCurve startSizeY = 1f, startSizeZ = 1f;
         internal bool startSize3D;
         internal int maxParticles = 1000;
-        internal ParticleSystemScalingMode scalingMode;
-        internal ParticleSystemSimulationSpace simulationSpace;
-        internal ParticleSystemStopAction stopAction;
         internal float radius = 1f, angle = 25f;
-        internal ParticleSystemShapeType shapeType;
 
         public MainModule main => new MainModule(this);
         public EmissionModule emission => new EmissionModule(this);
         public ShapeModule shape => new ShapeModule(this);
         public bool isPlaying => playedAt >= 0f && !paused && (loop || time < duration);
-        public bool isStopped => playedAt < 0f || (!loop && time >= duration);
         public bool isPaused => paused;
-        public bool isEmitting => isPlaying;
         public bool IsAlive() => IsAlive(true);
         public bool IsAlive(bool withChildren) => isPlaying;
         public float time { get => playedAt < 0f ? 0f : (Time.time - playedAt) * simulationSpeed; set => playedAt = Time.time - value; }
-        public int particleCount => isPlaying ? 1 : 0;
-        public bool useAutoRandomSeed { get; set; } = true;
-        public uint randomSeed { get; set; }
 
         ParticleSystem[] Children(bool withChildren)
             => withChildren ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
@@ -45,14 +36,6 @@ namespace UnityEngine
         public void Pause(bool withChildren) { foreach (ParticleSystem p in Children(withChildren)) p.paused = true; }
         public void Clear() { }
         public void Clear(bool withChildren) { }
-        public void Emit(int count) { }
-        public void Simulate(float t) => Simulate(t, true, true);
-        public void Simulate(float t, bool withChildren) => Simulate(t, withChildren, true);
-        public void Simulate(float t, bool withChildren, bool restart) => Simulate(t, withChildren, restart, true);
-        public void Simulate(float t, bool withChildren, bool restart, bool fixedTimeStep)
-        {
-            foreach (ParticleSystem p in Children(withChildren)) { p.playedAt = Time.time - t; p.paused = true; }
-        }
 
         public struct MainModule
         {
@@ -61,26 +44,11 @@ namespace UnityEngine
             public float duration { get => ps.duration; set => ps.duration = value; }
             public bool loop { get => ps.loop; set => ps.loop = value; }
             public bool playOnAwake { get => ps.playOnAwake; set => ps.playOnAwake = value; }
-            public float simulationSpeed { get => ps.simulationSpeed; set => ps.simulationSpeed = value; }
-            public MinMaxCurve startDelay { get => ps.startDelay; set => ps.startDelay = value.constant; }
-            public MinMaxCurve startLifetime { get => ps.startLifetime; set => ps.startLifetime = value; }
-            public float startLifetimeMultiplier { get => ps.startLifetime.constant; set => ps.startLifetime = value; }
-            public MinMaxCurve startSpeed { get => ps.startSpeed; set => ps.startSpeed = value; }
-            public float startSpeedMultiplier { get => ps.startSpeed.constant; set => ps.startSpeed = value; }
-            public MinMaxCurve startSize { get => ps.startSize; set => ps.startSize = value; }
-            public float startSizeMultiplier { get => ps.startSize.constant; set => ps.startSize = value; }
             public bool startSize3D { get => ps.startSize3D; set => ps.startSize3D = value; }
             public MinMaxCurve startSizeX { get => ps.startSize; set => ps.startSize = value; }
             public MinMaxCurve startSizeY { get => ps.startSizeY; set => ps.startSizeY = value; }
             public MinMaxCurve startSizeZ { get => ps.startSizeZ; set => ps.startSizeZ = value; }
-            public MinMaxCurve startRotation { get => ps.startRotation; set => ps.startRotation = value; }
-            public MinMaxGradient startColor { get => ps.startColor; set => ps.startColor = value; }
-            public MinMaxCurve gravityModifier { get => ps.gravityModifier; set => ps.gravityModifier = value; }
             public int maxParticles { get => ps.maxParticles; set => ps.maxParticles = value; }
-            public ParticleSystemScalingMode scalingMode { get => ps.scalingMode; set => ps.scalingMode = value; }
-            public ParticleSystemSimulationSpace simulationSpace { get => ps.simulationSpace; set => ps.simulationSpace = value; }
-            public ParticleSystemStopAction stopAction { get => ps.stopAction; set => ps.stopAction = value; }
-            public bool useUnscaledTime { get; set; }
         }
 
         public struct EmissionModule
@@ -89,9 +57,7 @@ namespace UnityEngine
             internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
             public bool enabled { get => ps.emissionEnabled; set => ps.emissionEnabled = value; }
             public MinMaxCurve rateOverTime { get => ps.rateOverTime; set => ps.rateOverTime = value; }
-            public float rateOverTimeMultiplier { get => ps.rateOverTime.constant; set => ps.rateOverTime = value; }
             public int burstCount => 0;
-            public void SetBursts(Burst[] bursts) { }
         }
 
         public struct ShapeModule
@@ -99,7 +65,6 @@ namespace UnityEngine
             readonly ParticleSystem ps;
             internal ShapeModule(ParticleSystem ps) { this.ps = ps; }
             public bool enabled { get => ps.shapeEnabled; set => ps.shapeEnabled = value; }
-            public ParticleSystemShapeType shapeType { get => ps.shapeType; set => ps.shapeType = value; }
             public float radius { get => ps.radius; set => ps.radius = value; }
             public float angle { get => ps.angle; set => ps.angle = value; }
             public Vector3 position { get; set; }
@@ -147,9 +112,5 @@ namespace UnityEngine
 
     public enum ParticleSystemCurveMode { Constant, Curve, TwoCurves, TwoConstants }
     public enum ParticleSystemGradientMode { Color, Gradient, TwoColors, TwoGradients, RandomColor }
-    public enum ParticleSystemScalingMode { Hierarchy, Local, Shape }
-    public enum ParticleSystemSimulationSpace { Local, World, Custom }
-    public enum ParticleSystemStopAction { None, Disable, Destroy, Callback }
     public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
-    public enum ParticleSystemShapeType { Sphere = 0, Hemisphere = 2, Cone = 4, Box = 5, Mesh = 6, Circle = 10, Edge = 12, Rectangle = 18 }
 }

@@ -44,7 +44,6 @@ namespace UnityEngine
             => float.TryParse(Get(key), NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : defaultValue;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Get(key) ?? defaultValue;
-        public static bool HasKey(string key) => Get(key) != null;
         public static void DeleteKey(string key) { lock (gate) { Values.Remove(key); Save(); } }
         public static void DeleteAll() { lock (gate) { Values.Clear(); Save(); } }
 

@@ -13,13 +13,7 @@ namespace UnityEngine
         public static float shadowDistance { get; set; } = 40f;
         public static float shadowNearPlaneOffset { get; set; } = 3f;
         public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
-        public static int pixelLightCount { get; set; } = 1;
-        public static int masterTextureLimit { get; set; }
-        public static AnisotropicFiltering anisotropicFiltering { get; set; }
-        public static float lodBias { get; set; } = 1f;
-        public static int maxQueuedFrames { get; set; } = 2;
     }
 
     public enum ShadowQuality { Disable, HardOnly, All }
-    public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
 }

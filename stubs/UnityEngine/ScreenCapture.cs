@@ -5,6 +5,5 @@ namespace UnityEngine
     {
         public static Texture2D CaptureScreenshotAsTexture() => new Texture2D(Screen.width, Screen.height);
         public static Texture2D CaptureScreenshotAsTexture(int superSize) => CaptureScreenshotAsTexture();
-        public static void CaptureScreenshot(string filename) => System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.persistentDataPath, filename), new byte[0]);
     }
 }

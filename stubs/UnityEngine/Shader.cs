@@ -20,16 +20,13 @@ namespace UnityEngine
         internal static string NameOf(int id) { lock (ids) foreach (var p in ids) if (p.Value == id) return p.Key; return id.ToString(); }
 
         public bool isSupported => true;
-        public int maximumLOD { get; set; }
         public static int globalMaximumLOD { get; set; } = int.MaxValue;
         public static void SetGlobalFloat(string name, float value) => globals[PropertyToID(name)] = value;
         public static void SetGlobalFloat(int id, float value) => globals[id] = value;
         public static void SetGlobalColor(string name, Color value) => globals[PropertyToID(name)] = value;
         public static void SetGlobalVector(string name, Vector4 value) => globals[PropertyToID(name)] = value;
         public static void SetGlobalTexture(string name, Texture value) => globals[PropertyToID(name)] = value;
-        public static float GetGlobalFloat(string name) => globals.TryGetValue(PropertyToID(name), out object v) && v is float f ? f : 0f;
         public static void EnableKeyword(string keyword) => globals[PropertyToID("keyword:" + keyword)] = true;
         public static void DisableKeyword(string keyword) => globals.Remove(PropertyToID("keyword:" + keyword));
-        public static void WarmupAllShaders() { }
     }
 }

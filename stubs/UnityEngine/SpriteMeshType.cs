@@ -2,5 +2,4 @@
 namespace UnityEngine
 {
     public enum SpriteMeshType { FullRect, Tight }
-    public enum SpritePackingMode { Tight, Rectangle }
 }

@@ -75,11 +75,7 @@ namespace UnityEngine
         public bool richText;
         public float scaleFactor;
         public FontStyle fontStyle;
-        public TextAnchor textAnchor;
-        public bool resizeTextForBestFit;
         public HorizontalWrapMode horizontalOverflow;
-        public VerticalWrapMode verticalOverflow;
-        public Vector2 generationExtents;
         public Vector2 pivot;
     }
 }

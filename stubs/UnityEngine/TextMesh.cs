@@ -7,14 +7,12 @@ namespace UnityEngine
         public Font font { get; set; }
         public int fontSize { get; set; }
         public FontStyle fontStyle { get; set; }
-        public float characterSize { get; set; } = 1f;
         public float lineSpacing { get; set; } = 1f;
         public TextAnchor anchor { get; set; }
         public TextAlignment alignment { get; set; }
         public Color color { get; set; } = Color.white;
         public bool richText { get; set; } = true;
         public float offsetZ { get; set; }
-        public float tabSize { get; set; } = 4f;
     }
 
     public enum TextAlignment { Left, Center, Right }

@@ -7,7 +7,5 @@ namespace UnityEngine
         public virtual int height { get; set; } = 2;
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
-        public Vector2 texelSize => new Vector2(1f / width, 1f / height);
     }
 }

@@ -18,10 +18,8 @@ namespace UnityEngine
         internal Texture2D() : this(2, 2) { }
 
         public TextureFormat format { get; private set; }
-        public bool isReadable => true;
 
         public static Texture2D whiteTexture => Filled(Color.white);
-        public static Texture2D blackTexture => Filled(Color.black);
         static Texture2D Filled(Color c)
         {
             var t = new Texture2D(4, 4);
@@ -38,15 +36,8 @@ namespace UnityEngine
             pixels = new Color32[width * height];
             return true;
         }
-        public bool Reinitialize(int w, int h) => Resize(w, h);
-
-        public Color GetPixel(int x, int y) => pixels[Index(x, y)];
-        public void SetPixel(int x, int y, Color color) => pixels[Index(x, y)] = color;
         int Index(int x, int y) => Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1);
-        public Color[] GetPixels() => Array.ConvertAll(pixels, c => (Color)c);
-        public Color32[] GetPixels32() => (Color32[])pixels.Clone();
         public void SetPixels(Color[] colors) { for (int i = 0; i < pixels.Length && i < colors.Length; i++) pixels[i] = colors[i]; }
-        public void SetPixels32(Color32[] colors) => Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }

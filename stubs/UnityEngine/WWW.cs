@@ -25,18 +25,14 @@ namespace UnityEngine
         public string error => request.error;
         public string text => request.downloadHandler?.text;
         public byte[] bytes => request.downloadHandler?.data;
-        public int bytesDownloaded => (int)request.downloadedBytes;
         public float progress => request.downloadProgress;
         public Texture2D texture
         {
             get { var t = new Texture2D(2, 2); byte[] b = bytes; if (b != null) t.LoadImage(b); return t; }
         }
         public AssetBundle assetBundle => AssetBundle.Named(System.IO.Path.GetFileName(url));
-        public Dictionary<string, string> responseHeaders => request.GetResponseHeaders() ?? new Dictionary<string, string>();
         public void Dispose() => request.Dispose();
 
         public static string EscapeURL(string s) => UnityWebRequest.EscapeURL(s);
-        public static string UnEscapeURL(string s) => UnityWebRequest.UnEscapeURL(s);
-        public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
     }
 }

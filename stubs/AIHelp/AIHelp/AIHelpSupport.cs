@@ -7,7 +7,5 @@ namespace AIHelp
         public static UserConfig CurrentUser { get; private set; }
         public static void Initialize(string apiKey, string domainName, string appId) { }
         public static void UpdateUserInfo(UserConfig userConfig) => CurrentUser = userConfig;
-        public static void ResetUserInfo() => CurrentUser = null;
-        public static bool IsAIHelpShowing() => false;
     }
 }

@@ -5,9 +5,5 @@ namespace Cinemachine
 {
     public class CinemachineBrain : MonoBehaviour
     {
-        public bool m_IgnoreTimeScale;
-        public Transform m_WorldUpOverride;
-        public bool IsBlending => false;
-        public Camera OutputCamera => GetComponent<Camera>();
     }
 }

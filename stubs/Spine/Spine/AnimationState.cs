@@ -55,28 +55,6 @@ namespace Spine
             StartEntry(entry);
             return entry;
         }
-        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
-            => AddAnimation(trackIndex, Data.SkeletonData.FindAnimation(animationName), loop, delay);
-        public TrackEntry AddAnimation(int trackIndex, Animation animation, bool loop, float delay)
-        {
-            while (tracks.Count <= trackIndex) tracks.Add(null);
-            TrackEntry last = tracks[trackIndex];
-            if (last == null) return SetAnimation(trackIndex, animation, loop);
-            while (last.Next != null) last = last.Next;
-            TrackEntry entry = NewEntry(trackIndex, animation, loop);
-            entry.Delay = delay <= 0f ? Math.Max(0f, last.AnimationEnd - last.AnimationStart + delay) : delay;
-            last.Next = entry;
-            return entry;
-        }
-        public TrackEntry SetEmptyAnimation(int trackIndex, float mixDuration)
-        {
-            TrackEntry e = SetAnimation(trackIndex, new Animation("<empty>", 0f), false);
-            e.MixDuration = mixDuration;
-            return e;
-        }
-        public TrackEntry AddEmptyAnimation(int trackIndex, float mixDuration, float delay) => AddAnimation(trackIndex, new Animation("<empty>", 0f), false, delay);
-        public void SetEmptyAnimations(float mixDuration) { for (int i = 0; i < tracks.Count; i++) if (tracks[i] != null) SetEmptyAnimation(i, mixDuration); }
-        public TrackEntry GetCurrent(int trackIndex) => trackIndex < tracks.Count ? tracks[trackIndex] : null;
 
         public void ClearTracks() { for (int i = 0; i < tracks.Count; i++) ClearTrack(i); tracks.Clear(); }
         public void ClearTrack(int trackIndex)
@@ -125,8 +103,5 @@ namespace Spine
         public AnimationStateData(SkeletonData skeletonData) { SkeletonData = skeletonData; }
         public SkeletonData SkeletonData { get; }
         public float DefaultMix { get; set; }
-        public void SetMix(string fromName, string toName, float duration) { }
-        public void SetMix(Animation from, Animation to, float duration) { }
-        public float GetMix(Animation from, Animation to) => DefaultMix;
     }
 }

@@ -10,10 +10,6 @@ namespace Spine
         public float Rotation { get; set; }
         public float ScaleX { get; set; } = 1f;
         public float ScaleY { get; set; } = 1f;
-        public float WorldX => X;
-        public float WorldY => Y;
-        public float WorldRotationX => Rotation;
-        public void UpdateWorldTransform() { }
         public void SetToSetupPose() { X = Y = Rotation = 0f; ScaleX = ScaleY = 1f; }
     }
 }

@@ -8,7 +8,6 @@ namespace Spine
         public int Int { get; set; }
         public float Float { get; set; }
         public string String { get; set; }
-        public string AudioPath { get; set; }
     }
 
     public class Event

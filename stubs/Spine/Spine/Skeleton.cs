@@ -20,30 +20,12 @@ namespace Spine
         public float X { get; set; }
         public float Y { get; set; }
         public float Time { get; set; }
-        public Bone RootBone => FindBone("root");
         public ExposedList<Slot> Slots { get { var l = new ExposedList<Slot>(); foreach (Slot s in slots.Values) l.Add(s); return l; } }
-        public ExposedList<Bone> Bones { get { var l = new ExposedList<Bone>(); foreach (Bone b in bones.Values) l.Add(b); return l; } }
-
-        public Bone FindBone(string boneName)
-        {
-            if (boneName == null) return null;
-            if (!bones.TryGetValue(boneName, out Bone b)) bones[boneName] = b = new Bone(boneName);
-            return b;
-        }
-        public Slot FindSlot(string slotName)
-        {
-            if (slotName == null) return null;
-            if (!slots.TryGetValue(slotName, out Slot s)) slots[slotName] = s = new Slot(slotName, RootBone);
-            return s;
-        }
         public void SetSkin(string skinName) => Skin = Data.FindSkin(skinName);
         public void SetSkin(Skin newSkin) => Skin = newSkin;
         public void SetSlotsToSetupPose() { foreach (Slot s in slots.Values) s.SetToSetupPose(); }
         public void SetBonesToSetupPose() { foreach (Bone b in bones.Values) b.SetToSetupPose(); }
         public void SetToSetupPose() { SetBonesToSetupPose(); SetSlotsToSetupPose(); }
-        public void SetAttachment(string slotName, string attachmentName) => FindSlot(slotName).Attachment = attachmentName == null ? null : new Attachment(attachmentName);
-        public Attachment GetAttachment(string slotName, string attachmentName) => new Attachment(attachmentName);
-        public void UpdateWorldTransform() { }
         public void Update(float delta) => Time += delta;
         public void SetColor(UnityEngine.Color c) { R = c.r; G = c.g; B = c.b; A = c.a; }
         public UnityEngine.Color GetColor() => new UnityEngine.Color(R, G, B, A);

@@ -9,7 +9,6 @@ namespace Spine
         public ExposedList<Animation> Animations { get; } = new ExposedList<Animation>();
         public ExposedList<Skin> Skins { get; } = new ExposedList<Skin>();
         public ExposedList<EventData> Events { get; } = new ExposedList<EventData>();
-        public Skin DefaultSkin { get; set; } = new Skin("default");
         public float Width { get; set; } = 100f;
         public float Height { get; set; } = 100f;
 
@@ -27,11 +26,6 @@ namespace Spine
             var made = new Skin(skinName);
             Skins.Add(made);
             return made;
-        }
-        public EventData FindEvent(string eventDataName)
-        {
-            foreach (EventData e in Events) if (e.Name == eventDataName) return e;
-            return null;
         }
     }
 }

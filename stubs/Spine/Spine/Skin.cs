@@ -5,8 +5,6 @@ namespace Spine
     {
         public Skin(string name) { Name = name; }
         public string Name { get; }
-        public void AddSkin(Skin skin) { }
-        public void CopySkin(Skin skin) { }
         public void Clear() { }
         public override string ToString() => Name;
     }

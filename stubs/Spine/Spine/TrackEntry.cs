@@ -13,18 +13,7 @@ namespace Spine
         public float MixDuration { get; set; }
         public float AnimationStart { get; set; }
         public float AnimationEnd { get; set; }
-        public float AnimationLast { get; set; }
-        public bool HoldPrevious { get; set; }
         public TrackEntry Next { get; internal set; }
-        public bool IsComplete => TrackTime >= AnimationEnd - AnimationStart;
-        public float AnimationTime
-        {
-            get
-            {
-                float length = AnimationEnd - AnimationStart;
-                return Loop && length > 0f ? AnimationStart + TrackTime % length : System.Math.Min(TrackTime + AnimationStart, AnimationEnd);
-            }
-        }
         public event AnimationState.TrackEntryDelegate Start, Interrupt, End, Dispose, Complete;
         public event AnimationState.TrackEntryEventDelegate Event;
         internal int completedLoops;
@@ -35,7 +24,6 @@ namespace Spine
         internal void OnDispose() => Dispose?.Invoke(this);
         internal void OnComplete() => Complete?.Invoke(this);
         internal void OnEvent(Event e) => Event?.Invoke(this, e);
-        public void ResetRotationDirections() { }
         public override string ToString() => Animation?.Name ?? "<none>";
     }
 }

@@ -6,7 +6,5 @@ namespace TMPro
     public class TMP_FontAsset : ScriptableObject
     {
         public Material material;
-        public bool HasCharacter(char c) => true;
-        public bool HasCharacters(string text) => true;
     }
 }

@@ -17,22 +17,10 @@ namespace TMPro
         public TMP_FontAsset font { get; set; }
         public Material fontSharedMaterial { get; set; }
         public float fontSize { get; set; } = 36f;
-        public bool enableAutoSizing { get; set; }
-        public float fontSizeMin { get; set; } = 18f;
-        public float fontSizeMax { get; set; } = 72f;
         public FontStyles fontStyle { get; set; }
         public TextAlignmentOptions alignment { get; set; } = TextAlignmentOptions.TopLeft;
         public bool richText { get; set; } = true;
-        public bool enableWordWrapping { get; set; } = true;
-        public TextOverflowModes overflowMode { get; set; }
-        public float characterSpacing { get; set; }
         public float lineSpacing { get; set; }
-        public float wordSpacing { get; set; }
-        public Color32 faceColor { get; set; } = new Color32(255, 255, 255, 255);
-        public Color outlineColor { get; set; } = Color.black;
-        public float outlineWidth { get; set; }
-        public bool isRightToLeftText { get; set; }
-        public int maxVisibleCharacters { get; set; } = 99999;
         public Vector4 margin { get; set; }
         public int textLength => m_text.Length;
         TMP_TextInfo info;
@@ -65,6 +53,5 @@ namespace TMPro
         }
         public void ForceMeshUpdate() => info = null;
         public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing = false) => info = null;
-        public string GetParsedText() => StripTags();
     }
 }

@@ -4,6 +4,5 @@ namespace TMPro
     public class TextMeshPro : TMP_Text
     {
         public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
     }
 }

@@ -9,10 +9,5 @@ namespace UnityEngine.EventSystems
         public bool used { get; private set; }
         public void Use() => used = true;
         public void Reset() => used = false;
-        public GameObject selectedObject
-        {
-            get => eventSystem != null ? eventSystem.currentSelectedGameObject : null;
-            set => eventSystem?.SetSelectedGameObject(value, this);
-        }
     }
 }

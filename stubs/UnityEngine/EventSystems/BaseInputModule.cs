@@ -4,6 +4,5 @@ namespace UnityEngine.EventSystems
     public abstract class BaseInputModule : UIBehaviour
     {
         public abstract void Process();
-        public virtual bool IsPointerOverGameObject(int pointerId) => false;
     }
 }

@@ -19,11 +19,6 @@ namespace UnityEngine.EventSystems
             }
             set => currentSystem = value;
         }
-
-        public int pixelDragThreshold { get; set; } = 10;
-        public bool sendNavigationEvents { get; set; } = true;
-        public GameObject firstSelectedGameObject { get; set; }
-        public GameObject currentSelectedGameObject => selected;
         public bool alreadySelecting { get; private set; }
         public BaseInputModule currentInputModule => GetComponent<BaseInputModule>();
 
@@ -37,9 +32,6 @@ namespace UnityEngine.EventSystems
             ExecuteEvents.Execute(selected, pointer, ExecuteEvents.selectHandler);
             alreadySelecting = false;
         }
-
-        public bool IsPointerOverGameObject() => IsPointerOverGameObject(-1);
-        public bool IsPointerOverGameObject(int pointerId) => currentInputModule != null && currentInputModule.IsPointerOverGameObject(pointerId);
 
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {

@@ -4,7 +4,5 @@ namespace UnityEngine.EventSystems
     public class StandaloneInputModule : BaseInputModule
     {
         public override void Process() { }
-        public float inputActionsPerSecond { get; set; } = 10f;
-        public bool forceModuleActive { get; set; }
     }
 }

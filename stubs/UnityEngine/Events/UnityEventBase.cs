@@ -14,11 +14,5 @@ namespace UnityEngine.Events
         internal Delegate[] Snapshot() => listeners.ToArray();
 
         public void RemoveAllListeners() => listeners.Clear();
-        public int GetPersistentEventCount() => 0;
-        public string GetPersistentMethodName(int index) => "";
-        public Object GetPersistentTarget(int index) => null;
-        public void SetPersistentListenerState(int index, UnityEventCallState state) { }
     }
-
-    public enum UnityEventCallState { Off, EditorAndRuntime, RuntimeOnly }
 }

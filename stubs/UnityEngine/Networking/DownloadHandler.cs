@@ -16,7 +16,6 @@ namespace UnityEngine.Networking
         public string error { get; protected set; }
         public byte[] data => GetData();
         public string text => GetText();
-        public byte[] nativeData => data;
 
         internal void Begin(long contentLength) { expected = contentLength; ReceiveContentLengthHeader((ulong)Math.Max(0, contentLength)); }
         internal void Receive(byte[] buffer, int length) { Received += length; ReceiveData(buffer, length); }

@@ -6,8 +6,6 @@ namespace UnityEngine.Networking
         readonly string url;
         public DownloadHandlerAudioClip(string url, AudioType audioType) { this.url = url; }
         public DownloadHandlerAudioClip(System.Uri uri, AudioType audioType) { url = uri.ToString(); }
-        public bool streamAudio { get; set; }
-        public bool compressed { get; set; }
         public AudioClip audioClip => isDone ? AudioClip.Create(System.IO.Path.GetFileNameWithoutExtension(url), 0, 1, 44100, false) : null;
         public static AudioClip GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerAudioClip)?.audioClip;
     }

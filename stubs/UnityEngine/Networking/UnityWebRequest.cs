@@ -33,35 +33,26 @@ namespace UnityEngine.Networking
         public Uri uri { get => new Uri(url); set => url = value.ToString(); }
         public string method { get; set; } = kHttpVerbGET;
         public int timeout { get; set; }
-        public int redirectLimit { get; set; } = 32;
         public bool chunkedTransfer { get; set; }
-        public bool useHttpContinue { get; set; } = true;
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
-        public CertificateHandler certificateHandler { get; set; }
         public bool disposeDownloadHandlerOnDispose { get; set; } = true;
         public bool disposeUploadHandlerOnDispose { get; set; } = true;
-        public bool disposeCertificateHandlerOnDispose { get; set; } = true;
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public Result result { get; private set; } = Result.InProgress;
         public bool isDone { get; private set; }
         public bool isNetworkError => result == Result.ConnectionError;
         public bool isHttpError => result == Result.ProtocolError;
-        public bool isModifiable => operation == null;
         public float downloadProgress => isDone ? 1f : downloadHandler?.Progress ?? 0f;
         public ulong downloadedBytes => (ulong)(downloadHandler?.Received ?? 0);
-        public float uploadProgress => isDone ? 1f : 0f;
-        public ulong uploadedBytes => (ulong)(uploadHandler?.data?.Length ?? 0);
 
         public void SetRequestHeader(string name, string value) => requestHeaders[name] = value;
-        public string GetRequestHeader(string name) => requestHeaders.TryGetValue(name, out string v) ? v : null;
         public string GetResponseHeader(string name)
         {
             foreach (var p in responseHeaders) if (string.Equals(p.Key, name, StringComparison.OrdinalIgnoreCase)) return p.Value;
             return null;
         }
-        public Dictionary<string, string> GetResponseHeaders() => isDone ? new Dictionary<string, string>(responseHeaders) : null;
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -202,7 +193,5 @@ namespace UnityEngine.Networking
         }
 
         public static string EscapeURL(string s) => s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+");
-        public static string UnEscapeURL(string s) => s == null ? null : Uri.UnescapeDataString(s.Replace("+", " "));
-        public static void ClearCookieCache() { }
     }
 }

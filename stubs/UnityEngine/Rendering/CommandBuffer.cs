@@ -6,7 +6,6 @@ namespace UnityEngine.Rendering
     public class CommandBuffer : IDisposable
     {
         public string name { get; set; }
-        public int sizeInBytes => 0;
         public void Clear() { }
         public void Release() { }
         public void Dispose() { }
@@ -15,10 +14,6 @@ namespace UnityEngine.Rendering
         public void Blit(RenderTargetIdentifier source, RenderTargetIdentifier dest) { }
         public void Blit(RenderTargetIdentifier source, RenderTargetIdentifier dest, Material mat) { }
         public void Blit(RenderTargetIdentifier source, RenderTargetIdentifier dest, Material mat, int pass) { }
-        public void GetTemporaryRT(int nameID, int width, int height) { }
-        public void GetTemporaryRT(int nameID, int width, int height, int depthBuffer, FilterMode filter) { }
-        public void GetTemporaryRT(int nameID, int width, int height, int depthBuffer, FilterMode filter, RenderTextureFormat format) { }
-        public void ReleaseTemporaryRT(int nameID) { }
         public void SetRenderTarget(RenderTargetIdentifier rt) { }
         public void SetRenderTarget(RenderTargetIdentifier rt, RenderBufferLoadAction loadAction, RenderBufferStoreAction storeAction) { }
         public void ClearRenderTarget(bool clearDepth, bool clearColor, Color backgroundColor) { }
@@ -29,7 +24,6 @@ namespace UnityEngine.Rendering
         public void SetGlobalFloat(string name, float value) { }
         public void SetGlobalColor(string name, Color value) { }
         public void SetGlobalVector(string name, Vector4 value) { }
-        public void SetViewProjectionMatrices(Matrix4x4 view, Matrix4x4 proj) { }
     }
 
     public struct RenderTargetIdentifier
@@ -53,5 +47,4 @@ namespace UnityEngine.Rendering
     public enum StencilOp { Keep, Zero, Replace, IncrementSaturate, DecrementSaturate, Invert, IncrementWrap, DecrementWrap }
     public enum ColorWriteMask { Alpha = 1, Blue = 2, Green = 4, Red = 8, All = 15 }
     public enum BlendMode { Zero, One, DstColor, SrcColor, OneMinusDstColor, SrcAlpha, OneMinusSrcColor, DstAlpha, OneMinusDstAlpha, SrcAlphaSaturate, OneMinusSrcAlpha }
-    public enum CameraEvent { BeforeDepthTexture, AfterDepthTexture, BeforeDepthNormalsTexture, AfterDepthNormalsTexture, BeforeGBuffer, AfterGBuffer, BeforeLighting, AfterLighting, BeforeFinalPass, AfterFinalPass, BeforeForwardOpaque, AfterForwardOpaque, BeforeImageEffectsOpaque, AfterImageEffectsOpaque, BeforeSkybox, AfterSkybox, BeforeForwardAlpha, AfterForwardAlpha, BeforeImageEffects, AfterImageEffects, AfterEverything }
 }

@@ -26,23 +26,16 @@ namespace UnityEngine.UI
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
 
         [SerializeField] Text m_CaptionText;
-        [SerializeField] Image m_CaptionImage;
         [SerializeField] RectTransform m_Template;
-        [SerializeField] Text m_ItemText;
         [SerializeField] Image m_ItemImage;
         List<OptionData> optionList = new List<OptionData>();
         int valueField;
-        bool shown;
 
         public RectTransform template { get => m_Template; set => m_Template = value; }
         public Text captionText { get => m_CaptionText; set => m_CaptionText = value; }
-        public Image captionImage { get => m_CaptionImage; set => m_CaptionImage = value; }
-        public Text itemText { get => m_ItemText; set => m_ItemText = value; }
         public Image itemImage { get => m_ItemImage; set => m_ItemImage = value; }
         public List<OptionData> options { get => optionList; set { optionList = value; RefreshShownValue(); } }
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-        public float alphaFadeSpeed { get; set; } = 0.15f;
-        public bool IsExpanded => shown;
         public int value { get => valueField; set => Set(value, true); }
         public void SetValueWithoutNotify(int input) => Set(input, false);
 
@@ -58,15 +51,14 @@ namespace UnityEngine.UI
         {
             OptionData data = valueField >= 0 && valueField < optionList.Count ? optionList[valueField] : new OptionData();
             if (m_CaptionText != null) m_CaptionText.text = data.text ?? "";
-            if (m_CaptionImage != null) { m_CaptionImage.sprite = data.image; m_CaptionImage.enabled = data.image != null; }
         }
         public void AddOptions(List<OptionData> options) { optionList.AddRange(options); RefreshShownValue(); }
         public void AddOptions(List<string> options) { foreach (string s in options) optionList.Add(new OptionData(s)); RefreshShownValue(); }
         public void AddOptions(List<Sprite> options) { foreach (Sprite s in options) optionList.Add(new OptionData(s)); RefreshShownValue(); }
         public void ClearOptions() { optionList.Clear(); valueField = 0; RefreshShownValue(); }
 
-        public void Show() => shown = true;
-        public void Hide() => shown = false;
+        public void Show() { }
+        public void Hide() { }
         public virtual void OnPointerClick(PointerEventData eventData) => Show();
         public virtual void OnSubmit(BaseEventData eventData) => Show();
         public virtual void OnCancel(BaseEventData eventData) => Hide();

@@ -17,19 +17,8 @@ namespace UnityEngine.UI
 
         public virtual Color color { get => m_Color; set { if (m_Color != value) { m_Color = value; SetVerticesDirty(); } } }
         public virtual bool raycastTarget { get; set; } = true;
-        public Vector4 raycastPadding { get; set; }
         public virtual Material defaultMaterial => defaultGraphicMaterial;
         public virtual Material material { get => m_Material != null ? m_Material : defaultMaterial; set { m_Material = value; SetMaterialDirty(); } }
-        public virtual Material materialForRendering
-        {
-            get
-            {
-                Material m = material;
-                foreach (Component c in GetComponents<Component>())
-                    if (c is IMaterialModifier mod && (!(c is Behaviour b) || b.enabled)) m = mod.GetModifiedMaterial(m);
-                return m;
-            }
-        }
         public virtual Texture mainTexture => Texture2D.whiteTexture;
         public RectTransform rectTransform => transform as RectTransform;
         public Canvas canvas => GetComponentInParent<Canvas>();
@@ -43,17 +32,7 @@ namespace UnityEngine.UI
         public virtual void SetMaterialDirty() { }
         public virtual void SetNativeSize() { }
         public virtual void Rebuild(CanvasUpdate update) { }
-        public virtual void LayoutComplete() { }
-        public virtual void GraphicUpdateComplete() { }
         public virtual bool Raycast(Vector2 sp, Camera eventCamera) => isActiveAndEnabled;
-
-        /// <summary>Builds the mesh as the graphic and its mesh effects make it.</summary>
-        public void BuildMesh(VertexHelper vh)
-        {
-            OnPopulateMesh(vh);
-            foreach (Component c in GetComponents<Component>())
-                if (c is IMeshModifier mod && (!(c is Behaviour b) || b.enabled)) mod.ModifyMesh(vh);
-        }
 
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
@@ -68,7 +47,6 @@ namespace UnityEngine.UI
             vh.AddTriangle(2, 3, 0);
         }
         protected virtual void UpdateGeometry() { }
-        protected virtual void UpdateMaterial() { }
 
         public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
             => CrossFadeColor(targetColor, duration, ignoreTimeScale, useAlpha, true);
@@ -79,11 +57,5 @@ namespace UnityEngine.UI
             if (useAlpha) c.a = targetColor.a;
             canvasRenderer.SetColor(c);
         }
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => canvasRenderer.SetAlpha(alpha);
-
-        public void RegisterDirtyVerticesCallback(Events.UnityAction action) { }
-        public void UnregisterDirtyVerticesCallback(Events.UnityAction action) { }
-        public void RegisterDirtyMaterialCallback(Events.UnityAction action) { }
-        public void UnregisterDirtyMaterialCallback(Events.UnityAction action) { }
     }
 }

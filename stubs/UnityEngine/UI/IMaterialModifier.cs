@@ -3,6 +3,5 @@ namespace UnityEngine.UI
 {
     public interface IMaterialModifier
     {
-        Material GetModifiedMaterial(Material baseMaterial);
     }
 }

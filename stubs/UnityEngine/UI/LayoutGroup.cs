@@ -35,10 +35,8 @@ namespace UnityEngine.UI
         public virtual void CalculateLayoutInputVertical() { }
         public virtual float minWidth => padding.horizontal;
         public virtual float preferredWidth => totalPreferred.x;
-        public virtual float flexibleWidth => -1f;
         public virtual float minHeight => padding.vertical;
         public virtual float preferredHeight => totalPreferred.y;
-        public virtual float flexibleHeight => -1f;
         public virtual int layoutPriority => 0;
         public abstract void SetLayoutHorizontal();
         public abstract void SetLayoutVertical();

@@ -9,10 +9,7 @@ namespace UnityEngine.UI
         [Serializable] public class CullStateChangedEvent : UnityEvent<bool> { }
 
         public bool maskable { get; set; } = true;
-        public bool isMaskingGraphic { get; set; }
         public CullStateChangedEvent onCullStateChanged { get; set; } = new CullStateChangedEvent();
-
-        public virtual Material GetModifiedMaterial(Material baseMaterial) => baseMaterial;
         public virtual void Cull(Rect clipRect, bool validRect) { }
         public virtual void SetClipRect(Rect clipRect, bool validRect) { }
         public virtual void SetClipSoftness(Vector2 clipSoftness) { }

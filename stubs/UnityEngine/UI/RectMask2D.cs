@@ -8,12 +8,9 @@ namespace UnityEngine.UI
     {
         readonly HashSet<IClippable> clip = new HashSet<IClippable>();
         public Vector4 padding { get; set; }
-        public Vector2Int softness { get; set; }
         public RectTransform rectTransform => transform as RectTransform;
-        public Rect canvasRect => rectTransform.rect;
         public void AddClippable(IClippable clippable) { if (clippable != null) clip.Add(clippable); }
         public void RemoveClippable(IClippable clippable) { if (clippable != null) clip.Remove(clippable); }
-        public virtual void PerformClipping() { foreach (IClippable c in clip) c.SetClipRect(canvasRect, true); }
         public virtual bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)
             => !isActiveAndEnabled || RectTransformUtility.RectangleContainsScreenPoint(rectTransform, sp, eventCamera);
     }

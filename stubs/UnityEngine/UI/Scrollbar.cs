@@ -12,7 +12,6 @@ namespace UnityEngine.UI
 
         float valueField;
         float sizeField = 0.2f;
-        public RectTransform handleRect { get; set; }
         public Direction direction { get; set; }
         public int numberOfSteps { get; set; }
         public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();

@@ -9,8 +9,6 @@ namespace UnityEngine.UI
     {
         public enum Transition { None, ColorTint, SpriteSwap, Animation }
         protected enum SelectionState { Normal, Highlighted, Pressed, Selected, Disabled }
-
-        public static List<Selectable> allSelectablesArray => new List<Selectable>(allSelectables);
         static readonly List<Selectable> allSelectables = new List<Selectable>();
 
         [SerializeField] bool m_Interactable = true;
@@ -22,12 +20,9 @@ namespace UnityEngine.UI
             get => m_Interactable;
             set { if (m_Interactable == value) return; m_Interactable = value; DoStateTransition(currentSelectionState, false); }
         }
-        public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
         public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
         public Transition transition { get; set; } = Transition.ColorTint;
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-        public SpriteState spriteState { get; set; }
-        public AnimationTriggers animationTriggers { get; set; } = new AnimationTriggers();
         public Navigation navigation { get; set; } = Navigation.defaultNavigation;
         public Animator animator => GetComponent<Animator>();
 
@@ -46,7 +41,6 @@ namespace UnityEngine.UI
             return true;
         }
         protected bool IsPressed() => pressed && IsActive() && IsInteractable();
-        protected bool IsHighlighted() => hovered && IsActive() && IsInteractable();
 
         protected override void OnEnable() { allSelectables.Add(this); }
         protected override void OnDisable() { allSelectables.Remove(this); pressed = hovered = false; }
@@ -77,10 +71,5 @@ namespace UnityEngine.UI
         public virtual void OnSelect(BaseEventData eventData) { }
         public virtual void OnDeselect(BaseEventData eventData) { }
         public virtual void OnMove(AxisEventData eventData) { }
-
-        public Selectable FindSelectableOnLeft() => null;
-        public Selectable FindSelectableOnRight() => null;
-        public Selectable FindSelectableOnUp() => null;
-        public Selectable FindSelectableOnDown() => null;
     }
 }

@@ -25,28 +25,20 @@ namespace UnityEngine.UI
         public int fontSize { get; set; } = 14;
         public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
-        public bool alignByGeometry { get; set; }
         public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
-        public int resizeTextMinSize { get; set; } = 10;
-        public int resizeTextMaxSize { get; set; } = 40;
         public float lineSpacing { get; set; } = 1f;
         public HorizontalWrapMode horizontalOverflow { get; set; }
-        public VerticalWrapMode verticalOverflow { get; set; }
         public float pixelsPerUnit => 1f;
         public TextGenerator cachedTextGenerator => new TextGenerator(this);
-        public TextGenerator cachedTextGeneratorForLayout => cachedTextGenerator;
         public override Texture mainTexture => font != null ? font.material.mainTexture : base.mainTexture;
 
         public virtual void CalculateLayoutInputHorizontal() { }
         public virtual void CalculateLayoutInputVertical() { }
         public virtual float minWidth => 0f;
         public virtual float preferredWidth => Measure(float.PositiveInfinity).x;
-        public virtual float flexibleWidth => -1f;
         public virtual float minHeight => 0f;
         public virtual float preferredHeight
             => Measure(horizontalOverflow == HorizontalWrapMode.Wrap && rectTransform != null ? rectTransform.rect.width : float.PositiveInfinity).y;
-        public virtual float flexibleHeight => -1f;
         public virtual int layoutPriority => 0;
 
         internal static string StripTags(string s, bool rich)

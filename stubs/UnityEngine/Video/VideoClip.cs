@@ -7,6 +7,5 @@ namespace UnityEngine.Video
         public double frameRate { get; set; } = 30.0;
         public uint width { get; set; } = 1280;
         public uint height { get; set; } = 720;
-        public string originalPath => name;
     }
 }

@@ -9,12 +9,10 @@ namespace UnityEngine.Video
         public delegate void EventHandler(VideoPlayer source);
         public delegate void ErrorEventHandler(VideoPlayer source, string message);
         public delegate void FrameReadyEventHandler(VideoPlayer source, long frameIdx);
-        public delegate void TimeEventHandler(VideoPlayer source, double seconds);
 
-        public event EventHandler prepareCompleted, loopPointReached, started, seekCompleted, frameDropped;
+        public event EventHandler prepareCompleted, loopPointReached, started;
         public event ErrorEventHandler errorReceived;
         public event FrameReadyEventHandler frameReady;
-        public event TimeEventHandler clockResyncOccurred;
 
         double playedAt = -1, pausedTime = -1;
         bool prepared, ended;
@@ -25,23 +23,16 @@ namespace UnityEngine.Video
         public bool playOnAwake { get; set; } = true;
         public bool isLooping { get; set; }
         public bool waitForFirstFrame { get; set; } = true;
-        public bool skipOnDrop { get; set; } = true;
         public float playbackSpeed { get; set; } = 1f;
         public VideoRenderMode renderMode { get; set; }
         public RenderTexture targetTexture { get; set; }
         public Camera targetCamera { get; set; }
-        public Renderer targetMaterialRenderer { get; set; }
-        public string targetMaterialProperty { get; set; }
         public VideoAspectRatio aspectRatio { get; set; }
-        public float targetCameraAlpha { get; set; } = 1f;
         public VideoAudioOutputMode audioOutputMode { get; set; }
-        public ushort audioTrackCount => 1;
         public bool sendFrameReadyEvents { get; set; }
         public Texture texture => targetTexture;
-        public bool isPrepared => prepared;
         public bool isPaused => pausedTime >= 0;
         public bool isPlaying => playedAt >= 0 && pausedTime < 0 && !ended;
-        public bool canSetTime => true;
         public double length => clip != null ? clip.length : 1.0;
         public ulong frameCount => (ulong)(length * frameRate);
         public float frameRate => clip != null ? (float)clip.frameRate : 30f;
@@ -86,11 +77,7 @@ namespace UnityEngine.Video
         }
         public void Pause() { if (isPlaying) pausedTime = time; }
         public void Stop() { playedAt = -1; pausedTime = -1; prepared = false; }
-        public void StepForward() => frame++;
-        public void SetDirectAudioVolume(ushort trackIndex, float volume) { }
-        public void SetDirectAudioMute(ushort trackIndex, bool mute) { }
         public void SetTargetAudioSource(ushort trackIndex, AudioSource source) { }
-        public void EnableAudioTrack(ushort trackIndex, bool enabled) { }
     }
 
     public enum VideoSource { VideoClip, Url }

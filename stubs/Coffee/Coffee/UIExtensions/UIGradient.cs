@@ -11,8 +11,6 @@ namespace Coffee.UIExtensions
         public Direction direction { get; set; }
         public Color color1 { get; set; } = Color.white;
         public Color color2 { get; set; } = Color.white;
-        public Color color3 { get; set; } = Color.white;
-        public Color color4 { get; set; } = Color.white;
         public float rotation { get; set; }
         public float offset { get; set; }
 

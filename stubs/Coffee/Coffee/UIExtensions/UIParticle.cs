@@ -8,19 +8,11 @@ namespace Coffee.UIExtensions
     {
         public Vector3 scale3D { get; set; } = new Vector3(10f, 10f, 10f);
         public float scale { get => scale3D.x; set => scale3D = new Vector3(value, value, value); }
-        public bool ignoreCanvasScaler { get; set; }
         public ParticleSystem[] particles => GetComponentsInChildren<ParticleSystem>(true);
         public bool isPaused { get; private set; }
         public void Play() { isPaused = false; foreach (ParticleSystem p in particles) p.Play(false); }
         public void Pause() { isPaused = true; foreach (ParticleSystem p in particles) p.Pause(false); }
         public void Stop() { foreach (ParticleSystem p in particles) p.Stop(false); }
         public void Clear() { foreach (ParticleSystem p in particles) p.Clear(false); }
-        public void RefreshParticles() { }
-        public void SetParticleSystemInstance(GameObject instance) => SetParticleSystemInstance(instance, true);
-        public void SetParticleSystemInstance(GameObject instance, bool destroyOldParticles)
-        {
-            if (destroyOldParticles) foreach (Transform c in transform) Destroy(c.gameObject);
-            instance.transform.SetParent(transform, false);
-        }
     }
 }

@@ -4,7 +4,6 @@ namespace Coffee.UIExtensions
     public class UIShadow : UnityEngine.UI.Shadow
     {
         public ShadowStyle style { get; set; } = ShadowStyle.Shadow;
-        public float blurFactor { get; set; } = 1f;
     }
 
     public enum ShadowStyle { None, Shadow, Outline, Outline8, Shadow3 }

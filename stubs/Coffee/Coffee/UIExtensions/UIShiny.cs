@@ -10,13 +10,9 @@ namespace Coffee.UIExtensions
         public float effectFactor { get; set; }
         public float width { get; set; } = 0.25f;
         public float rotation { get; set; }
-        public float softness { get; set; } = 1f;
-        public float brightness { get; set; } = 1f;
-        public float gloss { get; set; } = 1f;
         public float duration { get; set; } = 1f;
         public bool loop { get; set; }
         public bool play { get; set; }
-        public float initialPlayDelay { get; set; }
         public bool isPlaying => startedAt >= 0f && (loop || Time.time - startedAt < duration);
 
         public void Play(bool reset = true) { startedAt = Time.time; play = true; }

@@ -13,15 +13,10 @@ namespace DG.Tweening
         static bool hooked;
 
         public static float timeScale = 1f;
-        public static bool useSmoothDeltaTime;
         public static bool useSafeMode = true;
-        public static bool showUnityEditorReport;
         public static bool defaultAutoKill = true;
-        public static bool defaultRecyclable;
-        public static bool defaultTimeScaleIndependent;
         public static Ease defaultEaseType = Ease.OutQuad;
         public static AutoPlay defaultAutoPlay = AutoPlay.All;
-        public static LoopType defaultLoopType = LoopType.Restart;
         public static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
         public static readonly string Version = "1.2.0";
 
@@ -56,9 +51,7 @@ namespace DG.Tweening
             if (logBehaviour.HasValue) DOTween.logBehaviour = logBehaviour.Value;
             return new DOTweenSettings();
         }
-        public static void SetTweensCapacity(int tweenersCapacity, int sequencesCapacity) { }
         public static void Clear(bool destroy = false) { foreach (Tween t in running.ToArray()) t.Kill(false); running.Clear(); }
-        public static void ClearCachedTweens() { }
 
         public static Sequence Sequence() { var s = new Sequence(); Add(s); return s; }
         public static Sequence Sequence(object target) { Sequence s = Sequence(); s.target = target; return s; }
@@ -132,7 +125,6 @@ namespace DG.Tweening
             foreach (Tween t in Find(targetOrId)) { t.Complete(withCallbacks); n++; }
             return n;
         }
-        public static int CompleteAll(bool withCallbacks = false) => Complete(null, withCallbacks);
         public static int Pause(object targetOrId)
         {
             int n = 0;
@@ -146,24 +138,10 @@ namespace DG.Tweening
             foreach (Tween t in Find(targetOrId)) if (!t.playing) { t.playing = true; Tween.Call(t.onPlay); n++; }
             return n;
         }
-        public static int PlayAll() => Play(null);
         public static int Restart(object targetOrId, bool includeDelay = true, float changeDelayTo = -1f)
         {
             int n = 0;
             foreach (Tween t in Find(targetOrId)) { if (changeDelayTo >= 0f) t.delay = changeDelayTo; t.Restart(); n++; }
-            return n;
-        }
-        public static int RestartAll(bool includeDelay = true) => Restart(null, includeDelay);
-        public static int Rewind(object targetOrId, bool includeDelay = true)
-        {
-            int n = 0;
-            foreach (Tween t in Find(targetOrId)) { t.Goto(0f, false); n++; }
-            return n;
-        }
-        public static int TogglePause(object targetOrId)
-        {
-            int n = 0;
-            foreach (Tween t in Find(targetOrId)) { t.playing = !t.playing; n++; }
             return n;
         }
         public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false)
@@ -171,20 +149,6 @@ namespace DG.Tweening
             foreach (Tween t in Find(targetOrId)) if (!alsoCheckIfIsPlaying || t.playing) return true;
             return false;
         }
-        public static int TotalPlayingTweens()
-        {
-            int n = 0;
-            foreach (Tween t in running) if (t.playing && !t.killed) n++;
-            return n;
-        }
-        public static List<Tween> TweensByTarget(object target, bool playingOnly = false)
-        {
-            var list = new List<Tween>();
-            foreach (Tween t in Find(target)) if (!playingOnly || t.playing) list.Add(t);
-            return list;
-        }
-        public static List<Tween> TweensById(object id, bool playingOnly = false) => TweensByTarget(id, playingOnly);
-        public static List<Tween> PlayingTweens() { var l = new List<Tween>(); foreach (Tween t in running) if (t.playing) l.Add(t); return l; }
     }
 
     public enum AutoPlay { None, AutoPlaySequences, AutoPlayTweeners, All }

@@ -46,27 +46,11 @@ namespace DG.Tweening
             => V2(() => target.anchoredPosition, v => target.anchoredPosition = new Vector2(v.x, target.anchoredPosition.y), new Vector2(endValue, target.anchoredPosition.y), duration, target, snapping);
         public static TweenerCore<Vector2, Vector2, VectorOptions> DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
             => V2(() => target.anchoredPosition, v => target.anchoredPosition = new Vector2(target.anchoredPosition.x, v.y), new Vector2(target.anchoredPosition.x, endValue), duration, target, snapping);
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration, bool snapping = false)
-            => DOTween.To(() => target.anchoredPosition3D, v => target.anchoredPosition3D = v, endValue, duration).Target(target);
         public static TweenerCore<Vector2, Vector2, VectorOptions> DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
             => V2(() => target.sizeDelta, v => target.sizeDelta = v, endValue, duration, target, snapping);
-        public static TweenerCore<Vector2, Vector2, VectorOptions> DOPivot(this RectTransform target, Vector2 endValue, float duration)
-            => V2(() => target.pivot, v => target.pivot = v, endValue, duration, target, false);
-        public static Tweener DOPunchAnchorPos(this RectTransform target, Vector2 punch, float duration, int vibrato = 10, float elasticity = 1f, bool snapping = false)
-        {
-            Vector2 origin = default;
-            bool read = false;
-            return DOTween.To(f =>
-            {
-                if (!read) { origin = target.anchoredPosition; read = true; }
-                target.anchoredPosition = f >= 1f ? origin : origin + punch * (Mathf.Sin(f * Mathf.PI * Mathf.Max(1, vibrato)) * (1f - f));
-            }, 0f, 1f, duration).SetEase(Ease.Linear).Target(target);
-        }
 
         public static TweenerCore<float, float, FloatOptions> DOValue(this Slider target, float endValue, float duration, bool snapping = false)
             => DOTween.To(() => target.value, v => target.value = snapping ? Mathf.Round(v) : v, endValue, duration).Target(target);
-        public static TweenerCore<Vector2, Vector2, VectorOptions> DONormalizedPos(this ScrollRect target, Vector2 endValue, float duration, bool snapping = false)
-            => V2(() => target.normalizedPosition, v => target.normalizedPosition = v, endValue, duration, target, snapping);
         public static Tweener DOHorizontalNormalizedPos(this ScrollRect target, float endValue, float duration, bool snapping = false)
             => DOTween.To(() => target.horizontalNormalizedPosition, v => target.horizontalNormalizedPosition = v, endValue, duration).Target(target);
         public static Tweener DOVerticalNormalizedPos(this ScrollRect target, float endValue, float duration, bool snapping = false)

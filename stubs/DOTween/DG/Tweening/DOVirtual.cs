@@ -13,8 +13,6 @@ namespace DG.Tweening
             => DOTween.To(x => onVirtualUpdate(UnityEngine.Vector3.LerpUnclamped(from, to, x)), 0f, 1f, duration);
         public static Tweener Color(Color from, Color to, float duration, TweenCallback<Color> onVirtualUpdate)
             => DOTween.To(x => onVirtualUpdate(UnityEngine.Color.LerpUnclamped(from, to, x)), 0f, 1f, duration);
-        public static float EasedValue(float from, float to, float lifetimePercentage, Ease easeType)
-            => from + (to - from) * Core.Easing.EaseManager.Evaluate(easeType, lifetimePercentage, 1.70158f);
         public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
             => DOTween.Sequence().AppendInterval(delay).OnStepComplete(callback).SetUpdate(UpdateType.Normal, ignoreTimeScale);
     }

@@ -3,11 +3,9 @@ namespace DG.Tweening
 {
     public interface IDOTweenInit
     {
-        IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity);
     }
 
     internal sealed class DOTweenSettings : IDOTweenInit
     {
-        public IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity) => this;
     }
 }

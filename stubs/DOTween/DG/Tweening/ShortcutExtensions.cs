@@ -33,8 +33,6 @@ namespace DG.Tweening
             => Axis(() => target.position, v => target.position = v, 0, endValue, duration, target, snapping);
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
             => Axis(() => target.position, v => target.position = v, 1, endValue, duration, target, snapping);
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
-            => Axis(() => target.position, v => target.position = v, 2, endValue, duration, target, snapping);
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
             => V3(() => target.localPosition, v => target.localPosition = v, endValue, duration, target, snapping);
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
@@ -51,8 +49,6 @@ namespace DG.Tweening
             => Axis(() => target.localScale, v => target.localScale = v, 0, endValue, duration, target, false);
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScaleY(this Transform target, float endValue, float duration)
             => Axis(() => target.localScale, v => target.localScale = v, 1, endValue, duration, target, false);
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOScaleZ(this Transform target, float endValue, float duration)
-            => Axis(() => target.localScale, v => target.localScale = v, 2, endValue, duration, target, false);
 
         static TweenerCore<Quaternion, Vector3, QuaternionOptions> Rotate(DOGetter<Quaternion> getter, DOSetter<Quaternion> setter, Vector3 endValue, float duration, RotateMode mode, object target)
         {
@@ -73,8 +69,6 @@ namespace DG.Tweening
             => Rotate(() => target.rotation, q => target.rotation = q, endValue, duration, mode, target);
         public static TweenerCore<Quaternion, Vector3, QuaternionOptions> DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
             => Rotate(() => target.localRotation, q => target.localRotation = q, endValue, duration, mode, target);
-        public static TweenerCore<Quaternion, Quaternion, NoOptions> DORotateQuaternion(this Transform target, Quaternion endValue, float duration)
-            => DOTween.To(() => target.rotation, q => target.rotation = q, endValue, duration).Target(target);
         public static TweenerCore<Quaternion, Quaternion, NoOptions> DOLocalRotateQuaternion(this Transform target, Quaternion endValue, float duration)
             => DOTween.To(() => target.localRotation, q => target.localRotation = q, endValue, duration).Target(target);
 
@@ -124,8 +118,6 @@ namespace DG.Tweening
             => Shake(() => target.localScale, v => target.localScale = v, duration, new Vector3(strength, strength, strength), vibrato, fadeOut, target);
         public static Tweener DOShakeScale(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
             => Shake(() => target.localScale, v => target.localScale = v, duration, strength, vibrato, fadeOut, target);
-        public static Tweener DOShakeRotation(this Transform target, float duration, float strength = 90f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
-            => Shake(() => target.localEulerAngles, v => target.localEulerAngles = v, duration, new Vector3(0f, 0f, strength), vibrato, fadeOut, target);
 
         static Tweener Punch(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 punch, float duration, int vibrato, float elasticity, object target)
         {
@@ -138,48 +130,6 @@ namespace DG.Tweening
                 setter(f >= 1f ? origin : origin + punch * wave);
             }, 0f, 1f, duration).SetEase(Ease.Linear).Target(target);
         }
-        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
-            => Punch(() => target.localScale, v => target.localScale = v, punch, duration, vibrato, elasticity, target);
-        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f, bool snapping = false)
-            => Punch(() => target.localPosition, v => target.localPosition = v, punch, duration, vibrato, elasticity, target);
-        public static Tweener DOPunchRotation(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
-            => Punch(() => target.localEulerAngles, v => target.localEulerAngles = v, punch, duration, vibrato, elasticity, target);
-
-        public static Sequence DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
-        {
-            Vector3 start = target.position;
-            Sequence s = DOTween.Sequence().Target(target);
-            s.Append(DOTween.To(f =>
-            {
-                float hop = Mathf.Sin(f * numJumps * Mathf.PI);
-                Vector3 p = Vector3.LerpUnclamped(start, endValue, f);
-                p.y += Mathf.Abs(hop) * jumpPower;
-                target.position = p;
-            }, 0f, 1f, duration).SetEase(Ease.Linear));
-            return s;
-        }
-        public static Sequence DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
-        {
-            Vector3 start = target.localPosition;
-            Sequence s = DOTween.Sequence().Target(target);
-            s.Append(DOTween.To(f =>
-            {
-                Vector3 p = Vector3.LerpUnclamped(start, endValue, f);
-                p.y += Mathf.Abs(Mathf.Sin(f * numJumps * Mathf.PI)) * jumpPower;
-                target.localPosition = p;
-            }, 0f, 1f, duration).SetEase(Ease.Linear));
-            return s;
-        }
-        public static Tweener DOBlendableMoveBy(this Transform target, Vector3 byValue, float duration, bool snapping = false)
-        {
-            Vector3 done = Vector3.zero;
-            return DOTween.To(f => { Vector3 v = byValue * f; target.position += v - done; done = v; }, 0f, 1f, duration).Target(target);
-        }
-        public static Tweener DOBlendableLocalMoveBy(this Transform target, Vector3 byValue, float duration, bool snapping = false)
-        {
-            Vector3 done = Vector3.zero;
-            return DOTween.To(f => { Vector3 v = byValue * f; target.localPosition += v - done; done = v; }, 0f, 1f, duration).Target(target);
-        }
 
         public static TweenerCore<Color, Color, ColorOptions> DOColor(this Material target, Color endValue, float duration)
             => DOTween.To(() => target.color, c => target.color = c, endValue, duration).Target(target);
@@ -189,21 +139,9 @@ namespace DG.Tweening
             => DOTween.To(() => target.color, c => target.color = c, Alpha(target.color, endValue), duration).Target(target);
         public static TweenerCore<Color, Color, ColorOptions> DOFade(this Material target, float endValue, string property, float duration)
             => DOTween.To(() => target.GetColor(property), c => target.SetColor(property, c), Alpha(target.GetColor(property), endValue), duration).Target(target);
-        public static TweenerCore<float, float, FloatOptions> DOFloat(this Material target, float endValue, string property, float duration)
-            => DOTween.To(() => target.GetFloat(property), v => target.SetFloat(property, v), endValue, duration).Target(target);
-        public static TweenerCore<Vector2, Vector2, VectorOptions> DOOffset(this Material target, Vector2 endValue, float duration)
-            => DOTween.To(() => target.mainTextureOffset, v => target.mainTextureOffset = v, endValue, duration).Target(target);
         internal static Color Alpha(Color c, float a) { c.a = a; return c; }
-
-        public static TweenerCore<float, float, FloatOptions> DOOrthoSize(this Camera target, float endValue, float duration)
-            => DOTween.To(() => target.orthographicSize, v => target.orthographicSize = v, endValue, duration).Target(target);
-        public static TweenerCore<float, float, FloatOptions> DOFieldOfView(this Camera target, float endValue, float duration)
-            => DOTween.To(() => target.fieldOfView, v => target.fieldOfView = v, endValue, duration).Target(target);
         public static Tweener DOShakePosition(this Camera target, float duration, float strength = 3f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
             => DOShakePosition(target.transform, duration, strength, vibrato, randomness, false, fadeOut).Target(target);
-
-        public static TweenerCore<float, float, FloatOptions> DOPitch(this AudioSource target, float endValue, float duration)
-            => DOTween.To(() => target.pitch, v => target.pitch = v, endValue, duration).Target(target);
         public static TweenerCore<float, float, FloatOptions> DOFade(this AudioSource target, float endValue, float duration)
             => DOTween.To(() => target.volume, v => target.volume = v, endValue, duration).Target(target);
 
@@ -211,10 +149,5 @@ namespace DG.Tweening
         public static int DOKill(this Material target, bool complete = false) => DOTween.Kill(target, complete);
         public static int DOComplete(this Component target, bool withCallbacks = false) => DOTween.Complete(target, withCallbacks);
         public static int DOComplete(this Material target, bool withCallbacks = false) => DOTween.Complete(target, withCallbacks);
-        public static int DOPause(this Component target) => DOTween.Pause(target);
-        public static int DOPlay(this Component target) => DOTween.Play(target);
-        public static int DORestart(this Component target, bool includeDelay = true) => DOTween.Restart(target, includeDelay);
-        public static int DORewind(this Component target, bool includeDelay = true) => DOTween.Rewind(target, includeDelay);
-        public static int DOTogglePause(this Component target) => DOTween.TogglePause(target);
     }
 }

@@ -26,14 +26,11 @@ namespace DG.Tweening
         internal bool autoKill = DOTween.defaultAutoKill;
         internal bool independentUpdate;
         internal bool isFrom;
-        internal TweenCallback onStart;
         internal bool playing = true, started, completed, killed, inSequence;
         internal float elapsed;
         internal int completedLoops;
 
         public bool active => !killed;
-        public float fullPosition { get => elapsed - delay; set => Goto(value, playing); }
-        public bool isComplete => completed;
         internal float FullDuration => loops < 0 ? float.PositiveInfinity : duration * loops;
         internal float OneLoopDuration => duration;
 
@@ -68,7 +65,6 @@ namespace DG.Tweening
             {
                 started = true;
                 Startup();
-                Call(onStart);
                 Call(onPlay);
             }
             float full = FullDuration;

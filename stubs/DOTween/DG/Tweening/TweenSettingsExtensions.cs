@@ -12,7 +12,6 @@ namespace DG.Tweening
         public static T SetId<T>(this T t, object objectId) where T : Tween { if (t != null) t.id = objectId; return t; }
         public static T SetId<T>(this T t, string stringId) where T : Tween { if (t != null) t.stringId = stringId; return t; }
         public static T SetId<T>(this T t, int intId) where T : Tween { if (t != null) t.intId = intId; return t; }
-        public static T SetLink<T>(this T t, GameObject gameObject) where T : Tween => t;
         public static T SetTarget<T>(this T t, object target) where T : Tween { if (t != null) t.target = target; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween => SetLoops(t, loops, t?.loopType ?? LoopType.Restart);
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
@@ -28,22 +27,11 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween { if (t != null) { t.easeCurve = animCurve; t.ease = Ease.INTERNAL_Custom; } return t; }
         public static T SetEase<T>(this T t, EaseFunction customEase) where T : Tween
         { if (t != null) { t.easeFunction = customEase; t.easeCurve = null; t.ease = Ease.INTERNAL_Custom; } return t; }
-        public static T SetRecyclable<T>(this T t) where T : Tween => t;
-        public static T SetRecyclable<T>(this T t, bool recyclable) where T : Tween => t;
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { if (t != null) t.independentUpdate = isIndependentUpdate; return t; }
         public static T SetUpdate<T>(this T t, UpdateType updateType) where T : Tween => t;
         public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate) where T : Tween => SetUpdate(t, isIndependentUpdate);
         public static T SetDelay<T>(this T t, float delay) where T : Tween { if (t != null && !t.started) t.delay = delay; return t; }
         public static T SetDelay<T>(this T t, float delay, bool asPrependedIntervalIfSequence) where T : Tween => SetDelay(t, delay);
-        public static T SetRelative<T>(this T t) where T : Tween { if (t != null && !t.started) t.isRelative = true; return t; }
-        public static T SetRelative<T>(this T t, bool isRelative) where T : Tween { if (t != null && !t.started) t.isRelative = isRelative; return t; }
-        /// <summary>The duration becomes the time the change takes at this speed (units per second), read when the tween starts.</summary>
-        public static T SetSpeedBased<T>(this T t) where T : Tween => SetSpeedBased(t, true);
-        public static T SetSpeedBased<T>(this T t, bool isSpeedBased) where T : Tween
-        {
-            if (t != null && isSpeedBased && !t.started) t.onStart += () => SpeedToDuration(t);
-            return t;
-        }
         static void SpeedToDuration(Tween t)
         {
             float speed = t.duration;
@@ -52,33 +40,17 @@ namespace DG.Tweening
                 : t is TweenerCore<float, float, FloatOptions> f ? Mathf.Abs(f.endValue - f.startValue) : speed;
             t.duration = speed <= 0f ? 0f : distance / speed;
         }
-
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onStart = action; return t; }
-        public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onPlay = action; return t; }
-        public static T OnPause<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onPause = action; return t; }
-        public static T OnRewind<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onRewind = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onUpdate = action; return t; }
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onStepComplete = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onComplete = action; return t; }
         public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onKill = action; return t; }
         public static T OnWaypointChange<T>(this T t, TweenCallback<int> action) where T : Tween { if (t != null) t.onWaypointChange = action; return t; }
-        public static T SetAs<T>(this T t, Tween asTween) where T : Tween
-        {
-            if (t == null || asTween == null) return t;
-            t.timeScale = asTween.timeScale; t.isBackwards = asTween.isBackwards; t.id = asTween.id; t.target = asTween.target;
-            t.loops = asTween.loops; t.loopType = asTween.loopType; t.ease = asTween.ease; t.delay = asTween.delay;
-            t.onStart = asTween.onStart; t.onUpdate = asTween.onUpdate; t.onComplete = asTween.onComplete; t.onKill = asTween.onKill;
-            return t;
-        }
 
         public static Sequence Append(this Sequence s, Tween t) => s?.Append(t);
-        public static Sequence Prepend(this Sequence s, Tween t) => s?.Prepend(t);
         public static Sequence Join(this Sequence s, Tween t) => s?.Join(t);
         public static Sequence Insert(this Sequence s, float atPosition, Tween t) => s?.Insert(atPosition, t);
         public static Sequence AppendInterval(this Sequence s, float interval) => s?.AppendInterval(interval);
-        public static Sequence PrependInterval(this Sequence s, float interval) => s?.PrependInterval(interval);
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) => s?.AppendCallback(callback);
-        public static Sequence PrependCallback(this Sequence s, TweenCallback callback) => s?.PrependCallback(callback);
         public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) => s?.InsertCallback(atPosition, callback);
 
         public static TweenerCore<T1, T2, TOpt> From<T1, T2, TOpt>(this TweenerCore<T1, T2, TOpt> t) where TOpt : struct
@@ -96,18 +68,5 @@ namespace DG.Tweening
             => From<float, float, FloatOptions>(t, fromValue, setImmediately, isRelative);
         public static TweenerCore<Vector3, Vector3, VectorOptions> From(this TweenerCore<Vector3, Vector3, VectorOptions> t, float fromValue, bool setImmediately = true, bool isRelative = false)
             => From<Vector3, Vector3, VectorOptions>(t, new Vector3(fromValue, fromValue, fromValue), setImmediately, isRelative);
-
-        public static Tweener SetOptions(this TweenerCore<float, float, FloatOptions> t, bool snapping) { if (t != null) t.plugOptions.snapping = snapping; return t; }
-        public static Tweener SetOptions(this TweenerCore<Vector3, Vector3, VectorOptions> t, bool snapping) { if (t != null) t.plugOptions.snapping = snapping; return t; }
-        public static Tweener SetOptions(this TweenerCore<Vector3, Vector3, VectorOptions> t, AxisConstraint axisConstraint, bool snapping = false)
-        { if (t != null) { t.plugOptions.axisConstraint = axisConstraint; t.plugOptions.snapping = snapping; } return t; }
-        public static Tweener SetOptions(this TweenerCore<Color, Color, ColorOptions> t, bool alphaOnly) { if (t != null) t.plugOptions.alphaOnly = alphaOnly; return t; }
-        public static TweenerCore<Vector3, Plugins.Core.PathCore.Path, PathOptions> SetOptions(this TweenerCore<Vector3, Plugins.Core.PathCore.Path, PathOptions> t,
-            bool closePath, AxisConstraint lockPosition = AxisConstraint.None, AxisConstraint lockRotation = AxisConstraint.None)
-        { if (t != null) { t.plugOptions.isClosedPath = closePath; t.plugOptions.lockPositionAxis = lockPosition; } return t; }
-        public static TweenerCore<Vector3, Plugins.Core.PathCore.Path, PathOptions> SetLookAt(this TweenerCore<Vector3, Plugins.Core.PathCore.Path, PathOptions> t,
-            float lookAhead, Vector3? forwardDirection = null, Vector3? up = null) => t;
-        public static TweenerCore<Vector3, Plugins.Core.PathCore.Path, PathOptions> SetLookAt(this TweenerCore<Vector3, Plugins.Core.PathCore.Path, PathOptions> t,
-            Vector3 lookAtPosition, Vector3? forwardDirection = null, Vector3? up = null) => t;
     }
 }

@@ -13,16 +13,6 @@ namespace Spine.Unity
 
         public AnimationState AnimationState { get { Initialize(false); return animationState; } }
         public AnimationState state => AnimationState;
-        public string AnimationName
-        {
-            get => AnimationState.GetCurrent(0)?.Animation?.Name;
-            set
-            {
-                if (value == AnimationName) return;
-                if (string.IsNullOrEmpty(value)) AnimationState.ClearTrack(0);
-                else AnimationState.SetAnimation(0, value, loop);
-            }
-        }
 
         public override void Initialize(bool overwrite, bool quiet = false)
         {
@@ -39,15 +29,6 @@ namespace Spine.Unity
             if (!valid && animationState == null) Initialize(false);
             AnimationState.Update(deltaTime * timeScale);
             Skeleton.Update(deltaTime * timeScale);
-        }
-        public static SkeletonAnimation NewSkeletonAnimationGameObject(SkeletonDataAsset skeletonDataAsset)
-            => AddToGameObject(new GameObject("New Spine GameObject"), skeletonDataAsset);
-        public static SkeletonAnimation AddToGameObject(GameObject gameObject, SkeletonDataAsset skeletonDataAsset)
-        {
-            var s = gameObject.AddComponent<SkeletonAnimation>();
-            s.skeletonDataAsset = skeletonDataAsset;
-            s.Initialize(true);
-            return s;
         }
     }
 }

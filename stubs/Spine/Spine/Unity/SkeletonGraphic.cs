@@ -36,7 +36,6 @@ namespace Spine.Unity
             if (!string.IsNullOrEmpty(startingAnimation)) state.SetAnimation(0, startingAnimation, startingLoop);
         }
         public void Clear() { skeleton = null; state = null; }
-        public void MatchRectTransformWithBounds() { }
 
         protected virtual void Update()
         {
@@ -52,17 +51,6 @@ namespace Spine.Unity
             UpdateLocal?.Invoke(this);
             UpdateWorld?.Invoke(this);
             UpdateComplete?.Invoke(this);
-        }
-
-        public static SkeletonGraphic NewSkeletonGraphicGameObject(SkeletonDataAsset skeletonDataAsset, Transform parent, Material material)
-        {
-            var go = new GameObject("New Spine GameObject", typeof(RectTransform));
-            go.transform.SetParent(parent, false);
-            var g = go.AddComponent<SkeletonGraphic>();
-            g.skeletonDataAsset = skeletonDataAsset;
-            g.material = material;
-            g.Initialize(true);
-            return g;
         }
     }
 }

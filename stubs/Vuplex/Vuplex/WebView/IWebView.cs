@@ -8,7 +8,6 @@ namespace Vuplex.WebView
         event EventHandler<ProgressChangedEventArgs> LoadProgressChanged;
         event EventHandler<UrlChangedEventArgs> UrlChanged;
         string Url { get; }
-        bool IsInitialized { get; }
         void LoadUrl(string url);
         void Reload();
     }
@@ -33,7 +32,6 @@ namespace Vuplex.WebView
         public event EventHandler<ProgressChangedEventArgs> LoadProgressChanged;
         public event EventHandler<UrlChangedEventArgs> UrlChanged;
         public string Url { get; private set; }
-        public bool IsInitialized => true;
         public void LoadUrl(string url)
         {
             Url = url;

@@ -15,7 +15,6 @@ namespace DG.Tweening.Core
         /// <summary>Unclamped interpolation from start to end.</summary>
         internal readonly Func<T2, T2, float, T2> lerp;
         internal readonly Func<T2, T2, T2> add;
-        internal Func<T2, float, T2> shape;
         bool fromValueSet;
 
         internal TweenerCore(DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration,
@@ -58,7 +57,6 @@ namespace DG.Tweening.Core
             // Incremental loops go on from where the last loop ended: the (unclamped) lerp past 1.
             if (loopType == LoopType.Incremental && loop > 0) t += loop;
             T2 value = lerp(from, to, t);
-            if (shape != null) value = shape(value, Eased(position));
             try { setter(fromEnd(value)); } catch (Exception e) { UnityEngine.Debug.LogException(e); Kill(false); }
         }
 

@@ -6,7 +6,6 @@ namespace UnityEngine.Rendering.PostProcessing
         public FloatParameter intensity = new FloatParameter { value = 0f };
         public FloatParameter threshold = new FloatParameter { value = 1f };
         public FloatParameter softKnee = new FloatParameter { value = 0.5f };
-        public FloatParameter diffusion = new FloatParameter { value = 7f };
         public ColorParameter color = new ColorParameter { value = Color.white };
     }
 }

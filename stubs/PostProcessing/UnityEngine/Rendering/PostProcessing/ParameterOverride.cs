@@ -19,10 +19,6 @@ namespace UnityEngine.Rendering.PostProcessing
     }
 
     [Serializable] public sealed class FloatParameter : ParameterOverride<float> { }
-    [Serializable] public sealed class IntParameter : ParameterOverride<int> { }
     [Serializable] public sealed class BoolParameter : ParameterOverride<bool> { }
     [Serializable] public sealed class ColorParameter : ParameterOverride<Color> { }
-    [Serializable] public sealed class Vector2Parameter : ParameterOverride<Vector2> { }
-    [Serializable] public sealed class Vector4Parameter : ParameterOverride<Vector4> { }
-    [Serializable] public sealed class TextureParameter : ParameterOverride<Texture> { }
 }

@@ -5,6 +5,5 @@ namespace UnityEngine.Rendering.PostProcessing
     {
         public bool active = true;
         public BoolParameter enabled = new BoolParameter { value = false };
-        public void SetAllOverridesTo(bool state, bool excludeEnabled = true) { }
     }
 }

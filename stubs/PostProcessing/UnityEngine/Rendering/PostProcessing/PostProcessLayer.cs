@@ -3,13 +3,5 @@ namespace UnityEngine.Rendering.PostProcessing
 {
     public sealed class PostProcessLayer : MonoBehaviour
     {
-        public Transform volumeTrigger;
-        public LayerMask volumeLayer;
-        public bool stopNaNPropagation = true;
-        public bool finalBlitToCameraTarget;
-        public Antialiasing antialiasingMode;
-
-        public enum Antialiasing { None, FastApproximateAntialiasing, SubpixelMorphologicalAntialiasing, TemporalAntialiasing }
-        public void ResetHistory() { }
     }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine.Rendering.PostProcessing
 
         public void Register(PostProcessVolume volume) { if (!volumes.Contains(volume)) volumes.Add(volume); }
         public void Unregister(PostProcessVolume volume) => volumes.Remove(volume);
-        public List<PostProcessVolume> GetActiveVolumes() => volumes.FindAll(v => v != null && v.isActiveAndEnabled);
         /// <summary>Forgets the tracked volumes, as a fresh start of the game has none.</summary>
         public static void OnGameReload() => current = null;
     }

@@ -5,8 +5,6 @@ namespace UnityEngine.Rendering.PostProcessing
     {
         PostProcessProfile instance;
         public PostProcessProfile sharedProfile;
-        public bool isGlobal;
-        public float blendDistance;
         public float weight = 1f;
         public float priority;
 
@@ -15,6 +13,5 @@ namespace UnityEngine.Rendering.PostProcessing
             get => instance ??= sharedProfile != null ? sharedProfile.Clone() : ScriptableObject.CreateInstance<PostProcessProfile>();
             set => instance = value;
         }
-        public bool HasInstantiatedProfile() => instance != null;
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for DOTween's ColorOptions.
 namespace DG.Tweening.Plugins.Options
 {
-    public struct ColorOptions { public bool alphaOnly; }
+    public struct ColorOptions { }
 }

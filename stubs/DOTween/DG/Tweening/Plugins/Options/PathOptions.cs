@@ -1,5 +1,5 @@
 // Stand-in for DOTween's PathOptions.
 namespace DG.Tweening.Plugins.Options
 {
-    public struct PathOptions { public PathMode mode; public bool isClosedPath; public AxisConstraint lockPositionAxis; }
+    public struct PathOptions { public PathMode mode; }
 }

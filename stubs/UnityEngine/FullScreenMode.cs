@@ -1,5 +1,0 @@
-// Stand-in for UnityEngine.FullScreenMode.
-namespace UnityEngine
-{
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-}

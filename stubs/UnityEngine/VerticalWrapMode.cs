@@ -1,5 +1,0 @@
-// Stand-in for UnityEngine.VerticalWrapMode.
-namespace UnityEngine
-{
-    public enum VerticalWrapMode { Truncate, Overflow }
-}
