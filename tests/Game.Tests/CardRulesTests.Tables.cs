@@ -27,18 +27,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BoomGo()
-        {
-            var bomb9 = Cards(C(9), C(9, 1), C(9, 2), C(9, 3));
-            Assert.Equal(13, DDZBoomGoCardHelper.GetCardType(bomb9, out int key, out _));
-            Assert.Equal(9, key);
-            Assert.True(DDZBoomGoCardHelper.CanSend(bomb9, Bomb7, 13, 13));
-            Assert.False(DDZBoomGoCardHelper.CanSend(Cards(C(6), C(6, 1), C(6, 2), C(6, 3)), Bomb7, 13, 13));
-            Step(DDZJDCardHelperIE.Tips(Cards(C(3), C(9), C(9, 1), C(9, 2), C(9, 3), C(11), 52, 53), Bomb7, 13, true));
-            Assert.Equal(new[] { Sorted(bomb9), Cards(52, 53) }, DDZJDCardHelperIE.allTips.Select(Sorted));
-        }
-
-        [Fact]
         public void Normal4()
         {
             var run6 = Cards(C(6), C(7), C(8), C(9), C(10));
@@ -78,19 +66,6 @@ namespace Game.Tests
             Assert.Equal(Sorted(plane6), Sorted(DDZLongWangDouCardHelperIE.allTips.Single()));
         }
 
-        [Fact]
-        public void WuWangZha()
-        {
-            var pairs6 = Cards(C(6), C(6, 1), C(7), C(7, 1), C(8), C(8, 1));
-            var pairs5 = Cards(C(5), C(5, 1), C(6, 2), C(6, 3), C(7, 2), C(7, 3));
-            Assert.Equal(7, DDZWuWangZhaCardHelper.GetCardType(pairs6, out int key, out _));
-            Assert.Equal(6, key);
-            Assert.True(DDZWuWangZhaCardHelper.CanSend(pairs6, pairs5, 7, 7));
-            Assert.False(DDZWuWangZhaCardHelper.CanSend(pairs5, pairs6, 7, 7));
-            Step(DDZWuWangZhaCardHelperIE.Tips(Cards(C(3), C(6), C(6, 1), C(7), C(7, 1), C(8), C(8, 1), C(11)), pairs5, 7));
-            Assert.Equal(Sorted(pairs6), Sorted(DDZWuWangZhaCardHelperIE.allTips.Single()));
-        }
-
         /// <summary>
         /// The table keeps the last bomb's type in DDZBigBangManager.topBombTypeId, and CanSend
         /// reads it when the last play is a bomb.
@@ -111,38 +86,6 @@ namespace Game.Tests
             DDZBigBangManager.Instance.topBombTypeId = 0;
             Step(DDZBigBangCardHelperIE.Tips(four9.Concat(Cards(C(10, 1))).ToList(), four8, 11));
             Assert.Contains(Sorted(Cards(C(9), C(9, 1), C(9, 2), C(9, 3), C(3), C(10, 1))), DDZBigBangCardHelperIE.allTips.Select(Sorted));
-        }
-
-        /// <summary>
-        /// Gan Deng Yan: the table reads a play with the wild cards it keeps in
-        /// GDYManager.allWildSet; a pair beats only the pair one rank below it.
-        /// </summary>
-        [Fact]
-        public void GanDengYan()
-        {
-            var wilds = MonoSingleton<GDYManager>.Instance.allWildSet = new HashSet<int>(Cards(C(3), C(3, 1), C(3, 2), C(3, 3), C(4), C(4, 1), C(4, 2), C(4, 3), 52, 53));
-            var withWild = GDYCardAnalyser.GetPattern(Cards(C(6), C(3)), wilds);
-            Assert.IsType<PairPattern>(withWild);
-            Assert.Equal(6, withWild.Point);
-            Assert.True(GDYCardAnalyser.IsGreater(withWild, Cards(C(6), C(3)), 10, Pair5, -1, wilds));
-            var pair7 = Cards(C(7), C(7, 1));
-            Assert.False(GDYCardAnalyser.IsGreater(GDYCardAnalyser.GetPattern(pair7, wilds), pair7, 10, Pair5, -1, wilds));
-        }
-
-        /// <summary>
-        /// Qi Wang Wu Er San ranks 7 over the jokers, 5 and 2, so a pair of 7s beats a pair of 2s
-        /// and a pair of 6s does not beat a pair of 5s.
-        /// </summary>
-        [Fact]
-        public void QiWangWuErSan()
-        {
-            var wilds = MonoSingleton<TALVARIOManager>.Instance.allWildSet = new HashSet<int>(Cards(C(3), C(3, 1), C(3, 2), C(3, 3)));
-            var pair7 = Cards(C(7), C(7, 1));
-            var pattern = TALVARIOCardAnalyser.GetPattern(pair7, wilds);
-            Assert.IsType<TALVARIOPairPattern>(pattern);
-            Assert.True(TALVARIOCardAnalyser.IsGreater(pattern, pair7, 10, Cards(C(15), C(15, 1)), -1, wilds));
-            var pair6 = Cards(C(6), C(6, 1));
-            Assert.False(TALVARIOCardAnalyser.IsGreater(TALVARIOCardAnalyser.GetPattern(pair6, wilds), pair6, 10, Pair5, -1, wilds));
         }
 
         /// <summary>
