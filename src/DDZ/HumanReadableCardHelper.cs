@@ -20,13 +20,14 @@ namespace DDZ
             {
                 return "JOKER";
             }
-            if (GameCommon.IsNormalWildCard(card))
-            {
-                card -= 54;
-            }
-            else if (GameCommon.IsTianWildCard(card))
+            // 癞子 54-66、天癞子 69-81 按其所代表的点数读
+            if (card >= 69)
             {
                 card -= 69;
+            }
+            else if (card >= 54)
+            {
+                card -= 54;
             }
             return RANKS[card % 13];
         }
