@@ -177,7 +177,7 @@ namespace DDZ {
 		/// <summary>
 		/// 获胜时候播放
 		/// </summary>
-		public void PlayWin(float loopGapTime, bool playAudio = true)
+		public void PlayWin(float loopGapTime = 0, bool playAudio = true)
 		{
 			if(!string.IsNullOrEmpty(roleId))
 			{
@@ -202,7 +202,7 @@ namespace DDZ {
 		{
 		}
 
-		public void PlayShow(float loopGapTime, bool playAudio = true)
+		public void PlayShow(float loopGapTime = 0, bool playAudio = true)
 		{
 			if(!string.IsNullOrEmpty(roleId))
 			{

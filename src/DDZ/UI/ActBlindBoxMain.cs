@@ -408,8 +408,7 @@ namespace DDZ.UI
 						_parentEventDispatcher = m_role_area_GameObject.TryAddComponent<ParentEventDispatcher>();
 						if (_parentEventDispatcher)
 							_parentEventDispatcher.enabled = true;
-					},
-					loadCache: false, recycled: true, syncCreate: true
+					}
 				);
 			}
 			else //存储 隐藏其他，显示，Idle
