@@ -1088,7 +1088,7 @@ namespace DDZ
         /// </summary>
         /// <param name="windowName">灿局窗口名</param>
         /// <param name="showReason">进入灿局时的原因(fish，newtable，table_help，level_help，game_help，center，enter_game等)，needshow为false时固定为空串""</param>
-        public void GANewCanjuWindowShow(string windowName, string showReason)
+        public void GANewCanjuWindowShow(string windowName, string showReason = "")
         {
             // Param4 is "1" when the selected level is below CurLevelId, and "0" when it is the
             // current level or above.
@@ -1112,7 +1112,7 @@ namespace DDZ
         /// <param name="windowName">灿局窗口名</param>
         /// <param name="btnName">点击按钮名</param>
         /// <param name="showReason">进入灿局时的原因(fish，newtable，table_help，level_help，game_help，center，enter_game等)，needshow为false时固定为空串""</param>
-        public void GANewCanjuBtnClick(string windowName, string btnName, string showReason)
+        public void GANewCanjuBtnClick(string windowName, string btnName, string showReason = "")
         {
             var levelId = MonoSingleton<DDZCanjuMgr>.Instance.CurSelLevel;
             var paramList = new string[]

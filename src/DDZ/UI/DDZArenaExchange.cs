@@ -223,7 +223,7 @@ namespace DDZ.UI
                     }
                     
                     
-                    MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DDZArenaExchange>(isPlayEffect: true);
+                    MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DDZArenaExchange>();
                     break;
                 case (int)MButtonEventID._ok:
                     // A nonzero streamer id sends the streamer quick-start; otherwise the normal
@@ -270,7 +270,7 @@ namespace DDZ.UI
                             , sessionsfromRoomId.playMode, false, 0, "",
                             _viewData.quickStartResReadVo.@params.enterRoomTickets[selectIndex].itemId);
                     }
-                    MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DDZArenaExchange>(isPlayEffect: true);
+                    MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DDZArenaExchange>();
                     break;
             }
 

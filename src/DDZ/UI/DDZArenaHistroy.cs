@@ -209,7 +209,7 @@ namespace DDZ.UI
         private void CloseWindow()
         {
             SoundMgr.Instance.PlayVoice("effect_btn_close");
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DDZArenaHistroy>(isPlayEffect: true);
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DDZArenaHistroy>();
             // Closing the history popup returns to the reward window, not the screen below it.
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<DDZArenaReward>();
         }

@@ -193,7 +193,7 @@ namespace DDZ.UI
         private void CloseWindow()
         {
             SoundMgr.Instance.PlayVoice("effect_btn_close");
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DDZArenaLobby>(isPlayEffect: true);
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DDZArenaLobby>();
             // Sends the player back to the screen recorded in returnView; for any other value only
             // the lobby closes.
             if (MonoSingleton<DDZArenaMgr>.Instance.returnView == DDZArenaMgr.ArenaLobbyReturnView.Home)

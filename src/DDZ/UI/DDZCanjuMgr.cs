@@ -233,10 +233,10 @@ namespace DDZ.UI
         /// The flag is read when the reply arrives, so the last request decides whether the window
         /// opens.
         /// </summary>
-        public void SendReqLevelsInfo(bool needOpenWindow)
+        public void SendReqLevelsInfo(bool needOpenWindow = false)
         {
             _needOpenWindow = needOpenWindow;
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DizhuCanjuLevelsInfoVo>(m_gameName: "dizhu", m_actionName: "endgame_v2_info");
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DizhuCanjuLevelsInfoVo>(cmdname: "dizhu", actionname: "endgame_v2_info");
             QMsgService.Instance.SendMsg(sendPackage: sendPackage);
 
             HeartCount = 0;
@@ -247,14 +247,14 @@ namespace DDZ.UI
 
         public void SendReqLevelStartInfo(int levelId)
         {
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuLevelStartVo>(m_gameName: "dizhu", m_actionName: "endgame_v2_level_info");
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuLevelStartVo>(cmdname: "dizhu", actionname: "endgame_v2_level_info");
             (sendPackage.@params as DDZCanjuLevelStartVo).levelId = levelId;
             QMsgService.Instance.SendMsg(sendPackage: sendPackage);
         }
 
         public void SendReqJiesuan()
         {
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuJiesuanVo>(m_gameName: "dizhu", m_actionName: "endgame_v2_win_lose");
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuJiesuanVo>(cmdname: "dizhu", actionname: "endgame_v2_win_lose");
             DDZCanjuJiesuanVo param = sendPackage.@params as DDZCanjuJiesuanVo;
             param.levelId = CurSelLevel;
             param.time = DDZCanjuTableTools.PlayTime;
@@ -265,7 +265,7 @@ namespace DDZ.UI
 
         public void SendReqStartGame()
         {
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuGameStartVo>(m_gameName: "dizhu", m_actionName: "endgame_v2_game_start");
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuGameStartVo>(cmdname: "dizhu", actionname: "endgame_v2_game_start");
             (sendPackage.@params as DDZCanjuGameStartVo).levelId = CurSelLevel;
             QMsgService.Instance.SendMsg(sendPackage: sendPackage);
         }
