@@ -225,7 +225,7 @@ namespace DDZ.UI
 
         public void SendReqHallIconInfo()
         {
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(m_gameName: "dizhu", m_actionName: "endgame_v2_hall_info");
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(cmdname: "dizhu", actionname: "endgame_v2_hall_info");
             QMsgService.Instance.SendMsg(sendPackage: sendPackage);
         }
 
@@ -272,13 +272,13 @@ namespace DDZ.UI
 
         public void SendReqGetHeart()
         {
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(m_gameName: "dizhu", m_actionName: "endgame_v2_hp_restore_ui");
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(cmdname: "dizhu", actionname: "endgame_v2_hp_restore_ui");
             QMsgService.Instance.SendMsg(sendPackage: sendPackage);
         }
 
         public void SendReqGetHeartInfo()
         {
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(m_gameName: "dizhu", m_actionName: "endgame_v2_hp_restore");
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(cmdname: "dizhu", actionname: "endgame_v2_hp_restore");
             QMsgService.Instance.SendMsg(sendPackage: sendPackage);
         }
 
