@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Framework.Event;
 
 namespace DDZ.UI
 {

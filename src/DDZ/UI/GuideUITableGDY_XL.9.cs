@@ -10,7 +10,6 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using DDZ.UI;
-using Framework;
 using Random = UnityEngine.Random;
 
 

@@ -1,5 +1,4 @@
 using DDZ;
-using Framework;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
