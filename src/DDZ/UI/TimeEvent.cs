@@ -7,6 +7,7 @@ namespace DDZ.UI
     {
         public float endTime;
         public TimerCallBack callBack;
+        public object[] callBackParams;
         public bool isDestroyed;
     }
 }

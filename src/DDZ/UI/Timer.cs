@@ -11,9 +11,9 @@ namespace DDZ.UI
     {
         private static readonly List<TimeEvent> events = new List<TimeEvent>();
 
-        public static TimeEvent DelayCallBack(float delay, TimerCallBack callBack)
+        public static TimeEvent DelayCallBack(float delay, TimerCallBack callBack, params object[] callBackParams)
         {
-            var timeEvent = new TimeEvent { endTime = Time.time + delay, callBack = callBack };
+            var timeEvent = new TimeEvent { endTime = Time.time + delay, callBack = callBack, callBackParams = callBackParams };
             events.Add(timeEvent);
             return timeEvent;
         }
@@ -28,7 +28,7 @@ namespace DDZ.UI
             timeEvent.isDestroyed = true;
             events.Remove(timeEvent);
             if (callBack)
-                timeEvent.callBack?.Invoke();
+                timeEvent.callBack?.Invoke(timeEvent.callBackParams);
         }
 
         public static void Update()
@@ -42,7 +42,7 @@ namespace DDZ.UI
                     continue;
                 timeEvent.isDestroyed = true;
                 events.Remove(timeEvent);
-                timeEvent.callBack?.Invoke();
+                timeEvent.callBack?.Invoke(timeEvent.callBackParams);
             }
         }
     }
