@@ -71,7 +71,7 @@ namespace DDZ.UI
                         type != JumpMgr.JumpType.To_Share &&
                         type != JumpMgr.JumpType.To_Discount_JPQ &&
                         type != JumpMgr.JumpType.To_Table_ddz &&
-                        type != JumpMgr.JumpType.To_None) {
+                        type != JumpMgr.JumpType.NoJump) {
                         //关闭窗口
                         MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UITaskView>(true);
                     }
