@@ -165,7 +165,7 @@ namespace DDZ.UI
                 case (int)MButtonEventID.btn_charging:
                     //选择充值
                     {
-                        var window = MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) =>
+                        MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                         {
                             EventCenter.Instance.SendEvent(1100);
 
