@@ -463,10 +463,10 @@ namespace DDZ.UI
                 List<string> dropdownPlaylist = new List<string>();
                 for (int i = 0; i < fansMatchSettingInfos.Count; i++)
                 {
-                    FansMatchSettingInfo fansMatchSettingInfo = fansMatchSettingInfos[i];
-                    if (PlayTypeDic.ContainsKey(fansMatchSettingInfo.playMode))
+                    FansMatchSettingInfo settingInfo = fansMatchSettingInfos[i];
+                    if (PlayTypeDic.ContainsKey(settingInfo.playMode))
                     {
-                        dropdownPlaylist.Add(PlayTypeDic[fansMatchSettingInfo.playMode]);
+                        dropdownPlaylist.Add(PlayTypeDic[settingInfo.playMode]);
                     }
                 }
                 UpdateDropdownUI(m_playType_Dropdown, dropdownPlaylist, false);
