@@ -152,7 +152,7 @@ namespace DDZ.UI
             {
                 if (ServerNum == 52)
                 {
-                    string path = Theme.ThemeMgr.Instance.GetImgPathForUI("joker_52", "table_base/card/");
+                    string path = ThemeMgr.Instance.GetImgPathForUI("joker_52", "table_base/card/");
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(path,
                         typeof(Sprite), (obj) =>
                         {
@@ -162,7 +162,7 @@ namespace DDZ.UI
                 }
                 else if (ServerNum == 53)
                 {
-                    string path = Theme.ThemeMgr.Instance.GetImgPathForUI("joker_53", "table_base/card/");
+                    string path = ThemeMgr.Instance.GetImgPathForUI("joker_53", "table_base/card/");
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(path,
                         typeof(Sprite), (obj) =>
                         {
