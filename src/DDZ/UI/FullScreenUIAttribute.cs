@@ -3,16 +3,16 @@ using System;
 namespace DDZ.UI
 {
     /// <summary>
-    /// Marks a window that covers the whole screen.
+    /// Marks whether a window covers the whole screen.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
     public class FullScreenUIAttribute : Attribute
     {
-        public bool IsFullScreen;
+        public bool IsFullScreen { get; }
 
-        public FullScreenUIAttribute(bool IsFullScreen)
+        public FullScreenUIAttribute(bool isFullScreen)
         {
-            this.IsFullScreen = IsFullScreen;
+            IsFullScreen = isFullScreen;
         }
     }
 }

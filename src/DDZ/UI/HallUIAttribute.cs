@@ -3,16 +3,16 @@ using System;
 namespace DDZ.UI
 {
     /// <summary>
-    /// Names the prefab that the hall shows for a window.
+    /// Names the controller prefab a window uses when it is opened from the hall.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
     public class HallUIAttribute : Attribute
     {
-        public string PrefabName;
+        public string Prefab { get; }
 
-        public HallUIAttribute(string PrefabName)
+        public HallUIAttribute(string prefab)
         {
-            this.PrefabName = PrefabName;
+            Prefab = prefab;
         }
     }
 }

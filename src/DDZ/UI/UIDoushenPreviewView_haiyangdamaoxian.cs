@@ -3,7 +3,6 @@ using DG.Tweening;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Coffee.UIParticle;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,18 +3,18 @@ using System;
 namespace DDZ.UI
 {
     /// <summary>
-    /// Declares the layer kind of a window and whether it hides the windows below it.
+    /// The kind of layer a window opens in, and whether it is kept when closed.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
     public class UILayerAttribute : Attribute
     {
-        public UILayerKind Kind;
-        public bool HideOthers;
+        public UILayerKind Kind { get; }
+        public bool IsResident { get; }
 
-        public UILayerAttribute(UILayerKind Kind, bool HideOthers)
+        public UILayerAttribute(UILayerKind kind, bool isResident)
         {
-            this.Kind = Kind;
-            this.HideOthers = HideOthers;
+            Kind = kind;
+            IsResident = isResident;
         }
     }
 }

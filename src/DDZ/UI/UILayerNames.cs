@@ -1,7 +1,7 @@
 namespace DDZ.UI
 {
     /// <summary>
-    /// Layer names as UIResAttribute names them; each is the Name of a layer in UILayers.
+    /// Layer names as UIResAttribute takes them: the names of the UILayers layers.
     /// </summary>
     public static class UILayerNames
     {

@@ -3,24 +3,22 @@ using System;
 namespace DDZ.UI
 {
     /// <summary>
-    /// Declares a window's prefab on its class: the prefab path, whether the window stays cached,
-    /// the name of its layer and whether it opens with an animation. Windows open through their
-    /// UGUIConfig entry; this attribute only records the same data beside the class.
+    /// Names a window's prefab and the layer it opens in.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
     public class UIResAttribute : Attribute
     {
-        public string PrefabPath;
-        public bool IsCacha;
-        public string LayerName;
-        public bool IsAni;
+        public string Path { get; }
+        public bool IsResident { get; }
+        public string LayerName { get; }
+        public bool IsFullScreen { get; }
 
-        public UIResAttribute(string PrefabPath, bool IsCacha = false, string LayerName = null, bool IsAni = false)
+        public UIResAttribute(string path, bool isResident = false, string layerName = null, bool isFullScreen = false)
         {
-            this.PrefabPath = PrefabPath;
-            this.IsCacha = IsCacha;
-            this.LayerName = LayerName;
-            this.IsAni = IsAni;
+            Path = path;
+            IsResident = isResident;
+            LayerName = layerName;
+            IsFullScreen = isFullScreen;
         }
     }
 }

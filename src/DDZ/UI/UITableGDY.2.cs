@@ -5,6 +5,7 @@ using DG.Tweening.Core;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.UI;
 
 namespace DDZ.UI;
