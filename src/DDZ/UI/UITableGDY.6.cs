@@ -8,11 +8,11 @@ using UnityEngine.SceneManagement;
 using QFramework;
 using DDZ;
 using DDZ.UI;
-using DDZTable = DDZ.Table;
 using System.Collections;
 
 namespace DDZ.UI
 {
+    using DDZTable = DDZ.Table; // inside the namespace, so that it is found before the class DDZ.DDZTable
     public partial class UITableGDY : UITableBaseView 
     {
         /// <summary>
