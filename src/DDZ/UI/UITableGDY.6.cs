@@ -12,8 +12,7 @@ using System.Collections;
 
 namespace DDZ.UI
 {
-    using DDZTable = DDZ.Table;
-
+    using DDZTable = DDZ.Table; // inside the namespace, so that it is found before the class DDZ.DDZTable
     public partial class UITableGDY : UITableBaseView 
     {
         /// <summary>
