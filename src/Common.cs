@@ -2,6 +2,9 @@ using System;
 using System.Text;
 using System.Security.Cryptography;
 
+namespace DDZ
+{
+
 public class Common { 
 
     /// <summary>
@@ -33,4 +36,5 @@ public class Common {
         }
         return sb.ToString().ToLower();
     }
+}
 }

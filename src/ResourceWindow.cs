@@ -146,7 +146,7 @@ public class ResourceWindow : MonoBehaviour
             var ms = msg as ResourceEventMessageDefine.StatesChange;
             GameLogger.Info($"Update state change：{ms.CurrentStates}");
             BI.Inst.ReportBi("boot_state_info", "proj_param01", ms.CurrentStates.ToString());
-            if (ms.CurrentStates == EResourceStates.None)
+            if (ms.CurrentStates == EResourceStates.ApplicationInit)
             {
                 _bootTips.text = ResourceWindowHelper.GetLang("ApplicationInit");
             }

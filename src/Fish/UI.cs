@@ -23,12 +23,12 @@ namespace Fish
 
         void OnEnable()
         {
-            EventCenter.Listen(Event.CANVAS_CHANGE, OnEvtCanvasChange);
+            EventCenter.Listen(Events.EVT_CANVAS_CHANGE, OnEvtCanvasChange);
         }
 
         void OnDisable()
         {
-            EventCenter.Ignore(Event.CANVAS_CHANGE, OnEvtCanvasChange);
+            EventCenter.Ignore(Events.EVT_CANVAS_CHANGE, OnEvtCanvasChange);
         }
 
         void Start()
@@ -46,7 +46,7 @@ namespace Fish
             {
                 _orientation = Screen.orientation;
                 UpdateSafeArea();
-                EventCenter.Trigger(Event.DEVICE_ORIENTATION);
+                EventCenter.Trigger(Events.DEVICE_ORIENTATION);
             }
         }
 

@@ -11,12 +11,12 @@ namespace Fish
     {
         void OnEnable()
         {
-            EventCenter.Listen(Event.CANVAS_CHANGE, OnCanvasChange);
+            EventCenter.Listen(Events.EVT_CANVAS_CHANGE, OnCanvasChange);
         }
 
         void OnDisable()
         {
-            EventCenter.Ignore(Event.CANVAS_CHANGE, OnCanvasChange);
+            EventCenter.Ignore(Events.EVT_CANVAS_CHANGE, OnCanvasChange);
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace Fish
                     if (!isPassActionFlag && _moduleObj != null)
                     {
                         isPassActionFlag = true;
-                        EventCenter.Trigger(Event.EVT_UPGRADE_ON_CLICK_GUIDE, _moduleObj.name);
+                        EventCenter.Trigger(Events.EVT_UPGRADE_ON_CLICK_GUIDE, _moduleObj.name);
                         gameObject.SetActive(false);
                         Destroy(gameObject);
                     }

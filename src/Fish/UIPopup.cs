@@ -79,7 +79,7 @@ namespace Fish
 
             UIPopupProperty pop = Asset.LoadPrefab<UIPopupProperty>(inst.canvas, bundleName, prefabName, true);
             // This event fires even when loading failed and pop is null.
-            EventCenter.Trigger(Event.UI_POPUP_WINDOW, bundleName, prefabName);
+            EventCenter.Trigger(Events.UI_POPUP_WINDOW, bundleName, prefabName);
             if (pop == null)
             {
                 return null;
@@ -157,7 +157,7 @@ namespace Fish
                     pop = prefabObject.AddComponent<UIPopupProperty>();
                 }
 
-                EventCenter.Trigger(Event.UI_POPUP_WINDOW, bundleName, prefabName);
+                EventCenter.Trigger(Events.UI_POPUP_WINDOW, bundleName, prefabName);
 
                 // BI
                 BIShopOpen(nodeName);
@@ -184,7 +184,7 @@ namespace Fish
                 pop = prefab.AddComponent<UIPopupProperty>();
             }
 
-            EventCenter.Trigger(Event.UI_POPUP_WINDOW, bundleName, prefabName);
+            EventCenter.Trigger(Events.UI_POPUP_WINDOW, bundleName, prefabName);
             
             var nodeName = bundleName + "_" + prefabName;
             // BI
@@ -233,7 +233,7 @@ namespace Fish
             // 所有面板界面关闭之后触发的通知
             if (nodes.Count <= 1)
             {
-                EventCenter.Trigger(Event.UI_POPUP_CLEAR);
+                EventCenter.Trigger(Events.UI_POPUP_CLEAR);
             }
         }
 
@@ -334,7 +334,7 @@ namespace Fish
 
         void Start()
         {
-            EventCenter.Listen(Event.UI_POPUP_CLOSE, OnEvtPopupClose);
+            EventCenter.Listen(Events.UI_POPUP_CLOSE, OnEvtPopupClose);
         }
 
         void OnDestroy()
@@ -342,7 +342,7 @@ namespace Fish
             inst = null;
             nodes.Clear();
             posts.Clear();
-            EventCenter.Ignore(Event.UI_POPUP_CLOSE, OnEvtPopupClose);
+            EventCenter.Ignore(Events.UI_POPUP_CLOSE, OnEvtPopupClose);
         }
 
         void LateUpdate()

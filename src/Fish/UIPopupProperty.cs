@@ -16,7 +16,7 @@ namespace Fish
         void OnDestroy()
         {
             // Fires on every destroy, so UIPopup drops this node from its list.
-            EventCenter.Trigger(Event.UI_POPUP_CLOSE, nodeName);
+            EventCenter.Trigger(Events.UI_POPUP_CLOSE, nodeName);
         }
     }
 }

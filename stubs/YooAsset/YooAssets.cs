@@ -46,6 +46,7 @@ namespace YooAsset
         }
 
         public static void DestroyPackage(string packageName) => _packages.Remove(packageName);
+        public static void DestroyByPackageName(string packageName) => DestroyPackage(packageName);
 
         public static void SetOperationSystemMaxTimeSlice(long milliseconds) { }
     }

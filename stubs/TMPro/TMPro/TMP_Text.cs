@@ -35,7 +35,7 @@ namespace TMPro
         public int maxVisibleCharacters { get; set; } = 99999;
         public Vector4 margin { get; set; }
         public int textLength => m_text.Length;
-        public TMP_TextInfo textInfo => new TMP_TextInfo { characterCount = StripTags().Length, lineCount = StripTags().Split('\n').Length };
+        public TMP_TextInfo textInfo => TMP_TextInfo.Of(StripTags());
         string StripTags() => Text.StripTags(m_text, richText);
         public float preferredWidth => GetPreferredValues(m_text).x;
         public float preferredHeight => GetPreferredValues(m_text).y;
@@ -53,6 +53,8 @@ namespace TMPro
         public void ForceMeshUpdate() { }
         public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing = false) { }
         public string GetParsedText() => StripTags();
+        /// <summary>Hands a changed mesh back for drawing; nothing is drawn here.</summary>
+        public void UpdateGeometry(Mesh mesh, int index) { }
     }
 
     public class TMP_TextInfo
@@ -61,5 +63,20 @@ namespace TMPro
         public int lineCount;
         public int wordCount;
         public int pageCount = 1;
+        /// <summary>Per character: visible or blank, and the first of its four vertices in its mesh.</summary>
+        public TMP_CharacterInfo[] characterInfo = new TMP_CharacterInfo[0];
+        /// <summary>One mesh per material; this stand-in uses one material.</summary>
+        public TMP_MeshInfo[] meshInfo = new TMP_MeshInfo[0];
+
+        internal static TMP_TextInfo Of(string parsed)
+        {
+            var info = new TMP_TextInfo { characterCount = parsed.Length, lineCount = parsed.Split('\n').Length };
+            info.characterInfo = new TMP_CharacterInfo[parsed.Length];
+            for (int i = 0; i < parsed.Length; i++)
+                info.characterInfo[i] = new TMP_CharacterInfo { character = parsed[i], isVisible = !char.IsWhiteSpace(parsed[i]), materialReferenceIndex = 0, vertexIndex = i * 4 };
+            var mesh = new Mesh { vertices = new Vector3[parsed.Length * 4] };
+            info.meshInfo = new[] { new TMP_MeshInfo { mesh = mesh, vertices = mesh.vertices } };
+            return info;
+        }
     }
 }
