@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using DDZ.UI;
+using DDZ.Table;
 
 namespace DDZ
 {

@@ -1,10 +1,16 @@
 namespace DDZ
 {
     /// <summary>
-    /// Event ids for EventCenter; each id is unique in the one int space all events share.
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
     /// </summary>
     public static class Define
     {
+        // Seat positions as the table managers number them; the magic expressions key their seats by them.
+        public const int MY_POS = 1001;
+        public const int LEFT_POS = 1002;
+        public const int RIGHT_POS = 1003;
+        public const int OPPOSITE_POS = 1004;
         public static class Event
         {
             public const int AddHuoYue = 800000127;

@@ -35,7 +35,20 @@ namespace TMPro
         public int maxVisibleCharacters { get; set; } = 99999;
         public Vector4 margin { get; set; }
         public int textLength => m_text.Length;
-        public TMP_TextInfo textInfo => TMP_TextInfo.Of(StripTags());
+        TMP_TextInfo info;
+        string infoText;
+        /// <summary>The characters, their quads and the links of the text, rebuilt when the text changes.</summary>
+        public TMP_TextInfo textInfo
+        {
+            get
+            {
+                if (info == null || infoText != m_text) { info = TMP_TextInfo.Parse(m_text, richText, (int)fontSize); infoText = m_text; }
+                return info;
+            }
+        }
+        public void UpdateVertexData() { }
+        public void UpdateVertexData(TMP_VertexDataUpdateFlags flags) { }
+        public void UpdateGeometry(Mesh mesh, int index) { }
         string StripTags() => Text.StripTags(m_text, richText);
         public float preferredWidth => GetPreferredValues(m_text).x;
         public float preferredHeight => GetPreferredValues(m_text).y;
@@ -50,33 +63,8 @@ namespace TMPro
             }
             return new Vector2(Mathf.Max(max, w), lines * fontSize);
         }
-        public void ForceMeshUpdate() { }
-        public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing = false) { }
+        public void ForceMeshUpdate() => info = null;
+        public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing = false) => info = null;
         public string GetParsedText() => StripTags();
-        /// <summary>Hands a changed mesh back for drawing; nothing is drawn here.</summary>
-        public void UpdateGeometry(Mesh mesh, int index) { }
-    }
-
-    public class TMP_TextInfo
-    {
-        public int characterCount;
-        public int lineCount;
-        public int wordCount;
-        public int pageCount = 1;
-        /// <summary>Per character: visible or blank, and the first of its four vertices in its mesh.</summary>
-        public TMP_CharacterInfo[] characterInfo = new TMP_CharacterInfo[0];
-        /// <summary>One mesh per material; this stand-in uses one material.</summary>
-        public TMP_MeshInfo[] meshInfo = new TMP_MeshInfo[0];
-
-        internal static TMP_TextInfo Of(string parsed)
-        {
-            var info = new TMP_TextInfo { characterCount = parsed.Length, lineCount = parsed.Split('\n').Length };
-            info.characterInfo = new TMP_CharacterInfo[parsed.Length];
-            for (int i = 0; i < parsed.Length; i++)
-                info.characterInfo[i] = new TMP_CharacterInfo { character = parsed[i], isVisible = !char.IsWhiteSpace(parsed[i]), materialReferenceIndex = 0, vertexIndex = i * 4 };
-            var mesh = new Mesh { vertices = new Vector3[parsed.Length * 4] };
-            info.meshInfo = new[] { new TMP_MeshInfo { mesh = mesh, vertices = mesh.vertices } };
-            return info;
-        }
     }
 }
