@@ -4,11 +4,16 @@ using UnityEngine;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public static void Register()
         {
             Engine.Scenes["splash"] = () => new GameObject("SceneSplash").AddComponent<SceneSplash>();
+
+            RegisterHall();
         }
+
+        /// <summary>The hall and chess scenes and prefabs (HallScenes.cs).</summary>
+        static partial void RegisterHall();
     }
 }
