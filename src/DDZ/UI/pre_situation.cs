@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using AdvancedInputFieldPlugin;
 using DDZ.EnhancedUI.EnhancedScroller;
-using DDZ.EnhancedUI.EnhancedStaggeredScroller.Tools;
 using DG.Tweening;
 
 namespace DDZ.UI {

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using AdvancedInputFieldPlugin;
 using Coffee.UIExtensions;
 using DDZ.EnhancedUI.EnhancedScroller;
-using DDZ.EnhancedUI.EnhancedStaggeredScroller.Tools;
 using DG.Tweening;
 using ProtoBuf;
 
