@@ -167,7 +167,7 @@ namespace DDZ
 					// only after its animation finishes.
 					MonoSingleton<DDZTableCardEff>.Instance.ShowDesignationAni_Honor(parent, endPos, endRotPos, seat.user_info, _userAvatarInfo, userHonorType, delegate
 					{
-						_honorImg.gameObject.SetActiveEx(value: true);
+						_honorImg.gameObject.SetActiveEx(true);
 					});
 				}
 				else if (!MonoSingleton<TableLogicCtrl>.Instance.IsReconnect() && seat.user_info.designation != null && seat.user_info.designation.pic != null)
@@ -229,7 +229,7 @@ namespace DDZ
 		{
 			if (MonoSingleton<AnonyMityManager>.Instance.isShowAnonyMity(AnonyMityType.UserInfo))
 			{
-				_guajianImg.gameObject.SetActiveEx(value: false);
+				_guajianImg.gameObject.SetActiveEx(false);
 				return;
 			}
 			if (woreItemData == null)
@@ -244,7 +244,7 @@ namespace DDZ
 			// draws over the head. This needs a UICanvasLayer ancestor with a Canvas.
 			int num = base.gameObject.GetComponentInParent(typeof(UICanvasLayer)).GetComponent<Canvas>().sortingOrder;
 			Canvas canvas = targetParentNode.gameObject.TryAddComponent<Canvas>();
-			targetParentNode.gameObject.SetActiveEx(value: true);
+			targetParentNode.gameObject.SetActiveEx(true);
 			canvas.pixelPerfect = false;
 			canvas.overrideSorting = true;
 			canvas.sortingOrder = num + 4;
@@ -318,7 +318,7 @@ namespace DDZ
 			SetHonorImg(UserData.Instance.userId);
 			if (MonoSingleton<AnonyMityManager>.Instance.isShowAnonyMity(AnonyMityType.UserInfo))
 			{
-				_guajianImg.gameObject.SetActiveEx(value: false);
+				_guajianImg.gameObject.SetActiveEx(false);
 			}
 		}
 
@@ -331,7 +331,7 @@ namespace DDZ
 			Singleton<DecorationMgr>.Instance.SetSelfGuajianShow(_guajianImg);
 			if (MonoSingleton<AnonyMityManager>.Instance.isShowAnonyMity(AnonyMityType.UserInfo))
 			{
-				_guajianImg.gameObject.SetActiveEx(value: false);
+				_guajianImg.gameObject.SetActiveEx(false);
 			}
 		}
 
@@ -421,7 +421,7 @@ namespace DDZ
 			// The rank badge hides itself after 20 seconds. Calling this again schedules another
 			// hide without cancelling the earlier one.
 			int num = 20;
-			rankNode.gameObject.SetActiveEx(value: true);
+			rankNode.gameObject.SetActiveEx(true);
 			rankNode.Find("text_rank").GetComponent<Text>().text = $"{rank}名";
 			Invoke("HideRankNode", num);
 		}
@@ -431,13 +431,13 @@ namespace DDZ
 			// The rank node may have been destroyed before the delayed hide runs.
 			if (!(rankNode == null))
 			{
-				rankNode.gameObject.SetActiveEx(value: false);
+				rankNode.gameObject.SetActiveEx(false);
 			}
 		}
 
 		public void ClearHonorDesignation()
 		{
-			_honorImg.gameObject.SetActiveEx(value: false);
+			_honorImg.gameObject.SetActiveEx(false);
 		}
 	}
 }

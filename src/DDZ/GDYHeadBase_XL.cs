@@ -182,7 +182,7 @@ namespace DDZ
 				GameCommon.RegisterButtonClickEvent(_storeBtn, OnClickStoreBtn, true, true);
 			}
 			partnerVoice = base.transform.Find("partnerVoice")?.gameObject;
-			partnerVoice?.SetActiveEx(v: false);
+			partnerVoice?.SetActiveEx(false);
 			partnerHead = partnerVoice?.transform.Find("head").GetComponent<Image>();
 		}
 

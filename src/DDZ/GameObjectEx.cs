@@ -24,6 +24,9 @@ namespace DDZ
             return comp;
         }
 
+        /// <summary>The name other callers give TryAddComponent.</summary>
+        public static T GetOrAddComponent<T>(this GameObject obj) where T : Component => obj.TryAddComponent<T>();
+
         public static T TryAddComponent<T>(this RawImage rawImage) where T : Component
         {
             var comp = rawImage.GetComponent<T>();
