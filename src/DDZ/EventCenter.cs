@@ -89,6 +89,13 @@ namespace DDZ
             Dispatch(id, value, true);
         }
 
+        // The same calls with the ids as other callers cast them (uint) or with the value's type named.
+        public void Register(uint id, Delegate handler) => Register((int)id, handler);
+        public void Unregister(uint id, Delegate handler) => Unregister((int)id, handler);
+        public void SendEvent(uint id) => SendEvent((int)id);
+        public void SendEvent(uint id, object value) => SendEvent((int)id, value);
+        public void SendEvent<T>(int id, T value) => SendEvent(id, (object)value);
+
         private void Dispatch(int id, object value, bool hasValue)
         {
             if (!_handlers.TryGetValue(id, out var list) || list.Count == 0)

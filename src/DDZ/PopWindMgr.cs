@@ -796,7 +796,7 @@ namespace DDZ
         //发送请求读取弹窗列表
         public void SendReqPopwndList()
         {
-            QMessageTools.BaseSendPackage mes = QMessageTools.GetBaseSendPackage("dizhu", "popwnd_list");
+            BaseNetSendPackage mes = QMessageTools.GetBaseSendPackage("dizhu", "popwnd_list");
             QMsgService.Instance.SendMsg(mes);
         }
 

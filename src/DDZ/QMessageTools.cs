@@ -1,5 +1,6 @@
 using DDZ.UI;
 using LitJson; 
+using DDZ.Bridge;
 using System;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
@@ -1105,7 +1106,7 @@ namespace DDZ
             };
             return result;
         }
-        public static BaseNetSendPackage GetBaseSendPackage<T>(string cmdname, string actionname) where T : BaseSendActionVo
+        public static BaseNetSendPackage GetBaseSendPackage<T>(string cmdname, string actionname = "") where T : BaseSendActionVo
         {
             BaseNetSendPackage result = new BaseNetSendPackage
             {
