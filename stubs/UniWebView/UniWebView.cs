@@ -1,7 +1,6 @@
 // Stand-in for UniWebView: a native web view. There is no browser here: it keeps the URL and shown state, and the
 // close and message events come only from the page, which never runs.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UniWebView : MonoBehaviour
@@ -45,45 +44,4 @@ public class UniWebView : MonoBehaviour
         if (OnShouldClose == null || OnShouldClose(this)) Destroy(this);
     }
     internal void Receive(UniWebViewMessage message) => OnMessageReceived?.Invoke(this, message);
-}
-
-public enum UniWebViewTransitionEdge { None, Top, Left, Bottom, Right }
-
-public struct UniWebViewMessage
-{
-    public UniWebViewMessage(string rawMessage)
-    {
-        RawMessage = rawMessage;
-        var uri = new Uri(rawMessage);
-        Scheme = uri.Scheme;
-        Path = uri.AbsolutePath.Trim('/');
-        Args = new Dictionary<string, string>();
-        foreach (string pair in uri.Query.TrimStart('?').Split('&', StringSplitOptions.RemoveEmptyEntries))
-        {
-            string[] kv = pair.Split('=', 2);
-            Args[Uri.UnescapeDataString(kv[0])] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1]) : "";
-        }
-    }
-    public string RawMessage { get; }
-    public string Scheme { get; }
-    public string Path { get; }
-    public Dictionary<string, string> Args { get; }
-}
-
-public class UniWebViewEmbeddedToolbar
-{
-    public bool IsShown { get; private set; }
-    public string GoBackText { get; private set; } = "<";
-    public string GoForwardText { get; private set; } = ">";
-    public string DoneText { get; private set; } = "Done";
-    public void Show() => IsShown = true;
-    public void Hide() => IsShown = false;
-    public void SetGoBackButtonText(string text) => GoBackText = text;
-    public void SetGoForwardButtonText(string text) => GoForwardText = text;
-    public void SetDoneButtonText(string text) => DoneText = text;
-}
-
-public static class UniWebViewHelper
-{
-    public static string StreamingAssetURLForPath(string path) => "file://" + System.IO.Path.Combine(Application.streamingAssetsPath, path);
 }

@@ -48,6 +48,4 @@ namespace UnityEngine
         public AnimationClip GetClip(string name) => states.TryGetValue(name, out AnimationState s) ? s.clip : clip != null && clip.name == name ? clip : null;
         public IEnumerator GetEnumerator() => new List<AnimationState>(states.Values).GetEnumerator();
     }
-
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 }

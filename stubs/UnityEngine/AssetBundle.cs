@@ -27,18 +27,4 @@ namespace UnityEngine
         public bool Contains(string name) => true;
         public void Unload(bool unloadAllLoadedObjects) { loaded.Remove(name); Destroy(this); }
     }
-
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        AssetBundle bundle;
-        internal AssetBundleCreateRequest(Func<AssetBundle> load) : base(null) { completed += _ => bundle = load(); }
-        public AssetBundle assetBundle => bundle;
-    }
-
-    public class AssetBundleRequest : AsyncOperation
-    {
-        Object loaded;
-        internal AssetBundleRequest(Func<Object> load) : base(null) { completed += _ => loaded = load(); }
-        public Object asset => loaded;
-    }
 }

@@ -20,5 +20,4 @@ namespace UnityEngine
         public bool GetData(float[] buffer, int offsetSamples) { Array.Copy(data, offsetSamples, buffer, 0, Math.Max(0, Math.Min(buffer.Length, data.Length - offsetSamples))); return true; }
         public bool SetData(float[] buffer, int offsetSamples) { Array.Copy(buffer, 0, data, offsetSamples, Math.Max(0, Math.Min(buffer.Length, data.Length - offsetSamples))); return true; }
     }
-    public enum AudioType { UNKNOWN = 0, ACC = 1, AIFF = 2, IT = 10, MOD = 12, MPEG = 13, OGGVORBIS = 14, S3M = 17, WAV = 20, XM = 21, XMA = 22, VAG = 23, AUDIOQUEUE = 24 }
 }

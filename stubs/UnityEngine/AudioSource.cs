@@ -30,5 +30,4 @@ namespace UnityEngine
         public void Pause() { if (startedAt >= 0f && pausedAt < 0f) pausedAt = Time.time - startedAt; }
         public void GetSpectrumData(float[] samples, int channel, FFTWindow window) => System.Array.Clear(samples, 0, samples.Length);
     }
-    public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }
 }

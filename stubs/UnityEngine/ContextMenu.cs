@@ -9,11 +9,4 @@ namespace UnityEngine
         public readonly string menuItem;
         public ContextMenu(string itemName) { menuItem = itemName; }
     }
-
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-    public class ContextMenuItemAttribute : PropertyAttribute
-    {
-        public readonly string name, function;
-        public ContextMenuItemAttribute(string name, string function) { this.name = name; this.function = function; }
-    }
 }

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Font: a font by name; no glyphs are rasterised.
-using System;
-
 namespace UnityEngine
 {
     public sealed class Font : Object

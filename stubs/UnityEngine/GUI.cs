@@ -10,14 +10,4 @@ namespace UnityEngine
         public static void Label(Rect position, string text) { }
         public static void Box(Rect position, string text) { }
     }
-
-    public class GUILayout
-    {
-        public static void Label(string text, params GUILayoutOption[] options) { }
-        public static bool Button(string text, params GUILayoutOption[] options) => false;
-        public static GUILayoutOption Width(float width) => new GUILayoutOption();
-        public static GUILayoutOption Height(float height) => new GUILayoutOption();
-    }
-
-    public sealed class GUILayoutOption { }
 }

@@ -10,7 +10,4 @@ namespace UnityEngine
         public LightShadows shadows { get; set; }
         public int cullingMask { get; set; } = -1;
     }
-
-    public enum LightType { Spot, Directional, Point, Area, Rectangle = 3, Disc = 4 }
-    public enum LightShadows { None, Hard, Soft }
 }

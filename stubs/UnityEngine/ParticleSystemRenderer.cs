@@ -6,6 +6,4 @@ namespace UnityEngine
         public ParticleSystemRenderMode renderMode { get; set; }
         public Mesh mesh { get; set; }
     }
-
-    public enum ParticleSystemRenderMode { Billboard, Stretch, HorizontalBillboard, VerticalBillboard, Mesh, None }
 }

@@ -14,6 +14,4 @@ namespace UnityEngine
         public static float shadowNearPlaneOffset { get; set; } = 3f;
         public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
     }
-
-    public enum ShadowQuality { Disable, HardOnly, All }
 }

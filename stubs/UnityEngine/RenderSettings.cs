@@ -10,6 +10,4 @@ namespace UnityEngine
         public static float fogStartDistance { get; set; }
         public static float fogEndDistance { get; set; } = 300f;
     }
-
-    public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
 }

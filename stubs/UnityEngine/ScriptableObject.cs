@@ -17,12 +17,4 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(string className) => null;
         public void SetDirty() { }
     }
-
-    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
-    public sealed class CreateAssetMenuAttribute : Attribute
-    {
-        public string menuName { get; set; }
-        public string fileName { get; set; }
-        public int order { get; set; }
-    }
 }

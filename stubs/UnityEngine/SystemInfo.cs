@@ -18,6 +18,4 @@ namespace UnityEngine
         public static bool graphicsUVStartsAtTop => false;
         public static bool SupportsRenderTextureFormat(RenderTextureFormat format) => true;
     }
-
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
 }

@@ -51,31 +51,4 @@ namespace UnityEngine
             }
         }
     }
-
-    public struct UICharInfo
-    {
-        public Vector2 cursorPos;
-        public float charWidth;
-    }
-
-    public struct UILineInfo
-    {
-        public int startCharIdx;
-        public int height;
-        public float topY;
-        public float leading;
-    }
-
-    public struct TextGenerationSettings
-    {
-        public Font font;
-        public Color color;
-        public int fontSize;
-        public float lineSpacing;
-        public bool richText;
-        public float scaleFactor;
-        public FontStyle fontStyle;
-        public HorizontalWrapMode horizontalOverflow;
-        public Vector2 pivot;
-    }
 }

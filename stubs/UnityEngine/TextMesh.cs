@@ -14,6 +14,4 @@ namespace UnityEngine
         public bool richText { get; set; } = true;
         public float offsetZ { get; set; }
     }
-
-    public enum TextAlignment { Left, Center, Right }
 }

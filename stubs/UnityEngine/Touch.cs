@@ -8,7 +8,4 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
         public TouchType type { get; set; }
     }
-
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum TouchType { Direct, Indirect, Stylus }
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.WWW: the older web request, carried by UnityWebRequest.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.Networking;
 

@@ -97,11 +97,4 @@ namespace Spine
         }
         public bool Apply(Skeleton skeleton) => true;
     }
-
-    public class AnimationStateData
-    {
-        public AnimationStateData(SkeletonData skeletonData) { SkeletonData = skeletonData; }
-        public SkeletonData SkeletonData { get; }
-        public float DefaultMix { get; set; }
-    }
 }

@@ -15,16 +15,4 @@ namespace Spine
         public UnityEngine.Color GetColor() => new UnityEngine.Color(R, G, B, A);
         public void SetToSetupPose() { R = G = B = A = 1f; }
     }
-
-    public class SlotData
-    {
-        public SlotData(string name) { Name = name; }
-        public string Name { get; }
-    }
-
-    public class Attachment
-    {
-        public Attachment(string name) { Name = name; }
-        public string Name { get; }
-    }
 }

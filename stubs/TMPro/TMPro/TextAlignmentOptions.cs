@@ -1,6 +1,4 @@
 // Stand-in for TextMeshPro's text option enums.
-using System;
-
 namespace TMPro
 {
     public enum TextAlignmentOptions
@@ -9,7 +7,4 @@ namespace TMPro
         BottomLeft = 1025, Bottom = 1026, BottomRight = 1028, BaselineLeft = 2049, Baseline = 2050, MidlineLeft = 4097, Midline = 4098,
         CaplineLeft = 8193, Capline = 8194, Converted = 65535
     }
-
-    [Flags]
-    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2, Underline = 4, LowerCase = 8, UpperCase = 16, SmallCaps = 32, Strikethrough = 64, Superscript = 128, Subscript = 256, Highlight = 512 }
 }

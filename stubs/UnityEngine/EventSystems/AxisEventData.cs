@@ -6,6 +6,4 @@ namespace UnityEngine.EventSystems
         public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
         public MoveDirection moveDir { get; set; }
     }
-
-    public enum MoveDirection { Left, Up, Right, Down, None }
 }

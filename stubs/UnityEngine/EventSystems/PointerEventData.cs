@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.EventSystems.PointerEventData: one pointer's state as the input module fills it.
-using System.Collections.Generic;
-
 namespace UnityEngine.EventSystems
 {
     public class PointerEventData : BaseEventData

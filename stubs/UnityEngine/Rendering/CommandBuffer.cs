@@ -25,26 +25,4 @@ namespace UnityEngine.Rendering
         public void SetGlobalColor(string name, Color value) { }
         public void SetGlobalVector(string name, Vector4 value) { }
     }
-
-    public struct RenderTargetIdentifier
-    {
-        readonly int id;
-        readonly Texture texture;
-        public RenderTargetIdentifier(int nameID) { id = nameID; texture = null; }
-        public RenderTargetIdentifier(string name) { id = Shader.PropertyToID(name); texture = null; }
-        public RenderTargetIdentifier(Texture tex) { id = 0; texture = tex; }
-        public RenderTargetIdentifier(BuiltinRenderTextureType type) { id = (int)type; texture = null; }
-        public static implicit operator RenderTargetIdentifier(int nameID) => new RenderTargetIdentifier(nameID);
-        public static implicit operator RenderTargetIdentifier(string name) => new RenderTargetIdentifier(name);
-        public static implicit operator RenderTargetIdentifier(Texture tex) => new RenderTargetIdentifier(tex);
-        public static implicit operator RenderTargetIdentifier(BuiltinRenderTextureType type) => new RenderTargetIdentifier(type);
-    }
-
-    public enum BuiltinRenderTextureType { CameraTarget = -2, None = 0, CurrentActive = 1 }
-    public enum RenderBufferLoadAction { Load = 0, Clear = 1, DontCare = 2 }
-    public enum RenderBufferStoreAction { Store = 0, Resolve = 1, StoreAndResolve = 2, DontCare = 3 }
-    public enum CompareFunction { Disabled, Never, Less, Equal, LessEqual, Greater, NotEqual, GreaterEqual, Always }
-    public enum StencilOp { Keep, Zero, Replace, IncrementSaturate, DecrementSaturate, Invert, IncrementWrap, DecrementWrap }
-    public enum ColorWriteMask { Alpha = 1, Blue = 2, Green = 4, Red = 8, All = 15 }
-    public enum BlendMode { Zero, One, DstColor, SrcColor, OneMinusDstColor, SrcAlpha, OneMinusSrcColor, DstAlpha, OneMinusDstAlpha, SrcAlphaSaturate, OneMinusSrcAlpha }
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.UI.Graphic: colour, material and raycast settings of a UI element; the mesh it would
 // draw is built through OnPopulateMesh and the mesh effects when the code asks, never drawn.
-using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI

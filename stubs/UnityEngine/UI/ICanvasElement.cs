@@ -7,6 +7,4 @@ namespace UnityEngine.UI
         Transform transform { get; }
         bool IsDestroyed();
     }
-
-    public enum CanvasUpdate { Prelayout = 0, Layout = 1, PostLayout = 2, PreRender = 3, LatePreRender = 4, MaxUpdateValue = 5 }
 }

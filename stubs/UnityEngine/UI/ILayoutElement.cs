@@ -11,14 +11,4 @@ namespace UnityEngine.UI
         float preferredHeight { get; }
         int layoutPriority { get; }
     }
-
-    public interface ILayoutController
-    {
-        void SetLayoutHorizontal();
-        void SetLayoutVertical();
-    }
-
-    public interface ILayoutGroup : ILayoutController { }
-    public interface ILayoutSelfController : ILayoutController { }
-    public interface ILayoutIgnorer { bool ignoreLayout { get; } }
 }

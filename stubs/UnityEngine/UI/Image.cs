@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.UI.Image: sprite, fill and type settings kept; nothing is drawn.
-using System;
-
 namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic, ILayoutElement

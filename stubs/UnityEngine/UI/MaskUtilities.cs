@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.UI.MaskUtilities: finds the masks above a graphic and tells masked children to recompute.
-using System.Collections.Generic;
-
 namespace UnityEngine.UI
 {
     public class MaskUtilities

@@ -79,9 +79,4 @@ namespace UnityEngine.Video
         public void Stop() { playedAt = -1; pausedTime = -1; prepared = false; }
         public void SetTargetAudioSource(ushort trackIndex, AudioSource source) { }
     }
-
-    public enum VideoSource { VideoClip, Url }
-    public enum VideoRenderMode { CameraFarPlane, CameraNearPlane, RenderTexture, MaterialOverride, APIOnly }
-    public enum VideoAudioOutputMode { None, AudioSource, Direct, APIOnly }
-    public enum VideoAspectRatio { NoScaling, FitVertically, FitHorizontally, FitInside, FitOutside, Stretch }
 }

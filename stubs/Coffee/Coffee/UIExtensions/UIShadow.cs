@@ -5,6 +5,4 @@ namespace Coffee.UIExtensions
     {
         public ShadowStyle style { get; set; } = ShadowStyle.Shadow;
     }
-
-    public enum ShadowStyle { None, Shadow, Outline, Outline8, Shadow3 }
 }

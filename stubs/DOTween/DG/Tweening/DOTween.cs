@@ -150,7 +150,4 @@ namespace DG.Tweening
             return false;
         }
     }
-
-    public enum AutoPlay { None, AutoPlaySequences, AutoPlayTweeners, All }
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
 }

@@ -4,8 +4,4 @@ namespace DG.Tweening
     public interface IDOTweenInit
     {
     }
-
-    internal sealed class DOTweenSettings : IDOTweenInit
-    {
-    }
 }

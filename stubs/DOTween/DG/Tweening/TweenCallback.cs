@@ -3,5 +3,4 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
     public delegate void TweenCallback<in T>(T value);
-    public delegate float EaseFunction(float time, float duration, float overshootOrAmplitude, float period);
 }

@@ -7,10 +7,4 @@ namespace Spine.Unity
     {
         public void Initialize() { }
     }
-
-    public class BoneFollowerGraphic : MonoBehaviour
-    {
-        public SkeletonGraphic skeletonGraphic;
-        public void Initialize() { }
-    }
 }

@@ -31,10 +31,4 @@ namespace Vuplex.WebView
         public void Destroy() => UnityEngine.Object.Destroy(gameObject);
         internal void RaiseClicked(Vector2 point) => Clicked?.Invoke(this, new ClickedEventArgs(point));
     }
-
-    public class ClickedEventArgs : EventArgs
-    {
-        public ClickedEventArgs(Vector2 point) { Point = point; }
-        public Vector2 Point { get; }
-    }
 }

@@ -17,8 +17,4 @@ namespace UnityEngine.Rendering.PostProcessing
         public void Override(T x) { overrideState = true; value = x; }
         public static implicit operator T(ParameterOverride<T> prop) => prop.value;
     }
-
-    [Serializable] public sealed class FloatParameter : ParameterOverride<float> { }
-    [Serializable] public sealed class BoolParameter : ParameterOverride<bool> { }
-    [Serializable] public sealed class ColorParameter : ParameterOverride<Color> { }
 }

@@ -1,5 +1,4 @@
 // Stand-in for Post Processing v2's PostProcessProfile: the effect settings of a profile; a missing effect reads null.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Rendering.PostProcessing

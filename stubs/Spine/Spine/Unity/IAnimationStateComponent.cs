@@ -2,5 +2,4 @@
 namespace Spine.Unity
 {
     public interface IAnimationStateComponent { AnimationState AnimationState { get; } }
-    public interface ISkeletonComponent { Skeleton Skeleton { get; } SkeletonDataAsset SkeletonDataAsset { get; } }
 }

@@ -1,0 +1,7 @@
+// Stand-in for DG.Tweening.DOTweenSettings.
+namespace DG.Tweening
+{
+    internal sealed class DOTweenSettings : IDOTweenInit
+    {
+    }
+}

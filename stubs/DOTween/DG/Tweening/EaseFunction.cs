@@ -1,0 +1,5 @@
+// Stand-in for DG.Tweening.EaseFunction.
+namespace DG.Tweening
+{
+    public delegate float EaseFunction(float time, float duration, float overshootOrAmplitude, float period);
+}

@@ -1,0 +1,5 @@
+// Stand-in for DG.Tweening.LogBehaviour.
+namespace DG.Tweening
+{
+    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Spine.Unity.BoneFollowerGraphic.
+using UnityEngine;
+
+namespace Spine.Unity
+{
+    public class BoneFollowerGraphic : MonoBehaviour
+    {
+        public SkeletonGraphic skeletonGraphic;
+        public void Initialize() { }
+    }
+}

@@ -1,0 +1,3 @@
+// Stand-in for UniWebViewTransitionEdge.
+
+public enum UniWebViewTransitionEdge { None, Top, Left, Bottom, Right }

@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.AssetBundleCreateRequest.
+using System;
+
+namespace UnityEngine
+{
+    public class AssetBundleCreateRequest : AsyncOperation
+    {
+        AssetBundle bundle;
+        internal AssetBundleCreateRequest(Func<AssetBundle> load) : base(null) { completed += _ => bundle = load(); }
+        public AssetBundle assetBundle => bundle;
+    }
+}

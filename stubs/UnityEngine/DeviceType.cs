@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.DeviceType.
+namespace UnityEngine
+{
+    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+}

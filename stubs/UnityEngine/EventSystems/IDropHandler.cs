@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.EventSystems.IDropHandler.
+namespace UnityEngine.EventSystems
+{
+    public interface IDropHandler : IEventSystemHandler { }
+}

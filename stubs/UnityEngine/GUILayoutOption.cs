@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.GUILayoutOption.
+namespace UnityEngine
+{
+    public sealed class GUILayoutOption { }
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.GradientMode.
+namespace UnityEngine
+{
+    public enum GradientMode { Blend, Fixed }
+}

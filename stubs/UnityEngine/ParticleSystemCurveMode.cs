@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.ParticleSystemCurveMode.
+namespace UnityEngine
+{
+    public enum ParticleSystemCurveMode { Constant, Curve, TwoCurves, TwoConstants }
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.ParticleSystemGradientMode.
+namespace UnityEngine
+{
+    public enum ParticleSystemGradientMode { Color, Gradient, TwoColors, TwoGradients, RandomColor }
+}

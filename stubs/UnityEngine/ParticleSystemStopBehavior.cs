@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.ParticleSystemStopBehavior.
+namespace UnityEngine
+{
+    public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.PolygonCollider2D.
+namespace UnityEngine
+{
+    public class PolygonCollider2D : Collider2D
+    {
+        public Vector2[] points { get; set; } = new Vector2[0];
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.Rigidbody2D.
+namespace UnityEngine
+{
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity { get; set; }
+        public bool simulated { get; set; } = true;
+        public void Sleep() => velocity = Vector2.zero;
+    }
+}

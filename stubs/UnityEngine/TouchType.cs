@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.TouchType.
+namespace UnityEngine
+{
+    public enum TouchType { Direct, Indirect, Stylus }
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.UI.ILayoutGroup.
+namespace UnityEngine.UI
+{
+    public interface ILayoutGroup : ILayoutController { }
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.UI.ILayoutSelfController.
+namespace UnityEngine.UI
+{
+    public interface ILayoutSelfController : ILayoutController { }
+}

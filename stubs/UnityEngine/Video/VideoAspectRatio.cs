@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.Video.VideoAspectRatio.
+namespace UnityEngine.Video
+{
+    public enum VideoAspectRatio { NoScaling, FitVertically, FitHorizontally, FitInside, FitOutside, Stretch }
+}
