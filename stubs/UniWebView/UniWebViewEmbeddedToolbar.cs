@@ -1,5 +1,4 @@
 // Stand-in for UniWebViewEmbeddedToolbar.
-
 public class UniWebViewEmbeddedToolbar
 {
     public bool IsShown { get; private set; }

@@ -1,3 +1,2 @@
 // Stand-in for UniWebViewTransitionEdge.
-
 public enum UniWebViewTransitionEdge { None, Top, Left, Bottom, Right }
