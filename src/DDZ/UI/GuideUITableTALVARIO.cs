@@ -5,7 +5,6 @@ using DDZ.Table;
 using UnityEngine;
 using DG.Tweening;
 using DG.Tweening.Core;
-using UniFramework.Animation;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Spine.Unity;
@@ -559,10 +558,10 @@ namespace DDZ.UI
         {
             ClearWinds();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanTALVARIO>();
-            myoperaCom.UpdateState((int)GamableState.GAMBLE_PLAYER);
-            leftoperaCom.UpdateState((int)GamableState.GAMBLE_PLAYER);
-            rightoperaCom.UpdateState((int)GamableState.GAMBLE_PLAYER);
-            oppositeoperaCom.UpdateState((int)GamableState.GAMBLE_PLAYER);
+            myoperaCom.UpdateState(Operation.EAE_NULL);
+            leftoperaCom.UpdateState(Operation.EAE_NULL);
+            rightoperaCom.UpdateState(Operation.EAE_NULL);
+            oppositeoperaCom.UpdateState(Operation.EAE_NULL);
 
             leftPlayerHead.Reset();
             rightPlayerHead.Reset();

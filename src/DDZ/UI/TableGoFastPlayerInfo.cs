@@ -13,6 +13,8 @@ namespace DDZ.UI
     /// </summary>
     public class TableGoFastPlayerInfo : TableGoFastHeadBase
     {
+        /// <summary>Whether a seat's card count and warning light show: C_0 hidden, C_1 shown.</summary>
+        public enum CARDSTYLE { C_0, C_1 }
         TableSeat thisSeatInfo;
         private bool isMyHead;
         private int thisSeatId;
@@ -249,7 +251,7 @@ namespace DDZ.UI
             UpdateTitle(UserData.Instance.userTitleInfo.titleNameNum + 1, 1, UserData.Instance.userName);
             UpdateUserAvatar(UserData.Instance.purl, UserData.Instance.headKindId);
             DecorationRewardData data;
-            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)WoreDecorationTabType.Mine_Head, out data);
+            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationType.HeadFrame, out data);
             LoadItemPicFromLocalOrWebForLobby(data);
 
             if (_isReconnect)
@@ -262,7 +264,7 @@ namespace DDZ.UI
         public void UpdateMyPlayerDecoratin()
         {
 			DecorationRewardData data;
-            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)WoreDecorationTabType.Mine_Head, out data);
+            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationType.HeadFrame, out data);
             LoadItemPicFromLocalOrWebForLobby(data);
             thisSeatId = MonoSingleton<GoFastManager>.Instance.mySeatId;
 

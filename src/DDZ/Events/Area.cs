@@ -1,0 +1,19 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
+    /// </summary>
+    public static class Area
+    {
+        public static class C1Game
+        {
+            public static class EventType
+            {
+                public const int GuideActionEventsCompleted = 800000012;
+                public const int GuideActionEventsNext = 800000013;
+                public const int SuperGuanEggGuideActionEvents = 800000014;
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
+    /// </summary>
+    public static class DDZLocalEventType
+    {
+        public const int ConfirmChargeing = 5122;
+        public const int HandBuyResult = 1303;
+        public const int chargeSuccessed = 30210;
+    }
+}

@@ -1,0 +1,13 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
+    /// </summary>
+    public static class ENUM_EVENT
+    {
+        public const int POKER_SHOW_COMMON = 800000212;
+        public const int POKER_SHOW_LINGQI = 800000213;
+        public const int SYS_SHOW_MAINVIEW = 800000214;
+    }
+}

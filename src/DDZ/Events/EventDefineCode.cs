@@ -1,0 +1,13 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
+    /// </summary>
+    public static class EventDefineCode
+    {
+        public const int RefreshMastersTournamentRankInfo = 40100;
+        public const int ShowMastersTournamentRankRewardTips = 40101;
+        public const int UpdateMastersTournamentRewardRedPoint = 800000528;
+    }
+}

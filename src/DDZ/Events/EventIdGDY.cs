@@ -1,0 +1,11 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
+    /// </summary>
+    public static class EventIdGDY
+    {
+        public const int GDY_EVENT_ID_SELECT_CARD_COMPLETE = 800001046;
+    }
+}

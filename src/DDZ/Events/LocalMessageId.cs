@@ -1,0 +1,13 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
+    /// </summary>
+    public static class LocalMessageId
+    {
+        public const int LocalMessagePeakMatchSendGift = 800001271;
+        public const int LocalMessageRankList = 800001272;
+        public const int LocalMessageRankListNextPage = 800001273;
+    }
+}

@@ -1,0 +1,12 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
+    /// </summary>
+    public static class MyEvent
+    {
+        public const int LWD_UpdateStageUiInfos = 800001327;
+        public const int LWD_UpdateSuPeiInfos = 800001328;
+    }
+}

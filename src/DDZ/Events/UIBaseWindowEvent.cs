@@ -1,0 +1,14 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
+    /// </summary>
+    public static class UIBaseWindowEvent
+    {
+        public const int UI_PAY_BUY_RESULT = 30210;
+        public const int UI_PAY_CANCEL_BY_USER = 5121;
+        public const int UI_PAY_QUERY_SUCC_SHOW_STORE = 5122;
+        public const int UPDATE_USER_DATA = 800001461;
+    }
+}

@@ -1,0 +1,13 @@
+namespace DDZ
+{
+    /// <summary>
+    /// Event ids for EventCenter, in the one int space all events share; an event that a listener or sender
+    /// also names by number or by another name has that same number.
+    /// </summary>
+    public static class UI_TYPE
+    {
+        public const int ActivitySigninBox = 300601;
+        public const int IOSSubscribeActivity = 800001491;
+        public const int SubscribeReceiveSucc = 800001492;
+    }
+}
