@@ -21,15 +21,10 @@ namespace UnityEngine
 
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = -1;
-        public string[] shaderKeywords { get => new List<string>(keywords).ToArray(); set { keywords.Clear(); keywords.UnionWith(value); } }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-        public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
-        public int passCount => 1;
         readonly HashSet<string> disabledPasses = new HashSet<string>();
         public void SetShaderPassEnabled(string passName, bool enabled) { if (enabled) disabledPasses.Remove(passName); else disabledPasses.Add(passName); }
-        public bool GetShaderPassEnabled(string passName) => !disabledPasses.Contains(passName);
 
         T Get<T>(string key, T fallback) => values.TryGetValue(key, out object v) && v is T t ? t : fallback;
 
@@ -49,24 +44,13 @@ namespace UnityEngine
         public Color GetColor(int id) => GetColor(Shader.NameOf(id));
         public void SetVector(string name, Vector4 value) => values[name] = value;
         public void SetVector(int id, Vector4 value) => values[Shader.NameOf(id)] = value;
-        public Vector4 GetVector(string name) => Get(name, Vector4.zero);
-        public Vector4 GetVector(int id) => GetVector(Shader.NameOf(id));
         public void SetTexture(string name, Texture value) => values[name] = value;
         public void SetTexture(int id, Texture value) => values[Shader.NameOf(id)] = value;
         public Texture GetTexture(string name) => Get<Texture>(name, null);
         public Texture GetTexture(int id) => GetTexture(Shader.NameOf(id));
         public void SetTextureOffset(string name, Vector2 value) => values[name + "_ST_offset"] = value;
-        public Vector2 GetTextureOffset(string name) => Get(name + "_ST_offset", Vector2.zero);
         public void SetTextureScale(string name, Vector2 value) => values[name + "_ST_scale"] = value;
-        public Vector2 GetTextureScale(string name) => Get(name + "_ST_scale", Vector2.one);
-        public void SetMatrix(string name, Matrix4x4 value) => values[name] = value;
-        public void SetFloatArray(string name, float[] value) => values[name] = value;
-        public void SetVectorArray(string name, Vector4[] value) => values[name] = value;
-        public void SetColorArray(string name, Color[] value) => values[name] = value;
         public void EnableKeyword(string keyword) => keywords.Add(keyword);
         public void DisableKeyword(string keyword) => keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
-        public void CopyPropertiesFromMaterial(Material mat) { foreach (var p in mat.values) values[p.Key] = p.Value; }
-        public void SetPass(int pass) { }
     }
 }

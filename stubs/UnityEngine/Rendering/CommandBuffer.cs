@@ -6,7 +6,6 @@ namespace UnityEngine.Rendering
     public class CommandBuffer : IDisposable
     {
         public string name { get; set; }
-        public int sizeInBytes => 0;
         public void Clear() { }
         public void Release() { }
         public void Dispose() { }
@@ -15,10 +14,6 @@ namespace UnityEngine.Rendering
         public void Blit(RenderTargetIdentifier source, RenderTargetIdentifier dest) { }
         public void Blit(RenderTargetIdentifier source, RenderTargetIdentifier dest, Material mat) { }
         public void Blit(RenderTargetIdentifier source, RenderTargetIdentifier dest, Material mat, int pass) { }
-        public void GetTemporaryRT(int nameID, int width, int height) { }
-        public void GetTemporaryRT(int nameID, int width, int height, int depthBuffer, FilterMode filter) { }
-        public void GetTemporaryRT(int nameID, int width, int height, int depthBuffer, FilterMode filter, RenderTextureFormat format) { }
-        public void ReleaseTemporaryRT(int nameID) { }
         public void SetRenderTarget(RenderTargetIdentifier rt) { }
         public void SetRenderTarget(RenderTargetIdentifier rt, RenderBufferLoadAction loadAction, RenderBufferStoreAction storeAction) { }
         public void ClearRenderTarget(bool clearDepth, bool clearColor, Color backgroundColor) { }
@@ -29,6 +24,5 @@ namespace UnityEngine.Rendering
         public void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material) { }
         public void SetGlobalTexture(string name, RenderTargetIdentifier value) { }
         public void SetGlobalFloat(string name, float value) { }
-        public void SetViewProjectionMatrices(Matrix4x4 view, Matrix4x4 proj) { }
     }
 }
