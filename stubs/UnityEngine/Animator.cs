@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
-        readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
         string state = "";
         float stateStart;
         const float StateLength = 1f;

@@ -8,7 +8,7 @@ namespace DG.Tweening
         sealed class Item { public float at; public Tween tween; public TweenCallback callback; public bool called; }
 
         readonly List<Item> items = new List<Item>();
-        float lastAppendedAt;
+        float lastInsertAt;
 
         internal Sequence() { ease = Ease.Linear; }
 
@@ -21,26 +21,14 @@ namespace DG.Tweening
             t.inSequence = true;
             t.playing = true;
             items.Add(new Item { at = at, tween = t });
+            lastInsertAt = at;
             Grow(at + t.delay + (t.loops < 0 ? t.duration : t.FullDuration));
             return this;
         }
-        internal Sequence Append(Tween t) { lastAppendedAt = duration; return Insert(duration, t); }
-        internal Sequence Join(Tween t) => Insert(lastAppendedAt, t);
-        internal Sequence Prepend(Tween t)
-        {
-            float shift = t.delay + t.FullDuration;
-            foreach (Item i in items) i.at += shift;
-            duration += shift;
-            lastAppendedAt = 0f;
-            return Insert(0f, t);
-        }
+        internal Sequence Append(Tween t) => Insert(duration, t);
+        /// <summary>Places the tween at the time of the last tween placed.</summary>
+        internal Sequence Join(Tween t) => Insert(lastInsertAt, t);
         internal Sequence AppendInterval(float interval) { duration += interval; return this; }
-        internal Sequence PrependInterval(float interval)
-        {
-            foreach (Item i in items) i.at += interval;
-            duration += interval;
-            return this;
-        }
         internal Sequence InsertCallback(float at, TweenCallback callback)
         {
             items.Add(new Item { at = at, callback = callback });
@@ -48,7 +36,6 @@ namespace DG.Tweening
             return this;
         }
         internal Sequence AppendCallback(TweenCallback callback) => InsertCallback(duration, callback);
-        internal Sequence PrependCallback(TweenCallback callback) => InsertCallback(0f, callback);
 
         internal override void ApplyAt(float position, int loop)
         {
@@ -75,11 +62,6 @@ namespace DG.Tweening
                 i.called = false;
                 if (i.tween != null) { i.tween.completed = false; i.tween.completedLoops = 0; i.tween.elapsed = 0f; }
             }
-        }
-
-        internal void KillChildren()
-        {
-            foreach (Item i in items) i.tween?.Kill(false);
         }
     }
 }

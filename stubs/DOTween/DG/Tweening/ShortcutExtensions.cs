@@ -119,18 +119,6 @@ namespace DG.Tweening
         public static Tweener DOShakeScale(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
             => Shake(() => target.localScale, v => target.localScale = v, duration, strength, vibrato, fadeOut, target);
 
-        static Tweener Punch(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 punch, float duration, int vibrato, float elasticity, object target)
-        {
-            Vector3 origin = default;
-            bool read = false;
-            return DOTween.To(f =>
-            {
-                if (!read) { origin = getter(); read = true; }
-                float wave = Mathf.Sin(f * Mathf.PI * Mathf.Max(1, vibrato)) * (1f - f);
-                setter(f >= 1f ? origin : origin + punch * wave);
-            }, 0f, 1f, duration).SetEase(Ease.Linear).Target(target);
-        }
-
         public static TweenerCore<Color, Color, ColorOptions> DOColor(this Material target, Color endValue, float duration)
             => DOTween.To(() => target.color, c => target.color = c, endValue, duration).Target(target);
         public static TweenerCore<Color, Color, ColorOptions> DOColor(this Material target, Color endValue, string property, float duration)

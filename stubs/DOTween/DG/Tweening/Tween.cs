@@ -32,7 +32,6 @@ namespace DG.Tweening
 
         public bool active => !killed;
         internal float FullDuration => loops < 0 ? float.PositiveInfinity : duration * loops;
-        internal float OneLoopDuration => duration;
 
         /// <summary>Sets the value for a position inside one loop (0..duration) of the given loop index.</summary>
         internal abstract void ApplyAt(float position, int loop);

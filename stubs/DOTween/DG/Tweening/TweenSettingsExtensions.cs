@@ -32,14 +32,6 @@ namespace DG.Tweening
         public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate) where T : Tween => SetUpdate(t, isIndependentUpdate);
         public static T SetDelay<T>(this T t, float delay) where T : Tween { if (t != null && !t.started) t.delay = delay; return t; }
         public static T SetDelay<T>(this T t, float delay, bool asPrependedIntervalIfSequence) where T : Tween => SetDelay(t, delay);
-        static void SpeedToDuration(Tween t)
-        {
-            float speed = t.duration;
-            float distance = t is TweenerCore<Vector3, Vector3, VectorOptions> v ? Vector3.Distance(v.startValue, v.endValue)
-                : t is TweenerCore<Vector2, Vector2, VectorOptions> v2 ? Vector2.Distance(v2.startValue, v2.endValue)
-                : t is TweenerCore<float, float, FloatOptions> f ? Mathf.Abs(f.endValue - f.startValue) : speed;
-            t.duration = speed <= 0f ? 0f : distance / speed;
-        }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onUpdate = action; return t; }
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onStepComplete = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onComplete = action; return t; }

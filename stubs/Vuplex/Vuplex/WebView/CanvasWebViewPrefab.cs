@@ -29,6 +29,5 @@ namespace Vuplex.WebView
             return Task.CompletedTask;
         }
         public void Destroy() => UnityEngine.Object.Destroy(gameObject);
-        internal void RaiseClicked(Vector2 point) => Clicked?.Invoke(this, new ClickedEventArgs(point));
     }
 }
