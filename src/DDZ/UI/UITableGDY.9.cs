@@ -6,7 +6,6 @@ using Coffee.UIEffects;
 using DG.Tweening;
 using Newtonsoft.Json;
 using QFramework;
-using Spine;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;

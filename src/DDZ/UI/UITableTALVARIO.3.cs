@@ -1,7 +1,6 @@
 using DG.Tweening;
 using DDZ.Table;
 using QFramework;
-using Spine;
 using Spine.Unity;
 using System;
 using System.Collections;
