@@ -6,11 +6,13 @@ using UnityEngine;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public static void Register()
         {
             Engine.Scenes["splash"] = () => new GameObject("SceneSplash").AddComponent<SceneSplash>();
+
+            RegisterHall();
 
             // The fish launcher: the boot window on the main canvas, and the patch flow's GameLauncher.
             Engine.Scenes["launcher"] = () =>
@@ -41,5 +43,8 @@ namespace Host
             if (type == null) Debug.LogWarning($"The referenced script ({typeName}) on this Behaviour (Game Object '{go.name}') is missing!");
             else go.AddComponent(type);
         }
+
+        /// <summary>The hall and chess scenes and prefabs (HallScenes.cs).</summary>
+        static partial void RegisterHall();
     }
 }
