@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 using QFramework;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using DG.Tweening;
 namespace DDZ.UI
 {
     public class DDZChangeNameView : UIAniBaseView
