@@ -49,7 +49,7 @@ namespace DDZ.UI {
         /// <summary>
         /// An empty list shows the placeholder and leaves the title list untouched.
         /// </summary>
-        public void InitView(List<DesignationItem> designationListItems)
+        public void InitView(List<DDZ.DesignationItem> designationListItems)
         {
             if (designationListItems.Count < 1)
             {
