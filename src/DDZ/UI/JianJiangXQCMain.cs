@@ -363,7 +363,7 @@ namespace DDZ.UI
 
         private void RefreshBossInfo()
         {
-            GameCommon.LoadImage(m_levelImg_Image, string.Format("Extend/Minigame/JianJiangXiangQianChong/JJXQCAtlas/lion_title_main_level{0}.png", Singleton<JiangJiangXQCMgr>.Instance.JianJiangBaseInfo.boss.round), setNativeSize: false);
+            GameCommon.LoadImage(m_levelImg_Image, string.Format("Extend/Minigame/JianJiangXiangQianChong/JJXQCAtlas/lion_title_main_level{0}.png", Singleton<JiangJiangXQCMgr>.Instance.JianJiangBaseInfo.boss.round), setNativeSize: ImageSizeType.None);
             // The box row only shows for rounds 1 to 3.
             GameObjectEx.SetActiveEx(m_boxRoot_GameObject, Singleton<JiangJiangXQCMgr>.Instance.JianJiangBaseInfo.boss.round <= 3);
 
