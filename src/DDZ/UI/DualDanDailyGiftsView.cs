@@ -501,7 +501,7 @@ namespace DDZ.UI
             }
             else if ((MButtonEventID)mButton.eventID == MButtonEventID.btnUnlock)
             {
-                Singleton<DualDanPuzzleMgr>.Instance.SendDualDanPuzzleUnlockInfoVo();
+                Singleton<DualDanPuzzleMgr>.Instance.SendDualDanPuzzleUnlockInfoVo(false);
 
                 string[] s15 = { "card1", "fast" };
                 MonoSingleton<EvmeTia.GAManager>.Instance.track(EvmeTia.GAManager.EventType.game, "puzzle", s15);
