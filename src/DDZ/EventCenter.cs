@@ -89,6 +89,11 @@ namespace DDZ
             Dispatch(id, value, true);
         }
 
+        public void SendEvent<T>(int id, T value)
+        {
+            Dispatch(id, value, true);
+        }
+
         private void Dispatch(int id, object value, bool hasValue)
         {
             if (!_handlers.TryGetValue(id, out var list) || list.Count == 0)

@@ -226,7 +226,7 @@ namespace DDZ.UI
         public void SendReqHallIconInfo()
         {
             BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(cmdname: "dizhu", actionname: "endgame_v2_hall_info");
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            QMsgService.Instance.SendMsg(sendPackage);
         }
 
         /// <summary>
@@ -237,7 +237,7 @@ namespace DDZ.UI
         {
             _needOpenWindow = needOpenWindow;
             BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DizhuCanjuLevelsInfoVo>(cmdname: "dizhu", actionname: "endgame_v2_info");
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            QMsgService.Instance.SendMsg(sendPackage);
 
             HeartCount = 0;
             HeartMaxCount = 0;
@@ -249,7 +249,7 @@ namespace DDZ.UI
         {
             BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuLevelStartVo>(cmdname: "dizhu", actionname: "endgame_v2_level_info");
             (sendPackage.@params as DDZCanjuLevelStartVo).levelId = levelId;
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            QMsgService.Instance.SendMsg(sendPackage);
         }
 
         public void SendReqJiesuan()
@@ -260,26 +260,26 @@ namespace DDZ.UI
             param.time = DDZCanjuTableTools.PlayTime;
             // Status 2 reports a win and 3 a loss.
             param.status = DDZCanjuTableTools.IsWin ? 2 : 3;
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            QMsgService.Instance.SendMsg(sendPackage);
         }
 
         public void SendReqStartGame()
         {
             BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuGameStartVo>(cmdname: "dizhu", actionname: "endgame_v2_game_start");
             (sendPackage.@params as DDZCanjuGameStartVo).levelId = CurSelLevel;
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            QMsgService.Instance.SendMsg(sendPackage);
         }
 
         public void SendReqGetHeart()
         {
             BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(cmdname: "dizhu", actionname: "endgame_v2_hp_restore_ui");
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            QMsgService.Instance.SendMsg(sendPackage);
         }
 
         public void SendReqGetHeartInfo()
         {
             BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(cmdname: "dizhu", actionname: "endgame_v2_hp_restore");
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            QMsgService.Instance.SendMsg(sendPackage);
         }
 
         /// <summary>
