@@ -479,7 +479,7 @@ namespace DDZ.UI
                 MonoSingleton<CountBuyProductsMgr>.Instance.CountNumber = curBuyCount;
 
                 // 未选择支付方式就跳到选择支付方式界面，并保存购买信息
-                MonoSingleton<StoreMgr>.Instance.SendReqStoreQueryPayMethod(curCost, UserData.Instance.diamond, UserData.Instance.isFullPay, from: "shop", desStr);
+                MonoSingleton<StoreMgr>.Instance.SendReqStoreQueryPayMethod(curCost, UserData.Instance.diamond, UserData.Instance.isFullPay, "shop", desStr);
             }
             else
             {

@@ -288,14 +288,14 @@ namespace DDZ.UI
             Text txt_prop_num = itemRunTime.CurrentObject() as Text; // 道具数量
             Text txt_prop_name = itemRunTime.CurrentObject() as Text; // 道具名称
             GameObject gift_flag = itemRunTime.CurrentObject() as GameObject;
-            txt_prop_num.text = productItemData.rewardsCount.ConvertLongNum2DisplayStrNew();
+            txt_prop_num.text = GameCommon.ConvertLongNum2DisplayStrNew(productItemData.rewardsCount);
             gift_flag.SetActiveEx(false);
             // 设置预览图片
-            icon_prop.LoadImageByItemId("item", productItemData.rewardsItemId, "imagePath");
+            GameCommon.LoadImageByItemId(icon_prop, "item", productItemData.rewardsItemId, "imagePath");
             // 设置名称
-            txt_prop_name.SetTextByItemId("item", new string[] { productItemData.rewardsItemId, "name" });
+            GameCommon.SetTextByItemId(txt_prop_name, "item", new string[] { productItemData.rewardsItemId, "name" });
             // 展示道具背景图
-            bg_nor.LoadItemQualityBgByItemId(productItemData.rewardsItemId, productItemData.rewardsCount);
+            GameCommon.LoadItemQualityBgByItemId(bg_nor, productItemData.rewardsItemId, productItemData.rewardsCount);
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace DDZ.UI
             MonoSingleton<LegendWishMgr>.Instance.curExchangeProductData = null;
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<LegendWishExchangeOne>())
             {
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<LegendWishExchangeOne>(needAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<LegendWishExchangeOne>();
             }
         }
     }

@@ -230,7 +230,7 @@ namespace DDZ.UI
             }
 
             // item
-            m_Content_RectTransform.DestroyAllChild();
+            GameCommon.DestroyAllChild(m_Content_RectTransform);
             for (int i = 0; i < curShopList.Count; i++)
             {
                 Component item = Instantiate(m_LegendWishExchangeItem_RectTransform, m_Content_RectTransform);
@@ -252,14 +252,14 @@ namespace DDZ.UI
             else
             {
                 // Widened to long for the shared large-number formatter.
-                m_txt_prop_count_Text.text = ((long)legendWishExchangeShopResult.luckyItemCount).ConvertLongNum2DisplayStrNew();
+                m_txt_prop_count_Text.text = GameCommon.ConvertLongNum2DisplayStrNew((long)legendWishExchangeShopResult.luckyItemCount);
             }
         }
         void CloseView()
         {
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<LegendWishExchangeShop>())
             {
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<LegendWishExchangeShop>(needAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<LegendWishExchangeShop>();
             }
         }
     }

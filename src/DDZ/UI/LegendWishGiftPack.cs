@@ -325,7 +325,7 @@ namespace DDZ.UI
                     MonoSingleton<StoreMgr>.Instance.BuyProduct(data.buyType, data.productId, $"{data.price}", data.name, "1", "", SKProductType.XYNormal);
                 else  
                     GameCommon.ShowTips("已超过购买次数");
-            }, isPlaySound: true);
+            }, playSfx: true);
         }
 
         /// <summary>
@@ -361,7 +361,7 @@ namespace DDZ.UI
         {
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<LegendWishGiftPack>())
             {
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<LegendWishGiftPack>(needAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<LegendWishGiftPack>();
             }
         }
         /// <summary>
