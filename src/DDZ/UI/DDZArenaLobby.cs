@@ -196,7 +196,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DDZArenaLobby>();
             // Sends the player back to the screen recorded in returnView; for any other value only
             // the lobby closes.
-            if (MonoSingleton<DDZArenaMgr>.Instance.returnView == DDZArenaMgr.ArenaLobbyReturnView.Home)
+            if (MonoSingleton<DDZArenaMgr>.Instance.returnView == DDZArenaMgr.ArenaLobbyReturnView.Lobby)
             {
                 MonoSingleton<LobbyMgr>.Instance.OpenLobbyView(AfterLobbyOpenAction.Null);
             }

@@ -628,7 +628,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DDZArenaLobbyDetail>();
             // The screen the player returns to depends on returnView. Any other value just closes
             // this view.
-            if (MonoSingleton<DDZArenaMgr>.Instance.returnView == DDZArenaMgr.ArenaLobbyReturnView.Null)
+            if (MonoSingleton<DDZArenaMgr>.Instance.returnView == DDZArenaMgr.ArenaLobbyReturnView.Lobby)
             {
                 MonoSingleton<LobbyMgr>.Instance.OpenLobbyView(AfterLobbyOpenAction.Null);
             }
