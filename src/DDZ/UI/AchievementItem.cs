@@ -101,8 +101,8 @@ namespace DDZ.UI
             }
             // The timestamp is converted as shown, giving month/day, with minutes padded to two
             // digits, e.g. 9:05.
-            txt_enddate.text = GameUtils.ConvertIntDatetime(item.timestamp).Month.ToString() + "/" + GameUtils.ConvertIntDatetime(item.timestamp).Day.ToString();
-            txt_endtime.text = GameUtils.ConvertIntDatetime(item.timestamp).Hour.ToString() + ":" + (GameUtils.ConvertIntDatetime(item.timestamp).Minute < 10 ? 0.ToString() + GameUtils.ConvertIntDatetime(item.timestamp).Minute.ToString() : GameUtils.ConvertIntDatetime(item.timestamp).Minute.ToString());
+            txt_enddate.text = GameUtils.ConvertIntDatetime((long)item.timestamp).Month.ToString() + "/" + GameUtils.ConvertIntDatetime((long)item.timestamp).Day.ToString();
+            txt_endtime.text = GameUtils.ConvertIntDatetime((long)item.timestamp).Hour.ToString() + ":" + (GameUtils.ConvertIntDatetime((long)item.timestamp).Minute < 10 ? 0.ToString() + GameUtils.ConvertIntDatetime((long)item.timestamp).Minute.ToString() : GameUtils.ConvertIntDatetime((long)item.timestamp).Minute.ToString());
 
             // A row's red point shows only while the global unread count is above zero, even if
             // the row itself is unread.

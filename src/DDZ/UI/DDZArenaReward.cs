@@ -392,7 +392,7 @@ namespace DDZ.UI
         {
             GameObject _pic = _rewardKuang.transform.Find("pic").gameObject;
             GameObject localPic = _rewardKuang.transform.Find("local_reward_pic").gameObject;
-            GameCommon.ShowPlayerHeadFrame(_pic, localPic, (int)rewardData.kindId, rewardData.picUrl, ImageSizeType.NativeSize, null);
+            GameCommon.ShowPlayerHeadFrame(_pic, localPic, rewardData.kindId, rewardData.picUrl, ImageSizeType.NativeSize, null);
         }
 
         public void SetCamera()
