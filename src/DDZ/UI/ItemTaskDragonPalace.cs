@@ -247,7 +247,7 @@ namespace DDZ.UI
         private void onJump()
         {
             Singleton<UserTitleMgr>.Instance.titleRewardAndRefreshGo = InheritGo.TitleInheritRoom;
-            HallInfo.Instance.roomList.selectModeInit = (int)UICommonGameView.GameMode.GameMode_Jing_Dian_Chang;
+            HallInfo.Instance.roomList.selectModeInit = RoomModeLaizi.RoomModeType_Normal;
 
             // When title data is stale, the jump is abandoned after the refresh request. The
             // player has to tap again.
