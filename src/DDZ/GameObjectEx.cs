@@ -24,6 +24,11 @@ namespace DDZ
             return comp;
         }
 
+        /// <summary>
+        /// The extension form that the views call; CommonTools.GetOrAddComponent does the work.
+        /// </summary>
+        public static T GetOrAddComponent<T>(this GameObject obj) where T : Component => CommonTools.GetOrAddComponent<T>(obj);
+
         public static T TryAddComponent<T>(this RawImage rawImage) where T : Component
         {
             var comp = rawImage.GetComponent<T>();

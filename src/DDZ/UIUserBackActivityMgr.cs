@@ -401,7 +401,7 @@ namespace DDZ
             });
         }
 
-        public void WinClickGA(string btnName, string tab)
+        public void WinClickGA(string btnName, string tab = "")
         {
             MonoSingleton<GAHelper>.Instance.GAUserBackBtnClick(btnName, tab);
         }

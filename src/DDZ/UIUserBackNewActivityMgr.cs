@@ -414,7 +414,7 @@ namespace DDZ
             });
         }
 
-        public void WinClickGA(string btnName, string tab)
+        public void WinClickGA(string btnName, string tab = "")
         {
             MonoSingleton<GAHelper>.Instance.GAUserBackBtn3Click(btnName, tab);
         }

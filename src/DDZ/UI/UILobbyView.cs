@@ -7,9 +7,9 @@ using QFramework;
 using DG.Tweening;
 using GamePlugin;
 using DDZ.PersonalInfo;
-using EventType = EvmeTia.GAManager.EventType;
 namespace DDZ.UI
 {
+    using EventType = EvmeTia.GAManager.EventType; // inside the namespace, so that it is found before DDZ.EventType
     /// <summary>
     /// Lobby view. It registers its event handlers on enable and removes them through
     /// OnRemoveListener. Each enable rebuilds its data and requests fresh state from the managers.
@@ -2082,7 +2082,7 @@ namespace DDZ.UI
             }
             // The select view opens only for the anchor themselves while a password can still be
             // set. Everyone else gets the main view, in its seven-star variant when that applies.
-            if (Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo.anchorId == UserData.Instance.userId && Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo.matchState.state == DefendingAnchorMgr.ACState.acs_CanSetPassword)
+            if (Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo.anchorId == UserData.Instance.userId && Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo.matchState.state == MatchStateEnum.WAIT_HEROES)
             {
                 if (Singleton<DefendingAnchorMgr>.Instance.IsSevenStarDefendingAnchor())
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIDefendingAnchorSelectView2>();

@@ -1300,7 +1300,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            topCom.DownCardShow(baseCardNums);
+                            topCom.DownCardShow(baseCardNums, false);
                             topCom.ShowBaseCardMultiInfo(res.stat.bcdesc, res.stat.bcmulti);
                             string openBaseCardVoice = TableVoiceHelper.KaiDiPai(MonoSingleton<JingdianManager>.Instance.myGender, baseCardNums, true);
                             if (openBaseCardVoice != null)

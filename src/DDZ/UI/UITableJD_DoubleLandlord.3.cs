@@ -537,7 +537,7 @@ namespace DDZ.UI
                                     }
                                     else
                                     {
-                                        topCom.DownCardShow(start.stat.basecard);
+                                        topCom.DownCardShow(start.stat.basecard, false);
                                         topCom.ShowBaseCardMultiInfo(start.stat.bcdesc, start.stat.bcmulti);
                                         var voiceStr = TableVoiceHelper.KaiDiPai( MonoSingleton<DLJingdianManager>.Instance.myGender,start.stat.basecard);
                                         if (voiceStr != default)
@@ -777,7 +777,7 @@ namespace DDZ.UI
                                 else
                                 {
                                     //show down card and voice
-                                    topCom.DownCardShow(basecard);
+                                    topCom.DownCardShow(basecard, false);
                                     topCom.ShowBaseCardMultiInfo(start.stat.bcdesc, start.stat.bcmulti);
                                     var voiceStr =TableVoiceHelper.KaiDiPai(MonoSingleton<DLJingdianManager>.Instance.myGender, basecard);
                                     if (voiceStr != default)

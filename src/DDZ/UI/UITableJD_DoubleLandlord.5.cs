@@ -183,7 +183,7 @@ namespace DDZ.UI
                         {
                             if (MonoSingleton<DLJingdianManager>.Instance.tableInfo.showBaseCardState)
                             {
-                                topCom.DownCardShow(_tableInfo.basecardShow);
+                                topCom.DownCardShow(_tableInfo.basecardShow, false);
                                 int isDz = 0;
                                 if (MonoSingleton<DLJingdianManager>.Instance.isDoubleDizhu == 1)
                                 {
@@ -243,7 +243,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            topCom.DownCardShow(_tableInfo.stat.basecard);
+                            topCom.DownCardShow(_tableInfo.stat.basecard, false);
                             // Same landlord lookup as the revealed-item path, but it uses the base
                             // cards from stat.
                             int isDz = 0;
@@ -290,7 +290,7 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        topCom.DownCardShow(_tableInfo.stat.basecard);
+                        topCom.DownCardShow(_tableInfo.stat.basecard, false);
                         // This path runs when the base-card item is disabled, and the bottom cards
                         // always come from stat.basecard.
                         int isDz = 0;

@@ -1310,7 +1310,7 @@ namespace DDZ.UI
             }
             else
             {
-                topCom.DownCardShow(gameStart.stat.basecard);
+                topCom.DownCardShow(gameStart.stat.basecard, false);
                 topCom.ShowBaseCardMultiInfo(gameStart.stat.bcdesc, (int)gameStart.stat.bcmulti);
                 string _voiceName = TableVoiceHelper.KaiDiPai(MonoSingleton<TiandilaiziManager>.Instance.myGender, gameStart.stat.basecard);
                 if (_voiceName != null)
