@@ -7,5 +7,6 @@ namespace DDZ.UI
     {
         public const string effect_btn_close = "effect_btn_close";
         public const string btn_click_positive = "btn_click_positive";
+        public const string effect_btn_click = "effect_btn_click";
     }
 }

@@ -468,13 +468,13 @@ namespace DDZ.UI
         
         private void initDta()
         {
-            DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.SendReqBaseInfo();
-            DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.SendReqTigerInfo();
-            DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.SendReqTaskInfo();
-            DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.SendReqShopInfo();
+            DDZ.Singleton<DragonPalaceMgr>.Instance.SendReqBaseInfo();
+            DDZ.Singleton<DragonPalaceMgr>.Instance.SendReqTigerInfo();
+            DDZ.Singleton<DragonPalaceMgr>.Instance.SendReqTaskInfo();
+            DDZ.Singleton<DragonPalaceMgr>.Instance.SendReqShopInfo();
             // The flag is set right after all four requests are sent, and the same sequence runs
             // again after every purchase.
-            DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.isFirstInit = true;
+            DDZ.Singleton<DragonPalaceMgr>.Instance.isFirstInit = true;
         }
         
         /// <summary>
@@ -505,7 +505,7 @@ namespace DDZ.UI
         
         void UpdateTicketCount()
         {
-            m_ticketTxt_Text.text = GameCommon.ConvertLongNum2DisplayStr(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetTicketCount());
+            m_ticketTxt_Text.text = GameCommon.ConvertLongNum2DisplayStr(DDZ.Singleton<DragonPalaceMgr>.Instance.GetTicketCount());
         }
         
         public override void OnButtonClick(MButton mButton)
@@ -546,7 +546,7 @@ namespace DDZ.UI
                     hunt(10);
                     break;
                 case (int)MButtonEventID._getAllBtnTask:
-                    DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.SendReqTaskAllReward();
+                    DDZ.Singleton<DragonPalaceMgr>.Instance.SendReqTaskAllReward();
                     break;
                 case (int)MButtonEventID._treasureBtn:
                     showTreasure();
@@ -561,7 +561,7 @@ namespace DDZ.UI
                     ShowTigerView();
                     break;
                 case (int)MButtonEventID._getAllReward:
-                    DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.SendReqTigerAllReward();
+                    DDZ.Singleton<DragonPalaceMgr>.Instance.SendReqTigerAllReward();
                     break;
                 case (int)MButtonEventID._buy:
                     //点头奖
@@ -658,13 +658,13 @@ namespace DDZ.UI
             }
             // When tickets are short, the player is sent to the shop if a product can be bought,
             // otherwise to the tasks.
-            if(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetTicketCount()>=num)
+            if(DDZ.Singleton<DragonPalaceMgr>.Instance.GetTicketCount()>=num)
             {
                 isHunting = true;
-                DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.SendReqHunt(num);
+                DDZ.Singleton<DragonPalaceMgr>.Instance.SendReqHunt(num);
             }else{
                 GameCommon.ShowTips("探宝券不足");
-                if(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.CanBuyProduct())
+                if(DDZ.Singleton<DragonPalaceMgr>.Instance.CanBuyProduct())
                 {
                     // Going through OnButtonClick applies the button's own click handling and
                     // selection state, rather than only switching panels.
@@ -693,13 +693,13 @@ namespace DDZ.UI
             // Once the big reward is owned, the "has got" image replaces both hunt counters.
             // Otherwise only the counter texts are updated and the panels keep their current
             // visibility.
-            if(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetHasBigReward()){
+            if(DDZ.Singleton<DragonPalaceMgr>.Instance.GetHasBigReward()){
                 m_bigRewardHasGet_Image.gameObject.SetActive(true);
                 m_huntNumPanel_GameObject.SetActive(false);
                 m_bigRewardHuntNumPanel_GameObject.SetActive(false);
             }else{
-                m_huntNumTxt_Text.text = DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetHitCount().ToString();
-                m_bigRewardHuntNumTxt_Text.text = DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetMustHitCount().ToString();
+                m_huntNumTxt_Text.text = DDZ.Singleton<DragonPalaceMgr>.Instance.GetHitCount().ToString();
+                m_bigRewardHuntNumTxt_Text.text = DDZ.Singleton<DragonPalaceMgr>.Instance.GetMustHitCount().ToString();
             }
             showHuntBtnRedPoint();
             UpdateTicketCount();
@@ -712,15 +712,15 @@ namespace DDZ.UI
             CountDownFunction_Coroutine = StartCoroutine(CountDownFunction());
             // At a day or more left, the open-time text is set here once. Below that,
             // CountDownFunction overwrites it every second.
-            if(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetLeftSeconds() >= 86400){
-                m_openTimeTxt_Text.text = DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetOpenTimeDesc();
+            if(DDZ.Singleton<DragonPalaceMgr>.Instance.GetLeftSeconds() >= 86400){
+                m_openTimeTxt_Text.text = DDZ.Singleton<DragonPalaceMgr>.Instance.GetOpenTimeDesc();
             }
             showPoolRewards();
             
             // Old children are cleared before the big-reward prefab loads, so repeated base-info
             // events do not pile up copies.
             GameCommon.DestroyAllChild(m_hupai_GameObject.transform);
-            DragonPalacePopupsInfo dragonPalacePopupsInfo = DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetBigReward();
+            DragonPalacePopupsInfo dragonPalacePopupsInfo = DDZ.Singleton<DragonPalaceMgr>.Instance.GetBigReward();
             // The blink loop is restarted after the prefab is loaded, so it toggles the newly
             // loaded content.
             GameCommon.LoadPrefabByItemId(m_hupai_GameObject.transform, "item", dragonPalacePopupsInfo.itemId,"prefabPath",go =>
@@ -771,7 +771,7 @@ namespace DDZ.UI
         
         IEnumerator CountDownFunction()
         {
-            int seconds = DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetLeftSeconds();
+            int seconds = DDZ.Singleton<DragonPalaceMgr>.Instance.GetLeftSeconds();
             // Counts down once per second from the manager's value and writes each new value back,
             // so a later BaseInfoSuccess restarts from the current remaining time rather than the
             // original. At zero or below the loop is skipped and the view closes at once.
@@ -792,7 +792,7 @@ namespace DDZ.UI
                     int secondsLeft = (seconds - hoursLeft * 3600) % 60;
                     m_openTimeTxt_Text.text ="距离活动结束：" + new System.TimeSpan(hoursLeft,minutesLeft,secondsLeft);
                 }
-                DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.SetLeftSeconds(--seconds);
+                DDZ.Singleton<DragonPalaceMgr>.Instance.SetLeftSeconds(--seconds);
                 // A single cached WaitForSeconds is reused on every tick to avoid a new allocation
                 // each second.
                 yield return forSeconds;
@@ -800,7 +800,7 @@ namespace DDZ.UI
             // When the countdown ends the view closes, then base info and the lobby activity icons
             // are requested again so the hall reflects that the event is over.
             CloseView();
-            DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.SendReqBaseInfo();
+            DDZ.Singleton<DragonPalaceMgr>.Instance.SendReqBaseInfo();
             MonoSingleton<LobbyMgr>.Instance.SendReqLobbyActivityIconInfo("left");
         }
         
@@ -808,11 +808,11 @@ namespace DDZ.UI
         
         void showHuntBtnRedPoint()
         {
-            if( DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetTicketCount() >= 1)
+            if( DDZ.Singleton<DragonPalaceMgr>.Instance.GetTicketCount() >= 1)
             {
                 m_treasureBtnRedPoint_GameObject.SetActive(true);
                 m_huntBtn1RedPoint_GameObject.SetActive(true);
-                if(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetTicketCount() >= 10)
+                if(DDZ.Singleton<DragonPalaceMgr>.Instance.GetTicketCount() >= 10)
                 {
                     m_huntBtn10RedPoint_GameObject.SetActive(true);
                 }else{
@@ -827,7 +827,7 @@ namespace DDZ.UI
         }
         void showTigerRedPoint()
         {
-            m_tigerBtnRedPoint_GameObject.SetActive(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.CheckHaveUnreceive());
+            m_tigerBtnRedPoint_GameObject.SetActive(DDZ.Singleton<DragonPalaceMgr>.Instance.CheckHaveUnreceive());
         }
         void showTaskRedPoint()
         {
@@ -835,12 +835,12 @@ namespace DDZ.UI
             // rewards. The get-all button still follows the unclaimed-task check alone. This reads
             // tigerInfoResult without a null check, so it depends on tiger info having arrived
             // first.
-            m_taskBtnRedPoint_GameObject.SetActive(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.HasNotGetTask() && !(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.level == DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards.Count));
-            m_getAllBtnTask_GameObject.SetActive(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.HasNotGetTask());
+            m_taskBtnRedPoint_GameObject.SetActive(DDZ.Singleton<DragonPalaceMgr>.Instance.HasNotGetTask() && !(DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.level == DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards.Count));
+            m_getAllBtnTask_GameObject.SetActive(DDZ.Singleton<DragonPalaceMgr>.Instance.HasNotGetTask());
         }
         void showShopRedPoint()
         {
-            m_shopBtnRedPoint_GameObject.SetActive(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.HasShopFree());
+            m_shopBtnRedPoint_GameObject.SetActive(DDZ.Singleton<DragonPalaceMgr>.Instance.HasShopFree());
         }
         
         void showPoolRewards()
@@ -854,11 +854,11 @@ namespace DDZ.UI
             
             // Shows at most one item per slot, even if the pool holds more rewards than there are
             // slots, and at most as many as the pool holds.
-            int count = CommonTools.MathMin(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetBaseInfoPoolReward().Count, treasuresGameObject.Count);
+            int count = CommonTools.MathMin(DDZ.Singleton<DragonPalaceMgr>.Instance.GetBaseInfoPoolReward().Count, treasuresGameObject.Count);
             for (int i = 0; i < count; i++)
             {
                 GameObject item = treasuresGameObject[i];
-                DragonPalacePopupsInfo reward = DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetBaseInfoPoolReward()[i];
+                DragonPalacePopupsInfo reward = DDZ.Singleton<DragonPalaceMgr>.Instance.GetBaseInfoPoolReward()[i];
                 SetPoolRewardItemData(item, reward);
                 
                 // Only the second pool slot drives the ShowChenghao loop. The loop is stopped and
@@ -920,7 +920,7 @@ namespace DDZ.UI
         void ShopInfoSuccess()
         {
             showShopRedPoint();
-            List<DragonPalaceProductInfo> list = DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetShopProductInfoList();
+            List<DragonPalaceProductInfo> list = DDZ.Singleton<DragonPalaceMgr>.Instance.GetShopProductInfoList();
             // Reuses existing children and only instantiates up to the product count. Surplus
             // children are hidden, not destroyed, so a shorter list later on still leaves them in
             // place.
@@ -954,7 +954,7 @@ namespace DDZ.UI
         {
             showTaskRedPoint();
             // Same pooling pattern as the shop: grow to the task count, then hide extra children.
-            for (int i = 0; i < CommonTools.MathMax(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerTaskInfoResult.dailyTasks.Count,m_itemTaskPanel_RectTransform.childCount); i++)
+            for (int i = 0; i < CommonTools.MathMax(DDZ.Singleton<DragonPalaceMgr>.Instance.tigerTaskInfoResult.dailyTasks.Count,m_itemTaskPanel_RectTransform.childCount); i++)
             {
                 if (i >= m_itemTaskPanel_RectTransform.childCount)
                 {
@@ -966,9 +966,9 @@ namespace DDZ.UI
                     comp.initView();
                 }
                 var child = m_itemTaskPanel_RectTransform.GetChild(i);
-                if (i < DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerTaskInfoResult.dailyTasks.Count)
+                if (i < DDZ.Singleton<DragonPalaceMgr>.Instance.tigerTaskInfoResult.dailyTasks.Count)
                 {
-                    child.GetComponent<ItemTaskDragonPalace>().SetData(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerTaskInfoResult.dailyTasks[i]);
+                    child.GetComponent<ItemTaskDragonPalace>().SetData(DDZ.Singleton<DragonPalaceMgr>.Instance.tigerTaskInfoResult.dailyTasks[i]);
                     child.gameObject.SetActive(true);
                 }
                 else
@@ -1034,7 +1034,7 @@ namespace DDZ.UI
                    
                 }
             }else{
-                DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.ShowRewardCommon(result.rewards);
+                DDZ.Singleton<DragonPalaceMgr>.Instance.ShowRewardCommon(result.rewards);
                 isHunting = false;
             }
            
@@ -1044,21 +1044,21 @@ namespace DDZ.UI
         {
             // Tiger info can arrive before it has any reward list, and nothing below is safe to
             // run without it.
-            if(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult == null || DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards==null)
+            if(DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult == null || DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards==null)
             {
                 return;
             }
-            DragonPalaceSupplyRewardPackageResult dragonPalaceSupplyRewardPackageResult = DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult;
+            DragonPalaceSupplyRewardPackageResult dragonPalaceSupplyRewardPackageResult = DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult;
             m_level_Text.text = dragonPalaceSupplyRewardPackageResult .level.ToString();
             // The cast to float keeps integer division from truncating the ratio to 0. A levelExp
             // of 0 gives Infinity or NaN for the slider.
             m_curCount_Slider.value = dragonPalaceSupplyRewardPackageResult .exp / (float)dragonPalaceSupplyRewardPackageResult .levelExp;
             m_count_Text.text = string.Format("<color=#F9E296>{0}</color>/{1}", dragonPalaceSupplyRewardPackageResult .exp,  dragonPalaceSupplyRewardPackageResult .levelExp);
-            GameObjectEx.SetActiveEx(m_buy_MButton.gameObject, DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.unlockState==0);
-            GameObjectEx.SetActiveEx(m_getAllReward_MButton.gameObject, DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.CheckHaveUnreceive());
+            GameObjectEx.SetActiveEx(m_buy_MButton.gameObject, DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.unlockState==0);
+            GameObjectEx.SetActiveEx(m_getAllReward_MButton.gameObject, DDZ.Singleton<DragonPalaceMgr>.Instance.CheckHaveUnreceive());
             // At the top level the exchange button is hidden and the bar is forced full. The text
             // shows levelExp/levelExp regardless of the real exp.
-            if(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.level == DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards.Count )
+            if(DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.level == DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards.Count )
             {
                 GameObjectEx.SetActiveEx(m_getDebrisBtn_MButton.gameObject, false);
                 m_curCount_Slider.value = 1.0f;
@@ -1073,7 +1073,7 @@ namespace DDZ.UI
             showTigerRedPoint();
             // Same pooling pattern. costRewards is indexed with the same i as freeRewards, so it
             // must hold at least as many entries, or indexing it throws.
-            for (int i = 0; i < CommonTools.MathMax(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards.Count,m_reward_RectTransform.childCount); i++)
+            for (int i = 0; i < CommonTools.MathMax(DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards.Count,m_reward_RectTransform.childCount); i++)
             {
                 if (i >= m_reward_RectTransform.childCount)
                 {
@@ -1085,9 +1085,9 @@ namespace DDZ.UI
 
                 var child = m_reward_RectTransform.GetChild(i);
 
-                if (i < DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards.Count )
+                if (i < DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards.Count )
                 {
-                    child.GetComponent<DragonPalaceLevelItem>().SetData(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards[i],DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.costRewards[i]);
+                    child.GetComponent<DragonPalaceLevelItem>().SetData(DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards[i],DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.costRewards[i]);
                     child.gameObject.SetActive(true);
                 }
                 else
@@ -1099,13 +1099,13 @@ namespace DDZ.UI
         
         public IEnumerator ScrollToTargetElement()
         {
-            if(DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult!=null)
+            if(DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult!=null)
             {
                 // Waits one frame so the reward children created or re-enabled by UpdateRewardData
                 // have their layout positions before they are read.
                 yield return null;
-                int size = DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards.Count;
-                int scrollLevel = DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.GetScrollLevel();
+                int size = DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards.Count;
+                int scrollLevel = DDZ.Singleton<DragonPalaceMgr>.Instance.GetScrollLevel();
                 // When the scroll level is within five of the end, the view is clamped so the last
                 // entries fill the viewport. Example: with 20 levels and scrollLevel 18, 20-18=2
                 // is under 5, so level becomes 16. With 20 levels and scrollLevel 10, level stays
@@ -1139,7 +1139,7 @@ namespace DDZ.UI
                 // The last costRewards entry is the one shown in the detail box. Each child is
                 // matched to rewards by the same index, so that entry needs at least as many
                 // rewards as the box has children.
-                DragonPalaceSupplyLevelRewardInfo level = DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.costRewards[DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.costRewards.Count-1];
+                DragonPalaceSupplyLevelRewardInfo level = DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.costRewards[DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.costRewards.Count-1];
                 item.SetLastData(level.rewards[i],2,level.level,level.state);
                 
             }
@@ -1151,7 +1151,7 @@ namespace DDZ.UI
             string desc = "";
             // Builds one line per reward from the last costRewards entry, for example "Coin
             // x1.2K". An empty costRewards list throws.
-            foreach(var reward in DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.costRewards[DDZ.GameUtils.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.costRewards.Count-1].rewards)
+            foreach(var reward in DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.costRewards[DDZ.Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.costRewards.Count-1].rewards)
             {
                 desc += reward.desc +"x"+GameCommon.ConvertLongNum2DisplayStr(reward.count)+"\n";
             }
