@@ -359,7 +359,7 @@ namespace DDZ.UI
 
             btnMaskBg = transform.Find("BtnMaskBg").GetComponent<Button>();
 
-            btnMaskBg.RegisterButtonClickEvent(delegate (UnityEngine.UI.Button btn)
+            GameCommon.RegisterButtonClickEvent(btnMaskBg, delegate (UnityEngine.UI.Button btn)
             {
                 EventCenter.Instance.SendEvent(EventEnum.EVT_2999);
 

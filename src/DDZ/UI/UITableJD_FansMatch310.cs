@@ -285,7 +285,7 @@ namespace DDZ.UI
             selectDiverseOutCard.gameObject.SetActive(false);
 
             btnMaskBg = transform.Find("BtnMaskBg").GetComponent<Button>();
-            this.btnMaskBg.RegisterButtonClickEvent(btn =>
+            GameCommon.RegisterButtonClickEvent(this.btnMaskBg, btn =>
             {
                 if (MonoSingleton<FansMatchJDManager310>.Instance.isMyOutTurn && !MonoSingleton<FansMatchJDManager310>.Instance.isNewRound && MonoSingleton<FansMatchJDManager310>.Instance.canCatchCardsServer == 0)
                 {

@@ -187,7 +187,7 @@ namespace DDZ.UI
             _wildcardTips = tips.Find("WildcardTips");
 
             btnMaskBg = transform.Find("BtnMaskBg").GetComponent<Button>();
-            btnMaskBg.RegisterButtonClickEvent(btn =>
+            GameCommon.RegisterButtonClickEvent(btnMaskBg, btn =>
             {
                 tableGuide.ToStopGuide();
                 if (MonoSingleton<TiandilaiziManager>.Instance.isMyOutTurn

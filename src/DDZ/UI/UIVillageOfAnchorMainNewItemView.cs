@@ -20,7 +20,7 @@ namespace DDZ.UI
             this.desInfo = transform.Find("infoDes").GetComponent<Text>();
             this.activeNode = transform.Find("activeNode");
             this.desActive = this.activeNode.Find("des").GetComponent<Text>();
-            this.activeNode.Find("btn").GetComponent<Button>().RegisterButtonClickEvent(GoBtnFunc, true, true);
+            GameCommon.RegisterButtonClickEvent(this.activeNode.Find("btn").GetComponent<Button>(), GoBtnFunc, true, true);
         }
         public void InitData(VillageOfAnchorNewData data)
         {
