@@ -4,7 +4,7 @@ namespace Fish
 {
     /// <summary>
     /// Kept object that owns the platform SDK bridge. The bridge is made on first use: the plugin's
-    /// Android or iOS bridge on those platforms, the plain SDKInterface elsewhere.
+    /// Android or iOS bridge in those builds, the plain SDKInterface elsewhere.
     /// </summary>
     public class Framework4Unity : MonoBehaviour
     {
@@ -31,12 +31,13 @@ namespace Fish
             {
                 if (_sdkInterface == null)
                 {
-                    if (Application.platform == RuntimePlatform.Android)
-                        _sdkInterface = new FishAndroidInterface();
-                    else if (Application.platform == RuntimePlatform.IPhonePlayer)
-                        _sdkInterface = new FishIOSInterface();
-                    else
-                        _sdkInterface = new SDKInterface();
+#if UNITY_ANDROID
+                    _sdkInterface = new FishAndroidInterface();
+#elif UNITY_IOS
+                    _sdkInterface = new FishIOSInterface();
+#else
+                    _sdkInterface = new SDKInterface();
+#endif
                     _sdkInterface.InitSdk();
                 }
                 return _sdkInterface;

@@ -46,7 +46,7 @@ namespace YooAsset
         }
 
         public static void DestroyPackage(string packageName) => _packages.Remove(packageName);
-        public static void DestroyByPackageName(string packageName) => DestroyPackage(packageName);
+        public static void DestroyByPackageName(params string[] packageNames) { foreach (string name in packageNames) DestroyPackage(name); }
 
         public static void SetOperationSystemMaxTimeSlice(long milliseconds) { }
     }
