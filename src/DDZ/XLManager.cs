@@ -88,7 +88,8 @@ namespace DDZ.UI
         public int[][] rightMirrorHistory = new int[2][];
         public int[][] upMirrorHistory = new int[2][];
         public int[][] leftMirrorHistory = new int[2][];
-        public XLHundresFlowerInfo hundredFlowerInfo;
+        // Reconnecting to an open exchange fills in its mirror group and time.
+        public XLHundresFlowerInfo hundredFlowerInfo = new XLHundresFlowerInfo();
 
         public XLLingjiInfo lingjiInfo;
         public bool autoLingjiState;
