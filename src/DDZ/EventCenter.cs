@@ -89,12 +89,16 @@ namespace DDZ
             Dispatch(id, value, true);
         }
 
-        // The same calls with the ids as other callers cast them (uint) or with the value's type named.
+        // The same calls with the ids as other callers cast them (uint).
         public void Register(uint id, Delegate handler) => Register((int)id, handler);
         public void Unregister(uint id, Delegate handler) => Unregister((int)id, handler);
         public void SendEvent(uint id) => SendEvent((int)id);
         public void SendEvent(uint id, object value) => SendEvent((int)id, value);
-        public void SendEvent<T>(int id, T value) => SendEvent(id, (object)value);
+
+        public void SendEvent<T>(int id, T value)
+        {
+            Dispatch(id, value, true);
+        }
 
         private void Dispatch(int id, object value, bool hasValue)
         {

@@ -24,8 +24,10 @@ namespace DDZ
             return comp;
         }
 
-        /// <summary>The name other callers give TryAddComponent.</summary>
-        public static T GetOrAddComponent<T>(this GameObject obj) where T : Component => obj.TryAddComponent<T>();
+        /// <summary>
+        /// The extension form that the views call; CommonTools.GetOrAddComponent does the work.
+        /// </summary>
+        public static T GetOrAddComponent<T>(this GameObject obj) where T : Component => CommonTools.GetOrAddComponent<T>(obj);
 
         public static T TryAddComponent<T>(this RawImage rawImage) where T : Component
         {
