@@ -304,7 +304,7 @@ public class DLJDLeftPlayerComment : MonoBehaviour
                     DLJingdianManager.Instance.topcards, flag2);
                 if (voice != null)
                 {
-                    MonoSingleton<SoundMgr>.Instance.PlayVoice(voice);
+                    SoundMgr.Instance.PlayVoice(voice);
                 }
             }
             return;
@@ -318,11 +318,11 @@ public class DLJDLeftPlayerComment : MonoBehaviour
             {
                 case 6:
                     DLJDTableFxCtrl.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3f, false);
-                    MonoSingleton<SoundMgr>.Instance.PlayVoice("shunzi");
+                    SoundMgr.Instance.PlayVoice("shunzi");
 					break;
                 case 7:
                     DLJDTableFxCtrl.Instance.PlayFx("LianduiEff/Liandui.prefab", fxUiPosTran, 3f, false);
-                    MonoSingleton<SoundMgr>.Instance.PlayVoice("liandui");
+                    SoundMgr.Instance.PlayVoice("liandui");
 					break;
                 case 8:
                 case 9:
@@ -411,7 +411,7 @@ public class DLJDLeftPlayerComment : MonoBehaviour
             voice = TableVoiceHelper.ChuPai(DLJingdianManager.Instance.leftGender, oneFixedCards, outCardType, outBombType);
             if (voice != null)
             {
-                MonoSingleton<SoundMgr>.Instance.PlayVoice(voice);
+                SoundMgr.Instance.PlayVoice(voice);
             }
         }
         else
@@ -424,7 +424,7 @@ public class DLJDLeftPlayerComment : MonoBehaviour
                 DLJingdianManager.Instance.topcards, flag4, oneFixedCards, outCardType, 0);
             if (voice != null)
             {
-                MonoSingleton<SoundMgr>.Instance.PlayVoice(voice);
+                SoundMgr.Instance.PlayVoice(voice);
             }
         }
     }
@@ -644,7 +644,7 @@ public class DLJDLeftPlayerComment : MonoBehaviour
                 string voice = TableVoiceHelper.BaoPai(DLJingdianManager.Instance.leftGender, num);
                 if (voice != null)
                 {
-                    MonoSingleton<SoundMgr>.Instance.PlayVoice(voice);
+                    SoundMgr.Instance.PlayVoice(voice);
                 }
             }
         }
