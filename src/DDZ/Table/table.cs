@@ -624,6 +624,12 @@ namespace DDZ.Table
 	/// </summary>
 	public class RoomConfig
 	{
+		/// <summary>The id the 310 fans-match seat passes where the other tables pass the player's seat position, 1001.</summary>
+		public static class GamePlayID
+		{
+			public const int DDZJingdianMPai310 = 1001;
+		}
+
 		public int maxseat { get; set; }
 
 		public int basemulti { get; set; }
