@@ -328,12 +328,12 @@ namespace DDZ.UI
 
             LayerUI = LayerMask.NameToLayer("UI");
 
-            _jdTableFxCtrl = CommonTools.TryAddComponent<WuWangZhaTableFxCtrl>(gameObject);
+            _jdTableFxCtrl = CommonTools.GetOrAddComponent<WuWangZhaTableFxCtrl>(gameObject);
             _jdTableFxCtrl._uiTable = null;
             _jdTableFxCtrl._guideUITable = this;
             
-            tableGuide = CommonTools.TryAddComponent<TableGuide>(transform.Find("UITableGuide").gameObject);
-            tableBFGetReward = CommonTools.TryAddComponent<TableBFGetReward>(transform.Find("BottomParent/UITableGetReward").gameObject);
+            tableGuide = CommonTools.GetOrAddComponent<TableGuide>(transform.Find("UITableGuide").gameObject);
+            tableBFGetReward = CommonTools.GetOrAddComponent<TableBFGetReward>(transform.Find("BottomParent/UITableGetReward").gameObject);
             tableBFGetReward.gameObject.SetActive(false);
             
             // 关闭其他玩法消息监听
@@ -420,7 +420,7 @@ namespace DDZ.UI
             });
 
             selectDiverseOutCard =
-                CommonTools.TryAddComponent<WuWangZhaSelectDiverseOutCard>(transform.Find("TableSelectDiverseOutCard").gameObject);
+                CommonTools.GetOrAddComponent<WuWangZhaSelectDiverseOutCard>(transform.Find("TableSelectDiverseOutCard").gameObject);
 
             selectDiverseOutCard.Init();
             selectDiverseOutCard.gameObject.SetActive(false);
