@@ -89,7 +89,7 @@ namespace DDZ
             Dispatch(id, value, true);
         }
 
-        public void SendEvent<T>(int id, T value)
+        public void SendEvent<T>(int id, T value = default)
         {
             Dispatch(id, value, true);
         }
