@@ -1034,12 +1034,12 @@ namespace DDZ.UI
                 pref =>
                 {
                     _touyouEffectPrefab = pref as GameObject;
-                }, isCached: false);
+                });
             yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync(JIE_FENG_PREFAB, typeof(GameObject),
                 pref =>
                 {
                     _jiefengEffectPrefab = pref as GameObject;
-                }, isCached: false);
+                });
         }
 
         private static Dictionary<string, GameObject> bbEffectDict;
@@ -1117,7 +1117,7 @@ namespace DDZ.UI
                 {
                     bbEffectDict.Add(path, temp);
                 }
-            }, isCached: false, isLoadingTipInvoid: false);
+            });
         }
 
         public void Set3DeffectLayer(Transform parent)

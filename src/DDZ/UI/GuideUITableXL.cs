@@ -443,7 +443,7 @@ namespace DDZ.UI
                 yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("EffPref/DDZ_jingxiang7xing_paizhuo_effect_huanpai/DDZ_jingxiang7xing_paizhuo_effect_huanpai.prefab", typeof(GameObject), (pref) =>
                 {
                     MonoSingleton<GuideXLManager>.Instance.mirrorTransformEffPrefab = pref as GameObject;
-                }, isCache: false); //加载爆炸特效
+                }); //加载爆炸特效
             }
             yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("UI/Prefabs/Common/XueLiu/XLHintCardPrefab.prefab", typeof(GameObject), (pref) =>
             {
