@@ -413,7 +413,7 @@ namespace DDZ.UI
             // clears all selected cards. It passes my turn only when it is my turn, the round is
             // not new (a new round must be led, so it cannot be passed) and canCatchCardsServer is
             // 0.
-            btnMaskBg.RegisterButtonClickEvent((btn) =>
+            GameCommon.RegisterButtonClickEvent(btnMaskBg, (btn) =>
             {
                 tableGuide.ToStopGuide();
                 if(MonoSingleton<GDYManager>.Instance.isMyOutTurn && !MonoSingleton<GDYManager>.Instance.isNewRound && MonoSingleton<GDYManager>.Instance.canCatchCardsServer == 0) //我要出牌，新一轮的时候，可以不出牌

@@ -382,7 +382,7 @@ namespace DDZ.UI
 
             //遮罩按钮
             btnMaskBg = transform.Find("BtnMaskBg").GetComponent<Button>();
-            btnMaskBg.RegisterButtonClickEvent(btn =>
+            GameCommon.RegisterButtonClickEvent(btnMaskBg, btn =>
             {
                 tableGuide.ToStopGuide();
                 if (MonoSingleton<DLJingdianManager>.Instance.isMyOutTurn && !MonoSingleton<DLJingdianManager>.Instance.isNewRound && MonoSingleton<DLJingdianManager>.Instance.canCatchCardsServer == 0)
@@ -398,7 +398,7 @@ namespace DDZ.UI
                 {
                     item.SetSelected(false);
                 }
-            },isSendAudio:true);
+            },playSfx:true);
             Transform parent;
 
             //----------适配宽屏
@@ -457,7 +457,7 @@ namespace DDZ.UI
             guideUIComment = GameObjectEx.TryAddComponent<GuideUIComment>(transform.Find("GuideUIComment").gameObject);
             GameObjectEx.SetActiveEx(guideUIComment.gameObject);
             btnGuideClick = transform.Find("GuideClick").GetComponent<Button>();
-            btnGuideClick.RegisterButtonClickEvent(btn =>
+            GameCommon.RegisterButtonClickEvent(btnGuideClick, btn =>
             {
                 EventCenter.Instance.SendEvent(150002);
             });

@@ -360,7 +360,7 @@ namespace DDZ.UI
             suo_paixing = transform.Find("suo_paixing");
 
             btnMaskBg = transform.Find("BtnMaskBg").GetComponent<Button>();
-            btnMaskBg.RegisterButtonClickEvent((Button btn) =>
+            GameCommon.RegisterButtonClickEvent(btnMaskBg, (Button btn) =>
             {
                 tableGuide.ToStopGuide();//点击阔以取消引导
                 if (MonoSingleton<DDZSuperGuanEggManager>.Instance.isMyOutTurn && MonoSingleton<DDZSuperGuanEggManager>.Instance.isNewRound == false && MonoSingleton<DDZSuperGuanEggManager>.Instance.canCatchCardsServer == 0)
@@ -484,7 +484,7 @@ namespace DDZ.UI
             guideUIComment.gameObject.SetActiveEx(true);
             guideEvent = guideUIComment.transform.Find("CircleNode/CircleMask").GetComponent<GuideEvent>();
             btnGuideClick = transform.Find("GuideClick").GetComponent<Button>();
-            btnGuideClick.RegisterButtonClickEvent((Button btn) =>
+            GameCommon.RegisterButtonClickEvent(btnGuideClick, (Button btn) =>
             {
                 MonoSingleton<GuideMgr>.Instance.SendFinishGuide(MonoSingleton<GuideManager>.Instance.curModeStr, 2);
                 tipCom.startBtn.gameObject.SetActiveEx(true);
