@@ -31,58 +31,58 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((uint)NotificationIDs.GUIDE_overReady_CLEAR_PLAYEDCARDS,
+            EventCenter.Instance.Register(NotificationIDs.GUIDE_overReady_CLEAR_PLAYEDCARDS,
                 showSelectCardsTypeAni);
-            EventCenter.Instance.Register((uint)NotificationIDs.GUIDE_TABLE_SUPEI_TABLE_RESULT, StartSupei);
-            EventCenter.Instance.Register((uint)GlobleFuncIDs.GUIDE_RET2MAINANDCLEAR_HANDLER, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register((uint)NotificationIDs.GUIDE_NEWGAME_START, StartNewGame);
-            EventCenter.Instance.Register((uint)NotificationIDs.GUIDE_QUICK_START_ERROR, QuickStartError);
-            EventCenter.Instance.Register((uint)ShowTableIDs.GUIDE_RETURN_FAKE_TABLE, ReturnFakeTable);
-            EventCenter.Instance.Register((uint)NotificationIDs.GUIDE_BaseHideCardShow_Change, ChangeBaseHideCardShow);
-            EventCenter.Instance.Register((uint)NotificationIDs.USER_ATTRIBUTE_CHANGED, UpdateMyChipInfo);
-            EventCenter.Instance.Register((uint)NotificationIDs.GUIDE_SKIP_OP, GuideCantAfford);
-            EventCenter.Instance.Register((uint)NotificationIDs.GUIDE_RESELECT_CARDS, GuideReSelectCards);
-            EventCenter.Instance.Register((uint)NotificationIDs.UPDATE_DECORATION_EVENT,UpdateDecoratin);
-            EventCenter.Instance.Register((uint)UIEventID.Guide_TALVARIO_Tran_chat_Reward, ShowBFReward);
-            EventCenter.Instance.Register((uint)UIEventID.Guide_TALVARIO_Tran_chat_Period, BFChatGetForever);
-            EventCenter.Instance.Register((uint)UIEventID.Guide_TALVARIO_Tran_chat_TryOut, BFChatGetTryOut);
-            EventCenter.Instance.Register((uint)DUITableEvent.Guide_TALVARIO_Tran_jinbibuzu_Close, JinbibuzuClose);
-            EventCenter.Instance.Register((uint)NotificationIDs.REFRASH_BUYCOIN_TABLEVIEW, RefrashBuyCoin);
+            EventCenter.Instance.Register(NotificationIDs.GUIDE_TABLE_SUPEI_TABLE_RESULT, StartSupei);
+            EventCenter.Instance.Register(GlobleFuncIDs.GUIDE_RET2MAINANDCLEAR_HANDLER, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Register(NotificationIDs.GUIDE_NEWGAME_START, StartNewGame);
+            EventCenter.Instance.Register(NotificationIDs.GUIDE_QUICK_START_ERROR, QuickStartError);
+            EventCenter.Instance.Register(ShowTableIDs.GUIDE_RETURN_FAKE_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Register(NotificationIDs.GUIDE_BaseHideCardShow_Change, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(NotificationIDs.USER_ATTRIBUTE_CHANGED, UpdateMyChipInfo);
+            EventCenter.Instance.Register(NotificationIDs.GUIDE_SKIP_OP, GuideCantAfford);
+            EventCenter.Instance.Register(NotificationIDs.GUIDE_RESELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Register(NotificationIDs.UPDATE_DECORATION_EVENT,UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventID.Guide_TALVARIO_Tran_chat_Reward, ShowBFReward);
+            EventCenter.Instance.Register(UIEventID.Guide_TALVARIO_Tran_chat_Period, BFChatGetForever);
+            EventCenter.Instance.Register(UIEventID.Guide_TALVARIO_Tran_chat_TryOut, BFChatGetTryOut);
+            EventCenter.Instance.Register(DUITableEvent.Guide_TALVARIO_Tran_jinbibuzu_Close, JinbibuzuClose);
+            EventCenter.Instance.Register(NotificationIDs.REFRASH_BUYCOIN_TABLEVIEW, RefrashBuyCoin);
             
-            EventCenter.Instance.Register((uint)NotificationIDs.SNIPER_ANCHOR_MATCH_RESULT,SniperAnchorMatchResult);
-            EventCenter.Instance.Register((uint)NotificationIDs.SNIPER_ANCHOR_GAME_RESULT,SniperAnchorGameResult);
-            EventCenter.Instance.Register((uint)NotificationIDs.SNIPER_ANCHOR_PLAY_SNIPER_EFFECT,SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Register((uint)NotificationIDs.RADAR_EMPTY,ShowRadarEmpty);
-            EventCenter.Instance.Register((uint)PDKUIEvent.PDK_SETGUIDECARDS,SetGuideSelectCards);
+            EventCenter.Instance.Register(NotificationIDs.SNIPER_ANCHOR_MATCH_RESULT,SniperAnchorMatchResult);
+            EventCenter.Instance.Register(NotificationIDs.SNIPER_ANCHOR_GAME_RESULT,SniperAnchorGameResult);
+            EventCenter.Instance.Register(NotificationIDs.SNIPER_ANCHOR_PLAY_SNIPER_EFFECT,SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Register(NotificationIDs.RADAR_EMPTY,ShowRadarEmpty);
+            EventCenter.Instance.Register(PDKUIEvent.PDK_SETGUIDECARDS,SetGuideSelectCards);
             
         }
          public override void OnRemoveListener()
         {
             base.OnRemoveListener();
             bbEffectDict = null;
-            EventCenter.Instance.Unregister((uint)NotificationIDs.GUIDE_overReady_CLEAR_PLAYEDCARDS,
+            EventCenter.Instance.Unregister(NotificationIDs.GUIDE_overReady_CLEAR_PLAYEDCARDS,
                 showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister((uint)NotificationIDs.GUIDE_TABLE_SUPEI_TABLE_RESULT, StartSupei);
-            EventCenter.Instance.Unregister((uint)GlobleFuncIDs.GUIDE_RET2MAINANDCLEAR_HANDLER, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister((uint)NotificationIDs.GUIDE_NEWGAME_START, StartNewGame);
-            EventCenter.Instance.Unregister((uint)NotificationIDs.GUIDE_QUICK_START_ERROR, QuickStartError);
-            EventCenter.Instance.Unregister((uint)ShowTableIDs.GUIDE_RETURN_FAKE_TABLE, ReturnFakeTable);
-            EventCenter.Instance.Unregister((uint)NotificationIDs.GUIDE_BaseHideCardShow_Change, ChangeBaseHideCardShow);
-            EventCenter.Instance.Unregister((uint)NotificationIDs.USER_ATTRIBUTE_CHANGED, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister((uint)NotificationIDs.GUIDE_SKIP_OP, GuideCantAfford);
-            EventCenter.Instance.Unregister((uint)NotificationIDs.GUIDE_RESELECT_CARDS, GuideReSelectCards);
-            EventCenter.Instance.Unregister((uint)NotificationIDs.UPDATE_DECORATION_EVENT,UpdateDecoratin);
-            EventCenter.Instance.Unregister((uint)UIEventID.Guide_TALVARIO_Tran_chat_Reward, ShowBFReward);
-            EventCenter.Instance.Unregister((uint)UIEventID.Guide_TALVARIO_Tran_chat_Period, BFChatGetForever);
-            EventCenter.Instance.Unregister((uint)UIEventID.Guide_TALVARIO_Tran_chat_TryOut, BFChatGetTryOut);
-            EventCenter.Instance.Unregister((uint)DUITableEvent.Guide_TALVARIO_Tran_jinbibuzu_Close, JinbibuzuClose);
-            EventCenter.Instance.Unregister((uint)NotificationIDs.REFRASH_BUYCOIN_TABLEVIEW, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(NotificationIDs.GUIDE_TABLE_SUPEI_TABLE_RESULT, StartSupei);
+            EventCenter.Instance.Unregister(GlobleFuncIDs.GUIDE_RET2MAINANDCLEAR_HANDLER, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Unregister(NotificationIDs.GUIDE_NEWGAME_START, StartNewGame);
+            EventCenter.Instance.Unregister(NotificationIDs.GUIDE_QUICK_START_ERROR, QuickStartError);
+            EventCenter.Instance.Unregister(ShowTableIDs.GUIDE_RETURN_FAKE_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Unregister(NotificationIDs.GUIDE_BaseHideCardShow_Change, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(NotificationIDs.USER_ATTRIBUTE_CHANGED, UpdateMyChipInfo);
+            EventCenter.Instance.Unregister(NotificationIDs.GUIDE_SKIP_OP, GuideCantAfford);
+            EventCenter.Instance.Unregister(NotificationIDs.GUIDE_RESELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Unregister(NotificationIDs.UPDATE_DECORATION_EVENT,UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventID.Guide_TALVARIO_Tran_chat_Reward, ShowBFReward);
+            EventCenter.Instance.Unregister(UIEventID.Guide_TALVARIO_Tran_chat_Period, BFChatGetForever);
+            EventCenter.Instance.Unregister(UIEventID.Guide_TALVARIO_Tran_chat_TryOut, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(DUITableEvent.Guide_TALVARIO_Tran_jinbibuzu_Close, JinbibuzuClose);
+            EventCenter.Instance.Unregister(NotificationIDs.REFRASH_BUYCOIN_TABLEVIEW, RefrashBuyCoin);
             
-            EventCenter.Instance.Unregister((uint)NotificationIDs.SNIPER_ANCHOR_MATCH_RESULT,SniperAnchorMatchResult);
-            EventCenter.Instance.Unregister((uint)NotificationIDs.SNIPER_ANCHOR_GAME_RESULT,SniperAnchorGameResult);
-            EventCenter.Instance.Unregister((uint)NotificationIDs.SNIPER_ANCHOR_PLAY_SNIPER_EFFECT,SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Unregister((uint)NotificationIDs.RADAR_EMPTY,ShowRadarEmpty);
-            EventCenter.Instance.Unregister((uint)PDKUIEvent.PDK_SETGUIDECARDS,SetGuideSelectCards);
+            EventCenter.Instance.Unregister(NotificationIDs.SNIPER_ANCHOR_MATCH_RESULT,SniperAnchorMatchResult);
+            EventCenter.Instance.Unregister(NotificationIDs.SNIPER_ANCHOR_GAME_RESULT,SniperAnchorGameResult);
+            EventCenter.Instance.Unregister(NotificationIDs.SNIPER_ANCHOR_PLAY_SNIPER_EFFECT,SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Unregister(NotificationIDs.RADAR_EMPTY,ShowRadarEmpty);
+            EventCenter.Instance.Unregister(PDKUIEvent.PDK_SETGUIDECARDS,SetGuideSelectCards);
         }
 
         private void RefrashBuyCoin()
@@ -402,7 +402,7 @@ namespace DDZ.UI
                 if (MonoSingleton<TALVARIOManager>.Instance.isMyOutTurn && !MonoSingleton<TALVARIOManager>.Instance.isNewRound &&
                     MonoSingleton<TALVARIOManager>.Instance.canCatchCardsServer == 0)
                 {
-                    EventCenter.Instance.SendEvent((uint)PDKUIEvent.PDK_GUIDE_SEND_CARDS); //不出的动画效果处理
+                    EventCenter.Instance.SendEvent(PDKUIEvent.PDK_GUIDE_SEND_CARDS); //不出的动画效果处理
                 }
 
                 if (mycardslist.Count <= 0)
@@ -613,7 +613,7 @@ namespace DDZ.UI
             if (TALVARIOCardAnalyser.IsGreater(myCardPattern, selectCards, mycardslist.Count, cardList,
                                         topPoint, MonoSingleton<TALVARIOManager>.Instance.allWildSet))
             {
-                EventCenter.Instance.SendEvent((uint)PDKUIEvent.PDK_GUIDE_SEND_CARDS);
+                EventCenter.Instance.SendEvent(PDKUIEvent.PDK_GUIDE_SEND_CARDS);
                 return;
             } // 不可以出牌的情况
             else if (myCardPattern != null && myCardPattern.Point == TALVARIOCardAnalyser.CARD_7_POINT && topPoint == TALVARIOCardAnalyser.CARD_7_POINT)
