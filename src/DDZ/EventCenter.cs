@@ -94,7 +94,7 @@ namespace DDZ
         public void Unregister(uint id, Delegate handler) => Unregister((int)id, handler);
         public void SendEvent(uint id) => SendEvent((int)id);
         public void SendEvent(uint id, object value) => SendEvent((int)id, value);
-        public void SendEvent<T>(int id, T value) => SendEvent(id, (object)value);
+        public void SendEvent<T>(int id, T value = default) => SendEvent(id, (object)value);
 
         private void Dispatch(int id, object value, bool hasValue)
         {
