@@ -939,7 +939,7 @@ namespace DDZ.UI
 
         protected void ToUseBtnOnClick(BagListTabItem bagData)
         {
-            DDZ.UI.SoundMgr.Instance.PlayVoice("effect_btn_click");
+            DDZ.SoundMgr.Instance.PlayVoice("effect_btn_click");
             QDebug.Log("ToUseBtnOnClick --->" + bagData.id);
 
             

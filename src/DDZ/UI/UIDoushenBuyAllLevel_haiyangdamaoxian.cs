@@ -229,7 +229,7 @@ namespace DDZ.UI
         }
         private void CloseView()
         {
-            MonoSingleton<DDZ.DDZUIMgr>.Instance.CloseWindow<UIDoushenBuyAllLevel_haiyangdamaoxian>();
+            MonoSingleton<DDZ.UI.DDZUIMgr>.Instance.CloseWindow<UIDoushenBuyAllLevel_haiyangdamaoxian>();
         }
     }
 }

@@ -202,7 +202,7 @@ namespace DDZ.UI
         private void OnbtnCloseClicked()
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchListView310>();
-            DDZ.MonoSingleton<DDZ.LobbyMgr>.Instance.OpenLobbyView(DDZ.AfterLobbyOpenAction.Null);
+            DDZ.MonoSingleton<DDZ.UI.LobbyMgr>.Instance.OpenLobbyView(DDZ.UI.AfterLobbyOpenAction.Null);
         }
 
         private void OnbtnCreateClicked()

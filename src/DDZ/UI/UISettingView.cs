@@ -872,7 +872,7 @@ namespace DDZ.UI
 
         void OnClickBindPhoneBtn()
         {
-            MonoSingleton<SoundMgr>.Instance.PlayVoice("btn_click_positive");
+            SoundMgr.Instance.PlayVoice("btn_click_positive");
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIBindPhoneView>();
 
             MonoSingleton<GAHelper>.Instance.GABindPhoneClick("setting", "gotobind");
@@ -1092,7 +1092,7 @@ namespace DDZ.UI
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorBarrageView>();
-            MonoSingleton<SoundMgr>.Instance.PlayVoice("effect_btn_close");
+            SoundMgr.Instance.PlayVoice("effect_btn_close");
 
             // 防止在牌桌里切换账号
             if (MonoSingleton<TableManager>.Instance.IsInTableGame())

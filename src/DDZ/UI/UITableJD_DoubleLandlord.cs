@@ -286,9 +286,9 @@ namespace DDZ.UI
             _jdTableFxCtrl = CommonTools.GetOrAddComponent<DLJDTableFxCtrl>(transform.gameObject);
             _jdTableFxCtrl._uiTableJD = this;
             //指引
-            tableGuide = CommonTools.GetOrAddComponent<DDZ.Table.TableGuide>(transform.Find("UITableGuide").gameObject);
+            tableGuide = CommonTools.GetOrAddComponent<DDZ.UI.TableGuide>(transform.Find("UITableGuide").gameObject);
             //B房分享奖励抽屉
-            tableBFGetReward = CommonTools.GetOrAddComponent<DDZ.Table.TableBFGetReward>(transform.Find("BottomParent/UITableGetReward").gameObject);
+            tableBFGetReward = CommonTools.GetOrAddComponent<DDZ.UI.TableBFGetReward>(transform.Find("BottomParent/UITableGetReward").gameObject);
             tableBFGetReward.gameObject.SetActive(false);
             MonoSingleton<DLJingdianManager>.Instance.RegisterMsg();
             MonoSingleton<PaodekuaiManager>.Instance.UNRegisterMsg();

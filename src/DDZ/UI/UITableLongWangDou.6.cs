@@ -164,7 +164,7 @@ namespace DDZ.UI
             int count = mygoselectlist.Count;
 
             int selectcardtype = checkSelectCardType();
-            int cardslongcount = DDZ.UI.DDZLongWangDouCardHelper.GetCardsLongCount(mygoselectlist);
+            int cardslongcount = DDZ.DDZLongWangDouCardHelper.GetCardsLongCount(mygoselectlist);
             MonoSingleton<DDZTableCardEff>.Instance.HideFireEff();
             MonoSingleton<DDZTableCardEff>.Instance.HideAircraftAni();
             MonoSingleton<DDZTableCardEff>.Instance.HideFeiZhaEff();
@@ -307,7 +307,7 @@ namespace DDZ.UI
             // showSelectCardsTypeAni.
             if (isBombGoGo)
             {
-                cardtype = DDZ.UI.DDZBoomGoCardHelper.GetCardType(selectCards, out mycardvalue, out myfeijicount, 0);
+                cardtype = DDZ.DDZBoomGoCardHelper.GetCardType(selectCards, out mycardvalue, out myfeijicount, 0);
             }
             else if (isBombGoLaizi)
             {
@@ -315,7 +315,7 @@ namespace DDZ.UI
             }
             else
             {
-                cardtype = DDZ.UI.DDZLongWangDouCardHelper.GetCardType(selectCards, out mycardvalue, out myfeijicount, 0);
+                cardtype = DDZ.DDZLongWangDouCardHelper.GetCardType(selectCards, out mycardvalue, out myfeijicount, 0);
             }
             return cardtype;
         }
