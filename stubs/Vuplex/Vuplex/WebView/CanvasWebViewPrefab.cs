@@ -29,12 +29,5 @@ namespace Vuplex.WebView
             return Task.CompletedTask;
         }
         public void Destroy() => UnityEngine.Object.Destroy(gameObject);
-        internal void RaiseClicked(Vector2 point) => Clicked?.Invoke(this, new ClickedEventArgs(point));
-    }
-
-    public class ClickedEventArgs : EventArgs
-    {
-        public ClickedEventArgs(Vector2 point) { Point = point; }
-        public Vector2 Point { get; }
     }
 }
