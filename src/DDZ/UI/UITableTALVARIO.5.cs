@@ -377,7 +377,7 @@ namespace DDZ.UI
                         cardInfos.Add(new CardInfo(mycards[j]));
                     }
 
-                    base.SetCardList(cardInfos, myCardsTran, mycardslist, false, null);
+                    SetCardList(cardInfos, myCardsTran, mycardslist, false, null);
                     // Several frames are waited so the hand layout settles before the seat
                     // operation views read positions and prefabs.
                     yield return null;
@@ -517,7 +517,7 @@ namespace DDZ.UI
 
             if (sjtcardEndgameClickable == null)
             {
-                sjtcardEndgameClickable = base.CreateHandCard(myCardsTran);
+                sjtcardEndgameClickable = CreateHandCard(myCardsTran);
             }
 
             sjtcardEndgameClickable.SetSelected(false, false);
