@@ -2320,7 +2320,7 @@ namespace DDZ
         /// <param name="config"></param>
         /// <param name="itemId"></param>
         /// <param name="field"></param>
-        public static void LoadImageByItemId(MImage target,string configName, string itemId, string field, Action callBack = null,ImageSizeType setNativeSize = ImageSizeType.NativeSizeScale, bool isResident = false)
+        public static void LoadImageByItemId(MImage target,string configName, string itemId, string field = "imagePath", Action callBack = null,ImageSizeType setNativeSize = ImageSizeType.NativeSizeScale, bool isResident = false)
         {
             // The object cast compares the raw reference and skips Unity's destroyed-object
             // equality.
@@ -2344,7 +2344,7 @@ namespace DDZ
         /// <param name="config"></param>
         /// <param name="itemId"></param>
         /// <param name="field"></param>
-        public static void LoadImageByItemId(Image target,string configName, string itemId, string field, Action callBack = null,ImageSizeType setNativeSize = ImageSizeType.NativeSizeScale, bool isResident = false)
+        public static void LoadImageByItemId(Image target,string configName, string itemId, string field = "imagePath", Action callBack = null,ImageSizeType setNativeSize = ImageSizeType.NativeSizeScale, bool isResident = false)
         {
             if ((object)target == null)
             {

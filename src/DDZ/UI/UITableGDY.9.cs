@@ -10,6 +10,7 @@ using Spine;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
+using Animation = UnityEngine.Animation;
 using UnityEngine.UI;
 using Random = System.Random;
 

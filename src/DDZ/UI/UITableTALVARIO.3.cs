@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using EvmeTia;
 using UnityEngine;
+using Animation = UnityEngine.Animation;
 using UnityEngine.UI;
 using AnimationState = Spine.AnimationState;
 using Random = UnityEngine.Random;
