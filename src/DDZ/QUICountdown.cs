@@ -83,7 +83,7 @@ namespace DDZ
         /// startNum, and the first decrement happens one second later.
         /// </summary>
         public void Play(int startNum, 
-            CountdownFormat format, 
+            CountdownFormat format = CountdownFormat.SS, 
             int showMaxNum = -1, 
             VoidDelegateArg1 callbackFinish = null, object paramFinish = null,
             VoidDelegateArg1 callbackFrame = null, object paramFrame = null,
