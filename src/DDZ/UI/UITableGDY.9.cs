@@ -9,6 +9,7 @@ using QFramework;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
+using Animation = UnityEngine.Animation;
 using UnityEngine.UI;
 using Random = System.Random;
 
