@@ -1,4 +1,5 @@
 using TMPro;
+using Fish;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -1,4 +1,5 @@
 using System;
+using Fish;
 using UnityEngine;
 using Newtonsoft.Json.Linq;
 
