@@ -6,11 +6,13 @@ using UnityEngine;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public static void Register()
         {
             Engine.Scenes["splash"] = () => new GameObject("SceneSplash").AddComponent<SceneSplash>();
+
+            RegisterHall();
 
             // The fish launcher: the boot window on the main canvas, and the patch flow's GameLauncher.
             Engine.Scenes["launcher"] = () =>
@@ -25,6 +27,21 @@ namespace Host
             // The app shell: the pluginRoot prefab carries Manage.
             Engine.Prefabs["pluginRoot"] = root => AddScript(root, "GamePlugin.Manage");
             Engine.Scenes["manage"] = () => Blank("pluginRoot");
+
+            // The card games: the logo layer with its splash text, and DDZGameLauncher, which loads the InLoading view and
+            // then the GameStart prefab that carries Main.
+            Engine.Prefabs["InLoading"] = root => AddScript(root, "DDZ.IN.InLoadingView");
+            Engine.Prefabs["GameStart"] = root => AddScript(root, "Main");
+            Engine.Scenes["main"] = () =>
+            {
+                var logo = new GameObject("LogoLayer");
+                var splash = new GameObject("Splash");
+                splash.transform.SetParent(logo.transform);
+                var tip = new GameObject("initTip");
+                tip.transform.SetParent(splash.transform);
+                tip.AddComponent<UnityEngine.UI.Text>();
+                AddScript(new GameObject("DDZGameLauncher"), "DDZ.IN.DDZGameLauncher");
+            };
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>
@@ -41,5 +58,8 @@ namespace Host
             if (type == null) Debug.LogWarning($"The referenced script ({typeName}) on this Behaviour (Game Object '{go.name}') is missing!");
             else go.AddComponent(type);
         }
+
+        /// <summary>The hall and chess scenes and prefabs (HallScenes.cs).</summary>
+        static partial void RegisterHall();
     }
 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using DDZ.UI;
 using QFramework;
-using ResKit;
-using UIKit;
 using UnityEngine;
 using UniFramework.Event;
 
@@ -416,7 +414,7 @@ namespace DDZ
             });
         }
 
-        public void WinClickGA(string btnName, string tab)
+        public void WinClickGA(string btnName, string tab = "")
         {
             MonoSingleton<GAHelper>.Instance.GAUserBackBtn3Click(btnName, tab);
         }

@@ -3,10 +3,7 @@ namespace UnityEngine
 {
     public static class AudioSettings
     {
-        public static int outputSampleRate => 48000;
-        public static double dspTime => Time.realtimeSinceStartupAsDouble;
         public static AudioSpeakerMode speakerMode { get; set; } = AudioSpeakerMode.Stereo;
-        public static void GetDSPBufferSize(out int bufferLength, out int numBuffers) { bufferLength = configuration.dspBufferSize; numBuffers = 4; }
 
         public delegate void AudioConfigurationChangeHandler(bool deviceWasChanged);
         /// <summary>Raised when the output device or the configuration changes (here only by Reset).</summary>
@@ -20,15 +17,4 @@ namespace UnityEngine
             return true;
         }
     }
-
-    public struct AudioConfiguration
-    {
-        public AudioSpeakerMode speakerMode;
-        public int dspBufferSize;
-        public int sampleRate;
-        public int numRealVoices;
-        public int numVirtualVoices;
-    }
-
-    public enum AudioSpeakerMode { Mono = 1, Stereo = 2, Quad = 3, Surround = 4, Mode5point1 = 5, Mode7point1 = 6, Prologic = 7 }
 }

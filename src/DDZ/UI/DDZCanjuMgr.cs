@@ -225,19 +225,19 @@ namespace DDZ.UI
 
         public void SendReqHallIconInfo()
         {
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(m_gameName: "dizhu", m_actionName: "endgame_v2_hall_info");
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(cmdname: "dizhu", actionname: "endgame_v2_hall_info");
+            QMsgService.Instance.SendMsg(sendPackage);
         }
 
         /// <summary>
         /// The flag is read when the reply arrives, so the last request decides whether the window
         /// opens.
         /// </summary>
-        public void SendReqLevelsInfo(bool needOpenWindow)
+        public void SendReqLevelsInfo(bool needOpenWindow = false)
         {
             _needOpenWindow = needOpenWindow;
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DizhuCanjuLevelsInfoVo>(m_gameName: "dizhu", m_actionName: "endgame_v2_info");
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DizhuCanjuLevelsInfoVo>(cmdname: "dizhu", actionname: "endgame_v2_info");
+            QMsgService.Instance.SendMsg(sendPackage);
 
             HeartCount = 0;
             HeartMaxCount = 0;
@@ -247,39 +247,39 @@ namespace DDZ.UI
 
         public void SendReqLevelStartInfo(int levelId)
         {
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuLevelStartVo>(m_gameName: "dizhu", m_actionName: "endgame_v2_level_info");
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuLevelStartVo>(cmdname: "dizhu", actionname: "endgame_v2_level_info");
             (sendPackage.@params as DDZCanjuLevelStartVo).levelId = levelId;
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            QMsgService.Instance.SendMsg(sendPackage);
         }
 
         public void SendReqJiesuan()
         {
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuJiesuanVo>(m_gameName: "dizhu", m_actionName: "endgame_v2_win_lose");
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuJiesuanVo>(cmdname: "dizhu", actionname: "endgame_v2_win_lose");
             DDZCanjuJiesuanVo param = sendPackage.@params as DDZCanjuJiesuanVo;
             param.levelId = CurSelLevel;
             param.time = DDZCanjuTableTools.PlayTime;
             // Status 2 reports a win and 3 a loss.
             param.status = DDZCanjuTableTools.IsWin ? 2 : 3;
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            QMsgService.Instance.SendMsg(sendPackage);
         }
 
         public void SendReqStartGame()
         {
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuGameStartVo>(m_gameName: "dizhu", m_actionName: "endgame_v2_game_start");
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage<DDZCanjuGameStartVo>(cmdname: "dizhu", actionname: "endgame_v2_game_start");
             (sendPackage.@params as DDZCanjuGameStartVo).levelId = CurSelLevel;
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            QMsgService.Instance.SendMsg(sendPackage);
         }
 
         public void SendReqGetHeart()
         {
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(m_gameName: "dizhu", m_actionName: "endgame_v2_hp_restore_ui");
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(cmdname: "dizhu", actionname: "endgame_v2_hp_restore_ui");
+            QMsgService.Instance.SendMsg(sendPackage);
         }
 
         public void SendReqGetHeartInfo()
         {
-            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(m_gameName: "dizhu", m_actionName: "endgame_v2_hp_restore");
-            QMsgService.Instance.SendMsg(sendPackage: sendPackage);
+            BaseNetSendPackage sendPackage = QMessageTools.GetBaseSendPackage(cmdname: "dizhu", actionname: "endgame_v2_hp_restore");
+            QMsgService.Instance.SendMsg(sendPackage);
         }
 
         /// <summary>

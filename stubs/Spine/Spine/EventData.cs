@@ -8,17 +8,5 @@ namespace Spine
         public int Int { get; set; }
         public float Float { get; set; }
         public string String { get; set; }
-        public string AudioPath { get; set; }
-    }
-
-    public class Event
-    {
-        public Event(float time, EventData data) { Time = time; Data = data; }
-        public EventData Data { get; }
-        public float Time { get; }
-        public int Int { get; set; }
-        public float Float { get; set; }
-        public string String { get; set; }
-        public override string ToString() => Data?.Name;
     }
 }

@@ -9,13 +9,11 @@ namespace TMPro
     public class TMP_TextInfo
     {
         public int characterCount;
-        public int spriteCount;
         public int spaceCount;
         public int wordCount;
         public int linkCount;
         public int lineCount;
         public int pageCount = 1;
-        public int materialCount = 1;
         public TMP_CharacterInfo[] characterInfo = new TMP_CharacterInfo[0];
         public TMP_MeshInfo[] meshInfo = { new TMP_MeshInfo(0) };
         public TMP_LinkInfo[] linkInfo = new TMP_LinkInfo[0];
@@ -78,71 +76,6 @@ namespace TMPro
                 characterCount = chars.Count, characterInfo = chars.ToArray(), meshInfo = new[] { mesh }, linkInfo = links.ToArray(),
                 linkCount = links.Count, lineCount = lines, wordCount = words, spaceCount = chars.FindAll(c => c.character == ' ').Count
             };
-        }
-    }
-
-    public struct TMP_CharacterInfo
-    {
-        public char character;
-        public int index;
-        public int lineNumber;
-        public int materialReferenceIndex;
-        public int vertexIndex;
-        public bool isVisible;
-        public float origin;
-        public float xAdvance;
-        public Vector3 bottomLeft;
-        public Vector3 topRight;
-        public Color32 color;
-    }
-
-    public struct TMP_MeshInfo
-    {
-        public Mesh mesh;
-        public int vertexCount;
-        public Vector3[] vertices;
-        public Color32[] colors32;
-        public Vector2[] uvs0;
-
-        public TMP_MeshInfo(int characters)
-        {
-            mesh = new Mesh();
-            vertexCount = characters * 4;
-            vertices = new Vector3[vertexCount];
-            colors32 = new Color32[vertexCount];
-            uvs0 = new Vector2[vertexCount];
-            for (int i = 0; i < vertexCount; i++) colors32[i] = new Color32(255, 255, 255, 255);
-        }
-    }
-
-    public class TMP_LinkInfo
-    {
-        public string linkId;
-        public int linkTextfirstCharacterIndex;
-        public int linkTextLength;
-        public string GetLinkID() => linkId;
-    }
-
-    public enum TMP_VertexDataUpdateFlags { None = 0, Vertices = 1, Uv0 = 2, Uv2 = 4, Uv4 = 8, Colors32 = 16, All = 255 }
-
-    public static class TMP_TextUtilities
-    {
-        /// <summary>The link whose characters contain the screen point, or -1.</summary>
-        public static int FindIntersectingLink(TMP_Text text, Vector3 position, Camera camera)
-        {
-            if (text == null || text.rectTransform == null) return -1;
-            RectTransformUtility.ScreenPointToLocalPointInRectangle(text.rectTransform, position, camera, out Vector2 local);
-            TMP_TextInfo info = text.textInfo;
-            for (int l = 0; l < info.linkCount; l++)
-            {
-                TMP_LinkInfo link = info.linkInfo[l];
-                for (int c = link.linkTextfirstCharacterIndex; c < link.linkTextfirstCharacterIndex + link.linkTextLength && c < info.characterCount; c++)
-                {
-                    TMP_CharacterInfo ci = info.characterInfo[c];
-                    if (local.x >= ci.bottomLeft.x && local.x <= ci.topRight.x && local.y >= ci.bottomLeft.y && local.y <= ci.topRight.y) return l;
-                }
-            }
-            return -1;
         }
     }
 }

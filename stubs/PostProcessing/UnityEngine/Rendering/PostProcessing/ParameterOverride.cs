@@ -17,12 +17,4 @@ namespace UnityEngine.Rendering.PostProcessing
         public void Override(T x) { overrideState = true; value = x; }
         public static implicit operator T(ParameterOverride<T> prop) => prop.value;
     }
-
-    [Serializable] public sealed class FloatParameter : ParameterOverride<float> { }
-    [Serializable] public sealed class IntParameter : ParameterOverride<int> { }
-    [Serializable] public sealed class BoolParameter : ParameterOverride<bool> { }
-    [Serializable] public sealed class ColorParameter : ParameterOverride<Color> { }
-    [Serializable] public sealed class Vector2Parameter : ParameterOverride<Vector2> { }
-    [Serializable] public sealed class Vector4Parameter : ParameterOverride<Vector4> { }
-    [Serializable] public sealed class TextureParameter : ParameterOverride<Texture> { }
 }
