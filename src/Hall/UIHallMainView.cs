@@ -76,7 +76,7 @@ namespace Hall
 
         void OnPluginGameUpdate(EventPluginGameUpdate e)
         {
-            var pageInfo = Singleton<PluginGamesModel>.Instance.GetPageInfos();
+            var pageInfo = QFramework.Singleton<PluginGamesModel>.Instance.GetPageInfos();
             // Stops at the shorter of the page data and the page objects, so extra data or extra
             // pages are ignored.
             for (int i = 0; pageInfo != null && i < pageInfo.Length && i < pluginPages.Length; ++i) {

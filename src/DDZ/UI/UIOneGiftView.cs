@@ -1,6 +1,5 @@
 namespace DDZ.UI
 {
-    using QFramework;
     using EvmeTia;
     using UnityEngine.UI;
     using DG;

@@ -5,7 +5,6 @@ namespace DDZ.UI
     using System.IO;
     using DDZ;
     using YooAsset;
-    using QFramework;
     using UniFramework.Event;
     using UniFramework.Machine;
     using UnityEngine;

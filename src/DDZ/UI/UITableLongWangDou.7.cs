@@ -4,7 +4,6 @@ namespace DDZ.UI
     using System;
     using DG.Tweening;
     using Newtonsoft.Json;
-    using QFramework;
     using UnityEngine;
     using UnityEngine.UI;
 
