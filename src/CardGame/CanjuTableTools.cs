@@ -1,3 +1,4 @@
+using DDZ;
 using DDZ.UI;
 using UnityEngine;
 
