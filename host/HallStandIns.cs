@@ -11,7 +11,7 @@ namespace Host
         {
             if (Environment.GetEnvironmentVariable("HALL_SDK_URL") != null) return;
             var accounts = new Accounts();
-            var game = new GameServer(accounts);
+            var game = new HallServer.GameServer(accounts);
             Environment.SetEnvironmentVariable("HALL_SDK_URL", new SignInServer(accounts, game.Port).Url);
         }
     }
