@@ -6,6 +6,6 @@ namespace DDZ
     /// </summary>
     public static class DDZEventDefine
     {
-        public const int SHOW_TABLE_SETING = 800000064;
+        public const int SHOW_TABLE_SETING = 65400;
     }
 }

@@ -156,7 +156,7 @@ namespace DDZ
         public const int PlaySoundEvent = 800000861;
         public const int Player_InTeamTable_Card = 800000862;
         public const int PopThawInteractableTrue = 800000863;
-        public const int REFRESH_USER_TASK = 800000864;
+        public const int REFRESH_USER_TASK = 65401;
         public const int REPORT_GA_EVENT = 800000865;
         public const int REPORT_MSG_RESP = 800000866;
         public const int REPORT_RESPONE_UPDATE = 800000867;
@@ -172,7 +172,7 @@ namespace DDZ
         public const int SC_MAIL_UNREAD = 800000042;
         public const int SELF_POCHAN_DIALY_END = 800000876;
         public const int SET_KEEP_WIN_STREAK_SUCCESS = 800000877;
-        public const int SHOW_BACK_LOGINUI = 800000878;
+        public const int SHOW_BACK_LOGINUI = 65402;
         public const int SNIPER_STATUS_UPDATE = 800000879;
         public const int SYSTEM_COMPETITION_RANK_BTN_CLICK = 800000880;
         public const int ScreenAdjust = 190000;
@@ -201,7 +201,7 @@ namespace DDZ
         public const int TurntableGameMgr_UIAnimation = 800000899;
         public const int TurntableGameMgr_UIRefreshBuff = 800000900;
         public const int UIGemShopInfoChange = 800000901;
-        public const int UIRegressLoginMonthCardItem_SHOW_TIMEDES = 800000902;
+        public const int UIRegressLoginMonthCardItem_SHOW_TIMEDES = 65403;
         public const int UI_CARD_COLLECT_RECEIVE_ICON_MSG = 800000903;
         public const int UI_CARD_COLLECT_RECEIVE_MSG = 800000904;
         public const int UI_GAME_WIN_CHECK_HAS_TASK_BTN = 800000905;

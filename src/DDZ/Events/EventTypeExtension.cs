@@ -8,7 +8,7 @@ namespace DDZ
     {
         public static class EventTypeExtensionEnums
         {
-            public const int Charge_success = 800001108;
+            public const int Charge_success = 65404;
         }
     }
 }

@@ -6,6 +6,6 @@ namespace DDZ
     /// </summary>
     public static class EvtMsgID
     {
-        public const int GUIDE_NEED_CHANGE = 800001121;
+        public const int GUIDE_NEED_CHANGE = 65405;
     }
 }

@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class LocalEventID
     {
-        public const int EVENT_DDZ_BASE_CARD_ANI_END = 800001269;
+        public const int EVENT_DDZ_BASE_CARD_ANI_END = 65406;
         public const int EVENT_DDZ_HAND_CARD_CLICK_GO_TO_END = 4204;
     }
 }

@@ -8,9 +8,9 @@ namespace DDZ
     {
         public static class GameMsgCode
         {
-            public const int ClickStoreProductItem = 800001420;
-            public const int DDZMsgSCGem = 800001421;
-            public const int DRMsgSCShopProductsV2 = 800001422;
+            public const int ClickStoreProductItem = 65407;
+            public const int DDZMsgSCGem = 65408;
+            public const int DRMsgSCShopProductsV2 = 65409;
         }
     }
 }

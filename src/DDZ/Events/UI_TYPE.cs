@@ -6,8 +6,8 @@ namespace DDZ
     /// </summary>
     public static class UI_TYPE
     {
-        public const int ActivitySigninBox = 300601;
-        public const int IOSSubscribeActivity = 800001491;
-        public const int SubscribeReceiveSucc = 800001492;
+        public const int ActivitySigninBox = 65410;
+        public const int IOSSubscribeActivity = 65411;
+        public const int SubscribeReceiveSucc = 65412;
     }
 }
