@@ -87,7 +87,7 @@ namespace DDZ.UI
         public float GetCellViewSize(EnhancedScroller scroller, int dataIndex)
         {
             // Every cell uses the height of the template item, so all rows have the same size.
-            return (itemNode.transform as RectTransform).sizeDelta.y;
+            return (itemNode.transform as UnityEngine.RectTransform).sizeDelta.y;
         }
 
         public int GetNumberOfCells(EnhancedScroller scroller)

@@ -296,7 +296,7 @@ namespace DDZ.UI
 				string sessionId = todoStrings[1];
 				if (sessionId == "default")
 				{
-					MonoSingleton<QuickStartLogicCtrl>.Instance.QuickStartBtnFunction("quickStart");
+					QuickStartLogicCtrl.Instance.QuickStartBtnFunction("quickStart");
 				}
 				else
 				{
@@ -304,7 +304,7 @@ namespace DDZ.UI
 					HallInfo.Instance.sessionsDictionary.TryGetValue(sessionId, out session);
 					if (session != null)
 					{
-						RoomInfo findRoom = MonoSingleton<QuickStartLogicCtrl>.Instance.SelectSuitableRoomFormSessions(session);
+						RoomInfo findRoom = QuickStartLogicCtrl.Instance.SelectSuitableRoomFormSessions(session);
 						if (findRoom != null)
 						{
 							MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
