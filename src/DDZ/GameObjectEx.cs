@@ -24,10 +24,8 @@ namespace DDZ
             return comp;
         }
 
-        /// <summary>
-        /// The extension form that the views call; CommonTools.GetOrAddComponent does the work.
-        /// </summary>
-        public static T GetOrAddComponent<T>(this GameObject obj) where T : Component => CommonTools.GetOrAddComponent<T>(obj);
+        /// <summary>The name other callers give TryAddComponent.</summary>
+        public static T GetOrAddComponent<T>(this GameObject obj) where T : Component => obj.TryAddComponent<T>();
 
         public static T TryAddComponent<T>(this RawImage rawImage) where T : Component
         {
