@@ -536,6 +536,12 @@ namespace DDZ.Table
         /// </summary>
         public bool @protected { get; set; }
 
+        // The title reply's own fields, which UserTitleMgr keeps in the same object.
+        public int code { get; set; }
+        public object freshTag { get; set; }
+        public object needRefresh { get; set; }
+        public string seasonEndTime { get; set; }
+        public List<string> freshmanTips { get; set; }
     }
 
     // 出牌
