@@ -9,5 +9,8 @@ namespace DDZ
         {
             return eventId;
         }
+
+        /// <summary>The name some callers give Id().</summary>
+        public static int ToInt(this int eventId) => eventId.Id();
     }
 }
