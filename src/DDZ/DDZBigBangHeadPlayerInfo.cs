@@ -44,7 +44,7 @@ namespace DDZ
         /// </summary>
         private void Init()
         {
-            GameCommon.RegisterButtonClickEvent(_playerInfoBtn, PlayerHeadFunc, playClickButtonSound: true);
+            GameCommon.RegisterButtonClickEvent(_playerInfoBtn, PlayerHeadFunc, true);
 
             Reset();
         }

@@ -108,8 +108,8 @@ namespace DDZ
             {
                 huizhang.Add(huizhangParent.GetChild(i).gameObject);
             }
-            GameCommon.RegisterButtonClickEvent(userTitleProtectDesBtn, OnClickBtnDesInfo, withSound: true);
-            GameCommon.RegisterButtonClickEvent(userTitleProtectTipBtn, OnClickBtnProtect, withSound: true);
+            GameCommon.RegisterButtonClickEvent(userTitleProtectDesBtn, OnClickBtnDesInfo, true);
+            GameCommon.RegisterButtonClickEvent(userTitleProtectTipBtn, OnClickBtnProtect, true);
         }
 
         void OnClickBtnDesInfo(Button btn)

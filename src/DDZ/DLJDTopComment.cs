@@ -210,7 +210,7 @@ public class DLJDTopComment : BaseTableTopComment
         GameCommon.RegisterButtonClickEvent(_boxMenuCloseBtn, (btn) =>
         {
             SwitchMenuPart(false);
-        }, audio: false);
+        }, false);
         GameCommon.RegisterButtonClickEvent(_boxReturnBtn, (btn) => //返
         {
             // A refresh is locked out for 5 s after each accepted press, through _isRefrashing.
@@ -240,18 +240,18 @@ public class DLJDTopComment : BaseTableTopComment
             TableMsgSender.Instance.SendMsg_RefrashTable(MonoSingleton<DLJingdianManager>.Instance.tableInfo.roomId
                 , MonoSingleton<DLJingdianManager>.Instance.tableInfo.tableId);
             SwitchMenuPart(false);
-        }, audio: false);
+        }, false);
 
         GameCommon.RegisterButtonClickEvent(_returnBtn, (btn) =>
         {
             ReturnBtnFunc();
-        }, audio: false);
+        }, false);
 
         GameCommon.RegisterButtonClickEvent(_boxDecorationBtn, (btn) =>
         {
             DecorationBtnFunc();
             SwitchMenuPart(false);
-        }, audio: false);
+        }, false);
         GameCommon.RegisterButtonClickEvent(_witchHideBtn, OnClick_BtnWitchHide);
         GameCommon.RegisterButtonClickEvent(_btnWatchHideTips.Find("bg").GetComponent<Button>(), OnClick_BtnWitchHide);
 

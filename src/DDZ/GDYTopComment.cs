@@ -205,12 +205,12 @@ namespace DDZ
             GameCommon.RegisterButtonClickEvent(_boxMenuBtn, (btn) =>
             {
                 SwitchMenuPart(true);
-            }, isPlaySound: true);
+            }, true);
 
             GameCommon.RegisterButtonClickEvent(_boxMenuCloseBtn, (btn) =>
             {
                 SwitchMenuPart(false);
-            },isFilter:false);
+            }, false);
 
             GameCommon.RegisterButtonClickEvent(_boxRuleBtn, (btn) =>
             {
@@ -218,20 +218,20 @@ namespace DDZ
             
                 SwitchMenuPart(false);
 
-            },isFilter:false);
+            }, false);
 
             GameCommon.RegisterButtonClickEvent(_returnBtn, (btn) =>
             {
                 ReturnBtnFunc();
-            },isFilter:false);
+            }, false);
 
             GameCommon.RegisterButtonClickEvent(_boxDecorationBtn, (btn) =>
             {
                 DecorationBtnFunc();
                 SwitchMenuPart(false);
-            },isFilter:false);
+            }, false);
             
-            GameCommon.RegisterButtonClickEvent(_witchHideBtn, OnClick_BtnWitchHide,isPlaySound:true);
+            GameCommon.RegisterButtonClickEvent(_witchHideBtn, OnClick_BtnWitchHide,true);
             GameCommon.RegisterButtonClickEvent(_btnWatchHideTips.Find("bg").GetComponent<Button>(), OnClick_BtnWitchHide);
             
             GameCommon.RegisterButtonClickEvent(_btn_mask,btnb=>
@@ -240,7 +240,7 @@ namespace DDZ
                 // tap cannot replay the close animation.
                 if(_boxPartGo.activeSelf)
                     SwitchMenuPart(false);
-            },isPlaySound:true);
+            },true);
         }
 
         private void OnClick_BtnWitchHide(Button btn)

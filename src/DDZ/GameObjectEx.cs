@@ -26,6 +26,7 @@ namespace DDZ
 
         /// <summary>The name other callers give TryAddComponent.</summary>
         public static T GetOrAddComponent<T>(this GameObject obj) where T : Component => obj.TryAddComponent<T>();
+        public static T GetOrAddComponent<T>(this Component comp) where T : Component => comp.gameObject.TryAddComponent<T>();
 
         public static T TryAddComponent<T>(this RawImage rawImage) where T : Component
         {

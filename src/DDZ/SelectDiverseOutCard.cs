@@ -107,7 +107,7 @@ namespace DDZ
             Transform transform = UnityEngine.Object.Instantiate(_groupParentPref, _verticalGroup);
             transform.LocalNormalize();
             transform.name = index.ToString();
-            GameCommon.RegisterButtonClickEvent(transform, OnClick_Select, isRegister: true, true);
+            GameCommon.RegisterButtonClickEvent(transform, OnClick_Select, true, true);
             transform.SetTransActive(value: true);
             return transform;
         }

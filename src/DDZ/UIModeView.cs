@@ -312,10 +312,10 @@ namespace DDZ
         private void RegisterBtnListener(Transform topCoins)
         {
             //顶部点券（保留功能，跳转到子商城）
-            GameCommon.RegisterButtonClickEvent(topCoins.Find("btn_cards/btn_refund"), RefundBtnFunc, playClickSound: true);
-            GameCommon.RegisterButtonClickEvent(topCoins.Find("btn_coin"), CoinBtnFunc, playClickSound: true);
-            GameCommon.RegisterButtonClickEvent(topCoins.Find("btn_diamond"), DiamondBtnFunc, playClickSound: true);
-            GameCommon.RegisterButtonClickEvent(topCoins.Find("btn_setting"), SettingBtnFunc, playClickSound: true);
+            GameCommon.RegisterButtonClickEvent(topCoins.Find("btn_cards/btn_refund"), RefundBtnFunc, true);
+            GameCommon.RegisterButtonClickEvent(topCoins.Find("btn_coin"), CoinBtnFunc, true);
+            GameCommon.RegisterButtonClickEvent(topCoins.Find("btn_diamond"), DiamondBtnFunc, true);
+            GameCommon.RegisterButtonClickEvent(topCoins.Find("btn_setting"), SettingBtnFunc, true);
 
             transform.Find("BgRoot/Top/backbg/btn_back").GetComponent<Button>().onClick.AddListener(BackBtnFunc);
             //玩法描述

@@ -315,7 +315,7 @@ namespace DDZ.UI
                                 && j < item.items.Count)
                             {
                                 var data = item.items[j];
-                                GameCommon.LoadImageByItemId(imageItem, "item", data.itemId, image_path: "imagePath", image_size_type: ImageSizeType.NativeSizeScale);
+                                GameCommon.LoadImageByItemId(imageItem, "item", data.itemId, "imagePath", setNativeSize: ImageSizeType.NativeSizeScale);
                                 GameCommon.LoadItemQualityBgByItemId(imageItemBG, data.itemId, data.count);
                                 GameCommon.SetItemCountByItemId(textAmount, data.itemId, data.count);
 

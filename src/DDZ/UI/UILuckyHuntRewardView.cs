@@ -1148,19 +1148,19 @@ namespace DDZ.UI
             var bx_J_1 = p.Find("box_size/box_1/bx_J_1").GetComponent<Image>();
             var bx_size = p.Find("box_size/box_1/bx_J_2/bx_J_2").GetComponent<Image>();
             string imgPath = $"UI/Atlas/luckyHunt/storeHouse/xyjk_icon_openbox_{UILuckyHuntMgr.Instance.curOpenBoxType}_0.png";
-            GameCommon.LoadImage(bx_J_1, imgPath, callFunc:delegate {
+            GameCommon.LoadImage(bx_J_1, imgPath, callback:delegate {
                 GameObjectEx.SetActiveEx(p.gameObject, true);
                 boxTran.color = new Color(1f,1f,1f,0);
             });
             if(isGold){
                 imgPath = $"UI/Atlas/luckyHunt/storeHouse/xyjk_icon_openbox_{UILuckyHuntMgr.Instance.curOpenBoxType}_2.png";
-                GameCommon.LoadImage(bx_size, imgPath, callFunc:delegate {
+                GameCommon.LoadImage(bx_size, imgPath, callback:delegate {
                     GameObjectEx.SetActiveEx(p.gameObject, true);
                     boxTran.color = new Color(1f,1f,1f,0);
                 });
             }else{
                 imgPath = $"UI/Atlas/luckyHunt/storeHouse/xyjk_icon_openbox_{UILuckyHuntMgr.Instance.curOpenBoxType}_1.png";
-                GameCommon.LoadImage(bx_size, imgPath, callFunc:delegate {
+                GameCommon.LoadImage(bx_size, imgPath, callback:delegate {
                     GameObjectEx.SetActiveEx(p.gameObject, true);
                     boxTran.color = new Color(1f,1f,1f,0);
                 });

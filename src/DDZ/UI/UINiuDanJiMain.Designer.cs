@@ -1102,7 +1102,7 @@ namespace DDZ.UI
             string itemId = Singleton<FKLianDanMgr>.Instance.PopItemId;
             if (!string.IsNullOrEmpty(itemId))
             {
-                GameCommon.LoadImageByItemId( m_tips_img_reward_Image, "item", itemId, pic_column: "imagePath", sizeType: ImageSizeType.NativeSizeScale );
+                GameCommon.LoadImageByItemId( m_tips_img_reward_Image, "item", itemId, "imagePath", setNativeSize: ImageSizeType.NativeSizeScale );
                 if( Singleton<ConfigFormMgr>.Instance.TryGetConfigItem( "item", out var data, itemId ) )
                 {
                     if( data.TryGetString( out string txt_name, new string[] { "name" } ) )

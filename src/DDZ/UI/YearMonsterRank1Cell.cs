@@ -50,7 +50,7 @@ namespace DDZ.UI
                 _rewardTipArr.Add(rewardItem.Find("tipBg"));
                 // Every slot click goes through the shared event 140011 rather than toggling its
                 // own tip, so other listening cells can close their bubbles too.
-                GameCommon.RegisterButtonClickEvent(rewardItem.GetComponent<Button>(), OnClickItem, addscale: true ,playAudio : true);
+                GameCommon.RegisterButtonClickEvent(rewardItem.GetComponent<Button>(), OnClickItem, true, true);
             }
         }
         void OnEnable()

@@ -46,7 +46,7 @@ namespace DDZ.UI
                 _rewardNetPicArr.Add(rewardItem.Find("pic").GetComponent<URLRawImage>());
                 _rewardTextArr.Add(rewardItem.Find("txt_count").GetComponent<Text>());
                 _rewardTipArr.Add(rewardItem.Find("tipBg"));
-                GameCommon.RegisterButtonClickEvent(rewardItem.GetComponent<Button>(), OnClickItem, addscale: true ,playAudio : true);
+                GameCommon.RegisterButtonClickEvent(rewardItem.GetComponent<Button>(), OnClickItem, true, true);
             }
         }
         void OnEnable()
