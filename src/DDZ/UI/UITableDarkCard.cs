@@ -969,10 +969,10 @@ namespace DDZ.UI
 			oppositePlayerHead.gameObject.SetActiveEx(false);
 			leftPlayerHead.gameObject.SetActiveEx(false);
 			rightPlayerHead.gameObject.SetActiveEx(false);
-			myPlayerHead.ChangeAiHeadShow(isAI: false);
-			rightPlayerHead.ChangeAiHeadShow(isAI: false);
-			oppositePlayerHead.ChangeAiHeadShow(isAI: false);
-			leftPlayerHead.ChangeAiHeadShow(isAI: false);
+			myPlayerHead.ChangeAiHeadShow(showAi: false);
+			rightPlayerHead.ChangeAiHeadShow(showAi: false);
+			oppositePlayerHead.ChangeAiHeadShow(showAi: false);
+			leftPlayerHead.ChangeAiHeadShow(showAi: false);
 			myPlayerHead.ClearHonorDesignation();
 			oppositePlayerHead.ClearHonorDesignation();
 			leftPlayerHead.ClearHonorDesignation();
@@ -1111,7 +1111,7 @@ namespace DDZ.UI
 			cardTypeEffTrans = transform.Find("CardTypeEff");
 			darkCardTopComponent.Init();
 			darkCardBottomComponent.Init();
-			darkCardBottomComponent.SetChatButton(shouldActive: false);
+			darkCardBottomComponent.SetChatButton(active: false);
 			transform.Find("MagicExpressionCom").gameObject.AddComponent<UIMagicFaceCom>().Init(myPlayerHead.magicSendPos, leftPlayerHead.magicSendPos, rightPlayerHead.magicSendPos, oppositePlayerHead.magicSendPos, myPlayerHead.magicGetPos, leftPlayerHead.magicGetPos, rightPlayerHead.magicGetPos, oppositePlayerHead.magicGetPos);
 			DDZUIMgr.Instance.CloseWindow<UISniperAnchorPopView>();
 			Singleton<AnchorCompetitionMgr>.Instance.SendReqRefrashAnchorTableInfo();
@@ -1541,7 +1541,7 @@ namespace DDZ.UI
 
 		public void EndGame()
 		{
-			darkCardBottomComponent.SetChatButton(shouldActive: false);
+			darkCardBottomComponent.SetChatButton(active: false);
 			SetTuoGuan(isTuoGuan: false);
 			HideCardDeck();
 			myOperator.transform.Find("dengdaizhong").GetComponent<SkeletonGraphic>().gameObject.SetActive(value: false);
@@ -1578,26 +1578,26 @@ namespace DDZ.UI
 			ClearWindows();
 			ClearCardTypeEffect();
 			HideMyHeart();
-			myOperator.ClearCards(isOutCardAni: false);
+			myOperator.ClearCards(recoverOutCard: false);
 			myOperator.ResetHandCards();
 			myOperator.HideCardTypeTip();
 			myOperator.ResetTipIndex();
 			myOperator.SetButtonState(isOn: false);
 			myOperator.renshuTextGo.SetActive(value: false);
 			rightPlayerHead.HideHeartInfo();
-			rightOperator.ClearCards(isOutCardAni: false);
+			rightOperator.ClearCards(recoverOutCard: false);
 			rightOperator.ResetHandCards();
 			rightOperator.renshuTextGo.SetActive(value: false);
 			rightOperator.chongZhiZhongText.Stop();
 			rightOperator.zhifuZhongText.Stop();
 			oppositePlayerHead.HideHeartInfo();
-			oppositeOperator.ClearCards(isOutCardAni: false);
+			oppositeOperator.ClearCards(recoverOutCard: false);
 			oppositeOperator.ResetHandCards();
 			oppositeOperator.renshuTextGo.SetActive(value: false);
 			oppositeOperator.chongZhiZhongText.Stop();
 			oppositeOperator.zhifuZhongText.Stop();
 			leftPlayerHead.HideHeartInfo();
-			leftOperator.ClearCards(isOutCardAni: false);
+			leftOperator.ClearCards(recoverOutCard: false);
 			leftOperator.ResetHandCards();
 			leftOperator.renshuTextGo.SetActive(value: false);
 			leftOperator.chongZhiZhongText.Stop();
@@ -1637,10 +1637,10 @@ namespace DDZ.UI
 				// round has started, the delay is 0.76 s.
 				ShowCardDeckBigByAni(delegate
 				{
-					myOperator.ClearCards(isOutCardAni: true);
-					rightOperator.ClearCards(isOutCardAni: true);
-					oppositeOperator.ClearCards(isOutCardAni: true);
-					leftOperator.ClearCards(isOutCardAni: true);
+					myOperator.ClearCards(recoverOutCard: true);
+					rightOperator.ClearCards(recoverOutCard: true);
+					oppositeOperator.ClearCards(recoverOutCard: true);
+					leftOperator.ClearCards(recoverOutCard: true);
 					float delaySec = 0.76f;
 					if (DarkCardManager.Instance.roundStartResult != null)
 					{
@@ -1668,10 +1668,10 @@ namespace DDZ.UI
 			}
 			else
 			{
-				myOperator.ClearCards(isOutCardAni: false);
-				rightOperator.ClearCards(isOutCardAni: false);
-				oppositeOperator.ClearCards(isOutCardAni: false);
-				leftOperator.ClearCards(isOutCardAni: false);
+				myOperator.ClearCards(recoverOutCard: false);
+				rightOperator.ClearCards(recoverOutCard: false);
+				oppositeOperator.ClearCards(recoverOutCard: false);
+				leftOperator.ClearCards(recoverOutCard: false);
 			}
 			StopOutCardClock();
 		}
@@ -1882,7 +1882,7 @@ namespace DDZ.UI
 			{
 				return;
 			}
-			darkCardBaseOperator.ClearCards(isOutCardAni: false);
+			darkCardBaseOperator.ClearCards(recoverOutCard: false);
 			// The seat state decides what is rebuilt. At 10 the player is still choosing cards,
 			// and my seat gets a 15 s clock. At 20 cards have been played, and they are shown if
 			// any exist, otherwise the face-down deck. At 30 the played cards and their effect are
@@ -1987,7 +1987,7 @@ namespace DDZ.UI
 					Singleton<NewYearCompetitionMgr>.Instance.curRoomId = tableInfo.roomId;
 					RoomMgr.Instance.curRoomId = tableInfo.roomId;
 					darkCardTopComponent.InitRoundInfo(tableInfo.totalRound);
-					darkCardBottomComponent.SetChatButton(shouldActive: true);
+					darkCardBottomComponent.SetChatButton(active: true);
 					EventCenter.Instance.SendEvent(3024, tableInfo.tableKindId);
 					EventCenter.Instance.SendEvent(403708, 0);
 					// Seat ids run 1 to 4. tableseatDict maps a seat id to its seat, and
@@ -2272,7 +2272,7 @@ namespace DDZ.UI
 						}
 						DarkCardManager.Instance.gameOverInfo = gameOverInfo;
 						HideTargetTask();
-						Singleton<PersonalInfoMgr>.Instance.ClearSmilieVoiceCD(refreshShow: true);
+						Singleton<PersonalInfoMgr>.Instance.ClearSmilieVoiceCD(isReStartGame: true);
 						shouldShowTargetTask = false;
 						UIJiesuanMgr.Instance.shouldPlayPartnerVoice = true;
 						// Message handling stays paused until GameWinHandler has opened the
@@ -2280,10 +2280,10 @@ namespace DDZ.UI
 						canNext = false;
 						TableLogicCtrl.Instance.SetReconnectFlag(isReconnect: false);
 						SetTuoGuan(isTuoGuan: false);
-						myPlayerHead.ChangeAiHeadShow(isAI: false);
-						leftPlayerHead.ChangeAiHeadShow(isAI: false);
-						rightPlayerHead.ChangeAiHeadShow(isAI: false);
-						oppositePlayerHead.ChangeAiHeadShow(isAI: false);
+						myPlayerHead.ChangeAiHeadShow(showAi: false);
+						leftPlayerHead.ChangeAiHeadShow(showAi: false);
+						rightPlayerHead.ChangeAiHeadShow(showAi: false);
+						oppositePlayerHead.ChangeAiHeadShow(showAi: false);
 						leftOperator.chongZhiZhongText.Stop();
 						leftOperator.zhifuZhongText.Stop();
 						rightOperator.chongZhiZhongText.Stop();
@@ -2424,26 +2424,26 @@ namespace DDZ.UI
 			}
 			if (DarkCardManager.Instance.roundStartCardsDic.ContainsKey(DarkCardManager.Instance.mySeatId))
 			{
-				myOperator.ClearCards(isOutCardAni: false);
+				myOperator.ClearCards(recoverOutCard: false);
 				myPlayerHead.NewUpdatePlayerNormalGold(DarkCardManager.Instance.roundStartCardsDic[DarkCardManager.Instance.mySeatId].chip);
 			}
 			if (DarkCardManager.Instance.roundStartCardsDic.ContainsKey(DarkCardManager.Instance.rightSeatId))
 			{
-				rightOperator.ClearCards(isOutCardAni: false);
+				rightOperator.ClearCards(recoverOutCard: false);
 				rightOperator.UpdateLiangCards(roundStartResult.mingPaiCount);
-				rightPlayerHead.NewUpdatePlayerNormalGold(DarkCardManager.Instance.roundStartCardsDic[DarkCardManager.Instance.rightSeatId].chip, isMyHead: false);
+				rightPlayerHead.NewUpdatePlayerNormalGold(DarkCardManager.Instance.roundStartCardsDic[DarkCardManager.Instance.rightSeatId].chip, isSelf: false);
 			}
 			if (DarkCardManager.Instance.roundStartCardsDic.ContainsKey(DarkCardManager.Instance.oppositeSeatId))
 			{
-				oppositeOperator.ClearCards(isOutCardAni: false);
+				oppositeOperator.ClearCards(recoverOutCard: false);
 				oppositeOperator.UpdateLiangCards(roundStartResult.mingPaiCount);
-				oppositePlayerHead.NewUpdatePlayerNormalGold(DarkCardManager.Instance.roundStartCardsDic[DarkCardManager.Instance.oppositeSeatId].chip, isMyHead: false);
+				oppositePlayerHead.NewUpdatePlayerNormalGold(DarkCardManager.Instance.roundStartCardsDic[DarkCardManager.Instance.oppositeSeatId].chip, isSelf: false);
 			}
 			if (DarkCardManager.Instance.roundStartCardsDic.ContainsKey(DarkCardManager.Instance.leftSeatId))
 			{
-				leftOperator.ClearCards(isOutCardAni: false);
+				leftOperator.ClearCards(recoverOutCard: false);
 				leftOperator.UpdateLiangCards(roundStartResult.mingPaiCount);
-				leftPlayerHead.NewUpdatePlayerNormalGold(DarkCardManager.Instance.roundStartCardsDic[DarkCardManager.Instance.leftSeatId].chip, isMyHead: false);
+				leftPlayerHead.NewUpdatePlayerNormalGold(DarkCardManager.Instance.roundStartCardsDic[DarkCardManager.Instance.leftSeatId].chip, isSelf: false);
 			}
 			// The dictionary has to be filled before RoundStartHandler starts, because
 			// DealCardTips reads my seat from it.
@@ -2721,15 +2721,15 @@ namespace DDZ.UI
 					}
 					else if (seatId == DarkCardManager.Instance.leftSeatId)
 					{
-						leftPlayerHead.NewUpdatePlayerNormalGold(chips, isMyHead: false);
+						leftPlayerHead.NewUpdatePlayerNormalGold(chips, isSelf: false);
 					}
 					else if (seatId == DarkCardManager.Instance.rightSeatId)
 					{
-						rightPlayerHead.NewUpdatePlayerNormalGold(chips, isMyHead: false);
+						rightPlayerHead.NewUpdatePlayerNormalGold(chips, isSelf: false);
 					}
 					else if (seatId == DarkCardManager.Instance.oppositeSeatId)
 					{
-						oppositePlayerHead.NewUpdatePlayerNormalGold(chips, isMyHead: false);
+						oppositePlayerHead.NewUpdatePlayerNormalGold(chips, isSelf: false);
 					}
 				}
 			}
@@ -3111,15 +3111,15 @@ namespace DDZ.UI
 				}
 				else if (seatId == DarkCardManager.Instance.leftSeatId)
 				{
-					leftPlayerHead.NewUpdatePlayerNormalGold(chips, isMyHead: false);
+					leftPlayerHead.NewUpdatePlayerNormalGold(chips, isSelf: false);
 				}
 				else if (seatId == DarkCardManager.Instance.rightSeatId)
 				{
-					rightPlayerHead.NewUpdatePlayerNormalGold(chips, isMyHead: false);
+					rightPlayerHead.NewUpdatePlayerNormalGold(chips, isSelf: false);
 				}
 				else if (seatId == DarkCardManager.Instance.oppositeSeatId)
 				{
-					oppositePlayerHead.NewUpdatePlayerNormalGold(chips, isMyHead: false);
+					oppositePlayerHead.NewUpdatePlayerNormalGold(chips, isSelf: false);
 				}
 			}
 		}
@@ -3169,21 +3169,21 @@ namespace DDZ.UI
 				rightOperator.chongZhiZhongText.Stop();
 				rightOperator.zhifuZhongText.Stop();
 				rightOperator.renshuTextGo.SetActive(value: false);
-				rightPlayerHead.NewUpdatePlayerNormalGold(curChip, isMyHead: false);
+				rightPlayerHead.NewUpdatePlayerNormalGold(curChip, isSelf: false);
 			}
 			else if (seatId == DarkCardManager.Instance.oppositeSeatId)
 			{
 				oppositeOperator.chongZhiZhongText.Stop();
 				oppositeOperator.zhifuZhongText.Stop();
 				oppositeOperator.renshuTextGo.SetActive(value: false);
-				oppositePlayerHead.NewUpdatePlayerNormalGold(curChip, isMyHead: false);
+				oppositePlayerHead.NewUpdatePlayerNormalGold(curChip, isSelf: false);
 			}
 			else if (seatId == DarkCardManager.Instance.leftSeatId)
 			{
 				leftOperator.chongZhiZhongText.Stop();
 				leftOperator.zhifuZhongText.Stop();
 				leftOperator.renshuTextGo.SetActive(value: false);
-				leftPlayerHead.NewUpdatePlayerNormalGold(curChip, isMyHead: false);
+				leftPlayerHead.NewUpdatePlayerNormalGold(curChip, isSelf: false);
 			}
 		}
 
@@ -3246,21 +3246,21 @@ namespace DDZ.UI
 			else if (seatId == DarkCardManager.Instance.rightSeatId)
 			{
 				// The other players show 0 gold while their countdown is running.
-				rightPlayerHead.NewUpdatePlayerNormalGold(0L, isMyHead: false);
+				rightPlayerHead.NewUpdatePlayerNormalGold(0L, isSelf: false);
 				rightOperator.chongZhiZhongText.Play(time, CountdownFormat.SS);
 				rightOperator.zhifuZhongText.Stop();
 				rightOperator.renshuTextGo.SetActive(value: false);
 			}
 			else if (seatId == DarkCardManager.Instance.oppositeSeatId)
 			{
-				oppositePlayerHead.NewUpdatePlayerNormalGold(0L, isMyHead: false);
+				oppositePlayerHead.NewUpdatePlayerNormalGold(0L, isSelf: false);
 				oppositeOperator.chongZhiZhongText.Play(time, CountdownFormat.SS);
 				oppositeOperator.zhifuZhongText.Stop();
 				oppositeOperator.renshuTextGo.SetActive(value: false);
 			}
 			else if (seatId == DarkCardManager.Instance.leftSeatId)
 			{
-				leftPlayerHead.NewUpdatePlayerNormalGold(0L, isMyHead: false);
+				leftPlayerHead.NewUpdatePlayerNormalGold(0L, isSelf: false);
 				leftOperator.chongZhiZhongText.Play(time, CountdownFormat.SS);
 				leftOperator.zhifuZhongText.Stop();
 				leftOperator.renshuTextGo.SetActive(value: false);
@@ -3465,10 +3465,10 @@ namespace DDZ.UI
 		private IEnumerator GameWinHandler(DarkCardGameOverInfo gameOverInfo)
 		{
 			ClearWindows();
-			leftPlayerHead.SwitchHeadClick(value: false);
-			rightPlayerHead.SwitchHeadClick(value: false);
-			oppositePlayerHead.SwitchHeadClick(value: false);
-			myPlayerHead.SwitchHeadClick(value: false);
+			leftPlayerHead.SwitchHeadClick(isable: false);
+			rightPlayerHead.SwitchHeadClick(isable: false);
+			oppositePlayerHead.SwitchHeadClick(isable: false);
+			myPlayerHead.SwitchHeadClick(isable: false);
 			// A fixed delay of 2 s, split around the music cue, runs before the settlement effect
 			// and window.
 			yield return new WaitForSeconds(1f);

@@ -442,7 +442,7 @@ namespace DDZ.UI {
                             this.mycards = result15.handCards;
                             string bombSound = GetBombSound(isMySeat: true, num8, playBombTypeId);
                             MonoSingleton<DDZTableCardEff>.Instance.HideFireEff();
-                            GDYTableFxCtrl.Instance.PlayGDYBombStandbyFx(show: false);
+                            GDYTableFxCtrl.Instance.PlayGDYBombStandbyFx(isShow: false);
                             this.myoperaCom.OutCardsHandler(result15.cards, this.mycards, this.mycardslist, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound, num8, bombNumber2, isSpecialbomb: false, 1, result15.sortCards);
                             this.UpdateMyHandCards(result15.handCards);
                             this.selectDiverseOutCard.gameObject.SetActive(false);
@@ -577,7 +577,7 @@ namespace DDZ.UI {
                         this.canNext = false;
                         this._chipBagCom.StopAll();
                         SniperEnd();
-                        GDYTableFxCtrl.Instance.PlayGDYBombStandbyFx(show: false);
+                        GDYTableFxCtrl.Instance.PlayGDYBombStandbyFx(isShow: false);
                         GDYJiesuanMgr.Instance.isKeepWin = false;
                         MonoSingleton<TableLogicCtrl>.Instance.SetReconnectFlag(false);
                         TableCallGameWin result21 = (tMsgBody.registerObj as TableCallGameWinPackage).result;
@@ -598,10 +598,10 @@ namespace DDZ.UI {
 
                         this.myPlayerHead.JiesuanUpdateTitle(result21.userTitleInfo.title, UserData.Instance.userName);
                         EventCenter.Instance.SendEvent(2109);
-                        this.myPlayerHead.ChangeAiHeadShow(show: false);
-                        this.leftPlayerHead.ChangeAiHeadShow(show: false);
-                        this.rightPlayerHead.ChangeAiHeadShow(show: false);
-                        this.oppositePlayerHead.ChangeAiHeadShow(show: false);
+                        this.myPlayerHead.ChangeAiHeadShow(showAi: false);
+                        this.leftPlayerHead.ChangeAiHeadShow(showAi: false);
+                        this.rightPlayerHead.ChangeAiHeadShow(showAi: false);
+                        this.oppositePlayerHead.ChangeAiHeadShow(showAi: false);
                         this.leftPlayerHead.chongZhiZhongText.Stop();
                         this.leftPlayerHead.zhifuZhongText.Stop();
                         this.rightPlayerHead.chongZhiZhongText.Stop();

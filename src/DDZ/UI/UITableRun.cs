@@ -117,17 +117,17 @@ public class UITableRun : UITableBaseView
         int num = MonoSingleton<PaodekuaiManager>.Instance.tableBuyCoinInfo.paySeatIndex + 1;
         if (num == MonoSingleton<PaodekuaiManager>.Instance.leftSeatId)
         {
-            leftoperaCom.playerinfo.UpdatePlayerNormalGold(MonoSingleton<PaodekuaiManager>.Instance.tableBuyCoinInfo.finalChip, trueDelta: false);
+            leftoperaCom.playerinfo.UpdatePlayerNormalGold(MonoSingleton<PaodekuaiManager>.Instance.tableBuyCoinInfo.finalChip, isSelf: false);
             return;
         }
         else if(num == MonoSingleton<PaodekuaiManager>.Instance.rightSeatId)
         {
-            rightoperaCom.playerinfo.UpdatePlayerNormalGold(MonoSingleton<PaodekuaiManager>.Instance.tableBuyCoinInfo.finalChip, trueDelta: false);
+            rightoperaCom.playerinfo.UpdatePlayerNormalGold(MonoSingleton<PaodekuaiManager>.Instance.tableBuyCoinInfo.finalChip, isSelf: false);
             return;
         }
         else if (num == MonoSingleton<PaodekuaiManager>.Instance.mySeatId)
         {
-            myoperaCom.playerinfo.UpdatePlayerNormalGold(MonoSingleton<PaodekuaiManager>.Instance.tableBuyCoinInfo.finalChip, trueDelta: true);
+            myoperaCom.playerinfo.UpdatePlayerNormalGold(MonoSingleton<PaodekuaiManager>.Instance.tableBuyCoinInfo.finalChip, isSelf: true);
             return;
         }
     }
@@ -1539,13 +1539,13 @@ public class UITableRun : UITableBaseView
             case 1:
                 // seatN[1] holds the seat's final coin total and seatN[0] its change for the
                 // round, as GetSeatScoreDelta reads it.
-                leftoperaCom.playerinfo.ResetPlayerTCoin(Convert.ToInt64(MonoSingleton<PaodekuaiManager>.Instance.pdkGameWin.seat1[1]), trueDelta: false);
+                leftoperaCom.playerinfo.ResetPlayerTCoin(Convert.ToInt64(MonoSingleton<PaodekuaiManager>.Instance.pdkGameWin.seat1[1]), isSelf: false);
                 break;
             case 2:
-                leftoperaCom.playerinfo.ResetPlayerTCoin(Convert.ToInt64(MonoSingleton<PaodekuaiManager>.Instance.pdkGameWin.seat2[1]), trueDelta: false);
+                leftoperaCom.playerinfo.ResetPlayerTCoin(Convert.ToInt64(MonoSingleton<PaodekuaiManager>.Instance.pdkGameWin.seat2[1]), isSelf: false);
                 break;
             case 3:
-                leftoperaCom.playerinfo.ResetPlayerTCoin(Convert.ToInt64(MonoSingleton<PaodekuaiManager>.Instance.pdkGameWin.seat3[1]), trueDelta: false);
+                leftoperaCom.playerinfo.ResetPlayerTCoin(Convert.ToInt64(MonoSingleton<PaodekuaiManager>.Instance.pdkGameWin.seat3[1]), isSelf: false);
                 break;
         }
         switch (MonoSingleton<PaodekuaiManager>.Instance.rightSeatId)

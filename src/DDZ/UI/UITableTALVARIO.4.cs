@@ -104,7 +104,7 @@ namespace DDZ.UI
                 // effect is played on their avatar.
                 if (callCard.handCards.Count == 0)
                 {
-                    TALVARIOTableFxCtrl.Instance.PlayFx_HML("dawanla/dawanla.prefab", myPlayerHead.fxHeadUiPos, size: 2f);
+                    TALVARIOTableFxCtrl.Instance.PlayFx_HML("dawanla/dawanla.prefab", myPlayerHead.fxHeadUiPos, destroyTime: 2f);
                 }
             }
             else if (callCard.seatId == MonoSingleton<TALVARIOManager>.Instance.leftSeatId)
@@ -141,7 +141,7 @@ namespace DDZ.UI
                 }
                 if (callCard.handCards.Count == 0)
                 {
-                    TALVARIOTableFxCtrl.Instance.PlayFx_HML("dawanla/dawanla.prefab", leftPlayerHead.fxHeadUiPos, size: 2f);
+                    TALVARIOTableFxCtrl.Instance.PlayFx_HML("dawanla/dawanla.prefab", leftPlayerHead.fxHeadUiPos, destroyTime: 2f);
                 }
             }
             else if (callCard.seatId == MonoSingleton<TALVARIOManager>.Instance.rightSeatId)
@@ -173,7 +173,7 @@ namespace DDZ.UI
                 }
                 if (callCard.handCards.Count == 0)
                 {
-                    TALVARIOTableFxCtrl.Instance.PlayFx_HML("dawanla/dawanla.prefab", rightPlayerHead.fxHeadUiPos, size: 2f);
+                    TALVARIOTableFxCtrl.Instance.PlayFx_HML("dawanla/dawanla.prefab", rightPlayerHead.fxHeadUiPos, destroyTime: 2f);
                 }
             }
             else if (callCard.seatId == MonoSingleton<TALVARIOManager>.Instance.oppositeSeatId)
@@ -205,7 +205,7 @@ namespace DDZ.UI
                 }
                 if (callCard.handCards.Count == 0)
                 {
-                    TALVARIOTableFxCtrl.Instance.PlayFx_HML("dawanla/dawanla.prefab", oppositePlayerHead.fxHeadUiPos, size: 2f);
+                    TALVARIOTableFxCtrl.Instance.PlayFx_HML("dawanla/dawanla.prefab", oppositePlayerHead.fxHeadUiPos, destroyTime: 2f);
                 }
             }
 
