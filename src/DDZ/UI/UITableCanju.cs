@@ -550,7 +550,7 @@ namespace DDZ.UI
                 SoundMgr.Instance.PlayVoice("table_voice_male_follow_yaobuqi-3");
                 UpdateDizhuState(DizhuState.Defeated);
             }
-            CanjuTableTools.Surpass = msg.rank;
+            CanjuTableTools.Surpass = (float)msg.rank;
 
             if (state == 1)
             {

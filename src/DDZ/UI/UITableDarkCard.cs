@@ -1037,7 +1037,7 @@ namespace DDZ.UI
 				string[] extras = new string[4] { "card1", "table", "card2", "quxiaotuoguan" };
 				GAManager.Instance.track(GAManager.EventType.game, "darkCardTableClick", extras);
 				SetTuoGuan(isTuoGuan: false);
-				DarkCardManager.Instance.SendTuoGuan(isTuoGuanReq: false);
+				DarkCardManager.Instance.SendTuoGuan(isTuoGuan: false);
 			});
 		}
 
@@ -1522,19 +1522,19 @@ namespace DDZ.UI
 			yield return new WaitForSeconds(2.6f);
 			if (info.seatId == DarkCardManager.Instance.mySeatId)
 			{
-				myOperator.FlyScore(info.amount);
+				myOperator.FlyScore(info.amount, 0);
 			}
 			else if (info.seatId == DarkCardManager.Instance.rightSeatId)
 			{
-				rightOperator.FlyScore(info.amount);
+				rightOperator.FlyScore(info.amount, 0);
 			}
 			else if (info.seatId == DarkCardManager.Instance.oppositeSeatId)
 			{
-				oppositeOperator.FlyScore(info.amount);
+				oppositeOperator.FlyScore(info.amount, 0);
 			}
 			else if (info.seatId == DarkCardManager.Instance.leftSeatId)
 			{
-				leftOperator.FlyScore(info.amount);
+				leftOperator.FlyScore(info.amount, 0);
 			}
 			LoadEffect(FxName.WinEffectNames[30], 2f, null, 0.1f);
 		}
@@ -1582,7 +1582,7 @@ namespace DDZ.UI
 			myOperator.ResetHandCards();
 			myOperator.HideCardTypeTip();
 			myOperator.ResetTipIndex();
-			myOperator.SetButtonState(isOn: false);
+			myOperator.SetButtonState(show: false);
 			myOperator.renshuTextGo.SetActive(value: false);
 			rightPlayerHead.HideHeartInfo();
 			rightOperator.ClearCards(recoverOutCard: false);
@@ -1618,7 +1618,7 @@ namespace DDZ.UI
 			ClearCardTypeEffect();
 			myOperator.HideCardTypeTip();
 			myOperator.ResetTipIndex();
-			myOperator.SetButtonState(isOn: false);
+			myOperator.SetButtonState(show: false);
 			myPlayerHead.HideJinZhongAni();
 			rightOperator.chongZhiZhongText.Stop();
 			rightOperator.zhifuZhongText.Stop();
@@ -1771,7 +1771,7 @@ namespace DDZ.UI
 			if (DarkCardManager.Instance.tableseatDict.ContainsKey(DarkCardManager.Instance.rightSeatId))
 			{
 				Table.TableSeat rightSeat = DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.rightSeatId];
-				rightPlayerHead.SetPlayerNormalInfo(rightSeat, DarkCardManager.Instance.rightSeatId, rightPlayerHead.transform.parent, rightPlayerHead.transform.localPosition, isMyHead: false);
+				rightPlayerHead.SetPlayerNormalInfo(rightSeat, DarkCardManager.Instance.rightSeatId, rightPlayerHead.transform.parent, rightPlayerHead.transform.localPosition, isSelf: false);
 				rightPlayerHead.gameObject.SetActiveEx(true);
 				InitCardsByReConnect(rightSeat, DarkCardManager.Instance.rightSeatId);
 				UpdatePlayerStateByReConnect(rightSeat, DarkCardManager.Instance.rightSeatId);
@@ -1779,7 +1779,7 @@ namespace DDZ.UI
 			if (DarkCardManager.Instance.tableseatDict.ContainsKey(DarkCardManager.Instance.oppositeSeatId))
 			{
 				Table.TableSeat oppositeSeat = DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.oppositeSeatId];
-				oppositePlayerHead.SetPlayerNormalInfo(oppositeSeat, DarkCardManager.Instance.oppositeSeatId, oppositePlayerHead.transform.parent, oppositePlayerHead.transform.localPosition, isMyHead: false);
+				oppositePlayerHead.SetPlayerNormalInfo(oppositeSeat, DarkCardManager.Instance.oppositeSeatId, oppositePlayerHead.transform.parent, oppositePlayerHead.transform.localPosition, isSelf: false);
 				oppositePlayerHead.gameObject.SetActiveEx(true);
 				InitCardsByReConnect(oppositeSeat, DarkCardManager.Instance.oppositeSeatId);
 				UpdatePlayerStateByReConnect(oppositeSeat, DarkCardManager.Instance.oppositeSeatId);
@@ -1787,7 +1787,7 @@ namespace DDZ.UI
 			if (DarkCardManager.Instance.tableseatDict.ContainsKey(DarkCardManager.Instance.leftSeatId))
 			{
 				Table.TableSeat leftSeat = DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.leftSeatId];
-				leftPlayerHead.SetPlayerNormalInfo(leftSeat, DarkCardManager.Instance.leftSeatId, leftPlayerHead.transform.parent, leftPlayerHead.transform.localPosition, isMyHead: false);
+				leftPlayerHead.SetPlayerNormalInfo(leftSeat, DarkCardManager.Instance.leftSeatId, leftPlayerHead.transform.parent, leftPlayerHead.transform.localPosition, isSelf: false);
 				leftPlayerHead.gameObject.SetActiveEx(true);
 				InitCardsByReConnect(leftSeat, DarkCardManager.Instance.leftSeatId);
 				UpdatePlayerStateByReConnect(leftSeat, DarkCardManager.Instance.leftSeatId);
@@ -1899,7 +1899,7 @@ namespace DDZ.UI
 			case 10:
 				if (seatId == DarkCardManager.Instance.mySeatId)
 				{
-					myOperator.SetButtonState(isOn: true);
+					myOperator.SetButtonState(show: true);
 					StopOutCardClock();
 					PlayOutCardClock(15);
 				}
@@ -1968,7 +1968,7 @@ namespace DDZ.UI
 				bool isBackgroundMsg = DarkCardManager.Instance.actionListState.Dequeue() == 1;
 				if (DarkCardManager.Instance.isTuoGuan)
 				{
-					myOperator.SetButtonState(isOn: false);
+					myOperator.SetButtonState(show: false);
 				}
 				if (name.Equals("table_info"))
 				{
@@ -2507,17 +2507,17 @@ namespace DDZ.UI
 			myPlayerHead.SetPlayerNormalInfo(DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.mySeatId], DarkCardManager.Instance.mySeatId, myPlayerHead.transform.parent, myPlayerHead.transform.localPosition);
 			if (DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.rightSeatId].uid > 0)
 			{
-				rightPlayerHead.SetPlayerNormalInfo(DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.rightSeatId], DarkCardManager.Instance.rightSeatId, rightPlayerHead.transform.parent, rightPlayerHead.transform.localPosition, isMyHead: false);
+				rightPlayerHead.SetPlayerNormalInfo(DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.rightSeatId], DarkCardManager.Instance.rightSeatId, rightPlayerHead.transform.parent, rightPlayerHead.transform.localPosition, isSelf: false);
 				rightPlayerHead.gameObject.SetActiveEx(true);
 			}
 			if (DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.oppositeSeatId].uid > 0)
 			{
-				oppositePlayerHead.SetPlayerNormalInfo(DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.oppositeSeatId], DarkCardManager.Instance.oppositeSeatId, oppositePlayerHead.transform.parent, oppositePlayerHead.transform.localPosition, isMyHead: false);
+				oppositePlayerHead.SetPlayerNormalInfo(DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.oppositeSeatId], DarkCardManager.Instance.oppositeSeatId, oppositePlayerHead.transform.parent, oppositePlayerHead.transform.localPosition, isSelf: false);
 				oppositePlayerHead.gameObject.SetActiveEx(true);
 			}
 			if (DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.leftSeatId].uid > 0)
 			{
-				leftPlayerHead.SetPlayerNormalInfo(DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.leftSeatId], DarkCardManager.Instance.leftSeatId, leftPlayerHead.transform.parent, leftPlayerHead.transform.localPosition, isMyHead: false);
+				leftPlayerHead.SetPlayerNormalInfo(DarkCardManager.Instance.tableseatDict[DarkCardManager.Instance.leftSeatId], DarkCardManager.Instance.leftSeatId, leftPlayerHead.transform.parent, leftPlayerHead.transform.localPosition, isSelf: false);
 				leftPlayerHead.gameObject.SetActiveEx(true);
 			}
 			if (DarkCardManager.Instance.isDarkCardStarRoom)
@@ -3134,7 +3134,7 @@ namespace DDZ.UI
 			if (seatId == DarkCardManager.Instance.mySeatId)
 			{
 				ShowOutCardClock();
-				myOperator.SetButtonState(isOn: false);
+				myOperator.SetButtonState(show: false);
 				myOperator.renshuTextGo.SetActive(value: false);
 			}
 			else if (seatId == DarkCardManager.Instance.rightSeatId)
@@ -3342,7 +3342,7 @@ namespace DDZ.UI
 		{
 			if (seatId == DarkCardManager.Instance.mySeatId)
 			{
-				myOperator.SetButtonState(isOn: true, opTime);
+				myOperator.SetButtonState(show: true, opTime);
 			}
 			else if (seatId == DarkCardManager.Instance.rightSeatId)
 			{

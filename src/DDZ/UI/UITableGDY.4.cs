@@ -351,22 +351,22 @@ namespace DDZ.UI {
                         if (winSeatId2 == MonoSingleton<GDYManager>.Instance.mySeatId) {
                             base.StartCoroutine(this._chipBagCom.EndBomb(bombCount, this.myPlayerHead.GoldFlyFxParent, winSeatId2, winChip));
                             this.myPlayerHead.ResetPlayerTCoin(finalChip, true);
-                            this.myoperaCom.FlyScore(result18.winChip);
+                            this.myoperaCom.FlyScore(result18.winChip, 0);
                         }
                         else if (winSeatId2 == MonoSingleton<GDYManager>.Instance.leftSeatId) {
                             base.StartCoroutine(this._chipBagCom.EndBomb(bombCount, this.leftPlayerHead.GoldFlyFxParent, winSeatId2, winChip));
                             this.leftPlayerHead.ResetPlayerTCoin(finalChip);
-                            this.leftoperaCom.FlyScore(result18.winChip);
+                            this.leftoperaCom.FlyScore(result18.winChip, 0);
                         }
                         else if (winSeatId2 == MonoSingleton<GDYManager>.Instance.rightSeatId) {
                             base.StartCoroutine(this._chipBagCom.EndBomb(bombCount, this.rightPlayerHead.GoldFlyFxParent, winSeatId2, winChip));
                             this.rightPlayerHead.ResetPlayerTCoin(finalChip);
-                            this.rightoperaCom.FlyScore(result18.winChip);
+                            this.rightoperaCom.FlyScore(result18.winChip, 0);
                         }
                         else if (winSeatId2 == MonoSingleton<GDYManager>.Instance.oppositeSeatId) {
                             base.StartCoroutine(this._chipBagCom.EndBomb(bombCount, this.oppositePlayerHead.GoldFlyFxParent, winSeatId2, winChip));
                             this.oppositePlayerHead.ResetPlayerTCoin(finalChip);
-                            this.oppositeoperaCom.FlyScore(result18.winChip);
+                            this.oppositeoperaCom.FlyScore(result18.winChip, 0);
                         }
 
                         GameCommon.DelayExecute(1.5f, delegate {
@@ -440,19 +440,19 @@ namespace DDZ.UI {
 
                         if (result15.seatId == MonoSingleton<GDYManager>.Instance.mySeatId) {
                             this.mycards = result15.handCards;
-                            string bombSound = GetBombSound(isMySeat: true, num8, playBombTypeId);
+                            string bombSound = GetBombSound(isMine: true, num8, playBombTypeId);
                             MonoSingleton<DDZTableCardEff>.Instance.HideFireEff();
                             GDYTableFxCtrl.Instance.PlayGDYBombStandbyFx(isShow: false);
-                            this.myoperaCom.OutCardsHandler(result15.cards, this.mycards, this.mycardslist, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound, num8, bombNumber2, isSpecialbomb: false, 1, result15.sortCards);
+                            this.myoperaCom.OutCardsHandler(result15.cards, this.mycards, this.mycardslist, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound, num8, bombNumber2, islast: false, 1, result15.sortCards);
                             this.UpdateMyHandCards(result15.handCards);
                             this.selectDiverseOutCard.gameObject.SetActive(false);
                             this.bottomCom.SetImgCantAffordState(false);
                             EventCenter.Instance.SendEvent(4204);
                         }
                         else if (result15.seatId == MonoSingleton<GDYManager>.Instance.leftSeatId) {
-                            string bombSound2 = GetBombSound(isMySeat: false, num8, playBombTypeId);
+                            string bombSound2 = GetBombSound(isMine: false, num8, playBombTypeId);
                             this.leftoperaCom.ClearOutCards();
-                            this.leftoperaCom.OutCardsHandler(result15.cards, this.mycards, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound2, num8, bombNumber2, isSpecialbomb: false, result15.sortCards);
+                            this.leftoperaCom.OutCardsHandler(result15.cards, this.mycards, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound2, num8, bombNumber2, islast: false, result15.sortCards);
                             this.tipCom.leftSeatCard = result15.handCards.Count;
                             this.leftoperaCom.UpdateCardsNum(this.tipCom.leftSeatCard);
                             // Each opponent's own list of played cards is replaced, not appended
@@ -466,9 +466,9 @@ namespace DDZ.UI {
                             }
                         }
                         else if (result15.seatId == MonoSingleton<GDYManager>.Instance.rightSeatId) {
-                            string bombSound3 = GetBombSound(isMySeat: false, num8, playBombTypeId);
+                            string bombSound3 = GetBombSound(isMine: false, num8, playBombTypeId);
                             this.rightoperaCom.ClearOutCards();
-                            this.rightoperaCom.OutCardsHandler(result15.cards, this.mycards, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound3, num8, bombNumber2, isSpecialbomb: false, result15.sortCards);
+                            this.rightoperaCom.OutCardsHandler(result15.cards, this.mycards, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound3, num8, bombNumber2, islast: false, result15.sortCards);
                             this.tipCom.rightSeatCard = result15.handCards.Count;
                             this.rightoperaCom.UpdateCardsNum(this.tipCom.rightSeatCard);
                             Singleton<CardPlayerMgr>.Instance.outCardsNextPerson.Clear();
@@ -478,9 +478,9 @@ namespace DDZ.UI {
                             }
                         }
                         else if (result15.seatId == MonoSingleton<GDYManager>.Instance.oppositeSeatId) {
-                            string bombSound4 = GetBombSound(isMySeat: false, num8, playBombTypeId);
+                            string bombSound4 = GetBombSound(isMine: false, num8, playBombTypeId);
                             this.oppositeoperaCom.ClearOutCards();
-                            this.oppositeoperaCom.OutCardsHandler(result15.cards, this.mycards, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound4, num8, bombNumber2, isSpecialbomb: false, result15.sortCards);
+                            this.oppositeoperaCom.OutCardsHandler(result15.cards, this.mycards, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound4, num8, bombNumber2, islast: false, result15.sortCards);
                             this.tipCom.oppositeSeatCard = result15.handCards.Count;
                             this.oppositeoperaCom.UpdateCardsNum(this.tipCom.oppositeSeatCard);
                             Singleton<CardPlayerMgr>.Instance.outCardsOppositePerson.Clear();
@@ -493,7 +493,7 @@ namespace DDZ.UI {
                         // The upgrade multiplier animation starts 1 s after the upgrade effect so
                         // the two don't overlap.
                         if (upStairsMulti > 1) {
-                            GDYTableFxCtrl.Instance.PlayFx_PlayShangLou(this.transform.Find("BottomParent/FxPai"));
+                            GDYTableFxCtrl.Instance.PlayFx_PlayShangLou(this.transform.Find("BottomParent/FxPai"), 0f);
                             GameCommon.DelayExecute(1f, delegate {
                                 this.bottomCom.SetBrightMultipleAni(upStairsMulti.ToString(), MonoSingleton<GDYManager>.Instance.multi);
                             });

@@ -187,7 +187,7 @@ namespace DDZ.UI
                     SetCardList(tempINFO, myCardsTran, mycardslist);
 
 
-                    myoperaCom.ShowOp();
+                    myoperaCom.ShowOp(null);
 
                     // Three frames let SetCardList lay out the hand before the seat panels are
                     // updated.

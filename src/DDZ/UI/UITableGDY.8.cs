@@ -856,7 +856,7 @@ namespace DDZ.UI
 			else
 			{
 				DOTween.To((value => {
-					sniperAnchorObj.transform.position = this.Parabola(this.FXBox.transform.position, pos.position,3, value);
+					sniperAnchorObj.transform.position = Parabola(this.FXBox.transform.position, pos.position,3, value);
 				}) , 0 ,1,1).SetEase(Ease.InSine).onComplete +=
 					() =>
 					{

@@ -574,11 +574,11 @@ namespace DDZ.UI
                                 {
                                     if (MonoSingleton<GDYManager_XL>.Instance.upStairsMulti > 1)
                                     {
-                                        GDYTableFxCtrl_XL.Instance.PlayFx_PlayShangLou(transform.Find("BottomParent/FxPai"));
+                                        GDYTableFxCtrl_XL.Instance.PlayFx_PlayShangLou(transform.Find("BottomParent/FxPai"), 0f);
                                         GameCommon.DelayExecute(1f, delegate (object[] obj1)
                                         {
                                             bottomCom.SetBrightMultipleAni(MonoSingleton<GDYManager_XL>.Instance.upStairsMulti.ToString(), MonoSingleton<GDYManager_XL>.Instance.multi);
-                                            SetEyeState(MonoSingleton<GDYManager_XL>.Instance.multi);
+                                            SetEyeState(MonoSingleton<GDYManager_XL>.Instance.multi, false);
                                             GameCommon.DelayExecute(1.167f, delegate (object[] obj2)
                                             {
                                                 canNext = true;
@@ -641,8 +641,8 @@ namespace DDZ.UI
                                 {
                                     if (MonoSingleton<GDYManager_XL>.Instance.upStairsMulti > 1)
                                     {
-                                        GDYTableFxCtrl_XL.Instance.PlayFx_PlayShangLou(transform.Find("BottomParent/FxPai"));
-                                        SetEyeState(MonoSingleton<GDYManager_XL>.Instance.multi);
+                                        GDYTableFxCtrl_XL.Instance.PlayFx_PlayShangLou(transform.Find("BottomParent/FxPai"), 0f);
+                                        SetEyeState(MonoSingleton<GDYManager_XL>.Instance.multi, false);
                                         GameCommon.DelayExecute(1f, delegate (object[] obj1)
                                         {
                                             bottomCom.SetBrightMultipleAni(MonoSingleton<GDYManager_XL>.Instance.upStairsMulti.ToString(), MonoSingleton<GDYManager_XL>.Instance.multi);
@@ -1239,7 +1239,7 @@ namespace DDZ.UI
                                     SetRobot(_tuoguan);
                                     if (_tuoguan && myoperaCom != null)
                                     {
-                                        myoperaCom.ShowOp();
+                                        myoperaCom.ShowOp(null);
                                     }
                                 }
                                 else if (MonoSingleton<GDYManager_XL>.Instance.leftSeatId == outseatId)

@@ -245,17 +245,17 @@ namespace DDZ.UI {
                 if (seatId == MonoSingleton<GDYManager_XL>.Instance.mySeatId) {
                     // The amount is negated so the flying score shows as a loss. A value of 5
                     // displays as -5.
-                    myoperaCom.FlyScore(-loseNum);
+                    myoperaCom.FlyScore(-loseNum, 0);
 
                     StartCoroutine(myPlayerHead.ResetPlayerTCoinCoroutine(loseChip1, true));
                 } else if (seatId == MonoSingleton<GDYManager_XL>.Instance.leftSeatId) {
-                    leftoperaCom.FlyScore(-loseNum);
+                    leftoperaCom.FlyScore(-loseNum, 0);
                     StartCoroutine(leftPlayerHead.ResetPlayerTCoinCoroutine(loseChip1, false));
                 } else if (seatId == MonoSingleton<GDYManager_XL>.Instance.rightSeatId) {
-                    rightoperaCom.FlyScore(-loseNum);
+                    rightoperaCom.FlyScore(-loseNum, 0);
                     StartCoroutine(rightPlayerHead.ResetPlayerTCoinCoroutine(loseChip1, false));
                 } else if (seatId == MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId) {
-                    oppositeoperaCom.FlyScore(-loseNum);
+                    oppositeoperaCom.FlyScore(-loseNum, 0);
                     StartCoroutine(oppositePlayerHead.ResetPlayerTCoinCoroutine(loseChip1, false));
                 }
             }

@@ -318,7 +318,7 @@ namespace DDZ.UI {
                     if (state)
                     {
                         //如果是系统托管，显示出牌数据
-                        myoperaCom.ShowOp();
+                        myoperaCom.ShowOp(null);
                     }
 
                     //已经出完牌的玩家显示名次

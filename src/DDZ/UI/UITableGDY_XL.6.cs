@@ -58,7 +58,7 @@ namespace DDZ.UI
             flyObj.transform.position = new Vector3(10000f, 10000f, 0);
             // The eye state is not reset when reconnecting.
             if(!TableLogicCtrl.Instance.IsReconnect())
-            SetEyeState(0L);
+            SetEyeState(0L, true);
             
             // Bombs are worked out from the final hand before ResetMyCards uses mycardZhaDict to
             // place the bomb badges.

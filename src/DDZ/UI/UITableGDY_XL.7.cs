@@ -960,15 +960,15 @@ namespace DDZ.UI
                 }
                 if (_tableInfo.refundCardInfo[MonoSingleton<GDYManager_XL>.Instance.leftSeatId - 1].refundCard)
                 {
-                    leftPlayerHead.ShowRefundCard();
+                    leftPlayerHead.ShowRefundCard(false);
                 }
                 if (_tableInfo.refundCardInfo[MonoSingleton<GDYManager_XL>.Instance.rightSeatId - 1].refundCard)
                 {
-                    rightPlayerHead.ShowRefundCard();
+                    rightPlayerHead.ShowRefundCard(false);
                 }
                 if (_tableInfo.refundCardInfo[MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId - 1].refundCard)
                 {
-                    oppositePlayerHead.ShowRefundCard();
+                    oppositePlayerHead.ShowRefundCard(false);
                 }
             }
         }

@@ -1909,7 +1909,7 @@ namespace DDZ.UI
                     SetCardList(mycardinfo, myCardsTran, mycardslist, mycardinfo, false);
                     
                     UpdateMyHandCards(mycards);
-                    myoperaCom.ShowOp();
+                    myoperaCom.ShowOp(null);
                     yield return null;
                     if (MonoSingleton<GoFastManager>.Instance.tableInfo.stat.topCardTypeId > 0)
                     {

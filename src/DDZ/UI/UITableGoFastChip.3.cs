@@ -16,7 +16,7 @@ namespace DDZ.UI{
             if (goFastRuChangKa.activeSelf)
             {
                 RuChangKaType rucangING = new RuChangKaType() { kaType = "dashi" };
-                UIGiftRuChangKaPOSAni goFasthuode = MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIGiftRuChangKaPOSAni>(null, rucangING);
+                MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIGiftRuChangKaPOSAni>(null, rucangING);
                 Sequence seq = DOTween.Sequence();
                 seq.AppendInterval(2.2f);
                 seq.AppendCallback(() =>

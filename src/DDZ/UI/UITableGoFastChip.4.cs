@@ -184,7 +184,7 @@ namespace DDZ.UI
                         case "next":
                             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIGoFastChipResurgencesGiftView>())
                             {
-                                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIGoFastChipResurgencesGiftView>(isAnimation: true, (Action)null);
+                                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIGoFastChipResurgencesGiftView>();
                             }
                             leftoperaCom.playerinfo.xuzhan.SetActiveEx(false);
                             rightoperaCom.playerinfo.xuzhan.SetActiveEx(false);
@@ -212,7 +212,7 @@ namespace DDZ.UI
                         case "card":
                             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIGoFastChipResurgencesGiftView>())
                             {
-                                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIGoFastChipResurgencesGiftView>(isAnimation: true, (Action)null);
+                                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIGoFastChipResurgencesGiftView>();
                             }
                             leftoperaCom.playerinfo.xuzhan.SetActiveEx(false);
                             rightoperaCom.playerinfo.xuzhan.SetActiveEx(false);
@@ -247,7 +247,7 @@ namespace DDZ.UI
                                 tipCom.ShowNormalTip(false);
                                 //播放特殊牌型提示音
                                 myoperaCom.ShowLastCardsVoice(myCards.Count);
-                                _GoFastChipTableFxCtrl.PlayGoFastBombStandbyFx(false);
+                                _GoFastChipTableFxCtrl.PlayGoFastBombStandbyFx(false, 0);
                                 EventCenter.Instance.SendEvent(EventID.PlaySoundEvent);
                                 // An empty hand means the local player has played their last card.
                                 if (tableCallCard.handCards.Count == 0)
@@ -490,7 +490,7 @@ namespace DDZ.UI
                                 MonoSingleton<GoFastChipManager>.Instance.isPlayrGameWin = false;
                                 Singleton<PersonalInfoMgr>.Instance.ClearSmilieVoiceCD();
                                 canNext = false;
-                                _GoFastChipTableFxCtrl.PlayGoFastBombStandbyFx(false);
+                                _GoFastChipTableFxCtrl.PlayGoFastBombStandbyFx(false, 0);
                                 GoFastChipJiesuanMgr.Instance.isKeepWin = false;
                                 TableCallGameWin gameWin = ((TableCallGameWinPackage)(handleObj.registerObj)).result;
                                 MonoSingleton<GoFastChipManager>.Instance.gameWinData = gameWin;

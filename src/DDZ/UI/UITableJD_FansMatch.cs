@@ -328,9 +328,9 @@ namespace DDZ.UI
             myCardsTran = transform.Find("MyHandCard");
             myCardsFireTran = transform.Find("MyHandCardFire/CardFire");
 
-            myPlayerHead.ChangeAiHeadShow();
-            leftPlayerHead.ChangeAiHeadShow();
-            rightPlayerHead.ChangeAiHeadShow();
+            myPlayerHead.ChangeAiHeadShow(false);
+            leftPlayerHead.ChangeAiHeadShow(false);
+            rightPlayerHead.ChangeAiHeadShow(false);
             myBombSelectFrameTran = transform.Find("MyBombSelectFrame");
             mySelectFrameTran = transform.Find("MySelectFrame");
 
@@ -1307,7 +1307,7 @@ namespace DDZ.UI
             myPlayerHead.SetPlayerNormalInfo(MonoSingleton<FansMatchJDManager>.Instance.tableseatDict[MonoSingleton<FansMatchJDManager>.Instance.mySeatId],
                                              myPlayerHead.transform.parent,
                                              myPlayerHead.transform.localPosition,
-                                             isShowGoldStore: true);
+                                             isSelf: true);
             if (MonoSingleton<FansMatchJDManager>.Instance.tableseatDict[MonoSingleton<FansMatchJDManager>.Instance.rightSeatId].uid > 0)
             {
                 rightPlayerHead.SetPlayerNormalInfo(MonoSingleton<FansMatchJDManager>.Instance.tableseatDict[MonoSingleton<FansMatchJDManager>.Instance.rightSeatId],

@@ -2665,7 +2665,7 @@ namespace DDZ.UI {
                                 // Listeners are added only once. Re-adding them on a reused object
                                 // would fire each pointer handler several times.
                                 if (!tempCard.GetComponent<EventTriggerListener>()) {
-                                    UnityEngine.UI.EventTriggerListener li = EventTriggerListener.GetListener(tempCard.gameObject);
+                                    EventTriggerListener li = EventTriggerListener.GetListener(tempCard.gameObject);
                                     li.onPointerDown += OnPointerDown_Handler;
                                     li.onPointerUp += OnPointerUp_Handler;
                                     li.onPointerEnter += OnPointerEnter_Handler;
@@ -2804,7 +2804,7 @@ namespace DDZ.UI {
                         tempCard = tempTrans.gameObject.TryAddComponent<SuperGuanEggCardEndgameClickable>();
                         UnityExtension.SetTransActive(tempCard.transform.Find("Panel"), false);
                         if (!tempCard.GetComponent<EventTriggerListener>()) {
-                            UnityEngine.UI.EventTriggerListener li = EventTriggerListener.GetListener(tempCard.gameObject);
+                            EventTriggerListener li = EventTriggerListener.GetListener(tempCard.gameObject);
                             li.onPointerDown += OnPointerDown_Handler;
                             li.onPointerUp += OnPointerUp_Handler;
                             li.onPointerEnter += OnPointerEnter_Handler;

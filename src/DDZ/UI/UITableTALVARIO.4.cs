@@ -544,24 +544,24 @@ namespace DDZ.UI
                 long finalScore = player.Value.finalChip;
                 if (seatId == MonoSingleton<TALVARIOManager>.Instance.mySeatId)
                 {
-                    myoperaCom.FlyScore(deltaScore);
+                    myoperaCom.FlyScore(deltaScore, 0);
                     // Only our own seat passes true as the second argument to
                     // ResetPlayerTCoinCoroutine.
                     StartCoroutine(myPlayerHead.ResetPlayerTCoinCoroutine(finalScore,true));
                 }
                 else if (seatId == MonoSingleton<TALVARIOManager>.Instance.leftSeatId)
                 {
-                    leftoperaCom.FlyScore(deltaScore);
+                    leftoperaCom.FlyScore(deltaScore, 0);
                     StartCoroutine(leftPlayerHead.ResetPlayerTCoinCoroutine(finalScore));
                 }
                 else if (seatId == MonoSingleton<TALVARIOManager>.Instance.rightSeatId)
                 {
-                    rightoperaCom.FlyScore(deltaScore);
+                    rightoperaCom.FlyScore(deltaScore, 0);
                     StartCoroutine(rightPlayerHead.ResetPlayerTCoinCoroutine(finalScore));
                 }
                 else if (seatId == MonoSingleton<TALVARIOManager>.Instance.oppositeSeatId)
                 {
-                    oppositeoperaCom.FlyScore(deltaScore);
+                    oppositeoperaCom.FlyScore(deltaScore, 0);
                     StartCoroutine(oppositePlayerHead.ResetPlayerTCoinCoroutine(finalScore));
                 }
             }

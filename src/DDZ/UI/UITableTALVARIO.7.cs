@@ -272,7 +272,7 @@ namespace DDZ.UI
             }
             setSelectEndStat();
             EventCenter.Instance.SendEvent((int)EventTypeEnum.CheckPlayCardsTypeTALVARIO);
-            MonoSingleton<SoundMgr>.Instance.PlayVoice("click_cards", null);
+            SoundMgr.Instance.PlayVoice("click_cards", null);
         }
 
       

@@ -482,14 +482,14 @@ namespace DDZ.UI
                         MonoSingleton<TiandilaiziManager>.Instance.leftSeatId = 2;
                     }
 
-                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(MonoSingleton<TableManager>.Instance.MySeat, MonoSingleton<TiandilaiziManager>.Instance.tableseatDict[MonoSingleton<TiandilaiziManager>.Instance.mySeatId]);
-                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(MonoSingleton<TableManager>.Instance.Left, MonoSingleton<TiandilaiziManager>.Instance.tableseatDict[MonoSingleton<TiandilaiziManager>.Instance.leftSeatId]);
-                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(MonoSingleton<TableManager>.Instance.Right, MonoSingleton<TiandilaiziManager>.Instance.tableseatDict[MonoSingleton<TiandilaiziManager>.Instance.rightSeatId]);
+                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(SeatPosition.MyPos, MonoSingleton<TiandilaiziManager>.Instance.tableseatDict[MonoSingleton<TiandilaiziManager>.Instance.mySeatId]);
+                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(SeatPosition.MyLeft, MonoSingleton<TiandilaiziManager>.Instance.tableseatDict[MonoSingleton<TiandilaiziManager>.Instance.leftSeatId]);
+                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(SeatPosition.MyRight, MonoSingleton<TiandilaiziManager>.Instance.tableseatDict[MonoSingleton<TiandilaiziManager>.Instance.rightSeatId]);
 
 
-                    myoperaCom.tableClock.SetDecoration(MonoSingleton<TableManager>.Instance.MySeat);
-                    leftoperaCom.tableClock.SetDecoration(MonoSingleton<TableManager>.Instance.Left);
-                    rightoperaCom.tableClock.SetDecoration(MonoSingleton<TableManager>.Instance.Right);
+                    myoperaCom.tableClock.SetDecoration(SeatPosition.MyPos);
+                    leftoperaCom.tableClock.SetDecoration(SeatPosition.MyLeft);
+                    rightoperaCom.tableClock.SetDecoration(SeatPosition.MyRight);
 
                     MonoSingleton<TiandilaiziManager>.Instance.myGender = MonoSingleton<TiandilaiziManager>.Instance.tableseatDict[MonoSingleton<TiandilaiziManager>.Instance.mySeatId].sex;
                     MonoSingleton<TiandilaiziManager>.Instance.leftGender = MonoSingleton<TiandilaiziManager>.Instance.tableseatDict[MonoSingleton<TiandilaiziManager>.Instance.leftSeatId].sex;
@@ -2084,7 +2084,7 @@ namespace DDZ.UI
             }
             //更新自己的装饰
             myPlayerHead.UpdateMyPlayerDecoratin();
-            myoperaCom.tableClock.SetDecoration(MonoSingleton<TableManager>.Instance.MySeat);
+            myoperaCom.tableClock.SetDecoration(SeatPosition.MyPos);
             topCom.Updateredpoint();
         }
         #endregion

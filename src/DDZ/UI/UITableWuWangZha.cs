@@ -1129,11 +1129,11 @@ namespace DDZ.UI
                     }
                     if (tableInfo.refundCardInfo[MonoSingleton<WuWangZhaManager>.Instance.leftSeatId - 1].refundCard == true)
                     {
-                        leftPlayerHead.ShowRefundCard();
+                        leftPlayerHead.ShowRefundCard(false);
                     }
                     if (tableInfo.refundCardInfo[MonoSingleton<WuWangZhaManager>.Instance.rightSeatId - 1].refundCard == true)
                     {
-                        rightPlayerHead.ShowRefundCard();
+                        rightPlayerHead.ShowRefundCard(false);
                     }
                 }
                 DDZTableCardEff.Instance.HideFireEff();

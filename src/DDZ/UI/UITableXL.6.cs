@@ -1102,7 +1102,7 @@ namespace DDZ.UI
                                     QSequence sequence = GameCommon.DelayExecute(2f, delegate
                                     {
                                         //灵机胡牌过后使听牌按钮和操作按钮消失
-                                        WinCard(seatId, lingjiInfo.tile, lingjinName, lingjziMo, fSeat,null, lingjiInfo.roleEffects);
+                                        WinCard(seatId, lingjiInfo.tile, lingjinName, lingjziMo, fSeat, 0, lingjiInfo.roleEffects);
                                     });
 
 
