@@ -1,4 +1,5 @@
 using DDZ;
+using DDZ.UI;
 using CardGame;
 using LitJson;
 using System.Collections.Generic;

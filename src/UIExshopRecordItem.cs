@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DDZ;
+using DDZ.UI;
 
 
 /// <summary>

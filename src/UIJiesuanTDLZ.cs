@@ -70,6 +70,6 @@ public class UIJiesuanTDLZ : UIJiesuanNode
         base.PaySuccessForKeepWinStreak();
         TDLZJiesuanMgr.Instance.keepWinPay = false;
         //20220105 连胜成绩不包括此次购买
-        Telvarel.Singleton<UserTitleMgr>.Instance.SendKeepWinStreak();
+        Singleton<UserTitleMgr>.Instance.SendKeepWinStreak();
     }
 }

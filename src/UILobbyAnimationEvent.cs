@@ -1,3 +1,4 @@
+using DDZ;
 using UnityEngine;
 
 public class UILobbyAnimationEvent : MonoBehaviour

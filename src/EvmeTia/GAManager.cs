@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DDZ;
 using UnityEngine;
 
 namespace EvmeTia

@@ -234,7 +234,7 @@ namespace GamePlugin
             string ip = (string) jsonObj["ip"];
             int port = (int)jsonObj["port"];
 
-            EventCenter.Listen("SOCKET_CONNECT_SUCCESS", OnEvtLoginFinish);
+            Fish.EventCenter.Listen("SOCKET_CONNECT_SUCCESS", OnEvtLoginFinish);
             NetCenter.Connect(ip, port);
             
             //注册推送token到捕鱼
