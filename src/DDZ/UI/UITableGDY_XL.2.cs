@@ -254,6 +254,9 @@ namespace DDZ.UI
         
         #region 炸弹特效
 
+        // Every effect instance made for the pool, by prefab name.
+        private Dictionary<string, GameObject> mDic_effectCache = new Dictionary<string, GameObject>();
+
         public IEnumerator PreLoadAllEffect()
         {
             if (bbEffectDict == null)

@@ -625,7 +625,7 @@ namespace DDZ.UI {
         }
 
         private void SendCardsHandler() {
-            SoundMgr.Instance.PlayVoice(SoundMgr.btn_click_positive);
+            SoundMgr.Instance.PlayVoice(SoundConst.btn_click_positive);
             List<int> sendCardsList = new List<int>();
             if (_isHandCardsVertical) {
                 foreach (var cardController in myVerticalSelectCardList) {
@@ -929,7 +929,7 @@ namespace DDZ.UI {
                 new Vector2(Screen.width, 62);
 
             Singleton<RealNameVerifiedMgr>.Instance.NewPlayerTimeLimitedTipInTable();
-            SoundMgr.Instance.PlayBGAudio(SoundMgr.bgm_table);
+            SoundMgr.Instance.PlayBGAudio(SoundConst.bgm_table);
             StartCoroutine(LoadRes());
             StartCoroutine(MonoSingleton<DDZTableCardEff>.Instance.LoadRes());
             
@@ -1909,7 +1909,7 @@ namespace DDZ.UI {
                             // The low-cards music plays only for a hand of 1 to 10 cards. A count
                             // of 0 (finished) is left out.
                             if (currentLeftCardCount <= 10 && currentLeftCardCount > 0) {
-                                SoundMgr.Instance.PlayBGAudio(SoundMgr.bgm_table_left2);
+                                SoundMgr.Instance.PlayBGAudio(SoundConst.bgm_table_left2);
                             }
 
                             // Types 13 and up are bombs. The multiplier animation runs only while
@@ -2517,10 +2517,10 @@ namespace DDZ.UI {
             myPlayerHead.SwitchHeadClick(false);
 
             SoundMgr.Instance.MuteBGInTime(6);
-            SoundMgr.Instance.PlayBGAudio(SoundMgr.bgm_table, false, true);
+            SoundMgr.Instance.PlayBGAudio(SoundConst.bgm_table, false, true);
             SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.selfIsWin
-                ? SoundMgr.victory
-                : SoundMgr.failure);
+                ? SoundConst.victory
+                : SoundConst.failure);
             yield return new WaitForSeconds(1f);
 
             float t = 0;
@@ -3097,11 +3097,11 @@ namespace DDZ.UI {
                 return;
             }
 
-            SoundMgr.Instance.PlayVoice(SoundMgr.click_cards);
+            SoundMgr.Instance.PlayVoice(SoundConst.click_cards);
 
             if (_isHandCardsVertical) {
                 //纵版的
-                SoundMgr.Instance.PlayVoice(SoundMgr.click_cards);
+                SoundMgr.Instance.PlayVoice(SoundConst.click_cards);
                 
                 // After release, the buttons and the other players' played cards go back above the
                 // hand.

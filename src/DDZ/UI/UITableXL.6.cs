@@ -1099,7 +1099,7 @@ namespace DDZ.UI
                                     fSeat = MonoSingleton<XLManager>.Instance.GetRealSeatId(fSeat);
                                     // WinCard runs two seconds later. huInfo, state and known
                                     // tiles below are updated at once.
-                                    QSequence sequence = GameCommon.DelayExecute(2f, delegate
+                                    GameCommon.DelayExecute(2f, delegate
                                     {
                                         //灵机胡牌过后使听牌按钮和操作按钮消失
                                         WinCard(seatId, lingjiInfo.tile, lingjinName, lingjziMo, fSeat, 0, lingjiInfo.roleEffects);
