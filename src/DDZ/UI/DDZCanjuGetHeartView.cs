@@ -182,7 +182,7 @@ namespace DDZ.UI
                 GameCommon.ShowTips("今日次数已经到上限");
                 return;
             }
-            MonoSingleton<StoreMgr>.Instance.BuyProduct("exchange", _info.diamond.productId, _info.diamond.cost.ToString(), iapPosition:"1", skUserType:SKProductType.XYNormal);
+            MonoSingleton<StoreMgr>.Instance.BuyProduct("exchange", _info.diamond.productId, _info.diamond.cost.ToString(), $"购买{_info.diamond.hpRestored}点体力", skProductType: SKProductType.XYNormal);
             // The logged stamina change is predicted before the purchase completes. For example, 3
             // hearts plus hpRestored 5 is logged as 8.
             MonoSingleton<GAHelper>.Instance.GANewCanjuHeartCountChange(true, "exchange", _info.diamond.hpRestored, MonoSingleton<DDZCanjuMgr>.Instance.HeartCount, _info.diamond.hpRestored+ MonoSingleton<DDZCanjuMgr>.Instance.HeartCount);
@@ -206,7 +206,7 @@ namespace DDZ.UI
             }
             // A direct purchase. Its completion is reported through OnBuySuccess and
             // OnBuySuccessDirect while the window is enabled.
-            MonoSingleton<StoreMgr>.Instance.BuyProduct("direct", _info.purchase.productId, _info.purchase.cost.ToString(), iapPosition: "1", skUserType: SKProductType.XYNormal);
+            MonoSingleton<StoreMgr>.Instance.BuyProduct("direct", _info.purchase.productId, _info.purchase.cost.ToString(), $"购买{_info.purchase.hpRestored}点体力", skProductType: SKProductType.XYNormal);
             MonoSingleton<GAHelper>.Instance.GANewCanjuHeartCountChange(true, "pay", _info.purchase.hpRestored, MonoSingleton<DDZCanjuMgr>.Instance.HeartCount, _info.purchase.hpRestored + MonoSingleton<DDZCanjuMgr>.Instance.HeartCount);
 
             var level = MonoSingleton<DDZCanjuMgr>.Instance.CurSelLevel;

@@ -358,7 +358,7 @@ namespace DDZ.UI
                 foreach (var rewardInfo in rewardData)
                 {
                     DDZCanjuRewardNode rewardNode = GameObject.Instantiate(_rewardPrefab, _rewardParent);
-                    rewardNode.SetShow(rewardInfo);
+                    rewardNode.SetShow(rewardInfo, false);
                 }
 
             }

@@ -499,7 +499,7 @@ namespace DDZ.UI
                     // 1072 = 6.
                     needShowCount = levelCount - dataIndex * 8;
                 }
-                itemView.SetShow(dataIndex, needShowCount, compLevelCount, levelCount);
+                itemView.SetShow(dataIndex, needShowCount, compLevelCount, levelCount, true);
 
                 // Page 25 starts at level 201. It falls in the 201..400 range, so its jump button
                 // is highlighted while CurSelLevel is below 401.

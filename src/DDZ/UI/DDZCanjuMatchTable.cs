@@ -448,8 +448,8 @@ namespace DDZ.UI
             btnPass.onClick.AddListener
             (() =>
                 {
-                    var str = TableVoiceHelper.YaoBuQi(JingdianManager.Instance.myGender, true,
-                                  tableTools.landlordLastOutCards);
+                    var str = TableVoiceHelper.YaoBuQi(JingdianManager.Instance.myGender, false,
+                                  tableTools.landlordLastOutCards, true);
                     if (str != null)
                     {
                         SoundMgr.Instance.PlayVoice(str);
@@ -1511,8 +1511,8 @@ namespace DDZ.UI
             {
                 yield return null;
             }
-            var str = TableVoiceHelper.YaoBuQi(JingdianManager.Instance.myGender, true,
-                          tableTools.landlordLastOutCards);
+            var str = TableVoiceHelper.YaoBuQi(JingdianManager.Instance.myGender, false,
+                          tableTools.landlordLastOutCards, true);
             if (str != null)
             {
                 SoundMgr.Instance.PlayVoice(str);

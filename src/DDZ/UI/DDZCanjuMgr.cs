@@ -206,7 +206,7 @@ namespace DDZ.UI
         private void ParseJiesuanMsg(TMsgBody netpackage)
         {
             JiesuanInfo = (netpackage.registerObj as DDZCanjuJiesuanInfoPackage).result;
-            DDZCanjuTableTools.Surpass = JiesuanInfo.rank;
+            DDZCanjuTableTools.Surpass = (float)JiesuanInfo.rank;
             DDZCanjuTableTools.PlayTime = JiesuanInfo.playTime;
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<DDZCanjuJiesuan>();
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<DDZCanjuTipView>())

@@ -451,7 +451,7 @@ namespace DDZ.UI
             });
             GameCommon.RegisterButtonClickEvent(btnMaskBg, new UnityEngine.Events.UnityAction<Button>((btn) =>
             {
-                var handCards = tableTools.handCards[DDZ.CanjuMgr.PlayerPos.Down];
+                var handCards = tableTools.handCards[CanjuMgr.PlayerPos.Down];
                 if (handCards.Count <= 0)
                     return;
 
@@ -702,7 +702,7 @@ namespace DDZ.UI
             }
 
             int maxChain;
-            EndGame.CardType cardType = EndGameCardHelper.GetCardsType(EndGameCardHelper.ConvertToBase(cards), out maxChain);
+            EndGame.OutCardType cardType = EndGameCardHelper.GetCardsType(EndGameCardHelper.ConvertToBase(cards), out maxChain);
             var voiceKey = TableVoiceHelper.ChuPai(MonoSingleton<JingdianManager>.Instance.myGender, cards, (int)cardType, 0);
             if (voiceKey != null)
             {

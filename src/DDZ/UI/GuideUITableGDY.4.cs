@@ -572,7 +572,7 @@ namespace DDZ.UI
                             // now.
                             if (upStairsMulti > 1)
                             {
-                                GDYTableFxCtrl.Instance.PlayFx_PlayShangLou(transform.Find("BottomParent/FxPai"));
+                                GDYTableFxCtrl.Instance.PlayFx_PlayShangLou(transform.Find("BottomParent/FxPai"), 0f);
                                 GameCommon.DelayExecute(1.5f, (object[] obj) =>
                                 {
                                     bottomCom.SetBrightMultipleAni(upStairsMulti.ToString(), MonoSingleton<GDYManager>.Instance.multi);

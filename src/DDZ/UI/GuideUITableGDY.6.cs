@@ -237,7 +237,7 @@ namespace DDZ.UI
 
                     // The identity message is hidden first. Then the marker goes to whichever head
                     // matches the dizhu seat, and none gets it if no seat matches.
-                    tipCom.ShowIdentityMsg(false);
+                    tipCom.ShowIdentityMsg(false, 0);
                     if (GDYManager.Instance.dizhuSeatId == GDYManager.Instance.mySeatId)
                     {
                         dizhuMaoFlyCom.SetAnDizhumaoShow(myPlayerHead._dizhuMao);

@@ -457,7 +457,7 @@ namespace DDZ.UI
                     // The bomb about to be played is one more than the count so far, so the label
                     // shows the next bomb number.
                     number++;
-                    myoperaCom.ShowBombMultiRoot(number, (int)rtmulti);
+                    myoperaCom.ShowBombMultiRoot(number, (int)rtmulti, true);
                 }
                 else
                 {
@@ -474,7 +474,7 @@ namespace DDZ.UI
                         rtmulti = Mathf.Pow(2, (cardlen - 2));
                     }
 
-                    myoperaCom.ShowBombMultiRoot(number, (int)rtmulti);
+                    myoperaCom.ShowBombMultiRoot(number, (int)rtmulti, true);
                 }
 
                 

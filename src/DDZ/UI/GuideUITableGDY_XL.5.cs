@@ -298,24 +298,24 @@ namespace DDZ.UI
                 {
                     // The own score is negated before it is flown, so a loss stored as a positive
                     // number appears as a drop on this seat.
-                    myoperaCom.FlyScore(-ownscore);
+                    myoperaCom.FlyScore(-ownscore, 0);
                     // Only the local head passes true as the second argument. The other heads use
                     // the default.
                     StartCoroutine(myPlayerHead.ResetPlayerTCoinCoroutine(flyscore, true));
                 }
                 else if (seatId == MonoSingleton<GDYManager_XL>.Instance.leftSeatId)
                 {
-                    leftoperaCom.FlyScore(-ownscore);
+                    leftoperaCom.FlyScore(-ownscore, 0);
                     StartCoroutine(leftPlayerHead.ResetPlayerTCoinCoroutine(flyscore));
                 }
                 else if (seatId == MonoSingleton<GDYManager_XL>.Instance.rightSeatId)
                 {
-                    rightoperaCom.FlyScore(-ownscore);
+                    rightoperaCom.FlyScore(-ownscore, 0);
                     StartCoroutine(rightPlayerHead.ResetPlayerTCoinCoroutine(flyscore));
                 }
                 else if(seatId == MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId)
                 {
-                    oppositeoperaCom.FlyScore(-ownscore);
+                    oppositeoperaCom.FlyScore(-ownscore, 0);
                     StartCoroutine(oppositePlayerHead.ResetPlayerTCoinCoroutine(flyscore));
                 }
             }

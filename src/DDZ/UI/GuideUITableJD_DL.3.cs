@@ -251,7 +251,7 @@ namespace DDZ.UI
                                     }
                                     else
                                     {
-                                        bottomCom.multiCom.RefreshMultiWithGameReady(baseMulti);
+                                        bottomCom.multiCom.RefreshMultiWithGameReady(baseMulti, 1);
                                     }
                                 }
                                 else

@@ -418,7 +418,7 @@ namespace DDZ.UI
             if (MonoSingleton<DDZSuperGuanEggManager>.Instance.inQuene == false)
             {
                 tipCom.UpdateState(10);//未开始时大牌荣耀
-                topCom.fakeTableBuyPanel.ShowPanel();
+                topCom.fakeTableBuyPanel.ShowPanel(true);
             }
             else
             {

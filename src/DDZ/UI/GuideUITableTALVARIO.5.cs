@@ -185,10 +185,10 @@ namespace DDZ.UI
             oppositePlayerHead.zhifuZhongText.Stop();
             leftPlayerHead.chongZhiZhongText.Stop();
             leftPlayerHead.zhifuZhongText.Stop();
-            myPlayerHead.SetScore();
-            leftPlayerHead.SetScore();
-            oppositePlayerHead.SetScore();
-            rightPlayerHead.SetScore();
+            myPlayerHead.SetScore(0);
+            leftPlayerHead.SetScore(0);
+            oppositePlayerHead.SetScore(0);
+            rightPlayerHead.SetScore(0);
             // Hand cards are only hidden here, not destroyed, so GetOneUnActiveCard can reuse them
             // in the next deal.
             for (int i = 0; i < myCardsTran.childCount; i++)
@@ -417,7 +417,7 @@ namespace DDZ.UI
                     }
                     
                      
-                    tipCom.ShowIdentityMsg();
+                    tipCom.ShowIdentityMsg(false, 0);
                     if (MonoSingleton<TALVARIOManager>.Instance.dizhuSeatId == MonoSingleton<TALVARIOManager>.Instance.mySeatId)
                     {
                         dizhuMaoFlyCom.SetAnDizhumaoShow(myPlayerHead._dizhuMao);

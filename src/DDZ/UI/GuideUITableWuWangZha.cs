@@ -466,7 +466,7 @@ namespace DDZ.UI
             {
                 tipCom.UpdateState(10);
                 topCom.SwitchDownCardShow(false);
-                topCom.fakeTableBuyPanel.ShowPanel();
+                topCom.fakeTableBuyPanel.ShowPanel(true);
                 EventCenter.Instance.SendEvent(30018);
             }
             else
@@ -1430,7 +1430,7 @@ namespace DDZ.UI
                             }
                             else
                             {
-                                topCom.DownCardShow(basecard);
+                                topCom.DownCardShow(basecard, true);
                                 topCom.ShowBaseCardMultiInfo(gameStart.stat.bcdesc, gameStart.stat.bcmulti);
 
                                 string snum = TableVoiceHelper.KaiDiPai(MonoSingleton<WuWangZhaManager>.Instance.myGender, basecard, true);

@@ -87,16 +87,16 @@ namespace DDZ.UI
             switch (playerId)
             {
                 case 0:
-                    myOperator.FlyScore(num);
+                    myOperator.FlyScore(num, 0);
                     break;
                 case 1:
-                    rightOperator.FlyScore(num);
+                    rightOperator.FlyScore(num, 0);
                     break;
                 case 2:
-                    upOperator.FlyScore(num);
+                    upOperator.FlyScore(num, 0);
                     break;
                 case 3:
-                    leftOperator.FlyScore(num);
+                    leftOperator.FlyScore(num, 0);
                     break;
             }
         }

@@ -226,7 +226,7 @@ namespace DDZ.UI
 
         public override void Init(int flag = 0)
         {
-            base.Init();
+            base.Init(0);
             for (int i = 0; i < opsCount; i++)
             {
                 ops[i] = SelfTrans.Find($"Op/op{i + 1}");

@@ -685,7 +685,7 @@ namespace DDZ.UI
                     delegate(object[] objects)
                     {
                         isShowingAnimation = true;
-                        m_MScrollView.ScrollToForLoop(0);
+                        m_MScrollView.ScrollToForLoop(0, 1);
                     });
                 MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.firstOpen = false;
             }

@@ -203,7 +203,7 @@ namespace DDZ.UI
                     var index = UnityEngine.Random.Range(0, words.Count);
                     string shareTitle = Application.productName;
                     string shareContent = words[index];
-                    MonoSingleton<LORSANEXManager>.Instance.ShareWeixinUrl(1, shareUrl, shareTitle, shareContent);
+                    MonoSingleton<LORSANEXManager>.Instance.ShareWeixinUrl(1, shareUrl, shareTitle, shareContent, "");
                     break;
                 default:
                     break;

@@ -1507,7 +1507,7 @@ namespace DDZ.UI
             return null;
         }
 
-        public void SendReqChooseRoom(string playMode,int innerTable, int descend = 0)
+        public void SendReqChooseRoom(string playMode,int innerTable = 0, int descend = 0)
         {
             BaseNetSendPackage nsp = QMessageTools.GetBaseSendPackage<ChooseRoomVo>("dizhu", "choose_room");
             var vo = nsp.@params as ChooseRoomVo;

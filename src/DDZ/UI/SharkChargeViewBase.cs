@@ -56,7 +56,7 @@ namespace DDZ.UI {
             _isInAni = false;
             _timesText.text = MonoSingleton<SharkChargeMgr>.Instance.SharkCountString;
             LayoutRebuilder.ForceRebuildLayoutImmediate(_rectText);
-            MonoSingleton<GAHelper>.Instance.GAShakeChargeWindowShow("shake_window", MonoSingleton<SharkChargeMgr>.Instance.GetCurSceneStrForGA(), MonoSingleton<SharkChargeMgr>.Instance.LeftSharkCount);
+            MonoSingleton<GAHelper>.Instance.GAShakeChargeWindowShow("shake_window", MonoSingleton<SharkChargeMgr>.Instance.GetCurSceneStrForGA(), MonoSingleton<SharkChargeMgr>.Instance.LeftSharkCount, MonoSingleton<SharkChargeMgr>.Instance.viewInfo.product.discount, MonoSingleton<SharkChargeMgr>.Instance.viewInfo.product.price);
         }
 
         /// <summary>
