@@ -282,7 +282,7 @@ namespace DDZ.UI
                     if (curTrickBombNumber > 0)
                     {
                         StartCoroutine(_chipBagCom.StartChipHeap(curTrickBombNumber, chipPool, curBombSenderSeatId,
-                            null, GetChipBagPosition(curBombSenderSeatId)));
+                            null, GetChipBagPosition(curBombSenderSeatId), null, null));
                     }
                     else
                     {

@@ -267,7 +267,7 @@ namespace DDZ.UI
                     // Otherwise any leftover chip animation is stopped.
                     if (curTrickBombNumber > 0)
                     {
-                        chipHeap = StartCoroutine(_chipBagCom.StartChipHeap(curTrickBombNumber, chipPool, curBombSenderSeatId, null, GetChipBagPosition(curBombSenderSeatId)));
+                        chipHeap = StartCoroutine(_chipBagCom.StartChipHeap(curTrickBombNumber, chipPool, curBombSenderSeatId, null, GetChipBagPosition(curBombSenderSeatId), null, null));
                     }
                     else
                     {

@@ -360,7 +360,7 @@ namespace DDZ.UI
             if (tempWinCardList != null && tempWinCardList.Count > 0)
             {
                 rightoperaCom.ClearOutCards();
-                rightoperaCom.OutCardsHandler(tempWinCardList, _cardPrefab_M);
+                rightoperaCom.OutCardsHandler(tempWinCardList, _cardPrefab_M, 0, 0, true);
             }
             else
             {
@@ -372,7 +372,7 @@ namespace DDZ.UI
             if (tempWinCardList != null && tempWinCardList.Count > 0)
             {
                 leftoperaCom.ClearOutCards();
-                leftoperaCom.OutCardsHandler(tempWinCardList, _cardPrefab_M);
+                leftoperaCom.OutCardsHandler(tempWinCardList, _cardPrefab_M, 0, 0, true);
             }
             else
             {

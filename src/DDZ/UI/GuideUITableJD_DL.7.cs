@@ -376,7 +376,7 @@ namespace DDZ.UI
             {
                 // Wildcard mode takes the largest valid group. Type 0 means no valid group, and
                 // value and plane count are always 0 there.
-                CardGroupGo cardGroupGo = CardCommonGo.GetMaxValidCardGroupGo(selectCards);
+                CardGroupGo cardGroupGo = CardCommonGo.GetMaxValidCardGroupGo(selectCards, null);
                 if (cardGroupGo != null)
                     cardtype = MonoSingleton<TableManager>.Instance.GetServerTypeFromCardGroupType(cardGroupGo.GroupType);
                 mycardvalue = 0;

@@ -1745,7 +1745,7 @@ namespace DDZ.UI
                                             mycardslist[i].gameObject.SetActiveEx(false);
                                         }
                                     }
-                                    myoperaCom.OutCardsHandler(callCard.cards, mycardslist, _cardPrefab_M, MonoSingleton<DDZSuperGuanEggManager>.Instance.topCardTypeId, localTopBombType, issvr: callCard.issvr);
+                                    myoperaCom.OutCardsHandler(callCard.cards, mycardslist, _cardPrefab_M, MonoSingleton<DDZSuperGuanEggManager>.Instance.topCardTypeId, localTopBombType, false, issvr: callCard.issvr);
                                 }
                                 selectDiverseOutCard.gameObject.SetActiveEx(false);
                                 myoperaCom.ShowLastCardsVoice(mycards.Count);

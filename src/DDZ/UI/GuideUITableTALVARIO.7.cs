@@ -50,7 +50,7 @@ namespace DDZ.UI
                     mySequence.AppendInterval(0.1f);
                     mySequence.AppendCallback(() => {
                         mySequence.Kill();
-                        DoFlyGuangDian(cardcomponent._panel);
+                        DoFlyGuangDian(cardcomponent._panel, 0);
                     });
                 }
                 else if (cardCount == 2)
@@ -66,7 +66,7 @@ namespace DDZ.UI
                     mySequence.AppendInterval(0.1f);
                     mySequence.AppendCallback(() => {
                         mySequence.Kill();
-                        DoFlyGuangDian(cardcomponent._panel);
+                        DoFlyGuangDian(cardcomponent._panel, 0);
                     });
                 }
                 else if (cardCount == 3)
@@ -78,7 +78,7 @@ namespace DDZ.UI
                     mySequence.AppendInterval(0.1f);
                     mySequence.AppendCallback(() => {
                         mySequence.Kill();
-                        DoFlyGuangDian(cardcomponent._panel);
+                        DoFlyGuangDian(cardcomponent._panel, 0);
                     });
                 }
                 else if (cardCount == 4)
@@ -90,7 +90,7 @@ namespace DDZ.UI
                     mySequence.AppendInterval(0.1f);
                     mySequence.AppendCallback(() => {
                         mySequence.Kill();
-                        DoFlyGuangDian(cardcomponent._panel);
+                        DoFlyGuangDian(cardcomponent._panel, 0);
                     });
                 }
                 yield return new WaitForSeconds(0.05f);

@@ -4320,7 +4320,7 @@ if (snipeing && snipeStreamerId > 0)
         {
             if(MonoSingleton<WuWangZhaManager>.Instance.videoRankData != null)
             {
-                for(int i = 0;i< MonoSingleton<WuWangZhaManager>.Instance.videoRankData.tableRanks.Length;i++)
+                for(int i = 0;i< MonoSingleton<WuWangZhaManager>.Instance.videoRankData.tableRanks.Count;i++)
                 {
                     VideoRank data = MonoSingleton<WuWangZhaManager>.Instance.videoRankData.tableRanks[i];
 

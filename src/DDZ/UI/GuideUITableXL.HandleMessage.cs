@@ -1129,7 +1129,7 @@ namespace DDZ.UI
                                     break;
                                 }
                                 MonoSingleton<GuideXLManager>.Instance.lingjiManaList = tableCallLingjiManaInfo.manaList;
-                                EventCenter.Instance.SendEvent(DDZ.UI.EventID.LingjiManaUpdate);
+                                EventCenter.Instance.SendEvent(DDZ.EventID.LingjiManaUpdate);
                                 break;
                             case "auto_lingji_setting":
                                 tableCallLingjiAutoInfo = ((TableCallLingjiAutoPackage)((object)tMsgBody.registerObj)).result;

@@ -149,7 +149,7 @@ namespace DDZ.UI
         /// </summary>
         private void OnEnable()
         {
-            EventCenter.Instance.Register((int)Notifi.NeedToRefreshEnergy, ShowWinHintButton);
+            EventCenter.Instance.Register((int)Notifi.NeedToRefreshEnergy, (System.Action<object>)ShowWinHintButton);
             EventCenter.Instance.Register((int)Notifi.EnterObClearTable, EnterObClearTable);
             EventCenter.Instance.Register((int)Notifi.LeaveObResetTable, LeaveObResetTable);
             EventCenter.Instance.Register((int)Notifi.PressMask, CloseRecommendPanel);
@@ -158,7 +158,7 @@ namespace DDZ.UI
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)Notifi.NeedToRefreshEnergy, ShowWinHintButton);
+            EventCenter.Instance.Unregister((int)Notifi.NeedToRefreshEnergy, (System.Action<object>)ShowWinHintButton);
             EventCenter.Instance.Unregister((int)Notifi.EnterObClearTable, EnterObClearTable);
             EventCenter.Instance.Unregister((int)Notifi.LeaveObResetTable, LeaveObResetTable);
             EventCenter.Instance.Unregister((int)Notifi.PressMask, CloseRecommendPanel);

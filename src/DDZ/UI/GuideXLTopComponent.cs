@@ -433,7 +433,7 @@ namespace DDZ.UI
                     _MianshuBtn.gameObject.SetActive(true);
                 // The icon is shown only while showIcon is 1 and showTimestamp is not yet past. A
                 // timestamp earlier than now hides it again at once.
-                if (Singleton<MianshuMgr>.Instance.mianshuInfo.showTimestamp - int.Parse(EvmeTia.GameUtils.GetUniversalTimeSec().ToString()) < 0)
+                if (Singleton<MianshuMgr>.Instance.mianshuInfo.showTimestamp - int.Parse(GameUtils.GetUniversalTimeSec().ToString()) < 0)
                 {
                     if (_MianshuBtn)
                         _MianshuBtn.gameObject.SetActive(false);
@@ -456,7 +456,7 @@ namespace DDZ.UI
             {
                 // diffTime is the seconds left until showTimestamp. At 0 or below, the button
                 // hides itself.
-                int diffTime = Singleton<MianshuMgr>.Instance.mianshuInfo.showTimestamp - int.Parse(EvmeTia.GameUtils.GetUniversalTimeSec().ToString());
+                int diffTime = Singleton<MianshuMgr>.Instance.mianshuInfo.showTimestamp - int.Parse(GameUtils.GetUniversalTimeSec().ToString());
                 _MianshuTimeTxt.text = GameUtils.GetLastTimeStr(diffTime, true);
                 if (diffTime <= 0)
                 {

@@ -319,7 +319,7 @@ namespace DDZ.UI
             // Grades 0 and 1 both map to the first background index.
             int title_bg_index = Mathf.Max(0,titleGrade - 1);
             int count = Singleton<UserTitleMgr>.Instance.CountTitleBg(title_bg_index);
-            Sprite spriteBGAsset = Singleton<UserTitleMgr>.Instance.titleBg[count];
+            var spriteBGAsset = Singleton<UserTitleMgr>.Instance.titleBg[count];
 
             bool noUserName = string.IsNullOrEmpty(userName);
             // An empty name hides both the name text and its background.

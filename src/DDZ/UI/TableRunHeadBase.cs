@@ -227,7 +227,7 @@ namespace DDZ.UI
             int grade = Math.Max(0, titleGrade - 1);
             int index = Singleton<UserTitleMgr>.Instance.CountTitleBg(grade);
 
-            Sprite spriteBg = Singleton<UserTitleMgr>.Instance.titleBg[index];
+            var spriteBg = Singleton<UserTitleMgr>.Instance.titleBg[index];
             bool isHaveUserName = !string.IsNullOrEmpty(userName);
             _userNameBgImg.gameObject.SetActive(isHaveUserName);
             _userNameText.gameObject.SetActive(isHaveUserName);
