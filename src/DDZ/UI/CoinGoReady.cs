@@ -154,7 +154,7 @@ namespace DDZ.UI
 			m_btn_coin_UISoundButton.AddListener((() =>
 			{
 				MonoSingleton<StoreMgr>.Instance.ShowStoreView("coin",StoreReturnView.CoinGoReady);
-				MonoSingleton<GAManager>.Instance.track(nameof(GAManager.EventType.ClickTopCoinButtonFromSubHall));
+				MonoSingleton<GAManager>.Instance.track(GAEventId.ClickTopCoinButtonFromSubHall);
 			}));
 			m_btn_dao_UISoundButton.RemoveAllListeners();
 			m_btn_dao_UISoundButton.AddListener((() =>

@@ -455,7 +455,7 @@ namespace DDZ.UI
             _doubleLandlordView = GameObjectEx.TryAddComponent<DoubleLandlord>(transform.Find("DoubleLandlord").gameObject);
             _touYouAniNode = transform.Find("Operatings_vertical/touYouAniNode");
             guideUIComment = GameObjectEx.TryAddComponent<GuideUIComment>(transform.Find("GuideUIComment").gameObject);
-            GameObjectEx.SetActiveEx(guideUIComment.gameObject);
+            GameObjectEx.SetActiveEx(guideUIComment.gameObject, true);
             btnGuideClick = transform.Find("GuideClick").GetComponent<Button>();
             GameCommon.RegisterButtonClickEvent(btnGuideClick, btn =>
             {
