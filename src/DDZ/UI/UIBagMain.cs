@@ -292,7 +292,7 @@ namespace DDZ.UI
             GameObjectEx.SetActiveEx(m_xiangQingBtn_GameObject, false);
 
             // This reads the role (角色) category of decorationList, whatever tab is current.
-            List<DecorationItem> itemList = Singleton<DecorationMgr>.Instance.decorationList[(int)MallGoodType.角色].items;
+            List<DecorationItem> itemList = Singleton<DecorationMgr>.Instance.decorationList[(int)DecorationType.Role].items;
             if (itemList.Count > 0)
             {
                 foreach (DecorationItem itemInfo in itemList)
@@ -453,20 +453,20 @@ namespace DDZ.UI
             // The grouped rows in showItemInfo must be built before the empty checks and reloads
             // below read them.
             SetCommonShowData(tabId);
-            GameObjectEx.SetActiveEx(m_propGObj_GameObject, tabId == (int)MallGoodType.道具);
-            GameObjectEx.SetActiveEx(m_roleGObj_GameObject, tabId == (int)MallGoodType.角色);
+            GameObjectEx.SetActiveEx(m_propGObj_GameObject, tabId == (int)DecorationType.Prop);
+            GameObjectEx.SetActiveEx(m_roleGObj_GameObject, tabId == (int)DecorationType.Role);
             // Any tab that is neither props (道具) nor roles (角色) is shown as a decoration.
-            GameObjectEx.SetActiveEx(m_decorationGObj_GameObject, !(tabId == (int)MallGoodType.道具) && !(tabId == (int)MallGoodType.角色));
+            GameObjectEx.SetActiveEx(m_decorationGObj_GameObject, !(tabId == (int)DecorationType.Prop) && !(tabId == (int)DecorationType.Role));
 
-            GameObjectEx.SetActiveEx(m_getMoreBtn_GameObject, tabId == (int)MallGoodType.角色);
+            GameObjectEx.SetActiveEx(m_getMoreBtn_GameObject, tabId == (int)DecorationType.Role);
 
 
-            if (tabId != (int)MallGoodType.角色)
+            if (tabId != (int)DecorationType.Role)
             {
                 GameObjectEx.SetActiveEx(m_xiangQingBtn_GameObject, false);
             }
             //更换过标签
-            if (tabId == (int)MallGoodType.角色)
+            if (tabId == (int)DecorationType.Role)
             {
                 Singleton<DDZ3DMgr>.Instance.ShowRole();
             }
@@ -478,7 +478,7 @@ namespace DDZ.UI
             #region 显示数据
 
 
-            if (tabId == (int)MallGoodType.道具)
+            if (tabId == (int)DecorationType.Prop)
             {//展示道具
 
                 GameObjectEx.SetActiveEx(PropDataView.emptyContent, Singleton<DecorationMgr>.Instance.showItemInfo.Count < 1);
@@ -504,7 +504,7 @@ namespace DDZ.UI
                 return;
 
             }
-            else if (tabId == (int)MallGoodType.角色)
+            else if (tabId == (int)DecorationType.Role)
             {//展示角色
                 // Roles always reload from the start. The preview below is skipped because roles
                 // are shown in the 3D scene.
@@ -585,7 +585,7 @@ namespace DDZ.UI
             }
 
             int xNum = 3;
-            if (tabId == (int)MallGoodType.道具)
+            if (tabId == (int)DecorationType.Prop)
             {
                 xNum = 4;
             }

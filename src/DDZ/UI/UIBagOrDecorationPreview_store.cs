@@ -317,7 +317,7 @@ namespace DDZ.UI
         private void SetCommonObjPos(int isDoTween)
         {
             Vector3 pos = new Vector3(420f, 0, 0);
-            if (curItem.tabId == (int) DecorationContentType.Role) {
+            if (curItem.tabId == (int) DecorationType.Role) {
                 pos = Singleton<DDZ3DMgr>.Instance.Get3dCamera()
                         .WorldToScreenPoint(Singleton<DDZ3DMgr>.Instance.GetRolePosition());
                 pos = MonoSingleton<DDZUIMgr>.Instance.uicamera.ScreenToWorldPoint(pos);
@@ -676,18 +676,18 @@ namespace DDZ.UI
             // The picture starts at zero scale so it stays invisible until the tween below gives
             // it its final size.
             m_pic_URLRawImage.transform.localScale = Vector3.zero;
-            GameObjectEx.SetActiveEx(m_mask_GameObject, itemData.tabId == (int) DecorationContentType.Effect);
+            GameObjectEx.SetActiveEx(m_mask_GameObject, itemData.tabId == (int) DecorationType.Effect);
             GameObjectEx.SetActiveEx(m_checkBtn_MButton.gameObject,
-                itemData.tabId == (int) DecorationContentType.Table);
-            GameObjectEx.SetActiveEx(m_TextName_Text.gameObject, !(item.tabId == (int)DecorationContentType.Role));
+                itemData.tabId == (int) DecorationType.Table);
+            GameObjectEx.SetActiveEx(m_TextName_Text.gameObject, !(item.tabId == (int)DecorationType.Role));
             m_TextName_Text.text = item.displayName;
             var parent = m_pic_URLRawImage.transform;
             // Effects spawned under the picture by the previous item are cleared first so they do
             // not stay on top of the new one.
             MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(parent);
-            if (itemData.tabId == (int) DecorationContentType.Scene
-                || itemData.tabId == (int) DecorationContentType.UserHead
-                || itemData.tabId == (int) DecorationContentType.Medal)
+            if (itemData.tabId == (int) DecorationType.Scene
+                || itemData.tabId == (int) DecorationType.UserHead
+                || itemData.tabId == (int) DecorationType.Medal)
             {
                 m_pic_URLRawImage.imgSizeType = ImageSizeType.NativeSize;
             }
@@ -700,14 +700,14 @@ namespace DDZ.UI
 
             m_pic_URLRawImage.ClearImgUrl();
             GameObjectEx.SetActiveEx(m_pic_URLRawImage.gameObject, false);
-            GameObjectEx.SetActiveEx(m_Image_GameObject, item.tabId != (int) DecorationContentType.Role
-                                                         && item.tabId != (int) DecorationContentType.Scene3d
-                                                         && item.tabId != (int) DecorationContentType.Effect
-                                                         && item.tabId != (int) DecorationContentType.HonourMedal
-                                                         && item.tabId != (int) DecorationContentType.WeiChip);
+            GameObjectEx.SetActiveEx(m_Image_GameObject, item.tabId != (int) DecorationType.Role
+                                                         && item.tabId != (int) DecorationType.Scene3d
+                                                         && item.tabId != (int) DecorationType.Effect
+                                                         && item.tabId != (int) DecorationType.HonourMedal
+                                                         && item.tabId != (int) DecorationType.WeiChip);
             var itemId = $"item:{item.kindId}";
 
-            if (item.tabId != (int) DecorationContentType.Role)
+            if (item.tabId != (int) DecorationType.Role)
             {
                 // Picture source, in order of preference. First, a config prefabPath, used for
                 // tabs other than Effect and Table, is shown as a live effect. Next comes a config
@@ -716,7 +716,7 @@ namespace DDZ.UI
                 if (Singleton<ConfigFormMgr>.Instance.TryGetConfigItem("item", out var configItem, itemId))
                 {
                     if (configItem.TryGetString(out var prefabPath, "prefabPath") &&
-                        item.tabId != (int) DecorationContentType.Effect && item.tabId != (int) DecorationContentType.Table)
+                        item.tabId != (int) DecorationType.Effect && item.tabId != (int) DecorationType.Table)
                     {
                         GameObjectEx.SetActiveEx(m_pic_URLRawImage.gameObject, true);
                         // The effect is sorted using the sortingOrder of the enclosing canvas
@@ -726,7 +726,7 @@ namespace DDZ.UI
                         MonoSingleton<DecorationEffectManager>.Instance.SetEffectShow(sortOrder, parent, item.kindId,
                             prefabPath);
                     }
-                    else if (item.tabId != (int) DecorationContentType.Effect)
+                    else if (item.tabId != (int) DecorationType.Effect)
                     {
                         if (configItem.TryGetString(out var imagePath, "imagePath"))
                         {
@@ -774,8 +774,8 @@ namespace DDZ.UI
             }
 
             GameObjectEx.SetActiveEx(m_headPic_URLRawImage.gameObject,
-                itemData.tabId == (int) DecorationContentType.HeadFrame ||
-                itemData.tabId == (int) DecorationContentType.Pendant);
+                itemData.tabId == (int) DecorationType.HeadFrame ||
+                itemData.tabId == (int) DecorationType.Pendant);
             m_headPic_URLRawImage.ImgUrl = UserData.Instance.purl;
             var startValue = 0f;
             // A 0.05 s tween used only as a delay. Scale and position are applied after it, once
@@ -783,18 +783,18 @@ namespace DDZ.UI
             // based on the item current at that moment.
             DOTween.To(() => startValue, x => startValue = x, 10f, .05f).OnComplete(() =>
             {
-                if (itemData.tabId == (int) DecorationContentType.Pendant)
+                if (itemData.tabId == (int) DecorationType.Pendant)
                 {
                     m_pic_URLRawImage.transform.localScale = pandantScale;
                     m_pic_URLRawImage.transform.localPosition = pandantPosition;
                 }
                 else
                 {
-                    if (itemData.tabId == (int) DecorationContentType.Scene)
+                    if (itemData.tabId == (int) DecorationType.Scene)
                     {
                         m_pic_URLRawImage.transform.localScale = sceneScale;
                     }
-                    else if (itemData.tabId == (int) DecorationContentType.UserHead)
+                    else if (itemData.tabId == (int) DecorationType.UserHead)
                     {
                         m_pic_URLRawImage.transform.localScale = headScale;
                     }
@@ -807,10 +807,10 @@ namespace DDZ.UI
                 }
             });
 
-            GameObjectEx.SetActiveEx(m_clolcOrBubble_GameObject, itemData.tabId == (int) DecorationContentType.Clock ||
-                                                                 itemData.tabId == (int) DecorationContentType
+            GameObjectEx.SetActiveEx(m_clolcOrBubble_GameObject, itemData.tabId == (int) DecorationType.Clock ||
+                                                                 itemData.tabId == (int) DecorationType
                                                                      .Bubble);
-            if (itemData.tabId == (int) DecorationContentType.Clock)
+            if (itemData.tabId == (int) DecorationType.Clock)
             {
                 m_txt_inPic_Text.text = "哈喽";
                 // The sample texts "哈喽" and "08" are placeholder content for the clock or bubble
@@ -821,7 +821,7 @@ namespace DDZ.UI
                     new Vector2(0f,  string.IsNullOrEmpty(item?.pic_dynamic_v2)? 28 : 32);
                 m_txt_inPic_Text.fontSize = 40;
             }
-            else if (itemData.tabId == (int) DecorationContentType.Bubble)
+            else if (itemData.tabId == (int) DecorationType.Bubble)
             {
                 m_txt_inPic_Text.text = "08";
                 Singleton<DecorationMgr>.Instance.DealWithSpecifyBubbleAndClockText(m_txt_inPic_Text, item.textColor,
@@ -830,9 +830,9 @@ namespace DDZ.UI
                 m_txt_inPic_Text.fontSize = 46;
             }
 
-            GameObjectEx.SetActiveEx(m_effect_GameObject, itemData.tabId == (int) DecorationContentType.Effect);
-            GameObjectEx.SetActiveEx(m_effectShowNode_GameObject, itemData.tabId == (int) DecorationContentType.Effect);
-            GameObjectEx.SetActiveEx(m_voiceNode_GameObject, itemData.tabId == (int) DecorationContentType.Voice);
+            GameObjectEx.SetActiveEx(m_effect_GameObject, itemData.tabId == (int) DecorationType.Effect);
+            GameObjectEx.SetActiveEx(m_effectShowNode_GameObject, itemData.tabId == (int) DecorationType.Effect);
+            GameObjectEx.SetActiveEx(m_voiceNode_GameObject, itemData.tabId == (int) DecorationType.Voice);
 
             m_checkBtn_MButton.onClick.RemoveAllListeners();
             m_checkBtn_MButton.onClick.AddListener(() =>
@@ -863,7 +863,7 @@ namespace DDZ.UI
         /// </summary>
         public void SetHeadMetarial()
         {
-            if (itemData.tabId == (int) DecorationContentType.UserHead)
+            if (itemData.tabId == (int) DecorationType.UserHead)
             {
                 if (headMaterial != null)
                 {
@@ -921,7 +921,7 @@ namespace DDZ.UI
                 GameObjectEx.SetActiveEx(gO.Value, false);
             }
 
-            if (itemData.tabId == (int) DecorationContentType.Effect)
+            if (itemData.tabId == (int) DecorationType.Effect)
             {
                 loopPlayEffect = true;
                 var id = itemData.kindId;
@@ -1102,7 +1102,7 @@ namespace DDZ.UI
             }
 
             GameObjectEx.SetActiveEx(m_voiceNode_GameObject, false);
-            if (itemData.tabId == (int) DecorationContentType.Voice)
+            if (itemData.tabId == (int) DecorationType.Voice)
             {
                 GameObjectEx.SetActiveEx(m_voiceNode_GameObject, true);
                 GameObjectEx.SetActiveEx(m_voice_btn_Button.gameObject, true);

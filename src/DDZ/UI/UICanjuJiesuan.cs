@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DDZ.UI;
+using CardGame;
 using DDZ;
 using EvmeTia;
 using LitJson;

@@ -126,14 +126,14 @@ namespace DDZ.UI
 
 
             // close repetitive views
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIChongHuiDianFengView>(ignoreTween: true);
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBGiftView>(ignoreTween: true);
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>(ignoreTween: true);
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBFreeTipsView>(ignoreTween: true);
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBGiftBuyTipView>(ignoreTween: true);
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIChongHuiDianFengView>();
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBGiftView>();
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>();
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBFreeTipsView>();
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBGiftBuyTipView>();
 
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIGiftRuChangKaZhuanYun>(ignoreTween: true);
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GameGuideReward>(ignoreTween: true);
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIGiftRuChangKaZhuanYun>();
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GameGuideReward>();
         }
 
 
@@ -181,7 +181,7 @@ namespace DDZ.UI
             else
             {
                 MonoSingleton<FansMatchManager310>.Instance.SendMsgFansMatchList();
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchReadyView310>(ignoreTween: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchReadyView310>();
             }
         }
 
@@ -283,7 +283,7 @@ namespace DDZ.UI
         private void OnMatchEnd()
         {
             countdown.Stop();
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchReadyView310>(ignoreTween: true);
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchReadyView310>();
             MonoSingleton<FansMatchManager310>.Instance.SendMsgFansMatchList();
         }
 

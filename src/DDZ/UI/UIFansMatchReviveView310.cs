@@ -108,7 +108,7 @@ namespace DDZ.UI
 
         private void OnbtnCancelClicked()
         {
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchReviveView310>(ignoreTween: true);
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchReviveView310>();
             var reviveStart = MonoSingleton<FansMatchManager310>.Instance.reviveStartResult;
             MonoSingleton<FansMatchManager310>.Instance.SendMsgFansMatchReviveCancel(reviveStart.roomId, reviveStart.anchorId);
         }
@@ -128,7 +128,7 @@ namespace DDZ.UI
             }
             else
             {
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchReviveView310>(ignoreTween: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchReviveView310>();
 
                 var reviveStartData = MonoSingleton<FansMatchManager310>.Instance.reviveStartResult;
                 MonoSingleton<FansMatchManager310>.Instance.SendMsgFansMatchRevive(reviveStartData.roomId, reviveStartData.anchorId);
@@ -141,7 +141,7 @@ namespace DDZ.UI
             // not pulled out of an open store.
             if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIStoreViewInGame>())
             {
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchReviveView310>(ignoreTween: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchReviveView310>();
                 var reviveStart = MonoSingleton<FansMatchManager310>.Instance.reviveStartResult;
                 MonoSingleton<FansMatchManager310>.Instance.SendMsgFansMatchRevive(reviveStart.roomId, reviveStart.anchorId);
             } 

@@ -72,7 +72,7 @@ namespace DDZ.UI
 
         private void OnbtnCloseClicked()
         {
-              MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchRuleView310>(ignoreTween: true);
+              MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchRuleView310>();
         }
 
         private IEnumerator SetData()

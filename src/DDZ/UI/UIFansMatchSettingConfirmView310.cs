@@ -120,13 +120,13 @@ namespace DDZ.UI
             MonoSingleton<FansMatchManager310>.Instance.SendMsgFansMatchCreate(settingInfo);
 
             // Both windows are closed after sending, without waiting for the server's reply.
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchSettingConfirmView310>(ignoreTween: true);
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchSettingView310>(ignoreTween: true);
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchSettingConfirmView310>();
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchSettingView310>();
         }
 
         private void OnbtnCancelClicked()
         {
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchSettingConfirmView310>(ignoreTween: true);
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchSettingConfirmView310>();
         }
 
         /// <summary>

@@ -24,13 +24,13 @@ namespace DDZ.UI
             btn_mask.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("btn_click_negative");
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBRuleView>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBRuleView>();
             });
             btn_x.onClick.RemoveAllListeners();
             btn_x.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("btn_click_negative");
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBRuleView>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBRuleView>();
             });
         }
     }

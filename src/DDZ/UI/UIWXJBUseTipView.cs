@@ -189,13 +189,13 @@ namespace DDZ.UI
             btn_x.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("btn_click_negative");
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>();
             });
             btn_mask.onClick.RemoveAllListeners();
             btn_mask.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("btn_click_negative");
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>();
             });
         }
         void SetFreeView()
@@ -240,13 +240,13 @@ namespace DDZ.UI
             btn_x.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("btn_click_negative");
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>();
             });
             btn_mask.onClick.RemoveAllListeners();
             btn_mask.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("btn_click_negative");
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>();
             });
         }
         /// <summary>
@@ -269,7 +269,7 @@ namespace DDZ.UI
                 UIWXJBGiftMgr.Instance.wxjbGiftType = 1;
                 SoundMgr.Instance.PlayVoice("btn_click_positive");
                 UIWXJBGiftMgr.Instance.SendMsgWXGiftViewInfo();
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>();
             });
             btn_x.onClick.RemoveAllListeners();
             btn_x.onClick.AddListener(() =>
@@ -296,7 +296,7 @@ namespace DDZ.UI
             {
                 if (!canRestart)
                 {
-                    MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>(isPlayAni: true);
+                    MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>();
                     return;
                 }
             }
@@ -316,7 +316,7 @@ namespace DDZ.UI
                 EventCenter.Instance.SendEvent((int)GameEvent.UI_GamePaodekuai_ClearRoomData);
 
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanPDK>())
-                    MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanPDK>(isPlayAni: true);
+                    MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanPDK>();
             }
             else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableTDLZ>())
             {
@@ -324,7 +324,7 @@ namespace DDZ.UI
                 EventCenter.Instance.SendEvent((int)GameEvent.UI_GamePaodekuai_ClearRoomData);
 
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanTDLZ>())
-                    MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanTDLZ>(isPlayAni: true);
+                    MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanTDLZ>();
             }
             else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableErdou>())
             {
@@ -332,7 +332,7 @@ namespace DDZ.UI
                 EventCenter.Instance.SendEvent((int)GameEvent.UI_GamePaodekuai_ClearRoomData);
 
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanErDou>())
-                    MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanErDou>(isPlayAni: true);
+                    MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanErDou>();
             }
             else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableNormal4>() && CanContinue())
             {
@@ -380,7 +380,7 @@ namespace DDZ.UI
             {
                 MonoSingleton<LWDManager>.Instance.StartGame();
             }
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>(isPlayAni: true);
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWXJBUseTipView>();
         }
         /// <summary>
         /// Side-effect step run before a restart: clears charge data, closes any open result
@@ -391,25 +391,25 @@ namespace DDZ.UI
             EventCenter.Instance.SendEvent((int)GameEvent.UI_GameUIChargeLogicCtrl_ClearChargeData);
 
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanJD>())
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanJD>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanJD>();
 
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanWuWangZha>())
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanWuWangZha>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanWuWangZha>();
 
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanNormal4>())
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanNormal4>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanNormal4>();
 
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanBigbang>())
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanBigbang>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanBigbang>();
 
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanGuanEgg>())
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGuanEgg>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGuanEgg>();
 
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanSuperGuanEgg>())
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanSuperGuanEgg>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanSuperGuanEgg>();
 
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanXL>())
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanXL>(isPlayAni: true);
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanXL>();
 
             EventCenter.Instance.SendEvent((int)GameEvent.UI_EXROOMTYPE_TYPE, RoomExitTypeEnum.Type_Normal);
             return true;
