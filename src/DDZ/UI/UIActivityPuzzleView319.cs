@@ -375,7 +375,7 @@ namespace DDZ.UI
            delegate (Object obj)
            {
                imgVipImg.sprite = obj as Sprite;
-           }, isLimitSize: true);
+           });
             string imagePath;
             // If the item has no imagePath config, the image keeps its current sprite and colour.
             if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out imagePath, Singleton<ActivityPuzzleMgr>.Instance.puzzleInfo.bigReward[0].itemId, "imagePath"))
@@ -388,7 +388,7 @@ namespace DDZ.UI
                 {
                     imgRewardGift1.sprite = obj as Sprite;
                     imgRewardGift1.color = Color.white;
-                }, isLimitSize: true);
+                });
             }
 
             StartCoroutine(GameCommon.IELeftTimeCountdown(txtLeftTime, Singleton<ActivityPuzzleMgr>.Instance.puzzleInfo.leftTime, "剩余时间：", ""));
@@ -942,7 +942,7 @@ namespace DDZ.UI
                            var spr = obj as Sprite;
                            bg.sprite = spr;
                            bg.color = Color.white;
-                       }, isLimitSize: false);
+                       });
                 }
             }
 
@@ -958,7 +958,7 @@ namespace DDZ.UI
                         var spr = obj as Sprite;
                         icon.sprite = spr;
                         icon.gameObject.SetActiveEx(true);
-                    }, isLimitSize: false);
+                    });
                     num.text = "<color=" + numColor + ">轮盘游戏</color>";
                 }
                 else
@@ -973,7 +973,7 @@ namespace DDZ.UI
                            var spr = obj as Sprite;
                            icon.sprite = spr;
                            icon.gameObject.SetActiveEx(true);
-                       }, isLimitSize: false);
+                       });
                     }
                     num.text = "<color=" + numColor + ">" + GameCommon.ConvertLongNum2DisplayStrStore(pieceItem.rewards[0].count) + "</color>";
                 }

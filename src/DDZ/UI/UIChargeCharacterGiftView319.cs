@@ -392,7 +392,7 @@ namespace DDZ.UI
                             commonRuleViewData.content = content;
                         }
 
-                        MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UICommonRule>(viewData: commonRuleViewData);
+                        MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UICommonRule>(curData: commonRuleViewData);
                         var label2 = new string[] { "card1", "rule" };
                         GAManager.Instance.track(GAManager.EventType.game, "charge_character", label2);
                     }

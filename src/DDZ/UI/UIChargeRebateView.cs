@@ -267,9 +267,10 @@ public class UIChargeRebateView : UIBaseView{
         
         // The summary rewards bind to children named reward1, reward2 and so on. A list longer
         // than the number of such children fails in Find.
+        GameObject rewardGO;
         for (int i = 0; i < detailData.totalRewards.Count; i++) 
         {
-            var rewardGO = detailWindow.transform.Find("total/reward" + (i + 1)).gameObject;
+            rewardGO = detailWindow.transform.Find("total/reward" + (i + 1)).gameObject;
             rewardGO.transform.Find("desc").GetComponent<Text>().text = detailData.totalRewards[i].count.ToString();
 
             LoadItemPicFromLocalOrWebForChargeRebate(rewardGO, detailData.totalRewards[i]);
@@ -285,7 +286,6 @@ public class UIChargeRebateView : UIBaseView{
         int taskNumber;
         ChargeRebateDetailTask taskInfo;
         GameObject taskObjGO;
-        GameObject rewardGO;
         // buyState 1 means bought: rows take their look from each task's state. Any other value
         // shows every day in its locked default look.
         if (giftRewardsState == 1) //购买后

@@ -548,7 +548,7 @@ namespace DDZ.UI
                         var commonRuleVData = new CommonRuleViewData();
                         commonRuleVData.title = "物流信息";
                         commonRuleVData.content = strInfo;
-                        MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UICommonRule>(viewData: commonRuleVData);
+                        MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UICommonRule>(curData: commonRuleVData);
                     }
                     break;
             }

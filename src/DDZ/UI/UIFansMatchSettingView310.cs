@@ -188,7 +188,7 @@ namespace DDZ.UI
             if (result.settings[index].matchModes != null)
             {
                 var matchModeOptions = new List<string>();
-                for (int i = 0; i < result.settings[index].matchModes.Length; i++)
+                for (int i = 0; i < result.settings[index].matchModes.Count; i++)
                 {
                     matchModeOptions.Add(MonoSingleton<FansMatchManager310>.Instance.matchModeDic[result.settings[index].matchModes[i]]);
                 }
@@ -199,7 +199,7 @@ namespace DDZ.UI
             if (result.settings[index].poolChips != null)
             {
                 var poolChipsOptions = new List<string>();
-                for (int i = 0; i < result.settings[index].poolChips.Length; i++)
+                for (int i = 0; i < result.settings[index].poolChips.Count; i++)
                 {
                     if (result.settings[index].poolChips[i] > 0)
                         poolChipsOptions.Add(GameCommon.ConvertLongNum2DisplayStr(result.settings[index].poolChips[i]));
@@ -213,7 +213,7 @@ namespace DDZ.UI
             if (result.settings[index].matchMinutes != null)
             {
                 var matchMinutesOptions = new List<string>();
-                for (int i = 0; i < result.settings[index].matchMinutes.Length; i++)
+                for (int i = 0; i < result.settings[index].matchMinutes.Count; i++)
                 {
                     matchMinutesOptions.Add(string.Format("{0}分钟", result.settings[index].matchMinutes[i]));
                 }
@@ -224,7 +224,7 @@ namespace DDZ.UI
             if (result.settings[index].startMinutes != null)
             {
                 var startMinutesOptions = new List<string>();
-                for (int i = 0; i < result.settings[index].startMinutes.Length; i++)
+                for (int i = 0; i < result.settings[index].startMinutes.Count; i++)
                 {
                     startMinutesOptions.Add(string.Format("{0}分钟", result.settings[index].startMinutes[i]));
                 }

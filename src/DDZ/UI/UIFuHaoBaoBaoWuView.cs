@@ -406,7 +406,7 @@ namespace DDZ.UI
                 initialVal = initialVal,
                 product = MonoSingleton<FeedMonkeyMgr>.Instance.FeedMonkeyBasePackageResult?.productInfo
             };
-            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIFestivalZPBuy>(data:data);
+            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIFestivalZPBuy>(curData:data);
         }
         
         /// <summary>

@@ -357,7 +357,7 @@ namespace DDZ.UI
                     {
                         data.content = content;
                     }
-                    DDZUIMgr.Instance.OpenWindow<UICommonRule>(viewBase:null, data);
+                    DDZUIMgr.Instance.OpenWindow<UICommonRule>(null, data);
                 }
                 
             }
@@ -1040,7 +1040,7 @@ namespace DDZ.UI
                     GameObjectEx.SetActiveEx(anim.gameObject, false);
                     GameObjectEx.SetActiveEx(m_yasohi_huangyan_GameObject, false);
 
-                    DDZUIMgr.Instance.OpenWindow<UILuckyHuntSelectView>(viewBase: null, null);
+                    DDZUIMgr.Instance.OpenWindow<UILuckyHuntSelectView>(null, null);
                 });
                 return;
             }

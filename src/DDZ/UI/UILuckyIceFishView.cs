@@ -1087,7 +1087,7 @@ namespace DDZ.UI
                             }
 
                             MonoSingleton<DDZUIMgr>.Instance
-                                .OpenWindow<UICommonRule>(viewData: data);
+                                .OpenWindow<UICommonRule>(curData: data);
                             
                             string[] _params = new string[2] { "card1","rule" };
                             MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "pond", _params);

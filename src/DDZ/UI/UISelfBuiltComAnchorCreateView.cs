@@ -428,11 +428,11 @@ namespace DDZ.UI
             btn.transform.Find("image_unselect").gameObject.SetActive(state != BtnState.select);
             if (state == BtnState.gray)
             {
-                GlobalFunc.Instance.SetImgGreyMaterial(btn.transform.Find("image_unselect").GetComponent<Image>(), isGray: true);
+                GlobalFunc.Instance.SetImgGreyMaterial(btn.transform.Find("image_unselect").GetComponent<Image>(), grey: true);
                 // Gray always disables the button, whatever it had before.
                 btn.enabled = false;
             } else {
-                GlobalFunc.Instance.SetImgGreyMaterial(btn.transform.Find("image_unselect").GetComponent<Image>(), isGray: false);
+                GlobalFunc.Instance.SetImgGreyMaterial(btn.transform.Find("image_unselect").GetComponent<Image>(), grey: false);
                 // Only unselect leaves the button clickable.
                 btn.enabled = state == BtnState.unselect;
             }

@@ -105,19 +105,19 @@ namespace DDZ.UI
 
             ResolutionFit(imgprefab.transform);
 
-            if (MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)bag_or_store_cur_type.Decoration)
+            if (MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)DecorationType.Scene)
             {
                 sceneProduct = Singleton<DecorationMgr>.Instance.SenceInfoList.products;
-            }else if (MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)bag_or_store_cur_type.VI)
+            }else if (MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)DecorationType.Scene3d)
             {
-                sceneProduct = Singleton<DecorationMgr>.Instance.decorationList[(int)bag_or_store_cur_type.VI].products;
+                sceneProduct = Singleton<DecorationMgr>.Instance.decorationList[(int)DecorationType.Scene3d].products;
 
                 // Only VI mode renders to a texture. This must run before SetItemList, which hands
                 // effectCamera.targetTexture to the RawImage.
                 SetEffectCamera();
             }
             
-            scene3dNode.gameObject.SetActiveEx(MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)bag_or_store_cur_type.VI);
+            scene3dNode.gameObject.SetActiveEx(MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)DecorationType.Scene3d);
             
         }
 
@@ -319,7 +319,7 @@ namespace DDZ.UI
                 titleList.Add(sceneProduct[i].displayName);
             }
 
-            if (MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)bag_or_store_cur_type.Decoration)
+            if (MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)DecorationType.Scene)
             {
                 // prefWitdh is still zero here on the first call, so this is (Screen.width - 0) /
                 // 2 - Screen.width / 2, which is zero up to integer rounding. Moving it below the
@@ -332,7 +332,7 @@ namespace DDZ.UI
                 moveTrans = imgList;
                 moveDirection = 1;
             }
-            else if (MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)bag_or_store_cur_type.VI)
+            else if (MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)DecorationType.Scene3d)
             {
                 initLocPox_X =0;
                 // In VI mode a page step is 15 local units on the 3D list node, and each scene is
@@ -386,7 +386,7 @@ namespace DDZ.UI
                 selectTabId = tabid;
             }
 
-            if (MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)bag_or_store_cur_type.Decoration)
+            if (MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)DecorationType.Scene)
             {
                 //列表切换时，先把产品图片位置移动到当前页面图片位置，然后相对当前位置轻微移动，形成左右动画效果（图片移动到墙壁下）
                 if (itemMoveIndex >= 0 && itemMoveIndex < productcount && rawList[itemMoveIndex] != null)
@@ -449,7 +449,7 @@ namespace DDZ.UI
                 }
               
             }
-            else if (MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)bag_or_store_cur_type.VI)
+            else if (MonoSingleton<BagMgr>.Instance.bagOrStoreCurType == (int)DecorationType.Scene3d)
             {
                 // VI mode has a single RawImage showing the camera texture. The 3D scenes move,
                 // not the image.

@@ -26,7 +26,7 @@ namespace DDZ.UI
             btn_dui = transform.Find("topCoins/ui.UIStore.STATE.type!=exchange/btn_fuka/dui").GetComponent<Button>();
             btn_dui.onClick.AddListener((() =>
             {
-                SoundMgr.Instance.PlayVoice(SoundVoice.btn_click_positive);
+                SoundMgr.Instance.PlayVoice(SoundName.btn_click_positive);
                 StoreMgr.Instance.SendToolsRuleMsg();
             }));
 
@@ -91,7 +91,7 @@ namespace DDZ.UI
             // handling.
             if (btnName_ == "btn_coin" || btnName_ == "btn_coinTools")
             {
-                SoundMgr.Instance.PlayVoice(SoundVoice.btn_click_positive);
+                SoundMgr.Instance.PlayVoice(SoundName.btn_click_positive);
                 // If the store window is already open, only its tab changes through DataCenter and
                 // no second window is opened.
                 if (DDZUIMgr.Instance.GetWindowActive<UIStoreView>() == true)
@@ -102,7 +102,7 @@ namespace DDZ.UI
             }
             else if (btnName_ == "btn_diamond" || btnName_ == "btn_diamondTools")
             {
-                SoundMgr.Instance.PlayVoice(SoundVoice.btn_click_positive);
+                SoundMgr.Instance.PlayVoice(SoundName.btn_click_positive);
                 if (DDZUIMgr.Instance.GetWindowActive<UIStoreView>() == true)
                 {
                     DataCenter.setValue("ui.UIStore.STATE.type", "diamond"); return;
@@ -111,7 +111,7 @@ namespace DDZ.UI
             }
             else if (btnName_ == "btn_fuka" || btnName_ == "btn_fukaTools")
             {
-                SoundMgr.Instance.PlayVoice(SoundVoice.btn_click_positive);
+                SoundMgr.Instance.PlayVoice(SoundName.btn_click_positive);
                 // Opens the decoration view only when it is not already showing.
                 if (!DDZUIMgr.Instance.GetWindowActive<UIStoreDecoration>())
                 {
@@ -119,7 +119,7 @@ namespace DDZ.UI
                 }
             } else if (btnName_ == "btn_dui")
             {
-                SoundMgr.Instance.PlayVoice(SoundVoice.btn_click_positive);
+                SoundMgr.Instance.PlayVoice(SoundName.btn_click_positive);
                 ExchangeStoreMgr.Instance.SendReqToGetExshopRecord();
                 // The flag defaults to 1 when unset and becomes 0 after the first click, so it
                 // marks whether the record button was ever used.
@@ -131,7 +131,7 @@ namespace DDZ.UI
             }
             else if (btnName_ == "btn_setting")
             {
-                SoundMgr.Instance.PlayVoice(SoundVoice.btn_click_positive);
+                SoundMgr.Instance.PlayVoice(SoundName.btn_click_positive);
                 DDZUIMgr.Instance.OpenWindow<UISettingView>();
             }
             else if (btnName_ == "btn_close")
@@ -142,7 +142,7 @@ namespace DDZ.UI
 
         private void onClickBack()
         {
-            SoundMgr.Instance.PlayVoice(SoundVoice.effect_btn_close);
+            SoundMgr.Instance.PlayVoice(SoundName.effect_btn_close);
             // The decoration window closes first; if the welfare lobby is also open, that closes
             // too and the main lobby is not opened.
             if (DDZUIMgr.Instance.GetWindowActive<UIStoreDecoration>() == true)

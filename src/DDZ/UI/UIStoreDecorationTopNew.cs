@@ -184,7 +184,7 @@ namespace DDZ.UI
                     // The purchase window always opens with a quantity of 1.
                     viewData.initialVal = 1;
                     viewData.product = Singleton<JiJiaChouJiangMgr>.Instance.MainData.product;
-                    DDZUIMgr.Instance.OpenWindow<JiJiaChouJiangGouMai>(viewDataInfo: viewData);
+                    DDZUIMgr.Instance.OpenWindow<JiJiaChouJiangGouMai>(curData: viewData);
                 }
 
             }

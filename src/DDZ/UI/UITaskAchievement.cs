@@ -95,18 +95,18 @@ namespace DDZ.UI
 
             QMsgService.Instance.RegisterMsg("dizhu", OnMsgHandler);
             QMsgService.Instance.RegisterMsg("hall_share3", OnMsgHandler);
-            MonoSingleton<EventCenter>.Instance.Register(40700, QuickStartHandle);
+            EventCenter.Instance.Register(40700, QuickStartHandle);
             EventCenter.Instance.Register(1307, this.WatchVedioHandler);
-            MonoSingleton<EventCenter>.Instance.Register(1303, PayHandler);
+            EventCenter.Instance.Register(1303, PayHandler);
         }
 
         private void UnregisterMsgHandler()
         {
             QMsgService.Instance.UnregisterMsg("dizhu", OnMsgHandler);
             QMsgService.Instance.UnregisterMsg("hall_share3", OnMsgHandler);
-            MonoSingleton<EventCenter>.Instance.Unregister(40700, QuickStartHandle);
-            MonoSingleton<EventCenter>.Instance.Unregister(1307, WatchVedioHandler);
-            MonoSingleton<EventCenter>.Instance.Unregister(1303, PayHandler);
+            EventCenter.Instance.Unregister(40700, QuickStartHandle);
+            EventCenter.Instance.Unregister(1307, WatchVedioHandler);
+            EventCenter.Instance.Unregister(1303, PayHandler);
         }
 
         /// <summary>

@@ -221,13 +221,13 @@ namespace DDZ.UI
         {
             // Registered in OnEnable and removed in OnDisable, so a hidden window ignores
             // refreshes and the privilege and red-dot events.
-            EventCenter.Instance.Register<string>(EventEnum.UIUserBackNew_Refresh, RefreshType);
+            EventCenter.Instance.Register(EventEnum.UIUserBackNew_Refresh, RefreshType);
             EventCenter.Instance.Register(EventEnum.SelfUpdatePrivilegeInfo, RefreshVip);
             EventCenter.Instance.Register(EventEnum.UserBagReddotMsg, UpdateRedPoint);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister<string>(EventEnum.UIUserBackNew_Refresh, RefreshType);
+            EventCenter.Instance.Unregister(EventEnum.UIUserBackNew_Refresh, RefreshType);
             EventCenter.Instance.Unregister(EventEnum.SelfUpdatePrivilegeInfo, RefreshVip);
             EventCenter.Instance.Unregister(EventEnum.UserBagReddotMsg, UpdateRedPoint);
         }

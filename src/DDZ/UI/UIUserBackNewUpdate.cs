@@ -170,11 +170,11 @@ namespace DDZ.UI
         {
             // Any UIUserBackNew_Refresh event redraws the reward tips whatever its type, so a
             // claim on another tab also refreshes this page.
-            EventCenter.Instance.Register<string>(EventEnum.UIUserBackNew_Refresh, RefreshBtn);
+            EventCenter.Instance.Register(EventEnum.UIUserBackNew_Refresh, RefreshBtn);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister<string>(EventEnum.UIUserBackNew_Refresh, RefreshBtn);
+            EventCenter.Instance.Unregister(EventEnum.UIUserBackNew_Refresh, RefreshBtn);
         }
         protected void OnEnable()
         {

@@ -228,7 +228,7 @@ namespace DDZ.UI
             EventCenter.Instance.Register(EventDefine.XianHeResetButton, ResetButton);
             EventCenter.Instance.Register(EventDefine.XianHeGachaFail, GachaFail);
             EventCenter.Instance.Register(EventDefine.OnChangeXianHeChip, RefreshChip);
-            EventCenter.Instance.Register<string>(EventDefine.RefreshActivityBaseInfo, RefreshBaseInfo);
+            EventCenter.Instance.Register(EventDefine.RefreshActivityBaseInfo, RefreshBaseInfo);
         }
 
         public override void OnRemoveListener()
@@ -241,7 +241,7 @@ namespace DDZ.UI
             EventCenter.Instance.Unregister(EventDefine.XianHeResetButton, ResetButton);
             EventCenter.Instance.Unregister(EventDefine.XianHeGachaFail, GachaFail);
             EventCenter.Instance.Unregister(EventDefine.OnChangeXianHeChip, RefreshChip);
-            EventCenter.Instance.Unregister<string>(EventDefine.RefreshActivityBaseInfo, RefreshBaseInfo);
+            EventCenter.Instance.Unregister(EventDefine.RefreshActivityBaseInfo, RefreshBaseInfo);
         }
 
         void InitView()
@@ -447,7 +447,7 @@ namespace DDZ.UI
                     // Slot lookup wraps modulo gachaRewardsCount, so the pass starts one past the
                     // last hit and runs a full lap of 12; with lastIndex 10 it visits slots 11, 0,
                     // 1 … 10. The wheel object must have at least 12 children or GetChild throws.
-                    RectTransform childTransform = parent.GetChild(j % gachaRewardsCount);
+                    RectTransform childTransform = parent.GetChild(j % gachaRewardsCount) as RectTransform;
                     Image shadow = childTransform.Find("shadow").GetComponent<Image>();
                     GameObject shan = childTransform.Find("shan").gameObject;
                     if (shadow != null)

@@ -292,7 +292,7 @@ namespace DDZ.UI
                 // products, card 3 is hidden.
                 if (i >= MonoSingleton<ChargeCharacterGiftMgr>.Instance.infoResult.productList.Count && m_ProductRoot_RectTransform.childCount > MonoSingleton<ChargeCharacterGiftMgr>.Instance.infoResult.productList.Count)
                 {
-                    GameObjectEx.SetActiveEx(productObj, active: false);
+                    GameObjectEx.SetActiveEx(productObj, state: false);
                     continue;
                 }
 
@@ -448,7 +448,7 @@ namespace DDZ.UI
         {
             if (isOpen == 1)
             {
-                m_BubbleTips_GameObject.SetActiveEx(value: true);
+                m_BubbleTips_GameObject.SetActiveEx(state: true);
                 m_BubbleTips_GameObject.GetComponent<RectTransform>().position = MonoSingleton<ChargeCharacterGiftMgr>.Instance.tipsPos;
                 ChargeCharacterRewardItem tipsItemIdInfo = MonoSingleton<ChargeCharacterGiftMgr>.Instance.TipsItemIdInfo;
                 if (tipsItemIdInfo != null)
@@ -470,7 +470,7 @@ namespace DDZ.UI
             }
             else
             {
-                m_BubbleTips_GameObject.SetActiveEx(value: false);
+                m_BubbleTips_GameObject.SetActiveEx(state: false);
             }
         }
 
