@@ -532,7 +532,7 @@ namespace DDZ.UI
                                     // The small-reward list is reused for the big rewards, so it
                                     // is cleared first.
                                     rewardList.Clear();
-                                    foreach (RewardInfo rewardInfo in resultInfo.bigRewards)
+                                    foreach (DDZ.RewardInfo rewardInfo in resultInfo.bigRewards)
                                     {
                                         string id = rewardInfo.itemId;
                                         long amount = rewardInfo.count;
@@ -572,7 +572,7 @@ namespace DDZ.UI
                             Singleton<UICrushMgr>.Instance.isPlaying = false;
                             m_jieshou_GameObject.SetActiveEx(false);
                             List<RewardItem> rewardList = new List<RewardItem>();
-                            foreach (RewardInfo rewardInfo in resultInfo.bigRewards)
+                            foreach (DDZ.RewardInfo rewardInfo in resultInfo.bigRewards)
                             {
                                 string id = rewardInfo.itemId;
                                 long amount = rewardInfo.count;

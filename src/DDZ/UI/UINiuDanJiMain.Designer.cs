@@ -393,7 +393,7 @@ namespace DDZ.UI
                     break;
                 case (int)MButtonEventID.ui_help:
                 {
-                    if( Singleton<ConfigFormMgr>.Instance.TryGetConfigItem( "rule", out var data, new string[] { "liandanlu" } ) )
+                    if( Singleton<ConfigFormMgr>.Instance.TryGetConfigItem( "rule", out var data, "liandanlu" ) )
                     {
                         CommonRuleViewData _data = new CommonRuleViewData();
                         if( data.TryGetString( out string txt_title, new string[] { "title" } ) )
