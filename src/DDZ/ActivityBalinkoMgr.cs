@@ -119,7 +119,7 @@ namespace DDZ
         void ReceiveMarblesBattleRwsHandler(TMsgBody netpackage)
         {
             ReceiveMarblesBattleRwsResult result = (netpackage.registerObj as ReceiveMarblesBattleRwsPackage).result;
-            UIRewardPopupsMgr.Instance.OpenWindowNormal(result.rewards,title: null,okBtnText: "确定",desc:"",closeCallback:null);
+            UIRewardPopupsMgr.Instance.OpenWindowNormal(result.rewards,okBtnDesc: "确定");
             ReqMarblesBattleRwsInfo();
         }
 

@@ -333,7 +333,7 @@ namespace DDZ
                 rewardItems.Add(item);
 			}
 
-            UIRewardPopupsMgr.Instance.OpenWindowNormal(rewardItems,title: null,okBtnText: "确定",desc:"",closeCallback:null);
+            UIRewardPopupsMgr.Instance.OpenWindowNormal(rewardItems,okBtnDesc: "确定");
         }
 
         /// <summary>
@@ -841,11 +841,7 @@ namespace DDZ
             }
 
             UIRewardPopupsMgr.Instance.OpenWindowNormal(rewardItems,
-            title: null,
-            okBtnText: "确定",
-            loadFinishCallback: null,
-            desc:"",
-            closeCallback:null);
+            okBtnDesc: "确定");
         }
     }
 }

@@ -555,11 +555,11 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
                 {
                     EventCenter.Instance.SendEvent(300508);
                     UIRewardPopupsMgr.Instance.CloseWindowNormal();
-                }, textBut2: "去兑换");
+                }, anBtnDesc: "去兑换");
             }
             else
             {
-                UIRewardPopupsMgr.Instance.OpenWindowNormal(rewards, null, "确定", textBut2: "");
+                UIRewardPopupsMgr.Instance.OpenWindowNormal(rewards, null, "确定");
             }
         }
     }

@@ -114,12 +114,12 @@ namespace DDZ
         }
         void OnAddListener()
         {
-            EventCenter.Instance.Register((long)QCEvents.MyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Register((int)QCEvents.MyDecoration, UpdateMyDecoration);
         }
 
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((long)QCEvents.MyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Unregister((int)QCEvents.MyDecoration, UpdateMyDecoration);
         }
 
         /// <summary>

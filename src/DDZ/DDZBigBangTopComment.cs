@@ -288,7 +288,7 @@ namespace DDZ
             // short, the pay-method query is sent with the cost and current balance.
             if (Singleton<DiscountStoreMgr>.Instance.GetTableKDPCount() > 0)
             {
-                DDZUIMgr.Instance.OpenWindow<UIStoreViewInGame>(fun:(UIBaseView view)=> {
+                DDZUIMgr.Instance.OpenWindow<UIStoreViewInGame>(opencallback:(UIBaseView view)=> {
                     EventCenter.Instance.SendEvent(EventIDTop.OnCloseStore);
                     EventCenter.Instance.SendEvent(EventIDStore.OpenTableBuyPanel, "item");
                 });

@@ -643,7 +643,7 @@ namespace DDZ
 			}
 			yield return new WaitForSeconds(1.3f);
 			GameObject anim = Object.Instantiate(go, goParent);
-			anim.SetActiveEx(isActive: true);
+			anim.SetActiveEx(true);
 			SkeletonGraphic component = anim.GetComponent<SkeletonGraphic>();
 			if (component != null)
 			{
@@ -697,7 +697,7 @@ namespace DDZ
 					{
 						_orderPic.GetComponent<Image>().sprite = obj as Sprite;
 					}
-					_orderPic.gameObject.SetActiveEx(isActive: true);
+					_orderPic.gameObject.SetActiveEx(true);
 				}
 			}, true, false);
 			_hadSetOrderPic = true;
@@ -720,7 +720,7 @@ namespace DDZ
 
 		public void ResetOrderPic()
 		{
-			_orderPic.gameObject.SetActiveEx(isActive: false);
+			_orderPic.gameObject.SetActiveEx(false);
 			_hadSetOrderPic = false;
 		}
 

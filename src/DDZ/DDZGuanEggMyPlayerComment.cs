@@ -466,7 +466,7 @@ namespace DDZ
         {
             for (int i = 0; i < myOutCardsTran.childCount; i++)
             {
-                myOutCardsTran.GetChild(i).GetComponent<DDZGuanEggCardEndComponent>().SetGrayShow(isGray:true);
+                myOutCardsTran.GetChild(i).GetComponent<DDZGuanEggCardEndComponent>().SetGrayShow(true);
             }
         }
 

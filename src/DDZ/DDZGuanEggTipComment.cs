@@ -91,7 +91,7 @@ namespace DDZ
                     startBtn.gameObject.SetActive(false);
                     jiesuanInfoBtn.gameObject.SetActive(false);
                     waitingMessage.gameObject.SetActive(true);
-                    waitingMessage.SupeiTipShow();
+                    waitingMessage.SupeiTipShow(true);
                     _jiPaiTipCard.SetActiveEx(false);
                     jipaiBg.gameObject.SetActiveEx(false);
                     break;

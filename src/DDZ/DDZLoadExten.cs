@@ -4,6 +4,7 @@ using UnityEngine;
 using DDZ;
 using QFrameWork;
 using LitJson;
+using static DDZ.DDZDownloader;
 
 namespace DDZ
 {

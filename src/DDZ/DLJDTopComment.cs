@@ -275,7 +275,7 @@ public class DLJDTopComment : BaseTableTopComment
         //有免费次数
         if (Singleton<DiscountStoreMgr>.Instance.GetTableKDPCount() > 0)
         {
-            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>(onCreated: view =>
+            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>(opencallback: view =>
             {
                 EventCenter.Instance.SendEvent((uint)NewStoreEvent.RedPointUpdated);
                 EventCenter.Instance.SendEvent((uint)EventId.ON_POP_NEW_STORE_VIEW, "item");
@@ -747,7 +747,7 @@ public class DLJDTopComment : BaseTableTopComment
 
                         if (isSame == true)
                         {
-                            _downCardsTrans.GetChild(j).GetComponent<JDCardEndComponent>().SetGrayShow();
+                            _downCardsTrans.GetChild(j).GetComponent<JDCardEndComponent>().SetGrayShow(true);
                             break;
                         }
                     }
@@ -800,7 +800,7 @@ public class DLJDTopComment : BaseTableTopComment
 
                         if (isSame == true)
                         {
-                            _downCardsTrans.GetChild(j).GetComponent<JDCardEndComponent>().SetGrayShow();
+                            _downCardsTrans.GetChild(j).GetComponent<JDCardEndComponent>().SetGrayShow(true);
                             break;
                         }
                     }

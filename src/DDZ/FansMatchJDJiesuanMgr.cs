@@ -43,7 +43,7 @@ namespace DDZ
 			MonoSingleton<PopWindMgr>.Instance.ClearPopWindShowList();
 			// Other popups are cleared and held back until the normal result popup is dequeued,
 			// which turns them back on.
-			MonoSingleton<PopWindMgr>.Instance.ChangeShowSwitch(switch_tmp: false);
+			MonoSingleton<PopWindMgr>.Instance.ChangeShowSwitch(false);
 			QDebug.Log("test--->isWin=" + isWin);
 			if (isWin)
 			{
@@ -105,7 +105,7 @@ namespace DDZ
 				MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIJiesuanEffectGoldView>();
 				break;
 			case JiesuanPopType.NORMAL_JIESUAN_POP:
-				MonoSingleton<PopWindMgr>.Instance.ChangeShowSwitch(switch_tmp: true);
+				MonoSingleton<PopWindMgr>.Instance.ChangeShowSwitch(true);
 				OpenJiesuanView();
 				break;
 			case JiesuanPopType.SPECIAL_JIESUAN:
