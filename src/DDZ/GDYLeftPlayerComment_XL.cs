@@ -297,7 +297,7 @@ namespace DDZ
                 // buchu notice.
                 if (!islast)
                 {
-                    GDYTableFxCtrl_XL.Instance.PlayFx_PlayQiaoZhuoZi("QIAO_ZHUO_ZI_PREFAB_LEFT", buchuTrans);
+                    GDYTableFxCtrl_XL.Instance.PlayFx_PlayQiaoZhuoZi("QIAO_ZHUO_ZI_PREFAB_LEFT", buchuTrans, 4);
 
                     bool hasDizhu_opposite = !(GDYManager_XL.Instance.oppositeSeatId == GDYManager_XL.Instance.dizhuSeatId);
                     bool hasDizhu_left = !(GDYManager_XL.Instance.leftSeatId == GDYManager_XL.Instance.dizhuSeatId);

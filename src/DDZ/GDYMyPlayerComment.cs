@@ -669,7 +669,7 @@ namespace DDZ
             {
                 if (fromFront)
                     ShowOutOp(null);
-                GDYTableFxCtrl.Instance.PlayFx_PlayQiaoZhuoZi("QIAO_ZHUO_ZI_PREFAB_MY", buchuTrans);
+                GDYTableFxCtrl.Instance.PlayFx_PlayQiaoZhuoZi("QIAO_ZHUO_ZI_PREFAB_MY", buchuTrans, 1);
                 // The pass voice depends on whether the left seat and this seat are the dizhu
                 // seat, and on the current top cards.
                 bool upDizhu = GDYManager.Instance.leftSeatId != GDYManager.Instance.dizhuSeatId;

@@ -766,7 +766,7 @@ namespace DDZ
         {
             // The fly-out runs on its own coroutine, so this one ends after one frame without
             // waiting for it.
-            StartCoroutine(finalWinLoseFly.IEFlyScore(finalWinLoseChip));
+            StartCoroutine(finalWinLoseFly.IEFlyScore(finalWinLoseChip, false));
             yield return null;
         }
 

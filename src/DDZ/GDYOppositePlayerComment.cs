@@ -336,7 +336,7 @@ namespace DDZ
                 ShowOutOp(null);
                 if (!islast)
                 {
-                    GDYTableFxCtrl.Instance.PlayFx_PlayQiaoZhuoZi("QIAO_ZHUO_ZI_PREFAB_OPPOSITE", buchuTrans);
+                    GDYTableFxCtrl.Instance.PlayFx_PlayQiaoZhuoZi("QIAO_ZHUO_ZI_PREFAB_OPPOSITE", buchuTrans, 3);
                     bool isRightNotDz = MonoSingleton<GDYManager>.Instance.rightSeatId != MonoSingleton<GDYManager>.Instance.dizhuSeatId;
                     bool isOppositeNotDz = MonoSingleton<GDYManager>.Instance.oppositeSeatId != MonoSingleton<GDYManager>.Instance.dizhuSeatId;
                     sound = TableVoiceHelper.YaoBuQi(MonoSingleton<GDYManager>.Instance.oppositeGender, isRightNotDz, MonoSingleton<GDYManager>.Instance.topcards, isOppositeNotDz);
@@ -509,7 +509,7 @@ namespace DDZ
             // logged.
             if (cardCount > 0)
             {
-                StartCoroutine(finalWinLoseFly.IEFlyScore(finalWinLoseChip));
+                StartCoroutine(finalWinLoseFly.IEFlyScore(finalWinLoseChip, false));
             }
             else
             {

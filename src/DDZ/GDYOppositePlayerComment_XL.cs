@@ -310,7 +310,7 @@ namespace DDZ
                 if (!islast)
                 {
                     // 出牌乔桌子
-                    GDYTableFxCtrl_XL.Instance.PlayFx_PlayQiaoZhuoZi("QIAO_ZHUO_ZI_PREFAB_OPPOSITE", buchuTrans);
+                    GDYTableFxCtrl_XL.Instance.PlayFx_PlayQiaoZhuoZi("QIAO_ZHUO_ZI_PREFAB_OPPOSITE", buchuTrans, 3);
 
                     // Both flags are true when the seat is not the landlord, and the names read
                     // opposite to that. They are passed to YaoBuQi in this order, so swapping or

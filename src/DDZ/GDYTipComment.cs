@@ -63,7 +63,7 @@ namespace DDZ
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableGDY>())
                 {
                     // 引导点击匹配流程
-                    MonoSingleton<RoomMgr>.Instance.SendReqChooseRoom("gandengyan");
+                    MonoSingleton<RoomMgr>.Instance.SendReqChooseRoom("gandengyan", 0, 0);
                     HideStartBtnAndShowTip();
                     return;
                 }

@@ -101,7 +101,7 @@ namespace DDZ
                     string resPath = "Extend/Minigame/ChargeCharacterGift312/Prefab/UIChargeCharacterGiftView312.prefab";
                     if (!ResourceMgr.Instance.HasInLocal(resPath))
                     {
-                        ResourceMgr.Instance.LoadAsync(resPath, typeof(GameObject));
+                        ResourceMgr.Instance.LoadAsync(resPath, typeof(GameObject), null);
                     }
                     else
                     {

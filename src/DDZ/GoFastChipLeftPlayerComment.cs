@@ -174,7 +174,7 @@ namespace DDZ
 
 		public void HideXuzhan()
 		{
-			xuzhanAnim.SetActiveEx(active: false);
+			xuzhanAnim.SetActiveEx(state: false);
 		}
 
 		public void ShowZaizhan(bool show)
@@ -724,7 +724,7 @@ namespace DDZ
 			}
 			GameObject youObj = null;
 			youObj = UnityEngine.Object.Instantiate(go, goParent);
-			youObj.SetActiveEx(active: true);
+			youObj.SetActiveEx(state: true);
 			Spine.Unity.SkeletonGraphic yougo = youObj.GetComponent<Spine.Unity.SkeletonGraphic>();
 			if (yougo != null)
 			{
@@ -781,7 +781,7 @@ namespace DDZ
 					{
 						_orderPic.GetComponent<Image>().sprite = obj as Sprite;
 					}
-					_orderPic.gameObject.SetActiveEx(active: true);
+					_orderPic.gameObject.SetActiveEx(state: true);
 				}
 			}, true, false);
 			_hadSetOrderPic = true;
@@ -801,7 +801,7 @@ namespace DDZ
 					UnityEngine.Object.Destroy(touyouParent.GetChild(num).gameObject);
 				}
 			}
-			_orderPic.gameObject.SetActiveEx(active: false);
+			_orderPic.gameObject.SetActiveEx(state: false);
 			_hadSetOrderPic = false;
 		}
 	}

@@ -269,7 +269,7 @@ namespace DDZ
 
         public IEnumerator ShowFinalWinLose(long finalWinLoseChip)
         {
-            StartCoroutine(this.finalWinLoseFly.IEFlyScore(finalWinLoseChip));
+            StartCoroutine(this.finalWinLoseFly.IEFlyScore(finalWinLoseChip, false));
             yield return null;
         }
 

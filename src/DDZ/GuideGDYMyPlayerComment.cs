@@ -325,7 +325,7 @@ namespace DDZ
                 // nothing else is drawn because the loop below has nothing to add.
                 if (!islast)
                 {
-                    GDYTableFxCtrl.Instance.PlayFx_PlayQiaoZhuoZi("QIAO_ZHUO_ZI_PREFAB_MY", buchuTrans);
+                    GDYTableFxCtrl.Instance.PlayFx_PlayQiaoZhuoZi("QIAO_ZHUO_ZI_PREFAB_MY", buchuTrans, 1);
                     bool islord = GDYManager.Instance.leftSeatId != GDYManager.Instance.dizhuSeatId;
                     bool isdz = GDYManager.Instance.mySeatId != GDYManager.Instance.dizhuSeatId;
                     soundvoice = TableVoiceHelper.YaoBuQi(GDYManager.Instance.myGender, islord, GDYManager.Instance.topcards, isdz);
@@ -510,7 +510,7 @@ namespace DDZ
             // Score flies only when played cards are on show; otherwise it only logs an error.
             if (cardnums > 0)
             {
-                StartCoroutine(finalWinLoseFly.IEFlyScore(finalWinLoseChip));
+                StartCoroutine(finalWinLoseFly.IEFlyScore(finalWinLoseChip, false));
             }
             else
             {

@@ -346,7 +346,7 @@ namespace DDZ
                 ShowOutOp(null);
                 if (!islast)
                 {
-                    GDYTableFxCtrl_XL.Instance.PlayFx_PlayQiaoZhuoZi("QIAO_ZHUO_ZI_PREFAB_MY", buchuTrans);
+                    GDYTableFxCtrl_XL.Instance.PlayFx_PlayQiaoZhuoZi("QIAO_ZHUO_ZI_PREFAB_MY", buchuTrans, 1);
                     bool isLeftNotDizhu = MonoSingleton<GDYManager_XL>.Instance.leftSeatId != MonoSingleton<GDYManager_XL>.Instance.dizhuSeatId;
                     bool isMyNotDizhu = MonoSingleton<GDYManager_XL>.Instance.mySeatId != MonoSingleton<GDYManager_XL>.Instance.dizhuSeatId;
                     soundpai = TableVoiceHelper.YaoBuQi(

@@ -108,7 +108,7 @@ namespace DDZ
             transform.LocalNormalize();
             transform.name = index.ToString();
             GameCommon.RegisterButtonClickEvent(transform, OnClick_Select, true, true);
-            transform.SetTransActive(value: true);
+            transform.SetTransActive(active: true);
             return transform;
         }
 
@@ -145,8 +145,8 @@ namespace DDZ
             TDLZCardEndgameClickable orAddComponent = CommonTools.GetOrAddComponent<TDLZCardEndgameClickable>(trans.gameObject);
             orAddComponent.SetCardInfoByNum(cardInfo.ServerNum);
             // Bomb and landlord marks are always hidden in this chooser.
-            orAddComponent.SetZhaShow(show: false);
-            orAddComponent.SetDizhuShow(show: false);
+            orAddComponent.SetZhaShow(isShow: false);
+            orAddComponent.SetDizhuShow(isShow: false);
         }
 
         private void OnClick_Select(Button btn)

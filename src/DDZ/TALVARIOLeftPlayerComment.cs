@@ -333,10 +333,10 @@ namespace DDZ
                         // Outside the normal table the guide table receives the fly effect.
                         if (TALVARIOTableFxCtrl.Instance._uiTableTALVARIO != null)
                             TALVARIOTableFxCtrl.Instance._uiTableTALVARIO.DoFlyGuangDian(scoreObj, 0,
-                                tableMultiple: tableMultiple);
+                                tableScore: tableMultiple);
                         else
                             TALVARIOTableFxCtrl.Instance._guideUITableTALVARIO.DoFlyGuangDian(scoreObj, 0,
-                                tableMultiple: tableMultiple);
+                                tableScore: tableMultiple);
                     });
 
                     // The layout is rebuilt at once so the next pop-up reads correct slot
@@ -371,10 +371,10 @@ namespace DDZ
                     {
                         if (TALVARIOTableFxCtrl.Instance._uiTableTALVARIO != null)
                             TALVARIOTableFxCtrl.Instance._uiTableTALVARIO.DoFlyGuangDian(tieObj, 0,
-                                tableMultiple: tableMultiple);
+                                tableScore: tableMultiple);
                         else
                             TALVARIOTableFxCtrl.Instance._guideUITableTALVARIO.DoFlyGuangDian(tieObj, 0,
-                                tableMultiple: tableMultiple);
+                                tableScore: tableMultiple);
                     });
 
                     LayoutRebuilder.ForceRebuildLayoutImmediate(cardScoreRoot.GetComponent<RectTransform>());
@@ -413,10 +413,10 @@ namespace DDZ
                     {
                         if (TALVARIOTableFxCtrl.Instance._uiTableTALVARIO != null)
                             TALVARIOTableFxCtrl.Instance._uiTableTALVARIO.DoFlyGuangDian(bombObj, 0,
-                                tableMultiple: tableMultiple);
+                                tableScore: tableMultiple);
                         else
                             TALVARIOTableFxCtrl.Instance._guideUITableTALVARIO.DoFlyGuangDian(bombObj, 0,
-                                tableMultiple: tableMultiple);
+                                tableScore: tableMultiple);
                     });
 
                     LayoutRebuilder.ForceRebuildLayoutImmediate(cardScoreRoot.GetComponent<RectTransform>());
@@ -477,10 +477,10 @@ namespace DDZ
                         }
 
                         if (TALVARIOTableFxCtrl.Instance._uiTableTALVARIO != null)
-                            TALVARIOTableFxCtrl.Instance._uiTableTALVARIO.DoFlyGuangDian(temp._panel, 0, stage_num: temp_stage);
+                            TALVARIOTableFxCtrl.Instance._uiTableTALVARIO.DoFlyGuangDian(temp._panel, 0, addScore: temp_stage);
                         else
                             TALVARIOTableFxCtrl.Instance._guideUITableTALVARIO.DoFlyGuangDian(temp._panel, 0,
-                                stage_num: temp_stage);
+                                addScore: temp_stage);
                     });
                 }
             }

@@ -667,7 +667,7 @@ namespace DDZ
             // The final chip flight plays only when revealed cards are on screen.
             if (index > 0)
             {
-                StartCoroutine(finalWinLoseFly.IEFlyScore(finalWinLoseChip));
+                StartCoroutine(finalWinLoseFly.IEFlyScore(finalWinLoseChip, false));
             }
             else
             {

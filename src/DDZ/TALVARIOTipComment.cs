@@ -150,7 +150,7 @@ namespace DDZ
                     if (!waitingMessage.gameObject.activeSelf)
                     {
                         waitingMessage.gameObject.SetActive(true);
-                        waitingMessage.SupeiTipShow();
+                        waitingMessage.SupeiTipShow(true);
                     }
                     canShowIdentity = true;
                     break;
@@ -236,7 +236,7 @@ namespace DDZ
             if (!waitingMessage.gameObject.activeSelf)
             {
                 waitingMessage.gameObject.SetActive(true);
-                waitingMessage.SupeiTipShow();
+                waitingMessage.SupeiTipShow(true);
             }
         }
 

@@ -157,8 +157,8 @@ namespace DDZ
 
 		private void ClearPlayerJiaBeiInfo()
 		{
-			_superJiabei.SetTransActive(value: false);
-			_jiabei.SetTransActive(value: false);
+			_superJiabei.SetTransActive(active: false);
+			_jiabei.SetTransActive(active: false);
 		}
 
 		private void ClearPlayerBaseInfo()

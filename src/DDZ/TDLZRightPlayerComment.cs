@@ -242,7 +242,7 @@ namespace DDZ
 		{
 			for (int i = 0; i < outcardsTran.childCount; i++)
 			{
-				outcardsTran.GetChild(i).GetComponent<TDLZCardEndComponent>().SetGrayShow(isGray: true);
+				outcardsTran.GetChild(i).GetComponent<TDLZCardEndComponent>().SetGrayShow(isShow: true);
 			}
 		}
 

@@ -338,7 +338,7 @@ namespace DDZ
                         && rewards.tabId != 9
                         )
                     {
-                        GameCommon.LoadPrefab(iconTransform, prefabPath, cb: (go) =>
+                        GameCommon.LoadPrefab(iconTransform, prefabPath, callBack: (go) =>
                         {
                             // Loading a prefab can add canvases or renderers, so the sort order of
                             // the parent UICanvas is rebuilt after each load.
@@ -468,7 +468,7 @@ namespace DDZ
                 if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out var prefabPath, itemKey, "prefabPath"))
                 {
                     tipPic.gameObject.SetActiveEx(true);
-                    GameCommon.LoadPrefab(iconTransform, prefabPath, cb: (go) =>
+                    GameCommon.LoadPrefab(iconTransform, prefabPath, callBack: (go) =>
                     {
                         UICanvas uICanvas = gameObject.GetComponentInParent<UICanvas>();
                         if (uICanvas != null)

@@ -45,7 +45,7 @@ namespace DDZ
                 m_content_GameObject.SetActiveEx(false);
                 
                 m_btn_vote1_UISoundButton.RemoveAllListeners();
-                m_btn_vote1_UISoundButton.AddListener(onClick:(() =>
+                m_btn_vote1_UISoundButton.AddListener(cal:(() =>
                 {
                     if (!isLock)
                     {
@@ -56,7 +56,7 @@ namespace DDZ
                     }
                 }), showInUIMask:true, isLockBtn:true);
                 m_btn_vote2_UISoundButton.RemoveAllListeners();
-                m_btn_vote2_UISoundButton.AddListener(onClick:(() =>
+                m_btn_vote2_UISoundButton.AddListener(cal:(() =>
                 {
                     if (!isLock)
                     {
@@ -65,7 +65,7 @@ namespace DDZ
                     }
                 }), showInUIMask:true, isLockBtn:true);
                 m_btn_vote3_UISoundButton.RemoveAllListeners();
-                m_btn_vote3_UISoundButton.AddListener(onClick:(() =>
+                m_btn_vote3_UISoundButton.AddListener(cal:(() =>
                 {
                     if (!isLock)
                     {

@@ -780,7 +780,7 @@ namespace DDZ
                             }
                             if (isSame)
                             {
-                                _downCardsTrans.GetChild(i).GetComponent<JDCardEndComponent>().SetGrayShow();
+                                _downCardsTrans.GetChild(i).GetComponent<JDCardEndComponent>().SetGrayShow(true);
                                 break;
                             }
                         }
@@ -809,7 +809,7 @@ namespace DDZ
                         }
                         if (isSame)
                         {
-                            _downCardsTrans.GetChild(i).GetComponent<JDCardEndComponent>().SetGrayShow();
+                            _downCardsTrans.GetChild(i).GetComponent<JDCardEndComponent>().SetGrayShow(true);
                             break;
                         }
                     }
