@@ -24,25 +24,25 @@ public class UIExchangeAddrChange : BaseUIExchangeAddrChange
         // handlers.
         m_btn_close.RemoveAllListeners();
         m_btn_close.AddListener(()=> {
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIExchangeAddrChange>();
+            DDZ.MonoSingleton<DDZ.UI.DDZUIMgr>.Instance.CloseWindow<UIExchangeAddrChange>();
         }, true);
         m_cancelBtn.RemoveAllListeners();
         // Cancel closes this window and reopens the detailed address window for the same exchange
         // id and name, so the address can be edited.
         m_cancelBtn.AddListener(() =>
         {
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIExchangeAddrChange>();
-            Singleton<ExchangeInfoMgr>.Instance.ShowDetailAddressExchangeWindowFromBag(Singleton<ExchangeInfoMgr>.Instance.realExchangeId, 
-                Singleton<ExchangeInfoMgr>.Instance.exchangeName);
+            DDZ.MonoSingleton<DDZ.UI.DDZUIMgr>.Instance.CloseWindow<UIExchangeAddrChange>();
+            DDZ.Singleton<DDZ.ExchangeInfoMgr>.Instance.ShowDetailAddressExchangeWindowFromBag(DDZ.Singleton<DDZ.ExchangeInfoMgr>.Instance.realExchangeId, 
+                DDZ.Singleton<DDZ.ExchangeInfoMgr>.Instance.exchangeName);
         }, true, true);
         m_confirmBtn.RemoveAllListeners();
         m_confirmBtn.AddListener(() =>
         {
             // Type 1 exchanges an item from the bag. Any other type goes to the store manager,
             // which takes the id as a string plus a trailing 1.
-            if(Singleton<ExchangeInfoMgr>.Instance.exchangeType == 1)
+            if(DDZ.Singleton<DDZ.ExchangeInfoMgr>.Instance.exchangeType == 1)
             {
-                Singleton<ExchangeInfoMgr>.Instance.SendReqToExchangeItemsFromBag(Singleton<ExchangeInfoMgr>.Instance.realExchangeId, 
+                DDZ.Singleton<DDZ.ExchangeInfoMgr>.Instance.SendReqToExchangeItemsFromBag(DDZ.Singleton<DDZ.ExchangeInfoMgr>.Instance.realExchangeId, 
                     PlayerPrefs.GetString("exchange_phoneNumber"), PlayerPrefs.GetString("exchange_userName"), 
                     PlayerPrefs.GetInt("exchange_provinceId"), PlayerPrefs.GetInt("exchange_cityId"), 
                     PlayerPrefs.GetInt("exchange_countyId"), PlayerPrefs.GetInt("exchange_townId"), 
@@ -52,7 +52,7 @@ public class UIExchangeAddrChange : BaseUIExchangeAddrChange
             }
             else
             {
-                MonoSingleton<ExchangeStoreMgr>.Instance.SendReqToExchangeRealItems(Singleton<ExchangeInfoMgr>.Instance.realExchangeId.ToString(), 
+                DDZ.MonoSingleton<DDZ.ExchangeStoreMgr>.Instance.SendReqToExchangeRealItems(DDZ.Singleton<DDZ.ExchangeInfoMgr>.Instance.realExchangeId.ToString(), 
                     PlayerPrefs.GetString("exchange_phoneNumber"), PlayerPrefs.GetString("exchange_userName"), 
                     PlayerPrefs.GetInt("exchange_provinceId"), PlayerPrefs.GetInt("exchange_cityId"), 
                     PlayerPrefs.GetInt("exchange_countyId"), PlayerPrefs.GetInt("exchange_townId"), 
@@ -61,7 +61,7 @@ public class UIExchangeAddrChange : BaseUIExchangeAddrChange
                     PlayerPrefs.GetString("exchange_address"), 1);
             }
             // The window closes right after sending the request, without waiting for any reply.
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIExchangeAddrChange>();
+            DDZ.MonoSingleton<DDZ.UI.DDZUIMgr>.Instance.CloseWindow<UIExchangeAddrChange>();
         }, true, true);
     }
    
@@ -81,7 +81,7 @@ public class UIExchangeAddrChange : BaseUIExchangeAddrChange
     }
     public void RefreshView()
     {
-        m_productName.text = Singleton<ExchangeInfoMgr>.Instance.exchangeName;
+        m_productName.text = DDZ.Singleton<DDZ.ExchangeInfoMgr>.Instance.exchangeName;
         m_userName.text = PlayerPrefs.GetString("exchange_userName");
         m_phoneNum.text = PlayerPrefs.GetString("exchange_phoneNumber");
         // The address parts are joined with no separators: province, city, county, town, then the

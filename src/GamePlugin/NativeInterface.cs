@@ -342,6 +342,11 @@ namespace GamePlugin
             return _isYYDX;
         }
 
+        public static bool isVELNEZO()
+        {
+            return JavaCall<bool>("IsVELNEZO");
+        }
+
         public void HandleJSCmd(string jsonstr)
         {
             var jobj = Newtonsoft.Json.JsonConvert.DeserializeObject<Newtonsoft.Json.Linq.JObject>(jsonstr);

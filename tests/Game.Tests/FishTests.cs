@@ -71,5 +71,21 @@ namespace Game.Tests
             Assert.Equal(3, calls);
             GActionManager.ClearAll();
         }
+
+        [Fact]
+        public void ArtSettingsReachTheProfilesRadialBlurEachFrame()
+        {
+            var profile = ScriptableObject.CreateInstance<UnityEngine.Rendering.PostProcessing.PostProcessProfile>();
+            var blur = ScriptableObject.CreateInstance<RadialBlur>();
+            profile.settings.Add(blur);
+            var art = new GameObject("art").AddComponent<ArtPostProcessChange>();
+            art.postProcessVolume = profile;
+            art.mRadialBlur = true;
+            art.BlurRadius = -0.5f;
+            art.RadialCenterX = 0.25f;
+            Engine.Step();
+            Assert.Equal(-0.5f, blur.BlurRadius.value);
+            Assert.Equal(0.25f, blur.RadialCenterX.value);
+        }
     }
 }
