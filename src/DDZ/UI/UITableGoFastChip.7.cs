@@ -157,7 +157,7 @@ public partial class UITableGoFastChip : UITableBaseView
                     leftoperaCom.NaozhongHide();
                     rightoperaCom.NaozhongHide();
                     oppositeoperaCom.NaozhongHide();
-                    myoperaCom.OpreateNextCard(isnewround, 5);
+                    myoperaCom.OpreateNextCard(isnewround, 5, 0);
                     tipCom.ShowNormalTip(true);
                     canNext = true;
 

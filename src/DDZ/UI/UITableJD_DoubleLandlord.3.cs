@@ -558,7 +558,7 @@ namespace DDZ.UI
                                     if ( MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId == MonoSingleton<DLJingdianManager>.Instance.mySeatId ||
                                          MonoSingleton<DLJingdianManager>.Instance.doubleDizhuSeatId == MonoSingleton<DLJingdianManager>.Instance.mySeatId)
                                     {
-                                        myPlayerHead.ResetUserAvatar_AnonyMity();
+                                        myPlayerHead.ResetUserAvatar_AnonyMity(true);
                                         if (!GameCommon.IsWideScreen()) 
                                         { 
                                             myCardsTran.GetComponent<GridLayoutGroup>().cellSize = narrowSpace;
@@ -646,7 +646,7 @@ namespace DDZ.UI
                                     else if ( MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId == MonoSingleton<DLJingdianManager>.Instance.leftSeatId ||
                                               MonoSingleton<DLJingdianManager>.Instance.doubleDizhuSeatId == MonoSingleton<DLJingdianManager>.Instance.leftSeatId)
                                     {
-                                        leftPlayerHead.ResetUserAvatar_AnonyMity();
+                                        leftPlayerHead.ResetUserAvatar_AnonyMity(true);
                                         // An opponent landlord's count is set straight to 20,
                                         // assuming 17 cards plus 3 base cards.
                                         tipCom.leftSeatCard = 20;
@@ -699,7 +699,7 @@ namespace DDZ.UI
                                     else if (MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId == MonoSingleton<DLJingdianManager>.Instance.rightSeatId ||
                                              MonoSingleton<DLJingdianManager>.Instance.doubleDizhuSeatId == MonoSingleton<DLJingdianManager>.Instance.rightSeatId)
                                     {
-                                        rightPlayerHead.ResetUserAvatar_AnonyMity();
+                                        rightPlayerHead.ResetUserAvatar_AnonyMity(true);
                                         tipCom.rightSeatCard = 20;
                                         rightoperaCom.UpdateCardsNum(tipCom.rightSeatCard);
                                         StartCoroutine(OtherPlayerFlyBaseCard());
@@ -792,7 +792,7 @@ namespace DDZ.UI
                                     : 0;
                                 if (MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId == MonoSingleton<DLJingdianManager>.Instance.mySeatId)
                                 {
-                                    myPlayerHead.ResetUserAvatar_AnonyMity();
+                                    myPlayerHead.ResetUserAvatar_AnonyMity(true);
                                     if (!GameCommon.IsWideScreen())
                                     {
                                         myCardsTran.GetComponent<GridLayoutGroup>().cellSize = narrowSpace;
@@ -875,7 +875,7 @@ namespace DDZ.UI
                                 }
                                 else if (MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId == MonoSingleton<DLJingdianManager>.Instance.leftSeatId)
                                 {
-                                    leftPlayerHead.ResetUserAvatar_AnonyMity();
+                                    leftPlayerHead.ResetUserAvatar_AnonyMity(true);
                                     tipCom.leftSeatCard = 20;
                                     leftoperaCom.UpdateCardsNum(tipCom.leftSeatCard);
                                     if (start.isDoubleDizhu == 0 || start.isDoubleDizhu == -1)
@@ -927,7 +927,7 @@ namespace DDZ.UI
                                 }
                                 else if (MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId == MonoSingleton<DLJingdianManager>.Instance.rightSeatId)
                                 {
-                                    rightPlayerHead.ResetUserAvatar_AnonyMity();
+                                    rightPlayerHead.ResetUserAvatar_AnonyMity(true);
                                     tipCom.rightSeatCard = 20;
                                     rightoperaCom.UpdateCardsNum(tipCom.rightSeatCard);
                                     if (start.isDoubleDizhu == 0 || start.isDoubleDizhu == -1)

@@ -1972,7 +1972,7 @@ namespace DDZ.UI
 
                     Transform panel = card.transform.Find("Panel");
                     panels.Add(panel);
-                    UnityExtension.SetTransActive(panel);
+                    UnityExtension.SetTransActive(panel, true);
                 }
                 else
                 {
@@ -2082,7 +2082,7 @@ namespace DDZ.UI
                     card.SetSelected(false, false);
 
                     Transform panel = card.transform.Find("Panel");
-                    UnityExtension.SetTransActive(panel);
+                    UnityExtension.SetTransActive(panel, true);
                     panel.LocalNormalize();
                 }
                 else
@@ -2510,7 +2510,7 @@ namespace DDZ.UI
                 cardType = DDZBoomGoCardHelper.GetCardType(selectCards, out mycardvalue, out myfeijicount);
             else if (isBombGoLaizi)
             {
-                CardGroupGo groupGo = CardCommonGo.GetMaxValidCardGroupGo(selectCards);
+                CardGroupGo groupGo = CardCommonGo.GetMaxValidCardGroupGo(selectCards, null);
                 if (groupGo != null)
                 {
                     cardType = MonoSingleton<TableManager>.Instance.GetServerTypeFromCardGroupType(groupGo.GroupType);

@@ -2489,7 +2489,7 @@ namespace DDZ.UI
             }
             else if (isBombGoLaizi)
             {
-                var cardGroup = CardCommonGo.GetMaxValidCardGroupGo(selectCards);
+                var cardGroup = CardCommonGo.GetMaxValidCardGroupGo(selectCards, null);
                 if (cardGroup != null)
                 {
                      type = MonoSingleton<TableManager>.Instance.GetServerTypeFromCardGroupType(cardGroup.GroupType);
