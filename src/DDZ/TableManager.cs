@@ -20,6 +20,7 @@ namespace DDZ
     /// </summary>
     public class TableManager : MonoSingleton<TableManager>
     {
+        public const int CARDS_DD_COUNT = 20; // a double landlord's hand: 17 cards and the 3 base cards
         #region 牌的类型
         /// <summary>
         /// Server-side hand-type codes. The CardGroupType and CardGroupTypeGo values 1 to 14 are

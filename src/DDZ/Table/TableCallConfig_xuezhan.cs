@@ -870,6 +870,7 @@ namespace DDZ.Table
     // 准备
     public class TableCallGameReady
     {
+        public const int CALL_GAMEREADY = 20, CALL_START_GAME = 30; // the seat panels' states for game_ready and game_start
         public string action { get; set; }
 
         public long gameId { get; set; }
