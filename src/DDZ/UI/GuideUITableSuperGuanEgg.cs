@@ -418,7 +418,7 @@ namespace DDZ.UI
             if (MonoSingleton<DDZSuperGuanEggManager>.Instance.inQuene == false)
             {
                 tipCom.UpdateState(10);//未开始时大牌荣耀
-                topCom.fakeTableBuyPanel.ShowPanel();
+                topCom.fakeTableBuyPanel.ShowPanel(true);
             }
             else
             {
@@ -1745,7 +1745,7 @@ namespace DDZ.UI
                                             mycardslist[i].gameObject.SetActiveEx(false);
                                         }
                                     }
-                                    myoperaCom.OutCardsHandler(callCard.cards, mycardslist, _cardPrefab_M, MonoSingleton<DDZSuperGuanEggManager>.Instance.topCardTypeId, localTopBombType, issvr: callCard.issvr);
+                                    myoperaCom.OutCardsHandler(callCard.cards, mycardslist, _cardPrefab_M, MonoSingleton<DDZSuperGuanEggManager>.Instance.topCardTypeId, localTopBombType, false, issvr: callCard.issvr);
                                 }
                                 selectDiverseOutCard.gameObject.SetActiveEx(false);
                                 myoperaCom.ShowLastCardsVoice(mycards.Count);
