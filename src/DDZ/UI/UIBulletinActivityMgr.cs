@@ -958,7 +958,7 @@ namespace DDZ.UI
             if (result.errcode != 0)
             {
                 this.CloseWindow();
-                GameCommon.ShowTips(result.errmsg);
+                GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
             EventCenter.Instance.SendEvent(5309, result.result);
@@ -970,7 +970,7 @@ namespace DDZ.UI
             if (this.videoRewardSelectResult.errcode != 0)
             {
                 this.CloseWindow();
-                GameCommon.ShowTips(this.videoRewardSelectResult.errmsg);
+                GameCommon.ShowTips(this.videoRewardSelectResult.errmsg?.ToString());
                 return;
             }
             EventCenter.Instance.SendEvent(5310);
@@ -982,7 +982,7 @@ namespace DDZ.UI
             if (result.errcode != 0)
             {
                 this.CloseWindow();
-                GameCommon.ShowTips(result.errmsg);
+                GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
             EventCenter.Instance.SendEvent(5311, result.result);
@@ -993,7 +993,7 @@ namespace DDZ.UI
             this.buyuRewardsInfoResult = (netpackage.registerObj as BulletinBuyuRewardsInfoPackage).result;
             if (this.buyuRewardsInfoResult.errcode != 0)
             {
-                GameCommon.ShowTips(this.buyuRewardsInfoResult.errmsg);
+                GameCommon.ShowTips(this.buyuRewardsInfoResult.errmsg?.ToString());
                 return;
             }
             EventCenter.Instance.SendEvent(5313, this.buyuRewardsInfoResult .result);
@@ -1004,7 +1004,7 @@ namespace DDZ.UI
             ActivityBuyuRewardsGetResult result = (netpackage.registerObj as BulletinBuyuRewardsGetPackage).result;
             if (result.errcode != 0)
             {
-                GameCommon.ShowTips(result.errmsg);
+                GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
 
@@ -1019,7 +1019,7 @@ namespace DDZ.UI
             ActivityTomorrowGiftResult result = (netpackage.registerObj as BulletinTomorrowGiftPackage).result;
             if (result.errcode != 0)
             {
-                GameCommon.ShowTips(result.errmsg);
+                GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
             EventCenter.Instance.SendEvent(5338, result.result);
@@ -1030,7 +1030,7 @@ namespace DDZ.UI
             tomorrowGiftRuleResult = (netpackage.registerObj as BulletinTomorrowGiftRulePackage).result;
             if (tomorrowGiftRuleResult.errcode != 0)
             {
-                GameCommon.ShowTips(tomorrowGiftRuleResult.errmsg);
+                GameCommon.ShowTips(tomorrowGiftRuleResult.errmsg?.ToString());
                 return;
             }
             EventCenter.Instance.SendEvent(5339, tomorrowGiftRuleResult.result);
@@ -1041,7 +1041,7 @@ namespace DDZ.UI
             ActivityTomorrowGiftRewardResult result = (netpackage.registerObj as BulletinTomorrowGiftRewardPackage).result;
             if (result.errcode != 0)
             {
-                GameCommon.ShowTips(result.errmsg);
+                GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
             EventCenter.Instance.SendEvent(5340, result.result);
@@ -1056,7 +1056,7 @@ namespace DDZ.UI
             if (result.errcode != 0)
             {
                 this.CloseWindow();
-                GameCommon.ShowTips(result.errmsg);
+                GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
             EventCenter.Instance.SendEvent(5324, result.result);
@@ -1068,7 +1068,7 @@ namespace DDZ.UI
             if (result.errcode != 0)
             {
                 this.CloseWindow();
-                GameCommon.ShowTips(result.errmsg);
+                GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
             EventCenter.Instance.SendEvent(5325, result.result);
@@ -1080,7 +1080,7 @@ namespace DDZ.UI
             if (result.errcode != 0)
             {
                 this.CloseWindow();
-                GameCommon.ShowTips(result.errmsg);
+                GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
             ActivitySeasonInfoSubResult subResult = result.result;
