@@ -643,7 +643,7 @@ namespace DDZ
                     outcards, 
                     "selfSeat",
                     eff,
-                    scale: 8f/10f
+                    oldOutTranScale: 8f/10f
                     );
 
                 if (islast == false)
