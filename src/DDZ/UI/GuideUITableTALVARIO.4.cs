@@ -481,23 +481,23 @@ namespace DDZ.UI
                         var chip = item.Value.deltaChip;
                         if (flag == MonoSingleton<TALVARIOManager>.Instance.mySeatId)
                         {
-                            myoperaCom.FlyScore(0, chip, 0);
+                            myoperaCom.FlyScore(chip, 0, 0);
                             bottomCom.FlyScore(0, chip, 0);
                             myPlayerHead.AddScore(chip);
                         }
                         else if (flag == MonoSingleton<TALVARIOManager>.Instance.leftSeatId)
                         {
-                            leftoperaCom.FlyScore(0, chip, 0);
+                            leftoperaCom.FlyScore(chip, 0, 0);
                             leftPlayerHead.AddScore(chip);
                         }
                         else if (flag == MonoSingleton<TALVARIOManager>.Instance.rightSeatId)
                         {
-                            rightoperaCom.FlyScore(0, chip, 0);
+                            rightoperaCom.FlyScore(chip, 0, 0);
                             rightPlayerHead.AddScore(chip);
                         }
                         else if (flag == MonoSingleton<TALVARIOManager>.Instance.oppositeSeatId)
                         {
-                            oppositeoperaCom.FlyScore(0, chip, 0);
+                            oppositeoperaCom.FlyScore(chip, 0, 0);
                             oppositePlayerHead.AddScore(chip);
                         }
                     }
