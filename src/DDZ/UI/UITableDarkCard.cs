@@ -1032,7 +1032,7 @@ namespace DDZ.UI
 			tuoGuanObj = transform.Find("btn_TuoGuan").gameObject;
 			tuoGuanBtn = tuoGuanObj.GetComponent<UIButtonScale>();
 			tuoGuanObj.SetActiveEx(false);
-			GameCommon.RegisterButtonClickEvent(tuoGuanBtn, delegate
+			GameCommon.RegisterButtonClickEvent(tuoGuanBtn, delegate ()
 			{
 				string[] extras = new string[4] { "card1", "table", "card2", "quxiaotuoguan" };
 				GAManager.Instance.track(GAManager.EventType.game, "darkCardTableClick", extras);
