@@ -155,7 +155,7 @@ namespace DDZ
                 inQuene = true;
                 QDebug.LogError("进入TDLZ匹配队列");
                 Singleton<DefendingAnchorMgr>.Instance._supeiResult = result;
-                EventCenter.Instance.SendEvent<EnableBaseCardItem>(EventTypeEnum.UpdateBaeCardItemEnableInfo.ToInt(), result.enableBaseCardItem);
+                EventCenter.Instance.SendEvent<int>(EventTypeEnum.UpdateBaeCardItemEnableInfo.ToInt(), result.enableBaseCardItem);
             }
         }
         public void ProcessMsg_Table(TMsgBody netpackage)
