@@ -10,6 +10,7 @@ using ILRuntime.Runtime;
 using ILRuntime.Other;
 using UnityEngine;
 using ILRuntime.CLR.Utils;
+using TypeFlags = ILRuntime.CLR.Utils.Extensions.TypeFlags;
 namespace ILRuntime.Runtime.Generated
 {
     /// <summary>

@@ -6,7 +6,7 @@ namespace ILRuntime.CLR.Utils
     public static class Extensions
     {
         [Flags]
-        public enum TypeFlags { Default = 0, IsPrimitive = 1, IsByRef = 2, IsEnum = 4, IsDelegate = 8, IsValueType = 16, IsWrapper = 32 }
+        public enum TypeFlags { Default = 0, IsPrimitive = 1, IsByRef = 2, IsEnum = 4, IsDelegate = 8, IsValueType = 16, IsWrapper = 32, Null = 64 }
 
         /// <summary>Whether the generic method, closed over genericArguments, returns returnType and takes parameterTypes.</summary>
         public static bool MatchGenericParameters(this System.Reflection.MethodInfo m, Type[] genericArguments, Type returnType, params Type[] parameterTypes)
