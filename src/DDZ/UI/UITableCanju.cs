@@ -799,7 +799,7 @@ namespace DDZ.UI
         {
             DecorationRewardData rewardData;
             // 获取头像框
-            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)MsgType.DecorationType.kHeadFrame, out rewardData);
+            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationType.HeadFrame, out rewardData);
             LoadItemPicFromLocalOrWebForLobby(headsPanel.gameObject, rewardData);
 
             URLRawImage decorationGuajian = UITools.GetChild("rawImg_head_decoration", headsPanel).GetComponent<URLRawImage>();

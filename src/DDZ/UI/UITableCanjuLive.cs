@@ -379,7 +379,7 @@ namespace DDZ.UI
             btnPass.onClick.AddListener(delegate()
             {
                 var passVoice = TableVoiceHelper.YaoBuQi(MonoSingleton<JingdianManager>.Instance.myGender,
-                    true, tableTools.robotLastOutCards);
+                    true, tableTools.robotLastOutCards, true);
                 if (passVoice != null)
                 {
                     SoundMgr.Instance.PlayVoice(passVoice);
@@ -478,7 +478,7 @@ namespace DDZ.UI
         void OnRobotPass()
         {
             var passVoice2 = TableVoiceHelper.YaoBuQi(MonoSingleton<JingdianManager>.Instance.myGender,
-                true, tableTools.robotLastOutCards);
+                true, tableTools.robotLastOutCards, true);
             if (passVoice2 != null)
             {
                 SoundMgr.Instance.PlayVoice(passVoice2);
@@ -853,7 +853,7 @@ namespace DDZ.UI
             int max = -1;
             // The type is worked out from the base values. The next side's legal plays and the
             // voice line both use it.
-            CardType outCardType = EndGameCardHelper.GetCardsType(EndGameCardHelper.ConvertToBase(cards), out max);
+            OutCardType outCardType = EndGameCardHelper.GetCardsType(EndGameCardHelper.ConvertToBase(cards), out max);
             string cardVoice = TableVoiceHelper.ChuPai(MonoSingleton<JingdianManager>.Instance.myGender, cards,
                 (int) outCardType);
             if (cardVoice != null)
@@ -889,7 +889,7 @@ namespace DDZ.UI
             }
 
             var passVoice2 = TableVoiceHelper.YaoBuQi(MonoSingleton<JingdianManager>.Instance.myGender,
-                true, tableTools.robotLastOutCards);
+                true, tableTools.robotLastOutCards, true);
             if (passVoice2 != null)
             {
                 SoundMgr.Instance.PlayVoice(passVoice2);

@@ -776,7 +776,7 @@ namespace DDZ.UI
 							}
 							DarkCardManager.Instance.preHealthPoints[DarkCardManager.Instance.mySeatId - 1] = finalHeartCount;
 						});
-					}, showLoading: false);
+					});
 				}
 				else
 				{
@@ -804,7 +804,7 @@ namespace DDZ.UI
 							}
 							DarkCardManager.Instance.preHealthPoints[DarkCardManager.Instance.mySeatId - 1] = finalHeartCount;
 						});
-					}, showLoading: false);
+					});
 				}
 			}
 			else
@@ -1071,7 +1071,7 @@ namespace DDZ.UI
 				rectTransform.anchorMax = Vector2.one;
 				rectTransform.anchoredPosition = new Vector2(-200f, -45f);
 				targetTask.SetActiveEx(false);
-			}, multiRef: true));
+			}));
 			if (GameCommon.IsWideScreen())
 			{
 				myTableHeadParent = transform.Find("BottomParent/MyPlayerWideScreen");
@@ -1137,7 +1137,7 @@ namespace DDZ.UI
 							if (canShowPromptMessage)
 							{
 								fansMatchPromptMessage.gameObject.SetActiveEx(true);
-								fansMatchPromptMessage.FansMatchSupeiTipShow();
+								fansMatchPromptMessage.FansMatchSupeiTipShow(true);
 							}
 						};
 					});
@@ -1145,7 +1145,7 @@ namespace DDZ.UI
 				else
 				{
 					fansMatchPromptMessage.gameObject.SetActiveEx(true);
-					fansMatchPromptMessage.FansMatchSupeiTipShow();
+					fansMatchPromptMessage.FansMatchSupeiTipShow(true);
 				}
 				FansMatchManager310.Instance.isReconnectToFaketable = false;
 			}
@@ -2218,7 +2218,7 @@ namespace DDZ.UI
 					}
 					case "dc_game_over_hand_cards":
 					{
-						TableCallDarkCardGameOverCardsResult gameOverCardsResult = (msgBody.registerObj as TableCallDarkCardGameOverCardsPackage).result;
+						DarkCardGameOverCardsInfo gameOverCardsResult = (msgBody.registerObj as TableCallDarkCardGameOverCardsPackage).result;
 						GameCommon.ColorDebug("fenrovia say 接收 dc_game_over_hand_cards");
 						if (gameOverCardsResult != null)
 						{
@@ -3433,7 +3433,7 @@ namespace DDZ.UI
 				{
 					box.sprite = sprite;
 				}
-			}, multiRef: true));
+			}));
 			yield return new WaitForSeconds(Singleton<TargetTaskMgr>.Instance.aniTime);
 			targetTask?.SetActiveEx(false);
 		}
@@ -3751,7 +3751,7 @@ namespace DDZ.UI
 			ClearTable();
 			ClearHeadState();
 			fansMatchPromptMessage.gameObject.SetActiveEx(true);
-			fansMatchPromptMessage.FansMatchSupeiTipShow();
+			fansMatchPromptMessage.FansMatchSupeiTipShow(true);
 		}
 
 		private void OnFansMatchRevive()

@@ -108,16 +108,16 @@ namespace DDZ.UI
 
                     // These lookups need the seat ids set just above. Moving them earlier would
                     // index with stale or default ids.
-                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData((int)TablePlayerType.Player,
+                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(DDZConstDefine.LogicSeatId.MyPlayerSeatId,
                         MonoSingleton<LWDManager>.Instance.tableseatDict[MonoSingleton<LWDManager>.Instance.mySeatId]);
-                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData((int)TablePlayerType.LeftPlayer1,
+                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(DDZConstDefine.LogicSeatId.LeftPlayerSeatId,
                         MonoSingleton<LWDManager>.Instance.tableseatDict[MonoSingleton<LWDManager>.Instance.leftSeatId]);
-                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData((int)TablePlayerType.RightPlayer2,
+                    MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(DDZConstDefine.LogicSeatId.RightPlayerSeatId,
                         MonoSingleton<LWDManager>.Instance.tableseatDict[MonoSingleton<LWDManager>.Instance.rightSeatId]);
                     // The watch event is sent after all three seat records are set.
                     EventCenter.Instance.SendEvent(GameEvent.refresh_jiashangjia_watch_spear);
 
-                    myoperaCom.tableClock.SetDecoration((int)TablePlayerType.Player);
+                    myoperaCom.tableClock.SetDecoration(DDZConstDefine.LogicSeatId.MyPlayerSeatId);
 
                     // With anti-cheating on, both opponents' clocks keep the default decoration
                     // and not their own.
@@ -128,8 +128,8 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        leftoperaCom.tableClock.SetDecoration((int)TablePlayerType.LeftPlayer1);
-                        rightoperaCom.tableClock.SetDecoration((int)TablePlayerType.RightPlayer2);
+                        leftoperaCom.tableClock.SetDecoration(DDZConstDefine.LogicSeatId.LeftPlayerSeatId);
+                        rightoperaCom.tableClock.SetDecoration(DDZConstDefine.LogicSeatId.RightPlayerSeatId);
                     }
                     // Genders are cached per screen position for the voice helpers used by the
                     // "call" and "bawang_call" cases.
@@ -425,7 +425,7 @@ namespace DDZ.UI
 
                                 // parseBaseCard holds only the base cards, sorted the same way, so
                                 // SetCardList can tell them apart from the rest of the hand.
-                                parseBaseCard = CardCommon.GetCardListSortedLong(parseBaseCard);
+                                parseBaseCard = CardCommon.GetCardListSortedLong(CardCommon.ConvertCardInfoList2SeverNumList(parseBaseCard));
                                 List<CardInfo> newCardGroup = new List<CardInfo>();
                                 // The base cards are appended to the hand before the cell size is
                                 // chosen, so the size fits the larger hand.
@@ -438,7 +438,7 @@ namespace DDZ.UI
                                 {
                                     newCardGroup.Add(new CardInfo(mycards[i])); 
                                 }
-                                newCardGroup = CardCommon.GetCardListSortedLong(newCardGroup);
+                                newCardGroup = CardCommon.GetCardListSortedLong(CardCommon.ConvertCardInfoList2SeverNumList(newCardGroup));
                                 mycardZhaList = DDZLongWangDouCardHelper.FindZhadanList(mycards);
                                 GameCommon.ColorDebug("第1处刷新", Color.yellow);
                                 SetCardList(newCardGroup, myCardsTran, mycardslist, flightIcon, parseBaseCard);
@@ -586,17 +586,17 @@ namespace DDZ.UI
                             if (userJiabei.seatId == MonoSingleton<LWDManager>.Instance.mySeatId)
                             {
                                 MonoSingleton<LWDManager>.Instance.mySeatJiabei = userJiabei.multi;
-                                MonoSingleton<LWDManager>.Instance.gameFinishGaInfo.SetMulti(GALWDUtils.SeatIdUid1001, userJiabei.multi);
+                                MonoSingleton<LWDManager>.Instance.gameFinishGaInfo.SetMulti(DDZConstDefine.LogicSeatId.MyPlayerSeatId, userJiabei.multi);
                             }
                             else if (userJiabei.seatId == MonoSingleton<LWDManager>.Instance.leftSeatId)
                             {
                                 MonoSingleton<LWDManager>.Instance.leftSeatJiabei = userJiabei.multi;
-                                MonoSingleton<LWDManager>.Instance.gameFinishGaInfo.SetMulti(GALWDUtils.SeatIdUid1002, userJiabei.multi);
+                                MonoSingleton<LWDManager>.Instance.gameFinishGaInfo.SetMulti(DDZConstDefine.LogicSeatId.LeftPlayerSeatId, userJiabei.multi);
                             }
                             else if (userJiabei.seatId == MonoSingleton<LWDManager>.Instance.rightSeatId)
                             {
                                 MonoSingleton<LWDManager>.Instance.rightSeatJiabei = userJiabei.multi;
-                                MonoSingleton<LWDManager>.Instance.gameFinishGaInfo.SetMulti(GALWDUtils.SeatIdUid1003, userJiabei.multi);
+                                MonoSingleton<LWDManager>.Instance.gameFinishGaInfo.SetMulti(DDZConstDefine.LogicSeatId.RightPlayerSeatId, userJiabei.multi);
                             }
                             // This case leaves canNext unchanged, so the next message can run on
                             // the next call.
@@ -682,7 +682,7 @@ namespace DDZ.UI
                                 {
                                     parseCard.Add(new CardInfo(mycards[i]));
                                 }
-                                parseCard = CardCommon.GetCardListSortedLong(parseCard);
+                                parseCard = CardCommon.GetCardListSortedLong(CardCommon.ConvertCardInfoList2SeverNumList(parseCard));
                                 ResetMyCards(parseCard, myCardsTran);
 
                                 ResetLianZhaCards(myCardsTran);
@@ -917,7 +917,7 @@ namespace DDZ.UI
                             // multiplier. Any other code only shows the server's message.
                             if (result.code == 0)//成功
                             {
-                                List<int> baseCard = result.baseCardItem;
+                                int baseCard = result.baseCardItem;
                                 ShowBaseCardParam param = new ShowBaseCardParam();
                                 param.bcdesc = result.bcdesc;
                                 param.bcmulti = result.bcmulti;
@@ -932,7 +932,7 @@ namespace DDZ.UI
                             return;
                         case "bawang_call_start":
                             TableCallBawangCallStartPackage tableCallBawangCallStartPackage2 = ret.registerObj as TableCallBawangCallStartPackage;
-                            TableCallBawangCallStartResult tableCallBawangCallStart2 = tableCallBawangCallStartPackage2.result;
+                            TableCallBawangCallStart tableCallBawangCallStart2 = tableCallBawangCallStartPackage2.result;
                             myoperaCom.ShowBawangCallBtn(tableCallBawangCallStart2.timerSeconds);
 
 
@@ -942,7 +942,7 @@ namespace DDZ.UI
 
 
                             TableCallBawangCallPackage tableCallBawangCallPackage2 = ret.registerObj as TableCallBawangCallPackage;
-                            TableCallBawangCallResult tableCallBawangCallResult = tableCallBawangCallPackage2.result;
+                            TableCallBawangCall tableCallBawangCallResult = tableCallBawangCallPackage2.result;
                             string bawangVoice = null;
                             // The bawang button and operations are hidden for every seat, whoever
                             // made the call.

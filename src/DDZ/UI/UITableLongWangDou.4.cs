@@ -258,7 +258,7 @@ namespace DDZ.UI
 
 					// The base-card strip above the table stays only while landlord grabbing is
 					// still open.
-					if ((MonoSingleton<LWDManager>.Instance.tableInfo.stat.state != (int)DDZ.Table.TableState.DDZ_TABLESTATE_GRAB))
+					if ((MonoSingleton<LWDManager>.Instance.tableInfo.stat.state != LWDManager.TABLE_STATE_USER_DIZHU))
 					{
 						topCom.HideBaseCardShow();
 					}
@@ -271,7 +271,7 @@ namespace DDZ.UI
 					// instead.
 					if (MonoSingleton<LWDManager>.Instance.tableInfo.enableBaseCardItem == 1)
 					{
-						if (MonoSingleton<LWDManager>.Instance.tableInfo.stat.state == (int)DDZ.Table.TableState.DDZ_TABLESTATE_GRAB)
+						if (MonoSingleton<LWDManager>.Instance.tableInfo.stat.state == LWDManager.TABLE_STATE_USER_DIZHU)
 						{
 							if (MonoSingleton<LWDManager>.Instance.tableInfo.showBaseCardState)
 							{
@@ -280,11 +280,11 @@ namespace DDZ.UI
 								// base-card strip; exactly one branch applies because the three
 								// seat ids differ.
 								if (MonoSingleton<LWDManager>.Instance.mySeatId == MonoSingleton<LWDManager>.Instance.dizhuSeatId)
-									topCom.CardChangeGray(my_seat.outCards);
+									topCom.CardChangeGray(my_seat.outCards, true);
 								else if (MonoSingleton<LWDManager>.Instance.leftSeatId == MonoSingleton<LWDManager>.Instance.dizhuSeatId)
-									topCom.CardChangeGray(next_seat.outCards);
+									topCom.CardChangeGray(next_seat.outCards, true);
 								else if (MonoSingleton<LWDManager>.Instance.rightSeatId == MonoSingleton<LWDManager>.Instance.dizhuSeatId)
-									topCom.CardChangeGray(last_seat.outCards);
+									topCom.CardChangeGray(last_seat.outCards, true);
 								topCom.ShowBaseCardMultiInfo(_tableInfo.stat.bcdesc, _tableInfo.stat.bcmulti);
 							}
 							else
@@ -299,11 +299,11 @@ namespace DDZ.UI
 						{
 							topCom.DownCardShow(_tableInfo.stat.basecard, false);
 							if (MonoSingleton<LWDManager>.Instance.mySeatId == MonoSingleton<LWDManager>.Instance.dizhuSeatId)
-								topCom.CardChangeGray(my_seat.outCards);
+								topCom.CardChangeGray(my_seat.outCards, true);
 							else if (MonoSingleton<LWDManager>.Instance.leftSeatId == MonoSingleton<LWDManager>.Instance.dizhuSeatId)
-								topCom.CardChangeGray(next_seat.outCards);
+								topCom.CardChangeGray(next_seat.outCards, true);
 							else if (MonoSingleton<LWDManager>.Instance.rightSeatId == MonoSingleton<LWDManager>.Instance.dizhuSeatId)
-								topCom.CardChangeGray(last_seat.outCards);
+								topCom.CardChangeGray(last_seat.outCards, true);
 							topCom.ShowBaseCardMultiInfo(_tableInfo.stat.bcdesc, _tableInfo.stat.bcmulti);
 						}
 					}
@@ -311,11 +311,11 @@ namespace DDZ.UI
 					{
 						topCom.DownCardShow(_tableInfo.stat.basecard, false);
 						if (MonoSingleton<LWDManager>.Instance.mySeatId == MonoSingleton<LWDManager>.Instance.dizhuSeatId)
-							topCom.CardChangeGray(my_seat.outCards);
+							topCom.CardChangeGray(my_seat.outCards, true);
 						else if (MonoSingleton<LWDManager>.Instance.leftSeatId == MonoSingleton<LWDManager>.Instance.dizhuSeatId)
-							topCom.CardChangeGray(next_seat.outCards);
+							topCom.CardChangeGray(next_seat.outCards, true);
 						else if (MonoSingleton<LWDManager>.Instance.rightSeatId == MonoSingleton<LWDManager>.Instance.dizhuSeatId)
-							topCom.CardChangeGray(last_seat.outCards);
+							topCom.CardChangeGray(last_seat.outCards, true);
 						topCom.ShowBaseCardMultiInfo(_tableInfo.stat.bcdesc, _tableInfo.stat.bcmulti);
 					}
 
@@ -607,7 +607,7 @@ namespace DDZ.UI
 			}
 			// Cards are sorted before SetCardList so the bomb frames later line up with the
 			// on-screen order.
-			cardInfos = CardCommon.GetCardListSortedLong(cardInfos);
+			cardInfos = CardCommon.GetCardListSortedLong(CardCommon.ConvertCardInfoList2SeverNumList(cardInfos));
 
 			mycardZhaList = DDZLongWangDouCardHelper.FindZhadanList(mycards);
 			GameCommon.ColorDebug("第2处刷新", Color.yellow);

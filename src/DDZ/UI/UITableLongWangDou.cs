@@ -408,7 +408,7 @@ namespace DDZ.UI
             }
             //逻辑
             topCom = transform.Find("TopParent").gameObject.AddComponent<LWDTopComment>();
-            topCom.UpdateState(LWDTipComment.TipType.CheckIn);
+            topCom.UpdateState(LWDManager.TABLE_STATE_IDLE);
 
             tipCom = transform.Find("TipParent").gameObject.AddComponent<LWDTipComment>();
             MonoSingleton<DDZGlobleFunc>.Instance.ShowLogoImage(transform.Find("logo").gameObject);
@@ -419,7 +419,7 @@ namespace DDZ.UI
             bottomCom = transform.Find("BottomParent").gameObject.AddComponent<LWDBottomComment>();
             bottomCom.tiaofuObj = transform.Find("TiaoFu").gameObject;
             bottomCom.Init();
-            bottomCom.UpdateState(LWDTipComment.TipType.CheckIn);
+            bottomCom.UpdateState(LWDManager.TABLE_STATE_IDLE);
 
             EventCenter.Instance.SendEvent((int)EEventId.OnLWDHideMingEffect);
 
@@ -504,14 +504,14 @@ namespace DDZ.UI
             if (!MonoSingleton<LWDManager>.Instance.inQuene)
             {
                 //隐藏顶牌
-                tipCom.UpdateState(LWDTipComment.TipType.CheckIn);
+                tipCom.UpdateState(LWDManager.TABLE_STATE_IDLE);
                 topCom.SwitchDownCardShow(false);
                 topCom.fakeTableBuyPanel.ShowPanel(true);
                 EventCenter.Instance.SendEvent((int)EEventId.OnLWDHideMingEffect);
             }
             else
             {
-                tipCom.UpdateState(LWDTipComment.TipType.GameOver);
+                tipCom.UpdateState(LWDManager.TABLE_STATE_FINAL);
                 EventCenter.Instance.SendEvent((int)EEventId.OnLWDShowMingEffect);
             }
 

@@ -1332,7 +1332,7 @@ public class UITableRun : UITableBaseView
         // A multiplier of 1 means the player did not double. Any other value plays the doubling
         // voice.
         PDKTableVoiceHelper.JiaBeiType jiabeitype =
-            userJiaBei.multi == 1 ? PDKTableVoiceHelper.JiaBeiType.NOTJIABEI : PDKTableVoiceHelper.JiaBeiType.ISJIABEI;
+            userJiaBei.multi == 1 ? PDKTableVoiceHelper.JiaBeiType.BuJiaBei : PDKTableVoiceHelper.JiaBeiType.JiaBei;
         if (MonoSingleton<PaodekuaiManager>.Instance.mySeatId == userJiaBei.seatId)
         {
             myoperaCom.JiabeiHandler(userJiaBei.multi);
@@ -2106,7 +2106,7 @@ public class UITableRun : UITableBaseView
 
         // The button is made inside a callback, so _sharkChargeBtn can still be null until the
         // prefab arrives. The parent check covers a view that has been torn down.
-        MonoSingleton<SharkChargeMgr>.Instance.GetSharkChargeBtn((prefab) =>
+        MonoSingleton<ResourceMgr>.Instance.LoadAsync("UI/Prefabs/View/sharkChargeCommon/btn_sharkChargeCommon.prefab", typeof(GameObject), (prefab) =>
         {
             if (sharkParent == null)
             {

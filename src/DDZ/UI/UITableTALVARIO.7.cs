@@ -49,7 +49,7 @@ namespace DDZ.UI
                         // The sequence is killed from inside its own last callback. The glow fly
                         // then starts once the 0.3s scale-down and a further 0.1s have passed.
                         seq.Kill();
-                        DoFlyGuangDian(scc._panel);
+                        DoFlyGuangDian(scc._panel, 0);
                     }
                     );
                 } else if (cardCount == 2) {
@@ -66,7 +66,7 @@ namespace DDZ.UI
                     seq.AppendInterval(0.1f);
                     seq.AppendCallback(() => {
                         seq.Kill();
-                        DoFlyGuangDian(scc._panel);
+                        DoFlyGuangDian(scc._panel, 0);
                     }
                     );
                 } else if (cardCount == 3) {
@@ -80,7 +80,7 @@ namespace DDZ.UI
                     seq.AppendInterval(0.1f);
                     seq.AppendCallback(() => {
                         seq.Kill();
-                        DoFlyGuangDian(scc._panel);
+                        DoFlyGuangDian(scc._panel, 0);
                     }
                     );
                 } else if (cardCount == 4) {
@@ -94,7 +94,7 @@ namespace DDZ.UI
                     seq.AppendInterval(0.1f);
                     seq.AppendCallback(() => {
                         seq.Kill();
-                        DoFlyGuangDian(scc._panel);
+                        DoFlyGuangDian(scc._panel, 0);
                     }
                     );
                 }

@@ -347,7 +347,7 @@ namespace DDZ.UI
             tieCard.SetActiveEx(false);
 
             topCom = transform.Find("TopParent").gameObject.AddComponent<TALVARIOTopComment>();
-            topCom.UpdateState((int)TALVARIOTableState.GetReady);
+            topCom.UpdateState(TALVARIOManager.TABLE_STATE_IDLE);
 
             StartCoroutine(MonoSingleton<ResourceMgr>.Instance.CoLoadAsync(Singleton<TargetTaskMgr>.Instance.targetTaskPrefab,
             typeof(GameObject), obj =>
@@ -365,7 +365,7 @@ namespace DDZ.UI
             bottomCom = transform.Find("BottomParent").gameObject.AddComponent<TALVARIOBottomComment>();
             bottomCom.tiaofuObj = transform.Find("TiaoFu").gameObject;
             bottomCom.Init();
-            bottomCom.UpdateState((int)TALVARIOTableState.GetReady);
+            bottomCom.UpdateState(TALVARIOManager.TABLE_STATE_IDLE);
 
             tuoguanBtn = transform.Find("BottomParent/BtnCancelRobot").GetComponent<Button>();
             MonoSingleton<TableManager>.Instance.ChangeOperateBtn(tuoguanBtn.GetComponent<Image>(), "blueBig");
@@ -470,15 +470,15 @@ namespace DDZ.UI
 
             if (!MonoSingleton<TALVARIOManager>.Instance.inQuene)
             {
-                tipCom.UpdateState((int)Interface_TableTip_TALVARIO.STATE_READY);
+                tipCom.UpdateState(TALVARIOManager.TABLE_STATE_IDLE);
                 if (!MonoSingleton<ReplayManager>.Instance.isReplay)
                 {
-                    topCom.fakeTableBuyPanel.ShowPanel();
+                    topCom.fakeTableBuyPanel.ShowPanel(true);
                 }
             }
             else
             {
-                tipCom.UpdateState((int)Interface_TableTip_TALVARIO.STATE_QUENE);
+                tipCom.UpdateState(TALVARIOManager.TABLE_STATE_WAITING_START);
             }
             MonoSingleton<TALVARIOManager>.Instance.innerTable = 0;
 
@@ -572,8 +572,8 @@ namespace DDZ.UI
         }
         void ReturnFakeTable()
         {
-            tipCom.UpdateState((int)Interface_TableTip_TALVARIO.STATE_FAKETABLE_RETURN);
-            topCom.UpdateState((int)TALVARIOTableState.FakeTableReturn);
+            tipCom.UpdateState(TALVARIOManager.TABLE_STATE_FINAL);
+            topCom.UpdateState(TALVARIOManager.TABLE_STATE_FINAL);
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
             rightPlayerHead.ResetRefund();

@@ -1033,7 +1033,7 @@ namespace DDZ.UI
                         topCom.ShowBaseCardMultiInfo(_tableInfo.stat.bcdesc, (int)_tableInfo.stat.bcmulti);
 
                     }
-                    topCom.TDLZCardShow(MonoSingleton<TiandilaiziManager>.Instance.tianlz);
+                    topCom.TDLZCardShow(MonoSingleton<TiandilaiziManager>.Instance.tianlz, 0);
                     topCom.cardMakerCom.ShowLZtype(MonoSingleton<TiandilaiziManager>.Instance.tianlz, 0);
                     if (MonoSingleton<TiandilaiziManager>.Instance.tableInfo.stat.state != 15)
                     {
@@ -1137,7 +1137,7 @@ namespace DDZ.UI
             }
             mycardslist.Clear();
 
-            _showSelectTDLZ.showLZAni(MonoSingleton<TiandilaiziManager>.Instance.tianlz);
+            _showSelectTDLZ.showLZAni(MonoSingleton<TiandilaiziManager>.Instance.tianlz, 0);
             yield return new WaitForSeconds(2.2f);
 
             List<CardInfo> _cardInfoList = SetHandCardsSort(MonoSingleton<TiandilaiziManager>.Instance.tianlz >= 0, MonoSingleton<TiandilaiziManager>.Instance.dilz >= 0);
@@ -1732,7 +1732,7 @@ namespace DDZ.UI
             _showSelectTDLZ.gameObject.SetActive(false);
             if (type == 0)
             {
-                topCom.TDLZCardShow(MonoSingleton<TiandilaiziManager>.Instance.tianlz);
+                topCom.TDLZCardShow(MonoSingleton<TiandilaiziManager>.Instance.tianlz, 0);
                 topCom.cardMakerCom.ShowLZtype(MonoSingleton<TiandilaiziManager>.Instance.tianlz, 0);
             }
             else if (type == 1)

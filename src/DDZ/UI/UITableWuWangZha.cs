@@ -335,12 +335,12 @@ namespace DDZ.UI
                 this.targetTaskNode.localPosition = this.targetTaskNode.localPosition + new Vector3(-50.0f, 0.0f, 0.0f);
             }
             this.topCom = this.transform.Find("TopParent").gameObject.AddComponent<WuWangZhaTopComment>();
-            this.topCom.UpdateState((byte)TableState.QUENE);
+            this.topCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_IDLE);
             this.tipCom = this.transform.Find("TipParent").gameObject.AddComponent<WuWangZhaTipComment>();
             this.bottomCom = this.transform.Find("BottomParent").gameObject.AddComponent<WuWangZhaBottomComment>();
             this.bottomCom.tiaofuObj = this.transform.Find("TiaoFu").gameObject;
             this.bottomCom.Init();
-            this.bottomCom.UpdateState((byte)TableState.QUENE);
+            this.bottomCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_IDLE);
 
             EventCenter.Instance.SendEvent(EventCenterType.HideStartupFundEntry);
 
@@ -410,14 +410,14 @@ namespace DDZ.UI
             this.myPlayerHead.transform.SetParent(myPlayer);
             if (MonoSingleton<WuWangZhaManager>.Instance.inQuene == false)
             {
-                this.tipCom.UpdateState((byte)TableState.QUENE);
+                this.tipCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_IDLE);
                 this.topCom.SwitchDownCardShow(false);
                 this.topCom.fakeTableBuyPanel.ShowPanel(true);
                 EventCenter.Instance.SendEvent(EventCenterType.HideStartupFundEntry);
             }
             else
             {
-                this.tipCom.UpdateState((byte)TableState.GAME_WIN);
+                this.tipCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_WAITING_START);
                 EventCenter.Instance.SendEvent(EventCenterType.ShowStartupFundEntry);
             }
             MonoSingleton<WuWangZhaManager>.Instance.innerTable = (int)TableAction.OUT;
@@ -672,8 +672,8 @@ namespace DDZ.UI
 
         private void ReturnFakeTable()
         {
-            this.tipCom.UpdateState((byte)TableState.MATCHING);
-            this.topCom.UpdateState((byte)TableState.MATCHING);
+            this.tipCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_FINAL);
+            this.topCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_FINAL);
             EventCenter.Instance.SendEvent(EventCenterType.HideStartupFundEntry);
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
@@ -685,9 +685,9 @@ namespace DDZ.UI
         {
             ClearWinds();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanWuWangZha>();
-            this.myoperaCom.UpdateState((byte)TableState.SENDING_CARD);
-            this.leftoperaCom.UpdateState((byte)TableState.SENDING_CARD);
-            this.rightoperaCom.UpdateState((byte)TableState.SENDING_CARD);
+            this.myoperaCom.UpdateState((byte)WuWangZhaManager.ST_IDLE);
+            this.leftoperaCom.UpdateState((byte)WuWangZhaManager.ST_IDLE);
+            this.rightoperaCom.UpdateState((byte)WuWangZhaManager.ST_IDLE);
             leftPlayerHead.Reset();
             rightPlayerHead.Reset();
             myPlayerHead.MyHeadReset();
@@ -723,9 +723,9 @@ namespace DDZ.UI
             }
 
             this.dizhuMaoFlyCom.Reset();
-            this.tipCom.UpdateState((byte)TableState.GAME_WIN);
-            this.bottomCom.UpdateState((byte)TableState.GAME_WIN);
-            this.topCom.UpdateState((byte)TableState.GAME_WIN);
+            this.tipCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_WAITING_START);
+            this.bottomCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_WAITING_START);
+            this.topCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_WAITING_START);
             EventCenter.Instance.SendEvent(EventCenterType.ShowStartupFundEntry);
             this.topCom.fakeTableBuyPanel.ShowPanel(false);
             tipCom.ShowRoomDesc();
@@ -1092,13 +1092,13 @@ namespace DDZ.UI
                     MonoSingleton<WuWangZhaManager>.Instance.leftSeatId = 2;
                 }
 
-                TableManager.Instance.SetPlayerTableSeatData((int)BasePlayerVauleKey.SelfSeatInfo, MonoSingleton<WuWangZhaManager>.Instance.tableseatDict[MonoSingleton<WuWangZhaManager>.Instance.mySeatId]);
-                TableManager.Instance.SetPlayerTableSeatData((int)BasePlayerVauleKey.LeftSeatInfo, MonoSingleton<WuWangZhaManager>.Instance.tableseatDict[MonoSingleton<WuWangZhaManager>.Instance.leftSeatId]);
-                TableManager.Instance.SetPlayerTableSeatData((int)BasePlayerVauleKey.RightSeatInfo, MonoSingleton<WuWangZhaManager>.Instance.tableseatDict[MonoSingleton<WuWangZhaManager>.Instance.rightSeatId]);
+                TableManager.Instance.SetPlayerTableSeatData(DDZConstDefine.LogicSeatId.MyPlayerSeatId, MonoSingleton<WuWangZhaManager>.Instance.tableseatDict[MonoSingleton<WuWangZhaManager>.Instance.mySeatId]);
+                TableManager.Instance.SetPlayerTableSeatData(DDZConstDefine.LogicSeatId.LeftPlayerSeatId, MonoSingleton<WuWangZhaManager>.Instance.tableseatDict[MonoSingleton<WuWangZhaManager>.Instance.leftSeatId]);
+                TableManager.Instance.SetPlayerTableSeatData(DDZConstDefine.LogicSeatId.RightPlayerSeatId, MonoSingleton<WuWangZhaManager>.Instance.tableseatDict[MonoSingleton<WuWangZhaManager>.Instance.rightSeatId]);
 
-                this.myoperaCom.tableClock.SetDecoration((int)BasePlayerVauleKey.SelfSeatInfo);
-                this.leftoperaCom.tableClock.SetDecoration((int)BasePlayerVauleKey.LeftSeatInfo);
-                this.rightoperaCom.tableClock.SetDecoration((int)BasePlayerVauleKey.RightSeatInfo);
+                this.myoperaCom.tableClock.SetDecoration(DDZConstDefine.LogicSeatId.MyPlayerSeatId);
+                this.leftoperaCom.tableClock.SetDecoration(DDZConstDefine.LogicSeatId.LeftPlayerSeatId);
+                this.rightoperaCom.tableClock.SetDecoration(DDZConstDefine.LogicSeatId.RightPlayerSeatId);
 
 
                 MonoSingleton<WuWangZhaManager>.Instance.myGender = MonoSingleton<WuWangZhaManager>.Instance.tableseatDict[MonoSingleton<WuWangZhaManager>.Instance.mySeatId].sex;
@@ -1156,13 +1156,13 @@ namespace DDZ.UI
                         EventCenter.Instance.SendEvent(EventCenterType.Table_StartResetCardAni);
                         //坐标清空
                         lastbombTrans = null;
-                        this.topCom.UpdateState((byte)TableState.OPERATING);
-                        this.bottomCom.UpdateState((byte)TableState.OPERATING);
-                        this.tipCom.UpdateState((byte)TableState.OPERATING);
+                        this.topCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
+                        this.bottomCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
+                        this.tipCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
                         EventCenter.Instance.SendEvent(EventCenterType.ShowStartupFundEntry);
-                        this.myoperaCom.UpdateState((byte)TableState.OPERATING);
-                        this.leftoperaCom.UpdateState((byte)TableState.OPERATING);
-                        this.rightoperaCom.UpdateState((byte)TableState.OPERATING);
+                        this.myoperaCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
+                        this.leftoperaCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
+                        this.rightoperaCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
                         this.canNext = false;
                         TableCallGameReady gameReady = (head.registerObj as TableCallGameReadyPackage).result;
                         MonoSingleton<WuWangZhaManager>.Instance.gameReady = gameReady;
@@ -1210,7 +1210,7 @@ namespace DDZ.UI
                         MonoSingleton<WuWangZhaManager>.Instance.calledGrab = MonoSingleton<WuWangZhaManager>.Instance.called >= 1 ? true : false;
                         MonoSingleton<WuWangZhaManager>.Instance.canCatchCardsServer = callNext.canCatchCards;
                         MonoSingleton<WuWangZhaManager>.Instance.topcards = callNext.stat.topcard;
-                        if (callNext.stat.state == (byte)TableState.GAME_READY)
+                        if (callNext.stat.state == (byte)WuWangZhaManager.TABLE_STATE_USER_DIZHU)
                         {
                             if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.defenceInfo == null)
                             {
@@ -1231,7 +1231,7 @@ namespace DDZ.UI
                             bottomCom.multiCom.RefreshMultiWithStat(callNext.stat, baseMul, MonoSingleton<WuWangZhaManager>.Instance.tableInfo.playMode);
                             this.canNext = true;
                         }
-                        else if (callNext.stat.state == (byte)TableState.OPERATING)
+                        else if (callNext.stat.state == (byte)WuWangZhaManager.TABLE_STATE_PLAYING)
                         {
                             StartCoroutine(this.NextHandler(callNext));
                         }
@@ -1303,9 +1303,9 @@ namespace DDZ.UI
                         MonoSingleton<WuWangZhaManager>.Instance.dizhuSeatId = gameStart.stat.dizhu;
 
                         List<int> serverBaseCard = gameStart.stat.basecard;
-                        this.myoperaCom.UpdateState((byte)TableState.GAME_START);
-                        this.leftoperaCom.UpdateState((byte)TableState.GAME_START);
-                        this.rightoperaCom.UpdateState((byte)TableState.GAME_START);
+                        this.myoperaCom.UpdateState((byte)WuWangZhaManager.ST_PLAYING);
+                        this.leftoperaCom.UpdateState((byte)WuWangZhaManager.ST_PLAYING);
+                        this.rightoperaCom.UpdateState((byte)WuWangZhaManager.ST_PLAYING);
 
                         MonoSingleton<WuWangZhaManager>.Instance.canShowDesignationAni = false;
                         if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.enableBaseCardItem == 1)
@@ -1765,7 +1765,7 @@ namespace DDZ.UI
                         this.canNext = true;
                         break;
                     case "showBaseCard":
-                        TableCallShowBaseCard showBaseCard = (head.registerObj as TableCallShowBaseCardPackage).result;
+                        TableCallShowBaseResult showBaseCard = (head.registerObj as TableCallShowBaseCardPackage).result;
                         if (showBaseCard.code == 0)
                         {
                             ShowBaseCardParam showBaseCardParam = new ShowBaseCardParam();
@@ -1907,18 +1907,18 @@ namespace DDZ.UI
             this.mycardslist.Clear();
             switch (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state)
             {
-                case (byte)TableState.QUENE:
+                case (byte)WuWangZhaManager.TABLE_STATE_IDLE:
                     EventCenter.Instance.SendEvent(EventCenterType.HideStartupFundEntry);
                     break;
-                case (byte)TableState.GAME_WIN:
+                case (byte)WuWangZhaManager.TABLE_STATE_WAITING_START:
                     this.topCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
                     this.bottomCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
                     this.tipCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
                     EventCenter.Instance.SendEvent(EventCenterType.ShowStartupFundEntry);
                     break;
-                case (byte)TableState.GAME_READY:
-                case (byte)TableState.JIABEI:
-                case (byte)TableState.OPERATING:
+                case (byte)WuWangZhaManager.TABLE_STATE_USER_DIZHU:
+                case (byte)WuWangZhaManager.TABLE_STATE_USER_JIABEI:
+                case (byte)WuWangZhaManager.TABLE_STATE_PLAYING:
                     MonoSingleton<WuWangZhaManager>.Instance.inGame = true;
                     EventCenter.Instance.SendEvent(EventCenterType.ShowStartupFundEntry);
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = MonoSingleton<WuWangZhaManager>.Instance.tableInfo.myCardNote;
@@ -1927,9 +1927,9 @@ namespace DDZ.UI
                     MonoSingleton<WuWangZhaManager>.Instance.topBombTypeId = MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.topBombTypeId;
                     EventCenter.Instance.SendEvent(EventCenterType.OnShowPerformance);
 
-                    this.myoperaCom.UpdateState((byte)TableState.GAME_START);
-                    this.leftoperaCom.UpdateState((byte)TableState.GAME_START);
-                    this.rightoperaCom.UpdateState((byte)TableState.GAME_START);
+                    this.myoperaCom.UpdateState((byte)WuWangZhaManager.ST_PLAYING);
+                    this.leftoperaCom.UpdateState((byte)WuWangZhaManager.ST_PLAYING);
+                    this.rightoperaCom.UpdateState((byte)WuWangZhaManager.ST_PLAYING);
 
                     this.topCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
                     this.bottomCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
@@ -1937,7 +1937,7 @@ namespace DDZ.UI
 
                     if (TableLogicCtrl.Instance.IsReconnect())
                     {
-                        this.bottomCom.UpdateState((byte)TableState.OPERATING);
+                        this.bottomCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
                     }
 
                     this.mycards = MonoSingleton<WuWangZhaManager>.Instance.tableseatDict[MonoSingleton<WuWangZhaManager>.Instance.mySeatId].card;
@@ -1978,7 +1978,7 @@ namespace DDZ.UI
                     this.leftoperaCom.UpdateCardsNum(this.tipCom.leftSeatCard);
                     this.rightoperaCom.UpdateCardsNum(this.tipCom.rightSeatCard);
                     
-                    if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state != (byte)TableState.GAME_READY)
+                    if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state != (byte)WuWangZhaManager.TABLE_STATE_USER_DIZHU)
                     {
                         topCom.HideBaseCardShow();
                     }
@@ -1990,7 +1990,7 @@ namespace DDZ.UI
                     //重连相关代码
                     if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.enableBaseCardItem == 1)
                     {
-                        if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state == (byte)TableState.GAME_READY)
+                        if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state == (byte)WuWangZhaManager.TABLE_STATE_USER_DIZHU)
                         {
                             if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.showBaseCardState == true)
                             {
@@ -2450,7 +2450,7 @@ namespace DDZ.UI
             ClearWinds();
 
 
-            this.bottomCom.UpdateState((byte)TableState.MATCHING);
+            this.bottomCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_FINAL);
             this.topCom.ForShowJiesuan();
 
             TuoguanStateSet(false);
@@ -3141,7 +3141,7 @@ namespace DDZ.UI
                 return;
             }
             myPlayerHead.UpdateMyPlayerDecoratin();
-            this.myoperaCom.tableClock.SetDecoration((int)BasePlayerVauleKey.SelfSeatInfo);
+            this.myoperaCom.tableClock.SetDecoration(DDZConstDefine.LogicSeatId.MyPlayerSeatId);
             topCom.Updateredpoint();
         }
 
