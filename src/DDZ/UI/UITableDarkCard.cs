@@ -2475,6 +2475,27 @@ namespace DDZ.UI
 			}
 		}
 
+		/// <summary>
+		/// My own play is laid out by DarkCardMyOperator.SendCards as it is sent. Another seat's play
+		/// lies as the face-down deck until dc_show_card turns it over (LiangCardHander).
+		/// </summary>
+		private void DealOutCard(TableCallDarkCardChuPaiResult outCardResult)
+		{
+			int seatId = outCardResult.seatId;
+			if (seatId == DarkCardManager.Instance.rightSeatId)
+			{
+				rightOperator.ShowOutCardDeck();
+			}
+			else if (seatId == DarkCardManager.Instance.oppositeSeatId)
+			{
+				oppositeOperator.ShowOutCardDeck();
+			}
+			else if (seatId == DarkCardManager.Instance.leftSeatId)
+			{
+				leftOperator.ShowOutCardDeck();
+			}
+		}
+
 		private IEnumerator TableinfoHandler(Table.TableInfo _tableInfo)
 		{
 			List<Table.XLSitInfo> sitInfos = new List<Table.XLSitInfo>();
