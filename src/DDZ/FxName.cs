@@ -946,5 +946,21 @@ namespace DDZ
         public const string DarkCardStarAddBlood = "EffPref/DDZ_AnPaiMingXingSai_JiaJianXie/DDZ_AnPaiMingXingSai_JiaXie.prefab";
         public const string DarkCardStarReduceBlood = "EffPref/DDZ_AnPaiMingXingSai_JiaJianXie/DDZ_AnPaiMingXingSai_JianXie.prefab";
         #endregion
+
+        #region 干瞪眼牌桌特效池
+        // The GDY table's pooled effects as its LoadEffectFromPool tells them apart; the code shows no
+        // path for them, so each stands under its own name.
+        public const string BOMB_GANDENGYAN = "BOMB_GANDENGYAN";
+        public const string BOMB_1AND4 = "BOMB_1AND4";
+        public const string PLANE1 = "PLANE1";
+        public const string PLANE2 = "PLANE2";
+        public const string PLANE3 = "PLANE3";
+        public const string SHANGLOU = "SHANGLOU";
+        public const string QIAOZHUOZI = "QIAOZHUOZI";
+        public const string SHOU_CHU = "SHOU_CHU";
+        public const string GUAN_MEN = "GUAN_MEN";
+        public const string SIX__PAIR = "SIX__PAIR";
+        public const string LAIZI = "LAIZI";
+        #endregion
     }
 }

@@ -676,6 +676,12 @@ public partial class UITableGDY : UITableBaseView
         }
     }
 
+    // Pooled effects that are moved for a show go back under the effect pool.
+    private Transform GetEffectPoolTran(string name)
+    {
+        return effectPoolTrans;
+    }
+
     /// <summary>
     /// This shows a pooled effect for `time` seconds and then hides it, except LAIZI, which stays
     /// visible until CloseEffect is called. Unknown names do nothing.

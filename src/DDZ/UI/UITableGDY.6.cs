@@ -250,7 +250,7 @@ namespace DDZ.UI
                         bottomCom.multiCom.ReconnectRefreshMultiJiabei(MonoSingleton<GDYManager>.Instance.tableseatDict);
                     }
 
-                    tipCom.ShowIdentityMsg(false);
+                    tipCom.ShowIdentityMsg(false, 0);
 
                     if (MonoSingleton<GDYManager>.Instance.dizhuSeatId == MonoSingleton<GDYManager>.Instance.mySeatId)
                     {
@@ -289,7 +289,7 @@ namespace DDZ.UI
                     // stopped.
                     if (trickbombmulti > 0)
                     {
-                        StartCoroutine(_chipBagCom.StartChipHeap(trickbombmulti, chipnum, sid, initSource: GetChipBagPosition(sid), isTrickBomb: true));
+                        StartCoroutine(_chipBagCom.StartChipHeap(trickbombmulti, chipnum, sid, null, GetChipBagPosition(sid), null, null));
                     }
                     else
                     {

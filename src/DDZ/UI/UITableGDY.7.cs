@@ -495,7 +495,7 @@ namespace DDZ.UI
             if (winCards != null && winCards.Count > 0)
             {
                 myoperaCom.ClearOutCards();
-                myoperaCom.OutCardsHandler(winCards, mycards, mycardslist, _cardPrefab_M);
+                myoperaCom.OutCardsHandler(winCards, mycards, mycardslist, _cardPrefab_M, 0, 0, "", 0, 0, true, 1);
             }
             else
             {
@@ -507,7 +507,7 @@ namespace DDZ.UI
             if (winCards != null && winCards.Count > 0)
             {
                 rightoperaCom.ClearOutCards();
-                rightoperaCom.OutCardsHandler(winCards, winCards, _cardPrefab_M);
+                rightoperaCom.OutCardsHandler(winCards, winCards, _cardPrefab_M, 0, 0, "", 0, 0, true);
             }
             else
             {
@@ -519,7 +519,7 @@ namespace DDZ.UI
             if (winCards != null && winCards.Count > 0)
             {
                 leftoperaCom.ClearOutCards();
-                leftoperaCom.OutCardsHandler(winCards, winCards, _cardPrefab_M);
+                leftoperaCom.OutCardsHandler(winCards, winCards, _cardPrefab_M, 0, 0, "", 0, 0, true);
             }
             else
             {
@@ -531,7 +531,7 @@ namespace DDZ.UI
             if (winCards != null && winCards.Count > 0)
             {
                 oppositeoperaCom.ClearOutCards();
-                oppositeoperaCom.OutCardsHandler(winCards, winCards, _cardPrefab_M);
+                oppositeoperaCom.OutCardsHandler(winCards, winCards, _cardPrefab_M, 0, 0, "", 0, 0, true);
             }
             else
             {

@@ -21,8 +21,9 @@ namespace DDZ.UI
         /// </summary>
         private HashSet<string> BombLevel1StandbyNames = new HashSet<string>()
         {
-            TableEffectNameCollection.SI_WANG_BAO_GDY,
-            TableEffectNameCollection.DA_QIAO_GDY,
+            FxName.GDYBombEffect01Standby1,
+            FxName.GDYBombEffect01Standby2,
+            FxName.GDYBombEffect01Standby3,
         };
 
         // 各类常用预设 无需register
