@@ -424,7 +424,7 @@ namespace DDZ.UI
                     _initEff(path, go, parentTrans, offset);
                 }
                 
-            }, needHold: false, cache: false);
+            });
         }
 
         /// <summary>

@@ -337,102 +337,67 @@ namespace DDZ.UI
                             }
                         case "central_card":
                             {
-
                                 canNext = false;
                                 TableCallCentralCardPackage _centralCardMsg = (TableCallCentralCardPackage)tMsgBody.registerObj;
                                 TableCallCentralCard _centralCardData = _centralCardMsg.result;
-                                List<int> _card = _centralCardData.card;
-
-                                List<int> _cardlist = _centralCardData.cardList;
-                                int _noplaytip = _centralCardData.noPlayTip;
-                                // _istableview is always false and _lastpeek is always 0 here, so
-                                // delayTime stays at 1.8 seconds. The 2.5-second branch below
-                                // never runs.
-                                bool _istableview = false;
-                                int _lastpeek = 0;
-                                int _gameroundcount = _centralCardData.peekSuccess;
-
-                                List<List<int>> seqCard = _centralCardData.drawSequence;
-                                List<List<int>> seatCard = _centralCardData.handCards;
-                                int cardnum = _centralCardData.sendNum;
-                                int seqnum = seqCard.Count;
-                                // This is the number of rounds needed to deal cardnum items in
-                                // groups of seqnum, rounded up; for example, 25 items over 4
-                                // groups gives ceil(6.25) = 7. If drawSequence is empty, seqnum is
-                                // 0 and the division gives infinity rather than an exception.
-                                // _trunNum is not read after this.
-                                int _trunNum = (int)Math.Ceiling((double)cardnum / (double)seqnum);
-                                int _remaincard = cardnum;
-
+                                List<int> drawSequence = _centralCardData.drawSequence;
                                 rightoperaCom.ClearOutCards();
                                 leftoperaCom.ClearOutCards();
                                 oppositeoperaCom.ClearOutCards();
-                                // All four out-card areas are cleared before dealing starts. Only
-                                // my own area is cleared with true.
                                 myoperaCom.ClearOutCards(true);
                                 ShowCardNum(_centralCardData.tileRemainingCount);
-                                float _waitSecs = 0.1f;
-
-                                int _trunIndex = 0;
-
-                                float time = UnityEngine.Time.time;
-                                // The deal animation runs alongside the delayed reveal below.
-                                // Reveal timing is fixed at delayTime and does not wait for the
-                                // deal to finish.
-                                StartCoroutine(HandleSendCards());
+                                // Each draw in the sequence starts 0.2 s after the previous one; a seat
+                                // entry above 10 marks a special draw of seat (entry - 10).
+                                float _waitSecs = 0.2f;
+                                bool _marked = false;
+                                int _markIndex = 0;
+                                for (int n = 1; n <= drawSequence.Count; n++)
+                                {
+                                    int seat = drawSequence[n - 1];
+                                    if (seat > 10)
+                                    {
+                                        seat -= 10;
+                                        _marked = true;
+                                        _markIndex = n;
+                                    }
+                                    float wait = (n - 1) * _waitSecs;
+                                    if (seat == MonoSingleton<GDYManager_XL>.Instance.mySeatId)
+                                    {
+                                        StartCoroutine(DealCentralCard(_centralCardData.handCards, _centralCardData.card, wait));
+                                    }
+                                    else if (seat == MonoSingleton<GDYManager_XL>.Instance.leftSeatId)
+                                    {
+                                        tipCom.leftSeatCard++;
+                                        StartCoroutine(SendOtherCard(leftFlyObj, leftoperaCom.displayTrans, leftoperaCom.cardCountTrans, wait, tipCom.leftSeatCard, 3));
+                                    }
+                                    else if (seat == MonoSingleton<GDYManager_XL>.Instance.rightSeatId)
+                                    {
+                                        tipCom.rightSeatCard++;
+                                        StartCoroutine(SendOtherCard(rightFlyObj, rightoperaCom.displayTrans, rightoperaCom.cardCountTrans, wait, tipCom.rightSeatCard, 1));
+                                    }
+                                    else if (seat == MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId)
+                                    {
+                                        tipCom.oppositeSeatCard++;
+                                        StartCoroutine(SendOtherCard(oppFlyObj, oppositeoperaCom.displayTrans, oppositeoperaCom.cardCountTrans, wait, tipCom.oppositeSeatCard, 2));
+                                    }
+                                }
                                 if (_centralCardData.tileRemainingCount <= 0)
                                 {
                                     // The low-stock background track plays once the remaining
                                     // count reaches zero or below.
                                     SoundMgr.Instance.PlayBGAudio("bgm_table_left2", false, true);
                                 }
-                                float delayTime = 1.8f;
-                                if (_istableview)
-                                {
-                                    delayTime = 2.5f + (_lastpeek - 1) * _waitSecs;
-                                }
+                                float delayTime = _marked ? 2.5f + (_markIndex - 1) * _waitSecs : 0.9f;
                                 GameCommon.DelayExecute(delayTime, delegate (object[] obj)
                                 {
-                                    // My hand is indexed by mySeatId minus 1. If handCards is
-                                    // empty or my entry is empty, nothing is revealed.
-                                    if (seatCard.Count > 0 && seatCard[MonoSingleton<GDYManager_XL>.Instance.mySeatId - 1].Count > 0)
+                                    if (_centralCardData.noPlayTip)
                                     {
-                                        List<int> _myclosecards = seatCard[MonoSingleton<GDYManager_XL>.Instance.mySeatId - 1];
-                                        mycards = CardCommon.ConvertServerNumList2CardInfoList(_myclosecards);
-                                        myoperaCom.ShowTuoguanBtn(false);
-
-                                        myoperaCom.StartOpenCard(mycards, PaiState.XuanPai);
+                                        bottomCom.ShowNoPlayTip();
                                     }
+                                    canNext = true;
+                                    Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = _centralCardData.myCardNote;
                                 });
-
-                                // The case ends here without reopening canNext. From the code
-                                // shown, the gate is expected to reopen somewhere else, such as
-                                // after the card reveal.
                                 break;
-
-                                // Each pass adds one card prefab to all four seats for every entry
-                                // in seqCard, then waits 0.1 seconds and plays the deal sound.
-                                // _remaincard drops by seqCard.Count per pass. If seqCard is
-                                // empty, _remaincard never drops, and with cardnum above 0 the
-                                // loop never ends.
-                                IEnumerator HandleSendCards()
-                                {
-                                    while (_remaincard > 0)
-                                    {
-                                        for (int j = 0; j < seqCard.Count; j++)
-                                        {
-                                            rightoperaCom.CreateCardPrefab(false, 0);
-                                            leftoperaCom.CreateCardPrefab(false, 0);
-                                            oppositeoperaCom.CreateCardPrefab(false, 0);
-                                            myoperaCom.CreateCardPrefab();
-                                            _remaincard--;
-
-                                        }
-                                        _trunIndex++;
-                                        yield return new WaitForSeconds(_waitSecs);
-                                        SoundMgr.Instance.PlayAudio("card_fa");
-                                    }
-                                }
                             }
                         case "bomb_settle":
                             {
@@ -674,7 +639,7 @@ namespace DDZ.UI
                                 int _upstairsmulti = _cardData.upStairsMulti;
                                 int bombPassCount = _cardData.bombPassCount;
                                 int _bombnumber = _cardData.bombNumber;
-                                int trickend = _cardData.isTrickEnd;
+                                bool trickend = _cardData.isTrickEnd;
                                 int endCardsNum = _cardData.handCards.Count;
                                 // Card types 13 and 14 are handled as the no-center case. Only in
                                 // that case is the top seat's transform recorded, along with a
@@ -887,7 +852,7 @@ namespace DDZ.UI
                             {
                                 shouldShowTargetTask = false;
                                 TableCallGameWinPackage gamewin = (TableCallGameWinPackage)tMsgBody.registerObj;
-                                TableCallGameWinPlayer _gameWinData = gamewin.result;
+                                TableCallGameWin _gameWinData = gamewin.result;
                                 if (_gameWinData.winSeatId == MonoSingleton<GDYManager_XL>.Instance.mySeatId)
                                 {
                                     MonoSingleton<GDYManager_XL>.Instance.gameWinData = _gameWinData;
@@ -991,7 +956,7 @@ namespace DDZ.UI
                                     MonoSingleton<GDYManager_XL>.Instance.oppositeSeatJiabei = 1;
                                     GameCommon.DelayExecute(1.5f, delegate (object[] obj3)
                                     {
-                                        GameFinalEnd();
+                                        StartCoroutine(GameWinHandler(_gameWinData, false));
                                     });
                                 }
                                 else

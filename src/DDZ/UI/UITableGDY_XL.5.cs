@@ -72,8 +72,8 @@ namespace DDZ.UI {
             //桌子狙击手信息显示处理
             if (Singleton<SniperAnchorMgr>.Instance.matchResult != null)
             {
-                if (Singleton<SniperAnchorMgr>.Instance.matchResult.result == (int)SniperHunterMatchResultType.Success ||
-                    Singleton<SniperAnchorMgr>.Instance.matchResult.result == (int)SniperHunterMatchResultType.Fail)
+                if (Singleton<SniperAnchorMgr>.Instance.matchResult.result == 1 ||
+                    Singleton<SniperAnchorMgr>.Instance.matchResult.result == 2)
                 {
 
                     _anchorId = Singleton<SniperAnchorMgr>.Instance.matchResult != null
@@ -305,7 +305,7 @@ namespace DDZ.UI {
                     {
                         // GetChipBagPosition takes the seat id of the last bomb sender, so the
                         // heap animates from that seat.
-                        StartCoroutine(_chipBagCom.StartChipHeap(cutTrickBomberUid, aChipsPool,bombuid,null,GetChipBagPosition(bombuid)));
+                        StartCoroutine(_chipBagCom.StartChipHeap(cutTrickBomberUid, aChipsPool,bombuid,null,GetChipBagPosition(bombuid), null, null));
                         
                     }
                     else

@@ -555,7 +555,7 @@ namespace DDZ.UI
                 if (result != null && result.Count > 0)
                 {
                     myoperaCom.ClearOutCards(true);
-                    myoperaCom.OutCardsHandler(result, mycards, mycardslist, _cardPrefab_M, 0, 0, "", changeColor: 0, wildCount: 0, isFinalState: true);
+                    myoperaCom.OutCardsHandler(result, mycards, mycardslist, _cardPrefab_M, 0, 0, "", 0, 0, true);
                 }
                 if (gameWin.settleSeatIds.Contains(MonoSingleton<GDYManager_XL>.Instance.mySeatId))
                 {
@@ -568,7 +568,7 @@ namespace DDZ.UI
                     rightoperaCom.ClearOutCards();
                     // For other seats the revealed cards are passed as both arguments, because
                     // this client does not hold their hands.
-                    rightoperaCom.OutCardsHandler(result,result, _cardPrefab_M, 0, 0, "", changeColor: 0, wildCount: 0, isFinalState: true);
+                    rightoperaCom.OutCardsHandler(result,result, _cardPrefab_M, 0, 0, "", 0, 0, true);
                 }
                 if (gameWin.settleSeatIds.Contains(MonoSingleton<GDYManager_XL>.Instance.rightSeatId))
                 {
@@ -579,7 +579,7 @@ namespace DDZ.UI
                 if (result != null && result.Count > 0)
                 {
                     leftoperaCom.ClearOutCards();
-                    leftoperaCom.OutCardsHandler(result,result, _cardPrefab_M, 0, 0, "", changeColor: 0, wildCount: 0, isFinalState: true);
+                    leftoperaCom.OutCardsHandler(result,result, _cardPrefab_M, 0, 0, "", 0, 0, true);
                 }
                 if (gameWin.settleSeatIds.Contains(MonoSingleton<GDYManager_XL>.Instance.leftSeatId))
                 {
@@ -590,7 +590,7 @@ namespace DDZ.UI
                 if (result != null && result.Count > 0)
                 {
                     oppositeoperaCom.ClearOutCards();
-                    oppositeoperaCom.OutCardsHandler(result,result, _cardPrefab_M, 0, 0, "", changeColor: 0, wildCount: 0, isFinalState: true);
+                    oppositeoperaCom.OutCardsHandler(result,result, _cardPrefab_M, 0, 0, "", 0, 0, true);
                 }
                 if (gameWin.settleSeatIds.Contains(MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId))
                 {

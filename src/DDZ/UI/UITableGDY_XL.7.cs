@@ -677,7 +677,7 @@ namespace DDZ.UI
                 return;
             }
             myPlayerHead.UpdateMyPlayerDecoratin();
-            myoperaCom.tableClock.SetDecoration((int)DecorationType.DecorationType_My_Clock);
+            myoperaCom.tableClock.SetDecoration(1001);
             topCom.Updateredpoint();
         }
 
