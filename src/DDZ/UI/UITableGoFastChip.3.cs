@@ -22,7 +22,7 @@ namespace DDZ.UI{
                 seq.AppendCallback(() =>
                 {
                      GoFastEnterRoomResult enterRoom = Singleton<GoFastContrlMgr>.Instance.goFastEnterRoomResult;
-                     Singleton<GoFastContrlMgr>.Instance.SendStartRoomReq(enterRoom.roomId);
+                     Singleton<GoFastContrlMgr>.Instance.SendStartRoomReq(enterRoom.roomId, enterRoom.signInChoices[btn.eventID - 1].signInType);
                      selectChip.SetActiveEx(false);
                      if (Singleton<AppInfoManager>.Instance.GetChannelName().Equals("TUYOOZB"))
                      {
@@ -36,7 +36,7 @@ namespace DDZ.UI{
             else
             {
                 GoFastEnterRoomResult enterRoom = Singleton<GoFastContrlMgr>.Instance.goFastEnterRoomResult;
-                Singleton<GoFastContrlMgr>.Instance.SendStartRoomReq(enterRoom.roomId);
+                Singleton<GoFastContrlMgr>.Instance.SendStartRoomReq(enterRoom.roomId, enterRoom.signInChoices[btn.eventID - 1].signInType);
                 selectChip.SetActiveEx(false);
                 if (Singleton<AppInfoManager>.Instance.GetChannelName().Equals("TUYOOZB"))
                 {

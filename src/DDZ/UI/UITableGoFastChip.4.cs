@@ -336,7 +336,7 @@ namespace DDZ.UI
                             // or 2 cards left. At 0 the finishing effect plays instead.
                             if (SeatCardNum <= 2 && SeatCardNum > 0)
                             {
-                                SoundMgr.Instance.PlayBGAudio("bgm_table_left2",isLoop:false,totry:true);
+                                SoundMgr.Instance.PlayBGAudio("bgm_table_left2", false, true);
                             }
 
                             canNext = true;

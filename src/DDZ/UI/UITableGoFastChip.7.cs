@@ -390,7 +390,7 @@ public partial class UITableGoFastChip : UITableBaseView
             EventCenter.Instance.SendEvent((int)LotteryTicketEvent.EP_ExitGoFastTable);
         }
         
-        SoundMgr.Instance.PlayBGAudio("bgm_hall", isLoop: false, immediate: true);
+        SoundMgr.Instance.PlayBGAudio("bgm_hall", false, true);
 
         _cardPrefab = null;
         _cardPrefab_M = null;
@@ -928,7 +928,7 @@ public partial class UITableGoFastChip : UITableBaseView
         _clockCountdown.Play(playerInfo.timeout,CountdownFormat.SS, -1, delegate (object obj)
         {
             Singleton<GoFastContrlMgr>.Instance.SendGoFastChipContinue(0);
-        }, setBackgroundColor: true);
+        });
     }
 }
 }

@@ -41,20 +41,20 @@ namespace DDZ.UI
                 var info = Singleton<GoFastContrlMgr>.Instance.PlayerInfos[i];
                 if(i+1==MonoSingleton<GoFastChipManager>.Instance.mySeatId)
                 {//我的金币变化
-                    dicCoin[(int) Game.Poker.PlayerPosEnum.Me] = new List<long>
+                    dicCoin[(int)eTableSeatPosition.ROLE_MYSELF] = new List<long>
                         {info.settleDelt, info.chip,info.settleMulti,info.topLimit};
                 }else if(i+1==MonoSingleton<GoFastChipManager>.Instance.leftSeatId)
                 {//左边金币变化
-                    dicCoin[(int) Game.Poker.PlayerPosEnum.Top] = new List<long>
+                    dicCoin[(int)eTableSeatPosition.ROLE_LEFT] = new List<long>
                         {info.settleDelt, info.chip,info.settleMulti,info.topLimit};
                 }else if(i+1==MonoSingleton<GoFastChipManager>.Instance.rightSeatId)
                 {//右边金币变化
-                    dicCoin[(int) Game.Poker.PlayerPosEnum.Bottom] = new List<long>
+                    dicCoin[(int)eTableSeatPosition.ROLE_RIGHT] = new List<long>
                         {info.settleDelt, info.chip,info.settleMulti,info.topLimit};
                 }
                 else if(i+1==MonoSingleton<GoFastChipManager>.Instance.oppositeSeatId)
                 {//对面金币变化
-                    dicCoin[(int) Game.Poker.PlayerPosEnum.Other] = new List<long>
+                    dicCoin[(int)eTableSeatPosition.ROLE_OPPOSITE] = new List<long>
                         {info.settleDelt, info.chip,info.settleMulti,info.topLimit};
                 }
             }

@@ -201,7 +201,7 @@ namespace DDZ.UI
                 _playingEffectCount = value;
                 if (_effectCamera)
                 {
-                    if (MonoSingleton<UISettingMgr>.Instance.Quality < UISettingMgr.QualitySettingLevel.HIGH)
+                    if (MonoSingleton<UISettingMgr>.Instance.Quality < 2)
                     {
                         _effectCamera.enabled = _playingEffectCount != 0;
                     }
