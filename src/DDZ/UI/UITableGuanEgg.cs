@@ -2856,7 +2856,8 @@ namespace DDZ.UI
             if (cardCount < 4)
                 return;
             int bombType;
-            if (DDZGuanEggCardHelper.GetBombType(selectedCards, MonoSingleton<DDZGuanEggManager>.Instance.fengRenPeiNum, out bombType) != 0)
+            DDZGuanEggCardHelper.GetCardType(selectedCards, MonoSingleton<DDZGuanEggManager>.Instance.fengRenPeiNum, out int cardValue);
+            if (DDZGuanEggCardHelper.GetBombType(selectedCards, MonoSingleton<DDZGuanEggManager>.Instance.fengRenPeiNum, out bombType, cardValue) != 0)
             {
                 Vector3 firePos = GetFirePosition();
                 MonoSingleton<DDZTableCardEff>.Instance.showZhaDanFire(firePos, cardCount);

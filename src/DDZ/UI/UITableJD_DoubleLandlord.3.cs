@@ -248,7 +248,7 @@ namespace DDZ.UI
                                 }
                                 else
                                 {
-                                    bottomCom.multiCom.RefreshMultiWithGameReady(baseMulti);
+                                    bottomCom.multiCom.RefreshMultiWithGameReady(baseMulti, 1);
                                 }
 
                             }

@@ -559,16 +559,14 @@ namespace DDZ.UI
                 (pref) =>
                 {
                     _cardPrefab = pref as GameObject;
-                },
-                isType: false));
+                }));
             yield return null;
 
             yield return (MonoSingleton<ResourceMgr>.Instance.CoLoadAsync(CARD_PREFAB_M, typeof(GameObject),
                 (pref) =>
                 {
                     _cardPrefab_M = pref as GameObject;
-                },
-                isType: false));
+                }));
 
             Transform cameraTrans = transform.Find("Camera");
             //初始化特效相机
@@ -579,15 +577,13 @@ namespace DDZ.UI
                    _effectCamera = _effectCameraObj.GetComponent<Camera>();
                    playingEffectCount = 0;
                    _effectCameraObj.transform.position = MonoSingleton<DDZUIMgr>.Instance.uicamera.transform.position;
-               },
-               isType: false));
+               }));
 
             yield return (MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("EffPref/common/XLPostProcess.prefab", typeof(GameObject),
               (pref) =>
               {
                   Instantiate(pref as GameObject, cameraTrans);
-              },
-              isType: false));
+              }));
 
 
             isinitfinsh = true;
