@@ -417,7 +417,7 @@ namespace DDZ.UI
                             string audioId = kaihuVoi[n];
                             SoundMgr.Instance.PlayRoleVoice(audioId);
                         }
-                    }, isLoadHead: true);
+                    });
                 }
 
                 if (typeTxt != null)

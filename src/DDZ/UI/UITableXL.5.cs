@@ -76,7 +76,7 @@ namespace DDZ.UI
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIStoreViewInGame>();
 
             }
-            EventCenter.Instance.SendEvent((EventTy)HundredInGameEvent.OnHide);
+            EventCenter.Instance.SendEvent(UIEventType.XL_CloseCardHint);
             // The guan gong off-event must go out before the next round. The trigger fires only
             // while guan gong is active.
             if (MonoSingleton<XLManager>.Instance.isDuoBaoLingjiPlayMode)
@@ -438,7 +438,7 @@ namespace DDZ.UI
                 }
                 else if (info_temp.bankruptState == 1)
                 {
-                    this.SetPlayerChongzhizhong(info_temp.seatId);
+                    this.SetPlayerChongzhizhong(info_temp.seatId, 0);
                     // On reconnect during recharge, the player's own chips decide the message
                     // sent. Positive chips report that the charge succeeded. Zero or less restarts
                     // the bankrupt flow, but only when no bankruptInfo is already held, so it is

@@ -565,7 +565,7 @@ namespace DDZ.UI
                                 break;
                             case "choose_mirror_notify":
                                 HundresFlowerChooseNotifyPackage hundredFlowerChoosePackage = netpackage.registerObj as HundresFlowerChooseNotifyPackage;
-                                XLHundredFlowerChooseInfo chooseData = hundredFlowerChoosePackage.result; 
+                                HundresFlowerChooseNotifyInfo chooseData = hundredFlowerChoosePackage.result; 
                                 if (chooseData == null) return;
                                 EventCenter.Instance.SendEvent(230001);
                                 break;
@@ -1254,7 +1254,23 @@ namespace DDZ.UI
                                 break;
                             case "mo_qualetra":
                                 {
-                                    StartCoroutine(TableCallMoQualeTraCardHandle());
+                                    XLMoQualeTraInfo qualeTraInfo = ((TableCallMoQualeTraPackage)netpackage.registerObj).result;
+                                    MonoSingleton<XLManager>.Instance.huInfo = qualeTraInfo.huInfo;
+                                    ShowCardNum(qualeTraInfo.tileRemainingCount);
+                                    // duobaoCards are replaced only when cardType is 0.
+                                    if (qualeTraInfo.cardType == 0)
+                                    {
+                                        MonoSingleton<XLManager>.Instance.duobaoCards = qualeTraInfo.duobaoCards;
+                                    }
+                                    ShowZhuLuWujiang(qualeTraInfo);
+                                    int qualeTraSeatId = MonoSingleton<XLManager>.Instance.GetRealSeatId(qualeTraInfo.seatId);
+                                    StartTimer(qualeTraSeatId, 15);
+                                    // The local formation is always refreshed; another seat's only when that seat drew.
+                                    MonoSingleton<XLManager>.Instance.SetZhuLuFormation(0, qualeTraInfo.myFormation);
+                                    if (qualeTraSeatId != 0)
+                                    {
+                                        MonoSingleton<XLManager>.Instance.SetZhuLuFormation(qualeTraSeatId, qualeTraInfo.curSeatFormation);
+                                    }
                                     break;
                                 }
                             case "baihua_high_time":
