@@ -283,7 +283,7 @@ namespace DDZ
                 var bottomRight = transform.Find("bottomRight");
                 if (bottomRight == null) return;
 
-                GameEntry.AssetPool.LoadAsset("prefabs/uigdy/sharkChargeButton", (obj) =>
+                MonoSingleton<ResourceMgr>.Instance.LoadAsync("prefabs/uigdy/sharkChargeButton", typeof(GameObject), (obj) =>
                 {
                     // The panel may already be gone when the asset arrives, so the callback checks
                     // again before making the button.

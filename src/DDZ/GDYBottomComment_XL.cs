@@ -309,7 +309,7 @@ namespace DDZ
             Transform bottomRight = transform.Find("bottomRight");
             // The icon loads asynchronously; bottomRight is captured now and checked in the
             // callback because either may be gone by then.
-            GameCommon.GetSharkChargeIcon((obj) =>
+            MonoSingleton<ResourceMgr>.Instance.LoadAsync("UI/Prefabs/View/sharkChargeCommon/btn_sharkChargeCommon.prefab", typeof(GameObject), (obj) =>
             {
                 if (obj == null || bottomRight == null)
                     return;

@@ -87,7 +87,7 @@ namespace DDZ
             _bombNum = 0;
             _chipBagGameObject.SetActive(value: false);
             _totalChipText.text = string.Empty;
-            flyScore.Init(show: false);
+            flyScore.Init(false);
         }
 
         /// <summary>

@@ -325,7 +325,7 @@ namespace DDZ
 		public void UpdateUserAvatar(string purl, int kindId)
 		{
 			string portraitData = $"item:{kindId}";
-			GameCommon.SetHeadAvatar(_picUrl, purl, portraitData, 1f, modifyImgSize: true);
+			GameCommon.SetHeadAvatar(_picUrl, purl, portraitData, 1f);
 		}
 
 		public void LoadItemPicFromLocalOrWebForLobby(DecorationRewardData rewardData)

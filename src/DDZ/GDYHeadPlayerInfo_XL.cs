@@ -389,7 +389,7 @@ namespace DDZ
             SetPlayerGold(UserData.Instance.chip + UserData.Instance.tableChip, true);
             UpdateUserAvatar(UserData.Instance.purl, UserData.Instance.headKindId);
             //设置自己装饰
-            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)EffectShowArea.TableArea, out DecorationRewardData rData);
+            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationType.HeadFrame, out DecorationRewardData rData);
             LoadItemPicFromLocalOrWebForLobby(rData);
             Singleton<DecorationMgr>.Instance.SetSelfGuajianShow(_guajianImg);
             this.SetHonorImg(UserData.Instance.userId);
@@ -404,7 +404,7 @@ namespace DDZ
                 return;
             }
             //设置自己装饰
-            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)EffectShowArea.TableArea, out DecorationRewardData rData);
+            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationType.HeadFrame, out DecorationRewardData rData);
             LoadItemPicFromLocalOrWebForLobby(rData);
 
             this.thisSeatId = MonoSingleton<GDYManager_XL>.Instance.mySeatId;

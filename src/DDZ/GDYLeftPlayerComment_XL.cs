@@ -801,7 +801,7 @@ namespace DDZ
 
                 _orderPic.gameObject.SetActiveEx(true);
 
-            }, zip: true, clear: false);
+            }, true, false);
 
             _hadSetOrderPic = true;
         }

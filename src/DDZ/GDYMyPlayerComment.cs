@@ -487,7 +487,7 @@ namespace DDZ
                             }
                             Transform bombParent = transform.parent.parent.Find("EffectPool/BombParent");
                             GDYTableFxCtrl.Instance.PlayGDYBombBoomFx(transform.parent.parent.Find("BottomParent/FxPai"),
-                                bombLun, bombNumber, outBombType, bombPrefabName, bombParent, new Vector3(-105,40));
+                                bombLun, bombNumber, outBombType, bombPrefabName, bombParent, new Vector3(-105,40), true);
                             break;
                     }
                 }
@@ -882,7 +882,7 @@ namespace DDZ
                     //比上一首牌大的时候，才考虑显示炸弹倍数
                     if (!GDYCardAnalyser.IsGreater(pattern, chooseCards,
                             GDYTableFxCtrl.Instance._uiTableGDY.mycardslist.Count,
-                            topCards, topPoint, allWildSet: GDYManager.Instance.allWildSet))
+                            topCards, topPoint, GDYManager.Instance.allWildSet))
                     {
                         ShowBombMultiRoot(0, 0, false);
                         return;

@@ -191,7 +191,7 @@ namespace DDZ
                     
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
-                    if (tableState == TableStat.FIRST_AFTER_DEAL)
+                    if (tableState == (int)GDYTableStatus_XL.StatusTableRun)
                     {
                         bool isNewTrick = MonoSingleton<GDYManager_XL>.Instance.tableInfo.stat.isNewTrick;
                         bool isNewTrickCardSent = MonoSingleton<GDYManager_XL>.Instance.tableInfo.stat.isNewTrickCardSent;
@@ -243,8 +243,7 @@ namespace DDZ
         }
 
         /// <summary>
-        /// Awake calls this with 10, which matches none of the cases shown, so the initial call
-        /// only records the state.
+        /// Awake calls this with 10 (WAIT), which clears the seat.
         /// </summary>
         public void UpdateState(int state)
         {
@@ -364,7 +363,7 @@ namespace DDZ
                             Transform fxParent = transform.parent.parent.Find("EffectPool/BombParentTop");
                             // On narrow screens the effect anchor sits one level higher in the
                             // hierarchy than on wide screens.
-                            GDYTableFxCtrl_XL.Instance.PlayGDYBombBoomFx(GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.transform.parent.transform.Find("BottomParent/FxPai"), bombLun, bombNumber, outBombType, BombTan, fxParent);
+                            GDYTableFxCtrl_XL.Instance.PlayGDYBombBoomFx(GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.transform.parent.transform.Find("BottomParent/FxPai"), bombLun, bombNumber, outBombType, BombTan, fxParent, new Vector3(0, 0, 0), false);
                             break;
                     }
                 }

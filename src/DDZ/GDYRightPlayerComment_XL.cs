@@ -313,7 +313,7 @@ namespace DDZ
             {
                 if (outCardType == 6)
                 {
-                    MonoSingleton<GDYTableFxCtrl_XL>.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3);
+                    GDYTableFxCtrl_XL.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3);
                     SoundMgr.Instance.PlayVoice("shunzi");
                 }
                 else if (outCardType == 13 || outCardType == 14)

@@ -295,7 +295,7 @@ namespace DDZ
         private void DecorationBtnFunc()
         {
             Singleton<DecorationMgr>.Instance.withAction = DecorationGetListWithAction.WithOpenDescorationInGame;
-            Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)DecorationType.Table);
+            Singleton<DecorationMgr>.Instance.GetDecorationListByType(2);
         }
 
         private void CancelToStartGame()

@@ -134,7 +134,7 @@ namespace DDZ
 
 		public IEnumerator ShowFinalWinLose(long finalWinLoseChip)
 		{
-			StartCoroutine(finalWinLoseFly.IEFlyScore(finalWinLoseChip, isRecharge: false, 0, isWin: false));
+			StartCoroutine(finalWinLoseFly.IEFlyScore(finalWinLoseChip, false, 0, false));
 			yield return null;
 		}
 
@@ -150,7 +150,7 @@ namespace DDZ
 			Image component = base.transform.Find("DisplayTrans/CardCount").GetComponent<Image>();
 			if (component != null)
 			{
-				MonoSingleton<TableManager>.Instance.ChangeCardBg(component, isBack: false);
+				MonoSingleton<TableManager>.Instance.ChangeCardBg(component, false);
 			}
 		}
 
@@ -617,7 +617,7 @@ namespace DDZ
 				playerinfo.gameObject.SetActive(value: true);
 				break;
 			}
-			playerinfo.SetPlayerNormalInfo(tseat, null, Vector3.one, showBuBiao: false, isCall: false);
+			playerinfo.SetPlayerNormalInfo(tseat, null, Vector3.one, false, false);
 		}
 
 		public void UpdateState(int state)

@@ -150,7 +150,7 @@ namespace DDZ
                     MonoSingleton<GoFastChipManager>.Instance.mySeatId,
                     MonoSingleton<GoFastChipManager>.Instance.ccrc);
                 //出牌则停止炸弹收听
-                GoFastChipTableFxCtrl.Instance.PlayGoFastBombStandbyFx();
+                GoFastChipTableFxCtrl.Instance.PlayGoFastBombStandbyFx(false, 0);
                 // fromFront is true, so prePassResponse is set and the next server-side pass
                 // display is skipped.
                 PassCardResponse(true);
@@ -167,7 +167,7 @@ namespace DDZ
                     MonoSingleton<GoFastChipManager>.Instance.mySeatId,
                     MonoSingleton<GoFastChipManager>.Instance.ccrc);
                 //出牌则停止炸弹收听
-                GoFastChipTableFxCtrl.Instance.PlayGoFastBombStandbyFx();
+                GoFastChipTableFxCtrl.Instance.PlayGoFastBombStandbyFx(false, 0);
                 PassCardResponse(true);
             });
             UpdateOperateBtn();

@@ -66,7 +66,7 @@ namespace DDZ
 			flyScore = base.transform.Find("FlyScore").gameObject.TryAddComponent<GoFastFlyScore>();
 			flyScore.Init(false);
 			finalWinLoseFly = base.transform.Find("FlyFinalChip").gameObject.TryAddComponent<GoFastFlyScore>();
-			finalWinLoseFly.Init(isWinLose: true);
+			finalWinLoseFly.Init(true);
 			finalWinLoseFly = flyScore;
 			cardNumTxt = paishuObj.transform.Find("Text").gameObject.GetComponent<Text>();
 			buchuObj.SetActive(false);

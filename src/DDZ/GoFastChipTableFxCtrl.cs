@@ -447,7 +447,7 @@ namespace DDZ
             yield return new WaitForSeconds(effEndTime);
             if (Singleton<BFGetBulletMgr>.Instance.showBulletRewardGetEff)
             {
-                EventCenter.Instance.SendEvent(audioController.e_AudioDecade_showBulletTableGetCoin);
+                EventCenter.Instance.SendEvent(DDZEventType.BFGetBulletReward_Show);
             }
         }
         #endregion
@@ -470,7 +470,7 @@ namespace DDZ
             // tripDelay and destroyTime depend on the bomb tier, and the larger bombs use longer
             // sequences, such as 4.5 seconds for the 7X effect. An unmatched type leaves the path
             // and the voice names empty but still calls SetBombBoom.
-            if (outBombType == (int)eTablePlayCardsType.type_bomb)
+            if (outBombType == (int)MJ.CardHelper.CardType.CT_DOUBLE_THREE)
             {
                 path = "DDZ_biaodekuai_hupai_01_saiche/DDZ_biaodekuai_hupai_01_saiche_5X.prefab";
                 destroyTime = 1.0f;
@@ -478,7 +478,7 @@ namespace DDZ
                 goFast_bomb_1_effect = "goFast_bomb_1";
                 voiceName = "table_voice_" + isMale + "_dbz_3";
             }
-            else if (outBombType == (int)eTablePlayCardsType.type_booms5)
+            else if (outBombType == (int)MJ.CardHelper.CardType.CT_CONTINUE_THREE)
             {
                 path = "DDZ_biaodekuai_hupai_01_saiche/DDZ_biaodekuai_hupai_01_saiche_6x.prefab";
                 destroyTime = 1.0f;
@@ -486,7 +486,7 @@ namespace DDZ
                 goFast_bomb_1_effect = "goFast_bomb_1";
                 voiceName = "table_voice_" + isMale + "_dbz_5";
             }
-            else if (outBombType == (int)eTablePlayCardsType.type_booms6)
+            else if (outBombType == (int)MJ.CardHelper.CardType.CT_CONTINUE_FOUR)
             {
                 path = "DDZ_biaodekuai_hupai_03_saiche/DDZ_biaodekuai_hupai_03_saiche_7X.prefab";
                 destroyTime = 1.0f;
@@ -494,7 +494,7 @@ namespace DDZ
                 goFast_bomb_1_effect = "goFast_bomb_3";
                 voiceName = "table_voice_" + isMale + "_dbz_6";
             }
-            else if (outBombType == (int)eTablePlayCardsType.type_booms10)
+            else if (outBombType == (int)MJ.CardHelper.CardType.CT_THREE_CONTINUE_FOUR)
             {
                 path = "DDZ_biaodekuai_hupai_03_saiche/DDZ_biaodekuai_hupai_03_saiche_8X.prefab";
                 destroyTime = 1.333f;
@@ -502,7 +502,7 @@ namespace DDZ
                 goFast_bomb_1_effect = "goFast_bomb_3";
                 voiceName = "table_voice_" + isMale + "_dbz_10";
             }
-            else if (outBombType == (int)eTablePlayCardsType.type_wang_bomb)
+            else if (outBombType == (int)MJ.CardHelper.CardType.CT_THREE)
             {
                 path = "DDZ_biaodekuai_hupai_02_saiche/DDZ_biaodekuai_hupai_02_saiche_3W.prefab";
                 destroyTime = 1.333f;
@@ -510,7 +510,7 @@ namespace DDZ
                 goFast_bomb_1_effect = "goFast_bomb_2";
                 voiceName = "table_voice_" + isMale + "_wuwangzha_4";
             }
-            else if (outBombType == (int)eTablePlayCardsType.type_bomb_men)
+            else if (outBombType == (int)MJ.CardHelper.CardType.CT_COUPLE_CONTINUE_FOUR)
             {
                 path = "DDZ_biaodekuai_hupai_03_saiche/DDZ_biaodekuai_hupai_03_saiche_4W.prefab";
                 destroyTime = 1.333f;

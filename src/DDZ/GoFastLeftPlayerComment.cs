@@ -207,7 +207,7 @@ namespace DDZ
                 if (num != localCardNumSave)
                 {
                     localCardNumSave = num;
-                    GoFastTableVoiceHelper.BaoPai(DDZ.UI.GoFastManager.Instance.leftGender, num);
+                    GoFastTableVoiceHelper.BaoPai(GoFastManager.Instance.leftGender, num);
                 }
             }
             else
@@ -285,7 +285,7 @@ namespace DDZ
                 buchuObj.SetActive(!islast);//显示不出
                 if (!islast)
                 {
-                    GoFastTableVoiceHelper.YaoBuQi(DDZ.UI.GoFastManager.Instance.leftGender);
+                    GoFastTableVoiceHelper.YaoBuQi(GoFastManager.Instance.leftGender);
                 }
             }
             int kingtype = 0;
@@ -607,7 +607,7 @@ namespace DDZ
                     break;
             }
             
-            playerinfo.SetPlayerNormalInfo(tseat);
+            playerinfo.SetPlayerNormalInfo(tseat, null, Vector3.one, false);
         }
         
         /// <summary>

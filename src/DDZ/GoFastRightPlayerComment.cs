@@ -471,32 +471,32 @@ namespace DDZ
             {
                 // cardvalue is overwritten here by the bomb-type lookup.
                 int BoomType = GoFastCardHelper.GetBombType(outcards, out cardvalue);
-                if (BoomType == (int)BoomTpye.ThreeAce)
+                if (BoomType == (int)EBombType.炸弹类型_飞机)
                 {
                     //三个A特殊炸弹
                     effectPath = "DDZ_biaodekuai_game_paitip_effect/DDZ_game_bdk_paitip_5_zi.prefab";
                 }
-                else if (BoomType == (int)BoomTpye.Four2Two)
+                else if (BoomType == (int)EBombType.炸弹类型_七对)
                 {
                     //四带二特殊炸弹：
                     effectPath = "DDZ_biaodekuai_game_paitip_effect/DDZ_game_bdk_paitip_6_zi.prefab";
                 }
-                else if (BoomType == (int)BoomTpye.Four2One)
+                else if (BoomType == (int)EBombType.炸弹类型_顺子)
                 {
                     //四带一特殊炸弹
                     effectPath = "DDZ_biaodekuai_game_paitip_effect/DDZ_game_bdk_paitip_7_zi.prefab";
                 }
-                else if (BoomType == (int)BoomTpye.FourTwoPairs1)
+                else if (BoomType == (int)EBombType.炸弹类型_三顺)
                 {
                     //四带两对一特殊炸弹
                     effectPath = "DDZ_biaodekuai_game_paitip_effect/DDZ_game_bdk_paitip_8_zi.prefab";
                 }
-                else if (BoomType == (int)BoomTpye.ForceBothKing)
+                else if (BoomType == (int)EBombType.炸弹类型_四带)
                 {
                     //王炸
                     effectPath = "DDZ_biaodekuai_game_paitip_effect/DDZ_game_bdk_paitip_3W_zi.prefab";
                 }
-                else if (BoomType == (int)BoomTpye.SoftBothKingBomb)
+                else if (BoomType == (int)EBombType.炸弹类型_六带)
                 {
                     //软王炸
                     effectPath = "DDZ_biaodekuai_game_paitip_effect/DDZ_game_bdk_paitip_4W_zi.prefab";
@@ -507,7 +507,7 @@ namespace DDZ
                 // ordinary bomb effect.
                 if (string.IsNullOrEmpty(effectPath))
                 {
-                    if (BoomType == (int)BoomTpye.BothKing)
+                    if (BoomType == (int)EBombType.炸弹类型_王炸)
                     {
                         //王炸
                         GoFastTableFxCtrl.Instance.New_PlayFx_PlayCardRocket2D(fxUiPosTran, GameCommon.IsWideScreen() ? this.transform.parent.parent.Find("BottomParent/FxPai") : this.transform.parent.parent.parent.Find("BottomParent/FxPai"), false);

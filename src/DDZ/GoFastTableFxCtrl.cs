@@ -133,9 +133,9 @@ namespace DDZ
 		/// throw before any coin flies. The opposite seat is not reset here.
 		/// </summary>
 		void ResultGoldFly(Dictionary<int, long> dicChangeChip) {
-			_dicResultGoldFlyParent[(int)SeatPostion.Bottom].position = _dicResultGoldFlyDest[(int)SeatPostion.Bottom].position;
-			_dicResultGoldFlyParent[(int)SeatPostion.Right].position = _dicResultGoldFlyDest[(int)SeatPostion.Right].position;
-			_dicResultGoldFlyParent[(int)SeatPostion.Left].position = _dicResultGoldFlyDest[(int)SeatPostion.Left].position;
+			_dicResultGoldFlyParent[(int)eTableSeatPosition.ROLE_MYSELF].position = _dicResultGoldFlyDest[(int)eTableSeatPosition.ROLE_MYSELF].position;
+			_dicResultGoldFlyParent[(int)eTableSeatPosition.ROLE_RIGHT].position = _dicResultGoldFlyDest[(int)eTableSeatPosition.ROLE_RIGHT].position;
+			_dicResultGoldFlyParent[(int)eTableSeatPosition.ROLE_LEFT].position = _dicResultGoldFlyDest[(int)eTableSeatPosition.ROLE_LEFT].position;
 
 
 			// Seats are split by DicWin, not by the sign of the chip change, so every loser sends

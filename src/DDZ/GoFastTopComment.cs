@@ -343,7 +343,7 @@ namespace DDZ
         void DecorationBtnFunc()
         {
             Singleton<DecorationMgr>.Instance.withAction = DecorationGetListWithAction.WithOpenDescorationInGame;
-            Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)DecorationType.TABLE_BUBBLE);
+            Singleton<DecorationMgr>.Instance.GetDecorationListByType(2);
         }
 
 

@@ -412,7 +412,7 @@ namespace DDZ
 
                         var bombContanier = transform.parent.parent.Find("EffectPool/BombParent");
                         GDYTableFxCtrl_XL.Instance.PlayGDYBombBoomFx(transform.parent.parent.Find("BottomParent/FxPai"),
-                            bombLun, bombNumber, outBombType, strBombEff, bombContanier, new Vector3(-105, 40, 0));
+                            bombLun, bombNumber, outBombType, strBombEff, bombContanier, new Vector3(-105, 40, 0), true);
                     }
                 }
 

@@ -568,7 +568,7 @@ namespace DDZ
                             bombAni = "DDZ_gandengyan_zhadan_4/gandengyan_zhadan_04_01_use.prefab";
                         }
                         Transform boomParent = transform.parent.parent.Find("EffectPool/BombParent");
-                        TALVARIOTableFxCtrl.Instance.PlayTALVARIOBombBoomFx(transform.parent.parent.Find("BottomParent/FxPai"), bombLun, bombNumber, outBombType, bombAni, boomParent, new Vector3(0, 40, 0));
+                        TALVARIOTableFxCtrl.Instance.PlayTALVARIOBombBoomFx(transform.parent.parent.Find("BottomParent/FxPai"), bombLun, bombNumber, outBombType, bombAni, boomParent, new Vector3(0, 40, 0), true);
                     }
                     else if (outCardType == 6)
                     {
