@@ -15,6 +15,10 @@ namespace DDZ {
         /// 大王
         /// </summary>
         public const int CARDKEYDW = 53;
+        // Server play types beside CardCommon's, as WuWangZhaMyPlayerComment switches on them.
+        public const int DDZ_POKER_OUT_TYPE_THREE_SINGLE_DOUBLE_BELT = 9;
+        public const int DDZ_POKER_OUT_TYPE_THREE_AIRCRAFT_WITHPAIR = 10;
+        public const int DDZ_POKER_OUT_TYPE_ONLY_SINGLE_ROCKET = 14;
 
         /// <summary>
         /// 获取 出牌类型

@@ -298,7 +298,7 @@ namespace DDZ
                             isTeShuVoice = true;
                             break;
                         case (int)CardType.Bomb_Six:
-                            GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayGangBan((uint)1002, transform.Find("BottomParent/FxPai"));  //播放钢板
+                            GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayGangBan(1002, transform.Find("BottomParent/FxPai"));  //播放钢板
                             SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetGangbanVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.leftGender));
                             isTeShuVoice = true;
                             break;
@@ -308,26 +308,26 @@ namespace DDZ
                             // effect.
                             if (outBombType == 2)  //789炸
                             {
-                                GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayNXingZha((uint)1002, transform.Find("BottomParent/FxPai"), outBombType + 3);
+                                GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayNXingZha(1002, transform.Find("BottomParent/FxPai"), outBombType + 3);
                                 SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetXingZhaVoiceName(outBombType, MonoSingleton<DDZSuperGuanEggManager>.Instance.leftGender));
                                 isTeShuVoice = true;
                             }
                             else if (outBombType >= 4 && outBombType <= 10)  //2468炸
                             {
-                                GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayNXingZha((uint)1002, transform.Find("BottomParent/FxPai"), outBombType + 2);
+                                GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayNXingZha(1002, transform.Find("BottomParent/FxPai"), outBombType + 2);
                                 SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetXingZhaVoiceName(outBombType, MonoSingleton<DDZSuperGuanEggManager>.Instance.leftGender));
                                 isTeShuVoice = true;
                             }
                            else
-                                GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayBomb2D((uint)1002, GameCommon.IsWideScreen()?transform.parent.parent.Find("BottomParent/FxPai"): transform.parent.parent.parent.Find("BottomParent/FxPai"), outcards, outBombType);
+                                GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayBomb2D(1002, GameCommon.IsWideScreen()?transform.parent.parent.Find("BottomParent/FxPai"): transform.parent.parent.parent.Find("BottomParent/FxPai"), outcards, outBombType);
                             break;
                         case ((int)CardType.Bomb_DF)://天王炸
-                            GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayTianWangZha((uint)1002, transform.Find("BottomParent/FxPai"));
+                            GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayTianWangZha(1002, transform.Find("BottomParent/FxPai"));
                             SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetTianWangZhaVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.leftGender));
                             isTeShuVoice = true;
                             break;
                         case ((int)CardType.FiveCards_ShunJin)://同花顺
-                            GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayTongHuaShun((uint)1002, transform.Find("BottomParent/FxPai"));
+                            GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayTongHuaShun(1002, transform.Find("BottomParent/FxPai"));
                             SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetTongHuaShunVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.leftGender));
                             isTeShuVoice = true;
                             break;

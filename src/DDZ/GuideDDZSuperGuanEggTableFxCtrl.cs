@@ -393,7 +393,7 @@ namespace DDZ
             yield return new WaitForSeconds(effEndTime);
             if (Singleton<BFGetBulletMgr>.Instance.showBulletRewardGetEff)
             {
-                EventCenter.Instance.SendEvent((int)UI.AllUIEventCenter.All_UI_DDZ_GuideGetBomb);
+                EventCenter.Instance.SendEvent(CalcEvent.BFGBBombShowEnd);
             }
         }
         /// <summary>

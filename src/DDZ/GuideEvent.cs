@@ -379,7 +379,7 @@ namespace DDZ
                                 // The guide counts as done on a click even when the click is
                                 // routed to the listener, because hasFindClick is set before
                                 // dispatch.
-                                if (function == ExecuteEvents.pointerClickHandler)
+                                if (function.Equals(ExecuteEvents.pointerClickHandler))
                                 {
                                     hasFindClick = true;
                                 }
@@ -390,15 +390,15 @@ namespace DDZ
                                 var uiListener = btnNode.parent.parent.gameObject.GetComponent<EventTriggerListener>();
                                 if (uiListener != null)
                                 {
-                                    if (function == ExecuteEvents.pointerDownHandler)
+                                    if (function.Equals(ExecuteEvents.pointerDownHandler))
                                     {
                                         uiListener.OnPointerDown(data);
                                     }
-                                    else if (function == ExecuteEvents.pointerUpHandler)
+                                    else if (function.Equals(ExecuteEvents.pointerUpHandler))
                                     {
                                         uiListener.OnPointerUp(data);
                                     }
-                                    else if (function == ExecuteEvents.pointerEnterHandler)
+                                    else if (function.Equals(ExecuteEvents.pointerEnterHandler))
                                     {
                                         uiListener.OnPointerEnter(data);
                                     }
@@ -413,7 +413,7 @@ namespace DDZ
                             }
                             else
                             {
-                                if (function == ExecuteEvents.pointerClickHandler)
+                                if (function.Equals(ExecuteEvents.pointerClickHandler))
                                 {
                                     hasFindClick = true;
                                 }
@@ -441,7 +441,7 @@ namespace DDZ
                                 var uiListener = node.parent.parent.gameObject.GetComponent<EventTriggerListener>();
                                 if (uiListener != null)
                                 {
-                                    if (function == ExecuteEvents.pointerDownHandler)
+                                    if (function.Equals(ExecuteEvents.pointerDownHandler))
                                     {
                                         // The overlay stops blocking raycasts between press and
                                         // release so the drag or release under the finger reaches
@@ -450,11 +450,11 @@ namespace DDZ
                                         this.transform.GetComponent<Image>().raycastTarget = false;
                                         uiListener.OnPointerDown(data);
                                     }
-                                    else if (function == ExecuteEvents.pointerEnterHandler)
+                                    else if (function.Equals(ExecuteEvents.pointerEnterHandler))
                                     {
                                         uiListener.OnPointerEnter(data);
                                     }
-                                    else if (function == ExecuteEvents.pointerUpHandler)
+                                    else if (function.Equals(ExecuteEvents.pointerUpHandler))
                                     {
                                         uiListener.OnPointerUp(data);
                                         this.transform.GetComponent<Image>().raycastTarget = true;

@@ -256,21 +256,21 @@ namespace DDZ
             curStat = tseat.state;
             switch (tseat.state)
             {
-                case TableSeatStatus.NOT_IN_GAME:
-                case TableSeatStatus.PLAYING:
+                case WuWangZhaManager.ST_IDLE:
+                case WuWangZhaManager.ST_READY:
                     ShowOutOp(null);
                     ShowOp(null);
                     ClearOutCards();
                     TuoguanHandler(false);
                     break;
-                case TableSeatStatus.GAMING:
+                case WuWangZhaManager.ST_PLAYING:
                     ShowOutOp(null);
                     ShowOp(null);
                     ClearOutCards();
 
                     //断线重连桌面状态
 
-                    if (tablestat == TableStat.CALL)
+                    if (tablestat == WuWangZhaManager.TABLE_STATE_USER_DIZHU)
                     {
                         // Call-stage state is restored only while defenceInfo is null; otherwise
                         // the seat stays cleared.
@@ -293,7 +293,7 @@ namespace DDZ
                             }
                         }
                     }
-                    else if (tablestat == TableStat.DOUBLE)
+                    else if (tablestat == WuWangZhaManager.TABLE_STATE_USER_JIABEI)
                     {
                         // A double value of 0 means this seat has not chosen yet, so the choice
                         // panel opens with a 5-second countdown. Any other value shows the chosen
@@ -350,13 +350,13 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case TableSeatStatus.NOT_IN_GAME:
+                case WuWangZhaManager.ST_IDLE:
                     ShowOutOp(null);
                     ShowOp(null);
                     ClearOutCards();
                     TuoguanHandler(false);
                     break;
-                case TableSeatStatus.PLAYING:
+                case WuWangZhaManager.ST_READY:
                     ClearOutCards();
                     ShowOp(null);
                     ShowOutOp(null);
@@ -377,7 +377,7 @@ namespace DDZ
         public void OutCardsHandler(List<int> outcards, List<JDCardEndgameClickable> mycardslist, GameObject _cardPrefab_M, int outCardType,int outBombType, bool islast = false, Transform lastSeat = null, WuWangZhaHeadPlayerInfo headPlayerInfo = null, List<int> handsCards = null, int issvr = 0)
         {
             string path = "";
-            if (curStat != TableSeatStatus.GAMING && !islast)
+            if (curStat != WuWangZhaManager.ST_PLAYING && !islast)
             { //当前状态不是在游戏中
                 return;
             }
@@ -563,7 +563,7 @@ namespace DDZ
                 bool isLast = (handsCards != null && handsCards.Count < 1);
                 // Bombs and the single-rocket type go to the animation as the special flag,
                 // whatever outBombType says.
-                MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAni(isLast, outCardType == DDZWuWangZhaCardHelper.DDZ_POKER_OUT_TYPE_BOMB || outCardType == DDZWuWangZhaCardHelper.DDZ_POKER_OUT_TYPE_ONLY_SINGLE_ROCKET, new Vector3(-1, 20.5f, 0), myOutCardsTran, myoutCardEffTran, outcards, "selfSeat", needSoundPlanForNom);
+                MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAni(isLast, outCardType == CardCommon.DDZ_POKER_OUT_TYPE_BOMB || outCardType == DDZWuWangZhaCardHelper.DDZ_POKER_OUT_TYPE_ONLY_SINGLE_ROCKET, new Vector3(-1, 20.5f, 0), myOutCardsTran, myoutCardEffTran, outcards, "selfSeat", needSoundPlanForNom);
 
                 if (!islast)
                 {
