@@ -3,6 +3,7 @@ using DDZ.UI;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using TableState = DDZ.Table.TableState;
 
 namespace DDZ
 {

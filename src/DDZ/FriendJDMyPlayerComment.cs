@@ -5,6 +5,7 @@ using QFramework;
 using UnityEngine;
 using UnityEngine.UI;
 using YooAsset;
+using TableState = DDZ.Table.TableState;
 
 namespace DDZ
 {

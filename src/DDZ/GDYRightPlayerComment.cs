@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using DDZ.UI;
+using TableState = DDZ.Table.TableState;
 
 namespace DDZ
 {

@@ -37,14 +37,14 @@ namespace DDZ
         }
 
         /// <summary>
-        /// stat is cast to TableState, and values with no case below leave the bar unchanged.
+        /// stat is compared with TableState's run-fast states, and values with no case below leave the bar unchanged.
         /// </summary>
         public void UpdateStat(int stat)
         {
             RoomInfo info = null;
-            switch ((DDZ.TableState)stat)
+            switch (stat)
             {
-                case DDZ.TableState.READY:
+                case Table.TableState.READY:
                     info = RoomMgr.Instance.curRoomInfo;
                     if (info != null)
                     {
@@ -64,7 +64,7 @@ namespace DDZ
 
                     chatBtn.gameObject.SetActive(false);
                     break;
-                case DDZ.TableState.GAMING:
+                case Table.TableState.GAMING:
                     info = RoomMgr.Instance.curRoomInfo;
                     if (info != null)
                     {
@@ -82,8 +82,8 @@ namespace DDZ
                     break;
                 // Both end states show chat and raise the rank tag effect. The fee texts keep
                 // their last values.
-                case DDZ.TableState.GAMESET:
-                case DDZ.TableState.WAITING_RECOVER:
+                case Table.TableState.GAMESET:
+                case Table.TableState.WAITING_RECOVER:
                     chatBtn.gameObject.SetActive(true);
                     EventCenter.Instance.SendEvent(GoFastEvent.COMMONT_BOTTOM_SHOW_RANK_TAG_EFFFECT);
                     break;

@@ -37,7 +37,7 @@ namespace DDZ
         }
         public void UpdateState(int stat)
         {
-            switch ((GameState)stat)
+            switch (stat)
             {
                 case GameState.CHOOSECALLCOUNT:
                 case GameState.RESETWAIT:

@@ -234,7 +234,7 @@ namespace DDZ
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     break;
-                case (int)TableState.WAIT:
+                case Normal4Manager.ST_READY:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);

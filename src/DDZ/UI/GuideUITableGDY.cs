@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
+using TableState = DDZ.Table.TableState;
 
 namespace DDZ.UI
 {

@@ -853,7 +853,7 @@ namespace DDZ.UI
             int max = -1;
             // The type is worked out from the base values. The next side's legal plays and the
             // voice line both use it.
-            CardType outCardType = EndGameCardHelper.GetCardsType(EndGameCardHelper.ConvertToBase(cards), out max);
+            OutCardType outCardType = EndGameCardHelper.GetCardsType(EndGameCardHelper.ConvertToBase(cards), out max);
             string cardVoice = TableVoiceHelper.ChuPai(MonoSingleton<JingdianManager>.Instance.myGender, cards,
                 (int) outCardType);
             if (cardVoice != null)

@@ -1917,7 +1917,7 @@ namespace DDZ.UI
                     EventCenter.Instance.SendEvent(EventCenterType.ShowStartupFundEntry);
                     break;
                 case (byte)TableState.GAME_READY:
-                case (byte)TableState.JIABEI:
+                case (byte)WuWangZhaManager.TABLE_STATE_USER_JIABEI:
                 case (byte)TableState.OPERATING:
                     MonoSingleton<WuWangZhaManager>.Instance.inGame = true;
                     EventCenter.Instance.SendEvent(EventCenterType.ShowStartupFundEntry);
