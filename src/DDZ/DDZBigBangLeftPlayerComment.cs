@@ -159,25 +159,25 @@ namespace DDZ
 
         public void UpdateByTableSeat(TableSeat tseat, int tableState, GameObject _cardPrefab_M)
         {
-            // curStat holds a TableSeat state here but a table STATE in UpdateState.
-            // OutCardsHandler compares it against STATE.PLAY.
+            // curStat holds the seat state here and the value given to UpdateState there.
+            // OutCardsHandler compares it against ST_PLAYING.
             curStat = tseat.state;
             switch (tseat.state)
             {
-                case (int)TableSeat.E_STATE.NO:
-                case (int)TableSeat.E_STATE.QUIT:
+                case SeatState.Idle:
+                case SeatState.Ready:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
 
-                case (int)TableSeat.E_STATE.READY:
+                case SeatState.Playing:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
-                    if (tableState == (int)TableConstValue.STATE.CALL)
+                    if (tableState == TableState.DChoose)
                     {
                         // When this seat is the one to act during calling, it shows a 10-second
                         // countdown instead of a bid.
@@ -201,7 +201,7 @@ namespace DDZ
                             }
                         }
                     }
-                    else if (tableState == (int)TableConstValue.STATE.DOUBLE)
+                    else if (tableState == TableState.DDouble)
                     {
                         // A zero double value means this seat has not chosen yet, so a 3-second
                         // countdown is shown instead of a multiplier.
@@ -214,7 +214,7 @@ namespace DDZ
                             OutShowJiabei(tseat.@double);
                         }
                     }
-                    else if (tableState == (int)TableConstValue.STATE.PLAY)//再次状态之间更新的话，只会更新自己退出的时候的出牌
+                    else if (tableState == TableState.DOut)//再次状态之间更新的话，只会更新自己退出的时候的出牌
                     {
                         if (MonoSingleton<DDZBigBangManager>.Instance.tableInfo.stat.nowop == MonoSingleton<DDZBigBangManager>.Instance.leftSeatId)
                         {
@@ -261,21 +261,21 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case (int)TableConstValue.STATE.NONE:
+                case DDZBigBangManager.ST_IDLE:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     break;
 
-                case (int)TableConstValue.STATE.READY:
+                case DDZBigBangManager.ST_READY:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
 
-                case (int)TableConstValue.STATE.OVER:
+                case DDZBigBangManager.ST_FINAL:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
@@ -296,7 +296,7 @@ namespace DDZ
             string voidPath = "";
             // Live plays are ignored unless the panel is in the PLAY state. The end-of-hand reveal
             // (islast) is always allowed through.
-            if (curStat != (int)TableConstValue.STATE.PLAY && !islast)
+            if (curStat != DDZBigBangManager.ST_PLAYING && !islast)
             {
                 return;
             }
@@ -350,7 +350,7 @@ namespace DDZ
 
 
                         case 13:
-                            DDZBigBangTableFxCtrl.Instance.PlayFx_PlayBomb2D((int)IlluminateDecorationConstant.BombID, GameCommon.IsWideScreen() ? transform.parent.parent.transform.Find("BottomParent/FxPai") : transform.parent.parent.parent.transform.Find("BottomParent/FxPai"), outcards, outBombType);
+                            DDZBigBangTableFxCtrl.Instance.PlayFx_PlayBomb2D(1002, GameCommon.IsWideScreen() ? transform.parent.parent.transform.Find("BottomParent/FxPai") : transform.parent.parent.parent.transform.Find("BottomParent/FxPai"), outcards, outBombType);
                             break;
                         case 14:
                             DDZBigBangTableFxCtrl.Instance.PlayFx_PlayRocket2D(fxUiPosTran, GameCommon.IsWideScreen() ? transform.parent.parent.transform.Find("BottomParent/FxPai") : transform.parent.parent.parent.transform.Find("BottomParent/FxPai"), outBombType);

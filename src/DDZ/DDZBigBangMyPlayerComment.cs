@@ -156,7 +156,7 @@ namespace DDZ
             // clock is hidden, the seat is reset to waiting, and listeners and button looks are
             // set.
             naozhongObj.gameObject.SetActive(false);
-            UpdateState(NewTableStat.Wait);
+            UpdateState(DDZBigBangManager.ST_IDLE);
             RegisterBtnsFunc();
             UpdateOperateBtn();
         }
@@ -324,21 +324,21 @@ namespace DDZ
 
             switch (tseat.state)
             {
-                case SeatStat.SeatWait: // 座位等待状态
-                case SeatStat.SeatEnter: //准备状态 其他座位进入状态
+                case SeatState.Idle: // 座位等待状态
+                case SeatState.Ready: //准备状态 其他座位进入状态
                     ShowOutOp(null);
                     ShowOp(null);
                     ClearOutCards();
                     break;
 
-                case SeatStat.SeatPlay: // 打牌状态
+                case SeatState.Playing: // 打牌状态
                     ShowOutOp(null);
                     ShowOp(null);
 
                     // 清除打出去的牌
                     ClearOutCards();
 
-                    if (tablestat == TableStat.Call)
+                    if (tablestat == TableState.DChoose)
                     {
                         // Only the seat whose turn it is gets buttons. Every other seat shows its
                         // earlier call as a bubble, in grab or score wording depending on the
@@ -360,7 +360,7 @@ namespace DDZ
                             
                         }
                     }
-                    else if (tablestat == TableStat.Double)
+                    else if (tablestat == TableState.DDouble)
                     {
                         // A double value of 0 means no choice yet, so the double buttons are
                         // offered. Otherwise the chosen value (1, 2 or 4) is shown as a bubble.
@@ -440,14 +440,14 @@ namespace DDZ
 
             switch (state)
             {
-                case NewTableStat.Wait:
+                case DDZBigBangManager.ST_IDLE:
                     ShowOutOp(null);
                     ShowOp(null);
 
                     // 清除打出去的牌
                     ClearOutCards();
                     break;
-                case NewTableStat.Begin:
+                case DDZBigBangManager.ST_READY:
                     ShowOp(null);
                     ShowOutOp(null);
                     // At game start the clock is hidden as well as the panels, since no seat has a
@@ -476,7 +476,7 @@ namespace DDZ
             string voiceName = "";
             // Outside the playing state, plays are ignored, except the final reveal (islast),
             // which must still lay out the remaining cards.
-            if (curStat != SeatStat.SeatPlay)
+            if (curStat != SeatState.Playing)
             {
                 if (!islast)
                 {

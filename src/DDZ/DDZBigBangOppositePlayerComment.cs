@@ -336,7 +336,7 @@ namespace DDZ
                             SoundMgr.Instance.PlayVoice("plane");
                             break;
                         case 13:
-                            DDZBigBangTableFxCtrl.Instance.PlayFx_PlayBomb2D(DDZBombType.DDZBombName.Bomb, GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"), outcards,
+                            DDZBigBangTableFxCtrl.Instance.PlayFx_PlayBomb2D(1004, GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"), outcards,
                                 outBombType);
                             break;
                         case 14:

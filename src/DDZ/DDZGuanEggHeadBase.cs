@@ -255,7 +255,7 @@ public class DDZGuanEggHeadBase : MonoBehaviour
 	public void UpdateUserAvatar(string purl, int kindId)
 	{
 		string key = string.Format("item:{0}", kindId);
-		_picUrl.SetHeadAvatar(purl, key, 1);
+		GameCommon.SetHeadAvatar(_picUrl, purl, key, 1);
 	}
 	
 	public void LoadItemPicFromLocalOrWebForLobby(DecorationRewardData rewardData)

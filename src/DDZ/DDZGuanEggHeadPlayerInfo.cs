@@ -319,7 +319,7 @@ public class DDZGuanEggHeadPlayerInfo : DDZGuanEggHeadBase
         UpdateUserAvatar(UserData.Instance.purl, UserData.Instance.headKindId);
 
 		DecorationRewardData rewardData;
-		Singleton<DecorationMgr>.Instance.SetSelfDecorationShow(ItemFunctionType.FunctionType.HeadFrame, out rewardData);
+		Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationType.HeadFrame, out rewardData);
 		LoadItemPicFromLocalOrWebForLobby(rewardData);
 
 		Singleton<DecorationMgr>.Instance.SetSelfGuajianShow(_guajianImg);
@@ -328,7 +328,7 @@ public class DDZGuanEggHeadPlayerInfo : DDZGuanEggHeadBase
 	public void UpdateMyPlayerDecoratin()
 	{
 		DecorationRewardData rewardData;
-		Singleton<DecorationMgr>.Instance.SetSelfDecorationShow(ItemFunctionType.FunctionType.HeadFrame, out rewardData);
+		Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationType.HeadFrame, out rewardData);
 		LoadItemPicFromLocalOrWebForLobby(rewardData);
 
 		thisSeatId = MonoSingleton<DDZGuanEggManager>.Instance.mySeatId;

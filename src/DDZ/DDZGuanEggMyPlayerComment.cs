@@ -330,19 +330,19 @@ namespace DDZ
             curStat = tseat.state;
             switch (tseat.state)
             {
-                case (int)TableStat.Stat_WaitDeal:
-                case (int)TableStat.Stat_WaitStart:
+                case DDZGuanEggManager.ST_IDLE:
+                case DDZGuanEggManager.ST_READY:
                     ShowOutOp(null);
                     ShowOp(null);
                     ClearOutCards();
                     break;
-                case (int)TableStat.Stat_Gaming:
+                case DDZGuanEggManager.ST_PLAYING:
                     {
                         ShowOutOp(null);
                         ShowOp(null);
                         ClearOutCards();
 
-                        if (tablestat == (int)TableStat.Stat_CallScore)
+                        if (tablestat == DDZGuanEggManager.TABLE_STATE_USER_DIZHU)
                         {
                             if (DDZGuanEggManager.Instance.tableInfo.stat.nowop == DDZGuanEggManager.Instance.mySeatId)
                             {
@@ -359,7 +359,7 @@ namespace DDZ
                             // rebuild below never runs in those table states.
                             return;
                         }
-                        else if (tablestat == (int)TableStat.Stat_Double)
+                        else if (tablestat == DDZGuanEggManager.TABLE_STATE_USER_JIABEI)
                         {
                             // A double value of 0 means this seat has not chosen yet, so the
                             // choice buttons are offered with a 5 second clock; any other value is
@@ -449,12 +449,12 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case (int)TableStat.Stat_WaitDeal:
+                case DDZGuanEggManager.ST_IDLE:
                     ShowOutOp(null);
                     ShowOp(null);
                     ClearOutCards();
                     break;
-                case (int)TableStat.Stat_WaitStart:
+                case DDZGuanEggManager.ST_READY:
                     ShowOp(null);
                     ShowOutOp(null);
                     naozhongObj.SetActive(false);
@@ -476,7 +476,7 @@ namespace DDZ
             bool playedFeiji = false; 
             // Outside the gaming state only a final-hand reveal (islast) is drawn; normal plays
             // arriving late are dropped so they cannot paint over a reset seat.
-            if (curStat != (int)TableStat.Stat_Gaming && islast == false)
+            if (curStat != DDZGuanEggManager.ST_PLAYING && islast == false)
             {
                 return;
             }
@@ -1019,7 +1019,7 @@ namespace DDZ
                         _orderPic.GetComponent<Image>().sprite = obj as Sprite;
 
                     _orderPic.gameObject.SetActiveEx(true);
-                }, isAsync:true);
+                }, true);
             
             _hadSetOrderPic = true;
         }

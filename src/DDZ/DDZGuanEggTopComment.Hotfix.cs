@@ -487,8 +487,8 @@ namespace DDZ
 
             switch (stat)
             {
-                case UIConst.ST_START:
-                case UIConst.ST_TABLE_END:
+                case DDZGuanEggManager.TABLE_STATE_IDLE:
+                case DDZGuanEggManager.TABLE_STATE_WAITING_START:
                     // The menu is rebuilt only when the bar is hidden or the fold state is
                     // inconsistent: the panel and the menu button are both active or both
                     // inactive. A menu the player has left cleanly open or closed is kept as it
@@ -515,7 +515,7 @@ namespace DDZ
                        _witchHideBtn.gameObject.SetActive(false);
 
                     //显示出牌器
-                    if (stat == UIConst.ST_START)
+                    if (stat == DDZGuanEggManager.TABLE_STATE_IDLE)
                     {
                         cardMakerCom.HideCardMaker();
                     }
@@ -531,7 +531,7 @@ namespace DDZ
                     }
                 }
                     break;
-                case UIConst.ST_PLAYING:
+                case DDZGuanEggManager.TABLE_STATE_PLAYING:
                     // While playing, the bar is hidden whenever the card recorder is shown, so the
                     // two do not overlap.
                     if (!_btnBoxGo.activeSelf || _boxPartGo.activeSelf == _boxMenuBtn.gameObject.activeSelf) // 新增对当前菜单栏折叠状态的判断修复 (红中麻将平结算不显示“返回大厅”键bug)
@@ -556,7 +556,7 @@ namespace DDZ
                 }
                 fakeTableBuyPanel.ShowPanel(false);
                     break;
-                case UIConst.ST_OVER:
+                case DDZGuanEggManager.TABLE_STATE_FINAL:
                     _btnBoxGo.SetActive(false);
                     
                     if (MonoSingleton<DDZGuanEggManager>.Instance.IsTeamMode()) // 新增对比赛场模式下的限制判断

@@ -78,7 +78,7 @@ namespace DDZ
             _jiefengNode = transform.Find("jiefengNode");
 
             // The seat starts cleared and hidden until the server sends a state.
-            UpdateState(NetStateCode.Invalid);
+            UpdateState(DDZSuperGuanEggManager.ST_IDLE);
             paishuObj.SetActive(false);
             jingshidengObj.SetActive(false);
 
@@ -142,8 +142,8 @@ namespace DDZ
 
             switch (tseat.state)
             {
-                case NetStateCode.Invalid:
-                case NetStateCode.Comes: //离开座位
+                case DDZSuperGuanEggManager.ST_IDLE:
+                case DDZSuperGuanEggManager.ST_READY: //离开座位
                     {
                         ClearOutCards();
                         ShowOutOp(null); //显示操作
@@ -151,14 +151,14 @@ namespace DDZ
                         jingshidengObj.SetActive(false);
                     }
                     break;
-                case NetStateCode.Mopai://出牌
+                case DDZSuperGuanEggManager.ST_PLAYING://出牌
                     {
                         ClearOutCards();
                         ShowOutOp(null); //显示操作
                         paishuObj.SetActive(false);
                         jingshidengObj.SetActive(false);
 
-                        if (tableState == Config.TableStateCode.WaitCall) //等待叫分
+                        if (tableState == DDZSuperGuanEggManager.TABLE_STATE_USER_DIZHU) //等待叫分
                         {
                             // During calling and playing, the seat whose turn it is gets the clock
                             // with a 10-second countdown. Other seats show what they last chose.
@@ -169,7 +169,7 @@ namespace DDZ
                             else
                                 OutShowCall(tseat.call);
                         }
-                        else if (tableState == Config.TableStateCode.WaitJiabei)//等待加倍
+                        else if (tableState == DDZSuperGuanEggManager.TABLE_STATE_USER_JIABEI)//等待加倍
                         {
                             // A double value of 0 means no choice has been made yet, so the
                             // 3-second clock is shown. Other values go to OutShowJiabei.
@@ -178,7 +178,7 @@ namespace DDZ
                             else
                                 OutShowJiabei(tseat.@double); //显示玩家已经操作加倍
                         }
-                        else if (tableState == Config.TableStateCode.WaitPlay)
+                        else if (tableState == DDZSuperGuanEggManager.TABLE_STATE_PLAYING)
                         {
                             if (MonoSingleton<DDZSuperGuanEggManager>.Instance.tableInfo.stat.nowop == MonoSingleton<DDZSuperGuanEggManager>.Instance.leftSeatId)                            
                                 OpreateAll(10);
@@ -240,7 +240,7 @@ namespace DDZ
 
             switch (state)
             {
-                case NetStateCode.Invalid:
+                case DDZSuperGuanEggManager.ST_IDLE:
                     {
                         ShowOutOp(null); //显示操作
                         paishuObj.SetActive(false);
@@ -248,7 +248,7 @@ namespace DDZ
                         ClearOutCards();
                     }
                     break;
-                case NetStateCode.Comes: //离开座位
+                case DDZSuperGuanEggManager.ST_READY: //离开座位
                     {
                         ClearOutCards();
                         ShowOutOp(null); //显示操作
@@ -256,14 +256,14 @@ namespace DDZ
                         jingshidengObj.SetActive(false);
                     }
                     break;
-                case NetStateCode.Wait:
+                case DDZSuperGuanEggManager.ST_FINAL:
                     {
                         ShowOutOp(null); //显示操作
                         paishuObj.SetActive(false);
                         jingshidengObj.SetActive(false);
                     }
                     break;
-                case NetStateCode.Mopai: //出牌
+                case DDZSuperGuanEggManager.ST_PLAYING: //出牌
                     break;
             }
         }
@@ -284,7 +284,7 @@ namespace DDZ
 
             // Plays are ignored unless this seat is in the Mopai state. A final reveal (islast)
             // bypasses the check because it can arrive after the state has moved on.
-            if (curStat != NetStateCode.Mopai && !islast)
+            if (curStat != DDZSuperGuanEggManager.ST_PLAYING && !islast)
                 return;
             //显示出
             if (outcards == null || outcards.Count == 0)

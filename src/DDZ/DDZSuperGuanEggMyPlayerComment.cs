@@ -358,20 +358,20 @@ namespace DDZ
             curStat = tseat.state;
             switch (tseat.state)
             {
-                case (int) PDDZ.TABLE_SEAT_STAT.TSS_NULL:
-                case (int) PDDZ.TABLE_SEAT_STAT.TSS_OBSERVER:
+                case DDZSuperGuanEggManager.ST_IDLE:
+                case DDZSuperGuanEggManager.ST_READY:
                     this.ShowOutOp();
                     this.ShowOp();
                     this.ClearOutCards();
                     break;
-                case  (int)PDDZ.TABLE_SEAT_STAT.TSS_PLAYING:
+                case  DDZSuperGuanEggManager.ST_PLAYING:
                 {
                     this.ShowOutOp();
                     this.ShowOp();
                     this.ClearOutCards();
                     // During calling, the seat whose turn it is gets the call panel with a
                     // 10-second clock. Any other seat only shows what it already said.
-                    if (tablestat == (int) PDDZ.TABLE_STAT.TS_CALL)
+                    if (tablestat == DDZSuperGuanEggManager.TABLE_STATE_USER_DIZHU)
                     {
                         if (DDZSuperGuanEggManager.Instance.tableInfo.stat.nowop == DDZSuperGuanEggManager.Instance.mySeatId)
                         {
@@ -391,7 +391,7 @@ namespace DDZ
                             break;
                         }
                     }
-                    else if (tablestat == (int) PDDZ.TABLE_STAT.TS_DOUBLE)
+                    else if (tablestat == DDZSuperGuanEggManager.TABLE_STATE_USER_JIABEI)
                     {
                         // A double value of 0 means this seat has not yet chosen, so the double
                         // panel opens with a 5-second clock. Otherwise the chosen multiplier is
@@ -471,14 +471,14 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case (int)PDDZ.TABLE_SEAT_STAT.TSS_NULL:
+                case DDZSuperGuanEggManager.ST_IDLE:
                 {
                     this.ShowOutOp();
                     this.ShowOp();
                     this.ClearOutCards();
                     break;
                 }
-                case (int)PDDZ.TABLE_SEAT_STAT.TSS_OBSERVER:
+                case DDZSuperGuanEggManager.ST_READY:
                 {
                     this.ShowOp();
                     this.ShowOutOp();
@@ -512,7 +512,7 @@ namespace DDZ
             bool   isPlayEff       = false;
             // Plays that arrive while this seat is not in the playing state are ignored, unless
             // they are end-of-game cards.
-            if (curStat != (int) PDDZ.TABLE_SEAT_STAT.TSS_PLAYING && !islast)
+            if (curStat != DDZSuperGuanEggManager.ST_PLAYING && !islast)
             {
                 return;
             }
@@ -548,24 +548,24 @@ namespace DDZ
                 {
                     switch (outCardType)
                     {
-                        case (int) PDDZ.CARD_TYPE.CT_SHUN5:
+                        case CardType.FiveCards_Single:
                             DDZSuperGuanEggTableFxCtrl.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3f);
                             SoundMgr.Instance.PlayVoice("shunzi");
                             //顺子特效播放前先播顺子语音，之后再播“顺子几”
                             SoundMgr.Instance.PlayVoice(DDZSuperGuanEggManager.Instance.GetShunZiVoiceName(DDZSuperGuanEggManager.Instance.myGender));
                             isPlayEff = true;
                             break;
-                        case (int) PDDZ.CARD_TYPE.CT_MUBAN5:
+                        case CardType.SixCards_Pair:
                             DDZSuperGuanEggTableFxCtrl.Instance.PlayFx("LianduiEff/Liandui.prefab", fxUiPosTran, 3f);
                             SoundMgr.Instance.PlayVoice(DDZSuperGuanEggManager.Instance.GetMubanVoiceName(DDZSuperGuanEggManager.Instance.myGender));
                             isPlayEff = true;
                             break;
-                        case (int) PDDZ.CARD_TYPE.CT_GANGBAN:
+                        case CardType.Bomb_Six:
                             DDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayGangBan(1001, transform.Find("BottomParent/FxPai"));
                             SoundMgr.Instance.PlayVoice(DDZSuperGuanEggManager.Instance.GetGangbanVoiceName(DDZSuperGuanEggManager.Instance.myGender));
                             isPlayEff = true;
                             break;
-                        case (int) PDDZ.CARD_TYPE.CT_BOMB:
+                        case CardType.Bomb_Normal:
                         {
                             // Bomb type 2 gets the N-star effect at level 5 (2+3). Types 4 to 10
                             // get level type+2, so 4→6 up to 10→12. Any other bomb type plays the
@@ -594,14 +594,14 @@ namespace DDZ
                             }
                             break;
                         }
-                        case (int) PDDZ.CARD_TYPE.CT_TIANWANGZHA:
+                        case CardType.Bomb_DF:
                             DDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayTianWangZha(1001, transform.Find("BottomParent/FxPai"));
                             SoundMgr.Instance.PlayVoice(
                                 DDZSuperGuanEggManager.Instance.GetTianWangZhaVoiceName(
                                     DDZSuperGuanEggManager.Instance.myGender));
                             isPlayEff = true;
                             break;
-                        case (int) PDDZ.CARD_TYPE.CT_TONGHUASHUN:
+                        case CardType.FiveCards_ShunJin:
                             DDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayTongHuaShun(1001, transform.Find("BottomParent/FxPai"));
                             SoundMgr.Instance.PlayVoice(DDZSuperGuanEggManager.Instance.GetTongHuaShunVoiceName(DDZSuperGuanEggManager.Instance.myGender));
                             isPlayEff = true;
@@ -1061,7 +1061,7 @@ namespace DDZ
                 }
 
                 _orderPic.gameObject.SetActiveEx(true);
-            }, isPool: true);
+            }, true);
             _hadSetOrderPic = true;
         }
 

@@ -243,7 +243,7 @@ namespace DDZ
         private void DecorationBtnFunc()
         {
             Singleton<DecorationMgr>.Instance.withAction = DecorationGetListWithAction.WithOpenDescorationInGame;
-			Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)DecorationType.TABLEBACK);
+			Singleton<DecorationMgr>.Instance.GetDecorationListByType(2);
         }
 
         /// <summary>
@@ -442,8 +442,8 @@ namespace DDZ
             cardMakerCom.UpdateState(stat);
             switch (stat)
             {
-                case (int)EState.OutCard:
-                case (int)EState.OverTableViewW:
+                case DDZSuperGuanEggManager.TABLE_STATE_IDLE:
+                case DDZSuperGuanEggManager.TABLE_STATE_WAITING_START:
                     {
                         // The bar is reset when it is hidden, or when the menu button and the
                         // expanded part show the same active state, which is a mixed state left by
@@ -460,7 +460,7 @@ namespace DDZ
                         _witchHideBtn.gameObject.SetActive(false);
                         // During play the card maker is hidden. In the other state the item info
                         // is refreshed before it is shown.
-                        if (stat == (int) EState.OutCard)
+                        if (stat == DDZSuperGuanEggManager.TABLE_STATE_IDLE)
                         {
                             cardMakerCom.HideCardMaker();
                         }
@@ -471,7 +471,7 @@ namespace DDZ
                         }
                     }
                     break;
-                case (int)EState.AfterJiesua:
+                case DDZSuperGuanEggManager.TABLE_STATE_PLAYING:
                     {
                         if (!_btnBoxGo.activeSelf || _boxPartGo.activeSelf == _boxMenuBtn.gameObject.activeSelf)
                         {
@@ -497,7 +497,7 @@ namespace DDZ
                         fakeTableBuyPanel.ShowPanel(false);
                     }
                     break;
-                case (int)EState.AsBegin:
+                case DDZSuperGuanEggManager.TABLE_STATE_FINAL:
                     {
                         _btnBoxGo.SetActive(false);
                         _returnBtn.gameObject.SetActive(true);

@@ -425,18 +425,18 @@ namespace DDZ
             curStat = tseat.state;
             switch (tseat.state)
             {
-                case (int)DDZ.Table.TableStat.TABLE_STAT_IDLE:
-                case (int)DDZ.Table.TableStat.TABLE_STAT_END:
+                case FansMatchJDManager310.ST_IDLE:
+                case FansMatchJDManager310.ST_READY:
                     ShowOutOp(null);
                     ShowOp(null);
                     ClearOutCards(); //qvchu
                     TuoguanHandler(false);
                     break;
-                case (int)DDZ.Table.TableStat.TABLE_STAT_PLAY:
+                case FansMatchJDManager310.ST_PLAYING:
                     ShowOutOp(null);
                     ShowOp(null);
                     ClearOutCards(); //qvchu
-                    if (tablestat == (int)DDZ.Table.TableStat.TABLE_STAT_CALLING)
+                    if (tablestat == FansMatchJDManager310.TABLE_STATE_USER_DIZHU)
                     {
                         // While defenceInfo is set, the calling phase shows nothing for this seat.
                         if (FansMatchJDManager310.Instance.tableInfo.defenceInfo == null)
@@ -460,7 +460,7 @@ namespace DDZ
                             }
                         }
                     }
-                    else if (tablestat == (int)Table.TableStat.TABLE_STAT_MULTIPLYING)
+                    else if (tablestat == FansMatchJDManager310.TABLE_STATE_USER_JIABEI)
                     {
                         // A double value of 0 means this seat has not chosen yet, so the choice
                         // panel opens. Otherwise the chosen multiplier (1, 2 or 4) is shown.
@@ -517,13 +517,13 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case (int)Table.TableStat.TABLE_STAT_IDLE:
+                case FansMatchJDManager310.ST_IDLE:
                     ShowOutOp(null);
                     ShowOp(null);
                     ClearOutCards(); //qvchu
                     TuoguanHandler(false);
                     break;
-                case (int)Table.TableStat.TABLE_STAT_END:
+                case FansMatchJDManager310.ST_READY:
                     ClearOutCards(); //qvchu
                     ShowOp(null);
                     ShowOutOp(null);
@@ -550,7 +550,7 @@ namespace DDZ
             string statStr = "";
             // Out-card updates are ignored unless the seat is in the play state. The exception is
             // islast, the end-of-game reveal, which must render after play has stopped.
-            if (curStat != (int)Table.TableStat.TABLE_STAT_PLAY && islast == false)
+            if (curStat != FansMatchJDManager310.ST_PLAYING && islast == false)
             {
                 return;
             }
@@ -763,16 +763,16 @@ namespace DDZ
             ShowOp(null);
             switch (callScore)
             {
-                case (int)Table.TableCall.CALL_BU_JIAO:
+                case FansMatchDDZCallType.NoCall:
                     ShowOutOp(bujiaoTrans);
                     break;
-                case (int)Table.TableCall.CALL_1_FEN:
+                case FansMatchDDZCallType.Call1:
                     ShowOutOp(fen1Trans);
                     break;
-                case (int)Table.TableCall.CALL_2_FEN:
+                case FansMatchDDZCallType.Call2:
                     ShowOutOp(fen2Trans);
                     break;
-                case (int)Table.TableCall.CALL_3_FEN:
+                case FansMatchDDZCallType.Call3:
                     ShowOutOp(fen3Trans);
                     break;
             }
@@ -788,11 +788,11 @@ namespace DDZ
             {
                 switch (callScore)
                 {
-                    case (int)Table.TableCall.CALL_BU_JIAO:
+                    case FansMatchDDZCallType.NoCall:
                         ShowOutOp(buqiangTrans);
                         HideBawangCallBtn();
                         break;
-                    case (int)Table.TableCall.CALL_1_FEN:
+                    case FansMatchDDZCallType.Call1:
                         ShowOutOp(grabdizhuTrans);
                         break;
                 }
@@ -801,11 +801,11 @@ namespace DDZ
             {
                 switch (callScore)
                 {
-                    case (int)Table.TableCall.CALL_BU_JIAO:
+                    case FansMatchDDZCallType.NoCall:
                         ShowOutOp(bujiaoTrans);
                         HideBawangCallBtn();
                         break;
-                    case (int)Table.TableCall.CALL_1_FEN:
+                    case FansMatchDDZCallType.Call1:
                         ShowOutOp(jiaodizhuTrans);
                         break;
                 }

@@ -338,7 +338,7 @@ namespace DDZ
         private void DecorationBtnFunc()
         {
             Singleton<DecorationMgr>.Instance.withAction = DecorationGetListWithAction.WithOpenDescorationInGame;
-            Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)DecorationType.Desk);
+            Singleton<DecorationMgr>.Instance.GetDecorationListByType(2);
         }
         #endregion
 

@@ -337,8 +337,7 @@ namespace DDZ
         private void DecorationBtnFunc()
         {
             Singleton<DecorationMgr>.Instance.withAction = DecorationGetListWithAction.WithOpenDescorationInGame;
-            Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)DecorationType.P
-            );
+            Singleton<DecorationMgr>.Instance.GetDecorationListByType(2);
         }
 
         private void CancelToStartGame()
