@@ -227,7 +227,7 @@ namespace DDZ
             // Title grades start at 1; grade 0 or below clamps to index 0.
             int grade      = Mathf.Max(0, titleGrade - 1);
             int imgId      = Singleton<UserTitleMgr>.Instance.CountTitleBg(grade);
-            Sprite bgSprite = Singleton<UserTitleMgr>.Instance.titleBg[imgId];
+            string bgSprite = Singleton<UserTitleMgr>.Instance.titleBg[imgId];
 
             // Despite its name, this flag is true when the name is empty, and then both the name
             // background and the text are hidden.

@@ -211,7 +211,7 @@ namespace DDZ
             int titleLevel = Mathf.Max(0, titleGrade - 1);
             int titleBgCount = Singleton<UserTitleMgr>.Instance.CountTitleBg(titleLevel);
             // spBg is looked up but not applied in this method.
-            Sprite spBg = Singleton<UserTitleMgr>.Instance.titleBg[titleBgCount];
+            string spBg = Singleton<UserTitleMgr>.Instance.titleBg[titleBgCount];
             bool nameBgActive = !string.IsNullOrEmpty(userName);
             _userNameBgImg.gameObject.SetActive(nameBgActive);
             _userNameText.gameObject.SetActive(nameBgActive);

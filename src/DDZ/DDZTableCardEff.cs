@@ -1336,7 +1336,7 @@ namespace DDZ
 
 			string prefabName = "";
 			GameObject buildPrefab = null;
-			if (honorType == (int)GameEnum.HonorType.Juji)
+			if (honorType == (int)VillageHonorType.Detain)
 			{
 				prefabName = DESIGNATION_PREFAB_Juji;
 				buildPrefab = _designationPrefab_Juji;
@@ -1620,7 +1620,7 @@ namespace DDZ
 		private bool CheckCrush2Death(List<int> cards)
 		{
 			bool isCrush = false;
-            int cardsType = DDZJDCardHelper.GetCardType(cards, out _, out _, eRoomGameplay.Qz);
+            int cardsType = DDZJDCardHelper.GetCardType(cards, out _, out _);
             int value = DDZJDCardHelperVersion2.GetCardsValue(cards, cardsType);
             switch (cardsType)
             {

@@ -65,8 +65,8 @@ namespace DDZ
         {
             switch (stat)
             {
-                case (int) DLJDState.DDZ_CALLLORD:
-                case (int) DLJDState.DDZ_PLAYING:
+                case DLJingdianManager.TABLE_STATE_IDLE:
+                case DLJingdianManager.TABLE_STATE_WAITING_START:
                     // Read again on every call, so the fee and the win cap follow the current
                     // room.
                     roominfo = MonoSingleton<RoomMgr>.Instance.curRoomInfo;
@@ -92,8 +92,8 @@ namespace DDZ
                     // starting.
                     chatBtn.gameObject.SetActive(false);
                     break;
-                case (int) DLJDState.DDZ_WAITING:
-                case (int) DLJDState.DDZ_STARTGAME:
+                case DLJingdianManager.TABLE_STATE_USER_JIABEI:
+                case DLJingdianManager.TABLE_STATE_PLAYING:
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(true);
                     EventCenter.Instance.SendEvent(EventID.EventID_CHANGE_TALK_STATE);
@@ -109,7 +109,7 @@ namespace DDZ
                     }
 
                     break;
-                case (int)DLJDState.DDZ_RESET:
+                case DLJingdianManager.TABLE_STATE_FINAL:
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(false);
                     break;

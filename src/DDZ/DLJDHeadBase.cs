@@ -267,7 +267,7 @@ namespace DDZ
         {
             int grade = Mathf.Max(0, titleGrade - 1);
             int mathTF = Singleton<UserTitleMgr>.Instance.CountTitleBg(grade);
-            Sprite titleBg = Singleton<UserTitleMgr>.Instance.titleBg[mathTF];
+            string titleBg = Singleton<UserTitleMgr>.Instance.titleBg[mathTF];
             bool hasUserName = !string.IsNullOrEmpty(userName);
             _userNameBgImg.gameObject.SetActive(hasUserName);
             _userNameText.gameObject.SetActive(hasUserName);

@@ -220,9 +220,9 @@ public class DLJDTopComment : BaseTableTopComment
                 return;
             }
             // A refresh is allowed only during the bet, deal and double stages.
-            if (MonoSingleton<DLJingdianManager>.Instance.curTopState != (int)TopState.DL_BET
-                && MonoSingleton<DLJingdianManager>.Instance.curTopState != (int)TopState.DL_FAPAI
-                && MonoSingleton<DLJingdianManager>.Instance.curTopState != (int)TopState.DL_JIABEI)
+            if (MonoSingleton<DLJingdianManager>.Instance.curTopState != DLJingdianManager.TABLE_STATE_USER_DIZHU
+                && MonoSingleton<DLJingdianManager>.Instance.curTopState != DLJingdianManager.TABLE_STATE_PLAYING
+                && MonoSingleton<DLJingdianManager>.Instance.curTopState != DLJingdianManager.TABLE_STATE_USER_JIABEI)
             {
                 GameCommon.ShowTips("开始游戏才能刷新...");
                 return;
@@ -306,7 +306,7 @@ public class DLJDTopComment : BaseTableTopComment
     void DecorationBtnFunc()
     {
         Singleton<DecorationMgr>.Instance.withAction = DecorationGetListWithAction.WithOpenDescorationInGame;
-        Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)DecorationFirstType.PLAYER);
+        Singleton<DecorationMgr>.Instance.GetDecorationListByType(2);
     }
 
     void CancelToStartGame()
@@ -478,8 +478,8 @@ public class DLJDTopComment : BaseTableTopComment
         cardMakerCom.UpdateState(stat);
         switch (stat)
         {
-            case (int)TopState.DL_NONE:
-            case (int)TopState.PLAY_SHOW:
+            case DLJingdianManager.TABLE_STATE_IDLE:
+            case DLJingdianManager.TABLE_STATE_WAITING_START:
                 UnityExtension.SetTransActive(_downCardsTypeTrans, false);
                 // Resets the menu to its closed state when the button box is hidden, or when the
                 // menu part and the menu button are both in the same active state (an inconsistent
@@ -493,7 +493,7 @@ public class DLJDTopComment : BaseTableTopComment
                 }
                 _returnBtn.gameObject.SetActive(_btnBoxGo.activeSelf);
                 _witchHideBtn.gameObject.SetActive(false);
-                if (stat == (int)TopState.DL_NONE)
+                if (stat == DLJingdianManager.TABLE_STATE_IDLE)
                 {
                     cardMakerCom.HideCardMaker();
                 }
@@ -512,9 +512,9 @@ public class DLJDTopComment : BaseTableTopComment
                 ShowSharkChargeIcon();
                 ClearDoubleLandlordCardType();
                 break;
-            case (int)TopState.DL_BET:
-            case (int)TopState.DL_JIABEI:
-            case (int)TopState.DL_FAPAI:
+            case DLJingdianManager.TABLE_STATE_USER_DIZHU:
+            case DLJingdianManager.TABLE_STATE_USER_JIABEI:
+            case DLJingdianManager.TABLE_STATE_PLAYING:
                 {
                     if (!_btnBoxGo.activeSelf || _boxPartGo.activeSelf == _boxMenuBtn.gameObject.activeSelf)//处于开始按钮显示且菜单打开状态
                     {
@@ -543,7 +543,7 @@ public class DLJDTopComment : BaseTableTopComment
                     SwitchDownCardShow(true);
                     break;
                 }
-            case (int)TopState.PLAY_JIESUAN:
+            case DLJingdianManager.TABLE_STATE_FINAL:
                 _btnBoxGo.SetActive(false);
                 _returnBtn.gameObject.SetActive(true);
                 UpdateWatchHideTips();

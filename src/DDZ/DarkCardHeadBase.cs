@@ -294,7 +294,7 @@ namespace DDZ
             int lvl = Mathf.Max(0, titleGrade - 1);  
             // 计算称号背景图片
             int nBg = Singleton<UserTitleMgr>.Instance.CountTitleBg(lvl);
-            Sprite sprBg = Singleton<UserTitleMgr>.Instance.titleBg[nBg];
+            string sprBg = Singleton<UserTitleMgr>.Instance.titleBg[nBg];
             // An empty or null name hides both the name text and its background.
             bool isEmpty = string.IsNullOrEmpty(userName);
             _userNameBgImg.gameObject.SetActive(!isEmpty);

@@ -212,7 +212,7 @@ namespace DDZ
             int titleLev = Mathf.Max(0, titleGrade - 1);
             int bgIndex = Singleton<UserTitleMgr>.Instance.CountTitleBg(titleLev);
             
-            Sprite titelBgSp = Singleton<UserTitleMgr>.Instance.titleBg[bgIndex];
+            string titelBgSp = Singleton<UserTitleMgr>.Instance.titleBg[bgIndex];
             // Name and its background are hidden together when no name is given.
             bool isHaveName = !string.IsNullOrEmpty(userName);
             _userNameBgImg.gameObject.SetActive(isHaveName);

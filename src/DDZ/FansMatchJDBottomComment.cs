@@ -72,8 +72,8 @@ namespace DDZ
             switch (stat)
             {
                 // PRE_READY and IDLE share one branch.
-                case PropEDeskStat.PRE_READY:
-                case PropEDeskStat.IDLE:
+                case FansMatchJDManager.TABLE_STATE_WAITING_START:
+                case FansMatchJDManager.TABLE_STATE_IDLE:
                     {
                         roominfo = MonoSingleton<RoomMgr>.Instance.curRoomInfo;
                         if (roominfo != null)
@@ -108,8 +108,8 @@ namespace DDZ
                         chatBtn.gameObject.SetActive(false);
                         break;
                     }
-                case PropEDeskStat.Bet: // 下注状态
-                case PropEDeskStat.Play: // 开始打牌
+                case FansMatchJDManager.TABLE_STATE_USER_JIABEI: // 下注状态
+                case FansMatchJDManager.TABLE_STATE_PLAYING: // 开始打牌
                     {
                         tiaofuObj.gameObject.SetActive(false);
                         //聊天功能入口
@@ -127,7 +127,7 @@ namespace DDZ
                         }
                     }
                     break;
-                case PropEDeskStat.END: // 结算阶段::如果这里显示，和皮肤中的显示有关系
+                case FansMatchJDManager.TABLE_STATE_FINAL: // 结算阶段::如果这里显示，和皮肤中的显示有关系
                     tiaofuObj.gameObject.SetActive(false);
                     //聊天功能入口
                     chatBtn.gameObject.SetActive(false);

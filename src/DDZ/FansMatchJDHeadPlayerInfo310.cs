@@ -1,3 +1,4 @@
+using DG.Tweening;
 using DDZ.Table;
 using DDZ.UI;
 using QFramework;

@@ -141,20 +141,20 @@ namespace DDZ
                 // This is used when rebuilding the seat from a full table snapshot. Every branch
                 // clears previous cards and prompts first, so applying it more than once gives the
                 // same result.
-                case (int)JDGameCommon.TablePlayerState.STATE_NOTACTIVE: // cgp: 0
-                case (int)JDGameCommon.TablePlayerState.STATE_GAME_OVER: // cgp: 20
+                case FansMatchJDManager.ST_IDLE: // cgp: 0
+                case FansMatchJDManager.ST_READY: // cgp: 20
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     return;
-                case (int)JDGameCommon.TablePlayerState.STATE_GAME_PLAY: // cgp: 30
+                case FansMatchJDManager.ST_PLAYING: // cgp: 30
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
 
-                    if ((int)JDGameCommon.TableState.TABLE_STATE_CALL == tableState)
+                    if (FansMatchJDManager.TABLE_STATE_USER_DIZHU == tableState)
                     { // cgp: 15
                         // During calling, the clock runs for 10 seconds if this seat is to act.
                         // Otherwise its earlier answer is shown, and the grab and call modes read
@@ -172,7 +172,7 @@ namespace DDZ
                             OutShowCall(tseat.call);
                         }
                     }
-                    else if ((int)JDGameCommon.TableState.TABLE_STATE_DOUBLE == tableState)
+                    else if (FansMatchJDManager.TABLE_STATE_USER_JIABEI == tableState)
                     { // cgp: 18
                         // A double value of 0 means the seat has not yet answered, so the 3-second
                         // clock runs.
@@ -185,7 +185,7 @@ namespace DDZ
                             OutShowJiabei(tseat.@double);
                         }
                     }
-                    else if ((int)JDGameCommon.TableState.TABLE_STATE_BALANCE == tableState)
+                    else if (FansMatchJDManager.TABLE_STATE_PLAYING == tableState)
                     { // cgp: 20
                         if (FansMatchJDManager.Instance.tableInfo.stat.nowop == FansMatchJDManager.Instance.leftSeatId)
                         {
@@ -207,7 +207,7 @@ namespace DDZ
                         else if (FansMatchJDManager.Instance.tableInfo.stat.topseat == FansMatchJDManager.Instance.rightSeatId && FansMatchJDManager.Instance.tableInfo.stat.nowop == FansMatchJDManager.Instance.mySeatId)
                         {
                             ShowOutOp(buchuTrans);
-                            FansMatchJDManager.Instance.gameFinishGaInfo.AddPassNum((int)DDZRES.ViewID.ID_FansMatchJD_LeftPlayercomment);
+                            FansMatchJDManager.Instance.gameFinishGaInfo.AddPassNum(1002);
                         }
                     }
                     return;
@@ -228,7 +228,7 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case (int)JDGameCommon.TablePlayerState.STATE_NOTACTIVE: //scard.STATE_NOTACTIVE: // cgp: 0
+                case FansMatchJDManager.ST_IDLE: //scard.STATE_NOTACTIVE: // cgp: 0
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
@@ -236,15 +236,15 @@ namespace DDZ
                     ClearOutCards();
 
                     break;
-                case (int)JDGameCommon.TablePlayerState.STATE_GAME_OVER: //scard.STATE_GAME_OVER: // cgp: 20
+                case FansMatchJDManager.ST_READY: //scard.STATE_GAME_OVER: // cgp: 20
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case (int)JDGameCommon.TablePlayerState.STATE_GAME_PLAY: //scard.STATE_GAME_PLAY: // cgp: 30
+                case FansMatchJDManager.ST_PLAYING: //scard.STATE_GAME_PLAY: // cgp: 30
                     break;
-                case (int)JDGameCommon.TablePlayerState.STATE_OFFLINE: // cgp: 199
+                case FansMatchJDManager.ST_FINAL: // cgp: 199
 
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
@@ -276,7 +276,7 @@ namespace DDZ
             string voiceFile = "";
 
             //必须是游戏状态 || 有完成牌列表
-            if (curStat != (int)JDGameCommon.TablePlayerState.STATE_GAME_PLAY && !islast)
+            if (curStat != FansMatchJDManager.ST_PLAYING && !islast)
             {
                 return;
             }
@@ -290,7 +290,7 @@ namespace DDZ
                 if (!islast)
                 {
                     ShowOutOp(buchuTrans);
-                    FansMatchJDManager.Instance.gameFinishGaInfo.AddPassNum((int)DDZRES.ViewID.ID_FansMatchJD_LeftPlayercomment);
+                    FansMatchJDManager.Instance.gameFinishGaInfo.AddPassNum(1002);
 
                     var isTopNotLandlord = FansMatchJDManager.Instance.rightSeatId != FansMatchJDManager.Instance.dizhuSeatId;//上家不是地主
                     var isSelfNotLandlord = FansMatchJDManager.Instance.leftSeatId != FansMatchJDManager.Instance.dizhuSeatId;//下家不是地主
@@ -321,7 +321,7 @@ namespace DDZ
                     case (int)DDZOutCardType.CTYPE_PLANE1: //ddzcard.CTYPE_PLANE1: // cgp: 8
                     case (int)DDZOutCardType.CTYPE_PLANE2: //ddzcard.CTYPE_PLANE2: // cgp: 9
                     case (int)DDZOutCardType.CTYPE_PLANE3: //ddzcard.CTYPE_PLANE3: // cgp: 10
-                        FansMatchJDManager.Instance.gameFinishGaInfo.AddPlanNum((int)DDZRES.ViewID.ID_FansMatchJD_LeftPlayercomment);
+                        FansMatchJDManager.Instance.gameFinishGaInfo.AddPlanNum(1002);
 
                         SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceFeiji2"));
                         // The effect parent is looked up one level higher when the screen is not
@@ -332,18 +332,18 @@ namespace DDZ
                         // cgp: 疯狂连弹没有总的算法返回什么类型的炸弹，就传特定类型区分一下就行了
                         if (FansMatchJDManager.Instance.tableInfo.playMode == "combo_bomb" && FansMatchJDManager.Instance.gameFinishGaInfo.IsGogogoSpecialBombType(outBombType))
                         {
-                            FansMatchJDManager.Instance.gameFinishGaInfo.AddGogogoBombNum((int)DDZRES.ViewID.ID_FansMatchJD_LeftPlayercomment, outBombType);
+                            FansMatchJDManager.Instance.gameFinishGaInfo.AddGogogoBombNum(1002, outBombType);
                         }
                         else
                         {
-                            FansMatchJDManager.Instance.gameFinishGaInfo.AddBombNum((int)DDZRES.ViewID.ID_FansMatchJD_LeftPlayercomment);
+                            FansMatchJDManager.Instance.gameFinishGaInfo.AddBombNum(1002);
                         }
 
-                        FansMatchJDTableFxCtrl.Instance.PlayFx_PlayCardBomb2D((int)DDZRES.ViewID.ID_FansMatchJD_LeftPlayercomment, GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"), outBombType, lastSeat, headPlayerInfo);
+                        FansMatchJDTableFxCtrl.Instance.PlayFx_PlayCardBomb2D(1002, GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"), outBombType, lastSeat, headPlayerInfo);
                         break;
                     case (int)DDZOutCardType.CTYPE_ROCKET: //ddzcard.CTYPE_ROCKET: // cgp: 14
 
-                        FansMatchJDManager.Instance.gameFinishGaInfo.AddBombNum((int)DDZRES.ViewID.ID_FansMatchJD_LeftPlayercomment);
+                        FansMatchJDManager.Instance.gameFinishGaInfo.AddBombNum(1002);
 
                         FansMatchJDTableFxCtrl.Instance.New_PlayFx_PlayCardRocket2D(fxUiPosTran, GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"));
                         break;

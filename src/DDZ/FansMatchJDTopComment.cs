@@ -1117,7 +1117,7 @@ namespace DDZ
 
         private void SharkChargeBtnFunc()
         {
-            MonoSingleton<SharkChargeMgr>.Instance.OnClickShakeBtn((int)SharkChargeSource.Table);
+            MonoSingleton<SharkChargeMgr>.Instance.OnClickShakeBtn(2);
         }
 
 		/// <summary>

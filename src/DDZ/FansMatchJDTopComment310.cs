@@ -1034,7 +1034,7 @@ namespace DDZ
 
         private void SharkChargeBtnFunc()
         {
-            MonoSingleton<SharkChargeMgr>.Instance.OnClickShakeBtn((int)ShakeButtonShowType.SANHAOJI);
+            MonoSingleton<SharkChargeMgr>.Instance.OnClickShakeBtn(2);
         }
 
         int counter;
