@@ -857,7 +857,7 @@ namespace DDZ
             {
                 var roleController = go.AddComponent<RoleController>();
                 roleController.InitConfigData(UserData.Instance.roleId);
-                roleController.PlayRelax();
+                roleController.PlayRelax(3);
                 if (callBack != null)
                 {
                     callBack(m_MatchRole2_Transform);

@@ -385,7 +385,7 @@ namespace DDZ
                     });
 
                 }
-            },isSelfDestory:false);
+            });
         }
 
         /// <summary>

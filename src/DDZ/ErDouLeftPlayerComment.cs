@@ -135,15 +135,15 @@ namespace DDZ
             curStat = tseat.state;
             switch (tseat.state)
             {
-                case (int)EnumTableSeatState.EmptySeat:
-                case (int)EnumTableSeatState.Watching:
+                case ErDouManager.ST_IDLE:
+                case ErDouManager.ST_READY:
                     ClearOutCards();    // 清理出牌区的牌
                     ShowOutOp(null);    // 隐藏出牌显示动画
                     // 隐藏 剩牌数 和 警示灯
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case (int)EnumTableSeatState.UnReady:    // 这个状态表示其他牌桌斗地主的准备状态
+                case ErDouManager.ST_PLAYING:    // 这个状态表示其他牌桌斗地主的准备状态
                     ClearOutCards();
                     ShowOutOp(null);
                     // 隐藏 剩牌数 和 警示灯
@@ -213,14 +213,14 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case (int)EnumTableSeatState.EmptySeat:
+                case ErDouManager.ST_IDLE:
                     ShowOutOp(null);
                     // 隐藏 剩牌数 和 警示灯
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     break;
-                case (int)EnumTableSeatState.Watching:
+                case ErDouManager.ST_READY:
                     ClearOutCards();    // 清理出牌区的牌
                     ShowOutOp(null);    // 隐藏出牌显示动画
                                         // 隐藏 剩牌数 和 警示灯
@@ -503,13 +503,13 @@ namespace DDZ
         {
             switch (multi)
             {
-                case (int)JiabeiPanelPlayflagEnum.NoPlay:
+                case LandlordDouble.No_String_4:
                     ShowOutOp(bujiabeiTrans);
                     break;
-                case (int)JiabeiPanelPlayflagEnum.Play:
+                case LandlordDouble.KaXiaoDi_2:
                     ShowOutOp(jiabeiTrans);
                     break;
-                case (int)JiabeiPanelPlayflagEnum.SuperPlay4:
+                case LandlordDouble.String_4:
                     ShowOutOp(superJiabeiTrans);
                     break;
             }

@@ -160,7 +160,7 @@ namespace DDZ
       this.naozhongObj.gameObject.SetActive(false);
       // Applying the Init state here sets curStat; until the seat reaches WaitOp, plays are
       // ignored unless islast is set.
-      this.UpdateState((int) ErDouManager.MyTableState.MyTableS_Init);
+      this.UpdateState(ErDouManager.ST_IDLE);
 
       this.RegisterBtnsFunc();
     }
@@ -288,14 +288,14 @@ namespace DDZ
       this.curStat = tseat.state;
       switch (tseat.state)
       {
-        case 0: // (int) RoomMgr.PlayState.NoPlayer
+        case 0: // ErDouManager.ST_IDLE
         case 20: // (int) RoomMgr.PlayState.WaitStart
           this.ShowOutOp(null);
           this.ShowOp(null);
           this.ClearOutCards();
           this.TuoguanHandler(false);
           break;
-        case 30: // (int) RoomMgr.PlayState.WaitOp
+        case 30: // ErDouManager.ST_PLAYING
           this.ShowOutOp(null);
           this.ShowOp(null);
           this.ClearOutCards();
@@ -366,13 +366,13 @@ namespace DDZ
       this.curStat = state;
       switch (state)
       {
-        case (int) RoomMgr.PlayState.NoPlayer: //状态 空缺
+        case ErDouManager.ST_IDLE: //状态 空缺
           this.ShowOutOp(null);
           this.ShowOp(null);
           this.ClearOutCards();
           this.TuoguanHandler(false); // 关闭托管
           break;
-        case (int) ErDouManager.MyTableState.MyTableS_End: //状态 结束
+        case ErDouManager.ST_READY: //状态 结束
           this.ShowOp(null);
           this.ShowOutOp(null);
           this.naozhongObj.SetActive(false);
@@ -395,7 +395,7 @@ namespace DDZ
       // OutCardsHandler can arrive before the local state machine has switched this seat to
       // WaitOp, so a play is ignored unless the seat is waiting or islast is set; islast replays
       // bypass the check because they happen after the game has ended.
-      if (this.curStat != (int) RoomMgr.PlayState.WaitOp && !islast) // 由于流程问题(会收到Op消息，来不及刷新本地状态机)
+      if (this.curStat != ErDouManager.ST_PLAYING && !islast) // 由于流程问题(会收到Op消息，来不及刷新本地状态机)
       {
         return;
       }
