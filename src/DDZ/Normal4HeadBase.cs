@@ -207,7 +207,7 @@ namespace DDZ
         {
             int lv = Mathf.Max(0, titleGrade - 1);
             int data = Singleton<UserTitleMgr>.Instance.CountTitleBg(lv);
-            Sprite sp = Singleton<UserTitleMgr>.Instance.titleBg[data];
+            var sp = Singleton<UserTitleMgr>.Instance.titleBg[data];
             bool noName = string.IsNullOrEmpty(userName);
             _userNameBgImg.gameObject.SetActive(!noName);
             _userNameText.gameObject.SetActive(!noName);

@@ -448,7 +448,7 @@ namespace DDZ
                     GameObject o = Instantiate(loadIns, huizhang[addPosIndex].transform);
                     o.name = "huizhangvfx";
                 }
-            }, sync: false);
+            });
         }
 
         private void HuiZhangAddAniOnce()
@@ -466,7 +466,7 @@ namespace DDZ
                     GameObject o = Instantiate(loadIns, huizhangParent2.Find("huizhang"));
                     o.name = "huizhangvfx";
                 }
-            }, sync: false);
+            });
         }
 
         private void HuiZhangReduceAni(int addPosIndex)
@@ -488,7 +488,7 @@ namespace DDZ
                     // appears together with its effect.
                     huizhang[addPosIndex].transform.Find("huizhang").gameObject.SetActive(false);
                 }
-            }, sync: false);
+            });
         }
 
         private void HuiZhangReduceAniOnce()
@@ -503,7 +503,7 @@ namespace DDZ
                 GameObject loadIns = loadPrefab as GameObject;
                 GameObject o = Instantiate(loadIns, huizhangParent2.Find("huizhang"));
                 o.name = "huizhangvfxDown";
-            }, sync: false);
+            });
         }
         /// <summary>
         /// Removes every add and remove effect from both medal displays, so repeated results do not

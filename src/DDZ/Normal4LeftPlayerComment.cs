@@ -65,8 +65,8 @@ namespace DDZ
             cardNumTxt = paishuObj.transform.Find("Text").gameObject.GetComponent<Text>();
             jingshidengObj = transform.Find("jingshideng").gameObject;
             // Called before the card count and warning light are hidden, which puts the seat in
-            // the None state from the start.
-            UpdateState((int)SeatLogicState.None);
+            // the idle state from the start.
+            UpdateState(Normal4Manager.ST_IDLE);
             paishuObj.SetActive(false);
             jingshidengObj.SetActive(false);
 
@@ -129,14 +129,14 @@ namespace DDZ
 
             // Empty or waiting seats show nothing: no played cards, label, card count or warning
             // light.
-            if (tseat.state == (int)SeatLogicState.None || tseat.state == (int)SeatLogicState.SeatedWait)
+            if (tseat.state == Normal4Manager.ST_IDLE || tseat.state == Normal4Manager.ST_READY)
             {
                 ClearOutCards();
                 ShowOutOp(null);
                 paishuObj.SetActive(false);
                 jingshidengObj.SetActive(false);
             }
-            else if (tseat.state == (int)SeatLogicState.TuoGuan)
+            else if (tseat.state == Normal4Manager.ST_PLAYING)
             {
                 ClearOutCards();
                 ShowOutOp(null);
@@ -145,7 +145,7 @@ namespace DDZ
                 // While the table is bidding, this seat shows the countdown if it is the one
                 // acting. Otherwise it shows its last grab or call choice, depending on the
                 // bidding mode.
-                if (tableState == (int)Normal4State.Call_Round)
+                if (tableState == Normal4Manager.TABLE_STATE_USER_DIZHU)
                 {
                     if (Normal4Manager.Instance.tableInfo.stat.nowop == Normal4Manager.Instance.leftSeatId)
                     {
@@ -167,7 +167,7 @@ namespace DDZ
                     
                     
                 }
-                else if (tableState == (int)Normal4State.Double_Process)   //asking double
+                else if (tableState == Normal4Manager.TABLE_STATE_USER_JIABEI)   //asking double
                 {
                     // A double value of 0 means this seat has not chosen yet, so the countdown
                     // runs. Any other value shows the chosen multiplier label.
@@ -181,7 +181,7 @@ namespace DDZ
                     }
 
                 }
-                else if (tableState == (int)Normal4State.Round_Playcard)
+                else if (tableState == Normal4Manager.TABLE_STATE_PLAYING)
                 {
                     if (Normal4Manager.Instance.tableInfo.stat.nowop == Normal4Manager.Instance.leftSeatId)
                     {
@@ -222,14 +222,14 @@ namespace DDZ
         {
             curStat = state;
 
-            if (state == (int)SeatLogicState.None || state == (int)SeatLogicState.SeatedWait)
+            if (state == Normal4Manager.ST_IDLE || state == Normal4Manager.ST_READY)
             {
                 ShowOutOp(null);
                 paishuObj.SetActive(false);
                 jingshidengObj.SetActive(false);
                 ClearOutCards();
             }
-            else if (state == (int)SeatLogicState.net_disconnected)
+            else if (state == Normal4Manager.ST_FINAL)
             {
                 ShowOutOp(null);
                 paishuObj.SetActive(false);
@@ -248,9 +248,9 @@ namespace DDZ
         public void OutCardsHandler(List<int> outcards, GameObject _cardPrefab_M, int outCardType, bool islast = false)
         {
             string voice = "";
-            // Live plays are drawn only while the seat is in the TuoGuan state. A replay of the
+            // Live plays are drawn only while the seat is in the playing state. A replay of the
             // last hand (islast) is drawn in any state.
-            if (curStat != (int)SeatLogicState.TuoGuan && islast == false)
+            if (curStat != Normal4Manager.ST_PLAYING && islast == false)
             {
                 return;
             }
@@ -282,28 +282,28 @@ namespace DDZ
 
                 if (!islast)
                 {
-                    if (outCardType == (int)CardOutType.Cont6)
+                    if (outCardType == (int)CardGroupType.SHUNZI_CARD)
                     {
                         Normal4TableFxCtrl.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3f);
                         SoundMgr.Instance.PlayVoice("shunzi");
                     }
-                    else if (outCardType == (int)CardOutType.Cont6aa)
+                    else if (outCardType == (int)CardGroupType.LIANDUI_CARD)
                     {
                         Normal4TableFxCtrl.Instance.PlayFx("LianduiEff/Liandui.prefab", fxUiPosTran, 3f);
                         SoundMgr.Instance.PlayVoice("liandui");
                     }
-                    else if (outCardType == (int)CardOutType.PLANE || outCardType == (int)CardOutType.PlaneOne || outCardType == (int)CardOutType.PlaneTwo)
+                    else if (outCardType == (int)CardGroupType.AIRCRAFT_CARD || outCardType == (int)CardGroupType.AIRCRAFT_SINGLE_CARD || outCardType == (int)CardGroupType.AIRCRAFT_DOUBLE_CARD)
                     {
                         Normal4TableFxCtrl.Instance.PlayFx("DDZ_Feiji/DDZ_Feiji.prefab", GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"), 3f);
                         
                         SoundMgr.Instance.PlayVoice("plane");
                     }
-                    else if (outCardType == (int)CardOutType.BOMB)
+                    else if (outCardType == (int)CardGroupType.BOMB_CARD)
                     {
                         Normal4TableFxCtrl.Instance.PlayFx_PlayCardBomb2D(1002, GameCommon.IsWideScreen()?transform.parent.parent.Find("BottomParent/FxPai"): transform.parent.parent.parent.Find("BottomParent/FxPai"), outcards.Count);
                         SoundMgr.Instance.PlayVoice("bomb");
                     }
-                    else if (outCardType == (int)CardOutType.Rocket)
+                    else if (outCardType == (int)CardGroupType.ROCKET)
                     {
                         Normal4TableFxCtrl.Instance.PlayFx_PlayCardRocket2D(fxUiPosTran, GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"));
                         SoundMgr.Instance.PlayVoice("rocket");
@@ -541,20 +541,20 @@ namespace DDZ
             var result = new List<int>();
             switch (outCardType)
             {
-                case (int)CardOutType.TripleOne:
-                case (int)CardOutType.TriplePair:
-                case (int)CardOutType.PlaneOne:
+                case (int)CardGroupType.THREE_WITH_ONE_SINGLE:
+                case (int)CardGroupType.THREE_WITH_ONE_PAIR:
+                case (int)CardGroupType.AIRCRAFT_SINGLE_CARD:
                     result = Normal4CardHelper.SortSandai(outsortcards);
                     break;
-                case (int)CardOutType.PlaneTwo:
+                case (int)CardGroupType.AIRCRAFT_DOUBLE_CARD:
                     result = Normal4CardHelper.SortFeijiWithPair(outsortcards);
                     break;
-                case (int)CardOutType.QuadrupleTwo:
-                case (int)CardOutType.QuadrupleTwoPair:
+                case (int)CardGroupType.FOUR_WITH_TWO_SINGLE:
+                case (int)CardGroupType.FOUR_WITH_TWO_PAIR:
                     result = Normal4CardHelper.SortSidai(outsortcards);
                     break;
-                case (int)CardOutType.Single:
-                case (int)CardOutType.Rocket:
+                case (int)CardGroupType.SINGLE_CARD:
+                case (int)CardGroupType.ROCKET:
                 default:
                     result = outsortcards;
                     break;

@@ -72,9 +72,9 @@ namespace DDZ
 
             jingshidengObj = transform.Find("jingshideng").gameObject;
 
-            // The seat starts in the no-table state, so no cards, labels or counts are left over
+            // The seat starts in the idle state, so no cards, labels or counts are left over
             // from the prefab.
-            UpdateState((int)TableState.TB_NONE);
+            UpdateState(Normal4Manager.ST_IDLE);
             paishuObj.SetActive(false);
             jingshidengObj.SetActive(false);
             UpdateCardBack();
@@ -134,8 +134,8 @@ namespace DDZ
 
             switch (tseat.state)
             {
-                case (int)SeatState.NONE:
-                case (int)SeatState.READY:
+                case Normal4Manager.ST_IDLE:
+                case Normal4Manager.ST_READY:
                     {
                         ClearOutCards();
                         ShowOutOp(null);
@@ -143,13 +143,13 @@ namespace DDZ
                         jingshidengObj.SetActive(false);
                         break;
                     }
-                case (int)SeatState.PLAYING:
+                case Normal4Manager.ST_PLAYING:
                     {
                         ClearOutCards();
                         ShowOutOp(null);
                         paishuObj.SetActive(false);
                         jingshidengObj.SetActive(false);
-                        if (tableState == (int)TableState.CALL)
+                        if (tableState == Normal4Manager.TABLE_STATE_USER_DIZHU)
                         {
                             // During the call phase, the seat whose turn it is gets a 10s clock.
                             // Every other seat shows its last grab or call result, depending on
@@ -170,7 +170,7 @@ namespace DDZ
                                 }
                             }
                         }
-                        else if (tableState == (int)TableState.DOUBLE)
+                        else if (tableState == Normal4Manager.TABLE_STATE_USER_JIABEI)
                         {
                             // A double value of 0 means no choice has been made yet, so a 3s clock
                             // is shown in its place.
@@ -183,7 +183,7 @@ namespace DDZ
                                 OutShowJiabei(tseat.@double);
                             }
                         }
-                        else if (tableState == (int)TableState.PLAY)
+                        else if (tableState == Normal4Manager.TABLE_STATE_PLAYING)
                         {
                             if (Normal4Manager.Instance.tableInfo.stat.nowop == Normal4Manager.Instance.oppositeSeatId)
                             {
@@ -228,19 +228,19 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case (int)TableState.TB_NONE:
+                case Normal4Manager.ST_IDLE:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     break;
-                case (int)TableState.WAIT:
+                case Normal4Manager.ST_READY:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case (int)TableState.RESULT:
+                case Normal4Manager.ST_FINAL:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
@@ -263,8 +263,8 @@ namespace DDZ
         {
             string voiceName = ""; // 播放音效
             // Live plays are ignored unless this seat is PLAYING. A replay of the last hand
-            // (islast) passes even after the state has moved on, for example to RESULT.
-            if (curStat != (int)SeatState.PLAYING && !islast)
+            // (islast) passes even after the state has moved on, for example to the final state.
+            if (curStat != Normal4Manager.ST_PLAYING && !islast)
             {
                 return;
             }
@@ -291,27 +291,27 @@ namespace DDZ
             {
                 switch (outCardType)
                 {
-                    case (int)Normal4CardType.Shunzi:
+                    case (int)CardGroupType.SHUNZI_CARD:
                         Normal4TableFxCtrl.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3f, false);
                         SoundMgr.Instance.PlayVoice("shunzi");
                         break;
-                    case (int)Normal4CardType.Liandui:
+                    case (int)CardGroupType.LIANDUI_CARD:
                         Normal4TableFxCtrl.Instance.PlayFx("LianduiEff/Liandui.prefab", fxUiPosTran, 3f, false);
                         SoundMgr.Instance.PlayVoice("liandui");
                         break;
-                    case (int)Normal4CardType.Feiji:
-                    case (int)Normal4CardType.Feiji2:
-                    case (int)Normal4CardType.Feiji3:
+                    case (int)CardGroupType.AIRCRAFT_CARD:
+                    case (int)CardGroupType.AIRCRAFT_SINGLE_CARD:
+                    case (int)CardGroupType.AIRCRAFT_DOUBLE_CARD:
                         // On wide screens the plane, bomb and rocket effects use the anchor two
                         // levels up. Otherwise they use the one three levels up.
                         Normal4TableFxCtrl.Instance.PlayFx("DDZ_Feiji/DDZ_Feiji.prefab", GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"), 3f, false);
                         SoundMgr.Instance.PlayVoice("plane");
                         break;
-                    case (int)Normal4CardType.Bomb:
+                    case (int)CardGroupType.BOMB_CARD:
                         Normal4TableFxCtrl.Instance.PlayFx_PlayCardBomb2D(1004, GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"), outcards.Count);
                         SoundMgr.Instance.PlayVoice("bomb");
                         break;
-                    case (int)Normal4CardType.Rocket:
+                    case (int)CardGroupType.ROCKET:
                         Normal4TableFxCtrl.Instance.PlayFx_PlayCardRocket2D(fxUiPosTran,GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"));
                         SoundMgr.Instance.PlayVoice("rocket");
                         break;
@@ -552,16 +552,16 @@ namespace DDZ
             List<int> outcardsResult = new List<int>();
             switch (outCardType)
             {
-                case (int)Normal4CardType.Sandai:
-                case (int)Normal4CardType.Sandai1:
-                case (int)Normal4CardType.Feiji2:
+                case (int)CardGroupType.THREE_WITH_ONE_SINGLE:
+                case (int)CardGroupType.THREE_WITH_ONE_PAIR:
+                case (int)CardGroupType.AIRCRAFT_SINGLE_CARD:
                     outcardsResult = Normal4CardHelper.SortSandai(outsortcards);
                     break;
-                case (int)Normal4CardType.Feiji3:
+                case (int)CardGroupType.AIRCRAFT_DOUBLE_CARD:
                     outcardsResult = Normal4CardHelper.SortFeijiWithPair(outsortcards);
                     break;
-                case (int)Normal4CardType.Sidai:
-                case (int)Normal4CardType.Sidai2:
+                case (int)CardGroupType.FOUR_WITH_TWO_SINGLE:
+                case (int)CardGroupType.FOUR_WITH_TWO_PAIR:
                     outcardsResult = Normal4CardHelper.SortSidai(outsortcards);
                     break;
                 default:

@@ -275,7 +275,7 @@ public class Normal4TopComment : BaseTableTopComment
     private void DecorationBtnFunc()
     {
         Singleton<DecorationMgr>.Instance.withAction = DecorationGetListWithAction.WithOpenDescorationInGame;
-        Singleton<DecorationMgr>.Instance.GetDecorationListByType((int) DecorationType.DECORATION_TYPE_INTABLE);
+        Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)eDecorationType.DecorationTypeTable);
     }
 
     /// <summary>

@@ -166,7 +166,7 @@ namespace DDZ
             TableMsgSender.Instance.SendMsg_RoomLeave();
 
             //调谐器退出返回最近选择
-            HallInfo.Instance.roomList.selectModeInit = (int)SelectRoomMode.Sniper;
+            HallInfo.Instance.roomList.selectModeInit = RoomModeLaizi.RoomModeLaizi_Qiwangwuersan;
         }
 
         /// <summary>
@@ -218,8 +218,8 @@ namespace DDZ
             switch (stat)
             {
                 //开局
-                case (int)TALVARIO_GameStatus.Started:
-                case (int)TALVARIO_GameStatus.Secret:
+                case TALVARIOManager.TABLE_STATE_IDLE:
+                case TALVARIOManager.TABLE_STATE_WAITING_START:
                     roominfo = RoomMgr.Instance.curRoomInfo;
                     // With no current room info the fee and win-cap strip is hidden instead of
                     // showing stale values.
@@ -241,10 +241,10 @@ namespace DDZ
                     newRoundBtn.gameObject.SetActive(false);
                     break;
                 //叫分
-                case (int)TALVARIO_GameStatus.Bid:
-                case (int)TALVARIO_GameStatus.FinalPoker://亮牌
-                case (int)TALVARIO_GameStatus.Playing:
-                case (int)TALVARIO_GameStatus.PlayingWaitStart02:
+                case TALVARIOManager.TABLE_STATE_READY:
+                case TALVARIOManager.TABLE_STATE_USER_SELECT_CARDS://亮牌
+                case TALVARIOManager.TABLE_STATE_USER_DISCARD_CARDS:
+                case TALVARIOManager.TABLE_STATE_PLAYING:
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(true);
                     newRoundBtn.gameObject.SetActive(false);
@@ -253,7 +253,7 @@ namespace DDZ
                     ShowSharkChargeIcon();
                     break;
                 //结算
-                case (int)TALVARIO_GameStatus.GameOver://游戏结束 结算
+                case TALVARIOManager.TABLE_STATE_FINAL://游戏结束 结算
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(false);
                     SetBtnActive(_btnTaskTrans.gameObject, false);
@@ -266,7 +266,7 @@ namespace DDZ
                     newRoundBtn.gameObject.SetActive(false);
                     break;
                 //破产送金币结算
-                case (int)TALVARIO_GameStatus.BankruptComp:
+                case TALVARIOManager.TABLE_STATE_RENSHU:
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(false);
                     SetBtnActive(_btnTaskTrans.gameObject, false);

@@ -35,7 +35,7 @@ namespace DDZ
                 // The cast yields null if the asset is not a Sprite, which clears the image.
                 _dizhuTag.GetComponent<Image>().sprite = spr as Sprite;
 
-            }, bKeepInMemory: true, bSyncLoad: false);
+            }, isResident: true);
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace DDZ
                 if (_dizhuTag == null) return;
                 _dizhuTag.GetComponent<Image>().sprite = spr as Sprite;
 
-            }, bKeepInMemory: true, bSyncLoad: false);
+            }, isResident: true);
         }
     }
 }

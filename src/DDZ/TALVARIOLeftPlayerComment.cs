@@ -510,29 +510,29 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case (int) CustomDDZConfig.TALVARIO_SeatState.START: //10
+                case TALVARIOManager.ST_IDLE: //10
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     renshuTextGo.SetActive(false);
                     break;
-                case (int) CustomDDZConfig.TALVARIO_SeatState.Ready: //21
+                case TALVARIOManager.ST_RENSHU: //21
                     ShowOutOp(null);
                     paishuObj.SetActive(true);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     renshuTextGo.SetActive(true);
                     break;
-                case (int) CustomDDZConfig.TALVARIO_SeatState.GAME: //20
+                case TALVARIOManager.ST_PLAYING: //20
                     break;
-                case (int) CustomDDZConfig.TALVARIO_SeatState.END:
+                case TALVARIOManager.ST_FINAL:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
 
-                case (int) CustomDDZConfig.TALVARIO_SeatState.ABORT: //12
+                case TALVARIOManager.ST_READY: //12
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
@@ -562,7 +562,7 @@ namespace DDZ
 
             // Plays are ignored unless the seat is in GAME; the end-of-round reveal passes islast
             // and is allowed in any state.
-            if (curStat != (int) CustomDDZConfig.TALVARIO_SeatState.GAME && islast == false)
+            if (curStat != TALVARIOManager.ST_PLAYING && islast == false)
             {
                 return;
             }
@@ -601,13 +601,13 @@ namespace DDZ
                     outcardsTran.GetComponent<RectTransform>().anchoredPosition = new Vector2(-61.5f, -57f);
                     switch (outCardType)
                     {
-                        case (int) CustomDDZConfig.TALVARIO_CardType.Chaintube:
+                        case (int)CardGroupType.SHUNZI_CARD:
                             //顺子
                             TALVARIOTableFxCtrl.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3f);
                             SoundMgr.Instance.PlayVoice("shunzi");
                             break;
-                        case (int) CustomDDZConfig.TALVARIO_CardType.Bomb_KingKong:
-                        case (int) CustomDDZConfig.TALVARIO_CardType.Bomb_4Wild:
+                        case (int)CardGroupType.ROCKET:
+                        case (int)CardGroupType.BOMB_CARD:
                             string resPath = "";
                             // outBombType picks the bomb effect: 3, 4 and 2 each have their own, 5
                             // and above share one, and any other value leaves the path empty.
@@ -694,8 +694,8 @@ namespace DDZ
                         // out-card animation.
                         bool isLastTurn = myCards.Count < 1;
                         MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniTALVARIO(isLastTurn,
-                            (outCardType == (int) CustomDDZConfig.TALVARIO_CardType.Bomb_KingKong ||
-                             outCardType == (int) CustomDDZConfig.TALVARIO_CardType.Bomb_4Wild),
+                            (outCardType == (int)CardGroupType.ROCKET ||
+                             outCardType == (int)CardGroupType.BOMB_CARD),
                             new Vector3(-61.5f, -57f, 0),
                             outcardsTran, myoutCardEffTran,
                             outcards, "leftSeat", false, outCardType, chu7_anim, false);
@@ -776,7 +776,7 @@ namespace DDZ
             // stay off.
             yield return new WaitForSeconds(1.068f);
 
-            if (curStat == (int) CustomDDZConfig.TALVARIO_SeatState.START)
+            if (curStat == TALVARIOManager.ST_IDLE)
             {
                 yield break;
             }

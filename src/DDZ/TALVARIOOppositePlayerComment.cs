@@ -76,7 +76,7 @@ namespace DDZ
             jingshidengObj = transform.Find("DisplayTrans/DDZ_gandengyan_paizhuo_yupai_effect").gameObject;
             // Runs the init state so that stale out-cards, markers and the player count are
             // cleared before first use.
-            UpdateState((int)DDZ_STATE.TABLE_ST_GAME_INIT);
+            UpdateState(TALVARIOManager.ST_IDLE);
 
             paishuObj.SetActive(false);
             jingshidengObj.SetActive(false);
@@ -330,20 +330,20 @@ namespace DDZ
             curStat = tseat.state;
             switch (tseat.state)
             {
-                case (int)DDZ_STATE.TABLE_ST_GAME_INIT:    //10
-                case (int)DDZ_STATE.TABLE_ST_WAIT_HANDCARD://12
+                case TALVARIOManager.ST_IDLE:    //10
+                case TALVARIOManager.ST_READY://12
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
 
-                case (int)DDZ_STATE.TABLE_ST_PLAYING:    //20:TABLE_ST_PLAYING
+                case TALVARIOManager.ST_PLAYING:    //20:TABLE_ST_PLAYING
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
-                    if (tableState == (int)DDZ_STATE.TABLE_ST_PLAYING)
+                    if (tableState == TALVARIOManager.TABLE_STATE_PLAYING)
                     {
                         // These values are read from the shared table state, not from tseat, so
                         // they must be current before this is called.
@@ -400,32 +400,32 @@ namespace DDZ
 
             switch (state)
             {
-                case (int)DDZ_STATE.TABLE_ST_GAME_INIT:    //10
+                case TALVARIOManager.ST_IDLE:    //10
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     renshuTextGo.SetActive(false);
                     break;
-                case (int)DDZ_STATE.TABLE_ST_QIWANG_FINISH:
+                case TALVARIOManager.ST_RENSHU:
                     ShowOutOp(null);
                     paishuObj.SetActive(true);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     renshuTextGo.SetActive(true);
                     break;
-                case (int)DDZ_STATE.TABLE_ST_WAIT_HANDCARD:
+                case TALVARIOManager.ST_READY:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case (int)DDZ_STATE.TABLE_ST_SETTLEMENT:
+                case TALVARIOManager.ST_FINAL:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case (int)DDZ_STATE.TABLE_ST_PLAYING:
+                case TALVARIOManager.ST_PLAYING:
                     break;
             }
         }
@@ -507,7 +507,7 @@ namespace DDZ
             string voiceName = "";
             // Outside the playing state, plays are ignored. The one exception is the final reveal
             // of remaining cards (islast).
-            if (this.curStat != (int)DDZ_STATE.TABLE_ST_PLAYING && !islast)
+            if (this.curStat != TALVARIOManager.ST_PLAYING && !islast)
             {
                 return;
             }
@@ -533,7 +533,7 @@ namespace DDZ
             {
                 if (!islast)
                 {
-                    if (outCardType == (int)SanJiaoCardType.Type_shunzi)
+                    if (outCardType == (int)CardGroupType.SHUNZI_CARD)
                     {
                         //播放顺子特效和音效 摇摆的幅度要小
                         TALVARIOTableFxCtrl.Instance.PlayFx("ShunziEff/ShunZi.prefab", this.fxUiPosTran, 3, false);
@@ -541,18 +541,18 @@ namespace DDZ
                     }
                     // The range is inclusive, so every card type from four-bomb through big-joker
                     // bomb plays a bomb effect.
-                    if ((int)SanJiaoCardType.Type_four_bomb <= outCardType && outCardType <= (int)SanJiaoCardType.Type_big_joker_bomb)
+                    if ((int)CardGroupType.BOMB_CARD <= outCardType && outCardType <= (int)CardGroupType.ROCKET)
                     {
                         string burstEffName = "";
-                        if (outBombType == (int)SanJiaoCardType.SubType5_KongLong)
+                        if (outBombType == (int)EnumTALVARIOGameLevelBombRelevantType.BombTypePerfectJoker)
                         {
                             burstEffName = "DDZ_qiwangtie_konglong_yaokongqi/DDZ_qiwangtie_konglong_yaokongqi_use_01.prefab";
                         }
-                        else if (outBombType == (int)SanJiaoCardType.SubTypeby5_Bigboom)
+                        else if (outBombType == (int)EnumTALVARIOGameLevelBombRelevantType.BombTypePerfectLaizi)
                         {
                             burstEffName = "DDZ_qiwangtie_konglong_yaokongqi/DDZ_qiwangtie_konglong_yaokongqi_use_03.prefab";
                         }
-                        else if (outBombType == (int)SanJiaoCardType.SubTypeby4_Youxialong)
+                        else if (outBombType == (int)EnumTALVARIOGameLevelBombRelevantType.BombTypePerfectJokerWithLaizi)
                         {
                             burstEffName = "DDZ_qiwangtie_konglong_yaokongqi/DDZ_qiwangtie_konglong_yaokongqi_use_02.prefab";
                         }
@@ -565,7 +565,7 @@ namespace DDZ
                         // screens.
                         var playerBomb = GameCommon.IsWideScreen() ? this.transform.parent.parent.Find("BottomParent/FxPai") : this.transform.parent.parent.parent.transform.Find("BottomParent/FxPai");
 
-                        TALVARIOTableFxCtrl.Instance.PlayTALVARIOBombBoomFx(playerBomb, bombLun, bombNumber, outBombType, burstEffName, topBombObj, new Vector3(0, 0, 0));
+                        TALVARIOTableFxCtrl.Instance.PlayTALVARIOBombBoomFx(playerBomb, bombLun, bombNumber, outBombType, burstEffName, topBombObj, new Vector3(0, 0, 0), false);
                        
                     }
                 }
@@ -615,7 +615,7 @@ namespace DDZ
                     {
                         // True when the list of my own cards is empty.
                         bool hasNextMan = (myCards.Count < 1);
-                        MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniTALVARIO(hasNextMan, (int)SanJiaoCardType.Type_four_bomb <= outCardType && outCardType <= (int)SanJiaoCardType.Type_big_joker_bomb, new Vector3(-40, 5, 0), this.outcardsTran, myoutCardEffTran, outcards, "oppositeSeat", false, outCardType, chu7_anim);
+                        MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniTALVARIO(hasNextMan, (int)CardGroupType.BOMB_CARD <= outCardType && outCardType <= (int)CardGroupType.ROCKET, new Vector3(-40, 5, 0), this.outcardsTran, myoutCardEffTran, outcards, "oppositeSeat", false, outCardType, chu7_anim);
                     }
                     else
                     {
@@ -681,7 +681,7 @@ namespace DDZ
             // The pass marker waits 1.068s before appearing, letting the knock effect play first.
             // If the table was reset to init during the wait, it stays hidden.
             yield return new WaitForSeconds(1.068f);
-            if (curStat == (int)DDZ_STATE.TABLE_ST_GAME_INIT)
+            if (curStat == TALVARIOManager.ST_IDLE)
                 yield break;
             ShowOutOp(buchuTrans);
         }
@@ -758,16 +758,16 @@ namespace DDZ
             List<int> sortedList = new List<int>();
             switch (outCardType)
             {
-                case (int)SanJiaoCardType.Type_three_and_two_combine:
-                case (int)SanJiaoCardType.Type_three_and_one:
-                case (int)SanJiaoCardType.Type_airplane_with_wings:
+                case (int)CardGroupType.THREE_WITH_ONE_PAIR:
+                case (int)CardGroupType.THREE_WITH_ONE_SINGLE:
+                case (int)CardGroupType.AIRCRAFT_SINGLE_CARD:
                     sortedList = TALVARIOCardHelper.SortSandai(outsortcards);
                     break;
-                case (int)SanJiaoCardType.Type_plane:
+                case (int)CardGroupType.AIRCRAFT_DOUBLE_CARD:
                     sortedList = TALVARIOCardHelper.SortFeijiWithPair(outsortcards);
                     break;
-                case (int)SanJiaoCardType.Type_four_with_two:
-                case (int)SanJiaoCardType.Type_black_and_red_shuangfei:
+                case (int)CardGroupType.FOUR_WITH_TWO_SINGLE:
+                case (int)CardGroupType.FOUR_WITH_TWO_PAIR:
                     sortedList = TALVARIOCardHelper.SortSidai(outsortcards);
                     break;
                 default:

@@ -74,7 +74,7 @@ namespace DDZ
             jingshidengObj = transform.Find("DisplayTrans/DDZ_gandengyan_paizhuo_yupai_effect").gameObject;
             // The seat starts in the prepare state so old cards and status markers are cleared
             // before the first update.
-            UpdateState((int)EnumTALVARIOGameLevelTableStep.GameStatePrepare);
+            UpdateState(TALVARIOManager.ST_IDLE);
             paishuObj.SetActive(false);
             jingshidengObj.SetActive(false);
             // The card back is set once here and again whenever the decoration event fires; the
@@ -392,19 +392,19 @@ namespace DDZ
             curStat = tseat.state;
             switch (tseat.state)
             {
-                case (int)EnumTALVARIOGameLevelSeatStep.SeatStatePrepare:
-                case (int)EnumTALVARIOGameLevelSeatStep.SeatStateClean://未准备
+                case TALVARIOManager.ST_IDLE:
+                case TALVARIOManager.ST_READY://未准备
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case (int)EnumTALVARIOGameLevelSeatStep.SeatStateOp://出牌状态
+                case TALVARIOManager.ST_PLAYING://出牌状态
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
-                    if (tableState == (int)EnumTALVARIOGameLevelTableStep.GameStatePlay)
+                    if (tableState == TALVARIOManager.TABLE_STATE_PLAYING)
                     {
                         var newTrick = MonoSingleton<TALVARIOManager>.Instance.tableInfo.stat.isNewTrick;
                         var cardsend = MonoSingleton<TALVARIOManager>.Instance.tableInfo.stat.isNewTrickCardSent;
@@ -452,32 +452,32 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case (int)EnumTALVARIOGameLevelTableStep.GameStatePrepare:
+                case TALVARIOManager.ST_IDLE:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     renshuTextGo.SetActive(false);
                     break;
-                case (int)EnumTALVARIOGameLevelTableStep.GameStateCallScore:
+                case TALVARIOManager.ST_RENSHU:
                     ShowOutOp(null);
                     paishuObj.SetActive(true);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     renshuTextGo.SetActive(true);
                     break;
-                case (int)EnumTALVARIOGameLevelTableStep.GameStateOver:
+                case TALVARIOManager.ST_READY:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case (int)EnumTALVARIOGameLevelTableStep.GameStateLastOver:
+                case TALVARIOManager.ST_FINAL:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case (int)EnumTALVARIOGameLevelTableStep.GameStatePlay:
+                case TALVARIOManager.ST_PLAYING:
                     break;
             }
         }
@@ -500,7 +500,7 @@ namespace DDZ
             bool isPassCard = false;
             // Plays are only handled while this seat is in the operating state; the final hand
             // reveal, marked by islast, is handled in any state.
-            if (curStat != (int)EnumTALVARIOGameLevelSeatStep.SeatStateOp && !islast)
+            if (curStat != TALVARIOManager.ST_PLAYING && !islast)
             {
                 return;
             }
@@ -535,12 +535,12 @@ namespace DDZ
                     outcardsTran.GetComponent<RectTransform>().anchoredPosition = new Vector2(61.5f, -57);
                     switch (outCardType)
                     {
-                        case (int)EnumTALVARIOGameLevelOutMessageType.MsgType_StraightSingle:
+                        case (int)CardGroupType.SHUNZI_CARD:
                             TALVARIOTableFxCtrl.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3, false);
                             SoundMgr.Instance.PlayVoice("shunzi");
                             break;
-                        case (int)EnumTALVARIOGameLevelOutMessageType.MsgType_Bomb:
-                        case (int)EnumTALVARIOGameLevelOutMessageType.MsgType_LightningFly:
+                        case (int)CardGroupType.BOMB_CARD:
+                        case (int)CardGroupType.ROCKET:
                             string bombAnimName = "";
                             // The three perfect bomb types each pick their own right-side effect,
                             // and any type at or above BombTypeNormal that is not one of those
@@ -566,7 +566,7 @@ namespace DDZ
                             // On wide screens the effect parent is found two levels up; otherwise
                             // it is found three levels up.
                             TALVARIOTableFxCtrl.Instance.PlayTALVARIOBombBoomFx(GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"),
-                            bombLun, bombNumber, outBombType, bombAnimName, normalBombParent);
+                            bombLun, bombNumber, outBombType, bombAnimName, normalBombParent, new Vector3(0, 0, 0), false);
                             break;
                     }
                 }
@@ -622,7 +622,7 @@ namespace DDZ
                         // The play animation is told whether this seat has no cards left after
                         // this play.
                         var isLast = myCards.Count < 1;
-                        MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniTALVARIO(isLast, outCardType == (int)EnumTALVARIOGameLevelOutMessageType.MsgType_ThreeWithRocket || outCardType == (int)EnumTALVARIOGameLevelOutMessageType.MsgType_ThreeWithPairWithRocket,
+                        MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniTALVARIO(isLast, outCardType == (int)CardGroupType.BOMB_CARD || outCardType == (int)CardGroupType.ROCKET,
                                 new Vector3(61.5f, -57, 0), outcardsTran, myoutCardEffTran, outcards, "rightSeat", false, outCardType, chu7_anim, false);
                     }
                     else//最后发牌动画
@@ -695,7 +695,7 @@ namespace DDZ
             // The 1.068 second wait lets the knock effect play; if the table has gone back to
             // prepare in the meantime, the pass marker is not shown.
             yield return new WaitForSeconds(1.068f);
-            if (curStat == (int)EnumTALVARIOGameLevelTableStep.GameStatePrepare)
+            if (curStat == TALVARIOManager.ST_IDLE)
             {
                 yield break;
             }
@@ -768,23 +768,23 @@ namespace DDZ
             List<int> newSortCards = new List<int>();
             switch (outCardType)
             {
-                case (int)EnumTALVARIOGameLevelOutMessageType.MsgType_ThreeWithSingle://三带一
-                case (int)EnumTALVARIOGameLevelOutMessageType.MsgType_ThreeWithPair://三带二
-                case (int)EnumTALVARIOGameLevelOutMessageType.MsgType_ThreeWithRocket://三带王炸
-                    // Three-with-one, three-with-pair and three-with-rocket plays are reordered by
+                case (int)CardGroupType.THREE_WITH_ONE_SINGLE://三带一
+                case (int)CardGroupType.THREE_WITH_ONE_PAIR://三带二
+                case (int)CardGroupType.AIRCRAFT_SINGLE_CARD:
+                    // Three-with-one, three-with-pair and plane-with-singles plays are reordered by
                     // the three-with helper, and four-with plays by their own helper; all other
                     // types keep their order.
                     newSortCards = TALVARIOCardHelper.SortSandai(outsortcards);
                     break;
-                case (int)EnumTALVARIOGameLevelOutMessageType.MsgType_LightningWithPair://飞机带对
+                case (int)CardGroupType.AIRCRAFT_DOUBLE_CARD://飞机带对
                     newSortCards = TALVARIOCardHelper.SortFeijiWithPair(outsortcards);
                     break;
-                case (int)EnumTALVARIOGameLevelOutMessageType.MsgType_FourWithTwoSingle://四带二
-                case (int)EnumTALVARIOGameLevelOutMessageType.MsgType_FourWithTwoPair://四带二对
+                case (int)CardGroupType.FOUR_WITH_TWO_SINGLE://四带二
+                case (int)CardGroupType.FOUR_WITH_TWO_PAIR://四带二对
                     newSortCards = TALVARIOCardHelper.SortSidai(outsortcards);
                     break;
-                case (int)EnumTALVARIOGameLevelOutMessageType.MsgType_Bomb:
-                case (int)EnumTALVARIOGameLevelOutMessageType.MsgType_StraightPair:
+                case (int)CardGroupType.BOMB_CARD:
+                case (int)CardGroupType.LIANDUI_CARD:
                 default:
                     newSortCards = outsortcards;
                     break;

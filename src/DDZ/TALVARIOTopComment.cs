@@ -499,7 +499,7 @@ namespace DDZ
                     {
                         // Stage 11 asks for fresh table buy info before showing the card maker.
                         // Stage 10 only hides it.
-                        Singleton<DiscountStoreMgr>.Instance.SendGetTableBuyItemsInfo((int)DDZBuyItemType.Table);
+                        Singleton<DiscountStoreMgr>.Instance.SendGetTableBuyItemsInfo(SceneType.Table);
                         cardMakerCom.ShowCardMaker();
                     }
                     SetDiZhuCardState(false);
@@ -534,7 +534,7 @@ namespace DDZ
                     // 12.
                     SetDiZhuCardState(stat!=12);
                     break;
-                case (int)eTable.TABLE_STAGE_SETTLE:
+                case TALVARIOManager.TABLE_STATE_FINAL:
                     SetDiZhuCardState(false);
                     _btnBoxGo.SetActive(false);
                     _returnBtn.gameObject.SetActive(true);
@@ -587,7 +587,7 @@ namespace DDZ
             if (kdpLeftNun==-1)
             {
                 //-1 未请求购买数据
-                Singleton<DiscountStoreMgr>.Instance.SendGetTableBuyItemsInfo((int)DDZBuyItemType.Table);
+                Singleton<DiscountStoreMgr>.Instance.SendGetTableBuyItemsInfo(SceneType.Table);
                 return;
             }
             //向牌桌对象获取倍率信息
@@ -647,7 +647,7 @@ namespace DDZ
         /// <param name="netpackage"></param>
         protected void ProdDeliveryMsgRspHandler(TMsgBody netpackage)
         {
-            Singleton<DiscountStoreMgr>.Instance.SendGetTableBuyItemsInfo((int)DDZBuyItemType.Table);
+            Singleton<DiscountStoreMgr>.Instance.SendGetTableBuyItemsInfo(SceneType.Table);
         }
 
         /// <summary>

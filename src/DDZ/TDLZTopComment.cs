@@ -285,7 +285,7 @@ namespace DDZ
         private void DecorationBtnFunc()
         {
             DecorationMgr.Instance.withAction = DDZ.DecorationGetListWithAction.WithOpenDescorationInGame;
-            DecorationMgr.Instance.GetDecorationListByType((int)DecorationMgr.DecorationType.Table);
+            DecorationMgr.Instance.GetDecorationListByType((int)eDecorationType.DecorationTypeTable);
         }
 
         void CancelToStartGame()

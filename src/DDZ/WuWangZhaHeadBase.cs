@@ -280,7 +280,7 @@ namespace DDZ
             // Grades of 0 and below map to background grade 0, e.g. grade 3 gives 2.
             int bgGrade = Mathf.Max(0, titleGrade - 1);
             int _index = Singleton<UserTitleMgr>.Instance.CountTitleBg(bgGrade);
-            Sprite bgSp = Singleton<UserTitleMgr>.Instance.titleBg[_index];
+            var bgSp = Singleton<UserTitleMgr>.Instance.titleBg[_index];
 
             bool isShow = !string.IsNullOrEmpty(userName);
             _userNameBgImg.gameObject.SetActive(isShow);

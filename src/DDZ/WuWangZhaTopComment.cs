@@ -332,7 +332,7 @@ namespace DDZ
         private void DecorationBtnFunc()
         {
                 Singleton<DecorationMgr>.Instance.withAction = DecorationGetListWithAction.WithOpenDescorationInGame;
-                Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)DecorationType.TYPE_CARD);
+                Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)eDecorationType.DecorationTypeTable);
         }
 
         private void CancelToStartGame()
