@@ -78,7 +78,7 @@ public class TDLZLeftPlayerComment : MonoBehaviour
 
         // Start from the empty state so no leftover badge, count or light shows before server data
         // arrives.
-        UpdateState((int)COMMONSTATE.NULL);
+        UpdateState(TiandilaiziManager.ST_IDLE);
         paishuObj.SetActive(false);
         jingshidengObj.SetActive(false);
 
@@ -140,8 +140,8 @@ public class TDLZLeftPlayerComment : MonoBehaviour
         curStat = tseat.state;
         switch (tseat.state)
         {
-            case (int)COMMONSTATE.NULL:
-            case (int)COMMONSTATE.READY:
+            case TiandilaiziManager.ST_IDLE:
+            case TiandilaiziManager.ST_READY:
                 ClearOutCards();
                 ShowOutOp(null);
 
@@ -149,7 +149,7 @@ public class TDLZLeftPlayerComment : MonoBehaviour
                 jingshidengObj.SetActive(false);
 
                 break;
-            case (int)COMMONSTATE.PLAY:
+            case TiandilaiziManager.ST_PLAYING:
                 ClearOutCards();
                 ShowOutOp(null);
 
@@ -160,7 +160,7 @@ public class TDLZLeftPlayerComment : MonoBehaviour
 
                 // Call phase: if this seat is acting, show its clock with 10s; otherwise show the
                 // choice it already made, as a grab or a score by table mode.
-                if (tableState == (int)DDZ_GAMESTATE.COMMONSTATE_INCLUDENGJIAOINHAVE)
+                if (tableState == TiandilaiziManager.TABLE_STATE_USER_DIZHU)
                 {
                     if (MonoSingleton<TiandilaiziManager>.Instance.tableInfo.stat.nowop == MonoSingleton<TiandilaiziManager>.Instance.leftSeatId)
                     {
@@ -177,7 +177,7 @@ public class TDLZLeftPlayerComment : MonoBehaviour
                         OutShowCall(tseat.call);
                     }
                 }
-                else if (tableState == (int)DDZ_GAMESTATE.TIANDILAIZI_8H_JIABEI)
+                else if (tableState == TiandilaiziManager.TABLE_STATE_USER_JIABEI)
                 {
                     // A double value of 0 means no choice yet, so the clock runs with 3s.
                     if (tseat.@double == 0)
@@ -187,7 +187,7 @@ public class TDLZLeftPlayerComment : MonoBehaviour
                     }
                     OutShowJiabei(tseat.@double);
                 }
-                else if (tableState == (int)DDZ_GAMESTATE.COMMONSTATE_INGAME)
+                else if (tableState == TiandilaiziManager.TABLE_STATE_PLAYING)
                 {
                     if (MonoSingleton<TiandilaiziManager>.Instance.tableInfo.stat.nowop == MonoSingleton<TiandilaiziManager>.Instance.leftSeatId)
                     {
@@ -229,7 +229,7 @@ public class TDLZLeftPlayerComment : MonoBehaviour
         curStat = state;
         switch (state)
         {
-            case (int)COMMONSTATE.NULL:
+            case TiandilaiziManager.ST_IDLE:
                 {
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
@@ -238,7 +238,7 @@ public class TDLZLeftPlayerComment : MonoBehaviour
                     ClearOutCards();
                 }
                 break;
-            case (int)COMMONSTATE.READY:
+            case TiandilaiziManager.ST_READY:
                 {
                     ClearOutCards();
                     ShowOutOp(null);
@@ -247,14 +247,14 @@ public class TDLZLeftPlayerComment : MonoBehaviour
                     jingshidengObj.SetActive(false);
                 }
                 break;
-            case (int)COMMONSTATE.NOREADY:
+            case TiandilaiziManager.ST_FINAL:
                 {
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                 }
                 break;
-            case (int)COMMONSTATE.PLAY:
+            case TiandilaiziManager.ST_PLAYING:
                 break;
         }
     }
@@ -273,7 +273,7 @@ public class TDLZLeftPlayerComment : MonoBehaviour
         string voiceName = "";
         // Plays are ignored unless this seat is in PLAY, except for the last-hand replay (islast),
         // which is shown in any state.
-        if (curStat != (int)COMMONSTATE.PLAY && !islast)
+        if (curStat != TiandilaiziManager.ST_PLAYING && !islast)
         {
             return;
         }
@@ -311,36 +311,36 @@ public class TDLZLeftPlayerComment : MonoBehaviour
                 switch (outCardType)
                 {
                     // Simple groups play no special effect.
-                    case (int)CARDOUTTYPE.GROUP2:
-                    case (int)CARDOUTTYPE.GROUP3:
-                    case (int)CARDOUTTYPE.GROUP4:
-                    case (int)CARDOUTTYPE.GROUP5:
+                    case (int)CardGroupType.DOUBLE_CARD:
+                    case (int)CardGroupType.THREE_CARD:
+                    case (int)CardGroupType.THREE_WITH_ONE_SINGLE:
+                    case (int)CardGroupType.THREE_WITH_ONE_PAIR:
                         break;
 
                     #region 飞机 连对 顺子 炸弹 王炸 火箭 特效
 
-                    case (int)CARDOUTTYPE.GROUP8_9_10_9P:
-                    case (int)CARDOUTTYPE.GROUP9:
-                    case (int)CARDOUTTYPE.GROUP10:
+                    case (int)CardGroupType.AIRCRAFT_CARD:
+                    case (int)CardGroupType.AIRCRAFT_SINGLE_CARD:
+                    case (int)CardGroupType.AIRCRAFT_DOUBLE_CARD:
                         // Wide screens look two levels up for the effect anchor, others three
                         // levels up; the Find result is used directly, so the path must exist in
                         // the active layout.
                         MonoSingleton<TDLZTableFxCtrl>.Instance.PlayFx("DDZ_Feiji/DDZ_Feiji.prefab", GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"), 3);
                         SoundMgr.Instance.PlayVoice("plane");
                         break;
-                    case (int)CARDOUTTYPE.GROUP7:
+                    case (int)CardGroupType.LIANDUI_CARD:
                         MonoSingleton<TDLZTableFxCtrl>.Instance.PlayFx("LianduiEff/Liandui.prefab", fxUiPosTran, 3);
                         SoundMgr.Instance.PlayVoice("liandui");
                         break;
-                    case (int)CARDOUTTYPE.GROUP6:
+                    case (int)CardGroupType.SHUNZI_CARD:
                         MonoSingleton<TDLZTableFxCtrl>.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3);
                         SoundMgr.Instance.PlayVoice("shunzi");
                         break;
-                    case (int)CARDOUTTYPE.GROUP13:
+                    case (int)CardGroupType.BOMB_CARD:
                         MonoSingleton<TDLZTableFxCtrl>.Instance.PlayFx_PlayCardBomb2D(1002, GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"), outCardType2, outcards.Count);
                         SoundMgr.Instance.PlayVoice("bomb");
                         break;
-                    case (int)CARDOUTTYPE.GROUP14:
+                    case (int)CardGroupType.ROCKET:
                         MonoSingleton<TDLZTableFxCtrl>.Instance.PlayFx_PlayCardRocket2D(fxUiPosTran, GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"));
                         SoundMgr.Instance.PlayVoice("rocket");
                         break;

@@ -320,7 +320,7 @@ namespace DDZ
 					GameObject tmpcopy = UnityEngine.Object.Instantiate(_cardPrefab_M, outcardsTran);
 					tmpcopy.transform.LocalNormalize();
 					TDLZCardEndComponent endComponent = tmpcopy.AddComponent<TDLZCardEndComponent>();
-					endComponent.SetCardInfoByServerNum(item, isBlackB0: false);
+					endComponent.SetCardInfoByServerNum(item, doRotate: false);
 					endComponent.SetDizhuShow(isShow: false);
 					endComponent.SetGrayShow(islast);
 					if (!islast)
@@ -527,7 +527,7 @@ namespace DDZ
 			// use the fixed group order, so pairs and triples sit together.
 			if (CardUtil.GetCardGroupType(CardCommon.FixedCardListSorted(CardCommon.GetCardListSorted(outsortcards)), out int _) == CardGroupType.NULL)
 			{
-				result = CardCommon.ConvertCardInfoList2SeverNumList(CardCommon.GetCardListSorted(CardCommon.ConvertServerNumList2CardInfoList(outsortcards), isTailFront: true));
+				result = CardCommon.ConvertCardInfoList2SeverNumList(CardCommon.GetCardListSorted(CardCommon.ConvertServerNumList2CardInfoList(outsortcards), isHandCard: true));
 			}
 			else
 			{

@@ -192,7 +192,7 @@ namespace DDZ
                 {
                     fx.localScale = new Vector3(-1, 1, 1);
                 }
-            }, isUi: false);
+            }, needlmh: false);
 
         }
 
@@ -212,7 +212,7 @@ namespace DDZ
                 {
                     fx.localScale = new Vector3(-1, 1, 1);
                 }
-            }, isUi: false);
+            }, needlmh: false);
         }
 
         IEnumerator GetBombShowEnd(float effEndTime)
@@ -229,7 +229,7 @@ namespace DDZ
         }
 
         /// <summary>
-        /// Same as PlayFx but loads with LoadEff's default isUi value instead of false.
+        /// Same as PlayFx but loads with LoadEff's default needlmh value instead of false.
         /// </summary>
         public void PlayFx_HML(string path, Transform tran
          , float destroyTime = 3, bool isfanzhuan = false)

@@ -429,8 +429,8 @@ namespace DDZ
             cardMakerCom.UpdateState(stat);
             switch (stat)
             {
-                case TiandilaiziManager.TableInfoState.CCZ:
-                case TiandilaiziManager.TableInfoState.PlayerOut://当前出牌玩家
+                case TiandilaiziManager.TABLE_STATE_IDLE:
+                case TiandilaiziManager.TABLE_STATE_WAITING_START://当前出牌玩家
                     _downCardsTypeTrans.SetTransActive(false);
 
                     // Resets the menu when the button box is hidden, or when the open panel and
@@ -452,7 +452,7 @@ namespace DDZ
                     _witchHideBtn.gameObject.SetActive(false);
 
                     //左上角改牌器
-                    if (stat == TiandilaiziManager.TableInfoState.CCZ)
+                    if (stat == TiandilaiziManager.TABLE_STATE_IDLE)
                     {
                         cardMakerCom.HideCardMaker();
                     }
@@ -473,9 +473,9 @@ namespace DDZ
                     ShowSharkChargeIcon();
 
                     break;
-                case TiandilaiziManager.TableInfoState.Result:
-                case TiandilaiziManager.TableInfoState.MidCount:
-                case TiandilaiziManager.TableInfoState.AwardCountdown:
+                case TiandilaiziManager.TABLE_STATE_USER_DIZHU:
+                case TiandilaiziManager.TABLE_STATE_USER_JIABEI:
+                case TiandilaiziManager.TABLE_STATE_PLAYING:
                     if (!_btnBoxGo.activeSelf || (_boxPartGo.activeSelf == _boxMenuBtn.gameObject.activeSelf))
                     {
                         _btnBoxGo.SetActive(true);
@@ -500,7 +500,7 @@ namespace DDZ
                     break;
                 // Auto play hides the whole menu box but keeps the leave button. The recall button
                 // is hidden rather than re-evaluated.
-                case TiandilaiziManager.TableInfoState.Auto:
+                case TiandilaiziManager.TABLE_STATE_FINAL:
                     _btnBoxGo.SetActive(false);
                     _returnBtn.gameObject.SetActive(true);
                     UpdateWatchHideTips();

@@ -332,7 +332,7 @@ namespace DDZ
             // read from it without a null check.
             GaPlayMode = session.playMode;
 
-            CmdPackage package = QMessageTools.GetBaseSendPackage<QuickStartVo>("quick_start", "");
+            BaseNetSendPackage package = QMessageTools.GetBaseSendPackage<QuickStartVo>("quick_start", "");
 
             QuickStartVo qvo = package.@params as QuickStartVo;
             qvo.playMode = GaPlayMode;

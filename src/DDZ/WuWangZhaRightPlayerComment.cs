@@ -139,27 +139,27 @@ namespace DDZ
             switch (tseat.state)
             {
 
-                case DDZTable.AC_READY:
-                case DDZTable.AC_OFFLINE:
+                case WuWangZhaManager.ST_IDLE:
+                case WuWangZhaManager.ST_READY:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case DDZTable.AC_INGAME:
+                case WuWangZhaManager.ST_PLAYING:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     
-                    if (tableState == DDZTable.DDZ_TABLE_STAT_CALL)
+                    if (tableState == WuWangZhaManager.TABLE_STATE_USER_DIZHU)
                     {
                         // While calling, the seat whose turn it is shows a clock. Every other seat
                         // shows its recorded call, read as grab-style or score-style by the table
                         // mode.
                         if (WuWangZhaManager.Instance.tableInfo.stat.nowop == WuWangZhaManager.Instance.rightSeatId)
                         {
-                            OpreateAll(DDZTable.DDZTABLECLOCK_CALL_AUTO);
+                            OpreateAll((int)TableTimeCountType.OP);
                         }
                         else
                         {
@@ -173,24 +173,24 @@ namespace DDZ
                             }
                         }
                     }
-                    else if (tableState == DDZTable.DDZ_TABLE_STAT_CHEAT)
+                    else if (tableState == WuWangZhaManager.TABLE_STATE_USER_JIABEI)
                     {
                         // A double value of 0 means this seat has not chosen yet, so its clock is
                         // shown instead of a marker.
                         if (tseat.@double == 0)
                         {
-                            OpreateAll(DDZTable.DDZTABLECLOCK_JIABEI_AUTO);
+                            OpreateAll((int)TableTimeCountType.ASKVIDEODOUBLE);
                         }
                         else
                         {
                             OutShowJiabei(tseat.@double);
                         }
                     }
-                    else if (tableState == DDZTable.DDZ_TABLE_STAT_PLAY)
+                    else if (tableState == WuWangZhaManager.TABLE_STATE_PLAYING)
                     {
                         if (WuWangZhaManager.Instance.tableInfo.stat.nowop == WuWangZhaManager.Instance.rightSeatId)
                         {
-                            OpreateAll(DDZTable.DDZTABLECLOCK_OUTCARD);
+                            OpreateAll((int)TableTimeCountType.OP);
                         }
                         else if (WuWangZhaManager.Instance.tableInfo.stat.topseat == WuWangZhaManager.Instance.rightSeatId)
                         {
@@ -219,27 +219,27 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case DDZTable.DDZ_TABLE_STAT_WAIT_JOIN:
+                case WuWangZhaManager.ST_IDLE:
 
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     break;
-                case DDZTable.AC_OFFLINE:
+                case WuWangZhaManager.ST_READY:
 
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case DDZTable.AC_AFK:
+                case WuWangZhaManager.ST_FINAL:
 
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case DDZTable.AC_INGAME:
+                case WuWangZhaManager.ST_PLAYING:
                     break;
             }
         }
@@ -265,7 +265,7 @@ namespace DDZ
         {
             string voice = "";
             
-            if (curStat != DDZTable.AC_INGAME && !islast)
+            if (curStat != WuWangZhaManager.ST_PLAYING && !islast)
             {
                 return;
             }
@@ -301,28 +301,28 @@ namespace DDZ
                 {
                     switch (outCardType)
                     {
-                        case (int)CardType.TYPE_6_2_SHUN:
+                        case (int)CardGroupType.SHUNZI_CARD:
                             WuWangZhaTableFxCtrl.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3, false);
                             SoundMgr.Instance.PlayVoice("shunzi");
                             break;
-                        case (int)CardType.TYPE_7_3_LIAN:
+                        case (int)CardGroupType.LIANDUI_CARD:
                             WuWangZhaTableFxCtrl.Instance.PlayFx("LianduiEff/Liandui.prefab", fxUiPosTran, 3, false);
                             SoundMgr.Instance.PlayVoice("liandui");
                             break;
-                        case (int)CardType.TYPE_8_4_SANGE:
-                        case (int)CardType.TYPE_9_4_THREE:
-                        case (int)CardType.TYPE_10_4_FOUR:
+                        case (int)CardGroupType.AIRCRAFT_CARD:
+                        case (int)CardGroupType.AIRCRAFT_SINGLE_CARD:
+                        case (int)CardGroupType.AIRCRAFT_DOUBLE_CARD:
                             WuWangZhaManager.Instance.gameFinishGaInfo.AddPlanNum(1003);
                             SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceFeiji2"));
                             WuWangZhaTableFxCtrl.Instance.PlayFx(
                                 ThemeMgr.Instance.GetPathByName("feiji"),
                                 GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"), 3, false);
                             break;
-                        case (int)CardType.TYPE_13_4_LIANZHA:
+                        case (int)CardGroupType.BOMB_CARD:
                             WuWangZhaManager.Instance.gameFinishGaInfo.AddBombNum(1003);
                             WuWangZhaTableFxCtrl.Instance.PlayFx_PlayCardBomb2D(1003, GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai"), outBombType, lastSeat, headPlayerInfo);
                             break;
-                        case (int)CardType.TYPE_14_4_ROCKET:
+                        case (int)CardGroupType.ROCKET:
                             //火箭动画
                             Transform temFirePanTransform = GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai");
                             if (outBombType == (int)CardType.TYPE_BOMB)
@@ -387,7 +387,7 @@ namespace DDZ
                     //个人出牌后的飘字特效显示
                     bool isLastOneCard = (handsCards!=null && handsCards.Count < 1) ? true : false;
                     
-                    MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAni(isLastOneCard, (outCardType == WuWangZhaCardHelper.TYPE_13_4_LIANZHA || outCardType == WuWangZhaCardHelper.TYPE_14_4_ROCKET), new Vector3(56.9f, -44, 0), outcardsTran, myoutCardEffTran, outcards, "rightSeat");
+                    MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAni(isLastOneCard, (outCardType == (int)CardGroupType.BOMB_CARD || outCardType == (int)CardGroupType.ROCKET), new Vector3(56.9f, -44, 0), outcardsTran, myoutCardEffTran, outcards, "rightSeat");
 
                     // A new round means this play leads, so the lead voice is used. Otherwise the
                     // beat-the-top voice is used.
@@ -476,16 +476,16 @@ namespace DDZ
         {
             switch (callScore)
             {
-                case DDZLocalCardRule.CALLFIRST:
+                case (int)CallStatus.CALLSTATUS_READY:
                     ShowOutOp(bujiaoTrans);
                     break;
-                case DDZLocalCardRule.CALLONE:
+                case (int)CallStatus.CALLSTATUS_1FEN:
                     ShowOutOp(fen1Trans);
                     break;
-                case DDZLocalCardRule.CALLTWO:
+                case (int)CallStatus.CALLSTATUS_2FEN:
                     ShowOutOp(fen2Trans);
                     break;
-                case DDZLocalCardRule.CALLTHREE:
+                case (int)CallStatus.CALLSTATUS_3FEN:
                     ShowOutOp(fen3Trans);
                     break;
             }
@@ -498,10 +498,10 @@ namespace DDZ
             {
                 switch (callScore)
                 {
-                    case DDZLocalCardRule.CALLFIRST:
+                    case (int)GrabStatus.GRABSTATUS_DIDNT_GRAB:
                         ShowOutOp(buqiangTrans);
                         break;
-                    case DDZLocalCardRule.CALLONE:
+                    case (int)GrabStatus.GRABSTATUS_GRABED:
                         ShowOutOp(grabdizhuTrans);
                         break;
                 }
@@ -510,10 +510,10 @@ namespace DDZ
             {
                 switch (callScore)
                 {
-                    case DDZLocalCardRule.CALLFIRST:
+                    case (int)CallStatus.CALLSTATUS_READY:
                         ShowOutOp(bujiaoTrans);
                         break;
-                    case DDZLocalCardRule.CALLONE:
+                    case (int)CallStatus.CALLSTATUS_1FEN:
                         ShowOutOp(jiaodizhuTrans);
                         break;
                 }
@@ -524,16 +524,16 @@ namespace DDZ
         {
             switch (multi)
             {
-                case DDZTable.DDZ_JIAOFEN_DEFAULT:
+                case (int)DoubleStatus.DOUBLESTATUS_READY:
                     ShowOutOp(bujiabeiTrans);
                     break;
-                case DDZTable.DDZ_JIAOFEN_JIABEI:
+                case (int)DoubleStatus.DOUBLESTATUS_CALLED:
                     ShowOutOp(jiabeiTrans);
                     break;
-                // BEISHU has no marker of its own, so the previous marker stays visible.
-                case DDZTable.DDZ_JIAOFEN_BEISHU:
+                // DOUBLESTATUS_SUPER has no marker of its own, so the previous marker stays visible.
+                case (int)DoubleStatus.DOUBLESTATUS_SUPER:
                     break;
-                case DDZTable.DDZ_JIAOFEN_SUPERBEI:
+                case (int)DoubleStatus.DOUBLESTATUS_SUPERED:
                     ShowOutOp(superJiabeiTrans);
                     break;
             }
@@ -561,16 +561,16 @@ namespace DDZ
             List<int> SortList = new List<int>();
             switch (outCardType)
             {
-                case WuWangZhaCardHelper.TYPE_9_4_THREE:
-                case WuWangZhaCardHelper.TYPE_4_2_ONE:
-                case WuWangZhaCardHelper.TYPE_5_2_TWO:
+                case (int)CardGroupType.AIRCRAFT_SINGLE_CARD:
+                case (int)CardGroupType.THREE_WITH_ONE_SINGLE:
+                case (int)CardGroupType.THREE_WITH_ONE_PAIR:
                     SortList = DDZWuWangZhaCardHelper.SortSandai(outsortcards);
                     break;
-                case WuWangZhaCardHelper.TYPE_10_4_FOUR:
+                case (int)CardGroupType.AIRCRAFT_DOUBLE_CARD:
                     SortList = DDZWuWangZhaCardHelper.SortFeijiWithPair(outsortcards);
                     break;
-                case WuWangZhaCardHelper.TYPE_11_5_THREE_ONE:
-                case WuWangZhaCardHelper.TYPE_12_6_THREE_TWO:
+                case (int)CardGroupType.FOUR_WITH_TWO_SINGLE:
+                case (int)CardGroupType.FOUR_WITH_TWO_PAIR:
                     SortList = DDZWuWangZhaCardHelper.SortSidai(outsortcards);
                     break;
               
@@ -588,7 +588,7 @@ namespace DDZ
         private List<int> OutCardsDoubleSortGoLaizi(List<int> outsortcards, int outCardType)
         {
             List<int> SortList = outsortcards;
-            if (outCardType!=WuWangZhaCardHelper.CARD_TYPE_0)
+            if (outCardType!=(int)CardGroupType.NULL)
             {
                 SortList = CardUtilGo.GetFixOutCardsList(outsortcards, outCardType);
             }

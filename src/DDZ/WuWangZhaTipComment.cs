@@ -145,7 +145,7 @@ namespace DDZ
                         }
                     }
                     break;
-                case (int)STAT.WUWANGGAME_MATCH_WAITPLAYER:
+                case WuWangZhaManager.TABLE_STATE_WAITING_START:
                     startBtn.gameObject.SetActive(false);
                     btnChangeTablecloth.gameObject.SetActive(false);
                     btnShuffleCards.gameObject.SetActive(false);
@@ -154,9 +154,9 @@ namespace DDZ
                     waitingMessage.gameObject.SetActive(true);
                     waitingMessage.SupeiTipShow(true);
                     break;
-                case (int)STAT.WUWANGGAME_MATCH_GAMEUI:
-                case (int)STAT.WUWANGGAME_MATCH_RESULT:
-                case (int)STAT.WUWANGGAME_MATCH_POST_RESULT:
+                case WuWangZhaManager.TABLE_STATE_USER_DIZHU:
+                case WuWangZhaManager.TABLE_STATE_USER_JIABEI:
+                case WuWangZhaManager.TABLE_STATE_PLAYING:
                     startBtn.gameObject.SetActive(false);
                     btnChangeTablecloth.gameObject.SetActive(false);
                     btnShuffleCards.gameObject.SetActive(false);
@@ -166,7 +166,7 @@ namespace DDZ
                     break;
                 // At match end the start, shuffle and results buttons come back, but changing
                 // tables stays unavailable.
-                case (int)STAT.WUWANGGAME_MATCH_END:
+                case WuWangZhaManager.TABLE_STATE_FINAL:
                     startBtn.gameObject.SetActive(true);
                     btnChangeTablecloth.gameObject.SetActive(false);
                     btnShuffleCards.gameObject.SetActive(true);

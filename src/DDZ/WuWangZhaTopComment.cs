@@ -246,9 +246,9 @@ namespace DDZ
                 }
                 // Refresh is only allowed during dealing, bidding or play. Those are the states in
                 // which UpdateState stores the current top state.
-                if (WuWangZhaManager.Instance.curTopState != (int)TOP_STATE.FAPAI && 
-                    WuWangZhaManager.Instance.curTopState != (int)TOP_STATE.QIANG_DIZHU && 
-                    WuWangZhaManager.Instance.curTopState != (int)TOP_STATE.JOIN_PK)
+                if (WuWangZhaManager.Instance.curTopState != WuWangZhaManager.TABLE_STATE_USER_DIZHU && 
+                    WuWangZhaManager.Instance.curTopState != WuWangZhaManager.TABLE_STATE_USER_JIABEI && 
+                    WuWangZhaManager.Instance.curTopState != WuWangZhaManager.TABLE_STATE_PLAYING)
                 {
                     GameCommon.ShowTips("开始游戏才能刷新...");
                     return;
@@ -515,8 +515,8 @@ namespace DDZ
             cardMakerCom.UpdateState(stat);
             switch (stat)
             {
-            case (int)TOP_STATE.READY:
-            case (int)TOP_STATE.GAME_INIT:
+            case WuWangZhaManager.TABLE_STATE_IDLE:
+            case WuWangZhaManager.TABLE_STATE_WAITING_START:
                 UnityExtension.SetTransActive(_downCardsTypeTrans, false);
                     // Resets the menu to its collapsed form when the bar is hidden or when the
                     // panel and the menu button share the same active state. In the collapsed form
@@ -534,7 +534,7 @@ namespace DDZ
                     _returnBtn.gameObject.SetActive(_btnBoxGo.activeSelf);
                     _witchHideBtn.gameObject.SetActive(false);
 
-                    if (stat == (int)TOP_STATE.READY)
+                    if (stat == WuWangZhaManager.TABLE_STATE_IDLE)
                     {
                         cardMakerCom.HideCardMaker();
 
@@ -556,9 +556,9 @@ namespace DDZ
                     DownCardResetShow();
                     ShowSharkChargeIcon();
                     break;
-                case (int)TOP_STATE.FAPAI:
-                case (int)TOP_STATE.QIANG_DIZHU:
-                case (int)TOP_STATE.JOIN_PK:
+                case WuWangZhaManager.TABLE_STATE_USER_DIZHU:
+                case WuWangZhaManager.TABLE_STATE_USER_JIABEI:
+                case WuWangZhaManager.TABLE_STATE_PLAYING:
                     // Same reset as in the ready state. A refresh or reconnect can arrive while
                     // the menu is half open.
                     if (!_btnBoxGo.activeSelf || _boxPartGo.activeSelf == _boxMenuBtn.gameObject.activeSelf)
@@ -591,7 +591,7 @@ namespace DDZ
                     //发牌过程中需要判断是否显示隐藏底牌
                     SwitchDownCardShow(true);
                     break;
-                case (int)TOP_STATE.END:
+                case WuWangZhaManager.TABLE_STATE_FINAL:
                     _btnBoxGo.SetActive(false);
                     _returnBtn.gameObject.SetActive(true);
                     // The peek tips are updated at game end, even though the peek button itself is
