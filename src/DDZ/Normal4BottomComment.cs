@@ -37,10 +37,10 @@ namespace DDZ
         }
         public void UpdateState(int stat)
         {
-            switch ((GameState)stat)
+            switch (stat)
             {
-                case GameState.CHOOSECALLCOUNT:
-                case GameState.RESETWAIT:
+                case Normal4Manager.TABLE_STATE_IDLE:
+                case Normal4Manager.TABLE_STATE_WAITING_START:
                     // The room info is reread on every entry to these phases; with no room, the
                     // info panel is hidden instead.
                     roominfo = MonoSingleton<RoomMgr>.Instance.curRoomInfo;
@@ -60,14 +60,14 @@ namespace DDZ
                     }
                     chatBtn.gameObject.SetActive(false);
                     break;
-                case GameState.ADDMULTI:
-                case GameState.PLAYCARD:
+                case Normal4Manager.TABLE_STATE_USER_JIABEI:
+                case Normal4Manager.TABLE_STATE_PLAYING:
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(true);
-                    // This sound fires on entering both ADDMULTI and PLAYCARD.
+                    // This sound fires on entering both the doubling and the playing state.
                     EventCenter.Instance.SendEvent((int)EventType.Sound3092);
                     break;
-                case GameState.GAMEOVER:
+                case Normal4Manager.TABLE_STATE_FINAL:
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(false);
                     break;
