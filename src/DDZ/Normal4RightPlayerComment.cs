@@ -153,7 +153,7 @@ namespace DDZ
 				this.paishuObj.SetActive(false);	//开局才显示
 				jingshidengObj.SetActive(false);	//开局才显示
 
-				if(tableState == Normal4Manager.TABLE_STATE_USER_DIZHU) //叫地主
+				if(tableState == TableState.LicenseParty) //叫地主
 				{
 					// It is this seat's turn to call, so show the clock with a 10-second countdown
 					// instead of a prompt.
@@ -173,7 +173,7 @@ namespace DDZ
 						}
 					}
 				}
-				else if(tableState == Normal4Manager.TABLE_STATE_USER_JIABEI) //加倍
+				else if(tableState == TableState.Doubling) //加倍
 				{
 					// A double value of 0 means the seat has not chosen yet; 1, 2 and 4 map to the
 					// prompts in OutShowJiabei.
@@ -182,7 +182,7 @@ namespace DDZ
 					else
 						OutShowJiabei(tseat.@double);
 				}
-				else if(tableState == Normal4Manager.TABLE_STATE_PLAYING)//出牌
+				else if(tableState == TableState.Playing)//出牌
 				{
 					if(Normal4Manager.Instance.tableInfo.stat.nowop == Normal4Manager.Instance.rightSeatId) //右家操作
 					{

@@ -325,7 +325,7 @@ namespace DDZ
                         case (int)CardGroupType.ROCKET:
                             //火箭动画
                             Transform temFirePanTransform = GameCommon.IsWideScreen() ? transform.parent.parent.Find("BottomParent/FxPai") : transform.parent.parent.parent.Find("BottomParent/FxPai");
-                            if (outBombType == (int)CardType.TYPE_BOMB)
+                            if (outBombType == 2)
                             {
                                 WuWangZhaManager.Instance.gameFinishGaInfo.AddBombNum(1004);
                                 WuWangZhaTableFxCtrl.Instance.New_PlayFx_PlayCardRocket2D(fxUiPosTran, temFirePanTransform);
