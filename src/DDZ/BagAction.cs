@@ -6,8 +6,9 @@ namespace DDZ
     public enum BagAction
     {
         /// <summary>
-        /// This is the only member; it is 0, so a default value also means Normal.
+        /// It is 0, so a default value also means Normal.
         /// </summary>
         Normal = 0,//普通
+        OpenView = 1, // the bag button opens the bag view
     }
 }

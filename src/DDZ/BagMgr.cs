@@ -740,7 +740,7 @@ namespace DDZ
                     {
                         if (MonoSingleton<LobbyMgr>.Instance.matchOpen)
                         {
-                            Def.MatchSession matchSession = MonoSingleton<RoomMgr>.Instance.sessionMatch;
+                            Sessions matchSession = MonoSingleton<RoomMgr>.Instance.sessionMatch;
                             // The match room opens only if matches are enabled and the session
                             // switch is 1. Otherwise the same season-ended tip is shown.
                             if (matchSession != null && matchSession.matchSwitch == 1)

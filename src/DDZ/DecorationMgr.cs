@@ -423,7 +423,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
             //装饰球请求装饰球分类标题
             case "tabInfo":
                 DecorationTypeListPackage tlp = netpackage.registerObj as DecorationTypeListPackage;
-                DecorationTypeListResult tlr = tlp.result;
+                DecorationTypeList tlr = tlp.result;
                 decorationTypeList = tlr.tabInfo;
                 GameCommon.ColorDebug("devtester say tab 收到协议：" + decorationTypeList?.ToString());
                 EventCenter.Instance.SendEvent(5142);
@@ -458,7 +458,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
                 {
                     this.setSenceinfoList();
                 }
-                if (tempDecorationInfo.tabId == (int)DecorationType.Card)
+                if (tempDecorationInfo.tabId == (int)DecorationType.Emoji)
                 {
                     GetMagicExpressionProducts();
                 }
@@ -481,7 +481,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
                 {
                     decorationList[tempDecorationInfo.tabId].items = tempDecorationInfo.items;
                 }
-                if (tempDecorationInfo.tabId == (int)DecorationType.Head)
+                if (tempDecorationInfo.tabId == (int)DecorationType.UserHead)
                 {
                     this.GetCurrentHead();
                 }
@@ -489,7 +489,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
                 {
                     this.setSenceinfoList();
                 }
-                if (tempDecorationInfo.tabId == (int)DecorationType.Card)
+                if (tempDecorationInfo.tabId == (int)DecorationType.Emoji)
                 {
                     GetMagicExpressionForUser();
                 }
@@ -864,9 +864,9 @@ public class DecorationMgr : Singleton<DecorationMgr>
 
     private void GetCurrentHead()
     {
-        if (decorationList.ContainsKey((int)DecorationType.Head))
+        if (decorationList.ContainsKey((int)DecorationType.UserHead))
         {
-            foreach (var item in decorationList[(int)DecorationType.Head].items)
+            foreach (var item in decorationList[(int)DecorationType.UserHead].items)
             {
                 if (item.isWore == 1)
                 {
@@ -1176,11 +1176,11 @@ public class DecorationMgr : Singleton<DecorationMgr>
 
     public void SetSelfGuajianShow(URLRawImage GuajianImg)
     {
-        if (isWoreDecorationTabDic.ContainsKey($"tab{(int)DecorationType.Gua3d}"))
+        if (isWoreDecorationTabDic.ContainsKey($"tab{(int)DecorationType.Pendant}"))
         {
             GuajianImg.gameObject.SetActive(true);
 
-            SetSelfDecorationShow((int)DecorationType.Gua3d, out DecorationRewardData decorationReward);
+            SetSelfDecorationShow((int)DecorationType.Pendant, out DecorationRewardData decorationReward);
 
             if (decorationReward == null)
             {

@@ -83,7 +83,7 @@ namespace DDZ
                     _emojiImg.sprite = imgSp as Sprite;
                     _emojiImg.SetNativeSize();
                 }
-            }, addReference: true);
+            });
         }
 
         public void OnClickSelfBtn()

@@ -347,7 +347,7 @@ namespace DDZ
                     {
                         //上飞效果
                         tmpcopy.transform.DOKill(false);
-                        CanvasGroup cg = EVDEFEN.Common.CommonTools.GetOrAddComponent<CanvasGroup>(tmpcopy.gameObject);
+                        CanvasGroup cg = CommonTools.GetOrAddComponent<CanvasGroup>(tmpcopy.gameObject);
                         cg.alpha = 0;
                         tmpcopy.transform.localScale = new Vector3(1.08f, 1.08f, 1.08f);
                         cg.DOFade(1, 0.035f);

@@ -453,7 +453,7 @@ namespace DDZ
 
             UpdateUserAvatar(UserData.Instance.purl,UserData.Instance.headKindId,-1);
 
-            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int) DecorationDataIndex.HeadFrame,
+            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int) DecorationType.HeadFrame,
                 out DecorationRewardData rewardData);
             LoadItemPicFromLocalOrWebForLobby(rewardData);
             
@@ -471,7 +471,7 @@ namespace DDZ
 
         public void UpdateMyPlayerDecoratin()
         {
-            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int) DecorationDataIndex.HeadFrame,
+            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int) DecorationType.HeadFrame,
                 out DecorationRewardData rewardData);
             LoadItemPicFromLocalOrWebForLobby(rewardData);
             // The seat id is set before the bubble lookup, which maps it to a client position.

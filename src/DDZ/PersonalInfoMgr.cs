@@ -501,7 +501,7 @@ namespace DDZ
                 case "use_custom_avatar":
                     // The result is not read here. Listeners only learn through event 14004 that
                     // the server replied.
-                    UseAvatarResult avatarResult = ((UseAvatarPackage) (netpackage.registerObj)).result;
+                    UseCustomAvatarInfo avatarResult = ((UseAvatarPackage) (netpackage.registerObj)).result;
                     EventCenter.Instance.SendEvent(14004);
                     break;
                 case "can_upload_avatar":

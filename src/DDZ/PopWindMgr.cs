@@ -1144,7 +1144,7 @@ namespace DDZ
                                     {
                                         for (int j = 0; j < tempSession.rooms.Count; j++)
                                         {       
-                                            Room room = tempSession.rooms[j];
+                                            RoomInfo room = tempSession.rooms[j];
                                             if(room.id == result.roomId && room.mixId == result.mixId)
                                             {
                                                 break;

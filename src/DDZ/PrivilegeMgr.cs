@@ -241,7 +241,7 @@ namespace DDZ
                     {
                         image.sprite = obj as Sprite;
                     }
-                }, isAddCommonRoot: false, isPersistent: true);
+                }, isResident: true);
         }
 
         /// <summary>

@@ -91,7 +91,7 @@ namespace DDZ
             }
             if (netpackage.ActionName == "verifySystem_check")
             {
-                RealNameCheckVo vo = (netpackage.registerObj as RealNameCheckPackage).result;
+                PayVerifiedSystemResult vo = (netpackage.registerObj as RealNameCheckPackage).result;
                 if (vo.code == 0)
                 {
                     if (checkVerifiedAct != null) checkVerifiedAct(true);

@@ -796,47 +796,47 @@ namespace DDZ
             if(Singleton<UIBulletinActivityMgr>.Instance.ActIdToTypeId.ContainsKey(actId))
             {
                 string typeId = Singleton<UIBulletinActivityMgr>.Instance.ActIdToTypeId[actId];
-                if (typeId == ImgPathConst.WXNEWFISHLOGIN||typeId == ImgPathConst.WXVIDEOREWARD
-                    || typeId == ImgPathConst.WXSCOREBOARD|| typeId == ImgPathConst.WXDAILYTASK
-                    || typeId == ImgPathConst.WXDAILYTASKCOMBOBOMB || typeId == ImgPathConst.WXDAILYTASKBIGBANG
-                    || typeId == ImgPathConst.WXDAILYTASKQIXING || typeId == ImgPathConst.WXDAILYTASKQIXING3D
-                    || typeId == ImgPathConst.WXDAILYTASKCLASSIC || typeId == ImgPathConst.WXPHONEBIND
-                    || typeId == ImgPathConst.WXNEWYEARBUNDLE || typeId == ImgPathConst.WXNEWERSIGNIN
-                    || typeId == ImgPathConst.WXALIPAY || typeId == ImgPathConst.WXTOMORROWGIFT
-                    || typeId == ImgPathConst.WXBONUSMATCH || typeId == ImgPathConst.CHIP_CHALLENGE
-                    || typeId == ImgPathConst.GRAND_FESTIVAL || typeId == ImgPathConst.NEWLUCKYHUNT
-                    || typeId == "ddz.act.dualDan" || typeId == ImgPathConst.JIN_BI_PENG_ZHANG
-                    || typeId == ImgPathConst.DUALDANSPRINT|| typeId == ImgPathConst.COMMON_ONE_BUTTON
-                    || typeId == "ddz.act.wishSavingsBook"|| typeId == ImgPathConst.ACT_WEEKLY_PAY
-                    || typeId == ImgPathConst.ACT_MYSTERYSHOP)
+                if (typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_BUYU_REWARD||typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_VIDEO_REWARD
+                    || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_SCOREBOARD|| typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_DAILYGAME
+                    || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_DAILYGAME_BOMB || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_DAILYGAME_BIGBANG
+                    || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_DAILYGAME_QIXING || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_DAILYGAME_QIXING3D
+                    || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_DAILYGAME_CLASSIC || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_BINDE_PHONE
+                    || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_CARVINAL_DY || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_SIGNIN_BOX
+                    || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_IOS_ZFB_REWARD || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_TOMORROWGIFT
+                    || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_BONUSMATCHRULES || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_CHIPCHALLENGE
+                    || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_RICHMAN || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_LUCKY_HUNT
+                    || typeId == "ddz.act.dualDan" || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_JINBIPENGZHANG
+                    || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_DUALDANSPRINT|| typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_COMMON_ONE_BUTTON
+                    || typeId == "ddz.act.wishSavingsBook"|| typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_SEVEN_CHARGE
+                    || typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_MYSTERYSTORE)
                 {
                     // These activity types ignore today's read state; their badge is not cleared
                     // by opening them.
                     return true;
                 }
-                if(typeId == ImgPathConst.WXCARNIVAL && MonoSingleton<CarnivalMgr>.Instance.HasRed())
+                if(typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_CARVINAL && MonoSingleton<CarnivalMgr>.Instance.HasRed())
                 {
                     return true;
                 }
-                if (typeId == ImgPathConst.ACT_ACTIVITYVOTING && Singleton<UIBulletinActivityMgr>.Instance.VotingIsShowRedPoint())
+                if (typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_VOTING && Singleton<UIBulletinActivityMgr>.Instance.VotingIsShowRedPoint())
                 {
                     return true;
                 }
-                if(typeId == ImgPathConst.ACT_SUBSCRIPTIONTRY)
+                if(typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_IOS_SUBSCRIBE)
                 {
                     // For the subscription trial, the manager's flag alone decides; local read
                     // state is not consulted.
                     return Singleton<UIBulletinActivityMgr>.Instance.showIosSubscribeRedPoint;
                 }
 
-                if(typeId == ImgPathConst.WXPUSHMESSAGE)
+                if(typeId == UIBulletinActivityMgr.ACTIVITY_TYPEID_PUSH_MESSAGE)
                 {
                     if(MonoSingleton<UISettingMgr>.Instance.isOpenedPushMessage)
                     {
                         // Once push messages are enabled, the badge follows the activity's reward
                         // state rather than the read mark. Assumes GetPreActivityData returns an
                         // entry for this type.
-                        return Singleton<UIBulletinActivityMgr>.Instance.GetPreActivityData(ImgPathConst.WXPUSHMESSAGE).hasRewardBool;
+                        return Singleton<UIBulletinActivityMgr>.Instance.GetPreActivityData(UIBulletinActivityMgr.ACTIVITY_TYPEID_PUSH_MESSAGE).hasRewardBool;
                     }
                     else
                     {

@@ -387,7 +387,7 @@ namespace DDZ
 			userPic.GetComponent<DDZ.UI.URLRawImage>().ImgUrl = UserData.Instance.purl;
 
 			DecorationRewardData rewardData;
-			Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorateItemType.PICFRAME, out rewardData);
+			Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationType.HeadFrame, out rewardData);
 			LoadItemPicFromLocalOrWebForJiesuan(_rewardKuang, rewardData);
 			Singleton<DecorationMgr>.Instance.SetSelfGuajianShow(_userPendant);
 		}

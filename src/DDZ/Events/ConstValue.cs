@@ -23,5 +23,15 @@ namespace DDZ
             public const int UPDATE_BAG_DATA = 800000041;
             public const int UPDATE_EMAIL_UNREAD = 800000042;
         }
+        /// <summary>Server action names of the back-to-the-top activity.</summary>
+        public static class Actions
+        {
+            public const string GET_ACTIVITY_INFO = "topOnceMoreInfo";
+        }
+        /// <summary>Popup types in PopWindMgr's show list.</summary>
+        public static class PupWindEvt
+        {
+            public const string PUPWIND_TOP_ONCE_MORE = "topOnceMoreBundle";
+        }
     }
 }
