@@ -338,7 +338,7 @@ namespace DDZ
         private void DecorationBtnFunc()
         {
             Singleton<DecorationMgr>.Instance.withAction = DecorationGetListWithAction.WithOpenDescorationInGame;
-            Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)DecorationType.Desk);
+            Singleton<DecorationMgr>.Instance.GetDecorationListByType(2);
         }
         #endregion
 
@@ -1117,7 +1117,7 @@ namespace DDZ
 
         private void SharkChargeBtnFunc()
         {
-            MonoSingleton<SharkChargeMgr>.Instance.OnClickShakeBtn((int)SharkChargeSource.Table);
+            MonoSingleton<SharkChargeMgr>.Instance.OnClickShakeBtn(2);
         }
 
 		/// <summary>
