@@ -10,6 +10,7 @@ namespace DDZ
 	public class TALVARIOManager : MonoSingleton<TALVARIOManager>
 	{
 		public int curTopState;
+		public long tableScore;
 		public const int TABLE_STATE_IDLE = 10;//空闲状态，
         public const int TABLE_STATE_WAITING_START = 11;//等待状态
 		public const int TABLE_STATE_READY	= 12;									//准备

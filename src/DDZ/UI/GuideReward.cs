@@ -71,7 +71,7 @@ namespace DDZ.UI
 			m_btn_close_Button.onClick.RemoveAllListeners();
 			m_btn_close_Button.onClick.AddListener(() =>
 			{
-				SoundMgr.Instance.PlayVoice(BtnClickSoundType.btn_click_negative.ToString());
+				SoundMgr.Instance.PlayVoice("btn_click_negative");
 				MonoSingleton<GuideMgr>.Instance.SendMsgGetReward(MonoSingleton<GuideManager>.Instance.curModeStr);
 			});
 		}

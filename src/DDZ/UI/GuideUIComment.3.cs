@@ -113,7 +113,7 @@ namespace DDZ.UI
 
         /// <summary>
         /// Ends the mirror sub-flow. It removes the cloned TempTipNode, hides quick start and hands
-        /// over to the wlr coroutine.
+        /// over to the GuideDGZRule coroutine.
         /// </summary>
         public void JingXiangAction_4()
         {
@@ -126,7 +126,7 @@ namespace DDZ.UI
                 UnityEngine.Object.Destroy(tempTip.gameObject);
             }
             this.ShowQuickStartNoe(false);
-            base.StartCoroutine(this.wlr());
+            base.StartCoroutine(this.GuideDGZRule());
         }
 
         /// <summary>
@@ -390,12 +390,12 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// Closes the guide and hands the baihua flow over to the wlv coroutine.
+        /// Closes the guide and hands the baihua flow over to the GuideJLGeneralSelectBaiHua coroutine.
         /// </summary>
         public void BaiHuaAction_1()
         {
             this.CloseAllGuide();
-            base.StartCoroutine(this.wlv());
+            base.StartCoroutine(this.GuideJLGeneralSelectBaiHua());
         }
         /// <summary>
         /// The result panel's size is applied to nextBtn, but the mask is hidden. The player

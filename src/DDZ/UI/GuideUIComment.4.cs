@@ -543,12 +543,12 @@ namespace DDZ.UI
         #region 干瞪眼
 
         /// <summary>
-        /// This clears the guides and then hands this step to the wmi coroutine on this component.
+        /// This clears the guides and then hands this step to the GuideMuscleInCommon2 coroutine on this component.
         /// </summary>
         public void GDYAction_0()
         {
             CloseAllGuide();
-            StartCoroutine(wmi());
+            StartCoroutine(GuideMuscleInCommon2());
         }
         
         /// <summary>

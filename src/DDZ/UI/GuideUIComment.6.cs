@@ -429,9 +429,9 @@ namespace DDZ.UI
         {
             CloseAllGuide();
 
-            // The work of this step is done in the wnf coroutine, so it runs on this MonoBehaviour
+            // The work of this step is done in the GuideMuscleInCommon coroutine, so it runs on this MonoBehaviour
             // and stops if the object is disabled.
-            StartCoroutine(wnf());
+            StartCoroutine(GuideMuscleInCommon());
         }
         
         public void GDY_XLAction_2()

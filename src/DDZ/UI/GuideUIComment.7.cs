@@ -241,7 +241,7 @@ namespace DDZ.UI
         public void DarkCardAction_1_2()
         {
             CloseAllGuide();
-            StartCoroutine(GuideDarkCardRule());
+            StartCoroutine(ShowRateDetailGuide());
         }
 
         public void DarkCardAction_1_3()

@@ -787,7 +787,7 @@ namespace DDZ.UI
             }
             // Quick start is hidden after CloseAllGuide, which would otherwise show it again.
             ShowQuickStartNoe(false);
-            StartCoroutine(ShowLastCardIE());
+            StartCoroutine(GuideRule());
         }
 
         /// <summary>

@@ -146,7 +146,7 @@ namespace DDZ.UI
 
         protected override void OnClickReportBtn(Button btn)
         {
-            Singleton<ReportMgr>.Instance.tableType = (int)TableType.GanDengYan;
+            Singleton<ReportMgr>.Instance.tableType = 8;
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIReportGameWinView>();
         }
 

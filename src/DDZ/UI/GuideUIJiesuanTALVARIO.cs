@@ -117,7 +117,7 @@ namespace DDZ.UI
         }
         protected override void OnClickReportBtn(Button btn)
         {
-            Singleton<ReportMgr>.Instance.tableType = (int)TableType.TalvarioPDK;
+            Singleton<ReportMgr>.Instance.tableType = 9;
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIReportGameWinView>();
         }
 

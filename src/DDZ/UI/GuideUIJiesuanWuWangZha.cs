@@ -315,7 +315,7 @@ namespace DDZ.UI
                         roleController?.InitConfigData(roleId, true);
                         roleController?.PlayWin(0);
                         roleController?.SetCurrentActionDataToBase();
-                        if (Singleton<ConfigFormMgr>.Instance.TryGetObject(ConfigType.role.ToString(), out string[] winVoices, roleId, "winVoi"))
+                        if (Singleton<ConfigFormMgr>.Instance.TryGetObject("role", out string[] winVoices, roleId, "winVoi"))
                         {
                             // Range with int bounds excludes the maximum, so the index stays
                             // within the voice array. An empty array would make the index 0 and

@@ -40,7 +40,7 @@ namespace DDZ.UI
                 {
                     // Below HG quality, the effect camera runs only while at least one effect is
                     // counted as playing. At HG and above it stays off whatever the count is.
-                    if (MonoSingleton<UISettingMgr>.Instance.Quality < (int)UISettingMgr.QualityType.HG)
+                    if (MonoSingleton<UISettingMgr>.Instance.Quality < 2)
                         _effectCamera.enabled = _playingEffectCount != 0;
                     else
                         _effectCamera.enabled = false;

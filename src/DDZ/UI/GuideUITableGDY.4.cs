@@ -137,12 +137,10 @@ namespace DDZ.UI
                             topCom.UpdateState(Operation.EAE_WAITATLEFTBET);
                             bottomCom.UpdateState(Operation.EAE_WAITATLEFTBET);
                             tipCom.UpdateState(Operation.EAE_WAITATLEFTBET);
-                            myoperaCom.UpdateState((int)myoperaCom.gameReady);
-                            // The left seat reads its gameReady value from rightoperaCom, while
-                            // the other seats read their own.
-                            leftoperaCom.UpdateState((int)rightoperaCom.gameReady);
-                            rightoperaCom.UpdateState((int)rightoperaCom.gameReady);
-                            oppositeoperaCom.UpdateState((int)oppositeoperaCom.gameReady);
+                            myoperaCom.UpdateState(20);
+                            leftoperaCom.UpdateState(20);
+                            rightoperaCom.UpdateState(20);
+                            oppositeoperaCom.UpdateState(20);
                             canNext = false;
                             TableCallGameReady registerPackage2 = ((TableCallGameReadyPackage)netpackage.registerObj).result;
                             MonoSingleton<GDYManager>.Instance.gameReady = registerPackage2;

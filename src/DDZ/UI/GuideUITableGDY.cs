@@ -146,8 +146,8 @@ namespace DDZ.UI
             EventCenter.Instance.Register((int) LocalSocketEvent.RefreshMyChipInfo, UpdateMyChipInfo);
             EventCenter.Instance.Register((int) TableSocketEvent.WaitingPlayCard, SelectedPlayCard);
 
-            EventCenter.Instance.Register((int)GuideEvent.GDY_Guide_Cant_Take_All_Cards, GuideCantAfford); //无法出完
-            EventCenter.Instance.Register((int)GuideEvent.GDY_Guide_Cheek_Error, GuideReSelectCards); //检查牌型错误
+            EventCenter.Instance.Register(DDZEventType.GuideCantAfford, GuideCantAfford); //无法出完
+            EventCenter.Instance.Register(DDZEventType.GuideReSelectCards, GuideReSelectCards); //检查牌型错误
             EventCenter.Instance.Register((int)UI_EVENT.REFRESH_DECORATION, UpdateDecoratin);
 
             EventCenter.Instance.Register((int) BFUIEvent.BF_GetReward,ShowBFReward);
@@ -161,7 +161,7 @@ namespace DDZ.UI
             EventCenter.Instance.Register((int)UIEvent.SNIPER_ANCHOR_GAME_RESULT,SniperAnchorGameResult);
             EventCenter.Instance.Register((int)UIEvent.SNIPER_ANCHOR_PLAY_SNIPER_EFFECT,SniperAnchorPlaySniperEffect);
             EventCenter.Instance.Register((int)UIEvent.SNIPER_ANCHOR_SELECTABLE_EMPTY_TIP,ShowRadarEmpty);
-            EventCenter.Instance.Register((int)GuideEvent.SetGuideCardMaster,SetGuideSelectCards);
+            EventCenter.Instance.Register((int)Define.GuideEvents.SELECT_GUIDE_CARDS,SetGuideSelectCards);
         }
 
 
@@ -184,8 +184,8 @@ namespace DDZ.UI
             EventCenter.Instance.Unregister((int) LocalSocketEvent.RefreshMyChipInfo, UpdateMyChipInfo);
             EventCenter.Instance.Unregister((int) TableSocketEvent.WaitingPlayCard, SelectedPlayCard);
             
-            EventCenter.Instance.Unregister((int)GuideEvent.GDY_Guide_Cant_Take_All_Cards, GuideCantAfford); //无法出完
-            EventCenter.Instance.Unregister((int)GuideEvent.GDY_Guide_Cheek_Error, GuideReSelectCards); //检查牌型错误
+            EventCenter.Instance.Unregister(DDZEventType.GuideCantAfford, GuideCantAfford); //无法出完
+            EventCenter.Instance.Unregister(DDZEventType.GuideReSelectCards, GuideReSelectCards); //检查牌型错误
             EventCenter.Instance.Unregister((int)UI_EVENT.REFRESH_DECORATION, UpdateDecoratin);
 
             EventCenter.Instance.Unregister((int) BFUIEvent.BF_GetReward,ShowBFReward);
@@ -199,7 +199,7 @@ namespace DDZ.UI
             EventCenter.Instance.Unregister((int)UIEvent.SNIPER_ANCHOR_GAME_RESULT,SniperAnchorGameResult);
             EventCenter.Instance.Unregister((int)UIEvent.SNIPER_ANCHOR_PLAY_SNIPER_EFFECT,SniperAnchorPlaySniperEffect);
             EventCenter.Instance.Unregister((int)UIEvent.SNIPER_ANCHOR_SELECTABLE_EMPTY_TIP,ShowRadarEmpty);
-            EventCenter.Instance.Unregister((int)GuideEvent.SetGuideCardMaster,SetGuideSelectCards);
+            EventCenter.Instance.Unregister((int)Define.GuideEvents.SELECT_GUIDE_CARDS,SetGuideSelectCards);
         }
 
         /// <summary>
@@ -362,14 +362,14 @@ namespace DDZ.UI
             }
 
             topCom = transform.Find("TopParent").gameObject.AddComponent<GDYTopComment>();
-            topCom.UpdateState((int) TableState.InitialState);
+            topCom.UpdateState(10);
 
             tipCom = transform.Find("TipParent").gameObject.AddComponent<GDYTipComment>();
 
             bottomCom = transform.Find("BottomParent").gameObject.AddComponent<GDYBottomComment>();
             bottomCom.tiaofuObj = transform.Find("TiaoFu").gameObject;
             bottomCom.Init();
-            bottomCom.UpdateState((int)TableState.InitialState);
+            bottomCom.UpdateState(10);
 
             tuoguanBtn = transform.Find("BottomParent/BtnCancelRobot").GetComponent<Button>();
             // Robot mode is turned off locally right after the cancel request is sent, without
@@ -462,12 +462,12 @@ namespace DDZ.UI
             // queued, it goes straight to the quick-start state.
             if (!MonoSingleton<GDYManager>.Instance.inQuene)
             {
-                tipCom.UpdateState((int)TableState.InitialState);
+                tipCom.UpdateState(10);
                 topCom.fakeTableBuyPanel.ShowPanel(true);
             }
             else
             {
-                tipCom.UpdateState((int)TableState.IntiatingQuickStart);
+                tipCom.UpdateState(11);
             }
 
             MonoSingleton<GDYManager>.Instance.innerTable = 0;
@@ -521,8 +521,8 @@ namespace DDZ.UI
 
         private void ReturnFakeTable()
         {
-            tipCom.UpdateState((int)TableState.DesiredCloseAutomatchingOrQuickstart);
-            topCom.UpdateState((int)TableState.DesiredCloseAutomatchingOrQuickstart);
+            tipCom.UpdateState(199);
+            topCom.UpdateState(199);
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
             rightPlayerHead.ResetRefund();
@@ -540,10 +540,10 @@ namespace DDZ.UI
         {
             ClearWinds();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGDY>();
-            myoperaCom.UpdateState((int) TableState.InitialState);
-            leftoperaCom.UpdateState((int) TableState.InitialState);
-            rightoperaCom.UpdateState((int) TableState.InitialState);
-            oppositeoperaCom.UpdateState((int) TableState.InitialState);
+            myoperaCom.UpdateState(10);
+            leftoperaCom.UpdateState(10);
+            rightoperaCom.UpdateState(10);
+            oppositeoperaCom.UpdateState(10);
 
             leftPlayerHead.Reset();
             rightPlayerHead.Reset();
@@ -553,9 +553,9 @@ namespace DDZ.UI
             dizhuCardFlyCom.Reset();
             SniperEnd();
 
-            tipCom.UpdateState((int) TableState.IntiatingQuickStart);
-            bottomCom.UpdateState((int) TableState.IntiatingQuickStart);
-            topCom.UpdateState((int) TableState.IntiatingQuickStart);
+            tipCom.UpdateState(11);
+            bottomCom.UpdateState(11);
+            topCom.UpdateState(11);
             topCom.fakeTableBuyPanel.ShowPanel(false);
 
             ClearDatas();

@@ -96,12 +96,12 @@ namespace DDZ.UI
             var curTrickBombNumber = MonoSingleton<GDYManager_XL>.Instance.tableInfo.curTrickBombNumber;
             // The remaining-card count is shown only from DEAL onward and hidden in earlier
             // states.
-            if (_tableInfo.stat.state >= TableState.DEAL)
+            if (_tableInfo.stat.state > (int)GDYStateType.CALL)
             {
                 MonoSingleton<GDYManager_XL>.Instance.wildCard = _tableInfo.stat.wildcard;
                 ShowCardNum(_tableInfo.tileRemainingCount);
             }
-            if (_tableInfo.stat.state < TableState.DEAL)
+            if (_tableInfo.stat.state <= (int)GDYStateType.CALL)
             {
                 CloseCardNum();
             }
@@ -126,15 +126,15 @@ namespace DDZ.UI
 
             switch (MonoSingleton<GDYManager_XL>.Instance.tableInfo.stat.state)
             {
-                case TableState.ROUND_OVER:
+                case (int)GDYStateType.CALL:
                     topCom.UpdateState(MonoSingleton<GDYManager_XL>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(MonoSingleton<GDYManager_XL>.Instance.tableInfo.stat.state);
                     tipCom.UpdateState(MonoSingleton<GDYManager_XL>.Instance.tableInfo.stat.state);
                     break;
-                case TableState.DEAL:
-                case TableState.CALL_OFF:
-                case TableState.GRAB_BATTLE:
-                case TableState.IN_GAME:
+                case (int)GDYStateType.CHIP_BEAT:
+                case (int)GDYStateType.BEAT:
+                case (int)GDYStateType.COUNTDOWN:
+                case (int)GDYStateType.PLAY:
                     MonoSingleton<GDYManager_XL>.Instance.inGame = true;
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = MonoSingleton<GDYManager_XL>.Instance.tableInfo.myCardNote;
                     MonoSingleton<GDYManager_XL>.Instance.topCardTypeId = MonoSingleton<GDYManager_XL>.Instance.tableInfo.stat.topCardTypeId;
@@ -152,10 +152,10 @@ namespace DDZ.UI
                         Singleton<CardPlayerMgr>.Instance.cardPlayerRecorderAutoShow = true;
                         topCom.cardMakerCom.ResetCardMaker();
                     }
-                    myoperaCom.UpdateState(TableState.IN_GAME);
-                    leftoperaCom.UpdateState(TableState.IN_GAME);
-                    rightoperaCom.UpdateState(TableState.IN_GAME);
-                    oppositeoperaCom.UpdateState(TableState.IN_GAME);
+                    myoperaCom.UpdateState((int)GDYStateType.COUNTDOWN);
+                    leftoperaCom.UpdateState((int)GDYStateType.COUNTDOWN);
+                    rightoperaCom.UpdateState((int)GDYStateType.COUNTDOWN);
+                    oppositeoperaCom.UpdateState((int)GDYStateType.COUNTDOWN);
                     topCom.UpdateState(MonoSingleton<GDYManager_XL>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(MonoSingleton<GDYManager_XL>.Instance.tableInfo.stat.state);
                     tipCom.UpdateState(MonoSingleton<GDYManager_XL>.Instance.tableInfo.stat.state);
@@ -282,9 +282,9 @@ namespace DDZ.UI
                         {
                             ClearWinds();
                             TuoguanStateSet(false);
-                            myoperaCom.UpdateState(TableState.ROUND_OVER);
-                            bottomCom.UpdateState(TableState.BreakOff);
-                            topCom.UpdateState(TableState.BreakOff);
+                            myoperaCom.UpdateState((int)GDYStateType.BALANCE);
+                            bottomCom.UpdateState(200);
+                            topCom.UpdateState(200);
                             int winNum;
                             // The ContainsKey check above ensures winNum is read from an existing
                             // entry. Keys are seat ids as strings.
@@ -311,15 +311,7 @@ namespace DDZ.UI
                         }
                     }
                     break;
-                case TableState.ROUND_READY:
-                    break;
-                case TableState.ROUND_DONE:
-                    break;
-                case TableState.FINISH:
-                    break;
-                case TableState.BreakOff:
-                    break;
-                case TableState.TUOGUAN_0:
+                case (int)GDYStateType.BALANCE:
                     break;
                 default:
                     break;

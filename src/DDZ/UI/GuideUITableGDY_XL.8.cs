@@ -661,7 +661,7 @@ namespace DDZ.UI
                 return;
             }
             myPlayerHead.UpdateMyPlayerDecoratin();
-            myoperaCom.tableClock.SetDecoration(AvatarFrame.ggl_clock);
+            myoperaCom.tableClock.SetDecoration(1001);
             topCom.Updateredpoint();
         }
 

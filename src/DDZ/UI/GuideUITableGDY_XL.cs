@@ -96,7 +96,7 @@ namespace DDZ.UI
                 if (_effectCamera)
                 {
                     // 干扰色是高消耗，或者当前动效全白屏，需要关闭干扰色动效。 
-                    if (MonoSingleton<UISettingMgr>.Instance.Quality < (int)UISettingMgr.QualityLevel.High)
+                    if (MonoSingleton<UISettingMgr>.Instance.Quality < 2)
                     {
                         // Below high quality the effect camera renders only while at least one
                         // effect is playing, so it is off whenever the count returns to zero.

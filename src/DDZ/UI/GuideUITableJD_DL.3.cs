@@ -1233,7 +1233,7 @@ namespace DDZ.UI
                                 MonoSingleton<DDZTableCardEff>.Instance.HideFireEff();
 
                                 // 是否显示飞机动画
-                                if (maxCardType == CardInfoGo.CardTypeMsw || maxCardType == CardInfoGo.CardTypeMsp || maxCardType == CardInfoGo.CardTypeMssw)
+                                if (maxCardType == 8 || maxCardType == 9 || maxCardType == 10)
                                 {
                                     MonoSingleton<DDZTableCardEff>.Instance.showAircraftGoAni();
                                 }
@@ -1307,15 +1307,15 @@ namespace DDZ.UI
                             if (MonoSingleton<DLJingdianManager>.Instance.topCardTypeId >= 13 && cardResult.cards.Count > 0)
                             {
                                 float time = 2.5f;
-                                if (TableManager.BOMB_NORMAL.Contains(MonoSingleton<DLJingdianManager>.Instance.topBombTypeId) || MonoSingleton<DLJingdianManager>.Instance.topBombTypeId == CardInfoGo.BombNormalWang)
+                                if (TableManager.BOMB_NORMAL.Contains(MonoSingleton<DLJingdianManager>.Instance.topBombTypeId) || MonoSingleton<DLJingdianManager>.Instance.topBombTypeId == 0)
                                 {
                                     time = 1.2f;
                                 }
-                                else if (MonoSingleton<DLJingdianManager>.Instance.topBombTypeId == CardInfoGo.BombGoBombIndex)
+                                else if (MonoSingleton<DLJingdianManager>.Instance.topBombTypeId == 2)
                                 {
                                     time = 2;
                                 }
-                                else if (MonoSingleton<DLJingdianManager>.Instance.topBombTypeId == CardInfoGo.SpecialRocketIndex)
+                                else if (MonoSingleton<DLJingdianManager>.Instance.topBombTypeId == 18)
                                 {
                                     time = 3;
                                 }

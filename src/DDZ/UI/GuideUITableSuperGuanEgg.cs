@@ -1405,7 +1405,7 @@ namespace DDZ.UI
                     MonoSingleton<DDZSuperGuanEggManager>.Instance.fengRenPeiNum = tableInfo.jipai;
                     // 存储座位信息
                     MonoSingleton<DDZSuperGuanEggManager>.Instance.callModeGrab = tableInfo.config.grab == 1;
-                    MonoSingleton<DDZSuperGuanEggManager>.Instance.tableseatDict = new Dictionary<int, TableSeat>();
+                    MonoSingleton<DDZSuperGuanEggManager>.Instance.tableseatDict = new Dictionary<int, DDZ.Table.TableSeat>();
                     MonoSingleton<DDZSuperGuanEggManager>.Instance.tableseatDict.Add(1, MonoSingleton<DDZSuperGuanEggManager>.Instance.tableInfo.seat1);
                     MonoSingleton<DDZSuperGuanEggManager>.Instance.tableseatDict.Add(2, MonoSingleton<DDZSuperGuanEggManager>.Instance.tableInfo.seat2);
                     MonoSingleton<DDZSuperGuanEggManager>.Instance.tableseatDict.Add(3, MonoSingleton<DDZSuperGuanEggManager>.Instance.tableInfo.seat3);

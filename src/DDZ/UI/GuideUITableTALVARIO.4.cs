@@ -469,7 +469,7 @@ namespace DDZ.UI
                 eff.DOMove(pos, 0.3f).OnComplete(() =>
                 {
                     // When the ball reaches the winner's head, every seat in loseChips shows its
-                    // delta chip; the local seat also updates the bottom bar.
+                    // delta chip and its head takes the seat's final chip.
                     EventCenter.Instance.SendEvent(EventDefine.HideTableTexiaoPool, endFlag);
                     // loseChips must not be null on this path, even though the parameter defaults
                     // to null.
@@ -482,23 +482,22 @@ namespace DDZ.UI
                         if (flag == MonoSingleton<TALVARIOManager>.Instance.mySeatId)
                         {
                             myoperaCom.FlyScore(chip, 0, 0);
-                            bottomCom.FlyScore(0, chip, 0);
-                            myPlayerHead.AddScore(chip);
+                            StartCoroutine(myPlayerHead.ResetPlayerTCoinCoroutine(item.Value.finalChip, true));
                         }
                         else if (flag == MonoSingleton<TALVARIOManager>.Instance.leftSeatId)
                         {
                             leftoperaCom.FlyScore(chip, 0, 0);
-                            leftPlayerHead.AddScore(chip);
+                            StartCoroutine(leftPlayerHead.ResetPlayerTCoinCoroutine(item.Value.finalChip));
                         }
                         else if (flag == MonoSingleton<TALVARIOManager>.Instance.rightSeatId)
                         {
                             rightoperaCom.FlyScore(chip, 0, 0);
-                            rightPlayerHead.AddScore(chip);
+                            StartCoroutine(rightPlayerHead.ResetPlayerTCoinCoroutine(item.Value.finalChip));
                         }
                         else if (flag == MonoSingleton<TALVARIOManager>.Instance.oppositeSeatId)
                         {
                             oppositeoperaCom.FlyScore(chip, 0, 0);
-                            oppositePlayerHead.AddScore(chip);
+                            StartCoroutine(oppositePlayerHead.ResetPlayerTCoinCoroutine(item.Value.finalChip));
                         }
                     }
 

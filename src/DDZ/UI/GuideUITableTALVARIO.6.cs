@@ -527,7 +527,7 @@ namespace DDZ.UI
         private IEnumerator GameWinHandler()
         {
             ClearWinds();
-            bottomCom.UpdateState(TableStateCode.STATE_GAME_WIN);
+            bottomCom.UpdateState(199);
             topCom.ForShowJiesuan();
             TuoguanStateSet(false);
             // Card lists are indexed by seatId - 1. For the local player, existing played cards

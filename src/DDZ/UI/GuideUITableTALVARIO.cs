@@ -241,7 +241,7 @@ namespace DDZ.UI
         private bool isinitfinsh = false;
         private bool canNext = false;
         private bool tuoguan = false;
-        private DateTime TempSetOpTime = GameCommon.GetSystemTime();
+        private DateTime TempSetOpTime = DateTime.Now;
         private int nextTime = 0;
         private TALVARIOTableFxCtrl _jdTableFxCtrl;
         private bool lockCards = false;
@@ -333,13 +333,13 @@ namespace DDZ.UI
 
 
             topCom = transform.Find("TopParent").gameObject.AddComponent<TALVARIOTopComment>();
-            topCom.UpdateState((int)TableState.TABLE_NO_PLAYTING);
+            topCom.UpdateState((int)TALVARIOTableState.GetReady);
 
             tipCom = transform.Find("TipParent").gameObject.AddComponent<TALVARIOTipComment>();
             bottomCom = transform.Find("BottomParent").gameObject.AddComponent<TALVARIOBottomComment>();
             bottomCom.tiaofuObj = transform.Find("TiaoFu").gameObject;
             bottomCom.Init();
-            bottomCom.UpdateState((int)TableState.TABLE_NO_PLAYTING);
+            bottomCom.UpdateState((int)TALVARIOTableState.GetReady);
 
 
             tuoguanBtn = transform.Find("BottomParent/BtnCancelRobot").GetComponent<Button>();
@@ -439,12 +439,12 @@ namespace DDZ.UI
 
             if (!MonoSingleton<TALVARIOManager>.Instance.inQuene)
             {
-                tipCom.UpdateState((int)TableState.TABLE_NO_PLAYTING);
+                tipCom.UpdateState((int)Interface_TableTip_TALVARIO.STATE_READY);
                 topCom.fakeTableBuyPanel.ShowPanel(true);
             }
             else
             {
-                tipCom.UpdateState((int)TableState.TABLE_PLAYING);
+                tipCom.UpdateState((int)Interface_TableTip_TALVARIO.STATE_QUENE);
             }
             MonoSingleton<TALVARIOManager>.Instance.innerTable = 0;
 
@@ -542,8 +542,8 @@ namespace DDZ.UI
 
         private void ReturnFakeTable()
         {
-            tipCom.UpdateState((int)TableInfoState.TABLE_WAITPLAYER);
-            topCom.UpdateState((int)TableState.TABLE_WAITPLAYER);
+            tipCom.UpdateState((int)Interface_TableTip_TALVARIO.STATE_FAKETABLE_RETURN);
+            topCom.UpdateState((int)TALVARIOTableState.FakeTableReturn);
 
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
@@ -572,9 +572,9 @@ namespace DDZ.UI
             SniperEnd();
             
 
-            tipCom.UpdateState((int)TableState.TABLE_PLAYING);
-            bottomCom.UpdateState((int)TableState.TABLE_PLAYING);
-            topCom.UpdateState((int)TableState.TABLE_PLAYING);
+            tipCom.UpdateState(11);
+            bottomCom.UpdateState(11);
+            topCom.UpdateState(11);
             topCom.fakeTableBuyPanel.ShowPanel(false);
 
             ShowRoomDesc();

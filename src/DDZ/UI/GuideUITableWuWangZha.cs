@@ -256,12 +256,12 @@ namespace DDZ.UI
         private void RefrashCompetitionInfo()
         {
             // 刷新新春比赛的状态显示
-            if (Singleton<NewYearCompetitionMgr>.Instance.newYearCompetitionState == NewYearCompetitionState.None)
+            if (Singleton<NewYearCompetitionMgr>.Instance.newYearCompetitionState == 0)
             {
                 bottomCom.competitionInfo.gameObject.SetActive(false);
 
                 // 刷新主播比赛的状态显示
-                if (Singleton<AnchorCompetitionMgr>.Instance.competitionState == AnchorCompetitionState.None)
+                if (Singleton<AnchorCompetitionMgr>.Instance.competitionState == 0)
                 {
                     bottomCom.competitionInfo.gameObject.SetActive(false);
                 }

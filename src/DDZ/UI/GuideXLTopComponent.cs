@@ -69,7 +69,7 @@ namespace DDZ.UI
                 // withAction is set before the request so the decoration list response opens the
                 // in-game decoration view.
                 Singleton<DecorationMgr>.Instance.withAction = DecorationGetListWithAction.WithOpenDescorationInGame;
-               Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)DecorationType.FANGJIAN);
+               Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)DecorationType.Table);
                 PackUpMenu();
             });
 
