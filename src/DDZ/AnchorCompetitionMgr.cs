@@ -27,6 +27,14 @@ namespace DDZ
         public long curRewardCoin = 0;
         public int competitionCreateState = 0;
         public int competitionState = 0;
+        /// <summary>
+        /// Match states the table panel tests: 0 when there is no match, 6 once it is over or gone.
+        /// </summary>
+        public enum CompetitionState
+        {
+            typeNull = 0,
+            typeEnd = 6,
+        }
         public long curLimitCoin = 0;
         public List<string> matchRules;
         public int curRoomId = 0;

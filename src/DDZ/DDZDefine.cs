@@ -39,5 +39,6 @@ namespace DDZ
         S_SELECT = 2,
         S_SEND = 3,
         S_NOT_SELECT = 5,
+        S_END = 6,
     }
 }

@@ -39,5 +39,15 @@ namespace DDZ
         /// Prop is 100, apart from the 1 to 23 decoration range.
         /// </summary>
         Prop = 100,                                 // 道具
+        // The table-top decoration list, which the tables' top bars fetch as type 2.
+        Table = 2,
+        xinling_jiban = 101,
+        LUDAN,
+        TableCloth,
+        Medal,
+        HonourMedal,
+        WeiChip,
+        DT_RoomBackground,
+        DT_RoomDoll,
     }
 }

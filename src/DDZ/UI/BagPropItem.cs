@@ -239,13 +239,13 @@ namespace DDZ.UI
                 else if (item.kindId == 18154)
                 {
                     Singleton<DecorationMgr>.Instance.willShowTabInDecorationStore =
-                        (int) DecorationTab.TagList_Keyboard;
+                        15;
                     Singleton<DecorationMgr>.Instance.OpenDecorationStore(false);
                 }
                 else if (item.kindId == 18155)
                 {
                     Singleton<DecorationMgr>.Instance.willShowTabInDecorationStore =
-                        (int) DecorationTab.TagList_Mouse;
+                        16;
                     Singleton<DecorationMgr>.Instance.OpenDecorationStore(false);
                 }
                 else if (item.kindId == 20033 || item.kindId == 20034)
@@ -278,7 +278,7 @@ namespace DDZ.UI
                 else if (item.kindId == 18200)
                 {
                     Singleton<DecorationMgr>.Instance.willShowTabInDecorationStore =
-                        (int) DecorationTab.TagList_Voice;
+                        (int) DecorationType.Voice;
                     Singleton<DecorationMgr>.Instance.OpenDecorationStore(false);
                 }
                 else if (string.IsNullOrEmpty(item.roleItemId))

@@ -306,7 +306,7 @@ namespace DDZ.UI
                 // Writes onto the shared object from MatchTableManager, so that manager sees the
                 // new bundle too.
                 MonoSingleton<GameFinishGiftMgr>.Instance._gameWinData.reviveBundle = arenaChargeInfo.reviveBundle;
-                MonoSingleton<GameFinishGiftMgr>.Instance.CheckPoChanGift_Match(arenaChargeInfo.reviveBundle, (int)WindowJumpMgr.GiftOpenType.Match);
+                MonoSingleton<GameFinishGiftMgr>.Instance.CheckPoChanGift_Match(arenaChargeInfo.reviveBundle, 5);
                 GameCommon.ShowTips("金币不足");
             }
             else

@@ -1713,7 +1713,7 @@ namespace DDZ.UI
         void RefreshUserHeadFrame()
         {
             DecorationRewardData decorationRewardData;
-            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow(DecorationMgr.AVATARFRAME_ID,out decorationRewardData);
+            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow(3,out decorationRewardData);
             LoadItemPicFromLocalOrWebForLobby(headsPanel.gameObject,decorationRewardData);
 
             URLRawImage rawImg_head_decoration = UITools.GetChild("rawImg_head_decoration",headsPanel).GetComponent<URLRawImage>();

@@ -545,7 +545,7 @@ namespace DDZ.UI
         }
         void SharkChargeBtnFunc()
         {
-            MonoSingleton<SharkChargeMgr>.Instance.OnClickShakeBtn((int)SharkChargeBtnPosType.Begin);
+            MonoSingleton<SharkChargeMgr>.Instance.OnClickShakeBtn(2);
         }
 
         public void HideSharkChargeIcon()

@@ -292,7 +292,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            string localPath = MonoSingleton<PlayerConfigDataMgr>.Instance.GetLocalPicPath(item.kindId.ToString(), (int)DecStatus.HadOwn);
+                            string localPath = MonoSingleton<PlayerConfigDataMgr>.Instance.GetLocalPicPath(item.kindId.ToString(), 1);
                             if (localPath != "")
                             {
                                 if (item.tabId == (int)DecorationType.HeadFrame || item.tabId == (int)DecorationType.UserHead)

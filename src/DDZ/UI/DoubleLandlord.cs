@@ -446,7 +446,7 @@ namespace DDZ.UI
             GameObjectEx.SetActiveEx(m_NotReach02_GameObject, false);
             GameObjectEx.SetActiveEx(m_JieSuanNode_GameObject, false);
             string str = "";
-            if (condition == DoubleLandlordAni.TriggerDoubleLandlordCondition)
+            if (condition == DoubleLandlordAni.Trigger)
             {
                 str = "doubleLandlord_trigger";
                 GameObjectEx.SetActiveEx(m_TirggerNodeObj, true);

@@ -11,6 +11,8 @@ namespace DDZ.UI
         public static class GameState
         {
             public const int IDEL = 10;
+            // Not one of the manager's TABLE_STATE_* numbers.
+            public const int READY = 0;
         }
 
         /// <summary>

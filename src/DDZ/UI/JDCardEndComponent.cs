@@ -295,7 +295,7 @@ namespace DDZ.UI
                 UnityExtension.SetTransActive(_imgLzWangNum.transform, false);
 
                 // Every 2 wild card uses the RealWild suit art whatever its raw suit is.
-                int colorIndex = (int)GameCommon.WildCardColor.RealWild;//归来：2做的是真癞子美术
+                int colorIndex = 9;//归来：2做的是真癞子美术
                 int numIndex = GameCommon.WildCard2RealNumGo(serverNum);
 
                 string num_sprite_path = String.Format(PATH_NORMAL_CARD_RES_WILD_NUM, numIndex.ToString());
@@ -354,7 +354,7 @@ namespace DDZ.UI
                  UnityExtension.SetTransActive(_imgLzNum.transform, false);
                  UnityExtension.SetTransActive(_imgLzWangNum.transform, false);
                 
-                 int colorIndex = (int)GameCommon.WildCardColor.RealWild;//归来：大小王做的是真癞子美术
+                 int colorIndex = 9;//归来：大小王做的是真癞子美术
                  int numIndex = GameCommon.WildCard2RealNumGo(serverNum);
                 
                 if (!isTopCard)

@@ -252,7 +252,7 @@ namespace DDZ.UI
                     MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall("bxp_guandan");
                     break;
                 case "icon:blindBox":
-                    Singleton<DecorationMgr>.Instance.willShowTabInDecorationStore = (int)StoreViewTabType.BLIND_BOX;
+                    Singleton<DecorationMgr>.Instance.willShowTabInDecorationStore = (int)DecorationType.SupremeBlindBox;
                     Singleton<DecorationMgr>.Instance.OpenDecorationStore(false);
                     break;
                 case "icon:cumulative_recharge":
@@ -286,7 +286,7 @@ namespace DDZ.UI
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIBagMain>();
                     break;
                 case "decorationStore:avatar":
-                    Singleton<DecorationMgr>.Instance.willShowTabInDecorationStore = (int)StoreViewTabType.SETTING;
+                    Singleton<DecorationMgr>.Instance.willShowTabInDecorationStore = (int)DecorationType.UserHead;
                     Singleton<DecorationMgr>.Instance.OpenDecorationStore(false);
                     break;
                 case "bag:table":
@@ -294,7 +294,7 @@ namespace DDZ.UI
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIBagMain>();
                     break;
                 case "decorationStore:blindBox":
-                    Singleton<DecorationMgr>.Instance.willShowTabInDecorationStore = (int)StoreViewTabType.BLIND_BOX;
+                    Singleton<DecorationMgr>.Instance.willShowTabInDecorationStore = (int)DecorationType.SupremeBlindBox;
                     Singleton<DecorationMgr>.Instance.OpenDecorationStore(false);
                     break;
                 case "store:exchange":

@@ -15,5 +15,6 @@ namespace DDZ.UI
         AnchorDailyRankList = 1,
         FanRankList = 2,
         FanOfAnchorRankList = 3,
+        CoveyRankList = 4,
     }
 }

@@ -90,7 +90,7 @@ namespace DDZ.UI
             // Listeners are cleared before registering because SetDate runs again each time the
             // cell is reused, which would otherwise stack click handlers.
             objBtn.onClick.RemoveAllListeners();
-            GameCommon.RegisterButtonClickEvent(objBtn, delegate
+            GameCommon.RegisterButtonClickEvent(objBtn, delegate ()
             {
                 // The clicked kindId is stored globally so RefreshCellView on every visible cell
                 // can move the highlight; tabid passed with the event is the data index, not a

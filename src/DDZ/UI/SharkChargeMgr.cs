@@ -15,6 +15,8 @@ namespace DDZ.UI
         public const string HALL_INFO = "dyd_info";
         public const string WINDOW_INFO = "dyd_ui";
         public const string REWARD_INFO = "dyd_reward";
+        // The shake button prefab that the settlement windows load, as UIJiesuanMatchNode names it.
+        public const string btn_prefab_path = "Prefab/SharkButton";
         
         public SharkChargeIconInfo iconInfo;
         public SharkChargeViewInfo viewInfo;

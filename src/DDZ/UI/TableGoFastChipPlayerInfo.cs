@@ -47,16 +47,16 @@ namespace DDZ.UI
 
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)eGameEvent.ClearPlayerData, ClearPlayerData);
-            EventCenter.Instance.Register((int)eGameEvent.PlayerChat, PlayerChat_Handler);
-            EventCenter.Instance.Register((int)eGameEvent.ShareTableTip, ShareTableTip_Handler);
+            EventCenter.Instance.Register((int)EventId.MatchPlayerCoinSet2109, ClearPlayerData);
+            EventCenter.Instance.Register((int)EventId.OnChatConfig, PlayerChat_Handler);
+            EventCenter.Instance.Register((int)EventId.TableShareTip, ShareTableTip_Handler);
         }
 
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister((int)eGameEvent.ClearPlayerData, ClearPlayerData);
-            EventCenter.Instance.Unregister((int)eGameEvent.PlayerChat, PlayerChat_Handler);
-            EventCenter.Instance.Unregister((int)eGameEvent.ShareTableTip, ShareTableTip_Handler);
+            EventCenter.Instance.Unregister((int)EventId.MatchPlayerCoinSet2109, ClearPlayerData);
+            EventCenter.Instance.Unregister((int)EventId.OnChatConfig, PlayerChat_Handler);
+            EventCenter.Instance.Unregister((int)EventId.TableShareTip, ShareTableTip_Handler);
         }
 
 

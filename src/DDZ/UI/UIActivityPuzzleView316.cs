@@ -459,7 +459,7 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent((int)EventID.UTV2DayReport, HallPageType.hall.ToString());
+            EventCenter.Instance.SendEvent((int)EventID.UTV2DayReport, "hall");
             base.OnDestroy();
 
             UnRegisterButton();

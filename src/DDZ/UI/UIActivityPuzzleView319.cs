@@ -648,7 +648,7 @@ namespace DDZ.UI
             var data = new AcSignInPieceItem();
             data.isTurnTable = false;
             data.rewards = new List<RewardItem>();
-            data.rewards.Add(new RewardItem(puzzle.smallReward[0].itemId, puzzle.smallReward[0].count, "", (int)ResIconType.NONE));
+            data.rewards.Add(new RewardItem(puzzle.smallReward[0].itemId, puzzle.smallReward[0].count, "", 0));
             bubbleTip.SetData(data, imgSmallRewardBg1.transform.position);
             objBubbleTip.SetActiveEx(true);
         }
@@ -660,7 +660,7 @@ namespace DDZ.UI
             var data = new AcSignInPieceItem();
             data.isTurnTable = false;
             data.rewards = new List<RewardItem>();
-            data.rewards.Add(new RewardItem(puzzle.bigReward[0].itemId, puzzle.bigReward[0].count, "", (int)ResIconType.NONE));
+            data.rewards.Add(new RewardItem(puzzle.bigReward[0].itemId, puzzle.bigReward[0].count, "", 0));
             bubbleTip.SetData(data, imgBigRewardBg1.transform.position);
             objBubbleTip.SetActiveEx(true);
         }
@@ -672,7 +672,7 @@ namespace DDZ.UI
             var data = new AcSignInPieceItem();
             data.isTurnTable = false;
             data.rewards = new List<RewardItem>();
-            data.rewards.Add(new RewardItem(puzzle.bigReward[1].itemId, puzzle.bigReward[1].count, "", (int)ResIconType.NONE));
+            data.rewards.Add(new RewardItem(puzzle.bigReward[1].itemId, puzzle.bigReward[1].count, "", 0));
             bubbleTip.SetData(data, imgBigRewardBg2.transform.position);
             objBubbleTip.SetActiveEx(true);
         }
@@ -826,7 +826,7 @@ namespace DDZ.UI
 
             while (leftTime > 0)
             {
-                txtNextClaimTime.text = GameCommon.FormatTimeByHHMM(leftTime, isDay: false) + "后可领取";
+                txtNextClaimTime.text = GameCommon.FormatTimeByHHMM(leftTime) + "后可领取";
 
                 yield return new WaitForSeconds(60);
                 

@@ -991,7 +991,7 @@ namespace DDZ.UI
             }
             // Only a finished video grants anything. HIGH always claims with flag 1, while BULING
             // uses the flag stored when its button was clicked.
-            if (int.Parse(videoCallBackParam[0]) == (int)VideoCallBackStatus.finish)
+            if (int.Parse(videoCallBackParam[0]) == 1)
             {
                 switch (videoCallBackParam[1])
                 {

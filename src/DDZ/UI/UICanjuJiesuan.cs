@@ -74,7 +74,7 @@ namespace DDZ.UI
             // Buttons must be found before they are registered. Registering also hides the share
             // buttons when sharing is not possible.
             RegsiterButtonsEvent();
-            SoundMgr.Instance.MuteBGInTime();
+            SoundMgr.Instance.MuteBGInTime(6f);
             SoundMgr.Instance.PlayBGAudio("bgm_table",false,true);
             SoundMgr.Instance.PlayVoice(CanjuTableTools.IsWin ? "victory" : "failure");
             // The share exposure is only tracked when the share buttons are actually visible, so

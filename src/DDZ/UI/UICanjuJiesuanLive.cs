@@ -60,7 +60,7 @@ namespace DDZ.UI
             failAnimObj = UITools.GetChild("FailComponent",transform).gameObject;
             btnExit = UITools.GetChild("btn_back",transform).GetComponent<Button>();
             RegsiterButtonsEvent();
-            SoundMgr.Instance.MuteBGInTime();
+            SoundMgr.Instance.MuteBGInTime(6f);
             SoundMgr.Instance.PlayBGAudio("bgm_table",false,true);
             SoundMgr.Instance.PlayVoice(CanjuLiveTableTools.IsWin ? "victory" : "failure");
             // Exposure is tracked only when the share buttons are visible. This uses the same

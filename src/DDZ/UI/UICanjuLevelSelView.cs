@@ -249,7 +249,7 @@ namespace DDZ.UI
                     itemCount = levelCount - dataIndex * 8;
                 }
 
-                cellItem.SetShow(dataIndex, itemCount, compLevelCount, levelCount);
+                cellItem.SetShow(dataIndex, itemCount, compLevelCount, levelCount, false);
             }
             catch ( System.Exception ex)
             {

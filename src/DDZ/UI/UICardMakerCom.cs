@@ -329,7 +329,7 @@ namespace DDZ.UI
             }
             else
             {
-                DiscountStoreMgr.Instance.SendGetTableBuyItemsInfo((int)TablePanelIndex.TableCardRecorder);
+                DiscountStoreMgr.Instance.SendGetTableBuyItemsInfo(1);
             }
         }
 

@@ -254,7 +254,7 @@ namespace DDZ.UI
 			testData.leftSeconds = 300;
 			testData.extraValue = 200;
 			testData.chipCount = 200000000;
-			testData.entryTicketType = ChongHuiDianFengMgr.ECoinType.dashi.ToString();
+			testData.entryTicketType = "dashi";
 			testData.entryTicketCount = 20;
 			testData.priceType = 2;
 			testData.price = 2000;

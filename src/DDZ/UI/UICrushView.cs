@@ -1030,7 +1030,7 @@ namespace DDZ.UI
                             Singleton<UICrushMgr>.Instance.SendReqItemInfo();
                             return;
                         }
-                        Singleton<UICrushMgr>.Instance.SendReqClick();
+                        Singleton<UICrushMgr>.Instance.SendReqClick(0, 0, 1);
                     }
                     break;
                 case MButtonEventID.clickLianxu:
@@ -1050,7 +1050,7 @@ namespace DDZ.UI
                         m_clickLianxu_GameObject.SetActiveEx(false);
                         m_clickCancel_GameObject.SetActiveEx(true);
                         Singleton<UICrushMgr>.Instance.isLianxu = true;
-                        Singleton<UICrushMgr>.Instance.SendReqClick();
+                        Singleton<UICrushMgr>.Instance.SendReqClick(0, 0, 1);
                     }
                     break;
                 case MButtonEventID.rewardPreBtn:

@@ -140,7 +140,7 @@ namespace DDZ.UI
         {
             if (MonoSingleton<GuideManager>.Instance.isGuide)
             {
-                EventCenter.Instance.SendEvent((int)GuideManager.GuideEvent.GUIDE_EVT_BUY_BASE_CARD);
+                EventCenter.Instance.SendEvent(150002);
                 return;
             }
 

@@ -112,7 +112,7 @@ namespace DDZ.UI
             }
             else if (Enum.IsDefined(typeof(DecorationType), item.decorationTabId))
             {
-                if (item.decorationTabId == (int)DecorationType.Desig)
+                if (item.decorationTabId == (int)DecorationType.Designation)
                 {
                     pic_imageUrl.ImgUrl = item.pic_yuan;
                 }

@@ -258,7 +258,7 @@ namespace DDZ.UI
 
                 // This branch is an if/else pair, and the three later ones are separate ifs; each
                 // reward matches at most one tab id, so each reward sets up one preview.
-                if (info.tabId == (int)TabID.TAB_PREVIEW_CARD_1)
+                if (info.tabId == (int)DecorationType.Scene)
                 {
                     // 牌桌
                     name_MText2.text = "牌桌";
@@ -268,7 +268,7 @@ namespace DDZ.UI
                     bg_GameObject.SetActiveEx(true);
                     GameCommon.LoadImageByItemId(m_paizhuo_MImage, "item",info.itemId,"imagePath",null,ImageSizeType.NativeSizeScale);
                 }
-                else if (info.tabId == (int)TabID.TAB_PREVIEW_HUPAI_EFFFECT)
+                else if (info.tabId == (int)DecorationType.Effect)
                 {
                     // 和牌
                     name_MText2.text = "和牌特效";
@@ -302,7 +302,7 @@ namespace DDZ.UI
                         });
                 }
 
-                if (info.tabId == (int)TabID.TAB_PREVIEW_AVATAR_FRAME)
+                if (info.tabId == (int)DecorationType.HeadFrame)
                 {
                     // 头像框
                     name_MText2.text = "头像框";
@@ -337,7 +337,7 @@ namespace DDZ.UI
                     m_coin4_Text.text = coin;
                 }
 
-                if (info.tabId == (int)TabID.TAB_PREVIEW_POKER_BACK)
+                if (info.tabId == (int)DecorationType.CardBack)
                 {
                     // 牌背
                     name_MText2.text = "牌背";
@@ -430,7 +430,7 @@ namespace DDZ.UI
 
             // Unboxes the int stored in paramObject by SetData.
             int tabID = (int)mButton.paramObject;
-            if (tabID == (int)TabID.TAB_PREVIEW_CARD_1)
+            if (tabID == (int)DecorationType.Scene)
             {
                 // 牌桌
                 m_paibei1_MImage.gameObject.SetActiveEx(false);
@@ -445,7 +445,7 @@ namespace DDZ.UI
                 string[] args ={"card1","paizhuo"};
                 MonoSingleton<EvmeTia.GAManager>.Instance.track(EvmeTia.GAManager.EventType.game,"doushen_btn", args);
             }
-            else if (tabID == (int)TabID.TAB_PREVIEW_HUPAI_EFFFECT)
+            else if (tabID == (int)DecorationType.Effect)
             {
                 // 和牌
                 m_paibei1_MImage.gameObject.SetActiveEx(false);
@@ -467,7 +467,7 @@ namespace DDZ.UI
                 string[] args ={"card1","hupai"};
                 MonoSingleton<EvmeTia.GAManager>.Instance.track(EvmeTia.GAManager.EventType.game,"doushen_btn", args);
             }
-            else if (tabID == (int)TabID.TAB_PREVIEW_AVATAR_FRAME)
+            else if (tabID == (int)DecorationType.HeadFrame)
             {
                 // 头像框
                 m_paibei1_MImage.gameObject.SetActiveEx(false);
@@ -483,7 +483,7 @@ namespace DDZ.UI
                 string[] args ={"card1","touxiangkuang"};
                 MonoSingleton<EvmeTia.GAManager>.Instance.track(EvmeTia.GAManager.EventType.game,"doushen_btn", args);
             }
-            else if (tabID == (int)TabID.TAB_PREVIEW_POKER_BACK)
+            else if (tabID == (int)DecorationType.CardBack)
             {
                 // 牌背
                 m_paibei1_MImage.gameObject.SetActiveEx(true);

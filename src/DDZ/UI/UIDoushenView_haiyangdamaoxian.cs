@@ -308,8 +308,8 @@ namespace DDZ.UI
                 ResourceMgr.Instance.LoadAsync("EffPref/common/XLPostProcess.prefab", typeof(GameObject), delegate (Object a)
                 {
                     Instantiate(a as GameObject, effectCameraObj.transform);
-                }, vBundleNeeded: true);
-            }, vBundleNeeded: true);
+                });
+            });
 
             // On screens at 2:1 or wider the change-reward button moves 30 units right.
             if(UnityEngine.Screen.width*1.0f/UnityEngine.Screen.height >= 2f)
@@ -537,7 +537,7 @@ namespace DDZ.UI
 				case (int)MButtonEventID.showVideoBtn:
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIDoushenAnimation>(delegate (UIBaseView b)
                     {
-						(b as UIDoushenAnimation).SetData("", vIsShowBtn: true);
+						(b as UIDoushenAnimation).SetData("", false);
 						gameObject.SetActiveEx(false);
                     });
                     break;
@@ -1086,7 +1086,7 @@ namespace DDZ.UI
                                 o.transform.localPosition = new Vector3(pos.x, pos.y - 150, pos.z);
                                 showEffect_Coroutine = StartCoroutine(LoopPlayEffect());
                             }
-                        }, clearList: false);
+                        });
 					}
 				}
 			}

@@ -383,7 +383,7 @@ namespace DDZ.UI
                     });
                     break;
                 case (int) MButtonEventID.btn_act_coin:
-                    Singleton<FKLianDanMgr>.Instance.OpenShopView();
+                    Singleton<FKLianDanMgr>.Instance.OpenShopView(1);
                     break;
                 case (int) MButtonEventID._detailBtn:
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UITurntableGameDetailView>(view =>
@@ -560,7 +560,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    Singleton<FKLianDanMgr>.Instance.OpenShopView();
+                    Singleton<FKLianDanMgr>.Instance.OpenShopView(1);
                 }
             }
         }

@@ -115,7 +115,7 @@ namespace DDZ.UI
         protected override void Awake()
         {
             base.Awake();
-            this.btnClose.AddListener(this.OnbtnCloseClicked, autoClick: false);
+            this.btnClose.AddListener(this.OnbtnCloseClicked);
             this.tabItem.SetActiveEx(false);
         }
 

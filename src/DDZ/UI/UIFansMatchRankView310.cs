@@ -111,7 +111,7 @@ namespace DDZ.UI
             this.rankPre.gameObject.SetActiveEx(false);
             this.myNode.gameObject.SetActiveEx(false);
             this.btnReturn.gameObject.SetActiveEx(false);
-            this.btnClose.AddListener(this.OnbtnCloseClicked, autoClick: false);
+            this.btnClose.AddListener(this.OnbtnCloseClicked);
         }
 
         protected override void OnEnable()

@@ -851,7 +851,7 @@ namespace DDZ.UI
             // and after 0.5 s more the bar slides back.
             seq.AppendCallback(() => { m_FishRewardRoot_RectTransform.DOLocalMoveX(-distance, 0.3f); });
             //飞出动画
-            seq.AppendCallback(() => { _role.PlayAttack(); });
+            seq.AppendCallback(() => { _role.PlayAttack(0); });
             seq.AppendInterval(0.8f); //等待0.8秒
             seq.AppendCallback(() => { m_Dashu_Animator.SetBool("hit", true); });
             seq.AppendInterval(0.5f);
@@ -1028,7 +1028,7 @@ namespace DDZ.UI
                     seq.AppendInterval(6.25f);
                     seq.AppendCallback(() =>
                     {
-                        _role.PlayRelax();
+                        _role.PlayRelax(0);
                         m_Mask_GameObject.SetActiveEx(false);
                         _isGetRole = false;
                     });
@@ -1165,7 +1165,7 @@ namespace DDZ.UI
                 sequence.AppendInterval(6.25f);
                 sequence.AppendCallback(() =>
                 {
-                    _role.PlayRelax();
+                    _role.PlayRelax(0);
                     m_Mask_GameObject.SetActiveEx(false);
                     _isGetRole = false;
                 });

@@ -75,7 +75,7 @@ namespace DDZ.UI
 				// Turned 180 degrees so the model faces the camera; the large scale fits it to UI
 				// units.
 				obj.transform.localEulerAngles = new Vector3(0, 180, 0);
-				obj.GetComponent<RoleController>().PlayShow(duration: -1, isFixed:true);
+				obj.GetComponent<RoleController>().PlayShow(-1);
 			});
 		}
 		private System.Collections.IEnumerator IEShow()

@@ -505,7 +505,7 @@ namespace DDZ.UI
                 roleController = obj.GetComponent<RoleController>();
                 roleController.PlayShow(-1f, true);
                 roleController.SetParamBool("backIdle", true);
-            }, needOrder: false, isAsync: true);
+            });
         }
 
         void OnbtnBackClicked()

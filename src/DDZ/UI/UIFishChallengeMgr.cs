@@ -307,7 +307,7 @@ namespace DDZ.UI
 
         private void MsgBuyProductHandle(TMsgBody netPackage)
         {
-            ProdDeliveryResult prodDeliveryResult = (netPackage.registerObj as ProdDeliveryPackage)?.result;
+            ProdDeliveryVo prodDeliveryResult = (netPackage.registerObj as ProdDeliveryPackage)?.result;
 
         }
 

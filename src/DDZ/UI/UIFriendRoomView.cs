@@ -445,12 +445,12 @@ namespace DDZ.UI
                 if (btn_zudui.transform.Find("img_on").gameObject.activeSelf)
                 {
                     invitation1 = false;
-                    MonoSingleton<UISettingMgr>.Instance.SendUserInvitation1Vo(1);
+                    MonoSingleton<UISettingMgr>.Instance.SendUserInvitation1Vo(1, 0);
                 }
                 else
                 {
                     invitation1 = true;
-                    MonoSingleton<UISettingMgr>.Instance.SendUserInvitation1Vo(0);
+                    MonoSingleton<UISettingMgr>.Instance.SendUserInvitation1Vo(0, 0);
                 }
 
             });

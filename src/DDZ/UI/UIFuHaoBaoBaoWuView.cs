@@ -804,7 +804,7 @@ namespace DDZ.UI
                 });
                 sequence.AppendCallback((() =>
                 { 
-                    _role.PlayAttack();
+                    _role.PlayAttack(0);
                 }));
                 sequence.AppendInterval(1.8f); 
                 sequence.AppendInterval(0.5f);
@@ -825,7 +825,7 @@ namespace DDZ.UI
                     sequence.AppendInterval(0.05f); 
                     sequence.AppendCallback((() =>
                     { 
-                        _role.PlayAttack();
+                        _role.PlayAttack(0);
                     }));
                     sequence.AppendInterval(1.8f); 
                     sequence.AppendInterval(0.5f);
@@ -1114,7 +1114,7 @@ namespace DDZ.UI
                     sequence.AppendInterval(4.25f);
                     sequence.AppendCallback(() =>
                     {
-                        _role.PlayRelax();
+                        _role.PlayRelax(0);
                         m_FishRewardRoot_RectTransform.DOLocalMoveX(_currentPosX, 0.3f);
                         m_Static_RectTransform.DOLocalMoveY(curPosY, 0.3f);
                         _isGetRole = false;
@@ -1188,7 +1188,7 @@ namespace DDZ.UI
                 sequence.AppendInterval(4.25f);
                 sequence.AppendCallback(() =>
                 {
-                    _role.PlayRelax();
+                    _role.PlayRelax(0);
                     m_FishRewardRoot_RectTransform.DOLocalMoveX(_currentPosX, 0.3f);
                     m_Static_RectTransform.DOLocalMoveY(curPosY, 0.3f);
                     _isGetRole = false;

@@ -188,7 +188,7 @@ namespace DDZ.UI
                     colseView();
                     if (!DDZUIMgr.Instance.GetWindowActive<UIStoreView>())
                     {
-                        StoreMgr.Instance.ShowStoreView(StoreMgr.StoreViewType.gem.ToString(), StoreMgr.StoreReturnView.Lobby);
+                        StoreMgr.Instance.ShowStoreView("gem", StoreReturnView.Lobby);
                     }
 
                     var array = new[] {"card1", "market_button"};

@@ -137,7 +137,7 @@ namespace DDZ.UI
             {
                 rejectHim = 0;
             }
-            Singleton<FriendTableManager>.Instance.SendMsg_ReplyInvite(ftInviteData.inviterUserId, ftInviteData.ftId, rejectHim);
+            Singleton<FriendTableManager>.Instance.SendMsg_ReplyInvite(ftInviteData.inviterUserId, ftInviteData.ftId, rejectHim, 0);
             Singleton<FriendTableManager>.Instance.closeInvitationView();
         }
 

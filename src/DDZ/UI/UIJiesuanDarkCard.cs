@@ -181,7 +181,7 @@ namespace DDZ.UI
 
         protected override void OnClickReportBtn(Button btn)
         {
-            Singleton<ReportMgr>.Instance.tableType = (int)DarkCardGame.darkcards;
+            Singleton<ReportMgr>.Instance.tableType = 12;
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIReportGameWinView>();
         }
 

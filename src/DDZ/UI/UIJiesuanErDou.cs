@@ -505,7 +505,7 @@ namespace DDZ.UI
             userPic.GetComponent<URLRawImage>().ImgUrl = UserData.Instance.purl;
 
             DecorationRewardData data;
-            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow((int)DecorationKind.HeadBorder, out data);
+            Singleton<DecorationMgr>.Instance.SetSelfDecorationShow(3, out data);
             LoadItemPicFromLocalOrWebForJiesuan(_rewardKuang, data);
             Debug.LogError("装扮头像挂件");
 

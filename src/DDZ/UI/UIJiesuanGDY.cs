@@ -103,7 +103,7 @@ namespace DDZ.UI
 
         protected override void OnClickReportBtn(Button btn)
         {
-            Singleton<ReportMgr>.Instance.tableType = (int)DDZ.GameType.GDY;
+            Singleton<ReportMgr>.Instance.tableType = 5;
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIReportGameWinView>();
         }
 
@@ -254,7 +254,7 @@ namespace DDZ.UI
             // different seat's tag and card count.
             for (int i = 0; i < sitForRankList.Count; i++)
             {
-                RankShowInfo pair = sitForRankList[i];
+                SitForRank pair = sitForRankList[i];
                 int infoIndex = pair.showInfoIndex;
 
                 Transform playInfo = playerInfos[i];

@@ -299,7 +299,7 @@ namespace DDZ.UI
             }
             else if (mButton.eventID == (int)MButtonEventID.ReportBtn)
             {
-                Singleton<ReportMgr>.Instance.tableType = (byte)DDZLogicFrame.RoomType.GoFastBn;
+                Singleton<ReportMgr>.Instance.tableType = 11;
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIReportGameWinView>();
             }
             else if (mButton.eventID == (int)MButtonEventID.btn_jiesuan_continueGame)
@@ -422,7 +422,7 @@ namespace DDZ.UI
                 else
                 {
                     var roleController = go.GetComponent<RoleController>();
-                    roleController?.PlayLose();
+                    roleController?.PlayLose(0);
                     if (Singleton<ConfigFormMgr>.Instance.TryGetObject("role", out string[] voices, roleId, "loseVoi"))
                     {
                         var randomIndex = Random.Range(0, voices.Length);
@@ -751,11 +751,11 @@ namespace DDZ.UI
             {
                 // A companion popup window opens according to bundleType. The report button is
                 // shown only in this branch, which needs bundleInfo and appInfo.
-                if (result.bundleInfo.bundleType == GoFastContrlMgr.GoFastGameBundle.appInfo)
+                if (result.bundleInfo.bundleType == 0)
                 {
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIMianshuGoFastView>();
                 }
-                else if (result.bundleInfo.bundleType == GoFastContrlMgr.GoFastGameBundle.unicornInfo)
+                else if (result.bundleInfo.bundleType == 1)
                 {
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIResurgenceGiftCViewGoFast>();
                 }
@@ -768,7 +768,7 @@ namespace DDZ.UI
             //结算界面显示两种类型的微信极速J币功能提醒tip
             if (result.userInfiniteCoinParams != null && result.userInfiniteCoinParams.todoTask != null &&
                 result.userInfiniteCoinParams.todoTask.action == "pop_order" && result.userInfiniteCoinParams.todoTask.@params != null && result.userInfiniteCoinParams.todoTask.@params.userInfiniteCoinInfo != null &&
-                (result.userInfiniteCoinParams.todoTask.@params.userInfiniteCoinInfo.userState != UIWXJBGiftMgr.UserState.notUse && result.userInfiniteCoinParams.todoTask.@params.userInfiniteCoinInfo.userState != UIWXJBGiftMgr.UserState.used)) //过滤白名单且用过一次的用户（在极速游戏中弹窗）
+                (result.userInfiniteCoinParams.todoTask.@params.userInfiniteCoinInfo.userState != 0 && result.userInfiniteCoinParams.todoTask.@params.userInfiniteCoinInfo.userState != 2)) //过滤白名单且用过一次的用户（在极速游戏中弹窗）
             {
                 //弹出充值极速J币时长的弹窗
                 Singleton<UIWXJBGiftMgr>.Instance.wxjbTipType = 1;
@@ -777,7 +777,7 @@ namespace DDZ.UI
 
                 // The first free-grant tip is shown only for the overdue state on the first coin
                 // grant, and never in a replay.
-                if (Singleton<UIWXJBGiftMgr>.Instance.wxjbUse.userState == UIWXJBGiftMgr.UserState.overduy && Singleton<UIWXJBGiftMgr>.Instance.wxjbUse.isFirstAddCoin == 1 && !MonoSingleton<ReplayManager>.Instance.isReplay) //第一次赠送积分tip
+                if (Singleton<UIWXJBGiftMgr>.Instance.wxjbUse.userState == 1 && Singleton<UIWXJBGiftMgr>.Instance.wxjbUse.isFirstAddCoin == 1 && !MonoSingleton<ReplayManager>.Instance.isReplay) //第一次赠送积分tip
                 {
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIWXJBFreeTipsView>();
                 }

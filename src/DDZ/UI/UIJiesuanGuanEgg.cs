@@ -18,7 +18,7 @@ namespace DDZ.UI
         {
             EventCenter.Instance.SendEvent(60101);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGuanEgg>();
-            EventCenter.Instance.SendEvent(40004, (int)QUIT_ROOM_TYPE.ACTIVE_QUIT);
+            EventCenter.Instance.SendEvent(40004, 1);
         }
         protected override void BankruptToLobby()
         {
@@ -39,7 +39,7 @@ namespace DDZ.UI
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGuanEgg>();
             EventCenter.Instance.SendEvent(60101);
-            EventCenter.Instance.SendEvent(40004, (int)QUIT_ROOM_TYPE.ACTIVE_QUIT);
+            EventCenter.Instance.SendEvent(40004, 1);
             // In team mode no new game is started from here.
             if (!MonoSingleton<DDZGuanEggManager>.Instance.IsTeamMode())
             {
@@ -63,7 +63,7 @@ namespace DDZ.UI
 
         protected override void OnClickReportBtn(Button btn)
         {
-            Singleton<ReportMgr>.Instance.tableType = ReportData.TableType.TitanGuan;
+            Singleton<ReportMgr>.Instance.tableType = 4;
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIReportGameWinView>();
         }
         

@@ -105,7 +105,7 @@ namespace DDZ.UI
 
         protected override void OnClickReportBtn(Button btn)
         {
-            ReportMgr.Instance.tableType = (int)TableType.TALVARIO_LOOPLAY;
+            ReportMgr.Instance.tableType = 9;
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIReportGameWinView>();
         }
 
@@ -282,8 +282,8 @@ namespace DDZ.UI
             var pow = gameWin.limitInfo[showInfoIndex][1];
             var gbRect = tipsGO.GetComponent<RectTransform>();
             // The capped-loss tip appears only for the local seat, when the limit code is
-            // BEYONDFENG and listSeat column 1 is non-zero.
-            if (GetMySeatId() - 1 == showInfoIndex && pow == (int)PowerCode.BEYONDFENG && isKick)
+            // 1 and listSeat column 1 is non-zero.
+            if (GetMySeatId() - 1 == showInfoIndex && pow == 1 && isKick)
             {
                 sifangBgGO.SetActive(false);
                 sifangLabelGO.SetActive(false);

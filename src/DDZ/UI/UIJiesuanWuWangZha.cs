@@ -267,7 +267,7 @@ namespace DDZ.UI
 
         protected override void OnClickReportBtn(Button btn)
         {
-            Singleton<ReportMgr>.Instance.tableType = (int)ReportMgr.TableType.Ty5;
+            Singleton<ReportMgr>.Instance.tableType = 7;
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIReportGameWinView>();
         }
     }

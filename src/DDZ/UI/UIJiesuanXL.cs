@@ -153,7 +153,7 @@ namespace DDZ.UI
         
         protected override void OnClickReportBtn(Button btn)
         {
-            Singleton<ReportMgr>.Instance.tableType = (int)TableType.XUE_LIU;
+            Singleton<ReportMgr>.Instance.tableType = 3;
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIReportGameWinView>();
         }
 

@@ -139,7 +139,7 @@ namespace DDZ.UI
             
             // Reports entry to this screen; OnDestroy sends the matching "hall" event when it
             // closes.
-            EventCenter.Instance.SendEvent((int)EvmeTia.GAManager.EventType.begain,
+            EventCenter.Instance.SendEvent((int)EventID.UTV2DayReport,
                 "hall_xingyunjinku");
         }
         
@@ -186,7 +186,7 @@ namespace DDZ.UI
         {
             // Sent before the base teardown so the return to the hall is reported even if later
             // cleanup throws.
-            EventCenter.Instance.SendEvent((int)EvmeTia.GAManager.EventType.begain,
+            EventCenter.Instance.SendEvent((int)EventID.UTV2DayReport,
                 "hall");
             base.OnDestroy();
             

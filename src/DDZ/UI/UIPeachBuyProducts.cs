@@ -215,12 +215,12 @@ namespace DDZ.UI
         #region Event Listenter
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)Common.EventId.Event_BattlePass_BuyExp, Refresh);
+            EventCenter.Instance.Register(400062, Refresh);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)Common.EventId.Event_BattlePass_BuyExp, Refresh);
+            EventCenter.Instance.Unregister(400062, Refresh);
         }
         #endregion
         #region Event Handler

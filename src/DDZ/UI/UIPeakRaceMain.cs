@@ -156,7 +156,7 @@ namespace DDZ.UI
         public void RegisterEventHandler()
         {
             EventCenter.Instance.Register(EventType.HTTPGameData, UpdateUserTopAssets);
-            EventCenter.Instance.Register(EventType.HTTPPeakMatchMySendGift, UpdateDaibi);
+            EventCenter.Instance.Register(EventType.HTTPPeakMatchMySendGift, new EventCenter.EventObjectHandler(UpdateDaibi));
             EventCenter.Instance.Register(EventType.ShowPeakRaceMain, ShowIntToggle);
             EventCenter.Instance.Register(EventType.UpdatePeakRaceMain, UpdateUI);
         }
@@ -164,7 +164,7 @@ namespace DDZ.UI
         public void UnRegisterEventHandler()
         {
             EventCenter.Instance.Unregister(EventType.HTTPGameData, UpdateUserTopAssets);
-            EventCenter.Instance.Unregister(EventType.HTTPPeakMatchMySendGift, UpdateDaibi);
+            EventCenter.Instance.Unregister(EventType.HTTPPeakMatchMySendGift, new EventCenter.EventObjectHandler(UpdateDaibi));
             EventCenter.Instance.Unregister(EventType.ShowPeakRaceMain, ShowIntToggle);
             EventCenter.Instance.Unregister(EventType.UpdatePeakRaceMain, UpdateUI);
         }

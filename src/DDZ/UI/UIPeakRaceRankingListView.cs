@@ -250,7 +250,7 @@ namespace DDZ.UI
                 // ReloadData runs even on an empty list, so an earlier tab's rows are cleared
                 // before the no-data object shows.
                 lisAnchor.ClearData();
-                lisAnchor.ReloadData(data.rankList, data.perPageCount, curTabIndex > 0 ? PeakRaceRankListType.AnchorDayRankList : PeakRaceRankListType.AnchorRankList);
+                lisAnchor.ReloadData(data.rankList, data.perPageCount, curTabIndex > 0 ? PeakRaceRankListType.AnchorDailyRankList : PeakRaceRankListType.AnchorRankList);
                 //无上榜数据
                 if (data.rankList == null || data.rankList.Count == 0)
                 {

@@ -504,7 +504,7 @@ namespace DDZ.UI
                         var m_num_Text_Text = rc2.CurrentObject() as MText;
                         var m_lingqu_GameObject = rc2.CurrentObject() as GameObject;
                         var info = puzzleData.rewards[j];
-                        m_icon_MImage.SetSpriteByItemId("item", info.itemId);
+                        m_icon_MImage.SetSpriteByItemId("item", info.itemId, "imagePath");
                         m_num_Text_Text.text = GameCommon.ConvertLongNum2DisplayStr(info.count);
                         if (puzzleData.state == 0)
                         {

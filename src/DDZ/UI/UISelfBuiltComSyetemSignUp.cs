@@ -11,6 +11,17 @@ namespace DDZ.UI
     /// </summary>
     public class UISelfBuiltComSyetemSignUp : UIAniBaseView
     {
+        /// <summary>
+        /// The play modes a match can lead into, as RoomMgr.GetPlayModeByListIndex numbers them.
+        /// </summary>
+        private enum MatchMode
+        {
+            Normal = 0,
+            FourRound = 8,
+            ForfeitFree_18 = 9,
+            ComboBomb = 11,
+        }
+
         private Button btnAdd;
         private Text textType;
 

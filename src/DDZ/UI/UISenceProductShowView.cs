@@ -520,7 +520,7 @@ namespace DDZ.UI
                             callBack?.Invoke();
                            
                         }
-                    }, reference: false);
+                    });
                     // The callback, and so the slide, runs only after the async load. If the load
                     // returns null, the callback never runs and isCanChangeMove stays false.
                     return;

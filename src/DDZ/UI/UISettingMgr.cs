@@ -303,7 +303,7 @@ namespace DDZ.UI
                 // Reply is cast but not stored or forwarded.
                 case "change_qixing_3d_setting"://4235-3D牌桌开关
                     {
-                        Table3DSettingResult result = (netpackage.registerObj as Table3DSettingPackage).result;
+                        Table3DSettingRes result = (netpackage.registerObj as Table3DSettingPackage).result;
                     }
                     break;
             }

@@ -359,7 +359,7 @@ namespace DDZ.UI
                     txt_desc.text = item_desc;
                 }
                 //动态资源
-                if (item_info.TryGetString(out string prefabPath, "prefabPath") && item.tabId != (int)DecorationTypeTab.TOOL)
+                if (item_info.TryGetString(out string prefabPath, "prefabPath") && item.tabId != (int)DecorationType.Prop)
                 {
                     pic_Url.gameObject.SetActiveEx(true);
                     // The effect is given the sorting order of the enclosing UICanvasLayer canvas
@@ -383,7 +383,7 @@ namespace DDZ.UI
                 //服务器更新的odin的pic优先,没有则用fds上传的图片
                 //获取小类图片
                 string localPicPath = MonoSingleton<PlayerConfigDataMgr>.Instance.GetLocalPicPath(
-                    item.kindId.ToString(), (int)ResType.PRODUCT_PIC_YUAN);
+                    item.kindId.ToString());
                 if (!string.IsNullOrEmpty(localPicPath))
                 {
                     GameCommon.LoadRawImage(pic_Url.transform.GetComponent<RawImage>(), localPicPath, ImageSizeType.None);

@@ -212,7 +212,7 @@ namespace DDZ.UI {
             if (mButton.HasBeenClicked()) { //防止按钮快速点击
                 return;
             }
-            EventID eventType = mButton.eventID;
+            int eventType = mButton.eventID;
         }
         #endregion
     }

@@ -100,7 +100,7 @@ namespace DDZ.UI
         {
             var info = TotalRechargeMgr.Instance.totalRechargeInfo;
             // The text is set once here so it shows at once, before the coroutine's first tick.
-            endTime.text = GameUtils.GetLastTimeStrSp(int.Parse((info.endTime - GameUtils.GetUniversalTimeSec()).ToString()), isShowZero: false);
+            endTime.text = GameUtils.GetLastTimeStrSp(int.Parse((info.endTime - GameUtils.GetUniversalTimeSec()).ToString()));
             ReloadScrollerData();
             // The remaining seconds are computed once; the coroutine counts down locally by one
             // per second instead of reading the clock again.
@@ -114,7 +114,7 @@ namespace DDZ.UI
             {
                 // int.Parse on the long's string throws if the remaining seconds exceed
                 // int.MaxValue.
-                endTime.text = GameUtils.GetLastTimeStrSp(int.Parse(time.ToString()), isShowZero: false);
+                endTime.text = GameUtils.GetLastTimeStrSp(int.Parse(time.ToString()));
                 yield return new WaitForSeconds(1f);
                 time--;
             }

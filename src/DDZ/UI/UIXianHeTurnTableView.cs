@@ -1089,11 +1089,11 @@ namespace DDZ.UI
                         break;
                     case MButtonEventID.btn_diamond:
                         // 购买钻石
-                        MonoSingleton<StoreMgr>.Instance.ShowStoreViewInGameOutSide(StoreViewShowPayType.diamond);
+                        MonoSingleton<StoreMgr>.Instance.ShowStoreViewInGameOutSide("diamond");
                         break;
                     case MButtonEventID._btn_coin:
                         // 购买金币
-                        MonoSingleton<StoreMgr>.Instance.ShowStoreViewInGameOutSide(StoreViewShowPayType.coin);
+                        MonoSingleton<StoreMgr>.Instance.ShowStoreViewInGameOutSide("coin");
                         break;
                     case MButtonEventID.ui_yulang:
                         if (Singleton<DecorationMgr>.Instance.IsRoleItem(MonoSingleton<XianHeTurnTableMgr>.Instance.XianHeTurnTableBasePackageResult.supreme))

@@ -115,8 +115,8 @@ namespace DDZ.UI
                 // defaults remain.
                 if (mineInfo != null && enemyInfo != null)
                 {
-                    GameCommon.SetHeadAvatar(m_userAvatarMe_URLRawImage, mineInfo.pic);
-                    GameCommon.SetHeadAvatar(m_userAvatarEnemy_URLRawImage, enemyInfo.pic);
+                    GameCommon.SetHeadAvatar(m_userAvatarMe_URLRawImage, mineInfo.pic, null);
+                    GameCommon.SetHeadAvatar(m_userAvatarEnemy_URLRawImage, enemyInfo.pic, null);
                     m_MyName_Text.text = mineInfo.name;
                     m_EnemyName_Text.text = enemyInfo.name;
                 }

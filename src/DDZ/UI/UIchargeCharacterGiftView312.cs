@@ -235,11 +235,11 @@ namespace DDZ.UI
                     {
                         if ((bool)roleComp)
                         {
-                            roleComp.PlayRelax(3f, isLoop: true);
+                            roleComp.PlayRelax(3f);
                             roleComp.SetCurrentActionDataToBase();
                         }
                     });
-                }, isSetAction: false, delayPlayEffect: false, loadFromSkeleonData: true);
+                });
             }
 
             CheckPopMode();

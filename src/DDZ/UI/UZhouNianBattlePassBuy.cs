@@ -238,7 +238,7 @@ namespace DDZ.UI
         
         private void CheckPopMode()
         {
-            Singleton<GiftRecommendMgr>.Instance.ShowGiftTip(m_allPanel_ScrollRect.transform.parent,ownerType: GiftType.ActiveityPass);
+            Singleton<GiftRecommendMgr>.Instance.ShowGiftTip(m_allPanel_ScrollRect.transform.parent, null, GiftType.ActiveityPass);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace DDZ.UI
         {
             m_btn_close.RemoveAllListeners();
             // The close button closes this popup with ignoreQueue set to true.
-            m_btn_close.AddListener(() => { MonoSingleton<DDZUIMgr>.Instance.CloseWindow<VillageOfAnchorCapture>(ignoreQueue: true); }, true, true);
+            m_btn_close.AddListener(() => { MonoSingleton<DDZUIMgr>.Instance.CloseWindow<VillageOfAnchorCapture>(); }, true, true);
         }
 
         protected override void OnEnable()

@@ -72,7 +72,7 @@ namespace DDZ.UI
 
 
             m_btn_close.RemoveAllListeners();
-            m_btn_close.AddListener(() => { MonoSingleton<DDZUIMgr>.Instance.CloseWindow<VillageOfAnchorDiary>(ignoreQueue: true); });
+            m_btn_close.AddListener(() => { MonoSingleton<DDZUIMgr>.Instance.CloseWindow<VillageOfAnchorDiary>(); });
         }
 
 

@@ -46,7 +46,7 @@ namespace DDZ.UI
         private void RegisterBtnClickEvent()
         {
             m_btn_close.RemoveAllListeners();
-            m_btn_close.AddListener(() => { MonoSingleton<DDZUIMgr>.Instance.CloseWindow<VillageOfAnchorExperience>(ignoreQueue:true); });
+            m_btn_close.AddListener(() => { MonoSingleton<DDZUIMgr>.Instance.CloseWindow<VillageOfAnchorExperience>(); });
         }
 
         protected override void OnEnable()

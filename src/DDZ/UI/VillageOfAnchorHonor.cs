@@ -119,7 +119,7 @@ namespace DDZ.UI
                 OnSelectCishanToogle(isOn);
             });
             m_btn_close_UISoundButton.RemoveAllListeners();
-            m_btn_close_UISoundButton.AddListener(() => { MonoSingleton<DDZUIMgr>.Instance.CloseWindow<VillageOfAnchorHonor>(ignoreQueue: true); });
+            m_btn_close_UISoundButton.AddListener(() => { MonoSingleton<DDZUIMgr>.Instance.CloseWindow<VillageOfAnchorHonor>(); });
         }
 
         /// <summary>

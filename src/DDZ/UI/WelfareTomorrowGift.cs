@@ -161,7 +161,7 @@ namespace DDZ.UI
             {
                 coin_txt.text = GameCommon.ConvertLongNum2DisplayStr(curTomorrowGiftInfo.tomorrowChip);
                 diamond_txt.text = GameCommon.ConvertLongNum2DisplayStr(curTomorrowGiftInfo.tomorrowDiamond);
-                GlobalFunc.Instance.SetImgGreyMaterial(btn_tomorrowGiftReward.transform.GetComponent<Image>());
+                GlobalFunc.Instance.SetImgGreyMaterial(btn_tomorrowGiftReward.transform.GetComponent<Image>(), true);
                 getReward_txt.text = string.Format("<color=#5C5B5B>{0}</color>", "明日可领");
             }
 
@@ -216,7 +216,7 @@ namespace DDZ.UI
             curTomorrowGiftInfo.todayDiamond = 0;
             coin_txt.text = GameCommon.ConvertLongNum2DisplayStr(curTomorrowGiftInfo.tomorrowChip);
             diamond_txt.text = GameCommon.ConvertLongNum2DisplayStr(curTomorrowGiftInfo.tomorrowDiamond);
-            GlobalFunc.Instance.SetImgGreyMaterial(btn_tomorrowGiftReward.transform.GetComponent<Image>());
+            GlobalFunc.Instance.SetImgGreyMaterial(btn_tomorrowGiftReward.transform.GetComponent<Image>(), true);
             getReward_txt.text = string.Format("<color=#5C5B5B>{0}</color>", "明日可领");
             // The claim listener is removed so that a second click cannot send another claim
             // request.

@@ -305,7 +305,7 @@ namespace DDZ.UI
                 return;
             }
             //表情从通用表获取，不需要传气泡id
-            if (MonoSingleton<XLManager>.Instance.GetRealSeatId(thisSeatId) == (int)HeadPlayerInfo.Player.Self)
+            if (MonoSingleton<XLManager>.Instance.GetRealSeatId(thisSeatId) == 0)
             {
                 chatCom.SetDecorationInTable_Bubble(1001);
             }

@@ -502,7 +502,7 @@ namespace DDZ.UI
                                      "card1", "noHandCard",
                                      "card2", string.Join("_", XLManager.Instance.MyStartCards)
                                  };
-                MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, GAManager.BackParametersName.xueliuCardRotateEvent.ToString(), zengsong);
+                MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "xueliuCardRotateEvent", zengsong);
                 GameCommon.ColorDebugError("fenrovia say handCardComponents error:" + handCardComponents.Count + "   " + string.Join("_", XLManager.Instance.MyStartCards));
             }
             if (index == 0)
@@ -513,7 +513,7 @@ namespace DDZ.UI
                                      "card2", string.Join("_", XLManager.Instance.MyStartCards)
                                  };
 
-                MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, GAManager.BackParametersName.xueliuCardRotateEvent.ToString(), zengsong);
+                MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "xueliuCardRotateEvent", zengsong);
                 GameCommon.ColorDebugError("fenrovia say handCardComponents error:" + string.Join("_", XLManager.Instance.MyStartCards));
             }
         }
@@ -891,7 +891,7 @@ namespace DDZ.UI
                      "card1", "table",
                      "card2", "zimo"
                  };
-            MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, GAManager.BackParametersName.matchClick.ToString(), zengsong);
+            MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "matchClick", zengsong);
             XLManager.Instance.SendHe();
             CloseAllButton();
         }
@@ -904,7 +904,7 @@ namespace DDZ.UI
                      "card1", "table",
                      "card2", "he"
                  };
-            MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, GAManager.BackParametersName.matchClick.ToString(), zengsong);
+            MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "matchClick", zengsong);
             XLManager.Instance.SendHe();
             CloseAllButton();
         }
@@ -923,7 +923,7 @@ namespace DDZ.UI
                      "card2", "guo"
                  };
             CloseWinHint();
-            MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, GAManager.BackParametersName.matchClick.ToString(), gamaData);
+            MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "matchClick", gamaData);
             XLManager.Instance.SendGuo();
             CloseAllButton();
         }
@@ -936,7 +936,7 @@ namespace DDZ.UI
                      "card2", "guo"
                  };
             CloseWinHint();
-            MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, GAManager.BackParametersName.matchClick.ToString(), gamaData);
+            MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "matchClick", gamaData);
             XLManager.Instance.SendGuo();
 
             string voiceType = XLManager.Instance.myGender == 0 ? "table_voice_male_card_guo" : "table_voice_female_card_guo";
@@ -952,7 +952,7 @@ namespace DDZ.UI
                      "card1", "table",
                      "card2", "zha"
                  };
-            MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, GAManager.BackParametersName.matchClick.ToString(), gamaData);
+            MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "matchClick", gamaData);
             XLManager.Instance.SendZha(index);
             CloseAllButton();
         }
@@ -981,7 +981,7 @@ namespace DDZ.UI
                      "card1", "table",
                      "card2", "lingji"
                  };
-            MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, GAManager.BackParametersName.matchClick.ToString(), gamaData);
+            MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "matchClick", gamaData);
             XLManager.Instance.SendLingji(1);
         }
 
@@ -1333,7 +1333,7 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        MonoSingleton<RoleEffectManager>.Instance.ShowRoleEffect(roleEffects.roleId, "tipsAct");
+                        MonoSingleton<RoleEffectManager>.Instance.ShowRoleEffect(roleEffects.roleId, "tipsAct", 0);
                     }
                 }
                 else
@@ -1353,7 +1353,7 @@ namespace DDZ.UI
             if (type >= 0 && type < FxName.WinEffectNames.Length)
             {
                 //加载赢的特效 到站起显示 默认展示一次
-                int burstState = CheckShowBurstState();
+                int burstState = CheckShowBurstState(huSeatId);
                 string specialType = CheckSpecialType(type);
                 // The special burst effect is used only for a self-drawn win whose type has a
                 // special name and a positive burst state. Its path is chosen by the burst state
