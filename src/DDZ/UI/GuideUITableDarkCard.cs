@@ -1769,6 +1769,27 @@ namespace DDZ.UI
             }
         }
 
+        /// <summary>
+        /// My own play is laid out by DarkCardMyOperator as it is sent. Another seat's play lies as
+        /// the face-down deck until dc_show_card turns it over, as on the playing table.
+        /// </summary>
+        private void DealOutCard(TableCallDarkCardChuPaiResult outCardResult)
+        {
+            int seatId = outCardResult.seatId;
+            if (seatId == MonoSingleton<DarkCardManager>.Instance.rightSeatId)
+            {
+                rightOperator.ShowOutCardDeck();
+            }
+            else if (seatId == MonoSingleton<DarkCardManager>.Instance.oppositeSeatId)
+            {
+                oppositeOperator.ShowOutCardDeck();
+            }
+            else if (seatId == MonoSingleton<DarkCardManager>.Instance.leftSeatId)
+            {
+                leftOperator.ShowOutCardDeck();
+            }
+        }
+
         IEnumerator TableinfoHandler(TableInfo _tableInfo)
         {
             List<XLSitInfo> seats = new List<XLSitInfo>();

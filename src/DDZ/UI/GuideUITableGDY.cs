@@ -363,14 +363,14 @@ namespace DDZ.UI
             }
 
             topCom = transform.Find("TopParent").gameObject.AddComponent<GDYTopComment>();
-            topCom.UpdateState(10);
+            topCom.UpdateState((int)ViewState.Normal);
 
             tipCom = transform.Find("TipParent").gameObject.AddComponent<GDYTipComment>();
 
             bottomCom = transform.Find("BottomParent").gameObject.AddComponent<GDYBottomComment>();
             bottomCom.tiaofuObj = transform.Find("TiaoFu").gameObject;
             bottomCom.Init();
-            bottomCom.UpdateState(10);
+            bottomCom.UpdateState((int)ViewState.Normal);
 
             tuoguanBtn = transform.Find("BottomParent/BtnCancelRobot").GetComponent<Button>();
             // Robot mode is turned off locally right after the cancel request is sent, without
@@ -463,12 +463,12 @@ namespace DDZ.UI
             // queued, it goes straight to the quick-start state.
             if (!MonoSingleton<GDYManager>.Instance.inQuene)
             {
-                tipCom.UpdateState(10);
+                tipCom.UpdateState((int)ViewState.Normal);
                 topCom.fakeTableBuyPanel.ShowPanel(true);
             }
             else
             {
-                tipCom.UpdateState(11);
+                tipCom.UpdateState((int)ViewState.Querying);
             }
 
             MonoSingleton<GDYManager>.Instance.innerTable = 0;
@@ -522,8 +522,8 @@ namespace DDZ.UI
 
         private void ReturnFakeTable()
         {
-            tipCom.UpdateState(199);
-            topCom.UpdateState(199);
+            tipCom.UpdateState((int)ViewState.Init);
+            topCom.UpdateState((int)ViewState.Init);
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
             rightPlayerHead.ResetRefund();
@@ -541,10 +541,10 @@ namespace DDZ.UI
         {
             ClearWinds();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGDY>();
-            myoperaCom.UpdateState(10);
-            leftoperaCom.UpdateState(10);
-            rightoperaCom.UpdateState(10);
-            oppositeoperaCom.UpdateState(10);
+            myoperaCom.UpdateState((int)ViewState.Normal);
+            leftoperaCom.UpdateState((int)ViewState.Normal);
+            rightoperaCom.UpdateState((int)ViewState.Normal);
+            oppositeoperaCom.UpdateState((int)ViewState.Normal);
 
             leftPlayerHead.Reset();
             rightPlayerHead.Reset();
@@ -554,9 +554,9 @@ namespace DDZ.UI
             dizhuCardFlyCom.Reset();
             SniperEnd();
 
-            tipCom.UpdateState(11);
-            bottomCom.UpdateState(11);
-            topCom.UpdateState(11);
+            tipCom.UpdateState((int)ViewState.Querying);
+            bottomCom.UpdateState((int)ViewState.Querying);
+            topCom.UpdateState((int)ViewState.Querying);
             topCom.fakeTableBuyPanel.ShowPanel(false);
 
             ClearDatas();

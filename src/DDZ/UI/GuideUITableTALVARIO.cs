@@ -333,13 +333,13 @@ namespace DDZ.UI
 
 
             topCom = transform.Find("TopParent").gameObject.AddComponent<TALVARIOTopComment>();
-            topCom.UpdateState((int)TALVARIOTableState.GetReady);
+            topCom.UpdateState(TALVARIOManager.TABLE_STATE_IDLE);
 
             tipCom = transform.Find("TipParent").gameObject.AddComponent<TALVARIOTipComment>();
             bottomCom = transform.Find("BottomParent").gameObject.AddComponent<TALVARIOBottomComment>();
             bottomCom.tiaofuObj = transform.Find("TiaoFu").gameObject;
             bottomCom.Init();
-            bottomCom.UpdateState((int)TALVARIOTableState.GetReady);
+            bottomCom.UpdateState(TALVARIOManager.TABLE_STATE_IDLE);
 
 
             tuoguanBtn = transform.Find("BottomParent/BtnCancelRobot").GetComponent<Button>();
@@ -439,12 +439,12 @@ namespace DDZ.UI
 
             if (!MonoSingleton<TALVARIOManager>.Instance.inQuene)
             {
-                tipCom.UpdateState((int)Interface_TableTip_TALVARIO.STATE_READY);
+                tipCom.UpdateState(TALVARIOManager.TABLE_STATE_IDLE);
                 topCom.fakeTableBuyPanel.ShowPanel(true);
             }
             else
             {
-                tipCom.UpdateState((int)Interface_TableTip_TALVARIO.STATE_QUENE);
+                tipCom.UpdateState(TALVARIOManager.TABLE_STATE_WAITING_START);
             }
             MonoSingleton<TALVARIOManager>.Instance.innerTable = 0;
 
@@ -542,8 +542,8 @@ namespace DDZ.UI
 
         private void ReturnFakeTable()
         {
-            tipCom.UpdateState((int)Interface_TableTip_TALVARIO.STATE_FAKETABLE_RETURN);
-            topCom.UpdateState((int)TALVARIOTableState.FakeTableReturn);
+            tipCom.UpdateState(TALVARIOManager.TABLE_STATE_FINAL);
+            topCom.UpdateState(TALVARIOManager.TABLE_STATE_FINAL);
 
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
