@@ -379,7 +379,7 @@ namespace DDZ.UI
             btnPass.onClick.AddListener(delegate()
             {
                 var passVoice = TableVoiceHelper.YaoBuQi(MonoSingleton<JingdianManager>.Instance.myGender,
-                    true, tableTools.robotLastOutCards);
+                    true, tableTools.robotLastOutCards, true);
                 if (passVoice != null)
                 {
                     SoundMgr.Instance.PlayVoice(passVoice);
@@ -478,7 +478,7 @@ namespace DDZ.UI
         void OnRobotPass()
         {
             var passVoice2 = TableVoiceHelper.YaoBuQi(MonoSingleton<JingdianManager>.Instance.myGender,
-                true, tableTools.robotLastOutCards);
+                true, tableTools.robotLastOutCards, true);
             if (passVoice2 != null)
             {
                 SoundMgr.Instance.PlayVoice(passVoice2);
@@ -889,7 +889,7 @@ namespace DDZ.UI
             }
 
             var passVoice2 = TableVoiceHelper.YaoBuQi(MonoSingleton<JingdianManager>.Instance.myGender,
-                true, tableTools.robotLastOutCards);
+                true, tableTools.robotLastOutCards, true);
             if (passVoice2 != null)
             {
                 SoundMgr.Instance.PlayVoice(passVoice2);

@@ -776,7 +776,7 @@ namespace DDZ.UI
 							}
 							DarkCardManager.Instance.preHealthPoints[DarkCardManager.Instance.mySeatId - 1] = finalHeartCount;
 						});
-					}, showLoading: false);
+					});
 				}
 				else
 				{
@@ -804,7 +804,7 @@ namespace DDZ.UI
 							}
 							DarkCardManager.Instance.preHealthPoints[DarkCardManager.Instance.mySeatId - 1] = finalHeartCount;
 						});
-					}, showLoading: false);
+					});
 				}
 			}
 			else
@@ -1071,7 +1071,7 @@ namespace DDZ.UI
 				rectTransform.anchorMax = Vector2.one;
 				rectTransform.anchoredPosition = new Vector2(-200f, -45f);
 				targetTask.SetActiveEx(false);
-			}, multiRef: true));
+			}));
 			if (GameCommon.IsWideScreen())
 			{
 				myTableHeadParent = transform.Find("BottomParent/MyPlayerWideScreen");
@@ -1137,7 +1137,7 @@ namespace DDZ.UI
 							if (canShowPromptMessage)
 							{
 								fansMatchPromptMessage.gameObject.SetActiveEx(true);
-								fansMatchPromptMessage.FansMatchSupeiTipShow();
+								fansMatchPromptMessage.FansMatchSupeiTipShow(true);
 							}
 						};
 					});
@@ -1145,7 +1145,7 @@ namespace DDZ.UI
 				else
 				{
 					fansMatchPromptMessage.gameObject.SetActiveEx(true);
-					fansMatchPromptMessage.FansMatchSupeiTipShow();
+					fansMatchPromptMessage.FansMatchSupeiTipShow(true);
 				}
 				FansMatchManager310.Instance.isReconnectToFaketable = false;
 			}
@@ -2218,7 +2218,7 @@ namespace DDZ.UI
 					}
 					case "dc_game_over_hand_cards":
 					{
-						TableCallDarkCardGameOverCardsResult gameOverCardsResult = (msgBody.registerObj as TableCallDarkCardGameOverCardsPackage).result;
+						DarkCardGameOverCardsInfo gameOverCardsResult = (msgBody.registerObj as TableCallDarkCardGameOverCardsPackage).result;
 						GameCommon.ColorDebug("fenrovia say 接收 dc_game_over_hand_cards");
 						if (gameOverCardsResult != null)
 						{
@@ -2472,6 +2472,27 @@ namespace DDZ.UI
 			if (DarkCardManager.Instance.roundStartCardsDic.ContainsKey(DarkCardManager.Instance.leftSeatId))
 			{
 				SetPlayerXuanpaizhong(DarkCardManager.Instance.leftSeatId);
+			}
+		}
+
+		/// <summary>
+		/// My own play is laid out by DarkCardMyOperator.SendCards as it is sent. Another seat's play
+		/// lies as the face-down deck until dc_show_card turns it over (LiangCardHander).
+		/// </summary>
+		private void DealOutCard(TableCallDarkCardChuPaiResult outCardResult)
+		{
+			int seatId = outCardResult.seatId;
+			if (seatId == DarkCardManager.Instance.rightSeatId)
+			{
+				rightOperator.ShowOutCardDeck();
+			}
+			else if (seatId == DarkCardManager.Instance.oppositeSeatId)
+			{
+				oppositeOperator.ShowOutCardDeck();
+			}
+			else if (seatId == DarkCardManager.Instance.leftSeatId)
+			{
+				leftOperator.ShowOutCardDeck();
 			}
 		}
 
@@ -3433,7 +3454,7 @@ namespace DDZ.UI
 				{
 					box.sprite = sprite;
 				}
-			}, multiRef: true));
+			}));
 			yield return new WaitForSeconds(Singleton<TargetTaskMgr>.Instance.aniTime);
 			targetTask?.SetActiveEx(false);
 		}
@@ -3751,7 +3772,7 @@ namespace DDZ.UI
 			ClearTable();
 			ClearHeadState();
 			fansMatchPromptMessage.gameObject.SetActiveEx(true);
-			fansMatchPromptMessage.FansMatchSupeiTipShow();
+			fansMatchPromptMessage.FansMatchSupeiTipShow(true);
 		}
 
 		private void OnFansMatchRevive()
