@@ -71,7 +71,7 @@ namespace DDZ.UI{
                 }
                 else if (seat == 1002)
                 {
-                    if (MonoSingleton<GoFastChipManager>.Instance.tableseatDict[MonoSingleton<GoFastChipManager>.Instance.leftSeatId].state != (int)CopyOfPlayerState.LOOK_ON)
+                    if (MonoSingleton<GoFastChipManager>.Instance.tableseatDict[MonoSingleton<GoFastChipManager>.Instance.leftSeatId].state != (int)eTablePlayerState.STATE_CHECK)
                     {
                         {
                             leftoperaCom.FlyScore(score, (int)winchip,(int)lastgolds,MonoSingleton<GoFastChipManager>.Instance.DicWin[seat]);
@@ -80,7 +80,7 @@ namespace DDZ.UI{
                 }
                 else if (seat == 1003)
                 {
-                    if (MonoSingleton<GoFastChipManager>.Instance.tableseatDict[MonoSingleton<GoFastChipManager>.Instance.rightSeatId].state != (int)CopyOfPlayerState.LOOK_ON)
+                    if (MonoSingleton<GoFastChipManager>.Instance.tableseatDict[MonoSingleton<GoFastChipManager>.Instance.rightSeatId].state != (int)eTablePlayerState.STATE_CHECK)
                     {
                         {
                             rightoperaCom.FlyScore(score, (int)winchip,(int)lastgolds,MonoSingleton<GoFastChipManager>.Instance.DicWin[seat]);
@@ -89,7 +89,7 @@ namespace DDZ.UI{
                 }
                 else if (seat == 1004)
                 {
-                    if (MonoSingleton<GoFastChipManager>.Instance.tableseatDict[MonoSingleton<GoFastChipManager>.Instance.oppositeSeatId].state != (int)CopyOfPlayerState.LOOK_ON)
+                    if (MonoSingleton<GoFastChipManager>.Instance.tableseatDict[MonoSingleton<GoFastChipManager>.Instance.oppositeSeatId].state != (int)eTablePlayerState.STATE_CHECK)
                     {
                         {
                             oppositeoperaCom.FlyScore(score, (int)winchip,(int)lastgolds,MonoSingleton<GoFastChipManager>.Instance.DicWin[seat]);
@@ -109,7 +109,7 @@ namespace DDZ.UI{
                 }
                 else if (seat == 1002)
                 {
-                    if (MonoSingleton<GoFastChipManager>.Instance.tableseatDict[MonoSingleton<GoFastChipManager>.Instance.leftSeatId].state != (int)CopyOfPlayerState.LOOK_ON)
+                    if (MonoSingleton<GoFastChipManager>.Instance.tableseatDict[MonoSingleton<GoFastChipManager>.Instance.leftSeatId].state != (int)eTablePlayerState.STATE_CHECK)
                     {
                         {
                             StartCoroutine(leftoperaCom.playerinfo.ResetPlayerTCoinCoroutine(wincoins));
@@ -119,7 +119,7 @@ namespace DDZ.UI{
                 }
                 else if (seat == 1003)
                 {
-                    if (MonoSingleton<GoFastChipManager>.Instance.tableseatDict[MonoSingleton<GoFastChipManager>.Instance.rightSeatId].state != (int)CopyOfPlayerState.LOOK_ON)
+                    if (MonoSingleton<GoFastChipManager>.Instance.tableseatDict[MonoSingleton<GoFastChipManager>.Instance.rightSeatId].state != (int)eTablePlayerState.STATE_CHECK)
                     {
                         {
                             StartCoroutine(rightoperaCom.playerinfo.ResetPlayerTCoinCoroutine(wincoins));
@@ -129,7 +129,7 @@ namespace DDZ.UI{
                 }
                 else if (seat == 1004)
                 {
-                    if (MonoSingleton<GoFastChipManager>.Instance.tableseatDict[MonoSingleton<GoFastChipManager>.Instance.oppositeSeatId].state != (int)CopyOfPlayerState.LOOK_ON)
+                    if (MonoSingleton<GoFastChipManager>.Instance.tableseatDict[MonoSingleton<GoFastChipManager>.Instance.oppositeSeatId].state != (int)eTablePlayerState.STATE_CHECK)
                     {
                         {
                             StartCoroutine(oppositeoperaCom.playerinfo.ResetPlayerTCoinCoroutine(wincoins));
