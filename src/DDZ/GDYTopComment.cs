@@ -295,7 +295,7 @@ namespace DDZ
         private void DecorationBtnFunc()
         {
             Singleton<DecorationMgr>.Instance.withAction = DecorationGetListWithAction.WithOpenDescorationInGame;
-            Singleton<DecorationMgr>.Instance.GetDecorationListByType(2);
+            Singleton<DecorationMgr>.Instance.GetDecorationListByType((int)eDecorationType.DecorationTypeTable);
         }
 
         private void CancelToStartGame()
