@@ -1705,7 +1705,7 @@ namespace DDZ
                 return;
             }
 
-            EventCenter.Instance.SendEvent((int) UI.EEvent.e_ShowTips, str);
+            EventCenter.Instance.SendEvent((int)EEvent.e_ShowTips, str);
         }
 
         /// <summary>
@@ -1727,17 +1727,17 @@ namespace DDZ
 
         public static void ShowDefendingAnchorTips(string str)
         {
-            EventCenter.Instance.SendEvent((int) UI.EEvent.e_ShowDefendingAnchorTips, str);
+            EventCenter.Instance.SendEvent((int)EEvent.e_ShowDefendingAnchorTips, str);
         }
 
         public static void ShowAdvancedTips(string str)
         {
-            EventCenter.Instance.SendEvent((int) UI.EEvent.e_ShowAdvancedTips, str);
+            EventCenter.Instance.SendEvent((int)EEvent.e_ShowAdvancedTips, str);
         }
 
         public static void ShowBottomTips(string str)
         {
-            EventCenter.Instance.SendEvent((int)UI.EEvent.e_ShowBottomTips, str);
+            EventCenter.Instance.SendEvent((int)EEvent.e_ShowBottomTips, str);
         }
 
         public static void DelayExecute(float delay, QSequence.SequenceCallback callback, object[] param = null)
@@ -1787,7 +1787,7 @@ namespace DDZ
         public static void ShowCoinEffect(CoinExchangeData data)
         {
             UI.UIRewardPopupsMgr.Instance.coinEffectShowList.Enqueue(data);
-            EventCenter.Instance.SendEvent((int) UI.EEvent.e_CoinExchange);
+            EventCenter.Instance.SendEvent((int)EEvent.e_CoinExchange);
         }
 
         /// <summary>

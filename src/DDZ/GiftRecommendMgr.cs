@@ -122,7 +122,7 @@ namespace DDZ
                         DDZUIMgr.Instance.OpenWindow(windowType, (obj) =>
                         {
                             // 展示面板数据
-                            obj.ShowViewByData();
+                            obj.ShowViewByData(null);
                         });
                     }
                     break;

@@ -286,7 +286,7 @@ namespace DDZ
 			// Grade 1 and below both map to resource index 0. For example, grade 3 uses index 2.
 			int res_grade = Mathf.Max(0, titleGrade - 1);
 			int cnt_bg_num = Singleton<UserTitleMgr>.Instance.CountTitleBg(res_grade);
-			Sprite titleBg = Singleton<UserTitleMgr>.Instance.titleBg[cnt_bg_num];
+			string titleBg = Singleton<UserTitleMgr>.Instance.titleBg[cnt_bg_num];
 			//user name bg
 			bool isNoName = string.IsNullOrEmpty(userName);
 			_userNameBgImg.gameObject.SetActive(!isNoName);

@@ -294,7 +294,7 @@ namespace DDZ
             int gradeRank = Mathf.Max(0, titleGrade - 1);
             int titleBgIndex = Singleton<UserTitleMgr>.Instance.CountTitleBg(gradeRank);
             // titleBg is indexed without a range check; the index comes from CountTitleBg.
-            Sprite titlebg = Singleton<UserTitleMgr>.Instance.titleBg[titleBgIndex];
+            string titlebg = Singleton<UserTitleMgr>.Instance.titleBg[titleBgIndex];
 
             bool isEmptyUserName = string.IsNullOrEmpty(userName);
             _userNameBgImg.gameObject.SetActive(!isEmptyUserName);

@@ -307,7 +307,7 @@ namespace DDZ
                 if (lobbyEnterData != null)
                 {
                     string playMode = lobbyEnterData.playMode;
-                    MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "levelUnlockPlayMode", new string[] { "card1", playMode });
+                    MonoSingleton<EvmeTia.GAManager>.Instance.track(EvmeTia.GAManager.EventType.game, "levelUnlockPlayMode", new string[] { "card1", playMode });
                 }
             }
             var bol = MonoSingleton<DDZUIMgr>.Instance.IsWindowOpening<UIDefendingAnchorMainView>() ||

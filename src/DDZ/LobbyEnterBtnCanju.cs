@@ -27,7 +27,7 @@ namespace DDZ
                 if (MonoSingleton<DDZ.UI.DDZCanjuMgr>.Instance.IsGetLVsInfoSuccess)
                 {
                     MonoSingleton<DDZ.UI.DDZCanjuMgr>.Instance.SendReqLevelsInfo(false);
-                    MonoSingleton<DDZ.UI.DDZUIMgr>.Instance.OpenWindow<DDZ.UI.DDZCanjuLevelSelView>(_viewData: null);
+                    MonoSingleton<DDZ.UI.DDZUIMgr>.Instance.OpenWindow<DDZ.UI.DDZCanjuLevelSelView>(curData: null);
                 }
                 else
                 {
@@ -37,7 +37,7 @@ namespace DDZ
             }
             else
             {
-                MonoSingleton<DDZ.UI.CanjuMgr>.Instance.TryOpenLevelSelectWindow(DDZ.UI.CanjuMgr.CanjuReturnView.lobby);
+                MonoSingleton<global::CanjuMgr>.Instance.TryOpenLevelSelectWindow(global::CanjuMgr.CanjuReturnView.lobby);
             }
         }
 

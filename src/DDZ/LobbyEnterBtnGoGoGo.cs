@@ -77,13 +77,13 @@ namespace DDZ
         protected override void AddListener()
         {
             base.AddListener();
-            EventCenter.Instance.Register((EventEnum)EventCenterEnum.LobbyEnterBtnClick, EnterRoom);
+            EventCenter.Instance.Register((int)EventCenterEnum.LobbyEnterBtnClick, EnterRoom);
         }
 
         protected override void RemoveListener()
         {
             base.RemoveListener();
-            EventCenter.Instance.Unregister((EventEnum)EventCenterEnum.LobbyEnterBtnClick, EnterRoom);
+            EventCenter.Instance.Unregister((int)EventCenterEnum.LobbyEnterBtnClick, EnterRoom);
         }
     }
 }

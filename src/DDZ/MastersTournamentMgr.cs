@@ -58,7 +58,7 @@ namespace DDZ
                     if (scoreboardActivityRankInfoResult.errcode == 0)
                     {
                         scoreboardActivityRankInfo = scoreboardActivityRankInfoResult.result;
-                        EventCenter.Instance.SendEvent(eMastersTournamnetEvent.EVT_MASTERS_TOURNAMNET_RANK);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SCOREBOARD_ACTIVITY_RANK_INFO);
                     }
                     break;
                 case "scoreboardActivity_scoreUpStore":
@@ -71,7 +71,7 @@ namespace DDZ
                         if (DDZUIMgr.Instance.GetWindowActive<UIMastersTournamentScoreView>())
                         {
                             //刷新
-                            EventCenter.Instance.SendEvent(eMastersTournamnetEvent.EVT_SCOREBOARD_ACTIVITY_REFRESH_SCORE);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_SCOREBOARD_ACTIVITY_UPDATE_SCORE_UP_STORE);
                         }
                         else
                         {
@@ -89,7 +89,7 @@ namespace DDZ
                         if (DDZUIMgr.Instance.GetWindowActive<UIMastersTournamentRewardView>())
                         {
                             //刷新
-                            EventCenter.Instance.SendEvent(eMastersTournamnetEvent.EVT_SCOREBOARD_ACTIVITY_REFRESH_REWARD);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_SCOREBOARD_ACTIVITY_UPDATE_REWARD_INFO);
                         }
                         else
                         {
@@ -122,7 +122,7 @@ namespace DDZ
                                     }
                                 }
                             }
-                            EventCenter.Instance.SendEvent(eMastersTournamnetEvent.EVT_SCOREBOARD_ACTIVITY_GAIN_REWARD,scoreboardActivityGainReward.issueNum);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_SCOREBOARD_ACTIVITY_UPDATE_SINGLE_REWARD_INFO,scoreboardActivityGainReward.issueNum);
                         }
                         else
                         {
@@ -136,7 +136,7 @@ namespace DDZ
                     // result is read only after errcode is 0, so result must be present then.
                     if (scoreboardActivityChangeAdditionItemResult.errcode == 0 && scoreboardActivityChangeAdditionItemResult.result.code == 0)
                     {
-                        EventCenter.Instance.SendEvent(eMastersTournamnetEvent.EVT_SCOREBOARD_ACTIVITY_RESET_ADDITION_ITEM_SUCCESS);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SCOREBOARD_ACTIVITY_TABLE_CHANGE_ITEM);
                     }
                     break;
             }

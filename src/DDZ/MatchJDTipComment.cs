@@ -126,12 +126,12 @@ namespace DDZ
         {
             // Registration is tied to OnEnable and OnDisable, so UpdateSupeiAndBtn only runs while
             // the panel is active and the handler is removed again each time it is hidden.
-            EventCenter.Instance.Register((int) eEventCode.UpdateSupeiAndBtn, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register((int)EventEnum.SupeiFinish, UpdateSupeiAndBtn);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((int) eEventCode.UpdateSupeiAndBtn, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister((int)EventEnum.SupeiFinish, UpdateSupeiAndBtn);
         }
 
         public void UpdateSupeiAndBtn()

@@ -275,7 +275,7 @@ namespace DDZ
                 {
                     newerState.Add(outCardsToShow[i].ServerNum);
                 }
-                List<int> newSortedCards = PDKCardHelper.SortSandai(newerState);
+                var newSortedCards = PDKCardHelper.SortSandai(newerState);
                 foreach (int val in newSortedCards)
                 {
                     // Each shown card is matched by server number against the hand, and the
@@ -308,7 +308,7 @@ namespace DDZ
                     {
                         newerState.Add(outCardsToShow[i].ServerNum);
                     }
-                    List<int> newSortedCards = PDKCardHelper.SortShunzi(newerState);
+                    var newSortedCards = PDKCardHelper.SortShunzi(newerState);
                     foreach (int val in newSortedCards)
                     {
                         foreach (CardEndgameClickable card in mycardslist)

@@ -98,7 +98,7 @@ namespace DDZ
 			QuickStartQueryVo quickStartQueryVo = baseSendPackage.@params as QuickStartQueryVo;
 			quickStartQueryVo.playMode = playmode;
 			quickStartQueryVo.levelType = leveltype;
-			QMsgService.Instance.SendMsg(baseSendPackage, null);
+			QMsgService.Instance.SendMsg(baseSendPackage);
 		}
 		
 		private void OnQuickStartHandler(TMsgBody msgBody)
@@ -286,7 +286,7 @@ namespace DDZ
 		public void SendReqDizhuQuickStartPre()
 		{
 			BaseNetSendPackage baseSendPackage = QMessageTools.GetBaseSendPackage<HallInfoActionVo>("dizhu", "quick_start_pre");
-			QMsgService.Instance.SendMsg(baseSendPackage, null);
+			QMsgService.Instance.SendMsg(baseSendPackage);
 		}
 		
 		public void UpdateLastQuickStartData(LastQuickStartDataVo info)

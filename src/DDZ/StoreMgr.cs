@@ -366,7 +366,7 @@ namespace DDZ{
 							}
 						}
 						EventCenter.Instance.SendEvent((int)LorsanexEventType.ReqDataOverAndUpdateText);
-					}, interval:1f, count:maxLeftTime);
+					}, interval:1f, repeat:maxLeftTime);
 				}
 			}
 			// The store view checks this flag together with the UpdateStoreDataStatus event to
@@ -431,7 +431,7 @@ namespace DDZ{
 						// For a direct purchase that carries app info, the dParam fields become
 						// the exchange record, so delivery analytics can report the product that
 						// was exchanged rather than the diamond pack.
-						ExchangeProductAppInfo info = JsonUtility.FromJson<ExchangeProductInfo>(appInfo).dParam;
+						ExchangeProductAppInfo info = UnityEngine.JsonUtility.FromJson<ExchangeProductInfo>(appInfo).dParam;
 						if (info != null)
 						{
 							string id = info.id;

@@ -82,7 +82,7 @@ namespace DDZ
                 gameObject.SetActiveEx(false);
                 return;
             }
-            bool hasReward = Singleton<TargetTaskMgr>.Instance.targetTaskResult;
+            bool hasReward = Singleton<TargetTaskMgr>.Instance.CheckHaveTargetTask();
             // Snapping to hidePosX (280) before tweening to showPosX (110) replays the slide-in
             // every call, ending with an OutBack overshoot over 0.5 s.
             bubbleGo.localPosition = new Vector3(hidePosX, bubbleGo.localPosition.y, bubbleGo.localPosition.z);

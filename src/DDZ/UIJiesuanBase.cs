@@ -2262,7 +2262,7 @@ namespace DDZ
 				// The shark gift button is created from its prefab every time the buttons appear,
 				// under the node found at init. The callback gives up without error if the asset,
 				// its Button component or the parent is missing.
-				MonoSingleton<ResourceMgr>.Instance.Load("UI/Prefabs/Act/SharkPrefabs/SharkChargeIcon.prefab/", delegate(UnityEngine.Object obj)
+				MonoSingleton<ResourceMgr>.Instance.LoadAsync("UI/Prefabs/Act/SharkPrefabs/SharkChargeIcon.prefab/", typeof(GameObject), delegate(UnityEngine.Object obj)
 				{
 					if (obj == null)
 					{

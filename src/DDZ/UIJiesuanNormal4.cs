@@ -1082,7 +1082,7 @@ namespace DDZ
             Transform sharkBtnParent = _sharkBtnPos;
             // Each call loads and instantiates a new button. A missing prefab, Button or parent
             // returns without showing anything.
-            MonoSingleton<ResourceMgr>.Instance.LoadAsync(PrefabMgr.UIBtnSharkChargePath, typeof(GameObject), obj =>
+            MonoSingleton<ResourceMgr>.Instance.LoadAsync(MonoSingleton<SharkChargeMgr>.Instance.SharkChargeBtnPrefabPath, typeof(GameObject), obj =>
             {
                 if (obj == null)
                 {

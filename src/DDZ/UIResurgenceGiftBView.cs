@@ -112,7 +112,7 @@ namespace DDZ
 
             if (string.Equals(GAHelper.Instance.GetNewBuyScene(), string.Format("arena_charge_{0}", RoomMgr.Instance.curRoomId)))
             {
-                DDZArenaMgr.Instance.SendChargeMsg(DDZArenaMgr.Instance.arenaChargeInfo.roomId, (uint)CallGameWinType.CALL_GAME_WIN_PAY_PACKAGE); 
+                DDZArenaMgr.Instance.SendChargeMsg(DDZArenaMgr.Instance.arenaChargeInfo.roomId, (int)CallGameWinType.CALL_GAME_WIN_PAY_PACKAGE); 
             }
 
             CloseWindowBySuccess();
@@ -239,7 +239,7 @@ namespace DDZ
             
             if (string.Equals(GAHelper.Instance.GetNewBuyScene(), string.Format("arena_charge_{0}", RoomMgr.Instance.curRoomId)))
             {
-                DDZArenaMgr.Instance.SendChargeMsg(DDZArenaMgr.Instance.arenaChargeInfo.roomId, (uint)CallGameWinType.CALL_GAME_WIN_CANCEL_BUY); 
+                DDZArenaMgr.Instance.SendChargeMsg(DDZArenaMgr.Instance.arenaChargeInfo.roomId, (int)CallGameWinType.CALL_GAME_WIN_CANCEL_BUY); 
             }
 
             // Runs after the popup queue and the arena cancel message, so the relief window opens

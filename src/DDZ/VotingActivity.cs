@@ -54,7 +54,7 @@ namespace DDZ
                         Singleton<UIBulletinActivityMgr>.Instance.SendMsgUseVoting(votingResultData.voteList[0].vote);
                         isLock = true;
                     }
-                }), showInUIMask:true, isLockBtn:true);
+                }));
                 m_btn_vote2_UISoundButton.RemoveAllListeners();
                 m_btn_vote2_UISoundButton.AddListener(cal:(() =>
                 {
@@ -63,7 +63,7 @@ namespace DDZ
                         Singleton<UIBulletinActivityMgr>.Instance.SendMsgUseVoting(votingResultData.voteList[1].vote);
                         isLock = true;
                     }
-                }), showInUIMask:true, isLockBtn:true);
+                }));
                 m_btn_vote3_UISoundButton.RemoveAllListeners();
                 m_btn_vote3_UISoundButton.AddListener(cal:(() =>
                 {
@@ -72,7 +72,7 @@ namespace DDZ
                         Singleton<UIBulletinActivityMgr>.Instance.SendMsgUseVoting(votingResultData.voteList[2].vote);
                         isLock = true;
                     }
-                }), showInUIMask:true, isLockBtn:true);
+                }));
             }
             private void OnEnable()
             {

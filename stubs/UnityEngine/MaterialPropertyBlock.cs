@@ -16,6 +16,7 @@ namespace UnityEngine
         public void SetColor(string name, Color value) => values[name] = value;
         public void SetColor(int id, Color value) => values[Shader.NameOf(id)] = value;
         public void SetVector(string name, Vector4 value) => values[name] = value;
+        public void SetVector(int id, Vector4 value) => values[Shader.NameOf(id)] = value;
         public void SetTexture(string name, Texture value) => values[name] = value;
         public float GetFloat(string name) => values.TryGetValue(name, out object v) && v is float f ? f : 0f;
         public Color GetColor(string name) => values.TryGetValue(name, out object v) && v is Color c ? c : Color.white;

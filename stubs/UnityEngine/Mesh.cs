@@ -17,6 +17,7 @@ namespace UnityEngine
         public void Clear() { vertices = Array.Empty<Vector3>(); triangles = Array.Empty<int>(); uv = Array.Empty<Vector2>(); colors = Array.Empty<Color>(); }
         public void SetVertices(List<Vector3> v) => vertices = v.ToArray();
         public void SetIndices(int[] indices, MeshTopology topology, int submesh) => triangles = indices;
+        public void SetIndices(int[] indices, MeshTopology topology, int submesh, bool calculateBounds) => triangles = indices;
         public void SetIndices(List<int> indices, MeshTopology topology, int submesh) => triangles = indices.ToArray();
         public void UploadMeshData(bool markNoLongerReadable) { }
     }

@@ -27,5 +27,10 @@ namespace DDZ
         public const int KEvent_PaySuccess = 800000161;
         public const int KEvent_ReqFirstChargeInfo = 800000162;
         public const int PAGE_CHANGE = 800000163;
+        public const int e_CoinExchange = 5506;
+        public const int e_ShowAdvancedTips = 800001480;
+        public const int e_ShowBottomTips = 800001701;
+        public const int e_ShowDefendingAnchorTips = 800001481;
+        public const int e_ShowTips = 400209;
     }
 }

@@ -29,6 +29,12 @@ namespace DDZ.UI
         public string SharkCountString { get; set;}
         public string EmptyTip { get; set; }
         public bool IsPrivilege { get; set; }
+        /// <summary>True once the hall icon info has arrived.</summary>
+        public bool IsInit { get; private set; }
+        public bool CanReceiveSharkPriviliage { get; set; }
+        public bool NeedAddPriviliageToday { get; set; }
+        /// <summary>The shake button the settlement views put up.</summary>
+        public string SharkChargeBtnPrefabPath => "UI/Prefabs/UI/ShouCang/SharkChargeBtn.prefab";
 
         protected override void Init()
         {
@@ -64,6 +70,7 @@ namespace DDZ.UI
                         SharkCountString = iconInfo.tip;
                         EmptyTip = iconInfo.emptyTip;
                         IsPrivilege = iconInfo.isPrivilege == 1;
+                        IsInit = true;
                     }
                     break;
                 case WINDOW_INFO:
