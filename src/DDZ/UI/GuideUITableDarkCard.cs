@@ -40,7 +40,7 @@ namespace DDZ.UI
                 {
                     // Below HG quality, the effect camera runs only while at least one effect is
                     // counted as playing. At HG and above it stays off whatever the count is.
-                    if (MonoSingleton<UISettingMgr>.Instance.Quality < (int)UISettingMgr.QualityType.HG)
+                    if (MonoSingleton<UISettingMgr>.Instance.Quality < 2)
                         _effectCamera.enabled = _playingEffectCount != 0;
                     else
                         _effectCamera.enabled = false;
@@ -1766,6 +1766,27 @@ namespace DDZ.UI
             if (MonoSingleton<DarkCardManager>.Instance.roundStartCardsDic.ContainsKey(MonoSingleton<DarkCardManager>.Instance.leftSeatId))
             {
                 SetPlayerXuanpaizhong(MonoSingleton<DarkCardManager>.Instance.leftSeatId, 20);
+            }
+        }
+
+        /// <summary>
+        /// My own play is laid out by DarkCardMyOperator as it is sent. Another seat's play lies as
+        /// the face-down deck until dc_show_card turns it over, as on the playing table.
+        /// </summary>
+        private void DealOutCard(TableCallDarkCardChuPaiResult outCardResult)
+        {
+            int seatId = outCardResult.seatId;
+            if (seatId == MonoSingleton<DarkCardManager>.Instance.rightSeatId)
+            {
+                rightOperator.ShowOutCardDeck();
+            }
+            else if (seatId == MonoSingleton<DarkCardManager>.Instance.oppositeSeatId)
+            {
+                oppositeOperator.ShowOutCardDeck();
+            }
+            else if (seatId == MonoSingleton<DarkCardManager>.Instance.leftSeatId)
+            {
+                leftOperator.ShowOutCardDeck();
             }
         }
 
