@@ -31,7 +31,12 @@ namespace Host
             // The card games: the logo layer with its splash text, and DDZGameLauncher, which loads the InLoading view and
             // then the GameStart prefab that carries Main.
             Engine.Prefabs["InLoading"] = root => AddScript(root, "DDZ.IN.InLoadingView");
-            Engine.Prefabs["GameStart"] = root => AddScript(root, "Main");
+            // GameStart carries Main and the four audio sources (bg, voice, effect, role) that SoundMgr takes in order.
+            Engine.Prefabs["GameStart"] = root =>
+            {
+                AddScript(root, "Main");
+                for (int i = 0; i < 4; i++) root.AddComponent<AudioSource>();
+            };
             Engine.Scenes["main"] = () =>
             {
                 var logo = new GameObject("LogoLayer");

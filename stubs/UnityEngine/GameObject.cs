@@ -204,7 +204,7 @@ namespace UnityEngine
                     string path = name.TrimStart('/');
                     int slash = path.IndexOf('/');
                     if (root.name != path.Substring(0, slash)) continue;
-                    Transform t = root.transform.FindExisting(path.Substring(slash + 1));
+                    Transform t = root.transform.Find(path.Substring(slash + 1));
                     if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                     continue;
                 }

@@ -9,6 +9,7 @@ namespace UnityEngine
     internal static class Placeholders
     {
         const int MaxDepth = 4;
+        static int filling;
 
         internal static GameObject MakeAsset(string name, Type rootTransform = null)
             => new GameObject(name, true, true, rootTransform);
@@ -40,16 +41,16 @@ namespace UnityEngine
         internal static Component MakeComponent(GameObject go, Type type)
         {
             if (type.IsInterface || type.IsAbstract || !typeof(Component).IsAssignableFrom(type)) return null;
-            if (Depth(go.transform) > MaxDepth) return null;
             return go.AddComponent(type);
         }
-
-        static int Depth(Transform t) { int d = 0; for (; t.parent != null; t = t.parent) d++; return d; }
 
         /// <summary>Fills the serialized fields of a component of the project the way a loaded prefab has them.</summary>
         internal static void FillReferences(Component c)
         {
-            if (Depth(c.transform) > MaxDepth) return;
+            if (filling >= MaxDepth) return;
+            filling++;
+            try
+            {
             for (Type t = c.GetType(); t != null && t.Assembly != typeof(Placeholders).Assembly; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
@@ -58,6 +59,8 @@ namespace UnityEngine
                     object value = Blank(c.transform, f.FieldType, f.Name);
                     if (value != null) f.SetValue(c, value);
                 }
+            }
+            finally { filling--; }
         }
 
         static object Blank(Transform owner, Type type, string name)
