@@ -203,6 +203,7 @@ namespace UnityEngine
                 {
                     string path = name.TrimStart('/');
                     int slash = path.IndexOf('/');
+                    if (slash < 0) { if (root.name == path) return root; continue; }
                     if (root.name != path.Substring(0, slash)) continue;
                     Transform t = root.transform.Find(path.Substring(slash + 1));
                     if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
