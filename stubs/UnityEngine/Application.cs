@@ -25,7 +25,7 @@ namespace UnityEngine
 
         public static bool isPlaying => true;
         public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform => RuntimePlatform.Android; // the client runs inside the Android host app (stubs/AndroidHost)
         public static string persistentDataPath => DataRoot;
         public static string streamingAssetsPath => Path.Combine(DataRoot, "StreamingAssets");
         public static string temporaryCachePath => Path.Combine(DataRoot, "Cache");

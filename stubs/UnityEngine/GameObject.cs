@@ -203,8 +203,8 @@ namespace UnityEngine
                 {
                     string path = name.TrimStart('/');
                     int slash = path.IndexOf('/');
-                    if (root.name != path.Substring(0, slash)) continue;
-                    Transform t = root.transform.Find(path.Substring(slash + 1));
+                    if (root.name != (slash < 0 ? path : path.Substring(0, slash))) continue;
+                    Transform t = slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
                     if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                     continue;
                 }
