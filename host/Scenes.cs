@@ -40,8 +40,10 @@ namespace Host
                 AddScript(root.transform.Find("DDZUIManager").gameObject, "DDZ.UI.DDZUIMgr");
                 for (int i = 0; i < 4; i++) root.AddComponent<AudioSource>();
             };
+            // "main" (also as "manage" enters the card games) starts the loopback stand-ins of their sign-in and game server.
             Engine.Scenes["main"] = () =>
             {
+                CardGameStandIns.Start();
                 var logo = new GameObject("LogoLayer");
                 var splash = new GameObject("Splash");
                 splash.transform.SetParent(logo.transform);

@@ -43,6 +43,12 @@ namespace DDZ
             }
         }
 
+        /// <summary>The reply types that dispatch decodes into are registered once, with the service.</summary>
+        private QMsgService()
+        {
+            QMessageTools.InitRegisterType();
+        }
+
         public string willSendActionName;
         public NetStateEnum netState = NetStateEnum.None;
         public bool IsReConneted;

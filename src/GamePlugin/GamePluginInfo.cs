@@ -64,6 +64,9 @@ namespace GamePlugin
         // 叉三国，斗地主
         public static string DDZSdkUrl {
             get { 
+                // The DDZ_SDK_URL setting, when given, points the card games at another account service.
+                if (System.Environment.GetEnvironmentVariable("DDZ_SDK_URL") is string url)
+                    return url;
                 if (NativeInterface.isDebugMode)
                     return "https://ddz-sim.example/";
                 else

@@ -4,7 +4,9 @@
 // with the key stream of seed + length; a reply is zlib-deflated, then XOR-coded the same way. A heart_beat gets the
 // empty frame "0000". Any other request {"cmd", "params": {"action", "userId", ...}} is answered with
 // {"cmd", "result": {"action", "userId", "gameId"}}. It keeps one player record per user (name and sex from bind_user,
-// chips), which user_info reports; "dizhu"/"login" admits the player (ok 1) with hall settings all off.
+// chips), which user_info reports; "dizhu"/"login" admits the player (ok 1) with hall settings all off, no mode entries
+// in its lobby layout and no title yet;
+// "decoration"/"all_wear" lists what the player wears: nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -131,8 +133,13 @@ namespace GameServer
                 result["hall_info"] = new JsonObject
                 {
                     ["switchConf"] = new JsonObject(), ["payFailedConf"] = new JsonObject(),
-                    ["gamePlayCountCtrl"] = new JsonObject(), ["hallLayoutAll"] = new JsonObject(), ["sessions"] = new JsonArray(),
+                    ["gamePlayCountCtrl"] = new JsonObject(), ["hallLayoutAll"] = new JsonObject { ["layout"] = new JsonArray() }, ["sessions"] = new JsonArray(),
                 };
+                result["userTitleInfo"] = new JsonObject { ["title"] = 0, ["medals"] = 0, ["totalMedals"] = 0 };
+            }
+            else if (cmd == "decoration" && action == "all_wear")
+            {
+                result["all_wear"] = new JsonArray();
             }
             return new JsonObject { ["cmd"] = cmd, ["result"] = result }.ToJsonString();
         }

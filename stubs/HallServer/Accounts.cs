@@ -32,6 +32,11 @@ namespace HallServer
             }
         }
 
+        public bool Has(string deviceId)
+        {
+            lock (byDevice) return byDevice.ContainsKey(deviceId);
+        }
+
         public Account ByToken(string token)
         {
             lock (byDevice) return token != null && byToken.TryGetValue(token, out Account a) ? a : null;

@@ -1,5 +1,6 @@
 // Stand-in for the hall's account service (open/v4/user/createGuest and loginByToken), on 127.0.0.1: a guest
-// account per device id, a token login that hands out the game server's address.
+// account per device id, a token login that hands out the game server's address; the card games' sign-in
+// (open/v3/user/processSnsId) keeps one account per snsId and hands out its game server's address the same way.
 using System;
 using System.Net;
 using System.Net.Sockets;
@@ -59,6 +60,17 @@ namespace HallServer
                     {
                         ["code"] = 0, ["userId"] = account.userId, ["token"] = account.token, ["authorCode"] = account.authorCode,
                         ["userName"] = "guest" + account.userId, ["userType"] = 1,
+                        ["tcpsrv"] = new JsonObject { ["ip"] = "127.0.0.1", ["port"] = gamePort },
+                    };
+                case "/open/v3/user/processSnsId":
+                    // The card games' sign-in with the host app's id: one account per snsId.
+                    if (string.IsNullOrEmpty(query["snsId"])) return Failed(1, "snsId missing");
+                    bool isCreate = !accounts.Has(query["snsId"]);
+                    Accounts.Account player = accounts.Guest(query["snsId"]);
+                    return new JsonObject
+                    {
+                        ["code"] = 0, ["userId"] = player.userId, ["token"] = player.token, ["authorCode"] = player.authorCode,
+                        ["jwttoken"] = player.token, ["userName"] = "guest" + player.userId, ["isCreate"] = isCreate ? 1 : 0,
                         ["tcpsrv"] = new JsonObject { ["ip"] = "127.0.0.1", ["port"] = gamePort },
                     };
                 default:
