@@ -49,14 +49,6 @@ public abstract class WebRequestBase : IEnumerator
 		return _webRequest.result != UnityWebRequest.Result.Success;
 	}
 
-	/// <summary>
-	/// 获取错误信息
-	/// </summary>
-	public string GetError()
-	{
-		return _webRequest != null ? $"URL : {URL} Error : {_webRequest.error}" : string.Empty;
-	}
-
 	bool IEnumerator.MoveNext() => !IsDone();
 	void IEnumerator.Reset() { }
 	object IEnumerator.Current => null;

@@ -21,15 +21,6 @@ namespace DDZ
         public const int TYPE_BOMB = 13;
         public const int TYPE_ROCKET = 14;
 
-        // five-king-bomb table (the id leads each name)
-        public const int TYPE_6_2_SHUN = 6;
-        public const int TYPE_7_3_LIAN = 7;
-        public const int TYPE_8_4_SANGE = 8;
-        public const int TYPE_9_4_THREE = 9;
-        public const int TYPE_10_4_FOUR = 10;
-        public const int TYPE_13_4_LIANZHA = 13;
-        public const int TYPE_14_4_ROCKET = 14;
-
         // fans-match and classic guide tables
         public const int Invalid = 0;
         public const int Single = 1;

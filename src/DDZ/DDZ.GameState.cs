@@ -8,13 +8,6 @@ namespace DDZ
     /// </summary>
     public static class GameState
     {
-        // four-player bottom bar (Normal4Manager)
-        public const int CHOOSECALLCOUNT = 10;
-        public const int ADDMULTI = 18;
-        public const int PLAYCARD = 20;
-        public const int RESETWAIT = 99;
-        public const int GAMEOVER = 199;
-
         // classic tip bar (JingdianManager)
         public const int GAME_START = 10;
         public const int FAPAI_CARD = 15;

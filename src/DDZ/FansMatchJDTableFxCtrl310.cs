@@ -18,13 +18,6 @@ namespace DDZ
 
         private Transform _fxFlyPrefab;
 
-        /// <summary>
-        /// These three constants are not used by any method shown.
-        /// </summary>
-        private const float EXPLODE_DURATION = 0.3f;
-        private const float FLY_DURATION = 0.8f;
-        private const float RANDOM_RANGE = 80;
-
         void Awake()
         {
             Instance = this;
@@ -254,15 +247,6 @@ namespace DDZ
                 }
             }
         }
-
-        public void PlayFx_PlayCardRocket2D(Transform pathPos, Transform bombPos)
-        {
-            PlayFx("RocketEff/RocketEffectTakeOff.prefab", pathPos, 3f);   //火箭
-            PlayFx("RocketEff/RocketEffectBlast.prefab", bombPos, 3f);   //火箭炸弹
-            ShakeForCardRocket(); //画面晃动
-
-            StartCoroutine(GetBombShowEnd(1.5F));
-        }
         public void New_PlayFx_PlayCardRocket2D(Transform pathPos, Transform bombPos, bool isMyself = false)
         {
             // Themed resources take their own routine, which adds a second voice on the blast.
@@ -458,7 +442,6 @@ namespace DDZ
         }
 
         private string RESULT_GOLD_FLY_PREFAB = "EffPref/DDZ_gandengyan20_jinbidui5/DDZ_jinbi_fly_particle.prefab";
-        private Vector3 GOLD_FLY_SCALE = new Vector3(0.4f, 0.4f, 0.4f);
 
         void InitResultGoldFly()
         {

@@ -10,10 +10,6 @@ namespace DDZ.Table
         public const int Ready = 20;
         public const int Playing = 30;
 
-        public const int NONE = 0;
-        public const int READY = 20;
-        public const int PLAYING = 30;
-
         public const int SEAT_NOTSTART = 0;
         public const int SEAT_CRASH_PROCESSING = 20;
         public const int SEAT_PLAYING = 30;

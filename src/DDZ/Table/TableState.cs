@@ -46,37 +46,6 @@ namespace DDZ.Table
         public const int WAITING_RECOVER = 40;
         public const int GAMESET = 199;
 
-        // five-king-bomb table (WuWangZhaManager)
-        public const int SENDING_CARD = 0;
-        public const int QUENE = 10;
-        public const int GAME_READY = 15;
-        public const int OPERATING = 20;
-        public const int GAME_START = 20;
-        public const int GAME_WIN = 99;
-        public const int MATCHING = 199;
-
-        // TALVARIO guide table (TALVARIOManager)
-        public const int TABLE_NO_PLAYTING = 10;
-        public const int TABLE_PLAYING = 11;
-        public const int TABLE_WAITPLAYER = 199;
-
-        // gandengyan guide table (GDYManager)
-        public const int InitialState = 10;
-        public const int IntiatingQuickStart = 11;
-        public const int DesiredCloseAutomatchingOrQuickstart = 199;
-
-        // gandengyan XL guide table (GDYManager_XL and the gandengyan states above)
-        public const int TUOGUAN_0 = 0;
-        public const int ROUND_READY = 10;
-        public const int DEAL = 12;
-        public const int CALL_OFF = 13;
-        public const int GRAB_BATTLE = 15;
-        public const int IN_GAME = 20;
-        public const int ROUND_DONE = 21;
-        public const int FINISH = 198;
-        public const int ROUND_OVER = 199;
-        public const int BreakOff = 200;
-
         // super guan-egg table (DDZSuperGuanEggManager): the tip bar's states and the guide seat's stages
         public const int gameing = 10;
         public const int waitingPlayer = 20;
@@ -89,11 +58,6 @@ namespace DDZ.Table
         public const int STATE_GAMEOVER = 199;
 
         // four-player table (Normal4Manager)
-        public const int TB_NONE = 0;
-        public const int CALL = 15;
-        public const int DOUBLE = 18;
-        public const int PLAY = 20;
-        public const int RESULT = 199;
         public const int LicenseParty = 15;
         public const int Doubling = 18;
         public const int Playing = 20;
@@ -104,8 +68,5 @@ namespace DDZ.Table
         public const int MatchStart = 20;
         public const int WaitingNext = 21;
         public const int MatchEnd = 199;
-
-        // dragon-king table (LWDManager): grabbing the landlord
-        public const int DDZ_TABLESTATE_GRAB = 15;
     }
 }

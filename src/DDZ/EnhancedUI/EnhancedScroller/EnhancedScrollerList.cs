@@ -11,7 +11,7 @@ namespace DDZ.EnhancedUI.EnhancedScroller
     [RequireComponent(typeof(ScrollRect))]
     public class EnhancedScroller : MonoBehaviour
     {
-        public enum ScrollDirectionEnum { Vertical, Horizontal }
+        public enum ScrollDirectionEnum { Vertical }
 
         public ScrollDirectionEnum scrollDirection;
         public float spacing;
