@@ -4,7 +4,7 @@ using UnityEngine;
 public class DynamicBoneColliderBase : MonoBehaviour
 {
     public enum Direction { X, Y, Z }
-    public enum Bound { Outside, Inside }
+    public enum Bound { Outside }
 
     public Direction m_Direction = Direction.Y;
     public Vector3 m_Center = Vector3.zero;

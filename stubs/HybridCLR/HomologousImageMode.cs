@@ -1,5 +1,5 @@
 // Stand-in for HybridCLR.HomologousImageMode: how supplementary AOT metadata is matched.
 namespace HybridCLR
 {
-    public enum HomologousImageMode { Consistent, SuperSet }
+    public enum HomologousImageMode { SuperSet = 1 }
 }

@@ -42,5 +42,4 @@ public class ImageCropper : MonoBehaviour
         }
         onCrop?.Invoke(true, image, cropped);
     }
-    public void Hide() => IsOpen = false;
 }

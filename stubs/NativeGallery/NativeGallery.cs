@@ -5,14 +5,11 @@ using UnityEngine;
 
 public static class NativeGallery
 {
-    public enum Permission { Denied = 0, Granted = 1, ShouldAsk = 2 }
-    public enum PermissionType { Read = 0, Write = 1 }
-    public enum MediaType { Image = 1, Video = 2, Audio = 4 }
+    public enum Permission { Denied = 0 }
+    public enum PermissionType {  }
+    public enum MediaType {  }
     public delegate void MediaSaveCallback(bool success, string path);
     public delegate void MediaPickCallback(string path);
-
-    public static Permission CheckPermission(PermissionType permissionType, MediaType mediaTypes) => Permission.Denied;
-    public static Permission RequestPermission(PermissionType permissionType, MediaType mediaTypes) => Permission.Denied;
 
     public static Permission GetImageFromGallery(MediaPickCallback callback, string title = "", string mime = "image/*")
     {

@@ -29,19 +29,7 @@ public class UniWebView : MonoBehaviour
         completionHandler?.Invoke();
         return true;
     }
-    public bool Hide(bool fade = false, UniWebViewTransitionEdge edge = UniWebViewTransitionEdge.None, float duration = 0.4f, Action completionHandler = null)
-    {
-        Shown = false;
-        completionHandler?.Invoke();
-        return true;
-    }
     public void SetBackButtonEnabled(bool enabled) { }
     public void SetShowSpinnerWhileLoading(bool flag) { }
     public void SetToolbarDoneButtonText(string text) => EmbeddedToolbar.SetDoneButtonText(text);
-    /// <summary>The close button of the web view: asks OnShouldClose, and closes if allowed.</summary>
-    public void Close()
-    {
-        if (OnShouldClose == null || OnShouldClose(this)) Destroy(this);
-    }
-    internal void Receive(UniWebViewMessage message) => OnMessageReceived?.Invoke(this, message);
 }

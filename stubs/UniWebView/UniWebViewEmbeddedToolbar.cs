@@ -6,7 +6,6 @@ public class UniWebViewEmbeddedToolbar
     public string GoForwardText { get; private set; } = ">";
     public string DoneText { get; private set; } = "Done";
     public void Show() => IsShown = true;
-    public void Hide() => IsShown = false;
     public void SetGoBackButtonText(string text) => GoBackText = text;
     public void SetGoForwardButtonText(string text) => GoForwardText = text;
     public void SetDoneButtonText(string text) => DoneText = text;

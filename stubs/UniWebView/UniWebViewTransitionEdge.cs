@@ -1,2 +1,2 @@
 // Stand-in for UniWebViewTransitionEdge.
-public enum UniWebViewTransitionEdge { None, Top, Left, Bottom, Right }
+public enum UniWebViewTransitionEdge { None, Bottom = 3 }

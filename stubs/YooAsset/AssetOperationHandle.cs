@@ -13,8 +13,6 @@ namespace YooAsset
             if (error == null) AssetObject = Assets.Make(info.AssetPath, info.AssetType);
         }
 
-        public TAsset GetAssetObject<TAsset>() where TAsset : Object => AssetObject as TAsset;
-
         public GameObject InstantiateSync(Transform parent = null)
             => AssetObject is GameObject go ? Object.Instantiate(go, parent) : null;
     }

@@ -3,7 +3,5 @@ namespace YooAsset
 {
     public struct DeliveryFileInfo
     {
-        public string DeliveryFilePath;
-        public ulong DeliveryFileOffset;
     }
 }

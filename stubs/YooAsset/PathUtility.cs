@@ -4,6 +4,5 @@ namespace YooAsset
     public static class PathUtility
     {
         public static string Combine(string path1, string path2) => System.IO.Path.Combine(path1, path2).Replace('\\', '/');
-        public static string RegularPath(string path) => path.Replace('\\', '/');
     }
 }

@@ -5,9 +5,5 @@ namespace YooAsset
     public class RawFileOperationHandle : OperationHandleBase
     {
         internal RawFileOperationHandle(AssetInfo info, string error) : base(info, error) { }
-
-        public byte[] GetRawFileData() => System.Array.Empty<byte>();
-        public string GetRawFileText() => string.Empty;
-        public string GetRawFilePath() => string.Empty;
     }
 }

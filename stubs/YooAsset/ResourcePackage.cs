@@ -65,9 +65,6 @@ namespace YooAsset
         public AssetOperationHandle LoadAssetAsync<TObject>(string location) where TObject : UnityEngine.Object => LoadAssetSync(location, typeof(TObject));
         public AssetOperationHandle LoadAssetAsync(string location, Type type) => LoadAssetSync(location, type);
 
-        public SubAssetsOperationHandle LoadSubAssetsSync<TObject>(string location) where TObject : UnityEngine.Object
-            => new SubAssetsOperationHandle(Info(location, typeof(TObject)), CheckLoad(location));
-
         public RawFileOperationHandle LoadRawFileSync(string location) => new RawFileOperationHandle(Info(location, null), CheckLoad(location));
 
         public SceneOperationHandle LoadSceneAsync(string location, LoadSceneMode sceneMode = LoadSceneMode.Single, bool suspendLoad = false, int priority = 100)

@@ -5,7 +5,6 @@ namespace AIHelp
     public static class AIHelpSupport
     {
         public static UserConfig CurrentUser { get; private set; }
-        public static void Initialize(string apiKey, string domainName, string appId) { }
         public static void UpdateUserInfo(UserConfig userConfig) => CurrentUser = userConfig;
     }
 }

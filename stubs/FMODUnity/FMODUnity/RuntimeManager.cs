@@ -11,7 +11,6 @@ namespace FMODUnity
 
         public static void LoadBank(TextAsset asset, bool loadSamples = false) => loadedBanks.Add(asset.name);
         public static void UnloadBank(string bankName) => loadedBanks.Remove(bankName);
-        public static bool HasBankLoaded(string bankName) => loadedBanks.Contains(bankName);
         public static EventInstance CreateInstance(string path) => new EventInstance(path);
     }
 }

@@ -11,7 +11,6 @@ namespace Spine
         public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Event e);
 
         public event TrackEntryDelegate Start, Interrupt, End, Dispose, Complete;
-        public event TrackEntryEventDelegate Event;
 
         readonly List<TrackEntry> tracks = new List<TrackEntry>();
 
@@ -95,6 +94,5 @@ namespace Spine
                 }
             }
         }
-        public bool Apply(Skeleton skeleton) => true;
     }
 }

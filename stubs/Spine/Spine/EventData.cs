@@ -5,8 +5,5 @@ namespace Spine
     {
         public EventData(string name) { Name = name; }
         public string Name { get; }
-        public int Int { get; set; }
-        public float Float { get; set; }
-        public string String { get; set; }
     }
 }

@@ -18,8 +18,6 @@ namespace Spine
             Items[Count++] = item;
         }
         public void Clear(bool clearArray = true) { if (clearArray) System.Array.Clear(Items, 0, Count); Count = 0; }
-        public bool Contains(T item) => System.Array.IndexOf(Items, item, 0, Count) >= 0;
-        public T[] ToArray() { var a = new T[Count]; System.Array.Copy(Items, a, Count); return a; }
         public IEnumerator<T> GetEnumerator() { for (int i = 0; i < Count; i++) yield return Items[i]; }
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }

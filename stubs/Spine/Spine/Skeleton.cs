@@ -17,17 +17,11 @@ namespace Spine
         public float A { get; set; } = 1f;
         public float ScaleX { get; set; } = 1f;
         public float ScaleY { get; set; } = 1f;
-        public float X { get; set; }
-        public float Y { get; set; }
         public float Time { get; set; }
-        public ExposedList<Slot> Slots { get { var l = new ExposedList<Slot>(); foreach (Slot s in slots.Values) l.Add(s); return l; } }
         public void SetSkin(string skinName) => Skin = Data.FindSkin(skinName);
-        public void SetSkin(Skin newSkin) => Skin = newSkin;
         public void SetSlotsToSetupPose() { foreach (Slot s in slots.Values) s.SetToSetupPose(); }
         public void SetBonesToSetupPose() { foreach (Bone b in bones.Values) b.SetToSetupPose(); }
         public void SetToSetupPose() { SetBonesToSetupPose(); SetSlotsToSetupPose(); }
         public void Update(float delta) => Time += delta;
-        public void SetColor(UnityEngine.Color c) { R = c.r; G = c.g; B = c.b; A = c.a; }
-        public UnityEngine.Color GetColor() => new UnityEngine.Color(R, G, B, A);
     }
 }

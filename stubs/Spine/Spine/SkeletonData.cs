@@ -8,9 +8,6 @@ namespace Spine
         public string Name { get; set; } = "";
         public ExposedList<Animation> Animations { get; } = new ExposedList<Animation>();
         public ExposedList<Skin> Skins { get; } = new ExposedList<Skin>();
-        public ExposedList<EventData> Events { get; } = new ExposedList<EventData>();
-        public float Width { get; set; } = 100f;
-        public float Height { get; set; } = 100f;
 
         public Animation FindAnimation(string animationName)
         {

@@ -10,9 +10,6 @@ namespace Spine
         public float G { get; set; } = 1f;
         public float B { get; set; } = 1f;
         public float A { get; set; } = 1f;
-        public SlotData Data => new SlotData(Name);
-        public void SetColor(UnityEngine.Color c) { R = c.r; G = c.g; B = c.b; A = c.a; }
-        public UnityEngine.Color GetColor() => new UnityEngine.Color(R, G, B, A);
         public void SetToSetupPose() { R = G = B = A = 1f; }
     }
 }

@@ -9,7 +9,6 @@ namespace Spine
         public float Delay { get; set; }
         public float TrackTime { get; set; }
         public float TimeScale { get; set; } = 1f;
-        public float Alpha { get; set; } = 1f;
         public float MixDuration { get; set; }
         public float AnimationStart { get; set; }
         public float AnimationEnd { get; set; }

@@ -15,6 +15,5 @@ namespace TMPro
         public float xAdvance;
         public Vector3 bottomLeft;
         public Vector3 topRight;
-        public Color32 color;
     }
 }

@@ -12,17 +12,9 @@ namespace TMPro
             get => m_text;
             set { if (m_text != (value ?? "")) { m_text = value ?? ""; SetVerticesDirty(); } }
         }
-        public void SetText(string sourceText) => text = sourceText;
-        public void SetText(string format, float arg0) => text = format.Replace("{0}", arg0.ToString());
-        public TMP_FontAsset font { get; set; }
         public Material fontSharedMaterial { get; set; }
         public float fontSize { get; set; } = 36f;
-        public FontStyles fontStyle { get; set; }
-        public TextAlignmentOptions alignment { get; set; } = TextAlignmentOptions.TopLeft;
         public bool richText { get; set; } = true;
-        public float lineSpacing { get; set; }
-        public Vector4 margin { get; set; }
-        public int textLength => m_text.Length;
         TMP_TextInfo info;
         string infoText;
         /// <summary>The characters, their quads and the links of the text, rebuilt when the text changes.</summary>
@@ -34,12 +26,8 @@ namespace TMPro
                 return info;
             }
         }
-        public void UpdateVertexData() { }
         public void UpdateVertexData(TMP_VertexDataUpdateFlags flags) { }
         public void UpdateGeometry(Mesh mesh, int index) { }
-        string StripTags() => Text.StripTags(m_text, richText);
-        public float preferredWidth => GetPreferredValues(m_text).x;
-        public float preferredHeight => GetPreferredValues(m_text).y;
         public Vector2 GetPreferredValues(string s)
         {
             float w = 0f, max = 0f;
@@ -52,6 +40,5 @@ namespace TMPro
             return new Vector2(Mathf.Max(max, w), lines * fontSize);
         }
         public void ForceMeshUpdate() => info = null;
-        public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing = false) => info = null;
     }
 }

@@ -13,7 +13,6 @@ namespace TMPro
         public int wordCount;
         public int linkCount;
         public int lineCount;
-        public int pageCount = 1;
         public TMP_CharacterInfo[] characterInfo = new TMP_CharacterInfo[0];
         public TMP_MeshInfo[] meshInfo = { new TMP_MeshInfo(0) };
         public TMP_LinkInfo[] linkInfo = new TMP_LinkInfo[0];

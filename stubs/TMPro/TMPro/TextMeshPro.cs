@@ -3,6 +3,5 @@ namespace TMPro
 {
     public class TextMeshPro : TMP_Text
     {
-        public int sortingOrder { get; set; }
     }
 }

@@ -15,12 +15,6 @@ namespace UniFramework.Event
             _initialized = true;
         }
 
-        public static void Destroy()
-        {
-            ClearAll();
-            _initialized = false;
-        }
-
         public static void ClearAll() => _listeners.Clear();
 
         public static void AddListener<TEvent>(Action<IEventMessage> listener) where TEvent : IEventMessage => AddListener(typeof(TEvent), listener);

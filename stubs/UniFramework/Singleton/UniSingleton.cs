@@ -53,6 +53,5 @@ namespace UniFramework.Singleton
         }
 
         public static Coroutine StartCoroutine(IEnumerator coroutine) => _driver.GetComponent<Driver>().StartCoroutine(coroutine);
-        public static void StopCoroutine(Coroutine coroutine) => _driver.GetComponent<Driver>().StopCoroutine(coroutine);
     }
 }

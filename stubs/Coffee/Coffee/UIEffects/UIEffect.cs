@@ -6,8 +6,6 @@ namespace Coffee.UIEffects
 {
     public class UIEffect : BaseMeshEffect
     {
-        public float effectFactor { get; set; } = 1f;
-        public Color effectColor { get; set; } = Color.white;
         public override void ModifyMesh(VertexHelper vh) { }
     }
 }

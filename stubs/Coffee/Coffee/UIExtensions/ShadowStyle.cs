@@ -1,5 +1,5 @@
 // Stand-in for Coffee.UIExtensions.ShadowStyle.
 namespace Coffee.UIExtensions
 {
-    public enum ShadowStyle { None, Shadow, Outline, Outline8, Shadow3 }
+    public enum ShadowStyle { Shadow = 1 }
 }

@@ -6,12 +6,11 @@ namespace Coffee.UIExtensions
 {
     public class UIGradient : BaseMeshEffect
     {
-        public enum Direction { Horizontal, Vertical, Angle, Diagonal }
+        public enum Direction { Vertical = 1 }
 
         public Direction direction { get; set; }
         public Color color1 { get; set; } = Color.white;
         public Color color2 { get; set; } = Color.white;
-        public float rotation { get; set; }
         public float offset { get; set; }
 
         public override void ModifyMesh(VertexHelper vh)

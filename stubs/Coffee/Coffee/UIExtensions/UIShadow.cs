@@ -3,6 +3,5 @@ namespace Coffee.UIExtensions
 {
     public class UIShadow : UnityEngine.UI.Shadow
     {
-        public ShadowStyle style { get; set; } = ShadowStyle.Shadow;
     }
 }

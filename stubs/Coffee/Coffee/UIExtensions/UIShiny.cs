@@ -9,14 +9,11 @@ namespace Coffee.UIExtensions
         float startedAt = -1f;
         public float effectFactor { get; set; }
         public float width { get; set; } = 0.25f;
-        public float rotation { get; set; }
         public float duration { get; set; } = 1f;
         public bool loop { get; set; }
         public bool play { get; set; }
-        public bool isPlaying => startedAt >= 0f && (loop || Time.time - startedAt < duration);
 
         public void Play(bool reset = true) { startedAt = Time.time; play = true; }
-        public void Stop(bool reset = true) { startedAt = -1f; play = false; if (reset) effectFactor = 0f; }
         protected virtual void Update()
         {
             if (startedAt < 0f || duration <= 0f) return;

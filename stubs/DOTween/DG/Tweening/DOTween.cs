@@ -18,7 +18,6 @@ namespace DG.Tweening
         public static Ease defaultEaseType = Ease.OutQuad;
         public static AutoPlay defaultAutoPlay = AutoPlay.All;
         public static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
-        public static readonly string Version = "1.2.0";
 
         internal static void Add(Tween t)
         {
@@ -54,24 +53,17 @@ namespace DG.Tweening
         public static void Clear(bool destroy = false) { foreach (Tween t in running.ToArray()) t.Kill(false); running.Clear(); }
 
         public static Sequence Sequence() { var s = new Sequence(); Add(s); return s; }
-        public static Sequence Sequence(object target) { Sequence s = Sequence(); s.target = target; return s; }
 
         internal static TweenerCore<T1, T2, TOpt> Make<T1, T2, TOpt>(TweenerCore<T1, T2, TOpt> t) where TOpt : struct { Add(t); return t; }
 
         public static TweenerCore<float, float, FloatOptions> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
             => Make(new TweenerCore<float, float, FloatOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
-        public static TweenerCore<double, double, NoOptions> To(DOGetter<double> getter, DOSetter<double> setter, double endValue, float duration)
-            => Make(new TweenerCore<double, double, NoOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
-        public static TweenerCore<int, int, NoOptions> To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
-            => Make(new TweenerCore<int, int, NoOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => (int)System.Math.Round(a + (b - a) * (double)t), (a, b) => a + b));
         public static TweenerCore<long, long, NoOptions> To(DOGetter<long> getter, DOSetter<long> setter, long endValue, float duration)
             => Make(new TweenerCore<long, long, NoOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => (long)System.Math.Round(a + (b - a) * (double)t), (a, b) => a + b));
         public static TweenerCore<Vector2, Vector2, VectorOptions> To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
             => Make(new TweenerCore<Vector2, Vector2, VectorOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
         public static TweenerCore<Vector3, Vector3, VectorOptions> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
             => Make(new TweenerCore<Vector3, Vector3, VectorOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
-        public static TweenerCore<Vector4, Vector4, VectorOptions> To(DOGetter<Vector4> getter, DOSetter<Vector4> setter, Vector4 endValue, float duration)
-            => Make(new TweenerCore<Vector4, Vector4, VectorOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
         public static TweenerCore<Color, Color, ColorOptions> To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
             => Make(new TweenerCore<Color, Color, ColorOptions>(getter, setter, endValue, duration, v => v, v => v, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
         public static TweenerCore<Quaternion, Quaternion, NoOptions> To(DOGetter<Quaternion> getter, DOSetter<Quaternion> setter, Quaternion endValue, float duration)
@@ -83,14 +75,6 @@ namespace DG.Tweening
         {
             float v = startValue;
             return To(() => v, x => { v = x; setter(x); }, endValue, duration).SetEase(defaultEaseType);
-        }
-        public static TweenerCore<Vector3, Vector3[], Vector3ArrayOptions> ToArray(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3[] endValues, float[] durations)
-        {
-            float total = 0f;
-            foreach (float d in durations) total += d;
-            var t = new TweenerCore<Vector3, Vector3[], Vector3ArrayOptions>(getter, setter, endValues, total,
-                v => new[] { v }, v => v.Length == 0 ? Vector3.zero : v[v.Length - 1], (a, b, f) => b, null);
-            return Make(t);
         }
 
         /// <summary>The end text shown up to the fraction of its characters, after the start text's rest.</summary>
@@ -108,17 +92,6 @@ namespace DG.Tweening
             return n;
         }
         public static int KillAll(bool complete = false) => Kill(null, complete);
-        public static int KillAll(bool complete, params object[] idsOrTargetsToExclude)
-        {
-            int n = 0;
-            foreach (Tween t in running.ToArray())
-            {
-                bool keep = false;
-                foreach (object o in idsOrTargetsToExclude) keep |= t.Matches(o);
-                if (!keep) { t.Kill(complete); n++; }
-            }
-            return n;
-        }
         public static int Complete(object targetOrId, bool withCallbacks = false)
         {
             int n = 0;
@@ -131,17 +104,10 @@ namespace DG.Tweening
             foreach (Tween t in Find(targetOrId)) if (t.playing) { t.playing = false; Tween.Call(t.onPause); n++; }
             return n;
         }
-        public static int PauseAll() => Pause(null);
         public static int Play(object targetOrId)
         {
             int n = 0;
             foreach (Tween t in Find(targetOrId)) if (!t.playing) { t.playing = true; Tween.Call(t.onPlay); n++; }
-            return n;
-        }
-        public static int Restart(object targetOrId, bool includeDelay = true, float changeDelayTo = -1f)
-        {
-            int n = 0;
-            foreach (Tween t in Find(targetOrId)) { if (changeDelayTo >= 0f) t.delay = changeDelayTo; t.Restart(); n++; }
             return n;
         }
         public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false)

@@ -18,10 +18,6 @@ namespace DG.Tweening
         public static TweenerCore<Color, Color, ColorOptions> DOFade(this Image target, float endValue, float duration) => DOFade((Graphic)target, endValue, duration);
         public static TweenerCore<Color, Color, ColorOptions> DOColor(this Text target, Color endValue, float duration) => DOColor((Graphic)target, endValue, duration);
         public static TweenerCore<Color, Color, ColorOptions> DOFade(this Text target, float endValue, float duration) => DOFade((Graphic)target, endValue, duration);
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Outline target, Color endValue, float duration)
-            => DOTween.To(() => target.effectColor, c => target.effectColor = c, endValue, duration).Target(target);
-        public static TweenerCore<Color, Color, ColorOptions> DOFade(this Outline target, float endValue, float duration)
-            => DOTween.To(() => target.effectColor, c => target.effectColor = c, ShortcutExtensions.Alpha(target.effectColor, endValue), duration).Target(target);
         public static TweenerCore<float, float, FloatOptions> DOFillAmount(this Image target, float endValue, float duration)
             => DOTween.To(() => target.fillAmount, v => target.fillAmount = v, Mathf.Clamp01(endValue), duration).Target(target);
 

@@ -5,14 +5,6 @@ namespace DG.Tweening
 {
     public static class DOVirtual
     {
-        public static Tweener Float(float from, float to, float duration, TweenCallback<float> onVirtualUpdate)
-            => DOTween.To(x => onVirtualUpdate(x), from, to, duration);
-        public static Tweener Int(int from, int to, float duration, TweenCallback<int> onVirtualUpdate)
-            => DOTween.To(x => onVirtualUpdate((int)System.Math.Round(x)), from, to, duration);
-        public static Tweener Vector3(Vector3 from, Vector3 to, float duration, TweenCallback<Vector3> onVirtualUpdate)
-            => DOTween.To(x => onVirtualUpdate(UnityEngine.Vector3.LerpUnclamped(from, to, x)), 0f, 1f, duration);
-        public static Tweener Color(Color from, Color to, float duration, TweenCallback<Color> onVirtualUpdate)
-            => DOTween.To(x => onVirtualUpdate(UnityEngine.Color.LerpUnclamped(from, to, x)), 0f, 1f, duration);
         public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
             => DOTween.Sequence().AppendInterval(delay).OnStepComplete(callback).SetUpdate(UpdateType.Normal, ignoreTimeScale);
     }

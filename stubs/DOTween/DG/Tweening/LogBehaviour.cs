@@ -1,5 +1,5 @@
 // Stand-in for DG.Tweening.LogBehaviour.
 namespace DG.Tweening
 {
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { ErrorsOnly = 2 }
 }

@@ -1,5 +1,5 @@
 // Stand-in for DOTween's PathMode.
 namespace DG.Tweening
 {
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum PathMode { Full3D = 1, TopDown2D }
 }

@@ -1,5 +1,5 @@
 // Stand-in for DOTween's PathType.
 namespace DG.Tweening
 {
-    public enum PathType { Linear, CatmullRom, CubicBezier }
+    public enum PathType { Linear, CatmullRom }
 }

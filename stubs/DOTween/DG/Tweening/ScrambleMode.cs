@@ -1,5 +1,5 @@
 // Stand-in for DOTween's ScrambleMode.
 namespace DG.Tweening
 {
-    public enum ScrambleMode { None, All, Uppercase, Lowercase, Numerals, Custom }
+    public enum ScrambleMode { None }
 }

@@ -114,28 +114,11 @@ namespace DG.Tweening
             => Shake(() => target.localPosition, v => target.localPosition = v, duration, new Vector3(strength, strength, 0f), vibrato, fadeOut, target);
         public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
             => Shake(() => target.localPosition, v => target.localPosition = v, duration, strength, vibrato, fadeOut, target);
-        public static Tweener DOShakeScale(this Transform target, float duration, float strength = 1f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
-            => Shake(() => target.localScale, v => target.localScale = v, duration, new Vector3(strength, strength, strength), vibrato, fadeOut, target);
         public static Tweener DOShakeScale(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
             => Shake(() => target.localScale, v => target.localScale = v, duration, strength, vibrato, fadeOut, target);
-
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Material target, Color endValue, float duration)
-            => DOTween.To(() => target.color, c => target.color = c, endValue, duration).Target(target);
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Material target, Color endValue, string property, float duration)
-            => DOTween.To(() => target.GetColor(property), c => target.SetColor(property, c), endValue, duration).Target(target);
-        public static TweenerCore<Color, Color, ColorOptions> DOFade(this Material target, float endValue, float duration)
-            => DOTween.To(() => target.color, c => target.color = c, Alpha(target.color, endValue), duration).Target(target);
-        public static TweenerCore<Color, Color, ColorOptions> DOFade(this Material target, float endValue, string property, float duration)
-            => DOTween.To(() => target.GetColor(property), c => target.SetColor(property, c), Alpha(target.GetColor(property), endValue), duration).Target(target);
         internal static Color Alpha(Color c, float a) { c.a = a; return c; }
-        public static Tweener DOShakePosition(this Camera target, float duration, float strength = 3f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
-            => DOShakePosition(target.transform, duration, strength, vibrato, randomness, false, fadeOut).Target(target);
-        public static TweenerCore<float, float, FloatOptions> DOFade(this AudioSource target, float endValue, float duration)
-            => DOTween.To(() => target.volume, v => target.volume = v, endValue, duration).Target(target);
 
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
-        public static int DOKill(this Material target, bool complete = false) => DOTween.Kill(target, complete);
         public static int DOComplete(this Component target, bool withCallbacks = false) => DOTween.Complete(target, withCallbacks);
-        public static int DOComplete(this Material target, bool withCallbacks = false) => DOTween.Complete(target, withCallbacks);
     }
 }

@@ -29,8 +29,6 @@ namespace DG.Tweening
         internal bool playing = true, started, completed, killed, inSequence;
         internal float elapsed;
         internal int completedLoops;
-
-        public bool active => !killed;
         internal float FullDuration => loops < 0 ? float.PositiveInfinity : duration * loops;
 
         /// <summary>Sets the value for a position inside one loop (0..duration) of the given loop index.</summary>

@@ -7,12 +7,8 @@ namespace DG.Tweening
 {
     public static class TweenSettingsExtensions
     {
-        public static T SetAutoKill<T>(this T t) where T : Tween { if (t != null) t.autoKill = true; return t; }
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween { if (t != null) t.autoKill = autoKillOnCompletion; return t; }
-        public static T SetId<T>(this T t, object objectId) where T : Tween { if (t != null) t.id = objectId; return t; }
         public static T SetId<T>(this T t, string stringId) where T : Tween { if (t != null) t.stringId = stringId; return t; }
-        public static T SetId<T>(this T t, int intId) where T : Tween { if (t != null) t.intId = intId; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { if (t != null) t.target = target; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween => SetLoops(t, loops, t?.loopType ?? LoopType.Restart);
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
@@ -22,16 +18,12 @@ namespace DG.Tweening
             return t;
         }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { if (t != null) { t.ease = ease; t.easeCurve = null; t.easeFunction = null; } return t; }
-        public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween { if (t != null) { t.ease = ease; t.easeOvershoot = overshoot; } return t; }
-        public static T SetEase<T>(this T t, Ease ease, float amplitude, float period) where T : Tween => SetEase(t, ease);
         public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween { if (t != null) { t.easeCurve = animCurve; t.ease = Ease.INTERNAL_Custom; } return t; }
         public static T SetEase<T>(this T t, EaseFunction customEase) where T : Tween
         { if (t != null) { t.easeFunction = customEase; t.easeCurve = null; t.ease = Ease.INTERNAL_Custom; } return t; }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { if (t != null) t.independentUpdate = isIndependentUpdate; return t; }
-        public static T SetUpdate<T>(this T t, UpdateType updateType) where T : Tween => t;
         public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate) where T : Tween => SetUpdate(t, isIndependentUpdate);
         public static T SetDelay<T>(this T t, float delay) where T : Tween { if (t != null && !t.started) t.delay = delay; return t; }
-        public static T SetDelay<T>(this T t, float delay, bool asPrependedIntervalIfSequence) where T : Tween => SetDelay(t, delay);
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onUpdate = action; return t; }
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onStepComplete = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onComplete = action; return t; }
@@ -47,8 +39,6 @@ namespace DG.Tweening
 
         public static TweenerCore<T1, T2, TOpt> From<T1, T2, TOpt>(this TweenerCore<T1, T2, TOpt> t) where TOpt : struct
         { t?.SetFrom(false, default, false); return t; }
-        public static TweenerCore<T1, T2, TOpt> From<T1, T2, TOpt>(this TweenerCore<T1, T2, TOpt> t, bool isRelative) where TOpt : struct
-        { t?.SetFrom(isRelative, default, false); return t; }
         public static TweenerCore<T1, T2, TOpt> From<T1, T2, TOpt>(this TweenerCore<T1, T2, TOpt> t, T2 fromValue, bool setImmediately = true, bool isRelative = false) where TOpt : struct
         {
             if (t == null) return null;
@@ -56,9 +46,5 @@ namespace DG.Tweening
             if (setImmediately && !isRelative) t.setter(t.fromEnd(fromValue));
             return t;
         }
-        public static TweenerCore<float, float, FloatOptions> From(this TweenerCore<float, float, FloatOptions> t, float fromValue, bool setImmediately = true, bool isRelative = false)
-            => From<float, float, FloatOptions>(t, fromValue, setImmediately, isRelative);
-        public static TweenerCore<Vector3, Vector3, VectorOptions> From(this TweenerCore<Vector3, Vector3, VectorOptions> t, float fromValue, bool setImmediately = true, bool isRelative = false)
-            => From<Vector3, Vector3, VectorOptions>(t, new Vector3(fromValue, fromValue, fromValue), setImmediately, isRelative);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for DOTween's UpdateType.
 namespace DG.Tweening
 {
-    public enum UpdateType { Normal, Late, Fixed, Manual }
+    public enum UpdateType { Normal }
 }

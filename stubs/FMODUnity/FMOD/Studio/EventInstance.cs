@@ -22,12 +22,9 @@ namespace FMOD.Studio
         public void start() { if (isValid()) state.playing = true; }
         public void stop() { if (isValid()) state.playing = false; }
         public void setPaused(bool paused) { if (isValid()) state.paused = paused; }
-        public bool getPaused() => isValid() && state.paused;
         public bool isPlaying() => isValid() && state.playing && !state.paused;
         public void setVolume(float volume) { if (isValid()) state.volume = volume; }
-        public float getVolume() => isValid() ? state.volume : 0f;
         public void setParameterByName(string name, float value) { if (isValid()) state.parameters[name] = value; }
-        public float getParameterByName(string name) => isValid() && state.parameters.TryGetValue(name, out float v) ? v : 0f;
         public void release() { if (state != null) state.released = true; }
     }
 }

@@ -8,12 +8,5 @@ namespace ILRuntime.Runtime.CLRBinding
     public static class CLRBindingUtils
     {
         static readonly List<Action<Enviorment.AppDomain>> actions = new List<Action<Enviorment.AppDomain>>();
-
-        public static void RegisterBindingAction(Action<Enviorment.AppDomain> action) => actions.Add(action);
-
-        public static void Initialize(Enviorment.AppDomain domain)
-        {
-            foreach (Action<Enviorment.AppDomain> action in actions) action(domain);
-        }
     }
 }

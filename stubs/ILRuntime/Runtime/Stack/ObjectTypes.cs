@@ -4,7 +4,7 @@ namespace ILRuntime.Runtime.Stack
 {
     public enum ObjectTypes
     {
-        Null, Integer, Long, Float, Double, StackObjectReference, StaticFieldReference, ValueTypeObjectReference,
-        ValueTypeDescriptor, Object, FieldReference, ArrayReference,
+        Null, Integer, Long, Float, Double, StackObjectReference, StaticFieldReference,
+        Object = 9, FieldReference, ArrayReference,
     }
 }

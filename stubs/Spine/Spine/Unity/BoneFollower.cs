@@ -5,6 +5,5 @@ namespace Spine.Unity
 {
     public class BoneFollower : MonoBehaviour
     {
-        public void Initialize() { }
     }
 }

@@ -5,7 +5,5 @@ namespace Spine.Unity
 {
     public class BoneFollowerGraphic : MonoBehaviour
     {
-        public SkeletonGraphic skeletonGraphic;
-        public void Initialize() { }
     }
 }

@@ -6,11 +6,9 @@ namespace Spine.Unity
     public class SkeletonDataAsset : ScriptableObject
     {
         SkeletonData data;
-        public float scale = 0.01f;
         public float defaultMix;
         public SkeletonData GetSkeletonData(bool quiet) => data ??= new SkeletonData { Name = name };
         public AnimationStateData GetAnimationStateData() => new AnimationStateData(GetSkeletonData(true)) { DefaultMix = defaultMix };
         public void Clear() => data = null;
-        public bool IsLoaded => data != null;
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Vuplex.WebView.ProgressChangeType.
 namespace Vuplex.WebView
 {
-    public enum ProgressChangeType { Started, Updated, Finished, Failed }
+    public enum ProgressChangeType { Started, Finished = 2 }
 }

@@ -6,7 +6,7 @@ namespace DG.Tweening.Core
 {
     public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
     {
-        public T2 startValue, endValue, changeValue;
+        public T2 startValue, endValue;
         public TPlugOptions plugOptions;
         public DOGetter<T1> getter;
         public DOSetter<T1> setter;

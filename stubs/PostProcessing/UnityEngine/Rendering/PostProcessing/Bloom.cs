@@ -6,6 +6,5 @@ namespace UnityEngine.Rendering.PostProcessing
         public FloatParameter intensity = new FloatParameter { value = 0f };
         public FloatParameter threshold = new FloatParameter { value = 1f };
         public FloatParameter softKnee = new FloatParameter { value = 0.5f };
-        public ColorParameter color = new ColorParameter { value = Color.white };
     }
 }

@@ -3,7 +3,5 @@ namespace UnityEngine.Rendering.PostProcessing
 {
     public class PostProcessEffectSettings : ScriptableObject
     {
-        public bool active = true;
-        public BoolParameter enabled = new BoolParameter { value = false };
     }
 }

@@ -6,11 +6,7 @@ namespace UnityEngine.Rendering.PostProcessing
     public sealed class PostProcessManager
     {
         static PostProcessManager current;
-        public static PostProcessManager instance => current ??= new PostProcessManager();
         readonly List<PostProcessVolume> volumes = new List<PostProcessVolume>();
-
-        public void Register(PostProcessVolume volume) { if (!volumes.Contains(volume)) volumes.Add(volume); }
-        public void Unregister(PostProcessVolume volume) => volumes.Remove(volume);
         /// <summary>Forgets the tracked volumes, as a fresh start of the game has none.</summary>
         public static void OnGameReload() => current = null;
     }

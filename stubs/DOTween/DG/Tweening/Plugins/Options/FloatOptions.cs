@@ -1,5 +1,5 @@
 // Stand-in for DOTween's FloatOptions.
 namespace DG.Tweening.Plugins.Options
 {
-    public struct FloatOptions { public bool snapping; }
+    public struct FloatOptions { }
 }

@@ -1,5 +1,5 @@
 // Stand-in for DOTween's QuaternionOptions.
 namespace DG.Tweening.Plugins.Options
 {
-    public struct QuaternionOptions { public RotateMode rotateMode; public AxisConstraint axisConstraint; }
+    public struct QuaternionOptions { public RotateMode rotateMode; }
 }

@@ -1,5 +1,5 @@
 // Stand-in for DOTween's Vector3ArrayOptions.
 namespace DG.Tweening.Plugins.Options
 {
-    public struct Vector3ArrayOptions { public AxisConstraint axisConstraint; public bool snapping; }
+    public struct Vector3ArrayOptions { }
 }
