@@ -6,8 +6,6 @@ using UnityEngine;
 public static class NativeGallery
 {
     public enum Permission { Denied = 0 }
-    public enum PermissionType {  }
-    public enum MediaType {  }
     public delegate void MediaSaveCallback(bool success, string path);
     public delegate void MediaPickCallback(string path);
 

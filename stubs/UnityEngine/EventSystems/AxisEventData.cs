@@ -4,6 +4,5 @@ namespace UnityEngine.EventSystems
     public class AxisEventData : BaseEventData
     {
         public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public MoveDirection moveDir { get; set; }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine.EventSystems
         readonly EventSystem eventSystem;
         public BaseInputModule currentInputModule { get; }
         public bool used { get; private set; }
-        public void Use() => used = true;
         public void Reset() => used = false;
     }
 }

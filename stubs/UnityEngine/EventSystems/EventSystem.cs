@@ -20,7 +20,6 @@ namespace UnityEngine.EventSystems
             set => currentSystem = value;
         }
         public bool alreadySelecting { get; private set; }
-        public BaseInputModule currentInputModule => GetComponent<BaseInputModule>();
 
         public void SetSelectedGameObject(GameObject selected) => SetSelectedGameObject(selected, new BaseEventData(this));
         public void SetSelectedGameObject(GameObject newSelected, BaseEventData pointer)

@@ -6,13 +6,10 @@ namespace UnityEngine.EventSystems
         GameObject target;
         public GameObject gameObject { get => target; set => target = value; }
         public BaseRaycaster module;
-        public float distance;
         public float index;
         public int depth;
         public int sortingOrder;
-        public Vector3 worldPosition;
         public Vector2 screenPosition;
-        public bool isValid => module != null && gameObject != null;
         public void Clear() => this = default;
     }
 }

@@ -5,7 +5,7 @@ namespace UnityEngine.UI
 {
     public class AspectRatioFitter : UIBehaviour, ILayoutSelfController
     {
-        public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
+        public enum AspectMode { WidthControlsHeight = 1, HeightControlsWidth }
         public AspectMode aspectMode { get; set; }
         public float aspectRatio { get; set; } = 1f;
 

@@ -5,7 +5,7 @@ namespace UnityEngine.UI
 {
     public class ContentSizeFitter : UIBehaviour, ILayoutSelfController
     {
-        public enum FitMode { Unconstrained, MinSize, PreferredSize }
+        public enum FitMode { Unconstrained, MinSize }
 
         public FitMode horizontalFit { get; set; }
         public FitMode verticalFit { get; set; }

@@ -30,14 +30,10 @@ namespace UnityEngine.UI
         [SerializeField] Image m_ItemImage;
         List<OptionData> optionList = new List<OptionData>();
         int valueField;
-
-        public RectTransform template { get => m_Template; set => m_Template = value; }
         public Text captionText { get => m_CaptionText; set => m_CaptionText = value; }
-        public Image itemImage { get => m_ItemImage; set => m_ItemImage = value; }
         public List<OptionData> options { get => optionList; set { optionList = value; RefreshShownValue(); } }
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
         public int value { get => valueField; set => Set(value, true); }
-        public void SetValueWithoutNotify(int input) => Set(input, false);
 
         void Set(int input, bool sendCallback)
         {
@@ -52,9 +48,7 @@ namespace UnityEngine.UI
             OptionData data = valueField >= 0 && valueField < optionList.Count ? optionList[valueField] : new OptionData();
             if (m_CaptionText != null) m_CaptionText.text = data.text ?? "";
         }
-        public void AddOptions(List<OptionData> options) { optionList.AddRange(options); RefreshShownValue(); }
         public void AddOptions(List<string> options) { foreach (string s in options) optionList.Add(new OptionData(s)); RefreshShownValue(); }
-        public void AddOptions(List<Sprite> options) { foreach (Sprite s in options) optionList.Add(new OptionData(s)); RefreshShownValue(); }
         public void ClearOptions() { optionList.Clear(); valueField = 0; RefreshShownValue(); }
 
         public void Show() { }

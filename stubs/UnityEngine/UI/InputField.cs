@@ -7,9 +7,9 @@ namespace UnityEngine.UI
 {
     public class InputField : Selectable, IPointerClickHandler, ISubmitHandler, IUpdateSelectedHandler
     {
-        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-        public enum InputType { Standard, AutoCorrect, Password }
-        public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
+        public enum ContentType { IntegerNumber = 2, DecimalNumber, Alphanumeric, Password = 7, Pin }
+        public enum InputType { Password = 2 }
+        public enum LineType { SingleLine }
         public delegate char OnValidateInput(string text, int charIndex, char addedChar);
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
@@ -18,9 +18,6 @@ namespace UnityEngine.UI
         [SerializeField] protected Graphic m_Placeholder;
         [SerializeField] protected string m_Text = "";
         bool focused;
-
-        public Text textComponent { get => m_TextComponent; set => m_TextComponent = value; }
-        public Graphic placeholder { get => m_Placeholder; set => m_Placeholder = value; }
         public int characterLimit { get; set; }
         public ContentType contentType { get; set; }
         public InputType inputType { get; set; }
@@ -59,7 +56,6 @@ namespace UnityEngine.UI
                 if (v != 0) SetText(m_Text + v, true);
             }
         }
-        public void Append(char input) => Append(input.ToString());
         protected char Validate(char c)
         {
             switch (contentType)

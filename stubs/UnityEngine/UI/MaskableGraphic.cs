@@ -7,9 +7,6 @@ namespace UnityEngine.UI
     public abstract class MaskableGraphic : Graphic, IClippable, IMaskable, IMaterialModifier
     {
         [Serializable] public class CullStateChangedEvent : UnityEvent<bool> { }
-
-        public bool maskable { get; set; } = true;
-        public CullStateChangedEvent onCullStateChanged { get; set; } = new CullStateChangedEvent();
         public virtual void Cull(Rect clipRect, bool validRect) { }
         public virtual void SetClipRect(Rect clipRect, bool validRect) { }
         public virtual void SetClipSoftness(Vector2 clipSoftness) { }

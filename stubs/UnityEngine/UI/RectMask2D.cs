@@ -7,7 +7,6 @@ namespace UnityEngine.UI
     public class RectMask2D : UIBehaviour
     {
         readonly HashSet<IClippable> clip = new HashSet<IClippable>();
-        public Vector4 padding { get; set; }
         public RectTransform rectTransform => transform as RectTransform;
         public void AddClippable(IClippable clippable) { if (clippable != null) clip.Add(clippable); }
         public void RemoveClippable(IClippable clippable) { if (clippable != null) clip.Remove(clippable); }

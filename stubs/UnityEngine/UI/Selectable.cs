@@ -7,8 +7,8 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler,
         ISelectHandler, IDeselectHandler, IMoveHandler
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
-        protected enum SelectionState { Normal, Highlighted, Pressed, Selected, Disabled }
+        public enum Transition { None, ColorTint }
+        protected enum SelectionState { Normal, Highlighted, Pressed, Disabled = 4 }
         static readonly List<Selectable> allSelectables = new List<Selectable>();
 
         [SerializeField] bool m_Interactable = true;
@@ -20,11 +20,9 @@ namespace UnityEngine.UI
             get => m_Interactable;
             set { if (m_Interactable == value) return; m_Interactable = value; DoStateTransition(currentSelectionState, false); }
         }
-        public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
         public Transition transition { get; set; } = Transition.ColorTint;
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
         public Navigation navigation { get; set; } = Navigation.defaultNavigation;
-        public Animator animator => GetComponent<Animator>();
 
         protected SelectionState currentSelectionState
             => !IsInteractable() ? SelectionState.Disabled : pressed ? SelectionState.Pressed : hovered ? SelectionState.Highlighted : SelectionState.Normal;

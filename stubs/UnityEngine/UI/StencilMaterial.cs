@@ -36,6 +36,5 @@ namespace UnityEngine.UI
             if (entry.count <= 1) { used.Remove(customMat); Object.DestroyImmediate(customMat); }
             else used[customMat] = (entry.source, entry.count - 1);
         }
-        public static void ClearAll() => used.Clear();
     }
 }
