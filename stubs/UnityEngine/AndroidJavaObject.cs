@@ -11,17 +11,10 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
         internal AndroidJavaObject() { }
-
-        public void Call(string methodName, params object[] args) => AndroidHost.JavaClasses.Call(className, methodName, args);
         public T Call<T>(string methodName, params object[] args) => Convert<T>(AndroidHost.JavaClasses.Call(className, methodName, args));
         public void CallStatic(string methodName, params object[] args) => AndroidHost.JavaClasses.Call(className, methodName, args);
         public T CallStatic<T>(string methodName, params object[] args) => Convert<T>(AndroidHost.JavaClasses.Call(className, methodName, args));
-        public T Get<T>(string fieldName) => default;
-        public void Set<T>(string fieldName, T val) { }
         public T GetStatic<T>(string fieldName) => Convert<T>(AndroidHost.JavaClasses.Call(className, fieldName, Array.Empty<object>()));
-        public void SetStatic<T>(string fieldName, T val) { }
-        public IntPtr GetRawObject() => IntPtr.Zero;
-        public IntPtr GetRawClass() => IntPtr.Zero;
 
         static T Convert<T>(object value) => value is T t ? t : default;
 

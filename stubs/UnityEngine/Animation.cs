@@ -39,12 +39,6 @@ namespace UnityEngine
             return true;
         }
         public void CrossFade(string animation) => Play(animation);
-        public void CrossFade(string animation, float fadeLength) => Play(animation);
-        public void CrossFade(string animation, float fadeLength, PlayMode mode) => Play(animation);
-        public void Stop() => playing = null;
-        public void Stop(string name) { if (playing != null && playing.name == name) playing = null; }
-        public void Sample() { }
-        public bool IsPlaying(string name) => isPlaying && playing.name == name;
         public AnimationClip GetClip(string name) => states.TryGetValue(name, out AnimationState s) ? s.clip : clip != null && clip.name == name ? clip : null;
         public IEnumerator GetEnumerator() => new List<AnimationState>(states.Values).GetEnumerator();
     }

@@ -10,13 +10,10 @@ namespace UnityEngine
         public AnimationClip clip { get; }
         public string name { get; set; }
         public float speed { get; set; } = 1f;
-        public float weight { get; set; } = 1f;
         public bool enabled { get; set; }
         public WrapMode wrapMode { get; set; }
-        public int layer { get; set; }
         public float length => clip != null ? clip.length : 0f;
         public float time { get => (Time.time - startTime) * speed; set => startTime = Time.time - (speed == 0f ? 0f : value / speed); }
-        public float normalizedTime { get => length <= 0f ? 1f : time / length; set => time = value * length; }
 
         internal void Start() { startTime = Time.time; enabled = true; }
         internal bool IsRunning

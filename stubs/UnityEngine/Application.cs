@@ -28,8 +28,6 @@ namespace UnityEngine
         public static RuntimePlatform platform => RuntimePlatform.Android; // the client runs inside the Android host app (stubs/AndroidHost)
         public static string persistentDataPath => DataRoot;
         public static string streamingAssetsPath => Path.Combine(DataRoot, "StreamingAssets");
-        public static string temporaryCachePath => Path.Combine(DataRoot, "Cache");
-        public static string dataPath => Path.Combine(DataRoot, "Data");
         public static string version => "1.0.0";
         public static string productName => "Game";
         public static string identifier => "com.game.client";

@@ -19,12 +19,9 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
         public Object LoadAsset(string name, Type type) => Assets.Make(name, type == typeof(Object) ? typeof(GameObject) : type);
         public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => LoadAssetAsync(name, typeof(T));
         public AssetBundleRequest LoadAssetAsync(string name, Type type) => new AssetBundleRequest(() => LoadAsset(name, type));
-        public Object[] LoadAllAssets() => Array.Empty<Object>();
         public T[] LoadAllAssets<T>() where T : Object => Array.Empty<T>();
         public string[] GetAllAssetNames() => Array.Empty<string>();
-        public bool Contains(string name) => true;
         public void Unload(bool unloadAllLoadedObjects) { loaded.Remove(name); Destroy(this); }
     }
 }

@@ -7,6 +7,5 @@ namespace UnityEngine
     {
         AssetBundle bundle;
         internal AssetBundleCreateRequest(Func<AssetBundle> load) : base(null) { completed += _ => bundle = load(); }
-        public AssetBundle assetBundle => bundle;
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
         Action<AsyncOperation> completedHandlers;
         Action onDone;
         public bool isDone { get; private set; }
-        public float progress => Progress;
         public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
 

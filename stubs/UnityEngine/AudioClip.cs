@@ -17,7 +17,5 @@ namespace UnityEngine
                 name = name, samples = lengthSamples, channels = channels, frequency = frequency,
                 length = frequency > 0 ? (float)lengthSamples / frequency : 0f, data = new float[lengthSamples * channels]
             };
-        public bool GetData(float[] buffer, int offsetSamples) { Array.Copy(data, offsetSamples, buffer, 0, Math.Max(0, Math.Min(buffer.Length, data.Length - offsetSamples))); return true; }
-        public bool SetData(float[] buffer, int offsetSamples) { Array.Copy(buffer, 0, data, offsetSamples, Math.Max(0, Math.Min(buffer.Length, data.Length - offsetSamples))); return true; }
     }
 }

@@ -1,9 +1,7 @@
-// Stand-in for UnityEngine.AudioListener: the global volume and pause.
+// Stand-in for UnityEngine.AudioListener: the component that hears a scene's audio.
 namespace UnityEngine
 {
     public class AudioListener : Behaviour
     {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 }

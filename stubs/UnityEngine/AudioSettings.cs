@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public static class AudioSettings
     {
-        public static AudioSpeakerMode speakerMode { get; set; } = AudioSpeakerMode.Stereo;
 
         public delegate void AudioConfigurationChangeHandler(bool deviceWasChanged);
         /// <summary>Raised when the output device or the configuration changes (here only by Reset).</summary>

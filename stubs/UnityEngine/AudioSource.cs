@@ -10,7 +10,6 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public int priority { get; set; } = 128;
 
         float Played => pausedAt >= 0f ? pausedAt : Time.time - startedAt;
@@ -25,9 +24,7 @@ namespace UnityEngine
         public void Play(ulong delay) => Play();
         public void PlayDelayed(float delay) { startedAt = Time.time + delay; pausedAt = -1f; }
         public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
         public void Stop() { startedAt = -1f; pausedAt = -1f; }
-        public void Pause() { if (startedAt >= 0f && pausedAt < 0f) pausedAt = Time.time - startedAt; }
         public void GetSpectrumData(float[] samples, int channel, FFTWindow window) => System.Array.Clear(samples, 0, samples.Length);
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        static readonly List<Camera> cameras = new List<Camera>();
 
         public static Camera main
         {
@@ -17,7 +16,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera current => main;
         public static Camera[] allCameras
         {
             get

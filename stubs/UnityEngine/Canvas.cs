@@ -27,7 +27,6 @@ namespace UnityEngine
                 return root;
             }
         }
-        public Rect pixelRect => new Rect(0f, 0f, Screen.width, Screen.height);
 
         public static void ForceUpdateCanvases() => willRenderCanvases?.Invoke();
     }

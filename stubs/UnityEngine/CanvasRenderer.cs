@@ -8,7 +8,6 @@ namespace UnityEngine
         public Color GetColor() => color;
         public void SetAlpha(float alpha) => color.a = alpha;
         public bool cull { get; set; }
-        public void SetTexture(Texture texture) { }
         public void Clear() { }
         public bool hasRectClipping { get; private set; }
         public Rect clipRect { get; private set; }

@@ -10,9 +10,7 @@ namespace UnityEngine
         public int glyphWidth { get; set; }
         public int glyphHeight { get; set; }
         public int minX { get; set; }
-        public int maxX { get => minX + glyphWidth; set => glyphWidth = value - minX; }
         public int minY { get; set; }
-        public int maxY { get => minY + glyphHeight; set => glyphHeight = value - minY; }
         public Vector2 uvBottomLeft { get; set; }
         public Vector2 uvBottomRight { get; set; }
         public Vector2 uvTopLeft { get; set; }

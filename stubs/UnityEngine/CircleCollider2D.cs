@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public class CircleCollider2D : Collider2D
     {
-        public float radius { get; set; } = 0.5f;
     }
 }

@@ -3,8 +3,5 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        public Vector2 offset { get; set; }
-        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
     }
 }

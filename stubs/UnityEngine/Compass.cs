@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public class Compass
     {
-        public bool enabled { get; set; }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.DeviceType.
 namespace UnityEngine
 {
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+    public enum DeviceType { Desktop = 3 }
 }

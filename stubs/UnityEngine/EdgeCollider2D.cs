@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public class EdgeCollider2D : Collider2D
     {
-        public Vector2[] points { get; set; } = new Vector2[0];
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.FFTWindow.
 namespace UnityEngine
 {
-    public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }
+    public enum FFTWindow { Blackman = 4 }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.FogMode.
 namespace UnityEngine
 {
-    public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
+    public enum FogMode { Linear = 1, ExponentialSquared = 3 }
 }

@@ -9,14 +9,7 @@ namespace UnityEngine
         public Font(string name) { this.name = name; }
 
         public Material material { get; set; } = new Material(Shader.Find("UI/Default Font"));
-        public bool dynamic => true;
-        public int fontSize => 16;
-        public int lineHeight => 16;
-
-        public void RequestCharactersInTexture(string characters) { }
-        public void RequestCharactersInTexture(string characters, int size) { }
         public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
-        public bool GetCharacterInfo(char ch, out CharacterInfo info) => GetCharacterInfo(ch, out info, 16, FontStyle.Normal);
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) => GetCharacterInfo(ch, out info, size, FontStyle.Normal);
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
         {

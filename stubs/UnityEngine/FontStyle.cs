@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.FontStyle.
 namespace UnityEngine
 {
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal }
 }

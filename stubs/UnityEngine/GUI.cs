@@ -4,10 +4,6 @@ namespace UnityEngine
 {
     public class GUI
     {
-        public static Color color { get; set; } = Color.white;
-        public static bool enabled { get; set; } = true;
         public static bool Button(Rect position, string text) => false;
-        public static void Label(Rect position, string text) { }
-        public static void Box(Rect position, string text) { }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.GradientMode.
 namespace UnityEngine
 {
-    public enum GradientMode { Blend, Fixed }
+    public enum GradientMode { Fixed = 1 }
 }

@@ -3,7 +3,5 @@ namespace UnityEngine
 {
     public class Gyroscope
     {
-        public bool enabled { get; set; }
-        public Vector3 gravity => new Vector3(0f, -1f, 0f);
     }
 }

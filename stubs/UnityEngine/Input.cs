@@ -6,13 +6,11 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static bool multiTouchEnabled { get; set; } = true;
         public static int touchCount => 0;
-        public static Touch[] touches => new Touch[0];
         public static Vector3 acceleration => Vector3.zero;
         public static LocationService location { get; } = new LocationService();
 
         public static Touch GetTouch(int index) => throw new System.ArgumentException("Index out of bounds.");
         public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKeyDown(string name) => false;
         public static bool GetMouseButton(int button) => false;
         public static bool GetMouseButtonDown(int button) => false;
         public static bool GetMouseButtonUp(int button) => false;

@@ -6,8 +6,6 @@ namespace UnityEngine
         Vector3[] points = new Vector3[2];
         public int positionCount { get => points.Length; set => System.Array.Resize(ref points, value); }
         public bool loop { get; set; }
-        public float widthMultiplier { get; set; } = 1f;
         public void SetPosition(int index, Vector3 position) => points[index] = position;
-        public Vector3 GetPosition(int index) => points[index];
     }
 }

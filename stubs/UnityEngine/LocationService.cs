@@ -8,6 +8,5 @@ namespace UnityEngine
         public LocationInfo lastData => default;
         public void Start() => status = LocationServiceStatus.Failed;
         public void Start(float desiredAccuracyInMeters, float updateDistanceInMeters) => Start();
-        public void Stop() => status = LocationServiceStatus.Stopped;
     }
 }

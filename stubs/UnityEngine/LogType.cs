@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.LogType.
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning = 2, Log, Exception }
 }

@@ -27,27 +27,18 @@ namespace UnityEngine
         public void SetShaderPassEnabled(string passName, bool enabled) { if (enabled) disabledPasses.Remove(passName); else disabledPasses.Add(passName); }
 
         T Get<T>(string key, T fallback) => values.TryGetValue(key, out object v) && v is T t ? t : fallback;
-
-        public bool HasProperty(string name) => true;
         public bool HasProperty(int id) => true;
         public void SetFloat(string name, float value) => values[name] = value;
         public void SetFloat(int id, float value) => values[Shader.NameOf(id)] = value;
         public float GetFloat(string name) => Get(name, 0f);
-        public float GetFloat(int id) => GetFloat(Shader.NameOf(id));
         public void SetInt(string name, int value) => values[name] = (float)value;
-        public void SetInt(int id, int value) => SetInt(Shader.NameOf(id), value);
         public int GetInt(string name) => (int)GetFloat(name);
-        public int GetInt(int id) => GetInt(Shader.NameOf(id));
         public void SetColor(string name, Color value) => values[name] = value;
-        public void SetColor(int id, Color value) => values[Shader.NameOf(id)] = value;
         public Color GetColor(string name) => Get(name, Color.white);
-        public Color GetColor(int id) => GetColor(Shader.NameOf(id));
         public void SetVector(string name, Vector4 value) => values[name] = value;
-        public void SetVector(int id, Vector4 value) => values[Shader.NameOf(id)] = value;
         public void SetTexture(string name, Texture value) => values[name] = value;
         public void SetTexture(int id, Texture value) => values[Shader.NameOf(id)] = value;
         public Texture GetTexture(string name) => Get<Texture>(name, null);
-        public Texture GetTexture(int id) => GetTexture(Shader.NameOf(id));
         public void SetTextureOffset(string name, Vector2 value) => values[name + "_ST_offset"] = value;
         public void SetTextureScale(string name, Vector2 value) => values[name + "_ST_scale"] = value;
         public void EnableKeyword(string keyword) => keywords.Add(keyword);

@@ -11,14 +11,9 @@ namespace UnityEngine
         public int[] triangles { get; set; } = Array.Empty<int>();
         public Vector2[] uv { get; set; } = Array.Empty<Vector2>();
         public Color[] colors { get; set; } = Array.Empty<Color>();
-        public Color32[] colors32 { get; set; } = Array.Empty<Color32>();
-        public Bounds bounds { get; set; }
-        public int vertexCount => vertices.Length;
         public void Clear() { vertices = Array.Empty<Vector3>(); triangles = Array.Empty<int>(); uv = Array.Empty<Vector2>(); colors = Array.Empty<Color>(); }
         public void SetVertices(List<Vector3> v) => vertices = v.ToArray();
-        public void SetIndices(int[] indices, MeshTopology topology, int submesh) => triangles = indices;
         public void SetIndices(int[] indices, MeshTopology topology, int submesh, bool calculateBounds) => triangles = indices;
-        public void SetIndices(List<int> indices, MeshTopology topology, int submesh) => triangles = indices.ToArray();
         public void UploadMeshData(bool markNoLongerReadable) { }
     }
 }

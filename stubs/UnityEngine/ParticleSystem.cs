@@ -9,8 +9,7 @@ namespace UnityEngine
         bool paused;
         internal float duration = 5f, simulationSpeed = 1f;
         internal bool loop = true, playOnAwake = true, emissionEnabled = true, shapeEnabled = true;
-        internal MinMaxCurve startLifetime = 5f, startSpeed = 5f, startSize = 1f, startRotation = 0f, rateOverTime = 10f, gravityModifier = 0f;
-        internal MinMaxGradient startColor = Color.white;
+        internal MinMaxCurve startSize = 1f, rateOverTime = 10f;
         internal MinMaxCurve startSizeY = 1f, startSizeZ = 1f;
         internal bool startSize3D;
         internal int maxParticles = 1000;
@@ -20,8 +19,6 @@ namespace UnityEngine
         public EmissionModule emission => new EmissionModule(this);
         public ShapeModule shape => new ShapeModule(this);
         public bool isPlaying => playedAt >= 0f && !paused && (loop || time < duration);
-        public bool isPaused => paused;
-        public bool IsAlive() => IsAlive(true);
         public bool IsAlive(bool withChildren) => isPlaying;
         public float time { get => playedAt < 0f ? 0f : (Time.time - playedAt) * simulationSpeed; set => playedAt = Time.time - value; }
 
@@ -29,7 +26,6 @@ namespace UnityEngine
             => withChildren ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
         public void Play() => Play(true);
         public void Play(bool withChildren) { foreach (ParticleSystem p in Children(withChildren)) { p.playedAt = Time.time; p.paused = false; } }
-        public void Stop() => Stop(true);
         public void Stop(bool withChildren) => Stop(withChildren, ParticleSystemStopBehavior.StopEmitting);
         public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior) { foreach (ParticleSystem p in Children(withChildren)) { p.playedAt = -1f; p.paused = false; } }
         public void Pause() => Pause(true);
@@ -41,9 +37,7 @@ namespace UnityEngine
         {
             readonly ParticleSystem ps;
             internal MainModule(ParticleSystem ps) { this.ps = ps; }
-            public float duration { get => ps.duration; set => ps.duration = value; }
             public bool loop { get => ps.loop; set => ps.loop = value; }
-            public bool playOnAwake { get => ps.playOnAwake; set => ps.playOnAwake = value; }
             public bool startSize3D { get => ps.startSize3D; set => ps.startSize3D = value; }
             public MinMaxCurve startSizeX { get => ps.startSize; set => ps.startSize = value; }
             public MinMaxCurve startSizeY { get => ps.startSizeY; set => ps.startSizeY = value; }
@@ -57,7 +51,6 @@ namespace UnityEngine
             internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
             public bool enabled { get => ps.emissionEnabled; set => ps.emissionEnabled = value; }
             public MinMaxCurve rateOverTime { get => ps.rateOverTime; set => ps.rateOverTime = value; }
-            public int burstCount => 0;
         }
 
         public struct ShapeModule
@@ -66,10 +59,6 @@ namespace UnityEngine
             internal ShapeModule(ParticleSystem ps) { this.ps = ps; }
             public bool enabled { get => ps.shapeEnabled; set => ps.shapeEnabled = value; }
             public float radius { get => ps.radius; set => ps.radius = value; }
-            public float angle { get => ps.angle; set => ps.angle = value; }
-            public Vector3 position { get; set; }
-            public Vector3 rotation { get; set; }
-            public Vector3 scale { get; set; }
         }
 
         public struct Burst

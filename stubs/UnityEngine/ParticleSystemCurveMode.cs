@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.ParticleSystemCurveMode.
 namespace UnityEngine
 {
-    public enum ParticleSystemCurveMode { Constant, Curve, TwoCurves, TwoConstants }
+    public enum ParticleSystemCurveMode { Constant, Curve, TwoConstants = 3 }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.ParticleSystemGradientMode.
 namespace UnityEngine
 {
-    public enum ParticleSystemGradientMode { Color, Gradient, TwoColors, TwoGradients, RandomColor }
+    public enum ParticleSystemGradientMode { Color, Gradient, TwoColors }
 }

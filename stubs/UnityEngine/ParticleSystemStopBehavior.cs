@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.ParticleSystemStopBehavior.
 namespace UnityEngine
 {
-    public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
+    public enum ParticleSystemStopBehavior { StopEmitting = 1 }
 }

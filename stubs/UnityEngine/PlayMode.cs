@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.PlayMode.
 namespace UnityEngine
 {
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+    public enum PlayMode { StopSameLayer = 0 }
 }

@@ -4,14 +4,11 @@ namespace UnityEngine
     public static class QualitySettings
     {
         static int level = 2;
-        public static string[] names => new[] { "Low", "Medium", "High" };
         public static int GetQualityLevel() => level;
-        public static void SetQualityLevel(int index) => level = index;
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) => level = index;
         public static int antiAliasing { get; set; }
         public static int vSyncCount { get; set; } = 1;
         public static float shadowDistance { get; set; } = 40f;
         public static float shadowNearPlaneOffset { get; set; } = 3f;
-        public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
     }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
         public void MarkRestoreExpected() { }
         public RenderTextureFormat format { get; set; }
         public int antiAliasing { get; set; } = 1;
-        public bool Create() => true;
         public void Release() { }
 
         public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);

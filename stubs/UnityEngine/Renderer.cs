@@ -9,7 +9,6 @@ namespace UnityEngine
         bool enabledFlag = true;
 
         public bool enabled { get => enabledFlag; set => enabledFlag = value; }
-        public bool isVisible => enabledFlag && gameObject.activeInHierarchy;
         public Material material
         {
             get { if (mats.Length == 0) mats = new[] { new Material(Shader.Find("Standard")) }; return mats[0]; }

@@ -27,7 +27,6 @@ namespace UnityEngine
         public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest(() => Load(path, type));
 
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
-        public static void UnloadAsset(Object asset) { }
 
         internal static void Clear() => cache.Clear();
     }

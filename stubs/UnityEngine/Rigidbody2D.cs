@@ -4,7 +4,5 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public bool simulated { get; set; } = true;
-        public void Sleep() => velocity = Vector2.zero;
     }
 }

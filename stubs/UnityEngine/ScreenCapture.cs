@@ -4,6 +4,5 @@ namespace UnityEngine
     public static class ScreenCapture
     {
         public static Texture2D CaptureScreenshotAsTexture() => new Texture2D(Screen.width, Screen.height);
-        public static Texture2D CaptureScreenshotAsTexture(int superSize) => CaptureScreenshotAsTexture();
     }
 }

@@ -14,7 +14,5 @@ namespace UnityEngine
             return o;
         }
         public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-        public static ScriptableObject CreateInstance(string className) => null;
-        public void SetDirty() { }
     }
 }

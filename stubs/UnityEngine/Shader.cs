@@ -21,12 +21,6 @@ namespace UnityEngine
 
         public bool isSupported => true;
         public static int globalMaximumLOD { get; set; } = int.MaxValue;
-        public static void SetGlobalFloat(string name, float value) => globals[PropertyToID(name)] = value;
-        public static void SetGlobalFloat(int id, float value) => globals[id] = value;
-        public static void SetGlobalColor(string name, Color value) => globals[PropertyToID(name)] = value;
         public static void SetGlobalVector(string name, Vector4 value) => globals[PropertyToID(name)] = value;
-        public static void SetGlobalTexture(string name, Texture value) => globals[PropertyToID(name)] = value;
-        public static void EnableKeyword(string keyword) => globals[PropertyToID("keyword:" + keyword)] = true;
-        public static void DisableKeyword(string keyword) => globals.Remove(PropertyToID("keyword:" + keyword));
     }
 }

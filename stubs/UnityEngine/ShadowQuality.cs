@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.ShadowQuality.
 namespace UnityEngine
 {
-    public enum ShadowQuality { Disable, HardOnly, All }
+    public enum ShadowQuality { All = 2 }
 }

@@ -4,6 +4,5 @@ namespace UnityEngine
     public enum Space
     {
         World = 0,
-        Self = 1,
     }
 }

@@ -4,6 +4,5 @@ namespace UnityEngine
     public class SphereCollider : Collider
     {
         public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
     }
 }

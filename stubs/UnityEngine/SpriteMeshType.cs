@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.SpriteMeshType.
 namespace UnityEngine
 {
-    public enum SpriteMeshType { FullRect, Tight }
+    public enum SpriteMeshType { Tight = 1 }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
         public static string deviceUniqueIdentifier { get; } = Environment.MachineName.GetHashCode().ToString("x8") + "-device";
         public static string deviceModel => "PC";
         public static string deviceName => Environment.MachineName;
-        public static DeviceType deviceType => DeviceType.Desktop;
         public static string operatingSystem => Environment.OSVersion.VersionString;
         public static int systemMemorySize => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
         public static int processorFrequency => 0;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.TextAnchor.
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, MiddleLeft = 3, MiddleCenter, LowerLeft = 6, LowerCenter }
 }

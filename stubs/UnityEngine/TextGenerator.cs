@@ -9,17 +9,8 @@ namespace UnityEngine
         readonly int size;
         public TextGenerator() { text = ""; size = 14; }
         internal TextGenerator(UI.Text t) { text = UI.Text.StripTags(t.text ?? "", t.supportRichText); size = t.fontSize; }
-
-        public int characterCount => text.Length;
         public int characterCountVisible => text.Length;
         public int lineCount => text.Split('\n').Length;
-        public float GetPreferredWidth(string s, TextGenerationSettings settings)
-        {
-            float w = 0f, max = 0f;
-            foreach (char c in s ?? "") { if (c == '\n') { max = System.Math.Max(max, w); w = 0f; } else w += UI.Text.CharWidth(c, settings.fontSize); }
-            return System.Math.Max(max, w);
-        }
-        public float GetPreferredHeight(string s, TextGenerationSettings settings) => (s ?? "").Split('\n').Length * settings.fontSize * settings.lineSpacing;
         public UICharInfo[] GetCharactersArray() => new List<UICharInfo>(characters).ToArray();
         public UILineInfo[] GetLinesArray()
         {
@@ -34,7 +25,6 @@ namespace UnityEngine
             }
             return list.ToArray();
         }
-        public IList<UILineInfo> lines => GetLinesArray();
         public IList<UICharInfo> characters
         {
             get

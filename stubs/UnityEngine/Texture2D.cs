@@ -36,10 +36,8 @@ namespace UnityEngine
             pixels = new Color32[width * height];
             return true;
         }
-        int Index(int x, int y) => Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1);
         public void SetPixels(Color[] colors) { for (int i = 0; i < pixels.Length && i < colors.Length; i++) pixels[i] = colors[i]; }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
         /// <summary>Keeps the image bytes; reads the size from a PNG header, as decoding would give it.</summary>
@@ -53,7 +51,6 @@ namespace UnityEngine
             return true;
         }
         public void ReadPixels(Rect source, int destX, int destY) { }
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
         public byte[] EncodeToPNG() => encoded ?? Array.Empty<byte>();
         public byte[] EncodeToJPG() => encoded ?? Array.Empty<byte>();
         public byte[] EncodeToJPG(int quality) => EncodeToJPG();

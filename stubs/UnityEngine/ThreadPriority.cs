@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.ThreadPriority.
 namespace UnityEngine
 {
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+    public enum ThreadPriority { BelowNormal = 1 }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.TouchPhase.
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 }

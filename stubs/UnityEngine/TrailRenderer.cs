@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public float time { get; set; } = 5f;
         public float widthMultiplier { get; set; } = 1f;
-        public bool emitting { get; set; } = true;
-        public int positionCount => 0;
         public void Clear() { }
     }
 }

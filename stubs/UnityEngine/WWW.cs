@@ -19,17 +19,10 @@ namespace UnityEngine
         WWW(UnityWebRequest r) { request = r; this.url = r.url; r.SendWebRequest(); }
 
         public string url { get; }
-        public bool isDone => request.isDone;
         public override bool keepWaiting => !request.isDone;
         public string error => request.error;
         public string text => request.downloadHandler?.text;
         public byte[] bytes => request.downloadHandler?.data;
-        public float progress => request.downloadProgress;
-        public Texture2D texture
-        {
-            get { var t = new Texture2D(2, 2); byte[] b = bytes; if (b != null) t.LoadImage(b); return t; }
-        }
-        public AssetBundle assetBundle => AssetBundle.Named(System.IO.Path.GetFileName(url));
         public void Dispose() => request.Dispose();
 
         public static string EscapeURL(string s) => UnityWebRequest.EscapeURL(s);

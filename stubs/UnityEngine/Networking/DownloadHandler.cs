@@ -13,7 +13,6 @@ namespace UnityEngine.Networking
         internal float Progress => expected > 0 ? (float)Received / expected : 0f;
 
         public bool isDone { get; private set; }
-        public string error { get; protected set; }
         public byte[] data => GetData();
         public string text => GetText();
 

@@ -3,6 +3,5 @@ namespace UnityEngine.Networking
 {
     public sealed class DownloadHandlerBuffer : DownloadHandler
     {
-        public static string GetContent(UnityWebRequest www) => www.downloadHandler?.text;
     }
 }

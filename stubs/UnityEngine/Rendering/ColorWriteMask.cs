@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Rendering.ColorWriteMask.
 namespace UnityEngine.Rendering
 {
-    public enum ColorWriteMask { Alpha = 1, Blue = 2, Green = 4, Red = 8, All = 15 }
+    public enum ColorWriteMask { }
 }

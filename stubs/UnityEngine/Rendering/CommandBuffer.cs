@@ -10,19 +10,12 @@ namespace UnityEngine.Rendering
         public void Release() { }
         public void Dispose() { }
         public void Blit(Texture source, RenderTargetIdentifier dest) { }
-        public void Blit(Texture source, RenderTargetIdentifier dest, Material mat) { }
-        public void Blit(RenderTargetIdentifier source, RenderTargetIdentifier dest) { }
-        public void Blit(RenderTargetIdentifier source, RenderTargetIdentifier dest, Material mat) { }
-        public void Blit(RenderTargetIdentifier source, RenderTargetIdentifier dest, Material mat, int pass) { }
         public void SetRenderTarget(RenderTargetIdentifier rt) { }
-        public void SetRenderTarget(RenderTargetIdentifier rt, RenderBufferLoadAction loadAction, RenderBufferStoreAction storeAction) { }
         public void SetRenderTarget(RenderTargetIdentifier rt, RenderBufferLoadAction colorLoadAction, RenderBufferStoreAction colorStoreAction, RenderBufferLoadAction depthLoadAction, RenderBufferStoreAction depthStoreAction) { }
         public void ClearRenderTarget(bool clearDepth, bool clearColor, Color backgroundColor) { }
-        public void DrawRenderer(Renderer renderer, Material material) { }
         public void DrawRenderer(Renderer renderer, Material material, int submeshIndex, int shaderPass = -1) { }
         public void SetGlobalVector(string name, Vector4 value) { }
         public void SetGlobalColor(string name, Color value) { }
-        public void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material) { }
         public void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int submeshIndex, int shaderPass) { }
         public void SetGlobalTexture(string name, RenderTargetIdentifier value) { }
         public void SetGlobalFloat(string name, float value) { }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Rendering.CompareFunction.
 namespace UnityEngine.Rendering
 {
-    public enum CompareFunction { Disabled, Never, Less, Equal, LessEqual, Greater, NotEqual, GreaterEqual, Always }
+    public enum CompareFunction { Equal = 3, Always = 8 }
 }

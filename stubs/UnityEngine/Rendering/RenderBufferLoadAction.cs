@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Rendering.RenderBufferLoadAction.
 namespace UnityEngine.Rendering
 {
-    public enum RenderBufferLoadAction { Load = 0, Clear = 1, DontCare = 2 }
+    public enum RenderBufferLoadAction { DontCare = 2 }
 }

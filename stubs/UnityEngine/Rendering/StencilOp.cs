@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Rendering.StencilOp.
 namespace UnityEngine.Rendering
 {
-    public enum StencilOp { Keep, Zero, Replace, IncrementSaturate, DecrementSaturate, Invert, IncrementWrap, DecrementWrap }
+    public enum StencilOp { Replace = 2 }
 }

@@ -9,8 +9,6 @@ namespace UnityEngine.SceneManagement
         public string name { get; }
         public bool isLoaded => name != null && SceneManager.IsLoaded(name);
         public bool IsValid() => isLoaded;
-        public int buildIndex => SceneManager.BuildIndex(name);
-        public string path => name == null ? null : "Assets/Scenes/" + name + ".unity";
         public GameObject[] GetRootGameObjects()
         {
             var list = new List<GameObject>();

@@ -15,24 +15,13 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static event Action<Scene> sceneUnloaded;
         public static event Action<Scene, Scene> activeSceneChanged;
-        public static int sceneCount => loaded.Count;
 
         public static Scene GetActiveScene() => new Scene(ActiveName);
         public static Scene GetSceneByName(string name) => new Scene(loaded.Contains(name) ? name : null);
-        public static Scene GetSceneAt(int index) => new Scene(loaded[index]);
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded) return false;
-            Scene old = GetActiveScene();
-            ActiveName = scene.name;
-            activeSceneChanged?.Invoke(old, scene);
-            return true;
-        }
         internal static bool IsLoaded(string name) => loaded.Contains(name);
         internal static int BuildIndex(string name) => Engine.Scenes.Keys.ToList().IndexOf(name);
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(Engine.Scenes.Keys.ElementAt(sceneBuildIndex));
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             if (!Known(sceneName)) return;
@@ -52,7 +41,6 @@ namespace UnityEngine.SceneManagement
                 throw new ArgumentException("Scene to unload is invalid");
             return new AsyncOperation(() => Unload(sceneName));
         }
-        public static AsyncOperation UnloadSceneAsync(Scene scene) => UnloadSceneAsync(scene.name);
 
         static string Key(string sceneName)
         {

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Video.VideoAudioOutputMode.
 namespace UnityEngine.Video
 {
-    public enum VideoAudioOutputMode { None, AudioSource, Direct, APIOnly }
+    public enum VideoAudioOutputMode { AudioSource = 1 }
 }

@@ -24,20 +24,14 @@ namespace UnityEngine.Video
         public bool isLooping { get; set; }
         public bool waitForFirstFrame { get; set; } = true;
         public float playbackSpeed { get; set; } = 1f;
-        public VideoRenderMode renderMode { get; set; }
         public RenderTexture targetTexture { get; set; }
-        public Camera targetCamera { get; set; }
-        public VideoAspectRatio aspectRatio { get; set; }
         public VideoAudioOutputMode audioOutputMode { get; set; }
         public bool sendFrameReadyEvents { get; set; }
         public Texture texture => targetTexture;
-        public bool isPaused => pausedTime >= 0;
         public bool isPlaying => playedAt >= 0 && pausedTime < 0 && !ended;
         public double length => clip != null ? clip.length : 1.0;
-        public ulong frameCount => (ulong)(length * frameRate);
         public float frameRate => clip != null ? (float)clip.frameRate : 30f;
         public uint width => clip != null ? clip.width : 1280u;
-        public uint height => clip != null ? clip.height : 720u;
         public double time
         {
             get => pausedTime >= 0 ? pausedTime : playedAt < 0 ? 0 : Math.Min(length, (Time.time - playedAt) * playbackSpeed);
@@ -75,7 +69,6 @@ namespace UnityEngine.Video
                 Watch();
             });
         }
-        public void Pause() { if (isPlaying) pausedTime = time; }
         public void Stop() { playedAt = -1; pausedTime = -1; prepared = false; }
         public void SetTargetAudioSource(ushort trackIndex, AudioSource source) { }
     }

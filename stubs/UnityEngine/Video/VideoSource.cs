@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Video.VideoSource.
 namespace UnityEngine.Video
 {
-    public enum VideoSource { VideoClip, Url }
+    public enum VideoSource { Url = 1 }
 }

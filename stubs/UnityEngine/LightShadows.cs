@@ -1,5 +1,0 @@
-// Stand-in for UnityEngine.LightShadows.
-namespace UnityEngine
-{
-    public enum LightShadows { None, Hard, Soft }
-}

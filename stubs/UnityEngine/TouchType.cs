@@ -1,5 +1,0 @@
-// Stand-in for UnityEngine.TouchType.
-namespace UnityEngine
-{
-    public enum TouchType { Direct, Indirect, Stylus }
-}
