@@ -26,7 +26,6 @@ public class ImageCropper : MonoBehaviour
             return instance;
         }
     }
-    public bool IsOpen { get; private set; }
 
     public void Show(Texture image, ImageCropResult onCrop, Settings settings = null, ImageResizePolicy croppedImageResizePolicy = null)
     {

@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public AnimationClip clip { get; set; }
         public WrapMode wrapMode { get; set; }
-        public bool isPlaying => playing != null && playing.IsRunning;
 
         public AnimationState this[string name] => GetState(name);
 

@@ -17,8 +17,6 @@ namespace UnityEngine
         public int layerCount => 1;
 
         public static int StringToHash(string name) => Shader.PropertyToID("anim:" + name);
-
-        T Get<T>(int id) => parameters.TryGetValue(id, out object v) && v is T t ? t : default;
         public void SetBool(string name, bool value) => parameters[StringToHash(name)] = value;
         public void SetInteger(string name, int value) => parameters[StringToHash(name)] = value;
         public void SetFloat(string name, float value) => parameters[StringToHash(name)] = value;

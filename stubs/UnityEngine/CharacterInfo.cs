@@ -9,8 +9,6 @@ namespace UnityEngine
         public int advance { get; set; }
         public int glyphWidth { get; set; }
         public int glyphHeight { get; set; }
-        public int minX { get; set; }
-        public int minY { get; set; }
         public Vector2 uvBottomLeft { get; set; }
         public Vector2 uvBottomRight { get; set; }
         public Vector2 uvTopLeft { get; set; }

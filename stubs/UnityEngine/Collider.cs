@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
     }
 }

@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public class Collision
     {
-        public Collider collider { get; internal set; }
     }
 }

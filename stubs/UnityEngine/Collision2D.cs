@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public class Collision2D
     {
-        public Collider2D collider { get; internal set; }
     }
 }

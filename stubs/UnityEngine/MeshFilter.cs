@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public sealed class MeshFilter : Component
     {
-        Mesh meshValue;
     }
 }

@@ -8,25 +8,23 @@ namespace UnityEngine
         float playedAt = -1f;
         bool paused;
         internal float duration = 5f, simulationSpeed = 1f;
-        internal bool loop = true, playOnAwake = true, emissionEnabled = true, shapeEnabled = true;
+        internal bool loop = true, emissionEnabled = true, shapeEnabled = true;
         internal MinMaxCurve startSize = 1f, rateOverTime = 10f;
         internal MinMaxCurve startSizeY = 1f, startSizeZ = 1f;
         internal bool startSize3D;
         internal int maxParticles = 1000;
-        internal float radius = 1f, angle = 25f;
+        internal float radius = 1f;
 
         public MainModule main => new MainModule(this);
         public EmissionModule emission => new EmissionModule(this);
         public ShapeModule shape => new ShapeModule(this);
         public bool isPlaying => playedAt >= 0f && !paused && (loop || time < duration);
-        public bool IsAlive(bool withChildren) => isPlaying;
         public float time { get => playedAt < 0f ? 0f : (Time.time - playedAt) * simulationSpeed; set => playedAt = Time.time - value; }
 
         ParticleSystem[] Children(bool withChildren)
             => withChildren ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
         public void Play() => Play(true);
         public void Play(bool withChildren) { foreach (ParticleSystem p in Children(withChildren)) { p.playedAt = Time.time; p.paused = false; } }
-        public void Stop(bool withChildren) => Stop(withChildren, ParticleSystemStopBehavior.StopEmitting);
         public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior) { foreach (ParticleSystem p in Children(withChildren)) { p.playedAt = -1f; p.paused = false; } }
         public void Pause() => Pause(true);
         public void Pause(bool withChildren) { foreach (ParticleSystem p in Children(withChildren)) p.paused = true; }

@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public class Rigidbody : Component
     {
-        public Vector3 velocity { get; set; }
     }
 }

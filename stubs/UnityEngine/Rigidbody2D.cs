@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public class Rigidbody2D : Component
     {
-        public Vector2 velocity { get; set; }
     }
 }

@@ -3,7 +3,5 @@ namespace UnityEngine
 {
     public struct TextGenerationSettings
     {
-        public int fontSize;
-        public float lineSpacing;
     }
 }

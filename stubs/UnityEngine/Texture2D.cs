@@ -53,6 +53,5 @@ namespace UnityEngine
         public void ReadPixels(Rect source, int destX, int destY) { }
         public byte[] EncodeToPNG() => encoded ?? Array.Empty<byte>();
         public byte[] EncodeToJPG() => encoded ?? Array.Empty<byte>();
-        public byte[] EncodeToJPG(int quality) => EncodeToJPG();
     }
 }

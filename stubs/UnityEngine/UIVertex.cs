@@ -7,7 +7,7 @@ namespace UnityEngine
         public Vector3 normal;
         public Vector4 tangent;
         public Color32 color;
-        public Vector4 uv0, uv1, uv2, uv3;
+        public Vector4 uv0, uv1;
 
         public static UIVertex simpleVert => new UIVertex
         {

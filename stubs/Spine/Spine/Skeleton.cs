@@ -11,10 +11,6 @@ namespace Spine
         public Skeleton(SkeletonData data) { Data = data; }
         public SkeletonData Data { get; }
         public Skin Skin { get; private set; }
-        public float R { get; set; } = 1f;
-        public float G { get; set; } = 1f;
-        public float B { get; set; } = 1f;
-        public float A { get; set; } = 1f;
         public float ScaleX { get; set; } = 1f;
         public float ScaleY { get; set; } = 1f;
         public float Time { get; set; }

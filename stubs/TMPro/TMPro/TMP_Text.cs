@@ -28,17 +28,6 @@ namespace TMPro
         }
         public void UpdateVertexData(TMP_VertexDataUpdateFlags flags) { }
         public void UpdateGeometry(Mesh mesh, int index) { }
-        public Vector2 GetPreferredValues(string s)
-        {
-            float w = 0f, max = 0f;
-            int lines = 1;
-            foreach (char c in Text.StripTags(s ?? "", richText))
-            {
-                if (c == '\n') { lines++; max = Mathf.Max(max, w); w = 0f; continue; }
-                w += Text.CharWidth(c, (int)fontSize);
-            }
-            return new Vector2(Mathf.Max(max, w), lines * fontSize);
-        }
         public void ForceMeshUpdate() => info = null;
     }
 }

@@ -5,6 +5,5 @@ namespace UnityEngine.Networking
     {
         readonly string url;
         public DownloadHandlerAssetBundle(string url, uint crc) { this.url = url; }
-        public AssetBundle assetBundle => isDone ? AssetBundle.Named(System.IO.Path.GetFileName(url)) : null;
     }
 }

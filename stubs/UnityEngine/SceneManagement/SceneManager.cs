@@ -19,7 +19,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => new Scene(ActiveName);
         public static Scene GetSceneByName(string name) => new Scene(loaded.Contains(name) ? name : null);
         internal static bool IsLoaded(string name) => loaded.Contains(name);
-        internal static int BuildIndex(string name) => Engine.Scenes.Keys.ToList().IndexOf(name);
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(string sceneName, LoadSceneMode mode)

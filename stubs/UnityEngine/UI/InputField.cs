@@ -45,17 +45,6 @@ namespace UnityEngine.UI
             if (m_Placeholder != null) m_Placeholder.enabled = value.Length == 0;
             if (sendCallback) onValueChanged.Invoke(m_Text);
         }
-
-        /// <summary>Types text at the end, through onValidateInput and the content type's validation.</summary>
-        public void Append(string input)
-        {
-            if (readOnly) return;
-            foreach (char c in input ?? "")
-            {
-                char v = onValidateInput != null ? onValidateInput(m_Text, m_Text.Length, c) : Validate(c);
-                if (v != 0) SetText(m_Text + v, true);
-            }
-        }
         protected char Validate(char c)
         {
             switch (contentType)

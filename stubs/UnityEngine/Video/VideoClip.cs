@@ -6,6 +6,5 @@ namespace UnityEngine.Video
         public double length { get; set; } = 1.0;
         public double frameRate { get; set; } = 30.0;
         public uint width { get; set; } = 1280;
-        public uint height { get; set; } = 720;
     }
 }

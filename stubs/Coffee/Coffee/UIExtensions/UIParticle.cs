@@ -6,7 +6,6 @@ namespace Coffee.UIExtensions
 {
     public class UIParticle : MaskableGraphic
     {
-        public Vector3 scale3D { get; set; } = new Vector3(10f, 10f, 10f);
         public ParticleSystem[] particles => GetComponentsInChildren<ParticleSystem>(true);
         public bool isPaused { get; private set; }
         public void Play() { isPaused = false; foreach (ParticleSystem p in particles) p.Play(false); }

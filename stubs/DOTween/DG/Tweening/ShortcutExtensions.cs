@@ -110,8 +110,6 @@ namespace DG.Tweening
                 setter(origin + offset * power);
             }, 0f, 1f, duration).SetEase(Ease.Linear).Target(target);
         }
-        public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1f, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
-            => Shake(() => target.localPosition, v => target.localPosition = v, duration, new Vector3(strength, strength, 0f), vibrato, fadeOut, target);
         public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
             => Shake(() => target.localPosition, v => target.localPosition = v, duration, strength, vibrato, fadeOut, target);
         public static Tweener DOShakeScale(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool fadeOut = true)

@@ -86,12 +86,6 @@ namespace DG.Tweening
             }
         }
 
-        internal void Goto(float position, bool andPlay)
-        {
-            Render(Mathf.Max(0f, position) + delay);
-            playing = andPlay;
-        }
-
         internal void Complete(bool withCallbacks)
         {
             if (killed || completed || loops < 0) return;

@@ -39,12 +39,5 @@ namespace DG.Tweening
 
         public static TweenerCore<T1, T2, TOpt> From<T1, T2, TOpt>(this TweenerCore<T1, T2, TOpt> t) where TOpt : struct
         { t?.SetFrom(false, default, false); return t; }
-        public static TweenerCore<T1, T2, TOpt> From<T1, T2, TOpt>(this TweenerCore<T1, T2, TOpt> t, T2 fromValue, bool setImmediately = true, bool isRelative = false) where TOpt : struct
-        {
-            if (t == null) return null;
-            t.SetFrom(isRelative, fromValue, true);
-            if (setImmediately && !isRelative) t.setter(t.fromEnd(fromValue));
-            return t;
-        }
     }
 }

@@ -11,11 +11,5 @@ namespace UnityEngine.Rendering.PostProcessing
             foreach (PostProcessEffectSettings s in settings) if (s is T t) return t;
             return null;
         }
-        internal PostProcessProfile Clone()
-        {
-            var copy = CreateInstance<PostProcessProfile>();
-            copy.settings.AddRange(settings);
-            return copy;
-        }
     }
 }

@@ -1,10 +1,8 @@
-// Stand-in for Post Processing v2's PostProcessVolume: a shared profile applied with a priority.
+// Stand-in for Post Processing v2's PostProcessVolume: a volume with its priority.
 namespace UnityEngine.Rendering.PostProcessing
 {
     public sealed class PostProcessVolume : MonoBehaviour
     {
-        PostProcessProfile instance;
-        public PostProcessProfile sharedProfile;
         public float priority;
     }
 }
