@@ -138,16 +138,43 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The endgame solver works on base ranks (3 = 2 ... K = 12, A = 13, 2 = 14). Holding A and
-        /// 3 against K and Q, only leading the A wins; holding K and 3 against A and Q loses.
+        /// The endgame table checks a play on base ranks (3 = 2 ... K = 12, A = 13, 2 = 14) and asks
+        /// the classic helper whether any play in the hand beats the robot's.
+        /// </summary>
+        [Fact]
+        public void CanjuTable()
+        {
+            var trio9 = Cards(C(9), C(9, 1), C(9, 2), C(3));
+            var trio8 = Cards(C(8), C(8, 1), C(8, 2), C(4));
+            Assert.Equal(OutCardType.CARD_TYPE_SANDAI1, EndGameCardHelper.GetCardsType(EndGameCardHelper.ConvertToBase(trio9), out int key));
+            Assert.Equal(8, key);
+            Assert.True(EndGameCardHelper.CanSend(EndGameCardHelper.ConvertToBase(trio9), EndGameCardHelper.ConvertToBase(trio8)));
+            Assert.False(EndGameCardHelper.CanSend(EndGameCardHelper.ConvertToBase(trio8), EndGameCardHelper.ConvertToBase(trio9)));
+            var tips = DDZJDCardHelper.Tips(Cards(C(3), C(9), C(9, 1), C(9, 2), C(11), C(13)), trio8, 4);
+            Assert.Equal(Sorted(trio9), Sorted(tips.Single()));
+        }
+
+        /// <summary>
+        /// The live endgame table hands both hands to EndGameAI, which searches on a worker and
+        /// answers with the robot's play in server cards. Holding a pair of 5s and a 3 against a
+        /// lone K, only leading the pair wins; holding K and 3 against A and Q loses.
         /// </summary>
         [Fact]
         public void CanjuSolverFindsTheWinningLead()
         {
-            var win = MinMaxEngine.max_search(Cards(13, 2), Cards(12, 11), new List<int>());
-            Assert.Equal(1, win.value);
-            Assert.Equal(Cards(13), win.cards);
-            Assert.Equal(0, MinMaxEngine.max_search(Cards(12, 2), Cards(13, 11), new List<int>()).value);
+            var win = Solve(Cards(C(13)), Cards(C(3), C(5), C(5, 1)));
+            Assert.Equal(EndGameAI.AIResultState.Out, win.state);
+            Assert.Equal(Cards(C(5), C(5, 1)), win.outcards);
+            Assert.True(win.isAIWin);
+            Assert.False(Solve(Cards(C(14), C(12)), Cards(C(13), C(3))).isAIWin);
+
+            static EndGameAI.AIResult Solve(List<int> player, List<int> robot)
+            {
+                var done = new System.Threading.Tasks.TaskCompletionSource<EndGameAI.AIResult>();
+                EndGameAI.CalCulateCanJu(player, robot, new List<int>(), done.SetResult);
+                Assert.True(done.Task.Wait(10000));
+                return done.Task.Result;
+            }
         }
 
         /// <summary>
