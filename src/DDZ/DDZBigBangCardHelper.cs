@@ -729,8 +729,8 @@ namespace DDZ
                     return true;
                 }
 
-            }else if(outedCardtype == 10)
-            {//飞机带对
+            }else if(outedCardtype == 9 || outedCardtype == 10)
+            {//飞机带单、飞机带对
                 if (outedCardtype == mycardtype && cardvalue > upcardvalue)
                 {
                     if (cards.Count != upcards.Count)
@@ -740,8 +740,6 @@ namespace DDZ
                     return true;
                 }
             }
-            // Type 9 (plane with singles) has no branch here, so it is never beaten by a plain
-            // comparison, only by bombs.
             return false;
         }
 

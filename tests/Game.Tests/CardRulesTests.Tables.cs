@@ -86,6 +86,13 @@ namespace Game.Tests
             DDZBigBangManager.Instance.topBombTypeId = 0;
             Step(DDZBigBangCardHelperIE.Tips(four9.Concat(Cards(C(10, 1))).ToList(), four8, 11));
             Assert.Contains(Sorted(Cards(C(9), C(9, 1), C(9, 2), C(9, 3), C(3), C(10, 1))), DDZBigBangCardHelperIE.allTips.Select(Sorted));
+            // The plane with singles that the hint offers is a play the table accepts.
+            var plane5 = Cards(C(5), C(5, 1), C(5, 2), C(6), C(6, 1), C(6, 2), C(8), C(9));
+            Step(DDZBigBangCardHelperIE.Tips(Cards(C(3), C(4), C(7), C(7, 1), C(7, 2), C(8, 1), C(8, 2), C(8, 3), C(12)), plane5, 9));
+            var plane7 = DDZBigBangCardHelperIE.allTips.Single();
+            Assert.Equal(9, DDZBigBangCardHelper.GetCardType(plane7, out _, out _));
+            Assert.True(DDZBigBangCardHelper.CanSend(plane7, plane5, 9, 9));
+            Assert.False(DDZBigBangCardHelper.CanSend(plane5, plane7, 9, 9));
         }
 
         /// <summary>
