@@ -1787,7 +1787,7 @@ namespace DDZ
 			{
 				foreach (int key in cardkeys)
 				{
-					if (key > cardvalue
+					if (key > cardvalue && key != CARDKEYXW && key != CARDKEYDW
 						&& cardsStat[key] == 1)
 					{
 						danzhang = choiceDanzhangForSandai(cardsDict, cardsStat, cardkeys, key, 1);
@@ -2108,7 +2108,7 @@ namespace DDZ
 			{
 				foreach (int key in cardkeys)
 				{
-					if (key > cardvalue
+					if (key > cardvalue && key != CARDKEYXW && key != CARDKEYDW
 						&& cardsStat[key] == 1)
 					{
 						danzhang = choiceDuiForSidaiOrSidai(cardsDict, cardsStat, cardkeys, key, 1, true);

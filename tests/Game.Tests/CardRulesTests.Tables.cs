@@ -51,6 +51,15 @@ namespace Game.Tests
             Assert.Empty(CardUtil.GetAllValidCardGroupList(CardCommon.ConvertServerNumList2CardInfoList(Cards(C(4), C(4, 1))), CardCommon.ConvertServerNumList2CardInfoList(Pair5)));
             Step(DDZTDLZCardHelperIE.Tips(Cards(C(3), C(6), C(8), 56), Pair5, 2));
             Assert.Contains(Cards(C(6), 56), DDZTDLZCardHelperIE.allTips);
+            // In a sky-and-earth room the table validates a hinted play with its wild cards; a
+            // wild card never stands for a joker, so no trio is made of a joker and two wilds.
+            var rooms = MonoSingleton<DDZ.UI.RoomMgr>.Instance;
+            rooms.session5 = new DDZ.UI.Sessions { playMode = "tiandi_laizi" };
+            rooms.RoomToSessionStr[rooms.curRoomId = 5] = "tiandi_laizi";
+            var trio5 = Cards(C(5), C(5, 1), C(5, 2), C(3, 1));
+            Step(DDZTDLZCardHelperIE.Tips(Cards(C(4), C(8), C(8, 1), 52, 56, 60), trio5, 4));
+            Assert.NotEmpty(DDZTDLZCardHelperIE.allTips);
+            Assert.All(DDZTDLZCardHelperIE.allTips, tip => Assert.NotEmpty(CardUtil.GetAllValidCardGroupList(CardCommon.ConvertServerNumList2CardInfoList(tip), CardCommon.ConvertServerNumList2CardInfoList(trio5))));
         }
 
         [Fact]
