@@ -11,6 +11,9 @@ namespace YooAsset
 
         public static bool Initialized { get; private set; }
 
+        // A clean engine is a new player process: nothing is initialized.
+        static YooAssets() => Engine.Resetting += Destroy;
+
         public static void Initialize()
         {
             if (Initialized) { Debug.LogWarning($"{nameof(YooAssets)} is initialized !"); return; }

@@ -9,6 +9,9 @@ namespace UniFramework.Event
         private static readonly Dictionary<Type, List<Action<IEventMessage>>> _listeners = new Dictionary<Type, List<Action<IEventMessage>>>();
         private static bool _initialized;
 
+        // A clean engine is a new player process: nothing is initialized.
+        static UniEvent() => UnityEngine.Engine.Resetting += () => { _listeners.Clear(); _initialized = false; };
+
         public static void Initalize()
         {
             if (_initialized) throw new Exception($"{nameof(UniEvent)} is initialized !");

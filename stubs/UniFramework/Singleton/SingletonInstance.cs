@@ -4,6 +4,9 @@ namespace UniFramework.Singleton
     public abstract class SingletonInstance<T> where T : class, ISingleton
     {
         private static T _instance;
+
+        // A clean engine is a new player process: no instance is left.
+        static SingletonInstance() => UnityEngine.Engine.Resetting += () => _instance = null;
         public static T Instance
         {
             get

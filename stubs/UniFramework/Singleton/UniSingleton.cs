@@ -18,6 +18,9 @@ namespace UniFramework.Singleton
         private static GameObject _driver;
         private static bool _initialized;
 
+        // A clean engine is a new player process: nothing is initialized.
+        static UniSingleton() => Engine.Resetting += () => { _singletons.Clear(); _driver = null; _initialized = false; };
+
         public static void Initialize()
         {
             if (_initialized) throw new Exception($"{nameof(UniSingleton)} is initialized !");
