@@ -13,6 +13,7 @@ namespace Host
             Engine.Scenes["splash"] = () => new GameObject("SceneSplash").AddComponent<SceneSplash>();
 
             RegisterHall();
+            RegisterCardGames();
 
             // The fish launcher: the boot window on the main canvas, and the patch flow's GameLauncher.
             Engine.Scenes["launcher"] = () =>
@@ -31,10 +32,12 @@ namespace Host
             // The card games: the logo layer with its splash text, and DDZGameLauncher, which loads the InLoading view and
             // then the GameStart prefab that carries Main.
             Engine.Prefabs["InLoading"] = root => AddScript(root, "DDZ.IN.InLoadingView");
-            // GameStart carries Main and the four audio sources (bg, voice, effect, role) that SoundMgr takes in order.
+            // GameStart carries Main, the four audio sources (bg, voice, effect, role) that SoundMgr takes in order, and
+            // the UI root DDZUIManager with DDZUIMgr.
             Engine.Prefabs["GameStart"] = root =>
             {
                 AddScript(root, "Main");
+                AddScript(root.transform.Find("DDZUIManager").gameObject, "DDZ.UI.DDZUIMgr");
                 for (int i = 0; i < 4; i++) root.AddComponent<AudioSource>();
             };
             Engine.Scenes["main"] = () =>
@@ -47,6 +50,7 @@ namespace Host
                 tip.AddComponent<UnityEngine.UI.Text>();
                 AddScript(new GameObject("DDZGameLauncher"), "DDZ.IN.DDZGameLauncher");
             };
+            RegisterWindows();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>

@@ -11,6 +11,9 @@ namespace YooAsset
 
         public static bool Initialized { get; private set; }
 
+        // A reset of the engine is a new run of the player: nothing is left from the last one.
+        static YooAssets() { UnityEngine.Engine.Resetting += Destroy; }
+
         public static void Initialize()
         {
             if (Initialized) { Debug.LogWarning($"{nameof(YooAssets)} is initialized !"); return; }

@@ -9,6 +9,9 @@ namespace UniFramework.Event
         private static readonly Dictionary<Type, List<Action<IEventMessage>>> _listeners = new Dictionary<Type, List<Action<IEventMessage>>>();
         private static bool _initialized;
 
+        // A reset of the engine is a new run of the player: nothing is left from the last one.
+        static UniEvent() { UnityEngine.Engine.Resetting += Destroy; }
+
         public static void Initalize()
         {
             if (_initialized) throw new Exception($"{nameof(UniEvent)} is initialized !");

@@ -9,6 +9,9 @@ namespace UniFramework.Pooling
         private static readonly List<Spawner> _spawners = new List<Spawner>();
         private static bool _initialized;
 
+        // A reset of the engine is a new run of the player: nothing is left from the last one.
+        static UniPooling() { UnityEngine.Engine.Resetting += Destroy; }
+
         public static void Initalize()
         {
             if (_initialized) throw new Exception($"{nameof(UniPooling)} is initialized !");

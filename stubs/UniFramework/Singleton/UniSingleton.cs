@@ -18,6 +18,9 @@ namespace UniFramework.Singleton
         private static GameObject _driver;
         private static bool _initialized;
 
+        // A reset of the engine is a new run of the player: nothing is left from the last one.
+        static UniSingleton() { Engine.Resetting += Destroy; }
+
         public static void Initialize()
         {
             if (_initialized) throw new Exception($"{nameof(UniSingleton)} is initialized !");

@@ -1,0 +1,40 @@
+// The card games' windows: the prefabs that the lobby, the secondary hall and the classic table load on their way
+// open, with the references each hands its reader in list order.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static partial void RegisterWindows()
+        {
+            // DDZ3DTableMgr: the 3D table root and the parent of the table models (the lobby hides the table on opening).
+            Engine.Prefabs["DDZ3DTableMgr"] = root => Wire(root, ("m_Table", typeof(GameObject)), ("m_TablePos", typeof(Transform)));
+            // UISecondaryHallView: the coin and diamond texts, the tab list and room items, the effects, the bubble tips and the
+            // play-mode entries that UISecondaryHallView.InitUi takes.
+            Engine.Prefabs["UISecondaryHallView"] = root => Wire(root,
+                ("m_txtCoin", typeof(Text)), ("m_txtDiamond", typeof(Text)), ("m_settingRed", typeof(GameObject)),
+                ("m_roomTitle", typeof(Text)), ("m_TabListItem", typeof(GameObject)),
+                ("m_TabList", typeof(RectTransform)), ("m_ScrollView", typeof(ScrollRect)),
+                ("m_SecondaryHallItem", typeof(GameObject)), ("m_centerContent", typeof(RectTransform)),
+                ("m_leftTop", typeof(RectTransform)), ("m_SecondaryHallItemFold", typeof(GameObject)),
+                ("m_CardTypeCollect", typeof(GameObject)), ("m_btnGameReward", typeof(GameObject)),
+                ("m_GameRewardRedPoint", typeof(GameObject)), ("m_Center", typeof(RectTransform)),
+                ("m_cardTypeCollectRedPoint", typeof(GameObject)), ("m_infoBtn", typeof(GameObject)),
+                ("m_WangzheEff", typeof(GameObject)), ("m_DianfengEff", typeof(GameObject)),
+                ("m_XuanzhongEff", typeof(GameObject)), ("m_XuanzhongEffSmall", typeof(GameObject)),
+                ("m_ContentRoot", typeof(CanvasGroup)), ("m_BgRoot", typeof(CanvasGroup)),
+                ("m_BubbleTips", typeof(RectTransform)), ("m_bubbleTips_text_name", typeof(Text)),
+                ("m_bubbleTips_text_des", typeof(Text)), ("m_tips_img_reward", typeof(Image)),
+                ("m_textRoot", typeof(RectTransform)), ("m_tip_bg", typeof(RectTransform)),
+                ("m_playModeChallengeRedPoint", typeof(GameObject)), ("m_PlayModeChallenge", typeof(GameObject)),
+                ("m_btn_welfareLobbyNoGet", typeof(GameObject)), ("m_btn_welfareLobbyCanGet", typeof(GameObject)),
+                ("m_DarkCardsKing", typeof(GameObject)), ("m_DarkCardBattlePass", typeof(GameObject)),
+                ("m_DarkCardBattlePassRedPoint", typeof(GameObject)), ("m_DarkCardStarTip", typeof(GameObject)));
+        }
+
+        /// <summary>The card games' windows (WindowScenes.cs).</summary>
+        static partial void RegisterWindows();
+    }
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using DDZ;
+using DDZ.UI;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class WindowTests : EngineTest
+    {
+        /// <summary>
+        /// The windows open one after another from one start, as a player goes: the secondary hall of a play mode, the
+        /// classic table when a classic room's queue is entered, and back to the lobby.
+        /// </summary>
+        [Fact]
+        public void TheSecondaryHallTheClassicTableAndTheLobbyOpenThroughTheirManagers()
+        {
+            StartCardGames();
+            // The login reply's hall layout (one row of two play-mode entries), room list (the classic session, one room) and chips.
+            LobbyEnterMgr.Instance.LobbyShowLayoutEnterDataDict = new List<List<LobbyEnterData>> { new List<LobbyEnterData> { new LobbyEnterData { playMode = "123" }, new LobbyEnterData { playMode = "bomb" } } };
+            HallInfo.Instance.sessionsDictionary["123"] = new Sessions { playMode = "123", rooms = new List<RoomInfo> { new RoomInfo { id = 601 } } };
+            RoomMgr.Instance.GetSessions();
+
+            UserData.Instance.chip = 12000;
+
+            MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall("123");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISecondaryHallView>(), 5));
+            var hall = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>();
+            Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(12000), hall.transform.Find("m_txtCoin").GetComponent<UnityEngine.UI.Text>().text);
+
+            MonoSingleton<TableLogicCtrl>.Instance.ProcessMsg_Room(new RoomCmdResult { action = "enter_room_queue", roomId = 601, maxSeatN = 3 });
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD>(), 5));
+            // The table's top bar came up in its waiting state (UITableJD.initView).
+            Assert.Equal(10, MonoSingleton<JingdianManager>.Instance.curTopState);
+
+            MonoSingleton<LobbyMgr>.Instance.OpenLobbyView();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>(), 5));
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+            Assert.True(Engine.RunUntil(() => lobby.GetComponentsInChildren<LobbyEnterBtn>(true).Length == 2, 2));
+            Assert.Equal("model_1", lobby.GetComponentsInChildren<LobbyEnterBtn>(true)[1].transform.parent.name);
+        }
+
+        /// <summary>The card games' start (scene "main"), up to GameMgr's managers and its first windows.</summary>
+        static void StartCardGames()
+        {
+            Assert.True(Host.Program.Start("main"));
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DDZUIMgr>()?.GetWindowOpened<UIBackgroundView>() == true, 30));
+        }
+    }
+}
