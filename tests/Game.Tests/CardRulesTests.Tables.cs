@@ -51,6 +51,15 @@ namespace Game.Tests
             Assert.Empty(CardUtil.GetAllValidCardGroupList(CardCommon.ConvertServerNumList2CardInfoList(Cards(C(4), C(4, 1))), CardCommon.ConvertServerNumList2CardInfoList(Pair5)));
             Step(DDZTDLZCardHelperIE.Tips(Cards(C(3), C(6), C(8), 56), Pair5, 2));
             Assert.Contains(Cards(C(6), 56), DDZTDLZCardHelperIE.allTips);
+            // In a sky-and-earth room the table validates a hinted play with its wild cards; a
+            // wild card never stands for a joker, so no trio is made of a joker and two wilds.
+            var rooms = MonoSingleton<DDZ.UI.RoomMgr>.Instance;
+            rooms.session5 = new DDZ.UI.Sessions { playMode = "tiandi_laizi" };
+            rooms.RoomToSessionStr[rooms.curRoomId = 5] = "tiandi_laizi";
+            var trio5 = Cards(C(5), C(5, 1), C(5, 2), C(3, 1));
+            Step(DDZTDLZCardHelperIE.Tips(Cards(C(4), C(8), C(8, 1), 52, 56, 60), trio5, 4));
+            Assert.NotEmpty(DDZTDLZCardHelperIE.allTips);
+            Assert.All(DDZTDLZCardHelperIE.allTips, tip => Assert.NotEmpty(CardUtil.GetAllValidCardGroupList(CardCommon.ConvertServerNumList2CardInfoList(tip), CardCommon.ConvertServerNumList2CardInfoList(trio5))));
         }
 
         [Fact]
@@ -86,6 +95,13 @@ namespace Game.Tests
             DDZBigBangManager.Instance.topBombTypeId = 0;
             Step(DDZBigBangCardHelperIE.Tips(four9.Concat(Cards(C(10, 1))).ToList(), four8, 11));
             Assert.Contains(Sorted(Cards(C(9), C(9, 1), C(9, 2), C(9, 3), C(3), C(10, 1))), DDZBigBangCardHelperIE.allTips.Select(Sorted));
+            // The plane with singles that the hint offers is a play the table accepts.
+            var plane5 = Cards(C(5), C(5, 1), C(5, 2), C(6), C(6, 1), C(6, 2), C(8), C(9));
+            Step(DDZBigBangCardHelperIE.Tips(Cards(C(3), C(4), C(7), C(7, 1), C(7, 2), C(8, 1), C(8, 2), C(8, 3), C(12)), plane5, 9));
+            var plane7 = DDZBigBangCardHelperIE.allTips.Single();
+            Assert.Equal(9, DDZBigBangCardHelper.GetCardType(plane7, out _, out _));
+            Assert.True(DDZBigBangCardHelper.CanSend(plane7, plane5, 9, 9));
+            Assert.False(DDZBigBangCardHelper.CanSend(plane5, plane7, 9, 9));
         }
 
         /// <summary>
@@ -138,16 +154,43 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The endgame solver works on base ranks (3 = 2 ... K = 12, A = 13, 2 = 14). Holding A and
-        /// 3 against K and Q, only leading the A wins; holding K and 3 against A and Q loses.
+        /// The endgame table checks a play on base ranks (3 = 2 ... K = 12, A = 13, 2 = 14) and asks
+        /// the classic helper whether any play in the hand beats the robot's.
+        /// </summary>
+        [Fact]
+        public void CanjuTable()
+        {
+            var trio9 = Cards(C(9), C(9, 1), C(9, 2), C(3));
+            var trio8 = Cards(C(8), C(8, 1), C(8, 2), C(4));
+            Assert.Equal(OutCardType.CARD_TYPE_SANDAI1, EndGameCardHelper.GetCardsType(EndGameCardHelper.ConvertToBase(trio9), out int key));
+            Assert.Equal(8, key);
+            Assert.True(EndGameCardHelper.CanSend(EndGameCardHelper.ConvertToBase(trio9), EndGameCardHelper.ConvertToBase(trio8)));
+            Assert.False(EndGameCardHelper.CanSend(EndGameCardHelper.ConvertToBase(trio8), EndGameCardHelper.ConvertToBase(trio9)));
+            var tips = DDZJDCardHelper.Tips(Cards(C(3), C(9), C(9, 1), C(9, 2), C(11), C(13)), trio8, 4);
+            Assert.Equal(Sorted(trio9), Sorted(tips.Single()));
+        }
+
+        /// <summary>
+        /// The live endgame table hands both hands to EndGameAI, which searches on a worker and
+        /// answers with the robot's play in server cards. Holding a pair of 5s and a 3 against a
+        /// lone K, only leading the pair wins; holding K and 3 against A and Q loses.
         /// </summary>
         [Fact]
         public void CanjuSolverFindsTheWinningLead()
         {
-            var win = MinMaxEngine.max_search(Cards(13, 2), Cards(12, 11), new List<int>());
-            Assert.Equal(1, win.value);
-            Assert.Equal(Cards(13), win.cards);
-            Assert.Equal(0, MinMaxEngine.max_search(Cards(12, 2), Cards(13, 11), new List<int>()).value);
+            var win = Solve(Cards(C(13)), Cards(C(3), C(5), C(5, 1)));
+            Assert.Equal(EndGameAI.AIResultState.Out, win.state);
+            Assert.Equal(Cards(C(5), C(5, 1)), win.outcards);
+            Assert.True(win.isAIWin);
+            Assert.False(Solve(Cards(C(14), C(12)), Cards(C(13), C(3))).isAIWin);
+
+            static EndGameAI.AIResult Solve(List<int> player, List<int> robot)
+            {
+                var done = new System.Threading.Tasks.TaskCompletionSource<EndGameAI.AIResult>();
+                EndGameAI.CalCulateCanJu(player, robot, new List<int>(), done.SetResult);
+                Assert.True(done.Task.Wait(10000));
+                return done.Task.Result;
+            }
         }
 
         /// <summary>
