@@ -40,9 +40,13 @@ namespace Game.Tests
             Assert.Equal("model_1", lobby.GetComponentsInChildren<LobbyEnterBtn>(true)[1].transform.parent.name);
         }
 
-        /// <summary>The card games' start (scene "main"), up to GameMgr's managers and its first windows.</summary>
+        /// <summary>
+        /// The card games' start (scene "main"), up to GameMgr's managers and its first windows; a card game that an earlier
+        /// run left is cleared first, as the app shell clears it on leaving.
+        /// </summary>
         static void StartCardGames()
         {
+            GamePlugin.DDZInject.CleanData();
             Assert.True(Host.Program.Start("main"));
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DDZUIMgr>()?.GetWindowOpened<UIBackgroundView>() == true, 30));
         }

@@ -10,7 +10,7 @@ namespace UniFramework.Event
         private static bool _initialized;
 
         // A reset of the engine is a new run of the player: nothing is left from the last one.
-        static UniEvent() { UnityEngine.Engine.Resetting += Destroy; }
+        static UniEvent() { UnityEngine.Engine.Resetting += () => { ClearAll(); _initialized = false; }; }
 
         public static void Initalize()
         {
