@@ -32,6 +32,20 @@ namespace Host
                 ("m_btn_welfareLobbyNoGet", typeof(GameObject)), ("m_btn_welfareLobbyCanGet", typeof(GameObject)),
                 ("m_DarkCardsKing", typeof(GameObject)), ("m_DarkCardBattlePass", typeof(GameObject)),
                 ("m_DarkCardBattlePassRedPoint", typeof(GameObject)), ("m_DarkCardStarTip", typeof(GameObject)));
+            // The classic table: each seat's head carries the share bar (UIShareTableCom) with its references; the result's gold
+            // fly effect hands TableGoldFly its particle and target point.
+            Engine.Prefabs["UITableJD"] = root =>
+            {
+                foreach (string head in new[] { "OtherHeadParent/LeftPlayer/TableHeadOtherPlayer", "OtherHeadParent/RightPlayer/TableHeadOtherPlayer", "BottomParent/MyPlayer" })
+                {
+                    GameObject share = root.transform.Find(head + "/UIShareTableCom").gameObject;
+                    Wire(share, ("m_pic", typeof(Image)), ("m_shareRoot", typeof(GameObject)), ("m_tip", typeof(Text)),
+                        ("m_thankRoot", typeof(GameObject)), ("m_leftTip", typeof(Text)), ("m_rightTip", typeof(Text)),
+                        ("m_upTip", typeof(Text)), ("m_myTip", typeof(Text)), ("m_tip_QUICountdown", typeof(DDZ.QUICountdown)));
+                    share.AddComponent<DDZ.UI.UIShareTableCom>();
+                }
+            };
+            Engine.Prefabs["DDZ_jinbi_fly_particle"] = root => Wire(root, ("m_uIParticle", typeof(RectTransform)), ("m_targetpoint", typeof(RectTransform)));
         }
 
         /// <summary>The card games' windows (WindowScenes.cs).</summary>
