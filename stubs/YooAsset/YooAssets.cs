@@ -11,8 +11,8 @@ namespace YooAsset
 
         public static bool Initialized { get; private set; }
 
-        // A reset of the engine is a new run of the player: nothing is left from the last one.
-        static YooAssets() { UnityEngine.Engine.Resetting += Destroy; }
+        // A clean engine is a new player process: nothing is initialized.
+        static YooAssets() => Engine.Resetting += Destroy;
 
         public static void Initialize()
         {

@@ -9,8 +9,8 @@ namespace UniFramework.Event
         private static readonly Dictionary<Type, List<Action<IEventMessage>>> _listeners = new Dictionary<Type, List<Action<IEventMessage>>>();
         private static bool _initialized;
 
-        // A reset of the engine is a new run of the player: nothing is left from the last one.
-        static UniEvent() { UnityEngine.Engine.Resetting += () => { ClearAll(); _initialized = false; }; }
+        // A clean engine is a new player process: nothing is initialized.
+        static UniEvent() => UnityEngine.Engine.Resetting += () => { _listeners.Clear(); _initialized = false; };
 
         public static void Initalize()
         {

@@ -18,8 +18,8 @@ namespace UniFramework.Singleton
         private static GameObject _driver;
         private static bool _initialized;
 
-        // A reset of the engine is a new run of the player: nothing is left from the last one.
-        static UniSingleton() { Engine.Resetting += Destroy; }
+        // A clean engine is a new player process: nothing is initialized.
+        static UniSingleton() => Engine.Resetting += () => { _singletons.Clear(); _driver = null; _initialized = false; };
 
         public static void Initialize()
         {
