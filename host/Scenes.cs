@@ -52,6 +52,7 @@ namespace Host
                 tip.AddComponent<UnityEngine.UI.Text>();
                 AddScript(new GameObject("DDZGameLauncher"), "DDZ.IN.DDZGameLauncher");
             };
+            RegisterWindows();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>

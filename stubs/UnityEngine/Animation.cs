@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public AnimationClip clip { get; set; }
         public WrapMode wrapMode { get; set; }
-        public bool isPlaying => playing != null && playing.IsRunning;
 
         public AnimationState this[string name] => GetState(name);
 
@@ -39,12 +38,6 @@ namespace UnityEngine
             return true;
         }
         public void CrossFade(string animation) => Play(animation);
-        public void CrossFade(string animation, float fadeLength) => Play(animation);
-        public void CrossFade(string animation, float fadeLength, PlayMode mode) => Play(animation);
-        public void Stop() => playing = null;
-        public void Stop(string name) { if (playing != null && playing.name == name) playing = null; }
-        public void Sample() { }
-        public bool IsPlaying(string name) => isPlaying && playing.name == name;
         public AnimationClip GetClip(string name) => states.TryGetValue(name, out AnimationState s) ? s.clip : clip != null && clip.name == name ? clip : null;
         public IEnumerator GetEnumerator() => new List<AnimationState>(states.Values).GetEnumerator();
     }

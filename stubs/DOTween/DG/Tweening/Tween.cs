@@ -29,8 +29,6 @@ namespace DG.Tweening
         internal bool playing = true, started, completed, killed, inSequence;
         internal float elapsed;
         internal int completedLoops;
-
-        public bool active => !killed;
         internal float FullDuration => loops < 0 ? float.PositiveInfinity : duration * loops;
 
         /// <summary>Sets the value for a position inside one loop (0..duration) of the given loop index.</summary>
@@ -86,12 +84,6 @@ namespace DG.Tweening
                 if (loops > 0) Call(onStepComplete);
                 Call(onComplete);
             }
-        }
-
-        internal void Goto(float position, bool andPlay)
-        {
-            Render(Mathf.Max(0f, position) + delay);
-            playing = andPlay;
         }
 
         internal void Complete(bool withCallbacks)
