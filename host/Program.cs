@@ -18,6 +18,9 @@ namespace Host
             SceneManager.sceneLoaded += (s, mode) => Console.WriteLine($"[host] scene loaded: {s.name}");
             if (!Start(scene)) return 1;
             Engine.Run(seconds);
+            // The player's process ends with its frames, with whatever threads the game still runs (the card games'
+            // heartbeat loops for good).
+            Environment.Exit(0);
             return 0;
         }
 
