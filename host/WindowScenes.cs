@@ -44,6 +44,12 @@ namespace Host
                         ("m_upTip", typeof(Text)), ("m_myTip", typeof(Text)), ("m_tip_QUICountdown", typeof(DDZ.QUICountdown)));
                     share.AddComponent<DDZ.UI.UIShareTableCom>();
                 }
+                // The table's effect controller, its table references unset: the table hands itself over (initView).
+                var fx = root.AddComponent<DDZ.JDTableFxCtrl>();
+                foreach (Component table in new Component[] { fx._uiTableJD, fx._uiTableMatchJD })
+                    if (table != null) Object.DestroyImmediate(table.gameObject, true);
+                fx._uiTableJD = null;
+                fx._uiTableMatchJD = null;
             };
             Engine.Prefabs["DDZ_jinbi_fly_particle"] = root => Wire(root, ("m_uIParticle", typeof(RectTransform)), ("m_targetpoint", typeof(RectTransform)));
         }

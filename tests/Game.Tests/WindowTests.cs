@@ -28,10 +28,15 @@ namespace Game.Tests
             var hall = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>();
             Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(12000), hall.transform.Find("m_txtCoin").GetComponent<UnityEngine.UI.Text>().text);
 
+            var failures = new List<string>();
+            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception) failures.Add(stack); };
+            Application.logMessageReceived += onLog;
             MonoSingleton<TableLogicCtrl>.Instance.ProcessMsg_Room(new RoomCmdResult { action = "enter_room_queue", roomId = 601, maxSeatN = 3 });
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD>(), 5));
-            // The table's top bar came up in its waiting state (UITableJD.initView).
+            Application.logMessageReceived -= onLog;
+            // The table's top bar came up in its waiting state, and the table's own setup ran through (UITableJD.initView).
             Assert.Equal(10, MonoSingleton<JingdianManager>.Instance.curTopState);
+            Assert.DoesNotContain(failures, stack => stack.Contains("UITableJD.initView"));
 
             MonoSingleton<LobbyMgr>.Instance.OpenLobbyView();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>(), 5));
