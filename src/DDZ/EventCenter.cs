@@ -168,7 +168,7 @@ namespace DDZ
             public const int Collection_RefreshView = 800000239;
             public const int ConnectServer = 800000240;
             public const int Doushen_IsClickedCollectionBtn = 800000241;
-            public const int RefreshHallUserDataInfo = 800000242;
+            public const int RefreshHallUserDataInfo = 1100;
             public const int SKClientMessage_PaySucceedRefresh = 800000243;
             public const int UpdateUserTopAssets = 1100;
         }
@@ -254,6 +254,6 @@ namespace DDZ
             public const int UpdateMyPlayerDecoration = 12008;
             public const int WUWANGZHAECLICKSELECTDIVERSE = 800000273;
         }
-        public const int UPDATE_JCOIN = 800000237;
+        public const int UPDATE_JCOIN = 1100;
     }
 }

@@ -220,7 +220,7 @@ namespace DDZ
         public const int ClickBtnReportEvent = 800001511;
         public const int CloseCommonActivityMainPop = 800001512;
         public const int DDZGuagEGai_PlayerChat = 3090;
-        public const int DDZGuagEGai_ShareTableTip = 800001513;
+        public const int DDZGuagEGai_ShareTableTip = 3093;
         public const int DataUpChanged = 1100;
         public const int DiscountStoreTableGetInfoDone = 800001514;
         public const int EVENT_CHANGE_BI_STATE = 800001515;
@@ -268,7 +268,7 @@ namespace DDZ
         public const int RETURNFAKETABLE = 800001547;
         public const int RefreshBlindBoxInfo = 800001548;
         public const int RefreshBlindBoxRedPoint = 800001549;
-        public const int SET_USER_DATA = 800001550;
+        public const int SET_USER_DATA = 1100;
         public const int SHOP_TABLE_OPEN_TAB = 800001551;
         public const int SHOW_BOMBS_SELECT = 800001552;
         public const int SafeAreaAdapter = 800001553;
@@ -288,7 +288,7 @@ namespace DDZ
         public const int UpdateDailyTreasureHuntGachaMsg = 800001566;
         public const int UpdateMyDecoration = 4206;
         public const int UpdatePeakRaceMain = 401157;
-        public const int UpdateUserDataInfo = 800001567;
+        public const int UpdateUserDataInfo = 1100;
         public const int WATCH_HIDE_CARD = 4011;
         public const int ZhouYiGiftUIUpdateViewInfo = 800001568;
     }

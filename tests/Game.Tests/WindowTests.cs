@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using DDZ;
 using DDZ.UI;
 using UnityEngine;
@@ -43,6 +45,35 @@ namespace Game.Tests
             var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
             Assert.True(Engine.RunUntil(() => lobby.GetComponentsInChildren<LobbyEnterBtn>(true).Length == 2, 2));
             Assert.Equal("model_1", lobby.GetComponentsInChildren<LobbyEnterBtn>(true)[1].transform.parent.name);
+        }
+
+        /// <summary>
+        /// The lobby builds its activity icons from the hall info's icon layout; pressing one asks the server whether it is
+        /// locked, and the unlocked answer opens the icon's window (mondayGift: the Monday gift shop).
+        /// </summary>
+        [Fact]
+        public void TheLobbysActivityIconOpensItsWindowOnTheUnlockedAnswer()
+        {
+            StartCardGames();
+            QMessageTools.InitRegisterType();
+            MonoSingleton<LobbyMgr>.Instance.OpenLobbyView();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>(), 5));
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+
+            Reply("{\"cmd\":\"hall_info\",\"result\":{\"switchConf\":{},\"gamePlayCountCtrl\":{},\"hallLayoutAll\":{\"layout\":[]},\"sessions\":[]," +
+                "\"iconLayout\":{\"topRight\":[{\"showType\":1,\"iconList\":[{\"icon\":\"mondayGift\"}]}],\"left\":[]}}}");
+            LobbyActivityIconSingle icon = null;
+            Assert.True(Engine.RunUntil(() => (icon = lobby.GetComponentsInChildren<LobbyActivityIconSingle>(true).FirstOrDefault(i => i.name == "mondayGift")) != null, 5));
+
+            icon.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Reply("{\"cmd\":\"dizhu\",\"result\":{\"action\":\"check_icon_lock\",\"isLocked\":0,\"icon\":\"mondayGift\"}}");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowOpened<ZhouYiGiftShopView>(), 5));
+        }
+
+        /// <summary>A game server's reply, handed to the client's socket as it comes off the wire.</summary>
+        static void Reply(string json)
+        {
+            typeof(QMsgService).GetMethod("DistributeMsg", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(QMsgService.Instance, new object[] { json });
         }
 
         /// <summary>

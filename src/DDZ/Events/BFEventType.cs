@@ -8,6 +8,6 @@ namespace DDZ
     {
         public const int ChatGetForever = 40601;
         public const int ChatGetTryOut = 40602;
-        public const int ShowReward = 800000016;
+        public const int ShowReward = 40600;
     }
 }

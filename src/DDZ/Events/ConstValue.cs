@@ -19,7 +19,7 @@ namespace DDZ
         }
         public static class LobbyEvt
         {
-            public const int REFRESH_USERDATA_INFO = 800000040;
+            public const int REFRESH_USERDATA_INFO = 1100;
             public const int UPDATE_BAG_DATA = 800000041;
             public const int UPDATE_EMAIL_UNREAD = 800000042;
         }

@@ -10,6 +10,6 @@ namespace DDZ
         public const int UI_PAY_CANCEL_BY_USER = 5121;
         public const int UI_PAY_CONFIRM_BY_USER = 5122;
         public const int UI_PAY_RE_COUNTDOWN = 401108;
-        public const int UpdateInfo = 800000045;
+        public const int UpdateInfo = 1100;
     }
 }

@@ -10,7 +10,7 @@ namespace DDZ
         public const int Event_StrategyOptButtonActiveCheck = 800000050;
         public const int HOT_SWITCH_DT_BOTTOM_BRIGHT_BG = 800000051;
         public const int NW_CX_HUOJIAN = 800000052;
-        public const int ShareTableTip = 800000053;
+        public const int ShareTableTip = 3093;
         public const int UI_StartNewGame = 800000054;
         public const int assetsBagComplete = 800000055;
         public const int bagUpdate = 800000056;

@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class DDZEventCommon
     {
-        public const int EVENT_PLAYER_SHARE_TABLE_ALL = 800000063;
+        public const int EVENT_PLAYER_SHARE_TABLE_ALL = 3093;
         public const int PLAYER_CHAT = 3090;
         public const int PLAYER_DI_ZHU_TAG_SHOW = 3091;
     }

@@ -12,13 +12,13 @@ namespace DDZ
         public const int ChangeBaseHideCardState = 20130;
         public const int GuideCantAfford = 4201;
         public const int GuideReSelectCards = 4202;
-        public const int Jin_bi_bu_zu_close = 800000072;
+        public const int Jin_bi_bu_zu_close = 60004;
         public const int Reconnect2Lobby = 800000073;
         public const int RefreshUIAfterSelfPlayCard = 800000074;
         public const int ResetToGoldMatchCountDown = 800000075;
         public const int ResetToQueueMatchCountdown = 800000076;
         public const int ResponseGetChip = 1100;
-        public const int ReturnFakeTable = 800000077;
+        public const int ReturnFakeTable = 20401;
         public const int SelectedPlayCard = 20203;
         public const int SetBaseCardAni = 20131;
         public const int SetJiesuanPanelInitModeData = 800000078;

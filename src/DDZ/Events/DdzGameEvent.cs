@@ -6,6 +6,6 @@ namespace DDZ
     /// </summary>
     public static class DdzGameEvent
     {
-        public const int ShareTableTip = 800000119;
+        public const int ShareTableTip = 3093;
     }
 }

@@ -11,6 +11,6 @@ namespace DDZ
         public const int E_DacCardResurgenceGiftLocalPaySuccess = 30210;
         public const int RECEIVE_CONFIRMCHARGE = 1303;
         public const int STORE_PAYSUCCESS = 800000164;
-        public const int USER_DATA_UPDATED = 800000165;
+        public const int USER_DATA_UPDATED = 1100;
     }
 }

@@ -11,7 +11,7 @@ namespace DDZ
         public const int OnBFChatGetTryOut = 40602;
         public const int OnChangeBaseHideCardShow = 20130;
         public const int OnChoiceBaseHideCardShow = 20131;
-        public const int OnCloseTableBuyCoinPanel = 800000166;
+        public const int OnCloseTableBuyCoinPanel = 60003;
         public const int OnCompetitoinAnchorTableInfo = 71000;
         public const int OnDecorationLoadOK = 12008;
         public const int OnDefendingAnchorGameResult = 10414;
@@ -26,8 +26,8 @@ namespace DDZ
         public const int OnPackUpdateSelfMoney = 1100;
         public const int OnReConnectGameUi = 15004;
         public const int OnReconnect2Lobby = 800000170;
-        public const int OnRefrashTableBuyCoinPanel = 800000171;
-        public const int OnReturnFakeTable = 800000172;
+        public const int OnRefrashTableBuyCoinPanel = 60004;
+        public const int OnReturnFakeTable = 20101;
         public const int OnSendSystemCompetInfo = 71104;
         public const int OnShowBFReward = 40600;
         public const int OnShowRadarEmpty = 49020;

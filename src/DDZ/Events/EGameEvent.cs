@@ -9,7 +9,7 @@ namespace DDZ
         public const int EGameEvent_SetCardBackAndShow = 4206;
         public const int Event_PopwndCloseOne = 800000189;
         public const int Event_Store_BuySuccess = 30210;
-        public const int Event_Update_UserInfo = 800000190;
+        public const int Event_Update_UserInfo = 1100;
         public const int Event_Watch_Video_Result = 1307;
         public const int JumpToGameStore = 800000191;
         public const int LDResult = 401750;

@@ -11,6 +11,6 @@ namespace DDZ
         public const int PayOrderFail = 1303;
         public const int PayOrderSuccess = 30210;
         public const int ReviveFree = 800000205;
-        public const int UpdateUserDataInfo = 800000206;
+        public const int UpdateUserDataInfo = 1100;
     }
 }

@@ -6,6 +6,6 @@ namespace DDZ
     /// </summary>
     public static class E_GameCoreToGameUI
     {
-        public const int GameUi_GameCoreNoticeUpdateUserDataInfo = 800000224;
+        public const int GameUi_GameCoreNoticeUpdateUserDataInfo = 1100;
     }
 }

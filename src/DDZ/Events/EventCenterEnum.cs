@@ -19,7 +19,7 @@ namespace DDZ
         public const int PDKLeaveTable = 800000296;
         public const int RequestTargetInfoFinish = 800000297;
         public const int S2C_CHAT_IN_TABLE = 3090;
-        public const int ShareTableTip = 800000298;
+        public const int ShareTableTip = 3093;
         public const int XLJiesuanClose = 800000299;
         public const int XLLeaveTable = 800000300;
     }

@@ -7,13 +7,13 @@ namespace DDZ
     public static class EventCenterType
     {
         public const int ChangeDecorationSucc = 12008;
-        public const int FishFuckOff = 800000303;
+        public const int FishFuckOff = 60004;
         public const int GameFinishCtrlCount = 800000304;
         public const int GameFinishShowBFReward = 40600;
         public const int GuideCantAfford = 4201;
         public const int GuideReSelectCards = 4202;
         public const int HideStartupFundEntry = 800000305;
-        public const int KeepWinStart = 800000306;
+        public const int KeepWinStart = 20100;
         public const int LotteryStart = 800000307;
         public const int OnShowPerformance = 800000308;
         public const int RecieveBFChatGetForever = 40601;
@@ -22,7 +22,7 @@ namespace DDZ
         public const int RefrashBuyCoin = 20302;
         public const int RefrashNewYearCompetitionInfo = 71000;
         public const int ReloadAllEffectInPool = 15004;
-        public const int ReturnFakeTable = 800000310;
+        public const int ReturnFakeTable = 20101;
         public const int SelectedPlayCardType = 20203;
         public const int SendSystemComparedTableInfo = 71104;
         public const int SetBaseCardShow = 20131;
@@ -44,7 +44,7 @@ namespace DDZ
         public const int Table_SniperAnchorGameResult = 49004;
         public const int Table_SniperAnchorMatchResult = 49003;
         public const int Table_StartResetCardAni = 800000317;
-        public const int UpAnchorBuyCoin = 800000318;
+        public const int UpAnchorBuyCoin = 60003;
         public const int UpdateAvatarDecoration = 1100;
         public const int UpdateSystemComparedSitRank = 71103;
     }

@@ -10,7 +10,7 @@ namespace DDZ
         public const int DestroyTDLZRecorder = 800000411;
         public const int DismissTableLzPanel = 800000412;
         public const int PauseCountdown = 800000413;
-        public const int ReturnFakeTable = 800000414;
+        public const int ReturnFakeTable = 20201;
         public const int SelectedPlayCardTDLZ = 20203;
         public const int SetBaseCardShow = 20131;
         public const int ShowScoreboardBtn = 20301;
@@ -19,7 +19,7 @@ namespace DDZ
         public const int UpdateMyBattleInfoDataPanel = 12008;
         public const int UpdateUserGold = 1100;
         public const int dismissMagicExpression = 800000417;
-        public const int jinbibuzuClose = 800000418;
+        public const int jinbibuzuClose = 60004;
         public const int reconnect2Lobby = 800000419;
         public const int startSupei = 800000420;
     }

@@ -40,13 +40,13 @@ namespace DDZ
         public const int ChangeTicketFinish = 3003;
         public const int ChipChange = 800000554;
         public const int ClearPlayerTableData = 800000555;
-        public const int CloseBuzuUI = 800000556;
+        public const int CloseBuzuUI = 60003;
         public const int CloseUsUserBackUi = 800000557;
         public const int CloseZNDFWBuyView = 800000558;
         public const int CloseZNDFWDiceView = 800000559;
         public const int DDZBigBang_CallGame = 3091;
         public const int DDZBigBang_PlayerChat = 3090;
-        public const int DDZ_WECHAT_SHARE_TABLE = 800000560;
+        public const int DDZ_WECHAT_SHARE_TABLE = 3093;
         public const int DISPLAY_LPBUTTONS = 800000561;
         public const int DeskTouchDown = 800000562;
         public const int DiceGameDataRsp = 800000563;
@@ -67,8 +67,8 @@ namespace DDZ
         public const int EVT_12008 = 12008;
         public const int EVT_1310 = 800000571;
         public const int EVT_15004 = 15004;
-        public const int EVT_20100 = 800000572;
-        public const int EVT_20101 = 800000573;
+        public const int EVT_20100 = 20100;
+        public const int EVT_20101 = 20101;
         public const int EVT_20130 = 20130;
         public const int EVT_20131 = 20131;
         public const int EVT_20203 = 20203;
@@ -87,8 +87,8 @@ namespace DDZ
         public const int EVT_49005 = 49005;
         public const int EVT_49020 = 49020;
         public const int EVT_60001 = 60001;
-        public const int EVT_60003 = 800000577;
-        public const int EVT_60004 = 800000578;
+        public const int EVT_60003 = 60003;
+        public const int EVT_60004 = 60004;
         public const int EVT_71000 = 71000;
         public const int EVT_71103 = 71103;
         public const int EVT_71104 = 71104;
@@ -180,7 +180,7 @@ namespace DDZ
         public const int STORE_INIT_GAME = 800000643;
         public const int SUOCARD_UPDATE_CARD = 20302;
         public const int SelfUpdatePrivilegeInfo = 800000644;
-        public const int ShareTableTipEnum = 800000645;
+        public const int ShareTableTipEnum = 3093;
         public const int ShopTurbonItemChanged = 12008;
         public const int ShowFirePassBubbleTips = 800000646;
         public const int ShowTableEndgameUI = 60001;
@@ -219,7 +219,7 @@ namespace DDZ
         public const int UPDATE_OP_BASE_BTN_STAUTS = 800000670;
         public const int UPDATE_SCORE_ITEM = 800000671;
         public const int UPDATE_USERINFO_TABLE = 800000672;
-        public const int UpdateBuzuState = 800000673;
+        public const int UpdateBuzuState = 60004;
         public const int UpdateClientWalletInfoEvent = 800000674;
         public const int UpdateCuoPaiItem = 800000675;
         public const int UpdateDDZDecoration = 4206;
@@ -281,7 +281,7 @@ namespace DDZ
             public const int openDefendingAchorList = 104018;
             public const int settingRedPointUpdate = 800000718;
             public const int updateGameGuideRewardIcon = 800000719;
-            public const int updateUserInfo = 800000720;
+            public const int updateUserInfo = 1100;
         }
         public static class EventId
         {

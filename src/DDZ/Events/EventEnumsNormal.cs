@@ -8,6 +8,6 @@ namespace DDZ
     {
         public const int RESTORE_BUY_PROP_RESPONSE = 1303;
         public const int UI_PAY_SUCCESS = 30210;
-        public const int UPDATE_USER_DATA = 800000728;
+        public const int UPDATE_USER_DATA = 1100;
     }
 }

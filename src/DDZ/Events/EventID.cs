@@ -269,7 +269,7 @@ namespace DDZ
         public const int BF_FojoinChatToBeRoomOwner = 40601;
         public const int BF_FojoinChatToBeRoomOwnerTryOut = 40602;
         public const int BF_Get_Reward = 40600;
-        public const int BaseView_Enter = 800000993;
+        public const int BaseView_Enter = 20100;
         public const int BgRefresh = 800000994;
         public const int BucklePointFailTransitionNextReq = 800000995;
         public const int CHANGEBASEHIDECARDTABLESHOW = 20130;
@@ -311,11 +311,11 @@ namespace DDZ
         public const int PaySuccessForKeepWinStreak = 800001020;
         public const int PerformanceTest = 800001021;
         public const int PlayerChat = 3090;
-        public const int QUIT_FAKE = 800001022;
+        public const int QUIT_FAKE = 60101;
         public const int REFRESH_LUCKY_FISH_ICE_POOL = 800001023;
         public const int REFRESH_LUCKY_FISH_ICE_POOL_ANIMATION = 800001024;
         public const int REFRESH_LUCKY_FISH_ICE_POOL_TICKET = 800001025;
-        public const int RefreshTableGameResult = 800001026;
+        public const int RefreshTableGameResult = 20402;
         public const int RequestOutMatch = 800001027;
         public const int ReturnLostMedalsProtectTitle = 800001028;
         public const int RisePlayerCanAfford = 800001029;
@@ -326,9 +326,9 @@ namespace DDZ
         public const int SetSelectedTab = 800001034;
         public const int ShareTableSettingUpdate = 800001035;
         public const int ShowTips = 800001036;
-        public const int StartupFund_ReOpen = 800001037;
+        public const int StartupFund_ReOpen = 60004;
         public const int Store_Btn_Coin_Data = 20302;
-        public const int TableShareTip = 800001038;
+        public const int TableShareTip = 3093;
         public const int TableTimeOutPass = 800001039;
         public const int TaskInfoRespone = 41920;
         public const int UpdateDecorations = 12008;

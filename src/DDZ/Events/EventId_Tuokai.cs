@@ -6,6 +6,6 @@ namespace DDZ
     /// </summary>
     public static class EventId_Tuokai
     {
-        public const int TUOKAI_SHARETABLE_TIP = 800001051;
+        public const int TUOKAI_SHARETABLE_TIP = 3093;
     }
 }

@@ -10,7 +10,7 @@ namespace DDZ
         public const int CloseJiesuanEffect = 800001102;
         public const int EvtModuleCommon_P2C_NoticeUpdateCardTheme = 4206;
         public const int EvtModuleCommon_P2C_NoticeUpdateGameTheme = 15004;
-        public const int OnJiesuanAnimationEnd = 800001103;
+        public const int OnJiesuanAnimationEnd = 20202;
         public const int OpenGeneralAd = 800001104;
         public const int SQGetJiesuanPluginInfo = 800001105;
         public const int UpdateBaeCardItemEnableInfo = 800001106;

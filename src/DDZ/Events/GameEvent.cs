@@ -30,7 +30,7 @@ namespace DDZ
         public const int Event_OnRefresh_Decoration_ScrollView = 800001146;
         public const int Event_OnRefresh_Decoration_ScrollView2 = 800001147;
         public const int Event_OnRefresh_Decoration_ScrollView3 = 800001148;
-        public const int FAKETABLE_RETURN = 800001149;
+        public const int FAKETABLE_RETURN = 60101;
         public const int FeedMonkeyBase = 800001150;
         public const int FeedMonkeyHuntSuccess = 800001151;
         public const int GAME_ANCHOR_CHALLENGE = 800001152;
@@ -85,9 +85,9 @@ namespace DDZ
         public const int TABLE_GAME_WIN = 800001188;
         public const int TABLE_KIND_ID_UPDATE = 800001189;
         public const int TABLE_SELECT_CARDS = 20203;
-        public const int TABLE_Settlement_PLAY = 800001190;
+        public const int TABLE_Settlement_PLAY = 20100;
         public const int TABLE_TEST_INFO = 800001191;
-        public const int THE_END_JINBIBUZU = 800001192;
+        public const int THE_END_JINBIBUZU = 60004;
         public const int TOGGLE_MAP_MID_BTN_SHOW = 800001193;
         public const int UIFestivalZPBuy_ReFreshBaseInfo = 402000;
         public const int UIGuanJunTurnTableView_GachaFail = 800001194;
@@ -108,11 +108,11 @@ namespace DDZ
         public const int UNLOCK_ALL_PIECES = 400031;
         public const int UPDATE_DECORATEINFO = 12008;
         public const int USE_COIN_SUCCESS = 1100;
-        public const int UpdateCardBack = 800001203;
+        public const int UpdateCardBack = 4206;
         public const int UpdateCardsCount = 800001204;
         public const int UpdateChatBtnRedState = 800001205;
         public const int UpdateSelfGold = 800001206;
-        public const int UpdateUserInfo = 800001207;
+        public const int UpdateUserInfo = 1100;
         public const int XianHeTurnTableGachaGet = 800001208;
         public const int activity_LeiChong_update = 800001209;
         public const int card_play_record_data_change = 800001210;

@@ -7,6 +7,6 @@ namespace DDZ
     public static class LocalNoticeType
     {
         public const int UI_PAY_CANCEL_BY_USER = 5121;
-        public const int UI_UPDATE_USER_DATA = 800001274;
+        public const int UI_UPDATE_USER_DATA = 1100;
     }
 }

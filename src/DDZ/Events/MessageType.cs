@@ -9,7 +9,7 @@ namespace DDZ
         public const int MessageType_BuySuccess = 30210;
         public const int MessageType_CancleChargeing = 5121;
         public const int MessageType_ConfirmChargeing = 5122;
-        public const int MessageType_CurrencyChange = 800001317;
+        public const int MessageType_CurrencyChange = 1100;
         public const int S2C_BuyResult = 1303;
     }
 }

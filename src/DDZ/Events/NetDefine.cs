@@ -9,7 +9,7 @@ namespace DDZ
         public static class SLOT_EVENT_ID
         {
             public const int ET_PLAYER_EMOJI = 3090;
-            public const int ET_SHARE_TABLE_TIP = 800001334;
+            public const int ET_SHARE_TABLE_TIP = 3093;
         }
     }
 }

@@ -7,6 +7,6 @@ namespace DDZ
     public static class REvent
     {
         public const int TDTransformPosPlayerStart = 800001432;
-        public const int UPDATE_SHARE_TABLE_INFO_NOTICE = 800001433;
+        public const int UPDATE_SHARE_TABLE_INFO_NOTICE = 3093;
     }
 }

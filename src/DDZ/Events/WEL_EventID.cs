@@ -8,6 +8,6 @@ namespace DDZ
     {
         public const int ONREVCEIVED_SECCESSED = 800001494;
         public const int ONREWARD_GET_CHARGE_SUCCEED = 800001495;
-        public const int UIWIN_DATA_INIT = 800001496;
+        public const int UIWIN_DATA_INIT = 170000;
     }
 }
