@@ -9,7 +9,7 @@ namespace DDZ
         public const int MarblesCloseTurntable = 800000007;
         public const int MarblesDrawSend = 800000008;
         public const int MarblesHitRes = 800000009;
-        public const int MarblesRewardClose = 800000010;
+        public const int MarblesRewardClose = 400431;
         public const int MarblesRewardHit = 800000011;
     }
 }

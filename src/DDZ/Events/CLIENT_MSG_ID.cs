@@ -7,7 +7,7 @@ namespace DDZ
     public static class CLIENT_MSG_ID
     {
         public const int ES2C_DDZ_EGM_RECORD = 800000019;
-        public const int ES2C_DDZ_EGM_ROOM_DETAIL = 800000020;
+        public const int ES2C_DDZ_EGM_ROOM_DETAIL = 40321;
         public const int UPDATE_USER_DIAMONDS = 1100;
     }
 }

@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class ConstEventType
     {
-        public const int JiJiaChouJiangMainDataMassageBack = 800000033;
+        public const int JiJiaChouJiangMainDataMassageBack = 405002;
         public const int JiJiaChouJiangMainUIRedChange = 800000034;
     }
 }

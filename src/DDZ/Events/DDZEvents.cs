@@ -8,10 +8,10 @@ namespace DDZ
     {
         public const int DividingSelfGuanEgg_ClickButton = 800000083;
         public const int TEAMUP_CANCEL_MATCH = 800000084;
-        public const int TEAMUP_CHAT = 800000085;
+        public const int TEAMUP_CHAT = 400019;
         public const int TEAMUP_TEAMMATE_MATCH = 800000086;
-        public const int TEAMUP_TEAM_INFO_UPDATE = 800000087;
-        public const int TEAMUP_TEAM_JOINED = 800000088;
-        public const int TEAMUP_TEAM_NOT_EXIST = 800000089;
+        public const int TEAMUP_TEAM_INFO_UPDATE = 400015;
+        public const int TEAMUP_TEAM_JOINED = 400018;
+        public const int TEAMUP_TEAM_NOT_EXIST = 400016;
     }
 }

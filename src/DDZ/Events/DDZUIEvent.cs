@@ -8,11 +8,11 @@ namespace DDZ
     {
         public const int Base_ScreenAdjust = 190000;
         public const int EnterRoom_Start = 800000093;
-        public const int LegendWish_RefreshFirshReward = 800000094;
-        public const int LegendWish_RefreshLuckyInfo = 800000095;
-        public const int LegendWish_RefreshWishBtnState = 800000096;
-        public const int LegendWish_RefreshWishList = 800000097;
-        public const int LegendWish_ShowRewardAni = 800000098;
+        public const int LegendWish_RefreshFirshReward = 406009;
+        public const int LegendWish_RefreshLuckyInfo = 406011;
+        public const int LegendWish_RefreshWishBtnState = 406014;
+        public const int LegendWish_RefreshWishList = 406001;
+        public const int LegendWish_ShowRewardAni = 406013;
         public const int OpenBuyCoinPackage = 800000099;
         public const int UpdateScoreRecords = 800000100;
     }

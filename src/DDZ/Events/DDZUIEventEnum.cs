@@ -10,6 +10,6 @@ namespace DDZ
         public const int DDZUI_BLESSING_BAG_REQ_DATA_SUCCESS = 800000102;
         public const int DDZUI_BLESSING_BAG_REQ_EXTRACT_SUCCESS = 800000103;
         public const int DDZUI_BUY_SUCCESS_EVENT = 30210;
-        public const int DDZ_UI_BALINKO_ZHANLING_CELL_CLICK = 800000104;
+        public const int DDZ_UI_BALINKO_ZHANLING_CELL_CLICK = 400435;
     }
 }

@@ -6,14 +6,14 @@ namespace DDZ
     /// </summary>
     public static class DefendingAnchorEvent
     {
-        public const int DefendingAnchorAttack = 800000120;
-        public const int DefendingAnchorDestroy = 800000121;
-        public const int DefendingAnchorDonateResult = 800000122;
+        public const int DefendingAnchorAttack = 104007;
+        public const int DefendingAnchorDestroy = 10416;
+        public const int DefendingAnchorDonateResult = 104103;
         public const int DefendingAnchorInfo = 49012;
         public const int DefendingAnchorRank = 104100;
-        public const int DefendingAnchorRevive = 800000123;
-        public const int DefendingAnchorRoundStart = 800000124;
-        public const int DefendingAnchorSignIn = 800000125;
-        public const int DefendingAnchorSignOut = 800000126;
+        public const int DefendingAnchorRevive = 10408;
+        public const int DefendingAnchorRoundStart = 10409;
+        public const int DefendingAnchorSignIn = 104005;
+        public const int DefendingAnchorSignOut = 104006;
     }
 }

@@ -10,7 +10,7 @@ namespace DDZ
         public const int EVENT_EXPLODE_PLANE = 800000144;
         public const int EVENT_JABEI_SUPER = 800000145;
         public const int EVENT_OP_MY = 800000146;
-        public const int FanWatchWaitEvent = 800000147;
+        public const int FanWatchWaitEvent = 400204;
         public const int FansMatchAnchorLsitEvent = 800000148;
         public const int FansMatchCreateCheckEvent = 800000149;
         public const int FansMatchCreateEvent = 800000150;

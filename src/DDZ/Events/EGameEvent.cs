@@ -20,9 +20,9 @@ namespace DDZ
         public const int TopUserDataChange = 1100;
         public const int TrackingSystemOptions = 800000196;
         public const int TurntableReopenCoinBubbleTips = 800000197;
-        public const int UI_MAIl_Adjust = 800000198;
-        public const int UI_MAIl_All = 800000199;
-        public const int UI_MAIl_Item = 800000200;
+        public const int UI_MAIl_Adjust = 6005;
+        public const int UI_MAIl_All = 6004;
+        public const int UI_MAIl_Item = 6006;
         public const int UpdateMainUI = 800000201;
         public const int User_UpdateUserVipLevel = 400500;
     }

@@ -9,7 +9,7 @@ namespace DDZ
         public const int UI_ZHUBO_PK__CLOSE = 401800;
         public const int UI_ZHUBO_PK__REFRESH = 800000208;
         public const int UI_ZHUBO_PK__REFRESH_CHIPS = 800000209;
-        public const int UI_ZHUBO_PK__START = 800000210;
-        public const int UI_ZHUBO_PK__TIP = 800000211;
+        public const int UI_ZHUBO_PK__START = 49032;
+        public const int UI_ZHUBO_PK__TIP = 49033;
     }
 }

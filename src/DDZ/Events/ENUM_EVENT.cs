@@ -7,7 +7,7 @@ namespace DDZ
     public static class ENUM_EVENT
     {
         public const int POKER_SHOW_COMMON = 800000212;
-        public const int POKER_SHOW_LINGQI = 800000213;
+        public const int POKER_SHOW_LINGQI = 50000;
         public const int SYS_SHOW_MAINVIEW = 800000214;
     }
 }

@@ -14,7 +14,7 @@ namespace DDZ
         public const int LobbyEnterFreshFc = 800000291;
         public const int LobbyEnterRefreshUI = 800000292;
         public const int NettyEventSnipingStart = 800000293;
-        public const int NettyEventSnipingStatus = 800000294;
+        public const int NettyEventSnipingStatus = 49017;
         public const int Normal4LeaveTable = 800000295;
         public const int PDKLeaveTable = 800000296;
         public const int RequestTargetInfoFinish = 800000297;

@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class EventCenterKey
     {
-        public const int AcGoldenTowerWipeEnd = 800000301;
+        public const int AcGoldenTowerWipeEnd = 400420;
         public const int HidePiPei = 800000302;
     }
 }

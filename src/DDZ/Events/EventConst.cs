@@ -9,12 +9,12 @@ namespace DDZ
         public const int BindPhoneRedPointRefresh = 800000331;
         public const int DDZRefreshDecorationEvent = 12008;
         public const int DaougeLimitMatch_Update_Red = 800000332;
-        public const int DdzCanjuGameReady = 800000333;
-        public const int DdzCanjuGoodgameEnd = 800000334;
-        public const int DdzCanjuPauseRefresh = 800000335;
-        public const int DdzCanjuReceiveMsg = 800000336;
+        public const int DdzCanjuGameReady = 40318;
+        public const int DdzCanjuGoodgameEnd = 40317;
+        public const int DdzCanjuPauseRefresh = 40320;
+        public const int DdzCanjuReceiveMsg = 40319;
         public const int DdzReconnect2Lobby = 800000337;
-        public const int DefendingAnchor_RefreshUI = 800000338;
+        public const int DefendingAnchor_RefreshUI = 10415;
         public const int EventConst_UpdateDizhuCollect = 800000339;
         public const int EventConst_UpdateDizhuManual = 800000340;
         public const int ExitTableToLobbyForBankrupt = 400301;
@@ -65,7 +65,7 @@ namespace DDZ
         public const int RefreshTaskBtn = 41920;
         public const int ShowTablePushType = 800000384;
         public const int ShowUserInvisibleTip = 800000385;
-        public const int SniperAnchor_RefreshUI = 800000386;
+        public const int SniperAnchor_RefreshUI = 49006;
         public const int SwitchStoreTab = 800000387;
         public const int UI_StoreBackButtonDown = 800000388;
         public const int UPDATE_300152 = 800000389;

@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class EventID
     {
-        public const int ACTIVITY_FUNSWELFARE_RECEIEVE = 800000729;
+        public const int ACTIVITY_FUNSWELFARE_RECEIEVE = 5330;
         public const int AcSignInPieceInfo = 400030;
         public const int AcSignInUnlockInfo = 400031;
         public const int BANKRUPT_TO_LOBBY = 400301;
@@ -16,12 +16,12 @@ namespace DDZ
         public const int BROCAST_PEAKMATCH_TRIGGER = 800000733;
         public const int BROCAST_SMALL_TARGET = 800000734;
         public const int BUY_SUCCESS = 30210;
-        public const int BajieTurnTable_PlayGacha_Fail = 800000735;
-        public const int BajieTurnTable_PlayGacha_Success = 800000736;
-        public const int BajieTurnTable_Update = 800000737;
+        public const int BajieTurnTable_PlayGacha_Fail = 401605;
+        public const int BajieTurnTable_PlayGacha_Success = 401601;
+        public const int BajieTurnTable_Update = 401600;
         public const int BullentionVideoSuccess = 1307;
         public const int CLICK_CARD_BACK = 800000738;
-        public const int CLOSE_DOUSHEN_RETURN = 800000739;
+        public const int CLOSE_DOUSHEN_RETURN = 403303;
         public const int CLOSE_PRE_VIEW = 160012;
         public const int CLOSE_VIEW = 800000740;
         public const int CLOSE_VIEW_TO_LOBBY = 800000741;
@@ -50,7 +50,7 @@ namespace DDZ
         public const int EI_UPDATE_DT_DAILY_TASK = 800000762;
         public const int EVENT_315_ZAPAN_INFO_UPDATE = 800000763;
         public const int EVENT_315_ZAPAN_REWARD = 800000764;
-        public const int EVENT_ARENA_SHARE = 800000765;
+        public const int EVENT_ARENA_SHARE = 81003;
         public const int EVENT_CLOSE_UI_SHUDOWN = 800000766;
         public const int EVENT_DUAL_DAN_SPRINT_INFO = 800000767;
         public const int EVENT_HIDE_UI = 800000768;
@@ -69,7 +69,7 @@ namespace DDZ
         public const int EVT_DEFENDING_ANCHOR_CLOSE = 800000781;
         public const int EVT_DEFENDING_ANCHOR_INFOS = 800000782;
         public const int EVT_DEFENDING_ANCHOR_OVER = 49019;
-        public const int EVT_DEFENDING_MATCHING_RADAR_ITENS = 800000783;
+        public const int EVT_DEFENDING_MATCHING_RADAR_ITENS = 10410;
         public const int EVT_UPDATE_ROOM = 800000784;
         public const int EVT_XIANNAN_MIRROR_CLOSE = 800000785;
         public const int EggCardShowCantAffordOp = 800000786;
@@ -109,8 +109,8 @@ namespace DDZ
         public const int LXBHomeViewGoudGroup = 800000817;
         public const int LingjiManaUpdate = 800000818;
         public const int Lion_Dance_Check_Con_Cnt = 800000819;
-        public const int LuckyEggBreakEggSuccess = 800000820;
-        public const int LuckyEggInfoChangeOnAnim = 800000821;
+        public const int LuckyEggBreakEggSuccess = 400700;
+        public const int LuckyEggInfoChangeOnAnim = 400701;
         public const int MAIN_PAGE_PRIVILEGE_UPDATE = 800000822;
         public const int MEDAL_NOT_ENOUGH = 800000823;
         public const int MIRROR_GAME_END = 800000824;
@@ -127,7 +127,7 @@ namespace DDZ
         public const int N4_TABLE_DISMISS = 800000834;
         public const int NEW_USER_TIP_SHOW = 800000835;
         public const int NTF_DRAGON_SKIN_LEVEL_UP = 800000836;
-        public const int NTF_LEVEL_UP = 800000837;
+        public const int NTF_LEVEL_UP = 404001;
         public const int ON_AGREEMENT_CHANGE = 800000838;
         public const int ON_GOFAST_CHIP_ENTER_FINISH = 800000839;
         public const int ON_GOFAST_CHIP_MATCH_END = 800000840;
@@ -173,7 +173,7 @@ namespace DDZ
         public const int SELF_POCHAN_DIALY_END = 800000876;
         public const int SET_KEEP_WIN_STREAK_SUCCESS = 800000877;
         public const int SHOW_BACK_LOGINUI = 65402;
-        public const int SNIPER_STATUS_UPDATE = 800000879;
+        public const int SNIPER_STATUS_UPDATE = 49017;
         public const int SYSTEM_COMPETITION_RANK_BTN_CLICK = 800000880;
         public const int ScreenAdjust = 190000;
         public const int ShowPanels = 800000881;
@@ -189,8 +189,8 @@ namespace DDZ
         public const int TIP_HIDE = 800000888;
         public const int TablePlayerInfo = 800000889;
         public const int TableStart = 3004;
-        public const int TalnotiaZBControlMgr_RefreshInfo = 800000890;
-        public const int TalnotiaZBControlMgr_RefreshReset = 800000891;
+        public const int TalnotiaZBControlMgr_RefreshInfo = 210701;
+        public const int TalnotiaZBControlMgr_RefreshReset = 210702;
         public const int TaskAchievement_Popup_table = 800000892;
         public const int TotalRechargeMgr_ReceiveSucceed = 800000893;
         public const int TotalRechargeMgr_RefreshInfo = 800000894;
@@ -203,7 +203,7 @@ namespace DDZ
         public const int UIGemShopInfoChange = 800000901;
         public const int UIRegressLoginMonthCardItem_SHOW_TIMEDES = 65403;
         public const int UI_CARD_COLLECT_RECEIVE_ICON_MSG = 800000903;
-        public const int UI_CARD_COLLECT_RECEIVE_MSG = 800000904;
+        public const int UI_CARD_COLLECT_RECEIVE_MSG = 111101;
         public const int UI_GAME_WIN_CHECK_HAS_TASK_BTN = 800000905;
         public const int UI_GAME_WIN_TASK_RED_POINT = 800000906;
         public const int UI_HALL_SHOW_TABLE_TASK_PREVIEW = 800000907;
@@ -226,7 +226,7 @@ namespace DDZ
         public const int UTV2DayReport = 800000918;
         public const int UpdataScoreWin = 800000919;
         public const int UpdateCardsType = 800000920;
-        public const int UpdateLuckyEggView = 800000921;
+        public const int UpdateLuckyEggView = 400702;
         public const int UpdateLuckyIceFishStoreList = 220102;
         public const int UpdateQQGroupShow = 800000922;
         public const int UpdateSupei = 180052;
@@ -296,8 +296,8 @@ namespace DDZ
         public const int MyDecorationAck = 4206;
         public const int ON_POP_NEW_STORE_VIEW = 800001008;
         public const int ON_SELECTED_PLAYCARD = 20203;
-        public const int OnBindPhoneTipError = 800001009;
-        public const int OnCarnivalExchangeInfoResp = 800001010;
+        public const int OnBindPhoneTipError = 42001;
+        public const int OnCarnivalExchangeInfoResp = 44102;
         public const int OnChatConfig = 3090;
         public const int OnMyOperatingCantAffordChange = 800001011;
         public const int OnMyPlayerOperateTimeOver = 800001012;
@@ -305,8 +305,8 @@ namespace DDZ
         public const int OnRefreshBindPhoneReward = 800001014;
         public const int OnRefreshCarnivalContentUI = 800001015;
         public const int OnRefreshCarnvalTabRedUI = 800001016;
-        public const int OnRefreshDailyBoxContentUI = 800001017;
-        public const int OnRefreshDailyBoxOpenAnimUI = 800001018;
+        public const int OnRefreshDailyBoxContentUI = 44100;
+        public const int OnRefreshDailyBoxOpenAnimUI = 44101;
         public const int OpenStoreInGame = 800001019;
         public const int PaySuccessForKeepWinStreak = 800001020;
         public const int PerformanceTest = 800001021;

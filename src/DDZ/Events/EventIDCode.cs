@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class EventIDCode
     {
-        public const int ON_DARK_CARDS_KING_UPDATE = 800000951;
-        public const int ON_OPEN_DARK_CARDS_KING = 800000952;
+        public const int ON_DARK_CARDS_KING_UPDATE = 5852;
+        public const int ON_OPEN_DARK_CARDS_KING = 5851;
     }
 }

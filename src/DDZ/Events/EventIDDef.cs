@@ -6,11 +6,11 @@ namespace DDZ
     /// </summary>
     public static class EventIDDef
     {
-        public const int AUTO_SHOW_CARDRECORDER = 800000953;
-        public const int BUY_ITEM_SUCCESS = 800000954;
-        public const int CARD_RECORDER_LEFT_COUNT_CHANGE = 800000955;
+        public const int AUTO_SHOW_CARDRECORDER = 3043;
+        public const int BUY_ITEM_SUCCESS = 3055;
+        public const int CARD_RECORDER_LEFT_COUNT_CHANGE = 3056;
         public const int MARKER_SHOW = 800000956;
         public const int OPEN_SHOW_CARD_RECORDER = 800000957;
-        public const int RECORDER_DATAS = 800000958;
+        public const int RECORDER_DATAS = 3042;
     }
 }

@@ -11,7 +11,7 @@ namespace DDZ
         public const int FansMatchListCompleted = 180052;
         public const int GAME_GUIDE_REWARD_CLOSE = 800000978;
         public const int GAME_GUIDE_SHOW_ICON = 800000979;
-        public const int GAME_GUIDE_UPDATE_EXTRA_REWARDS = 800000980;
+        public const int GAME_GUIDE_UPDATE_EXTRA_REWARDS = 180053;
         public const int GAME_GUIDE_UPDATE_ITEMS = 800000981;
         public const int ROOM_GIVE_UP_ROOM = 800000982;
         public const int TABLE_GIVE_UP_JINGDIAN = 800000983;

@@ -14,7 +14,7 @@ namespace DDZ
         public const int ShowTotalRechargeViewBtn = 800001075;
         public const int TotalRechargeInfoRsp = 49012;
         public const int TotalRechargeInfoRspRefresh = 800001076;
-        public const int TotalRechargeMask = 800001077;
+        public const int TotalRechargeMask = 130004;
         public const int TreasureBowlUpdateState = 800001078;
         public const int WIN_ADD_HUIZHANG = 800001079;
     }

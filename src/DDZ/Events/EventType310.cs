@@ -13,13 +13,13 @@ namespace DDZ
         public const int FansMatch_MatchRankListBack = 800001090;
         public const int FansMatch_RankAnchorHistoryBack = 800001091;
         public const int FansMatch_RankUserHistoryBack = 800001092;
-        public const int FansMatch_ReceiveRewardBack = 800001093;
+        public const int FansMatch_ReceiveRewardBack = 400230;
         public const int FansMatch_ReceiveRewardFail = 800001094;
         public const int FansMatch_ReviveConfirm = 800001095;
-        public const int FansMatch_ReviveStart = 800001096;
+        public const int FansMatch_ReviveStart = 400240;
         public const int FansMatch_Signup = 800001097;
-        public const int FansMatch_SimpleRulesBack = 800001098;
-        public const int FansMatch_TableShow = 800001099;
+        public const int FansMatch_SimpleRulesBack = 400233;
+        public const int FansMatch_TableShow = 400205;
         public const int FansMatch_Update = 800001100;
     }
 }

@@ -6,9 +6,9 @@ namespace DDZ
     /// </summary>
     public static class GameMsgDefine
     {
-        public const int DefendingAnchorDonateNotify = 800001243;
-        public const int DefendingAnchorDonateRes = 800001244;
-        public const int DefendingAnchorUserInfoNotify = 800001245;
+        public const int DefendingAnchorDonateNotify = 104102;
+        public const int DefendingAnchorDonateRes = 104103;
+        public const int DefendingAnchorUserInfoNotify = 104104;
         public const int LoadMainView = 800001246;
         public const int ZhongchuDouyinStoreView = 800001247;
     }

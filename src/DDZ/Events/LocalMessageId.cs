@@ -6,8 +6,8 @@ namespace DDZ
     /// </summary>
     public static class LocalMessageId
     {
-        public const int LocalMessagePeakMatchSendGift = 800001271;
-        public const int LocalMessageRankList = 800001272;
-        public const int LocalMessageRankListNextPage = 800001273;
+        public const int LocalMessagePeakMatchSendGift = 401158;
+        public const int LocalMessageRankList = 401150;
+        public const int LocalMessageRankListNextPage = 401151;
     }
 }

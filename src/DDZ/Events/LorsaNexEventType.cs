@@ -15,9 +15,9 @@ namespace DDZ
     /// </summary>
     public static class LorsanexEventType
     {
-        public const int CancleBuyToUpdateView = 800001283;
-        public const int ChargeFailed = 800001284;
-        public const int ChargeSucceed = 800001285;
+        public const int CancleBuyToUpdateView = 5121;
+        public const int ChargeFailed = 5104;
+        public const int ChargeSucceed = 5103;
         public const int CloseStoreView = 800001286;
         public const int CommonNotifyItemsRewards = 800001287;
         public const int OnReqDataStatus = 800001288;
@@ -25,7 +25,7 @@ namespace DDZ
         public const int ReqDataOverAndUpdateText = 800001290;
         public const int StartCharge = 800001291;
         public const int StoreShowRewardAndClose = 800001292;
-        public const int UpdateCumulativeRechargeView = 800001293;
+        public const int UpdateCumulativeRechargeView = 300510;
         public const int UpdateDailyTreasureHuntView = 800001294;
         public const int UpdateLeftTime = 800001295;
         public const int UpdateStoreDataStatus = 800001296;

@@ -6,6 +6,6 @@ namespace DDZ
     /// </summary>
     public static class MSDKEvent
     {
-        public const int PLAY_VOICE = 800001309;
+        public const int PLAY_VOICE = 4000;
     }
 }

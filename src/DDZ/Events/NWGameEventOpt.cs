@@ -6,9 +6,9 @@ namespace DDZ
     /// </summary>
     public static class NWGameEventOpt
     {
-        public const int BOMB_SETTLE = 800001330;
-        public const int NEW_ROUND = 800001331;
-        public const int TRICK_SETTLE = 800001332;
-        public const int UPDATE_SCORE_SHEET = 800001333;
+        public const int BOMB_SETTLE = 61013;
+        public const int NEW_ROUND = 61015;
+        public const int TRICK_SETTLE = 61012;
+        public const int UPDATE_SCORE_SHEET = 61010;
     }
 }

@@ -8,9 +8,9 @@ namespace DDZ
     {
         public const int UI_ACTION_MONSTER_ATTACK = 800001425;
         public const int UI_ACTION_MONSTER_BASE_REFRESH = 800001426;
-        public const int UI_ACTION_MONSTER_ITEM_REFRESH = 800001427;
-        public const int UI_ACTION_MONSTER_RANK = 800001428;
-        public const int UI_ACTION_MONSTER_TASK_REFRESH = 800001429;
+        public const int UI_ACTION_MONSTER_ITEM_REFRESH = 402004;
+        public const int UI_ACTION_MONSTER_RANK = 402005;
+        public const int UI_ACTION_MONSTER_TASK_REFRESH = 402001;
         public const int UI_ACTION_MONSTER_TASK_REWARD_REFRESH = 800001430;
     }
 }

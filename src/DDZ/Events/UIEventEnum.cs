@@ -9,7 +9,7 @@ namespace DDZ
         public const int Event_Hall_LuckyHunt = 800001467;
         public const int Event_Hall_LuckyHuntGuideReward = 800001468;
         public const int Event_Hall_LuckyHuntHideRedPointTips = 800001469;
-        public const int Event_Hall_LuckyHuntOpenBox = 800001470;
+        public const int Event_Hall_LuckyHuntOpenBox = 300402;
         public const int Event_Hall_LuckyHuntTipsShowGuide = 800001471;
     }
 }

@@ -9,10 +9,10 @@ namespace DDZ
         public const int Guide_TALVARIO_Tran_chat_Period = 40601;
         public const int Guide_TALVARIO_Tran_chat_Reward = 40600;
         public const int Guide_TALVARIO_Tran_chat_TryOut = 40602;
-        public const int LUCKYHUNT_BOX_TO_REWARD_BY_GUIDE = 800001472;
+        public const int LUCKYHUNT_BOX_TO_REWARD_BY_GUIDE = 300412;
         public const int LUCKYHUNT_CALL_SHOW_GUIDE = 800001473;
         public const int LUCKYHUNT_CHANGE_CUR_GUIDE = 800001474;
-        public const int LUCKYHUNT_END_FIRST_GUIDE = 800001475;
+        public const int LUCKYHUNT_END_FIRST_GUIDE = 300413;
         public const int LUCKYHUNT_END_REWARD_TIP_GUIDE = 800001476;
         public const int LUCKYHUNT_GUIDE_REWARD = 800001477;
         public const int LUCKYHUNT_INFO_RES = 800001478;

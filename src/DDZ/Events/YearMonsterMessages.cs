@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class YearMonsterMessages
     {
-        public const int MSG_YEAR_MONSTER_ATTACK_INFO_ERROR_TIP = 800001498;
+        public const int MSG_YEAR_MONSTER_ATTACK_INFO_ERROR_TIP = 140005;
         public const int MSG_YEAR_MONSTER_ATTACK_INFO_INIT = 800001499;
         public const int MSG_YEAR_MONSTER_BAOZHU_COUNT_UPDATE = 800001500;
         public const int MSG_YEAR_MONSTER_DAILY_GIFT_BTN_REFRESH = 800001501;
