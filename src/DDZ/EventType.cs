@@ -216,7 +216,7 @@ namespace DDZ
         public const int CHANGE_MY_DECORATION = 4206;
         public const int CarnivalRequestRed = 800001508;
         public const int CarnivalRequestSignIn = 800001509;
-        public const int CarnivalRequestTabRed = 800001510;
+        public const int CarnivalRequestTabRed = 800001016;
         public const int ClickBtnReportEvent = 800001511;
         public const int CloseCommonActivityMainPop = 800001512;
         public const int DDZGuagEGai_PlayerChat = 3090;

@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class ConstantEvent
     {
-        public const int GLORY_ROAD_INIT_SUCC = 800000043;
+        public const int GLORY_ROAD_INIT_SUCC = 48000;
         public const int GLORY_ROAD_RANK_SET_DATA = 800000044;
     }
 }

@@ -11,6 +11,6 @@ namespace DDZ
         public const int ZNDFW_TURINTABLE_PLAY_LINGQUAN = 800000185;
         public const int ZNDFW_TURNABLE_UPDATE_TURNTABLE_REWARD = 800000186;
         public const int ZNDFW_UPDATE_TASK_DETAIL_INFO = 401157;
-        public const int ZNDFW_UPDATE_USER_OPERATE_STATE = 800000187;
+        public const int ZNDFW_UPDATE_USER_OPERATE_STATE = 800000118;
     }
 }

@@ -10,15 +10,15 @@ namespace DDZ
         public const int UpdateFuDaiRedPoint = 800000274;
         public const int VillageAnchor_AddOneSheep = 800000275;
         public const int VillageAnchor_Collect = 800000276;
-        public const int VillageAnchor_CollectTimes = 800000277;
-        public const int VillageAnchor_Collect_Notice = 800000278;
+        public const int VillageAnchor_CollectTimes = 800000682;
+        public const int VillageAnchor_Collect_Notice = 800000685;
         public const int VillageAnchor_Feed = 800000279;
-        public const int VillageAnchor_FeedTimes = 800000280;
+        public const int VillageAnchor_FeedTimes = 800000683;
         public const int VillageAnchor_Introduction = 800000281;
-        public const int VillageAnchor_News = 800000282;
+        public const int VillageAnchor_News = 800000696;
         public const int VillageAnchor_ResetSheepfold = 800000283;
         public const int VillageAnchor_UpDateSelectState = 800000284;
-        public const int VillageAnchor_UpDateSheepWorth = 800000285;
+        public const int VillageAnchor_UpDateSheepWorth = 800000680;
         public const int VillageAnchor_UpDateSheeps = 800000286;
     }
 }

@@ -11,7 +11,7 @@ namespace DDZ
         public const int HomepageGuideJiesuanFinished = 800000289;
         public const int JDLeaveTable = 800000290;
         public const int LobbyEnterBtnClick = 20011203;
-        public const int LobbyEnterFreshFc = 800000291;
+        public const int LobbyEnterFreshFc = 800001389;
         public const int LobbyEnterRefreshUI = 800000292;
         public const int NettyEventSnipingStart = 800000293;
         public const int NettyEventSnipingStatus = 49017;

@@ -48,7 +48,7 @@ namespace DDZ
         public const int Hall_playModeChallengeTip = 800000368;
         public const int Hall_updateNewcomerGuideEntanceRedData = 800000369;
         public const int JieSuan_KeepWinStreakSuccess = 800000370;
-        public const int JieSuan_PaySuccessForKeepWinStreak = 800000371;
+        public const int JieSuan_PaySuccessForKeepWinStreak = 800000857;
         public const int JieSuan_ReturnLostMedalsProtectTitle = 800000372;
         public const int JieSuan_ShowJiesuanBtn = 800000373;
         public const int OnCheckClickDecorationData = 800000374;

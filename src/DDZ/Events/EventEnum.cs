@@ -149,7 +149,7 @@ namespace DDZ
         public const int RECONNECT_LOGIC2LOBBY = 800000618;
         public const int REQ_DECORATION_DATA = 800000619;
         public const int REQ_JIJIACHOUJIANG_ANI = 800000620;
-        public const int RaceWinKeepPaySuccess = 800000621;
+        public const int RaceWinKeepPaySuccess = 800000857;
         public const int RaceWinKeepSuccess = 800000622;
         public const int ReceiveAnchorRecordList = 14001;
         public const int RechargeSuccess = 5103;
@@ -231,7 +231,7 @@ namespace DDZ
         public const int UpdateShareInviteCode_3005 = 800000677;
         public const int UpdateUserChip = 1100;
         public const int UserBagReddotMsg = 800000678;
-        public const int VideoGameWin = 800000679;
+        public const int VideoGameWin = 800001068;
         public const int VillageOfAnchorFeedUpAllSheepValue = 800000680;
         public const int VillageOfAnchorFeedUpCollectSheep = 800000681;
         public const int VillageOfAnchorFeedUpdataCollectTime = 800000682;
@@ -252,9 +252,9 @@ namespace DDZ
         public const int VillageOfAnchorUpdataView = 800000697;
         public const int VillageOfAnchorUpdateStatusInfo = 800000698;
         public const int XL_initTipRes = 800000699;
-        public const int YearMasterBtnGift = 800000700;
-        public const int YearMasterRedpoint = 800000701;
-        public const int YearMasterUpdateInfo = 800000702;
+        public const int YearMasterBtnGift = 800001501;
+        public const int YearMasterRedpoint = 800001506;
+        public const int YearMasterUpdateInfo = 800001502;
         public const int YearMasterViewChange = 140004;
         public const int _ClearEffectPool = 800000704;
         public const int _StopAllEffect = 800000705;
@@ -287,7 +287,7 @@ namespace DDZ
         {
             public const int RefreshBindPhoneRed_42000 = 42000;
             public const int SecondaryHallViewJustRefreshData_3002 = 800000721;
-            public const int UpdateGlobalRoadLevel_48000 = 800000722;
+            public const int UpdateGlobalRoadLevel_48000 = 48000;
             public const int UpdateTableItems_5703 = 800000723;
         }
     }

@@ -77,7 +77,7 @@ namespace DDZ
         public const int EnterQuickMainView = 800000788;
         public const int EventID_CHANGE_TALK_STATE = 800000789;
         public const int FANS_MATCH_INFO_UPDATE_UPDATE = 800000790;
-        public const int FANS_MATCH_PREPARE = 800000791;
+        public const int FANS_MATCH_PREPARE = 400236;
         public const int FHDBStartGame = 800000792;
         public const int FansMatchAnchorHistoryResult = 800000793;
         public const int FansMatchAnchorListChanged = 800000794;
@@ -131,7 +131,7 @@ namespace DDZ
         public const int ON_AGREEMENT_CHANGE = 800000838;
         public const int ON_GOFAST_CHIP_ENTER_FINISH = 800000839;
         public const int ON_GOFAST_CHIP_MATCH_END = 800000840;
-        public const int ON_LOBBY_ACTIVITY_ICON_COUNTDOWN_UPDATE = 800000841;
+        public const int ON_LOBBY_ACTIVITY_ICON_COUNTDOWN_UPDATE = 800001387;
         public const int ON_LOBBY_ENLARGE_DRAWER_COLLPASSE = 800000842;
         public const int ON_PREVIEW_TABLE_CLOSE = 800000843;
         public const int ON_UPDATE_LOBBY_ACTIVITY_ICON_REDPOINT = 800000844;
@@ -148,7 +148,7 @@ namespace DDZ
         public const int OnTurntableHide = 400038;
         public const int OnTurntableShow = 400037;
         public const int OnWinChipChallengeHide = 800000855;
-        public const int PAY_SUCCESS = 800000856;
+        public const int PAY_SUCCESS = 800000857;
         public const int PAY_SUCCESS_FOR_KEEP_WIN_STREAK = 800000857;
         public const int PRIVILEGE_INFO_UPDATE = 800000858;
         public const int PRIVILEGE_LEVEL_UP = 800000859;
@@ -209,12 +209,12 @@ namespace DDZ
         public const int UI_HALL_SHOW_TABLE_TASK_PREVIEW = 800000907;
         public const int UI_HALL_TABLE_TASK_OVER = 800000908;
         public const int UI_KEEP_WIN_STREAK_SUCCESS = 800000909;
-        public const int UI_PAY_SUCCESS_KEEP_WIN_STERAK = 800000910;
+        public const int UI_PAY_SUCCESS_KEEP_WIN_STERAK = 800000857;
         public const int UI_RETURN_LOST_MEDALS_PROTECT_TITLE_CHANGE = 800000911;
         public const int UI_SHOW_JIESUAN_BTN = 800000912;
         public const int UI_SHOW_SYSTEM_COMPETITION_RANK = 800000913;
         public const int UI_TASK_REFRESH_MIN_UI = 41920;
-        public const int UI_VIDEOGAMEWIN_REFRESH = 800000914;
+        public const int UI_VIDEOGAMEWIN_REFRESH = 800001068;
         public const int UPDATE_EVERYONE_MY_DECORATION = 4206;
         public const int UPDATE_PUZZLE_INFO = 400030;
         public const int UPDATE_PUZZLE_PROCESS = 800000915;
@@ -231,12 +231,12 @@ namespace DDZ
         public const int UpdateQQGroupShow = 800000922;
         public const int UpdateSupei = 180052;
         public const int UserGemChange = 800000923;
-        public const int VIDEO_GAMEWIN = 800000924;
+        public const int VIDEO_GAMEWIN = 800001068;
         public const int Xuezhan_Game_Over = 800000925;
-        public const int YEARMONSTER_RANK_TYPE_1_VIEW_UPDATE = 800000926;
-        public const int YEARMONSTER_RANK_TYPE_2_VIEW_UPDATE = 800000927;
+        public const int YEARMONSTER_RANK_TYPE_1_VIEW_UPDATE = 800001503;
+        public const int YEARMONSTER_RANK_TYPE_2_VIEW_UPDATE = 800001504;
         public const int YEARMONSTER_RANK_VIEW_DRAG = 800000928;
-        public const int YEARMONSTER_TASK_VIEW_UPDATE = 800000929;
+        public const int YEARMONSTER_TASK_VIEW_UPDATE = 800001505;
         public const int ZNDFW_INFO = 800000930;
         public const int ZNDFW_PLAYER_DICE_COST = 800000931;
         public const int ZNDFW_PRODUCT = 800000932;
@@ -292,7 +292,7 @@ namespace DDZ
         public const int JDTableInteractionBtnClicked = 800001005;
         public const int KEEPWINSTREAKSUCCESS = 800001006;
         public const int Local_UpdateChip = 1100;
-        public const int MatchPlayerCoinSet2109 = 800001007;
+        public const int MatchPlayerCoinSet2109 = 2109;
         public const int MyDecorationAck = 4206;
         public const int ON_POP_NEW_STORE_VIEW = 800001008;
         public const int ON_SELECTED_PLAYCARD = 20203;
@@ -308,7 +308,7 @@ namespace DDZ
         public const int OnRefreshDailyBoxContentUI = 44100;
         public const int OnRefreshDailyBoxOpenAnimUI = 44101;
         public const int OpenStoreInGame = 800001019;
-        public const int PaySuccessForKeepWinStreak = 800001020;
+        public const int PaySuccessForKeepWinStreak = 800000857;
         public const int PerformanceTest = 800001021;
         public const int PlayerChat = 3090;
         public const int QUIT_FAKE = 60101;
