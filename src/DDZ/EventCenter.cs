@@ -232,9 +232,9 @@ namespace DDZ
             public const int DDZGUIDE_BTN_CANT_AFFORD = 4201;
             public const int DDZGUIDE_BTN_IGNORE_FORBID = 4202;
             public const int DDZTABLE_CHANGE_CARD_SHOW_STATUS = 20130;
-            public const int DDZTABLE_FAKETABLE_RE = 800000267;
+            public const int DDZTABLE_FAKETABLE_RE = 62001;
             public const int DDZTABLE_SHOWSELECTCARDS = 60001;
-            public const int DDZTABLE_START_SUPEI = 800000268;
+            public const int DDZTABLE_START_SUPEI = 800001438;
             public const int DDZ_TARGET_SHOW = 71400;
             public const int DDZ_UPDATE_MYPLAYER_DECORATION = 4206;
             public const int DEFORE_OPENCARD = 800000269;

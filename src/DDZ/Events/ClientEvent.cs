@@ -16,7 +16,7 @@ namespace DDZ
         public const int GDY_QuickStartError = 1312;
         public const int GDY_Reconnect2Game_Event = 1311;
         public const int GDY_Reconnect2Lobby_Event = 800000024;
-        public const int GDY_ReturnFakeTable = 800000025;
+        public const int GDY_ReturnFakeTable = 61001;
         public const int GDY_SelectCardPlayCard = 20203;
         public const int GDY_ShowSelectCardsTypeAniEvent = 60001;
         public const int Info_ChipsChange = 1100;
@@ -25,7 +25,7 @@ namespace DDZ
         public const int RefrashBuyCoin = 20302;
         public const int RegisterGuideCantAfford = 4201;
         public const int RegisterGuideReSelectCards = 4202;
-        public const int ResumeTable = 800000027;
+        public const int ResumeTable = 800000093;
         public const int SNIPER_ANCHOR_PLAY_EFF = 49005;
         public const int SNIPER_ANCHOR_PUSH_GAME_RESULT = 49004;
         public const int SNIPER_ANCHOR_PUSH_MATCH_RESULT = 49003;

@@ -6,6 +6,6 @@ namespace DDZ
     /// </summary>
     public static class DDZCommonEvent
     {
-        public const int MatchReturn = 800000048;
+        public const int MatchReturn = 20101;
     }
 }

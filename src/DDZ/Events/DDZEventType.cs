@@ -24,7 +24,7 @@ namespace DDZ
         public const int SetJiesuanPanelInitModeData = 800000078;
         public const int ShowRecordCount = 800000079;
         public const int ShowScoreboardBtn = 20301;
-        public const int StartSupei = 800000080;
+        public const int StartSupei = 800000710;
         public const int UnRegisterFAMMsg = 800000081;
         public const int UpdateDecoration = 12008;
         public const int WindowCloseInGame = 800000082;

@@ -36,7 +36,7 @@ namespace DDZ
         public const int OnSniperAnchorGameResult = 49004;
         public const int OnSniperAnchorMatchResult = 49003;
         public const int OnSniperAnchorPlaySniperEffect = 49005;
-        public const int OnStartSupei = 800000173;
+        public const int OnStartSupei = 800000631;
         public const int OnTableBuyCoinSuccess = 20302;
         public const int OnUpdateSystemCompetIsOpen = 71103;
     }

@@ -6,8 +6,8 @@ namespace DDZ
     /// </summary>
     public static class ENUM_EVENT
     {
-        public const int POKER_SHOW_COMMON = 800000212;
+        public const int POKER_SHOW_COMMON = 40004;
         public const int POKER_SHOW_LINGQI = 50000;
-        public const int SYS_SHOW_MAINVIEW = 800000214;
+        public const int SYS_SHOW_MAINVIEW = 20101;
     }
 }

@@ -9,7 +9,7 @@ namespace DDZ
         public const int ChangeDownCardHideCardShowTDLZ = 20130;
         public const int DestroyTDLZRecorder = 800000411;
         public const int DismissTableLzPanel = 800000412;
-        public const int PauseCountdown = 800000413;
+        public const int PauseCountdown = 40004;
         public const int ReturnFakeTable = 20201;
         public const int SelectedPlayCardTDLZ = 20203;
         public const int SetBaseCardShow = 20131;
@@ -21,6 +21,6 @@ namespace DDZ
         public const int dismissMagicExpression = 800000417;
         public const int jinbibuzuClose = 60004;
         public const int reconnect2Lobby = 800000419;
-        public const int startSupei = 800000420;
+        public const int startSupei = 800001106;
     }
 }

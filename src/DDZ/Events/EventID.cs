@@ -102,7 +102,7 @@ namespace DDZ
         public const int HideRoleView = 800000810;
         public const int InitWenjuanBonus = 800000811;
         public const int InitWenjuanView = 800000812;
-        public const int JIESUAN_BACK_CLICK = 800000813;
+        public const int JIESUAN_BACK_CLICK = 30030;
         public const int JIESUAN_BTNS_CHANGE = 800000814;
         public const int JingdianGameWinSuccess = 800000815;
         public const int KEEP_WIN_STREAK = 800000816;
@@ -124,7 +124,7 @@ namespace DDZ
         public const int MsgCrush_CancelLinxu = 800000831;
         public const int MsgCrush_FirstClick = 800000832;
         public const int MsgOneKeyReLogin = 800000833;
-        public const int N4_TABLE_DISMISS = 800000834;
+        public const int N4_TABLE_DISMISS = 40004;
         public const int NEW_USER_TIP_SHOW = 800000835;
         public const int NTF_DRAGON_SKIN_LEVEL_UP = 800000836;
         public const int NTF_LEVEL_UP = 404001;
@@ -316,11 +316,11 @@ namespace DDZ
         public const int REFRESH_LUCKY_FISH_ICE_POOL_ANIMATION = 800001024;
         public const int REFRESH_LUCKY_FISH_ICE_POOL_TICKET = 800001025;
         public const int RefreshTableGameResult = 20402;
-        public const int RequestOutMatch = 800001027;
+        public const int RequestOutMatch = 40004;
         public const int ReturnLostMedalsProtectTitle = 800001028;
         public const int RisePlayerCanAfford = 800001029;
         public const int SelfOutCardNumChange = 800001030;
-        public const int SendEnterGameRoom = 800001031;
+        public const int SendEnterGameRoom = 20401;
         public const int Send_Return2Lobby = 800001032;
         public const int SetGDYBombActiveCondition = 800001033;
         public const int SetSelectedTab = 800001034;

@@ -6,9 +6,9 @@ namespace DDZ
     /// </summary>
     public static class EventNames
     {
-        public const int CloseAllPlayChats = 800001082;
+        public const int CloseAllPlayChats = 62001;
         public const int EVENT_SCORE_RECORD = 800001083;
         public const int SEND_GDY_LDDZ_ZHONGZI_ANI = 800001084;
-        public const int TableExitStart = 800001085;
+        public const int TableExitStart = 40004;
     }
 }

@@ -11,7 +11,7 @@ namespace DDZ
         public const int GDY_ChipFlowCheck = 800001126;
         public const int GDY_PlayerCardRecoderRefresh = 800001127;
         public const int GDY_TABLE_HIDE = 800001128;
-        public const int ON_CLICK_JIESUAN_CONTINUEBTN = 800001129;
+        public const int ON_CLICK_JIESUAN_CONTINUEBTN = 61001;
         public const int SCORE_RECORD_UPDATE = 61010;
         public const int TRUST_ALLCARDSENDTIME = 60102;
     }
