@@ -116,7 +116,7 @@ namespace DDZ
         public const int JiesuanOpen = 800000596;
         public const int Jump_CloseRoleView = 800000597;
         public const int LEAVE_OBRESETTABLE = 40925;
-        public const int LaiZi_AppQuation_1309 = 800000598;
+        public const int LaiZi_AppQuation_1309 = 1309;
         public const int LandlordCard = 401106;
         public const int LogicPlayerChat = 3090;
         public const int MIANSHU_INFO_UPDATE = 46000;

@@ -255,7 +255,7 @@ namespace DDZ
         public const int reconnectBarEnded = 100;
         public const int scRefreshHallTxt = 800000946;
         public const int showTipCardsBtn = 800000947;
-        public const int startLinkOldRoom = 800000948;
+        public const int startLinkOldRoom = 1309;
         public const int userInfoUpdated = 1100;
     }
 

@@ -53,7 +53,7 @@ namespace DDZ
         public const int GuideSelectCard = 800001163;
         public const int HandGameServerResult = 1303;
         public const int LOBBY_MSG_GET_MONEY_CHANGE = 1100;
-        public const int LOBBY_RE_CONNECT_2_TABLE = 800001164;
+        public const int LOBBY_RE_CONNECT_2_TABLE = 1309;
         public const int LOBBY_STORE_INIT_PROP = 800001165;
         public const int LOBBY_SWITCH_TAB = 800001166;
         public const int MatchActShowEnd = 800001167;

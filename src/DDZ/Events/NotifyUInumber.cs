@@ -34,7 +34,7 @@ namespace DDZ
         public const int RefreshLobbyRightTopActBtn = 71601;
         public const int ResetHallSizeUpdate = 190000;
         public const int StartLobbyVideo = 800001069;
-        public const int Switch_roleId = 800001404;
+        public const int Switch_roleId = 800000946;
         public const int UI_Refresh_animator = 800001405;
         public const int UI_UserTitleInfo_Change = 800001066;
         public const int UI_UserTitleReward_RefreshSuccess = 800001067;
