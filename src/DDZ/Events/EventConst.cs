@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class EventConst
     {
-        public const int BindPhoneRedPointRefresh = 800000331;
+        public const int BindPhoneRedPointRefresh = 42000;
         public const int DDZRefreshDecorationEvent = 12008;
         public const int DaougeLimitMatch_Update_Red = 800000332;
         public const int DdzCanjuGameReady = 40318;

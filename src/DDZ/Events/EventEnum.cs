@@ -275,12 +275,12 @@ namespace DDZ
         {
             public const int ExitSecondaryHall = 800000713;
             public const int HideHall = 800000714;
-            public const int ResidentialActivityListUpdated = 800000715;
+            public const int ResidentialActivityListUpdated = 210501;
             public const int ShowGameGuide = 800000716;
-            public const int UpdateCardTypeCollect = 800000717;
+            public const int UpdateCardTypeCollect = 800000903;
             public const int openDefendingAchorList = 104018;
-            public const int settingRedPointUpdate = 800000718;
-            public const int updateGameGuideRewardIcon = 800000719;
+            public const int settingRedPointUpdate = 42000;
+            public const int updateGameGuideRewardIcon = 800000979;
             public const int updateUserInfo = 1100;
         }
         public static class EventId
