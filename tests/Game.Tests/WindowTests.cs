@@ -48,7 +48,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The lobby builds its activity icons from the hall info's icon layout; pressing one asks the server whether it is
+        /// The lobby builds its activity icons and banners from the hall info's icon layout; pressing one asks the server whether it is
         /// locked, and the unlocked answer opens the icon's window (mondayGift: the Monday gift shop).
         /// </summary>
         [Fact]
@@ -60,10 +60,14 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>(), 5));
             var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
 
+            Assert.Empty(lobby.GetComponentsInChildren<LobbyActScrollImg>(true));
             Reply("{\"cmd\":\"hall_info\",\"result\":{\"switchConf\":{},\"gamePlayCountCtrl\":{},\"hallLayoutAll\":{\"layout\":[]},\"sessions\":[]," +
-                "\"iconLayout\":{\"topRight\":[{\"showType\":1,\"iconList\":[{\"icon\":\"mondayGift\"}]}],\"left\":[]}}}");
+                "\"iconLayout\":{\"topRight\":[{\"showType\":1,\"iconList\":[{\"icon\":\"mondayGift\"}]}]," +
+                "\"left\":[{\"showType\":3,\"iconList\":[{\"icon\":\"signIn\"},{\"icon\":\"treasure\"}]}]}}}");
             LobbyActivityIconSingle icon = null;
             Assert.True(Engine.RunUntil(() => (icon = lobby.GetComponentsInChildren<LobbyActivityIconSingle>(true).FirstOrDefault(i => i.name == "mondayGift")) != null, 5));
+            // The left column's entry of showType 3 is a banner scrolling the icons it lists.
+            Assert.True(Engine.RunUntil(() => lobby.GetComponentsInChildren<LobbyActScrollImg>(true).Length > 0, 5));
 
             icon.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             Reply("{\"cmd\":\"dizhu\",\"result\":{\"action\":\"check_icon_lock\",\"isLocked\":0,\"icon\":\"mondayGift\"}}");
