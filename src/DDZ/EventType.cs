@@ -237,7 +237,7 @@ namespace DDZ
         public const int HTTPGameData = 1100;
         public const int HTTPPeakMatchFanRankList = 401150;
         public const int HTTPPeakMatchFanRankListNextPage = 401151;
-        public const int HTTPPeakMatchMySendGift = 800001527;
+        public const int HTTPPeakMatchMySendGift = 401158;
         public const int HideBannerAd = 800001528;
         public const int HuntSuccess = 210310;
         public const int JianJiangXQC_BaseInfo = 402000;
