@@ -7,8 +7,8 @@ namespace DDZ
     public static class ActivityEvent
     {
         public const int MarblesCloseTurntable = 800000007;
-        public const int MarblesDrawSend = 800000008;
-        public const int MarblesHitRes = 800000009;
+        public const int MarblesDrawSend = 800000660;
+        public const int MarblesHitRes = 800000662;
         public const int MarblesRewardClose = 400431;
         public const int MarblesRewardHit = 800000011;
     }

@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class DDZUIEventEnum
     {
-        public const int DDZUI_BALINKO_ZHANLING_SUCCESS_EVENT = 800000101;
+        public const int DDZUI_BALINKO_ZHANLING_SUCCESS_EVENT = 800000664;
         public const int DDZUI_BLESSING_BAG_REQ_DATA_SUCCESS = 800000102;
         public const int DDZUI_BLESSING_BAG_REQ_EXTRACT_SUCCESS = 800000103;
         public const int DDZUI_BUY_SUCCESS_EVENT = 30210;
