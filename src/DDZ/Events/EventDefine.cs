@@ -121,10 +121,10 @@ namespace DDZ
         public const int UpdateRuChangeTicket = 3003;
         public const int Update_Top_Assets = 1100;
         public const int VillageOfAnchorRefreshPanel = 800000515;
-        public const int XianHeGachaFail = 800000516;
+        public const int XianHeGachaFail = 800000427;
         public const int XianHeResetButton = 401604;
         public const int XianHeTurnTableReqBaseReasult = 800000517;
-        public const int XianHeTurnTableReqGetReasult = 800000518;
+        public const int XianHeTurnTableReqGetReasult = 800000426;
         public const int contPolarStarGetRewardResult = 800000519;
         public const int eAcceptShowAnimation = 800000520;
         public const int eActiveHallEntranceShow = 800000521;
