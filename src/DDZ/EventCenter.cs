@@ -168,7 +168,7 @@ namespace DDZ
             public const int Collection_RefreshView = 800000239;
             public const int ConnectServer = 800000240;
             public const int Doushen_IsClickedCollectionBtn = 800000241;
-            public const int RefreshHallUserDataInfo = 800000242;
+            public const int RefreshHallUserDataInfo = 1100;
             public const int SKClientMessage_PaySucceedRefresh = 800000243;
             public const int UpdateUserTopAssets = 1100;
         }
@@ -232,9 +232,9 @@ namespace DDZ
             public const int DDZGUIDE_BTN_CANT_AFFORD = 4201;
             public const int DDZGUIDE_BTN_IGNORE_FORBID = 4202;
             public const int DDZTABLE_CHANGE_CARD_SHOW_STATUS = 20130;
-            public const int DDZTABLE_FAKETABLE_RE = 800000267;
+            public const int DDZTABLE_FAKETABLE_RE = 62001;
             public const int DDZTABLE_SHOWSELECTCARDS = 60001;
-            public const int DDZTABLE_START_SUPEI = 800000268;
+            public const int DDZTABLE_START_SUPEI = 800001438;
             public const int DDZ_TARGET_SHOW = 71400;
             public const int DDZ_UPDATE_MYPLAYER_DECORATION = 4206;
             public const int DEFORE_OPENCARD = 800000269;
@@ -254,6 +254,6 @@ namespace DDZ
             public const int UpdateMyPlayerDecoration = 12008;
             public const int WUWANGZHAECLICKSELECTDIVERSE = 800000273;
         }
-        public const int UPDATE_JCOIN = 800000237;
+        public const int UPDATE_JCOIN = 1100;
     }
 }

@@ -20,7 +20,7 @@ namespace DDZ
         public const int BASE_CARD_HANDLER = 20130;
         public const int BLIND_BOX_CLICK_MAIN = 800000542;
         public const int BcgColorReset = 800000543;
-        public const int BombChargeShowEvent = 800000544;
+        public const int BombChargeShowEvent = 20000;
         public const int CANCEL_ACHIEVSAPSTEP6 = 800000545;
         public const int CANCEL_EGG_CARDS_SELECT_STATUS = 4202;
         public const int CANCLE_CHARGEING = 5121;
@@ -39,14 +39,14 @@ namespace DDZ
         public const int ChangeTableclothFinish = 800000553;
         public const int ChangeTicketFinish = 3003;
         public const int ChipChange = 800000554;
-        public const int ClearPlayerTableData = 800000555;
-        public const int CloseBuzuUI = 800000556;
+        public const int ClearPlayerTableData = 2012;
+        public const int CloseBuzuUI = 60003;
         public const int CloseUsUserBackUi = 800000557;
         public const int CloseZNDFWBuyView = 800000558;
         public const int CloseZNDFWDiceView = 800000559;
         public const int DDZBigBang_CallGame = 3091;
         public const int DDZBigBang_PlayerChat = 3090;
-        public const int DDZ_WECHAT_SHARE_TABLE = 800000560;
+        public const int DDZ_WECHAT_SHARE_TABLE = 3093;
         public const int DISPLAY_LPBUTTONS = 800000561;
         public const int DeskTouchDown = 800000562;
         public const int DiceGameDataRsp = 800000563;
@@ -67,8 +67,8 @@ namespace DDZ
         public const int EVT_12008 = 12008;
         public const int EVT_1310 = 800000571;
         public const int EVT_15004 = 15004;
-        public const int EVT_20100 = 800000572;
-        public const int EVT_20101 = 800000573;
+        public const int EVT_20100 = 20100;
+        public const int EVT_20101 = 20101;
         public const int EVT_20130 = 20130;
         public const int EVT_20131 = 20131;
         public const int EVT_20203 = 20203;
@@ -87,8 +87,8 @@ namespace DDZ
         public const int EVT_49005 = 49005;
         public const int EVT_49020 = 49020;
         public const int EVT_60001 = 60001;
-        public const int EVT_60003 = 800000577;
-        public const int EVT_60004 = 800000578;
+        public const int EVT_60003 = 60003;
+        public const int EVT_60004 = 60004;
         public const int EVT_71000 = 71000;
         public const int EVT_71103 = 71103;
         public const int EVT_71104 = 71104;
@@ -116,8 +116,8 @@ namespace DDZ
         public const int JiesuanOpen = 800000596;
         public const int Jump_CloseRoleView = 800000597;
         public const int LEAVE_OBRESETTABLE = 40925;
-        public const int LaiZi_AppQuation_1309 = 800000598;
-        public const int LandlordCard = 800000599;
+        public const int LaiZi_AppQuation_1309 = 1309;
+        public const int LandlordCard = 401106;
         public const int LogicPlayerChat = 3090;
         public const int MIANSHU_INFO_UPDATE = 46000;
         public const int MarblesClose = 800000600;
@@ -149,7 +149,7 @@ namespace DDZ
         public const int RECONNECT_LOGIC2LOBBY = 800000618;
         public const int REQ_DECORATION_DATA = 800000619;
         public const int REQ_JIJIACHOUJIANG_ANI = 800000620;
-        public const int RaceWinKeepPaySuccess = 800000621;
+        public const int RaceWinKeepPaySuccess = 800000857;
         public const int RaceWinKeepSuccess = 800000622;
         public const int ReceiveAnchorRecordList = 14001;
         public const int RechargeSuccess = 5103;
@@ -180,7 +180,7 @@ namespace DDZ
         public const int STORE_INIT_GAME = 800000643;
         public const int SUOCARD_UPDATE_CARD = 20302;
         public const int SelfUpdatePrivilegeInfo = 800000644;
-        public const int ShareTableTipEnum = 800000645;
+        public const int ShareTableTipEnum = 3093;
         public const int ShopTurbonItemChanged = 12008;
         public const int ShowFirePassBubbleTips = 800000646;
         public const int ShowTableEndgameUI = 60001;
@@ -209,7 +209,7 @@ namespace DDZ
         public const int UI_NOTICE_BALINKO_ON_HIT = 800000662;
         public const int UI_NOTICE_BALINKO_REFRESH_BTNS_ON_SWITCH = 800000663;
         public const int UI_NOTICE_BALINKO_ZHANLING_ON_INFO_UPDATE = 800000664;
-        public const int UI_SERVER_BAG_UPDATE = 800000665;
+        public const int UI_SERVER_BAG_UPDATE = 5902;
         public const int UI_SHOP_TABS_UPDATE = 800000666;
         public const int UPDATE_BACKTOXUEZHAN = 800000667;
         public const int UPDATE_CARD_RECORDER = 800000668;
@@ -219,8 +219,8 @@ namespace DDZ
         public const int UPDATE_OP_BASE_BTN_STAUTS = 800000670;
         public const int UPDATE_SCORE_ITEM = 800000671;
         public const int UPDATE_USERINFO_TABLE = 800000672;
-        public const int UpdateBuzuState = 800000673;
-        public const int UpdateClientWalletInfoEvent = 800000674;
+        public const int UpdateBuzuState = 60004;
+        public const int UpdateClientWalletInfoEvent = 20001;
         public const int UpdateCuoPaiItem = 800000675;
         public const int UpdateDDZDecoration = 4206;
         public const int UpdateGoFastMatchChoosedChipState = 401100;
@@ -231,7 +231,7 @@ namespace DDZ
         public const int UpdateShareInviteCode_3005 = 800000677;
         public const int UpdateUserChip = 1100;
         public const int UserBagReddotMsg = 800000678;
-        public const int VideoGameWin = 800000679;
+        public const int VideoGameWin = 800001068;
         public const int VillageOfAnchorFeedUpAllSheepValue = 800000680;
         public const int VillageOfAnchorFeedUpCollectSheep = 800000681;
         public const int VillageOfAnchorFeedUpdataCollectTime = 800000682;
@@ -240,27 +240,27 @@ namespace DDZ
         public const int VillageOfAnchorNotifyCollectLucky = 800000685;
         public const int VillageOfAnchorReqBagList = 800000686;
         public const int VillageOfAnchorReqList = 800000687;
-        public const int VillageOfAnchorReqListAttention = 800000688;
-        public const int VillageOfAnchorReqListExperience = 800000689;
-        public const int VillageOfAnchorReqListHonor = 800000690;
-        public const int VillageOfAnchorReqListRank = 800000691;
-        public const int VillageOfAnchorReqListShop = 800000692;
+        public const int VillageOfAnchorReqListAttention = 120001;
+        public const int VillageOfAnchorReqListExperience = 120003;
+        public const int VillageOfAnchorReqListHonor = 120009;
+        public const int VillageOfAnchorReqListRank = 120002;
+        public const int VillageOfAnchorReqListShop = 120004;
         public const int VillageOfAnchorReqMainInfo = 800000693;
         public const int VillageOfAnchorStopCollect = 800000694;
-        public const int VillageOfAnchorUpdataList = 800000695;
+        public const int VillageOfAnchorUpdataList = 120000;
         public const int VillageOfAnchorUpdataNews = 800000696;
         public const int VillageOfAnchorUpdataView = 800000697;
         public const int VillageOfAnchorUpdateStatusInfo = 800000698;
         public const int XL_initTipRes = 800000699;
-        public const int YearMasterBtnGift = 800000700;
-        public const int YearMasterRedpoint = 800000701;
-        public const int YearMasterUpdateInfo = 800000702;
-        public const int YearMasterViewChange = 800000703;
+        public const int YearMasterBtnGift = 800001501;
+        public const int YearMasterRedpoint = 800001506;
+        public const int YearMasterUpdateInfo = 800001502;
+        public const int YearMasterViewChange = 140004;
         public const int _ClearEffectPool = 800000704;
         public const int _StopAllEffect = 800000705;
         public const int anPai_GetAllReward = 800000706;
-        public const int anPai_GetSingleReward = 800000707;
-        public const int anPai_RefreshBattlePassByServer = 800000708;
+        public const int anPai_GetSingleReward = 409000;
+        public const int anPai_RefreshBattlePassByServer = 409003;
         public const int rechargeFail = 800000709;
         public const int rechargeSuccess = 5103;
         public const int showonegiftview = 5130;
@@ -275,19 +275,19 @@ namespace DDZ
         {
             public const int ExitSecondaryHall = 800000713;
             public const int HideHall = 800000714;
-            public const int ResidentialActivityListUpdated = 800000715;
+            public const int ResidentialActivityListUpdated = 210501;
             public const int ShowGameGuide = 800000716;
-            public const int UpdateCardTypeCollect = 800000717;
+            public const int UpdateCardTypeCollect = 800000903;
             public const int openDefendingAchorList = 104018;
-            public const int settingRedPointUpdate = 800000718;
-            public const int updateGameGuideRewardIcon = 800000719;
-            public const int updateUserInfo = 800000720;
+            public const int settingRedPointUpdate = 42000;
+            public const int updateGameGuideRewardIcon = 800000979;
+            public const int updateUserInfo = 1100;
         }
         public static class EventId
         {
             public const int RefreshBindPhoneRed_42000 = 42000;
             public const int SecondaryHallViewJustRefreshData_3002 = 800000721;
-            public const int UpdateGlobalRoadLevel_48000 = 800000722;
+            public const int UpdateGlobalRoadLevel_48000 = 48000;
             public const int UpdateTableItems_5703 = 800000723;
         }
     }
