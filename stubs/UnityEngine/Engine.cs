@@ -16,6 +16,9 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         /// <summary>Resources path to the code that adds its components to the prefab's root (registered by the host).</summary>
         public static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>();
+        /// <summary>Called when a placeholder is given a component, its serialized references filled, before its messages: the
+        /// host hands it the references that a prefab would (registered by the host).</summary>
+        public static Action<Component> PlaceholderComponentAdded;
         public const float FrameTime = 1f / 60f;
 
         static readonly List<GameObject> objects = new List<GameObject>();

@@ -89,7 +89,11 @@ namespace UnityEngine
             foreach (RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
                 foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (t != null && GetComponent(t) == null && !t.IsAbstract) AddComponent(t);
-            if (isPlaceholder) Placeholders.FillReferences(c);
+            if (isPlaceholder)
+            {
+                Placeholders.FillReferences(c);
+                Engine.PlaceholderComponentAdded?.Invoke(c);
+            }
             if (runMessages) Engine.ComponentAdded(c);
             return c;
         }

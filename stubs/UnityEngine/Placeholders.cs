@@ -47,7 +47,8 @@ namespace UnityEngine
         /// <summary>Fills the serialized fields of a component of the project the way a loaded prefab has them.</summary>
         internal static void FillReferences(Component c)
         {
-            if (filling >= MaxDepth) return;
+            // Past the depth, lists and arrays are still filled: they make no further objects.
+            bool deep = filling >= MaxDepth;
             filling++;
             try
             {
@@ -56,6 +57,7 @@ namespace UnityEngine
                 {
                     if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(c) != null) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (deep && !f.FieldType.IsArray && !f.FieldType.IsGenericType) continue;
                     object value = Blank(c.transform, f.FieldType, f.Name);
                     if (value != null) f.SetValue(c, value);
                 }

@@ -26,7 +26,7 @@ namespace Game.Tests
             MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall("123");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISecondaryHallView>(), 5));
             var hall = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>();
-            Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(12000), hall.transform.Find("m_txtCoin").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(12000), hall.transform.Find("m_txtCoin_Text").GetComponent<UnityEngine.UI.Text>().text);
 
             var failures = new List<string>();
             Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception) failures.Add(stack); };
