@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using DDZ;
 using DDZ.UI;
 using UnityEngine;
@@ -46,6 +49,33 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// One window of each feature family opens through DDZUIMgr on its placeholder prefab, and its reader takes every
+        /// reference it reads: the prefab's list holds them, and each field that takes one holds it.
+        /// </summary>
+        [Fact]
+        public void EachFeatureFamilysWindowGetsTheReferencesItsReaderTakes()
+        {
+            StartCardGames();
+            foreach (Type type in new[]
+            {
+                typeof(UIFirstChargeView), typeof(UIBagMain), typeof(UICheckInRuleView), typeof(UITaskInTableTipsView),
+                typeof(WelfareTomorrowGift), typeof(UIExchangeCodeView), typeof(UIDoushenStart), typeof(UIBajieTurnTableView),
+                typeof(LegendWishBuy), typeof(UIZhuBoPkControlView), typeof(UIVideoView), typeof(UICommonPatFace),
+                typeof(UIGameRuleV4View), typeof(UIFiveStarView),
+            })
+            {
+                DDZUIMgr.Instance.OpenWindow(type);
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive(type), 2), type.Name);
+                UIBaseView view = Singleton<UGUIConfig>.Instance.UIWindowsConfig[type].ViewScript;
+                UnityEngine.Object[] references = view.GetComponent<UIRuntimeComponents>().m_objects;
+                Assert.True(references.Length > 0 && references.All(o => o != null), type.Name);
+                for (Type t = type; t != typeof(UIBaseView); t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (references.Any(o => o.name == f.Name)) Assert.True(f.GetValue(view) is UnityEngine.Object o && o != null, type.Name + "." + f.Name);
+            }
+        }
+
+        /// <summary>
         /// The card games' start (scene "main"), up to GameMgr's managers and its first windows; a card game that an earlier
         /// run left is cleared first, as the app shell clears it on leaving.
         /// </summary>
@@ -53,7 +83,7 @@ namespace Game.Tests
         {
             GamePlugin.DDZInject.CleanData();
             Assert.True(Host.Program.Start("main"));
-            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DDZUIMgr>()?.GetWindowOpened<UIBackgroundView>() == true, 30));
+            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DDZUIMgr>()?.GetWindowOpened<UIBackgroundView>() == true, 30));
         }
     }
 }
