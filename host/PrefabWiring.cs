@@ -67,7 +67,7 @@ namespace Host
                 else if (a == Game)
                 {
                     object key = CallerKey(Load(m), frame.GetILOffset());
-                    if (key != null && Reads(key).Count > 0) { Fill(list, key); return; }
+                    if (Used(key)) { Fill(list, key); return; }
                     break;
                 }
             }
@@ -81,26 +81,34 @@ namespace Host
         {
             var objects = new List<UnityEngine.Object>();
             foreach (Entry e in Reads(key)) objects.Add(Blank(list.transform, e, objects.Count));
+            foreach ((object at, Type t) in Asked(key))
+                if (at is string name)
+                {
+                    if (!objects.Any(o => o.name == name && o.GetType() == t)) objects.Add(Blank(list.transform, new Entry(name, t, null), objects.Count));
+                }
+                else if (at is int index && index >= 0)
+                {
+                    while (objects.Count <= index) objects.Add(Blank(list.transform, new Entry(null, null, null), objects.Count));
+                    if (objects[index].GetType() != t && objects[index].name.StartsWith("slot")) objects[index] = Blank(list.transform, new Entry(null, t, null), index);
+                }
+            list.m_objects = objects.ToArray();
+        }
+
+        /// <summary>The names (TryGetComponentByName) and indexes (TryGetComponentByIndex) asked of key's list, with the types asked.</summary>
+        static IEnumerable<(object at, Type type)> Asked(object key)
+        {
             foreach (Body b in Scope(key))
                 for (int i = 0; i < b.Ops.Length; i++)
                 {
                     if (!(b.Ops[i].Operand is MethodInfo m) || m.DeclaringType != typeof(UIRuntimeComponents) || !m.IsGenericMethod) continue;
-                    Type t = m.GetGenericArguments()[0];
                     int arg = Array.FindLastIndex(b.Ops, i, Math.Min(i + 1, 4), o => o.Code == OpCodes.Ldstr || Constant(o) != null);
                     if (arg < 1 || !Equals(Receiver(b, arg), key)) continue;
-                    if (m.Name == nameof(UIRuntimeComponents.TryGetComponentByName))
-                    {
-                        var name = (string)b.Ops[arg].Operand;
-                        if (!objects.Any(o => o.name == name && o.GetType() == t)) objects.Add(Blank(list.transform, new Entry(name, t, null), objects.Count));
-                    }
-                    else if (Constant(b.Ops[arg]) is int index && index >= 0)
-                    {
-                        while (objects.Count <= index) objects.Add(Blank(list.transform, new Entry(null, null, null), objects.Count));
-                        if (objects[index].GetType() != t && objects[index].name.StartsWith("slot")) objects[index] = Blank(list.transform, new Entry(null, t, null), index);
-                    }
+                    yield return (b.Ops[arg].Operand as string ?? (object)Constant(b.Ops[arg]), m.GetGenericArguments()[0]);
                 }
-            list.m_objects = objects.ToArray();
         }
+
+        /// <summary>Whether key's list is read or asked by name or index.</summary>
+        static bool Used(object key) => key != null && (Reads(key).Count > 0 || Asked(key).Any());
 
         static UnityEngine.Object Blank(Transform parent, Entry e, int index)
         {
@@ -167,11 +175,42 @@ namespace Host
         {
             int k = Array.FindIndex(b.Ops, o => o.Offset >= offset);
             if (k < 0) return null;
-            if (k > 0 && ReturnsList(b.Ops[k - 1])) k--;
-            for (; k < b.Ops.Length && !ReturnsList(b.Ops[k]); k++)
+            if (k > 0 && (ReturnsList(b.Ops[k - 1]) || TriesList(b.Ops[k - 1]))) k--;
+            for (; k < b.Ops.Length && !ReturnsList(b.Ops[k]) && !TriesList(b.Ops[k]); k++)
                 if (b.Ops[k].Code.FlowControl != FlowControl.Call && b.Ops[k].Code.StackBehaviourPush == StackBehaviour.Push0) return null;
-            return k < b.Ops.Length ? Destination(b, k + 1, b.Ops[k].Offset) : null;
+            if (k >= b.Ops.Length) return null;
+            object key;
+            if (!TriesList(b.Ops[k])) key = Destination(b, k + 1, b.Ops[k].Offset);
+            else if (b.Ops[k - 1].Operand is FieldInfo f) key = f;
+            else if (b.Ops[k - 1].Code == OpCodes.Ldloca || b.Ops[k - 1].Code == OpCodes.Ldloca_S) key = (b.Method, "local", (int)b.Ops[k - 1].Arg);
+            else return null;
+            return Used(key) ? key : Passed(b, key) ?? key;
         }
+
+        /// <summary>A list kept in a local and handed to a project method that reads it: that method's argument.</summary>
+        static object Passed(Body b, object key)
+        {
+            if (!(key is ValueTuple<MethodBase, string, int> at) || at.Item2 != "local") return null;
+            for (int p = 0; p < b.Ops.Length; p++)
+            {
+                if (Local(b.Ops[p], OpCodes.Ldloc_0, OpCodes.Ldloc_S, OpCodes.Ldloc) != at.Item3) continue;
+                int q = Array.FindIndex(b.Ops, p + 1, Math.Min(16, b.Ops.Length - p - 1), o => o.Operand is MethodBase m && m.DeclaringType?.Assembly == Game
+                    && m.GetParameters().Any(x => x.ParameterType == typeof(UIRuntimeComponents)));
+                if (q < 0) continue;
+                var callee = (MethodBase)b.Ops[q].Operand;
+                int index = Array.FindIndex(callee.GetParameters(), x => x.ParameterType == typeof(UIRuntimeComponents));
+                int n = index + (callee.IsStatic ? 0 : 1);
+                object arg = (callee, "arg", n);
+                if (Used(arg)) return arg;
+                // An argument that a lambda captures is copied to its closure's field.
+                Op[] ops = Load(callee).Ops;
+                int copy = Array.FindIndex(ops, o => Local(o, OpCodes.Ldarg_0, OpCodes.Ldarg_S, OpCodes.Ldarg) == n);
+                if (copy >= 0 && copy + 1 < ops.Length && ops[copy + 1].Code == OpCodes.Stfld && Used(ops[copy + 1].Operand)) return ops[copy + 1].Operand;
+            }
+            return null;
+        }
+
+        static bool TriesList(Op op) => op.Operand is MethodInfo m && m.Name == "TryGetComponent" && m.IsGenericMethod && m.GetGenericArguments()[0] == typeof(UIRuntimeComponents);
 
         /// <summary>The key of the list a component's own reader takes: GetComponent on its own object, kept where the reads find it.</summary>
         static object OwnKey(Type type)

@@ -117,6 +117,7 @@ namespace UnityEngine
             component = default;
             foreach (Component c in components)
                 if (!c.destroyed && c is T t) { component = t; return true; }
+            if (isPlaceholder && !destroyed && Placeholders.MakeComponent(this, typeof(T)) is T made) { component = made; return true; }
             return false;
         }
 
