@@ -36,13 +36,15 @@ namespace Game.Tests
             Application.logMessageReceived += onLog;
             MonoSingleton<TableLogicCtrl>.Instance.ProcessMsg_Room(new RoomCmdResult { action = "enter_room_queue", roomId = 601, maxSeatN = 3 });
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD>(), 5));
-            Application.logMessageReceived -= onLog;
             // The table's top bar came up in its waiting state, and the table's own setup ran through (UITableJD.initView).
             Assert.Equal(10, MonoSingleton<JingdianManager>.Instance.curTopState);
             Assert.DoesNotContain(failures, stack => stack.Contains("UITableJD.initView"));
 
             MonoSingleton<LobbyMgr>.Instance.OpenLobbyView();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>(), 5));
+            Application.logMessageReceived -= onLog;
+            // The table's seat parts and the lobby took all their references: nothing failed on the way.
+            Assert.Empty(failures);
             var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
             Assert.True(Engine.RunUntil(() => lobby.GetComponentsInChildren<LobbyEnterBtn>(true).Length == 2, 2));
             Assert.Equal("model_1", lobby.GetComponentsInChildren<LobbyEnterBtn>(true)[1].transform.parent.name);
