@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -28,20 +29,22 @@ namespace Game.Tests
             MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall("123");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISecondaryHallView>(), 5));
             var hall = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>();
-            Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(12000), hall.transform.Find("m_txtCoin").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(12000), hall.transform.Find("m_txtCoin_Text").GetComponent<UnityEngine.UI.Text>().text);
 
             var failures = new List<string>();
             Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception) failures.Add(stack); };
             Application.logMessageReceived += onLog;
             MonoSingleton<TableLogicCtrl>.Instance.ProcessMsg_Room(new RoomCmdResult { action = "enter_room_queue", roomId = 601, maxSeatN = 3 });
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD>(), 5));
-            Application.logMessageReceived -= onLog;
             // The table's top bar came up in its waiting state, and the table's own setup ran through (UITableJD.initView).
             Assert.Equal(10, MonoSingleton<JingdianManager>.Instance.curTopState);
             Assert.DoesNotContain(failures, stack => stack.Contains("UITableJD.initView"));
 
             MonoSingleton<LobbyMgr>.Instance.OpenLobbyView();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>(), 5));
+            Application.logMessageReceived -= onLog;
+            // The table's seat parts and the lobby took all their references: nothing failed on the way.
+            Assert.Empty(failures);
             var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
             Assert.True(Engine.RunUntil(() => lobby.GetComponentsInChildren<LobbyEnterBtn>(true).Length == 2, 2));
             Assert.Equal("model_1", lobby.GetComponentsInChildren<LobbyEnterBtn>(true)[1].transform.parent.name);
@@ -81,6 +84,33 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// One window of each feature family opens through DDZUIMgr on its placeholder prefab, and its reader takes every
+        /// reference it reads: the prefab's list holds them, and each field that takes one holds it.
+        /// </summary>
+        [Fact]
+        public void EachFeatureFamilysWindowGetsTheReferencesItsReaderTakes()
+        {
+            StartCardGames();
+            foreach (Type type in new[]
+            {
+                typeof(UIFirstChargeView), typeof(UIBagMain), typeof(UICheckInRuleView), typeof(UITaskInTableTipsView),
+                typeof(WelfareTomorrowGift), typeof(UIExchangeCodeView), typeof(UIDoushenStart), typeof(UIBajieTurnTableView),
+                typeof(LegendWishBuy), typeof(UIZhuBoPkControlView), typeof(UIVideoView), typeof(UICommonPatFace),
+                typeof(UIGameRuleV4View), typeof(UIFiveStarView),
+            })
+            {
+                DDZUIMgr.Instance.OpenWindow(type);
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive(type), 2), type.Name);
+                UIBaseView view = Singleton<UGUIConfig>.Instance.UIWindowsConfig[type].ViewScript;
+                UnityEngine.Object[] references = view.GetComponent<UIRuntimeComponents>().m_objects;
+                Assert.True(references.Length > 0 && references.All(o => o != null), type.Name);
+                for (Type t = type; t != typeof(UIBaseView); t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (references.Any(o => o.name == f.Name)) Assert.True(f.GetValue(view) is UnityEngine.Object o && o != null, type.Name + "." + f.Name);
+            }
+        }
+
+        /// <summary>
         /// The card games' start (scene "main"), up to GameMgr's managers and its first windows; a card game that an earlier
         /// run left is cleared first, as the app shell clears it on leaving.
         /// </summary>
@@ -88,7 +118,7 @@ namespace Game.Tests
         {
             GamePlugin.DDZInject.CleanData();
             Assert.True(Host.Program.Start("main"));
-            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DDZUIMgr>()?.GetWindowOpened<UIBackgroundView>() == true, 30));
+            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DDZUIMgr>()?.GetWindowOpened<UIBackgroundView>() == true, 30));
         }
     }
 }
