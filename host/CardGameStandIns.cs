@@ -1,7 +1,11 @@
 // Starts the loopback stand-ins of the card games' account service (stubs/HallServer's SignInServer, its
 // processSnsId sign-in) and game server (stubs/GameServer) once per process, and points the card games at them
-// through their DDZ_SDK_URL setting; a DDZ_SDK_URL already set is kept.
+// through their DDZ_SDK_URL setting; a DDZ_SDK_URL already set is kept. The game server's endgame puzzles answer
+// the player with the client's own solver (EndGameAI.CalCulateCanJu, as the live endgame table calls it).
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using DDZ.EndGame;
 using GameServer;
 using HallServer;
 
@@ -15,8 +19,16 @@ namespace Host
         public static void Start()
         {
             if (Environment.GetEnvironmentVariable("DDZ_SDK_URL") != null) return;
-            Server = new CardGameServer();
+            Server = new CardGameServer { EndgameAnswer = EndgameAnswer };
             Environment.SetEnvironmentVariable("DDZ_SDK_URL", new SignInServer(new Accounts(), Server.Port).Url);
+        }
+
+        /// <summary>The landlord's play against the player's, searched without precomputed data.</summary>
+        public static List<int> EndgameAnswer(List<int> playerCards, List<int> landlordCards, List<int> outCards)
+        {
+            var answer = new TaskCompletionSource<EndGameAI.AIResult>();
+            EndGameAI.CalCulateCanJu(playerCards, landlordCards, outCards, result => answer.TrySetResult(result), false);
+            return answer.Task.Wait(TimeSpan.FromSeconds(30)) ? answer.Task.Result?.outcards : null;
         }
     }
 }

@@ -20,7 +20,7 @@ using System.Threading;
 
 namespace GameServer
 {
-    public sealed class CardGameServer : IDisposable
+    public sealed partial class CardGameServer : IDisposable
     {
         private readonly TcpListener listener;
         private readonly int seed;
@@ -136,6 +136,10 @@ namespace GameServer
                     ["gamePlayCountCtrl"] = new JsonObject(), ["hallLayoutAll"] = new JsonObject { ["layout"] = new JsonArray() }, ["sessions"] = new JsonArray(),
                 };
                 result["userTitleInfo"] = new JsonObject { ["title"] = 0, ["medals"] = 0, ["totalMedals"] = 0 };
+            }
+            else if (cmd == "dizhu" && action.StartsWith("endgame_v2_"))
+            {
+                AnswerEndgame(action, parameters, result, userId);
             }
             else if (cmd == "decoration" && action == "all_wear")
             {

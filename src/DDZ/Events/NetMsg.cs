@@ -6,9 +6,9 @@ namespace DDZ
     /// </summary>
     public static class NetMsg
     {
-        public const int CanjuHallInfo = 800001336;
-        public const int CanjuLVsInfo = 800001337;
+        public const int CanjuHallInfo = 40304;
+        public const int CanjuLVsInfo = 40303;
         public const int CanjuSingleHeartInfo = 800001338;
-        public const int CanjuTableInfo = 800001339;
+        public const int CanjuTableInfo = 40300;
     }
 }

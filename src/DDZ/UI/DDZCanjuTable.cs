@@ -414,12 +414,13 @@ namespace DDZ.UI
                     MonoSingleton<DDZCanjuMgr>.Instance.playerCards.Add(cards);
                     UpdateHandCards(CanjuMgr.PlayerPos.Down, cards, isOut: true);
                     UpdateOutedCards(CanjuMgr.PlayerPos.Down, cards);
-                    // On a finish, only PlayTime is set and the turn does not change. The play is
+                    // On a finish, PlayTime is set, the level is settled and the turn does not change. The play is
                     // still sent to the server below, because SendMsgForTableCard runs on both
                     // paths.
                     if (CheckGameFinish())
                     {
                         DDZCanjuTableTools.PlayTime = (int)Time.time - DDZCanjuTableTools.StartTime;
+                        MonoSingleton<DDZCanjuMgr>.Instance.SendReqJiesuan();
                     }
                     else
                     {
@@ -1190,6 +1191,7 @@ namespace DDZ.UI
             if (CheckGameFinish())
             {
                 DDZCanjuTableTools.PlayTime = (int)Time.time - DDZCanjuTableTools.StartTime;
+                MonoSingleton<DDZCanjuMgr>.Instance.SendReqJiesuan();
             }
             else
             {

@@ -1,0 +1,111 @@
+// Plain stand-in for the game server's endgame puzzles (dizhu "endgame_v2_*"), a part of CardGameServer. It keeps each
+// player's puzzle record (the level reached, hearts, diamonds) and the hands of the level under way. The levels are
+// the puzzle layouts the client ships (Config/canju_default.json beside the program: playerCards for the player, the
+// farmer, robotCards for the landlord). A start costs the level's hearts unless the level is cleared already, and is
+// refused without them; each play of the player is answered with the landlord's play, which EndgameAnswer works out
+// (the host hands it the client's own solver); a reported win of the level reached opens the next one.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class CardGameServer
+    {
+        /// <summary>The landlord's answer: (the player's hand after the play, the landlord's hand, the play) to the cards it plays, none to pass.</summary>
+        public Func<List<int>, List<int>, List<int>, List<int>> EndgameAnswer;
+
+        /// <summary>The puzzle layouts, by level id.</summary>
+        public string EndgameLevelsFile = Path.Combine(AppContext.BaseDirectory, "Resources", "Assets", "AssetsDDZ", "Res", "Config", "canju_default.json");
+
+        public const int EndgameHeartLimit = 5, EndgameHeartCost = 1;
+
+        private readonly Dictionary<int, Endgame> endgames = new Dictionary<int, Endgame>();
+
+        private class Endgame
+        {
+            public int level = 1, hearts = EndgameHeartLimit, diamonds, challenges;
+            public List<int> farmer = new List<int>(), landlord = new List<int>();
+        }
+
+        private void AnswerEndgame(string action, JsonNode parameters, JsonObject result, int userId)
+        {
+            Endgame game;
+            lock (endgames)
+                if (!endgames.TryGetValue(userId, out game))
+                    endgames[userId] = game = new Endgame();
+            JsonObject levels = (JsonObject)JsonNode.Parse(File.ReadAllText(EndgameLevelsFile))["levelConfigs"];
+            int levelId = (int?)parameters?["levelId"] ?? 0;
+            switch (action)
+            {
+                case "endgame_v2_hall_info":
+                    result["endgameV2Switch"] = 1;
+                    result["oldEndgameSwitch"] = 0;
+                    break;
+                case "endgame_v2_info":
+                    result["currentLevel"] = game.level.ToString();
+                    result["totalLevel"] = levels.Count;
+                    result["bigRound"] = new JsonArray();
+                    result["diamond"] = game.diamonds;
+                    result["hp"] = game.hearts;
+                    result["hpLimit"] = EndgameHeartLimit;
+                    result["cdRemain"] = 0;
+                    break;
+                case "endgame_v2_level_info":
+                    result["goal"] = "";
+                    result["rewards"] = new JsonArray();
+                    result["hpCost"] = EndgameHeartCost;
+                    break;
+                case "endgame_v2_game_start":
+                    JsonNode layout = levels[levelId.ToString()];
+                    bool paid = levelId < game.level || game.hearts >= EndgameHeartCost;
+                    if (paid && levelId >= game.level) game.hearts -= EndgameHeartCost;
+                    result["levelId"] = levelId;
+                    result["hpCost"] = paid && layout != null ? "success" : "fail";
+                    result["hp"] = game.hearts;
+                    result["levelCount"] = levels.Count;
+                    if (paid && layout != null)
+                    {
+                        game.farmer = layout["playerCards"].AsArray().Select(c => (int)c).ToList();
+                        game.landlord = layout["robotCards"].AsArray().Select(c => (int)c).ToList();
+                        game.challenges++;
+                        result["farmerHand"] = new JsonArray(game.farmer.Select(c => (JsonNode)c).ToArray());
+                        result["landlordHand"] = new JsonArray(game.landlord.Select(c => (JsonNode)c).ToArray());
+                        result["challengeCount"] = game.challenges;
+                        result["clearGamerCount"] = 0;
+                        result["predata"] = "";
+                    }
+                    break;
+                case "endgame_v2_play_card":
+                    List<int> play = parameters?["cards"]?.AsArray().Select(c => (int)c).ToList() ?? new List<int>();
+                    game.farmer.RemoveAll(play.Contains);
+                    List<int> answer = new List<int>();
+                    if (game.farmer.Count > 0 && game.landlord.Count > 0 && EndgameAnswer != null)
+                        answer = EndgameAnswer(new List<int>(game.farmer), new List<int>(game.landlord), play) ?? answer;
+                    game.landlord.RemoveAll(answer.Contains);
+                    result["aiOutCard"] = new JsonArray(answer.Select(c => (JsonNode)c).ToArray());
+                    break;
+                case "endgame_v2_win_lose":
+                    int status = (int?)parameters?["status"] ?? 0;
+                    if (status == 2 && levelId == game.level) game.level++;
+                    result["levelId"] = levelId.ToString();
+                    result["valid"] = true;
+                    result["playerStatus"] = status;
+                    result["playTime"] = (int?)parameters?["time"] ?? 0;
+                    result["rank"] = 0;
+                    break;
+                case "endgame_v2_hp_restore_ui":
+                    result["adEnable"] = false;
+                    result["diamondEnable"] = false;
+                    result["purchaseEnable"] = false;
+                    break;
+                case "endgame_v2_hp_restore":
+                    result["hp"] = game.hearts;
+                    result["diamond"] = game.diamonds;
+                    break;
+            }
+        }
+    }
+}

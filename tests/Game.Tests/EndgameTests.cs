@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DDZ;
+using DDZ.UI;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class EndgameTests : EngineTest
+    {
+        /// <summary>
+        /// From the card games' start, signed in: the endgame level list opens with the player's hearts, level 1 starts
+        /// (a heart paid), the table refuses a play that is no card type, the landlord answers each play with the
+        /// solver's play, and the player's emptied hand wins the level, which the table settles at the server.
+        /// </summary>
+        [Fact]
+        public void APuzzleLevelIsPlayedAgainstTheSolverAndSettled()
+        {
+            StartSignedIn();
+            var canju = MonoSingleton<DDZCanjuMgr>.Instance;
+            // The lobby asked for the endgame's hall info as it opened: the new endgame is on.
+            Assert.True(Engine.RunUntil(() => canju.newCanjuSwitch, 5));
+
+            // The lobby's endgame entry (LobbyEnterBtnCanju) asks for the levels and opens their list.
+            canju.SendReqLevelsInfo(true);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuLevelSelView>(), 5));
+            Assert.Equal(5, canju.HeartCount);
+            Assert.Equal(1, canju.CurLevelId);
+
+            // The first level's node (CanjuLevelNode.GotoGame), then the start view's start button.
+            canju.CurSelLevel = 1;
+            canju.SendReqLevelStartInfo(1);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuStartView>(), 5));
+            canju.SendReqStartGame();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuTable>() && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10));
+            Assert.Equal(4, canju.HeartCount);
+            var table = DDZUIMgr.Instance.GetWindowView<DDZCanjuTable>();
+            Button play = table.transform.Find("operatePanel/btnOut").GetComponent<Button>();
+
+            // K and 3 together are no card type: the table refuses them and the hand stays.
+            Play(play, 12, 2);
+            Assert.Equal(3, Hand(CanjuMgr.PlayerPos.Down).Count);
+
+            // The pair of kings: the landlord (A, 4) has no pair and passes; the 3 then empties the hand.
+            Play(play, 12, 25);
+            Assert.True(Engine.RunUntil(() => !table.IsRobotTurn && table.transform.Find("operatePanel").gameObject.activeSelf, 10));
+            Assert.Equal(2, Hand(CanjuMgr.PlayerPos.Up).Count);
+            Play(play, 2);
+            Assert.True(DDZCanjuTableTools.IsWin);
+            Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != null, 10));
+            Assert.Equal(2, canju.JiesuanInfo.playerStatus);
+
+            // The result window's retry: a cleared level costs no heart. Leading the 3 loses: the landlord keeps its A
+            // and answers with the 4, takes the king that beats it with the A and empties its hand; the table settles the loss.
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuJiesuan>() && canju.CurLevelId == 2, 5));
+            canju.JiesuanInfo = null;
+            canju.SendReqStartGame();
+            Assert.True(Engine.RunUntil(() => Hand(CanjuMgr.PlayerPos.Down).Count == 3 && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10));
+            Assert.Equal(4, canju.HeartCount);
+            Play(play, 2);
+            Assert.True(Engine.RunUntil(() => !table.IsRobotTurn && Hand(CanjuMgr.PlayerPos.Up).Count == 1, 10));
+            Assert.Equal(0, Hand(CanjuMgr.PlayerPos.Up)[0].cardInfo.ServerNum);
+            Play(play, 12);
+            Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != null, 10));
+            Assert.False(DDZCanjuTableTools.IsWin);
+            Assert.Equal(3, canju.JiesuanInfo.playerStatus);
+        }
+
+        static List<PokerCard> Hand(CanjuMgr.PlayerPos side)
+        {
+            var table = DDZCanjuTableTools.canjuTable;
+            return table == null ? new List<PokerCard>() : table.GetComponent<DDZCanjuTableTools>().handCards[side];
+        }
+
+        /// <summary>The player picks the cards in the hand and presses the play button.</summary>
+        static void Play(Button play, params int[] cards)
+        {
+            foreach (PokerCard card in Hand(CanjuMgr.PlayerPos.Down))
+                card.cardClickable.SetSelected(cards.Contains(card.cardInfo.ServerNum));
+            play.onClick.Invoke();
+        }
+
+        /// <summary>The card games' start with the host app's enter parameters, up to the lobby that the login opens.</summary>
+        static void StartSignedIn()
+        {
+            GamePlugin.DDZInject.CleanData();
+            Environment.SetEnvironmentVariable("GAME_ENTER_PARAMS", "{\"token\":\"t\",\"userId\":\"42\"}");
+            try
+            {
+                Assert.True(Program.Start("main"));
+                Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DDZUIMgr>()?.GetWindowActive<UILobbyView>() == true, 30));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_ENTER_PARAMS", null);
+            }
+        }
+    }
+}
