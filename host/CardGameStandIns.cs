@@ -1,7 +1,8 @@
 // Starts the loopback stand-ins of the card games' account service (stubs/HallServer's SignInServer, its
 // processSnsId sign-in) and game server (stubs/GameServer) once per process, and points the card games at them
 // through their DDZ_SDK_URL setting; a DDZ_SDK_URL already set is kept. The game server's endgame puzzles answer
-// the player with the client's own solver (EndGameAI.CalCulateCanJu, as the live endgame table calls it).
+// the player with the client's own solver (EndGameAI.CalCulateCanJu, as the live endgame table calls it). The
+// recorded tables' stand-in (ReplayServer) starts beside them, its address in DDZ_REPLAY_URL unless that is set.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -21,6 +22,8 @@ namespace Host
             if (Environment.GetEnvironmentVariable("DDZ_SDK_URL") != null) return;
             Server = new CardGameServer { EndgameAnswer = EndgameAnswer };
             Environment.SetEnvironmentVariable("DDZ_SDK_URL", new SignInServer(new Accounts(), Server.Port).Url);
+            if (Environment.GetEnvironmentVariable("DDZ_REPLAY_URL") == null)
+                Environment.SetEnvironmentVariable("DDZ_REPLAY_URL", new ReplayServer().Url);
         }
 
         /// <summary>The landlord's play against the player's, searched without precomputed data.</summary>

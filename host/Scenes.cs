@@ -53,6 +53,7 @@ namespace Host
                 AddScript(new GameObject("DDZGameLauncher"), "DDZ.IN.DDZGameLauncher");
             };
             RegisterWindows();
+            RegisterRecordedTables();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>

@@ -84,10 +84,18 @@ namespace Game.Tests
             play.onClick.Invoke();
         }
 
-        /// <summary>The card games' start with the host app's enter parameters, up to the lobby that the login opens.</summary>
-        static void StartSignedIn()
+        /// <summary>
+        /// The card games' start with the host app's enter parameters, up to the lobby that the login opens; a card game that
+        /// an earlier run left is cleared first, its connection and login with it, as the app shell clears them on leaving.
+        /// </summary>
+        internal static void StartSignedIn()
         {
             GamePlugin.DDZInject.CleanData();
+            QMsgService.Instance.Destroy();
+            LobbyMgr.Instance.DestroySelf();
+            UpdateUserData.Instance.DestroySelf();
+            PushWindowMgr.Instance.DestroySelf();
+            Login.Instance.DestroySelf();
             Environment.SetEnvironmentVariable("GAME_ENTER_PARAMS", "{\"token\":\"t\",\"userId\":\"42\"}");
             try
             {
