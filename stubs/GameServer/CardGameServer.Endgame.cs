@@ -3,7 +3,9 @@
 // the puzzle layouts the client ships (Config/canju_default.json beside the program: playerCards for the player, the
 // farmer, robotCards for the landlord). A start costs the level's hearts unless the level is cleared already, and is
 // refused without them; each play of the player is answered with the landlord's play, which EndgameAnswer works out
-// (the host hands it the client's own solver); a reported win of the level reached opens the next one.
+// (the host hands it the client's own solver); a reported win of the level reached opens the next one. The endgame
+// match (room EndgameMatchRoom) shows its rules and fee (EndgameMatchFee hearts); its quick start takes the fee and
+// seats the player at the match's waiting table, or is refused (code 2) without the hearts to pay it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,7 +22,10 @@ namespace GameServer
         /// <summary>The puzzle layouts, by level id.</summary>
         public string EndgameLevelsFile = Path.Combine(AppContext.BaseDirectory, "Resources", "Assets", "AssetsDDZ", "Res", "Config", "canju_default.json");
 
-        public const int EndgameHeartLimit = 5, EndgameHeartCost = 1;
+        public const int EndgameHeartLimit = 5, EndgameHeartCost = 1, EndgameMatchRoom = 901;
+
+        /// <summary>The hearts the endgame match costs.</summary>
+        public int EndgameMatchFee = 1;
 
         private readonly Dictionary<int, Endgame> endgames = new Dictionary<int, Endgame>();
 
@@ -30,7 +35,14 @@ namespace GameServer
             public List<int> farmer = new List<int>(), landlord = new List<int>();
         }
 
-        private void AnswerEndgame(string action, JsonNode parameters, JsonObject result, int userId)
+        /// <summary>The endgame puzzles' and the endgame match's requests, the match room's quick start among them.</summary>
+        private static bool IsEndgameRequest(string cmd, string action, JsonNode parameters)
+            => action.StartsWith("endgame_v2_") || action.StartsWith("egm_")
+               || (cmd == "quick_start" && (int?)parameters?["roomId"] == EndgameMatchRoom)
+               || (action == "entry_ticket_animation" && (int?)parameters?["quickStartParams"]?["roomId"] == EndgameMatchRoom);
+
+        /// <summary>Fills the reply to an endgame request and gives the reply's cmd.</summary>
+        private string AnswerEndgame(string cmd, string action, JsonNode parameters, JsonObject result, int userId)
         {
             Endgame game;
             lock (endgames)
@@ -105,7 +117,34 @@ namespace GameServer
                     result["hp"] = game.hearts;
                     result["diamond"] = game.diamonds;
                     break;
+                case "egm_info":
+                    result["roomId"] = EndgameMatchRoom;
+                    result["rewards"] = new JsonArray();
+                    result["rules"] = new JsonArray();
+                    result["feeData"] = new JsonArray(new JsonObject { ["count"] = EndgameMatchFee, ["itemId"] = "item:14302" });
+                    result["curHp"] = game.hearts;
+                    result["maxHp"] = EndgameHeartLimit;
+                    break;
+                case "egm_fee":
+                    result["roomId"] = EndgameMatchRoom;
+                    result["can_enter"] = game.hearts >= EndgameMatchFee;
+                    result["msg"] = game.hearts >= EndgameMatchFee ? $"fee: {EndgameMatchFee} hearts" : $"fee: {EndgameMatchFee} hearts, {game.hearts} left";
+                    break;
+                case "entry_ticket_animation":
+                    result["showAnimation"] = false;
+                    result["roomId"] = EndgameMatchRoom;
+                    result["quickStartParams"] = parameters["quickStartParams"].DeepClone();
+                    break;
+                case "":
+                    bool canPay = game.hearts >= EndgameMatchFee;
+                    if (canPay) game.hearts -= EndgameMatchFee;
+                    result["action"] = "enter_wait_table";
+                    result["code"] = canPay ? 0 : 2;
+                    result["roomId"] = EndgameMatchRoom;
+                    result["displayTime"] = 0;
+                    return "room";
             }
+            return cmd;
         }
     }
 }

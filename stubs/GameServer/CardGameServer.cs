@@ -137,9 +137,9 @@ namespace GameServer
                 };
                 result["userTitleInfo"] = new JsonObject { ["title"] = 0, ["medals"] = 0, ["totalMedals"] = 0 };
             }
-            else if (cmd == "dizhu" && action.StartsWith("endgame_v2_"))
+            else if (IsEndgameRequest(cmd, action, parameters))
             {
-                AnswerEndgame(action, parameters, result, userId);
+                cmd = AnswerEndgame(cmd, action, parameters, result, userId);
             }
             else if (cmd == "decoration" && action == "all_wear")
             {

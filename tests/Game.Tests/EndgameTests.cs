@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DDZ;
 using DDZ.UI;
+using GameServer;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,7 +29,8 @@ namespace Game.Tests
             // The lobby's endgame entry (LobbyEnterBtnCanju) asks for the levels and opens their list.
             canju.SendReqLevelsInfo(true);
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuLevelSelView>(), 5));
-            Assert.Equal(5, canju.HeartCount);
+            int hearts = canju.HeartCount;
+            Assert.Equal(CardGameServer.EndgameHeartLimit, canju.HeartMaxCount);
             Assert.Equal(1, canju.CurLevelId);
 
             // The first level's node (CanjuLevelNode.GotoGame), then the start view's start button.
@@ -37,7 +39,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuStartView>(), 5));
             canju.SendReqStartGame();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuTable>() && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10));
-            Assert.Equal(4, canju.HeartCount);
+            Assert.Equal(hearts - 1, canju.HeartCount);
             var table = DDZUIMgr.Instance.GetWindowView<DDZCanjuTable>();
             Button play = table.transform.Find("operatePanel/btnOut").GetComponent<Button>();
 
@@ -60,7 +62,7 @@ namespace Game.Tests
             canju.JiesuanInfo = null;
             canju.SendReqStartGame();
             Assert.True(Engine.RunUntil(() => Hand(CanjuMgr.PlayerPos.Down).Count == 3 && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10));
-            Assert.Equal(4, canju.HeartCount);
+            Assert.Equal(hearts - 1, canju.HeartCount);
             Play(play, 2);
             Assert.True(Engine.RunUntil(() => !table.IsRobotTurn && Hand(CanjuMgr.PlayerPos.Up).Count == 1, 10));
             Assert.Equal(0, Hand(CanjuMgr.PlayerPos.Up)[0].cardInfo.ServerNum);
@@ -69,6 +71,53 @@ namespace Game.Tests
             Assert.False(DDZCanjuTableTools.IsWin);
             Assert.Equal(3, canju.JiesuanInfo.playerStatus);
         }
+
+        /// <summary>
+        /// From the card games' start, signed in: the endgame match's page shows its fee and the player's hearts; a fee above
+        /// the hearts is refused (the hearts' refill window is asked for), the one the hearts pay lets the player in: the
+        /// quick start takes the fee and seats the player at the match's waiting table.
+        /// </summary>
+        [Fact]
+        public void TheEndgameMatchTakesItsFeeOrRefusesThePlayer()
+        {
+            StartSignedIn();
+            // The login reply's room list: the match's session, one room.
+            HallInfo.Instance.sessionsDictionary["end_game_match"] = new Sessions { playMode = "end_game_match", rooms = new List<RoomInfo> { new RoomInfo { id = CardGameServer.EndgameMatchRoom } } };
+            RoomMgr.Instance.GetSessions();
+            var match = MonoSingleton<DDZCanjuMatchMgr>.Instance;
+            // The lobby's match entry (LobbyEnterBtnCanjuMatch).
+            match.OpenMatchLobbyView();
+            Assert.True(Engine.RunUntil(() => match.detailInfo != null, 5));
+            int hearts = match.detailInfo.curHp;
+            int fee = match.detailInfo.feeData[0].count;
+
+            // The page's enroll button, then, once the fee's reply is in, its prompt's confirm button.
+            CardGameStandIns.Server.EndgameMatchFee = 9;
+            try
+            {
+                match.SendMsgForMatchTicket(match.detailInfo.roomId);
+                Assert.True(Engine.RunUntil(() => match.CurRoomId == match.detailInfo.roomId, 5));
+                Confirm();
+                Assert.True(Engine.RunUntil(() => MonoSingleton<DDZCanjuMgr>.Instance.GetHeartInfo != null, 5));
+                Assert.Null(match.enterWaitInfo);
+            }
+            finally
+            {
+                CardGameStandIns.Server.EndgameMatchFee = fee;
+            }
+
+            match.CurRoomId = 0;
+            match.SendMsgForMatchTicket(match.detailInfo.roomId);
+            Assert.True(Engine.RunUntil(() => match.CurRoomId == match.detailInfo.roomId, 5));
+            Confirm();
+            Assert.True(Engine.RunUntil(() => match.enterWaitInfo != null, 5));
+            Assert.Equal(0, match.enterWaitInfo.code);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuMatchReady4>(), 5));
+            match.OpenMatchLobbyView();
+            Assert.True(Engine.RunUntil(() => match.detailInfo.curHp == hearts - fee, 5));
+        }
+
+        static void Confirm() => MonoSingleton<UINoticeTip>.Instance.UIGameObject.transform.Find("TwoButton/RightButton").GetComponent<Button>().onClick.Invoke();
 
         static List<PokerCard> Hand(CanjuMgr.PlayerPos side)
         {

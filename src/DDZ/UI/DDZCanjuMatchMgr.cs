@@ -66,7 +66,10 @@ namespace DDZ.UI
         public DDZEgmRoomListDetailInfo detailInfo { get; set; }
         //match rule
         public DDZEgmRuleInfo ruleInfo { get; set; }
-        protected override void Init() { }
+        protected override void Init()
+        {
+            RegisterMsgHandler();
+        }
 
         //监听赛场消息接受
         public void RegisterMsgHandler()
