@@ -35,6 +35,8 @@ namespace GameServer
             public List<int> farmer = new List<int>(), landlord = new List<int>();
         }
 
+        private JsonObject EndgameLevels() => (JsonObject)JsonNode.Parse(File.ReadAllText(EndgameLevelsFile))["levelConfigs"];
+
         /// <summary>The endgame puzzles' and the endgame match's requests, the match room's quick start among them.</summary>
         private static bool IsEndgameRequest(string cmd, string action, JsonNode parameters)
             => action.StartsWith("endgame_v2_") || action.StartsWith("egm_")
@@ -48,7 +50,6 @@ namespace GameServer
             lock (endgames)
                 if (!endgames.TryGetValue(userId, out game))
                     endgames[userId] = game = new Endgame();
-            JsonObject levels = (JsonObject)JsonNode.Parse(File.ReadAllText(EndgameLevelsFile))["levelConfigs"];
             int levelId = (int?)parameters?["levelId"] ?? 0;
             switch (action)
             {
@@ -57,6 +58,7 @@ namespace GameServer
                     result["oldEndgameSwitch"] = 0;
                     break;
                 case "endgame_v2_info":
+                    JsonObject levels = EndgameLevels();
                     result["currentLevel"] = game.level.ToString();
                     result["totalLevel"] = levels.Count;
                     result["bigRound"] = new JsonArray();
@@ -71,6 +73,7 @@ namespace GameServer
                     result["hpCost"] = EndgameHeartCost;
                     break;
                 case "endgame_v2_game_start":
+                    levels = EndgameLevels();
                     JsonNode layout = levels[levelId.ToString()];
                     bool paid = levelId < game.level || game.hearts >= EndgameHeartCost;
                     if (paid && levelId >= game.level) game.hearts -= EndgameHeartCost;
