@@ -15,7 +15,7 @@ namespace Host
         public static void Start()
         {
             if (Environment.GetEnvironmentVariable("DDZ_SDK_URL") != null) return;
-            Server = new CardGameServer();
+            Server = new CardGameServer { Log = Console.WriteLine };
             Environment.SetEnvironmentVariable("DDZ_SDK_URL", new SignInServer(new Accounts(), Server.Port).Url);
         }
     }

@@ -1,5 +1,5 @@
 // Starts one scene and runs frames until the program quits or the --seconds limit passes.
-//   dotnet run --project host -- <scene> [--seconds N]
+//   dotnet run --project host -- <scene> [--seconds N] [--unpaced]
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -17,7 +17,11 @@ namespace Host
             if (at >= 0 && at + 1 < args.Length) seconds = double.Parse(args[at + 1], CultureInfo.InvariantCulture);
             SceneManager.sceneLoaded += (s, mode) => Console.WriteLine($"[host] scene loaded: {s.name}");
             if (!Start(scene)) return 1;
-            Engine.Run(seconds);
+            // The player of the card games, for the scenes that reach them (CardGamePlayer.cs).
+            if (scene == "main" || scene == "manage")
+                UnityEngine.Object.DontDestroyOnLoad(new GameObject("CardGamePlayer").AddComponent<CardGamePlayer>());
+            // --unpaced runs the frames as fast as they come, not at real time (the frame time still advances 1/60 s a frame).
+            Engine.Run(seconds, paced: Array.IndexOf(args, "--unpaced") < 0);
             // The player's process ends with its frames, with whatever threads the game still runs (the card games'
             // heartbeat loops for good).
             Environment.Exit(0);

@@ -1,5 +1,5 @@
 // Plain stand-in for the host app's native interface class: it names the game to enter and its parameters from
-// the settings GAME_ENTER_GAME and GAME_ENTER_PARAMS (environment), and debug mode from GAME_DEBUG_MODE ("1").
+// the settings GAME_ENTER_GAME and GAME_ENTER_PARAMS (environment), debug mode from GAME_DEBUG_MODE ("1") and the log from GAME_LOG_ON ("1").
 // Purchases get no answer: nothing is paid. Other calls have no effect.
 using System;
 
@@ -14,7 +14,7 @@ namespace AndroidHost
                 case "GetEnterGame": return Setting("GAME_ENTER_GAME");
                 case "GetEnterParams": return Setting("GAME_ENTER_PARAMS");
                 case "GetDebugMode": return Setting("GAME_DEBUG_MODE") == "1";
-                case "GetLogOn": return false;
+                case "GetLogOn": return Setting("GAME_LOG_ON") == "1";
                 case "GetCopyRight": return string.Empty;
                 case "GetNotchInfo": return 0;
                 default: return null;

@@ -4,9 +4,8 @@
 // with the key stream of seed + length; a reply is zlib-deflated, then XOR-coded the same way. A heart_beat gets the
 // empty frame "0000". Any other request {"cmd", "params": {"action", "userId", ...}} is answered with
 // {"cmd", "result": {"action", "userId", "gameId"}}. It keeps one player record per user (name and sex from bind_user,
-// chips), which user_info reports; "dizhu"/"login" admits the player (ok 1) with hall settings all off, no mode entries
-// in its lobby layout and no title yet;
-// "decoration"/"all_wear" lists what the player wears: nothing.
+// chips), which user_info reports. The lobby's replies are in CardGameServer.Lobby.cs, the table's in
+// CardGameServer.Table.cs: a table request is answered with the messages the table sends, no echo.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,7 +19,7 @@ using System.Threading;
 
 namespace GameServer
 {
-    public sealed class CardGameServer : IDisposable
+    public sealed partial class CardGameServer : IDisposable
     {
         private readonly TcpListener listener;
         private readonly int seed;
@@ -31,8 +30,16 @@ namespace GameServer
         {
             public string name;
             public int sex;
-            public long chip;
+            public long chip = StartingChips;
+            public Table table;
+            public int lastRoomId;
         }
+
+        /// <summary>The chips a new player record starts with.</summary>
+        public const long StartingChips = 10000;
+
+        /// <summary>Where the server tells what happens at its tables (null: nowhere).</summary>
+        public Action<string> Log;
 
         /// <summary>Requests received, as JSON text, in arrival order.</summary>
         public readonly List<string> Requests = new List<string>();
@@ -76,11 +83,11 @@ namespace GameServer
                     Code(payload);
                     string request = Encoding.UTF8.GetString(payload);
                     lock (Requests) Requests.Add(request);
-                    string reply = Answer(request);
-                    if (reply == null)
+                    List<string> replies = Answer(request);
+                    if (replies == null)
                         Write(stream, Encoding.ASCII.GetBytes("0000"));
                     else
-                        Write(stream, Frame(reply));
+                        foreach (string reply in replies) Write(stream, Frame(reply));
                 }
             }
             catch (IOException) { }
@@ -92,8 +99,8 @@ namespace GameServer
             }
         }
 
-        /// <summary>The reply to one request, or null for a heartbeat.</summary>
-        private string Answer(string request)
+        /// <summary>The replies to one request, in order, or null for a heartbeat.</summary>
+        private List<string> Answer(string request)
         {
             JsonNode node = JsonNode.Parse(request);
             string cmd = (string)node["cmd"];
@@ -119,29 +126,23 @@ namespace GameServer
                     player.sex = (int?)parameters?["sex"] ?? player.sex;
                 }
             }
-            if (cmd == "user_info")
+            var replies = new List<JsonObject>();
+            lock (player)
             {
-                result["udata"] = new JsonObject
+                if (!AnswerTable(cmd, action, parameters, userId, player, replies))
                 {
-                    ["name"] = player.name, ["sex"] = player.sex, ["purl"] = "", ["chip"] = player.chip,
-                    ["roleInfo"] = new JsonObject { ["level"] = 1 },
-                };
+                    if (cmd == "user_info")
+                    {
+                        result["udata"] = new JsonObject
+                        {
+                            ["name"] = player.name, ["sex"] = player.sex, ["purl"] = "", ["chip"] = player.chip,
+                            ["roleInfo"] = new JsonObject { ["level"] = 1 },
+                        };
+                    }
+                    replies.Add(new JsonObject { ["cmd"] = AnswerLobby(cmd, action, parameters, userId, player, result), ["result"] = result });
+                }
             }
-            else if (cmd == "dizhu" && action == "login")
-            {
-                result["ok"] = 1;
-                result["hall_info"] = new JsonObject
-                {
-                    ["switchConf"] = new JsonObject(), ["payFailedConf"] = new JsonObject(),
-                    ["gamePlayCountCtrl"] = new JsonObject(), ["hallLayoutAll"] = new JsonObject { ["layout"] = new JsonArray() }, ["sessions"] = new JsonArray(),
-                };
-                result["userTitleInfo"] = new JsonObject { ["title"] = 0, ["medals"] = 0, ["totalMedals"] = 0 };
-            }
-            else if (cmd == "decoration" && action == "all_wear")
-            {
-                result["all_wear"] = new JsonArray();
-            }
-            return new JsonObject { ["cmd"] = cmd, ["result"] = result }.ToJsonString();
+            return replies.ConvertAll(reply => reply.ToJsonString());
         }
 
         private byte[] Frame(string json)

@@ -185,7 +185,7 @@ namespace DDZ
         public const int ShowFirePassBubbleTips = 800000646;
         public const int ShowTableEndgameUI = 60001;
         public const int SniperRadioStateChg = 800000647;
-        public const int SomeonePassRoom_3500 = 800000648;
+        public const int SomeonePassRoom_3500 = 3500;
         public const int StopReconnect = 800000649;
         public const int StoreTypeNameRecorder = 800000650;
         public const int SupeiFinish = 180052;
@@ -275,7 +275,7 @@ namespace DDZ
         {
             public const int ExitSecondaryHall = 800000713;
             public const int HideHall = 800000714;
-            public const int ResidentialActivityListUpdated = 800000715;
+            public const int ResidentialActivityListUpdated = 210501;
             public const int ShowGameGuide = 800000716;
             public const int UpdateCardTypeCollect = 800000717;
             public const int openDefendingAchorList = 104018;

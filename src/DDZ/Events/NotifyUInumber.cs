@@ -44,7 +44,7 @@ namespace DDZ
         public const int UpdateDecorationRedPoint = 800001410;
         public const int UpdateDecorationStoreViewRed = 800001411;
         public const int UpdateFrameAndBg = 800001412;
-        public const int UpdateLobbyFanstoLocation = 800001413;
+        public const int UpdateLobbyFanstoLocation = 5610;
         public const int UpdateQuickStartRoom = 800001414;
         public const int UpdateTitleInfo = 800001415;
         public const int UpdateUserVipLevelInfo = 800001416;

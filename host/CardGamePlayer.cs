@@ -1,0 +1,126 @@
+// Stands in for the player of the card games (no device here), as HallPlayer does for the hall. Each press comes
+// ReactionTime after its button shows: in the lobby the entry of the play mode DDZ_PLAY_MODE (default "123", the
+// classic), in the secondary hall its first room; at the table the highest call, then on each turn the hint button and
+// the play button (the pass button when the hint selects nothing, its lowest card when it leads and the hint selects
+// nothing); at the settlement the continue button once, so that
+// a second hand is played; after the second settlement its return button, then the table's to leave, and back in the lobby presses its exit
+// button, which returns to the app shell when the card games were entered from it.
+using System;
+using System.Linq;
+using DDZ;
+using DDZ.UI;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public class CardGamePlayer : MonoBehaviour
+    {
+        const float ReactionTime = 0.5f;
+        static string PlayMode => Environment.GetEnvironmentVariable("DDZ_PLAY_MODE") is { Length: > 0 } mode ? mode : "123";
+
+        Component waitingFor;
+        float seenAt;
+        int settlements;
+        bool entered, leaving, hinted;
+
+        void Update()
+        {
+            Component next = Next();
+            if (next != waitingFor)
+            {
+                waitingFor = next;
+                seenAt = Time.time;
+                return;
+            }
+            if (next == null || Time.time - seenAt < ReactionTime) return;
+            waitingFor = null;
+            Press(next);
+        }
+
+        /// <summary>The button the player presses next, or null while there is nothing to press.</summary>
+        Component Next()
+        {
+            var ui = FindObjectOfType<DDZUIMgr>();
+            if (ui == null) return null;
+            if (ui.GetWindowActive<UIJiesuanJD>())
+                return Shown(ui.GetWindowView<UIJiesuanJD>().transform, settlements == 0 ? "btn_jiesuan_continueGame" : "return");
+            if (ui.GetWindowActive<UITableJD>())
+            {
+                var table = ui.GetWindowView<UITableJD>().transform;
+                if (leaving) return Shown(table, "BtnReturn");
+                Transform ops = table.Find("Operatings/MyPlayer/OpParent");
+                if (Active(ops, "CallScoreOp")) return ops.Find("CallScoreOp/BtnScore_3").GetComponent<Button>();
+                if (Active(ops, "CallDizhuOp")) return ops.Find("CallDizhuOp/BtnCallDizhu").GetComponent<Button>();
+                foreach (string op in new[] { "PlayCardCanPassOp", "PlayCardCanNotPassOp", "PlayCardCanPassNotHintOp", "PlayCardCanNotPassNotHintOp", "CantAffordOp" })
+                {
+                    if (!Active(ops, op)) continue;
+                    Transform buttons = ops.Find(op);
+                    Button hint = Child(buttons, "BtnHint"), pass = Child(buttons, "BtnPass");
+                    if (!hinted && hint != null) return hint;
+                    var cards = table.GetComponentsInChildren<JDCardEndgameClickable>();
+                    if (pass == null && cards.Length > 0 && !cards.Any(card => card.IsSelected()))
+                        // A lead that the hint leaves open: the player touches its lowest card.
+                        cards.OrderBy(card => card.cardnum >= 52 ? card.cardnum - 39 : (card.cardnum % 13 + 11) % 13).First().SetSelected(true);
+                    return cards.Any(card => card.IsSelected()) || pass == null ? Child(buttons, "BtnPlayCard") : pass;
+                }
+                hinted = false;
+                return null;
+            }
+            if (ui.GetWindowActive<UISecondaryHallView>() && !entered)
+            {
+                var item = ui.GetWindowView<UISecondaryHallView>().GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault();
+                return item?.GetComponent<UIRuntimeComponents>()?.ButtonList.FirstOrDefault(button => button != null && button.eventID == 1);
+            }
+            if (ui.GetWindowActive<UILobbyView>())
+            {
+                var lobby = ui.GetWindowView<UILobbyView>();
+                if (leaving)
+                    return lobby.GetComponentsInChildren<Button>().FirstOrDefault(button => button.name == "btn_exit" && button.transform.parent.name.StartsWith("ddz_exit_btn"));
+                if (!entered)
+                    return lobby.GetComponentsInChildren<LobbyEnterBtn>().FirstOrDefault(entry => entry.PlayMode == PlayMode)?.GetComponent<Button>();
+            }
+            return null;
+        }
+
+        void Press(Component button)
+        {
+            Console.WriteLine($"[player] presses {button.name}");
+            switch (button.name)
+            {
+                case "btn_jiesuan_continueGame":
+                    settlements++;
+                    break;
+                case "return":
+                    // After the second hand the settlement closes, and the table's return button takes the player out.
+                    leaving = true;
+                    break;
+                case "BtnHint":
+                    hinted = true;
+                    break;
+                case "BtnPlayCard":
+                case "BtnPass":
+                    hinted = false;
+                    break;
+            }
+            if (button is SecondaryHallItem || button is MButton) entered = true;
+            if (button is MButton mButton) mButton.OnPointerClick(new PointerEventData(EventSystem.current));
+            else ((Button)button).onClick.Invoke();
+        }
+
+        /// <summary>The button of that name among parent's children (not made on demand), or null.</summary>
+        static Button Child(Transform parent, string name)
+        {
+            for (int i = 0; i < parent.childCount; i++)
+                if (parent.GetChild(i).name == name) return parent.GetChild(i).GetComponent<Button>();
+            return null;
+        }
+
+        static bool Active(Transform parent, string name) => parent.Find(name) is { } child && child.gameObject.activeInHierarchy;
+
+        /// <summary>The named button under root when it shows, else null.</summary>
+        static Button Shown(Transform root, string name) =>
+            root.GetComponentsInChildren<Button>().FirstOrDefault(button => button.name == name && button.gameObject.activeInHierarchy);
+    }
+}

@@ -1,0 +1,149 @@
+// The card-game server stand-in's lobby (not rebuilt): the login reply with the lobby layout and one room per play
+// mode whose table is in the client, the replies the login and the lobby's opening ask for (the player's record,
+// empty lists where the server has nothing), and the way to a room (get_room_layout, entry_ticket_animation).
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class CardGameServer
+    {
+        /// <summary>
+        /// The play modes whose tables the client holds and that have a lobby entry, in the order their sessions stand in
+        /// the client's RoomMgr (xueliubabao_duobao is xueliubabao's variant, entered from its rooms); each has one room,
+        /// numbered from 601 in this order.
+        /// </summary>
+        public static readonly string[] PlayModes =
+        {
+            "123", "bomb", "pdk", "erdou", "xueliubabao", "xueliubabao_mirror", "xueliubabao_zhulu",
+            "BigBang", "combo_bomb", "gandengyan", "zhahongyan", "combo_bomb_laizi", "guandan", "super_guandan",
+            "bomb_shuangdizhu", "combo_bomb_joker", "qiwangwuersan", "bdk", "chip_bdk", "xueliubabao_baihua",
+        };
+
+        /// <summary>The room of a play mode.</summary>
+        public static int RoomOf(string playMode) => 601 + System.Array.IndexOf(PlayModes, playMode);
+
+        /// <summary>The play mode of a room, or null.</summary>
+        public static string PlayModeOf(int roomId) =>
+            roomId >= 601 && roomId < 601 + PlayModes.Length ? PlayModes[roomId - 601] : null;
+
+        /// <summary>The bottom bar's buttons, each with its text.</summary>
+        static readonly string[] DownButtons = { "chipStore", "decorStore", "bag", "activity", "benefit", "service", "setting", "collect" };
+
+        /// <summary>Fills result for a lobby request; gives the cmd the reply goes back under.</summary>
+        private string AnswerLobby(string cmd, string action, JsonNode parameters, int userId, Player player, JsonObject result)
+        {
+            switch (cmd + "/" + action)
+            {
+                case "dizhu/login":
+                    result["ok"] = 1;
+                    result["hall_info"] = HallInfo();
+                    result["userTitleInfo"] = new JsonObject { ["title"] = 0, ["medals"] = 0, ["totalMedals"] = 0 };
+                    int lastRoom = player.lastRoomId != 0 ? player.lastRoomId : RoomOf("123");
+                    result["lastQuickStartInfo"] = new JsonObject { ["roomId"] = lastRoom, ["mixId"] = "" };
+                    break;
+                case "hall/info":
+                    foreach (var field in HallInfo()) result[field.Key] = field.Value?.DeepClone();
+                    result["iconLayout"] = new JsonObject { ["topRight"] = new JsonArray(), ["left"] = new JsonArray() };
+                    var buttons = new JsonArray();
+                    foreach (string button in DownButtons)
+                        buttons.Add(new JsonObject { ["button"] = button, ["text"] = button, ["showType"] = 0 });
+                    result["downButton"] = buttons;
+                    return "hall_info";
+                case "decoration/all_wear":
+                    result["all_wear"] = new JsonArray();
+                    break;
+                case "decoration/oneKindItemInfo":
+                case "decoration/oneKindProductInfo":
+                    result["decorationInfo"] = new JsonObject
+                    {
+                        ["tabId"] = parameters?["tabId"]?.DeepClone(), ["items"] = new JsonArray(), ["products"] = new JsonArray(),
+                    };
+                    break;
+                case "decoration/all_itemId_new":
+                    result["decorations"] = new JsonArray();
+                    break;
+                case "dizhu/userProfile_userInfo":
+                    result["tableUserId"] = parameters?["tableUserId"]?.DeepClone();
+                    result["user_info"] = new JsonObject
+                    {
+                        ["name"] = player.name, ["chip"] = player.chip, ["sex"] = player.sex,
+                        ["designation"] = new JsonObject { ["id"] = 0 },
+                        ["titleInfo"] = new JsonObject { ["title"] = 0, ["medals"] = 0, ["totalMedals"] = 0 },
+                        ["avatarFrame"] = new JsonArray(), ["avatarPendant"] = new JsonArray(),
+                    };
+                    break;
+                case "store_config/update":
+                    result["tabs"] = new JsonArray();
+                    break;
+                case "dizhu/sfr2_info":
+                    result["rewardInfo"] = new JsonArray();
+                    result["bannerInfo"] = new JsonArray();
+                    break;
+                case "hall/integration_info":
+                    result["integration"] = new JsonObject();
+                    break;
+                case "dizhu/userProfile_settings":
+                    result["user_switch"] = new JsonObject();
+                    break;
+                case "dizhu/login_popwnd":
+                case "dizhu/ddz_subHall_popwnd":
+                    result["popwndList"] = new JsonArray();
+                    break;
+                case "bag/query_count":
+                    result["queryInfo"] = new JsonArray();
+                    break;
+                case "bag/update":
+                    result["normal_list"] = new JsonArray();
+                    break;
+                case "dizhu/get_room_layout":
+                    string playMode = (string)parameters?["playMode"] ?? "123";
+                    result["roomName"] = playMode;
+                    result["highlightTabIndex"] = 0;
+                    result["tabInfo"] = new JsonArray(new JsonObject
+                    {
+                        ["tabType"] = 1, ["tabName"] = playMode, ["playMode"] = playMode, ["highlightRoomIndex"] = 0,
+                        ["roomList"] = new JsonArray(new JsonObject
+                        {
+                            ["roomId"] = RoomOf(playMode), ["mixId"] = "", ["name"] = playMode, ["playerCount"] = 3, ["downTip"] = new JsonArray(),
+                        }),
+                    });
+                    break;
+                case "dizhu/entry_ticket_animation":
+                    JsonNode quickStart = parameters?["quickStartParams"];
+                    result["showAnimation"] = false;
+                    result["roomId"] = quickStart?["roomId"]?.DeepClone();
+                    result["quickStartParams"] = quickStart?.DeepClone();
+                    break;
+            }
+            return cmd;
+        }
+
+        /// <summary>The lobby's info: the layout (two play modes a row) and the sessions, one room each.</summary>
+        private static JsonObject HallInfo()
+        {
+            var layout = new JsonArray();
+            var sessions = new JsonArray();
+            JsonArray row = null;
+            foreach (string playMode in PlayModes)
+            {
+                if (row == null || row.Count == 2) layout.Add(row = new JsonArray());
+                row.Add(new JsonObject { ["playMode"] = playMode, ["showType"] = 1 });
+                sessions.Add(new JsonObject
+                {
+                    ["session"] = playMode, ["playMode"] = playMode,
+                    ["rooms"] = new JsonArray(new JsonObject
+                    {
+                        ["id"] = RoomOf(playMode), ["name"] = playMode, ["mixId"] = "", ["minCoin"] = 0, ["maxCoin"] = 0,
+                        ["roomFee"] = 0, ["basemulti"] = 1,
+                    }),
+                });
+            }
+            return new JsonObject
+            {
+                ["switchConf"] = new JsonObject(), ["payFailedConf"] = new JsonObject(), ["gamePlayCountCtrl"] = new JsonObject(),
+                ["hallLayoutAll"] = new JsonObject { ["hasMoreButton"] = 0, ["layout"] = layout }, ["sessions"] = sessions,
+            };
+        }
+    }
+}
