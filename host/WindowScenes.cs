@@ -98,6 +98,13 @@ namespace Host
                         ("m_name", typeof(DDZ.UI.MText)), ("m_lv", typeof(DDZ.UI.MText)), ("m_rank", typeof(DDZ.UI.MImage)),
                         ("m_levelBg", typeof(GameObject)), ("m_zhuBoPkTag", typeof(GameObject)), ("m_zhuBoPkTagText", typeof(DDZ.UI.MText)));
             };
+            // The settlement's peak-match button and result rows (hand wiring until the prefab references come from the reader).
+            Engine.Prefabs["UIJiesuanJD"] = root =>
+            {
+                root.transform.Find("ContentRoot/BtnsParent/BtnDianFengSai").gameObject.AddComponent<Button>();
+                // One result row for each seat.
+                for (int row = 1; row <= 3; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
+            };
             Engine.Prefabs["DDZ_jinbi_fly_particle"] = root => Wire(root, ("m_uIParticle", typeof(RectTransform)), ("m_targetpoint", typeof(RectTransform)));
             // The resource manager loads the low-memory version of an effect ("_l") where the device asks for it.
             Engine.Prefabs["DDZ_jinbi_fly_particle_l"] = Engine.Prefabs["DDZ_jinbi_fly_particle"];

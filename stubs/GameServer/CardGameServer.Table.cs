@@ -217,6 +217,9 @@ namespace GameServer
             var seatMulti = new JsonArray();
             var rest = new JsonArray();
             var refund = new JsonArray();
+            var limits = new JsonArray();
+            var roles = new JsonArray();
+            var levels = new JsonArray();
             for (int seat = 1; seat <= table.rules.Seats; seat++)
             {
                 bool isDizhu = seat == table.dizhu;
@@ -226,11 +229,17 @@ namespace GameServer
                 seatMulti.Add(multi * (isDizhu ? table.rules.Seats - 1 : 1));
                 rest.Add(Ids(table.hands[seat]));
                 refund.Add(false);
+                limits.Add(new JsonArray(0, 0));
+                roles.Add("item:17999");
+                levels.Add(1);
             }
             table.player.chip = table.chips[1];
             result["seatmulti"] = seatMulti;
             result["cards"] = rest;
             result["refundCardInfo"] = refund;
+            result["limitInfo"] = limits;
+            result["roles"] = roles;
+            result["rolesLevel"] = levels;
             Log?.Invoke($"[game server] seat {winner} has no cards left: the seats' chips move by {string.Join(", ", Enumerable.Range(1, table.rules.Seats).Select(s => result["seat" + s][0].ToString()))}");
             replies.Add(Message("table_call", "game_win", result));
         }
