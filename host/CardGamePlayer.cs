@@ -87,6 +87,13 @@ namespace Host
         void Press(Component button)
         {
             Console.WriteLine($"[player] presses {button.name}");
+            // The chips the table shows at the player's seat, as a hand starts and at its settlement.
+            if (button.name == "BtnScore_3" || button.name == "btn_jiesuan_continueGame")
+            {
+                var table = MonoSingleton<JingdianManager>.Instance;
+                var me = new[] { table.tableInfo.seat1, table.tableInfo.seat2, table.tableInfo.seat3 }[table.mySeatId - 1];
+                Console.WriteLine($"[player] has {me.buyinChip} chips");
+            }
             switch (button.name)
             {
                 case "btn_jiesuan_continueGame":

@@ -1,11 +1,13 @@
 // A classic hand from the start: the host runs scene "main" as a player process, pointed by DDZ_SDK_URL at loopback
 // sign-in and game-server stand-ins; its player enters the classic room from the lobby, calls and plays at the table
-// with the table's own buttons. The frames run unpaced: a hand's turns take minutes of frame time.
+// with the table's own buttons, and continues at the settlement to a second hand. The frames run unpaced: a hand's turns take minutes of frame time.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using GameServer;
 using HallServer;
 using Xunit;
@@ -15,30 +17,44 @@ namespace Game.Tests
     public class CardGameHandTests
     {
         [Fact]
-        public void ThePlayerEntersTheClassicRoomFromTheLobbyCallsAndPlaysAHandToItsEnd()
+        public void ThePlayerEntersTheClassicRoomFromTheLobbyPlaysAHandAndContinuesToASecond()
         {
-            using var server = new CardGameServer();
+            var table = new List<string>();
+            using var server = new CardGameServer { Log = line => { lock (table) table.Add(line); } };
             var signIn = new SignInServer(new Accounts(), server.Port);
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
             foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "main", "--seconds", "150", "--unpaced" })
                 start.ArgumentList.Add(arg);
             start.Environment["DDZ_SDK_URL"] = signIn.Url;
             start.Environment["GAME_ENTER_PARAMS"] = "{\"token\":\"hall-token\",\"userId\":\"42\"}";
+            string log;
             using (Process player = Process.Start(start))
             {
                 player.StandardError.ReadToEndAsync();
-                player.StandardOutput.ReadToEndAsync();
+                var output = player.StandardOutput.ReadToEndAsync();
                 if (!player.WaitForExit(120000)) player.Kill(true);
+                log = output.Result;
             }
 
             string[] requests;
             lock (server.Requests) requests = server.Requests.ToArray();
             // The lobby's classic entry, the secondary hall's first room: the room's quick start.
             Assert.Contains(requests, r => r.Contains("\"cmd\":\"quick_start\"") && r.Contains("\"roomId\":601"));
-            // The table's highest call, then its plays: every card of the landlord's twenty, as the player's hand ends the hand.
+            // The table's highest call, then its plays: every card of the landlord's twenty ends the hand; the settlement's
+            // continue button brings the second hand's quick start.
             Assert.Contains(requests, r => r.Contains("\"action\":\"call\"") && r.Contains("\"call\":3"));
-            int played = requests.Where(r => r.Contains("\"action\":\"card\"")).Sum(r => JsonNode.Parse(r)["params"]["cards"].AsArray().Count);
+            int second = Array.FindLastIndex(requests, r => r.Contains("\"cmd\":\"quick_start\""));
+            Assert.Equal(2, requests.Count(r => r.Contains("\"cmd\":\"quick_start\"")));
+            int played = requests.Take(second).Where(r => r.Contains("\"action\":\"card\"")).Sum(r => JsonNode.Parse(r)["params"]["cards"].AsArray().Count);
             Assert.Equal(20, played);
+            // The chips the table shows at the player's seat (logged at each call and at the settlement) changed by the player's
+            // amount in the settlement when the second hand starts.
+            long[] chips = Regex.Matches(log, @"\[player\] has (-?\d+) chips").Select(m => long.Parse(m.Groups[1].Value)).ToArray();
+            string settled;
+            lock (table) settled = table.First(line => line.Contains("chips move by"));
+            long amount = long.Parse(Regex.Match(settled, @"move by (-?\d+)").Groups[1].Value);
+            Assert.NotEqual(0, amount);
+            Assert.Equal(chips[0] + amount, chips[2]);
         }
     }
 }
