@@ -20,7 +20,7 @@ namespace Host
         public static void Start()
         {
             if (Environment.GetEnvironmentVariable("DDZ_SDK_URL") != null) return;
-            Server = new CardGameServer { EndgameAnswer = EndgameAnswer };
+            Server = new CardGameServer { EndgameAnswer = EndgameAnswer, Log = Console.WriteLine };
             Environment.SetEnvironmentVariable("DDZ_SDK_URL", new SignInServer(new Accounts(), Server.Port).Url);
             if (Environment.GetEnvironmentVariable("DDZ_REPLAY_URL") == null)
                 Environment.SetEnvironmentVariable("DDZ_REPLAY_URL", new ReplayServer().Url);

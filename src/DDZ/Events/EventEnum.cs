@@ -185,7 +185,7 @@ namespace DDZ
         public const int ShowFirePassBubbleTips = 800000646;
         public const int ShowTableEndgameUI = 60001;
         public const int SniperRadioStateChg = 800000647;
-        public const int SomeonePassRoom_3500 = 800000648;
+        public const int SomeonePassRoom_3500 = 3500;
         public const int StopReconnect = 800000649;
         public const int StoreTypeNameRecorder = 800000650;
         public const int SupeiFinish = 180052;
