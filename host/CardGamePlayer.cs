@@ -3,8 +3,9 @@
 // classic), in the secondary hall its first room; at the table the highest call, then on each turn the hint button and
 // the play button (the pass button when the hint selects nothing, its lowest card when it leads and the hint selects
 // nothing); at the settlement the continue button once, so that
-// a second hand is played; after the second settlement its return button, then the table's to leave, and back in the lobby presses its exit
-// button, which returns to the app shell when the card games were entered from it.
+// a second hand is played; after the second settlement its return button, then the table's to leave, the secondary
+// hall's back button, and in the lobby its exit button, which returns to the app shell when the card games were
+// entered from it.
 using System;
 using System.Linq;
 using DDZ;
@@ -23,7 +24,7 @@ namespace Host
         Component waitingFor;
         float seenAt;
         int settlements;
-        bool entered, leaving, hinted;
+        bool entered, leaving, hinted, exited;
 
         void Update()
         {
@@ -68,6 +69,9 @@ namespace Host
                 hinted = false;
                 return null;
             }
+            if (ui.GetWindowActive<UISecondaryHallView>() && leaving && !ui.GetWindowActive<UILobbyView>())
+                // The table's return leads back to the secondary hall: its back button (event 2) to the lobby.
+                return ui.GetWindowView<UISecondaryHallView>().GetComponent<UIRuntimeComponents>()?.ButtonList.FirstOrDefault(button => button != null && button.eventID == 2);
             if (ui.GetWindowActive<UISecondaryHallView>() && !entered)
             {
                 var item = ui.GetWindowView<UISecondaryHallView>().GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault();
@@ -76,7 +80,7 @@ namespace Host
             if (ui.GetWindowActive<UILobbyView>())
             {
                 var lobby = ui.GetWindowView<UILobbyView>();
-                if (leaving)
+                if (leaving && !exited)
                     return lobby.GetComponentsInChildren<Button>().FirstOrDefault(button => button.name == "btn_exit" && button.transform.parent.name.StartsWith("ddz_exit_btn"));
                 if (!entered)
                     return lobby.GetComponentsInChildren<LobbyEnterBtn>().FirstOrDefault(entry => entry.PlayMode == PlayMode)?.GetComponent<Button>();
@@ -102,6 +106,9 @@ namespace Host
                 case "return":
                     // After the second hand the settlement closes, and the table's return button takes the player out.
                     leaving = true;
+                    break;
+                case "btn_exit":
+                    exited = true;
                     break;
                 case "BtnHint":
                     hinted = true;

@@ -692,6 +692,9 @@ namespace DDZ
 
         protected virtual void InitListSeat()
         {
+            // A cached window is enabled again for the next hand: its seats are this hand's.
+            listSeat.Clear();
+            sitForRankList.Clear();
             if (gameWin != null)
             {
                 if (gameWin.seat1 != null)

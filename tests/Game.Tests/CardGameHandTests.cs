@@ -1,6 +1,6 @@
 // A classic hand from the start: the host runs scene "main" as a player process, pointed by DDZ_SDK_URL at loopback
 // sign-in and game-server stand-ins; its player enters the classic room from the lobby, calls and plays at the table
-// with the table's own buttons, and continues at the settlement to a second hand. The frames run unpaced: a hand's turns take minutes of frame time.
+// with the table's own buttons, continues at the settlement to a second hand, then leaves for the lobby's exit. The frames run unpaced: a hand's turns take minutes of frame time.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -23,7 +23,7 @@ namespace Game.Tests
             using var server = new CardGameServer { Log = line => { lock (table) table.Add(line); } };
             var signIn = new SignInServer(new Accounts(), server.Port);
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
-            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "main", "--seconds", "150", "--unpaced" })
+            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "main", "--seconds", "200", "--unpaced" })
                 start.ArgumentList.Add(arg);
             start.Environment["DDZ_SDK_URL"] = signIn.Url;
             start.Environment["GAME_ENTER_PARAMS"] = "{\"token\":\"hall-token\",\"userId\":\"42\"}";
@@ -32,7 +32,7 @@ namespace Game.Tests
             {
                 player.StandardError.ReadToEndAsync();
                 var output = player.StandardOutput.ReadToEndAsync();
-                if (!player.WaitForExit(120000)) player.Kill(true);
+                if (!player.WaitForExit(180000)) player.Kill(true);
                 log = output.Result;
             }
 
@@ -55,6 +55,8 @@ namespace Game.Tests
             long amount = long.Parse(Regex.Match(settled, @"move by (-?\d+)").Groups[1].Value);
             Assert.NotEqual(0, amount);
             Assert.Equal(chips[0] + amount, chips[2]);
+            // After the second settlement the player leaves the table and the secondary hall, and presses the lobby's exit.
+            Assert.Matches(@"presses BtnReturn\s+\[player\] presses _backBtn\s+(?s:.*)\[player\] presses btn_exit", log);
         }
     }
 }
