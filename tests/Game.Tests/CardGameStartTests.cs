@@ -11,7 +11,7 @@ namespace Game.Tests
         {
             Assert.True(Host.Program.Start("main"));
 
-            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<GamePlugin.DDZLoginExtern>() != null, 30));
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<GamePlugin.DDZLoginExtern>() != null, 30, paced: true));
 
             Assert.NotNull(Object.FindObjectOfType<DDZ.IN.DDZGameLauncher>());
             Assert.NotNull(Object.FindObjectOfType<Main>());

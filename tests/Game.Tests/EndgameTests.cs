@@ -149,7 +149,7 @@ namespace Game.Tests
             try
             {
                 Assert.True(Program.Start("main"));
-                Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DDZUIMgr>()?.GetWindowActive<UILobbyView>() == true, 30));
+                Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DDZUIMgr>()?.GetWindowActive<UILobbyView>() == true, 30, paced: true));
             }
             finally
             {

@@ -27,7 +27,8 @@ namespace Game.Tests
             QMsgService.Instance.SendMsg(QMessageTools.GetBaseSendPackage("user_info", ""));
             Assert.True(Engine.RunUntil(() => { QMsgService.Instance.Update(); return replies.Count > 0; }, 5, paced: true));
 
-            Assert.Contains("\"cmd\":\"user_info\"", server.Requests[0]);
+            // The socket's heartbeat may go first.
+            lock (server.Requests) Assert.Contains(server.Requests, r => r.Contains("\"cmd\":\"user_info\""));
             Assert.Equal("user_info", replies[0].Name);
             Assert.IsType<UserInfoVoPackage>(replies[0].registerObj);
             QMsgService.Instance.Destroy();

@@ -118,7 +118,7 @@ namespace Game.Tests
         {
             GamePlugin.DDZInject.CleanData();
             Assert.True(Host.Program.Start("main"));
-            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DDZUIMgr>()?.GetWindowOpened<UIBackgroundView>() == true, 30));
+            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DDZUIMgr>()?.GetWindowOpened<UIBackgroundView>() == true, 30, paced: true));
         }
     }
 }
