@@ -15,7 +15,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    public class CardGamePlayer : MonoBehaviour
+    public partial class CardGamePlayer : MonoBehaviour
     {
         const float ReactionTime = 0.5f;
         static string PlayMode => Environment.GetEnvironmentVariable("DDZ_PLAY_MODE") is { Length: > 0 } mode ? mode : "123";
@@ -44,6 +44,7 @@ namespace Host
         {
             var ui = FindObjectOfType<DDZUIMgr>();
             if (ui == null) return null;
+            if (NextAtPlayTable(ui) is { } atPlayTable) return atPlayTable;
             if (ui.GetWindowActive<UIJiesuanJD>())
                 return Shown(ui.GetWindowView<UIJiesuanJD>().transform, settlements == 0 ? "btn_jiesuan_continueGame" : "return");
             if (ui.GetWindowActive<UITableJD>())
@@ -84,9 +85,12 @@ namespace Host
             return null;
         }
 
+        partial void PressingAtPlayTable(Component button);
+
         void Press(Component button)
         {
             Console.WriteLine($"[player] presses {button.name}");
+            PressingAtPlayTable(button);
             // The chips the table shows at the player's seat, as a hand starts and at its settlement.
             if (button.name == "BtnScore_3" || button.name == "btn_jiesuan_continueGame")
             {

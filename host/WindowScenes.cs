@@ -25,12 +25,14 @@ namespace Host
             };
             // The lobby's classic entry carries its own button kind.
             Engine.Prefabs["btn_jingdian"] = root => root.AddComponent<DDZ.LobbyEnterBtnJingdian>();
+            Engine.Prefabs["btn_pdk"] = root => root.AddComponent<DDZ.LobbyEnterBtnPdk>();
             // The settlement's peak-match button and one result row for each seat.
             Engine.Prefabs["UIJiesuanJD"] = root =>
             {
                 root.transform.Find("ContentRoot/BtnsParent/BtnDianFengSai").gameObject.AddComponent<UnityEngine.UI.Button>();
                 for (int row = 1; row <= 3; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
             };
+            Engine.Prefabs["UIJiesuanPDK"] = Engine.Prefabs["UIJiesuanJD"];
         }
 
         /// <summary>The card games' windows (WindowScenes.cs).</summary>

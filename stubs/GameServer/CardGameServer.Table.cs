@@ -52,7 +52,7 @@ namespace GameServer
             {
                 int roomId = (int?)parameters?["roomId"] ?? 0;
                 string playMode = PlayModeOf(roomId);
-                if (playMode == null || !Tables.TryGetValue(playMode, out TableRules rules))
+                if (playMode == null || !Tables.TryGetValue(playMode, out TableRules rules) && !PlayTables.TryGetValue(playMode, out rules))
                 {
                     replies.Add(Message("quick_start", null, new JsonObject { ["roomId"] = roomId, ["isOK"] = false, ["resCode"] = 1, ["resMsg"] = "no table" }));
                     return true;
@@ -71,6 +71,7 @@ namespace GameServer
                 }));
                 replies.Add(TableInfo(table, userId));
                 replies.Add(GameReady(table));
+                if (PlayTables.ContainsKey(playMode)) StartPlay(table, replies);
                 Turn(table, replies);
                 return true;
             }
@@ -203,6 +204,7 @@ namespace GameServer
         /// <summary>The settlement: each farmer pays the landlord base × multiples (or is paid by him), a spring doubling it.</summary>
         private void Win(Table table, int winner, List<JsonObject> replies)
         {
+            if (PlayTables.ContainsKey(table.playMode)) { WinPlay(table, winner, replies); return; }
             table.over = true;
             bool dizhuWins = winner == table.dizhu;
             bool spring = Enumerable.Range(1, table.rules.Seats).All(s => s == winner || !table.played[s]);
