@@ -108,6 +108,7 @@ namespace GameServer
                 ["gameId"] = parameters?["gameId"]?.DeepClone(),
             };
             int userId = (int?)parameters?["userId"] ?? 0;
+            JsonNode error = null;
             Player player;
             lock (players)
             {
@@ -141,11 +142,17 @@ namespace GameServer
             {
                 cmd = AnswerEndgame(cmd, action, parameters, result, userId);
             }
+            else if (IsMatchRequest(cmd, action))
+            {
+                cmd = AnswerMatch(cmd, action, parameters, result, userId, out error);
+            }
             else if (cmd == "decoration" && action == "all_wear")
             {
                 result["all_wear"] = new JsonArray();
             }
-            return new JsonObject { ["cmd"] = cmd, ["result"] = result }.ToJsonString();
+            var reply = new JsonObject { ["cmd"] = cmd, ["result"] = result };
+            if (error != null) reply["error"] = error;
+            return reply.ToJsonString();
         }
 
         private byte[] Frame(string json)

@@ -9,7 +9,7 @@ namespace DDZ
         public const int LOGIC_CATEGORY_PAY_TYPE_CURNUM_BILLNO = 800001278;
         public const int LOGIC_EVENT_BUY_PRODUCT_SUCCESS = 30210;
         public const int LOGIC_EVENT_NC_FINISH_MISSION = 800001279;
-        public const int LOGIC_EVENT_NC_GET_ROOM_LIST = 800001280;
+        public const int LOGIC_EVENT_NC_GET_ROOM_LIST = 40305;
         public const int LOGIC_EVENT_USERDATA_UPDATE = 1100;
         public const int RED_POINT_REFRESH_CANJU_SHOW = 800001281;
     }

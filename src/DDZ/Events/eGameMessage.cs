@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class eGameMessage
     {
-        public const int MSG_ARENA_SIGN_UP = 800001712;
+        public const int MSG_ARENA_SIGN_UP = 30121;
         public const int MSG_ITEM_UPDATE = 1100;
     }
 }

@@ -1,0 +1,114 @@
+// Plain stand-in for the game server's matches, a part of CardGameServer: the match list (dizhu "match_list": one
+// arena), the arena's room list and room (dizhu "arena_list", "arena_room": room ArenaRoom, its rewards, the player's
+// sign-up tickets) and the sign-up (m_signin). A sign-up costs ArenaFee of the player's tickets (ArenaTickets to start):
+// paid, the player is signed up (m_signs, signState 1) and the room can no longer be signed up for; without the
+// tickets it is refused (m_signin's error, code 0). m_enter and m_update answer the room the player signed up for.
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class CardGameServer
+    {
+        public const int ArenaRoom = 801, ArenaTickets = 1, ArenaPlayers = 3;
+        public const string ArenaMixId = "801_1";
+
+        /// <summary>The sign-up tickets an arena sign-up costs.</summary>
+        public int ArenaFee = 1;
+
+        private readonly Dictionary<int, MatchEntry> matches = new Dictionary<int, MatchEntry>();
+
+        private class MatchEntry
+        {
+            public int tickets = ArenaTickets;
+            public bool signedUp;
+        }
+
+        private static bool IsMatchRequest(string cmd, string action)
+            => cmd == "m_signin" || cmd == "m_enter" || cmd == "m_update"
+               || (cmd == "dizhu" && (action == "match_list" || action == "arena_list" || action == "arena_room"));
+
+        /// <summary>Fills the reply to a match request and gives the reply's cmd.</summary>
+        private string AnswerMatch(string cmd, string action, JsonNode parameters, JsonObject result, int userId, out JsonNode error)
+        {
+            error = null;
+            MatchEntry entry;
+            lock (matches)
+                if (!matches.TryGetValue(userId, out entry))
+                    matches[userId] = entry = new MatchEntry();
+            switch (cmd == "dizhu" ? action : cmd)
+            {
+                case "match_list":
+                    result["enabled"] = 1;
+                    result["matchList"] = new JsonArray(new JsonObject
+                    {
+                        ["matchType"] = "arena", ["name"] = "arena", ["desc"] = "arena", ["period"] = "", ["isOpen"] = true, ["pic"] = "",
+                    });
+                    break;
+                case "arena_list":
+                    result["roomList"] = new JsonArray(new JsonObject
+                    {
+                        ["name"] = "arena",
+                        ["room"] = new JsonArray(new JsonObject
+                        {
+                            ["roomId"] = ArenaRoom, ["mixId"] = ArenaMixId, ["bgUrl"] = "", ["rewardUrl"] = "", ["reward"] = "",
+                            ["playerCount"] = entry.signedUp ? 1 : 0, ["minCoin"] = "0", ["isSave"] = 0,
+                        }),
+                    });
+                    break;
+                case "arena_room":
+                    result["roomId"] = ArenaRoom;
+                    result["mixId"] = ArenaMixId;
+                    result["isOk"] = 1;
+                    result["tip"] = "";
+                    result["name"] = "arena";
+                    result["matchName"] = "arena";
+                    result["helpText"] = "";
+                    result["matchRule"] = "";
+                    result["canSignIn"] = !entry.signedUp;
+                    result["signInTip"] = $"{ArenaFee} ticket";
+                    result["maxPlayer"] = ArenaPlayers;
+                    result["recentRank"] = new JsonArray();
+                    result["stageIndex"] = 0;
+                    result["signinTicket"] = entry.tickets;
+                    result["freeSigninTicket"] = 0;
+                    result["reviveTicket"] = 0;
+                    result["enterRoomTickets"] = new JsonArray(
+                        new JsonObject { ["name"] = "ticket", ["itemId"] = "item:ticket", ["leftCount"] = entry.tickets },
+                        new JsonObject { ["name"] = "revive", ["itemId"] = "item:revive", ["leftCount"] = 0 });
+                    result["rewardList"] = new JsonArray(new JsonObject
+                    {
+                        ["round"] = 1,
+                        ["reward"] = new JsonArray(new JsonObject { ["itemId"] = "chip", ["count"] = 1000, ["pic"] = "", ["pic_yuan"] = "", ["desc"] = "chip" }),
+                    });
+                    break;
+                case "m_signin":
+                    if (entry.signedUp || entry.tickets < ArenaFee)
+                    {
+                        error = new JsonObject { ["code"] = 0, ["info"] = entry.signedUp ? "signed up already" : $"{ArenaFee} ticket needed, {entry.tickets} left" };
+                        break;
+                    }
+                    entry.tickets -= ArenaFee;
+                    entry.signedUp = true;
+                    result["roomId"] = (int?)parameters?["roomId"] ?? ArenaRoom;
+                    result["mixId"] = ArenaMixId;
+                    result["matchType"] = 0;
+                    result["signState"] = 1;
+                    result["isAll"] = 0;
+                    return "m_signs";
+                case "m_enter":
+                    result["roomId"] = (int?)parameters?["roomId"] ?? ArenaRoom;
+                    result["isInvitational"] = false;
+                    break;
+                case "m_update":
+                    result["roomId"] = (int?)parameters?["roomId"] ?? ArenaRoom;
+                    result["mixId"] = ArenaMixId;
+                    result["state"] = 1;
+                    result["minPlayer"] = ArenaPlayers;
+                    result["curPlayer"] = entry.signedUp ? 1 : 0;
+                    break;
+            }
+            return cmd;
+        }
+    }
+}

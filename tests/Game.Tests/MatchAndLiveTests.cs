@@ -1,0 +1,56 @@
+using System.Linq;
+using DDZ;
+using DDZ.UI;
+using GameServer;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MatchAndLiveTests : EngineTest
+    {
+        /// <summary>
+        /// From the card games' start, signed in: the match lobby lists the server's matches; the arena's entry opens its
+        /// room with the player's sign-up tickets; a sign-up the tickets do not pay is refused (the enter button comes
+        /// back), the one they pay signs the player up and enters the match room.
+        /// </summary>
+        [Fact]
+        public void TheArenaRefusesASignUpWithoutTheFeeAndSignsUpWithIt()
+        {
+            EndgameTests.StartSignedIn();
+            // The lobby's match entry (LobbyEnterBtnMatch).
+            DDZUIMgr.Instance.OpenWindow<DDZMatchLobby>();
+            DDZMatchLobbyNode node = null;
+            Assert.True(Engine.RunUntil(() => (node = DDZUIMgr.Instance.GetWindowView<DDZMatchLobby>()?.GetComponentsInChildren<DDZMatchLobbyNode>().FirstOrDefault()) != null, 5));
+            node.GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZArenaLobbyDetail>(), 5));
+            var arena = MonoSingleton<DDZArenaMgr>.Instance;
+            Assert.Equal(CardGameServer.ArenaRoom, arena.curRoomId);
+            var detail = DDZUIMgr.Instance.GetWindowView<DDZArenaLobbyDetail>();
+            Button enter = detail.transform.Find("Btn_Enter").GetComponent<Button>();
+            Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(CardGameServer.ArenaTickets), detail.transform.Find("PanelTop/btn_ticket/txtTicket").GetComponent<Text>().text);
+
+            CardGameStandIns.Server.ArenaFee = CardGameServer.ArenaTickets + 1;
+            try
+            {
+                enter.onClick.Invoke();
+                Assert.False(enter.gameObject.activeSelf);
+                Assert.True(Engine.RunUntil(() => enter.gameObject.activeSelf, 5));
+                Assert.False(MonoSingleton<MatchMgr>.Instance.isSignUp);
+            }
+            finally
+            {
+                CardGameStandIns.Server.ArenaFee = 1;
+            }
+
+            enter.onClick.Invoke();
+            var match = MonoSingleton<MatchMgr>.Instance;
+            Assert.True(Engine.RunUntil(() => match.matchEnterRes != null, 5));
+            Assert.True(match.isSignUp);
+            Assert.Equal(CardGameServer.ArenaRoom, match.matchEnterRes.roomId);
+            Assert.False(enter.gameObject.activeSelf);
+        }
+    }
+}
