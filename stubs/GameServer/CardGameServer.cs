@@ -146,6 +146,10 @@ namespace GameServer
             {
                 cmd = AnswerMatch(cmd, action, parameters, result, userId, out error);
             }
+            else if (IsFriendRoomRequest(cmd, action))
+            {
+                cmd = AnswerFriendRoom(cmd, action, parameters, result, userId);
+            }
             else if (cmd == "decoration" && action == "all_wear")
             {
                 result["all_wear"] = new JsonArray();

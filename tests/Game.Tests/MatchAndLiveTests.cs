@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using DDZ;
 using DDZ.UI;
@@ -51,6 +53,42 @@ namespace Game.Tests
             Assert.True(match.isSignUp);
             Assert.Equal(CardGameServer.ArenaRoom, match.matchEnterRes.roomId);
             Assert.False(enter.gameObject.activeSelf);
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's friend entry opens the friend room's page; its create button
+        /// creates a room with the page's settings and enters it (the friend table opens with the room's number); a room
+        /// number that no room has, keyed on the join pad, is refused with the server's word.
+        /// </summary>
+        [Fact]
+        public void AFriendRoomIsCreatedAndEnteredAndAnUnknownNumberIsRefused()
+        {
+            EndgameTests.StartSignedIn();
+            var friends = Singleton<FriendTableManager>.Instance;
+            // The lobby's friend entry (LobbyEnterBtnFriend).
+            friends.SendMsg_GetFtConfig();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFriendRoomView>(), 5));
+            var page = DDZUIMgr.Instance.GetWindowView<UIFriendRoomView>();
+
+            // The join pad: six digits of a room that does not exist.
+            var tips = new List<string>();
+            Action<string> onTip = tips.Add;
+            EventCenter.Instance.Register(EEvent.e_ShowTips, onTip);
+            page.transform.Find("ContentRoot/Left/btn_joinroom").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIJoinRoomView>(), 5));
+            Transform pad = DDZUIMgr.Instance.GetWindowView<UIJoinRoomView>().transform.Find("ContentRoot/View/keyboard");
+            foreach (char digit in "999999")
+                pad.Find("btn_" + digit).GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            EventCenter.Instance.Unregister(EEvent.e_ShowTips, onTip);
+            Assert.Contains("999999", tips[0]);
+            Assert.False(DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>());
+            DDZUIMgr.Instance.CloseWindow<UIJoinRoomView>();
+
+            page.transform.Find("ContentRoot/Right/view/btn_createroom").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>(), 5));
+            Assert.True(friends.isFriendTable);
+            Assert.Equal(6, friends.ftCreateResult.ftId.Length);
         }
     }
 }

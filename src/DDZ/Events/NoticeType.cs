@@ -13,7 +13,7 @@ namespace DDZ
         public const int Decoration = 12008;
         public const int DiverseOutCard_SelectCardGroup = 20203;
         public const int DoubleChick_View = 800001355;
-        public const int Ft_CreateFriendTable_Ret = 800001356;
+        public const int Ft_CreateFriendTable_Ret = 800001217;
         public const int Jiesuan_ShowFriendJiesuanButton = 800001357;
         public const int LinkToFriend_ReturnFakeTable = 800001358;
         public const int Reconnect2Lobby = 800001359;

@@ -1,0 +1,36 @@
+// The prefabs of the matches', friend rooms' and fans matches' windows, with the parts their code counts: the friend
+// room's join pad carries the six slots of a room number (num0 to num5); the match table, the friend table and the
+// fans match's table carry their effect controllers with the table references unset, as each table hands itself over
+// (initView): blank tables there would wake and close the table mid-setup.
+using UnityEngine;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static void RegisterMatchWindows()
+        {
+            Engine.Prefabs["UIJoinRoom"] = root =>
+            {
+                Transform slots = root.transform.Find("ContentRoot/View/number/roomnumber");
+                for (int i = 0; i < 6; i++)
+                    slots.Find("num" + i);
+            };
+            foreach (string table in new[] { "UITableMatch", "UIFriendTableJD" })
+                Engine.Prefabs[table] = root =>
+                {
+                    var fx = root.AddComponent<DDZ.JDTableFxCtrl>();
+                    foreach (Component view in new Component[] { fx._uiTableJD, fx._uiTableMatchJD })
+                        if (view != null) Object.DestroyImmediate(view.gameObject, true);
+                    fx._uiTableJD = null;
+                    fx._uiTableMatchJD = null;
+                };
+            Engine.Prefabs["UITableJD_FansMatch"] = root =>
+            {
+                var fx = root.AddComponent<DDZ.FansMatchJDTableFxCtrl>();
+                if (fx._uiTableFansMatchJD != null) Object.DestroyImmediate(fx._uiTableFansMatchJD.gameObject, true);
+                fx._uiTableFansMatchJD = null;
+            };
+        }
+    }
+}
