@@ -1,5 +1,6 @@
 // The prefabs of the matches', friend rooms' and fans matches' windows, with the parts their code counts: the friend
-// room's join pad carries the six slots of a room number (num0 to num5); the match table, the friend table and the
+// room's join pad carries the six slots of a room number (num0 to num5); the fans match list's scroll view has its
+// width; the match table, the friend table and the
 // fans match's table carry their effect controllers with the table references unset, as each table hands itself over
 // (initView): blank tables there would wake and close the table mid-setup.
 using UnityEngine;
@@ -25,6 +26,17 @@ namespace Host
                     fx._uiTableJD = null;
                     fx._uiTableMatchJD = null;
                 };
+            // The fans match list's scroll view is as wide as the list's art, four cells (FansMatchList.cellItemWidth).
+            Engine.Prefabs["FansMatchList"] = root =>
+            {
+                var list = root.transform.Find("m_list_EnhancedScroller").gameObject.AddComponent<DDZ.EnhancedUI.EnhancedScroller.EnhancedScroller>();
+                var viewport = new GameObject("Viewport", typeof(RectTransform)).GetComponent<RectTransform>();
+                viewport.SetParent(list.transform, false);
+                viewport.sizeDelta = new Vector2(1180, 400);
+                list.ScrollRect.viewport = viewport;
+                list.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
+                list.ScrollRect.content.SetParent(viewport, false);
+            };
             Engine.Prefabs["UITableJD_FansMatch"] = root =>
             {
                 var fx = root.AddComponent<DDZ.FansMatchJDTableFxCtrl>();

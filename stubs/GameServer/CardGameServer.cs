@@ -150,6 +150,10 @@ namespace GameServer
             {
                 cmd = AnswerFriendRoom(cmd, action, parameters, result, userId);
             }
+            else if (IsFansMatchRequest(cmd, action))
+            {
+                AnswerFansMatch(action, parameters, result, userId);
+            }
             else if (cmd == "decoration" && action == "all_wear")
             {
                 result["all_wear"] = new JsonArray();

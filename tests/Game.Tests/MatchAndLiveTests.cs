@@ -90,5 +90,44 @@ namespace Game.Tests
             Assert.True(friends.isFriendTable);
             Assert.Equal(6, friends.ftCreateResult.ftId.Length);
         }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's friendly-match icon opens the fans match list with the
+        /// streamer's match; its sign-up window refuses a wrong entry code with the server's word, and the match's code
+        /// signs the player up: the ready window opens and the list counts the player.
+        /// </summary>
+        [Fact]
+        public void AFansMatchRefusesAWrongCodeAndSignsThePlayerUp()
+        {
+            EndgameTests.StartSignedIn();
+            var fans = MonoSingleton<FansMatchManager>.Instance;
+            // The lobby's friendlyMatch icon (UILobbyView.CheckLobbyIconLockCallBack).
+            DDZUIMgr.Instance.OpenWindow<FansMatchList>();
+            FansMatchItem item = null;
+            Assert.True(Engine.RunUntil(() => fans.anchorLsitResult != null && (item = DDZUIMgr.Instance.GetWindowView<FansMatchList>().GetComponentsInChildren<FansMatchItem>().FirstOrDefault(i => i.name == "cellView_0")) != null, 5));
+            Assert.Equal(CardGameServer.FansMatchTitle, fans.anchorLsitResult.matchList[0].matchInfo.title);
+            item.SignBtn();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<FansMatchSign>(), 5));
+            var sign = DDZUIMgr.Instance.GetWindowView<FansMatchSign>();
+            // The window's sign button, with the event id its prefab gives it (FansMatchSign.MButtonEventID._signBtn).
+            MButton signButton = new GameObject("_signBtn").AddComponent<MButton>();
+            signButton.eventID = 2;
+
+            var tips = new List<string>();
+            Action<string> onTip = tips.Add;
+            EventCenter.Instance.Register(EEvent.e_ShowTips, onTip);
+            sign.m_InputField.text = "1111";
+            sign.OnButtonClick(signButton);
+            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            EventCenter.Instance.Unregister(EEvent.e_ShowTips, onTip);
+            Assert.Equal("wrong entry code", tips[0]);
+            Assert.False(DDZUIMgr.Instance.GetWindowActive<FansMatchReady>());
+
+            sign.m_InputField.text = CardGameServer.FansMatchSecret;
+            sign.OnButtonClick(signButton);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<FansMatchReady>(), 5));
+            Assert.True(fans.signResult.matchInfo.hasSignin);
+            Assert.Equal(1, fans.signResult.matchInfo.playerCount);
+        }
     }
 }

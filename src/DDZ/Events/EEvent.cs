@@ -11,7 +11,7 @@ namespace DDZ
         public const int EVENT_JABEI_SUPER = 800000145;
         public const int EVENT_OP_MY = 800000146;
         public const int FanWatchWaitEvent = 400204;
-        public const int FansMatchAnchorLsitEvent = 800000148;
+        public const int FansMatchAnchorLsitEvent = 400200;
         public const int FansMatchCreateCheckEvent = 800000149;
         public const int FansMatchCreateEvent = 800000150;
         public const int FansMatchPrepareEvent = 800000151;
