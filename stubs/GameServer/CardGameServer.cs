@@ -154,6 +154,10 @@ namespace GameServer
             {
                 AnswerFansMatch(action, parameters, result, userId);
             }
+            else if (IsLiveRequest(cmd, action))
+            {
+                AnswerLive(action, parameters, result, userId);
+            }
             else if (cmd == "decoration" && action == "all_wear")
             {
                 result["all_wear"] = new JsonArray();

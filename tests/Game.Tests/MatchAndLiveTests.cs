@@ -129,5 +129,28 @@ namespace Game.Tests
             Assert.True(fans.signResult.matchInfo.hasSignin);
             Assert.Equal(1, fans.signResult.matchInfo.playerCount);
         }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's live icon asks for the live info, and the live list opens with the
+        /// streamer who is live; the player goes live (the game table's live switch), and the list's refresh shows the
+        /// player among the streams.
+        /// </summary>
+        [Fact]
+        public void TheLiveListShowsTheServersStreamsAndThePlayerGoingLive()
+        {
+            EndgameTests.StartSignedIn();
+            var live = MonoSingleton<LiveStreamingMgr>.Instance;
+            // The lobby's live icon (UILobbyView.CheckLobbyIconLockCallBack).
+            live.SendMsgLiveInfo();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILiveStreaming>(), 5));
+            var list = DDZUIMgr.Instance.GetWindowView<UILiveStreaming>();
+            Assert.True(list.liveInfoResult.isLiving);
+            Assert.Equal(CardGameServer.FansMatchAnchor, Assert.Single(live.liveInfoDatas).userId);
+
+            live.SendMsgStartLiveo(1, true);
+            list.m_refresh_UISoundButton.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => live.liveInfoDatas.Count == 2, 5));
+            Assert.Contains(live.liveInfoDatas, d => d.userId == UserData.Instance.userId);
+        }
     }
 }

@@ -1,0 +1,37 @@
+// Plain stand-in for the game server's live streams (dizhu "getLiveInfo", "changeLiveStatus", "startLive"), a part
+// of CardGameServer. It keeps the streamers (LiveStreamers: one live, one not) and each player who has gone live
+// (changeLiveStatus state 1, startLive; state 0 ends it). The live info lists every streamer with their live state,
+// the players live among them, and whether anyone is live.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class CardGameServer
+    {
+        /// <summary>The streamers: user id, and whether each is live.</summary>
+        public static readonly (int userId, bool live)[] LiveStreamers = { (FansMatchAnchor, true), (FansMatchAnchor + 1, false) };
+
+        private readonly HashSet<int> livePlayers = new HashSet<int>();
+
+        private static bool IsLiveRequest(string cmd, string action)
+            => cmd == "dizhu" && (action == "getLiveInfo" || action == "changeLiveStatus" || action == "startLive");
+
+        /// <summary>Fills the reply to a live-stream request.</summary>
+        private void AnswerLive(string action, JsonNode parameters, JsonObject result, int userId)
+        {
+            lock (livePlayers)
+            {
+                if (action == "startLive" || (action == "changeLiveStatus" && (int?)parameters?["state"] == 1)) livePlayers.Add(userId);
+                else if (action == "changeLiveStatus") livePlayers.Remove(userId);
+                var live = LiveStreamers.Concat(livePlayers.Select(id => (userId: id, live: true))).ToList();
+                result["isLiving"] = live.Any(s => s.live);
+                result["liveInfo"] = new JsonArray(live.Select(s => (JsonNode)new JsonObject
+                {
+                    ["userId"] = s.userId, ["name"] = "anchor" + s.userId, ["purl"] = "", ["state"] = s.live ? 1 : 0, ["cover"] = "", ["liveUrl"] = "",
+                }).ToArray());
+            }
+        }
+    }
+}
