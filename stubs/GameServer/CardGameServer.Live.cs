@@ -1,7 +1,8 @@
 // Plain stand-in for the game server's live streams (dizhu "getLiveInfo", "changeLiveStatus", "startLive"), a part
 // of CardGameServer. It keeps the streamers (LiveStreamers: one live, one not) and each player who has gone live
 // (changeLiveStatus state 1, startLive; state 0 ends it). The live info lists every streamer with their live state,
-// the players live among them, and whether anyone is live.
+// the players live among them, and whether anyone is live. The snipers' streamer list (sniping_info) lists the same
+// streamers, those live online to be sniped.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -16,11 +17,22 @@ namespace GameServer
         private readonly HashSet<int> livePlayers = new HashSet<int>();
 
         private static bool IsLiveRequest(string cmd, string action)
-            => cmd == "dizhu" && (action == "getLiveInfo" || action == "changeLiveStatus" || action == "startLive");
+            => cmd == "dizhu" && (action == "getLiveInfo" || action == "changeLiveStatus" || action == "startLive" || action == "sniping_info");
 
         /// <summary>Fills the reply to a live-stream request.</summary>
         private void AnswerLive(string action, JsonNode parameters, JsonObject result, int userId)
         {
+            if (action == "sniping_info")
+            {
+                result["isStreamer"] = LiveStreamers.Any(s => s.userId == userId);
+                result["streamerList"] = new JsonArray(LiveStreamers.Select((s, i) => (JsonNode)new JsonObject
+                {
+                    ["sortId"] = i, ["streamerId"] = s.userId, ["name"] = "anchor" + s.userId, ["avatar"] = "", ["streamerImage"] = "",
+                    ["lostChip"] = 0, ["lastRoom"] = "", ["snipingFlag"] = s.live, ["isOnline"] = s.live, ["isInPeriod"] = true,
+                    ["minCoin"] = 0, ["maxCoin"] = 0, ["startTime"] = 0, ["endTime"] = 0, ["playMode"] = "123",
+                }).ToArray());
+                return;
+            }
             lock (livePlayers)
             {
                 if (action == "startLive" || (action == "changeLiveStatus" && (int?)parameters?["state"] == 1)) livePlayers.Add(userId);

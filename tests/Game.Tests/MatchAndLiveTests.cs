@@ -133,7 +133,7 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the lobby's live icon asks for the live info, and the live list opens with the
         /// streamer who is live; the player goes live (the game table's live switch), and the list's refresh shows the
-        /// player among the streams.
+        /// player among the streams; the sniping icon opens the streamers' list.
         /// </summary>
         [Fact]
         public void TheLiveListShowsTheServersStreamsAndThePlayerGoingLive()
@@ -151,6 +151,11 @@ namespace Game.Tests
             list.m_refresh_UISoundButton.onClick.Invoke();
             Assert.True(Engine.RunUntil(() => live.liveInfoDatas.Count == 2, 5));
             Assert.Contains(live.liveInfoDatas, d => d.userId == UserData.Instance.userId);
+
+            // The lobby's sniping icon: the streamers' list opens, the live one online to be sniped.
+            Singleton<SniperAnchorMgr>.Instance.SendReqAnchorList();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISniperAnchorListView>(), 5));
+            Assert.Equal(new[] { true, false }, Singleton<SniperAnchorMgr>.Instance.anchorList.Select(a => a.isOnline));
         }
     }
 }
