@@ -14,12 +14,22 @@ namespace Host
             {
                 foreach (string head in new[] { "OtherHeadParent/LeftPlayer/TableHeadOtherPlayer", "OtherHeadParent/RightPlayer/TableHeadOtherPlayer", "BottomParent/MyPlayer" })
                     root.transform.Find(head + "/UIShareTableCom").gameObject.AddComponent<DDZ.UI.UIShareTableCom>();
+                // The top bar's three base-card slots.
+                for (int slot = 0; slot < 3; slot++) root.transform.Find("TopParent/TopCenter/DownCards/Cards/card" + slot);
                 // The table's effect controller, its table references unset: the table hands itself over (initView).
                 var fx = root.AddComponent<DDZ.JDTableFxCtrl>();
                 foreach (Component table in new Component[] { fx._uiTableJD, fx._uiTableMatchJD })
                     if (table != null) Object.DestroyImmediate(table.gameObject, true);
                 fx._uiTableJD = null;
                 fx._uiTableMatchJD = null;
+            };
+            // The lobby's classic entry carries its own button kind.
+            Engine.Prefabs["btn_jingdian"] = root => root.AddComponent<DDZ.LobbyEnterBtnJingdian>();
+            // The settlement's peak-match button and one result row for each seat.
+            Engine.Prefabs["UIJiesuanJD"] = root =>
+            {
+                root.transform.Find("ContentRoot/BtnsParent/BtnDianFengSai").gameObject.AddComponent<UnityEngine.UI.Button>();
+                for (int row = 1; row <= 3; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
             };
         }
 

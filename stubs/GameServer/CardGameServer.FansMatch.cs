@@ -31,7 +31,7 @@ namespace GameServer
         }
 
         /// <summary>Fills the reply to a fans match request.</summary>
-        private void AnswerFansMatch(string action, JsonNode parameters, JsonObject result, int userId)
+        private JsonObject AnswerFansMatch(string action, JsonNode parameters, JsonObject result, int userId)
         {
             if (action == "friendly_match_list")
             {
@@ -40,7 +40,7 @@ namespace GameServer
                 {
                     ["anchorId"] = FansMatchAnchor, ["name"] = "anchor" + FansMatchAnchor, ["avatar"] = "", ["matchInfo"] = FansMatchInfo(userId),
                 });
-                return;
+                return result;
             }
             bool known = (int?)parameters?["roomId"] == FansMatchRoom;
             bool refused = !known || (action == "friendly_match_signin" && (string)parameters?["secret"] != FansMatchSecret);
@@ -53,6 +53,7 @@ namespace GameServer
             result["errCode"] = refused ? 1 : 0;
             result["errMsg"] = !known ? "no such match" : refused ? "wrong entry code" : "";
             result["matchInfo"] = FansMatchInfo(userId);
+            return result;
         }
     }
 }

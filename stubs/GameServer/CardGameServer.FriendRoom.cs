@@ -1,8 +1,9 @@
 // Plain stand-in for the game server's friend rooms (dizhu "ft_*"), a part of CardGameServer. The friend room's page
 // (ft_get_conf) shows the player's room cards and no records; the friend list (ft_get_friendList) is empty. A created
 // room (ft_create) gets the next six-digit number and keeps its owner and settings; entering it (ft_enter) by its number
-// seats the player at its table (a quick_start reply of table type "friend", room FriendRoom, the table numbered as
-// the room); a number no room has is refused (ft_enter code -1).
+// seats the player at its table (quick_start of table type "friend", room FriendRoom), whose seats fill with the
+// server's own and play a hand as the classic table does (CardGameServer.Table.cs), the table_info carrying the room's
+// number and rounds (ftInfo); a number no room has is refused (ft_enter code -1).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -22,9 +23,10 @@ namespace GameServer
 
         private static bool IsFriendRoomRequest(string cmd, string action) => cmd == "dizhu" && action.StartsWith("ft_");
 
-        /// <summary>Fills the reply to a friend-room request and gives the reply's cmd.</summary>
-        private string AnswerFriendRoom(string cmd, string action, JsonNode parameters, JsonObject result, int userId)
+        /// <summary>Answers a friend-room request.</summary>
+        private void AnswerFriendRoom(string action, JsonNode parameters, JsonObject result, int userId, Player player, List<JsonObject> replies)
         {
+            replies.Add(new JsonObject { ["cmd"] = "dizhu", ["result"] = result });
             string ftId = (string)parameters?["ftId"];
             FriendTable table = null;
             lock (friendTables)
@@ -66,19 +68,25 @@ namespace GameServer
                         result["info"] = $"room {ftId} does not exist";
                         break;
                     }
-                    result.Remove("action");
-                    result["roomId"] = FriendRoom;
-                    result["mixId"] = "";
-                    result["isOK"] = true;
-                    result["resCode"] = 0;
-                    result["resMsg"] = "";
-                    result["tableType"] = "friend";
-                    result["playMode"] = (string)table.conf?["playMode"] ?? "123";
-                    result["seatId"] = 0;
-                    result["tableId"] = long.Parse(ftId);
-                    return "quick_start";
+                    result["code"] = 0;
+                    result["playMode"] = "123";
+                    Table at = player.table = Deal(Tables["123"], "123", FriendRoom, userId, player);
+                    replies.Add(Message("quick_start", null, new JsonObject
+                    {
+                        ["roomId"] = FriendRoom, ["mixId"] = "", ["isOK"] = true, ["resCode"] = 0, ["resMsg"] = "", ["tableType"] = "friend",
+                        ["playMode"] = "123", ["seatId"] = 1, ["tableId"] = at.tableId,
+                    }));
+                    JsonObject info = TableInfo(at, userId);
+                    info["result"]["ftInfo"] = new JsonObject
+                    {
+                        ["ftId"] = ftId, ["creator"] = table.owner, ["curRound"] = 1, ["totalRound"] = (int?)table.conf?["nRound"] ?? 1,
+                        ["playMode"] = new JsonObject { ["name"] = "123", ["displayName"] = "123" }, ["double"] = 0,
+                    };
+                    replies.Add(info);
+                    replies.Add(GameReady(at));
+                    Turn(at, replies);
+                    break;
             }
-            return cmd;
         }
     }
 }

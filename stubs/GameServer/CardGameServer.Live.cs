@@ -20,7 +20,7 @@ namespace GameServer
             => cmd == "dizhu" && (action == "getLiveInfo" || action == "changeLiveStatus" || action == "startLive" || action == "sniping_info");
 
         /// <summary>Fills the reply to a live-stream request.</summary>
-        private void AnswerLive(string action, JsonNode parameters, JsonObject result, int userId)
+        private JsonObject AnswerLive(string action, JsonNode parameters, JsonObject result, int userId)
         {
             if (action == "sniping_info")
             {
@@ -31,7 +31,7 @@ namespace GameServer
                     ["lostChip"] = 0, ["lastRoom"] = "", ["snipingFlag"] = s.live, ["isOnline"] = s.live, ["isInPeriod"] = true,
                     ["minCoin"] = 0, ["maxCoin"] = 0, ["startTime"] = 0, ["endTime"] = 0, ["playMode"] = "123",
                 }).ToArray());
-                return;
+                return result;
             }
             lock (livePlayers)
             {
@@ -44,6 +44,7 @@ namespace GameServer
                     ["userId"] = s.userId, ["name"] = "anchor" + s.userId, ["purl"] = "", ["state"] = s.live ? 1 : 0, ["cover"] = "", ["liveUrl"] = "",
                 }).ToArray());
             }
+            return result;
         }
     }
 }

@@ -28,10 +28,11 @@ namespace GameServer
             => cmd == "m_signin" || cmd == "m_enter" || cmd == "m_update"
                || (cmd == "dizhu" && (action == "match_list" || action == "arena_list" || action == "arena_room"));
 
-        /// <summary>Fills the reply to a match request and gives the reply's cmd.</summary>
-        private string AnswerMatch(string cmd, string action, JsonNode parameters, JsonObject result, int userId, out JsonNode error)
+        /// <summary>Answers a match request.</summary>
+        private void AnswerMatch(string cmd, string action, JsonNode parameters, JsonObject result, int userId, List<JsonObject> replies)
         {
-            error = null;
+            var reply = new JsonObject { ["cmd"] = cmd, ["result"] = result };
+            replies.Add(reply);
             MatchEntry entry;
             lock (matches)
                 if (!matches.TryGetValue(userId, out entry))
@@ -85,7 +86,7 @@ namespace GameServer
                 case "m_signin":
                     if (entry.signedUp || entry.tickets < ArenaFee)
                     {
-                        error = new JsonObject { ["code"] = 0, ["info"] = entry.signedUp ? "signed up already" : $"{ArenaFee} ticket needed, {entry.tickets} left" };
+                        reply["error"] = new JsonObject { ["code"] = 0, ["info"] = entry.signedUp ? "signed up already" : $"{ArenaFee} ticket needed, {entry.tickets} left" };
                         break;
                     }
                     entry.tickets -= ArenaFee;
@@ -95,7 +96,8 @@ namespace GameServer
                     result["matchType"] = 0;
                     result["signState"] = 1;
                     result["isAll"] = 0;
-                    return "m_signs";
+                    reply["cmd"] = "m_signs";
+                    break;
                 case "m_enter":
                     result["roomId"] = (int?)parameters?["roomId"] ?? ArenaRoom;
                     result["isInvitational"] = false;
@@ -108,7 +110,6 @@ namespace GameServer
                     result["curPlayer"] = entry.signedUp ? 1 : 0;
                     break;
             }
-            return cmd;
         }
     }
 }

@@ -89,6 +89,8 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>(), 5));
             Assert.True(friends.isFriendTable);
             Assert.Equal(6, friends.ftCreateResult.ftId.Length);
+            // The seats fill and the table takes its room number.
+            Assert.True(Engine.RunUntil(() => MonoSingleton<FriendJingdianManager>.Instance.tableInfo?.ftInfo?.ftId == friends.ftCreateResult.ftId, 10));
         }
 
         /// <summary>
