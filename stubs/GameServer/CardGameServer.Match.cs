@@ -2,7 +2,9 @@
 // arena), the arena's room list and room (dizhu "arena_list", "arena_room": room ArenaRoom, its rewards, the player's
 // sign-up tickets) and the sign-up (m_signin). A sign-up costs ArenaFee of the player's tickets (ArenaTickets to start):
 // paid, the player is signed up (m_signs, signState 1) and the room can no longer be signed up for; without the
-// tickets it is refused (m_signin's error, code 0). m_enter and m_update answer the room the player signed up for.
+// tickets it is refused (m_signin's error, code 0). m_enter and m_update answer the room the player signed up for; the
+// server's own players fill the match as the player enters it: the match starts (m_start) and the player is seated at
+// its table, which deals and plays a hand as the classic table does (CardGameServer.Table.cs).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -29,7 +31,7 @@ namespace GameServer
                || (cmd == "dizhu" && (action == "match_list" || action == "arena_list" || action == "arena_room"));
 
         /// <summary>Answers a match request.</summary>
-        private void AnswerMatch(string cmd, string action, JsonNode parameters, JsonObject result, int userId, List<JsonObject> replies)
+        private void AnswerMatch(string cmd, string action, JsonNode parameters, JsonObject result, int userId, Player player, List<JsonObject> replies)
         {
             var reply = new JsonObject { ["cmd"] = cmd, ["result"] = result };
             replies.Add(reply);
@@ -101,6 +103,25 @@ namespace GameServer
                 case "m_enter":
                     result["roomId"] = (int?)parameters?["roomId"] ?? ArenaRoom;
                     result["isInvitational"] = false;
+                    if (!entry.signedUp) break;
+                    // The server's own players fill the match: it starts, and the player is seated at its first table.
+                    Table at = player.table = Deal(Tables["123"], "123", ArenaRoom, userId, player);
+                    replies.Add(Message("m_start", null, new JsonObject { ["roomId"] = ArenaRoom }));
+                    replies.Add(Message("quick_start", null, new JsonObject
+                    {
+                        ["roomId"] = ArenaRoom, ["mixId"] = ArenaMixId, ["isOK"] = true, ["resCode"] = 0, ["resMsg"] = "", ["tableType"] = "match",
+                        ["playMode"] = "123", ["seatId"] = 1, ["tableId"] = at.tableId,
+                    }));
+                    JsonObject info = TableInfo(at, userId);
+                    info["result"]["isInvitational"] = false;
+                    info["result"]["mInfos"] = new JsonObject
+                    {
+                        ["scores"] = new JsonArray(0, 0, 0), ["rank"] = new JsonArray(1, 2, 3), ["all"] = ArenaPlayers, ["basescore"] = 1, ["riseRule"] = 0,
+                        ["roundNum"] = 1, ["totalRound"] = 1, ["curGame"] = 1, ["totalGame"] = 1, ["riseCount"] = 1,
+                    };
+                    replies.Add(info);
+                    replies.Add(GameReady(at));
+                    Turn(at, replies);
                     break;
                 case "m_update":
                     result["roomId"] = (int?)parameters?["roomId"] ?? ArenaRoom;

@@ -132,7 +132,7 @@ namespace GameServer
                 if (IsEndgameRequest(cmd, action, parameters))
                     replies.Add(new JsonObject { ["cmd"] = AnswerEndgame(cmd, action, parameters, result, userId), ["result"] = result });
                 else if (IsMatchRequest(cmd, action))
-                    AnswerMatch(cmd, action, parameters, result, userId, replies);
+                    AnswerMatch(cmd, action, parameters, result, userId, player, replies);
                 else if (IsFriendRoomRequest(cmd, action))
                     AnswerFriendRoom(action, parameters, result, userId, player, replies);
                 else if (IsFansMatchRequest(cmd, action))

@@ -22,6 +22,8 @@ namespace Game.Tests
         public void TheArenaRefusesASignUpWithoutTheFeeAndSignsUpWithIt()
         {
             EndgameTests.StartSignedIn();
+            // The login reply's room list: the match's session, the arena's room.
+            RoomMgr.Instance.sessionMatch = HallInfo.Instance.sessionsDictionary["match"] = new Sessions { playMode = "match", rooms = new List<RoomInfo> { new RoomInfo { id = CardGameServer.ArenaRoom } } };
             // The lobby's match entry (LobbyEnterBtnMatch).
             DDZUIMgr.Instance.OpenWindow<DDZMatchLobby>();
             DDZMatchLobbyNode node = null;
@@ -53,6 +55,10 @@ namespace Game.Tests
             Assert.True(match.isSignUp);
             Assert.Equal(CardGameServer.ArenaRoom, match.matchEnterRes.roomId);
             Assert.False(enter.gameObject.activeSelf);
+            // The match fills and starts: the player sits at the match table.
+            // The match fills and starts (m_start): the player sits at the match table, which takes up the start, and the hand is dealt.
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableMatchJD>() && !match.gameStart, 10));
+            Assert.True(Engine.RunUntil(() => MonoSingleton<MatchTableManager>.Instance.tableInfo?.mInfos != null, 10));
         }
 
         /// <summary>
