@@ -131,6 +131,14 @@ namespace GameServer
             {
                 if (IsEndgameRequest(cmd, action, parameters))
                     replies.Add(new JsonObject { ["cmd"] = AnswerEndgame(cmd, action, parameters, result, userId), ["result"] = result });
+                else if (IsMatchRequest(cmd, action))
+                    AnswerMatch(cmd, action, parameters, result, userId, player, replies);
+                else if (IsFriendRoomRequest(cmd, action))
+                    AnswerFriendRoom(action, parameters, result, userId, player, replies);
+                else if (IsFansMatchRequest(cmd, action))
+                    replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = AnswerFansMatch(action, parameters, result, userId) });
+                else if (IsLiveRequest(cmd, action))
+                    replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = AnswerLive(action, parameters, result, userId) });
                 else if (!AnswerTable(cmd, action, parameters, userId, player, replies))
                 {
                     if (cmd == "user_info")

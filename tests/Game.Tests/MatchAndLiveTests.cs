@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DDZ;
+using DDZ.UI;
+using GameServer;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MatchAndLiveTests : EngineTest
+    {
+        /// <summary>
+        /// From the card games' start, signed in: the match lobby lists the server's matches; the arena's entry opens its
+        /// room with the player's sign-up tickets; a sign-up the tickets do not pay is refused (the enter button comes
+        /// back), the one they pay signs the player up and enters the match room.
+        /// </summary>
+        [Fact]
+        public void TheArenaRefusesASignUpWithoutTheFeeAndSignsUpWithIt()
+        {
+            EndgameTests.StartSignedIn();
+            // The login reply's room list: the match's session, the arena's room.
+            RoomMgr.Instance.sessionMatch = HallInfo.Instance.sessionsDictionary["match"] = new Sessions { playMode = "match", rooms = new List<RoomInfo> { new RoomInfo { id = CardGameServer.ArenaRoom } } };
+            // The lobby's match entry (LobbyEnterBtnMatch).
+            DDZUIMgr.Instance.OpenWindow<DDZMatchLobby>();
+            DDZMatchLobbyNode node = null;
+            Assert.True(Engine.RunUntil(() => (node = DDZUIMgr.Instance.GetWindowView<DDZMatchLobby>()?.GetComponentsInChildren<DDZMatchLobbyNode>().FirstOrDefault()) != null, 5));
+            node.GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZArenaLobbyDetail>(), 5));
+            var arena = MonoSingleton<DDZArenaMgr>.Instance;
+            Assert.Equal(CardGameServer.ArenaRoom, arena.curRoomId);
+            var detail = DDZUIMgr.Instance.GetWindowView<DDZArenaLobbyDetail>();
+            Button enter = detail.transform.Find("Btn_Enter").GetComponent<Button>();
+            Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(CardGameServer.ArenaTickets), detail.transform.Find("PanelTop/btn_ticket/txtTicket").GetComponent<Text>().text);
+
+            CardGameStandIns.Server.ArenaFee = CardGameServer.ArenaTickets + 1;
+            try
+            {
+                enter.onClick.Invoke();
+                Assert.False(enter.gameObject.activeSelf);
+                Assert.True(Engine.RunUntil(() => enter.gameObject.activeSelf, 5));
+                Assert.False(MonoSingleton<MatchMgr>.Instance.isSignUp);
+            }
+            finally
+            {
+                CardGameStandIns.Server.ArenaFee = 1;
+            }
+
+            enter.onClick.Invoke();
+            var match = MonoSingleton<MatchMgr>.Instance;
+            Assert.True(Engine.RunUntil(() => match.matchEnterRes != null, 5));
+            Assert.True(match.isSignUp);
+            Assert.Equal(CardGameServer.ArenaRoom, match.matchEnterRes.roomId);
+            Assert.False(enter.gameObject.activeSelf);
+            // The match fills and starts: the player sits at the match table.
+            // The match fills and starts (m_start): the player sits at the match table, which takes up the start, and the hand is dealt.
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableMatchJD>() && !match.gameStart, 10));
+            Assert.True(Engine.RunUntil(() => MonoSingleton<MatchTableManager>.Instance.tableInfo?.mInfos != null, 10));
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's friend entry opens the friend room's page; its create button
+        /// creates a room with the page's settings and enters it (the friend table opens with the room's number); a room
+        /// number that no room has, keyed on the join pad, is refused with the server's word.
+        /// </summary>
+        [Fact]
+        public void AFriendRoomIsCreatedAndEnteredAndAnUnknownNumberIsRefused()
+        {
+            EndgameTests.StartSignedIn();
+            var friends = Singleton<FriendTableManager>.Instance;
+            // The lobby's friend entry (LobbyEnterBtnFriend).
+            friends.SendMsg_GetFtConfig();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFriendRoomView>(), 5));
+            var page = DDZUIMgr.Instance.GetWindowView<UIFriendRoomView>();
+
+            // The join pad: six digits of a room that does not exist.
+            var tips = new List<string>();
+            Action<string> onTip = tips.Add;
+            EventCenter.Instance.Register(EEvent.e_ShowTips, onTip);
+            page.transform.Find("ContentRoot/Left/btn_joinroom").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIJoinRoomView>(), 5));
+            Transform pad = DDZUIMgr.Instance.GetWindowView<UIJoinRoomView>().transform.Find("ContentRoot/View/keyboard");
+            foreach (char digit in "999999")
+                pad.Find("btn_" + digit).GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            EventCenter.Instance.Unregister(EEvent.e_ShowTips, onTip);
+            Assert.Contains("999999", tips[0]);
+            Assert.False(DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>());
+            DDZUIMgr.Instance.CloseWindow<UIJoinRoomView>();
+
+            page.transform.Find("ContentRoot/Right/view/btn_createroom").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>(), 5));
+            Assert.True(friends.isFriendTable);
+            Assert.Equal(6, friends.ftCreateResult.ftId.Length);
+            // The seats fill and the table takes its room number.
+            Assert.True(Engine.RunUntil(() => MonoSingleton<FriendJingdianManager>.Instance.tableInfo?.ftInfo?.ftId == friends.ftCreateResult.ftId, 10));
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's friendly-match icon opens the fans match list with the
+        /// streamer's match; its sign-up window refuses a wrong entry code with the server's word, and the match's code
+        /// signs the player up: the ready window opens and the list counts the player.
+        /// </summary>
+        [Fact]
+        public void AFansMatchRefusesAWrongCodeAndSignsThePlayerUp()
+        {
+            EndgameTests.StartSignedIn();
+            var fans = MonoSingleton<FansMatchManager>.Instance;
+            // The lobby's friendlyMatch icon (UILobbyView.CheckLobbyIconLockCallBack).
+            DDZUIMgr.Instance.OpenWindow<FansMatchList>();
+            FansMatchItem item = null;
+            Assert.True(Engine.RunUntil(() => fans.anchorLsitResult != null && (item = DDZUIMgr.Instance.GetWindowView<FansMatchList>().GetComponentsInChildren<FansMatchItem>().FirstOrDefault(i => i.name == "cellView_0")) != null, 5));
+            Assert.Equal(CardGameServer.FansMatchTitle, fans.anchorLsitResult.matchList[0].matchInfo.title);
+            item.SignBtn();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<FansMatchSign>(), 5));
+            var sign = DDZUIMgr.Instance.GetWindowView<FansMatchSign>();
+            // The window's sign button, with the event id its prefab gives it (FansMatchSign.MButtonEventID._signBtn).
+            MButton signButton = new GameObject("_signBtn").AddComponent<MButton>();
+            signButton.eventID = 2;
+
+            var tips = new List<string>();
+            Action<string> onTip = tips.Add;
+            EventCenter.Instance.Register(EEvent.e_ShowTips, onTip);
+            sign.m_InputField.text = "1111";
+            sign.OnButtonClick(signButton);
+            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            EventCenter.Instance.Unregister(EEvent.e_ShowTips, onTip);
+            Assert.Equal("wrong entry code", tips[0]);
+            Assert.False(DDZUIMgr.Instance.GetWindowActive<FansMatchReady>());
+
+            sign.m_InputField.text = CardGameServer.FansMatchSecret;
+            sign.OnButtonClick(signButton);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<FansMatchReady>(), 5));
+            Assert.True(fans.signResult.matchInfo.hasSignin);
+            Assert.Equal(1, fans.signResult.matchInfo.playerCount);
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's live icon asks for the live info, and the live list opens with the
+        /// streamer who is live; the player goes live (the game table's live switch), and the list's refresh shows the
+        /// player among the streams; the sniping icon opens the streamers' list.
+        /// </summary>
+        [Fact]
+        public void TheLiveListShowsTheServersStreamsAndThePlayerGoingLive()
+        {
+            EndgameTests.StartSignedIn();
+            var live = MonoSingleton<LiveStreamingMgr>.Instance;
+            // The lobby's live icon (UILobbyView.CheckLobbyIconLockCallBack).
+            live.SendMsgLiveInfo();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILiveStreaming>(), 5));
+            var list = DDZUIMgr.Instance.GetWindowView<UILiveStreaming>();
+            Assert.True(list.liveInfoResult.isLiving);
+            Assert.Equal(CardGameServer.FansMatchAnchor, Assert.Single(live.liveInfoDatas).userId);
+
+            live.SendMsgStartLiveo(1, true);
+            list.m_refresh_UISoundButton.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => live.liveInfoDatas.Count == 2, 5));
+            Assert.Contains(live.liveInfoDatas, d => d.userId == UserData.Instance.userId);
+
+            // The lobby's sniping icon: the streamers' list opens, the live one online to be sniped.
+            Singleton<SniperAnchorMgr>.Instance.SendReqAnchorList();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISniperAnchorListView>(), 5));
+            Assert.Equal(new[] { true, false }, Singleton<SniperAnchorMgr>.Instance.anchorList.Select(a => a.isOnline));
+        }
+    }
+}
