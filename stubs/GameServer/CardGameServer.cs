@@ -81,6 +81,8 @@ namespace GameServer
                         Write(stream, Encoding.ASCII.GetBytes("0000"));
                     else
                         Write(stream, Frame(reply));
+                    for (; pushes?.Count > 0; pushes.RemoveAt(0))
+                        Write(stream, Frame(pushes[0]));
                 }
             }
             catch (IOException) { }
@@ -91,6 +93,12 @@ namespace GameServer
                 client.Close();
             }
         }
+
+        /// <summary>Messages that follow the reply being made, on the same connection.</summary>
+        [ThreadStatic] private static List<string> pushes;
+
+        private static void Push(string cmd, JsonObject result)
+            => (pushes ??= new List<string>()).Add(new JsonObject { ["cmd"] = cmd, ["result"] = result }.ToJsonString());
 
         /// <summary>The reply to one request, or null for a heartbeat.</summary>
         private string Answer(string request)
@@ -140,6 +148,18 @@ namespace GameServer
             else if (IsEndgameRequest(cmd, action, parameters))
             {
                 cmd = AnswerEndgame(cmd, action, parameters, result, userId);
+            }
+            else if (IsSignInRequest(cmd, action))
+            {
+                AnswerSignIn(action, parameters, result, player, userId);
+            }
+            else if (IsWelfareRequest(cmd, action))
+            {
+                AnswerWelfare(action, parameters, result, player, userId);
+            }
+            else if (cmd == "message")
+            {
+                result["action"] = AnswerMail(action, parameters, result, player, userId);
             }
             else if (cmd == "decoration" && action == "all_wear")
             {
