@@ -52,6 +52,48 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => mail.emailDataList.Count == 1 && mail.emailDataList[0] == welcome, 5));
         }
 
+        /// <summary>
+        /// The lobby's welfare button opens the welfare list; its sign-in entry opens the week's sign-in, today's day is
+        /// claimed (the chips change, the day shows signed); a second claim of today is refused.
+        /// </summary>
+        [Fact]
+        public void TodaysSignInIsClaimedOnce()
+        {
+            EndgameTests.StartSignedIn();
+            long chips = UserData.Instance.chip;
+            OpenWelfareEntry("signIn");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UICheckInView>(), 5));
+            var signIn = MonoSingleton<UICheckInMgr>.Instance;
+            Assert.Equal(1, signIn.checkInfoResult.series[0].state);
+
+            // Today's day (the first of the week): its cell claims it.
+            Window<UICheckInView>().Find("m_dayGroup_RectTransform").GetChild(0).GetComponent<MButton>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5));
+            Assert.True(Engine.RunUntil(() => signIn.checkInfoResult.series[0].state == 2, 5));
+            Assert.Equal(1, signIn.checkInfoResult.addUpDays);
+
+            // Today again: no rewards, the tip says so and the chips stay.
+            List<string> tips = Tips();
+            signIn.SendMsgGetReward(2, 0);
+            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            Assert.Empty(signIn.signInGetRewardsResult.rewards);
+            Assert.Equal(chips + CardGameServer.SignInDayChips, UserData.Instance.chip);
+        }
+
+        /// <summary>The lobby's welfare button, then the welfare list's entry of that type.</summary>
+        static void OpenWelfareEntry(string typeId)
+        {
+            // The lobby's welfare button (UILobbyView.FuliBtnFunc).
+            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<WelfareLobby>();
+            WelfareLobbyItem entry = null;
+            Assert.True(Engine.RunUntil(() => (entry = Window<WelfareLobby>().GetComponentsInChildren<WelfareLobbyItem>().FirstOrDefault(i => Entry(i)?.typeId == typeId)) != null, 5));
+            // The entry's button (its bg, WelfareLobbyItem.OnButtonClick).
+            entry.OpenView();
+        }
+
+        static WelfareListInfo Entry(WelfareLobbyItem item)
+            => (WelfareListInfo)typeof(WelfareLobbyItem).GetField("curData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(item);
+
         static List<EmailItemView> Cells()
             => Window<UIEmailView>().GetComponentsInChildren<EmailItemView>().ToList();
 
