@@ -13,7 +13,7 @@ namespace Host
             Engine.Prefabs["Assets/AssetsDDZ/Res/UI/Prefabs/View/email/item.prefab"] = root => root.AddComponent<DDZ.UI.EmailItemView>();
         }
 
-        /// <summary>A list's scroll view: its viewport, with its size, and the content its cells go in.</summary>
+        /// <summary>A list's scroll view: its viewport, with its size.</summary>
         static void ScrollView(GameObject root, string path)
         {
             Transform list = root.transform.Find(path);
@@ -21,8 +21,6 @@ namespace Host
             scroll.viewport = (RectTransform)new GameObject("Viewport", typeof(RectTransform)).transform;
             scroll.viewport.SetParent(list, false);
             scroll.viewport.sizeDelta = new Vector2(1200, 700);
-            scroll.content = (RectTransform)new GameObject("Content", typeof(RectTransform)).transform;
-            scroll.content.SetParent(scroll.viewport, false);
         }
 
         /// <summary>The card games' feature windows (FeatureScenes.cs).</summary>

@@ -136,8 +136,9 @@ namespace Game.Tests
         /// <summary>
         /// The card games' start with the host app's enter parameters, up to the lobby that the login opens; a card game that
         /// an earlier run left is cleared first, its connection and login with it, as the app shell clears them on leaving.
+        /// A player named by the host app (snsId) gets an account of its own.
         /// </summary>
-        internal static void StartSignedIn()
+        internal static void StartSignedIn(string snsId = null)
         {
             GamePlugin.DDZInject.CleanData();
             QMsgService.Instance.Destroy();
@@ -145,7 +146,7 @@ namespace Game.Tests
             UpdateUserData.Instance.DestroySelf();
             PushWindowMgr.Instance.DestroySelf();
             Login.Instance.DestroySelf();
-            Environment.SetEnvironmentVariable("GAME_ENTER_PARAMS", "{\"token\":\"t\",\"userId\":\"42\"}");
+            Environment.SetEnvironmentVariable("GAME_ENTER_PARAMS", "{\"token\":\"t\",\"userId\":\"42\"" + (snsId == null ? "" : ",\"snsId\":\"" + snsId + "\"") + "}");
             try
             {
                 Assert.True(Program.Start("main"));

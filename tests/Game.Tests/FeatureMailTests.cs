@@ -21,11 +21,11 @@ namespace Game.Tests
         [Fact]
         public void MailIsListedItsAttachmentTakenAndAMailDeleted()
         {
-            EndgameTests.StartSignedIn();
+            EndgameTests.StartSignedIn(nameof(MailIsListedItsAttachmentTakenAndAMailDeleted));
             var mail = Singleton<UIEmailMgr>.Instance;
             mail.UpdateEmailList();
             Assert.True(Engine.RunUntil(() => mail.emailDataList.Count == 2, 5));
-            long chips = UserData.Instance.chip;
+            long chips = Chips();
 
             Press(Lobby(), "btn_mail");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIEmailView>() && Cells().Count == 2, 5));
@@ -59,8 +59,8 @@ namespace Game.Tests
         [Fact]
         public void TodaysSignInIsClaimedOnce()
         {
-            EndgameTests.StartSignedIn();
-            long chips = UserData.Instance.chip;
+            EndgameTests.StartSignedIn(nameof(TodaysSignInIsClaimedOnce));
+            long chips = Chips();
             OpenWelfareEntry("signIn");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UICheckInView>(), 5));
             var signIn = MonoSingleton<UICheckInMgr>.Instance;
@@ -78,6 +78,37 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
             Assert.Empty(signIn.signInGetRewardsResult.rewards);
             Assert.Equal(chips + CardGameServer.SignInDayChips, UserData.Instance.chip);
+        }
+
+        /// <summary>
+        /// Once the player has signed in today, the welfare list's task entry shows the task "sign in today" done; its
+        /// reward is taken (the chips change, the task shows taken); a second claim of it is refused with the server's
+        /// message.
+        /// </summary>
+        [Fact]
+        public void AWelfareTaskRewardIsTakenOnce()
+        {
+            EndgameTests.StartSignedIn(nameof(AWelfareTaskRewardIsTakenOnce));
+            long chips = Chips();
+            MonoSingleton<UICheckInMgr>.Instance.SendMsgGetReward(2, 0);
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5));
+            chips = UserData.Instance.chip;
+
+            OpenWelfareEntry("activeTask");
+            WelfareTaskItem task = null;
+            Assert.True(Engine.RunUntil(() => (task = DDZUIMgr.Instance.GetWindowView<WelfareTask>()?.GetComponentsInChildren<WelfareTaskItem>().FirstOrDefault(t => t.name == "cellView_0")) != null, 5));
+            var welfare = MonoSingleton<WelfareMgr>.Instance;
+            Assert.Equal(1, welfare.welfareTaskResult.taskList[0].state);
+            Assert.True(task.m_getBtn.gameObject.activeSelf);
+            task.m_getBtn.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.WelfareTaskChips, 5));
+            Assert.True(Engine.RunUntil(() => welfare.welfareTaskResult.taskList[0].state == 2 && task.m_getedObj.activeSelf, 5));
+
+            List<string> tips = Tips();
+            welfare.SendMsgTaskGetReward(1, 0);
+            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            Assert.Equal("reward taken already", tips[0]);
+            Assert.Equal(chips + CardGameServer.WelfareTaskChips, UserData.Instance.chip);
         }
 
         /// <summary>The lobby's welfare button, then the welfare list's entry of that type.</summary>
@@ -110,6 +141,15 @@ namespace Game.Tests
         {
             Transform button = root.GetComponentsInChildren<Transform>(true).First(t => t.name == name);
             button.GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>The player's chips, as the server's player data reports them now.</summary>
+        static long Chips()
+        {
+            UserData.Instance.chip = -1;
+            UpdateUserData.Instance.SendMsg_UserInfo();
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip >= 0, 5));
+            return UserData.Instance.chip;
         }
 
         /// <summary>The tips shown from now on.</summary>

@@ -76,6 +76,12 @@ namespace DDZ.EnhancedUI.EnhancedScroller
 
         void Awake()
         {
+            // The cells are laid out in a container of the scroller's own: the scroll rect's content.
+            if (ScrollRect.content == null)
+            {
+                ScrollRect.content = (RectTransform)new GameObject("Container", typeof(RectTransform)).transform;
+                ScrollRect.content.SetParent(transform, false);
+            }
             if (ScrollRect != null) ScrollRect.onValueChanged.AddListener(OnScrolled);
         }
 
