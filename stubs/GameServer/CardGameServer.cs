@@ -157,6 +157,10 @@ namespace GameServer
             {
                 AnswerWelfare(action, parameters, result, player, userId);
             }
+            else if (cmd == "dizhu" && action == "game_rule_v3")
+            {
+                AnswerRules(parameters, result);
+            }
             else if (cmd == "message")
             {
                 result["action"] = AnswerMail(action, parameters, result, player, userId);

@@ -111,6 +111,22 @@ namespace Game.Tests
             Assert.Equal(chips + CardGameServer.WelfareTaskChips, UserData.Instance.chip);
         }
 
+        /// <summary>The rules of the picked play mode open on its tab, with a tab for each play mode the server seats.</summary>
+        [Fact]
+        public void TheRulesOfAPlayModeOpen()
+        {
+            EndgameTests.StartSignedIn(nameof(TheRulesOfAPlayModeOpen));
+            // The bombs session picked, then the modes view's rules button (UIModeView.InfoBtnFunc).
+            RoomMgr.Instance.selectedSession = new Sessions { playMode = "bomb" };
+            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIGameRuleView>();
+            Transform tabs = null;
+            Assert.True(Engine.RunUntil(() => (tabs = DDZUIMgr.Instance.GetWindowView<UIGameRuleView>()?.m_LeftContent_RectTransform) != null && tabs.childCount == CardGameServer.RulePlayModes.Length, 5));
+            Transform bomb = tabs.GetChild(1);
+            Assert.True(bomb.Find("selected").gameObject.activeSelf);
+            Assert.Equal("Bombs", bomb.Find("selected/Text").GetComponent<Text>().text);
+            Assert.False(tabs.GetChild(0).Find("selected").gameObject.activeSelf);
+        }
+
         /// <summary>The lobby's welfare button, then the welfare list's entry of that type.</summary>
         static void OpenWelfareEntry(string typeId)
         {
