@@ -127,6 +127,28 @@ namespace Game.Tests
             Assert.False(tabs.GetChild(0).Find("selected").gameObject.activeSelf);
         }
 
+        /// <summary>
+        /// The lobby's settings button opens the settings; the music slider is moved, and after a new start of the card
+        /// games the settings show it where it was left and the music plays at that volume.
+        /// </summary>
+        [Fact]
+        public void AMusicVolumeSetIsKeptOverANewStart()
+        {
+            EndgameTests.StartSignedIn(nameof(AMusicVolumeSetIsKeptOverANewStart));
+            float volume = SoundMgr.Instance.GetSoundVolume() == 0.25f ? 0.75f : 0.25f;
+            // The lobby's settings button (UILobbyView.SettingBtnFunc).
+            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISettingView>();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISettingView>(), 5));
+            Window<UISettingView>().Find("ContentRoot/RightView/view1/soundSlider").GetComponent<Slider>().value = volume;
+
+            Engine.Reset();
+            EndgameTests.StartSignedIn(nameof(AMusicVolumeSetIsKeptOverANewStart));
+            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISettingView>();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISettingView>(), 5));
+            Assert.Equal(volume, Window<UISettingView>().Find("ContentRoot/RightView/view1/soundSlider").GetComponent<Slider>().value);
+            Assert.Contains(volume, SoundMgr.Instance.GetComponentsInChildren<AudioSource>(true).Select(a => a.volume));
+        }
+
         /// <summary>The lobby's welfare button, then the welfare list's entry of that type.</summary>
         static void OpenWelfareEntry(string typeId)
         {
