@@ -7,7 +7,7 @@ namespace DDZ
     /// The table chat box: asks the server for the voice and emoji lists of the current table
     /// ("table" / "chat_box"), keeps them for the chat panel, and sends the player's chat
     /// ("table" / "chat"). The panel learns of the lists by OnChatBoxResultNtf and of its own chat
-    /// coming back from the table ("table_chat") by OnChatResultNtf.
+    /// coming back from the table ("table_chat") by OnChatResultNtf; every chat at the table goes to its sender's seat.
     /// </summary>
     public class ChatMgr : MonoSingleton<ChatMgr>
     {
@@ -91,8 +91,18 @@ namespace DDZ
         private void TableChatMsgHandler(TMsgBody netpackage)
         {
             TableChatResult result = (netpackage.registerObj as TableChatPackage)?.result;
-            if (result != null && result.userId == UserData.Instance.userId)
+            if (result == null)
+                return;
+            if (result.userId == UserData.Instance.userId)
                 EventCenter.Instance.SendEvent(EventId.DDZEvents.OnChatResultNtf);
+            // The sender's seat shows the phrase or the emoji (the heads' PlayerChat handlers).
+            string msg = result.msg ?? "";
+            EventCenter.Instance.SendEvent(EventId.PlayerChat, new PlayChatData
+            {
+                userId = result.userId, chatSeatId = result.seatId, chatVoiceIndex = result.voiceIdx, chatKindId = result.kindId,
+                chatId = msg.Split(':')[0], isEmoji = msg.EndsWith(":emojiBtn"), ignoreGender = result.ignoreGender,
+                text = result.text, voiceId = result.voiceId,
+            });
         }
     }
 }

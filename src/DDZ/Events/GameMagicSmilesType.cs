@@ -6,6 +6,6 @@ namespace DDZ
     /// </summary>
     public static class GameMagicSmilesType
     {
-        public const int MAGIC_SMILES = 800001242;
+        public const int MAGIC_SMILES = EventDefine.MAGIC_SMILES__NORMAL_SEND_RESULT;
     }
 }
