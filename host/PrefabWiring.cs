@@ -6,7 +6,8 @@
 // Each entry is a blank child named after the field that takes it, as the object, its transform or a component. A
 // nested list (`as UIRuntimeComponents`) is given the reads of where it is kept; a project component in the list
 // reads its own list when it wakes; a project component's serialized list is given the reads of its field. A list
-// that its first asker does not read is the one a component on its object reads of its own object.
+// that its first asker does not read is the one a component on its object reads of its own object. A reader that
+// names its buttons' event ids (MButtonEventID) gets one MButton an id in the list's ButtonList.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -92,6 +93,30 @@ namespace Host
                     if (objects[index].GetType() != t && objects[index].name.StartsWith("slot")) objects[index] = Blank(list.transform, new Entry(null, t, null), index);
                 }
             list.m_objects = objects.ToArray();
+            Buttons(list);
+        }
+
+        /// <summary>
+        /// The list's MButtons: a project component on the list's object that names its buttons' event ids (its
+        /// MButtonEventID enum) is handed one MButton a member, on a child named after it, in the order of their ids.
+        /// </summary>
+        static void Buttons(UIRuntimeComponents list)
+        {
+            foreach (Component c in list.GetComponents<Component>())
+                for (Type t = c.GetType(); t != null && t.Assembly == Game; t = t.BaseType)
+                {
+                    Type ids = t.GetNestedType("MButtonEventID", BindingFlags.Public | BindingFlags.NonPublic);
+                    if (ids == null || !ids.IsEnum) continue;
+                    foreach (object id in Enum.GetValues(ids).Cast<object>().OrderBy(Convert.ToInt32))
+                    {
+                        Transform child = list.transform.Find(id.ToString()) ?? new GameObject(id.ToString()).transform;
+                        child.SetParent(list.transform, false);
+                        var button = child.GetComponent<DDZ.UI.MButton>() ?? child.gameObject.AddComponent<DDZ.UI.MButton>();
+                        button.eventID = Convert.ToInt32(id);
+                        list.ButtonList.Add(button);
+                    }
+                    return;
+                }
         }
 
         /// <summary>The names (TryGetComponentByName) and indexes (TryGetComponentByIndex) asked of key's list, with the types asked.</summary>
