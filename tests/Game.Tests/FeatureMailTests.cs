@@ -24,32 +24,32 @@ namespace Game.Tests
             EndgameTests.StartSignedIn(nameof(MailIsListedItsAttachmentTakenAndAMailDeleted));
             var mail = Singleton<UIEmailMgr>.Instance;
             mail.UpdateEmailList();
-            Assert.True(Engine.RunUntil(() => mail.emailDataList.Count == 2, 5));
+            Assert.True(Engine.RunUntil(() => mail.emailDataList.Count == 2, 5, paced: true));
             long chips = Chips();
 
             Press(Lobby(), "btn_mail");
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIEmailView>() && Cells().Count == 2, 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIEmailView>() && Cells().Count == 2, 5, paced: true));
             // The mail with its attachment unclaimed comes first; its cell opens the detail window.
             EmailItem welcome = mail.emailDataList[0];
             Assert.Equal("Welcome", welcome.title);
             Press(Cell("Welcome"), "img_bg");
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIEmailDetailView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIEmailDetailView>(), 5, paced: true));
             Press(Window<UIEmailDetailView>(), "btn_get");
-            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.MailWelcomeChips, 5));
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.MailWelcomeChips, 5, paced: true));
             Assert.Equal(1, welcome.received);
 
             // The same attachment again: the server refuses it and the chips stay.
             List<string> tips = Tips();
             mail.GetEmailReward(welcome, Cell("Welcome").gameObject);
-            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
             Engine.RunUntil(() => false, 0.5f);
             Assert.Equal(chips + CardGameServer.MailWelcomeChips, UserData.Instance.chip);
 
             // The notice: its detail button deletes it.
             Press(Cell("Notice"), "img_bg");
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIEmailDetailView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIEmailDetailView>(), 5, paced: true));
             Press(Window<UIEmailDetailView>(), "btn_get");
-            Assert.True(Engine.RunUntil(() => mail.emailDataList.Count == 1 && mail.emailDataList[0] == welcome, 5));
+            Assert.True(Engine.RunUntil(() => mail.emailDataList.Count == 1 && mail.emailDataList[0] == welcome, 5, paced: true));
         }
 
         /// <summary>
@@ -62,20 +62,20 @@ namespace Game.Tests
             EndgameTests.StartSignedIn(nameof(TodaysSignInIsClaimedOnce));
             long chips = Chips();
             OpenWelfareEntry("signIn");
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UICheckInView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UICheckInView>(), 5, paced: true));
             var signIn = MonoSingleton<UICheckInMgr>.Instance;
             Assert.Equal(1, signIn.checkInfoResult.series[0].state);
 
             // Today's day (the first of the week): its cell claims it.
             Window<UICheckInView>().Find("m_dayGroup_RectTransform").GetChild(0).GetComponent<MButton>().onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5));
-            Assert.True(Engine.RunUntil(() => signIn.checkInfoResult.series[0].state == 2, 5));
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5, paced: true));
+            Assert.True(Engine.RunUntil(() => signIn.checkInfoResult.series[0].state == 2, 5, paced: true));
             Assert.Equal(1, signIn.checkInfoResult.addUpDays);
 
             // Today again: no rewards, the tip says so and the chips stay.
             List<string> tips = Tips();
             signIn.SendMsgGetReward(2, 0);
-            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
             Assert.Empty(signIn.signInGetRewardsResult.rewards);
             Assert.Equal(chips + CardGameServer.SignInDayChips, UserData.Instance.chip);
         }
@@ -91,22 +91,22 @@ namespace Game.Tests
             EndgameTests.StartSignedIn(nameof(AWelfareTaskRewardIsTakenOnce));
             long chips = Chips();
             MonoSingleton<UICheckInMgr>.Instance.SendMsgGetReward(2, 0);
-            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5));
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5, paced: true));
             chips = UserData.Instance.chip;
 
             OpenWelfareEntry("activeTask");
             WelfareTaskItem task = null;
-            Assert.True(Engine.RunUntil(() => (task = DDZUIMgr.Instance.GetWindowView<WelfareTask>()?.GetComponentsInChildren<WelfareTaskItem>().FirstOrDefault(t => t.name == "cellView_0")) != null, 5));
+            Assert.True(Engine.RunUntil(() => (task = DDZUIMgr.Instance.GetWindowView<WelfareTask>()?.GetComponentsInChildren<WelfareTaskItem>().FirstOrDefault(t => t.name == "cellView_0")) != null, 5, paced: true));
             var welfare = MonoSingleton<WelfareMgr>.Instance;
             Assert.Equal(1, welfare.welfareTaskResult.taskList[0].state);
             Assert.True(task.m_getBtn.gameObject.activeSelf);
             task.m_getBtn.onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.WelfareTaskChips, 5));
-            Assert.True(Engine.RunUntil(() => welfare.welfareTaskResult.taskList[0].state == 2 && task.m_getedObj.activeSelf, 5));
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.WelfareTaskChips, 5, paced: true));
+            Assert.True(Engine.RunUntil(() => welfare.welfareTaskResult.taskList[0].state == 2 && task.m_getedObj.activeSelf, 5, paced: true));
 
             List<string> tips = Tips();
             welfare.SendMsgTaskGetReward(1, 0);
-            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
             Assert.Equal("reward taken already", tips[0]);
             Assert.Equal(chips + CardGameServer.WelfareTaskChips, UserData.Instance.chip);
         }
@@ -120,7 +120,7 @@ namespace Game.Tests
             RoomMgr.Instance.selectedSession = new Sessions { playMode = "bomb" };
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIGameRuleView>();
             Transform tabs = null;
-            Assert.True(Engine.RunUntil(() => (tabs = DDZUIMgr.Instance.GetWindowView<UIGameRuleView>()?.m_LeftContent_RectTransform) != null && tabs.childCount == CardGameServer.RulePlayModes.Length, 5));
+            Assert.True(Engine.RunUntil(() => (tabs = DDZUIMgr.Instance.GetWindowView<UIGameRuleView>()?.m_LeftContent_RectTransform) != null && tabs.childCount == CardGameServer.RulePlayModes.Length, 5, paced: true));
             Transform bomb = tabs.GetChild(1);
             Assert.True(bomb.Find("selected").gameObject.activeSelf);
             Assert.Equal("Bombs", bomb.Find("selected/Text").GetComponent<Text>().text);
@@ -138,13 +138,13 @@ namespace Game.Tests
             float volume = SoundMgr.Instance.GetSoundVolume() == 0.25f ? 0.75f : 0.25f;
             // The lobby's settings button (UILobbyView.SettingBtnFunc).
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISettingView>();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISettingView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISettingView>(), 5, paced: true));
             Window<UISettingView>().Find("ContentRoot/RightView/view1/soundSlider").GetComponent<Slider>().value = volume;
 
             Engine.Reset();
             EndgameTests.StartSignedIn(nameof(AMusicVolumeSetIsKeptOverANewStart));
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISettingView>();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISettingView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISettingView>(), 5, paced: true));
             Assert.Equal(volume, Window<UISettingView>().Find("ContentRoot/RightView/view1/soundSlider").GetComponent<Slider>().value);
             Assert.Contains(volume, SoundMgr.Instance.GetComponentsInChildren<AudioSource>(true).Select(a => a.volume));
         }
@@ -155,7 +155,7 @@ namespace Game.Tests
             // The lobby's welfare button (UILobbyView.FuliBtnFunc).
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<WelfareLobby>();
             WelfareLobbyItem entry = null;
-            Assert.True(Engine.RunUntil(() => (entry = Window<WelfareLobby>().GetComponentsInChildren<WelfareLobbyItem>().FirstOrDefault(i => Entry(i)?.typeId == typeId)) != null, 5));
+            Assert.True(Engine.RunUntil(() => (entry = Window<WelfareLobby>().GetComponentsInChildren<WelfareLobbyItem>().FirstOrDefault(i => Entry(i)?.typeId == typeId)) != null, 5, paced: true));
             // The entry's button (its bg, WelfareLobbyItem.OnButtonClick).
             entry.OpenView();
         }
@@ -186,7 +186,7 @@ namespace Game.Tests
         {
             UserData.Instance.chip = -1;
             UpdateUserData.Instance.SendMsg_UserInfo();
-            Assert.True(Engine.RunUntil(() => UserData.Instance.chip >= 0, 5));
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip >= 0, 5, paced: true));
             return UserData.Instance.chip;
         }
 
