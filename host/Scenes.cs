@@ -55,6 +55,7 @@ namespace Host
             RegisterWindows();
             RegisterRecordedTables();
             RegisterMatchWindows();
+            RegisterFeatures();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>

@@ -139,7 +139,7 @@ namespace GameServer
                     replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = AnswerFansMatch(action, parameters, result, userId) });
                 else if (IsLiveRequest(cmd, action))
                     replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = AnswerLive(action, parameters, result, userId) });
-                else if (!AnswerTable(cmd, action, parameters, userId, player, replies))
+                else if (!AnswerTable(cmd, action, parameters, userId, player, replies) && !AnswerFeature(cmd, action, parameters, userId, player, result, replies))
                 {
                     if (cmd == "user_info")
                     {

@@ -1,0 +1,35 @@
+// Plain stand-in for the game server's feature families, a part of CardGameServer: the requests of mail, sign-in,
+// welfare and rules go to their parts (CardGameServer.Mail.cs, .SignIn.cs, .Welfare.cs, .Rules.cs). A part can follow
+// its reply with the server's own messages (Push: an update_notify after a reward).
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class CardGameServer
+    {
+        /// <summary>The messages that follow the reply being made.</summary>
+        [System.ThreadStatic] private static List<JsonObject> pushes;
+
+        private void Push(string cmd, JsonObject result) => pushes.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });
+
+        /// <summary>Answers a feature family's request (its reply, then what it pushes), or tells that it is none.</summary>
+        private bool AnswerFeature(string cmd, string action, JsonNode parameters, int userId, Player player, JsonObject result, List<JsonObject> replies)
+        {
+            pushes = new List<JsonObject>();
+            if (IsSignInRequest(cmd, action))
+                AnswerSignIn(action, parameters, result, player, userId);
+            else if (IsWelfareRequest(cmd, action))
+                AnswerWelfare(action, parameters, result, player, userId);
+            else if (cmd == "dizhu" && action == "game_rule_v3")
+                AnswerRules(parameters, result);
+            else if (cmd == "message")
+                result["action"] = AnswerMail(action, parameters, result, player, userId);
+            else
+                return false;
+            replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });
+            replies.AddRange(pushes);
+            return true;
+        }
+    }
+}
