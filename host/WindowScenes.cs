@@ -25,6 +25,8 @@ namespace Host
             };
             // The lobby's classic entry carries its own button kind.
             Engine.Prefabs["btn_jingdian"] = root => root.AddComponent<DDZ.LobbyEnterBtnJingdian>();
+            // The landlord modes' entries carry theirs.
+            Engine.Prefabs["btn_bxp"] = root => root.AddComponent<DDZ.LobbyEnterBtnBxp>();
             // The settlement's peak-match button and one result row for each seat.
             Engine.Prefabs["UIJiesuanJD"] = root =>
             {

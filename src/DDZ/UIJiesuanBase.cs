@@ -692,6 +692,8 @@ namespace DDZ
 
         protected virtual void InitListSeat()
         {
+            listSeat.Clear();
+            sitForRankList.Clear();
             if (gameWin != null)
             {
                 if (gameWin.seat1 != null)

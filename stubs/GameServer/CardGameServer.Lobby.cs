@@ -18,6 +18,7 @@ namespace GameServer
             "123", "bomb", "pdk", "erdou", "xueliubabao", "xueliubabao_mirror", "xueliubabao_zhulu",
             "BigBang", "combo_bomb", "gandengyan", "zhahongyan", "combo_bomb_laizi", "guandan", "super_guandan",
             "bomb_shuangdizhu", "combo_bomb_joker", "qiwangwuersan", "bdk", "chip_bdk", "xueliubabao_baihua",
+            "tiandi_laizi", "normal4", "fkzd", "dragon_king",
         };
 
         /// <summary>The room of a play mode.</summary>

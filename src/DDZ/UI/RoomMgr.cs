@@ -517,6 +517,42 @@ namespace DDZ.UI
                 }
             }
 
+            HallInfo.Instance.sessionsDictionary.TryGetValue("tiandi_laizi", out session5);
+            if (session5 != null)
+            {
+                for (int i = 1; i <= session5.rooms.Count; i++)
+                {
+                    if (!RoomToSessionStr.ContainsKey(session5.rooms[i - 1].id))
+                    {
+                        RoomToSessionStr.Add(session5.rooms[i - 1].id, "tiandi_laizi");
+                    }
+                }
+            }
+
+            HallInfo.Instance.sessionsDictionary.TryGetValue("normal4", out session6);
+            if (session6 != null)
+            {
+                for (int i = 1; i <= session6.rooms.Count; i++)
+                {
+                    if (!RoomToSessionStr.ContainsKey(session6.rooms[i - 1].id))
+                    {
+                        RoomToSessionStr.Add(session6.rooms[i - 1].id, "normal4");
+                    }
+                }
+            }
+
+            HallInfo.Instance.sessionsDictionary.TryGetValue("fkzd", out session8);
+            if (session8 != null)
+            {
+                for (int i = 1; i <= session8.rooms.Count; i++)
+                {
+                    if (!RoomToSessionStr.ContainsKey(session8.rooms[i - 1].id))
+                    {
+                        RoomToSessionStr.Add(session8.rooms[i - 1].id, "fkzd");
+                    }
+                }
+            }
+
             HallInfo.Instance.sessionsDictionary.TryGetValue("pdk", out session7);
             if (session7 != null)
             {
