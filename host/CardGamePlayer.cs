@@ -1,6 +1,7 @@
 // Stands in for the player of the card games (no device here), as HallPlayer does for the hall. Each press comes
 // ReactionTime after its button shows: in the lobby the entry of the play mode DDZ_PLAY_MODE (default "123", the
-// classic), in the secondary hall its first room; at the table the highest call, then on each turn the hint button and
+// classic), in the secondary hall its first room; at the table the highest call (and once after it the bawang call
+// where the table offers it), then on each turn the hint button and
 // the play button (the pass button when the hint selects nothing, its lowest card when it leads and the hint selects
 // nothing); at the settlement the continue button once, so that
 // a second hand is played; after the second settlement its return button, then the table's to leave, and back in the lobby presses its exit
@@ -23,7 +24,7 @@ namespace Host
         Component waitingFor;
         float seenAt;
         int settlements;
-        bool entered, leaving, hinted;
+        bool entered, leaving, hinted, called;
 
         void Update()
         {
@@ -50,6 +51,7 @@ namespace Host
             {
                 var table = ui.GetWindowView<UITableJD>().transform;
                 if (leaving) return Shown(table, "BtnReturn");
+                if (called && Shown(table, "BtnBawangCall") is { } bawang) return bawang;
                 Transform ops = table.Find("Operatings/MyPlayer/OpParent");
                 if (Active(ops, "CallScoreOp")) return ops.Find("CallScoreOp/BtnScore_3").GetComponent<Button>();
                 if (Active(ops, "CallDizhuOp")) return ops.Find("CallDizhuOp/BtnCallDizhu").GetComponent<Button>();
@@ -102,6 +104,13 @@ namespace Host
                 case "return":
                     // After the second hand the settlement closes, and the table's return button takes the player out.
                     leaving = true;
+                    break;
+                case "BtnScore_3":
+                    called = true;
+                    break;
+                case "BtnBawangCall":
+                    // Once a hand, after the player's call.
+                    called = false;
                     break;
                 case "BtnHint":
                     hinted = true;

@@ -27,6 +27,8 @@ namespace Host
             Engine.Prefabs["btn_jingdian"] = root => root.AddComponent<DDZ.LobbyEnterBtnJingdian>();
             // The landlord modes' entries carry theirs.
             Engine.Prefabs["btn_bxp"] = root => root.AddComponent<DDZ.LobbyEnterBtnBxp>();
+            Engine.Prefabs["btn_gogogonew"] = root => root.AddComponent<DDZ.LobbyEnterBtnGoGoGo>();
+            Engine.Prefabs["btn_gogogonewImg"] = root => root.AddComponent<DDZ.LobbyEnterBtnGoGoGoImg>();
             // The settlement's peak-match button and one result row for each seat.
             Engine.Prefabs["UIJiesuanJD"] = root =>
             {

@@ -21,6 +21,7 @@ namespace GameServer
         {
             ["123"] = new TableRules(3, 1, 17, 3, 100),
             ["bomb"] = new TableRules(3, 1, 17, 3, 100),
+            ["combo_bomb"] = new TableRules(3, 1, 17, 3, 100),
         };
 
         /// <summary>One hand at a table: seat 1 is the player, the others the server's own.</summary>
@@ -90,6 +91,8 @@ namespace GameServer
                 var cards = parameters?["cards"] is JsonArray list ? list.Select(c => (int)c).ToList() : new List<int>();
                 Play(at, 1, cards, (int?)parameters?["cardTypeId"] ?? 0, replies);
             }
+            else if (action == "bawang_call")
+                Bawang(at, 1, replies);
             else
                 return true;
             Turn(at, replies);
@@ -171,6 +174,7 @@ namespace GameServer
             stat["bcmulti"] = 1;
             replies.Add(Message("table_call", "game_start", new JsonObject { ["stat"] = stat, ["myCardNote"] = new JsonArray() }));
             Log?.Invoke($"[game server] seat {table.dizhu} is the landlord");
+            BawangStart(table, replies);
         }
 
         /// <summary>A seat's play (no cards: a pass), broadcast to the table; the hand ends when the seat has no cards left.</summary>
