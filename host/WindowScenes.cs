@@ -26,6 +26,10 @@ namespace Host
             // The lobby's classic entry carries its own button kind.
             Engine.Prefabs["btn_jingdian"] = root => root.AddComponent<DDZ.LobbyEnterBtnJingdian>();
             Engine.Prefabs["btn_pdk"] = root => root.AddComponent<DDZ.LobbyEnterBtnPdk>();
+            // The landlord modes' entries carry theirs.
+            Engine.Prefabs["btn_bxp"] = root => root.AddComponent<DDZ.LobbyEnterBtnBxp>();
+            Engine.Prefabs["btn_gogogonew"] = root => root.AddComponent<DDZ.LobbyEnterBtnGoGoGo>();
+            Engine.Prefabs["btn_gogogonewImg"] = root => root.AddComponent<DDZ.LobbyEnterBtnGoGoGoImg>();
             // The settlement's peak-match button and one result row for each seat.
             Engine.Prefabs["UIJiesuanJD"] = root =>
             {
