@@ -24,7 +24,8 @@ namespace Game.Tests
             EventCenter.Instance.Register(400000, new Action<object>(done => progress = (float)done));
             var replay = MonoSingleton<ReplayManager>.Instance;
             replay.playSpeed = 4;
-            replay.ReplayTable("combo_bomb_joker", UserData.Instance.userId, Environment.GetEnvironmentVariable("DDZ_REPLAY_URL") + "table_7010001.json");
+            // The record is seen as its seat 1 saw it: account 10001.
+            replay.ReplayTable("combo_bomb_joker", 10001, Environment.GetEnvironmentVariable("DDZ_REPLAY_URL") + "table_7010001.json");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<ReplayUIComment>(), 10));
             Assert.True(DDZUIMgr.Instance.GetWindowActive<UITableWuWangZha>());
             Assert.True(File.Exists(cached));
@@ -37,7 +38,7 @@ namespace Game.Tests
             // Every message went to the table through its manager: the table took the first (the table's seats, the player
             // in seat 1) and played them all, to the hand's end and its settlement.
             var manager = MonoSingleton<WuWangZhaManager>.Instance;
-            Assert.Equal(UserData.Instance.userId, manager.tableInfo.seat1.uid);
+            Assert.Equal(10001, manager.tableInfo.seat1.uid);
             Assert.True(Engine.RunUntil(() => manager.actionList.Count == 0 && DDZUIMgr.Instance.GetWindowActive<UIJiesuanWuWangZha>(), 10));
         }
     }
