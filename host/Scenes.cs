@@ -54,6 +54,7 @@ namespace Host
             };
             RegisterWindows();
             RegisterRecordedTables();
+            RegisterFeatures();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>

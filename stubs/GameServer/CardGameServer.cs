@@ -141,6 +141,10 @@ namespace GameServer
             {
                 cmd = AnswerEndgame(cmd, action, parameters, result, userId);
             }
+            else if (IsRankRequest(cmd, action))
+            {
+                AnswerRank(action, parameters, result, userId);
+            }
             else if (cmd == "decoration" && action == "all_wear")
             {
                 result["all_wear"] = new JsonArray();
