@@ -145,6 +145,10 @@ namespace GameServer
             {
                 AnswerRank(action, parameters, result, userId);
             }
+            else if (IsBattlePassRequest(cmd, action))
+            {
+                AnswerBattlePass(action, parameters, result, player, userId);
+            }
             else if (cmd == "decoration" && action == "all_wear")
             {
                 result["all_wear"] = new JsonArray();

@@ -36,6 +36,43 @@ namespace Game.Tests
             Assert.Equal(own.name.Substring(0, 6) + "...", ownName.text);
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the battle pass opens at the player's level (1); the first level's free
+        /// reward is claimed (the row's claim button goes, the reward pops up) and the second level, not reached, stays
+        /// locked with no claim button: its claim is refused at the server.
+        /// </summary>
+        [Fact]
+        public void TheBattlePassGivesTheRewardOfALevelReachedAndRefusesALockedOne()
+        {
+            EndgameTests.StartSignedIn();
+            var pass = Singleton<DoushenMgr>.Instance;
+            // The lobby's doushen icon, on the server's unlocked answer (UILobbyView.CheckLobbyIconLockCallBack).
+            pass.SendReqDoushenInfo(true, "", 1);
+            UIDoushenView_haiyangdamaoxian view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIDoushenView_haiyangdamaoxian>()) != null && view.m_currentLevelTxt_Text.text == "1", 5));
+            ItemRewardDoushen_haiyangdamaoxian Row(int level) => view.GetComponentsInChildren<ItemRewardDoushen_haiyangdamaoxian>(true).First(r => r.GetLevel() == level && r.gameObject.activeSelf);
+            ItemRewardDoushen_haiyangdamaoxian first = Row(1), second = Row(2);
+            Assert.True(first.m_getCommentBtn_GameObject.activeSelf);
+            Assert.False(second.m_getCommentBtn_GameObject.activeSelf);
+            Assert.True(second.m_lockImg_GameObject.activeSelf);
+
+            // The first row's free claim button (its eventID 1, as the prefab sets it).
+            var claim = first.m_getCommentBtn_GameObject.GetComponent<MButton>();
+            claim.eventID = 1;
+            first.OnButtonClick(claim);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDoushenRewardPopups>(), 5));
+            Assert.Equal(1, pass.GetFreeLevelReward(1).state);
+            Assert.False(first.m_getCommentBtn_GameObject.activeSelf);
+
+            // The second level's claim, sent anyway, is refused: nothing is marked taken.
+            pass.SendReqSingleReward(2, "free");
+            pass.SendReqDoushenInfo(false);
+            Assert.True(Engine.RunUntil(() => Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"doushen_info\"")) == 2, 5));
+            Engine.RunUntil(() => false, 0.5f);
+            Assert.Equal(0, pass.GetFreeLevelReward(2).state);
+            Assert.Equal(1, pass.GetFreeLevelReward(1).state);
+        }
+
         /// <summary>The player presses the lobby's button of that name.</summary>
         static void Press(string name)
         {

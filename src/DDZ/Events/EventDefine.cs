@@ -28,7 +28,7 @@ namespace DDZ
         public const int DDZ3DMgr_ScreenAdjust = 190000;
         public const int DDZXL_CLOSE_XL_HINT_PANEL = 800000439;
         public const int DDZXL_XL_HINT_REFRESH = 800000440;
-        public const int DSViewUpdate = 800000441;
+        public const int DSViewUpdate = 160001;
         public const int DdzOpenDefendingAnchorMain = 104002;
         public const int DoushenBoxExpUpdate = 160009;
         public const int DoushenBuyProduct = 160005;
