@@ -149,6 +149,10 @@ namespace GameServer
             {
                 AnswerBattlePass(action, parameters, result, player, userId);
             }
+            else if (IsTurntableRequest(cmd, action, parameters))
+            {
+                AnswerTurntable(action, result, player, userId);
+            }
             else if (cmd == "decoration" && action == "all_wear")
             {
                 result["all_wear"] = new JsonArray();

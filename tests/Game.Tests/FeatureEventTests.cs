@@ -73,6 +73,40 @@ namespace Game.Tests
             Assert.Equal(1, pass.GetFreeLevelReward(1).state);
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lucky wheel's spins come with the red points; the wheel opens, its start
+        /// button spins to the prize the server picked, which pops up and is paid out on OK; with no spin left the start
+        /// button is refused (the day's spins are used up) and the server is not asked.
+        /// </summary>
+        [Fact]
+        public void TheLuckyWheelSpinsToTheServersPrizeAndRefusesASpinWithoutSpinsLeft()
+        {
+            EndgameTests.StartSignedIn();
+            var wheel = Singleton<UITurnplateMgr>.Instance;
+            // The lobby's red-point query reports the spins left.
+            MonoSingleton<RedPointMgr>.Instance.SendOneRedPoint("turnplate");
+            Assert.True(Engine.RunUntil(() => wheel.timesLeft == GameServer.CardGameServer.TurnplateSpins, 5));
+            wheel.OpenWindow(true);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITurnplateView>() && wheel.rewardsListResult != null, 5));
+            var view = DDZUIMgr.Instance.GetWindowView<UITurnplateView>();
+            Button start = view.transform.Find("ContentRoot/Contents/Buttons/btn_start").GetComponent<Button>();
+
+            start.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsADSView>() && UIRewardPopupsMgr.Instance.okBtnCallback != null, 10));
+            TpRewardItem prize = wheel.resultReward;
+            Assert.Contains(prize.count, GameServer.CardGameServer.TurnplatePrizes);
+            Assert.Equal(prize.count, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            UIRewardPopupsMgr.Instance.okBtnCallback();
+            Assert.True(Engine.RunUntil(() => wheel.timesLeft == 0 && wheel.resultReward == null, 5));
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            start.onClick.Invoke();
+            Engine.RunUntil(() => false, 0.5f);
+            Assert.Equal("今日转盘次数已用完", tip);
+            Assert.Equal(1, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("get_turnplate_result_reward")));
+        }
+
         /// <summary>The player presses the lobby's button of that name.</summary>
         static void Press(string name)
         {
