@@ -153,6 +153,10 @@ namespace GameServer
             {
                 AnswerTurntable(action, result, player, userId);
             }
+            else if (IsVideoRequest(cmd, action))
+            {
+                AnswerVideo(action, result);
+            }
             else if (cmd == "decoration" && action == "all_wear")
             {
                 result["all_wear"] = new JsonArray();

@@ -107,6 +107,33 @@ namespace Game.Tests
             Assert.Equal(1, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("get_turnplate_result_reward")));
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the video collection opens with the server's categories and videos, the
+        /// first video is made ready in the player, and its play button plays it to its end (the button comes back).
+        /// </summary>
+        [Fact]
+        public void TheVideoCollectionPlaysAVideoToItsEnd()
+        {
+            EndgameTests.StartSignedIn();
+            DDZUIMgr.Instance.OpenWindow<UIVideoCollectionView>();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIVideoCollectionView>(), 5));
+            var view = DDZUIMgr.Instance.GetWindowView<UIVideoCollectionView>();
+            Text name = view.transform.Find("ContentRoot/LeftNode/tittleNode/videoName").GetComponent<Text>();
+            Assert.True(Engine.RunUntil(() => name.text == GameServer.CardGameServer.Videos[0].name, 5));
+            Assert.Equal(2, view.transform.Find("ContentRoot/Right/RightTab/Viewport/RightGroup").childCount);
+
+            var player = Object.FindObjectOfType<UIVideoClickPlayView>();
+            var video = player.transform.Find("ContentRoot/VideoPlayer").GetComponent<UnityEngine.Video.VideoPlayer>();
+            Button play = player.transform.Find("ContentRoot/PlayBtn").GetComponent<Button>();
+            Engine.RunUntil(() => false, 0.5f);
+            // The press acts once its click sound is over.
+            play.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => video.isPlaying, 2));
+            Assert.False(play.gameObject.activeSelf);
+            Assert.True(Engine.RunUntil(() => !video.isPlaying && play.gameObject.activeSelf, 5));
+            Assert.Equal(video.length, video.time);
+        }
+
         /// <summary>The player presses the lobby's button of that name.</summary>
         static void Press(string name)
         {
