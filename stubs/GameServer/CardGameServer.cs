@@ -157,6 +157,10 @@ namespace GameServer
             {
                 AnswerVideo(action, result);
             }
+            else if (IsActivityRequest(cmd, action))
+            {
+                AnswerActivity(action, parameters, result, player, userId);
+            }
             else if (cmd == "decoration" && action == "all_wear")
             {
                 result["all_wear"] = new JsonArray();

@@ -134,6 +134,45 @@ namespace Game.Tests
             Assert.Equal(video.length, video.time);
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the seasonal events' collection opens with the events the server lists, one
+        /// button each; the puzzle sign-in's button opens its window with the server's pieces, today's piece is claimed (its
+        /// reward pops up) and a second claim the same day is refused.
+        /// </summary>
+        [Fact]
+        public void TheSeasonalEventsOpenAndTodaysPuzzlePieceIsClaimedOnce()
+        {
+            EndgameTests.StartSignedIn();
+            // The lobby's activityCollection icon, on the server's unlocked answer.
+            Singleton<ActivityCollectionMgr>.Instance.OpenView();
+            Transform buttons = null;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIActivityCollectionView>()
+                && (buttons = DDZUIMgr.Instance.GetWindowView<UIActivityCollectionView>().GetComponentInChildren<ActivityCollectionComponent>()?.transform.Find("ContentRoot/Center/Btns")) != null
+                && buttons.childCount == 1 + GameServer.CardGameServer.ActivityEvents.Length, 5));
+
+            buttons.GetChild(1).GetComponent<UISoundButton>().onClick.Invoke();
+            var puzzle = Singleton<ActivityPuzzleMgr>.Instance;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIActivityPuzzleView311>(), 5));
+            Assert.Equal(GameServer.CardGameServer.PuzzlePieces, puzzle.puzzleInfo.pieces.Count);
+            Assert.True(puzzle.puzzleInfo.todayCanReceive);
+
+            // The window's claim button (its eventID 3, as the prefab sets it).
+            var view = DDZUIMgr.Instance.GetWindowView<UIActivityPuzzleView311>();
+            var claim = new GameObject("btnClaim").AddComponent<MButton>();
+            claim.eventID = 3;
+            view.OnButtonClick(claim);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5));
+            Assert.Equal(2, puzzle.puzzleInfo.pieces[0].state);
+            Assert.Equal(1, puzzle.puzzleInfo.pieces[1].state);
+            Assert.False(puzzle.puzzleInfo.todayCanReceive);
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            Engine.RunUntil(() => false, 0.5f);
+            view.OnButtonClick(claim);
+            Assert.Equal("明日才能免费领取拼图块~", tip);
+        }
+
         /// <summary>The player presses the lobby's button of that name.</summary>
         static void Press(string name)
         {

@@ -1,0 +1,89 @@
+// Plain stand-in for the game server's seasonal events (dizhu "activityCollection*", "acSignIn*"), a part of
+// CardGameServer. The events' collection is the period ActivityPeriod, with the events ActivityEvents listed and shown.
+// Its puzzle sign-in has PuzzlePieces pieces in a row (each the neighbour of the next), a piece of PuzzlePieceCoins coins
+// a day (the rewards for ten pieces and for the whole puzzle are shown, no privilege adds to them): each player's record holds the pieces taken and whether today's is taken. Today's piece is given once, on a
+// piece that is open (the first, or a neighbour of one taken); another claim the same day is refused with its message.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class CardGameServer
+    {
+        public const string ActivityPeriod = "20240315";
+        public static readonly string[] ActivityEvents = { "sign_in", "battle_pass" };
+        public const int PuzzlePieces = 21, PuzzleSmallRewardTarget = 10, PrivilegeLevels = 11;
+        public const long PuzzlePieceCoins = 2000;
+        public const string PuzzleTakenToday = "Today's piece is taken: come back tomorrow.";
+
+        private readonly Dictionary<int, Puzzle> puzzles = new Dictionary<int, Puzzle>();
+
+        private class Puzzle
+        {
+            public readonly HashSet<int> taken = new HashSet<int>();
+            public bool takenToday;
+        }
+
+        private static bool IsActivityRequest(string cmd, string action) => cmd == "dizhu" && (action == "activityCollectionInfo" || action.StartsWith("acSignIn"));
+
+        private static JsonObject Reward(string itemId, long count) => new JsonObject { ["itemId"] = itemId, ["count"] = count, ["desc"] = "", ["pic"] = "" };
+
+        private static JsonArray PieceReward() => new JsonArray(Reward("user:chip", PuzzlePieceCoins));
+
+        private void AnswerActivity(string action, JsonNode parameters, JsonObject result, Player player, int userId)
+        {
+            Puzzle puzzle;
+            lock (puzzles)
+                if (!puzzles.TryGetValue(userId, out puzzle))
+                    puzzles[userId] = puzzle = new Puzzle();
+            result["isOk"] = true;
+            result["periodId"] = ActivityPeriod;
+            switch (action)
+            {
+                case "activityCollectionInfo":
+                    result["battlePassExp"] = 0;
+                    result["startTime"] = "";
+                    result["endTime"] = "";
+                    result["activeActivities"] = new JsonArray(ActivityEvents.Select(e => (JsonNode)e).ToArray());
+                    result["showState"] = new JsonArray(ActivityEvents.Select(e => (JsonNode)1).ToArray());
+                    result["redPointState"] = new JsonArray(ActivityEvents.Select(e => (JsonNode)0).ToArray());
+                    break;
+                case "acSignInInfo":
+                    result["todayCanReceive"] = !puzzle.takenToday;
+                    result["tomorrowCountdown"] = 0;
+                    result["bigRewardState"] = 0;
+                    result["smallRewardState"] = 0;
+                    result["bigReward"] = new JsonArray(Reward("user:chip", 50000), Reward("item:1311", 10));
+                    result["smallReward"] = new JsonArray(Reward("user:chip", 10000));
+                    result["smallRewardTarget"] = PuzzleSmallRewardTarget;
+                    result["leftTime"] = 7 * 24 * 3600;
+                    result["vipRewardK"] = new JsonArray(Enumerable.Range(0, PrivilegeLevels).Select(l => (JsonNode)0).ToArray());
+                    result["canPayToUnlockAll"] = false;
+                    result["pieces"] = new JsonArray(Enumerable.Range(0, PuzzlePieces).Select(id => (JsonNode)new JsonObject
+                    {
+                        ["id"] = id, ["rewards"] = PieceReward(), ["isTurnTable"] = false, ["turnTableAvailable"] = false,
+                        ["neighbors"] = new JsonArray(new[] { id - 1, id + 1 }.Where(n => n >= 0 && n < PuzzlePieces).Select(n => (JsonNode)n).ToArray()),
+                        ["state"] = puzzle.taken.Contains(id) ? 2 : id == 0 || puzzle.taken.Contains(id - 1) || puzzle.taken.Contains(id + 1) ? 1 : 0,
+                    }).ToArray());
+                    break;
+                case "acSignInPieceReward":
+                    int piece = (int?)parameters?["pieceId"] ?? -1;
+                    bool open = piece == 0 || puzzle.taken.Contains(piece - 1) || puzzle.taken.Contains(piece + 1);
+                    bool given = !puzzle.takenToday && piece >= 0 && piece < PuzzlePieces && open && puzzle.taken.Add(piece);
+                    if (given)
+                    {
+                        puzzle.takenToday = true;
+                        player.chip += PuzzlePieceCoins;
+                    }
+                    result["isOk"] = given;
+                    result["errMsg"] = given ? "" : puzzle.takenToday ? PuzzleTakenToday : "This piece is not open.";
+                    result["pieceId"] = piece;
+                    result["rewards"] = given ? PieceReward() : new JsonArray();
+                    result["isTurnTable"] = false;
+                    result["unlockWindowCanPoppedUp"] = false;
+                    break;
+            }
+        }
+    }
+}
