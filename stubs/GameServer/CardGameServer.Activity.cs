@@ -1,8 +1,11 @@
-// Plain stand-in for the game server's seasonal events (dizhu "activityCollection*", "acSignIn*"), a part of
-// CardGameServer. The events' collection is the period ActivityPeriod, with the events ActivityEvents listed and shown.
-// Its puzzle sign-in has PuzzlePieces pieces in a row (each the neighbour of the next), a piece of PuzzlePieceCoins coins
-// a day (the rewards for ten pieces and for the whole puzzle are shown, no privilege adds to them): each player's record holds the pieces taken and whether today's is taken. Today's piece is given once, on a
-// piece that is open (the first, or a neighbour of one taken); another claim the same day is refused with its message.
+// Plain stand-in for the game server's seasonal events (dizhu "check_icon_lock", "activityCollection*", "acSignIn*"),
+// a part of CardGameServer. The lobby shows the activity icons LobbyIcons (its hall info's icon layout), each open to
+// check_icon_lock; any other icon is locked. The events' collection is the period ActivityPeriod, with the events
+// ActivityEvents listed and shown. Its puzzle sign-in has PuzzlePieces pieces in a row (each the neighbour of the next),
+// a piece of PuzzlePieceCoins coins a day (the rewards for ten pieces and for the whole puzzle are shown, no privilege
+// adds to them): each player's record holds the pieces taken and whether today's is taken. Today's piece is given once,
+// on a piece that is open (the first, or a neighbour of one taken); another claim the same day is refused with its
+// message.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -25,7 +28,16 @@ namespace GameServer
             public bool takenToday;
         }
 
-        private static bool IsActivityRequest(string cmd, string action) => cmd == "dizhu" && (action == "activityCollectionInfo" || action.StartsWith("acSignIn"));
+        /// <summary>The activity icons the lobby shows (its icon layout's top right, one icon a cell), all open.</summary>
+        public static readonly string[] LobbyIcons = { "doushen", "activityCollection" };
+
+        private static JsonArray ActivityIcons() => new JsonArray(LobbyIcons.Select(icon => (JsonNode)new JsonObject
+        {
+            ["showType"] = 1, ["iconList"] = new JsonArray(new JsonObject { ["icon"] = icon }),
+        }).ToArray());
+
+        private static bool IsActivityRequest(string cmd, string action)
+            => cmd == "dizhu" && (action == "check_icon_lock" || action == "activityCollectionInfo" || action.StartsWith("acSignIn"));
 
         private static JsonObject Reward(string itemId, long count) => new JsonObject { ["itemId"] = itemId, ["count"] = count, ["desc"] = "", ["pic"] = "" };
 
@@ -41,6 +53,12 @@ namespace GameServer
             result["periodId"] = ActivityPeriod;
             switch (action)
             {
+                case "check_icon_lock":
+                    string icon = (string)parameters?["icon"] ?? "";
+                    result["icon"] = icon;
+                    result["isLocked"] = LobbyIcons.Contains(icon) ? 0 : 1;
+                    result["tips"] = "";
+                    break;
                 case "activityCollectionInfo":
                     result["battlePassExp"] = 0;
                     result["startTime"] = "";

@@ -3,7 +3,7 @@
 // prizes are coins; a spin that the player's spins allow picks one at random and keeps it until it is paid out
 // (send_turnplate_reward), which uses the spin and gives the coins. Without a spin left the spin is refused: no prize
 // is picked and nothing is paid. The red-point query ("query_red_point_state") reports the spins left under
-// "turnplate" when it is asked for.
+// "turnplate" when it is asked for, and no red point on the lobby's drawer.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,6 +47,7 @@ namespace GameServer
             {
                 case "query_red_point_state":
                     result["states"] = new JsonArray(new JsonObject { ["key"] = "turnplate", ["count"] = wheel.left, ["totalTimes"] = TurnplateSpins, ["totalFreeTimes"] = TurnplateSpins });
+                    result["drawerRedPoint"] = new JsonArray();
                     break;
                 case "get_turnplate_times":
                     result["totalTimes"] = TurnplateSpins;

@@ -24,11 +24,11 @@ namespace Game.Tests
             StartSignedIn();
             var canju = MonoSingleton<DDZCanjuMgr>.Instance;
             // The lobby asked for the endgame's hall info as it opened: the new endgame is on.
-            Assert.True(Engine.RunUntil(() => canju.newCanjuSwitch, 5));
+            Assert.True(Engine.RunUntil(() => canju.newCanjuSwitch, 5, paced: true));
 
             // The lobby's endgame entry (LobbyEnterBtnCanju) asks for the levels and opens their list.
             canju.SendReqLevelsInfo(true);
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuLevelSelView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuLevelSelView>(), 5, paced: true));
             int hearts = canju.HeartCount;
             Assert.Equal(CardGameServer.EndgameHeartLimit, canju.HeartMaxCount);
             Assert.Equal(1, canju.CurLevelId);
@@ -36,9 +36,9 @@ namespace Game.Tests
             // The first level's node (CanjuLevelNode.GotoGame), then the start view's start button.
             canju.CurSelLevel = 1;
             canju.SendReqLevelStartInfo(1);
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuStartView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuStartView>(), 5, paced: true));
             canju.SendReqStartGame();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuTable>() && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuTable>() && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10, paced: true));
             Assert.Equal(hearts - 1, canju.HeartCount);
             var table = DDZUIMgr.Instance.GetWindowView<DDZCanjuTable>();
             Button play = table.transform.Find("operatePanel/btnOut").GetComponent<Button>();
@@ -49,25 +49,25 @@ namespace Game.Tests
 
             // The pair of kings: the landlord (A, 4) has no pair and passes; the 3 then empties the hand.
             Play(play, 12, 25);
-            Assert.True(Engine.RunUntil(() => !table.IsRobotTurn && table.transform.Find("operatePanel").gameObject.activeSelf, 10));
+            Assert.True(Engine.RunUntil(() => !table.IsRobotTurn && table.transform.Find("operatePanel").gameObject.activeSelf, 10, paced: true));
             Assert.Equal(2, Hand(CanjuMgr.PlayerPos.Up).Count);
             Play(play, 2);
             Assert.True(DDZCanjuTableTools.IsWin);
-            Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != null, 10));
+            Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != null, 10, paced: true));
             Assert.Equal(2, canju.JiesuanInfo.playerStatus);
 
             // The result window's retry: a cleared level costs no heart. Leading the 3 loses: the landlord keeps its A
             // and answers with the 4, takes the king that beats it with the A and empties its hand; the table settles the loss.
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuJiesuan>() && canju.CurLevelId == 2, 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuJiesuan>() && canju.CurLevelId == 2, 5, paced: true));
             canju.JiesuanInfo = null;
             canju.SendReqStartGame();
-            Assert.True(Engine.RunUntil(() => Hand(CanjuMgr.PlayerPos.Down).Count == 3 && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10));
+            Assert.True(Engine.RunUntil(() => Hand(CanjuMgr.PlayerPos.Down).Count == 3 && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10, paced: true));
             Assert.Equal(hearts - 1, canju.HeartCount);
             Play(play, 2);
-            Assert.True(Engine.RunUntil(() => !table.IsRobotTurn && Hand(CanjuMgr.PlayerPos.Up).Count == 1, 10));
+            Assert.True(Engine.RunUntil(() => !table.IsRobotTurn && Hand(CanjuMgr.PlayerPos.Up).Count == 1, 10, paced: true));
             Assert.Equal(0, Hand(CanjuMgr.PlayerPos.Up)[0].cardInfo.ServerNum);
             Play(play, 12);
-            Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != null, 10));
+            Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != null, 10, paced: true));
             Assert.False(DDZCanjuTableTools.IsWin);
             Assert.Equal(3, canju.JiesuanInfo.playerStatus);
         }
@@ -87,7 +87,7 @@ namespace Game.Tests
             var match = MonoSingleton<DDZCanjuMatchMgr>.Instance;
             // The lobby's match entry (LobbyEnterBtnCanjuMatch).
             match.OpenMatchLobbyView();
-            Assert.True(Engine.RunUntil(() => match.detailInfo != null, 5));
+            Assert.True(Engine.RunUntil(() => match.detailInfo != null, 5, paced: true));
             int hearts = match.detailInfo.curHp;
             int fee = match.detailInfo.feeData[0].count;
 
@@ -96,9 +96,9 @@ namespace Game.Tests
             try
             {
                 match.SendMsgForMatchTicket(match.detailInfo.roomId);
-                Assert.True(Engine.RunUntil(() => match.CurRoomId == match.detailInfo.roomId, 5));
+                Assert.True(Engine.RunUntil(() => match.CurRoomId == match.detailInfo.roomId, 5, paced: true));
                 Confirm();
-                Assert.True(Engine.RunUntil(() => MonoSingleton<DDZCanjuMgr>.Instance.GetHeartInfo != null, 5));
+                Assert.True(Engine.RunUntil(() => MonoSingleton<DDZCanjuMgr>.Instance.GetHeartInfo != null, 5, paced: true));
                 Assert.Null(match.enterWaitInfo);
             }
             finally
@@ -108,13 +108,13 @@ namespace Game.Tests
 
             match.CurRoomId = 0;
             match.SendMsgForMatchTicket(match.detailInfo.roomId);
-            Assert.True(Engine.RunUntil(() => match.CurRoomId == match.detailInfo.roomId, 5));
+            Assert.True(Engine.RunUntil(() => match.CurRoomId == match.detailInfo.roomId, 5, paced: true));
             Confirm();
-            Assert.True(Engine.RunUntil(() => match.enterWaitInfo != null, 5));
+            Assert.True(Engine.RunUntil(() => match.enterWaitInfo != null, 5, paced: true));
             Assert.Equal(0, match.enterWaitInfo.code);
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuMatchReady4>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuMatchReady4>(), 5, paced: true));
             match.OpenMatchLobbyView();
-            Assert.True(Engine.RunUntil(() => match.detailInfo.curHp == hearts - fee, 5));
+            Assert.True(Engine.RunUntil(() => match.detailInfo.curHp == hearts - fee, 5, paced: true));
         }
 
         static void Confirm() => MonoSingleton<UINoticeTip>.Instance.UIGameObject.transform.Find("TwoButton/RightButton").GetComponent<Button>().onClick.Invoke();

@@ -20,18 +20,18 @@ namespace Game.Tests
             var glory = MonoSingleton<GloryRoadMgr>.Instance;
             // The lobby asks for the glory road's config as it opens (UILobbyView.CallOnEnable).
             glory.SendMsgForConfig();
-            Assert.True(Engine.RunUntil(() => glory.IsEnable(), 5));
+            Assert.True(Engine.RunUntil(() => glory.IsEnable(), 5, paced: true));
             Press("touxianIcon");
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGloryRoadMainView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGloryRoadMainView>(), 5, paced: true));
             var main = DDZUIMgr.Instance.GetWindowView<UIGloryRoadMainView>();
-            Assert.True(Engine.RunUntil(() => main.isRuleDataInitOver, 5));
+            Assert.True(Engine.RunUntil(() => main.isRuleDataInitOver, 5, paced: true));
 
             main.transform.Find("ContentRoot/LeftTab/Viewport/Content").GetChild(1).GetComponent<Button>().onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => glory.ranklist.Count > 0, 5));
+            Assert.True(Engine.RunUntil(() => glory.ranklist.Count > 0, 5, paced: true));
             GloryRoadRankInfo own = glory.GetMyRankInfo();
             Assert.Contains(glory.ranklist, row => row.rank == own.rank && row.name == own.name);
             Text ownName = null;
-            Assert.True(Engine.RunUntil(() => (ownName = Object.FindObjectOfType<GloryRoadRankView>()?.transform.Find("bottom/GloryRankCell/usernameAndLevel/name").GetComponent<Text>()) != null && ownName.text != "", 5));
+            Assert.True(Engine.RunUntil(() => (ownName = Object.FindObjectOfType<GloryRoadRankView>()?.transform.Find("bottom/GloryRankCell/usernameAndLevel/name").GetComponent<Text>()) != null && ownName.text != "", 5, paced: true));
             // The bottom row is the player's own (the server's record of the bound name), cut to six letters.
             Assert.Equal(own.name.Substring(0, 6) + "...", ownName.text);
         }
@@ -46,10 +46,9 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn();
             var pass = Singleton<DoushenMgr>.Instance;
-            // The lobby's doushen icon, on the server's unlocked answer (UILobbyView.CheckLobbyIconLockCallBack).
-            pass.SendReqDoushenInfo(true, "", 1);
+            PressIcon("doushen");
             UIDoushenView_haiyangdamaoxian view = null;
-            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIDoushenView_haiyangdamaoxian>()) != null && view.m_currentLevelTxt_Text.text == "1", 5));
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIDoushenView_haiyangdamaoxian>()) != null && view.m_currentLevelTxt_Text.text == "1", 5, paced: true));
             ItemRewardDoushen_haiyangdamaoxian Row(int level) => view.GetComponentsInChildren<ItemRewardDoushen_haiyangdamaoxian>(true).First(r => r.GetLevel() == level && r.gameObject.activeSelf);
             ItemRewardDoushen_haiyangdamaoxian first = Row(1), second = Row(2);
             Assert.True(first.m_getCommentBtn_GameObject.activeSelf);
@@ -60,15 +59,16 @@ namespace Game.Tests
             var claim = first.m_getCommentBtn_GameObject.GetComponent<MButton>();
             claim.eventID = 1;
             first.OnButtonClick(claim);
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDoushenRewardPopups>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDoushenRewardPopups>(), 5, paced: true));
             Assert.Equal(1, pass.GetFreeLevelReward(1).state);
             Assert.False(first.m_getCommentBtn_GameObject.activeSelf);
 
-            // The second level's claim, sent anyway, is refused: nothing is marked taken.
+            // The second level's claim, sent anyway, is refused: nothing is marked taken, at the server either.
+            int infos = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"doushen_info\""));
             pass.SendReqSingleReward(2, "free");
             pass.SendReqDoushenInfo(false);
-            Assert.True(Engine.RunUntil(() => Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"doushen_info\"")) == 2, 5));
-            Engine.RunUntil(() => false, 0.5f);
+            Assert.True(Engine.RunUntil(() => Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"doushen_info\"")) == infos + 1, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
             Assert.Equal(0, pass.GetFreeLevelReward(2).state);
             Assert.Equal(1, pass.GetFreeLevelReward(1).state);
         }
@@ -85,24 +85,24 @@ namespace Game.Tests
             var wheel = Singleton<UITurnplateMgr>.Instance;
             // The lobby's red-point query reports the spins left.
             MonoSingleton<RedPointMgr>.Instance.SendOneRedPoint("turnplate");
-            Assert.True(Engine.RunUntil(() => wheel.timesLeft == GameServer.CardGameServer.TurnplateSpins, 5));
+            Assert.True(Engine.RunUntil(() => wheel.timesLeft == GameServer.CardGameServer.TurnplateSpins, 5, paced: true));
             wheel.OpenWindow(true);
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITurnplateView>() && wheel.rewardsListResult != null, 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITurnplateView>() && wheel.rewardsListResult != null, 5, paced: true));
             var view = DDZUIMgr.Instance.GetWindowView<UITurnplateView>();
             Button start = view.transform.Find("ContentRoot/Contents/Buttons/btn_start").GetComponent<Button>();
 
             start.onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsADSView>() && UIRewardPopupsMgr.Instance.okBtnCallback != null, 10));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsADSView>() && UIRewardPopupsMgr.Instance.okBtnCallback != null, 10, paced: true));
             TpRewardItem prize = wheel.resultReward;
             Assert.Contains(prize.count, GameServer.CardGameServer.TurnplatePrizes);
             Assert.Equal(prize.count, UIRewardPopupsMgr.Instance.rewardList.Single().count);
             UIRewardPopupsMgr.Instance.okBtnCallback();
-            Assert.True(Engine.RunUntil(() => wheel.timesLeft == 0 && wheel.resultReward == null, 5));
+            Assert.True(Engine.RunUntil(() => wheel.timesLeft == 0 && wheel.resultReward == null, 5, paced: true));
 
             string tip = null;
             EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
             start.onClick.Invoke();
-            Engine.RunUntil(() => false, 0.5f);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
             Assert.Equal("今日转盘次数已用完", tip);
             Assert.Equal(1, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("get_turnplate_result_reward")));
         }
@@ -116,21 +116,21 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn();
             DDZUIMgr.Instance.OpenWindow<UIVideoCollectionView>();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIVideoCollectionView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIVideoCollectionView>(), 5, paced: true));
             var view = DDZUIMgr.Instance.GetWindowView<UIVideoCollectionView>();
             Text name = view.transform.Find("ContentRoot/LeftNode/tittleNode/videoName").GetComponent<Text>();
-            Assert.True(Engine.RunUntil(() => name.text == GameServer.CardGameServer.Videos[0].name, 5));
+            Assert.True(Engine.RunUntil(() => name.text == GameServer.CardGameServer.Videos[0].name, 5, paced: true));
             Assert.Equal(2, view.transform.Find("ContentRoot/Right/RightTab/Viewport/RightGroup").childCount);
 
             var player = Object.FindObjectOfType<UIVideoClickPlayView>();
             var video = player.transform.Find("ContentRoot/VideoPlayer").GetComponent<UnityEngine.Video.VideoPlayer>();
             Button play = player.transform.Find("ContentRoot/PlayBtn").GetComponent<Button>();
-            Engine.RunUntil(() => false, 0.5f);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
             // The press acts once its click sound is over.
             play.onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => video.isPlaying, 2));
+            Assert.True(Engine.RunUntil(() => video.isPlaying, 2, paced: true));
             Assert.False(play.gameObject.activeSelf);
-            Assert.True(Engine.RunUntil(() => !video.isPlaying && play.gameObject.activeSelf, 5));
+            Assert.True(Engine.RunUntil(() => !video.isPlaying && play.gameObject.activeSelf, 5, paced: true));
             Assert.Equal(video.length, video.time);
         }
 
@@ -143,16 +143,15 @@ namespace Game.Tests
         public void TheSeasonalEventsOpenAndTodaysPuzzlePieceIsClaimedOnce()
         {
             EndgameTests.StartSignedIn();
-            // The lobby's activityCollection icon, on the server's unlocked answer.
-            Singleton<ActivityCollectionMgr>.Instance.OpenView();
+            PressIcon("activityCollection");
             Transform buttons = null;
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIActivityCollectionView>()
                 && (buttons = DDZUIMgr.Instance.GetWindowView<UIActivityCollectionView>().GetComponentInChildren<ActivityCollectionComponent>()?.transform.Find("ContentRoot/Center/Btns")) != null
-                && buttons.childCount == 1 + GameServer.CardGameServer.ActivityEvents.Length, 5));
+                && buttons.childCount == 1 + GameServer.CardGameServer.ActivityEvents.Length, 5, paced: true));
 
             buttons.GetChild(1).GetComponent<UISoundButton>().onClick.Invoke();
             var puzzle = Singleton<ActivityPuzzleMgr>.Instance;
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIActivityPuzzleView311>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIActivityPuzzleView311>(), 5, paced: true));
             Assert.Equal(GameServer.CardGameServer.PuzzlePieces, puzzle.puzzleInfo.pieces.Count);
             Assert.True(puzzle.puzzleInfo.todayCanReceive);
 
@@ -161,16 +160,28 @@ namespace Game.Tests
             var claim = new GameObject("btnClaim").AddComponent<MButton>();
             claim.eventID = 3;
             view.OnButtonClick(claim);
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
             Assert.Equal(2, puzzle.puzzleInfo.pieces[0].state);
             Assert.Equal(1, puzzle.puzzleInfo.pieces[1].state);
             Assert.False(puzzle.puzzleInfo.todayCanReceive);
 
             string tip = null;
             EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
-            Engine.RunUntil(() => false, 0.5f);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
             view.OnButtonClick(claim);
             Assert.Equal("明日才能免费领取拼图块~", tip);
+        }
+
+        /// <summary>
+        /// The player presses the lobby's activity icon of that name, once the lobby shows it (the hall info's icon layout); the
+        /// server's unlocked answer opens the icon's window through its manager (UILobbyView.CheckLobbyIconLockCallBack).
+        /// </summary>
+        static void PressIcon(string name)
+        {
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+            LobbyActivityIconSingle icon = null;
+            Assert.True(Engine.RunUntil(() => (icon = lobby.GetComponentsInChildren<LobbyActivityIconSingle>(true).FirstOrDefault(i => i.name == name)) != null, 5, paced: true));
+            icon.GetComponent<Button>().onClick.Invoke();
         }
 
         /// <summary>The player presses the lobby's button of that name.</summary>

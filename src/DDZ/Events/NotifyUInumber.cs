@@ -44,7 +44,7 @@ namespace DDZ
         public const int UpdateDecorationRedPoint = 800000359;
         public const int UpdateDecorationStoreViewRed = 800000358;
         public const int UpdateFrameAndBg = 800001412;
-        public const int UpdateLobbyFanstoLocation = 800001413;
+        public const int UpdateLobbyFanstoLocation = 5610;
         public const int UpdateQuickStartRoom = 5603;
         public const int UpdateTitleInfo = 3902;
         public const int UpdateUserVipLevelInfo = 800000822;
