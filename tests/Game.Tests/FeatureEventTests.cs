@@ -18,8 +18,7 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn();
             var glory = MonoSingleton<GloryRoadMgr>.Instance;
-            // The lobby asks for the glory road's config as it opens (UILobbyView.CallOnEnable).
-            glory.SendMsgForConfig();
+            // The lobby asked for the glory road's config as it opened (UILobbyView.CallOnEnable).
             Assert.True(Engine.RunUntil(() => glory.IsEnable(), 5, paced: true));
             Press("touxianIcon");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGloryRoadMainView>(), 5, paced: true));
