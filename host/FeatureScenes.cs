@@ -1,5 +1,7 @@
-// The card games' feature windows (mail, sign-in, tasks, welfare...): the prefabs their lists load by path, with the
-// parts each carries; the references each hands its readers come from the readers (PrefabWiring.cs).
+// The card games' feature windows: the prefabs their lists load by path, with the parts each carries (mail); the
+// windows whose readers take their parts by position or by their kind: the glory road's left tabs (rules, then ranks)
+// stand in its tab list in that order; the puzzle sign-in's claim and unlock buttons are UI objects (RectTransform),
+// which it moves. The references each hands its readers come from the readers (PrefabWiring.cs).
 using UnityEngine;
 
 namespace Host
@@ -11,6 +13,17 @@ namespace Host
             // The mail list: its scroll view and its cell.
             Engine.Prefabs["Assets/AssetsDDZ/Res/UI/Prefabs/View/email/UIEmail.prefab"] = root => ScrollView(root, "ContentRoot/emailList");
             Engine.Prefabs["Assets/AssetsDDZ/Res/UI/Prefabs/View/email/item.prefab"] = root => root.AddComponent<DDZ.UI.EmailItemView>();
+            Engine.Prefabs["UIGloryRoadMain"] = root =>
+            {
+                Transform tabs = root.transform.Find("ContentRoot/LeftTab/Viewport/Content");
+                tabs.Find("ruleTab");
+                tabs.Find("rankTab");
+            };
+            Engine.Prefabs["UIActivityPuzzleView"] = root =>
+            {
+                foreach (string button in new[] { "objClaimBtn", "objUnlockBtn" })
+                    root.transform.Find(button).gameObject.AddComponent<RectTransform>();
+            };
         }
 
         /// <summary>A list's scroll view: its viewport, with its size.</summary>

@@ -1,5 +1,7 @@
 // Plain stand-in for the game server's feature families, a part of CardGameServer: the requests of mail, sign-in,
-// welfare and rules go to their parts (CardGameServer.Mail.cs, .SignIn.cs, .Welfare.cs, .Rules.cs). A part can follow
+// welfare, rules, ranks, the battle pass, the lucky wheel, videos and seasonal events go to their parts
+// (CardGameServer.Mail.cs, .SignIn.cs, .Welfare.cs, .Rules.cs, .Rank.cs, .BattlePass.cs, .Turntable.cs, .Video.cs,
+// .Activity.cs). A part can follow
 // its reply with the server's own messages (Push: an update_notify after a reward).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -25,6 +27,16 @@ namespace GameServer
                 AnswerRules(parameters, result);
             else if (cmd == "message")
                 result["action"] = AnswerMail(action, parameters, result, player, userId);
+            else if (IsRankRequest(cmd, action))
+                AnswerRank(action, parameters, result, userId);
+            else if (IsBattlePassRequest(cmd, action))
+                AnswerBattlePass(action, parameters, result, player, userId);
+            else if (IsTurntableRequest(cmd, action, parameters))
+                AnswerTurntable(action, result, player, userId);
+            else if (IsVideoRequest(cmd, action))
+                AnswerVideo(action, result);
+            else if (IsActivityRequest(cmd, action))
+                AnswerActivity(action, parameters, result, player, userId);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });

@@ -44,8 +44,10 @@ namespace GameServer
                     result["lastQuickStartInfo"] = new JsonObject { ["roomId"] = lastRoom, ["mixId"] = "" };
                     break;
                 case "hall/info":
+                    // hall_info is a push of its own: no action, as the client registers it.
+                    result.Remove("action");
                     foreach (var field in HallInfo()) result[field.Key] = field.Value?.DeepClone();
-                    result["iconLayout"] = new JsonObject { ["topRight"] = new JsonArray(), ["left"] = new JsonArray() };
+                    result["iconLayout"] = new JsonObject { ["topRight"] = ActivityIcons(), ["left"] = new JsonArray() };
                     var buttons = new JsonArray();
                     foreach (string button in DownButtons)
                         buttons.Add(new JsonObject { ["button"] = button, ["text"] = button, ["showType"] = 0 });

@@ -1,0 +1,193 @@
+using System.Linq;
+using DDZ;
+using DDZ.UI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class FeatureEventTests : EngineTest
+    {
+        /// <summary>
+        /// From the card games' start, signed in: the lobby asked for the glory road's config (it is on); the lobby's title
+        /// button opens the glory road on its rules, and its rank tab lists the server's ranking with the player's own row.
+        /// </summary>
+        [Fact]
+        public void TheRankListOpensWithThePlayersOwnRow()
+        {
+            EndgameTests.StartSignedIn();
+            var glory = MonoSingleton<GloryRoadMgr>.Instance;
+            // The lobby asked for the glory road's config as it opened (UILobbyView.CallOnEnable).
+            Assert.True(Engine.RunUntil(() => glory.IsEnable(), 5, paced: true));
+            Press("touxianIcon");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGloryRoadMainView>(), 5, paced: true));
+            var main = DDZUIMgr.Instance.GetWindowView<UIGloryRoadMainView>();
+            Assert.True(Engine.RunUntil(() => main.isRuleDataInitOver, 5, paced: true));
+
+            main.transform.Find("ContentRoot/LeftTab/Viewport/Content").GetChild(1).GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => glory.ranklist.Count > 0, 5, paced: true));
+            GloryRoadRankInfo own = glory.GetMyRankInfo();
+            Assert.Contains(glory.ranklist, row => row.rank == own.rank && row.name == own.name);
+            Text ownName = null;
+            Assert.True(Engine.RunUntil(() => (ownName = Object.FindObjectOfType<GloryRoadRankView>()?.transform.Find("bottom/GloryRankCell/usernameAndLevel/name").GetComponent<Text>()) != null && ownName.text != "", 5, paced: true));
+            // The bottom row is the player's own (the server's record of the bound name), cut to six letters.
+            Assert.Equal(own.name.Substring(0, 6) + "...", ownName.text);
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the battle pass opens at the player's level (1); the first level's free
+        /// reward is claimed (the row's claim button goes, the reward pops up) and the second level, not reached, stays
+        /// locked with no claim button: its claim is refused at the server.
+        /// </summary>
+        [Fact]
+        public void TheBattlePassGivesTheRewardOfALevelReachedAndRefusesALockedOne()
+        {
+            EndgameTests.StartSignedIn();
+            var pass = Singleton<DoushenMgr>.Instance;
+            PressIcon("doushen");
+            UIDoushenView_haiyangdamaoxian view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIDoushenView_haiyangdamaoxian>()) != null && view.m_currentLevelTxt_Text.text == "1", 5, paced: true));
+            ItemRewardDoushen_haiyangdamaoxian Row(int level) => view.GetComponentsInChildren<ItemRewardDoushen_haiyangdamaoxian>(true).First(r => r.GetLevel() == level && r.gameObject.activeSelf);
+            ItemRewardDoushen_haiyangdamaoxian first = Row(1), second = Row(2);
+            Assert.True(first.m_getCommentBtn_GameObject.activeSelf);
+            Assert.False(second.m_getCommentBtn_GameObject.activeSelf);
+            Assert.True(second.m_lockImg_GameObject.activeSelf);
+
+            // The first row's free claim button (its eventID 1, as the prefab sets it).
+            var claim = first.m_getCommentBtn_GameObject.GetComponent<MButton>();
+            claim.eventID = 1;
+            first.OnButtonClick(claim);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDoushenRewardPopups>(), 5, paced: true));
+            Assert.Equal(1, pass.GetFreeLevelReward(1).state);
+            Assert.False(first.m_getCommentBtn_GameObject.activeSelf);
+
+            // The second level's claim, sent anyway, is refused: nothing is marked taken, at the server either.
+            int infos = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"doushen_info\""));
+            pass.SendReqSingleReward(2, "free");
+            pass.SendReqDoushenInfo(false);
+            Assert.True(Engine.RunUntil(() => Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"doushen_info\"")) == infos + 1, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Assert.Equal(0, pass.GetFreeLevelReward(2).state);
+            Assert.Equal(1, pass.GetFreeLevelReward(1).state);
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lucky wheel's spins come with the red points; the wheel opens, its start
+        /// button spins to the prize the server picked, which pops up and is paid out on OK; with no spin left the start
+        /// button is refused (the day's spins are used up) and the server is not asked.
+        /// </summary>
+        [Fact]
+        public void TheLuckyWheelSpinsToTheServersPrizeAndRefusesASpinWithoutSpinsLeft()
+        {
+            EndgameTests.StartSignedIn();
+            var wheel = Singleton<UITurnplateMgr>.Instance;
+            // The lobby's red-point query reports the spins left.
+            MonoSingleton<RedPointMgr>.Instance.SendOneRedPoint("turnplate");
+            Assert.True(Engine.RunUntil(() => wheel.timesLeft == GameServer.CardGameServer.TurnplateSpins, 5, paced: true));
+            wheel.OpenWindow(true);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITurnplateView>() && wheel.rewardsListResult != null, 5, paced: true));
+            var view = DDZUIMgr.Instance.GetWindowView<UITurnplateView>();
+            Button start = view.transform.Find("ContentRoot/Contents/Buttons/btn_start").GetComponent<Button>();
+
+            start.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsADSView>() && UIRewardPopupsMgr.Instance.okBtnCallback != null, 10, paced: true));
+            TpRewardItem prize = wheel.resultReward;
+            Assert.Contains(prize.count, GameServer.CardGameServer.TurnplatePrizes);
+            Assert.Equal(prize.count, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            UIRewardPopupsMgr.Instance.okBtnCallback();
+            Assert.True(Engine.RunUntil(() => wheel.timesLeft == 0 && wheel.resultReward == null, 5, paced: true));
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            start.onClick.Invoke();
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Assert.Equal("今日转盘次数已用完", tip);
+            Assert.Equal(1, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("get_turnplate_result_reward")));
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the video collection opens with the server's categories and videos, the
+        /// first video is made ready in the player, and its play button plays it to its end (the button comes back).
+        /// </summary>
+        [Fact]
+        public void TheVideoCollectionPlaysAVideoToItsEnd()
+        {
+            EndgameTests.StartSignedIn();
+            DDZUIMgr.Instance.OpenWindow<UIVideoCollectionView>();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIVideoCollectionView>(), 5, paced: true));
+            var view = DDZUIMgr.Instance.GetWindowView<UIVideoCollectionView>();
+            Text name = view.transform.Find("ContentRoot/LeftNode/tittleNode/videoName").GetComponent<Text>();
+            Assert.True(Engine.RunUntil(() => name.text == GameServer.CardGameServer.Videos[0].name, 5, paced: true));
+            Assert.Equal(2, view.transform.Find("ContentRoot/Right/RightTab/Viewport/RightGroup").childCount);
+
+            var player = Object.FindObjectOfType<UIVideoClickPlayView>();
+            var video = player.transform.Find("ContentRoot/VideoPlayer").GetComponent<UnityEngine.Video.VideoPlayer>();
+            Button play = player.transform.Find("ContentRoot/PlayBtn").GetComponent<Button>();
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            // The press acts once its click sound is over.
+            play.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => video.isPlaying, 2, paced: true));
+            Assert.False(play.gameObject.activeSelf);
+            Assert.True(Engine.RunUntil(() => !video.isPlaying && play.gameObject.activeSelf, 5, paced: true));
+            Assert.Equal(video.length, video.time);
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the seasonal events' collection opens with the events the server lists, one
+        /// button each; the puzzle sign-in's button opens its window with the server's pieces, today's piece is claimed (its
+        /// reward pops up) and a second claim the same day is refused.
+        /// </summary>
+        [Fact]
+        public void TheSeasonalEventsOpenAndTodaysPuzzlePieceIsClaimedOnce()
+        {
+            EndgameTests.StartSignedIn();
+            PressIcon("activityCollection");
+            Transform buttons = null;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIActivityCollectionView>()
+                && (buttons = DDZUIMgr.Instance.GetWindowView<UIActivityCollectionView>().GetComponentInChildren<ActivityCollectionComponent>()?.transform.Find("ContentRoot/Center/Btns")) != null
+                && buttons.childCount == 1 + GameServer.CardGameServer.ActivityEvents.Length, 5, paced: true));
+
+            buttons.GetChild(1).GetComponent<UISoundButton>().onClick.Invoke();
+            var puzzle = Singleton<ActivityPuzzleMgr>.Instance;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIActivityPuzzleView311>(), 5, paced: true));
+            Assert.Equal(GameServer.CardGameServer.PuzzlePieces, puzzle.puzzleInfo.pieces.Count);
+            Assert.True(puzzle.puzzleInfo.todayCanReceive);
+
+            // The window's claim button (its eventID 3, as the prefab sets it).
+            var view = DDZUIMgr.Instance.GetWindowView<UIActivityPuzzleView311>();
+            var claim = new GameObject("btnClaim").AddComponent<MButton>();
+            claim.eventID = 3;
+            view.OnButtonClick(claim);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
+            Assert.Equal(2, puzzle.puzzleInfo.pieces[0].state);
+            Assert.Equal(1, puzzle.puzzleInfo.pieces[1].state);
+            Assert.False(puzzle.puzzleInfo.todayCanReceive);
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            view.OnButtonClick(claim);
+            Assert.Equal("明日才能免费领取拼图块~", tip);
+        }
+
+        /// <summary>
+        /// The player presses the lobby's activity icon of that name, once the lobby shows it (the hall info's icon layout); the
+        /// server's unlocked answer opens the icon's window through its manager (UILobbyView.CheckLobbyIconLockCallBack).
+        /// </summary>
+        static void PressIcon(string name)
+        {
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+            LobbyActivityIconSingle icon = null;
+            Assert.True(Engine.RunUntil(() => (icon = lobby.GetComponentsInChildren<LobbyActivityIconSingle>(true).FirstOrDefault(i => i.name == name)) != null, 5, paced: true));
+            icon.GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>The player presses the lobby's button of that name.</summary>
+        static void Press(string name)
+        {
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+            lobby.GetComponentsInChildren<Button>(true).First(b => b.name == name).onClick.Invoke();
+        }
+    }
+}
