@@ -1,6 +1,7 @@
 // Plain stand-in for the host app's native interface class: it names the game to enter and its parameters from
 // the settings GAME_ENTER_GAME and GAME_ENTER_PARAMS (environment), and debug mode from GAME_DEBUG_MODE ("1").
-// Purchases get no answer: nothing is paid. Other calls have no effect.
+// A purchase is answered unpaid, as the host app reports a payment's result to the game's NativeInterface object
+// ("1#" and the reason): nothing is paid. Other calls have no effect.
 using System;
 
 namespace AndroidHost
@@ -17,6 +18,9 @@ namespace AndroidHost
                 case "GetLogOn": return false;
                 case "GetCopyRight": return string.Empty;
                 case "GetNotchInfo": return 0;
+                case "Purchase":
+                    UnityEngine.GameObject.Find("NativeInterface")?.SendMessage("OnSDKPurchaseResult", "1#unpaid");
+                    return null;
                 default: return null;
             }
         }

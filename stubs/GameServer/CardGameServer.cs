@@ -141,6 +141,10 @@ namespace GameServer
             {
                 cmd = AnswerEndgame(cmd, action, parameters, result, userId);
             }
+            else if (IsStoreRequest(cmd, action))
+            {
+                AnswerStore(action, parameters, result);
+            }
             else if (cmd == "decoration" && action == "all_wear")
             {
                 result["all_wear"] = new JsonArray();

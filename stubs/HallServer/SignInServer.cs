@@ -1,6 +1,7 @@
 // Stand-in for the hall's account service (open/v4/user/createGuest and loginByToken), on 127.0.0.1: a guest
 // account per device id, a token login that hands out the game server's address; the card games' sign-in
-// (open/v3/user/processSnsId) keeps one account per snsId and hands out its game server's address the same way.
+// (open/v3/user/processSnsId) keeps one account per snsId and hands out its game server's address the same way. A
+// purchase's order (open/v4/sk/ios/ode) gets an order number; the payment is the host app's, which answers unpaid.
 using System;
 using System.Net;
 using System.Net.Sockets;
@@ -15,6 +16,7 @@ namespace HallServer
         readonly HttpListener listener = new HttpListener();
         readonly Accounts accounts;
         readonly int gamePort;
+        int orders;
 
         public string Url { get; }
 
@@ -72,6 +74,14 @@ namespace HallServer
                         ["code"] = 0, ["userId"] = player.userId, ["token"] = player.token, ["authorCode"] = player.authorCode,
                         ["jwttoken"] = player.token, ["userName"] = "guest" + player.userId, ["isCreate"] = isCreate ? 1 : 0,
                         ["tcpsrv"] = new JsonObject { ["ip"] = "127.0.0.1", ["port"] = gamePort },
+                    };
+                case "/open/v4/sk/ios/ode":
+                    if (string.IsNullOrEmpty(query["prodId"]) || string.IsNullOrEmpty(query["userId"])) return Failed(1, "product or user missing");
+                    string orderId = $"{query["userId"]}-{Interlocked.Increment(ref orders)}";
+                    return new JsonObject
+                    {
+                        ["code"] = 0,
+                        ["chargeInfo"] = new JsonObject { ["platformOrderId"] = orderId, ["chargeData"] = new JsonObject { ["orderIosCode"] = orderId } },
                     };
                 default:
                     return null;

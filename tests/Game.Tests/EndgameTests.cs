@@ -117,7 +117,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => match.detailInfo.curHp == hearts - fee, 5));
         }
 
-        static void Confirm() => MonoSingleton<UINoticeTip>.Instance.UIGameObject.transform.Find("TwoButton/RightButton").GetComponent<Button>().onClick.Invoke();
+        internal static void Confirm() => MonoSingleton<UINoticeTip>.Instance.UIGameObject.transform.Find("TwoButton/RightButton").GetComponent<Button>().onClick.Invoke();
 
         static List<PokerCard> Hand(CanjuMgr.PlayerPos side)
         {

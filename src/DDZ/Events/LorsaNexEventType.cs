@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class LorsaNexEventType
     {
-        public const int PayResult = 800001282;
+        public const int PayResult = 800001562;
     }
 
     /// <summary>
@@ -28,7 +28,7 @@ namespace DDZ
         public const int UpdateCumulativeRechargeView = 300510;
         public const int UpdateDailyTreasureHuntView = 800001294;
         public const int UpdateLeftTime = 800001295;
-        public const int UpdateStoreDataStatus = 800001296;
+        public const int UpdateStoreDataStatus = 65409;
         public const int UpdateSupplyBag = 800001297;
         public const int UpdateTongshengka = 800001298;
     }

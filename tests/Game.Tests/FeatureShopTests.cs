@@ -1,0 +1,60 @@
+using System;
+using System.Linq;
+using DDZ;
+using DDZ.UI;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class FeatureShopTests : EngineTest
+    {
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's coin button opens the store on its coin tab with the server's
+        /// coin packs; a coin pack costs diamonds the player lacks, so the store offers the diamond pack that covers them
+        /// for money; the player takes it and the billing service answers unpaid: the charge fails and no diamond comes.
+        /// </summary>
+        [Fact]
+        public void TheStoreOffersCoinsAndItsPaymentEndsUnpaid()
+        {
+            EndgameTests.StartSignedIn();
+            // The app shell names the game it entered, to which the host app's payment results go.
+            GamePlugin.Manage.Instance.currentGame = GamePlugin.PluginGameType.DDZ;
+            Press(DDZUIMgr.Instance.GetWindowView<UILobbyView>().transform, "btn_coin");
+            Transform coins = null;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIStoreView>()
+                && (coins = DDZUIMgr.Instance.GetWindowView<UIStoreView>().transform.Find("ContentRoot/Right/node_right/pre_UIStoreCoin/node_scrollviewProduct/Viewport/node_content")).childCount == CardGameServer.CoinPacks.Length, 10));
+            Assert.Equal($"{CardGameServer.CoinPacks[0].coins} coins", coins.GetChild(0).Find("ImageDes/txt_item_desc").GetComponent<Text>().text);
+
+            // The first coin pack's buy button, then the count window's buy button: the player has no diamonds.
+            Assert.Equal(0, UserData.Instance.diamond);
+            coins.GetChild(0).Find("btn_buy_big/buy_small").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UICountBuyProductsView>(), 5));
+            DDZUIMgr.Instance.GetWindowView<UICountBuyProductsView>().transform.Find("ContentRoot/BuyProducts").GetComponent<Button>().onClick.Invoke();
+            int failed = 0;
+            Action chargeFailed = () => failed++;
+            EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
+            try
+            {
+                // The shortfall's prompt names the smallest diamond pack that covers it; its confirm pays for it.
+                Text prompt = null;
+                Assert.True(Engine.RunUntil(() => (prompt = MonoSingleton<UINoticeTip>.Instance.UIGameObject?.GetComponentsInChildren<Text>(true).FirstOrDefault(t => t.text?.Contains("¥") == true)) != null, 5));
+                Assert.Contains($"¥<color=#FF0000>{CardGameServer.DiamondPacks[0].price}</color>", prompt.text);
+                EndgameTests.Confirm();
+                Assert.True(Engine.RunUntil(() => failed == 1, 10));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister(LorsanexEventType.ChargeFailed, chargeFailed);
+            }
+            Assert.Equal(0, UserData.Instance.diamond);
+            Assert.True(DDZUIMgr.Instance.GetWindowActive<UIStoreView>());
+        }
+
+        /// <summary>Presses the button of that name under the window, as the player does.</summary>
+        internal static void Press(Transform window, string name)
+            => window.GetComponentsInChildren<Button>(true).First(b => b.name == name).onClick.Invoke();
+    }
+}
