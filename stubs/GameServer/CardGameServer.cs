@@ -81,6 +81,7 @@ namespace GameServer
                         Write(stream, Encoding.ASCII.GetBytes("0000"));
                     else
                         Write(stream, Frame(reply));
+                    foreach (string push in TakePushes()) Write(stream, Frame(push));
                 }
             }
             catch (IOException) { }
@@ -144,6 +145,10 @@ namespace GameServer
             else if (IsStoreRequest(cmd, action))
             {
                 AnswerStore(action, parameters, result);
+            }
+            else if (cmd == "changeName")
+            {
+                AnswerRename(action, parameters, result, userId);
             }
             else if (cmd == "decoration" && action == "all_wear")
             {

@@ -53,6 +53,47 @@ namespace Game.Tests
             Assert.True(DDZUIMgr.Instance.GetWindowActive<UIStoreView>());
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's avatar opens the profile with the player's record; its rename
+        /// button opens the rename window, which refuses an empty name itself, and takes a new one: the server's record
+        /// changes and the lobby shows the new name.
+        /// </summary>
+        [Fact]
+        public void TheProfileRenamesThePlayer()
+        {
+            EndgameTests.StartSignedIn();
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+            Press(lobby.transform, "userAvatar");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIPersonalInfoView>(), 10));
+            var profile = DDZUIMgr.Instance.GetWindowView<UIPersonalInfoView>().GetComponentInChildren<PersonInfoCommon>(true);
+            Assert.Equal(UserData.Instance.userId.ToString(), profile.m_id_Text.text);
+
+            // The rename button (the prefab's button of id change_name, missing art here) asks whether a rename may be
+            // made; the window opens.
+            var changeName = new GameObject("change_name").AddComponent<MButton>();
+            changeName.eventID = 3;
+            profile.OnButtonClick(changeName);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZChangeNameView>(), 5));
+            var rename = DDZUIMgr.Instance.GetWindowView<DDZChangeNameView>().transform;
+            InputField field = rename.Find("ContentRoot/InputField").GetComponent<InputField>();
+            Button yes = rename.Find("ContentRoot/btn_yes").GetComponent<Button>();
+            int sent = Requests("changeName");
+            field.text = "";
+            yes.onClick.Invoke();
+            Engine.RunUntil(() => false, 0.5f);
+            Assert.Equal(sent, Requests("changeName"));
+
+            field.text = "Renamed";
+            yes.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => UserData.Instance.userName == "Renamed" && !DDZUIMgr.Instance.GetWindowActive<DDZChangeNameView>(), 5));
+            Assert.Equal("Renamed", lobby.transform.GetComponentsInChildren<Text>(true).First(t => t.name == "txt_userName").text);
+        }
+
+        static int Requests(string cmd)
+        {
+            lock (Host.CardGameStandIns.Server.Requests) return Host.CardGameStandIns.Server.Requests.Count(r => r.Contains($"\"cmd\":\"{cmd}\""));
+        }
+
         /// <summary>Presses the button of that name under the window, as the player does.</summary>
         internal static void Press(Transform window, string name)
             => window.GetComponentsInChildren<Button>(true).First(b => b.name == name).onClick.Invoke();
