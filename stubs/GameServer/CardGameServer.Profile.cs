@@ -40,7 +40,11 @@ namespace GameServer
             if (taken) return;
             lock (players) players[userId].name = name;
             lock (renamed) renamed.Add(userId);
-            (pushes ??= new List<string>()).Add(Answer(new JsonObject { ["cmd"] = "user_info", ["params"] = new JsonObject { ["userId"] = userId, ["gameId"] = parameters?["gameId"]?.DeepClone() } }.ToJsonString()));
+            PushRecord(userId, parameters);
         }
+
+        /// <summary>Sends the player's record (user_info) after the reply to the request in hand.</summary>
+        private void PushRecord(int userId, JsonNode parameters)
+            => (pushes ??= new List<string>()).Add(Answer(new JsonObject { ["cmd"] = "user_info", ["params"] = new JsonObject { ["userId"] = userId, ["gameId"] = parameters?["gameId"]?.DeepClone() } }.ToJsonString()));
     }
 }

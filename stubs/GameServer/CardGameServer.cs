@@ -146,6 +146,10 @@ namespace GameServer
             {
                 AnswerStore(action, parameters, result);
             }
+            else if (IsRedeemRequest(cmd, action, parameters))
+            {
+                AnswerRedeem(parameters, result, userId);
+            }
             else if (cmd == "changeName")
             {
                 AnswerRename(action, parameters, result, userId);

@@ -89,6 +89,52 @@ namespace Game.Tests
             Assert.Equal("Renamed", lobby.transform.GetComponentsInChildren<Text>(true).First(t => t.name == "txt_userName").text);
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the redeem code window (as the code activity's entry opens it) refuses an
+        /// empty code itself; a code is redeemed once: its coins come to the player, and the same code again is refused.
+        /// </summary>
+        [Fact]
+        public void ARedeemCodeIsRedeemedOnce()
+        {
+            EndgameTests.StartSignedIn();
+            DDZUIMgr.Instance.OpenWindow<UIExchangeCodeView>();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>(), 5));
+            var view = DDZUIMgr.Instance.GetWindowView<UIExchangeCodeView>();
+            // The window's exchange button (the prefab's button of id exchangeBtn, missing art).
+            var exchange = new GameObject("exchangeBtn").AddComponent<MButton>();
+            exchange.eventID = 3;
+            int sent = Requests("act");
+            view.m_InputContentTxt_InputField.text = "";
+            view.OnButtonClick(exchange);
+            Engine.RunUntil(() => false, 0.5f);
+            Assert.Equal(sent, Requests("act"));
+
+            long chip = UserData.Instance.chip;
+            view.m_InputContentTxt_InputField.text = "WELCOME";
+            view.OnButtonClick(exchange);
+            Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>() && UserData.Instance.chip == chip + 1000, 5));
+
+            var tips = new System.Collections.Generic.List<string>();
+            Action<string> tip = tips.Add;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, tip);
+            try
+            {
+                DDZUIMgr.Instance.OpenWindow<UIExchangeCodeView>();
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>(), 5));
+                view = DDZUIMgr.Instance.GetWindowView<UIExchangeCodeView>();
+                view.m_InputContentTxt_InputField.text = "WELCOME";
+                view.OnButtonClick(exchange);
+                Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister((int)EEvent.e_ShowTips, tip);
+            }
+            Assert.Equal("WELCOME is redeemed already", tips[0]);
+            Assert.True(DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>());
+            Assert.Equal(chip + 1000, UserData.Instance.chip);
+        }
+
         static int Requests(string cmd)
         {
             lock (Host.CardGameStandIns.Server.Requests) return Host.CardGameStandIns.Server.Requests.Count(r => r.Contains($"\"cmd\":\"{cmd}\""));
