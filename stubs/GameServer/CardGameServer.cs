@@ -146,6 +146,10 @@ namespace GameServer
             {
                 AnswerStore(action, parameters, result);
             }
+            else if (IsBagRequest(cmd, action))
+            {
+                AnswerBag(action, parameters, result, userId);
+            }
             else if (IsRedeemRequest(cmd, action, parameters))
             {
                 AnswerRedeem(parameters, result, userId);

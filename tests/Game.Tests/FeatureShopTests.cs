@@ -54,6 +54,34 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// From the card games' start, signed in: the bag opens on its tab with the player's head frames, the first shown;
+        /// its use button wears it (a second press while the wear is under way sends nothing), and the bag shows it worn.
+        /// </summary>
+        [Fact]
+        public void TheBagWearsAHeadFrame()
+        {
+            EndgameTests.StartSignedIn();
+            // The red points, as the lobby asks for them as it opens; then the lobby's bottom bar bag button (OnClickLobbyBag).
+            MonoSingleton<RedPointMgr>.Instance.SendRedPointHallQueryRedPointStateReqMsg();
+            Assert.True(Engine.RunUntil(() => MonoSingleton<RedPointMgr>.Instance.decorationRedInfo != null, 5));
+            DDZUIMgr.Instance.OpenWindow<UIBagMain>();
+            var decorations = Singleton<DecorationMgr>.Instance;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIBagMain>() && decorations.showItemInfo.Count == 1
+                && decorations.showItemInfo[0].Count == CardGameServer.OwnedHeadFrames.Length, 10));
+            // The bag's preview of the item shown (the one it adds to its preview object as it wakes).
+            var preview = (UIBagOrDecorationPreview_bag)typeof(UIBagMain).GetField("bagOrDecorationPreview", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(DDZUIMgr.Instance.GetWindowView<UIBagMain>());
+            Assert.True(preview.m_btn_use_MButton.enabled);
+
+            int sent = Requests("decoration");
+            preview.m_btn_use_MButton.onClick.Invoke();
+            preview.m_btn_use_MButton.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => decorations.decorationList[CardGameServer.HeadFrameTab].items.Single(i => i.id == CardGameServer.OwnedHeadFrames[0].id).isWore == 1
+                && !preview.m_btn_use_MButton.enabled, 5));
+            Assert.Equal(sent + 1, Requests("decoration"));
+            Assert.False(preview.m_touse_GameObject.activeSelf);
+        }
+
+        /// <summary>
         /// From the card games' start, signed in: the lobby's avatar opens the profile with the player's record; its rename
         /// button opens the rename window, which refuses an empty name itself, and takes a new one: the server's record
         /// changes and the lobby shows the new name.

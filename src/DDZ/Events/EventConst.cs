@@ -55,9 +55,9 @@ namespace DDZ
         public const int OnClearContent = 800000375;
         public const int OnRefreshRedPoint = 800000376;
         public const int OnResetSelectState = 800000377;
-        public const int OnUpdateDecorationBagScroll = 800000378;
-        public const int OnUpdateTabsLeft = 800000379;
-        public const int OnUpdateTabsRight = 800000380;
+        public const int OnUpdateDecorationBagScroll = 5135;
+        public const int OnUpdateTabsLeft = 800000666;
+        public const int OnUpdateTabsRight = 800000569;
         public const int OnUpdateXiangQing = 800000381;
         public const int OnUserInfoChanged = 1100;
         public const int Open_DouShen_Collect = 800000382;
