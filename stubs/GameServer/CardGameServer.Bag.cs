@@ -28,9 +28,10 @@ namespace GameServer
             ["pic"] = "", ["units"] = "", ["count"] = 1, ["own"] = 1, ["isWore"] = worn == frame.id ? 1 : 0,
         };
 
-        /// <summary>Fills the reply to a bag or decoration request.</summary>
-        private void AnswerBag(string action, JsonNode parameters, JsonObject result, int userId)
+        /// <summary>Answers a bag or decoration request.</summary>
+        private void AnswerBag(string cmd, string action, JsonNode parameters, JsonObject result, int userId, List<JsonObject> replies)
         {
+            replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });
             long worn;
             lock (wornHeadFrames) wornHeadFrames.TryGetValue(userId, out worn);
             switch (action)
@@ -64,10 +65,7 @@ namespace GameServer
                     result["errorMsg"] = owned ? "worn" : $"item {itemId} is not in the bag";
                     if (!owned) break;
                     lock (wornHeadFrames) wornHeadFrames[userId] = itemId;
-                    (pushes ??= new List<string>()).Add(Answer(new JsonObject
-                    {
-                        ["cmd"] = "decoration", ["params"] = new JsonObject { ["action"] = "oneKindItemInfo", ["userId"] = userId, ["gameId"] = parameters?["gameId"]?.DeepClone(), ["tabId"] = HeadFrameTab },
-                    }.ToJsonString()));
+                    Then(replies, "decoration", new JsonObject { ["action"] = "oneKindItemInfo", ["tabId"] = HeadFrameTab }, userId, parameters);
                     break;
             }
         }

@@ -19,9 +19,10 @@ namespace GameServer
         private static bool IsRedeemRequest(string cmd, string action, JsonNode parameters)
             => cmd == "act" && action == "exchange" && (string)parameters?["activityId"] == RedeemActivity;
 
-        /// <summary>Fills the reply to a redeem code.</summary>
-        private void AnswerRedeem(JsonNode parameters, JsonObject result, int userId)
+        /// <summary>Answers a redeem code.</summary>
+        private void AnswerRedeem(string cmd, JsonNode parameters, JsonObject result, int userId, Player player, List<JsonObject> replies)
         {
+            replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });
             string code = (string)parameters?["actionParams"]?["exchangeCode"] ?? "";
             result["activityId"] = RedeemActivity;
             bool known = RedeemCodes.TryGetValue(code, out int coins);
@@ -31,9 +32,9 @@ namespace GameServer
             result["errMsg"] = !known ? $"{code} is no redeem code" : fresh ? "" : $"{code} is redeemed already";
             result["exchangeInfo"] = new JsonArray();
             if (!fresh) return;
-            lock (players) players[userId].chip += coins;
+            player.chip += coins;
             result["exchangeInfo"].AsArray().Add(new JsonObject { ["itemId"] = "user:chip", ["count"] = coins, ["desc"] = "coins", ["pic"] = "" });
-            PushRecord(userId, parameters);
+            Then(replies, "user_info", null, userId, parameters);
         }
     }
 }

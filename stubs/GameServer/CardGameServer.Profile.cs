@@ -1,6 +1,7 @@
 // Plain stand-in for the game server's rename (changeName), a part of CardGameServer. A check tells whether this is the
 // player's first rename (the first is free); a change takes the new name unless another player bears it (status 2,
 // with the reason) and then sends the player's record again (user_info), as the server does when a record changes.
+// Then adds such a message of the server's own after a reply.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -11,19 +12,10 @@ namespace GameServer
     {
         private readonly HashSet<int> renamed = new HashSet<int>();
 
-        /// <summary>Messages the server sends after the reply to the request in hand, on the same connection.</summary>
-        [System.ThreadStatic] private static List<string> pushes;
-
-        private static List<string> TakePushes()
+        /// <summary>Answers a rename request.</summary>
+        private void AnswerRename(string cmd, string action, JsonNode parameters, JsonObject result, int userId, Player player, List<JsonObject> replies)
         {
-            List<string> taken = pushes ?? new List<string>();
-            pushes = null;
-            return taken;
-        }
-
-        /// <summary>Fills the reply to a rename request.</summary>
-        private void AnswerRename(string action, JsonNode parameters, JsonObject result, int userId)
-        {
+            replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });
             bool first;
             lock (renamed) first = !renamed.Contains(userId);
             if (action == "check")
@@ -38,13 +30,18 @@ namespace GameServer
             result["status"] = taken ? 2 : 0;
             result["desc"] = taken ? $"{name} is taken" : "";
             if (taken) return;
-            lock (players) players[userId].name = name;
+            player.name = name;
             lock (renamed) renamed.Add(userId);
-            PushRecord(userId, parameters);
+            Then(replies, "user_info", null, userId, parameters);
         }
 
-        /// <summary>Sends the player's record (user_info) after the reply to the request in hand.</summary>
-        private void PushRecord(int userId, JsonNode parameters)
-            => (pushes ??= new List<string>()).Add(Answer(new JsonObject { ["cmd"] = "user_info", ["params"] = new JsonObject { ["userId"] = userId, ["gameId"] = parameters?["gameId"]?.DeepClone() } }.ToJsonString()));
+        /// <summary>Adds, after the replies so far, the server's answer to a request of its own (cmd, action) for the player.</summary>
+        private void Then(List<JsonObject> replies, string cmd, JsonObject request, int userId, JsonNode parameters)
+        {
+            request ??= new JsonObject();
+            request["userId"] = userId;
+            request["gameId"] = parameters?["gameId"]?.DeepClone();
+            replies.AddRange(Answer(new JsonObject { ["cmd"] = cmd, ["params"] = request }.ToJsonString()).Select(r => JsonNode.Parse(r).AsObject()));
+        }
     }
 }

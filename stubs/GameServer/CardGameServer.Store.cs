@@ -3,6 +3,7 @@
 // packs bought with diamonds ("diamond2coin", buy_type exchange). A query for the ways to pay a diamond shortfall
 // names the smallest diamond pack that covers it, with the request's exchange info; a product check lets a catalogue product be bought and refuses any other; the real-name
 // check lets the payment go on. The payment itself is the billing service's, which answers unpaid.
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -32,9 +33,10 @@ namespace GameServer
             ["cost"] = new JsonObject { ["itemId"] = "user:diamond", ["count"] = pack.price, ["name"] = "diamond" },
         };
 
-        /// <summary>Fills the reply to a store request.</summary>
-        private void AnswerStore(string action, JsonNode parameters, JsonObject result)
+        /// <summary>Answers a store request.</summary>
+        private void AnswerStore(string cmd, string action, JsonNode parameters, JsonObject result, List<JsonObject> replies)
         {
+            replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });
             switch (action)
             {
                 case "update":

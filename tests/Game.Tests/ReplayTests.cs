@@ -35,11 +35,10 @@ namespace Game.Tests
             // (each wait ends on a frame).
             Assert.InRange(Time.time - start, 1 + 2.6 + 6.25, 1 + 2.6 + 6.25 + 1);
             // Every message went to the table through its manager: the table took the first (the table's seats, the player
-            // in seat 1), and its queue ends with the hand's end, or the table has played it (the hand's end clears the
-            // landlord's seat).
+            // in seat 1) and played them all, to the hand's end and its settlement.
             var manager = MonoSingleton<WuWangZhaManager>.Instance;
             Assert.Equal(UserData.Instance.userId, manager.tableInfo.seat1.uid);
-            Assert.True(manager.actionList.Count == 0 ? manager.dizhuSeatId == -1 : manager.actionList.ToArray()[^1].ActionName == "game_win");
+            Assert.True(Engine.RunUntil(() => manager.actionList.Count == 0 && DDZUIMgr.Instance.GetWindowActive<UIJiesuanWuWangZha>(), 10));
         }
     }
 }
