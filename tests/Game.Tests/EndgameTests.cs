@@ -133,11 +133,8 @@ namespace Game.Tests
             play.onClick.Invoke();
         }
 
-        /// <summary>
-        /// The card games' start with the host app's enter parameters, up to the lobby that the login opens; a card game that
-        /// an earlier run left is cleared first, its connection and login with it, as the app shell clears them on leaving.
-        /// </summary>
-        internal static void StartSignedIn()
+        /// <summary>The card games left as the app shell leaves them: their data, connection and login cleared.</summary>
+        internal static void Leave()
         {
             GamePlugin.DDZInject.CleanData();
             QMsgService.Instance.Destroy();
@@ -145,6 +142,15 @@ namespace Game.Tests
             UpdateUserData.Instance.DestroySelf();
             PushWindowMgr.Instance.DestroySelf();
             Login.Instance.DestroySelf();
+        }
+
+        /// <summary>
+        /// The card games' start with the host app's enter parameters, up to the lobby that the login opens; a card game that
+        /// an earlier run left is cleared first, its connection and login with it, as the app shell clears them on leaving.
+        /// </summary>
+        internal static void StartSignedIn()
+        {
+            Leave();
             Environment.SetEnvironmentVariable("GAME_ENTER_PARAMS", "{\"token\":\"t\",\"userId\":\"42\"}");
             try
             {

@@ -9,8 +9,15 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class FeatureShopTests : EngineTest
+    public class FeatureShopTests : EngineTest, IDisposable
     {
+        /// <summary>Each test leaves the card games, so that no reply still under way reaches the next test's start.</summary>
+        void IDisposable.Dispose()
+        {
+            EndgameTests.Leave();
+            Engine.Reset();
+        }
+
         /// <summary>
         /// From the card games' start, signed in: the lobby's coin button opens the store on its coin tab with the server's
         /// coin packs; a coin pack costs diamonds the player lacks, so the store offers the diamond pack that covers them
