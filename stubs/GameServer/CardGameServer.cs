@@ -35,6 +35,9 @@ namespace GameServer
             public int lastRoomId;
         }
 
+        /// <summary>The role a player record starts with (the client's own default role).</summary>
+        public const string StartingRole = "item:17999";
+
         /// <summary>The chips a new player record starts with.</summary>
         public const long StartingChips = 10000;
 
@@ -146,7 +149,7 @@ namespace GameServer
                         result["udata"] = new JsonObject
                         {
                             ["name"] = player.name, ["sex"] = player.sex, ["purl"] = "", ["chip"] = player.chip,
-                            ["roleInfo"] = new JsonObject { ["level"] = 1 },
+                            ["roleInfo"] = new JsonObject { ["level"] = 1 }, ["roleId"] = StartingRole,
                         };
                     }
                     replies.Add(new JsonObject { ["cmd"] = AnswerLobby(cmd, action, parameters, userId, player, result), ["result"] = result });
