@@ -53,10 +53,6 @@ namespace GameServer
                         buttons.Add(new JsonObject { ["button"] = button, ["text"] = button, ["showType"] = 0 });
                     result["downButton"] = buttons;
                     return "hall_info";
-                case "decoration/all_wear":
-                    result["all_wear"] = new JsonArray();
-                    break;
-                case "decoration/oneKindItemInfo":
                 case "decoration/oneKindProductInfo":
                     result["decorationInfo"] = new JsonObject
                     {
@@ -75,9 +71,6 @@ namespace GameServer
                         ["titleInfo"] = new JsonObject { ["title"] = 0, ["medals"] = 0, ["totalMedals"] = 0 },
                         ["avatarFrame"] = new JsonArray(), ["avatarPendant"] = new JsonArray(),
                     };
-                    break;
-                case "store_config/update":
-                    result["tabs"] = new JsonArray();
                     break;
                 case "dizhu/sfr2_info":
                     result["rewardInfo"] = new JsonArray();

@@ -35,6 +35,9 @@ namespace GameServer
             public int lastRoomId;
         }
 
+        /// <summary>The role a player record starts with (the client's own default role).</summary>
+        public const string StartingRole = "item:17999";
+
         /// <summary>The chips a new player record starts with.</summary>
         public const long StartingChips = 10000;
 
@@ -139,6 +142,14 @@ namespace GameServer
                     replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = AnswerFansMatch(action, parameters, result, userId) });
                 else if (IsLiveRequest(cmd, action))
                     replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = AnswerLive(action, parameters, result, userId) });
+                else if (IsStoreRequest(cmd, action))
+                    AnswerStore(cmd, action, parameters, result, replies);
+                else if (IsBagRequest(cmd, action))
+                    AnswerBag(cmd, action, parameters, result, userId, replies);
+                else if (IsRedeemRequest(cmd, action, parameters))
+                    AnswerRedeem(cmd, parameters, result, userId, player, replies);
+                else if (cmd == "changeName")
+                    AnswerRename(cmd, action, parameters, result, userId, player, replies);
                 else if (!AnswerTable(cmd, action, parameters, userId, player, replies) && !AnswerFeature(cmd, action, parameters, userId, player, result, replies))
                 {
                     if (cmd == "user_info")
@@ -146,7 +157,7 @@ namespace GameServer
                         result["udata"] = new JsonObject
                         {
                             ["name"] = player.name, ["sex"] = player.sex, ["purl"] = "", ["chip"] = player.chip,
-                            ["roleInfo"] = new JsonObject { ["level"] = 1 },
+                            ["roleInfo"] = new JsonObject { ["level"] = 1 }, ["roleId"] = StartingRole,
                         };
                     }
                     replies.Add(new JsonObject { ["cmd"] = AnswerLobby(cmd, action, parameters, userId, player, result), ["result"] = result });

@@ -117,7 +117,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => match.detailInfo.curHp == hearts - fee, 5, paced: true));
         }
 
-        static void Confirm() => MonoSingleton<UINoticeTip>.Instance.UIGameObject.transform.Find("TwoButton/RightButton").GetComponent<Button>().onClick.Invoke();
+        internal static void Confirm() => MonoSingleton<UINoticeTip>.Instance.UIGameObject.transform.Find("TwoButton/RightButton").GetComponent<Button>().onClick.Invoke();
 
         static List<PokerCard> Hand(CanjuMgr.PlayerPos side)
         {
@@ -133,12 +133,8 @@ namespace Game.Tests
             play.onClick.Invoke();
         }
 
-        /// <summary>
-        /// The card games' start with the host app's enter parameters, up to the lobby that the login opens; a card game that
-        /// an earlier run left is cleared first, its connection and login with it, as the app shell clears them on leaving.
-        /// A player named by the host app (snsId) gets an account of its own.
-        /// </summary>
-        internal static void StartSignedIn(string snsId = null)
+        /// <summary>The card games left as the app shell leaves them: their data, connection and login cleared.</summary>
+        internal static void Leave()
         {
             GamePlugin.DDZInject.CleanData();
             QMsgService.Instance.Destroy();
@@ -146,6 +142,16 @@ namespace Game.Tests
             UpdateUserData.Instance.DestroySelf();
             PushWindowMgr.Instance.DestroySelf();
             Login.Instance.DestroySelf();
+        }
+
+        /// <summary>
+        /// The card games' start with the host app's enter parameters, up to the lobby that the login opens; a card game that
+        /// an earlier run left is cleared first, its connection and login with it, as the app shell clears them on leaving.
+        /// A player named by the host app (snsId) gets an account of its own.
+        /// </summary>
+        internal static void StartSignedIn(string snsId = null)
+        {
+            Leave();
             Environment.SetEnvironmentVariable("GAME_ENTER_PARAMS", "{\"token\":\"t\",\"userId\":\"42\"" + (snsId == null ? "" : ",\"snsId\":\"" + snsId + "\"") + "}");
             try
             {

@@ -1,0 +1,182 @@
+using System;
+using System.Linq;
+using DDZ;
+using DDZ.UI;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class FeatureShopTests : EngineTest, IDisposable
+    {
+        /// <summary>Each test leaves the card games, so that no reply still under way reaches the next test's start.</summary>
+        void IDisposable.Dispose()
+        {
+            EndgameTests.Leave();
+            Engine.Reset();
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's coin button opens the store on its coin tab with the server's
+        /// coin packs; a coin pack costs diamonds the player lacks, so the store offers the diamond pack that covers them
+        /// for money; the player takes it and the billing service answers unpaid: the charge fails and no diamond comes.
+        /// </summary>
+        [Fact]
+        public void TheStoreOffersCoinsAndItsPaymentEndsUnpaid()
+        {
+            EndgameTests.StartSignedIn();
+            // The app shell names the game it entered, to which the host app's payment results go.
+            GamePlugin.Manage.Instance.currentGame = GamePlugin.PluginGameType.DDZ;
+            Press(DDZUIMgr.Instance.GetWindowView<UILobbyView>().transform, "btn_coin");
+            Transform coins = null;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIStoreView>()
+                && (coins = DDZUIMgr.Instance.GetWindowView<UIStoreView>().transform.Find("ContentRoot/Right/node_right/pre_UIStoreCoin/node_scrollviewProduct/Viewport/node_content")).childCount == CardGameServer.CoinPacks.Length, 10));
+            Assert.Equal($"{CardGameServer.CoinPacks[0].coins} coins", coins.GetChild(0).Find("ImageDes/txt_item_desc").GetComponent<Text>().text);
+
+            // The first coin pack's buy button, then the count window's buy button: the player has no diamonds.
+            Assert.Equal(0, UserData.Instance.diamond);
+            coins.GetChild(0).Find("btn_buy_big/buy_small").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UICountBuyProductsView>(), 5));
+            DDZUIMgr.Instance.GetWindowView<UICountBuyProductsView>().transform.Find("ContentRoot/BuyProducts").GetComponent<Button>().onClick.Invoke();
+            int failed = 0;
+            Action chargeFailed = () => failed++;
+            EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
+            try
+            {
+                // The shortfall's prompt names the smallest diamond pack that covers it; its confirm pays for it.
+                Text prompt = null;
+                Assert.True(Engine.RunUntil(() => (prompt = MonoSingleton<UINoticeTip>.Instance.UIGameObject?.GetComponentsInChildren<Text>(true).FirstOrDefault(t => t.text?.Contains("¥") == true)) != null, 5));
+                Assert.Contains($"¥<color=#FF0000>{CardGameServer.DiamondPacks[0].price}</color>", prompt.text);
+                EndgameTests.Confirm();
+                Assert.True(Engine.RunUntil(() => failed == 1, 10));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister(LorsanexEventType.ChargeFailed, chargeFailed);
+            }
+            Assert.Equal(0, UserData.Instance.diamond);
+            Assert.True(DDZUIMgr.Instance.GetWindowActive<UIStoreView>());
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the bag opens on its tab with the player's head frames, the first shown;
+        /// its use button wears it (a second press while the wear is under way sends nothing), and the bag shows it worn.
+        /// </summary>
+        [Fact]
+        public void TheBagWearsAHeadFrame()
+        {
+            EndgameTests.StartSignedIn();
+            // The red points, as the lobby asks for them as it opens; then the lobby's bottom bar bag button (OnClickLobbyBag).
+            MonoSingleton<RedPointMgr>.Instance.SendRedPointHallQueryRedPointStateReqMsg();
+            Assert.True(Engine.RunUntil(() => MonoSingleton<RedPointMgr>.Instance.decorationRedInfo != null, 5));
+            DDZUIMgr.Instance.OpenWindow<UIBagMain>();
+            var decorations = Singleton<DecorationMgr>.Instance;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIBagMain>() && decorations.showItemInfo.Count == 1
+                && decorations.showItemInfo[0].Count == CardGameServer.OwnedHeadFrames.Length, 10));
+            // The bag's preview of the item shown (the one it adds to its preview object as it wakes).
+            var preview = (UIBagOrDecorationPreview_bag)typeof(UIBagMain).GetField("bagOrDecorationPreview", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(DDZUIMgr.Instance.GetWindowView<UIBagMain>());
+            Assert.True(preview.m_btn_use_MButton.enabled);
+
+            int sent = Requests("decoration");
+            preview.m_btn_use_MButton.onClick.Invoke();
+            preview.m_btn_use_MButton.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => decorations.decorationList[CardGameServer.HeadFrameTab].items.Single(i => i.id == CardGameServer.OwnedHeadFrames[0].id).isWore == 1
+                && !preview.m_btn_use_MButton.enabled, 5));
+            Assert.Equal(sent + 1, Requests("decoration"));
+            Assert.False(preview.m_touse_GameObject.activeSelf);
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's avatar opens the profile with the player's record; its rename
+        /// button opens the rename window, which refuses an empty name itself, and takes a new one: the server's record
+        /// changes and the lobby shows the new name.
+        /// </summary>
+        [Fact]
+        public void TheProfileRenamesThePlayer()
+        {
+            EndgameTests.StartSignedIn();
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+            Press(lobby.transform, "userAvatar");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIPersonalInfoView>(), 10));
+            var profile = DDZUIMgr.Instance.GetWindowView<UIPersonalInfoView>().GetComponentInChildren<PersonInfoCommon>(true);
+            Assert.Equal(UserData.Instance.userId.ToString(), profile.m_id_Text.text);
+
+            // The rename button (the prefab's button of id change_name, missing art here) asks whether a rename may be
+            // made; the window opens.
+            var changeName = new GameObject("change_name").AddComponent<MButton>();
+            changeName.eventID = 3;
+            profile.OnButtonClick(changeName);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZChangeNameView>(), 5));
+            var rename = DDZUIMgr.Instance.GetWindowView<DDZChangeNameView>().transform;
+            InputField field = rename.Find("ContentRoot/InputField").GetComponent<InputField>();
+            Button yes = rename.Find("ContentRoot/btn_yes").GetComponent<Button>();
+            int sent = Requests("changeName");
+            field.text = "";
+            yes.onClick.Invoke();
+            Engine.RunUntil(() => false, 0.5f);
+            Assert.Equal(sent, Requests("changeName"));
+
+            field.text = "Renamed";
+            yes.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => UserData.Instance.userName == "Renamed" && !DDZUIMgr.Instance.GetWindowActive<DDZChangeNameView>(), 5));
+            Assert.Equal("Renamed", lobby.transform.GetComponentsInChildren<Text>(true).First(t => t.name == "txt_userName").text);
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the redeem code window (as the code activity's entry opens it) refuses an
+        /// empty code itself; a code is redeemed once: its coins come to the player, and the same code again is refused.
+        /// </summary>
+        [Fact]
+        public void ARedeemCodeIsRedeemedOnce()
+        {
+            EndgameTests.StartSignedIn();
+            DDZUIMgr.Instance.OpenWindow<UIExchangeCodeView>();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>(), 5));
+            var view = DDZUIMgr.Instance.GetWindowView<UIExchangeCodeView>();
+            // The window's exchange button (the prefab's button of id exchangeBtn, missing art).
+            var exchange = new GameObject("exchangeBtn").AddComponent<MButton>();
+            exchange.eventID = 3;
+            int sent = Requests("act");
+            view.m_InputContentTxt_InputField.text = "";
+            view.OnButtonClick(exchange);
+            Engine.RunUntil(() => false, 0.5f);
+            Assert.Equal(sent, Requests("act"));
+
+            long chip = UserData.Instance.chip;
+            view.m_InputContentTxt_InputField.text = "WELCOME";
+            view.OnButtonClick(exchange);
+            Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>() && UserData.Instance.chip == chip + 1000, 5));
+
+            var tips = new System.Collections.Generic.List<string>();
+            Action<string> tip = tips.Add;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, tip);
+            try
+            {
+                DDZUIMgr.Instance.OpenWindow<UIExchangeCodeView>();
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>(), 5));
+                view = DDZUIMgr.Instance.GetWindowView<UIExchangeCodeView>();
+                view.m_InputContentTxt_InputField.text = "WELCOME";
+                view.OnButtonClick(exchange);
+                Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister((int)EEvent.e_ShowTips, tip);
+            }
+            Assert.Equal("WELCOME is redeemed already", tips[0]);
+            Assert.True(DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>());
+            Assert.Equal(chip + 1000, UserData.Instance.chip);
+        }
+
+        static int Requests(string cmd)
+        {
+            lock (Host.CardGameStandIns.Server.Requests) return Host.CardGameStandIns.Server.Requests.Count(r => r.Contains($"\"cmd\":\"{cmd}\""));
+        }
+
+        /// <summary>Presses the button of that name under the window, as the player does.</summary>
+        internal static void Press(Transform window, string name)
+            => window.GetComponentsInChildren<Button>(true).First(b => b.name == name).onClick.Invoke();
+    }
+}
