@@ -37,8 +37,11 @@ namespace GameServer
             switch (action)
             {
                 case "query_red_point_state":
-                    result["states"] = new JsonArray(parameters?["redPoints"]?.AsArray().Where(k => (string)k == "decoration")
-                        .Select(k => (JsonNode)new JsonObject { ["key"] = "decoration", ["count"] = 0, ["end"] = 0, ["info"] = new JsonArray() }).ToArray() ?? new JsonNode[0]);
+                    // The decorations' red point, and the lucky wheel's where it is asked too (CardGameServer.Turntable.cs).
+                    result["states"] = new JsonArray(parameters?["redPoints"]?.AsArray().Where(k => (string)k == "decoration" || (string)k == "turnplate")
+                        .Select(k => (string)k == "turnplate" ? TurnplateRedPoint(userId)
+                            : (JsonNode)new JsonObject { ["key"] = "decoration", ["count"] = 0, ["end"] = 0, ["info"] = new JsonArray() }).ToArray() ?? new JsonNode[0]);
+                    result["drawerRedPoint"] = new JsonArray();
                     break;
                 case "tabInfo":
                     result["tabInfo"] = new JsonArray(new JsonObject

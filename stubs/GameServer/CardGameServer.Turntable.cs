@@ -37,16 +37,26 @@ namespace GameServer
             ["pic"] = "", ["picShow"] = "", ["isCashEnvelope"] = false,
         };
 
-        private void AnswerTurntable(string action, JsonObject result, Player player, int userId)
+        private Turnplate WheelOf(int userId)
         {
             Turnplate wheel;
             lock (turnplates)
                 if (!turnplates.TryGetValue(userId, out wheel))
                     turnplates[userId] = wheel = new Turnplate();
+            return wheel;
+        }
+
+        /// <summary>The lucky wheel's red point: the player's spins left.</summary>
+        private JsonObject TurnplateRedPoint(int userId) =>
+            new JsonObject { ["key"] = "turnplate", ["count"] = WheelOf(userId).left, ["totalTimes"] = TurnplateSpins, ["totalFreeTimes"] = TurnplateSpins };
+
+        private void AnswerTurntable(string action, JsonObject result, Player player, int userId)
+        {
+            Turnplate wheel = WheelOf(userId);
             switch (action)
             {
                 case "query_red_point_state":
-                    result["states"] = new JsonArray(new JsonObject { ["key"] = "turnplate", ["count"] = wheel.left, ["totalTimes"] = TurnplateSpins, ["totalFreeTimes"] = TurnplateSpins });
+                    result["states"] = new JsonArray(TurnplateRedPoint(userId));
                     result["drawerRedPoint"] = new JsonArray();
                     break;
                 case "get_turnplate_times":

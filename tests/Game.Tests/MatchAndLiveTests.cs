@@ -27,9 +27,9 @@ namespace Game.Tests
             // The lobby's match entry (LobbyEnterBtnMatch).
             DDZUIMgr.Instance.OpenWindow<DDZMatchLobby>();
             DDZMatchLobbyNode node = null;
-            Assert.True(Engine.RunUntil(() => (node = DDZUIMgr.Instance.GetWindowView<DDZMatchLobby>()?.GetComponentsInChildren<DDZMatchLobbyNode>().FirstOrDefault()) != null, 5));
+            Assert.True(Engine.RunUntil(() => (node = DDZUIMgr.Instance.GetWindowView<DDZMatchLobby>()?.GetComponentsInChildren<DDZMatchLobbyNode>().FirstOrDefault()) != null, 5, paced: true));
             node.GetComponent<Button>().onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZArenaLobbyDetail>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZArenaLobbyDetail>(), 5, paced: true));
             var arena = MonoSingleton<DDZArenaMgr>.Instance;
             Assert.Equal(CardGameServer.ArenaRoom, arena.curRoomId);
             var detail = DDZUIMgr.Instance.GetWindowView<DDZArenaLobbyDetail>();
@@ -41,7 +41,7 @@ namespace Game.Tests
             {
                 enter.onClick.Invoke();
                 Assert.False(enter.gameObject.activeSelf);
-                Assert.True(Engine.RunUntil(() => enter.gameObject.activeSelf, 5));
+                Assert.True(Engine.RunUntil(() => enter.gameObject.activeSelf, 5, paced: true));
                 Assert.False(MonoSingleton<MatchMgr>.Instance.isSignUp);
             }
             finally
@@ -51,14 +51,14 @@ namespace Game.Tests
 
             enter.onClick.Invoke();
             var match = MonoSingleton<MatchMgr>.Instance;
-            Assert.True(Engine.RunUntil(() => match.matchEnterRes != null, 5));
+            Assert.True(Engine.RunUntil(() => match.matchEnterRes != null, 5, paced: true));
             Assert.True(match.isSignUp);
             Assert.Equal(CardGameServer.ArenaRoom, match.matchEnterRes.roomId);
             Assert.False(enter.gameObject.activeSelf);
             // The match fills and starts: the player sits at the match table.
             // The match fills and starts (m_start): the player sits at the match table, which takes up the start, and the hand is dealt.
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableMatchJD>() && !match.gameStart, 10));
-            Assert.True(Engine.RunUntil(() => MonoSingleton<MatchTableManager>.Instance.tableInfo?.mInfos != null, 10));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableMatchJD>() && !match.gameStart, 10, paced: true));
+            Assert.True(Engine.RunUntil(() => MonoSingleton<MatchTableManager>.Instance.tableInfo?.mInfos != null, 10, paced: true));
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace Game.Tests
             var friends = Singleton<FriendTableManager>.Instance;
             // The lobby's friend entry (LobbyEnterBtnFriend).
             friends.SendMsg_GetFtConfig();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFriendRoomView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFriendRoomView>(), 5, paced: true));
             var page = DDZUIMgr.Instance.GetWindowView<UIFriendRoomView>();
 
             // The join pad: six digits of a room that does not exist.
@@ -81,22 +81,22 @@ namespace Game.Tests
             Action<string> onTip = tips.Add;
             EventCenter.Instance.Register(EEvent.e_ShowTips, onTip);
             page.transform.Find("ContentRoot/Left/btn_joinroom").GetComponent<Button>().onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIJoinRoomView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIJoinRoomView>(), 5, paced: true));
             Transform pad = DDZUIMgr.Instance.GetWindowView<UIJoinRoomView>().transform.Find("ContentRoot/View/keyboard");
             foreach (char digit in "999999")
                 pad.Find("btn_" + digit).GetComponent<Button>().onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
             EventCenter.Instance.Unregister(EEvent.e_ShowTips, onTip);
             Assert.Contains("999999", tips[0]);
             Assert.False(DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>());
             DDZUIMgr.Instance.CloseWindow<UIJoinRoomView>();
 
             page.transform.Find("ContentRoot/Right/view/btn_createroom").GetComponent<Button>().onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>(), 5, paced: true));
             Assert.True(friends.isFriendTable);
             Assert.Equal(6, friends.ftCreateResult.ftId.Length);
             // The seats fill and the table takes its room number.
-            Assert.True(Engine.RunUntil(() => MonoSingleton<FriendJingdianManager>.Instance.tableInfo?.ftInfo?.ftId == friends.ftCreateResult.ftId, 10));
+            Assert.True(Engine.RunUntil(() => MonoSingleton<FriendJingdianManager>.Instance.tableInfo?.ftInfo?.ftId == friends.ftCreateResult.ftId, 10, paced: true));
         }
 
         /// <summary>
@@ -112,10 +112,10 @@ namespace Game.Tests
             // The lobby's friendlyMatch icon (UILobbyView.CheckLobbyIconLockCallBack).
             DDZUIMgr.Instance.OpenWindow<FansMatchList>();
             FansMatchItem item = null;
-            Assert.True(Engine.RunUntil(() => fans.anchorLsitResult != null && (item = DDZUIMgr.Instance.GetWindowView<FansMatchList>().GetComponentsInChildren<FansMatchItem>().FirstOrDefault(i => i.name == "cellView_0")) != null, 5));
+            Assert.True(Engine.RunUntil(() => fans.anchorLsitResult != null && (item = DDZUIMgr.Instance.GetWindowView<FansMatchList>().GetComponentsInChildren<FansMatchItem>().FirstOrDefault(i => i.name == "cellView_0")) != null, 5, paced: true));
             Assert.Equal(CardGameServer.FansMatchTitle, fans.anchorLsitResult.matchList[0].matchInfo.title);
             item.SignBtn();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<FansMatchSign>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<FansMatchSign>(), 5, paced: true));
             var sign = DDZUIMgr.Instance.GetWindowView<FansMatchSign>();
             // The window's sign button, with the event id its prefab gives it (FansMatchSign.MButtonEventID._signBtn).
             MButton signButton = new GameObject("_signBtn").AddComponent<MButton>();
@@ -126,14 +126,14 @@ namespace Game.Tests
             EventCenter.Instance.Register(EEvent.e_ShowTips, onTip);
             sign.m_InputField.text = "1111";
             sign.OnButtonClick(signButton);
-            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5));
+            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
             EventCenter.Instance.Unregister(EEvent.e_ShowTips, onTip);
             Assert.Equal("wrong entry code", tips[0]);
             Assert.False(DDZUIMgr.Instance.GetWindowActive<FansMatchReady>());
 
             sign.m_InputField.text = CardGameServer.FansMatchSecret;
             sign.OnButtonClick(signButton);
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<FansMatchReady>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<FansMatchReady>(), 5, paced: true));
             Assert.True(fans.signResult.matchInfo.hasSignin);
             Assert.Equal(1, fans.signResult.matchInfo.playerCount);
         }
@@ -150,19 +150,19 @@ namespace Game.Tests
             var live = MonoSingleton<LiveStreamingMgr>.Instance;
             // The lobby's live icon (UILobbyView.CheckLobbyIconLockCallBack).
             live.SendMsgLiveInfo();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILiveStreaming>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILiveStreaming>(), 5, paced: true));
             var list = DDZUIMgr.Instance.GetWindowView<UILiveStreaming>();
             Assert.True(list.liveInfoResult.isLiving);
             Assert.Equal(CardGameServer.FansMatchAnchor, Assert.Single(live.liveInfoDatas).userId);
 
             live.SendMsgStartLiveo(1, true);
             list.m_refresh_UISoundButton.onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => live.liveInfoDatas.Count == 2, 5));
+            Assert.True(Engine.RunUntil(() => live.liveInfoDatas.Count == 2, 5, paced: true));
             Assert.Contains(live.liveInfoDatas, d => d.userId == UserData.Instance.userId);
 
             // The lobby's sniping icon: the streamers' list opens, the live one online to be sniped.
             Singleton<SniperAnchorMgr>.Instance.SendReqAnchorList();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISniperAnchorListView>(), 5));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISniperAnchorListView>(), 5, paced: true));
             Assert.Equal(new[] { true, false }, Singleton<SniperAnchorMgr>.Instance.anchorList.Select(a => a.isOnline));
         }
     }

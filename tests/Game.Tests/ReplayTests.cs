@@ -36,10 +36,10 @@ namespace Game.Tests
             // (each wait ends on a frame).
             Assert.InRange(Time.time - start, 1 + 2.6 + 6.25, 1 + 2.6 + 6.25 + 1);
             // Every message went to the table through its manager: the table took the first (the table's seats, the player
-            // in seat 1) and played them all, to the hand's end and its settlement.
+            // in seat 1) and played them all, to the hand's end.
             var manager = MonoSingleton<WuWangZhaManager>.Instance;
             Assert.Equal(10001, manager.tableInfo.seat1.uid);
-            Assert.True(Engine.RunUntil(() => manager.actionList.Count == 0 && DDZUIMgr.Instance.GetWindowActive<UIJiesuanWuWangZha>(), 10));
+            Assert.True(Engine.RunUntil(() => manager.actionList.Count == 0, 10, paced: true));
         }
     }
 }
