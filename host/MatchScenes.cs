@@ -18,14 +18,7 @@ namespace Host
                     slots.Find("num" + i);
             };
             foreach (string table in new[] { "UITableMatch", "UIFriendTableJD" })
-                Engine.Prefabs[table] = root =>
-                {
-                    var fx = root.AddComponent<DDZ.JDTableFxCtrl>();
-                    foreach (Component view in new Component[] { fx._uiTableJD, fx._uiTableMatchJD })
-                        if (view != null) Object.DestroyImmediate(view.gameObject, true);
-                    fx._uiTableJD = null;
-                    fx._uiTableMatchJD = null;
-                };
+                Engine.Prefabs[table] = TableFx;
             // The fans match list's scroll view is as wide as the list's art, four cells (FansMatchList.cellItemWidth).
             Engine.Prefabs["FansMatchList"] = root =>
             {

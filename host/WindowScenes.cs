@@ -16,12 +16,7 @@ namespace Host
                     root.transform.Find(head + "/UIShareTableCom").gameObject.AddComponent<DDZ.UI.UIShareTableCom>();
                 // The top bar's three base-card slots.
                 for (int slot = 0; slot < 3; slot++) root.transform.Find("TopParent/TopCenter/DownCards/Cards/card" + slot);
-                // The table's effect controller, its table references unset: the table hands itself over (initView).
-                var fx = root.AddComponent<DDZ.JDTableFxCtrl>();
-                foreach (Component table in new Component[] { fx._uiTableJD, fx._uiTableMatchJD })
-                    if (table != null) Object.DestroyImmediate(table.gameObject, true);
-                fx._uiTableJD = null;
-                fx._uiTableMatchJD = null;
+                TableFx(root);
             };
             // The lobby's classic entry carries its own button kind.
             Engine.Prefabs["btn_jingdian"] = root => root.AddComponent<DDZ.LobbyEnterBtnJingdian>();
@@ -37,6 +32,16 @@ namespace Host
                 for (int row = 1; row <= 3; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
             };
             Engine.Prefabs["UIJiesuanPDK"] = Engine.Prefabs["UIJiesuanJD"];
+        }
+
+        /// <summary>The table's effect controller, its table references unset: the table hands itself over (initView).</summary>
+        static void TableFx(GameObject root)
+        {
+            var fx = root.AddComponent<DDZ.JDTableFxCtrl>();
+            foreach (Component table in new Component[] { fx._uiTableJD, fx._uiTableMatchJD })
+                if (table != null) Object.DestroyImmediate(table.gameObject, true);
+            fx._uiTableJD = null;
+            fx._uiTableMatchJD = null;
         }
 
         /// <summary>The card games' windows (WindowScenes.cs).</summary>
