@@ -1,7 +1,8 @@
 // The card games' feature windows: the prefabs their lists load by path, with the parts each carries (mail); the
 // windows whose readers take their parts by position or by their kind: the glory road's left tabs (rules, then ranks)
 // stand in its tab list in that order; the puzzle sign-in's claim and unlock buttons are UI objects (RectTransform),
-// which it moves. The references each hands its readers come from the readers (PrefabWiring.cs).
+// which it moves; the fortune wheel's privilege row has its parts (the third, its text, read by position). The references
+// each hands its readers come from the readers (PrefabWiring.cs).
 using UnityEngine;
 
 namespace Host
@@ -18,6 +19,13 @@ namespace Host
                 Transform tabs = root.transform.Find("ContentRoot/LeftTab/Viewport/Content");
                 tabs.Find("ruleTab");
                 tabs.Find("rankTab");
+            };
+            // The fortune wheel's privilege row: its third child is the row's bonus text.
+            Engine.Prefabs["UITurntableGame"] = root =>
+            {
+                Transform row = root.transform.Find("m_VipItem_GameObject");
+                foreach (string part in new[] { "LineImg", "ImgHighLight", "RewardTxt" })
+                    row.Find(part);
             };
             Engine.Prefabs["UIActivityPuzzleView"] = root =>
             {

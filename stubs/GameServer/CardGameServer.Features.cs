@@ -1,7 +1,7 @@
 // Plain stand-in for the game server's feature families, a part of CardGameServer: the requests of mail, sign-in,
 // welfare, rules, ranks, the battle pass, the lucky wheel, videos and seasonal events go to their parts
 // (CardGameServer.Mail.cs, .SignIn.cs, .Welfare.cs, .Rules.cs, .Rank.cs, .BattlePass.cs, .Turntable.cs, .Video.cs,
-// .Activity.cs). A part can follow
+// .Activity.cs, .Privilege.cs, .TurntableGame.cs). A part can follow
 // its reply with the server's own messages (Push: an update_notify after a reward).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -31,8 +31,12 @@ namespace GameServer
                 AnswerRank(action, parameters, result, userId);
             else if (IsBattlePassRequest(cmd, action))
                 AnswerBattlePass(action, parameters, result, player, userId);
+            else if (IsPrivilegeRequest(cmd, action))
+                AnswerPrivilege(action, parameters, result, player, userId);
             else if (IsTurntableRequest(cmd, action, parameters))
                 AnswerTurntable(action, result, player, userId);
+            else if (IsTurntableGameRequest(cmd, action))
+                AnswerTurntableGame(action, parameters, result, player, userId);
             else if (IsVideoRequest(cmd, action))
                 AnswerVideo(action, result);
             else if (IsActivityRequest(cmd, action))

@@ -73,6 +73,41 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// From the card games' start, signed in: the lobby's privilege button opens the privilege at the player's level (0, no
+        /// recharge); its reward is claimed (the reward pops up, the level shows taken) and the next level, not reached, shows
+        /// its promote button, no claim: its claim, sent anyway, is refused at the server.
+        /// </summary>
+        [Fact]
+        public void ThePrivilegeGivesTheRewardOfItsLevelAndRefusesALockedOne()
+        {
+            EndgameTests.StartSignedIn();
+            var privilege = MonoSingleton<PrivilegeMgr>.Instance;
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+            lobby.GetComponentsInChildren<Button>(true).First(b => b.name == "Button" && b.transform.parent.name == "BtnVip").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIPrivilege>() && privilege.Info != null, 5, paced: true));
+            Assert.Equal("0", privilege.CurLevel);
+            var view = DDZUIMgr.Instance.GetWindowView<UIPrivilege>();
+            Transform bottom = view.transform.Find("ContentRoot/main/bottom");
+            Assert.True(Engine.RunUntil(() => bottom.Find("claim").gameObject.activeSelf, 5, paced: true));
+
+            bottom.Find("claim/button").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && privilege.IsRewardClaimed(0), 5, paced: true));
+            Assert.True(bottom.Find("already_claim").gameObject.activeSelf);
+
+            // The next level's tab: not reached, its promote button shows and no claim.
+            view.transform.Find("ContentRoot/left/Scroll View/Viewport/Content/privilegeTab1").GetComponent<Button>().onClick.Invoke();
+            Assert.True(bottom.Find("promote").gameObject.activeSelf);
+            Assert.False(bottom.Find("claim").gameObject.activeSelf);
+            int infos = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"dizhu_privilege_info\""));
+            privilege.SendReqClaimReward(1);
+            // The client asks for the info again after the claim's reply: the level is not taken.
+            Assert.True(Engine.RunUntil(() => Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"dizhu_privilege_info\"")) == infos + 1, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Assert.False(privilege.IsRewardClaimed(1));
+            Assert.True(privilege.IsRewardClaimed(0));
+        }
+
+        /// <summary>
         /// From the card games' start, signed in: the lucky wheel's spins come with the red points; the wheel opens, its start
         /// button spins to the prize the server picked, which pops up and is paid out on OK; with no spin left the start
         /// button is refused (the day's spins are used up) and the server is not asked.
@@ -104,6 +139,43 @@ namespace Game.Tests
             Engine.RunUntil(() => false, 0.5f, paced: true);
             Assert.Equal("今日转盘次数已用完", tip);
             Assert.Equal(1, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("get_turnplate_result_reward")));
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the fortune wheel opens on the player's entry ticket (as the fortune list's
+        /// get button asks); its draw button spins the wheel to the slot the server picked, whose coins pop up and are paid;
+        /// the luxury wheel's spin, with no bonus coupon, is refused (the coupons are short) and pays nothing.
+        /// </summary>
+        [Fact]
+        public void TheFortuneWheelSpinsToTheServersSlotAndRefusesASpinWithoutCoupons()
+        {
+            EndgameTests.StartSignedIn();
+            var wheel = MonoSingleton<TurntableGameMgr>.Instance;
+            wheel.SendBaseReq(TurntableGameEnterType.Disposable);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITurntableGame>(), 5, paced: true));
+            var view = DDZUIMgr.Instance.GetWindowView<UITurntableGame>();
+            long chips = FeatureMailTests.Chips();
+
+            view.OnButtonClick(view.GetComponentsInChildren<MButton>(true).First(b => b.name == "drawBtnLow"));
+            // The wheel turns, stops on the server's slot and shows the breakdown (its close button held while it shows); its
+            // collect button pops the coins up.
+            Assert.True(Engine.RunUntil(() => wheel.turntableGamePlayResult != null && !view.m_closeTurntableBtn_MButton.interactable, 10, paced: true));
+            Assert.True(view.m_detailPanel_GameObject.activeSelf);
+            TurntableGameRewardPackageResult spin = wheel.turntableGamePlayResult;
+            Assert.InRange(spin.turntableIndex, 0, GameServer.CardGameServer.TurntableGameSlots - 1);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            view.OnButtonClick(view.GetComponentsInChildren<MButton>(true).First(b => b.name == "btnCollect"));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
+            Assert.Equal(spin.reward.count, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + spin.reward.count, 5, paced: true));
+
+            // The luxury wheel's spin, with no coupon: refused, nothing paid.
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            wheel.SendTurnReq(true);
+            Assert.True(Engine.RunUntil(() => tip == "您的加成券不足", 5, paced: true));
+            Assert.Equal(0, wheel.turntableGameResult.buffItem.count);
+            Assert.Equal(chips + spin.reward.count, UserData.Instance.chip);
         }
 
         /// <summary>

@@ -182,7 +182,7 @@ namespace Game.Tests
         }
 
         /// <summary>The player's chips, as the server's player data reports them now.</summary>
-        static long Chips()
+        internal static long Chips()
         {
             UserData.Instance.chip = -1;
             UpdateUserData.Instance.SendMsg_UserInfo();

@@ -197,9 +197,9 @@ namespace DDZ
         public const int TreasureBoxStoreMgr_GetSucceed = 800000895;
         public const int TreasureBoxStoreMgr_RefreshInfo = 800000896;
         public const int TreasureBoxStoreMgr_ShowAnimation = 800000897;
-        public const int TurntableGameMgr_UIActive = 800000898;
-        public const int TurntableGameMgr_UIAnimation = 800000899;
-        public const int TurntableGameMgr_UIRefreshBuff = 800000900;
+        public const int TurntableGameMgr_UIActive = 300601;
+        public const int TurntableGameMgr_UIAnimation = 300600;
+        public const int TurntableGameMgr_UIRefreshBuff = 300602;
         public const int UIGemShopInfoChange = 800000901;
         public const int UIRegressLoginMonthCardItem_SHOW_TIMEDES = 65403;
         public const int UI_CARD_COLLECT_RECEIVE_ICON_MSG = 800000903;
