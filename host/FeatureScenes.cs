@@ -1,8 +1,8 @@
 // The card games' feature windows: the prefabs their lists load by path, with the parts each carries (mail); the
 // windows whose readers take their parts by position or by their kind: the glory road's left tabs (rules, then ranks)
 // stand in its tab list in that order; the puzzle sign-in's claim and unlock buttons are UI objects (RectTransform),
-// which it moves; the fortune wheel's privilege row has its parts (the third, its text, read by position). The references
-// each hands its readers come from the readers (PrefabWiring.cs).
+// which it moves; the fortune wheel's privilege row has its parts (the third, its text, read by position) and the Bajie
+// wheel its ring of cells (UI objects). The references each hands its readers come from the readers (PrefabWiring.cs).
 using UnityEngine;
 
 namespace Host
@@ -26,6 +26,13 @@ namespace Host
                 Transform row = root.transform.Find("m_VipItem_GameObject");
                 foreach (string part in new[] { "LineImg", "ImgHighLight", "RewardTxt" })
                     row.Find(part);
+            };
+            // The Bajie wheel's ring: its twelve cells, UI objects read by position.
+            Engine.Prefabs["UIBajieTurnTableView"] = root =>
+            {
+                Transform ring = root.transform.Find("m_gacha_rewards_panel_RectTransform");
+                for (int i = 0; i < 12; i++)
+                    ring.Find("cell" + i).gameObject.AddComponent<RectTransform>();
             };
             Engine.Prefabs["UIActivityPuzzleView"] = root =>
             {

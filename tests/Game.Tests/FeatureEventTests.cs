@@ -207,11 +207,14 @@ namespace Game.Tests
 
         /// <summary>
         /// From the card games' start, signed in: the seasonal events' collection opens with the events the server lists, one
-        /// button each; the puzzle sign-in's button opens its window with the server's pieces, today's piece is claimed (its
-        /// reward pops up) and a second claim the same day is refused.
+        /// button each, and each event's window in turn. The puzzle sign-in's button opens its window with the server's pieces,
+        /// today's piece is claimed (its reward pops up) and a second claim the same day is refused. The Bajie wheel's button
+        /// opens the wheel (UIBajieTurnTableView) with the server's cells; its single draw, on the player's raffle coin, runs
+        /// the ring to the cell the server picked, whose coins pop up and are paid; a draw with no coin left is refused and
+        /// offers the coins' pack (UIFestivalZPBuy).
         /// </summary>
         [Fact]
-        public void TheSeasonalEventsOpenAndTodaysPuzzlePieceIsClaimedOnce()
+        public void TheSeasonalEventsOpenInTurnAndEachGivesItsRewardOnce()
         {
             EndgameTests.StartSignedIn();
             PressIcon("activityCollection");
@@ -241,6 +244,33 @@ namespace Game.Tests
             Engine.RunUntil(() => false, 0.5f, paced: true);
             view.OnButtonClick(claim);
             Assert.Equal("明日才能免费领取拼图块~", tip);
+
+            // The Bajie wheel, the next event, once the piece's reward and the puzzle are closed: its window with the server's cells.
+            UIRewardPopupsMgr.Instance.CloseWindowNormal();
+            DDZUIMgr.Instance.CloseWindow<UIActivityPuzzleView311>();
+            Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
+            long chips = FeatureMailTests.Chips();
+            buttons.GetChild(1 + System.Array.IndexOf(GameServer.CardGameServer.ActivityEvents, "ba_jie_zhuan_pan")).GetComponent<UISoundButton>().onClick.Invoke();
+            var wheel = MonoSingleton<BajieTurnTableMgr>.Instance;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIBajieTurnTableView>() && wheel.BajieTurnTableBasePackageResult != null, 5, paced: true));
+            Assert.Equal(GameServer.CardGameServer.BajieGrids, wheel.BajieTurnTableBasePackageResult.grids.Select(g => g.count));
+
+            var wheelView = DDZUIMgr.Instance.GetWindowView<UIBajieTurnTableView>();
+            // The single draw button (its eventID 2, as the prefab sets it).
+            var hunt = new GameObject("_hunt1_btn").AddComponent<MButton>();
+            hunt.eventID = 2;
+            wheelView.OnButtonClick(hunt);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 15, paced: true));
+            var draw = wheel.BajieTurnTableGachaGetPackageResult;
+            Assert.Equal(GameServer.CardGameServer.BajieGrids[draw.rewardIndex], UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + GameServer.CardGameServer.BajieGrids[draw.rewardIndex], 5, paced: true));
+            Assert.Equal(0, UserData.Instance.raffleCoin);
+
+            // No coin left: the draw is refused and the coins' pack is offered (billing answers unpaid).
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            wheelView.OnButtonClick(hunt);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFestivalZPBuy>(), 5, paced: true));
+            Assert.Equal(2, wheel.BajieTurnTableGachaGetPackageResult.code);
         }
 
         /// <summary>
