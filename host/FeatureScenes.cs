@@ -2,7 +2,7 @@
 // windows whose readers take their parts by position or by their kind: the glory road's left tabs (rules, then ranks)
 // stand in its tab list in that order; the puzzle sign-in's claim and unlock buttons are UI objects (RectTransform),
 // which it moves; the fortune wheel's privilege row has its parts (the third, its text, read by position) and the Bajie
-// wheel its ring of cells (UI objects). The references each hands its readers come from the readers (PrefabWiring.cs).
+// wheel its ring of cells (UI objects), the four-beasts wheel its plate's slots and its formulas' cells. The references each hands its readers come from the readers (PrefabWiring.cs).
 using UnityEngine;
 
 namespace Host
@@ -33,6 +33,20 @@ namespace Host
                 Transform ring = root.transform.Find("m_gacha_rewards_panel_RectTransform");
                 for (int i = 0; i < 12; i++)
                     ring.Find("cell" + i).gameObject.AddComponent<RectTransform>();
+            };
+            // The four-beasts wheel: its plate's eight slots and its formulas' cells, each with its beasts, read by position.
+            Engine.Prefabs["UISIXiangMain"] = root =>
+            {
+                Transform plate = root.transform.Find("m_gift_RectTransform"), formulas = root.transform.Find("m_content_RectTransform");
+                for (int i = 0; i < 8; i++)
+                    plate.Find("slot" + i);
+                for (int i = 0; i < 5; i++)
+                {
+                    Transform beasts = formulas.Find("formula" + i).Find("m_itemContent_RectTransform");
+                    beasts.gameObject.AddComponent<RectTransform>();
+                    for (int j = 0; j < 6; j++)
+                        beasts.Find("beast" + j);
+                }
             };
             Engine.Prefabs["UIActivityPuzzleView"] = root =>
             {

@@ -1,9 +1,9 @@
 // Plain stand-in for the game server's Bajie wheel, an event of the seasonal collection (dizhu "acBaJieZP",
 // "acPlayBaJieZP"), a part of CardGameServer. The wheel's twelve cells hold coin prizes (BajieGrids); its top prize, the
-// Bajie role, is not won here. Each player holds BajieRaffleCoins raffle coin (more are bought through billing, which
-// answers unpaid). A single or continuous draw that the player's coins allow uses one, picks a cell at random and pays
-// its coins, with no collection event; without a coin the draw is refused (code 2: the client offers the coins' pack)
-// and nothing is picked. A stop ends a continuous run with nothing more.
+// Bajie role, is not won here. Each player holds BajieRaffleCoins raffle coin, for this wheel and the four-beasts wheel
+// (more are bought through billing, which answers unpaid). A single or continuous draw that the player's coins allow
+// uses one, picks a cell at random and pays its coins, with no collection event; without a coin the draw is refused
+// (code 2: the client offers the coins' pack) and nothing is picked. A stop ends a continuous run with nothing more.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;

@@ -1,7 +1,7 @@
 // Plain stand-in for the game server's feature families, a part of CardGameServer: the requests of mail, sign-in,
 // welfare, rules, ranks, the battle pass, the lucky wheel, videos and seasonal events go to their parts
 // (CardGameServer.Mail.cs, .SignIn.cs, .Welfare.cs, .Rules.cs, .Rank.cs, .BattlePass.cs, .Turntable.cs, .Video.cs,
-// .Activity.cs, .Privilege.cs, .TurntableGame.cs, .BajieTurnTable.cs). A part can follow
+// .Activity.cs, .Privilege.cs, .TurntableGame.cs, .BajieTurnTable.cs, .SiXiangTurnTable.cs). A part can follow
 // its reply with the server's own messages (Push: an update_notify after a reward).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -41,6 +41,8 @@ namespace GameServer
                 AnswerVideo(action, result);
             else if (IsBajieRequest(cmd, action))
                 AnswerBajie(action, parameters, result, player, userId);
+            else if (IsSiXiangRequest(cmd, action))
+                AnswerSiXiang(action, parameters, result, player, userId);
             else if (IsActivityRequest(cmd, action))
                 AnswerActivity(action, parameters, result, player, userId);
             else

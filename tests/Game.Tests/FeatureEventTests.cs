@@ -211,7 +211,8 @@ namespace Game.Tests
         /// today's piece is claimed (its reward pops up) and a second claim the same day is refused. The Bajie wheel's button
         /// opens the wheel (UIBajieTurnTableView) with the server's cells; its single draw, on the player's raffle coin, runs
         /// the ring to the cell the server picked, whose coins pop up and are paid; a draw with no coin left is refused and
-        /// offers the coins' pack (UIFestivalZPBuy).
+        /// offers the coins' pack (UIFestivalZPBuy). The four-beasts wheel's button opens its window (UISIXiangMain) on the
+        /// server's plate.
         /// </summary>
         [Fact]
         public void TheSeasonalEventsOpenInTurnAndEachGivesItsRewardOnce()
@@ -271,6 +272,17 @@ namespace Game.Tests
             wheelView.OnButtonClick(hunt);
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFestivalZPBuy>(), 5, paced: true));
             Assert.Equal(2, wheel.BajieTurnTableGachaGetPackageResult.code);
+
+            // The four-beasts wheel, the next event: its window with the server's plate.
+            DDZUIMgr.Instance.CloseWindow<UIFestivalZPBuy>();
+            DDZUIMgr.Instance.CloseWindow<UIBajieTurnTableView>();
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            buttons.GetChild(1 + System.Array.IndexOf(GameServer.CardGameServer.ActivityEvents, "si_xiang_zhuan_pan")).GetComponent<UISoundButton>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISIXiangMain>(), 5, paced: true));
+            Assert.Equal(GameServer.CardGameServer.SiXiangSlotChips, Singleton<SiXiangZhuanPanMgr>.Instance.MainData.plateInfo.bottomChips);
+            // The plate shows the slots from the pointer's, the first (slot 0) under it.
+            var slot = DDZUIMgr.Instance.GetWindowView<UISIXiangMain>().m_gift_RectTransform.GetChild(0).GetComponent<SIXiangMain_table_item>();
+            Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(GameServer.CardGameServer.SiXiangSlotChips[0]), slot.m_animalText_Text.text);
         }
 
         /// <summary>

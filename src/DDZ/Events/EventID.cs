@@ -61,9 +61,9 @@ namespace DDZ
         public const int EVENT_PASSUI_ADDREWARD = 800000773;
         public const int EVENT_PERSONALOK = 800000774;
         public const int EVENT_SERVER_SHUTDOWN_HTTP = 800000775;
-        public const int EVENT_SISIANG_ZHUANPAN_DATA = 800000776;
-        public const int EVENT_SISIANG_ZHUANPAN_ENDTURN = 800000777;
-        public const int EVENT_SISIANG_ZHUANPAN_RESET_DRAWNUM = 800000778;
+        public const int EVENT_SISIANG_ZHUANPAN_DATA = 401501;
+        public const int EVENT_SISIANG_ZHUANPAN_ENDTURN = 401505;
+        public const int EVENT_SISIANG_ZHUANPAN_RESET_DRAWNUM = 401502;
         public const int EVENT_SISIANG_ZHUANPAN_SINGLE_END = 800000779;
         public const int EVT_CLOSE_SUB_HALL = 800000780;
         public const int EVT_DEFENDING_ANCHOR_CLOSE = 800000781;
