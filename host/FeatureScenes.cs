@@ -2,7 +2,8 @@
 // windows whose readers take their parts by position or by their kind: the glory road's left tabs (rules, then ranks)
 // stand in its tab list in that order; the puzzle sign-in's claim and unlock buttons are UI objects (RectTransform),
 // which it moves; the fortune wheel's privilege row has its parts (the third, its text, read by position) and the Bajie
-// wheel its ring of cells (UI objects), the four-beasts wheel its plate's slots and its formulas' cells. The references each hands its readers come from the readers (PrefabWiring.cs).
+// wheel its ring of cells (UI objects), the four-beasts wheel its plate's slots and its formulas' cells; the game manual's tier item and scroll
+// view have their sizes. The references each hands its readers come from the readers (PrefabWiring.cs).
 using UnityEngine;
 
 namespace Host
@@ -47,6 +48,12 @@ namespace Host
                     for (int j = 0; j < 6; j++)
                         beasts.Find("beast" + j);
                 }
+            };
+            // The game manual: its tier item and its scroll view with their sizes, as the prefab sizes them.
+            Engine.Prefabs["AnPaiBattlePassView"] = root =>
+            {
+                foreach (var (part, size) in new[] { ("m_AnPaiBattlePassItem_GameObject", new Vector2(200, 400)), ("m_MScrollView_RectTransform", new Vector2(1400, 400)) })
+                    root.transform.Find(part).gameObject.AddComponent<RectTransform>().sizeDelta = size;
             };
             Engine.Prefabs["UIActivityPuzzleView"] = root =>
             {

@@ -1,7 +1,8 @@
 // Plain stand-in for the game server's feature families, a part of CardGameServer: the requests of mail, sign-in,
 // welfare, rules, ranks, the battle pass, the lucky wheel, videos and seasonal events go to their parts
 // (CardGameServer.Mail.cs, .SignIn.cs, .Welfare.cs, .Rules.cs, .Rank.cs, .BattlePass.cs, .Turntable.cs, .Video.cs,
-// .Activity.cs, .Privilege.cs, .TurntableGame.cs, .BajieTurnTable.cs, .SiXiangTurnTable.cs). A part can follow
+// .Activity.cs, .Privilege.cs, .TurntableGame.cs, .BajieTurnTable.cs, .SiXiangTurnTable.cs,
+// .AnPaiBattlePass.cs). A part can follow
 // its reply with the server's own messages (Push: an update_notify after a reward).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -33,6 +34,8 @@ namespace GameServer
                 AnswerBattlePass(action, parameters, result, player, userId);
             else if (IsPrivilegeRequest(cmd, action))
                 AnswerPrivilege(action, parameters, result, player, userId);
+            else if (IsAnPaiRequest(cmd, action))
+                AnswerAnPai(action, parameters, result, player, userId);
             else if (IsTurntableRequest(cmd, action, parameters))
                 AnswerTurntable(action, result, player, userId);
             else if (IsTurntableGameRequest(cmd, action))

@@ -73,6 +73,39 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// From the card games' start, signed in: the lobby's game manual icon opens the dark-cards pass (AnPaiBattlePassView) at
+        /// the player's level (no hand played); the first tier's free reward glows in the list and is claimed (it pops up, the
+        /// tier shows taken); the second tier, not reached, does not glow, and its claim, sent anyway, is refused.
+        /// </summary>
+        [Fact]
+        public void TheGameManualGivesTheRewardOfATierReachedAndRefusesALockedOne()
+        {
+            EndgameTests.StartSignedIn();
+            var manual = MonoSingleton<AnPaiBattlePassMgr>.Instance;
+            PressIcon("gameManual");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<AnPaiBattlePassView>(), 5, paced: true));
+            var view = DDZUIMgr.Instance.GetWindowView<AnPaiBattlePassView>();
+            Assert.Equal("0", view.m_txt_count_Text.text);
+            Assert.Equal(GameServer.CardGameServer.AnPaiTiers, manual.GetMaxLevel());
+
+            // A tier's free reward in the pass's list: the first, reached, glows, and is claimed as its press asks.
+            Transform Free(int tier) => view.m_MScrollView.transform.GetChild(tier).GetChild(0).Find("AnPaiRewardItem");
+            Assert.True(Free(0).Find("m_UIReward_Light_GameObject").gameObject.activeSelf);
+            manual.SendReqSingleReward(0, 0);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIAnPaiRewardPopups>() && manual.GetLevelReward(0)?.recvStat[0] == 1, 5, paced: true));
+
+            // The second, not reached, does not glow (its press shows the reward's tip); its claim, sent anyway, is refused.
+            Assert.False(Free(1).Find("m_UIReward_Light_GameObject").gameObject.activeSelf);
+            int infos = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"gameManualInfo\""));
+            manual.SendReqSingleReward(1, 0);
+            manual.SendReqAnPaiBattlePassInfo();
+            Assert.True(Engine.RunUntil(() => Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"gameManualInfo\"")) == infos + 1, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Assert.Equal(0, manual.GetLevelReward(1).recvStat[0]);
+            Assert.Equal(1, manual.GetLevelReward(0).recvStat[0]);
+        }
+
+        /// <summary>
         /// From the card games' start, signed in: the lobby's privilege button opens the privilege at the player's level (0, no
         /// recharge); its reward is claimed (the reward pops up, the level shows taken) and the next level, not reached, shows
         /// its promote button, no claim: its claim, sent anyway, is refused at the server.
