@@ -15,7 +15,7 @@ namespace GameServer
     public sealed partial class CardGameServer
     {
         public const string ActivityPeriod = "20240315";
-        public static readonly string[] ActivityEvents = { "sign_in", "battle_pass", "ba_jie_zhuan_pan", "si_xiang_zhuan_pan" };
+        public static readonly string[] ActivityEvents = { "sign_in", "battle_pass", "ba_jie_zhuan_pan", "si_xiang_zhuan_pan", "monopoly" };
         public const int PuzzlePieces = 21, PuzzleSmallRewardTarget = 10, PrivilegeLevels = 11;
         public const long PuzzlePieceCoins = 2000;
         public const string PuzzleTakenToday = "Today's piece is taken: come back tomorrow.";

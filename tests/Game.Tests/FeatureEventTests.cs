@@ -245,7 +245,8 @@ namespace Game.Tests
         /// opens the wheel (UIBajieTurnTableView) with the server's cells; its single draw, on the player's raffle coin, runs
         /// the ring to the cell the server picked, whose coins pop up and are paid; a draw with no coin left is refused and
         /// offers the coins' pack (UIFestivalZPBuy). The four-beasts wheel's button opens its window (UISIXiangMain) on the
-        /// server's plate.
+        /// server's plate. The monopoly button opens its window (UIDFWMainView) on the server's map; a roll on the player's
+        /// dice moves the player and pays the cell, a roll with no dice left is refused.
         /// </summary>
         [Fact]
         public void TheSeasonalEventsOpenInTurnAndEachGivesItsRewardOnce()
@@ -316,6 +317,27 @@ namespace Game.Tests
             // The plate shows the slots from the pointer's, the first (slot 0) under it.
             var slot = DDZUIMgr.Instance.GetWindowView<UISIXiangMain>().m_gift_RectTransform.GetChild(0).GetComponent<SIXiangMain_table_item>();
             Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(GameServer.CardGameServer.SiXiangSlotChips[0]), slot.m_animalText_Text.text);
+
+            // The monopoly board, the last event: its window on the server's map; a roll on the player's dice moves the
+            // player and pays the cell landed on, a roll with no dice left is refused.
+            DDZUIMgr.Instance.CloseWindow<UISIXiangMain>();
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            buttons.GetChild(1 + System.Array.IndexOf(GameServer.CardGameServer.ActivityEvents, "monopoly")).GetComponent<UISoundButton>().onClick.Invoke();
+            var board = MonoSingleton<DaFuWengMgr>.Instance;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDFWMainView>() && board.dfwMapInfoResult != null, 5, paced: true));
+            Assert.Equal(GameServer.CardGameServer.MonopolyGrids, board.dfwMapInfoResult.gridValueList);
+            Assert.Equal(GameServer.CardGameServer.MonopolyDice, board.dfwMapInfoResult.diceCount);
+            chips = FeatureMailTests.Chips();
+            board.SendUseDiceInfo(board.dfwMapInfoResult.mapType, "dice");
+            Assert.True(Engine.RunUntil(() => board.dfwUseDiceInfoResult != null, 5, paced: true));
+            int landed = board.dfwUseDiceInfoResult.location;
+            Assert.Equal(board.dfwUseDiceInfoResult.dicePoint, landed);
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + GameServer.CardGameServer.MonopolyGrids[landed], 5, paced: true));
+            Assert.Equal(0, board.dfwMapInfoResult.diceCount);
+            tip = null;
+            board.SendUseDiceInfo(board.dfwMapInfoResult.mapType, "dice");
+            Assert.True(Engine.RunUntil(() => tip == GameServer.CardGameServer.MonopolyNoDice, 5, paced: true));
+            Assert.Equal(landed, board.dfwUseDiceInfoResult.location);
         }
 
         /// <summary>
