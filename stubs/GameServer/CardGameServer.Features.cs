@@ -2,7 +2,7 @@
 // welfare, rules, ranks, the battle pass, the lucky wheel, videos and seasonal events go to their parts
 // (CardGameServer.Mail.cs, .SignIn.cs, .Welfare.cs, .Rules.cs, .Rank.cs, .BattlePass.cs, .Turntable.cs, .Video.cs,
 // .Activity.cs, .Privilege.cs, .TurntableGame.cs, .BajieTurnTable.cs, .SiXiangTurnTable.cs,
-// .AnPaiBattlePass.cs, .Monopoly.cs). A part can follow
+// .AnPaiBattlePass.cs, .Monopoly.cs, .FireBattlePass.cs). A part can follow
 // its reply with the server's own messages (Push: an update_notify after a reward).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -48,6 +48,8 @@ namespace GameServer
                 AnswerSiXiang(action, parameters, result, player, userId);
             else if (IsMonopolyRequest(cmd, action))
                 AnswerMonopoly(action, parameters, result, player, userId);
+            else if (IsFirePassRequest(cmd, action))
+                AnswerFirePass(action, parameters, result, player, userId);
             else if (IsActivityRequest(cmd, action))
                 AnswerActivity(action, parameters, result, player, userId);
             else

@@ -246,7 +246,8 @@ namespace Game.Tests
         /// the ring to the cell the server picked, whose coins pop up and are paid; a draw with no coin left is refused and
         /// offers the coins' pack (UIFestivalZPBuy). The four-beasts wheel's button opens its window (UISIXiangMain) on the
         /// server's plate. The monopoly button opens its window (UIDFWMainView) on the server's map; a roll on the player's
-        /// dice moves the player and pays the cell, a roll with no dice left is refused.
+        /// dice moves the player and pays the cell, a roll with no dice left is refused. The battle pass's button gives its
+        /// manager the server's pass at the player's level; its first level's free reward is claimed, the second is refused.
         /// </summary>
         [Fact]
         public void TheSeasonalEventsOpenInTurnAndEachGivesItsRewardOnce()
@@ -338,6 +339,20 @@ namespace Game.Tests
             board.SendUseDiceInfo(board.dfwMapInfoResult.mapType, "dice");
             Assert.True(Engine.RunUntil(() => tip == GameServer.CardGameServer.MonopolyNoDice, 5, paced: true));
             Assert.Equal(landed, board.dfwUseDiceInfoResult.location);
+
+            // The battle pass: the manager takes the server's pass at the player's level (its window for this period is not
+            // in the tree); the first level's free reward is claimed and pops up, the second, not reached, is refused.
+            var pass = MonoSingleton<FireBattlePassMgr>.Instance;
+            DDZUIMgr.Instance.CloseWindow<UIDFWMainView>();
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            buttons.GetChild(1 + System.Array.IndexOf(GameServer.CardGameServer.ActivityEvents, "battle_pass")).GetComponent<UISoundButton>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => pass.fireBattlePassRewardPackageResult != null, 5, paced: true));
+            Assert.Equal(1, pass.GetCurrentLevel());
+            pass.SendReqSingleReward(0, 0);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFireBattlePassRewardPopups>() && pass.GetFreeLevelReward(1).recvStat[0] == 1, 5, paced: true));
+            pass.SendReqSingleReward(1, 0);
+            Assert.True(Engine.RunUntil(() => tip == GameServer.CardGameServer.FirePassLocked, 5, paced: true));
+            Assert.Equal(0, pass.GetFreeLevelReward(2).recvStat[0]);
         }
 
         /// <summary>
