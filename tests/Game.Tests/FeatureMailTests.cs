@@ -4,6 +4,7 @@ using System.Linq;
 using DDZ;
 using DDZ.UI;
 using GameServer;
+using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -149,6 +150,49 @@ namespace Game.Tests
             Assert.Contains(volume, SoundMgr.Instance.GetComponentsInChildren<AudioSource>(true).Select(a => a.volume));
         }
 
+        /// <summary>
+        /// At the classic table, entered from the lobby, the chat button opens the server's phrases; a locked privilege
+        /// phrase is refused with its tip and not sent; a free phrase sent shows on the player's own seat.
+        /// </summary>
+        [Fact]
+        public void APhraseSentAtTheClassicTableShowsOnThePlayersSeat()
+        {
+            EndgameTests.StartSignedIn(nameof(APhraseSentAtTheClassicTableShowsOnThePlayersSeat));
+            // The lobby's classic entry, then the secondary hall's first room (its button of event 1).
+            Lobby().GetComponentsInChildren<LobbyEnterBtn>().First(entry => entry.PlayMode == "123").GetComponent<Button>().onClick.Invoke();
+            // The room's entry, once the room layout has set it (its title).
+            SecondaryHallItem room = null;
+            Assert.True(Engine.RunUntil(() => (room = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>()?.GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault()) != null
+                && room.transform.Find("m_title_Text").GetComponent<Text>().text != "", 5, paced: true));
+            // The entry's click cooldown as it shows (MButton.OnEnable) runs out first.
+            Engine.RunUntil(() => false, 1, paced: true);
+            room.GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 1).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD>() && MonoSingleton<JingdianManager>.Instance.mySeatId == 1, 10, paced: true));
+
+            Press(Window<UITableJD>(), "ChatBtn");
+            VoiceBtn[] lines = null;
+            Assert.True(Engine.RunUntil(() => (lines = DDZUIMgr.Instance.GetWindowView<ChatPanelView>()?.GetComponentsInChildren<VoiceBtn>(true)) is { Length: 3 }, 5, paced: true));
+            int sent = Sent("\"action\":\"chat\"");
+            List<string> tips = Tips();
+            Press(Line(lines, "Nice one, partner").transform, "chatBtn");
+            Assert.Equal(new[] { "特权1专属" }, tips);
+            Press(Line(lines, "Well played").transform, "chatBtn");
+            Assert.False(DDZUIMgr.Instance.GetWindowActive<ChatPanelView>());
+
+            // The server's table_chat comes from seat 1, the player's: its head shows the phrase, the others' heads nothing.
+            Assert.True(Engine.RunUntil(() => Said(Seat(1)) == "Well played", 5, paced: true));
+            Assert.Equal("", Said(Seat(2)) + Said(Seat(3)));
+            Assert.Equal(sent + 1, Sent("\"action\":\"chat\""));
+        }
+
+        static JDHeadPlayerInfo Seat(int seatId) => Window<UITableJD>().GetComponentsInChildren<JDHeadPlayerInfo>()
+            .First(head => (int)typeof(JDHeadPlayerInfo).GetField("thisSeatId", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(head) == seatId);
+
+        /// <summary>The chat text a seat's head shows.</summary>
+        static string Said(JDHeadPlayerInfo head) => string.Concat(head.GetComponentsInChildren<UIChatCom>(true).Select(chat => chat.transform.Find("ChatInfo/Text").GetComponent<Text>().text));
+
+        static VoiceBtn Line(VoiceBtn[] lines, string text) => lines.First(line => line.transform.Find("Text").GetComponent<Text>().text == text);
+
         /// <summary>The lobby's welfare button, then the welfare list's entry of that type.</summary>
         static void OpenWelfareEntry(string typeId)
         {
@@ -188,6 +232,12 @@ namespace Game.Tests
             UpdateUserData.Instance.SendMsg_UserInfo();
             Assert.True(Engine.RunUntil(() => UserData.Instance.chip >= 0, 5, paced: true));
             return UserData.Instance.chip;
+        }
+
+        /// <summary>How many requests the game server received that hold this text.</summary>
+        static int Sent(string text)
+        {
+            lock (CardGameStandIns.Server.Requests) return CardGameStandIns.Server.Requests.Count(request => request.Contains(text));
         }
 
         /// <summary>The tips shown from now on.</summary>
