@@ -185,6 +185,40 @@ namespace Game.Tests
             Assert.Equal(sent + 1, Sent("\"action\":\"chat\""));
         }
 
+        /// <summary>
+        /// The rating's feedback window (as the rating window's complaint button opens it): a submit without Chinese
+        /// text is refused with its tip and the window stays; a submit with text closes it with the thanks.
+        /// </summary>
+        [Fact]
+        public void AFeedbackWithoutTextIsRefusedAndOneWithTextIsSent()
+        {
+            EndgameTests.StartSignedIn(nameof(AFeedbackWithoutTextIsRefusedAndOneWithTextIsSent));
+            List<string> tips = Tips();
+            UIFiveStarTipView view = OpenFeedback();
+            MButton submit = view.GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 2);
+            view.m_InputField.text = "   ";
+            submit.onClick.Invoke();
+            Assert.Equal(new[] { "提交失败，请输入文字内容提交哦~" }, tips);
+            Assert.True(DDZUIMgr.Instance.GetWindowActive<UIFiveStarTipView>());
+
+            // The placeholder button has a blank toggle group of its own, which would take the second press for a tab
+            // selected again (MButton.HasBeenClicked); the prefab's submit button is no tab.
+            submit.mButtonGroup.currMButton = null;
+            view.m_InputField.text = "出牌太慢了";
+            submit.onClick.Invoke();
+            Assert.Equal("感谢您的反馈~ 我们会努力改善您的体验！", tips.Last());
+            Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIFiveStarTipView>(), 5, paced: true));
+        }
+
+        static UIFiveStarTipView OpenFeedback()
+        {
+            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIFiveStarTipView>();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFiveStarTipView>(), 5, paced: true));
+            // The buttons' click cooldown as they show (MButton.OnEnable) runs out first.
+            Engine.RunUntil(() => false, 1, paced: true);
+            return DDZUIMgr.Instance.GetWindowView<UIFiveStarTipView>();
+        }
+
         static JDHeadPlayerInfo Seat(int seatId) => Window<UITableJD>().GetComponentsInChildren<JDHeadPlayerInfo>()
             .First(head => (int)typeof(JDHeadPlayerInfo).GetField("thisSeatId", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(head) == seatId);
 
