@@ -219,6 +219,26 @@ namespace Game.Tests
             return DDZUIMgr.Instance.GetWindowView<UIFiveStarTipView>();
         }
 
+        /// <summary>
+        /// The lobby's share window: its share to chats finds WeChat not installed on the host app
+        /// (HallInterface.IsWXAppInstalled), says so, and asks the server for no share.
+        /// </summary>
+        [Fact]
+        public void AShareWithoutWeChatIsRefusedWithItsNotice()
+        {
+            EndgameTests.StartSignedIn(nameof(AShareWithoutWeChatIsRefusedWithItsNotice));
+            // The lobby's share button (UILobbyView.ShareToWx).
+            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<HallShareView>();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<HallShareView>(), 5, paced: true));
+            int asked = Sent("hall_share3");
+            Press(Window<HallShareView>(), "buyBtnB");
+            Transform notice = MonoSingleton<UINoticeTip>.Instance.UIGameObject.transform;
+            Assert.True(notice.gameObject.activeSelf && notice.Find("OneButton").gameObject.activeSelf);
+            Assert.Equal("您手机未安装微信，要安装微信才可以登录哦", notice.Find("Content").GetComponent<Text>().text);
+            Engine.RunUntil(() => false, 1, paced: true);
+            Assert.Equal(asked, Sent("hall_share3"));
+        }
+
         static JDHeadPlayerInfo Seat(int seatId) => Window<UITableJD>().GetComponentsInChildren<JDHeadPlayerInfo>()
             .First(head => (int)typeof(JDHeadPlayerInfo).GetField("thisSeatId", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(head) == seatId);
 
