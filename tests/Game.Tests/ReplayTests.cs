@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using DDZ;
 using DDZ.UI;
 using UnityEngine;
@@ -24,7 +25,9 @@ namespace Game.Tests
             EventCenter.Instance.Register(400000, new Action<object>(done => progress = (float)done));
             var replay = MonoSingleton<ReplayManager>.Instance;
             replay.playSpeed = 4;
-            // The record is seen as its seat 1 saw it: account 10001.
+            // The record is seen as its seat 1 saw it: account 10001, whichever account the test process signed in last
+            // (the table finds the player's seat by the signed-in account).
+            UserData.Instance.userId = 10001;
             replay.ReplayTable("combo_bomb_joker", 10001, Environment.GetEnvironmentVariable("DDZ_REPLAY_URL") + "table_7010001.json");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<ReplayUIComment>(), 10));
             Assert.True(DDZUIMgr.Instance.GetWindowActive<UITableWuWangZha>());
@@ -39,7 +42,8 @@ namespace Game.Tests
             // in seat 1) and played them all, to the hand's end.
             var manager = MonoSingleton<WuWangZhaManager>.Instance;
             Assert.Equal(10001, manager.tableInfo.seat1.uid);
-            Assert.True(Engine.RunUntil(() => manager.actionList.Count == 0, 10, paced: true));
+            Assert.True(Engine.RunUntil(() => manager.actionList.Count == 0, 10, paced: true),
+                "left at the table: " + string.Join(", ", manager.actionList.Select(message => message.Name)));
         }
     }
 }
