@@ -23,7 +23,7 @@ namespace Host
         static string PlayMode => Environment.GetEnvironmentVariable("DDZ_PLAY_MODE") is { Length: > 0 } mode ? mode : "123";
 
         Component waitingFor;
-        float seenAt;
+        float seenAt, tabPressedAt = -2;
         int settlements;
         bool entered, leaving, hinted, exited, called;
 
@@ -77,7 +77,10 @@ namespace Host
                 return ui.GetWindowView<UISecondaryHallView>().GetComponent<UIRuntimeComponents>()?.ButtonList.FirstOrDefault(button => button != null && button.eventID == 2);
             if (ui.GetWindowActive<UISecondaryHallView>() && !entered)
             {
-                var item = ui.GetWindowView<UISecondaryHallView>().GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault();
+                if (ModeTab(ui.GetWindowView<UISecondaryHallView>()) is { } tab) return tab;
+                // The rooms of a tab just chosen come after its fade, after the rooms shown first.
+                if (Time.time - tabPressedAt < 2) return null;
+                var item = ui.GetWindowView<UISecondaryHallView>().GetComponentsInChildren<SecondaryHallItem>().LastOrDefault();
                 return item?.GetComponent<UIRuntimeComponents>()?.ButtonList.FirstOrDefault(button => button != null && button.eventID == 1);
             }
             if (ui.GetWindowActive<UILobbyView>())
@@ -86,9 +89,21 @@ namespace Host
                 if (leaving && !exited)
                     return lobby.GetComponentsInChildren<Button>().FirstOrDefault(button => button.name == "btn_exit" && button.transform.parent.name.StartsWith("ddz_exit_btn"));
                 if (!entered)
-                    return lobby.GetComponentsInChildren<LobbyEnterBtn>().FirstOrDefault(entry => entry.PlayMode == PlayMode)?.GetComponent<Button>();
+                    return lobby.GetComponentsInChildren<LobbyEnterBtn>().FirstOrDefault(entry => entry.PlayMode == HallMode)?.GetComponent<Button>();
             }
             return null;
+        }
+
+        /// <summary>The lobby entry the mode is played from: its own, or that of the hall whose tab it is.</summary>
+        static string HallMode => GameServer.CardGameServer.HallOf.TryGetValue(PlayMode, out string hall) ? hall : PlayMode;
+
+        /// <summary>The secondary hall's tab of the mode when another tab is highlighted, else null.</summary>
+        static MButton ModeTab(UISecondaryHallView hall)
+        {
+            var layout = SecondaryHallMgr.Instance.RoomLayoutResult;
+            int index = layout?.tabInfo?.FindIndex(tab => tab.playMode == PlayMode) ?? -1;
+            if (index < 0 || index == layout.highlightTabIndex || index >= hall.m_TabList_RectTransform.childCount) return null;
+            return hall.m_TabList_RectTransform.GetChild(index).GetComponent<MButton>();
         }
 
         partial void PressingAtPlayTable(Component button);
@@ -131,7 +146,8 @@ namespace Host
                     hinted = false;
                     break;
             }
-            if (button is SecondaryHallItem || button is MButton) entered = true;
+            if (button is SecondaryHallItem || button is MButton && button.transform.parent != FindObjectOfType<DDZUIMgr>().GetWindowView<UISecondaryHallView>()?.m_TabList_RectTransform) entered = true;
+            else if (button is MButton) tabPressedAt = Time.time;
             if (button is MButton mButton) mButton.OnPointerClick(new PointerEventData(EventSystem.current));
             else ((Button)button).onClick.Invoke();
         }

@@ -2,6 +2,7 @@
 // mode whose table is in the client, the replies the login and the lobby's opening ask for (the player's record,
 // empty lists where the server has nothing), and the way to a room (get_room_layout, entry_ticket_animation).
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -104,14 +105,14 @@ namespace GameServer
                     string playMode = (string)parameters?["playMode"] ?? "123";
                     result["roomName"] = playMode;
                     result["highlightTabIndex"] = 0;
-                    result["tabInfo"] = new JsonArray(new JsonObject
+                    result["tabInfo"] = new JsonArray(HallTabs(playMode).Select(mode => (JsonNode)new JsonObject
                     {
-                        ["tabType"] = 1, ["tabName"] = playMode, ["playMode"] = playMode, ["highlightRoomIndex"] = 0,
+                        ["tabType"] = 1, ["tabName"] = mode, ["playMode"] = mode, ["highlightRoomIndex"] = 0,
                         ["roomList"] = new JsonArray(new JsonObject
                         {
-                            ["roomId"] = RoomOf(playMode), ["mixId"] = "", ["name"] = playMode, ["playerCount"] = 3, ["downTip"] = new JsonArray(),
+                            ["roomId"] = RoomOf(mode), ["mixId"] = "", ["name"] = mode, ["playerCount"] = 3, ["downTip"] = new JsonArray(),
                         }),
-                    });
+                    }).ToArray());
                     break;
                 case "dizhu/entry_ticket_animation":
                     JsonNode quickStart = parameters?["quickStartParams"];

@@ -22,6 +22,8 @@ namespace GameServer
             ["123"] = new TableRules(3, 1, 17, 3, 100),
             ["bomb"] = new TableRules(3, 1, 17, 3, 100),
             ["combo_bomb"] = new TableRules(3, 1, 17, 3, 100),
+            ["fkzd"] = new TableRules(3, 1, 17, 3, 100),
+            ["combo_bomb_laizi"] = new TableRules(3, 1, 17, 3, 100),
         };
 
         /// <summary>One hand at a table: seat 1 is the player, the others the server's own.</summary>

@@ -21,6 +21,8 @@ namespace Game.Tests
         {
             ("bomb", "btn_jiesuan_continueGame"),
             ("combo_bomb", "btn_jiesuan_continueGame"),
+            ("fkzd", "btn_jiesuan_continueGame"),
+            ("combo_bomb_laizi", "btn_jiesuan_continueGame"),
         };
 
         [Fact]
