@@ -47,11 +47,10 @@ namespace Host
             var ui = FindObjectOfType<DDZUIMgr>();
             if (ui == null) return null;
             if (NextAtPlayTable(ui) is { } atPlayTable) return atPlayTable;
-            if (ui.GetWindowActive<UIJiesuanJD>())
-                return Shown(ui.GetWindowView<UIJiesuanJD>().transform, settlements == 0 ? "btn_jiesuan_continueGame" : "return");
-            if (ui.GetWindowActive<UITableJD>())
+            if (OpenOf(ui, LandlordSettlements) is { } settlement)
+                return Shown(settlement, settlements == 0 ? "btn_jiesuan_continueGame" : "return");
+            if (OpenOf(ui, LandlordTables.Select(table => table.Table).ToArray()) is { } table)
             {
-                var table = ui.GetWindowView<UITableJD>().transform;
                 if (leaving) return Shown(table, "BtnReturn");
                 if (called && Shown(table, "BtnBawangCall") is { } bawang) return bawang;
                 Transform ops = table.Find("Operatings/MyPlayer/OpParent");
@@ -63,7 +62,7 @@ namespace Host
                     Transform buttons = ops.Find(op);
                     Button hint = Child(buttons, "BtnHint"), pass = Child(buttons, "BtnPass");
                     if (!hinted && hint != null) return hint;
-                    var cards = table.GetComponentsInChildren<JDCardEndgameClickable>();
+                    var cards = HandCards(table);
                     if (pass == null && cards.Length > 0 && !cards.Any(card => card.IsSelected()))
                         // A lead that the hint leaves open: the player touches its lowest card.
                         cards.OrderBy(card => card.cardnum >= 52 ? card.cardnum - 39 : (card.cardnum % 13 + 11) % 13).First().SetSelected(true);
@@ -115,9 +114,7 @@ namespace Host
             // The chips the table shows at the player's seat, as a hand starts and at its settlement.
             if (button.name == "BtnScore_3" || button.name == "btn_jiesuan_continueGame")
             {
-                var table = MonoSingleton<JingdianManager>.Instance;
-                var me = new[] { table.tableInfo.seat1, table.tableInfo.seat2, table.tableInfo.seat3 }[table.mySeatId - 1];
-                Console.WriteLine($"[player] has {me.buyinChip} chips");
+                Console.WriteLine($"[player] has {MyChips(FindObjectOfType<DDZUIMgr>())} chips");
             }
             switch (button.name)
             {

@@ -56,6 +56,7 @@ namespace Host
             RegisterRecordedTables();
             RegisterMatchWindows();
             RegisterFeatures();
+            RegisterLandlordTables();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>

@@ -25,13 +25,30 @@ namespace Host
             Engine.Prefabs["btn_bxp"] = root => root.AddComponent<DDZ.LobbyEnterBtnBxp>();
             Engine.Prefabs["btn_gogogonew"] = root => root.AddComponent<DDZ.LobbyEnterBtnGoGoGo>();
             Engine.Prefabs["btn_gogogonewImg"] = root => root.AddComponent<DDZ.LobbyEnterBtnGoGoGoImg>();
+            Engine.Prefabs["btn_shuangdizhu"] = root => root.AddComponent<DDZ.LobbyEnterBtnShuangDiZhu>();
             // The settlement's peak-match button and one result row for each seat.
             Engine.Prefabs["UIJiesuanJD"] = root =>
             {
                 root.transform.Find("ContentRoot/BtnsParent/BtnDianFengSai").gameObject.AddComponent<UnityEngine.UI.Button>();
                 for (int row = 1; row <= 3; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
             };
-            Engine.Prefabs["UIJiesuanPDK"] = Engine.Prefabs["UIJiesuanJD"];
+            foreach (string settlement in new[] { "UIJiesuanPDK", "UIJiesuanWuWangZha", "UIJiesuanDLJD", "UIJiesuanLWD", "UIJiesuanErDou", "UIJiesuanTDLZ" })
+                Engine.Prefabs[settlement] = Engine.Prefabs["UIJiesuanJD"];
+        }
+
+        /// <summary>The other landlord tables' top bars: a slot for each base card (normal4's eight), as on the classic table, beside the parts registered before.</summary>
+        static void RegisterLandlordTables()
+        {
+            foreach (string table in new[] { "UITableWuWangZha", "UITableJD_DoubleLandlord", "UITableErdou", "UITableTDLZ", "UITableLongWangDou", "UITableBigBang", "UITableNormal4" })
+            {
+                Engine.Prefabs.TryGetValue(table, out System.Action<GameObject> before);
+                Engine.Prefabs[table] = root =>
+                {
+                    before?.Invoke(root);
+                    string slots = table == "UITableNormal4" ? "TopParent/DownCards/Cards/card" : "TopParent/TopCenter/DownCards/Cards/card";
+                    for (int i = 0; i < (table == "UITableNormal4" ? 8 : 3); i++) root.transform.Find(slots + i);
+                };
+            }
         }
 
         /// <summary>The table's effect controller, its table references unset: the table hands itself over (initView).</summary>

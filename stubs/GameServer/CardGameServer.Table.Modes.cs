@@ -1,7 +1,10 @@
-// The card-game server stand-in's landlord modes without a lobby entry of their own (not rebuilt): each is a tab of
-// another mode's secondary hall, after that mode's own tab.
+// The card-game server stand-in's landlord modes beyond the classic (not rebuilt). A mode without a lobby entry of its
+// own is a tab of another mode's secondary hall, after that mode's own tab. The double-landlord table (bomb_shuangdizhu):
+// the seat after the landlord is its partner (game_start's doubleDizhuSeat), the landlord leads (first_out), the two
+// win or lose together, and the player's own win as a landlord ends its hand with game_win_single_dizhu.
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 
 namespace GameServer
 {
@@ -17,5 +20,23 @@ namespace GameServer
         /// <summary>The tabs of a mode's secondary hall: the mode, then the modes played from it.</summary>
         static IEnumerable<string> HallTabs(string playMode) =>
             new[] { playMode }.Concat(HallOf.Where(mode => mode.Value == playMode).Select(mode => mode.Key));
+
+        /// <summary>Whether the seat is on the landlord's side.</summary>
+        static bool Landlord(Table table, int seat) => seat == table.dizhu || seat == table.partner;
+
+        /// <summary>game_start as the mode sends it; the double-landlord table names the partner, then who leads.</summary>
+        static JsonObject DoubleLandlordStart(Table table, JsonObject gameStart, List<JsonObject> replies)
+        {
+            if (table.playMode != "bomb_shuangdizhu") return gameStart;
+            table.partner = table.Next(table.dizhu);
+            gameStart["result"]["isDoubleDizhu"] = 0;
+            gameStart["result"]["stat"]["doubleDizhuSeat"] = table.partner;
+            replies.Add(gameStart);
+            return Message("table_call", "first_out", new JsonObject { ["seatId"] = table.dizhu, ["firstOutSeat"] = table.dizhu });
+        }
+
+        /// <summary>The settlement's action: the double-landlord player's own win as a landlord is its own.</summary>
+        static string WinAction(Table table, int winner) =>
+            table.playMode == "bomb_shuangdizhu" && winner == 1 && Landlord(table, 1) ? "game_win_single_dizhu" : "game_win";
     }
 }

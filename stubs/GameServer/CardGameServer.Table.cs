@@ -24,6 +24,8 @@ namespace GameServer
             ["combo_bomb"] = new TableRules(3, 1, 17, 3, 100),
             ["fkzd"] = new TableRules(3, 1, 17, 3, 100),
             ["combo_bomb_laizi"] = new TableRules(3, 1, 17, 3, 100),
+            ["combo_bomb_joker"] = new TableRules(3, 1, 17, 3, 100),
+            ["bomb_shuangdizhu"] = new TableRules(3, 1, 17, 3, 100),
         };
 
         /// <summary>One hand at a table: seat 1 is the player, the others the server's own.</summary>
@@ -38,7 +40,7 @@ namespace GameServer
             public List<int>[] hands;
             public List<JsonArray>[] outCards;
             public List<int> baseCards;
-            public int firstSeat, dizhu, call, callsMade, nowop, topseat, topCardTypeId, ccrc, bombs;
+            public int firstSeat, dizhu, partner, call, callsMade, nowop, topseat, topCardTypeId, ccrc, bombs;
             public List<int> topcard = new List<int>();
             public bool[] played;
             public bool over;
@@ -175,7 +177,7 @@ namespace GameServer
             stat["call"] = table.call;
             stat["bcdesc"] = "";
             stat["bcmulti"] = 1;
-            replies.Add(Message("table_call", "game_start", new JsonObject { ["stat"] = stat, ["myCardNote"] = new JsonArray() }));
+            replies.Add(DoubleLandlordStart(table, Message("table_call", "game_start", new JsonObject { ["stat"] = stat, ["myCardNote"] = new JsonArray() }), replies));
             Log?.Invoke($"[game server] seat {table.dizhu} is the landlord");
             BawangStart(table, replies);
         }
@@ -212,7 +214,8 @@ namespace GameServer
         {
             if (PlayTables.ContainsKey(table.playMode)) { WinPlay(table, winner, replies); return; }
             table.over = true;
-            bool dizhuWins = winner == table.dizhu;
+            bool dizhuWins = Landlord(table, winner);
+            int landlords = table.partner == 0 ? 1 : 2;
             bool spring = Enumerable.Range(1, table.rules.Seats).All(s => s == winner || !table.played[s]);
             long multi = table.call << table.bombs;
             if (spring) multi *= 2;
@@ -230,11 +233,11 @@ namespace GameServer
             var levels = new JsonArray();
             for (int seat = 1; seat <= table.rules.Seats; seat++)
             {
-                bool isDizhu = seat == table.dizhu;
-                long delta = table.rules.BaseChips * multi * (isDizhu ? table.rules.Seats - 1 : 1) * (isDizhu == dizhuWins ? 1 : -1);
+                bool isDizhu = Landlord(table, seat);
+                long delta = table.rules.BaseChips * multi * (isDizhu ? table.rules.Seats - landlords : landlords) * (isDizhu == dizhuWins ? 1 : -1);
                 table.chips[seat] += delta;
                 result["seat" + seat] = new JsonArray(delta, table.chips[seat]);
-                seatMulti.Add(multi * (isDizhu ? table.rules.Seats - 1 : 1));
+                seatMulti.Add(multi * (isDizhu ? table.rules.Seats - landlords : landlords));
                 rest.Add(Ids(table.hands[seat]));
                 refund.Add(false);
                 limits.Add(new JsonArray(0, 0));
@@ -249,7 +252,8 @@ namespace GameServer
             result["roles"] = roles;
             result["rolesLevel"] = levels;
             Log?.Invoke($"[game server] seat {winner} has no cards left: the seats' chips move by {string.Join(", ", Enumerable.Range(1, table.rules.Seats).Select(s => result["seat" + s][0].ToString()))}");
-            replies.Add(Message("table_call", "game_win", result));
+            result["winSeat"] = winner;
+            replies.Add(Message("table_call", WinAction(table, winner), result));
         }
 
         /// <summary>The table's state as its messages carry it.</summary>

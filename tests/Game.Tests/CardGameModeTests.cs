@@ -23,6 +23,7 @@ namespace Game.Tests
             ("combo_bomb", "btn_jiesuan_continueGame"),
             ("fkzd", "btn_jiesuan_continueGame"),
             ("combo_bomb_laizi", "btn_jiesuan_continueGame"),
+            ("combo_bomb_joker", "btn_jiesuan_continueGame"),
         };
 
         [Fact]
