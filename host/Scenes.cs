@@ -55,6 +55,7 @@ namespace Host
             RegisterWindows();
             RegisterRecordedTables();
             RegisterMatchWindows();
+            RegisterPlayTables();
             RegisterFeatures();
         }
 

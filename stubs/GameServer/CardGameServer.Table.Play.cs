@@ -13,7 +13,23 @@ namespace GameServer
         public static readonly Dictionary<string, TableRules> PlayTables = new Dictionary<string, TableRules>
         {
             ["pdk"] = new TableRules(3, 1, 16, 0, 10),
+            ["gandengyan"] = new TableRules(4, 1, 5, 0, 10),
         };
+
+        /// <summary>Each mode's own fields, given to its table's messages (cmd, action, result) as they go out.</summary>
+        static readonly Dictionary<string, System.Action<Table, string, string, JsonObject>> PlayMessages = new Dictionary<string, System.Action<Table, string, string, JsonObject>>
+        {
+            ["gandengyan"] = GanDengYanMessage,
+        };
+
+        /// <summary>Gives the replies to a table's request their mode's own fields.</summary>
+        private static void ModeFields(Table table, List<JsonObject> replies)
+        {
+            if (table == null || !PlayMessages.TryGetValue(table.playMode, out var fields)) return;
+            foreach (JsonObject reply in replies)
+                if (reply["result"] is JsonObject result)
+                    fields(table, (string)reply["cmd"], (string)result["action"], result);
+        }
 
         /// <summary>The play starts at once: the first seat is the one that leads.</summary>
         private void StartPlay(Table table, List<JsonObject> replies)

@@ -74,6 +74,7 @@ namespace GameServer
                 replies.Add(GameReady(table));
                 if (PlayTables.ContainsKey(playMode)) StartPlay(table, replies);
                 Turn(table, replies);
+                ModeFields(table, replies);
                 return true;
             }
             if (cmd == "room_leave")
@@ -97,6 +98,7 @@ namespace GameServer
             else
                 return true;
             Turn(at, replies);
+            ModeFields(at, replies);
             return true;
         }
 

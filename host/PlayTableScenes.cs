@@ -1,0 +1,41 @@
+// The prefabs of the tables without the landlord bidding, with the parts their code needs: each lobby entry carries its
+// own button kind; each table carries its effect controller with its table references unset, as the table hands
+// itself over (initView): a blank table there would wake and set up a table of its own; the target task the tables
+// place in their top bar is a UI object.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static void RegisterPlayTables()
+        {
+            Engine.Prefabs["btn_zdy"] = root => root.AddComponent<DDZ.LobbyEnterBtnGDY>();
+            Engine.Prefabs["btn_zhahongYanNew"] = root => root.AddComponent<DDZ.LobbyEnterBtnZhaHongYanSpine>();
+            Engine.Prefabs["UITableGDY"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl));
+            // Its cards' faces are UI objects.
+            foreach (string card in new[] { "GDYCardPrefab", "GDYCardOutPrefab" })
+                Engine.Prefabs[card] = root => root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();
+            // The settlement's result row for each seat.
+            Engine.Prefabs["UIJiesuanGDY"] = root =>
+            {
+                for (int row = 1; row <= 4; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
+            };
+            Engine.Prefabs["targettask"] = root => root.AddComponent<RectTransform>();
+        }
+
+        /// <summary>Adds the table's effect controller with no table views of its own.</summary>
+        static void EffectController(GameObject root, Type controller)
+        {
+            Component fx = root.AddComponent(controller);
+            foreach (FieldInfo field in controller.GetFields())
+                if (typeof(DDZ.UI.UIBaseView).IsAssignableFrom(field.FieldType) && field.GetValue(fx) is Component table)
+                {
+                    UnityEngine.Object.DestroyImmediate(table.gameObject, true);
+                    field.SetValue(fx, null);
+                }
+        }
+    }
+}
