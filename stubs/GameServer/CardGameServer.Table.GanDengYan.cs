@@ -1,4 +1,4 @@
-// The card-game server stand-in's gandengyan table (not rebuilt): four seats of five cards from one deck, played as the
+// The card-game server stand-in's gandengyan and zhahongyan tables (not rebuilt): four seats of five cards from one deck, played as the
 // tables without bidding play (CardGameServer.Table.Play.cs), in the fields its table reads: the dealer and the wild
 // cards (the jokers) of game_ready, the trick of next and card (a seat that follows is told it cannot catch: it passes), the
 // cards left in the deck, and game_win's seats as [change, chips, 0, final change, text] with each seat's identity.
@@ -12,6 +12,28 @@ namespace GameServer
     {
         /// <summary>The wild cards: the two jokers.</summary>
         static readonly int[] Jokers = { 52, 53 };
+
+        /// <summary>Gives a zhahongyan table's messages gandengyan's fields, and its game_win the table it settles, the seats
+        /// out in order and each seat's [change, chips].</summary>
+        private static void ZhaHongYanMessage(Table table, string cmd, string action, JsonObject result)
+        {
+            GanDengYanMessage(table, cmd, action, result);
+            if (action != "game_win") return;
+            int winner = (int)result["firstWinSeatId"];
+            result["tableId"] = table.tableId;
+            result["winSeatId"] = winner;
+            result["winSeqDict"] = new JsonObject { [winner.ToString()] = 1 };
+            result["isShowWindow"] = true;
+            var settled = new JsonArray();
+            var chips = new JsonObject();
+            for (int seat = 1; seat <= table.rules.Seats; seat++)
+            {
+                settled.Add(seat);
+                chips[seat.ToString()] = new JsonArray(result["seat" + seat][0].DeepClone(), result["seat" + seat][1].DeepClone());
+            }
+            result["settleSeatIds"] = settled;
+            result["winLoseChips"] = chips;
+        }
 
         /// <summary>Gives a gandengyan table's messages the fields its table reads.</summary>
         private static void GanDengYanMessage(Table table, string cmd, string action, JsonObject result)

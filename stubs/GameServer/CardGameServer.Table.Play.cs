@@ -14,12 +14,14 @@ namespace GameServer
         {
             ["pdk"] = new TableRules(3, 1, 16, 0, 10),
             ["gandengyan"] = new TableRules(4, 1, 5, 0, 10),
+            ["zhahongyan"] = new TableRules(4, 1, 5, 0, 10),
         };
 
         /// <summary>Each mode's own fields, given to its table's messages (cmd, action, result) as they go out.</summary>
         static readonly Dictionary<string, System.Action<Table, string, string, JsonObject>> PlayMessages = new Dictionary<string, System.Action<Table, string, string, JsonObject>>
         {
             ["gandengyan"] = GanDengYanMessage,
+            ["zhahongyan"] = ZhaHongYanMessage,
         };
 
         /// <summary>Gives the replies to a table's request their mode's own fields.</summary>
