@@ -78,6 +78,7 @@ namespace GameServer
                 replies.Add(GameReady(table));
                 if (PlayTables.ContainsKey(playMode)) StartPlay(table, replies);
                 Turn(table, replies);
+                ModeFields(table, replies);
                 return true;
             }
             if (cmd == "room_leave")
@@ -101,6 +102,7 @@ namespace GameServer
             else
                 return true;
             Turn(at, replies);
+            ModeFields(at, replies);
             return true;
         }
 
