@@ -19,6 +19,13 @@ namespace Host
                 tabs.Find("ruleTab");
                 tabs.Find("rankTab");
             };
+            // The bag's decoration rows: the row cell its scroller copies, three items a row.
+            Engine.Prefabs["UIBagMain"] = root =>
+            {
+                Transform cell = root.transform.Find("m_haveDecoration_RectTransform/DecorationCell");
+                cell.gameObject.AddComponent<DDZ.UI.DecorationInGameListItem>();
+                for (int i = 0; i < 3; i++) cell.Find("item" + i);
+            };
             Engine.Prefabs["UIActivityPuzzleView"] = root =>
             {
                 foreach (string button in new[] { "objClaimBtn", "objUnlockBtn" })

@@ -64,7 +64,7 @@ namespace Game.Tests
         /// From the card games' start, signed in: the bag opens on its tab with the player's head frames, the first shown;
         /// its use button wears it (a second press while the wear is under way sends nothing), and the bag shows it worn.
         /// </summary>
-        [Fact(Skip = "the preview's use button sends no wear request since the feature families were joined; open")]
+        [Fact]
         public void TheBagWearsAHeadFrame()
         {
             EndgameTests.StartSignedIn();
