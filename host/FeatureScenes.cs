@@ -1,7 +1,7 @@
-// The card games' feature windows: the prefabs their lists load by path, with the parts each carries (mail); the
-// windows whose readers take their parts by position or by their kind: the glory road's left tabs (rules, then ranks)
-// stand in its tab list in that order; the puzzle sign-in's claim and unlock buttons are UI objects (RectTransform),
-// which it moves. The references each hands its readers come from the readers (PrefabWiring.cs).
+// The card games' feature windows: the prefabs their lists load by path, with the parts each carries (mail, the bag's
+// rows); the windows whose readers take their parts by position or by their kind: the glory road's left tabs (rules,
+// then ranks) stand in its tab list in that order; the puzzle sign-in's claim and unlock buttons are UI objects
+// (RectTransform), which it moves. The references each hands its readers come from the readers (PrefabWiring.cs).
 using UnityEngine;
 
 namespace Host
@@ -19,12 +19,13 @@ namespace Host
                 tabs.Find("ruleTab");
                 tabs.Find("rankTab");
             };
-            // The bag's decoration rows: the row cell its scroller copies, three items a row.
+            // The bag's rows: the row cells its scrollers copy, three decorations or four props a row.
             Engine.Prefabs["UIBagMain"] = root =>
             {
                 Transform cell = root.transform.Find("m_haveDecoration_RectTransform/DecorationCell");
                 cell.gameObject.AddComponent<DDZ.UI.DecorationInGameListItem>();
                 for (int i = 0; i < 3; i++) cell.Find("item" + i);
+                for (int i = 0; i < 4; i++) root.transform.Find("m_haveProp_GameObject/propList/item" + i);
             };
             Engine.Prefabs["UIActivityPuzzleView"] = root =>
             {

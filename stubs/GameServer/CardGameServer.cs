@@ -145,7 +145,7 @@ namespace GameServer
                 else if (IsStoreRequest(cmd, action))
                     AnswerStore(cmd, action, parameters, result, replies);
                 else if (IsBagRequest(cmd, action))
-                    AnswerBag(cmd, action, parameters, result, userId, replies);
+                    AnswerBag(cmd, action, parameters, result, userId, player, replies);
                 else if (IsRedeemRequest(cmd, action, parameters))
                     AnswerRedeem(cmd, parameters, result, userId, player, replies);
                 else if (cmd == "changeName")

@@ -319,7 +319,9 @@ namespace UnityEngine
                              && typeof(Object).IsAssignableFrom(f.FieldType.GetGenericArguments()[0]))
                     {
                         var copy = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
-                        foreach (object e in list) copy.Add(e is Object eo && map.TryGetValue(eo, out Object m) ? m : e);
+                        // A list the engine does not serialize (private, not [SerializeField]) starts empty in the copy.
+                        if (!f.IsNotSerialized && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null))
+                            foreach (object e in list) copy.Add(e is Object eo && map.TryGetValue(eo, out Object m) ? m : e);
                         f.SetValue(c, copy);
                     }
                 }

@@ -62,10 +62,11 @@ namespace Game.Tests
 
         /// <summary>
         /// From the card games' start, signed in: the bag opens on its tab with the player's head frames, the first shown;
-        /// its use button wears it (a second press while the wear is under way sends nothing), and the bag shows it worn.
+        /// its use button wears it (a second press while the wear is under way sends nothing), and the bag shows it worn. Its
+        /// props tab lists the player's lucky boxes; using one opens it: its coins come, and the bag holds one less.
         /// </summary>
         [Fact]
-        public void TheBagWearsAHeadFrame()
+        public void TheBagWearsAHeadFrameAndOpensABox()
         {
             EndgameTests.StartSignedIn();
             // The red points, as the lobby asks for them as it opens; then the lobby's bottom bar bag button (OnClickLobbyBag).
@@ -86,6 +87,28 @@ namespace Game.Tests
                 && !preview.m_btn_use_MButton.enabled, 5, paced: true));
             Assert.Equal(sent + 1, Requests("decoration"));
             Assert.False(preview.m_touse_GameObject.activeSelf);
+
+            // The props tab (its left tab pressed) lists the player's lucky boxes; a box's use button opens one: its coins
+            // pop up and come to the player, and the bag holds one box less; the last one opened, the tab is empty.
+            var bag = DDZUIMgr.Instance.GetWindowView<UIBagMain>();
+            var props = bag.GetComponentsInChildren<UIBagOrStoreTabItemLeft>(true).Single(t => t.itemData?.defaultChildTabId == CardGameServer.PropTab);
+            var press = new GameObject("UIBagTabItemLeft").AddComponent<MButton>();
+            press.eventID = 1;
+            props.OnButtonClick(press);
+            long chip = 0;
+            for (int left = CardGameServer.StartingBoxes; left > 0; left--)
+            {
+                BagPropItem box = null;
+                Assert.True(Engine.RunUntil(() => decorations.showItemInfo.Count == 1 && decorations.showItemInfo[0][0].count == left
+                    && (box = bag.GetComponentsInChildren<BagPropItem>(true).FirstOrDefault(i => i.name == CardGameServer.LuckyBox.id.ToString() && i.gameObject.activeSelf)) != null, 10, paced: true));
+                box.transform.Find("btn_use").GetComponent<Button>().onClick.Invoke();
+                // The player's record comes again after the reward (the first time: the coins the player has, unknown before).
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>()
+                    && (chip == 0 ? UserData.Instance.chip > 0 : UserData.Instance.chip == chip + CardGameServer.BoxCoins), 10, paced: true));
+                chip = UserData.Instance.chip;
+                DDZUIMgr.Instance.CloseWindow<UIRewardPopupsView>();
+            }
+            Assert.True(Engine.RunUntil(() => decorations.showItemInfo.Count == 0, 10, paced: true));
         }
 
         /// <summary>
