@@ -1,12 +1,12 @@
 // Plain stand-in for the game server's bag and decorations (item "tabInfo", "open", decoration "oneKindItemInfo",
 // "wear", "all_wear"), a part of CardGameServer. The bag has two tabs, the head frames (decoration tab 3) and the props
-// (tab 100); each player owns the head frames of OwnedHeadFrames, none worn at first, and StartingBoxes lucky boxes.
-// Opening a box the player holds (item "open" of its id) takes one from the bag and gives its coins to the player's
-// record: the rewards are shown (show_box_rewards), the props tab and the record sent again; a box the player does not
-// hold gives nothing. Wearing one the player owns wears it alone in its tab
-// (errorCode 0) and sends the tab's items again after the reply, as the bag shows them; wearing one the player does
-// not own is refused (errorCode 1, the reason). The hall's red points (hall "query_red_point_state") report the
-// decorations' when asked: nothing new to claim.
+// (tab 100). Each player owns the head frames of OwnedHeadFrames, none worn at first, the avatars of OwnedAvatars
+// (tab 8), the first worn at first, and StartingBoxes lucky boxes. Wearing a decoration the player owns wears it alone
+// in its tab (errorCode 0) and sends the tab's items again after the reply, as the bag shows them; wearing one the
+// player does not own is refused (errorCode 1, the reason). Opening a box the player holds (item "open" of its id)
+// takes one from the bag and gives its coins to the player's record: the rewards are shown (show_box_rewards), the
+// props tab and the record sent again; a box the player does not hold gives nothing. The hall's red points (hall
+// "query_red_point_state") report the decorations' when asked: nothing new to claim.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -15,12 +15,16 @@ namespace GameServer
 {
     public sealed partial class CardGameServer
     {
-        public const int HeadFrameTab = 3;
+        public const int HeadFrameTab = 3, AvatarTab = 8;
 
         /// <summary>The head frames each player owns: (item id, kind id, name).</summary>
         public static readonly (long id, int kindId, string name)[] OwnedHeadFrames = { (1, 30001, "gold frame"), (2, 30002, "jade frame") };
 
-        private readonly Dictionary<int, long> wornHeadFrames = new Dictionary<int, long>();
+        /// <summary>The avatars each player owns: (item id, kind id, name).</summary>
+        public static readonly (long id, int kindId, string name)[] OwnedAvatars = { (21, 80001, "sun"), (22, 80002, "moon") };
+
+        /// <summary>The item each player wears in a tab.</summary>
+        private readonly Dictionary<(int userId, int tab), long> wornDecorations = new Dictionary<(int, int), long>();
 
         public const int PropTab = 100;
 
@@ -33,18 +37,26 @@ namespace GameServer
         private static bool IsBagRequest(string cmd, string action)
             => (cmd == "item" && (action == "tabInfo" || action == "open")) || (cmd == "hall" && action == "query_red_point_state") || (cmd == "decoration" && (action == "oneKindItemInfo" || action == "wear" || action == "all_wear"));
 
-        private static JsonObject HeadFrame((long id, int kindId, string name) frame, long worn) => new JsonObject
+        /// <summary>The decorations a player owns in a tab.</summary>
+        private static (long id, int kindId, string name)[] Owned(int tab)
+            => tab == HeadFrameTab ? OwnedHeadFrames : tab == AvatarTab ? OwnedAvatars : new (long, int, string)[0];
+
+        private long Worn(int userId, int tab)
         {
-            ["id"] = frame.id, ["kindId"] = frame.kindId, ["tabId"] = HeadFrameTab, ["displayName"] = frame.name, ["desc"] = "",
-            ["pic"] = "", ["units"] = "", ["count"] = 1, ["own"] = 1, ["isWore"] = worn == frame.id ? 1 : 0,
+            lock (wornDecorations)
+                return wornDecorations.TryGetValue((userId, tab), out long id) ? id : tab == AvatarTab ? OwnedAvatars[0].id : 0;
+        }
+
+        private static JsonObject Decoration((long id, int kindId, string name) item, int tab, long worn) => new JsonObject
+        {
+            ["id"] = item.id, ["kindId"] = item.kindId, ["tabId"] = tab, ["displayName"] = item.name, ["desc"] = "",
+            ["pic"] = "", ["units"] = "", ["count"] = 1, ["own"] = 1, ["isWore"] = worn == item.id ? 1 : 0,
         };
 
         /// <summary>Answers a bag or decoration request.</summary>
         private void AnswerBag(string cmd, string action, JsonNode parameters, JsonObject result, int userId, Player player, List<JsonObject> replies)
         {
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });
-            long worn;
-            lock (wornHeadFrames) wornHeadFrames.TryGetValue(userId, out worn);
             int boxes;
             lock (boxesOpened) boxes = StartingBoxes - boxesOpened.GetValueOrDefault(userId);
             switch (action)
@@ -67,6 +79,7 @@ namespace GameServer
                     break;
                 case "oneKindItemInfo":
                     int tabId = (int?)parameters?["tabId"] ?? 0;
+                    long worn = Worn(userId, tabId);
                     result["decorationInfo"] = new JsonObject
                     {
                         ["tabId"] = tabId, ["products"] = new JsonArray(),
@@ -76,7 +89,7 @@ namespace GameServer
                                 ["id"] = LuckyBox.id, ["kindId"] = LuckyBox.kindId, ["tabId"] = PropTab, ["displayName"] = LuckyBox.name, ["desc"] = "",
                                 ["pic"] = "", ["units"] = "", ["count"] = boxes, ["own"] = 1, ["isWore"] = 0, ["showDesButton"] = 0,
                             }).ToArray())
-                            : new JsonArray(OwnedHeadFrames.Where(f => tabId == HeadFrameTab).Select(f => (JsonNode)HeadFrame(f, worn)).ToArray()),
+                            : new JsonArray(Owned(tabId).Select(f => (JsonNode)Decoration(f, tabId, worn)).ToArray()),
                     };
                     break;
                 case "open":
@@ -92,17 +105,18 @@ namespace GameServer
                     Then(replies, "user_info", null, userId, parameters);
                     break;
                 case "all_wear":
-                    result["all_wear"] = new JsonArray(OwnedHeadFrames.Where(f => f.id == worn).Select(f => (JsonNode)HeadFrame(f, worn)).ToArray());
+                    result["all_wear"] = new JsonArray(new[] { HeadFrameTab, AvatarTab }
+                        .SelectMany(tab => Owned(tab).Where(f => f.id == Worn(userId, tab)).Select(f => (JsonNode)Decoration(f, tab, f.id))).ToArray());
                     break;
                 case "wear":
                     long itemId = (long?)parameters?["itemId"] ?? 0;
-                    bool owned = OwnedHeadFrames.Any(f => f.id == itemId);
-                    result["result"] = owned;
-                    result["errorCode"] = owned ? 0 : 1;
-                    result["errorMsg"] = owned ? "worn" : $"item {itemId} is not in the bag";
-                    if (!owned) break;
-                    lock (wornHeadFrames) wornHeadFrames[userId] = itemId;
-                    Then(replies, "decoration", new JsonObject { ["action"] = "oneKindItemInfo", ["tabId"] = HeadFrameTab }, userId, parameters);
+                    int tab = new[] { HeadFrameTab, AvatarTab }.FirstOrDefault(t => Owned(t).Any(f => f.id == itemId));
+                    result["result"] = tab != 0;
+                    result["errorCode"] = tab != 0 ? 0 : 1;
+                    result["errorMsg"] = tab != 0 ? "worn" : $"item {itemId} is not in the bag";
+                    if (tab == 0) break;
+                    lock (wornDecorations) wornDecorations[(userId, tab)] = itemId;
+                    Then(replies, "decoration", new JsonObject { ["action"] = "oneKindItemInfo", ["tabId"] = tab }, userId, parameters);
                     break;
             }
         }

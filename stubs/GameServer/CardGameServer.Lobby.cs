@@ -72,6 +72,13 @@ namespace GameServer
                         ["avatarFrame"] = new JsonArray(), ["avatarPendant"] = new JsonArray(),
                     };
                     break;
+                case "dizhu/get_custom_avatars":
+                    // The avatars the player uploaded: none; the choice offers the upload and the server's avatars.
+                    result["switchOn"] = 1;
+                    result["verifyState"] = 0;
+                    result["wearIndex"] = -1;
+                    result["avatarUrlList"] = new JsonArray();
+                    break;
                 case "dizhu/sfr2_info":
                     result["rewardInfo"] = new JsonArray();
                     result["bannerInfo"] = new JsonArray();

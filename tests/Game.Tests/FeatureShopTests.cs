@@ -114,10 +114,10 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the lobby's avatar opens the profile with the player's record; its rename
         /// button opens the rename window, which refuses an empty name itself, and takes a new one: the server's record
-        /// changes and the lobby shows the new name.
+        /// changes and the lobby shows the new name. Its avatar button opens the avatar choice, where another avatar is worn.
         /// </summary>
         [Fact]
-        public void TheProfileRenamesThePlayer()
+        public void TheProfileRenamesThePlayerAndChangesTheAvatar()
         {
             EndgameTests.StartSignedIn();
             var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
@@ -145,6 +145,24 @@ namespace Game.Tests
             yes.onClick.Invoke();
             Assert.True(Engine.RunUntil(() => UserData.Instance.userName == "Renamed" && !DDZUIMgr.Instance.GetWindowActive<DDZChangeNameView>(), 5, paced: true));
             Assert.Equal("Renamed", lobby.transform.GetComponentsInChildren<Text>(true).First(t => t.name == "txt_userName").text);
+
+            // The avatar button (id selectBtn) opens the avatar choice: the upload, then the player's avatars, the worn one
+            // selected (it has no change button); a press on the other selects it, and its change button wears it.
+            var select = new GameObject("selectBtn").AddComponent<MButton>();
+            select.eventID = 1;
+            profile.OnButtonClick(select);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<PersonalInfoSelectHead>(), 5, paced: true));
+            Transform choice = DDZUIMgr.Instance.GetWindowView<PersonalInfoSelectHead>().transform.Find("ContentRoot/pre_UIStoreItem");
+            Transform heads = choice.Find("node_scrollviewProduct/Viewport/node_content");
+            GameObject change = choice.Find("PanelDes/ButtonChange").gameObject;
+            Assert.Equal(1 + CardGameServer.OwnedAvatars.Length, heads.childCount);
+            Assert.Equal("使用中", heads.GetChild(1).Find("stateText").GetComponent<Text>().text);
+            Assert.False(change.activeSelf);
+            heads.GetChild(2).Find("btn_select_small").GetComponent<Button>().onClick.Invoke();
+            Assert.True(change.activeSelf);
+            change.GetComponent<Button>().onClick.Invoke();
+            var avatars = Singleton<DecorationMgr>.Instance.decorationList[CardGameServer.AvatarTab];
+            Assert.True(Engine.RunUntil(() => avatars.items.Single(i => i.id == CardGameServer.OwnedAvatars[1].id).isWore == 1, 5, paced: true));
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace DDZ
         public const int DISCARD_SHOW_ANI = 800001140;
         public const int DaFuWeng_Close = 800001141;
         public const int DaFuWeng_DiceData = 800001142;
-        public const int EVENT_StoreIndexChange = 800001143;
+        public const int EVENT_StoreIndexChange = 800000806;
         public const int EVENT_UpdateDecorationData = 800001144;
         public const int EndTimeChanged = 400209;
         public const int Event_OnCloseJuheConfirm = 800001145;
