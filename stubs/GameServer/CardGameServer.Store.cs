@@ -1,8 +1,9 @@
 // Plain stand-in for the game server's store (store_config, store, product and the payment's real-name check), a part
 // of CardGameServer. Its catalogue has two tabs: diamond packs bought with money ("diamond", buy_type direct) and coin
 // packs bought with diamonds ("diamond2coin", buy_type exchange). A query for the ways to pay a diamond shortfall
-// names the smallest diamond pack that covers it, with the request's exchange info; a product check lets a catalogue product be bought and refuses any other; the real-name
-// check lets the payment go on. The payment itself is the billing service's, which answers unpaid.
+// names the smallest diamond pack that covers it, with the request's exchange info; a product check lets a catalogue
+// product (or the first-charge gift, CardGameServer.GiftPack.cs) be bought and refuses any other; the real-name check
+// lets the payment go on. The payment itself is the billing service's, which answers unpaid.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -53,7 +54,7 @@ namespace GameServer
                     break;
                 case "check":
                     string productId = (string)parameters?["productId"];
-                    bool onSale = DiamondPacks.Any(p => p.id == productId) || CoinPacks.Any(p => p.id == productId);
+                    bool onSale = DiamondPacks.Any(p => p.id == productId) || CoinPacks.Any(p => p.id == productId) || productId == FirstChargeGift.id;
                     result["canBuy"] = onSale;
                     result["info"] = onSale ? "" : $"{productId} is not on sale";
                     break;

@@ -21,7 +21,8 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the lobby's coin button opens the store on its coin tab with the server's
         /// coin packs; a coin pack costs diamonds the player lacks, so the store offers the diamond pack that covers them
-        /// for money; the player takes it and the billing service answers unpaid: the charge fails and no diamond comes.
+        /// for money; the player takes it and the billing service answers unpaid: the charge fails and no diamond comes. The
+        /// first-charge gift pack's buy ends unpaid the same way.
         /// </summary>
         [Fact]
         public void TheStoreOffersCoinsAndItsPaymentEndsUnpaid()
@@ -58,6 +59,29 @@ namespace Game.Tests
             }
             Assert.Equal(0, UserData.Instance.diamond);
             Assert.True(DDZUIMgr.Instance.GetWindowActive<UIStoreView>());
+
+            // The first-charge gift pack (the lobby's firstChargeV2 icon, open to check_icon_lock): its window offers the
+            // pack for its price; its buy button pays for it through the billing service, which answers unpaid again.
+            DDZUIMgr.Instance.CloseWindow<UIStoreView>();
+            LobbyActivityIconSingle icon = null;
+            Assert.True(Engine.RunUntil(() => (icon = DDZUIMgr.Instance.GetWindowView<UILobbyView>().GetComponentsInChildren<LobbyActivityIconSingle>(true).FirstOrDefault(i => i.name == "firstChargeV2")) != null, 5, paced: true));
+            icon.GetComponent<Button>().onClick.Invoke();
+            UIFirstChargeView gift = null;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFirstChargeView>()
+                && (gift = DDZUIMgr.Instance.GetWindowView<UIFirstChargeView>()).m_PriceText_Text.text == $"{CardGameServer.FirstChargeGift.price} 元", 10, paced: true));
+            EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
+            try
+            {
+                var buy = new GameObject("BuyButton").AddComponent<MButton>();
+                buy.eventID = 3;
+                gift.OnButtonClick(buy);
+                Assert.True(Engine.RunUntil(() => failed == 2, 10, paced: true));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister(LorsanexEventType.ChargeFailed, chargeFailed);
+            }
+            Assert.Equal(0, UserData.Instance.diamond);
         }
 
         /// <summary>
