@@ -21,7 +21,8 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the lobby's coin button opens the store on its coin tab with the server's
         /// coin packs; a coin pack costs diamonds the player lacks, so the store offers the diamond pack that covers them
-        /// for money; the player takes it and the billing service answers unpaid: the charge fails and no diamond comes.
+        /// for money; the player takes it and the billing service answers unpaid: the charge fails and no diamond comes. The
+        /// first-charge gift pack's buy ends unpaid the same way.
         /// </summary>
         [Fact]
         public void TheStoreOffersCoinsAndItsPaymentEndsUnpaid()
@@ -58,14 +59,38 @@ namespace Game.Tests
             }
             Assert.Equal(0, UserData.Instance.diamond);
             Assert.True(DDZUIMgr.Instance.GetWindowActive<UIStoreView>());
+
+            // The first-charge gift pack (the lobby's firstChargeV2 icon, open to check_icon_lock): its window offers the
+            // pack for its price; its buy button pays for it through the billing service, which answers unpaid again.
+            DDZUIMgr.Instance.CloseWindow<UIStoreView>();
+            LobbyActivityIconSingle icon = null;
+            Assert.True(Engine.RunUntil(() => (icon = DDZUIMgr.Instance.GetWindowView<UILobbyView>().GetComponentsInChildren<LobbyActivityIconSingle>(true).FirstOrDefault(i => i.name == "firstChargeV2")) != null, 5, paced: true));
+            icon.GetComponent<Button>().onClick.Invoke();
+            UIFirstChargeView gift = null;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFirstChargeView>()
+                && (gift = DDZUIMgr.Instance.GetWindowView<UIFirstChargeView>()).m_PriceText_Text.text == $"{CardGameServer.FirstChargeGift.price} 元", 10, paced: true));
+            EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
+            try
+            {
+                var buy = new GameObject("BuyButton").AddComponent<MButton>();
+                buy.eventID = 3;
+                gift.OnButtonClick(buy);
+                Assert.True(Engine.RunUntil(() => failed == 2, 10, paced: true));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister(LorsanexEventType.ChargeFailed, chargeFailed);
+            }
+            Assert.Equal(0, UserData.Instance.diamond);
         }
 
         /// <summary>
         /// From the card games' start, signed in: the bag opens on its tab with the player's head frames, the first shown;
-        /// its use button wears it (a second press while the wear is under way sends nothing), and the bag shows it worn.
+        /// its use button wears it (a second press while the wear is under way sends nothing), and the bag shows it worn. Its
+        /// props tab lists the player's lucky boxes; using one opens it: its coins come, and the bag holds one less.
         /// </summary>
-        [Fact(Skip = "the preview's use button sends no wear request since the feature families were joined; open")]
-        public void TheBagWearsAHeadFrame()
+        [Fact]
+        public void TheBagWearsAHeadFrameAndOpensABox()
         {
             EndgameTests.StartSignedIn();
             // The red points, as the lobby asks for them as it opens; then the lobby's bottom bar bag button (OnClickLobbyBag).
@@ -86,15 +111,37 @@ namespace Game.Tests
                 && !preview.m_btn_use_MButton.enabled, 5, paced: true));
             Assert.Equal(sent + 1, Requests("decoration"));
             Assert.False(preview.m_touse_GameObject.activeSelf);
+
+            // The props tab (its left tab pressed) lists the player's lucky boxes; a box's use button opens one: its coins
+            // pop up and come to the player, and the bag holds one box less; the last one opened, the tab is empty.
+            var bag = DDZUIMgr.Instance.GetWindowView<UIBagMain>();
+            var props = bag.GetComponentsInChildren<UIBagOrStoreTabItemLeft>(true).Single(t => t.itemData?.defaultChildTabId == CardGameServer.PropTab);
+            var press = new GameObject("UIBagTabItemLeft").AddComponent<MButton>();
+            press.eventID = 1;
+            props.OnButtonClick(press);
+            long chip = 0;
+            for (int left = CardGameServer.StartingBoxes; left > 0; left--)
+            {
+                BagPropItem box = null;
+                Assert.True(Engine.RunUntil(() => decorations.showItemInfo.Count == 1 && decorations.showItemInfo[0][0].count == left
+                    && (box = bag.GetComponentsInChildren<BagPropItem>(true).FirstOrDefault(i => i.name == CardGameServer.LuckyBox.id.ToString() && i.gameObject.activeSelf)) != null, 10, paced: true));
+                box.transform.Find("btn_use").GetComponent<Button>().onClick.Invoke();
+                // The player's record comes again after the reward (the first time: the coins the player has, unknown before).
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>()
+                    && (chip == 0 ? UserData.Instance.chip > 0 : UserData.Instance.chip == chip + CardGameServer.BoxCoins), 10, paced: true));
+                chip = UserData.Instance.chip;
+                DDZUIMgr.Instance.CloseWindow<UIRewardPopupsView>();
+            }
+            Assert.True(Engine.RunUntil(() => decorations.showItemInfo.Count == 0, 10, paced: true));
         }
 
         /// <summary>
         /// From the card games' start, signed in: the lobby's avatar opens the profile with the player's record; its rename
         /// button opens the rename window, which refuses an empty name itself, and takes a new one: the server's record
-        /// changes and the lobby shows the new name.
+        /// changes and the lobby shows the new name. Its avatar button opens the avatar choice, where another avatar is worn.
         /// </summary>
         [Fact]
-        public void TheProfileRenamesThePlayer()
+        public void TheProfileRenamesThePlayerAndChangesTheAvatar()
         {
             EndgameTests.StartSignedIn();
             var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
@@ -122,6 +169,24 @@ namespace Game.Tests
             yes.onClick.Invoke();
             Assert.True(Engine.RunUntil(() => UserData.Instance.userName == "Renamed" && !DDZUIMgr.Instance.GetWindowActive<DDZChangeNameView>(), 5, paced: true));
             Assert.Equal("Renamed", lobby.transform.GetComponentsInChildren<Text>(true).First(t => t.name == "txt_userName").text);
+
+            // The avatar button (id selectBtn) opens the avatar choice: the upload, then the player's avatars, the worn one
+            // selected (it has no change button); a press on the other selects it, and its change button wears it.
+            var select = new GameObject("selectBtn").AddComponent<MButton>();
+            select.eventID = 1;
+            profile.OnButtonClick(select);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<PersonalInfoSelectHead>(), 5, paced: true));
+            Transform choice = DDZUIMgr.Instance.GetWindowView<PersonalInfoSelectHead>().transform.Find("ContentRoot/pre_UIStoreItem");
+            Transform heads = choice.Find("node_scrollviewProduct/Viewport/node_content");
+            GameObject change = choice.Find("PanelDes/ButtonChange").gameObject;
+            Assert.Equal(1 + CardGameServer.OwnedAvatars.Length, heads.childCount);
+            Assert.Equal("使用中", heads.GetChild(1).Find("stateText").GetComponent<Text>().text);
+            Assert.False(change.activeSelf);
+            heads.GetChild(2).Find("btn_select_small").GetComponent<Button>().onClick.Invoke();
+            Assert.True(change.activeSelf);
+            change.GetComponent<Button>().onClick.Invoke();
+            var avatars = Singleton<DecorationMgr>.Instance.decorationList[CardGameServer.AvatarTab];
+            Assert.True(Engine.RunUntil(() => avatars.items.Single(i => i.id == CardGameServer.OwnedAvatars[1].id).isWore == 1, 5, paced: true));
         }
 
         /// <summary>
