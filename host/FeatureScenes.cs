@@ -1,7 +1,10 @@
 // The card games' feature windows: the prefabs their lists load by path, with the parts each carries (mail, the bag's
 // rows); the windows whose readers take their parts by position or by their kind: the glory road's left tabs (rules,
 // then ranks) stand in its tab list in that order; the puzzle sign-in's claim and unlock buttons are UI objects
-// (RectTransform), which it moves. The references each hands its readers come from the readers (PrefabWiring.cs).
+// (RectTransform), which it moves; the fortune wheel's privilege row has its parts (the third, its text, read by
+// position) and the Bajie wheel its ring of cells (UI objects), the four-beasts wheel its plate's slots and its
+// formulas' cells; the game manual's tier item and scroll view have their sizes. The references each hands its
+// readers come from the readers (PrefabWiring.cs).
 using UnityEngine;
 
 namespace Host
@@ -26,6 +29,40 @@ namespace Host
                 cell.gameObject.AddComponent<DDZ.UI.DecorationInGameListItem>();
                 for (int i = 0; i < 3; i++) cell.Find("item" + i);
                 for (int i = 0; i < 4; i++) root.transform.Find("m_haveProp_GameObject/propList/item" + i);
+            };
+            // The fortune wheel's privilege row: its third child is the row's bonus text.
+            Engine.Prefabs["UITurntableGame"] = root =>
+            {
+                Transform row = root.transform.Find("m_VipItem_GameObject");
+                foreach (string part in new[] { "LineImg", "ImgHighLight", "RewardTxt" })
+                    row.Find(part);
+            };
+            // The Bajie wheel's ring: its twelve cells, UI objects read by position.
+            Engine.Prefabs["UIBajieTurnTableView"] = root =>
+            {
+                Transform ring = root.transform.Find("m_gacha_rewards_panel_RectTransform");
+                for (int i = 0; i < 12; i++)
+                    ring.Find("cell" + i).gameObject.AddComponent<RectTransform>();
+            };
+            // The four-beasts wheel: its plate's eight slots and its formulas' cells, each with its beasts, read by position.
+            Engine.Prefabs["UISIXiangMain"] = root =>
+            {
+                Transform plate = root.transform.Find("m_gift_RectTransform"), formulas = root.transform.Find("m_content_RectTransform");
+                for (int i = 0; i < 8; i++)
+                    plate.Find("slot" + i);
+                for (int i = 0; i < 5; i++)
+                {
+                    Transform beasts = formulas.Find("formula" + i).Find("m_itemContent_RectTransform");
+                    beasts.gameObject.AddComponent<RectTransform>();
+                    for (int j = 0; j < 6; j++)
+                        beasts.Find("beast" + j);
+                }
+            };
+            // The game manual: its tier item and its scroll view with their sizes, as the prefab sizes them.
+            Engine.Prefabs["AnPaiBattlePassView"] = root =>
+            {
+                foreach (var (part, size) in new[] { ("m_AnPaiBattlePassItem_GameObject", new Vector2(200, 400)), ("m_MScrollView_RectTransform", new Vector2(1400, 400)) })
+                    root.transform.Find(part).gameObject.AddComponent<RectTransform>().sizeDelta = size;
             };
             Engine.Prefabs["UIActivityPuzzleView"] = root =>
             {

@@ -15,7 +15,7 @@ namespace GameServer
     public sealed partial class CardGameServer
     {
         public const string ActivityPeriod = "20240315";
-        public static readonly string[] ActivityEvents = { "sign_in", "battle_pass" };
+        public static readonly string[] ActivityEvents = { "sign_in", "battle_pass", "ba_jie_zhuan_pan", "si_xiang_zhuan_pan", "monopoly" };
         public const int PuzzlePieces = 21, PuzzleSmallRewardTarget = 10, PrivilegeLevels = 11;
         public const long PuzzlePieceCoins = 2000;
         public const string PuzzleTakenToday = "Today's piece is taken: come back tomorrow.";
@@ -29,7 +29,7 @@ namespace GameServer
         }
 
         /// <summary>The activity icons the lobby shows (its icon layout's top right, one icon a cell), all open.</summary>
-        public static readonly string[] LobbyIcons = { "doushen", "activityCollection", "firstChargeV2" };
+        public static readonly string[] LobbyIcons = { "doushen", "activityCollection", "firstChargeV2", "gameManual" };
 
         private static JsonArray ActivityIcons() => new JsonArray(LobbyIcons.Select(icon => (JsonNode)new JsonObject
         {

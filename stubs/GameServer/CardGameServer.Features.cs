@@ -1,8 +1,9 @@
 // Plain stand-in for the game server's feature families, a part of CardGameServer: the requests of mail, sign-in,
 // welfare, rules, ranks, the battle pass, the lucky wheel, videos, seasonal events, table chat and the first-charge
 // gift go to their parts (CardGameServer.Mail.cs, .SignIn.cs, .Welfare.cs, .Rules.cs, .Rank.cs, .BattlePass.cs,
-// .Turntable.cs, .Video.cs, .Activity.cs, .Chat.cs, .GiftPack.cs). A part can follow its reply with the server's own
-// messages (Push: an update_notify after a reward).
+// .Turntable.cs, .Video.cs, .Activity.cs, .Chat.cs, .GiftPack.cs, .Privilege.cs, .TurntableGame.cs,
+// .BajieTurnTable.cs, .SiXiangTurnTable.cs, .AnPaiBattlePass.cs, .Monopoly.cs). A part can follow its reply with the
+// server's own messages (Push: an update_notify after a reward).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -31,10 +32,22 @@ namespace GameServer
                 AnswerRank(action, parameters, result, userId);
             else if (IsBattlePassRequest(cmd, action))
                 AnswerBattlePass(action, parameters, result, player, userId);
+            else if (IsPrivilegeRequest(cmd, action))
+                AnswerPrivilege(action, parameters, result, player, userId);
+            else if (IsAnPaiRequest(cmd, action))
+                AnswerAnPai(action, parameters, result, player, userId);
             else if (IsTurntableRequest(cmd, action, parameters))
                 AnswerTurntable(action, result, player, userId);
+            else if (IsTurntableGameRequest(cmd, action))
+                AnswerTurntableGame(action, parameters, result, player, userId);
             else if (IsVideoRequest(cmd, action))
                 AnswerVideo(action, result);
+            else if (IsBajieRequest(cmd, action))
+                AnswerBajie(action, parameters, result, player, userId);
+            else if (IsSiXiangRequest(cmd, action))
+                AnswerSiXiang(action, parameters, result, player, userId);
+            else if (IsMonopolyRequest(cmd, action))
+                AnswerMonopoly(action, parameters, result, player, userId);
             else if (IsActivityRequest(cmd, action))
                 AnswerActivity(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))

@@ -73,6 +73,74 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// From the card games' start, signed in: the lobby's game manual icon opens the dark-cards pass (AnPaiBattlePassView) at
+        /// the player's level (no hand played); the first tier's free reward glows in the list and is claimed (it pops up, the
+        /// tier shows taken); the second tier, not reached, does not glow, and its claim, sent anyway, is refused.
+        /// </summary>
+        [Fact]
+        public void TheGameManualGivesTheRewardOfATierReachedAndRefusesALockedOne()
+        {
+            EndgameTests.StartSignedIn();
+            var manual = MonoSingleton<AnPaiBattlePassMgr>.Instance;
+            PressIcon("gameManual");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<AnPaiBattlePassView>(), 5, paced: true));
+            var view = DDZUIMgr.Instance.GetWindowView<AnPaiBattlePassView>();
+            Assert.Equal("0", view.m_txt_count_Text.text);
+            Assert.Equal(GameServer.CardGameServer.AnPaiTiers, manual.GetMaxLevel());
+
+            // A tier's free reward in the pass's list: the first, reached, glows, and is claimed as its press asks.
+            Transform Free(int tier) => view.m_MScrollView.transform.GetChild(tier).GetChild(0).Find("AnPaiRewardItem");
+            Assert.True(Free(0).Find("m_UIReward_Light_GameObject").gameObject.activeSelf);
+            manual.SendReqSingleReward(0, 0);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIAnPaiRewardPopups>() && manual.GetLevelReward(0)?.recvStat[0] == 1, 5, paced: true));
+
+            // The second, not reached, does not glow (its press shows the reward's tip); its claim, sent anyway, is refused.
+            Assert.False(Free(1).Find("m_UIReward_Light_GameObject").gameObject.activeSelf);
+            int infos = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"gameManualInfo\""));
+            manual.SendReqSingleReward(1, 0);
+            manual.SendReqAnPaiBattlePassInfo();
+            Assert.True(Engine.RunUntil(() => Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"gameManualInfo\"")) == infos + 1, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Assert.Equal(0, manual.GetLevelReward(1).recvStat[0]);
+            Assert.Equal(1, manual.GetLevelReward(0).recvStat[0]);
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's privilege button opens the privilege at the player's level (0, no
+        /// recharge); its reward is claimed (the reward pops up, the level shows taken) and the next level, not reached, shows
+        /// its promote button, no claim: its claim, sent anyway, is refused at the server.
+        /// </summary>
+        [Fact]
+        public void ThePrivilegeGivesTheRewardOfItsLevelAndRefusesALockedOne()
+        {
+            EndgameTests.StartSignedIn();
+            var privilege = MonoSingleton<PrivilegeMgr>.Instance;
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+            lobby.GetComponentsInChildren<Button>(true).First(b => b.name == "Button" && b.transform.parent.name == "BtnVip").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIPrivilege>() && privilege.Info != null, 5, paced: true));
+            Assert.Equal("0", privilege.CurLevel);
+            var view = DDZUIMgr.Instance.GetWindowView<UIPrivilege>();
+            Transform bottom = view.transform.Find("ContentRoot/main/bottom");
+            Assert.True(Engine.RunUntil(() => bottom.Find("claim").gameObject.activeSelf, 5, paced: true));
+
+            bottom.Find("claim/button").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && privilege.IsRewardClaimed(0), 5, paced: true));
+            Assert.True(bottom.Find("already_claim").gameObject.activeSelf);
+
+            // The next level's tab: not reached, its promote button shows and no claim.
+            view.transform.Find("ContentRoot/left/Scroll View/Viewport/Content/privilegeTab1").GetComponent<Button>().onClick.Invoke();
+            Assert.True(bottom.Find("promote").gameObject.activeSelf);
+            Assert.False(bottom.Find("claim").gameObject.activeSelf);
+            int infos = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"dizhu_privilege_info\""));
+            privilege.SendReqClaimReward(1);
+            // The client asks for the info again after the claim's reply: the level is not taken.
+            Assert.True(Engine.RunUntil(() => Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"dizhu_privilege_info\"")) == infos + 1, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Assert.False(privilege.IsRewardClaimed(1));
+            Assert.True(privilege.IsRewardClaimed(0));
+        }
+
+        /// <summary>
         /// From the card games' start, signed in: the lucky wheel's spins come with the red points; the wheel opens, its start
         /// button spins to the prize the server picked, which pops up and is paid out on OK; with no spin left the start
         /// button is refused (the day's spins are used up) and the server is not asked.
@@ -107,6 +175,43 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// From the card games' start, signed in: the fortune wheel opens on the player's entry ticket (as the fortune list's
+        /// get button asks); its draw button spins the wheel to the slot the server picked, whose coins pop up and are paid;
+        /// the luxury wheel's spin, with no bonus coupon, is refused (the coupons are short) and pays nothing.
+        /// </summary>
+        [Fact]
+        public void TheFortuneWheelSpinsToTheServersSlotAndRefusesASpinWithoutCoupons()
+        {
+            EndgameTests.StartSignedIn();
+            var wheel = MonoSingleton<TurntableGameMgr>.Instance;
+            wheel.SendBaseReq(TurntableGameEnterType.Disposable);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITurntableGame>(), 5, paced: true));
+            var view = DDZUIMgr.Instance.GetWindowView<UITurntableGame>();
+            long chips = FeatureMailTests.Chips();
+
+            view.OnButtonClick(view.GetComponentsInChildren<MButton>(true).First(b => b.name == "drawBtnLow"));
+            // The wheel turns, stops on the server's slot and shows the breakdown (its close button held while it shows); its
+            // collect button pops the coins up.
+            Assert.True(Engine.RunUntil(() => wheel.turntableGamePlayResult != null && !view.m_closeTurntableBtn_MButton.interactable, 10, paced: true));
+            Assert.True(view.m_detailPanel_GameObject.activeSelf);
+            TurntableGameRewardPackageResult spin = wheel.turntableGamePlayResult;
+            Assert.InRange(spin.turntableIndex, 0, GameServer.CardGameServer.TurntableGameSlots - 1);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            view.OnButtonClick(view.GetComponentsInChildren<MButton>(true).First(b => b.name == "btnCollect"));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
+            Assert.Equal(spin.reward.count, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + spin.reward.count, 5, paced: true));
+
+            // The luxury wheel's spin, with no coupon: refused, nothing paid.
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            wheel.SendTurnReq(true);
+            Assert.True(Engine.RunUntil(() => tip == "您的加成券不足", 5, paced: true));
+            Assert.Equal(0, wheel.turntableGameResult.buffItem.count);
+            Assert.Equal(chips + spin.reward.count, UserData.Instance.chip);
+        }
+
+        /// <summary>
         /// From the card games' start, signed in: the video collection opens with the server's categories and videos, the
         /// first video is made ready in the player, and its play button plays it to its end (the button comes back).
         /// </summary>
@@ -135,11 +240,16 @@ namespace Game.Tests
 
         /// <summary>
         /// From the card games' start, signed in: the seasonal events' collection opens with the events the server lists, one
-        /// button each; the puzzle sign-in's button opens its window with the server's pieces, today's piece is claimed (its
-        /// reward pops up) and a second claim the same day is refused.
+        /// button each, and each event's window in turn. The puzzle sign-in's button opens its window with the server's pieces,
+        /// today's piece is claimed (its reward pops up) and a second claim the same day is refused. The Bajie wheel's button
+        /// opens the wheel (UIBajieTurnTableView) with the server's cells; its single draw, on the player's raffle coin, runs
+        /// the ring to the cell the server picked, whose coins pop up and are paid; a draw with no coin left is refused and
+        /// offers the coins' pack (UIFestivalZPBuy). The four-beasts wheel's button opens its window (UISIXiangMain) on the
+        /// server's plate. The monopoly button opens its window (UIDFWMainView) on the server's map; a roll on the player's
+        /// dice moves the player and pays the cell, a roll with no dice left is refused.
         /// </summary>
         [Fact]
-        public void TheSeasonalEventsOpenAndTodaysPuzzlePieceIsClaimedOnce()
+        public void TheSeasonalEventsOpenInTurnAndEachGivesItsRewardOnce()
         {
             EndgameTests.StartSignedIn();
             PressIcon("activityCollection");
@@ -169,6 +279,65 @@ namespace Game.Tests
             Engine.RunUntil(() => false, 0.5f, paced: true);
             view.OnButtonClick(claim);
             Assert.Equal("明日才能免费领取拼图块~", tip);
+
+            // The Bajie wheel, the next event, once the piece's reward and the puzzle are closed: its window with the server's cells.
+            UIRewardPopupsMgr.Instance.CloseWindowNormal();
+            DDZUIMgr.Instance.CloseWindow<UIActivityPuzzleView311>();
+            Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
+            long chips = FeatureMailTests.Chips();
+            buttons.GetChild(1 + System.Array.IndexOf(GameServer.CardGameServer.ActivityEvents, "ba_jie_zhuan_pan")).GetComponent<UISoundButton>().onClick.Invoke();
+            var wheel = MonoSingleton<BajieTurnTableMgr>.Instance;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIBajieTurnTableView>() && wheel.BajieTurnTableBasePackageResult != null, 5, paced: true));
+            Assert.Equal(GameServer.CardGameServer.BajieGrids, wheel.BajieTurnTableBasePackageResult.grids.Select(g => g.count));
+
+            var wheelView = DDZUIMgr.Instance.GetWindowView<UIBajieTurnTableView>();
+            // The single draw button (its eventID 2, as the prefab sets it).
+            var hunt = new GameObject("_hunt1_btn").AddComponent<MButton>();
+            hunt.eventID = 2;
+            wheelView.OnButtonClick(hunt);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 15, paced: true));
+            var draw = wheel.BajieTurnTableGachaGetPackageResult;
+            Assert.Equal(GameServer.CardGameServer.BajieGrids[draw.rewardIndex], UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + GameServer.CardGameServer.BajieGrids[draw.rewardIndex], 5, paced: true));
+            Assert.Equal(0, UserData.Instance.raffleCoin);
+
+            // No coin left: the draw is refused and the coins' pack is offered (billing answers unpaid).
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            wheelView.OnButtonClick(hunt);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFestivalZPBuy>(), 5, paced: true));
+            Assert.Equal(2, wheel.BajieTurnTableGachaGetPackageResult.code);
+
+            // The four-beasts wheel, the next event: its window with the server's plate.
+            DDZUIMgr.Instance.CloseWindow<UIFestivalZPBuy>();
+            DDZUIMgr.Instance.CloseWindow<UIBajieTurnTableView>();
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            buttons.GetChild(1 + System.Array.IndexOf(GameServer.CardGameServer.ActivityEvents, "si_xiang_zhuan_pan")).GetComponent<UISoundButton>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISIXiangMain>(), 5, paced: true));
+            Assert.Equal(GameServer.CardGameServer.SiXiangSlotChips, Singleton<SiXiangZhuanPanMgr>.Instance.MainData.plateInfo.bottomChips);
+            // The plate shows the slots from the pointer's, the first (slot 0) under it.
+            var slot = DDZUIMgr.Instance.GetWindowView<UISIXiangMain>().m_gift_RectTransform.GetChild(0).GetComponent<SIXiangMain_table_item>();
+            Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(GameServer.CardGameServer.SiXiangSlotChips[0]), slot.m_animalText_Text.text);
+
+            // The monopoly board, the last event: its window on the server's map; a roll on the player's dice moves the
+            // player and pays the cell landed on, a roll with no dice left is refused.
+            DDZUIMgr.Instance.CloseWindow<UISIXiangMain>();
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            buttons.GetChild(1 + System.Array.IndexOf(GameServer.CardGameServer.ActivityEvents, "monopoly")).GetComponent<UISoundButton>().onClick.Invoke();
+            var board = MonoSingleton<DaFuWengMgr>.Instance;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDFWMainView>() && board.dfwMapInfoResult != null, 5, paced: true));
+            Assert.Equal(GameServer.CardGameServer.MonopolyGrids, board.dfwMapInfoResult.gridValueList);
+            Assert.Equal(GameServer.CardGameServer.MonopolyDice, board.dfwMapInfoResult.diceCount);
+            chips = FeatureMailTests.Chips();
+            board.SendUseDiceInfo(board.dfwMapInfoResult.mapType, "dice");
+            Assert.True(Engine.RunUntil(() => board.dfwUseDiceInfoResult != null, 5, paced: true));
+            int landed = board.dfwUseDiceInfoResult.location;
+            Assert.Equal(board.dfwUseDiceInfoResult.dicePoint, landed);
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + GameServer.CardGameServer.MonopolyGrids[landed], 5, paced: true));
+            Assert.Equal(0, board.dfwMapInfoResult.diceCount);
+            tip = null;
+            board.SendUseDiceInfo(board.dfwMapInfoResult.mapType, "dice");
+            Assert.True(Engine.RunUntil(() => tip == GameServer.CardGameServer.MonopolyNoDice, 5, paced: true));
+            Assert.Equal(landed, board.dfwUseDiceInfoResult.location);
         }
 
         /// <summary>

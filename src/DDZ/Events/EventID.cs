@@ -61,9 +61,9 @@ namespace DDZ
         public const int EVENT_PASSUI_ADDREWARD = 800000773;
         public const int EVENT_PERSONALOK = 800000774;
         public const int EVENT_SERVER_SHUTDOWN_HTTP = 800000775;
-        public const int EVENT_SISIANG_ZHUANPAN_DATA = 800000776;
-        public const int EVENT_SISIANG_ZHUANPAN_ENDTURN = 800000777;
-        public const int EVENT_SISIANG_ZHUANPAN_RESET_DRAWNUM = 800000778;
+        public const int EVENT_SISIANG_ZHUANPAN_DATA = 401501;
+        public const int EVENT_SISIANG_ZHUANPAN_ENDTURN = 401505;
+        public const int EVENT_SISIANG_ZHUANPAN_RESET_DRAWNUM = 401502;
         public const int EVENT_SISIANG_ZHUANPAN_SINGLE_END = 800000779;
         public const int EVT_CLOSE_SUB_HALL = 800000780;
         public const int EVT_DEFENDING_ANCHOR_CLOSE = 800000781;
@@ -197,9 +197,9 @@ namespace DDZ
         public const int TreasureBoxStoreMgr_GetSucceed = 800000895;
         public const int TreasureBoxStoreMgr_RefreshInfo = 800000896;
         public const int TreasureBoxStoreMgr_ShowAnimation = 800000897;
-        public const int TurntableGameMgr_UIActive = 800000898;
-        public const int TurntableGameMgr_UIAnimation = 800000899;
-        public const int TurntableGameMgr_UIRefreshBuff = 800000900;
+        public const int TurntableGameMgr_UIActive = 300601;
+        public const int TurntableGameMgr_UIAnimation = 300600;
+        public const int TurntableGameMgr_UIRefreshBuff = 300602;
         public const int UIGemShopInfoChange = 800000901;
         public const int UIRegressLoginMonthCardItem_SHOW_TIMEDES = 65403;
         public const int UI_CARD_COLLECT_RECEIVE_ICON_MSG = 800000903;
