@@ -1,8 +1,8 @@
 // The prefabs of the matches', friend rooms' and fans matches' windows, with the parts their code counts: the friend
 // room's join pad carries the six slots of a room number (num0 to num5); the fans match list's scroll view has its
-// width; the match table, the friend table and the
-// fans match's table carry their effect controllers with the table references unset, as each table hands itself over
-// (initView): blank tables there would wake and close the table mid-setup.
+// width; the match's reward window has its reward slots; the match table, the friend table and the fans match's table
+// carry the top bar's base-card slots and their effect controllers with the table references unset, as each table
+// hands itself over (initView): blank tables there would wake and close the table mid-setup.
 using UnityEngine;
 
 namespace Host
@@ -18,7 +18,11 @@ namespace Host
                     slots.Find("num" + i);
             };
             foreach (string table in new[] { "UITableMatch", "UIFriendTableJD" })
-                Engine.Prefabs[table] = TableFx;
+                Engine.Prefabs[table] = root =>
+                {
+                    BaseCardSlots(root);
+                    TableFx(root);
+                };
             // The fans match list's scroll view is as wide as the list's art, four cells (FansMatchList.cellItemWidth).
             Engine.Prefabs["FansMatchList"] = root =>
             {
@@ -30,12 +34,24 @@ namespace Host
                 list.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
                 list.ScrollRect.content.SetParent(viewport, false);
             };
+            // The match's reward window: a slot for each reward it shows.
+            Engine.Prefabs["DDZArenaReward"] = root =>
+            {
+                for (int slot = 0; slot < 3; slot++) root.transform.Find("ContentRoot/Node/RewardContent/reward" + slot);
+            };
             Engine.Prefabs["UITableJD_FansMatch"] = root =>
             {
+                BaseCardSlots(root);
                 var fx = root.AddComponent<DDZ.FansMatchJDTableFxCtrl>();
                 if (fx._uiTableFansMatchJD != null) Object.DestroyImmediate(fx._uiTableFansMatchJD.gameObject, true);
                 fx._uiTableFansMatchJD = null;
             };
+        }
+
+        /// <summary>The top bar's three base-card slots, which the landlord's base cards are shown in.</summary>
+        static void BaseCardSlots(GameObject root)
+        {
+            for (int slot = 0; slot < 3; slot++) root.transform.Find("TopParent/TopCenter/DownCards/Cards/card" + slot);
         }
     }
 }

@@ -3,8 +3,13 @@
 // room (ft_create) gets the next six-digit number and keeps its owner and settings; entering it (ft_enter) by its number
 // seats the player at its table (quick_start of table type "friend", room FriendRoom), whose seats fill with the
 // server's own and play a hand as the classic table does (CardGameServer.Table.cs), the table_info carrying the room's
-// number and rounds (ftInfo); a number no room has is refused (ft_enter code -1).
+// number and rounds (ftInfo); a number no room has is refused (ft_enter code -1). The seats score from 0 (the player's
+// chips stay as they are); a hand's end (game_win) carries the room's rounds so far with each seat's score, and the
+// room's tally of wins; it is finished once its rounds (the settings' nRound) are played. The rounds' details
+// (table "get_rounds_info") list each round's scores and the seats.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -19,14 +24,21 @@ namespace GameServer
         {
             public int owner;
             public JsonNode conf;
+            public Table table;
+            public int round;
+            public long startTime;
+            public long[] scores = new long[4];
+            public int[] wins = new int[4];
+            public JsonArray results = new JsonArray();
         }
 
-        private static bool IsFriendRoomRequest(string cmd, string action) => cmd == "dizhu" && action.StartsWith("ft_");
+        private static bool IsFriendRoomRequest(string cmd, string action)
+            => cmd == "dizhu" && action.StartsWith("ft_") || cmd == "table" && action == "get_rounds_info";
 
         /// <summary>Answers a friend-room request.</summary>
         private void AnswerFriendRoom(string action, JsonNode parameters, JsonObject result, int userId, Player player, List<JsonObject> replies)
         {
-            replies.Add(new JsonObject { ["cmd"] = "dizhu", ["result"] = result });
+            replies.Add(new JsonObject { ["cmd"] = action == "get_rounds_info" ? "table" : "dizhu", ["result"] = result });
             string ftId = (string)parameters?["ftId"];
             FriendTable table = null;
             lock (friendTables)
@@ -70,7 +82,10 @@ namespace GameServer
                     }
                     result["code"] = 0;
                     result["playMode"] = "123";
-                    Table at = player.table = Deal(Tables["123"], "123", FriendRoom, userId, player);
+                    Table at = player.table = table.table = Deal(Tables["123"], "123", FriendRoom, userId, player);
+                    Array.Copy(table.scores, at.chips, at.chips.Length);
+                    table.round++;
+                    if (table.startTime == 0) table.startTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                     replies.Add(Message("quick_start", null, new JsonObject
                     {
                         ["roomId"] = FriendRoom, ["mixId"] = "", ["isOK"] = true, ["resCode"] = 0, ["resMsg"] = "", ["tableType"] = "friend",
@@ -79,14 +94,78 @@ namespace GameServer
                     JsonObject info = TableInfo(at, userId);
                     info["result"]["ftInfo"] = new JsonObject
                     {
-                        ["ftId"] = ftId, ["creator"] = table.owner, ["curRound"] = 1, ["totalRound"] = (int?)table.conf?["nRound"] ?? 1,
+                        ["ftId"] = ftId, ["creator"] = table.owner, ["curRound"] = table.round, ["totalRound"] = Rounds(table),
                         ["playMode"] = new JsonObject { ["name"] = "123", ["displayName"] = "123" }, ["double"] = 0,
                     };
                     replies.Add(info);
-                    replies.Add(GameReady(at));
+                    JsonObject ready = GameReady(at);
+                    ready["result"]["ftInfo"] = info["result"]["ftInfo"].DeepClone();
+                    replies.Add(ready);
                     Turn(at, replies);
                     break;
+                case "get_rounds_info":
+                    FriendTable room;
+                    lock (friendTables) room = friendTables.Values.FirstOrDefault(t => t.table != null && t.table == player.table);
+                    if (room == null) break;
+                    result["tableId"] = room.table.tableId;
+                    result["results"] = room.results.DeepClone();
+                    result["roundResults"] = new JsonArray(room.results.Select(r => (JsonNode)new JsonArray(r.DeepClone())).ToArray());
+                    result["playersInfo"] = new JsonArray(Enumerable.Range(1, room.table.rules.Seats).Select(seat => (JsonNode)new JsonObject
+                    {
+                        ["nickname"] = room.table.names[seat], ["avatar"] = "", ["isOwner"] = room.table.uids[seat] == room.owner,
+                    }).ToArray());
+                    break;
             }
+        }
+
+        private static int Rounds(FriendTable room) => Math.Max(1, (int?)room.conf?["nRound"] ?? 1);
+
+        /// <summary>
+        /// A friend room's hand is over (its game_win in result): the round's scores join the room's rounds, the winners'
+        /// tally grows, and the room is finished when its rounds are played.
+        /// </summary>
+        private void FriendRoundOver(Table table, JsonObject result, List<JsonObject> replies)
+        {
+            KeyValuePair<string, FriendTable> entry;
+            lock (friendTables) entry = friendTables.FirstOrDefault(pair => pair.Value.table == table);
+            FriendTable room = entry.Value;
+            if (room == null) return;
+            var winloses = new JsonArray();
+            var seats = new JsonArray();
+            for (int seat = 1; seat <= table.rules.Seats; seat++)
+            {
+                long delta = (long)result["seat" + seat][0];
+                room.scores[seat] = table.chips[seat];
+                if (delta > 0) room.wins[seat]++;
+                winloses.Add(new JsonObject
+                {
+                    ["delta"] = delta, ["multi"] = result["seatmulti"][seat - 1].DeepClone(), ["score"] = table.chips[seat],
+                    ["isDizhu"] = seat == table.dizhu, ["nickname"] = table.names[seat], ["avatar"] = "",
+                });
+            }
+            long best = room.scores.Skip(1).Max();
+            for (int seat = 1; seat <= table.rules.Seats; seat++)
+                seats.Add(new JsonObject
+                {
+                    ["win"] = room.scores[seat] > 0 ? 1 : 0, ["bigWinner"] = room.scores[seat] == best ? 1 : 0, ["userId"] = table.uids[seat],
+                    ["nickname"] = table.names[seat], ["avatar"] = "", ["winCount"] = room.wins[seat],
+                });
+            room.results.Add(new JsonObject
+            {
+                ["base"] = table.rules.BaseChips, ["baseCards"] = Ids(table.baseCards),
+                ["userIds"] = new JsonArray(table.uids.Skip(1).Select(uid => (JsonNode)uid).ToArray()), ["winloses"] = winloses,
+            });
+            bool finish = room.round >= Rounds(room);
+            Log?.Invoke($"[game server] friend room round {room.round} of {Rounds(room)} is over");
+            result["ftId"] = entry.Key;
+            result["curRound"] = room.round;
+            result["totalRound"] = Rounds(room);
+            result["finish"] = finish ? 1 : 0;
+            result["results"] = room.results.DeepClone();
+            result["statics"] = new JsonObject { ["seats"] = seats };
+            result["skillScoreInfos"] = new JsonArray(new JsonObject { ["name"] = "123", ["score"] = 0, ["level"] = 0, ["pic"] = "", ["picbig"] = "", ["title"] = "", ["des"] = "" });
+            result["startTime"] = room.startTime;
+            result["finishTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         }
     }
 }

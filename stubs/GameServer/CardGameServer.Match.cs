@@ -4,15 +4,20 @@
 // paid, the player is signed up (m_signs, signState 1) and the room can no longer be signed up for; without the
 // tickets it is refused (m_signin's error, code 0). m_enter and m_update answer the room the player signed up for; the
 // server's own players fill the match as the player enters it: the match starts (m_start) and the player is seated at
-// its table, which deals and plays a hand as the classic table does (CardGameServer.Table.cs).
+// its table, which deals and plays a hand as the classic table does (CardGameServer.Table.cs), the seats scoring from 0
+// (the player's chips stay as they are). The match is that one hand: its end ranks the seats by score (m_rank) and ends
+// the match (m_over) with the player's rank and, for the first, ArenaRewardChips, paid into the player's record; the
+// room can then be signed up for again.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
 {
     public sealed partial class CardGameServer
     {
-        public const int ArenaRoom = 801, ArenaTickets = 1, ArenaPlayers = 3;
+        public const int ArenaRoom = 801, ArenaTickets = 1, ArenaPlayers = 3, ArenaRewardChips = 1000;
         public const string ArenaMixId = "801_1";
 
         /// <summary>The sign-up tickets an arena sign-up costs.</summary>
@@ -82,7 +87,7 @@ namespace GameServer
                     result["rewardList"] = new JsonArray(new JsonObject
                     {
                         ["round"] = 1,
-                        ["reward"] = new JsonArray(new JsonObject { ["itemId"] = "chip", ["count"] = 1000, ["pic"] = "", ["pic_yuan"] = "", ["desc"] = "chip" }),
+                        ["reward"] = new JsonArray(ArenaReward()),
                     });
                     break;
                 case "m_signin":
@@ -106,6 +111,7 @@ namespace GameServer
                     if (!entry.signedUp) break;
                     // The server's own players fill the match: it starts, and the player is seated at its first table.
                     Table at = player.table = Deal(Tables["123"], "123", ArenaRoom, userId, player);
+                    Array.Clear(at.chips);
                     replies.Add(Message("m_start", null, new JsonObject { ["roomId"] = ArenaRoom }));
                     replies.Add(Message("quick_start", null, new JsonObject
                     {
@@ -131,6 +137,44 @@ namespace GameServer
                     result["curPlayer"] = entry.signedUp ? 1 : 0;
                     break;
             }
+        }
+
+        private static JsonObject ArenaReward() => new JsonObject { ["itemId"] = "chip", ["count"] = ArenaRewardChips, ["pic"] = "", ["pic_yuan"] = "", ["desc"] = "chip" };
+
+        /// <summary>
+        /// The match's hand is over (its game_win in result): the seats' coins stay as they were (seatNChip), the seats
+        /// are ranked by score (m_rank, riseStatus: the first rises) and the match ends (m_over) with the player's rank;
+        /// the first takes the reward.
+        /// </summary>
+        private void MatchOver(Table table, JsonObject result, List<JsonObject> replies)
+        {
+            var ranked = Enumerable.Range(1, table.rules.Seats).OrderByDescending(seat => table.chips[seat]).ToList();
+            var rise = new JsonArray();
+            for (int seat = 1; seat <= table.rules.Seats; seat++)
+            {
+                result["seat" + seat + "Chip"] = new JsonArray(0, seat == 1 ? table.player.chip : StartingChips);
+                rise.Add(ranked[0] == seat ? 1 : 0);
+            }
+            result["riseStatus"] = rise;
+            int rank = ranked.IndexOf(1) + 1;
+            replies.Add(Message("m_rank", null, new JsonObject
+            {
+                ["roomId"] = ArenaRoom, ["mixId"] = ArenaMixId, ["totalCount"] = table.rules.Seats,
+                ["mranks"] = new JsonArray(ranked.Select((seat, i) => (JsonNode)new JsonObject
+                {
+                    ["userId"] = table.uids[seat], ["name"] = table.names[seat], ["score"] = table.chips[seat], ["rank"] = i + 1,
+                }).ToArray()),
+            }));
+            if (rank == 1) table.player.chip += ArenaRewardChips;
+            lock (matches) matches[(int)table.uids[1]].signedUp = false;
+            Log?.Invoke($"[game server] the match is over: {table.names[1]} ranks {rank} of {table.rules.Seats}");
+            DateTime now = DateTime.Now;
+            replies.Add(Message("m_over", null, new JsonObject
+            {
+                ["roomId"] = ArenaRoom, ["mixId"] = ArenaMixId, ["rank"] = rank, ["score"] = table.chips[1], ["mucount"] = table.rules.Seats,
+                ["mname"] = "arena", ["info"] = "", ["date"] = now.ToString("yyyy-MM-dd"), ["time"] = now.ToString("HH:mm"),
+                ["reward"] = rank == 1 ? new JsonArray(ArenaReward()) : null, ["rewardDesc"] = "", ["feeList"] = new JsonArray(),
+            }));
         }
     }
 }

@@ -239,7 +239,7 @@ namespace GameServer
                 roles.Add("item:17999");
                 levels.Add(1);
             }
-            table.player.chip = table.chips[1];
+            if (table.roomId != ArenaRoom && table.roomId != FriendRoom) table.player.chip = table.chips[1];
             result["seatmulti"] = seatMulti;
             result["cards"] = rest;
             result["refundCardInfo"] = refund;
@@ -248,6 +248,8 @@ namespace GameServer
             result["rolesLevel"] = levels;
             Log?.Invoke($"[game server] seat {winner} has no cards left: the seats' chips move by {string.Join(", ", Enumerable.Range(1, table.rules.Seats).Select(s => result["seat" + s][0].ToString()))}");
             replies.Add(Message("table_call", "game_win", result));
+            if (table.roomId == ArenaRoom) MatchOver(table, result, replies);
+            if (table.roomId == FriendRoom) FriendRoundOver(table, result, replies);
         }
 
         /// <summary>The table's state as its messages carry it.</summary>

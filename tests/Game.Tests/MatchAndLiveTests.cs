@@ -16,7 +16,8 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the match lobby lists the server's matches; the arena's entry opens its
         /// room with the player's sign-up tickets; a sign-up the tickets do not pay is refused (the enter button comes
-        /// back), the one they pay signs the player up and enters the match room.
+        /// back), the one they pay signs the player up and enters the match room; the match starts, its hand is played at
+        /// the match table's buttons, and the match's end shows the player's rank at the table and in the reward window.
         /// </summary>
         [Fact]
         public void TheArenaRefusesASignUpWithoutTheFeeAndSignsUpWithIt()
@@ -55,16 +56,64 @@ namespace Game.Tests
             Assert.True(match.isSignUp);
             Assert.Equal(CardGameServer.ArenaRoom, match.matchEnterRes.roomId);
             Assert.False(enter.gameObject.activeSelf);
-            // The match fills and starts: the player sits at the match table.
             // The match fills and starts (m_start): the player sits at the match table, which takes up the start, and the hand is dealt.
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableMatchJD>() && !match.gameStart, 10, paced: true));
             Assert.True(Engine.RunUntil(() => MonoSingleton<MatchTableManager>.Instance.tableInfo?.mInfos != null, 10, paced: true));
+
+            // The hand, played at the match table's own buttons, to the match's end: its result and the player's rank.
+            var table = DDZUIMgr.Instance.GetWindowView<UITableMatchJD>().transform;
+            Assert.True(PlayHand(table, () => DDZUIMgr.Instance.GetWindowActive<DDZArenaReward>()));
+            var over = MonoSingleton<MatchJiesuanManager>.Instance.matchOverRes;
+            Assert.Equal(CardGameServer.ArenaPlayers, over.mucount);
+            Assert.Equal($"{over.rank}/{CardGameServer.ArenaPlayers}", MonoSingleton<MatchJiesuanManager>.Instance.myRankInfo);
+            Assert.Equal(over.rank, MonoSingleton<MatchMgr>.Instance.matchRankRes.mranks.Single(r => r.userId == UserData.Instance.userId).rank);
+            Assert.Equal($"<color=#FFE63C>{over.rank}</color>/{CardGameServer.ArenaPlayers}", table.GetComponentsInChildren<MatchJDHeadPlayerInfo>().Single(head => head.name == "MyPlayer").transform.Find("Normal/rankTxtBg/rankTxt").GetComponent<Text>().text);
+            var reward = DDZUIMgr.Instance.GetWindowView<DDZArenaReward>().transform.Find("ContentRoot");
+            Assert.Equal(over.rank.ToString(), reward.Find("bg/jin2/text_rank1").GetComponent<Text>().text);
+            // The first takes the arena's reward.
+            Assert.Equal(over.rank == 1, reward.Find("Node/RewardContent").gameObject.activeSelf);
+        }
+
+        /// <summary>
+        /// Plays the player's turns at a landlord table through its own buttons, as the host's player does
+        /// (host/CardGamePlayer.cs): the highest call, then on each turn the hint and the play button (the pass button when
+        /// the hint selects nothing, its lowest card on a lead that the hint leaves open), until done.
+        /// </summary>
+        static bool PlayHand(Transform table, Func<bool> done)
+        {
+            float pressedAt = 0;
+            bool hinted = false;
+            return Engine.RunUntil(() =>
+            {
+                if (done()) return true;
+                if (Time.time - pressedAt < 0.5f) return false;
+                Transform ops = table.Find("Operatings/MyPlayer/OpParent");
+                Button press = null;
+                if (ops.Find("CallScoreOp").gameObject.activeInHierarchy) press = ops.Find("CallScoreOp/BtnScore_3").GetComponent<Button>();
+                foreach (string op in new[] { "PlayCardCanPassOp", "PlayCardCanNotPassOp", "CantAffordOp" })
+                {
+                    Transform buttons = ops.Find(op);
+                    if (press != null || !buttons.gameObject.activeInHierarchy) continue;
+                    Button hint = buttons.Find("BtnHint")?.GetComponent<Button>(), pass = op == "PlayCardCanNotPassOp" ? null : buttons.Find("BtnPass").GetComponent<Button>();
+                    var cards = table.GetComponentsInChildren<JDCardEndgameClickable>();
+                    if (!hinted && hint != null) { press = hint; hinted = true; break; }
+                    if (pass == null && !cards.Any(card => card.IsSelected()))
+                        cards.OrderBy(card => card.cardnum >= 52 ? card.cardnum - 39 : (card.cardnum % 13 + 11) % 13).FirstOrDefault()?.SetSelected(true);
+                    press = cards.Any(card => card.IsSelected()) || pass == null ? buttons.Find("BtnPlayCard").GetComponent<Button>() : pass;
+                    hinted = false;
+                }
+                if (press == null) return false;
+                pressedAt = Time.time;
+                press.onClick.Invoke();
+                return false;
+            }, 180, paced: true);
         }
 
         /// <summary>
         /// From the card games' start, signed in: the lobby's friend entry opens the friend room's page; its create button
-        /// creates a room with the page's settings and enters it (the friend table opens with the room's number); a room
-        /// number that no room has, keyed on the join pad, is refused with the server's word.
+        /// creates a room with the page's settings and enters it (the friend table opens with the room's number), where a
+        /// hand is played at the table's buttons to the round's result; a room number that no room has, keyed on the join
+        /// pad, is refused with the server's word.
         /// </summary>
         [Fact]
         public void AFriendRoomIsCreatedAndEnteredAndAnUnknownNumberIsRefused()
@@ -97,6 +146,15 @@ namespace Game.Tests
             Assert.Equal(6, friends.ftCreateResult.ftId.Length);
             // The seats fill and the table takes its room number.
             Assert.True(Engine.RunUntil(() => MonoSingleton<FriendJingdianManager>.Instance.tableInfo?.ftInfo?.ftId == friends.ftCreateResult.ftId, 10, paced: true));
+
+            // A hand played at the friend table's own buttons: the round's result, the room's first round of its rounds.
+            var table = DDZUIMgr.Instance.GetWindowView<UIFriendTableJD>().transform;
+            Assert.True(PlayHand(table, () => DDZUIMgr.Instance.GetWindowActive<UIFriendJiesuanRoundView>()));
+            var win = MonoSingleton<FriendTableJiesuanManager>.Instance.friendGameWin;
+            Assert.Equal(1, win.curRound);
+            Assert.Equal(0, win.finish);
+            Assert.Equal(0, win.results[0].winloses.Sum(seat => seat.delta));
+            Assert.Single(Singleton<FriendTableManager>.Instance.ftGetRoundsInfoResult.results);
         }
 
         /// <summary>

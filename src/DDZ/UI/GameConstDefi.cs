@@ -16,11 +16,13 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// Seat states (FriendJingdianManager.ST_*), which the seat comments switch on.
+        /// Seat states (FriendJingdianManager.ST_*), which the seat comments switch on. IDEL is the seat in a hand
+        /// (ST_PLAYING): the deal, the landlord's start and a reconnect mid-hand put the seats in it, as the classic
+        /// table puts them in 30; a seat's plays show only in it.
         /// </summary>
         public static class PlayerState
         {
-            public const int IDEL = 0;
+            public const int IDEL = 30;
             public const int READY = 20;
         }
     }
