@@ -5,7 +5,8 @@
 // refused without them; each play of the player is answered with the landlord's play, which EndgameAnswer works out
 // (the host hands it the client's own solver); a reported win of the level reached opens the next one. The endgame
 // match (room EndgameMatchRoom) shows its rules and fee (EndgameMatchFee hearts); its quick start takes the fee and
-// seats the player at the match's waiting table, or is refused (code 2) without the hearts to pay it.
+// seats the player at the match's waiting table (its stage: CardGameServer.EndgameMatch.cs), or is refused (code 2)
+// without the hearts to pay it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,7 +41,7 @@ namespace GameServer
         /// <summary>The endgame puzzles' and the endgame match's requests, the match room's quick start among them.</summary>
         private static bool IsEndgameRequest(string cmd, string action, JsonNode parameters)
             => action.StartsWith("endgame_v2_") || action.StartsWith("egm_")
-               || (cmd == "quick_start" && (int?)parameters?["roomId"] == EndgameMatchRoom)
+               || ((cmd == "quick_start" || cmd == "table") && (int?)parameters?["roomId"] == EndgameMatchRoom)
                || (action == "entry_ticket_animation" && (int?)parameters?["quickStartParams"]?["roomId"] == EndgameMatchRoom);
 
         /// <summary>Fills the reply to an endgame request and gives the reply's cmd.</summary>
@@ -50,6 +51,9 @@ namespace GameServer
             lock (endgames)
                 if (!endgames.TryGetValue(userId, out game))
                     endgames[userId] = game = new Endgame();
+            pushes = new List<JsonObject>();
+            if (cmd == "table")
+                return AnswerEndgameMatchTable(action, parameters, result, game, userId);
             int levelId = (int?)parameters?["levelId"] ?? 0;
             switch (action)
             {
@@ -145,6 +149,7 @@ namespace GameServer
                     result["code"] = canPay ? 0 : 2;
                     result["roomId"] = EndgameMatchRoom;
                     result["displayTime"] = 0;
+                    if (canPay) PushEndgameMatchStart(game, userId);
                     return "room";
             }
             return cmd;

@@ -133,7 +133,10 @@ namespace GameServer
             lock (player)
             {
                 if (IsEndgameRequest(cmd, action, parameters))
+                {
                     replies.Add(new JsonObject { ["cmd"] = AnswerEndgame(cmd, action, parameters, result, userId), ["result"] = result });
+                    replies.AddRange(pushes);
+                }
                 else if (IsMatchRequest(cmd, action))
                     AnswerMatch(cmd, action, parameters, result, userId, player, replies);
                 else if (IsFriendRoomRequest(cmd, action))

@@ -75,10 +75,11 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the endgame match's page shows its fee and the player's hearts; a fee above
         /// the hearts is refused (the hearts' refill window is asked for), the one the hearts pay lets the player in: the
-        /// quick start takes the fee and seats the player at the match's waiting table.
+        /// quick start takes the fee and seats the player at the match's waiting table; the server's match starts its stage,
+        /// the player plays it at the match's table against the solver and gets the stage's result from the server.
         /// </summary>
         [Fact]
-        public void TheEndgameMatchTakesItsFeeOrRefusesThePlayer()
+        public void TheEndgameMatchTakesItsFeeOrRefusesThePlayerThenPlaysAStage()
         {
             StartSignedIn();
             // The login reply's room list: the match's session, one room.
@@ -113,8 +114,34 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => match.enterWaitInfo != null, 5, paced: true));
             Assert.Equal(0, match.enterWaitInfo.code);
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuMatchReady4>(), 5, paced: true));
+
+            // The server's match fills and starts its stage: the table deals the stage's hands after its start animation.
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuMatchTable>(), 10, paced: true));
+            var table = DDZUIMgr.Instance.GetWindowView<DDZCanjuMatchTable>();
+            Button play = table.transform.Find("operatePanel/btnOut").GetComponent<Button>();
+            Assert.True(Engine.RunUntil(() => MatchHand(CanjuMgr.PlayerPos.Down).Count == 3 && play.gameObject.activeInHierarchy, 15, paced: true));
+            Assert.Equal(2, MatchHand(CanjuMgr.PlayerPos.Up).Count);
+            // K and 3 together are refused by the table; the pair of kings, which the landlord (A, 4) cannot beat, then the 3.
+            Play(MatchHand(CanjuMgr.PlayerPos.Down), play, 12, 2);
+            Assert.Equal(3, MatchHand(CanjuMgr.PlayerPos.Down).Count);
+            Play(MatchHand(CanjuMgr.PlayerPos.Down), play, 12, 25);
+            Assert.True(Engine.RunUntil(() => MatchHand(CanjuMgr.PlayerPos.Down).Count == 1 && match.playerPokerInfo.lastFrom == 1 && play.gameObject.activeInHierarchy, 10, paced: true));
+            Assert.Equal(2, MatchHand(CanjuMgr.PlayerPos.Up).Count);
+            Play(MatchHand(CanjuMgr.PlayerPos.Down), play, 2);
+
+            // The server settles the stage, the match's last: the player solved it, first with the stage's score.
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuMatchFinish>(), 10, paced: true));
+            Assert.True(match.rankInfoPackage.isMatchOver);
+            ScoreBoardItem mine = match.rankInfoPackage.scoreBoard.Single(item => item.userId == match._curUserId);
+            Assert.Equal((1, CardGameServer.EndgameMatchWinScore), (mine.totalRank, mine.totalScore));
             match.OpenMatchLobbyView();
             Assert.True(Engine.RunUntil(() => match.detailInfo.curHp == hearts - fee, 5, paced: true));
+        }
+
+        static List<PokerCard> MatchHand(CanjuMgr.PlayerPos side)
+        {
+            var table = DDZCanjuMatchTableTools.canjuTable;
+            return table == null ? new List<PokerCard>() : table.GetComponent<DDZCanjuMatchTableTools>().handCards[side];
         }
 
         internal static void Confirm() => MonoSingleton<UINoticeTip>.Instance.UIGameObject.transform.Find("TwoButton/RightButton").GetComponent<Button>().onClick.Invoke();
@@ -126,9 +153,11 @@ namespace Game.Tests
         }
 
         /// <summary>The player picks the cards in the hand and presses the play button.</summary>
-        static void Play(Button play, params int[] cards)
+        static void Play(Button play, params int[] cards) => Play(Hand(CanjuMgr.PlayerPos.Down), play, cards);
+
+        static void Play(List<PokerCard> hand, Button play, params int[] cards)
         {
-            foreach (PokerCard card in Hand(CanjuMgr.PlayerPos.Down))
+            foreach (PokerCard card in hand)
                 card.cardClickable.SetSelected(cards.Contains(card.cardInfo.ServerNum));
             play.onClick.Invoke();
         }
