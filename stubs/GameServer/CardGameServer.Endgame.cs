@@ -119,6 +119,8 @@ namespace GameServer
                     result["adEnable"] = false;
                     result["diamondEnable"] = false;
                     result["purchaseEnable"] = false;
+                    foreach (string way in new[] { "diamond", "purchase", "standardGame" })
+                        result[way] = new JsonObject { ["switch"] = 0 };
                     break;
                 case "endgame_v2_hp_restore":
                     result["hp"] = game.hearts;
