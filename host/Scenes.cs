@@ -38,6 +38,8 @@ namespace Host
             {
                 AddScript(root, "Main");
                 AddScript(root.transform.Find("DDZUIManager").gameObject, "DDZ.UI.DDZUIMgr");
+                // The UI root's scene layer is a canvas with its rect, which the tutorials' guide maps points into.
+                root.transform.Find("DDZUIManager/SceneLayer").gameObject.AddComponent<RectTransform>();
                 for (int i = 0; i < 4; i++) root.AddComponent<AudioSource>();
             };
             // "main" (also as "manage" enters the card games) starts the loopback stand-ins of their sign-in and game server.

@@ -2,7 +2,10 @@ using System;
 using System.IO;
 using DDZ;
 using DDZ.UI;
+using GameServer;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -40,6 +43,66 @@ namespace Game.Tests
             var manager = MonoSingleton<WuWangZhaManager>.Instance;
             Assert.Equal(10001, manager.tableInfo.seat1.uid);
             Assert.True(Engine.RunUntil(() => manager.actionList.Count == 0, 10, paced: true));
+        }
+        /// <summary>
+        /// From the card games' start, signed in: the guide's steps come from the game server (newPlayerGuide), the five-joker
+        /// tutorial table (GuideManager.GuideTable) replays its recorded hand through the mode's manager to its guide table,
+        /// pausing where the guide waits; the player answers each pause as the guide shows it, and the guide ends with its
+        /// reward window.
+        /// </summary>
+        [Fact]
+        public void TheFiveJokerTutorialTablePausesForThePlayerAndEndsWithItsReward()
+        {
+            EndgameTests.StartSignedIn();
+            MonoSingleton<GuideMgr>.Instance.SendMsgForNewPlayerGuide();
+            Assert.True(Engine.RunUntil(() => !MonoSingleton<GuideMgr>.Instance.TableGuideIsFinish("combo_bomb_joker"), 10, paced: true));
+            var guide = MonoSingleton<GuideManager>.Instance;
+            guide.playSpeed = 4;
+            guide.GuideTable("combo_bomb_joker", "Config/Guide/combo_bomb_joker.json");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<GuideUITableWuWangZha>(), 10, paced: true));
+            Transform table = DDZUIMgr.Instance.GetWindowView<GuideUITableWuWangZha>().transform;
+            Text tip = table.Find("GuideUIComment/TipNode/Content/Text").GetComponent<Text>();
+            string shown = "";
+            // Each pause: the guide shows its step (its tip), the player does what it asks.
+            void Step(string expected)
+            {
+                Assert.True(Engine.RunUntil(() => tip.text != shown && tip.text.Contains(expected), 20, paced: true), expected + " / " + tip.text);
+                shown = tip.text;
+            }
+            void Press(string button) => table.Find(button).GetComponent<Button>().onClick.Invoke();
+            // A swipe over the hand's cards from one to another, as the guide's finger shows it.
+            void Swipe(int from, int to)
+            {
+                Transform hand = table.Find("MyHandCard");
+                var data = new PointerEventData(EventSystem.current);
+                ExecuteEvents.Execute(hand.GetChild(from).gameObject, data, ExecuteEvents.pointerDownHandler);
+                for (int card = from + 1; card <= to; card++)
+                    ExecuteEvents.Execute(hand.GetChild(card).gameObject, data, ExecuteEvents.pointerEnterHandler);
+                ExecuteEvents.Execute(hand.GetChild(to).gameObject, data, ExecuteEvents.pointerUpHandler);
+            }
+            const string op = "Operatings/MyPlayer/OpParent/";
+            Step("看看底牌");
+            Press("TopParent/TopCenter/ShowBaseCardView/item/btn/buy");
+            Step("我要当地主");
+            Press(op + "CallDizhuOp/BtnCallDizhu");
+            Step("超级加倍");
+            Press(op + "MultiplyOp/BtnSuperJiaBei");
+            Step("四带二");
+            Swipe(15, 20);
+            Step("请点击出牌");
+            Press(op + "PlayCardCanNotPassOp/BtnPlayCard");
+            Step("三王炸 大于 二连炸");
+            Swipe(0, 2);
+            Step("请点击出牌");
+            Press(op + "PlayCardCanPassOp/BtnPlayCard");
+            Step("三连炸大于三王炸");
+            Swipe(3, 14);
+            Step("请点击出牌");
+            Press(op + "PlayCardCanPassOp/BtnPlayCard");
+            // The hand's end: the tutorial's settlement reports the guide done, and the server's reward shows in its window.
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<GuideUIJiesuanWuWangZha>(), 20, paced: true));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGuideRewardPopupView>(), 10, paced: true));
+            Assert.Equal(CardGameServer.GuideRewardChips, MonoSingleton<GuideMgr>.Instance.finishResult.rewards[0].count);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace DDZ
     {
         public const int EVENT_CLEAR_UNSELECT = 800000143;
         public const int EVENT_EXPLODE_PLANE = 800000144;
-        public const int EVENT_JABEI_SUPER = 800000145;
+        public const int EVENT_JABEI_SUPER = 150002;
         public const int EVENT_OP_MY = 800000146;
         public const int FanWatchWaitEvent = 400204;
         public const int FansMatchAnchorLsitEvent = 400200;
