@@ -1,6 +1,6 @@
-// The prefabs that recorded tables (replays, tutorial tables) open: the five-joker table carries its effect
+// The prefabs that recorded tables (replays, tutorial tables) open: the five-joker and double-landlord tables carry their effect
 // controller with its table references unset, as the table (or the tutorial table) hands itself over (initView), and
-// the three slots of its base cards; the tutorial table's guide carries its list of speeds and its caption; the
+// the slots of its base cards; the tutorial table's guide carries its list of speeds and its caption; the
 // settlement a result row a seat.
 using UnityEngine;
 
@@ -10,31 +10,43 @@ namespace Host
     {
         static void RegisterRecordedTables()
         {
-            foreach (string table in new[] { "UITableWuWangZha", "GuideUITableWuWangZha" })
+            foreach (string table in new[] { "UITableWuWangZha", "GuideUITableWuWangZha", "GuideUITableJD_DL" })
                 Engine.Prefabs[table] = root =>
                 {
-                    var fx = root.AddComponent<DDZ.WuWangZhaTableFxCtrl>();
-                    foreach (Component view in new Component[] { fx._uiTable, fx._guideUITable })
-                        if (view != null) Object.DestroyImmediate(view.gameObject, true);
-                    fx._uiTable = null;
-                    fx._guideUITable = null;
-                    // The base cards' three slots.
+                    if (table != "GuideUITableJD_DL")
+                    {
+                        var fx = root.AddComponent<DDZ.WuWangZhaTableFxCtrl>();
+                        foreach (Component view in new Component[] { fx._uiTable, fx._guideUITable })
+                            if (view != null) Object.DestroyImmediate(view.gameObject, true);
+                        fx._uiTable = null;
+                        fx._guideUITable = null;
+                    }
+                    else
+                    {
+                        var fx = root.AddComponent<DDZ.DLJDTableFxCtrl>();
+                        foreach (Component view in new Component[] { fx._uiTableJD, fx._guideUITableJD })
+                            if (view != null) Object.DestroyImmediate(view.gameObject, true);
+                        fx._uiTableJD = null;
+                        fx._guideUITableJD = null;
+                    }
+                    // The base cards' slots: three, six at the double-landlord table, which shows them for each landlord.
                     Transform baseCards = root.transform.Find("TopParent/TopCenter/DownCards/Cards");
-                    for (int slot = 0; slot < 3; slot++)
+                    for (int slot = 0; slot < (table == "GuideUITableJD_DL" ? 6 : 3); slot++)
                         baseCards.Find("card" + slot);
                     // The tutorial's speed list, one option a speed of the guide's (1, 1.5 and 2 times).
-                    if (table == "GuideUITableWuWangZha")
+                    if (table.StartsWith("Guide"))
                     {
                         var speeds = root.transform.Find("GuideUIComment/speedOperation").GetComponent<UnityEngine.UI.Dropdown>();
                         speeds.options = new System.Collections.Generic.List<UnityEngine.UI.Dropdown.OptionData> { new("x1"), new("x1.5"), new("x2") };
                         speeds.captionText = speeds.transform.Find("Label").GetComponent<UnityEngine.UI.Text>();
                     }
                 };
-            // The five-joker settlement (also the tutorial's): one result row for each seat.
-            Engine.Prefabs["UIJiesuanWuWangZha"] = root =>
-            {
-                for (int row = 1; row <= 3; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
-            };
+            // The five-joker and double-landlord settlements (also the tutorials'): one result row for each seat.
+            foreach (string settlement in new[] { "UIJiesuanWuWangZha", "UIJiesuanDLJD" })
+                Engine.Prefabs[settlement] = root =>
+                {
+                    for (int row = 1; row <= 3; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
+                };
         }
     }
 }

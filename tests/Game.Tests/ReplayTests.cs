@@ -53,56 +53,89 @@ namespace Game.Tests
         [Fact]
         public void TheFiveJokerTutorialTablePausesForThePlayerAndEndsWithItsReward()
         {
-            EndgameTests.StartSignedIn();
-            MonoSingleton<GuideMgr>.Instance.SendMsgForNewPlayerGuide();
-            Assert.True(Engine.RunUntil(() => !MonoSingleton<GuideMgr>.Instance.TableGuideIsFinish("combo_bomb_joker"), 10, paced: true));
-            var guide = MonoSingleton<GuideManager>.Instance;
-            guide.playSpeed = 4;
-            guide.GuideTable("combo_bomb_joker", "Config/Guide/combo_bomb_joker.json");
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<GuideUITableWuWangZha>(), 10, paced: true));
-            Transform table = DDZUIMgr.Instance.GetWindowView<GuideUITableWuWangZha>().transform;
-            Text tip = table.Find("GuideUIComment/TipNode/Content/Text").GetComponent<Text>();
+            var tutorial = Tutorial.Start<GuideUITableWuWangZha>("combo_bomb_joker");
+            tutorial.Step("看看底牌", "TopParent/TopCenter/ShowBaseCardView/item/btn/buy");
+            tutorial.Step("我要当地主", Tutorial.Op + "CallDizhuOp/BtnCallDizhu");
+            tutorial.Step("超级加倍", Tutorial.Op + "MultiplyOp/BtnSuperJiaBei");
+            tutorial.Play("四带二", 15, 20, "PlayCardCanNotPassOp");
+            tutorial.Play("三王炸 大于 二连炸", 0, 2, "PlayCardCanPassOp");
+            tutorial.Play("三连炸大于三王炸", 3, 14, "PlayCardCanPassOp");
+            tutorial.Finish<GuideUIJiesuanWuWangZha>();
+        }
+
+        /// <summary>
+        /// The double-landlord tutorial the same way: the base cards, two grabs to a double landlord, the super double, the
+        /// first lead drawn (a step that goes on by itself), then a plane, a bomb of kings and the jokers.
+        /// </summary>
+        [Fact]
+        public void TheDoubleLandlordTutorialTablePausesForThePlayerAndEndsWithItsReward()
+        {
+            var tutorial = Tutorial.Start<GuideUITableJD_DL>("bomb_shuangdizhu");
+            tutorial.Step("看看底牌", "TopParent/TopCenter/ShowBaseCardView/item/btn/buy");
+            tutorial.Step("我也当地主", Tutorial.Op + "GrabDizhuOp/BtnGrabDizhu");
+            tutorial.Step("一抢到底", Tutorial.Op + "GrabDizhuOp/BtnGrabDizhu");
+            tutorial.Step("超级加倍", Tutorial.Op + "MultiplyOp/BtnSuperJiaBei");
+            tutorial.Step("随机", "GuideClick");
+            tutorial.Step("拿到了首出权", null);
+            tutorial.Play("飞机", 10, 19, "PlayCardCanNotPassOp");
+            tutorial.Play("4个K", 6, 9, "PlayCardCanPassOp");
+            tutorial.Play("王炸", 0, 1, "PlayCardCanPassOp");
+            tutorial.Finish<GuideUIJiesuanDLJD>();
+        }
+
+        /// <summary>A mode's tutorial table from the start, and the player's answers to its guide's steps.</summary>
+        sealed class Tutorial
+        {
+            public const string Op = "Operatings/MyPlayer/OpParent/";
+            Transform table;
+            Text tip;
             string shown = "";
-            // Each pause: the guide shows its step (its tip), the player does what it asks.
-            void Step(string expected)
+
+            /// <summary>The guide's steps from the game server, then the mode's tutorial as its guide entries start it.</summary>
+            public static Tutorial Start<T>(string mode) where T : UIBaseView
+            {
+                EndgameTests.StartSignedIn();
+                MonoSingleton<GuideMgr>.Instance.SendMsgForNewPlayerGuide();
+                Assert.True(Engine.RunUntil(() => !MonoSingleton<GuideMgr>.Instance.TableGuideIsFinish(mode), 10, paced: true));
+                MonoSingleton<GuideManager>.Instance.playSpeed = 4;
+                MonoSingleton<GuideManager>.Instance.GuideTable(mode, "Config/Guide/" + mode + ".json");
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<T>(), 10, paced: true));
+                Transform table = DDZUIMgr.Instance.GetWindowView<T>().transform;
+                return new Tutorial { table = table, tip = table.Find("GuideUIComment/TipNode/Content/Text").GetComponent<Text>() };
+            }
+
+            /// <summary>A pause: the guide shows its step (its tip), the player presses what it points at (none: it goes on by itself).</summary>
+            public void Step(string expected, string button)
             {
                 Assert.True(Engine.RunUntil(() => tip.text != shown && tip.text.Contains(expected), 20, paced: true), expected + " / " + tip.text);
                 shown = tip.text;
+                if (button != null) table.Find(button).GetComponent<Button>().onClick.Invoke();
             }
-            void Press(string button) => table.Find(button).GetComponent<Button>().onClick.Invoke();
-            // A swipe over the hand's cards from one to another, as the guide's finger shows it.
-            void Swipe(int from, int to)
+
+            /// <summary>A play: the player swipes over the hand's cards the guide picks out, then presses the play button it shows.</summary>
+            public void Play(string expected, int from, int to, string playOp)
             {
+                Step(expected, null);
                 Transform hand = table.Find("MyHandCard");
                 var data = new PointerEventData(EventSystem.current);
                 ExecuteEvents.Execute(hand.GetChild(from).gameObject, data, ExecuteEvents.pointerDownHandler);
                 for (int card = from + 1; card <= to; card++)
                     ExecuteEvents.Execute(hand.GetChild(card).gameObject, data, ExecuteEvents.pointerEnterHandler);
                 ExecuteEvents.Execute(hand.GetChild(to).gameObject, data, ExecuteEvents.pointerUpHandler);
+                Step("请点击出牌", Op + playOp + "/BtnPlayCard");
             }
-            const string op = "Operatings/MyPlayer/OpParent/";
-            Step("看看底牌");
-            Press("TopParent/TopCenter/ShowBaseCardView/item/btn/buy");
-            Step("我要当地主");
-            Press(op + "CallDizhuOp/BtnCallDizhu");
-            Step("超级加倍");
-            Press(op + "MultiplyOp/BtnSuperJiaBei");
-            Step("四带二");
-            Swipe(15, 20);
-            Step("请点击出牌");
-            Press(op + "PlayCardCanNotPassOp/BtnPlayCard");
-            Step("三王炸 大于 二连炸");
-            Swipe(0, 2);
-            Step("请点击出牌");
-            Press(op + "PlayCardCanPassOp/BtnPlayCard");
-            Step("三连炸大于三王炸");
-            Swipe(3, 14);
-            Step("请点击出牌");
-            Press(op + "PlayCardCanPassOp/BtnPlayCard");
-            // The hand's end: the tutorial's settlement reports the guide done, and the server's reward shows in its window.
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<GuideUIJiesuanWuWangZha>(), 20, paced: true));
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGuideRewardPopupView>(), 10, paced: true));
-            Assert.Equal(CardGameServer.GuideRewardChips, MonoSingleton<GuideMgr>.Instance.finishResult.rewards[0].count);
+
+            /// <summary>
+            /// The hand's end: the tutorial's settlement reports the guide done, and the server's reward shows in its window;
+            /// the player presses the settlement's return button.
+            /// </summary>
+            public void Finish<TSettlement>() where TSettlement : UIBaseView
+            {
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<TSettlement>(), 20, paced: true));
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGuideRewardPopupView>(), 10, paced: true));
+                Assert.Equal(CardGameServer.GuideRewardChips, MonoSingleton<GuideMgr>.Instance.finishResult.rewards[0].count);
+                DDZUIMgr.Instance.GetWindowView<TSettlement>().transform.Find("ContentRoot/return").GetComponent<Button>().onClick.Invoke();
+            }
         }
     }
 }

@@ -26,12 +26,12 @@ namespace DDZ
         }
         public static class GameEvent
         {
-            public const int CLOSE_GUIDE_EVENT = 800000133;
+            public const int CLOSE_GUIDE_EVENT = 150001;
         }
         public static class GuideEvents
         {
             public const int PLAY_GUIDE_POKER = 800000134;
-            public const int SELECT_GUIDE_CARDS = 800000135;
+            public const int SELECT_GUIDE_CARDS = 150005;
         }
     }
 }
