@@ -44,6 +44,7 @@ namespace Game.Tests
             Assert.Equal(10001, manager.tableInfo.seat1.uid);
             Assert.True(Engine.RunUntil(() => manager.actionList.Count == 0, 10, paced: true));
         }
+
         /// <summary>
         /// From the card games' start, signed in: the guide's steps come from the game server (newPlayerGuide), the five-joker
         /// tutorial table (GuideManager.GuideTable) replays its recorded hand through the mode's manager to its guide table,
