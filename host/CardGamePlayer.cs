@@ -23,7 +23,7 @@ namespace Host
         static string PlayMode => Environment.GetEnvironmentVariable("DDZ_PLAY_MODE") is { Length: > 0 } mode ? mode : "123";
 
         Component waitingFor;
-        float seenAt;
+        float seenAt, tabPressedAt = -2;
         int settlements;
         bool entered, leaving, hinted, exited, called;
 
@@ -47,11 +47,10 @@ namespace Host
             var ui = FindObjectOfType<DDZUIMgr>();
             if (ui == null) return null;
             if (NextAtPlayTable(ui) is { } atPlayTable) return atPlayTable;
-            if (ui.GetWindowActive<UIJiesuanJD>())
-                return Shown(ui.GetWindowView<UIJiesuanJD>().transform, settlements == 0 ? "btn_jiesuan_continueGame" : "return");
-            if (ui.GetWindowActive<UITableJD>())
+            if (OpenOf(ui, LandlordSettlements) is { } settlement)
+                return Shown(settlement, settlements == 0 ? "btn_jiesuan_continueGame" : "return");
+            if (OpenOf(ui, LandlordTables.Select(table => table.Table).ToArray()) is { } table)
             {
-                var table = ui.GetWindowView<UITableJD>().transform;
                 if (leaving) return Shown(table, "BtnReturn");
                 if (called && Shown(table, "BtnBawangCall") is { } bawang) return bawang;
                 Transform ops = table.Find("Operatings/MyPlayer/OpParent");
@@ -63,7 +62,7 @@ namespace Host
                     Transform buttons = ops.Find(op);
                     Button hint = Child(buttons, "BtnHint"), pass = Child(buttons, "BtnPass");
                     if (!hinted && hint != null) return hint;
-                    var cards = table.GetComponentsInChildren<JDCardEndgameClickable>();
+                    var cards = HandCards(table);
                     if (pass == null && cards.Length > 0 && !cards.Any(card => card.IsSelected()))
                         // A lead that the hint leaves open: the player touches its lowest card.
                         cards.OrderBy(card => card.cardnum >= 52 ? card.cardnum - 39 : (card.cardnum % 13 + 11) % 13).First().SetSelected(true);
@@ -77,7 +76,10 @@ namespace Host
                 return ui.GetWindowView<UISecondaryHallView>().GetComponent<UIRuntimeComponents>()?.ButtonList.FirstOrDefault(button => button != null && button.eventID == 2);
             if (ui.GetWindowActive<UISecondaryHallView>() && !entered)
             {
-                var item = ui.GetWindowView<UISecondaryHallView>().GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault();
+                if (ModeTab(ui.GetWindowView<UISecondaryHallView>()) is { } tab) return tab;
+                // The rooms of a tab just chosen come after its fade, after the rooms shown first.
+                if (Time.time - tabPressedAt < 2) return null;
+                var item = ui.GetWindowView<UISecondaryHallView>().GetComponentsInChildren<SecondaryHallItem>().LastOrDefault();
                 return item?.GetComponent<UIRuntimeComponents>()?.ButtonList.FirstOrDefault(button => button != null && button.eventID == 1);
             }
             if (ui.GetWindowActive<UILobbyView>())
@@ -86,9 +88,21 @@ namespace Host
                 if (leaving && !exited)
                     return lobby.GetComponentsInChildren<Button>().FirstOrDefault(button => button.name == "btn_exit" && button.transform.parent.name.StartsWith("ddz_exit_btn"));
                 if (!entered)
-                    return lobby.GetComponentsInChildren<LobbyEnterBtn>().FirstOrDefault(entry => entry.PlayMode == PlayMode)?.GetComponent<Button>();
+                    return lobby.GetComponentsInChildren<LobbyEnterBtn>().FirstOrDefault(entry => entry.PlayMode == HallMode)?.GetComponent<Button>();
             }
             return null;
+        }
+
+        /// <summary>The lobby entry the mode is played from: its own, or that of the hall whose tab it is.</summary>
+        static string HallMode => GameServer.CardGameServer.HallOf.TryGetValue(PlayMode, out string hall) ? hall : PlayMode;
+
+        /// <summary>The secondary hall's tab of the mode when another tab is highlighted, else null.</summary>
+        static MButton ModeTab(UISecondaryHallView hall)
+        {
+            var layout = SecondaryHallMgr.Instance.RoomLayoutResult;
+            int index = layout?.tabInfo?.FindIndex(tab => tab.playMode == PlayMode) ?? -1;
+            if (index < 0 || index == layout.highlightTabIndex || index >= hall.m_TabList_RectTransform.childCount) return null;
+            return hall.m_TabList_RectTransform.GetChild(index).GetComponent<MButton>();
         }
 
         partial void PressingAtPlayTable(Component button);
@@ -100,9 +114,7 @@ namespace Host
             // The chips the table shows at the player's seat, as a hand starts and at its settlement.
             if (button.name == "BtnScore_3" || button.name == "btn_jiesuan_continueGame")
             {
-                var table = MonoSingleton<JingdianManager>.Instance;
-                var me = new[] { table.tableInfo.seat1, table.tableInfo.seat2, table.tableInfo.seat3 }[table.mySeatId - 1];
-                Console.WriteLine($"[player] has {me.buyinChip} chips");
+                Console.WriteLine($"[player] has {MyChips(FindObjectOfType<DDZUIMgr>())} chips");
             }
             switch (button.name)
             {
@@ -131,7 +143,8 @@ namespace Host
                     hinted = false;
                     break;
             }
-            if (button is SecondaryHallItem || button is MButton) entered = true;
+            if (button is SecondaryHallItem || button is MButton && button.transform.parent != FindObjectOfType<DDZUIMgr>().GetWindowView<UISecondaryHallView>()?.m_TabList_RectTransform) entered = true;
+            else if (button is MButton) tabPressedAt = Time.time;
             if (button is MButton mButton) mButton.OnPointerClick(new PointerEventData(EventSystem.current));
             else ((Button)button).onClick.Invoke();
         }

@@ -1,9 +1,8 @@
 // Plain stand-in for the game server's feature families, a part of CardGameServer: the requests of mail, sign-in,
-// welfare, rules, ranks, the battle pass, the lucky wheel, videos and seasonal events go to their parts
-// (CardGameServer.Mail.cs, .SignIn.cs, .Welfare.cs, .Rules.cs, .Rank.cs, .BattlePass.cs, .Turntable.cs, .Video.cs,
-// .Activity.cs, .Privilege.cs, .TurntableGame.cs, .BajieTurnTable.cs, .SiXiangTurnTable.cs,
-// .AnPaiBattlePass.cs, .Monopoly.cs, .FireBattlePass.cs). A part can follow
-// its reply with the server's own messages (Push: an update_notify after a reward).
+// welfare, rules, ranks, the battle passes, the wheels, videos, seasonal events, table chat, gift packs and the
+// guide go to their parts, one file a family (CardGameServer.Mail.cs, .SignIn.cs, .Activity.cs...: each Is...Request
+// below names its part). A part can follow its reply with the server's own messages (Push: an update_notify after a
+// reward).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -52,6 +51,12 @@ namespace GameServer
                 AnswerFirePass(action, parameters, result, player, userId);
             else if (IsActivityRequest(cmd, action))
                 AnswerActivity(action, parameters, result, player, userId);
+            else if (IsChatRequest(cmd, action))
+                cmd = AnswerChat(action, parameters, result, player, userId);
+            else if (IsGiftPackRequest(cmd, action))
+                AnswerGiftPack(result);
+            else if (IsGuideRequest(cmd, action))
+                AnswerGuide(action, parameters, result, player, userId);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });

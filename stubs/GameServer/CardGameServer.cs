@@ -133,7 +133,10 @@ namespace GameServer
             lock (player)
             {
                 if (IsEndgameRequest(cmd, action, parameters))
+                {
                     replies.Add(new JsonObject { ["cmd"] = AnswerEndgame(cmd, action, parameters, result, userId), ["result"] = result });
+                    replies.AddRange(pushes);
+                }
                 else if (IsMatchRequest(cmd, action))
                     AnswerMatch(cmd, action, parameters, result, userId, player, replies);
                 else if (IsFriendRoomRequest(cmd, action))
@@ -145,7 +148,7 @@ namespace GameServer
                 else if (IsStoreRequest(cmd, action))
                     AnswerStore(cmd, action, parameters, result, replies);
                 else if (IsBagRequest(cmd, action))
-                    AnswerBag(cmd, action, parameters, result, userId, replies);
+                    AnswerBag(cmd, action, parameters, result, userId, player, replies);
                 else if (IsRedeemRequest(cmd, action, parameters))
                     AnswerRedeem(cmd, parameters, result, userId, player, replies);
                 else if (cmd == "changeName")

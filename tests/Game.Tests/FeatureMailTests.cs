@@ -4,6 +4,7 @@ using System.Linq;
 using DDZ;
 using DDZ.UI;
 using GameServer;
+using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -149,6 +150,103 @@ namespace Game.Tests
             Assert.Contains(volume, SoundMgr.Instance.GetComponentsInChildren<AudioSource>(true).Select(a => a.volume));
         }
 
+        /// <summary>
+        /// At the classic table, entered from the lobby, the chat button opens the server's phrases; a locked privilege
+        /// phrase is refused with its tip and not sent; a free phrase sent shows on the player's own seat.
+        /// </summary>
+        [Fact]
+        public void APhraseSentAtTheClassicTableShowsOnThePlayersSeat()
+        {
+            EndgameTests.StartSignedIn(nameof(APhraseSentAtTheClassicTableShowsOnThePlayersSeat));
+            // The lobby's classic entry, then the secondary hall's first room (its button of event 1).
+            Lobby().GetComponentsInChildren<LobbyEnterBtn>().First(entry => entry.PlayMode == "123").GetComponent<Button>().onClick.Invoke();
+            // The room's entry, once the room layout has set it (its title).
+            SecondaryHallItem room = null;
+            Assert.True(Engine.RunUntil(() => (room = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>()?.GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault()) != null
+                && room.transform.Find("m_title_Text").GetComponent<Text>().text != "", 5, paced: true));
+            // The entry's click cooldown as it shows (MButton.OnEnable) runs out first.
+            Engine.RunUntil(() => false, 1, paced: true);
+            room.GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 1).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD>() && MonoSingleton<JingdianManager>.Instance.mySeatId == 1, 10, paced: true));
+
+            Press(Window<UITableJD>(), "ChatBtn");
+            VoiceBtn[] lines = null;
+            Assert.True(Engine.RunUntil(() => (lines = DDZUIMgr.Instance.GetWindowView<ChatPanelView>()?.GetComponentsInChildren<VoiceBtn>(true)) is { Length: 3 }, 5, paced: true));
+            int sent = Sent("\"action\":\"chat\"");
+            List<string> tips = Tips();
+            Press(Line(lines, "Nice one, partner").transform, "chatBtn");
+            Assert.Equal(new[] { "特权1专属" }, tips);
+            Press(Line(lines, "Well played").transform, "chatBtn");
+            Assert.False(DDZUIMgr.Instance.GetWindowActive<ChatPanelView>());
+
+            // The server's table_chat comes from seat 1, the player's: its head shows the phrase, the others' heads nothing.
+            Assert.True(Engine.RunUntil(() => Said(Seat(1)) == "Well played", 5, paced: true));
+            Assert.Equal("", Said(Seat(2)) + Said(Seat(3)));
+            Assert.Equal(sent + 1, Sent("\"action\":\"chat\""));
+        }
+
+        /// <summary>
+        /// The rating's feedback window (as the rating window's complaint button opens it): a submit without Chinese
+        /// text is refused with its tip and the window stays; a submit with text closes it with the thanks.
+        /// </summary>
+        [Fact]
+        public void AFeedbackWithoutTextIsRefusedAndOneWithTextIsSent()
+        {
+            EndgameTests.StartSignedIn(nameof(AFeedbackWithoutTextIsRefusedAndOneWithTextIsSent));
+            List<string> tips = Tips();
+            UIFiveStarTipView view = OpenFeedback();
+            MButton submit = view.GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 2);
+            view.m_InputField.text = "   ";
+            submit.onClick.Invoke();
+            Assert.Equal(new[] { "提交失败，请输入文字内容提交哦~" }, tips);
+            Assert.True(DDZUIMgr.Instance.GetWindowActive<UIFiveStarTipView>());
+
+            // The placeholder button has a blank toggle group of its own, which would take the second press for a tab
+            // selected again (MButton.HasBeenClicked); the prefab's submit button is no tab.
+            submit.mButtonGroup.currMButton = null;
+            view.m_InputField.text = "出牌太慢了";
+            submit.onClick.Invoke();
+            Assert.Equal("感谢您的反馈~ 我们会努力改善您的体验！", tips.Last());
+            Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIFiveStarTipView>(), 5, paced: true));
+        }
+
+        static UIFiveStarTipView OpenFeedback()
+        {
+            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIFiveStarTipView>();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFiveStarTipView>(), 5, paced: true));
+            // The buttons' click cooldown as they show (MButton.OnEnable) runs out first.
+            Engine.RunUntil(() => false, 1, paced: true);
+            return DDZUIMgr.Instance.GetWindowView<UIFiveStarTipView>();
+        }
+
+        /// <summary>
+        /// The lobby's share window: its share to chats finds WeChat not installed on the host app
+        /// (HallInterface.IsWXAppInstalled), says so, and asks the server for no share.
+        /// </summary>
+        [Fact]
+        public void AShareWithoutWeChatIsRefusedWithItsNotice()
+        {
+            EndgameTests.StartSignedIn(nameof(AShareWithoutWeChatIsRefusedWithItsNotice));
+            // The lobby's share button (UILobbyView.ShareToWx).
+            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<HallShareView>();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<HallShareView>(), 5, paced: true));
+            int asked = Sent("hall_share3");
+            Press(Window<HallShareView>(), "buyBtnB");
+            Transform notice = MonoSingleton<UINoticeTip>.Instance.UIGameObject.transform;
+            Assert.True(notice.gameObject.activeSelf && notice.Find("OneButton").gameObject.activeSelf);
+            Assert.Equal("您手机未安装微信，要安装微信才可以登录哦", notice.Find("Content").GetComponent<Text>().text);
+            Engine.RunUntil(() => false, 1, paced: true);
+            Assert.Equal(asked, Sent("hall_share3"));
+        }
+
+        static JDHeadPlayerInfo Seat(int seatId) => Window<UITableJD>().GetComponentsInChildren<JDHeadPlayerInfo>()
+            .First(head => (int)typeof(JDHeadPlayerInfo).GetField("thisSeatId", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(head) == seatId);
+
+        /// <summary>The chat text a seat's head shows.</summary>
+        static string Said(JDHeadPlayerInfo head) => string.Concat(head.GetComponentsInChildren<UIChatCom>(true).Select(chat => chat.transform.Find("ChatInfo/Text").GetComponent<Text>().text));
+
+        static VoiceBtn Line(VoiceBtn[] lines, string text) => lines.First(line => line.transform.Find("Text").GetComponent<Text>().text == text);
+
         /// <summary>The lobby's welfare button, then the welfare list's entry of that type.</summary>
         static void OpenWelfareEntry(string typeId)
         {
@@ -188,6 +286,12 @@ namespace Game.Tests
             UpdateUserData.Instance.SendMsg_UserInfo();
             Assert.True(Engine.RunUntil(() => UserData.Instance.chip >= 0, 5, paced: true));
             return UserData.Instance.chip;
+        }
+
+        /// <summary>How many requests the game server received that hold this text.</summary>
+        static int Sent(string text)
+        {
+            lock (CardGameStandIns.Server.Requests) return CardGameStandIns.Server.Requests.Count(request => request.Contains(text));
         }
 
         /// <summary>The tips shown from now on.</summary>
