@@ -1,9 +1,10 @@
 // Plain stand-in for the game server's store (store_config, store, product and the payment's real-name check), a part
-// of CardGameServer. Its catalogue has two tabs: diamond packs bought with money ("diamond", buy_type direct) and coin
-// packs bought with diamonds ("diamond2coin", buy_type exchange). A query for the ways to pay a diamond shortfall
-// names the smallest diamond pack that covers it, with the request's exchange info; a product check lets a catalogue
-// product (or the first-charge gift, CardGameServer.GiftPack.cs) be bought and refuses any other; the real-name check
-// lets the payment go on. The payment itself is the billing service's, which answers unpaid.
+// of CardGameServer. Its catalogue has three tabs: diamond packs bought with money ("diamond", buy_type direct), coin
+// packs bought with diamonds ("diamond2coin", buy_type exchange) and diamond packs bought with gems ("gem2diamond").
+// A query for the ways to pay a diamond shortfall names the smallest diamond pack that covers it, with the request's
+// exchange info; a product check lets a catalogue product (or the first-charge gift, CardGameServer.GiftPack.cs) be
+// bought and refuses any other; the real-name check lets the payment go on. The payment itself is the billing
+// service's, which answers unpaid.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -17,6 +18,9 @@ namespace GameServer
 
         /// <summary>The coin packs: (product id, coins, price in diamonds).</summary>
         public static readonly (string id, int coins, int price)[] CoinPacks = { ("TY9999C0010001", 10000, 10), ("TY9999C0100001", 100000, 98) };
+
+        /// <summary>The gem packs: (product id, diamonds, price in gems, bonus in percent).</summary>
+        public static readonly (string id, int diamonds, int price, int bonus)[] GemPacks = { ("TY9999R0000601", 60, 50, 20), ("TY9999R0003001", 300, 200, 50) };
 
         private static bool IsStoreRequest(string cmd, string action)
             => cmd == "store_config" || cmd == "store" || cmd == "product" || (cmd == "dizhu" && action == "verifySystem_info");
@@ -43,7 +47,13 @@ namespace GameServer
                 case "update":
                     result["tabs"] = new JsonArray(
                         new JsonObject { ["name"] = "diamond", ["subStore"] = "diamond", ["items"] = new JsonArray(DiamondPacks.Select(p => (JsonNode)DiamondPack(p)).ToArray()) },
-                        new JsonObject { ["name"] = "coin", ["subStore"] = "diamond2coin", ["items"] = new JsonArray(CoinPacks.Select(p => (JsonNode)CoinPack(p)).ToArray()) });
+                        new JsonObject { ["name"] = "coin", ["subStore"] = "diamond2coin", ["items"] = new JsonArray(CoinPacks.Select(p => (JsonNode)CoinPack(p)).ToArray()) },
+                        new JsonObject { ["name"] = "gem", ["subStore"] = "gem2diamond", ["items"] = new JsonArray(GemPacks.Select(p => (JsonNode)new JsonObject
+                        {
+                            ["id"] = p.id, ["name"] = $"{p.diamonds} diamonds", ["price"] = p.price.ToString(), ["desc"] = "", ["pic"] = "", ["buy_type"] = "exchange",
+                            ["count"] = p.diamonds, ["cost"] = new JsonObject { ["itemId"] = "user:gem", ["count"] = p.price, ["name"] = "gem" },
+                            ["clientParams"] = new JsonObject { ["bonus"] = p.bonus },
+                        }).ToArray()) });
                     break;
                 case "query_pay_method":
                     long shortfall = (long?)parameters?["diamonds"] ?? 0;

@@ -21,8 +21,8 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the lobby's coin button opens the store on its coin tab with the server's
         /// coin packs; a coin pack costs diamonds the player lacks, so the store offers the diamond pack that covers them
-        /// for money; the player takes it and the billing service answers unpaid: the charge fails and no diamond comes. The
-        /// first-charge gift pack's buy ends unpaid the same way.
+        /// for money; the player takes it and the billing service answers unpaid: the charge fails and no diamond comes. A gem
+        /// pack, with no gem, is refused. The first-charge gift pack's buy ends unpaid the same way.
         /// </summary>
         [Fact]
         public void TheStoreOffersCoinsAndItsPaymentEndsUnpaid()
@@ -59,6 +59,32 @@ namespace Game.Tests
             }
             Assert.Equal(0, UserData.Instance.diamond);
             Assert.True(DDZUIMgr.Instance.GetWindowActive<UIStoreView>());
+
+            // The store's gem tab lists the server's gem packs; a pack's buy, with no gem, is refused by the store itself.
+            var store = DDZUIMgr.Instance.GetWindowView<UIStoreView>();
+            store.toggle_type_gem.onClick.Invoke();
+            Transform[] gems = null;
+            Assert.True(Engine.RunUntil(() => store.panel_gem.gameObject.activeSelf && (gems = store.panel_gem.GetComponentInChildren<MScrollView>(true)
+                .GetComponentsInChildren<UIRuntimeComponents>(true).Select(c => c.transform).Where(t => t.gameObject.activeSelf).ToArray()).Length == CardGameServer.GemPacks.Length, 5, paced: true));
+            Assert.Contains(gems[0].GetComponentsInChildren<Text>(true), t => t.text == $"{CardGameServer.GemPacks[0].diamonds} diamonds");
+            MButton gemBuy = gems[0].GetComponentsInChildren<MButton>(true).First(b => !b.IsClickCallBackEmpty());
+            // A button shown takes clicks after its click cooldown (MButton.ClickedCDTime), as a player's press comes.
+            Engine.RunUntil(() => false, 1, paced: true);
+            var tips = new System.Collections.Generic.List<string>();
+            Action<string> tip = tips.Add;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, tip);
+            int storeRequests = Requests("product") + Requests("store");
+            try
+            {
+                gemBuy.onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister((int)EEvent.e_ShowTips, tip);
+            }
+            Assert.Equal("紫宝石不足！请前往预订！", tips[0]);
+            Assert.Equal(storeRequests, Requests("product") + Requests("store"));
 
             // The first-charge gift pack (the lobby's firstChargeV2 icon, open to check_icon_lock): its window offers the
             // pack for its price; its buy button pays for it through the billing service, which answers unpaid again.
@@ -119,16 +145,18 @@ namespace Game.Tests
             var press = new GameObject("UIBagTabItemLeft").AddComponent<MButton>();
             press.eventID = 1;
             props.OnButtonClick(press);
-            long chip = 0;
+            // The player's coins, as the server's record gives them (asked as the client asks for the record).
+            UserData.Instance.chip = -1;
+            Singleton<UpdateUserData>.Instance.SendMsg_UserInfo();
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip >= 0, 5, paced: true));
+            long chip = UserData.Instance.chip;
             for (int left = CardGameServer.StartingBoxes; left > 0; left--)
             {
                 BagPropItem box = null;
                 Assert.True(Engine.RunUntil(() => decorations.showItemInfo.Count == 1 && decorations.showItemInfo[0][0].count == left
                     && (box = bag.GetComponentsInChildren<BagPropItem>(true).FirstOrDefault(i => i.name == CardGameServer.LuckyBox.id.ToString() && i.gameObject.activeSelf)) != null, 10, paced: true));
                 box.transform.Find("btn_use").GetComponent<Button>().onClick.Invoke();
-                // The player's record comes again after the reward (the first time: the coins the player has, unknown before).
-                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>()
-                    && (chip == 0 ? UserData.Instance.chip > 0 : UserData.Instance.chip == chip + CardGameServer.BoxCoins), 10, paced: true));
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && UserData.Instance.chip == chip + CardGameServer.BoxCoins, 10, paced: true));
                 chip = UserData.Instance.chip;
                 DDZUIMgr.Instance.CloseWindow<UIRewardPopupsView>();
             }
@@ -209,6 +237,10 @@ namespace Game.Tests
             Engine.RunUntil(() => false, 0.5f);
             Assert.Equal(sent, Requests("act"));
 
+            // The player's coins, as the server's record gives them (asked as the client asks for the record).
+            UserData.Instance.chip = -1;
+            Singleton<UpdateUserData>.Instance.SendMsg_UserInfo();
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip >= 0, 5, paced: true));
             long chip = UserData.Instance.chip;
             view.m_InputContentTxt_InputField.text = "WELCOME";
             view.OnButtonClick(exchange);
