@@ -1,7 +1,7 @@
 // Plain stand-in for the game server's bag and decorations (item "tabInfo", "open", decoration "oneKindItemInfo",
 // "wear", "all_wear"), a part of CardGameServer. The bag has two tabs, the head frames (decoration tab 3) and the props
 // (tab 100). Each player owns the head frames of OwnedHeadFrames, none worn at first, the avatars of OwnedAvatars
-// (tab 8), the first worn at first, and StartingBoxes lucky boxes. Wearing a decoration the player owns wears it alone
+// (tab 8), the first worn at first (AvatarOnSale is on sale for star beans), and StartingBoxes lucky boxes. Wearing a decoration the player owns wears it alone
 // in its tab (errorCode 0) and sends the tab's items again after the reply, as the bag shows them; wearing one the
 // player does not own is refused (errorCode 1, the reason). Opening a box the player holds (item "open" of its id)
 // takes one from the bag and gives its coins to the player's record: the rewards are shown (show_box_rewards), the
@@ -22,6 +22,16 @@ namespace GameServer
 
         /// <summary>The avatars each player owns: (item id, kind id, name).</summary>
         public static readonly (long id, int kindId, string name)[] OwnedAvatars = { (21, 80001, "sun"), (22, 80002, "moon") };
+
+        /// <summary>The avatar on sale for star beans (the exchange coupons): (product id, kind id, name, price).</summary>
+        public static readonly (string id, int kindId, string name, int stars) AvatarOnSale = ("TY9999H0080003", 80003, "star", 100);
+
+        /// <summary>The decorations on sale in a tab (decoration "oneKindProductInfo"): the avatar on sale.</summary>
+        private static JsonArray Products(int tab) => tab != AvatarTab ? new JsonArray() : new JsonArray(new JsonObject
+        {
+            ["productId"] = AvatarOnSale.id, ["kindId"] = AvatarOnSale.kindId, ["tabId"] = tab, ["displayName"] = AvatarOnSale.name, ["desc"] = "",
+            ["pic"] = "", ["units"] = "", ["buyType"] = "exchange", ["cost"] = new JsonObject { ["itemId"] = "user:glory", ["count"] = AvatarOnSale.stars },
+        });
 
         /// <summary>The item each player wears in a tab.</summary>
         private readonly Dictionary<(int userId, int tab), long> wornDecorations = new Dictionary<(int, int), long>();

@@ -56,7 +56,7 @@ namespace GameServer
                 case "decoration/oneKindProductInfo":
                     result["decorationInfo"] = new JsonObject
                     {
-                        ["tabId"] = parameters?["tabId"]?.DeepClone(), ["items"] = new JsonArray(), ["products"] = new JsonArray(),
+                        ["tabId"] = parameters?["tabId"]?.DeepClone(), ["items"] = new JsonArray(), ["products"] = Products((int?)parameters?["tabId"] ?? 0),
                     };
                     break;
                 case "decoration/all_itemId_new":

@@ -198,8 +198,9 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => UserData.Instance.userName == "Renamed" && !DDZUIMgr.Instance.GetWindowActive<DDZChangeNameView>(), 5, paced: true));
             Assert.Equal("Renamed", lobby.transform.GetComponentsInChildren<Text>(true).First(t => t.name == "txt_userName").text);
 
-            // The avatar button (id selectBtn) opens the avatar choice: the upload, then the player's avatars, the worn one
-            // selected (it has no change button); a press on the other selects it, and its change button wears it.
+            // The avatar button (id selectBtn) opens the avatar choice: the upload, the player's avatars, the worn one
+            // selected (it has no change button), and the avatar on sale; a press on the other avatar selects it, and its
+            // change button wears it.
             var select = new GameObject("selectBtn").AddComponent<MButton>();
             select.eventID = 1;
             profile.OnButtonClick(select);
@@ -207,9 +208,27 @@ namespace Game.Tests
             Transform choice = DDZUIMgr.Instance.GetWindowView<PersonalInfoSelectHead>().transform.Find("ContentRoot/pre_UIStoreItem");
             Transform heads = choice.Find("node_scrollviewProduct/Viewport/node_content");
             GameObject change = choice.Find("PanelDes/ButtonChange").gameObject;
-            Assert.Equal(1 + CardGameServer.OwnedAvatars.Length, heads.childCount);
+            Assert.Equal(1 + CardGameServer.OwnedAvatars.Length + 1, heads.childCount);
             Assert.Equal("使用中", heads.GetChild(1).Find("stateText").GetComponent<Text>().text);
             Assert.False(change.activeSelf);
+            // The avatar on sale, selected, is bought for star beans: with none, the choice refuses it itself.
+            heads.GetChild(3).Find("btn_select_small").GetComponent<Button>().onClick.Invoke();
+            GameObject buy = choice.Find("PanelDes/ButtonObtain").gameObject;
+            Assert.True(buy.activeSelf);
+            var tips = new System.Collections.Generic.List<string>();
+            Action<string> tip = tips.Add;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, tip);
+            int decorationRequests = Requests("decoration");
+            try
+            {
+                buy.GetComponent<Button>().onClick.Invoke();
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister((int)EEvent.e_ShowTips, tip);
+            }
+            Assert.Equal($"星豆不足 {CardGameServer.AvatarOnSale.stars} 个", Assert.Single(tips));
+            Assert.Equal(decorationRequests, Requests("decoration"));
             heads.GetChild(2).Find("btn_select_small").GetComponent<Button>().onClick.Invoke();
             Assert.True(change.activeSelf);
             change.GetComponent<Button>().onClick.Invoke();
