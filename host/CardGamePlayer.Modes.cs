@@ -2,6 +2,7 @@
 // classic table's buttons under its own window, its own cards and manager, to its own settlement window.
 using System;
 using System.Linq;
+using System.Reflection;
 using DDZ;
 using DDZ.UI;
 using UnityEngine;
@@ -23,7 +24,7 @@ namespace Host
         static readonly Type[] LandlordSettlements =
         {
             typeof(UIJiesuanJD), typeof(UIJiesuanWuWangZha), typeof(UIJiesuanDLJD), typeof(UIJiesuanErDou),
-            typeof(UIJiesuanTDLZ), typeof(UIJiesuanLWD), typeof(UIJiesuanBigbang),
+            typeof(UIJiesuanTDLZ), typeof(UIJiesuanLWD), typeof(UIJiesuanBigbang), typeof(UIJiesuanNormal4),
         };
 
         /// <summary>The first of the windows that is open, or null.</summary>
@@ -40,7 +41,7 @@ namespace Host
         {
             var (_, managerType) = LandlordTables.FirstOrDefault(table => ui.GetWindowActive(table.Table));
             if (managerType == null) return null;
-            dynamic manager = typeof(MonoSingleton<>).MakeGenericType(managerType).GetProperty("Instance").GetValue(null);
+            dynamic manager = managerType.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null);
             object info = manager.tableInfo;
             dynamic seat = info.GetType().GetProperty("seat" + manager.mySeatId).GetValue(info);
             return seat.buyinChip;

@@ -1,5 +1,6 @@
 // The card games' windows: the prefabs that the lobby, the secondary hall and the classic table load on their way
 // open, with the parts each carries; the references each hands its readers come from the readers (PrefabWiring.cs).
+using System.Linq;
 using UnityEngine;
 
 namespace Host
@@ -26,6 +27,8 @@ namespace Host
             Engine.Prefabs["btn_gogogonew"] = root => root.AddComponent<DDZ.LobbyEnterBtnGoGoGo>();
             Engine.Prefabs["btn_gogogonewImg"] = root => root.AddComponent<DDZ.LobbyEnterBtnGoGoGoImg>();
             Engine.Prefabs["btn_shuangdizhu"] = root => root.AddComponent<DDZ.LobbyEnterBtnShuangDiZhu>();
+            Engine.Prefabs["btn_LongWangDou"] = root => root.AddComponent<DDZ.LobbyEnterBtnLongWangDou>();
+            Engine.Prefabs["btn_LongWangDouImg"] = root => root.AddComponent<DDZ.LobbyEnterBtnLongWangDouImg>();
             // The settlement's peak-match button and one result row for each seat.
             Engine.Prefabs["UIJiesuanJD"] = root =>
             {
@@ -34,6 +37,12 @@ namespace Host
             };
             foreach (string settlement in new[] { "UIJiesuanPDK", "UIJiesuanWuWangZha", "UIJiesuanDLJD", "UIJiesuanLWD", "UIJiesuanErDou", "UIJiesuanTDLZ" })
                 Engine.Prefabs[settlement] = Engine.Prefabs["UIJiesuanJD"];
+            // The four-seat settlement's fourth row.
+            Engine.Prefabs["UIJiesuanNormal4"] = root =>
+            {
+                Engine.Prefabs["UIJiesuanJD"](root);
+                root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo4");
+            };
         }
 
         /// <summary>The other landlord tables' top bars: a slot for each base card (normal4's eight), as on the classic table, beside the parts registered before.</summary>
@@ -45,9 +54,29 @@ namespace Host
                 Engine.Prefabs[table] = root =>
                 {
                     before?.Invoke(root);
+                    if (TableFxOf.TryGetValue(table, out System.Type fxType)) TableFxWithoutTables(root, fxType);
                     string slots = table == "UITableNormal4" ? "TopParent/DownCards/Cards/card" : "TopParent/TopCenter/DownCards/Cards/card";
-                    for (int i = 0; i < (table == "UITableNormal4" ? 8 : 3); i++) root.transform.Find(slots + i);
+                    // The double-landlord table's three more slots hold the second landlord's copy.
+                    for (int i = 0; i < (table == "UITableNormal4" ? 8 : table == "UITableJD_DoubleLandlord" ? 6 : 3); i++) root.transform.Find(slots + i);
                 };
+            }
+        }
+
+        /// <summary>The landlord tables whose effect controller the table looks up rather than adds.</summary>
+        static readonly System.Collections.Generic.Dictionary<string, System.Type> TableFxOf = new System.Collections.Generic.Dictionary<string, System.Type>
+        {
+            ["UITableErdou"] = typeof(DDZ.JDTableFxCtrl), ["UITableJD_DoubleLandlord"] = typeof(DDZ.DLJDTableFxCtrl),
+            ["UITableLongWangDou"] = typeof(DDZ.LWDTableFxCtrl), ["UITableBigBang"] = typeof(DDZ.DDZBigBangTableFxCtrl),
+        };
+
+        /// <summary>An effect controller with its table references unset (as TableFx): the table hands itself over.</summary>
+        static void TableFxWithoutTables(GameObject root, System.Type fxType)
+        {
+            Component fx = root.AddComponent(fxType);
+            foreach (var field in fxType.GetFields().Where(field => typeof(DDZ.UI.UIBaseView).IsAssignableFrom(field.FieldType)))
+            {
+                if (field.GetValue(fx) is Component view && view != null) Object.DestroyImmediate(view.gameObject, true);
+                field.SetValue(fx, null);
             }
         }
 

@@ -1,5 +1,6 @@
 // The card-game server stand-in's landlord modes beyond the classic (not rebuilt). A mode without a lobby entry of its
-// own is a tab of another mode's secondary hall, after that mode's own tab. The double-landlord table (bomb_shuangdizhu):
+// own is a tab of another mode's secondary hall, after that mode's own tab. The wild-card table (tiandi_laizi): a wild
+// rank dealt with the hands (game_ready's tianWildCard), a second after the bidding (wild_card). The double-landlord table (bomb_shuangdizhu):
 // the seat after the landlord is its partner (game_start's doubleDizhuSeat), the landlord leads (first_out), the two
 // win or lose together, and the player's own win as a landlord ends its hand with game_win_single_dizhu.
 using System.Collections.Generic;
@@ -24,15 +25,30 @@ namespace GameServer
         /// <summary>Whether the seat is on the landlord's side.</summary>
         static bool Landlord(Table table, int seat) => seat == table.dizhu || seat == table.partner;
 
-        /// <summary>game_start as the mode sends it; the double-landlord table names the partner, then who leads.</summary>
-        static JsonObject DoubleLandlordStart(Table table, JsonObject gameStart, List<JsonObject> replies)
+        /// <summary>game_start as the mode sends it, with what follows it: the double-landlord table names the partner,
+        /// then who leads (first_out); the wild-card table's second wild rank comes after it (wild_card).</summary>
+        static JsonObject ModeStart(Table table, JsonObject gameStart, List<JsonObject> replies)
         {
+            if (table.playMode == "tiandi_laizi")
+            {
+                lock (Shuffler) table.diWild = (table.tianWild + 1 + Shuffler.Next(12)) % 13;
+                replies.Add(gameStart);
+                return Message("table_call", "wild_card", new JsonObject { ["wildcard"] = table.diWild, ["wildCardBig"] = 0 });
+            }
             if (table.playMode != "bomb_shuangdizhu") return gameStart;
             table.partner = table.Next(table.dizhu);
             gameStart["result"]["isDoubleDizhu"] = 0;
             gameStart["result"]["stat"]["doubleDizhuSeat"] = table.partner;
             replies.Add(gameStart);
             return Message("table_call", "first_out", new JsonObject { ["seatId"] = table.dizhu, ["firstOutSeat"] = table.dizhu });
+        }
+
+        /// <summary>A played card the hand does not hold stands for a wild card (the client shows wild cards under ids
+        /// of their own): one of the hand's cards of a wild rank goes.</summary>
+        static void RemoveWild(Table table, int seat)
+        {
+            int wild = table.hands[seat].FindIndex(card => card < 52 && (card % 13 == table.tianWild || card % 13 == table.diWild));
+            if (wild >= 0) table.hands[seat].RemoveAt(wild);
         }
 
         /// <summary>The settlement's action: the double-landlord player's own win as a landlord is its own.</summary>

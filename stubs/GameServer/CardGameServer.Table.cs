@@ -26,6 +26,10 @@ namespace GameServer
             ["combo_bomb_laizi"] = new TableRules(3, 1, 17, 3, 100),
             ["combo_bomb_joker"] = new TableRules(3, 1, 17, 3, 100),
             ["bomb_shuangdizhu"] = new TableRules(3, 1, 17, 3, 100),
+            ["erdou"] = new TableRules(2, 1, 17, 3, 100),
+            ["tiandi_laizi"] = new TableRules(3, 1, 17, 3, 100),
+            ["normal4"] = new TableRules(4, 2, 25, 8, 100),
+            ["dragon_king"] = new TableRules(3, 1, 17, 3, 100),
         };
 
         /// <summary>One hand at a table: seat 1 is the player, the others the server's own.</summary>
@@ -40,6 +44,7 @@ namespace GameServer
             public List<int>[] hands;
             public List<JsonArray>[] outCards;
             public List<int> baseCards;
+            public int tianWild = -1, diWild = -1;
             public int firstSeat, dizhu, partner, call, callsMade, nowop, topseat, topCardTypeId, ccrc, bombs;
             public List<int> topcard = new List<int>();
             public bool[] played;
@@ -126,6 +131,7 @@ namespace GameServer
             }
             table.baseCards = deck.GetRange(rules.Seats * rules.HandSize, rules.BaseCards);
             table.firstSeat = table.nowop = 1;
+            if (playMode == "tiandi_laizi") lock (Shuffler) table.tianWild = Shuffler.Next(13);
             return table;
         }
 
@@ -177,7 +183,7 @@ namespace GameServer
             stat["call"] = table.call;
             stat["bcdesc"] = "";
             stat["bcmulti"] = 1;
-            replies.Add(DoubleLandlordStart(table, Message("table_call", "game_start", new JsonObject { ["stat"] = stat, ["myCardNote"] = new JsonArray() }), replies));
+            replies.Add(ModeStart(table, Message("table_call", "game_start", new JsonObject { ["stat"] = stat, ["myCardNote"] = new JsonArray() }), replies));
             Log?.Invoke($"[game server] seat {table.dizhu} is the landlord");
             BawangStart(table, replies);
         }
@@ -185,7 +191,8 @@ namespace GameServer
         /// <summary>A seat's play (no cards: a pass), broadcast to the table; the hand ends when the seat has no cards left.</summary>
         private void Play(Table table, int seat, List<int> cards, int cardTypeId, List<JsonObject> replies)
         {
-            foreach (int card in cards) table.hands[seat].Remove(card);
+            foreach (int card in cards)
+                if (!table.hands[seat].Remove(card)) RemoveWild(table, seat);
             if (cards.Count > 0)
             {
                 table.topcard = cards;
@@ -282,6 +289,8 @@ namespace GameServer
                 },
                 ["jiabeiInfo"] = new JsonArray(new JsonObject { ["userId"] = userId, ["sjb"] = false, ["canBuy"] = 0 }),
             };
+            // The dragon king table's two fire tiers of the multiple.
+            if (table.playMode == "dragon_king") info["texiaoRates"] = new JsonArray(16, 64);
             for (int seat = 1; seat <= table.rules.Seats; seat++)
                 info["seat" + seat] = new JsonObject
                 {
@@ -306,6 +315,7 @@ namespace GameServer
                 shown.Add(false);
             }
             ready["tchip"] = tchip;
+            if (table.tianWild >= 0) ready["tianWildCard"] = table.tianWild;
             ready["myCardNote"] = new JsonArray();
             ready["basecardShow"] = new JsonArray();
             ready["showBaseCardStates"] = shown;

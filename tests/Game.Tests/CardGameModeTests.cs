@@ -16,24 +16,27 @@ namespace Game.Tests
 {
     public class CardGameModeTests
     {
-        /// <summary>Each mode and the settlement window's continue button its player presses.</summary>
-        static readonly (string Mode, string Continue)[] Modes =
+        /// <summary>Each mode, the settlement window's continue button its player presses, and the frame time its two hands take.</summary>
+        static readonly (string Mode, string Continue, int Seconds)[] Modes =
         {
-            ("bomb", "btn_jiesuan_continueGame"),
-            ("combo_bomb", "btn_jiesuan_continueGame"),
-            ("fkzd", "btn_jiesuan_continueGame"),
-            ("combo_bomb_laizi", "btn_jiesuan_continueGame"),
-            ("combo_bomb_joker", "btn_jiesuan_continueGame"),
+            ("bomb", "btn_jiesuan_continueGame", 150),
+            ("combo_bomb", "btn_jiesuan_continueGame", 150),
+            ("fkzd", "btn_jiesuan_continueGame", 150),
+            ("combo_bomb_laizi", "btn_jiesuan_continueGame", 150),
+            ("combo_bomb_joker", "btn_jiesuan_continueGame", 150),
+            ("bomb_shuangdizhu", "btn_jiesuan_continueGame", 200),
+            ("tiandi_laizi", "btn_jiesuan_continueGame", 200),
+            ("dragon_king", "btn_jiesuan_continueGame", 200),
         };
 
         [Fact]
         public void ThePlayerPlaysAHandOfEachLandlordModeToItsSettlement()
         {
-            var runs = Modes.Select(mode => Task.Run(() => Play(mode.Mode))).ToArray();
+            var runs = Modes.Select(mode => Task.Run(() => Play(mode.Mode, mode.Seconds))).ToArray();
             Task.WaitAll(runs);
             for (int i = 0; i < Modes.Length; i++)
             {
-                var (mode, continueButton) = Modes[i];
+                var (mode, continueButton, _) = Modes[i];
                 var (table, log) = runs[i].Result;
                 // The deal at the mode's room, every seat's plays, the settlement's chips.
                 Assert.Contains(table, line => line.Contains($"({mode}), quick start"));
@@ -43,7 +46,7 @@ namespace Game.Tests
                 long amount = long.Parse(Regex.Match(settled, @"move by (-?\d+)").Groups[1].Value);
                 Assert.NotEqual(0, amount);
                 // The player's settlement window: its continue button, and the chips its seat shows moved by the amount.
-                Assert.Contains($"[player] presses {continueButton}", log);
+                Assert.True(log.Contains($"[player] presses {continueButton}"), mode);
                 long[] chips = Regex.Matches(log, @"\[player\] has (-?\d+) chips").Select(m => long.Parse(m.Groups[1].Value)).ToArray();
                 Assert.True(chips.Length >= 3, mode);
                 Assert.Equal(chips[0] + amount, chips[2]);
@@ -51,13 +54,13 @@ namespace Game.Tests
         }
 
         /// <summary>Runs a player process at the mode's table; gives the game server's log and the player's.</summary>
-        static (List<string> Table, string Log) Play(string mode)
+        static (List<string> Table, string Log) Play(string mode, int seconds)
         {
             var table = new List<string>();
             using var server = new CardGameServer { Log = line => { lock (table) table.Add(line); } };
             var signIn = new SignInServer(new Accounts(), server.Port);
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
-            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "main", "--seconds", "150", "--unpaced" })
+            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "main", "--seconds", seconds.ToString(), "--unpaced" })
                 start.ArgumentList.Add(arg);
             start.Environment["DDZ_SDK_URL"] = signIn.Url;
             start.Environment["DDZ_PLAY_MODE"] = mode;
@@ -67,7 +70,7 @@ namespace Game.Tests
             {
                 player.StandardError.ReadToEndAsync();
                 var output = player.StandardOutput.ReadToEndAsync();
-                if (!player.WaitForExit(120000)) player.Kill(true);
+                if (!player.WaitForExit(seconds * 1000)) player.Kill(true);
                 log = output.Result;
             }
             lock (table) return (table.ToList(), log);
