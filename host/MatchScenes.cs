@@ -1,6 +1,6 @@
 // The prefabs of the matches', friend rooms' and fans matches' windows, with the parts their code counts: the friend
 // room's join pad carries the six slots of a room number (num0 to num5); the fans match list's scroll view has its
-// width; the match's reward window has its reward slots; the match table, the friend table and the fans match's table
+// width; the match's reward window has its reward slots, the fans match's settlement a result row a seat; the match table, the friend table and the fans match's table
 // carry the top bar's base-card slots and their effect controllers with the table references unset, as each table
 // hands itself over (initView): blank tables there would wake and close the table mid-setup.
 using UnityEngine;
@@ -38,6 +38,11 @@ namespace Host
             Engine.Prefabs["DDZArenaReward"] = root =>
             {
                 for (int slot = 0; slot < 3; slot++) root.transform.Find("ContentRoot/Node/RewardContent/reward" + slot);
+            };
+            // The fans match's settlement: one result row for each seat.
+            Engine.Prefabs["UIJiesuanJD_FansMatch"] = root =>
+            {
+                for (int row = 1; row <= 3; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
             };
             Engine.Prefabs["UITableJD_FansMatch"] = root =>
             {

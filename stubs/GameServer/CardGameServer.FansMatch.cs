@@ -2,7 +2,10 @@
 // "friendly_match_update", "friendly_match_signout"), a part of CardGameServer. It keeps one streamer's match (room
 // FansMatchRoom, entry code FansMatchSecret) open for sign-up and the players signed up for it. The list shows the match
 // with its player count and whether the asking player is signed up; a sign-up with the match's code signs the player up,
-// one with another code is refused (errCode 1); a sign-out takes the player off.
+// one with another code is refused (errCode 1); a sign-out takes the player off. Signed up, the player fills the match
+// with the server's own players: it starts (friendly_match_start) and seats the player at its table, dealt and played as
+// the combo-bomb table (CardGameServer.Table.cs) without the bawang call, the seats scoring from 0.
+using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -11,7 +14,7 @@ namespace GameServer
     public sealed partial class CardGameServer
     {
         public const int FansMatchRoom = 7501, FansMatchAnchor = 9001;
-        public const string FansMatchSecret = "2468", FansMatchTitle = "fans match";
+        public const string FansMatchSecret = "2468", FansMatchTitle = "fans match", FansMatchMode = "friendly_match_combo_bomb";
 
         private readonly HashSet<int> fansMatchPlayers = new HashSet<int>();
 
@@ -24,14 +27,32 @@ namespace GameServer
             lock (fansMatchPlayers)
                 return new JsonObject
                 {
-                    ["state"] = 1, ["hasSignin"] = fansMatchPlayers.Contains(userId), ["playMode"] = "friendly_match_combo_bomb",
+                    ["state"] = 1, ["hasSignin"] = fansMatchPlayers.Contains(userId), ["playMode"] = FansMatchMode,
                     ["poolChips"] = 0, ["title"] = FansMatchTitle, ["playerCount"] = fansMatchPlayers.Count, ["anchorId"] = FansMatchAnchor,
                     ["roomId"] = FansMatchRoom, ["secret"] = "", ["matchMode"] = 0, ["leftSeconds"] = 600,
                 };
         }
 
+        /// <summary>Answers a fans match request.</summary>
+        private void AnswerFansMatch(string cmd, string action, JsonNode parameters, JsonObject result, int userId, Player player, List<JsonObject> replies)
+        {
+            replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = FansMatchReply(action, parameters, result, userId) });
+            if (action != "friendly_match_signin" || (int)result["errCode"] != 0) return;
+            Table at = player.table = Deal(Tables["combo_bomb"], FansMatchMode, FansMatchRoom, userId, player);
+            Array.Clear(at.chips);
+            Log?.Invoke($"[game server] the fans match starts: {player.name} sits at table {at.tableId}");
+            replies.Add(Message("room", "friendly_match_start", new JsonObject
+            {
+                ["roomId"] = FansMatchRoom, ["mixId"] = "", ["anchorId"] = FansMatchAnchor, ["lucky"] = false, ["tips"] = "",
+                ["remainPlayer"] = at.rules.Seats, ["totalPlayer"] = at.rules.Seats, ["leftSeconds"] = 0,
+            }));
+            replies.Add(TableInfo(at, userId));
+            replies.Add(GameReady(at));
+            Turn(at, replies);
+        }
+
         /// <summary>Fills the reply to a fans match request.</summary>
-        private JsonObject AnswerFansMatch(string action, JsonNode parameters, JsonObject result, int userId)
+        private JsonObject FansMatchReply(string action, JsonNode parameters, JsonObject result, int userId)
         {
             if (action == "friendly_match_list")
             {

@@ -239,7 +239,7 @@ namespace GameServer
                 roles.Add("item:17999");
                 levels.Add(1);
             }
-            if (table.roomId != ArenaRoom && table.roomId != FriendRoom) table.player.chip = table.chips[1];
+            if (table.roomId != ArenaRoom && table.roomId != FriendRoom && table.roomId != FansMatchRoom) table.player.chip = table.chips[1];
             result["seatmulti"] = seatMulti;
             result["cards"] = rest;
             result["refundCardInfo"] = refund;

@@ -139,7 +139,7 @@ namespace GameServer
                 else if (IsFriendRoomRequest(cmd, action))
                     AnswerFriendRoom(action, parameters, result, userId, player, replies);
                 else if (IsFansMatchRequest(cmd, action))
-                    replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = AnswerFansMatch(action, parameters, result, userId) });
+                    AnswerFansMatch(cmd, action, parameters, result, userId, player, replies);
                 else if (IsLiveRequest(cmd, action))
                     replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = AnswerLive(action, parameters, result, userId) });
                 else if (IsStoreRequest(cmd, action))

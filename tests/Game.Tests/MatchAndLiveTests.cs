@@ -160,12 +160,16 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the lobby's friendly-match icon opens the fans match list with the
         /// streamer's match; its sign-up window refuses a wrong entry code with the server's word, and the match's code
-        /// signs the player up: the ready window opens and the list counts the player.
+        /// signs the player up (the list counts the player); the match starts at its table, where a hand is played to the
+        /// result.
         /// </summary>
         [Fact]
         public void AFansMatchRefusesAWrongCodeAndSignsThePlayerUp()
         {
             EndgameTests.StartSignedIn();
+            // The login reply's room list: the fans match's session, its room.
+            HallInfo.Instance.sessionsDictionary[CardGameServer.FansMatchMode] = new Sessions { playMode = CardGameServer.FansMatchMode, rooms = new List<RoomInfo> { new RoomInfo { id = CardGameServer.FansMatchRoom, is_score_table = 1 } } };
+            RoomMgr.Instance.GetSessions();
             var fans = MonoSingleton<FansMatchManager>.Instance;
             // The lobby's friendlyMatch icon (UILobbyView.CheckLobbyIconLockCallBack).
             DDZUIMgr.Instance.OpenWindow<FansMatchList>();
@@ -191,9 +195,16 @@ namespace Game.Tests
 
             sign.m_InputField.text = CardGameServer.FansMatchSecret;
             sign.OnButtonClick(signButton);
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<FansMatchReady>(), 5, paced: true));
+            // The match fills and starts: its table opens and a hand is played at its buttons to the result.
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD_FansMatch>(), 10, paced: true));
             Assert.True(fans.signResult.matchInfo.hasSignin);
             Assert.Equal(1, fans.signResult.matchInfo.playerCount);
+            Assert.True(PlayHand(DDZUIMgr.Instance.GetWindowView<UITableJD_FansMatch>().transform, () => DDZUIMgr.Instance.GetWindowActive<UIJiesuanJD_FansMatch>()));
+            var rows = DDZUIMgr.Instance.GetWindowView<UIJiesuanJD_FansMatch>().transform.Find("ContentRoot/jiesuanShow/playInfos");
+            // Its rows show each seat's win or loss in the hand.
+            var win = MonoSingleton<FansMatchJDManager>.Instance.gameWinData;
+            var deltas = new[] { win.seat1, win.seat2, win.seat3 }.Select(seat => Convert.ToInt64(seat[0])).Select(delta => (delta > 0 ? "+" : "") + GameCommon.ConvertLongNum2DisplayStrNew(delta));
+            Assert.Equal(deltas.OrderBy(text => text), Enumerable.Range(1, 3).Select(row => rows.Find($"PlayInfo{row}/Root/txt_chip").GetComponent<Text>().text).OrderBy(text => text));
         }
 
         /// <summary>
