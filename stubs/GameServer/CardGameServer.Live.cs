@@ -2,7 +2,9 @@
 // of CardGameServer. It keeps the streamers (LiveStreamers: one live, one not) and each player who has gone live
 // (changeLiveStatus state 1, startLive; state 0 ends it). The live info lists every streamer with their live state,
 // the players live among them, and whether anyone is live. The snipers' streamer list (sniping_info) lists the same
-// streamers, those live online to be sniped.
+// streamers, those live online to be sniped. A snipe (a quick start naming the streamer) seats a live streamer at the
+// player's table, on its second seat, and reports the match after the table (sniping_queue_result: 2 matched, 0 when the
+// streamer is not live).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -45,6 +47,23 @@ namespace GameServer
                 }).ToArray());
             }
             return result;
+        }
+
+        /// <summary>A snipe at a quick start's table: the streamer named takes the second seat when live; null for no snipe.</summary>
+        private static JsonObject Snipe(Table table, JsonNode parameters)
+        {
+            int streamerId = (int?)parameters?["streamerId"] ?? 0;
+            if (streamerId == 0) return null;
+            bool live = LiveStreamers.Any(s => s.userId == streamerId && s.live);
+            if (live)
+            {
+                table.uids[2] = streamerId;
+                table.names[2] = "anchor" + streamerId;
+            }
+            return Message("dizhu", "sniping_queue_result", new JsonObject
+            {
+                ["result"] = live ? 2 : 0, ["streamerId"] = streamerId, ["name"] = "anchor" + streamerId, ["avatar"] = "",
+            });
         }
     }
 }

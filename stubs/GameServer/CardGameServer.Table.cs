@@ -60,6 +60,7 @@ namespace GameServer
                 }
                 player.lastRoomId = roomId;
                 Table table = player.table = Deal(rules, playMode, roomId, userId, player);
+                JsonObject snipe = Snipe(table, parameters);
                 Log?.Invoke($"[game server] {player.name} sits at table {table.tableId} ({playMode}), quick start");
                 replies.Add(Message("quick_start", null, new JsonObject
                 {
@@ -74,6 +75,7 @@ namespace GameServer
                 replies.Add(GameReady(table));
                 if (PlayTables.ContainsKey(playMode)) StartPlay(table, replies);
                 Turn(table, replies);
+                if (snipe != null) replies.Add(snipe);
                 return true;
             }
             if (cmd == "room_leave")

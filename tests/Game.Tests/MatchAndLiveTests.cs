@@ -210,7 +210,8 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the lobby's live icon asks for the live info, and the live list opens with the
         /// streamer who is live; the player goes live (the game table's live switch), and the list's refresh shows the
-        /// player among the streams; the sniping icon opens the streamers' list.
+        /// player among the streams; the sniping icon opens the streamers' list, where the streamer not live cannot be
+        /// sniped and the live one is: the player sits at the streamer's table.
         /// </summary>
         [Fact]
         public void TheLiveListShowsTheServersStreamsAndThePlayerGoingLive()
@@ -233,6 +234,17 @@ namespace Game.Tests
             Singleton<SniperAnchorMgr>.Instance.SendReqAnchorList();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISniperAnchorListView>(), 5, paced: true));
             Assert.Equal(new[] { true, false }, Singleton<SniperAnchorMgr>.Instance.anchorList.Select(a => a.isOnline));
+
+            // The streamers' rows: the one not live cannot be sniped (its go button is off); the live one's go button
+            // snipes: the player sits at a table with the streamer, and the match found shows.
+            SniperAnchorListItem2[] rows = null;
+            Assert.True(Engine.RunUntil(() => (rows = DDZUIMgr.Instance.GetWindowView<UISniperAnchorListView>().GetComponentsInChildren<SniperAnchorListItem2>()).Length == 2, 5, paced: true));
+            Button Go(SniperAnchorListItem2 row) => row.GetComponentsInChildren<Button>(true).Single(button => button.name == "btn_go");
+            Assert.False(Go(rows[1]).gameObject.activeSelf);
+            Go(rows[0]).onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISniperAnchorMatchedView>(), 10, paced: true));
+            Assert.Equal(CardGameServer.FansMatchAnchor, Singleton<SniperAnchorMgr>.Instance.matchResult.streamerId);
+            Assert.True(Engine.RunUntil(() => MonoSingleton<JingdianManager>.Instance.tableInfo?.seat2.uid == CardGameServer.FansMatchAnchor, 10, paced: true));
         }
     }
 }
