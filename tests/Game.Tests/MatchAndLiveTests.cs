@@ -6,6 +6,7 @@ using DDZ.UI;
 using GameServer;
 using Host;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -210,8 +211,9 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the lobby's live icon asks for the live info, and the live list opens with the
         /// streamer who is live; the player goes live (the game table's live switch), and the list's refresh shows the
-        /// player among the streams; the sniping icon opens the streamers' list, where the streamer not live cannot be
-        /// sniped and the live one is: the player sits at the streamer's table.
+        /// player among the streams; the sniping icon opens the streamers' list, where a fan backs the streamer in a PK
+        /// (the one not in a PK cannot be backed), and where the streamer not live cannot be sniped and the live one is:
+        /// the player sits at the streamer's table.
         /// </summary>
         [Fact]
         public void TheLiveListShowsTheServersStreamsAndThePlayerGoingLive()
@@ -235,12 +237,27 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISniperAnchorListView>(), 5, paced: true));
             Assert.Equal(new[] { true, false }, Singleton<SniperAnchorMgr>.Instance.anchorList.Select(a => a.isOnline));
 
-            // The streamers' rows: the one not live cannot be sniped (its go button is off); the live one's go button
-            // snipes: the player sits at a table with the streamer, and the match found shows.
+            // The streamers' rows: the one not live cannot be sniped (its go button is off).
             SniperAnchorListItem2[] rows = null;
             Assert.True(Engine.RunUntil(() => (rows = DDZUIMgr.Instance.GetWindowView<UISniperAnchorListView>().GetComponentsInChildren<SniperAnchorListItem2>()).Length == 2, 5, paced: true));
             Button Go(SniperAnchorListItem2 row) => row.GetComponentsInChildren<Button>(true).Single(button => button.name == "btn_go");
             Assert.False(Go(rows[1]).gameObject.activeSelf);
+
+            // The list's PK tab, as a fan: the live streamer is in a PK and can be backed, the other cannot (its button
+            // is off); the back button's backing comes back from the server, and the row offers to take it back.
+            Assert.True(Engine.RunUntil(() => MonoSingleton<ZhuBoPkMgr>.Instance.AnchorPkInfoFans?.anchorList != null, 5, paced: true));
+            Text[] actions = null;
+            Assert.True(Engine.RunUntil(() => (actions = DDZUIMgr.Instance.GetWindowView<UISniperAnchorListView>().GetComponentsInChildren<Text>().Where(text => text.name == "Text1" && text.transform.parent.name.StartsWith("m_ZhuBoPkListItem")).ToArray()).Length == 2, 5, paced: true));
+            Assert.Equal(new[] { "助 力", "离线中" }, actions.Select(text => text.text));
+            // Each row's first button is its back button (the row's second is the streamer's head).
+            MButton back = actions[0].transform.parent.GetComponentsInChildren<MButton>()[0];
+            Assert.False(actions[1].transform.parent.GetComponentsInChildren<MButton>()[0].interactable);
+            // A moment after the row shows (a button takes clicks once its cooldown on showing is over).
+            Engine.RunUntil(() => false, 0.5, paced: true);
+            back.OnPointerClick(new PointerEventData(EventSystem.current));
+            Assert.True(Engine.RunUntil(() => actions[0].text == "取 消", 5, paced: true));
+
+            // The live streamer's go button snipes: the player sits at a table with the streamer, and the match found shows.
             Go(rows[0]).onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISniperAnchorMatchedView>(), 10, paced: true));
             Assert.Equal(CardGameServer.FansMatchAnchor, Singleton<SniperAnchorMgr>.Instance.matchResult.streamerId);
