@@ -57,6 +57,8 @@ namespace GameServer
                 AnswerGiftPack(result);
             else if (IsGuideRequest(cmd, action))
                 AnswerGuide(action, parameters, result, player, userId);
+            else if (IsAnchorPkRequest(cmd, action))
+                AnswerAnchorPk(action, parameters, result, userId);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });

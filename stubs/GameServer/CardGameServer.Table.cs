@@ -69,6 +69,7 @@ namespace GameServer
                 }
                 player.lastRoomId = roomId;
                 Table table = player.table = Deal(rules, playMode, roomId, userId, player);
+                JsonObject snipe = Snipe(table, parameters);
                 Log?.Invoke($"[game server] {player.name} sits at table {table.tableId} ({playMode}), quick start");
                 replies.Add(Message("quick_start", null, new JsonObject
                 {
@@ -84,6 +85,7 @@ namespace GameServer
                 if (PlayTables.ContainsKey(playMode)) StartPlay(table, replies);
                 Turn(table, replies);
                 ModeFields(table, replies);
+                if (snipe != null) replies.Add(snipe);
                 return true;
             }
             if (cmd == "room_leave")
@@ -253,7 +255,7 @@ namespace GameServer
                 roles.Add("item:17999");
                 levels.Add(1);
             }
-            if (table.roomId != ArenaRoom && table.roomId != FriendRoom) table.player.chip = table.chips[1];
+            if (table.roomId != ArenaRoom && table.roomId != FriendRoom && table.roomId != FansMatchRoom) table.player.chip = table.chips[1];
             result["seatmulti"] = seatMulti;
             result["cards"] = rest;
             result["refundCardInfo"] = refund;
