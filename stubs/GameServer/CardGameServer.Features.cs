@@ -1,7 +1,7 @@
 // Plain stand-in for the game server's feature families, a part of CardGameServer: the requests of mail, sign-in,
 // welfare, rules, ranks, the battle pass, the lucky wheel, videos and seasonal events go to their parts
 // (CardGameServer.Mail.cs, .SignIn.cs, .Welfare.cs, .Rules.cs, .Rank.cs, .BattlePass.cs, .Turntable.cs, .Video.cs,
-// .Activity.cs, .AnchorPk.cs). A part can follow
+// .Activity.cs, .AnchorPk.cs, .PeakRace.cs). A part can follow
 // its reply with the server's own messages (Push: an update_notify after a reward).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -39,6 +39,8 @@ namespace GameServer
                 AnswerActivity(action, parameters, result, player, userId);
             else if (IsAnchorPkRequest(cmd, action))
                 AnswerAnchorPk(action, parameters, result, userId);
+            else if (IsPeakRaceRequest(cmd, action))
+                AnswerPeakRace(result, userId);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });

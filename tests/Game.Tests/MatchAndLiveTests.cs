@@ -213,7 +213,7 @@ namespace Game.Tests
         /// streamer who is live; the player goes live (the game table's live switch), and the list's refresh shows the
         /// player among the streams; the sniping icon opens the streamers' list, where a fan backs the streamer in a PK
         /// (the one not in a PK cannot be backed), and where the streamer not live cannot be sniped and the live one is:
-        /// the player sits at the streamer's table.
+        /// the player sits at the streamer's table; the peak race's icon opens the race on the server's info.
         /// </summary>
         [Fact]
         public void TheLiveListShowsTheServersStreamsAndThePlayerGoingLive()
@@ -262,6 +262,11 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISniperAnchorMatchedView>(), 10, paced: true));
             Assert.Equal(CardGameServer.FansMatchAnchor, Singleton<SniperAnchorMgr>.Instance.matchResult.streamerId);
             Assert.True(Engine.RunUntil(() => MonoSingleton<JingdianManager>.Instance.tableInfo?.seat2.uid == CardGameServer.FansMatchAnchor, 10, paced: true));
+
+            // The lobby's peakMatch icon: the peak race opens on the server's info.
+            PeakRaceMgr.Instance.SendPeakMatchInfo();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIPeakRaceMain>(), 5, paced: true));
+            Assert.Equal(1, PeakRaceMgr.Instance.peakMatchInfo.currentDay);
         }
     }
 }
