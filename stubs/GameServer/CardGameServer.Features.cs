@@ -59,6 +59,8 @@ namespace GameServer
                 AnswerGuide(action, parameters, result, player, userId);
             else if (IsAnchorPkRequest(cmd, action))
                 AnswerAnchorPk(action, parameters, result, userId);
+            else if (IsPeakRaceRequest(cmd, action))
+                AnswerPeakRace(result, userId);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });
