@@ -33,20 +33,33 @@ namespace Host
                     Transform baseCards = root.transform.Find("TopParent/TopCenter/DownCards/Cards");
                     for (int slot = 0; slot < (table == "GuideUITableJD_DL" ? 6 : 3); slot++)
                         baseCards.Find("card" + slot);
-                    // The tutorial's speed list, one option a speed of the guide's (1, 1.5 and 2 times).
-                    if (table.StartsWith("Guide"))
-                    {
-                        var speeds = root.transform.Find("GuideUIComment/speedOperation").GetComponent<UnityEngine.UI.Dropdown>();
-                        speeds.options = new System.Collections.Generic.List<UnityEngine.UI.Dropdown.OptionData> { new("x1"), new("x1.5"), new("x2") };
-                        speeds.captionText = speeds.transform.Find("Label").GetComponent<UnityEngine.UI.Text>();
-                    }
+                    if (table.StartsWith("Guide")) GuideComment(root);
                 };
+            // The gandengyan tutorial table carries its effect controller as the live table does.
+            Engine.Prefabs["GuideUITableGDY"] = root =>
+            {
+                EffectController(root, typeof(DDZ.GDYTableFxCtrl));
+                GuideComment(root);
+            };
             // The five-joker and double-landlord settlements (also the tutorials'): one result row for each seat.
             foreach (string settlement in new[] { "UIJiesuanWuWangZha", "UIJiesuanDLJD" })
                 Engine.Prefabs[settlement] = root =>
                 {
                     for (int row = 1; row <= 3; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
                 };
+        }
+
+        /// <summary>
+        /// The tutorial guide's speed list, one option a speed of the guide's (1, 1.5 and 2 times), and its bubble, a UI
+        /// object sized to its text.
+        /// </summary>
+        static void GuideComment(GameObject root)
+        {
+            foreach (string bubble in new[] { "GuideUIComment/BubbleTip/tip", "GuideUIComment/BubbleTip/tip/content" })
+                root.transform.Find(bubble).gameObject.AddComponent<RectTransform>();
+            var speeds = root.transform.Find("GuideUIComment/speedOperation").GetComponent<UnityEngine.UI.Dropdown>();
+            speeds.options = new System.Collections.Generic.List<UnityEngine.UI.Dropdown.OptionData> { new("x1"), new("x1.5"), new("x2") };
+            speeds.captionText = speeds.transform.Find("Label").GetComponent<UnityEngine.UI.Text>();
         }
     }
 }

@@ -88,45 +88,91 @@ namespace Game.Tests
             tutorial.Finish<GuideUIJiesuanDLJD>();
         }
 
+        /// <summary>
+        /// The gandengyan tutorial the same way: a 7 on the 6, two other seats' bombs, the player's bomb of aces with the
+        /// wild card, a lead of queens that the three others let through (upstairs), a king, and the 2 that wins the hand.
+        /// </summary>
+        [Fact]
+        public void TheGanDengYanTutorialTablePausesForThePlayerAndEndsWithItsReward()
+        {
+            var tutorial = Tutorial.Start<GuideUITableGDY>("gandengyan", 1);
+            tutorial.Pick("7正好压6", 4, "PlayCardCanPassOp");
+            tutorial.Step("打出炸弹即时结算", Tutorial.Tap);
+            tutorial.Step("二轮炸", Tutorial.Tap);
+            tutorial.Pick("出3A炸", 0, "PlayCardCanPassOp", 2);
+            tutorial.Pick("出Q", 4, "PlayCardCanNotPassOp");
+            tutorial.Step("上楼", Tutorial.Tap);
+            tutorial.Pick("出K", 1, "PlayCardCanNotPassOp");
+            tutorial.Pick("结束战斗", 0, "PlayCardCanPassOp");
+            tutorial.Step("绝杀", Tutorial.Tap);
+            tutorial.Finish<GuideUIJiesuanGDY>();
+        }
+
         /// <summary>A mode's tutorial table from the start, and the player's answers to its guide's steps.</summary>
         sealed class Tutorial
         {
             public const string Op = "Operatings/MyPlayer/OpParent/";
+            public const string Tap = "GuideUIComment/CircleNode/CircleMask";
             Transform table;
-            Text tip;
+            Text tip, bubble;
             string shown = "";
 
             /// <summary>The guide's steps from the game server, then the mode's tutorial as its guide entries start it.</summary>
-            public static Tutorial Start<T>(string mode) where T : UIBaseView
+            public static Tutorial Start<T>(string mode, float speed = 4) where T : UIBaseView
             {
                 EndgameTests.StartSignedIn();
                 MonoSingleton<GuideMgr>.Instance.SendMsgForNewPlayerGuide();
                 Assert.True(Engine.RunUntil(() => !MonoSingleton<GuideMgr>.Instance.TableGuideIsFinish(mode), 10, paced: true));
-                MonoSingleton<GuideManager>.Instance.playSpeed = 4;
+                MonoSingleton<GuideManager>.Instance.playSpeed = speed;
                 MonoSingleton<GuideManager>.Instance.GuideTable(mode, "Config/Guide/" + mode + ".json");
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<T>(), 10, paced: true));
                 Transform table = DDZUIMgr.Instance.GetWindowView<T>().transform;
-                return new Tutorial { table = table, tip = table.Find("GuideUIComment/TipNode/Content/Text").GetComponent<Text>() };
+                return new Tutorial
+                {
+                    table = table, tip = table.Find("GuideUIComment/TipNode/Content/Text").GetComponent<Text>(),
+                    bubble = table.Find("GuideUIComment/BubbleTip/tip/content").GetComponent<Text>(),
+                };
             }
 
             /// <summary>A pause: the guide shows its step (its tip), the player presses what it points at (none: it goes on by itself).</summary>
             public void Step(string expected, string button)
             {
-                Assert.True(Engine.RunUntil(() => tip.text != shown && tip.text.Contains(expected), 20, paced: true), expected + " / " + tip.text);
-                shown = tip.text;
+                Assert.True(Engine.RunUntil(() => Shown != shown && Shown.Contains(expected), 20, paced: true), expected + " / " + Shown);
+                shown = Shown;
                 if (button != null) table.Find(button).GetComponent<Button>().onClick.Invoke();
             }
 
-            /// <summary>A play: the player swipes over the hand's cards the guide picks out, then presses the play button it shows.</summary>
-            public void Play(string expected, int from, int to, string playOp)
+            /// <summary>The guide's step as it shows it: its tip and its bubble.</summary>
+            string Shown => tip.text + "|" + bubble.text;
+
+            /// <summary>
+            /// A play the guide picks the cards of: the player swipes over them (to the last, from the first), then
+            /// presses the play button it frames.
+            /// </summary>
+            public void Pick(string expected, int from, string playOp, int to = -1)
             {
                 Step(expected, null);
+                Swipe(from, to < 0 ? from : to);
+                Transform play = table.Find(Op + playOp + "/BtnPlayCard");
+                Assert.True(Engine.RunUntil(() => table.Find("GuideUIComment/RectUI2").gameObject.activeSelf && play.gameObject.activeInHierarchy, 10, paced: true), expected);
+                play.GetComponent<Button>().onClick.Invoke();
+            }
+
+            void Swipe(int from, int to)
+            {
                 Transform hand = table.Find("MyHandCard");
                 var data = new PointerEventData(EventSystem.current);
                 ExecuteEvents.Execute(hand.GetChild(from).gameObject, data, ExecuteEvents.pointerDownHandler);
                 for (int card = from + 1; card <= to; card++)
                     ExecuteEvents.Execute(hand.GetChild(card).gameObject, data, ExecuteEvents.pointerEnterHandler);
                 ExecuteEvents.Execute(hand.GetChild(to).gameObject, data, ExecuteEvents.pointerUpHandler);
+            }
+
+            /// <summary>A play: the player swipes over the hand's cards the guide picks out, then presses the play button it shows.</summary>
+            public void Play(string expected, int from, int to, string playOp)
+            {
+                Step(expected, null);
+                Swipe(from, to);
                 Step("请点击出牌", Op + playOp + "/BtnPlayCard");
             }
 

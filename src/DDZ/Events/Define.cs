@@ -30,7 +30,7 @@ namespace DDZ
         }
         public static class GuideEvents
         {
-            public const int PLAY_GUIDE_POKER = 800000134;
+            public const int PLAY_GUIDE_POKER = 150002;
             public const int SELECT_GUIDE_CARDS = 150005;
         }
     }

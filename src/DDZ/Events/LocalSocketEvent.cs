@@ -7,7 +7,7 @@ namespace DDZ
     public static class LocalSocketEvent
     {
         public const int NewGameNotice = 1311;
-        public const int PlayCardRequest = 800001275;
+        public const int PlayCardRequest = 20203;
         public const int QuickStartError = 1312;
         public const int Reconnent2Lobby = 800001276;
         public const int RefreshMyChipInfo = 1100;

@@ -111,7 +111,7 @@ namespace DDZ.UI
         private Dictionary<int, List<int>> mycardZhaDict;
         private List<List<int>> tipCard;
         private int tipIndex;
-        private List<GDYCardEndgameClickable> mycardslist;
+        private List<GDYCardEndgameClickable> mycardslist = new List<GDYCardEndgameClickable>();
         private Transform lastCardTrans;
         private int dengyanSeatIndex;
         private GDYTopComment topCom;
