@@ -47,6 +47,7 @@ namespace Host
             var ui = FindObjectOfType<DDZUIMgr>();
             if (ui == null) return null;
             if (NextAtPlayTable(ui) is { } atPlayTable) return atPlayTable;
+            if (NextAtTeamTable(ui) is { } atTeamTable) return atTeamTable;
             if (ui.GetWindowActive<UIJiesuanJD>())
                 return Shown(ui.GetWindowView<UIJiesuanJD>().transform, settlements == 0 ? "btn_jiesuan_continueGame" : "return");
             if (ui.GetWindowActive<UITableJD>())

@@ -25,6 +25,24 @@ namespace Host
             Engine.Prefabs["btn_bxp"] = root => root.AddComponent<DDZ.LobbyEnterBtnBxp>();
             Engine.Prefabs["btn_gogogonew"] = root => root.AddComponent<DDZ.LobbyEnterBtnGoGoGo>();
             Engine.Prefabs["btn_gogogonewImg"] = root => root.AddComponent<DDZ.LobbyEnterBtnGoGoGoImg>();
+            // The four-seat tables' entries carry theirs.
+            Engine.Prefabs["btn_guanegg_spine"] = root => root.AddComponent<DDZ.LobbyEnterBtnGuanEggSpine>();
+            Engine.Prefabs["btn_bxpguanegg_spine"] = root => root.AddComponent<DDZ.LobbyEnterBtnBxpGuanEggSpine>();
+            // The four-seat table's effect controller, its table reference unset: the table hands itself over (initView).
+            Engine.Prefabs["UITableGuanEgg"] = root =>
+            {
+                var fx = root.AddComponent<DDZ.DDZGuanEggTableFxCtrl>();
+                if (fx._uiTable != null) Object.DestroyImmediate(fx._uiTable.gameObject, true);
+                fx._uiTable = null;
+                // The hand's columns, one for each card value as the table sorts them (EggCardInfo's sorted numbers).
+                for (int value = 1; value <= 16; value++) root.transform.Find("MyHandCardVertical/" + value);
+            };
+            // Its settlement: the peak-match button and a result row for each of the four seats.
+            Engine.Prefabs["UIJiesuanGuanEgg"] = root =>
+            {
+                root.transform.Find("ContentRoot/BtnsParent/BtnDianFengSai").gameObject.AddComponent<UnityEngine.UI.Button>();
+                for (int row = 1; row <= 4; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
+            };
             // The settlement's peak-match button and one result row for each seat.
             Engine.Prefabs["UIJiesuanJD"] = root =>
             {

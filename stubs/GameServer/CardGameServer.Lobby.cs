@@ -19,6 +19,7 @@ namespace GameServer
             "BigBang", "combo_bomb", "gandengyan", "zhahongyan", "combo_bomb_laizi", "guandan", "super_guandan",
             "bomb_shuangdizhu", "combo_bomb_joker", "qiwangwuersan", "bdk", "chip_bdk", "xueliubabao_baihua",
             "tiandi_laizi", "normal4", "fkzd", "dragon_king",
+            "bxp_guandan", "dark_cards",
         };
 
         /// <summary>The room of a play mode.</summary>

@@ -49,6 +49,7 @@ namespace GameServer
         /// <summary>Answers a table request with the messages the table sends; false when it is not a table request.</summary>
         private bool AnswerTable(string cmd, string action, JsonNode parameters, int userId, Player player, List<JsonObject> replies)
         {
+            if (AnswerTeamTable(cmd, action, parameters, userId, player, replies)) return true;
             if (cmd == "quick_start")
             {
                 int roomId = (int?)parameters?["roomId"] ?? 0;
@@ -209,6 +210,7 @@ namespace GameServer
         private void Win(Table table, int winner, List<JsonObject> replies)
         {
             if (PlayTables.ContainsKey(table.playMode)) { WinPlay(table, winner, replies); return; }
+            if (TeamTables.ContainsKey(table.playMode)) { WinTeam(table, winner, replies); return; }
             table.over = true;
             bool dizhuWins = winner == table.dizhu;
             bool spring = Enumerable.Range(1, table.rules.Seats).All(s => s == winner || !table.played[s]);

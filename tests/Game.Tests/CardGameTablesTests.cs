@@ -41,7 +41,7 @@ namespace Game.Tests
             }
         }
 
-        static (string[] requests, List<string> table, string log) Play(string mode)
+        internal static (string[] requests, List<string> table, string log) Play(string mode)
         {
             var table = new List<string>();
             using var server = new CardGameServer { Log = line => { lock (table) table.Add(line); } };

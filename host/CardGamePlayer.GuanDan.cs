@@ -1,0 +1,58 @@
+// The card-games player at the four-seat team tables (see CardGamePlayer.cs): on each turn it touches its lowest card
+// of the hand the table holds and presses the play button (the pass button when it cannot lead); at the settlement it
+// notes the chips the rows show, then presses the window's return button and the table's.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DDZ;
+using DDZ.UI;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public partial class CardGamePlayer
+    {
+        /// <summary>The button to press at a team table, or null when none is open.</summary>
+        Component NextAtTeamTable(DDZUIMgr ui)
+        {
+            if (ui.GetWindowActive<UIJiesuanGuanEgg>())
+            {
+                var window = ui.GetWindowView<UIJiesuanGuanEgg>().transform;
+                if (!settled)
+                {
+                    settled = true;
+                    var rows = window.Find("ContentRoot/jiesuanShow/playInfos");
+                    var shown = Enumerable.Range(1, 4).Select(row => rows.Find($"PlayInfo{row}/Root/txt_chip").GetComponent<Text>().text);
+                    Console.WriteLine($"[player] sees the settlement: {string.Join(", ", shown)}");
+                }
+                return Shown(window, "return");
+            }
+            if (!ui.GetWindowActive<UITableGuanEgg>()) return null;
+            var table = ui.GetWindowView<UITableGuanEgg>().transform;
+            if (leaving) return Shown(table, "BtnReturn");
+            // The player's buttons (they move above the hand on its turn) and the hand the table holds (its last lock message).
+            var view = table.GetComponent<UITableGuanEgg>();
+            Transform ops = ((Component)typeof(UITableGuanEgg).GetField("myoperaCom", Hidden).GetValue(view))?.transform.Find("OpParent");
+            if (ops == null) return null;
+            if (Active(ops, "CantAffordOp")) return Child(ops.Find("CantAffordOp"), "BtnPass");
+            if (Active(ops, "PlayCardCanPassOp")) return Child(ops.Find("PlayCardCanPassOp"), "BtnPass");
+            if (!Active(ops, "PlayCardCanNotPassOp")) return null;
+            var hand = (List<int>)typeof(UITableGuanEgg).GetField("unLockCards", Hidden).GetValue(view);
+            var cards = table.Find("MyHandCardVertical").GetComponentsInChildren<GuanEggCardEndgameClickable>().Where(card => card.gameObject.activeInHierarchy && hand.Contains(card.cardnum)).ToArray();
+            if (cards.Length > 0 && !cards.Any(card => card.IsSelecting()))
+            {
+                // The player touches its lowest card.
+                var lowest = cards.OrderBy(card => card.cardnum >= 52 ? card.cardnum - 39 : (card.cardnum % 13 + 11) % 13).First();
+                var touch = EventTriggerListener.GetListener(lowest.gameObject);
+                touch.OnPointerDown(new PointerEventData(EventSystem.current));
+                touch.OnPointerUp(new PointerEventData(EventSystem.current));
+            }
+            return Child(ops.Find("PlayCardCanNotPassOp"), "BtnPlayCard");
+        }
+
+        const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        bool settled;
+    }
+}

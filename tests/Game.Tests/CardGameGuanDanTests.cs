@@ -1,0 +1,36 @@
+// The four-seat team tables from the start: one player process a mode, side by side (CardGameTablesTests' way); each
+// player enters its mode's room from the lobby, plays its hand of 27 cards with the table's own buttons and reaches the
+// mode's settlement window, which shows the chips the server moved.
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class CardGameGuanDanTests
+    {
+        [Fact]
+        public void EachTeamTableDealsPlaysAndSettlesAHand()
+        {
+            string[] modes = CardGameServer.TeamTables.Keys.ToArray();
+            var runs = modes.Select(mode => Task.Run(() => CardGameTablesTests.Play(mode))).ToArray();
+            foreach (var (mode, run) in modes.Zip(runs))
+            {
+                var (requests, table, log) = run.Result;
+                Assert.True(requests.Any(r => r.Contains("\"cmd\":\"quick_start\"") && r.Contains($"\"roomId\":{CardGameServer.RoomOf(mode)}")), mode);
+                // The other three seats move, and the player's 27 cards all go, one at a time.
+                for (int seat = 2; seat <= 4; seat++) Assert.Contains(table, line => line.Contains($"seat {seat} passes"));
+                int played = requests.Where(r => r.Contains("\"action\":\"card\"")).Sum(r => JsonNode.Parse(r)["params"]["cards"].AsArray().Count);
+                Assert.Equal(CardGameServer.TeamTables[mode].HandSize, played);
+                // The settlement window shows each seat's chips as the server moved them (its rows by finishing order).
+                string moved = Regex.Match(table.First(line => line.Contains("chips move by")), @"move by (.*)$").Groups[1].Value;
+                string shown = Regex.Match(log, @"\[player\] sees the settlement: (.*)").Groups[1].Value.Trim();
+                Assert.Equal(moved.Split(", ").Select(long.Parse).OrderBy(c => c), shown.Split(", ").Select(long.Parse).OrderBy(c => c));
+                Assert.True(long.Parse(moved.Split(", ")[0]) > 0, mode);
+            }
+        }
+    }
+}
