@@ -58,6 +58,7 @@ namespace GameServer
         /// <summary>Answers a table request with the messages the table sends; false when it is not a table request.</summary>
         private bool AnswerTable(string cmd, string action, JsonNode parameters, int userId, Player player, List<JsonObject> replies)
         {
+            if (AnswerTeamTable(cmd, action, parameters, userId, player, replies)) return true;
             if (cmd == "quick_start")
             {
                 int roomId = (int?)parameters?["roomId"] ?? 0;
@@ -224,6 +225,7 @@ namespace GameServer
         private void Win(Table table, int winner, List<JsonObject> replies)
         {
             if (PlayTables.ContainsKey(table.playMode)) { WinPlay(table, winner, replies); return; }
+            if (TeamTables.ContainsKey(table.playMode)) { WinTeam(table, winner, replies); return; }
             table.over = true;
             bool dizhuWins = Landlord(table, winner);
             int landlords = table.partner == 0 ? 1 : 2;
