@@ -64,6 +64,16 @@ namespace Host
                 foreach (var (part, size) in new[] { ("m_AnPaiBattlePassItem_GameObject", new Vector2(200, 400)), ("m_MScrollView_RectTransform", new Vector2(1400, 400)) })
                     root.transform.Find(part).gameObject.AddComponent<RectTransform>().sizeDelta = size;
             };
+            // The task window: its achievement page on the right, the content of its achievement tab; the page's first
+            // task list holds its row sample and the rows made from it, which it walks by name to the first gap.
+            Engine.Prefabs["UITaskView"] = root =>
+            {
+                Transform page = root.transform.Find("ContentRoot/Right/Achievement"), list = page.Find("panel_tasks/panel_task1");
+                Transform content = new GameObject("Content").transform;
+                content.SetParent(list, false);
+                list.Find("taskItemSample").SetParent(content, false);
+                page.gameObject.AddComponent<DDZ.UI.UITaskAchievement>();
+            };
             Engine.Prefabs["UIActivityPuzzleView"] = root =>
             {
                 foreach (string button in new[] { "objClaimBtn", "objUnlockBtn" })

@@ -41,10 +41,12 @@ namespace DDZ
 
         void RegisterMsgHandler()
         {
+            QMsgService.Instance.RegisterMsg("dizhu", ParseMsgTaskInfo);
         }
 
         void UnRegisterMsgHandler()
         {
+            QMsgService.Instance.UnregisterMsg("dizhu", ParseMsgTaskInfo);
         }
 
         //解析服务端返回的任务信息

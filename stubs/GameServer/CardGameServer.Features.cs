@@ -23,6 +23,8 @@ namespace GameServer
                 AnswerSignIn(action, parameters, result, player, userId);
             else if (IsWelfareRequest(cmd, action))
                 AnswerWelfare(action, parameters, result, player, userId);
+            else if (IsTaskRequest(cmd, action))
+                AnswerTask(action, parameters, result, player, userId);
             else if (cmd == "dizhu" && action == "game_rule_v3")
                 AnswerRules(parameters, result);
             else if (cmd == "message")

@@ -112,6 +112,42 @@ namespace Game.Tests
             Assert.Equal(chips + CardGameServer.WelfareTaskChips, UserData.Instance.chip);
         }
 
+        /// <summary>
+        /// Once the player has signed in, the achievement icon opens the task window on its achievements, "sign in"
+        /// reached with its red points; its reward is taken (the chips change) and its red points go; a claim of all
+        /// with nothing left to take is refused with the client's tip.
+        /// </summary>
+        [Fact]
+        public void AnAchievementRewardIsTakenAndItsRedPointGoes()
+        {
+            EndgameTests.StartSignedIn(nameof(AnAchievementRewardIsTakenAndItsRedPointGoes));
+            long chips = Chips();
+            MonoSingleton<UICheckInMgr>.Instance.SendMsgGetReward(2, 0);
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5, paced: true));
+            chips = UserData.Instance.chip;
+
+            // The achievement icon (UIAchievementTaskTableView.IconClickFunc).
+            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIAchievementTaskTableView>();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIAchievementTaskTableView>(), 5, paced: true));
+            Press(Window<UIAchievementTaskTableView>(), "StaticIcon");
+            AchievementTaskItem item = null;
+            Assert.True(Engine.RunUntil(() => (item = DDZUIMgr.Instance.GetWindowView<UITaskView>()?.GetComponentsInChildren<AchievementTaskItem>().FirstOrDefault(t => t.name == "taskItem0")) != null, 5, paced: true));
+            Transform task = Window<UITaskView>();
+            Assert.True(task.Find("ContentRoot/Left/Achievement/redPointSimple").gameObject.activeSelf);
+            GameObject redPoint = task.GetComponentsInChildren<Transform>(true).First(t => t.name == "img_redpoint").gameObject;
+            Assert.True(redPoint.activeSelf);
+            Assert.Equal("Sign in", item.transform.Find("text_task_name").GetComponent<Text>().text);
+
+            Press(item.transform, "btn_receive");
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.AchievementChips, 5, paced: true));
+            Assert.True(Engine.RunUntil(() => !redPoint.activeSelf && MonoSingleton<UITaskMgr>.Instance.TaskInfoFindTypeIdRedPoint("achievementSystem") == 0, 10, paced: true));
+
+            List<string> tips = Tips();
+            Press(task, "btn_receive_all");
+            Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
+            Assert.Equal(chips + CardGameServer.AchievementChips, UserData.Instance.chip);
+        }
+
         /// <summary>The rules of the picked play mode open on its tab, with a tab for each play mode the server seats.</summary>
         [Fact]
         public void TheRulesOfAPlayModeOpen()

@@ -59,15 +59,24 @@ namespace DDZ.UI
 
 		private void OnMsgHandler(TMsgBody msgBody)
 		{
-
+			if (msgBody.ActionName == "achieve_info")
+				OnMsgAchievementInfoHandler(msgBody);
 		}
 
 		public void SendReqAchievementInfo(bool isForceReq = false)
 		{
+			QMsgService.Instance.SendMsg(QMessageTools.GetBaseSendPackage<DizhuAchievementVo>("dizhu", "achieve_info"));
 		}
 
 		private void OnMsgAchievementInfoHandler(TMsgBody msgBody)
 		{
+			AchievementInfo info = (msgBody.registerObj as AchievementInfoPackage).result;
+			if (info.code == 0)
+			{
+				achievementCfg = info;
+				if (uiAchievement != null)
+					uiAchievement.UpdateAchievementInfo(info);
+			}
 		}
 
 		private void OnMsgTableGetAchieveHandler(TMsgBody msgBody)

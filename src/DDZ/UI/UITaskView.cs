@@ -56,6 +56,7 @@ namespace DDZ.UI
 
 			// achievementView must be assigned before this runs, since its GameObject becomes the
 			// achievement tab's content.
+			achievementView = trans_right.GetComponentInChildren<UITaskAchievement>(true);
 			tabToContentView[btn_ach_tab.gameObject] = achievementView.gameObject;
         }
 
