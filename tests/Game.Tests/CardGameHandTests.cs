@@ -19,25 +19,7 @@ namespace Game.Tests
         [Fact]
         public void ThePlayerEntersTheClassicRoomFromTheLobbyPlaysAHandAndContinuesToASecond()
         {
-            var table = new List<string>();
-            using var server = new CardGameServer { Log = line => { lock (table) table.Add(line); } };
-            var signIn = new SignInServer(new Accounts(), server.Port);
-            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
-            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "main", "--seconds", "200", "--unpaced" })
-                start.ArgumentList.Add(arg);
-            start.Environment["DDZ_SDK_URL"] = signIn.Url;
-            start.Environment["GAME_ENTER_PARAMS"] = "{\"token\":\"hall-token\",\"userId\":\"42\"}";
-            string log;
-            using (Process player = Process.Start(start))
-            {
-                player.StandardError.ReadToEndAsync();
-                var output = player.StandardOutput.ReadToEndAsync();
-                if (!player.WaitForExit(180000)) player.Kill(true);
-                log = output.Result;
-            }
-
-            string[] requests;
-            lock (server.Requests) requests = server.Requests.ToArray();
+            var (requests, table, log) = CardGameTablesTests.Play(null, 200);
             // The lobby's classic entry, the secondary hall's first room: the room's quick start.
             Assert.Contains(requests, r => r.Contains("\"cmd\":\"quick_start\"") && r.Contains("\"roomId\":601"));
             // The table's highest call, then its plays: every card of the landlord's twenty ends the hand; the settlement's

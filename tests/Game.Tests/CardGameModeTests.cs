@@ -32,12 +32,12 @@ namespace Game.Tests
         [Fact]
         public void ThePlayerPlaysAHandOfEachLandlordModeToItsSettlement()
         {
-            var runs = Modes.Select(mode => Task.Run(() => Play(mode.Mode, mode.Seconds))).ToArray();
+            var runs = Modes.Select(mode => Task.Run(() => CardGameTablesTests.Play(mode.Mode, mode.Seconds))).ToArray();
             Task.WaitAll(runs);
             for (int i = 0; i < Modes.Length; i++)
             {
                 var (mode, continueButton, _) = Modes[i];
-                var (table, log) = runs[i].Result;
+                var (_, table, log) = runs[i].Result;
                 // The deal at the mode's room, every seat's plays, the settlement's chips.
                 Assert.Contains(table, line => line.Contains($"({mode}), quick start"));
                 Assert.Contains(table, line => line.StartsWith("[game server] seat 1 plays"));
@@ -51,29 +51,6 @@ namespace Game.Tests
                 Assert.True(chips.Length >= 3, mode);
                 Assert.Equal(chips[0] + amount, chips[2]);
             }
-        }
-
-        /// <summary>Runs a player process at the mode's table; gives the game server's log and the player's.</summary>
-        static (List<string> Table, string Log) Play(string mode, int seconds)
-        {
-            var table = new List<string>();
-            using var server = new CardGameServer { Log = line => { lock (table) table.Add(line); } };
-            var signIn = new SignInServer(new Accounts(), server.Port);
-            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
-            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "main", "--seconds", seconds.ToString(), "--unpaced" })
-                start.ArgumentList.Add(arg);
-            start.Environment["DDZ_SDK_URL"] = signIn.Url;
-            start.Environment["DDZ_PLAY_MODE"] = mode;
-            start.Environment["GAME_ENTER_PARAMS"] = "{\"token\":\"hall-token\",\"userId\":\"42\"}";
-            string log;
-            using (Process player = Process.Start(start))
-            {
-                player.StandardError.ReadToEndAsync();
-                var output = player.StandardOutput.ReadToEndAsync();
-                if (!player.WaitForExit(seconds * 1000)) player.Kill(true);
-                log = output.Result;
-            }
-            lock (table) return (table.ToList(), log);
         }
     }
 }

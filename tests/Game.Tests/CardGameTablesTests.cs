@@ -41,23 +41,25 @@ namespace Game.Tests
             }
         }
 
-        internal static (string[] requests, List<string> table, string log) Play(string mode)
+        /// <summary>Runs a player process at the mode's table (the classic with none) against its own sign-in and game-server
+        /// stand-ins for the frame seconds given; gives the game server's requests, its table log and the player's log.</summary>
+        internal static (string[] requests, List<string> table, string log) Play(string mode, int seconds = 100)
         {
             var table = new List<string>();
             using var server = new CardGameServer { Log = line => { lock (table) table.Add(line); } };
             var signIn = new SignInServer(new Accounts(), server.Port);
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
-            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "main", "--seconds", "100", "--unpaced" })
+            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "main", "--seconds", seconds.ToString(), "--unpaced" })
                 start.ArgumentList.Add(arg);
             start.Environment["DDZ_SDK_URL"] = signIn.Url;
-            start.Environment["DDZ_PLAY_MODE"] = mode;
+            if (mode != null) start.Environment["DDZ_PLAY_MODE"] = mode;
             start.Environment["GAME_ENTER_PARAMS"] = "{\"token\":\"hall-token\",\"userId\":\"42\"}";
             string log;
             using (Process player = Process.Start(start))
             {
                 player.StandardError.ReadToEndAsync();
                 var output = player.StandardOutput.ReadToEndAsync();
-                if (!player.WaitForExit(120000)) player.Kill(true);
+                if (!player.WaitForExit((seconds + 20) * 1000)) player.Kill(true);
                 log = output.Result;
             }
             lock (server.Requests) lock (table) return (server.Requests.ToArray(), table.ToList(), log);
