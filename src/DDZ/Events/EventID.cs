@@ -103,7 +103,7 @@ namespace DDZ
         public const int InitWenjuanBonus = 800000811;
         public const int InitWenjuanView = 800000812;
         public const int JIESUAN_BACK_CLICK = 30030;
-        public const int JIESUAN_BTNS_CHANGE = 800000814;
+        public const int JIESUAN_BTNS_CHANGE = 20102;
         public const int JingdianGameWinSuccess = 800000815;
         public const int KEEP_WIN_STREAK = 800000816;
         public const int LXBHomeViewGoudGroup = 800000817;
