@@ -342,9 +342,9 @@ namespace DDZ
 
             // Null seats are skipped. Table rows are then filled in list order, so a missing seat
             // moves later seats up one row.
+            listSeat.Clear();
             if (gameWin.seat1 != null)
             {
-                // listSeat is only appended to here.
                 listSeat.Add(gameWin.seat1);
             }
             if (gameWin.seat2 != null)

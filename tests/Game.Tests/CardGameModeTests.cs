@@ -16,7 +16,7 @@ namespace Game.Tests
 {
     public class CardGameModeTests
     {
-        /// <summary>Each mode, the settlement window's continue button its player presses, and the frame time its two hands take.</summary>
+        /// <summary>Each mode, the settlement window's continue button its player presses, and the frame time it is given (past its second hand's call).</summary>
         static readonly (string Mode, string Continue, int Seconds)[] Modes =
         {
             ("bomb", "btn_jiesuan_continueGame", 150),
@@ -27,6 +27,7 @@ namespace Game.Tests
             ("bomb_shuangdizhu", "btn_jiesuan_continueGame", 200),
             ("tiandi_laizi", "btn_jiesuan_continueGame", 200),
             ("dragon_king", "btn_jiesuan_continueGame", 200),
+            ("normal4", "btn_jiesuan_continueGame", 120),
         };
 
         [Fact]
