@@ -902,7 +902,7 @@ namespace DDZ
             {
                 toParentTran = _dicFlyParent[toSeatPosition];
             }
-            MonoSingleton<TableManager>.Instance.TableGoldFly(_fxFlyPrefab, fromParentTran, toParentTran, changeChip, MonoSingleton<JingdianManager>.Instance.tableInfo.config.winCoinLimit);
+            MonoSingleton<TableManager>.Instance.TableGoldFly(_fxFlyPrefab, fromParentTran, toParentTran, changeChip, (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableErdou>() ? MonoSingleton<ErDouManager>.Instance.tableInfo : MonoSingleton<JingdianManager>.Instance.tableInfo).config.winCoinLimit);
         }
 
         private IEnumerator CoPlayFx_GoldSwipeLight(List<int> listWin)

@@ -2,7 +2,8 @@
 // own is a tab of another mode's secondary hall, after that mode's own tab. The wild-card table (tiandi_laizi): a wild
 // rank dealt with the hands (game_ready's tianWildCard), a second after the bidding (wild_card). The double-landlord table (bomb_shuangdizhu):
 // the seat after the landlord is its partner (game_start's doubleDizhuSeat), the landlord leads (first_out), the two
-// win or lose together, and the player's own win as a landlord ends its hand with game_win_single_dizhu.
+// win or lose together, and the player's own win as a landlord ends its hand with game_win_single_dizhu. The two-seat
+// table (erdou): the farmer wins once it holds no more cards than the landlord concedes (rangpai, the highest call).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -50,6 +51,16 @@ namespace GameServer
             int wild = table.hands[seat].FindIndex(card => card < 52 && (card % 13 == table.tianWild || card % 13 == table.diWild));
             if (wild >= 0) table.hands[seat].RemoveAt(wild);
         }
+
+        /// <summary>The two-seat table's concession (rangpai): the landlord gives the farmer as many cards as the highest
+        /// call, carried by the bidding's turns and by game_start.</summary>
+        static void ErDouMessage(Table table, string cmd, string action, JsonObject result)
+        {
+            if (result["stat"] is JsonObject stat && stat["call"] != null) stat["rangpai"] = stat["call"].DeepClone();
+        }
+
+        /// <summary>The cards a seat may still hold as it wins: the farmer's concession at the two-seat table.</summary>
+        static int Conceded(Table table, int seat) => table.playMode == "erdou" && seat != table.dizhu ? table.call : 0;
 
         /// <summary>The settlement's action: the double-landlord player's own win as a landlord is its own.</summary>
         static string WinAction(Table table, int winner) =>

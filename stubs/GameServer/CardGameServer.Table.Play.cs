@@ -22,6 +22,7 @@ namespace GameServer
         {
             ["gandengyan"] = GanDengYanMessage,
             ["zhahongyan"] = ZhaHongYanMessage,
+            ["erdou"] = ErDouMessage,
         };
 
         /// <summary>Gives the replies to a table's request their mode's own fields.</summary>

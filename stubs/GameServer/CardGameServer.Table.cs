@@ -218,7 +218,7 @@ namespace GameServer
                 ["myCardNote"] = new JsonArray(), ["stat"] = Stat(table, 20),
             }));
             table.nowop = table.Next(seat);
-            if (table.hands[seat].Count == 0) Win(table, seat, replies);
+            if (table.hands[seat].Count <= Conceded(table, seat)) Win(table, seat, replies);
         }
 
         /// <summary>The settlement: each farmer pays the landlord base × multiples (or is paid by him), a spring doubling it.</summary>

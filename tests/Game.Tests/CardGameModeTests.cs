@@ -28,6 +28,7 @@ namespace Game.Tests
             ("tiandi_laizi", "btn_jiesuan_continueGame", 200),
             ("dragon_king", "btn_jiesuan_continueGame", 200),
             ("normal4", "btn_jiesuan_continueGame", 120),
+            ("erdou", "btn_jiesuan_continueGame", 100),
         };
 
         [Fact]

@@ -367,11 +367,8 @@ namespace DDZ.UI
         {
             base.OnEnable();
 
-            // listSeat is never cleared here, so each OnEnable appends this round's seats after
-            // those of earlier rounds. SetPlayersInfo reads only the first playerInfos.Count
-            // entries, and it indexes playerInfos by seat, so listSeat must never hold more
-            // entries than there are player rows.
             gameWin = MonoSingleton<ErDouManager>.Instance.gameWinData;
+            listSeat.Clear();
             if (gameWin.seat1 != null)
                 listSeat.Add(gameWin.seat1);
             if (gameWin.seat2 != null)
