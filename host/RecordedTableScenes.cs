@@ -35,12 +35,13 @@ namespace Host
                         baseCards.Find("card" + slot);
                     if (table.StartsWith("Guide")) GuideComment(root);
                 };
-            // The gandengyan tutorial table carries its effect controller as the live table does.
-            Engine.Prefabs["GuideUITableGDY"] = root =>
-            {
-                EffectController(root, typeof(DDZ.GDYTableFxCtrl));
-                GuideComment(root);
-            };
+            // The gandengyan and zhahongyan tutorial tables carry their effect controllers as their live tables do.
+            foreach (var (table, fx) in new[] { ("GuideUITableGDY", typeof(DDZ.GDYTableFxCtrl)), ("GuideUITableGDY_XL", typeof(DDZ.GDYTableFxCtrl_XL)) })
+                Engine.Prefabs[table] = root =>
+                {
+                    EffectController(root, fx);
+                    GuideComment(root);
+                };
             // The five-joker and double-landlord settlements (also the tutorials'): one result row for each seat.
             foreach (string settlement in new[] { "UIJiesuanWuWangZha", "UIJiesuanDLJD" })
                 Engine.Prefabs[settlement] = root =>

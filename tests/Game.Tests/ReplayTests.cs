@@ -91,6 +91,9 @@ namespace Game.Tests
         /// <summary>
         /// The gandengyan tutorial the same way: a 7 on the 6, two other seats' bombs, the player's bomb of aces with the
         /// wild card, a lead of queens that the three others let through (upstairs), a king, and the 2 that wins the hand.
+        /// Then zhahongyan's: a 7 on the 6, a 2 that nobody follows (its trick settled at once), two cards drawn, a bomb
+        /// settled at once, the player's bomb of jacks (the second), four cards drawn, a lead of three queens, and the
+        /// four aces on a bomb of kings that empty the hand.
         /// </summary>
         [Fact]
         public void TheGanDengYanTutorialTablePausesForThePlayerAndEndsWithItsReward()
@@ -106,6 +109,20 @@ namespace Game.Tests
             tutorial.Pick("结束战斗", 0, "PlayCardCanPassOp");
             tutorial.Step("绝杀", Tutorial.Tap);
             tutorial.Finish<GuideUIJiesuanGDY>();
+
+            tutorial = Tutorial.Start<GuideUITableGDY_XL>("zhahongyan", 1);
+            tutorial.Pick("7正好管6", 4, "PlayCardCanPassOp");
+            tutorial.Step("【2】最大", Tutorial.Tap);
+            tutorial.Step("没人接着压", Tutorial.Tap);
+            tutorial.Step("每次补2张", Tutorial.Tap);
+            tutorial.Step("收金币抢福袋", Tutorial.Tap);
+            tutorial.Pick("3张J", 3, "PlayCardCanPassOp", 5);
+            tutorial.Step("二轮炸", Tutorial.Tap);
+            tutorial.Step("补牌越多", Tutorial.Tap);
+            tutorial.Pick("3张Q", 4, "PlayCardCanNotPassOp", 6);
+            tutorial.Pick("4张A", 0, "PlayCardCanPassOp", 3);
+            tutorial.Step("大获全胜", null);
+            tutorial.Finish<GuideUIJiesuanGDY_XL>();
         }
 
         /// <summary>A mode's tutorial table from the start, and the player's answers to its guide's steps.</summary>
@@ -117,9 +134,12 @@ namespace Game.Tests
             Text tip, bubble;
             string shown = "";
 
-            /// <summary>The guide's steps from the game server, then the mode's tutorial as its guide entries start it.</summary>
+            /// <summary>
+            /// In a fresh engine, the guide's steps from the game server, then the mode's tutorial as its guide entries start it.
+            /// </summary>
             public static Tutorial Start<T>(string mode, float speed = 4) where T : UIBaseView
             {
+                Engine.Reset();
                 EndgameTests.StartSignedIn();
                 MonoSingleton<GuideMgr>.Instance.SendMsgForNewPlayerGuide();
                 Assert.True(Engine.RunUntil(() => !MonoSingleton<GuideMgr>.Instance.TableGuideIsFinish(mode), 10, paced: true));

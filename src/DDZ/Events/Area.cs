@@ -10,9 +10,9 @@ namespace DDZ
         {
             public static class EventType
             {
-                public const int GuideActionEventsCompleted = 800000012;
-                public const int GuideActionEventsNext = 800000013;
-                public const int SuperGuanEggGuideActionEvents = 800000014;
+                public const int GuideActionEventsCompleted = 150002;
+                public const int GuideActionEventsNext = 150001;
+                public const int SuperGuanEggGuideActionEvents = 150005;
             }
         }
     }

@@ -109,7 +109,7 @@ namespace DDZ
         public const int UPDATE_DECORATEINFO = 12008;
         public const int USE_COIN_SUCCESS = 1100;
         public const int UpdateCardBack = 4206;
-        public const int UpdateCardsCount = 800001204;
+        public const int UpdateCardsCount = 150006;
         public const int UpdateChatBtnRedState = 800001205;
         public const int UpdateSelfGold = 800001206;
         public const int UpdateUserInfo = 1100;
