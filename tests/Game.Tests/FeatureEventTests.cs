@@ -162,7 +162,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsADSView>() && UIRewardPopupsMgr.Instance.okBtnCallback != null, 10, paced: true));
             TpRewardItem prize = wheel.resultReward;
             Assert.Contains(prize.count, GameServer.CardGameServer.TurnplatePrizes);
-            Assert.Equal(prize.count, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.Equal((long)prize.count, UIRewardPopupsMgr.Instance.rewardList.Single().count);
             UIRewardPopupsMgr.Instance.okBtnCallback();
             Assert.True(Engine.RunUntil(() => wheel.timesLeft == 0 && wheel.resultReward == null, 5, paced: true));
 
@@ -209,6 +209,60 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => tip == "您的加成券不足", 5, paced: true));
             Assert.Equal(0, wheel.turntableGameResult.buffItem.count);
             Assert.Equal(chips + spin.reward.count, UserData.Instance.chip);
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's blind box icon opens the decoration store on its blind box tab
+        /// (ActBlindBoxMain) with the player's key; the open button brings up the boxes (ActBlindBoxDrawUI), a box pressed
+        /// with the key shows the server's prize and the key is used; a box pressed without a key opens the key's purchase
+        /// (ActBlindBoxBuy) and asks the server nothing.
+        /// </summary>
+        [Fact]
+        public void TheBlindBoxOpensABoxWithAKeyAndRefusesOneWithout()
+        {
+            EndgameTests.StartSignedIn();
+            var box = MonoSingleton<ActBlindBoxMgr>.Instance;
+            PressIcon("blindBox");
+            ActBlindBoxMain main = null;
+            Assert.True(Engine.RunUntil(() => (main = Object.FindObjectOfType<ActBlindBoxMain>()) != null && box.blindBoxInfoResult != null, 10, paced: true));
+            Assert.True(DDZUIMgr.Instance.GetWindowActive<UIStoreDecoration>());
+            Assert.Equal(GameServer.CardGameServer.BlindBoxKeys, box.blindBoxInfoResult.blindBoxItemCount);
+            long chips = FeatureMailTests.Chips();
+
+            // The open button (its eventID 1, as the prefab sets it).
+            var open = new GameObject("btn_open").AddComponent<MButton>();
+            open.eventID = 1;
+            main.OnButtonClick(open);
+            ActBlindBoxDrawUI draw = null;
+            Assert.True(Engine.RunUntil(() => (draw = Object.FindObjectOfType<ActBlindBoxDrawUI>()) != null, 5, paced: true));
+            Assert.False(main.m_btn_open_MButton.gameObject.activeSelf);
+
+            // The player touches the boxes where the last one stands on the screen (the boxes' art is missing: they stand together).
+            Transform last = draw.m_Bone001_Transform.Find("MH_015").GetChild(0);
+            var touch = new UnityEngine.EventSystems.PointerEventData(null) { position = box.GetCamera().WorldToScreenPoint(last.Find("manghe/pot_l").position) };
+            var mask = EventTriggerListener.GetListener(draw.m_mask_GameObject);
+            mask.OnPointerDown(touch);
+            mask.OnPointerUp(touch);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 10, paced: true));
+            var prize = box.blindBoxOpenResult.rewards.Single();
+            Assert.Equal((long)prize.count, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.Contains(GameServer.CardGameServer.BlindBoxSlots - 1, box.blindBoxInfoResult.openIndex);
+            Assert.Equal(0, box.blindBoxInfoResult.blindBoxItemCount);
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + prize.count, 5, paced: true));
+
+            // The prize closed, the boxes left are touched again, without a key: the purchase opens, nothing is opened.
+            var popup = DDZUIMgr.Instance.GetWindowView<UIRewardPopupsView>();
+            popup.GetComponentsInChildren<Button>(true).First(b => b.name == "btn_ok").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
+            var opened = box.blindBoxOpenResult;
+            Transform next = draw.m_Bone001_Transform.Find("MH_014").GetChild(0);
+            touch.position = box.GetCamera().WorldToScreenPoint(next.Find("manghe/pot_l").position);
+            mask.OnPointerDown(touch);
+            mask.OnPointerUp(touch);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<ActBlindBoxBuy>(), 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Assert.Same(opened, box.blindBoxOpenResult);
+            Assert.Equal(chips + prize.count, UserData.Instance.chip);
         }
 
         /// <summary>

@@ -15,10 +15,10 @@ namespace DDZ
         public const int ARENA_OVERTIME = 800000538;
         public const int AddSubCanvas = 800000539;
         public const int AddTablePlayingEffectCount = 71300;
-        public const int BAG_OR_STORE_DECORATION_SHOW_TABS_MAIN = 800000540;
+        public const int BAG_OR_STORE_DECORATION_SHOW_TABS_MAIN = 5151;
         public const int BAG_OR_STORE_DECORATION_SHOW_TABS_RIGHT = 800000541;
         public const int BASE_CARD_HANDLER = 20130;
-        public const int BLIND_BOX_CLICK_MAIN = 800000542;
+        public const int BLIND_BOX_CLICK_MAIN = 401201;
         public const int BcgColorReset = 800000543;
         public const int BombChargeShowEvent = 20000;
         public const int CANCEL_ACHIEVSAPSTEP6 = 800000545;
@@ -147,7 +147,7 @@ namespace DDZ
         public const int PersonalInfoObtainResourceCallBack = 800000616;
         public const int PersonalInfoPanelLoaded = 800000617;
         public const int RECONNECT_LOGIC2LOBBY = 800000618;
-        public const int REQ_DECORATION_DATA = 800000619;
+        public const int REQ_DECORATION_DATA = 5142;
         public const int REQ_JIJIACHOUJIANG_ANI = 800000620;
         public const int RaceWinKeepPaySuccess = 800000857;
         public const int RaceWinKeepSuccess = 800000622;
@@ -173,7 +173,7 @@ namespace DDZ
         public const int STORE_DECORATION_CLICK_TAB_CHANGESHOW = 800000636;
         public const int STORE_DECORATION_CLICK_TO_TAB = 800000637;
         public const int STORE_DECORATION_REQ_ITEM_LIST = 800000638;
-        public const int STORE_DECORATION_RET = 800000639;
+        public const int STORE_DECORATION_RET = 401207;
         public const int STORE_DECORATION_SELECT_SHOW = 800000640;
         public const int STORE_DECORATION_SHOW_DETAIL = 800000641;
         public const int STORE_GET_USER_TYPE_ID_LIST = 800000642;

@@ -34,12 +34,12 @@ namespace DDZ
         public static class EventCommon
         {
             public const int BlindBoxItemCountChanged = 800001052;
-            public const int BlindBoxThemeTypeChanged = 800001053;
+            public const int BlindBoxThemeTypeChanged = 401207;
             public const int NotifyActBlindBoxBuyPanel = 800001054;
             public const int ReflashUI = 800001055;
-            public const int UIOpenBlindBoxRefresh = 800001056;
-            public const int UIOpenBlindBoxUIState = 800001057;
-            public const int UIReceiveBoxRewardsCallback = 800001058;
+            public const int UIOpenBlindBoxRefresh = 401201;
+            public const int UIOpenBlindBoxUIState = 401200;
+            public const int UIReceiveBoxRewardsCallback = 401202;
         }
     }
 }
