@@ -51,6 +51,8 @@ namespace GameServer
                 AnswerMonopoly(action, parameters, result, player, userId);
             else if (IsFirePassRequest(cmd, action))
                 AnswerFirePass(action, parameters, result, player, userId);
+            else if (cmd == "dizhu" && action == "apply_startup_fund")
+                AnswerRelief(result, player, userId);
             else if (IsBlindBoxRequest(cmd, action))
                 AnswerBlindBox(action, parameters, result, player, userId);
             else if (IsActivityRequest(cmd, action))

@@ -35,7 +35,8 @@ namespace GameServer
                     lock (signIns)
                         result["welfareList"] = new JsonArray(
                             new JsonObject { ["typeId"] = "signIn", ["pic"] = "", ["tips"] = "", ["count"] = 0, ["countDown"] = 0, ["state"] = signIns.TryGetValue(userId, out SignIn signIn) && signIn.last == DateTime.Today ? 0 : 1 },
-                            new JsonObject { ["typeId"] = "activeTask", ["pic"] = "", ["tips"] = "", ["count"] = 0, ["countDown"] = 0, ["state"] = states.Contains(1) ? 1 : 0 });
+                            new JsonObject { ["typeId"] = "activeTask", ["pic"] = "", ["tips"] = "", ["count"] = 0, ["countDown"] = 0, ["state"] = states.Contains(1) ? 1 : 0 },
+                            ReliefEntry(player, userId));
                     break;
                 case "active_tasks_list":
                     result["isOk"] = 1;

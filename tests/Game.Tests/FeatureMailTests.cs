@@ -84,7 +84,7 @@ namespace Game.Tests
         /// <summary>
         /// Once the player has signed in today, the welfare list's task entry shows the task "sign in today" done; its
         /// reward is taken (the chips change, the task shows taken); a second claim of it is refused with the server's
-        /// message.
+        /// message. Below the relief line the list's relief is offered and taken; above it the entry is refused.
         /// </summary>
         [Fact]
         public void AWelfareTaskRewardIsTakenOnce()
@@ -110,6 +110,30 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
             Assert.Equal("reward taken already", tips[0]);
             Assert.Equal(chips + CardGameServer.WelfareTaskChips, UserData.Instance.chip);
+
+            // Below the relief line the list's relief entry offers the relief (UIStartupFundView); its OK button pops the
+            // coins up and they come. Above the line the entry, asked again as the list refreshes, shows the server's tip.
+            chips = UserData.Instance.chip;
+            Assert.True(chips < CardGameServer.ReliefLine);
+            UIRewardPopupsMgr.Instance.CloseWindowNormal();
+            OpenWelfareEntry("startup_fund");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIStartupFundView>(), 5, paced: true));
+            var relief = DDZUIMgr.Instance.GetWindowView<UIStartupFundView>();
+            Assert.Equal($"{CardGameServer.ReliefChips * 0.0001}万", relief.m_coinText_Text.text);
+            // The OK button (its eventID 2, as the prefab sets it).
+            var ok = new GameObject("btn_ok").AddComponent<MButton>();
+            ok.eventID = 2;
+            relief.OnButtonClick(ok);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && UserData.Instance.chip == chips + CardGameServer.ReliefChips, 5, paced: true));
+            Assert.Equal(CardGameServer.ReliefChips, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            WelfareLobbyItem entry = null;
+            Assert.True(Engine.RunUntil(() => (entry = Window<WelfareLobby>().GetComponentsInChildren<WelfareLobbyItem>().FirstOrDefault(i => Entry(i)?.typeId == "startup_fund" && Entry(i).state == 0)) != null, 5, paced: true));
+            tips.Clear();
+            entry.OpenView();
+            Assert.Equal(CardGameServer.ReliefRefused, tips.Single());
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Assert.False(DDZUIMgr.Instance.GetWindowActive<UIStartupFundView>());
+            Assert.Equal(chips + CardGameServer.ReliefChips, UserData.Instance.chip);
         }
 
         /// <summary>
