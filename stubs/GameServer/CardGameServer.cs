@@ -149,6 +149,8 @@ namespace GameServer
                     AnswerStore(cmd, action, parameters, result, replies);
                 else if (IsBagRequest(cmd, action))
                     AnswerBag(cmd, action, parameters, result, userId, player, replies);
+                else if (IsAddressRequest(cmd, action))
+                    AnswerAddress(cmd, action, parameters, result, userId, player, replies);
                 else if (IsRedeemRequest(cmd, action, parameters))
                     AnswerRedeem(cmd, parameters, result, userId, player, replies);
                 else if (cmd == "changeName")

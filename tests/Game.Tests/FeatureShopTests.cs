@@ -286,6 +286,63 @@ namespace Game.Tests
             Assert.Equal(chip + 1000, UserData.Instance.chip);
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the match room (as the modes view's match button opens it) shows the
+        /// player's prize coupon among its prizes; its exchange opens the address form on the server's regions, which
+        /// refuses an empty contact itself; the address filled in is kept and shown again in the confirmation, whose
+        /// confirm exchanges the coupon at the server ("兑换成功"): the room's prize is then gone, and its exchange is refused.
+        /// </summary>
+        [Fact]
+        public void APrizeCouponIsExchangedForGoodsSentToAnAddress()
+        {
+            EndgameTests.StartSignedIn();
+            // The login reply's room list: the match's session.
+            RoomMgr.Instance.sessionMatch = HallInfo.Instance.sessionsDictionary["match"] = new Sessions { playMode = "match", rooms = new System.Collections.Generic.List<RoomInfo> { new RoomInfo { id = CardGameServer.ArenaRoom } } };
+            // The bag's lists, as the lobby asks for them as it opens.
+            Assert.True(Engine.RunUntil(() => MonoSingleton<BagMgr>.Instance.exchangeList?.Any(i => i.id == CardGameServer.PrizeCoupon.id) == true, 10, paced: true));
+            MonoSingleton<MatchMgr>.Instance.ToShowMatchRoomView();
+            MatchRoomExhangeItem prize = null;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIMatchRoomView>()
+                && (prize = UnityEngine.Object.FindObjectsOfType<MatchRoomExhangeItem>().FirstOrDefault(c => c.gameObject.activeSelf)) != null, 10, paced: true));
+            prize.transform.Find("exchangeInfo").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIExchangeInfoView>(), 10, paced: true));
+            Transform form = DDZUIMgr.Instance.GetWindowView<UIExchangeInfoView>().transform.Find("ContentRoot/exchangeReal");
+            Assert.True(form.gameObject.activeSelf);
+
+            var tips = FeatureMailTests.Tips();
+            form.Find("name").GetComponent<InputField>().text = "";
+            Press(form, "btn_confirm");
+            Assert.Equal("请输入联系人！", tips.Single());
+            Assert.True(DDZUIMgr.Instance.GetWindowActive<UIExchangeInfoView>());
+
+            form.Find("name").GetComponent<InputField>().text = "Li Lei";
+            form.Find("phone").GetComponent<InputField>().text = "13800000000";
+            form.Find("detail_address").GetComponent<InputField>().text = "1 Long Road";
+            // Each region's choice asks the server for the next region's list.
+            for (int level = 1; level <= 3; level++)
+            {
+                var region = form.Find($"address_select/Dropdown{level}").GetComponent<Dropdown>();
+                Assert.True(Engine.RunUntil(() => region.options.Count == 2, 5, paced: true));
+                region.value = 1;
+            }
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Press(form, "btn_confirm");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIExchangeAddrChange>(), 5, paced: true));
+            var confirm = DDZUIMgr.Instance.GetWindowView<UIExchangeAddrChange>();
+            Assert.Equal("Li Lei", confirm.m_userName.text);
+            Assert.Equal("13800000000", confirm.m_phoneNum.text);
+            Assert.Equal(string.Concat(CardGameServer.AddressRegions.Select(r => r.name)) + "1 Long Road", confirm.m_address.text);
+
+            confirm.m_confirmBtn.onClick.Invoke();
+            Transform notice = null;
+            Assert.True(Engine.RunUntil(() => (notice = MonoSingleton<UINoticeTip>.Instance.UIGameObject?.transform) != null && notice.gameObject.activeSelf
+                && notice.Find("Content").GetComponent<Text>().text == "兑换成功", 5, paced: true));
+            Assert.True(Engine.RunUntil(() => MonoSingleton<MatchMgr>.Instance.matchHFsesInfoRes.hfInfo.Single().id == 0, 5, paced: true));
+            tips.Clear();
+            prize.transform.Find("exchangeInfo").GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("道具数量不足", tips.Single());
+        }
+
         static int Requests(string cmd)
         {
             lock (Host.CardGameStandIns.Server.Requests) return Host.CardGameStandIns.Server.Requests.Count(r => r.Contains($"\"cmd\":\"{cmd}\""));

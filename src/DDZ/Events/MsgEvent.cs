@@ -6,6 +6,6 @@ namespace DDZ
     /// </summary>
     public static class MsgEvent
     {
-        public const int MatchRoom_SigninFee = 800001323;
+        public const int MatchRoom_SigninFee = 30100;
     }
 }
