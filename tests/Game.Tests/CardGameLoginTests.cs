@@ -27,7 +27,7 @@ namespace Game.Tests
                 player.StandardError.ReadToEndAsync();
                 player.StandardOutput.ReadToEndAsync();
                 // The heartbeat thread keeps the process alive after the frames run out.
-                if (!player.WaitForExit(20000)) player.Kill(true);
+                if (!player.WaitForExit(60000)) player.Kill(true);
             }
 
             string[] requests;

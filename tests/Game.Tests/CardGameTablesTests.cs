@@ -59,7 +59,8 @@ namespace Game.Tests
             {
                 player.StandardError.ReadToEndAsync();
                 var output = player.StandardOutput.ReadToEndAsync();
-                if (!player.WaitForExit((seconds + 20) * 1000)) player.Kill(true);
+                // The player quits when its frame time runs out; beside the other tests that takes longer than the frame time.
+                if (!player.WaitForExit((seconds * 4 + 60) * 1000)) player.Kill(true);
                 log = output.Result;
             }
             lock (server.Requests) lock (table) return (server.Requests.ToArray(), table.ToList(), log);

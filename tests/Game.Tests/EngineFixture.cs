@@ -1,12 +1,12 @@
-// Tests share one engine (its state is static): they run one at a time, each from a clean engine.
+// Tests share one engine (its state is static): those that run in it are one collection, run one at a time, each from a
+// clean engine. The tests that run the host's player processes run beside them.
 using System;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Game.Tests
 {
+    [Collection("Engine")]
     public abstract class EngineTest : IDisposable
     {
         protected EngineTest() { Engine.Reset(); }
