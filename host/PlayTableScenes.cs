@@ -16,8 +16,10 @@ namespace Host
             Engine.Prefabs["btn_zhahongYanNew"] = root => root.AddComponent<DDZ.LobbyEnterBtnZhaHongYanSpine>();
             Engine.Prefabs["UITableGDY"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl));
             Engine.Prefabs["UITableGDY_XL"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl_XL));
+            Engine.Prefabs["btn_qiwangwuersan"] = root => root.AddComponent<DDZ.LobbyEnterBtnQiwangwuersan>();
+            Engine.Prefabs["UITableTALVARIO"] = root => EffectController(root, typeof(DDZ.TALVARIOTableFxCtrl));
             // Its cards' faces are UI objects.
-            foreach (string card in new[] { "GDYCardPrefab", "GDYCardOutPrefab" })
+            foreach (string card in new[] { "GDYCardPrefab", "GDYCardOutPrefab", "TALVARIOCardPrefab", "TALVARIOCardOutPrefab" })
                 Engine.Prefabs[card] = root => root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();
             // The settlement's result row for each seat.
             Engine.Prefabs["UIJiesuanGDY"] = root =>
@@ -25,6 +27,7 @@ namespace Host
                 for (int row = 1; row <= 4; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
             };
             Engine.Prefabs["UIJiesuanGDY_XL"] = Engine.Prefabs["UIJiesuanGDY"];
+            Engine.Prefabs["UIJiesuanTALVARIO"] = Engine.Prefabs["UIJiesuanGDY"];
             Engine.Prefabs["targettask"] = root => root.AddComponent<RectTransform>();
         }
 

@@ -15,6 +15,7 @@ namespace GameServer
             ["pdk"] = new TableRules(3, 1, 16, 0, 10),
             ["gandengyan"] = new TableRules(4, 1, 5, 0, 10),
             ["zhahongyan"] = new TableRules(4, 1, 5, 0, 10),
+            ["qiwangwuersan"] = new TableRules(4, 1, 7, 0, 10),
         };
 
         /// <summary>Each mode's own fields, given to its table's messages (cmd, action, result) as they go out.</summary>
@@ -22,6 +23,7 @@ namespace GameServer
         {
             ["gandengyan"] = GanDengYanMessage,
             ["zhahongyan"] = ZhaHongYanMessage,
+            ["qiwangwuersan"] = QiWangMessage,
         };
 
         /// <summary>Gives the replies to a table's request their mode's own fields.</summary>

@@ -568,19 +568,19 @@ namespace DDZ.UI
             if (cards != null && cards.Count > 0)
             {
                 rightoperaCom.ClearOutCards();
-                rightoperaCom.OutCardsHandler(cards, cards, _cardPrefab_M, 0, 0);
+                rightoperaCom.OutCardsHandler(cards, cards, _cardPrefab_M, 0, 0, islast: true);
             }
             cards = TALVARIOManager.Instance.gameWinData.cards[TALVARIOManager.Instance.leftSeatId - 1];
             if (cards != null && cards.Count > 0)
             {
                 leftoperaCom.ClearOutCards();
-                leftoperaCom.OutCardsHandler(cards, cards, _cardPrefab_M, 0, 0);
+                leftoperaCom.OutCardsHandler(cards, cards, _cardPrefab_M, 0, 0, islast: true);
             }
             cards = TALVARIOManager.Instance.gameWinData.cards[TALVARIOManager.Instance.oppositeSeatId - 1];
             if (cards != null && cards.Count > 0)
             {
                 oppositeoperaCom.ClearOutCards();
-                oppositeoperaCom.OutCardsHandler(cards, cards, _cardPrefab_M, 0, 0);
+                oppositeoperaCom.OutCardsHandler(cards, cards, _cardPrefab_M, 0, 0, islast: true);
             }
 
             // 爆炸
