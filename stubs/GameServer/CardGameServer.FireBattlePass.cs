@@ -1,10 +1,11 @@
 // Plain stand-in for the game server's events' battle pass, an event of the seasonal collection (dizhu
 // "acBattlePassInfo", "acBattlePassGetSingleReward", "acBattlePassGetAllReward"), a part of CardGameServer. The pass
-// of the period ActivityPeriod has FirePassLevels levels, level n reached at FirePassLevelExp times n - 1 experience;
-// each level's free reward is FirePassLevelCoins coins times the level, the paid ones need the pass bought through
-// billing, which answers unpaid: they stay locked. The player's experience comes from the events' tasks, none open
-// here (the collection's battlePassExp, 0): level 1. Each player's record holds the levels whose free reward was
-// taken. A free reward is given once and only on a level reached; a locked or taken one is refused with its message.
+// runs its own period, FirePassPeriod (the server's running pass, beside the collection's ActivityPeriod), and has
+// FirePassLevels levels, level n reached at FirePassLevelExp times n - 1 experience; each level's free reward is
+// FirePassLevelCoins coins times the level, the paid ones need the pass bought through billing, which answers unpaid:
+// they stay locked. The player's experience comes from the events' tasks, none open here (the collection's
+// battlePassExp, 0): level 1. Each player's record holds the levels whose free reward was taken. A free reward is given
+// once and only on a level reached; a locked or taken one is refused with its message.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -15,6 +16,7 @@ namespace GameServer
     {
         public const int FirePassLevels = 10, FirePassLevelExp = 100;
         public const long FirePassLevelCoins = 1000;
+        public const string FirePassPeriod = "20240415";
         public const string FirePassLocked = "This level is not reached yet.";
 
         /// <summary>Each player's pass levels (from 0) whose free reward was taken, by user id.</summary>
@@ -44,7 +46,8 @@ namespace GameServer
                     result["lastExp"] = exp;
                     result["buyExpPrice"] = 10;
                     result["paid"] = false;
-                    result["periodId"] = ActivityPeriod;
+                    result["periodId"] = FirePassPeriod;
+                    result["tabRedPointState"] = new JsonObject { ["battlePass"] = taken.Count == 0 ? 1 : 0, ["tasks"] = 0 };
                     result["rewards"] = new JsonArray(Enumerable.Range(0, FirePassLevels).Select(i => (JsonNode)new JsonObject
                     {
                         ["exp"] = i * FirePassLevelExp, ["deltaExp"] = FirePassLevelExp,

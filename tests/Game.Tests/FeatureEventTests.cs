@@ -394,17 +394,28 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => tip == GameServer.CardGameServer.MonopolyNoDice, 5, paced: true));
             Assert.Equal(landed, board.dfwUseDiceInfoResult.location);
 
-            // The battle pass: the manager takes the server's pass at the player's level (its window for this period is not
-            // in the tree); the first level's free reward is claimed and pops up, the second, not reached, is refused.
+            // The battle pass: its button opens the window of the server's period at the player's level (level 1 reached, level
+            // 2 locked); the first level's free reward is claimed through its row's button and pops up, the second, not
+            // reached, is refused.
             var pass = MonoSingleton<FireBattlePassMgr>.Instance;
             DDZUIMgr.Instance.CloseWindow<UIDFWMainView>();
             Engine.RunUntil(() => false, 0.5f, paced: true);
             buttons.GetChild(1 + System.Array.IndexOf(GameServer.CardGameServer.ActivityEvents, "battle_pass")).GetComponent<UISoundButton>().onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => pass.fireBattlePassRewardPackageResult != null, 5, paced: true));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIXiandanBattlePassView312>(), 5, paced: true));
+            Assert.Equal(GameServer.CardGameServer.FirePassPeriod, pass.fireBattlePassRewardPackageResult.periodId);
             Assert.Equal(1, pass.GetCurrentLevel());
-            pass.SendReqSingleReward(0, 0);
+            ItemRewardFirePass Row(int level) => DDZUIMgr.Instance.GetWindowView<UIXiandanBattlePassView312>().GetComponentsInChildren<ItemRewardFirePass>()
+                .SingleOrDefault(r => r.m_levelTxt_Text.text == pass.GetNodeExp(level - 1).ToString());
+            Assert.True(Engine.RunUntil(() => Row(2)?.m_LockImg_GameObject.activeSelf == true, 5, paced: true));
+            Assert.False(Row(1).m_LockImg_GameObject.activeSelf);
+            // Each row's free reward button (its eventID 1, as the prefab sets it).
+            void Claim(int level) => Row(level).GetComponent<UIRuntimeComponents>().ButtonList.First(b => b != null && b.eventID == 1)
+                .OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            // A button just shown takes no press for its click cooldown (MButton.ClickedCDTime).
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Claim(1);
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFireBattlePassRewardPopups>() && pass.GetFreeLevelReward(1).recvStat[0] == 1, 5, paced: true));
-            pass.SendReqSingleReward(1, 0);
+            Claim(2);
             Assert.True(Engine.RunUntil(() => tip == GameServer.CardGameServer.FirePassLocked, 5, paced: true));
             Assert.Equal(0, pass.GetFreeLevelReward(2).recvStat[0]);
         }
