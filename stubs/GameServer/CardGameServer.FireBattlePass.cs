@@ -47,7 +47,10 @@ namespace GameServer
                     result["buyExpPrice"] = 10;
                     result["paid"] = false;
                     result["periodId"] = FirePassPeriod;
-                    result["tabRedPointState"] = new JsonObject { ["battlePass"] = taken.Count == 0 ? 1 : 0, ["tasks"] = 0 };
+                    result["tabRedPointState"] = new JsonObject
+                    {
+                        ["battlePass"] = Enumerable.Range(0, FirePassLevels).Any(i => Reached(i) && !taken.Contains(i)) ? 1 : 0, ["tasks"] = 0,
+                    };
                     result["rewards"] = new JsonArray(Enumerable.Range(0, FirePassLevels).Select(i => (JsonNode)new JsonObject
                     {
                         ["exp"] = i * FirePassLevelExp, ["deltaExp"] = FirePassLevelExp,
