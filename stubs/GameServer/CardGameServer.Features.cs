@@ -63,6 +63,8 @@ namespace GameServer
                 AnswerAnchorPk(action, parameters, result, userId);
             else if (IsPeakRaceRequest(cmd, action))
                 AnswerPeakRace(result, userId);
+            else if (IsDefendingAnchorRequest(cmd, action))
+                AnswerDefendingAnchor(action, parameters, result, userId, player);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });

@@ -267,6 +267,21 @@ namespace Game.Tests
             PeakRaceMgr.Instance.SendPeakMatchInfo();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIPeakRaceMain>(), 5, paced: true));
             Assert.Equal(1, PeakRaceMgr.Instance.peakMatchInfo.currentDay);
+
+            // The lobby's defendingAnchor icon: the streamers' defences by mode; the live streamer's go button opens its
+            // defence on the server's info, whose sign-up button signs the player up (the sign-out box comes instead).
+            Singleton<DefendingAnchorMgr>.Instance.SendAnchorList2();
+            DefendingAnchorListItem2[] defences = null;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDefendingAnchorListView2>() && (defences = DDZUIMgr.Instance.GetWindowView<UIDefendingAnchorListView2>().GetComponentsInChildren<DefendingAnchorListItem2>()).Length == 2, 5, paced: true));
+            defences[0].GetComponentsInChildren<Button>(true).Single(button => button.name == "btn_go").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDefendingAnchorMainView>(), 5, paced: true));
+            Transform defence = DDZUIMgr.Instance.GetWindowView<UIDefendingAnchorMainView>().transform.Find("ContentRoot");
+            Assert.Equal("anchor" + CardGameServer.FansMatchAnchor, defence.Find("center/anchorHeadBox/anchorName").GetComponent<Text>().text);
+            Button signUp = defence.Find("status/signUpBtn").GetComponent<Button>();
+            Assert.True(signUp.gameObject.activeSelf);
+            signUp.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => defence.Find("status/outBox").gameObject.activeSelf && !signUp.gameObject.activeSelf, 5, paced: true));
+            Assert.Equal(UserIdentityEnum.SignIn, Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo.identity);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace DDZ
         public const int DefendingAnchorAttack = 104007;
         public const int DefendingAnchorDestroy = 10416;
         public const int DefendingAnchorDonateResult = 104103;
-        public const int DefendingAnchorInfo = 49012;
+        public const int DefendingAnchorInfo = 104002;
         public const int DefendingAnchorRank = 104100;
         public const int DefendingAnchorRevive = 10408;
         public const int DefendingAnchorRoundStart = 10409;

@@ -22,8 +22,8 @@ namespace DDZ
         public const int LobbyStateUpdate = 800001391;
         public const int LoginToHallDisplayFinish = 800001119;
         public const int MailStateUpdate = 6003;
-        public const int OpenDefendingAnchorList = 104018;
-        public const int OpenDefendingAnchorList2 = 800001394;
+        public const int OpenDefendingAnchorList = 104001;
+        public const int OpenDefendingAnchorList2 = 104018;
         public const int OpenDefendingAnchorMainView = 104002;
         public const int PROP_UPDATE = 800001395;
         public const int PlayerInfoUpdate = 1100;
