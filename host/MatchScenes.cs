@@ -1,6 +1,6 @@
-// The prefabs of the matches', friend rooms' and fans matches' windows, with the parts their code counts: the friend
+// The prefabs of the matches', friend rooms', fans matches' and villages' windows, with the parts their code counts: the friend
 // room's join pad carries the six slots of a room number (num0 to num5); the fans match list's scroll view has its
-// width; the match's reward window has its reward slots, the fans match's settlement a result row a seat; the match table, the friend table and the fans match's table
+// width; the match's reward window has its reward slots, the fans match's settlement a result row a seat, the village list's page cell its five village slots; the match table, the friend table and the fans match's table
 // carry the top bar's base-card slots and their effect controllers with the table references unset, as each table
 // hands itself over (initView): blank tables there would wake and close the table mid-setup.
 using UnityEngine;
@@ -43,6 +43,21 @@ namespace Host
             Engine.Prefabs["UIJiesuanJD_FansMatch"] = root =>
             {
                 for (int row = 1; row <= 3; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
+            };
+            // The streamers' villages: the list's scroll view, and its page cell with the five village slots it shows.
+            Engine.Prefabs["VillageOfAnchorList"] = root =>
+            {
+                Transform list = root.transform.Find("ContentRoot/Right/listContainer/ListView");
+                var scroller = list.Find("list").gameObject.AddComponent<DDZ.EnhancedUI.EnhancedScroller.EnhancedScroller>();
+                var viewport = new GameObject("Viewport", typeof(RectTransform)).GetComponent<RectTransform>();
+                viewport.SetParent(scroller.transform, false);
+                viewport.sizeDelta = new Vector2(1400, 700);
+                scroller.ScrollRect.viewport = viewport;
+                scroller.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
+                scroller.ScrollRect.content.SetParent(viewport, false);
+                Transform page = list.Find("ItemNode");
+                page.gameObject.AddComponent<DDZ.UI.VillageOfAnchorListItem>();
+                for (int slot = 0; slot < 5; slot++) page.Find("item" + slot);
             };
             Engine.Prefabs["UITableJD_FansMatch"] = root =>
             {

@@ -65,6 +65,8 @@ namespace GameServer
                 AnswerPeakRace(result, userId);
             else if (IsDefendingAnchorRequest(cmd, action))
                 AnswerDefendingAnchor(action, parameters, result, userId, player);
+            else if (IsVillageRequest(cmd, action))
+                AnswerVillage(action, parameters, result, userId, player);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });

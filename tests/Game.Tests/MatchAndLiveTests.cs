@@ -282,6 +282,26 @@ namespace Game.Tests
             signUp.onClick.Invoke();
             Assert.True(Engine.RunUntil(() => defence.Find("status/outBox").gameObject.activeSelf && !signUp.gameObject.activeSelf, 5, paced: true));
             Assert.Equal(UserIdentityEnum.SignIn, Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo.identity);
+
+            // The lobby's pokerUnion icon: the streamers' villages; the first opens on the server's info, and its follow
+            // button joins it (the server's word, the button then offering to leave, the list marking it joined).
+            DDZUIMgr.Instance.OpenWindow<VillageOfAnchorList>();
+            VillageOfAnchorItem[] villages = null;
+            Assert.True(Engine.RunUntil(() => (villages = DDZUIMgr.Instance.GetWindowView<VillageOfAnchorList>()?.GetComponentsInChildren<VillageOfAnchorItem>()).Length == 2, 5, paced: true));
+            Assert.Equal("anchor" + CardGameServer.FansMatchAnchor, villages[0].m_villageName.text);
+            villages[0].m_itemBtn.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIVillageOfAnchorMainView>() && Singleton<VillageOfAnchorMgr>.Instance.VillageMainData != null, 5, paced: true));
+            Transform village = DDZUIMgr.Instance.GetWindowView<UIVillageOfAnchorMainView>().transform.Find("ContentRoot/topLeftNode/instroduction");
+            Assert.Equal("village" + CardGameServer.FansMatchAnchor, village.Find("villName").GetComponent<Text>().text);
+            Assert.True(village.Find("btn_anchor/follow").gameObject.activeSelf);
+            var tips = new List<string>();
+            Action<string> onTip = tips.Add;
+            EventCenter.Instance.Register(EEvent.e_ShowTips, onTip);
+            village.Find("btn_anchor").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => village.Find("btn_anchor/cancleFollow").gameObject.activeSelf && villages[0].m_tipNode.gameObject.activeSelf, 5, paced: true));
+            EventCenter.Instance.Unregister(EEvent.e_ShowTips, onTip);
+            Assert.Equal("joined village" + CardGameServer.FansMatchAnchor, Assert.Single(tips));
+            Assert.False(village.Find("btn_anchor/follow").gameObject.activeSelf);
         }
     }
 }

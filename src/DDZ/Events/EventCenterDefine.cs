@@ -14,10 +14,10 @@ namespace DDZ
         public const int VillageAnchor_Collect_Notice = 800000685;
         public const int VillageAnchor_Feed = 800000279;
         public const int VillageAnchor_FeedTimes = 800000683;
-        public const int VillageAnchor_Introduction = 800000281;
+        public const int VillageAnchor_Introduction = 800000693;
         public const int VillageAnchor_News = 800000696;
         public const int VillageAnchor_ResetSheepfold = 800000283;
-        public const int VillageAnchor_UpDateSelectState = 800000284;
+        public const int VillageAnchor_UpDateSelectState = 121002;
         public const int VillageAnchor_UpDateSheepWorth = 800000680;
         public const int VillageAnchor_UpDateSheeps = 800000286;
     }

@@ -239,7 +239,7 @@ namespace DDZ
         public const int VillageOfAnchorFeedUpdataTip = 800000684;
         public const int VillageOfAnchorNotifyCollectLucky = 800000685;
         public const int VillageOfAnchorReqBagList = 800000686;
-        public const int VillageOfAnchorReqList = 800000687;
+        public const int VillageOfAnchorReqList = 120000;
         public const int VillageOfAnchorReqListAttention = 120001;
         public const int VillageOfAnchorReqListExperience = 120003;
         public const int VillageOfAnchorReqListHonor = 120009;
@@ -247,7 +247,7 @@ namespace DDZ
         public const int VillageOfAnchorReqListShop = 120004;
         public const int VillageOfAnchorReqMainInfo = 800000693;
         public const int VillageOfAnchorStopCollect = 800000694;
-        public const int VillageOfAnchorUpdataList = 120000;
+        public const int VillageOfAnchorUpdataList = 121002;
         public const int VillageOfAnchorUpdataNews = 800000696;
         public const int VillageOfAnchorUpdataView = 800000697;
         public const int VillageOfAnchorUpdateStatusInfo = 800000698;
