@@ -62,7 +62,7 @@ namespace GameServer
             else if (IsAnchorPkRequest(cmd, action))
                 AnswerAnchorPk(action, parameters, result, userId);
             else if (IsPeakRaceRequest(cmd, action))
-                AnswerPeakRace(result, userId);
+                AnswerPeakRace(action, parameters, result, userId, player);
             else if (IsDefendingAnchorRequest(cmd, action))
                 AnswerDefendingAnchor(action, parameters, result, userId, player);
             else if (IsVillageRequest(cmd, action))

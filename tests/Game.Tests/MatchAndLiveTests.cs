@@ -267,6 +267,28 @@ namespace Game.Tests
             PeakRaceMgr.Instance.SendPeakMatchInfo();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIPeakRaceMain>(), 5, paced: true));
             Assert.Equal(1, PeakRaceMgr.Instance.peakMatchInfo.currentDay);
+            // Its tabs, with the event ids their prefab gives them (UIPeakRaceMain.MButtonEventID): the situation shows the
+            // day's ranking of the streamers; the tasks the day's task, done by opening the race, whose reward is taken
+            // once (the rewards window, the task taken and a day signed in).
+            var peak = DDZUIMgr.Instance.GetWindowView<UIPeakRaceMain>();
+            void Tab(int id) { var tab = new GameObject("tab").AddComponent<MButton>(); tab.eventID = id; peak.OnButtonClick(tab); }
+            Tab(6);
+            pre_situationItem[] ranked = null;
+            Assert.True(Engine.RunUntil(() => (ranked = peak.GetComponentsInChildren<pre_situationItem>()).Length == 2, 5, paced: true));
+            Assert.Equal("anchor" + CardGameServer.FansMatchAnchor, ranked[0].m_txt_name_Text.text);
+            Tab(8);
+            pre_taskItem task = null;
+            Assert.True(Engine.RunUntil(() => (task = peak.GetComponentsInChildren<pre_taskItem>().FirstOrDefault(row => row.m_txt_task_Text?.text == "open the peak race")) != null, 5, paced: true));
+            Assert.True(task.m_receive_GameObject.activeSelf);
+            Engine.RunUntil(() => false, 0.5, paced: true);
+            task.m_btn_reward_MButton.OnPointerClick(new PointerEventData(EventSystem.current));
+            // The task taken leaves the day's list, which then tells that all are done.
+            var tasks = peak.GetComponentInChildren<pre_task>();
+            Assert.True(Engine.RunUntil(() => tasks.m_txt_empty_tip_Text.gameObject.activeSelf && !task.gameObject.activeInHierarchy, 5, paced: true));
+            Assert.Equal(2, Assert.Single(PeakRaceMgr.Instance.peakRaceTaskInfoResult.dailyTasks).state);
+            Assert.Equal(1, PeakRaceMgr.Instance.peakRaceTaskInfoResult.signInInfo.progress);
+            Assert.True(DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>());
+            Assert.Equal(CardGameServer.PeakRaceTaskChips, UIRewardPopupsMgr.Instance.rewardList.Single().count);
 
             // The lobby's defendingAnchor icon: the streamers' defences by mode; the live streamer's go button opens its
             // defence on the server's info, whose sign-up button signs the player up (the sign-out box comes instead).

@@ -19,8 +19,8 @@ namespace DDZ
         }
         public static class UWAMessage
         {
-            public const int PEAK_RACE_DAY_TASK_INFO = 401157;
-            public const int PEAK_RACE_MATCH_ANCHOR_TODAY_RANK_LIST = 401157;
+            public const int PEAK_RACE_DAY_TASK_INFO = 401156;
+            public const int PEAK_RACE_MATCH_ANCHOR_TODAY_RANK_LIST = 401152;
         }
     }
 }
