@@ -6,7 +6,8 @@
 // number and rounds (ftInfo); a number no room has is refused (ft_enter code -1). The seats score from 0 (the player's
 // chips stay as they are); a hand's end (game_win) carries the room's rounds so far with each seat's score, and the
 // room's tally of wins; it is finished once its rounds (the settings' nRound) are played. The rounds' details
-// (table "get_rounds_info") list each round's scores and the seats.
+// (table "get_rounds_info") list each round's scores and the seats. The player's ready (table_call "ready") after a
+// round that did not finish the room readies the seats and deals the room's next round at its table.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,12 +34,12 @@ namespace GameServer
         }
 
         private static bool IsFriendRoomRequest(string cmd, string action)
-            => cmd == "dizhu" && action.StartsWith("ft_") || cmd == "table" && action == "get_rounds_info";
+            => cmd == "dizhu" && action.StartsWith("ft_") || cmd == "table" && action == "get_rounds_info" || cmd == "table_call" && action == "ready";
 
         /// <summary>Answers a friend-room request.</summary>
         private void AnswerFriendRoom(string action, JsonNode parameters, JsonObject result, int userId, Player player, List<JsonObject> replies)
         {
-            replies.Add(new JsonObject { ["cmd"] = action == "get_rounds_info" ? "table" : "dizhu", ["result"] = result });
+            replies.Add(new JsonObject { ["cmd"] = action == "get_rounds_info" ? "table" : action == "ready" ? "table_call" : "dizhu", ["result"] = result });
             string ftId = (string)parameters?["ftId"];
             FriendTable table = null;
             lock (friendTables)
@@ -82,26 +83,24 @@ namespace GameServer
                     }
                     result["code"] = 0;
                     result["playMode"] = "123";
-                    Table at = player.table = table.table = Deal(Tables["123"], "123", FriendRoom, userId, player);
-                    Array.Copy(table.scores, at.chips, at.chips.Length);
-                    table.round++;
-                    if (table.startTime == 0) table.startTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-                    replies.Add(Message("quick_start", null, new JsonObject
+                    FriendDeal(table, ftId, userId, player, replies, true);
+                    break;
+                case "ready":
+                    KeyValuePair<string, FriendTable> seated;
+                    lock (friendTables) seated = friendTables.FirstOrDefault(t => t.Value.table != null && t.Value.table == player.table);
+                    if (seated.Value == null || seated.Value.round >= Rounds(seated.Value)) break;
+                    // The player's seat is ready, then the server's own, and the room's next round is dealt.
+                    for (int seat = 1; seat <= seated.Value.table.rules.Seats; seat++)
                     {
-                        ["roomId"] = FriendRoom, ["mixId"] = "", ["isOK"] = true, ["resCode"] = 0, ["resMsg"] = "", ["tableType"] = "friend",
-                        ["playMode"] = "123", ["seatId"] = 1, ["tableId"] = at.tableId,
-                    }));
-                    JsonObject info = TableInfo(at, userId);
-                    info["result"]["ftInfo"] = new JsonObject
-                    {
-                        ["ftId"] = ftId, ["creator"] = table.owner, ["curRound"] = table.round, ["totalRound"] = Rounds(table),
-                        ["playMode"] = new JsonObject { ["name"] = "123", ["displayName"] = "123" }, ["double"] = 0,
-                    };
-                    replies.Add(info);
-                    JsonObject ready = GameReady(at);
-                    ready["result"]["ftInfo"] = info["result"]["ftInfo"].DeepClone();
-                    replies.Add(ready);
-                    Turn(at, replies);
+                        JsonObject ready = seat == 1 ? result : new JsonObject();
+                        ready["roomId"] = FriendRoom;
+                        ready["tableId"] = seated.Value.table.tableId;
+                        ready["seatId"] = seat;
+                        ready["buyinChip"] = seated.Value.scores[seat];
+                        ready["mscore"] = 0;
+                        if (seat > 1) replies.Add(Message("table_call", "ready", ready));
+                    }
+                    FriendDeal(seated.Value, seated.Key, userId, player, replies, false);
                     break;
                 case "get_rounds_info":
                     FriendTable room;
@@ -116,6 +115,38 @@ namespace GameServer
                     }).ToArray());
                     break;
             }
+        }
+
+        /// <summary>
+        /// The room's next round at its table: the seats keep their scores; on entering, the quick start and the table's
+        /// info come first (the room's number and rounds, also in the deal).
+        /// </summary>
+        private void FriendDeal(FriendTable table, string ftId, int userId, Player player, List<JsonObject> replies, bool entering)
+        {
+            Table at = player.table = table.table = Deal(Tables["123"], "123", FriendRoom, userId, player);
+            Array.Copy(table.scores, at.chips, at.chips.Length);
+            table.round++;
+            if (table.startTime == 0) table.startTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            var ftInfo = new JsonObject
+            {
+                ["ftId"] = ftId, ["creator"] = table.owner, ["curRound"] = table.round, ["totalRound"] = Rounds(table),
+                ["playMode"] = new JsonObject { ["name"] = "123", ["displayName"] = "123" }, ["double"] = 0,
+            };
+            if (entering)
+            {
+                replies.Add(Message("quick_start", null, new JsonObject
+                {
+                    ["roomId"] = FriendRoom, ["mixId"] = "", ["isOK"] = true, ["resCode"] = 0, ["resMsg"] = "", ["tableType"] = "friend",
+                    ["playMode"] = "123", ["seatId"] = 1, ["tableId"] = at.tableId,
+                }));
+                JsonObject info = TableInfo(at, userId);
+                info["result"]["ftInfo"] = ftInfo.DeepClone();
+                replies.Add(info);
+            }
+            JsonObject ready = GameReady(at);
+            ready["result"]["ftInfo"] = ftInfo;
+            replies.Add(ready);
+            Turn(at, replies);
         }
 
         private static int Rounds(FriendTable room) => Math.Max(1, (int?)room.conf?["nRound"] ?? 1);

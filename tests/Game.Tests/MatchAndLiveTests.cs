@@ -141,6 +141,10 @@ namespace Game.Tests
             Assert.False(DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>());
             DDZUIMgr.Instance.CloseWindow<UIJoinRoomView>();
 
+            // The page's first choice of rounds, three.
+            Toggle rounds = page.transform.Find("ContentRoot/Right/view/List0/number/Toggle0").GetComponent<Toggle>();
+            rounds.isOn = true;
+            EventTriggerListener.GetListener(rounds.gameObject).OnPointerClick(new PointerEventData(EventSystem.current));
             page.transform.Find("ContentRoot/Right/view/btn_createroom").GetComponent<Button>().onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>(), 5, paced: true));
             Assert.True(friends.isFriendTable);
@@ -153,9 +157,27 @@ namespace Game.Tests
             Assert.True(PlayHand(table, () => DDZUIMgr.Instance.GetWindowActive<UIFriendJiesuanRoundView>()));
             var win = MonoSingleton<FriendTableJiesuanManager>.Instance.friendGameWin;
             Assert.Equal(1, win.curRound);
+            Assert.Equal(3, win.totalRound);
             Assert.Equal(0, win.finish);
             Assert.Equal(0, win.results[0].winloses.Sum(seat => seat.delta));
             Assert.Single(Singleton<FriendTableManager>.Instance.ftGetRoundsInfoResult.results);
+
+            // The round's continue button readies the player for the room's next round, dealt at the same table; after the
+            // room's rounds, its final result shows the rounds played and each seat's wins.
+            for (int round = 2; round <= win.totalRound; round++)
+            {
+                DDZUIMgr.Instance.GetWindowView<UIFriendJiesuanRoundView>().transform.Find("ContentRoot/RightContent/DetailPanel/btn_continue").GetComponent<Button>().onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIFriendJiesuanRoundView>() && MonoSingleton<FriendJingdianManager>.Instance.inGame, 10, paced: true));
+                bool last = round == win.totalRound;
+                Assert.True(PlayHand(table, () => last ? DDZUIMgr.Instance.GetWindowActive<UIFriendJiesuanView>() : DDZUIMgr.Instance.GetWindowActive<UIFriendJiesuanRoundView>()));
+                Assert.Equal(round, MonoSingleton<FriendTableJiesuanManager>.Instance.friendGameWin.curRound);
+            }
+            win = MonoSingleton<FriendTableJiesuanManager>.Instance.friendGameWin;
+            Assert.Equal(1, win.finish);
+            Assert.Equal(win.totalRound, win.results.Count);
+            Transform final = DDZUIMgr.Instance.GetWindowView<UIFriendJiesuanView>().transform.Find("ContentRoot");
+            Assert.Equal($"局数：{win.totalRound}/{win.totalRound}", final.Find("Top/playRound").GetComponent<Text>().text);
+            Assert.Equal(win.results.Count(r => r.winloses[0].delta > 0), win.statics.seats[0].winCount);
         }
 
         /// <summary>
