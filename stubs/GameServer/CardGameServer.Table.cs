@@ -269,6 +269,7 @@ namespace GameServer
             replies.Add(Message("table_call", WinAction(table, winner), result));
             if (table.roomId == ArenaRoom) MatchOver(table, result, replies);
             if (table.roomId == FriendRoom) FriendRoundOver(table, result, replies);
+            if (table.roomId == FansMatchRoom) FansMatchOver(table, replies);
         }
 
         /// <summary>The table's state as its messages carry it.</summary>

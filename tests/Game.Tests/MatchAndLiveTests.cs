@@ -113,8 +113,9 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the lobby's friend entry opens the friend room's page; its create button
         /// creates a room with the page's settings and enters it (the friend table opens with the room's number), where a
-        /// hand is played at the table's buttons to the round's result; a room number that no room has, keyed on the join
-        /// pad, is refused with the server's word.
+        /// hand is played at the table's buttons to the round's result, the round's continue button deals the next, and the
+        /// last round's end shows the room's final result; a room number that no room has, keyed on the join pad, is
+        /// refused with the server's word.
         /// </summary>
         [Fact]
         public void AFriendRoomIsCreatedAndEnteredAndAnUnknownNumberIsRefused()
@@ -184,7 +185,7 @@ namespace Game.Tests
         /// From the card games' start, signed in: the lobby's friendly-match icon opens the fans match list with the
         /// streamer's match; its sign-up window refuses a wrong entry code with the server's word, and the match's code
         /// signs the player up (the list counts the player); the match starts at its table, where a hand is played to the
-        /// result.
+        /// result, and the match's end opens its rank list.
         /// </summary>
         [Fact]
         public void AFansMatchRefusesAWrongCodeAndSignsThePlayerUp()
@@ -228,6 +229,16 @@ namespace Game.Tests
             var win = MonoSingleton<FansMatchJDManager>.Instance.gameWinData;
             var deltas = new[] { win.seat1, win.seat2, win.seat3 }.Select(seat => Convert.ToInt64(seat[0])).Select(delta => (delta > 0 ? "+" : "") + GameCommon.ConvertLongNum2DisplayStrNew(delta));
             Assert.Equal(deltas.OrderBy(text => text), Enumerable.Range(1, 3).Select(row => rows.Find($"PlayInfo{row}/Root/txt_chip").GetComponent<Text>().text).OrderBy(text => text));
+
+            // The hand is the match: its end comes while the table plays, and once the result shows, the match's rank list
+            // opens with the seats ranked by their score, the player's own row among them.
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<FansMatchRank>(), 10, paced: true));
+            Assert.Equal(FansMatchPlayState.TimeOut, fans.playState);
+            var ranks = fans.rankResult;
+            Assert.Equal(new[] { 1, 2, 3 }, ranks.ranklist.Select(row => row.rank));
+            Assert.Equal(ranks.ranklist.Select(row => row.buyinScore).OrderByDescending(score => score), ranks.ranklist.Select(row => row.buyinScore));
+            Assert.Equal(Convert.ToInt64(win.seat1[0]), ranks.ranklist.Single(row => row.userId == UserData.Instance.userId).buyinScore);
+            Assert.Equal(ranks.my_rank.rank, ranks.ranklist.Single(row => row.userId == UserData.Instance.userId).rank);
         }
 
         /// <summary>
@@ -235,7 +246,9 @@ namespace Game.Tests
         /// streamer who is live; the player goes live (the game table's live switch), and the list's refresh shows the
         /// player among the streams; the sniping icon opens the streamers' list, where a fan backs the streamer in a PK
         /// (the one not in a PK cannot be backed), and where the streamer not live cannot be sniped and the live one is:
-        /// the player sits at the streamer's table; the peak race's icon opens the race on the server's info.
+        /// the player sits at the streamer's table; the peak race's icon opens the race on the server's info, with its tabs
+        /// and the day's task's reward; the streamer defence's icon opens the defences, where the player signs up to one;
+        /// the villages' icon opens the villages, where the player joins one.
         /// </summary>
         [Fact]
         public void TheLiveListShowsTheServersStreamsAndThePlayerGoingLive()

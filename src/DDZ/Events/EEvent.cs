@@ -16,7 +16,7 @@ namespace DDZ
         public const int FansMatchCreateEvent = 800000150;
         public const int FansMatchPrepareEvent = 800000151;
         public const int FansMatchRankUpdateEvent = 800000152;
-        public const int FansMatchResultAllTipsEvent = 800000153;
+        public const int FansMatchResultAllTipsEvent = 400209;
         public const int FansMatchResultTableEvent = 800000154;
         public const int FansMatchSignEvent = 800000155;
         public const int FansMatchSignInfoCancelEvent = 800000156;
@@ -31,6 +31,6 @@ namespace DDZ
         public const int e_ShowAdvancedTips = 800001480;
         public const int e_ShowBottomTips = 800001701;
         public const int e_ShowDefendingAnchorTips = 800001481;
-        public const int e_ShowTips = 400209;
+        public const int e_ShowTips = 800001714;
     }
 }
