@@ -113,8 +113,9 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the lobby's friend entry opens the friend room's page; its create button
         /// creates a room with the page's settings and enters it (the friend table opens with the room's number), where a
-        /// hand is played at the table's buttons to the round's result; a room number that no room has, keyed on the join
-        /// pad, is refused with the server's word.
+        /// hand is played at the table's buttons to the round's result, the round's continue button deals the next, and the
+        /// last round's end shows the room's final result; a room number that no room has, keyed on the join pad, is
+        /// refused with the server's word.
         /// </summary>
         [Fact]
         public void AFriendRoomIsCreatedAndEnteredAndAnUnknownNumberIsRefused()
@@ -141,6 +142,10 @@ namespace Game.Tests
             Assert.False(DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>());
             DDZUIMgr.Instance.CloseWindow<UIJoinRoomView>();
 
+            // The page's first choice of rounds, three.
+            Toggle rounds = page.transform.Find("ContentRoot/Right/view/List0/number/Toggle0").GetComponent<Toggle>();
+            rounds.isOn = true;
+            EventTriggerListener.GetListener(rounds.gameObject).OnPointerClick(new PointerEventData(EventSystem.current));
             page.transform.Find("ContentRoot/Right/view/btn_createroom").GetComponent<Button>().onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>(), 5, paced: true));
             Assert.True(friends.isFriendTable);
@@ -153,16 +158,34 @@ namespace Game.Tests
             Assert.True(PlayHand(table, () => DDZUIMgr.Instance.GetWindowActive<UIFriendJiesuanRoundView>()));
             var win = MonoSingleton<FriendTableJiesuanManager>.Instance.friendGameWin;
             Assert.Equal(1, win.curRound);
+            Assert.Equal(3, win.totalRound);
             Assert.Equal(0, win.finish);
             Assert.Equal(0, win.results[0].winloses.Sum(seat => seat.delta));
             Assert.Single(Singleton<FriendTableManager>.Instance.ftGetRoundsInfoResult.results);
+
+            // The round's continue button readies the player for the room's next round, dealt at the same table; after the
+            // room's rounds, its final result shows the rounds played and each seat's wins.
+            for (int round = 2; round <= win.totalRound; round++)
+            {
+                DDZUIMgr.Instance.GetWindowView<UIFriendJiesuanRoundView>().transform.Find("ContentRoot/RightContent/DetailPanel/btn_continue").GetComponent<Button>().onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIFriendJiesuanRoundView>() && MonoSingleton<FriendJingdianManager>.Instance.inGame, 10, paced: true));
+                bool last = round == win.totalRound;
+                Assert.True(PlayHand(table, () => last ? DDZUIMgr.Instance.GetWindowActive<UIFriendJiesuanView>() : DDZUIMgr.Instance.GetWindowActive<UIFriendJiesuanRoundView>()));
+                Assert.Equal(round, MonoSingleton<FriendTableJiesuanManager>.Instance.friendGameWin.curRound);
+            }
+            win = MonoSingleton<FriendTableJiesuanManager>.Instance.friendGameWin;
+            Assert.Equal(1, win.finish);
+            Assert.Equal(win.totalRound, win.results.Count);
+            Transform final = DDZUIMgr.Instance.GetWindowView<UIFriendJiesuanView>().transform.Find("ContentRoot");
+            Assert.Equal($"局数：{win.totalRound}/{win.totalRound}", final.Find("Top/playRound").GetComponent<Text>().text);
+            Assert.Equal(win.results.Count(r => r.winloses[0].delta > 0), win.statics.seats[0].winCount);
         }
 
         /// <summary>
         /// From the card games' start, signed in: the lobby's friendly-match icon opens the fans match list with the
         /// streamer's match; its sign-up window refuses a wrong entry code with the server's word, and the match's code
         /// signs the player up (the list counts the player); the match starts at its table, where a hand is played to the
-        /// result.
+        /// result, and the match's end opens its rank list.
         /// </summary>
         [Fact]
         public void AFansMatchRefusesAWrongCodeAndSignsThePlayerUp()
@@ -206,6 +229,16 @@ namespace Game.Tests
             var win = MonoSingleton<FansMatchJDManager>.Instance.gameWinData;
             var deltas = new[] { win.seat1, win.seat2, win.seat3 }.Select(seat => Convert.ToInt64(seat[0])).Select(delta => (delta > 0 ? "+" : "") + GameCommon.ConvertLongNum2DisplayStrNew(delta));
             Assert.Equal(deltas.OrderBy(text => text), Enumerable.Range(1, 3).Select(row => rows.Find($"PlayInfo{row}/Root/txt_chip").GetComponent<Text>().text).OrderBy(text => text));
+
+            // The hand is the match: its end comes while the table plays, and once the result shows, the match's rank list
+            // opens with the seats ranked by their score, the player's own row among them.
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<FansMatchRank>(), 10, paced: true));
+            Assert.Equal(FansMatchPlayState.TimeOut, fans.playState);
+            var ranks = fans.rankResult;
+            Assert.Equal(new[] { 1, 2, 3 }, ranks.ranklist.Select(row => row.rank));
+            Assert.Equal(ranks.ranklist.Select(row => row.buyinScore).OrderByDescending(score => score), ranks.ranklist.Select(row => row.buyinScore));
+            Assert.Equal(Convert.ToInt64(win.seat1[0]), ranks.ranklist.Single(row => row.userId == UserData.Instance.userId).buyinScore);
+            Assert.Equal(ranks.my_rank.rank, ranks.ranklist.Single(row => row.userId == UserData.Instance.userId).rank);
         }
 
         /// <summary>
@@ -213,7 +246,9 @@ namespace Game.Tests
         /// streamer who is live; the player goes live (the game table's live switch), and the list's refresh shows the
         /// player among the streams; the sniping icon opens the streamers' list, where a fan backs the streamer in a PK
         /// (the one not in a PK cannot be backed), and where the streamer not live cannot be sniped and the live one is:
-        /// the player sits at the streamer's table; the peak race's icon opens the race on the server's info.
+        /// the player sits at the streamer's table; the peak race's icon opens the race on the server's info, with its tabs
+        /// and the day's task's reward; the streamer defence's icon opens the defences, where the player signs up to one;
+        /// the villages' icon opens the villages, where the player joins one.
         /// </summary>
         [Fact]
         public void TheLiveListShowsTheServersStreamsAndThePlayerGoingLive()
@@ -267,6 +302,63 @@ namespace Game.Tests
             PeakRaceMgr.Instance.SendPeakMatchInfo();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIPeakRaceMain>(), 5, paced: true));
             Assert.Equal(1, PeakRaceMgr.Instance.peakMatchInfo.currentDay);
+            // Its tabs, with the event ids their prefab gives them (UIPeakRaceMain.MButtonEventID): the situation shows the
+            // day's ranking of the streamers; the tasks the day's task, done by opening the race, whose reward is taken
+            // once (the rewards window, the task taken and a day signed in).
+            var peak = DDZUIMgr.Instance.GetWindowView<UIPeakRaceMain>();
+            void Tab(int id) { var tab = new GameObject("tab").AddComponent<MButton>(); tab.eventID = id; peak.OnButtonClick(tab); }
+            Tab(6);
+            pre_situationItem[] ranked = null;
+            Assert.True(Engine.RunUntil(() => (ranked = peak.GetComponentsInChildren<pre_situationItem>()).Length == 2, 5, paced: true));
+            Assert.Equal("anchor" + CardGameServer.FansMatchAnchor, ranked[0].m_txt_name_Text.text);
+            Tab(8);
+            pre_taskItem task = null;
+            Assert.True(Engine.RunUntil(() => (task = peak.GetComponentsInChildren<pre_taskItem>().FirstOrDefault(row => row.m_txt_task_Text?.text == "open the peak race")) != null, 5, paced: true));
+            Assert.True(task.m_receive_GameObject.activeSelf);
+            Engine.RunUntil(() => false, 0.5, paced: true);
+            task.m_btn_reward_MButton.OnPointerClick(new PointerEventData(EventSystem.current));
+            // The task taken leaves the day's list, which then tells that all are done.
+            var tasks = peak.GetComponentInChildren<pre_task>();
+            Assert.True(Engine.RunUntil(() => tasks.m_txt_empty_tip_Text.gameObject.activeSelf && !task.gameObject.activeInHierarchy, 5, paced: true));
+            Assert.Equal(2, Assert.Single(PeakRaceMgr.Instance.peakRaceTaskInfoResult.dailyTasks).state);
+            Assert.Equal(1, PeakRaceMgr.Instance.peakRaceTaskInfoResult.signInInfo.progress);
+            Assert.True(DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>());
+            Assert.Equal(CardGameServer.PeakRaceTaskChips, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+
+            // The lobby's defendingAnchor icon: the streamers' defences by mode; the live streamer's go button opens its
+            // defence on the server's info, whose sign-up button signs the player up (the sign-out box comes instead).
+            Singleton<DefendingAnchorMgr>.Instance.SendAnchorList2();
+            DefendingAnchorListItem2[] defences = null;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDefendingAnchorListView2>() && (defences = DDZUIMgr.Instance.GetWindowView<UIDefendingAnchorListView2>().GetComponentsInChildren<DefendingAnchorListItem2>()).Length == 2, 5, paced: true));
+            defences[0].GetComponentsInChildren<Button>(true).Single(button => button.name == "btn_go").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDefendingAnchorMainView>(), 5, paced: true));
+            Transform defence = DDZUIMgr.Instance.GetWindowView<UIDefendingAnchorMainView>().transform.Find("ContentRoot");
+            Assert.Equal("anchor" + CardGameServer.FansMatchAnchor, defence.Find("center/anchorHeadBox/anchorName").GetComponent<Text>().text);
+            Button signUp = defence.Find("status/signUpBtn").GetComponent<Button>();
+            Assert.True(signUp.gameObject.activeSelf);
+            signUp.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => defence.Find("status/outBox").gameObject.activeSelf && !signUp.gameObject.activeSelf, 5, paced: true));
+            Assert.Equal(UserIdentityEnum.SignIn, Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo.identity);
+
+            // The lobby's pokerUnion icon: the streamers' villages; the first opens on the server's info, and its follow
+            // button joins it (the server's word, the button then offering to leave, the list marking it joined).
+            DDZUIMgr.Instance.OpenWindow<VillageOfAnchorList>();
+            VillageOfAnchorItem[] villages = null;
+            Assert.True(Engine.RunUntil(() => (villages = DDZUIMgr.Instance.GetWindowView<VillageOfAnchorList>()?.GetComponentsInChildren<VillageOfAnchorItem>()).Length == 2, 5, paced: true));
+            Assert.Equal("anchor" + CardGameServer.FansMatchAnchor, villages[0].m_villageName.text);
+            villages[0].m_itemBtn.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIVillageOfAnchorMainView>() && Singleton<VillageOfAnchorMgr>.Instance.VillageMainData != null, 5, paced: true));
+            Transform village = DDZUIMgr.Instance.GetWindowView<UIVillageOfAnchorMainView>().transform.Find("ContentRoot/topLeftNode/instroduction");
+            Assert.Equal("village" + CardGameServer.FansMatchAnchor, village.Find("villName").GetComponent<Text>().text);
+            Assert.True(village.Find("btn_anchor/follow").gameObject.activeSelf);
+            var tips = new List<string>();
+            Action<string> onTip = tips.Add;
+            EventCenter.Instance.Register(EEvent.e_ShowTips, onTip);
+            village.Find("btn_anchor").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => village.Find("btn_anchor/cancleFollow").gameObject.activeSelf && villages[0].m_tipNode.gameObject.activeSelf, 5, paced: true));
+            EventCenter.Instance.Unregister(EEvent.e_ShowTips, onTip);
+            Assert.Equal("joined village" + CardGameServer.FansMatchAnchor, Assert.Single(tips));
+            Assert.False(village.Find("btn_anchor/follow").gameObject.activeSelf);
         }
     }
 }
