@@ -45,6 +45,16 @@ namespace Game.Tests
         /// stand-ins for the frame seconds given; gives the game server's requests, its table log and the player's log.</summary>
         internal static (string[] requests, List<string> table, string log) Play(string mode, int seconds = 100)
         {
+            // The player runs its frames as fast as a core takes them: no more players at once than the engine's tests leave cores.
+            Players.Wait();
+            try { return PlayAlone(mode, seconds); }
+            finally { Players.Release(); }
+        }
+
+        static readonly System.Threading.SemaphoreSlim Players = new(Math.Max(1, Environment.ProcessorCount - 1));
+
+        static (string[] requests, List<string> table, string log) PlayAlone(string mode, int seconds)
+        {
             var table = new List<string>();
             using var server = new CardGameServer { Log = line => { lock (table) table.Add(line); } };
             var signIn = new SignInServer(new Accounts(), server.Port);
@@ -59,8 +69,8 @@ namespace Game.Tests
             {
                 player.StandardError.ReadToEndAsync();
                 var output = player.StandardOutput.ReadToEndAsync();
-                // The player quits when its frame time runs out; beside the other tests that takes longer than the frame time.
-                if (!player.WaitForExit((seconds * 4 + 60) * 1000)) player.Kill(true);
+                // The player quits when its frame time runs out; on a loaded machine that takes longer than the frame time.
+                if (!player.WaitForExit((seconds * 3 + 60) * 1000)) player.Kill(true);
                 log = output.Result;
             }
             lock (server.Requests) lock (table) return (server.Requests.ToArray(), table.ToList(), log);
