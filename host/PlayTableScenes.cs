@@ -14,10 +14,13 @@ namespace Host
         {
             Engine.Prefabs["btn_zdy"] = root => root.AddComponent<DDZ.LobbyEnterBtnGDY>();
             Engine.Prefabs["btn_zhahongYanNew"] = root => root.AddComponent<DDZ.LobbyEnterBtnZhaHongYanSpine>();
+            Engine.Prefabs["btn_bdk"] = root => root.AddComponent<DDZ.LobbyEnterBtnBiaodekuai>();
             Engine.Prefabs["UITableGDY"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl));
             Engine.Prefabs["UITableGDY_XL"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl_XL));
+            Engine.Prefabs["UITableGoFast"] = root => EffectController(root, typeof(DDZ.GoFastTableFxCtrl));
+            Engine.Prefabs["UITableGoFastChip"] = root => EffectController(root, typeof(DDZ.GoFastChipTableFxCtrl));
             // Its cards' faces are UI objects.
-            foreach (string card in new[] { "GDYCardPrefab", "GDYCardOutPrefab" })
+            foreach (string card in new[] { "GDYCardPrefab", "GDYCardOutPrefab", "GoFastCardPrefab" })
                 Engine.Prefabs[card] = root => root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();
             // The settlement's result row for each seat.
             Engine.Prefabs["UIJiesuanGDY"] = root =>
@@ -26,6 +29,8 @@ namespace Host
             };
             Engine.Prefabs["UIJiesuanGDY_XL"] = Engine.Prefabs["UIJiesuanGDY"];
             Engine.Prefabs["targettask"] = root => root.AddComponent<RectTransform>();
+            // The mode guide's next button is a push button of no group: it is pressed once a page.
+            Engine.Prefabs["UITableGameGuidelView"] = root => root.transform.Find("NextButton").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
         }
 
         /// <summary>Adds the table's effect controller with no table views of its own.</summary>

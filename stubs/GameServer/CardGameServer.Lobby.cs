@@ -102,11 +102,19 @@ namespace GameServer
                     result["normal_list"] = new JsonArray();
                     break;
                 case "dizhu/getTableBuyItemsInfo":
-                    // The table items the player holds: none.
+                    // The table items the player holds: none; the card counter is offered for chips.
                     result["tableBuyItemsInfo"] = new JsonObject
                     {
                         ["showBaseCard"] = new JsonObject { ["count"] = 0 }, ["superJiabei"] = new JsonObject { ["count"] = 0 },
-                        ["cardMarker"] = new JsonObject { ["count"] = 0 }, ["refundCard"] = new JsonObject { ["count"] = 0 },
+                        ["cardMarker"] = new JsonObject
+                        {
+                            ["count"] = 0, ["productInfo"] = new JsonObject
+                            {
+                                ["id"] = "cardMarker", ["name"] = "cardMarker", ["pic"] = "", ["price"] = "1000", ["desc"] = "", ["buy_type"] = "chip",
+                                ["cost"] = new JsonObject { ["itemId"] = "user:chip", ["count"] = 1000 },
+                            },
+                        },
+                        ["refundCard"] = new JsonObject { ["count"] = 0 },
                     };
                     break;
                 case "dizhu/get_room_layout":

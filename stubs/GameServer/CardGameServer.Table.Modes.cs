@@ -16,6 +16,7 @@ namespace GameServer
         {
             ["fkzd"] = "bomb", ["combo_bomb_laizi"] = "combo_bomb", ["combo_bomb_joker"] = "combo_bomb",
             ["tiandi_laizi"] = "123", ["normal4"] = "123", ["erdou"] = "123",
+            ["chip_bdk"] = "bdk",
         };
 
         /// <summary>The tabs of a mode's secondary hall: the mode, then the modes played from it.</summary>

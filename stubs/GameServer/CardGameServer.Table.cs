@@ -49,6 +49,8 @@ namespace GameServer
             public List<int> topcard = new List<int>();
             public bool[] played;
             public bool over;
+            public int[] hearts;
+            public int round;
 
             public int Next(int seat) => seat % rules.Seats + 1;
         }
@@ -59,6 +61,7 @@ namespace GameServer
         private bool AnswerTable(string cmd, string action, JsonNode parameters, int userId, Player player, List<JsonObject> replies)
         {
             if (AnswerTeamTable(cmd, action, parameters, userId, player, replies)) return true;
+            if (AnswerGoFast(cmd, action, parameters, userId, player, replies)) return true;
             if (cmd == "quick_start")
             {
                 int roomId = (int?)parameters?["roomId"] ?? 0;
@@ -226,6 +229,7 @@ namespace GameServer
         {
             if (PlayTables.ContainsKey(table.playMode)) { WinPlay(table, winner, replies); return; }
             if (TeamTables.ContainsKey(table.playMode)) { WinTeam(table, winner, replies); return; }
+            if (GoFastTables.ContainsKey(table.playMode)) { WinPlay(table, winner, replies); return; }
             table.over = true;
             bool dizhuWins = Landlord(table, winner);
             int landlords = table.partner == 0 ? 1 : 2;

@@ -74,7 +74,7 @@ namespace DDZ.UI
         ///玩家头像位置
         private Transform roleparent;
 
-        private List<GoFastCardEndgameClickable> mycardslist;
+        private List<GoFastCardEndgameClickable> mycardslist = new List<GoFastCardEndgameClickable>();
 
         private GoFastChipTopComment topCom;
         private GoFastBottomComment bottomCom;
@@ -215,7 +215,7 @@ namespace DDZ.UI
 
         private GameObject _heartBreak;
 
-        private List<List<int>> tipCard;
+        private List<List<int>> tipCard = new List<List<int>>();
 
         private int LayerUI;
 
@@ -233,7 +233,7 @@ namespace DDZ.UI
 
         private Dictionary<int, int> cardDictionary;
 
-        private List<Sequence> sequences;
+        private List<Sequence> sequences = new List<Sequence>();
 
         private int seqId;
 
