@@ -1,7 +1,8 @@
 // The card-games player at the racing tables (see CardGamePlayer.cs): in the racing hall the button of its mode (the
 // match's or the chip room's), at the table the sign-in choice's first button, then on each turn its lowest card and
 // the play button on a lead, the pass button when it cannot catch; at the settlement it notes the change the window
-// shows and presses its return button, then the racing hall's close button.
+// shows (the chip room's: each seat's row) and presses its return button, after the match's the racing hall's close
+// button.
 using System;
 using System.Linq;
 using DDZ;
@@ -19,7 +20,19 @@ namespace Host
             if (ui.GetWindowActive<UIJiesuanGoFast>())
                 return GoFastSettlement(ui.GetWindowView<UIJiesuanGoFast>(), view => view.m_txt_chip_win_Text, view => view.m_txt_chip_lose_Text);
             if (ui.GetWindowActive<UIJiesuanGoFastChip>())
-                return GoFastSettlement(ui.GetWindowView<UIJiesuanGoFastChip>(), view => null, view => null);
+            {
+                // The chip room's settlement: a row for each seat, its return button.
+                var window = ui.GetWindowView<UIJiesuanGoFastChip>().transform;
+                if (!settled)
+                {
+                    settled = true;
+                    var rows = window.Find("ContentRoot/jiesuanShow/playInfos");
+                    var shown = Enumerable.Range(1, 4).Select(row => rows.Find($"PlayInfo{row}/Root/txt_chip").GetComponent<Text>().text);
+                    Console.WriteLine($"[player] sees the settlement: {string.Join(", ", shown)}");
+                }
+                leaving = true;
+                return Shown(window, "return");
+            }
             Transform table = ui.GetWindowActive<UITableGoFast>() ? ui.GetWindowView<UITableGoFast>().transform
                 : ui.GetWindowActive<UITableGoFastChip>() ? ui.GetWindowView<UITableGoFastChip>().transform : null;
             if (table != null && !leaving)

@@ -28,6 +28,7 @@ namespace Host
                 for (int row = 1; row <= 4; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
             };
             Engine.Prefabs["UIJiesuanGDY_XL"] = Engine.Prefabs["UIJiesuanGDY"];
+            Engine.Prefabs["UIJiesuanGoFastChip"] = Engine.Prefabs["UIJiesuanGDY"];
             Engine.Prefabs["targettask"] = root => root.AddComponent<RectTransform>();
             // The mode guide's next button is a push button of no group: it is pressed once a page.
             Engine.Prefabs["UITableGameGuidelView"] = root => root.transform.Find("NextButton").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;

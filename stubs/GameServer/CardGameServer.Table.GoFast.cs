@@ -5,7 +5,7 @@
 // (bdk_match_round_start), dealt and played as the tables without bidding (13 cards a seat, one deck); a seat that
 // follows is told it cannot catch (the table passes by itself). When a seat has no cards left each other seat pays the
 // base for each card it holds and loses its heart: the round ends (bdk_match_round_end) and with it the match
-// (bdk_match_end, chip_bdk_match_end for the chip room), with the player's change.
+// (bdk_match_end with the player's change; the chip room's chip_bdk_match_end as its game_win, each seat's change).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -150,10 +150,28 @@ namespace GameServer
                             info["rank"] = seat == winner ? 1 : 2;
                         }
                         Log?.Invoke($"[game server] the match ends: seat 1 {(change > 0 ? "wins" : "loses")} {System.Math.Abs(change)}");
+                        if (table.playMode == "chip_bdk") end = GoFastChipEnd(table, winner, result);
                         replies.Add(Message("room", table.playMode == "chip_bdk" ? "chip_bdk_match_end" : "bdk_match_end", end));
                         break;
                 }
             }
+        }
+    
+        /// <summary>The chip room's end, as its round's game_win: each seat's [change, chips, 0, final change, text], the
+        /// winner and the seats' users.</summary>
+        private static JsonObject GoFastChipEnd(Table table, int winner, JsonObject gameWin)
+        {
+            var end = (JsonObject)gameWin.DeepClone();
+            end.Remove("action");
+            for (int seat = 1; seat <= table.rules.Seats; seat++)
+            {
+                JsonArray change = gameWin["seat" + seat].AsArray();
+                end["seat" + seat] = new JsonArray(change[0].DeepClone(), change[1].DeepClone(), 0, change[0].DeepClone(), "");
+            }
+            end["winSeatId"] = winner;
+            end["winSeqDict"] = new JsonObject { [winner.ToString()] = 1 };
+            end["playUserIds"] = new JsonArray(table.uids.Skip(1).Select(uid => (JsonNode)uid).ToArray());
+            return end;
         }
     }
 }

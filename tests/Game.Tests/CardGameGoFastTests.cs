@@ -1,6 +1,7 @@
 // The racing tables from the start: one player process a mode, side by side (CardGameTablesTests' way); each player
 // enters the racing hall from the lobby, its mode's room and sign-in choice, plays the match's hand of 13 cards with the
-// table's own buttons and reaches the mode's settlement window, which shows the change the server made to its chips.
+// table's own buttons and reaches the mode's settlement window, which shows the change the server made to its chips (the
+// chip room's shows each seat's, the winner's first).
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -15,7 +16,7 @@ namespace Game.Tests
         [Fact]
         public void EachRacingTableDealsPlaysAndSettlesAMatch()
         {
-            string[] modes = { "bdk" };
+            string[] modes = CardGameServer.GoFastTables.Keys.ToArray();
             var runs = modes.Select(mode => Task.Run(() => CardGameTablesTests.Play(mode, 60))).ToArray();
             foreach (var (mode, run) in modes.Zip(runs))
             {

@@ -219,7 +219,7 @@ namespace DDZ.UI
 
         private int LayerUI;
 
-        private int curSendCardCCRC;
+        private int curSendCardCCRC = -1;
 
         private Transform _fxFlyPrefab_jinbidui;
 
