@@ -14,12 +14,15 @@ namespace Host
         {
             Engine.Prefabs["btn_zdy"] = root => root.AddComponent<DDZ.LobbyEnterBtnGDY>();
             Engine.Prefabs["btn_zhahongYanNew"] = root => root.AddComponent<DDZ.LobbyEnterBtnZhaHongYanSpine>();
+            Engine.Prefabs["btn_bdk"] = root => root.AddComponent<DDZ.LobbyEnterBtnBiaodekuai>();
             Engine.Prefabs["UITableGDY"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl));
             Engine.Prefabs["UITableGDY_XL"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl_XL));
             Engine.Prefabs["btn_qiwangwuersan"] = root => root.AddComponent<DDZ.LobbyEnterBtnQiwangwuersan>();
             Engine.Prefabs["UITableTALVARIO"] = root => EffectController(root, typeof(DDZ.TALVARIOTableFxCtrl));
+            Engine.Prefabs["UITableGoFast"] = root => EffectController(root, typeof(DDZ.GoFastTableFxCtrl));
+            Engine.Prefabs["UITableGoFastChip"] = root => EffectController(root, typeof(DDZ.GoFastChipTableFxCtrl));
             // Its cards' faces are UI objects.
-            foreach (string card in new[] { "GDYCardPrefab", "GDYCardOutPrefab", "TALVARIOCardPrefab", "TALVARIOCardOutPrefab" })
+            foreach (string card in new[] { "GDYCardPrefab", "GDYCardOutPrefab", "TALVARIOCardPrefab", "TALVARIOCardOutPrefab", "GoFastCardPrefab" })
                 Engine.Prefabs[card] = root => root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();
             // The settlement's result row for each seat.
             Engine.Prefabs["UIJiesuanGDY"] = root =>
@@ -28,7 +31,10 @@ namespace Host
             };
             Engine.Prefabs["UIJiesuanGDY_XL"] = Engine.Prefabs["UIJiesuanGDY"];
             Engine.Prefabs["UIJiesuanTALVARIO"] = Engine.Prefabs["UIJiesuanGDY"];
+            Engine.Prefabs["UIJiesuanGoFastChip"] = Engine.Prefabs["UIJiesuanGDY"];
             Engine.Prefabs["targettask"] = root => root.AddComponent<RectTransform>();
+            // The mode guide's next button is a push button of no group: it is pressed once a page.
+            Engine.Prefabs["UITableGameGuidelView"] = root => root.transform.Find("NextButton").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
         }
 
         /// <summary>Adds the table's effect controller with no table views of its own.</summary>
