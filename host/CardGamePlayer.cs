@@ -48,6 +48,7 @@ namespace Host
             if (ui == null) return null;
             if (NextAtPlayTable(ui) is { } atPlayTable) return atPlayTable;
             if (NextAtTeamTable(ui) is { } atTeamTable) return atTeamTable;
+            if (NextAtBigBang(ui) is { } atBigBang) return atBigBang;
             if (OpenOf(ui, LandlordSettlements) is { } settlement)
                 return Shown(settlement, settlements == 0 ? "btn_jiesuan_continueGame" : "return");
             if (OpenOf(ui, LandlordTables.Select(table => table.Table).ToArray()) is { } table)
@@ -107,13 +108,15 @@ namespace Host
         }
 
         partial void PressingAtPlayTable(Component button);
+        partial void PressingAtBigBang(Component button);
 
         void Press(Component button)
         {
             Console.WriteLine($"[player] presses {button.name}");
             PressingAtPlayTable(button);
+            PressingAtBigBang(button);
             // The chips the table shows at the player's seat, as a hand starts and at its settlement.
-            if (button.name == "BtnScore_3" || button.name == "btn_jiesuan_continueGame")
+            if (button.name == "BtnScore_3" || button.name == "btn_jiesuan_continueGame" || button.name == "btn_hint")
             {
                 Console.WriteLine($"[player] has {MyChips(FindObjectOfType<DDZUIMgr>())} chips");
             }

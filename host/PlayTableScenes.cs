@@ -14,6 +14,7 @@ namespace Host
         {
             Engine.Prefabs["btn_zdy"] = root => root.AddComponent<DDZ.LobbyEnterBtnGDY>();
             Engine.Prefabs["btn_zhahongYanNew"] = root => root.AddComponent<DDZ.LobbyEnterBtnZhaHongYanSpine>();
+            Engine.Prefabs["btn_bigbang"] = root => root.AddComponent<DDZ.LobbyEnterBtnBigbang>();
             Engine.Prefabs["UITableGDY"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl));
             Engine.Prefabs["UITableGDY_XL"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl_XL));
             // Its cards' faces are UI objects.

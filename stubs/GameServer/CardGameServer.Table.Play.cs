@@ -23,6 +23,7 @@ namespace GameServer
             ["gandengyan"] = GanDengYanMessage,
             ["zhahongyan"] = ZhaHongYanMessage,
             ["erdou"] = ErDouMessage,
+            ["BigBang"] = BigBangMessage,
         };
 
         /// <summary>Gives the replies to a table's request their mode's own fields.</summary>

@@ -19,8 +19,8 @@ namespace DDZ
         public const int CARDPLY_RECORDER_INIT = 800001137;
         public const int CHANGE_BASECARDHIDESHOW = 20130;
         public const int CHANGE_UI_BG_MUSIC = 800001138;
-        public const int CLICK_SelECT_TIPS = 800001139;
-        public const int DISCARD_SHOW_ANI = 800001140;
+        public const int CLICK_SelECT_TIPS = UIEventType.UI_TABLE_BIGBANG_SELECT_TIPS;
+        public const int DISCARD_SHOW_ANI = UIEventType.UI_TABLE_BIGBANG_DISCARD_END;
         public const int DaFuWeng_Close = 800001141;
         public const int DaFuWeng_DiceData = 800001142;
         public const int EVENT_StoreIndexChange = 800000806;
@@ -88,7 +88,7 @@ namespace DDZ
         public const int TABLE_Settlement_PLAY = 20100;
         public const int TABLE_TEST_INFO = 800001191;
         public const int THE_END_JINBIBUZU = 60004;
-        public const int TOGGLE_MAP_MID_BTN_SHOW = 800001193;
+        public const int TOGGLE_MAP_MID_BTN_SHOW = UIEventType.UI_TABLE_BIGBANG_BRIGHT_IDENTITY_SHOW;
         public const int UIFestivalZPBuy_ReFreshBaseInfo = 402000;
         public const int UIGuanJunTurnTableView_GachaFail = 800001194;
         public const int UIGuanJunTurnTableView_HuntSuccess = 800001195;

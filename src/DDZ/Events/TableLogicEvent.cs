@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class TableLogicEvent
     {
-        public const int OnMemberSwapCardsEnd = 800001453;
-        public const int selectCardHintOk = 800001454;
+        public const int OnMemberSwapCardsEnd = GameEvent.DISCARD_SHOW_ANI;
+        public const int selectCardHintOk = GameEvent.CLICK_SelECT_TIPS;
     }
 }
