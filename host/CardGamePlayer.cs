@@ -57,7 +57,7 @@ namespace Host
                 if (called && Shown(table, "BtnBawangCall") is { } bawang) return bawang;
                 Transform ops = table.Find("Operatings/MyPlayer/OpParent");
                 if (Active(ops, "CallScoreOp")) return ops.Find("CallScoreOp/BtnScore_3").GetComponent<Button>();
-                if (Active(ops, "CallDizhuOp")) return ops.Find("CallDizhuOp/BtnCallDizhu").GetComponent<Button>();
+                if (Active(ops, "CallDizhuOp") && !ui.GetWindowActive<UITableBigBang>()) return ops.Find("CallDizhuOp/BtnCallDizhu").GetComponent<Button>();
                 foreach (string op in new[] { "PlayCardCanPassOp", "PlayCardCanNotPassOp", "PlayCardCanPassNotHintOp", "PlayCardCanNotPassNotHintOp", "CantAffordOp" })
                 {
                     if (!Active(ops, op)) continue;

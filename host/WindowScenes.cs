@@ -61,6 +61,7 @@ namespace Host
                 Engine.Prefabs["UIJiesuanJD"](root);
                 root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo4");
             };
+            Engine.Prefabs["UIJiesuanBigbang"] = Engine.Prefabs["UIJiesuanNormal4"];
         }
 
         /// <summary>The other landlord tables' top bars: a slot for each base card (normal4's eight), as on the classic table, beside the parts registered before.</summary>

@@ -1,11 +1,12 @@
 // The card-game server stand-in's BigBang table (not rebuilt): four seats, two decks, 27 cards a seat, no bidding.
 // The deal names a landlord card (game_ready's landlordCard): the seat dealt it is the open landlord, the seat dealt
-// its twin the hidden landlord, the others farmers (identity 1, 2, 3). In the identity round a seat that reveals (reveal) doubles the hand's multiple; the result names
-// the landlord and each revealed seat (reveal_identity_result). Then each seat passes four cards in the round's
-// direction (exchange_cards_start, one_exchange_cards, the player's exchange_cards with the cards it is passed), takes
-// the cards it keeps of them (discard_cards_start, one_discard_cards, discard_cards with what each seat dropped), and
-// the landlord leads the play as at the classic table; the two landlords win or lose together. The server's own seats
-// reveal nothing, pass their four lowest cards and keep all they are passed.
+// its twin the hidden landlord, the others farmers (identity 1, 2, 3). In the identity round a seat that reveals
+// (reveal) doubles the hand's multiple; the result names the landlord and each revealed seat (reveal_identity_result).
+// Then each seat hands on four cards in the round's direction (exchange_cards_start, one_exchange_cards, the player's
+// exchange_cards with the cards it is handed), takes the cards it keeps of them (discard_cards_start,
+// one_discard_cards, discard_cards with what each seat dropped), and the landlord leads the play as at the classic
+// table; the two landlords win or lose together. The server's own seats reveal nothing, hand on their four lowest
+// cards and keep all they are handed.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;

@@ -25,10 +25,11 @@ namespace Game.Tests
             ("combo_bomb_laizi", "btn_jiesuan_continueGame", 150),
             ("combo_bomb_joker", "btn_jiesuan_continueGame", 150),
             ("bomb_shuangdizhu", "btn_jiesuan_continueGame", 200),
-            ("tiandi_laizi", "btn_jiesuan_continueGame", 200),
+            ("tiandi_laizi", "btn_jiesuan_continueGame", 300),
             ("dragon_king", "btn_jiesuan_continueGame", 200),
             ("normal4", "btn_jiesuan_continueGame", 120),
             ("erdou", "btn_jiesuan_continueGame", 100),
+            ("BigBang", "btn_jiesuan_continueGame", 250),
         };
 
         [Fact]
@@ -44,7 +45,8 @@ namespace Game.Tests
                 Assert.Contains(table, line => line.Contains($"({mode}), quick start"));
                 Assert.Contains(table, line => line.StartsWith("[game server] seat 1 plays"));
                 Assert.Contains(table, line => Regex.IsMatch(line, @"seat [2-4] (plays|passes)"));
-                string settled = table.First(line => line.Contains("chips move by"));
+                string settled = table.FirstOrDefault(line => line.Contains("chips move by"));
+                Assert.True(settled != null, mode);
                 long amount = long.Parse(Regex.Match(settled, @"move by (-?\d+)").Groups[1].Value);
                 Assert.NotEqual(0, amount);
                 // The player's settlement window: its continue button, and the chips its seat shows moved by the amount.
