@@ -49,6 +49,7 @@ namespace Host
             if (NextAtPlayTable(ui) is { } atPlayTable) return atPlayTable;
             if (NextAtTeamTable(ui) is { } atTeamTable) return atTeamTable;
             if (NextAtGoFast(ui) is { } atGoFast) return atGoFast;
+            if (NextAtBigBang(ui) is { } atBigBang) return atBigBang;
             if (OpenOf(ui, LandlordSettlements) is { } settlement)
                 return Shown(settlement, settlements == 0 ? "btn_jiesuan_continueGame" : "return");
             if (OpenOf(ui, LandlordTables.Select(table => table.Table).ToArray()) is { } table)
@@ -57,7 +58,7 @@ namespace Host
                 if (called && Shown(table, "BtnBawangCall") is { } bawang) return bawang;
                 Transform ops = table.Find("Operatings/MyPlayer/OpParent");
                 if (Active(ops, "CallScoreOp")) return ops.Find("CallScoreOp/BtnScore_3").GetComponent<Button>();
-                if (Active(ops, "CallDizhuOp")) return ops.Find("CallDizhuOp/BtnCallDizhu").GetComponent<Button>();
+                if (Active(ops, "CallDizhuOp") && !ui.GetWindowActive<UITableBigBang>()) return ops.Find("CallDizhuOp/BtnCallDizhu").GetComponent<Button>();
                 foreach (string op in new[] { "PlayCardCanPassOp", "PlayCardCanNotPassOp", "PlayCardCanPassNotHintOp", "PlayCardCanNotPassNotHintOp", "CantAffordOp" })
                 {
                     if (!Active(ops, op)) continue;
@@ -108,13 +109,15 @@ namespace Host
         }
 
         partial void PressingAtPlayTable(Component button);
+        partial void PressingAtBigBang(Component button);
 
         void Press(Component button)
         {
             Console.WriteLine($"[player] presses {button.name}");
             PressingAtPlayTable(button);
+            PressingAtBigBang(button);
             // The chips the table shows at the player's seat, as a hand starts and at its settlement.
-            if (button.name == "BtnScore_3" || button.name == "btn_jiesuan_continueGame")
+            if (button.name == "BtnScore_3" || button.name == "btn_jiesuan_continueGame" || button.name == "btn_hint")
             {
                 Console.WriteLine($"[player] has {MyChips(FindObjectOfType<DDZUIMgr>())} chips");
             }

@@ -15,6 +15,7 @@ namespace Host
             Engine.Prefabs["btn_zdy"] = root => root.AddComponent<DDZ.LobbyEnterBtnGDY>();
             Engine.Prefabs["btn_zhahongYanNew"] = root => root.AddComponent<DDZ.LobbyEnterBtnZhaHongYanSpine>();
             Engine.Prefabs["btn_bdk"] = root => root.AddComponent<DDZ.LobbyEnterBtnBiaodekuai>();
+            Engine.Prefabs["btn_bigbang"] = root => root.AddComponent<DDZ.LobbyEnterBtnBigbang>();
             Engine.Prefabs["UITableGDY"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl));
             Engine.Prefabs["UITableGDY_XL"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl_XL));
             Engine.Prefabs["btn_qiwangwuersan"] = root => root.AddComponent<DDZ.LobbyEnterBtnQiwangwuersan>();

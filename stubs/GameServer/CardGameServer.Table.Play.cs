@@ -25,6 +25,7 @@ namespace GameServer
             ["zhahongyan"] = ZhaHongYanMessage,
             ["erdou"] = ErDouMessage,
             ["qiwangwuersan"] = QiWangMessage,
+            ["BigBang"] = BigBangMessage,
         };
 
         /// <summary>Gives the replies to a table's request their mode's own fields.</summary>

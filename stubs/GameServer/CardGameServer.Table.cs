@@ -62,6 +62,7 @@ namespace GameServer
         {
             if (AnswerTeamTable(cmd, action, parameters, userId, player, replies)) return true;
             if (AnswerGoFast(cmd, action, parameters, userId, player, replies)) return true;
+            if (AnswerBigBang(cmd, action, parameters, userId, player, replies)) return true;
             if (cmd == "quick_start")
             {
                 int roomId = (int?)parameters?["roomId"] ?? 0;
