@@ -35,12 +35,22 @@ namespace Host
                         baseCards.Find("card" + slot);
                     if (table.StartsWith("Guide")) GuideComment(root);
                 };
-            // The gandengyan and zhahongyan tutorial tables carry their effect controllers as their live tables do.
-            foreach (var (table, fx) in new[] { ("GuideUITableGDY", typeof(DDZ.GDYTableFxCtrl)), ("GuideUITableGDY_XL", typeof(DDZ.GDYTableFxCtrl_XL)) })
+            // The gandengyan, zhahongyan and qiwangwuersan tutorial tables carry their effect controllers as their live tables do.
+            foreach (var (table, fx) in new[] { ("GuideUITableGDY", typeof(DDZ.GDYTableFxCtrl)), ("GuideUITableGDY_XL", typeof(DDZ.GDYTableFxCtrl_XL)), ("GuideUITableTALVARIO", typeof(DDZ.TALVARIOTableFxCtrl)) })
                 Engine.Prefabs[table] = root =>
                 {
                     EffectController(root, fx);
                     GuideComment(root);
+                };
+            // The qiwangwuersan cards: their faces (UI objects) with their parts (number, suits, jokers, score, bomb and wild
+            // tags, gray cover, back), and their stick cue.
+            foreach (string card in new[] { "TALVARIOCardPrefab", "TALVARIOCardOutPrefab" })
+                Engine.Prefabs[card] = root =>
+                {
+                    root.transform.Find("DDZ_7wangtietietie_paizhuo_zhishi_An");
+                    foreach (string part in new[] { "Normal/CardNum", "Normal/ColorS", "Normal/ColorL", "Joker/JokerBig", "Joker/JokerSmall", "Score/scoreTxt", "AnCardTip", "Zha/ZhaType", "Gray", "Wild", "Back" })
+                        root.transform.Find("Panel/Front/" + part);
+                    root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();
                 };
             // The five-joker and double-landlord settlements (also the tutorials'): one result row for each seat.
             foreach (string settlement in new[] { "UIJiesuanWuWangZha", "UIJiesuanDLJD" })
@@ -48,6 +58,11 @@ namespace Host
                 {
                     for (int row = 1; row <= 3; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
                 };
+            // The qiwangwuersan settlement (also the tutorial's): a result row for each of its four seats.
+            Engine.Prefabs["UIJiesuanTALVARIO"] = root =>
+            {
+                for (int row = 1; row <= 4; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
+            };
         }
 
         /// <summary>

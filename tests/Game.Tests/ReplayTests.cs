@@ -93,7 +93,9 @@ namespace Game.Tests
         /// wild card, a lead of queens that the three others let through (upstairs), a king, and the 2 that wins the hand.
         /// Then zhahongyan's: a 7 on the 6, a 2 that nobody follows (its trick settled at once), two cards drawn, a bomb
         /// settled at once, the player's bomb of jacks (the second), four cards drawn, a lead of three queens, and the
-        /// four aces on a bomb of kings that empty the hand.
+        /// four aces on a bomb of kings that empty the hand. Then qiwangwuersan's: a 10 stuck on a pair of tens, the left
+        /// seat's 7, the player's three aces (two and a wild 3) that nobody follows (the trick settled), the hand filled to
+        /// seven, a lead of three 9s, a bomb of four 2s (a 3 in it) and the player's 2 stuck on it, which breaks the others.
         /// </summary>
         [Fact]
         public void TheGanDengYanTutorialTablePausesForThePlayerAndEndsWithItsReward()
@@ -123,6 +125,19 @@ namespace Game.Tests
             tutorial.Pick("4张A", 0, "PlayCardCanPassOp", 3);
             tutorial.Step("大获全胜", null);
             tutorial.Finish<GuideUIJiesuanGDY_XL>();
+
+            tutorial = Tutorial.Start<GuideUITableTALVARIO>("qiwangwuersan", 1);
+            tutorial.Step("分牌", Tutorial.Tap);
+            tutorial.Pick("同数字", 5, "PlayCardCanPassOp");
+            tutorial.Step("7最大", Tutorial.Tap);
+            tutorial.Pick("出3个A炸他", 0, "PlayCardCanPassOp", 4);
+            tutorial.Step("即时结算金币", Tutorial.Tap);
+            tutorial.Step("补满7张手牌", Tutorial.Tap);
+            tutorial.Pick("请滑动选牌", 4, "PlayCardCanNotPassOp", 6);
+            tutorial.Step("四星炸", Tutorial.Tap);
+            tutorial.Pick("炸弹也可以被贴", 3, "PlayCardCanPassOp");
+            tutorial.Step("收割全场", Tutorial.Tap);
+            tutorial.Finish<GuideUIJiesuanTALVARIO>();
         }
 
         /// <summary>A mode's tutorial table from the start, and the player's answers to its guide's steps.</summary>

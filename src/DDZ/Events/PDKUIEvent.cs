@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class PDKUIEvent
     {
-        public const int PDK_GUIDE_SEND_CARDS = 800001418;
+        public const int PDK_GUIDE_SEND_CARDS = 150002;
         public const int PDK_SETGUIDECARDS = 150005;
     }
 }
