@@ -42,16 +42,9 @@ namespace Host
                     EffectController(root, fx);
                     GuideComment(root);
                 };
-            // The qiwangwuersan cards: their faces (UI objects) with their parts (number, suits, jokers, score, bomb and wild
-            // tags, gray cover, back), and their stick cue.
+            // The qiwangwuersan cards' faces are UI objects.
             foreach (string card in new[] { "TALVARIOCardPrefab", "TALVARIOCardOutPrefab" })
-                Engine.Prefabs[card] = root =>
-                {
-                    root.transform.Find("DDZ_7wangtietietie_paizhuo_zhishi_An");
-                    foreach (string part in new[] { "Normal/CardNum", "Normal/ColorS", "Normal/ColorL", "Joker/JokerBig", "Joker/JokerSmall", "Score/scoreTxt", "AnCardTip", "Zha/ZhaType", "Gray", "Wild", "Back" })
-                        root.transform.Find("Panel/Front/" + part);
-                    root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();
-                };
+                Engine.Prefabs[card] = root => root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();
             // The five-joker and double-landlord settlements (also the tutorials'): one result row for each seat.
             foreach (string settlement in new[] { "UIJiesuanWuWangZha", "UIJiesuanDLJD" })
                 Engine.Prefabs[settlement] = root =>
