@@ -35,19 +35,27 @@ namespace Host
                         baseCards.Find("card" + slot);
                     if (table.StartsWith("Guide")) GuideComment(root);
                 };
-            // The gandengyan and zhahongyan tutorial tables carry their effect controllers as their live tables do.
-            foreach (var (table, fx) in new[] { ("GuideUITableGDY", typeof(DDZ.GDYTableFxCtrl)), ("GuideUITableGDY_XL", typeof(DDZ.GDYTableFxCtrl_XL)) })
+            // The gandengyan, zhahongyan and qiwangwuersan tutorial tables carry their effect controllers as their live tables do.
+            foreach (var (table, fx) in new[] { ("GuideUITableGDY", typeof(DDZ.GDYTableFxCtrl)), ("GuideUITableGDY_XL", typeof(DDZ.GDYTableFxCtrl_XL)), ("GuideUITableTALVARIO", typeof(DDZ.TALVARIOTableFxCtrl)) })
                 Engine.Prefabs[table] = root =>
                 {
                     EffectController(root, fx);
                     GuideComment(root);
                 };
+            // The qiwangwuersan cards' faces are UI objects.
+            foreach (string card in new[] { "TALVARIOCardPrefab", "TALVARIOCardOutPrefab" })
+                Engine.Prefabs[card] = root => root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();
             // The five-joker and double-landlord settlements (also the tutorials'): one result row for each seat.
             foreach (string settlement in new[] { "UIJiesuanWuWangZha", "UIJiesuanDLJD" })
                 Engine.Prefabs[settlement] = root =>
                 {
                     for (int row = 1; row <= 3; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
                 };
+            // The qiwangwuersan settlement (also the tutorial's): a result row for each of its four seats.
+            Engine.Prefabs["UIJiesuanTALVARIO"] = root =>
+            {
+                for (int row = 1; row <= 4; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
+            };
         }
 
         /// <summary>
