@@ -17,9 +17,10 @@ namespace Host
         /// <summary>The button to press at a team table, or null when none is open.</summary>
         Component NextAtTeamTable(DDZUIMgr ui)
         {
-            if (ui.GetWindowActive<UIJiesuanGuanEgg>())
+            bool super = ui.GetWindowActive<UIJiesuanSuperGuanEgg>() || ui.GetWindowActive<UITableSuperGuanEgg>();
+            if (ui.GetWindowActive<UIJiesuanGuanEgg>() || ui.GetWindowActive<UIJiesuanSuperGuanEgg>())
             {
-                var window = ui.GetWindowView<UIJiesuanGuanEgg>().transform;
+                var window = super ? ui.GetWindowView<UIJiesuanSuperGuanEgg>().transform : ui.GetWindowView<UIJiesuanGuanEgg>().transform;
                 if (!settled)
                 {
                     settled = true;
@@ -29,22 +30,25 @@ namespace Host
                 }
                 return Shown(window, "return");
             }
-            if (!ui.GetWindowActive<UITableGuanEgg>()) return null;
-            var table = ui.GetWindowView<UITableGuanEgg>().transform;
+            if (!ui.GetWindowActive<UITableGuanEgg>() && !super) return null;
+            Component view = super ? ui.GetWindowView<UITableSuperGuanEgg>() : ui.GetWindowView<UITableGuanEgg>();
+            var table = view.transform;
             if (leaving) return Shown(table, "BtnReturn");
             // The player's buttons (they move above the hand on its turn) and the hand the table holds (its last lock message).
-            var view = table.GetComponent<UITableGuanEgg>();
-            Transform ops = ((Component)typeof(UITableGuanEgg).GetField("myoperaCom", Hidden).GetValue(view))?.transform.Find("OpParent");
+            Transform ops = ((Component)view.GetType().GetField("myoperaCom", Hidden).GetValue(view))?.transform.Find("OpParent");
             if (ops == null) return null;
             if (Active(ops, "CantAffordOp")) return Child(ops.Find("CantAffordOp"), "BtnPass");
             if (Active(ops, "PlayCardCanPassOp")) return Child(ops.Find("PlayCardCanPassOp"), "BtnPass");
             if (!Active(ops, "PlayCardCanNotPassOp")) return null;
-            var hand = (List<int>)typeof(UITableGuanEgg).GetField("unLockCards", Hidden).GetValue(view);
-            var cards = table.Find("MyHandCardVertical").GetComponentsInChildren<GuanEggCardEndgameClickable>().Where(card => card.gameObject.activeInHierarchy && hand.Contains(card.cardnum)).ToArray();
-            if (cards.Length > 0 && !cards.Any(card => card.IsSelecting()))
+            var hand = (List<int>)view.GetType().GetField("unLockCards", Hidden).GetValue(view);
+            var cards = super
+                ? table.Find("MyHandCardVertical").GetComponentsInChildren<SuperGuanEggCardEndgameClickable>().Select(card => ((Component)card, card.cardnum, selecting: card.IsSelecting()))
+                : table.Find("MyHandCardVertical").GetComponentsInChildren<GuanEggCardEndgameClickable>().Select(card => ((Component)card, card.cardnum, selecting: card.IsSelecting()));
+            cards = cards.Where(card => card.Item1.gameObject.activeInHierarchy && hand.Contains(card.cardnum)).ToArray();
+            if (cards.Any() && !cards.Any(card => card.selecting))
             {
                 // The player touches its lowest card.
-                var lowest = cards.OrderBy(card => card.cardnum >= 52 ? card.cardnum - 39 : (card.cardnum % 13 + 11) % 13).First();
+                var lowest = cards.OrderBy(card => card.cardnum >= 52 ? card.cardnum - 39 : (card.cardnum % 13 + 11) % 13).First().Item1;
                 var touch = EventTriggerListener.GetListener(lowest.gameObject);
                 touch.OnPointerDown(new PointerEventData(EventSystem.current));
                 touch.OnPointerUp(new PointerEventData(EventSystem.current));

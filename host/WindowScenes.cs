@@ -41,12 +41,33 @@ namespace Host
                 // The hand's columns, one for each card value as the table sorts them (EggCardInfo's sorted numbers).
                 for (int value = 1; value <= 16; value++) root.transform.Find("MyHandCardVertical/" + value);
             };
+            // The super guandan entry and table, as the guandan ones.
+            Engine.Prefabs["btn_superguandan"] = root => root.AddComponent<DDZ.LobbyEnterBtnSuperGuanEgg>();
+            Engine.Prefabs["UITableSuperGuanEgg"] = root =>
+            {
+                EffectController(root, typeof(DDZ.DDZSuperGuanEggTableFxCtrl));
+                for (int value = 1; value <= 16; value++) root.transform.Find("MyHandCardVertical/" + value);
+            };
+            // A column's row of the super guandan hand: five card places, UI objects with their card's face; a place carries
+            // no pointer listener, the table adds it.
+            Engine.Prefabs["SuperGuanEggCardGroup"] = root =>
+            {
+                root.AddComponent<RectTransform>();
+                for (int card = 0; card < 5; card++)
+                {
+                    Transform place = new GameObject("card" + card, typeof(RectTransform)).transform;
+                    place.SetParent(root.transform, false);
+                    root.transform.Find("faces/" + card + "/Panel/Front").parent.SetParent(place, false);
+                }
+                Object.DestroyImmediate(root.transform.Find("faces").gameObject, true);
+            };
             // Its settlement: the peak-match button and a result row for each of the four seats.
             Engine.Prefabs["UIJiesuanGuanEgg"] = root =>
             {
                 root.transform.Find("ContentRoot/BtnsParent/BtnDianFengSai").gameObject.AddComponent<UnityEngine.UI.Button>();
                 for (int row = 1; row <= 4; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
             };
+            Engine.Prefabs["UIJiesuanSuperGuanEgg"] = Engine.Prefabs["UIJiesuanGuanEgg"];
             // The settlement's peak-match button and one result row for each seat.
             Engine.Prefabs["UIJiesuanJD"] = root =>
             {

@@ -16,6 +16,7 @@ namespace GameServer
         {
             ["guandan"] = new TableRules(4, 2, 27, 0, 10),
             ["bxp_guandan"] = new TableRules(4, 2, 27, 0, 10),
+            ["super_guandan"] = new TableRules(4, 2, 27, 0, 10),
         };
 
         /// <summary>The level every hand is played at: the twos, named by the two of hearts (the wild card).</summary>

@@ -58,6 +58,7 @@ namespace GameServer
         /// <summary>Answers a table request with the messages the table sends; false when it is not a table request.</summary>
         private bool AnswerTable(string cmd, string action, JsonNode parameters, int userId, Player player, List<JsonObject> replies)
         {
+            if (AnswerSuperTeamTable(cmd, action, parameters, userId, player, replies)) return true;
             if (AnswerTeamTable(cmd, action, parameters, userId, player, replies)) return true;
             if (cmd == "quick_start")
             {
