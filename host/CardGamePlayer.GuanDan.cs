@@ -56,6 +56,40 @@ namespace Host
             return Child(ops.Find("PlayCardCanNotPassOp"), "BtnPlayCard");
         }
 
+        /// <summary>At the dark-cards table: when its play opens, its lowest card touched and the play button; at the
+        /// settlement the chips its rows show noted, then its return button and the table's.</summary>
+        Component NextAtDarkCards(DDZUIMgr ui)
+        {
+            if (ui.GetWindowActive<UIJiesuanDarkCard>())
+            {
+                var window = ui.GetWindowView<UIJiesuanDarkCard>().transform;
+                if (!settled)
+                {
+                    settled = true;
+                    var rows = window.Find("ContentRoot/jiesuanShow/playInfos");
+                    var shown = Enumerable.Range(1, 4).Select(row => rows.Find($"PlayInfo{row}/Root/txt_chip").GetComponent<Text>().text);
+                    Console.WriteLine($"[player] sees the settlement: {string.Join(", ", shown)}");
+                }
+                return Shown(window, "return");
+            }
+            if (!ui.GetWindowActive<UITableDarkCard>()) return null;
+            var view = ui.GetWindowView<UITableDarkCard>();
+            if (leaving) return Shown(view.transform, "BtnReturn");
+            Button play = view.myOperator == null ? null : Shown(view.myOperator.transform, "BtnPlayCard");
+            if (play == null) return null;
+            // The dealt cards come into the hand as each one's flight ends: the player waits for the whole hand.
+            var cards = view.myOperator.handCardComponents.ToArray();
+            if (cards.Any(card => card == null || !card.transform.Find("Panel").gameObject.activeInHierarchy)) return null;
+            if (cards.Length > 0 && !cards.Any(card => card.IsSelected()))
+            {
+                var lowest = cards.OrderBy(card => card.GetCardNum() % 10000 >= 52 ? card.GetCardNum() % 10000 - 39 : (card.GetCardNum() % 13 + 11) % 13).First();
+                var touch = EventTriggerListener.GetListener(lowest.gameObject);
+                touch.OnPointerDown(new PointerEventData(EventSystem.current));
+                touch.OnPointerUp(new PointerEventData(EventSystem.current));
+            }
+            return play;
+        }
+
         const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
         bool settled;
     }

@@ -9,7 +9,14 @@ namespace Host
     {
         static partial void RegisterWindows()
         {
-            Engine.PlaceholderComponentAdded = HandReferences;
+            Engine.PlaceholderComponentAdded = component =>
+            {
+                // A dark-cards table made blank for a part's reference to its table (an operator's) is not the window,
+                // which stands on its layer: it stays asleep.
+                if (component is DDZ.UI.UITableDarkCard or DDZ.UI.GuideUITableDarkCard && component.transform.parent?.GetComponents<DDZ.UI.UICanvasLayer>().Length == 0)
+                    component.gameObject.SetActive(false);
+                HandReferences(component);
+            };
             // The classic table: each seat's head carries the share bar (UIShareTableCom).
             Engine.Prefabs["UITableJD"] = root =>
             {
@@ -68,6 +75,10 @@ namespace Host
                 for (int row = 1; row <= 4; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
             };
             Engine.Prefabs["UIJiesuanSuperGuanEgg"] = Engine.Prefabs["UIJiesuanGuanEgg"];
+            // The dark-cards entry, and its table with its effect controller.
+            Engine.Prefabs["btn_darkcard"] = root => root.AddComponent<DDZ.LobbyEnterBtnDarkCard>();
+            Engine.Prefabs["UITableDarkCard"] = root => EffectController(root, typeof(DDZ.DarkCardTableFxCtrl));
+            Engine.Prefabs["UIJiesuanDarkCard"] = Engine.Prefabs["UIJiesuanGuanEgg"];
             // The settlement's peak-match button and one result row for each seat.
             Engine.Prefabs["UIJiesuanJD"] = root =>
             {

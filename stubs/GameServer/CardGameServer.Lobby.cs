@@ -148,7 +148,7 @@ namespace GameServer
                     ["rooms"] = new JsonArray(new JsonObject
                     {
                         ["id"] = RoomOf(playMode), ["name"] = playMode, ["mixId"] = "", ["minCoin"] = 0, ["maxCoin"] = 0,
-                        ["roomFee"] = 0, ["basemulti"] = 1,
+                        ["roomFee"] = 0, ["basemulti"] = 1, ["specialRules"] = "",
                     }),
                 });
             }
