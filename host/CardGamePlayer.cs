@@ -50,6 +50,7 @@ namespace Host
             if (NextAtTeamTable(ui) is { } atTeamTable) return atTeamTable;
             if (NextAtGoFast(ui) is { } atGoFast) return atGoFast;
             if (NextAtBigBang(ui) is { } atBigBang) return atBigBang;
+            if (NextAtDarkCards(ui) is { } atDarkCards) return atDarkCards;
             if (OpenOf(ui, LandlordSettlements) is { } settlement)
                 return Shown(settlement, settlements == 0 ? "btn_jiesuan_continueGame" : "return");
             if (OpenOf(ui, LandlordTables.Select(table => table.Table).ToArray()) is { } table)
