@@ -48,6 +48,7 @@ namespace Host
             if (ui == null) return null;
             if (NextAtPlayTable(ui) is { } atPlayTable) return atPlayTable;
             if (NextAtTeamTable(ui) is { } atTeamTable) return atTeamTable;
+            if (NextAtXueLiuTable(ui) is { } atXueLiuTable) return atXueLiuTable;
             if (OpenOf(ui, LandlordSettlements) is { } settlement)
                 return Shown(settlement, settlements == 0 ? "btn_jiesuan_continueGame" : "return");
             if (OpenOf(ui, LandlordTables.Select(table => table.Table).ToArray()) is { } table)

@@ -17,6 +17,17 @@ namespace Host
             Engine.Prefabs["UITableGDY"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl));
             Engine.Prefabs["UITableGDY_XL"] = root => EffectController(root, typeof(DDZ.GDYTableFxCtrl_XL));
             Engine.Prefabs["btn_qiwangwuersan"] = root => root.AddComponent<DDZ.LobbyEnterBtnQiwangwuersan>();
+            Engine.Prefabs["btn_babaopai_spine"] = root => root.AddComponent<DDZ.LobbyEnterBtnBabaopaiSpine>();
+            Engine.Prefabs["btn_babaopai_jingxiang"] = root => root.AddComponent<DDZ.LobbyEnterBtnBabaopaiJingXiangSpine>();
+            Engine.Prefabs["btn_babaopai_zhulu_spine"] = root => root.AddComponent<DDZ.LobbyEnterBtnBabaopaiZhuLuSpine>();
+            Engine.Prefabs["btn_xueliubabaoBaihua"] = root => root.AddComponent<DDZ.LobbyEnterBtnXueliubabaoBaihua>();
+            // Each seat's zhulu score template is a UI object; the player's operator is added by the table, so no prefab
+            // hands it a countdown (it takes the lingji button's when it sets up).
+            Engine.Prefabs["UITableXueLiu"] = root =>
+            {
+                for (int seat = 0; seat < 4; seat++) root.transform.Find($"Player{seat}/zhuluFlyScore/Content").gameObject.AddComponent<RectTransform>();
+            };
+            Engine.PlaceholderComponentAdded += c => { if (c is DDZ.UI.XLMyOperator op) op._clockCountdown = null; };
             Engine.Prefabs["UITableTALVARIO"] = root => EffectController(root, typeof(DDZ.TALVARIOTableFxCtrl));
             // Its cards' faces are UI objects.
             foreach (string card in new[] { "GDYCardPrefab", "GDYCardOutPrefab", "TALVARIOCardPrefab", "TALVARIOCardOutPrefab" })

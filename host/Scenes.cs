@@ -40,6 +40,7 @@ namespace Host
                 AddScript(root.transform.Find("DDZUIManager").gameObject, "DDZ.UI.DDZUIMgr");
                 // The UI root's scene layer is a canvas with its rect, which the tutorials' guide maps points into.
                 root.transform.Find("DDZUIManager/SceneLayer").gameObject.AddComponent<RectTransform>();
+                root.transform.Find("DDZUIManager/SceneLayer").GetComponent<Canvas>().worldCamera = new GameObject("UICamera").AddComponent<Camera>();
                 for (int i = 0; i < 4; i++) root.AddComponent<AudioSource>();
             };
             // "main" (also as "manage" enters the card games) starts the loopback stand-ins of their sign-in and game server.

@@ -59,6 +59,7 @@ namespace GameServer
         private bool AnswerTable(string cmd, string action, JsonNode parameters, int userId, Player player, List<JsonObject> replies)
         {
             if (AnswerTeamTable(cmd, action, parameters, userId, player, replies)) return true;
+            if (AnswerXueLiuTable(cmd, action, parameters, userId, player, replies)) return true;
             if (cmd == "quick_start")
             {
                 int roomId = (int?)parameters?["roomId"] ?? 0;

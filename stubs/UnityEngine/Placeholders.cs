@@ -65,6 +65,13 @@ namespace UnityEngine
             finally { filling--; }
         }
 
+        static bool OwnPart(Type type)
+        {
+            for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
+                if (t == null || t.Assembly == typeof(Placeholders).Assembly) return false;
+            return true;
+        }
+
         static object Blank(Transform owner, Type type, string name)
         {
             if (type == typeof(GameObject)) return NewChild(owner, name);
@@ -73,6 +80,9 @@ namespace UnityEngine
                 GameObject child = NewChild(owner, name);
                 return type.IsInstanceOfType(child.transform) ? child.transform : child.AddComponent(type);
             }
+            // A reference to one of the project's own parts (not an engine control it extends) points at the one that
+            // encloses it, where there is one, as a prefab's reference to its enclosing view does.
+            if (OwnPart(type) && owner.GetComponentInParent(type) is { } enclosing) return enclosing;
             if (typeof(Component).IsAssignableFrom(type))
                 return type.IsAbstract ? null : NewChild(owner, name).AddComponent(type);
             if (typeof(Object).IsAssignableFrom(type))

@@ -1,0 +1,40 @@
+// The card-games player at the xueliubabao table (see CardGamePlayer.cs): on its turn to discard it touches its lowest
+// card twice (the first touch lifts it, the second discards it); at the settlement it notes the chips the rows show
+// and presses the window's return button.
+using System;
+using System.Linq;
+using DDZ;
+using DDZ.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public partial class CardGamePlayer
+    {
+        /// <summary>The button to press at the xueliubabao table, or null when it is not open.</summary>
+        Component NextAtXueLiuTable(DDZUIMgr ui)
+        {
+            if (ui.GetWindowActive<UIJiesuanXL>())
+            {
+                var window = ui.GetWindowView<UIJiesuanXL>().transform;
+                if (!settled)
+                {
+                    settled = true;
+                    var rows = window.Find("ContentRoot/jiesuanShow/playInfos");
+                    var shown = Enumerable.Range(1, 4).Select(row => rows.Find($"PlayInfo{row}/Root/txt_chip").GetComponent<Text>().text);
+                    Console.WriteLine($"[player] sees the settlement: {string.Join(", ", shown)}");
+                }
+                return leaving ? null : Shown(window, "return");
+            }
+            if (!ui.GetWindowActive<UITableXL>()) return null;
+            if (leaving || MonoSingleton<XLManager>.Instance.myState != XLTableState.S_SEND) return null;
+            var cards = ui.GetWindowView<UITableXL>().GetComponentsInChildren<XLMyCardComponent>()
+                .Where(card => card.gameObject.activeInHierarchy && card.GetComponent<XLCardButton>() != null).ToArray();
+            if (cards.Length == 0) return null;
+            // The lifted card, or the lowest to lift.
+            var lifted = cards.FirstOrDefault(card => card.isSelected);
+            return (lifted ?? cards.OrderBy(card => card.ServerNum >= 52 ? card.ServerNum - 39 : (card.ServerNum % 13 + 11) % 13).First()).GetComponent<XLCardButton>();
+        }
+    }
+}

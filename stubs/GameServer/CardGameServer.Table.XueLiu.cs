@@ -1,0 +1,148 @@
+// The card-game server stand-in's xueliubabao tables (not rebuilt): xueliubabao and the modes played at its table
+// (mirror, zhulu, baihua). Four seats (0 to 3 in its messages, the player on 0, the dealer), two decks, thirteen
+// cards a seat (kai_pai: the player's own), then each seat in turn draws from the wall (mo_pai) and discards
+// (chu_pai): the player the card it sends, the server's own seats their lowest card. The hand ends with the wall: the
+// seat that drew its last card takes the base from each other seat (table/chips), and play_over settles it.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class CardGameServer
+    {
+        /// <summary>The xueliubabao tables by play mode.</summary>
+        public static readonly Dictionary<string, TableRules> XueLiuTables = new Dictionary<string, TableRules>
+        {
+            ["xueliubabao"] = new TableRules(4, 2, 13, XueLiuWall, 10),
+            ["xueliubabao_mirror"] = new TableRules(4, 2, 13, XueLiuWall, 10),
+            ["xueliubabao_zhulu"] = new TableRules(4, 2, 13, XueLiuWall, 10),
+            ["xueliubabao_baihua"] = new TableRules(4, 2, 13, XueLiuWall, 10),
+        };
+
+        /// <summary>The cards drawn from the wall in a hand (the table's base cards): the dealer draws its first and its last.</summary>
+        const int XueLiuWall = 5;
+
+        /// <summary>Answers a request at a xueliubabao table; false when it is not one.</summary>
+        private bool AnswerXueLiuTable(string cmd, string action, JsonNode parameters, int userId, Player player, List<JsonObject> replies)
+        {
+            if (cmd == "quick_start")
+            {
+                int roomId = (int?)parameters?["roomId"] ?? 0;
+                string playMode = PlayModeOf(roomId);
+                if (playMode == null || !XueLiuTables.TryGetValue(playMode, out TableRules rules)) return false;
+                player.lastRoomId = roomId;
+                Table table = player.table = Deal(rules, playMode, roomId, userId, player);
+                Log?.Invoke($"[game server] {player.name} sits at table {table.tableId} ({playMode}), quick start");
+                replies.Add(Message("quick_start", null, new JsonObject
+                {
+                    ["roomId"] = roomId, ["mixId"] = "", ["isOK"] = true, ["resCode"] = 0, ["resMsg"] = "", ["tableType"] = "normal",
+                    ["playMode"] = playMode, ["seatId"] = 0, ["tableId"] = table.tableId,
+                }));
+                replies.Add(Message("room", "enter_room_queue", new JsonObject
+                {
+                    ["roomId"] = roomId, ["mixId"] = "", ["maxSeatN"] = rules.Seats, ["enableBaseCardItem"] = 0,
+                }));
+                var players = new JsonArray();
+                var sits = new JsonArray();
+                for (int seat = 1; seat <= rules.Seats; seat++)
+                {
+                    players.Add(new JsonObject
+                    {
+                        ["seatId"] = seat - 1, ["userId"] = table.uids[seat], ["name"] = table.names[seat], ["sex"] = 0, ["purl"] = "",
+                        ["online"] = true, ["userChips"] = table.chips[seat],
+                    });
+                    sits.Add(new JsonObject
+                    {
+                        ["seatId"] = seat - 1, ["userId"] = table.uids[seat], ["sex"] = 0, ["purl"] = "", ["userChips"] = table.chips[seat],
+                        ["playerInfo"] = new JsonObject
+                        {
+                            ["uid"] = table.uids[seat], ["name"] = table.names[seat], ["sex"] = 0, ["purl"] = "", ["chip"] = table.chips[seat],
+                            ["buyinChip"] = table.chips[seat], ["roleId"] = "item:17999", ["user_info"] = new JsonObject(),
+                        },
+                        ["decoration"] = new JsonArray(),
+                    });
+                }
+                replies.Add(Message("table", "info", new JsonObject
+                {
+                    ["roomId"] = roomId, ["tableId"] = table.tableId, ["playMode"] = playMode, ["tableKindId"] = 0,
+                    ["players"] = players, ["playerInfos"] = sits, ["duobaoCards"] = new JsonArray(), ["isReconnect"] = false,
+                    ["tileRemainingCount"] = XueLiuWall,
+                }));
+                replies.Add(Message("table", "play_start", new JsonObject { ["roomId"] = roomId, ["tableId"] = table.tableId }));
+                replies.Add(Message("table_call", "kai_pai", new JsonObject
+                {
+                    ["roomId"] = roomId, ["tableId"] = table.tableId, ["seatId"] = 0, ["windSeatId"] = 0, ["tileRemainingCount"] = XueLiuWall,
+                    ["tiles"] = Ids(table.hands[1]), ["actions"] = new JsonArray(), ["timeout"] = 15, ["huInfo"] = new JsonArray(),
+                    ["recommendation"] = new JsonArray(),
+                }));
+                Log?.Invoke($"[game server] deals {rules.HandSize} cards to each of {rules.Seats} seats; {XueLiuWall} left in the wall");
+                XueLiuDraw(table, 1, replies);
+                return true;
+            }
+            Table at = player.table;
+            if (cmd != "table_call" || at == null || !XueLiuTables.ContainsKey(at.playMode)) return false;
+            if (at.over || action != "chu_pai") return true;
+            XueLiuDiscard(at, 1, (int?)parameters?["tile"] ?? -1, replies);
+            return true;
+        }
+
+        /// <summary>The seat draws from the wall; the server's own seats discard at once.</summary>
+        private void XueLiuDraw(Table table, int seat, List<JsonObject> replies)
+        {
+            int drawn = table.callsMade++;
+            int tile = table.baseCards[drawn];
+            table.hands[seat].Add(tile);
+            Log?.Invoke($"[game server] seat {seat} draws {tile}");
+            replies.Add(Message("table_call", "mo_pai", new JsonObject
+            {
+                ["seatId"] = seat - 1, ["tile"] = tile, ["tileRemainingCount"] = XueLiuWall - table.callsMade, ["timeout"] = 15,
+                ["firstMoPai"] = drawn < table.rules.Seats, ["actions"] = new JsonArray(), ["huInfo"] = new JsonArray(),
+                ["handPile"] = Ids(seat == 1 ? table.hands[seat] : new List<int>()), ["zhaPile"] = new JsonArray(),
+                ["recommendation"] = new JsonArray(),
+            }));
+            if (seat != 1) XueLiuDiscard(table, seat, table.hands[seat].OrderBy(Order).First(), replies);
+        }
+
+        /// <summary>The seat's discard, broadcast; then the next seat draws, or the wall is done and the hand settles.</summary>
+        private void XueLiuDiscard(Table table, int seat, int tile, List<JsonObject> replies)
+        {
+            table.hands[seat].Remove(tile);
+            table.outCards[seat].Add(Ids(new[] { tile }));
+            Log?.Invoke($"[game server] seat {seat} plays {tile}");
+            replies.Add(Message("table_call", "chu_pai", new JsonObject
+            {
+                ["seatId"] = seat - 1, ["tile"] = tile, ["timeout"] = 15, ["actions"] = new JsonArray(), ["huInfo"] = new JsonArray(),
+                ["recommendation"] = new JsonArray(), ["dbqjFlag"] = false,
+            }));
+            if (table.callsMade < XueLiuWall) { XueLiuDraw(table, table.Next(seat), replies); return; }
+            table.over = true;
+            var deltas = new long[table.rules.Seats + 1];
+            for (int other = 1; other <= table.rules.Seats; other++)
+                if (other != seat)
+                {
+                    deltas[other] = -table.rules.BaseChips;
+                    deltas[seat] += table.rules.BaseChips;
+                }
+            for (int s = 1; s <= table.rules.Seats; s++) table.chips[s] += deltas[s];
+            table.player.chip = table.chips[1];
+            Log?.Invoke($"[game server] seat {seat} drew the wall's last card: the seats' chips move by {string.Join(", ", deltas.Skip(1))}");
+            replies.Add(Message("table", "chips", new JsonObject
+            {
+                ["deltaChips"] = new JsonArray(deltas.Skip(1).Select(d => (JsonNode)d).ToArray()), ["userChips"] = new JsonArray(table.chips.Skip(1).Select(c => (JsonNode)c).ToArray()),
+                ["deltaChipsMode"] = new JsonArray(0, 0, 0, 0), ["preActionName"] = "chu_pai",
+            }));
+            replies.Add(Message("table", "play_over", new JsonObject
+            {
+                ["isLiuJu"] = false, ["roundId"] = 1, ["bigRoomId"] = table.roomId, ["tableNo"] = table.tableId.ToString(), ["huCount"] = 0,
+                ["players"] = new JsonArray(Enumerable.Range(1, table.rules.Seats).Select(s => (JsonNode)new JsonObject
+                {
+                    ["name"] = table.names[s], ["purl"] = "", ["tableChips"] = table.chips[s], ["seatId"] = s - 1, ["userId"] = table.uids[s],
+                    ["deltaChips"] = deltas[s], ["deltaChipsMode"] = 0, ["fanXing"] = new JsonArray(), ["winMode"] = "",
+                    ["tiles"] = new JsonObject { ["nowTile"] = -1, ["handPile"] = Ids(table.hands[s]) },
+                }).ToArray()),
+                ["roundDetails"] = new JsonArray(), ["roundScoreFlow"] = new JsonArray(), ["allHuTiles"] = new JsonObject(),
+            }));
+        }
+    }
+}
