@@ -51,6 +51,7 @@ namespace Host
             if (NextAtGoFast(ui) is { } atGoFast) return atGoFast;
             if (NextAtBigBang(ui) is { } atBigBang) return atBigBang;
             if (NextAtDarkCards(ui) is { } atDarkCards) return atDarkCards;
+            if (NextAtXueLiuTable(ui) is { } atXueLiuTable) return atXueLiuTable;
             if (OpenOf(ui, LandlordSettlements) is { } settlement)
                 return Shown(settlement, settlements == 0 ? "btn_jiesuan_continueGame" : "return");
             if (OpenOf(ui, LandlordTables.Select(table => table.Table).ToArray()) is { } table)
