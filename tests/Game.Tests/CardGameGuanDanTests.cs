@@ -1,6 +1,6 @@
 // The four-seat team tables from the start: one player process a mode, side by side (CardGameTablesTests' way); each
 // player enters its mode's room from the lobby, plays its hand of 27 cards with the table's own buttons and reaches the
-// mode's settlement window, which shows the chips the server moved.
+// mode's settlement window, which shows the chips the server moved. The dark-cards table plays beside them.
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -17,6 +17,7 @@ namespace Game.Tests
         {
             string[] modes = CardGameServer.TeamTables.Keys.ToArray();
             var runs = modes.Select(mode => Task.Run(() => CardGameTablesTests.Play(mode))).ToArray();
+            var darkCards = Task.Run(() => CardGameTablesTests.Play("dark_cards", 90));
             foreach (var (mode, run) in modes.Zip(runs))
             {
                 var (requests, table, log) = run.Result;
@@ -30,6 +31,20 @@ namespace Game.Tests
                 string shown = Regex.Match(log, @"\[player\] sees the settlement: (.*)").Groups[1].Value.Trim();
                 Assert.Equal(moved.Split(", ").Select(long.Parse).OrderBy(c => c), shown.Split(", ").Select(long.Parse).OrderBy(c => c));
                 Assert.True(long.Parse(moved.Split(", ")[0]) > 0, mode);
+            }
+
+            // The dark-cards table beside them: four distinct seats play a card each round, the player's with the table's
+            // play button, and its settlement shows the seats' changes over the rounds.
+            {
+                var (requests, table, log) = darkCards.Result;
+                Assert.True(requests.Any(r => r.Contains("\"cmd\":\"quick_start\"") && r.Contains($"\"roomId\":{CardGameServer.RoomOf("dark_cards")}")));
+                Assert.Equal(CardGameServer.DarkCardsRounds, requests.Count(r => r.Contains("\"action\":\"dc_out_card\"")));
+                for (int seat = 1; seat <= 4; seat++)
+                    Assert.Equal(CardGameServer.DarkCardsRounds, table.Count(line => line.Contains($"seat {seat} plays")));
+                string moved = Regex.Match(table.First(line => line.Contains("chips move by")), @"move by (.*)$").Groups[1].Value;
+                string shown = Regex.Match(log, @"\[player\] sees the settlement: (.*)").Groups[1].Value.Trim();
+                Assert.Equal(moved.Split(", ").Select(long.Parse).OrderBy(c => c), shown.Split(", ").Select(long.Parse).OrderBy(c => c));
+                Assert.Contains(moved.Split(", "), change => long.Parse(change) != 0);
             }
         }
     }
