@@ -35,8 +35,8 @@ namespace Host
                         baseCards.Find("card" + slot);
                     if (table.StartsWith("Guide")) GuideComment(root);
                 };
-            // The gandengyan, zhahongyan and qiwangwuersan tutorial tables carry their effect controllers as their live tables do.
-            foreach (var (table, fx) in new[] { ("GuideUITableGDY", typeof(DDZ.GDYTableFxCtrl)), ("GuideUITableGDY_XL", typeof(DDZ.GDYTableFxCtrl_XL)), ("GuideUITableTALVARIO", typeof(DDZ.TALVARIOTableFxCtrl)) })
+            // The gandengyan, zhahongyan, qiwangwuersan and dark-cards tutorial tables carry their effect controllers as their live tables do.
+            foreach (var (table, fx) in new[] { ("GuideUITableGDY", typeof(DDZ.GDYTableFxCtrl)), ("GuideUITableGDY_XL", typeof(DDZ.GDYTableFxCtrl_XL)), ("GuideUITableTALVARIO", typeof(DDZ.TALVARIOTableFxCtrl)), ("GuideUITableDarkCard", typeof(DDZ.DarkCardTableFxCtrl)) })
                 Engine.Prefabs[table] = root =>
                 {
                     EffectController(root, fx);
@@ -45,6 +45,8 @@ namespace Host
             // The qiwangwuersan cards' faces are UI objects.
             foreach (string card in new[] { "TALVARIOCardPrefab", "TALVARIOCardOutPrefab" })
                 Engine.Prefabs[card] = root => root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();
+            // The dark-cards tutorial's settlement: the live one's.
+            Engine.Prefabs["GuideUIJiesuanDarkCard"] = root => Engine.Prefabs["UIJiesuanDarkCard"](root);
             // The five-joker and double-landlord settlements (also the tutorials'): one result row for each seat.
             foreach (string settlement in new[] { "UIJiesuanWuWangZha", "UIJiesuanDLJD" })
                 Engine.Prefabs[settlement] = root =>

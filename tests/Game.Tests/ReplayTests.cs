@@ -96,6 +96,7 @@ namespace Game.Tests
         /// four aces on a bomb of kings that empty the hand. Then qiwangwuersan's: a 10 stuck on a pair of tens, the left
         /// seat's 7, the player's three aces (two and a wild 3) that nobody follows (the trick settled), the hand filled to
         /// seven, a lead of three 9s, a bomb of four 2s (a 3 in it) and the player's 2 stuck on it, which breaks the others.
+        /// Then dark cards': the rates window, a pair of 2s settled in turn, then the jokers dealt and the whole hand played.
         /// </summary>
         [Fact]
         public void TheGanDengYanTutorialTablePausesForThePlayerAndEndsWithItsReward()
@@ -138,6 +139,23 @@ namespace Game.Tests
             tutorial.Pick("炸弹也可以被贴", 3, "PlayCardCanPassOp");
             tutorial.Step("收割全场", Tutorial.Tap);
             tutorial.Finish<GuideUIJiesuanTALVARIO>();
+
+            tutorial = Tutorial.Start<GuideUITableDarkCard>("dark_cards", 1);
+            tutorial.Hand = "Player0/HandCards";
+            tutorial.Ops = "Player0/";
+            tutorial.Step("游戏分为五轮", Tutorial.Tap);
+            tutorial.Step("此处可查看倍率", null);
+            DDZUIMgr.Instance.GetWindowView<DarkCardRateDetail>().transform.Find("ContentRoot/UIWindowMiddleBgNew/bg/btn_close").GetComponent<Button>().onClick.Invoke();
+            tutorial.Pick("打出对2试试吧", 0, "Op", 1);
+            tutorial.Step("依次结算", Tutorial.Tap);
+            tutorial.Step("大对子压小对子", Tutorial.Tap);
+            tutorial.Step("顺子暴击单牌", Tutorial.Tap);
+            tutorial.Step("压制口诀", Tutorial.Tap);
+            tutorial.Pick("拿到了王炸", 0, "Op", 7);
+            tutorial.Step("只比炸弹", Tutorial.Tap);
+            tutorial.Step("电光天雷炸", Tutorial.Tap);
+            tutorial.Step("大获全胜", Tutorial.Tap);
+            tutorial.Finish<GuideUIJiesuanDarkCard>();
         }
 
         /// <summary>A mode's tutorial table from the start, and the player's answers to its guide's steps.</summary>
@@ -148,6 +166,8 @@ namespace Game.Tests
             Transform table;
             Text tip, bubble;
             string shown = "";
+            /// <summary>Where the table holds the player's hand and its play buttons.</summary>
+            public string Hand = "MyHandCard", Ops = Op;
 
             /// <summary>
             /// In a fresh engine, the guide's steps from the game server, then the mode's tutorial as its guide entries start it.
@@ -188,14 +208,14 @@ namespace Game.Tests
             {
                 Step(expected, null);
                 Swipe(from, to < 0 ? from : to);
-                Transform play = table.Find(Op + playOp + "/BtnPlayCard");
+                Transform play = table.Find(Ops + playOp + "/BtnPlayCard");
                 Assert.True(Engine.RunUntil(() => table.Find("GuideUIComment/RectUI2").gameObject.activeSelf && play.gameObject.activeInHierarchy, 10, paced: true), expected);
                 play.GetComponent<Button>().onClick.Invoke();
             }
 
             void Swipe(int from, int to)
             {
-                Transform hand = table.Find("MyHandCard");
+                Transform hand = table.Find(Hand);
                 var data = new PointerEventData(EventSystem.current);
                 ExecuteEvents.Execute(hand.GetChild(from).gameObject, data, ExecuteEvents.pointerDownHandler);
                 for (int card = from + 1; card <= to; card++)
