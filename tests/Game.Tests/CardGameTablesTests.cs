@@ -45,13 +45,13 @@ namespace Game.Tests
         /// stand-ins for the frame seconds given; gives the game server's requests, its table log and the player's log.</summary>
         internal static (string[] requests, List<string> table, string log) Play(string mode, int seconds = 100)
         {
-            // The player runs its frames as fast as a core takes them: no more players at once than the engine's tests leave cores.
+            // The player runs its frames as fast as a core takes them: no more players at once than half the cores, the rest left to the engine's tests.
             Players.Wait();
             try { return PlayAlone(mode, seconds); }
             finally { Players.Release(); }
         }
 
-        static readonly System.Threading.SemaphoreSlim Players = new(Math.Max(1, Environment.ProcessorCount - 1));
+        static readonly System.Threading.SemaphoreSlim Players = new(Math.Max(1, Environment.ProcessorCount / 2));
 
         static (string[] requests, List<string> table, string log) PlayAlone(string mode, int seconds)
         {

@@ -185,7 +185,7 @@ namespace Game.Tests
             try
             {
                 Assert.True(Program.Start("main"));
-                Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DDZUIMgr>()?.GetWindowActive<UILobbyView>() == true, 30, paced: true));
+                Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DDZUIMgr>()?.GetWindowActive<UILobbyView>() == true, 60, paced: true));
             }
             finally
             {
