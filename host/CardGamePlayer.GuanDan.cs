@@ -21,14 +21,7 @@ namespace Host
             if (ui.GetWindowActive<UIJiesuanGuanEgg>() || ui.GetWindowActive<UIJiesuanSuperGuanEgg>())
             {
                 var window = super ? ui.GetWindowView<UIJiesuanSuperGuanEgg>().transform : ui.GetWindowView<UIJiesuanGuanEgg>().transform;
-                if (!settled)
-                {
-                    settled = true;
-                    var rows = window.Find("ContentRoot/jiesuanShow/playInfos");
-                    var shown = Enumerable.Range(1, 4).Select(row => rows.Find($"PlayInfo{row}/Root/txt_chip").GetComponent<Text>().text);
-                    Console.WriteLine($"[player] sees the settlement: {string.Join(", ", shown)}");
-                }
-                return Shown(window, "return");
+                return SettledFourRows(window);
             }
             if (!ui.GetWindowActive<UITableGuanEgg>() && !super) return null;
             Component view = super ? ui.GetWindowView<UITableSuperGuanEgg>() : ui.GetWindowView<UITableGuanEgg>();
@@ -56,6 +49,19 @@ namespace Host
             return Child(ops.Find("PlayCardCanNotPassOp"), "BtnPlayCard");
         }
 
+        /// <summary>At a four-seat settlement: the chips its rows show noted once, then its return button.</summary>
+        Button SettledFourRows(Transform window)
+        {
+            if (!settled)
+            {
+                settled = true;
+                var rows = window.Find("ContentRoot/jiesuanShow/playInfos");
+                var shown = Enumerable.Range(1, 4).Select(row => rows.Find($"PlayInfo{row}/Root/txt_chip").GetComponent<Text>().text);
+                Console.WriteLine($"[player] sees the settlement: {string.Join(", ", shown)}");
+            }
+            return Shown(window, "return");
+        }
+
         /// <summary>At the dark-cards table: when its play opens, its lowest card touched and the play button; at the
         /// settlement the chips its rows show noted, then its return button and the table's.</summary>
         Component NextAtDarkCards(DDZUIMgr ui)
@@ -63,14 +69,7 @@ namespace Host
             if (ui.GetWindowActive<UIJiesuanDarkCard>())
             {
                 var window = ui.GetWindowView<UIJiesuanDarkCard>().transform;
-                if (!settled)
-                {
-                    settled = true;
-                    var rows = window.Find("ContentRoot/jiesuanShow/playInfos");
-                    var shown = Enumerable.Range(1, 4).Select(row => rows.Find($"PlayInfo{row}/Root/txt_chip").GetComponent<Text>().text);
-                    Console.WriteLine($"[player] sees the settlement: {string.Join(", ", shown)}");
-                }
-                return Shown(window, "return");
+                return SettledFourRows(window);
             }
             if (!ui.GetWindowActive<UITableDarkCard>()) return null;
             var view = ui.GetWindowView<UITableDarkCard>();
