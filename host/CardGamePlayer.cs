@@ -46,6 +46,7 @@ namespace Host
         {
             var ui = FindObjectOfType<DDZUIMgr>();
             if (ui == null) return null;
+            if (NextAtGuide(ui) is { } atGuide) return atGuide;
             if (NextAtPlayTable(ui) is { } atPlayTable) return atPlayTable;
             if (NextAtTeamTable(ui) is { } atTeamTable) return atTeamTable;
             if (NextAtGoFast(ui) is { } atGoFast) return atGoFast;
@@ -150,7 +151,8 @@ namespace Host
                     hinted = false;
                     break;
             }
-            if (button is SecondaryHallItem || button is MButton && button.transform.parent != FindObjectOfType<DDZUIMgr>().GetWindowView<UISecondaryHallView>()?.m_TabList_RectTransform) entered = true;
+            if (button is SecondaryHallItem || button is MButton && button.transform.parent != FindObjectOfType<DDZUIMgr>().GetWindowView<UISecondaryHallView>()?.m_TabList_RectTransform
+                && button.GetComponentInParent<UITableGameGuidelView>() == null) entered = true;
             else if (button is MButton) tabPressedAt = Time.time;
             if (button is MButton mButton) mButton.OnPointerClick(new PointerEventData(EventSystem.current));
             else ((Button)button).onClick.Invoke();

@@ -1,7 +1,9 @@
 // Plain stand-in for the game server's new-player guide (dizhu "newPlayerGuide", "finishNewPlayerGuide"), a part of
 // CardGameServer. The guide's steps name a tutorial table for each mode in GuideModes (stepTwo; no first-day guide,
 // stepOne, is offered); finishing a mode's tutorial (type 1) gives its reward, GuideRewardChips, once: the mode's step
-// is then taken out of the player's guide, and a second finish gets no reward.
+// is then taken out of the player's guide, and a second finish gets no reward. A new player (its account made at its
+// sign-in: bind_user's isCreate) is sent its guide before each login's reply. The room that a skipped tutorial enters
+// (choose_room) is the mode's room.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -17,7 +19,22 @@ namespace GameServer
 
         private readonly Dictionary<int, HashSet<string>> guidesDone = new Dictionary<int, HashSet<string>>();
 
-        private static bool IsGuideRequest(string cmd, string action) => cmd == "dizhu" && (action == "newPlayerGuide" || action == "finishNewPlayerGuide");
+        private readonly HashSet<int> newPlayers = new HashSet<int>();
+
+        /// <summary>
+        /// What comes before a login's reply, as the login reads it: a new player's guide (its account made at a sign-in,
+        /// bind_user's isCreate), the tutorials it has not finished.
+        /// </summary>
+        private IEnumerable<JsonObject> GuideAtLogin(int userId, Player player)
+        {
+            lock (guidesDone)
+                if (!newPlayers.Contains(userId)) return new JsonObject[0];
+            var result = new JsonObject { ["action"] = "newPlayerGuide", ["userId"] = userId };
+            AnswerGuide("newPlayerGuide", null, result, player, userId);
+            return new[] { new JsonObject { ["cmd"] = "dizhu", ["result"] = result } };
+        }
+
+        private static bool IsGuideRequest(string cmd, string action) => cmd == "dizhu" && (action == "newPlayerGuide" || action == "finishNewPlayerGuide" || action == "choose_room");
 
         private void AnswerGuide(string action, JsonNode parameters, JsonObject result, Player player, int userId)
         {
@@ -25,6 +42,15 @@ namespace GameServer
             lock (guidesDone)
                 if (!guidesDone.TryGetValue(userId, out done))
                     guidesDone[userId] = done = new HashSet<string>();
+            if (action == "choose_room")
+            {
+                string mode = (string)parameters?["playMode"] ?? "";
+                result["playMode"] = mode;
+                result["roomId"] = RoomOf(mode);
+                result["mixId"] = "";
+                result["innerTable"] = (int?)parameters?["innerTable"] ?? 0;
+                return;
+            }
             if (action == "newPlayerGuide")
             {
                 result["stepOne"] = new JsonArray();

@@ -127,6 +127,7 @@ namespace GameServer
                 {
                     player.name = (string)parameters?["name"] ?? player.name;
                     player.sex = (int?)parameters?["sex"] ?? player.sex;
+                    if ((int?)parameters?["isCreate"] == 1) lock (guidesDone) newPlayers.Add(userId);
                 }
             }
             var replies = new List<JsonObject>();
@@ -165,6 +166,7 @@ namespace GameServer
                             ["roleInfo"] = new JsonObject { ["level"] = 1 }, ["roleId"] = StartingRole,
                         };
                     }
+                    if (cmd == "dizhu" && action == "login") replies.AddRange(GuideAtLogin(userId, player));
                     replies.Add(new JsonObject { ["cmd"] = AnswerLobby(cmd, action, parameters, userId, player, result), ["result"] = result });
                 }
             }

@@ -50,7 +50,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// From the card games' start, signed in: the guide's steps come from the game server (newPlayerGuide), the five-joker
+        /// From the card games' start, signed in as a new player: the guide's steps come with the login, the five-joker
         /// tutorial table (GuideManager.GuideTable) replays its recorded hand through the mode's manager to its guide table,
         /// pausing where the guide waits; the player answers each pause as the guide shows it, and the guide ends with its
         /// reward window.
@@ -69,13 +69,14 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The double-landlord tutorial the same way: the base cards, two grabs to a double landlord, the super double, the
-        /// first lead drawn (a step that goes on by itself), then a plane, a bomb of kings and the jokers.
+        /// The double-landlord tutorial the same way, offered at its room's click: the base cards, two grabs to a double
+        /// landlord, the super double, the first lead drawn (a step that goes on by itself), then a plane, a bomb of kings and
+        /// the jokers; after it the settlement's continue goes to the mode's table.
         /// </summary>
         [Fact]
         public void TheDoubleLandlordTutorialTablePausesForThePlayerAndEndsWithItsReward()
         {
-            var tutorial = Tutorial.Start<GuideUITableJD_DL>("bomb_shuangdizhu");
+            var tutorial = Tutorial.Start<GuideUITableJD_DL>("bomb_shuangdizhu", atRoom: true);
             tutorial.Step("看看底牌", "TopParent/TopCenter/ShowBaseCardView/item/btn/buy");
             tutorial.Step("我也当地主", Tutorial.Op + "GrabDizhuOp/BtnGrabDizhu");
             tutorial.Step("一抢到底", Tutorial.Op + "GrabDizhuOp/BtnGrabDizhu");
@@ -85,7 +86,9 @@ namespace Game.Tests
             tutorial.Play("飞机", 10, 19, "PlayCardCanNotPassOp");
             tutorial.Play("4个K", 6, 9, "PlayCardCanPassOp");
             tutorial.Play("王炸", 0, 1, "PlayCardCanPassOp");
-            tutorial.Finish<GuideUIJiesuanDLJD>();
+            // Its settlement's continue: the room chosen for the mode (choose_room) seats the player at the table.
+            tutorial.Finish<GuideUIJiesuanDLJD>("ContentRoot/BtnsParent/btn_jiesuan_continueGame");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD_DoubleLandlord>(), 10, paced: true));
         }
 
         /// <summary>
@@ -170,16 +173,18 @@ namespace Game.Tests
             public string Hand = "MyHandCard", Ops = Op;
 
             /// <summary>
-            /// In a fresh engine, the guide's steps from the game server, then the mode's tutorial as its guide entries start it.
+            /// In a fresh engine, signed in as a new player of its own (the game server sends the guide's steps before the
+            /// login's reply), then the mode's tutorial as its guide entries start it (atRoom: the start button that its room
+            /// offers).
             /// </summary>
-            public static Tutorial Start<T>(string mode, float speed = 4) where T : UIBaseView
+            public static Tutorial Start<T>(string mode, float speed = 4, bool atRoom = false) where T : UIBaseView
             {
                 Engine.Reset();
-                EndgameTests.StartSignedIn();
-                MonoSingleton<GuideMgr>.Instance.SendMsgForNewPlayerGuide();
-                Assert.True(Engine.RunUntil(() => !MonoSingleton<GuideMgr>.Instance.TableGuideIsFinish(mode), 10, paced: true));
+                EndgameTests.StartSignedIn("tutorial-" + mode);
+                Assert.False(MonoSingleton<GuideMgr>.Instance.TableGuideIsFinish(mode));
                 MonoSingleton<GuideManager>.Instance.playSpeed = speed;
-                MonoSingleton<GuideManager>.Instance.GuideTable(mode, "Config/Guide/" + mode + ".json");
+                if (atRoom) Offered(mode).GetComponentsInChildren<Button>().First(button => button.name == "btnStart").onClick.Invoke();
+                else MonoSingleton<GuideManager>.Instance.GuideTable(mode, "Config/Guide/" + mode + ".json");
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<T>(), 10, paced: true));
                 Transform table = DDZUIMgr.Instance.GetWindowView<T>().transform;
                 return new Tutorial
@@ -187,6 +192,23 @@ namespace Game.Tests
                     table = table, tip = table.Find("GuideUIComment/TipNode/Content/Text").GetComponent<Text>(),
                     bubble = table.Find("GuideUIComment/BubbleTip/tip/content").GetComponent<Text>(),
                 };
+            }
+
+            /// <summary>
+            /// The mode's room (its lobby entry, then the secondary hall's first room): a player with the mode's tutorial in
+            /// its guide is offered it (UIGuideStartPopupView) in place of the table.
+            /// </summary>
+            static Transform Offered(string mode)
+            {
+                FeatureMailTests.Lobby().GetComponentsInChildren<LobbyEnterBtn>().First(entry => entry.PlayMode == mode).GetComponent<Button>().onClick.Invoke();
+                SecondaryHallItem room = null;
+                Assert.True(Engine.RunUntil(() => (room = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>()?.GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault()) != null
+                    && room.transform.Find("m_title_Text").GetComponent<Text>().text != "", 5, paced: true));
+                // The entry's click cooldown as it shows runs out first.
+                Engine.RunUntil(() => false, 1, paced: true);
+                room.GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 1).OnPointerClick(new PointerEventData(EventSystem.current));
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGuideStartPopupView>(), 5, paced: true));
+                return DDZUIMgr.Instance.GetWindowView<UIGuideStartPopupView>().transform;
             }
 
             /// <summary>A pause: the guide shows its step (its tip), the player presses what it points at (none: it goes on by itself).</summary>
@@ -233,14 +255,14 @@ namespace Game.Tests
 
             /// <summary>
             /// The hand's end: the tutorial's settlement reports the guide done, and the server's reward shows in its window;
-            /// the player presses the settlement's return button.
+            /// the player presses the settlement's return button (or the one named).
             /// </summary>
-            public void Finish<TSettlement>() where TSettlement : UIBaseView
+            public void Finish<TSettlement>(string button = "ContentRoot/return") where TSettlement : UIBaseView
             {
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<TSettlement>(), 20, paced: true));
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGuideRewardPopupView>(), 10, paced: true));
                 Assert.Equal(CardGameServer.GuideRewardChips, MonoSingleton<GuideMgr>.Instance.finishResult.rewards[0].count);
-                DDZUIMgr.Instance.GetWindowView<TSettlement>().transform.Find("ContentRoot/return").GetComponent<Button>().onClick.Invoke();
+                DDZUIMgr.Instance.GetWindowView<TSettlement>().transform.Find(button).GetComponent<Button>().onClick.Invoke();
             }
         }
     }
