@@ -2,8 +2,8 @@
 // CardGameServer. The guide's steps name a tutorial table for each mode in GuideModes (stepTwo; no first-day guide,
 // stepOne, is offered); finishing a mode's tutorial (type 1) gives its reward, GuideRewardChips, once: the mode's step
 // is then taken out of the player's guide, and a second finish gets no reward. A new player (its account made at its
-// sign-in: bind_user's isCreate) is sent its guide before each login's reply. The room that a skipped tutorial enters
-// (choose_room) is the mode's room.
+// sign-in: bind_user's isCreate) is sent its guide before each login's reply. The room chosen after a tutorial, skipped
+// or played (choose_room), is the mode's room.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
