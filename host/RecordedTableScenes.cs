@@ -42,6 +42,15 @@ namespace Host
                     EffectController(root, fx);
                     GuideComment(root);
                 };
+            // The super guandan tutorial table, as the live one: its effect controller and its hand's columns, in a UI
+            // object the table lays out.
+            Engine.Prefabs["GuideUITableSuperGuanEgg"] = root =>
+            {
+                EffectController(root, typeof(DDZ.GuideDDZSuperGuanEggTableFxCtrl));
+                root.transform.Find("MyHandCardVertical").gameObject.AddComponent<RectTransform>();
+                for (int value = 1; value <= 16; value++) root.transform.Find("MyHandCardVertical/" + value);
+                GuideComment(root);
+            };
             // The qiwangwuersan cards' faces are UI objects.
             foreach (string card in new[] { "TALVARIOCardPrefab", "TALVARIOCardOutPrefab" })
                 Engine.Prefabs[card] = root => root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();

@@ -97,6 +97,8 @@ namespace Game.Tests
         /// seat's 7, the player's three aces (two and a wild 3) that nobody follows (the trick settled), the hand filled to
         /// seven, a lead of three 9s, a bomb of four 2s (a 3 in it) and the player's 2 stuck on it, which breaks the others.
         /// Then dark cards': the rates window, a pair of 2s settled in turn, then the jokers dealt and the whole hand played.
+        /// Then super guandan's: the sort locks a straight flush, four 9s on the left seat's four 8s, the straight flush on
+        /// the right seat's five 10s, four jokers on the left seat's six kings, and four queens led that empty the hand.
         /// </summary>
         [Fact]
         public void TheGanDengYanTutorialTablePausesForThePlayerAndEndsWithItsReward()
@@ -156,6 +158,25 @@ namespace Game.Tests
             tutorial.Step("电光天雷炸", Tutorial.Tap);
             tutorial.Step("大获全胜", Tutorial.Tap);
             tutorial.Finish<GuideUIJiesuanDarkCard>();
+
+            tutorial = Tutorial.Start<GuideUITableSuperGuanEgg>("super_guandan");
+            tutorial.Ops = "Operatings_vertical/MyPlayer/OpParent/";
+            const string column = "MyHandCardVertical/{0}/SuperGuanEggCardGroup(Clone)";
+            tutorial.Step("点击理牌按钮", "BottomParent/bottomRight/auto");
+            tutorial.Step("同花顺也是炸弹", Tutorial.Tap);
+            tutorial.Hand = string.Format(column, 4);
+            tutorial.Pick("先打出9炸", 0, "PlayCardCanPassOp", 3);
+            // A tap on a locked group picks the whole group.
+            tutorial.Hand = string.Format(column, 10001);
+            tutorial.Pick("同花顺炸弹", 0, "PlayCardCanPassOp");
+            tutorial.Step("天王炸", null);
+            tutorial.Swipe(0, 1, string.Format(column, 0));
+            tutorial.Hand = string.Format(column, 1);
+            tutorial.Pick(null, 0, "PlayCardCanPassOp", 1);
+            tutorial.Hand = string.Format(column, 0);
+            tutorial.Pick("打出Q炸", 0, "PlayCardCanNotPassOp", 3);
+            tutorial.Step("当头游决出后", "GuideClick");
+            tutorial.Reward();
         }
 
         /// <summary>A mode's tutorial table from the start, and the player's answers to its guide's steps.</summary>
@@ -206,16 +227,17 @@ namespace Game.Tests
             /// </summary>
             public void Pick(string expected, int from, string playOp, int to = -1)
             {
-                Step(expected, null);
+                if (expected != null) Step(expected, null);
                 Swipe(from, to < 0 ? from : to);
                 Transform play = table.Find(Ops + playOp + "/BtnPlayCard");
                 Assert.True(Engine.RunUntil(() => table.Find("GuideUIComment/RectUI2").gameObject.activeSelf && play.gameObject.activeInHierarchy, 10, paced: true), expected);
                 play.GetComponent<Button>().onClick.Invoke();
             }
 
-            void Swipe(int from, int to)
+            /// <summary>A swipe over the hand's cards (or another's the table holds), from the first to the last.</summary>
+            public void Swipe(int from, int to, string other = null)
             {
-                Transform hand = table.Find(Hand);
+                Transform hand = table.Find(other ?? Hand);
                 var data = new PointerEventData(EventSystem.current);
                 ExecuteEvents.Execute(hand.GetChild(from).gameObject, data, ExecuteEvents.pointerDownHandler);
                 for (int card = from + 1; card <= to; card++)
@@ -238,9 +260,15 @@ namespace Game.Tests
             public void Finish<TSettlement>() where TSettlement : UIBaseView
             {
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<TSettlement>(), 20, paced: true));
+                Reward();
+                DDZUIMgr.Instance.GetWindowView<TSettlement>().transform.Find("ContentRoot/return").GetComponent<Button>().onClick.Invoke();
+            }
+
+            /// <summary>The guide done: the server's reward shows in its window.</summary>
+            public void Reward()
+            {
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGuideRewardPopupView>(), 10, paced: true));
                 Assert.Equal(CardGameServer.GuideRewardChips, MonoSingleton<GuideMgr>.Instance.finishResult.rewards[0].count);
-                DDZUIMgr.Instance.GetWindowView<TSettlement>().transform.Find("ContentRoot/return").GetComponent<Button>().onClick.Invoke();
             }
         }
     }

@@ -528,6 +528,7 @@ namespace DDZ.UI
         {
             StartCoroutine(RefreshTipsDataForLipai(true));
             EventCenter.Instance.SendEvent(EventEnum.CLOSE_BIAOJI);
+            EventCenter.Instance.SendEvent(150002);
         }
 
         /// <summary>
@@ -685,6 +686,7 @@ namespace DDZ.UI
                         selectedCardTypeId = 15;//伪服务器类型---炸弹顶牌
                     }
                     EventCenter.Instance.SendEvent(EventEnum.CLOSE_BIAOJI);
+                    EventCenter.Instance.SendEvent(150002);
                 }
             }
             else
@@ -2981,6 +2983,7 @@ namespace DDZ.UI
                     }
                 }
                 EventCenter.Instance.SendEvent(EventEnum.DISPLAY_LPBUTTONS, selectCount);//出牌按钮
+                EventCenter.Instance.SendEvent(150006, selectCount);
                 _isVerticalSelectingCardsStart = false;
                 return;
             }
