@@ -29,7 +29,7 @@ namespace Host
             }
             if (!ui.GetWindowActive<UITableXL>()) return null;
             if (leaving || MonoSingleton<XLManager>.Instance.myState != XLTableState.S_SEND) return null;
-            var cards = ui.GetWindowView<UITableXL>().GetComponentsInChildren<XLMyCardComponent>()
+            var cards = ui.GetWindowView<UITableXL>().myOperator.handCardComponents
                 .Where(card => card.gameObject.activeInHierarchy && card.GetComponent<XLCardButton>() != null).ToArray();
             if (cards.Length == 0) return null;
             // The lifted card, or the lowest to lift.

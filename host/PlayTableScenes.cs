@@ -3,6 +3,7 @@
 // itself over (initView): a blank table there would wake and set up a table of its own; the target task the tables
 // place in their top bar is a UI object.
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -23,13 +24,20 @@ namespace Host
             Engine.Prefabs["btn_babaopai_jingxiang"] = root => root.AddComponent<DDZ.LobbyEnterBtnBabaopaiJingXiangSpine>();
             Engine.Prefabs["btn_babaopai_zhulu_spine"] = root => root.AddComponent<DDZ.LobbyEnterBtnBabaopaiZhuLuSpine>();
             Engine.Prefabs["btn_xueliubabaoBaihua"] = root => root.AddComponent<DDZ.LobbyEnterBtnXueliubabaoBaihua>();
-            // Each seat's zhulu score template is a UI object; the player's operator is added by the table, so no prefab
-            // hands it a countdown (it takes the lingji button's when it sets up).
-            Engine.Prefabs["UITableXueLiu"] = root =>
+            // The table is a UI object, its parts too (each seat's layout groups: its hand, its discards, its zhulu scores).
+            // The player's operator is added by the table, so no prefab hands it a countdown (it takes the lingji button's
+            // when it sets up); the table adds its four operators itself, so the prefab holds none.
+            Engine.Prefabs["UITableXueLiu"] = root => root.AddComponent<RectTransform>();
+            Engine.PlaceholderComponentAdded += c =>
             {
-                for (int seat = 0; seat < 4; seat++) root.transform.Find($"Player{seat}/zhuluFlyScore/Content").gameObject.AddComponent<RectTransform>();
+                if (c is DDZ.UI.XLMyOperator op) op._clockCountdown = null;
+                if (c is DDZ.UI.UITableXL table)
+                    foreach (FieldInfo field in typeof(DDZ.UI.UITableXL).GetFields().Where(f => typeof(DDZ.UI.XLBaseOperator).IsAssignableFrom(f.FieldType)))
+                    {
+                        if (field.GetValue(table) is Component blank) UnityEngine.Object.DestroyImmediate(blank.gameObject);
+                        field.SetValue(table, null);
+                    }
             };
-            Engine.PlaceholderComponentAdded += c => { if (c is DDZ.UI.XLMyOperator op) op._clockCountdown = null; };
             Engine.Prefabs["UITableTALVARIO"] = root => EffectController(root, typeof(DDZ.TALVARIOTableFxCtrl));
             Engine.Prefabs["UITableGoFast"] = root => EffectController(root, typeof(DDZ.GoFastTableFxCtrl));
             Engine.Prefabs["UITableGoFastChip"] = root => EffectController(root, typeof(DDZ.GoFastChipTableFxCtrl));
@@ -42,6 +50,7 @@ namespace Host
                 for (int row = 1; row <= 4; row++) root.transform.Find("ContentRoot/jiesuanShow/playInfos/PlayInfo" + row);
             };
             Engine.Prefabs["UIJiesuanGDY_XL"] = Engine.Prefabs["UIJiesuanGDY"];
+            Engine.Prefabs["UIJiesuanXL"] = Engine.Prefabs["UIJiesuanGDY"];
             Engine.Prefabs["UIJiesuanTALVARIO"] = Engine.Prefabs["UIJiesuanGDY"];
             Engine.Prefabs["UIJiesuanGoFastChip"] = Engine.Prefabs["UIJiesuanGDY"];
             Engine.Prefabs["targettask"] = root => root.AddComponent<RectTransform>();

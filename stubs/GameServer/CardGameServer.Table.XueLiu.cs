@@ -92,13 +92,15 @@ namespace GameServer
         {
             int drawn = table.callsMade++;
             int tile = table.baseCards[drawn];
+            // The hand as it stood before the draw: the table adds the drawn tile to it.
+            JsonArray handPile = Ids(seat == 1 ? table.hands[seat] : new List<int>());
             table.hands[seat].Add(tile);
             Log?.Invoke($"[game server] seat {seat} draws {tile}");
             replies.Add(Message("table_call", "mo_pai", new JsonObject
             {
                 ["seatId"] = seat - 1, ["tile"] = tile, ["tileRemainingCount"] = XueLiuWall - table.callsMade, ["timeout"] = 15,
                 ["firstMoPai"] = drawn < table.rules.Seats, ["actions"] = new JsonArray(), ["huInfo"] = new JsonArray(),
-                ["handPile"] = Ids(seat == 1 ? table.hands[seat] : new List<int>()), ["zhaPile"] = new JsonArray(),
+                ["handPile"] = handPile, ["zhaPile"] = new JsonArray(),
                 ["recommendation"] = new JsonArray(),
             }));
             if (seat != 1) XueLiuDiscard(table, seat, table.hands[seat].OrderBy(Order).First(), replies);
@@ -139,7 +141,12 @@ namespace GameServer
                 {
                     ["name"] = table.names[s], ["purl"] = "", ["tableChips"] = table.chips[s], ["seatId"] = s - 1, ["userId"] = table.uids[s],
                     ["deltaChips"] = deltas[s], ["deltaChipsMode"] = 0, ["fanXing"] = new JsonArray(), ["winMode"] = "",
-                    ["tiles"] = new JsonObject { ["nowTile"] = -1, ["handPile"] = Ids(table.hands[s]) },
+                    ["tiles"] = new JsonObject
+                    {
+                        ["nowTile"] = -1, ["handPile"] = Ids(table.hands[s]),
+                        ["zhaPile"] = new JsonObject { ["tile"] = -1, ["patterns"] = new JsonArray(), ["fromSeatIndex"] = -1, ["name"] = "" },
+                    },
+                    ["roleId"] = "item:17999", ["roleLevel"] = 0, ["headKindId"] = 0,
                 }).ToArray()),
                 ["roundDetails"] = new JsonArray(), ["roundScoreFlow"] = new JsonArray(), ["allHuTiles"] = new JsonObject(),
             }));
