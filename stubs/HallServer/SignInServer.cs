@@ -42,8 +42,9 @@ namespace HallServer
                 JsonObject result = Answer(context.Request.Url.AbsolutePath, context.Request.QueryString);
                 context.Response.StatusCode = result == null ? 404 : 200;
                 byte[] body = Encoding.UTF8.GetBytes(result == null ? "" : new JsonObject { ["result"] = result }.ToJsonString());
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
+                // A player whose frames ended while it asked has gone: its answer goes nowhere.
+                try { context.Response.OutputStream.Write(body, 0, body.Length); context.Response.Close(); }
+                catch (HttpListenerException) { }
             }
         }
 

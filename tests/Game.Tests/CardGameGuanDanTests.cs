@@ -1,6 +1,7 @@
 // The four-seat team tables from the start: one player process a mode, side by side (CardGameTablesTests' way); each
 // player enters its mode's room from the lobby, plays its hand of 27 cards with the table's own buttons and reaches the
-// mode's settlement window, which shows the chips the server moved. The dark-cards table plays beside them.
+// mode's settlement window, which shows the chips the server moved. The dark-cards table and the xueliubabao tables
+// play beside them.
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -18,6 +19,9 @@ namespace Game.Tests
             string[] modes = CardGameServer.TeamTables.Keys.ToArray();
             var runs = modes.Select(mode => Task.Run(() => CardGameTablesTests.Play(mode))).ToArray();
             var darkCards = Task.Run(() => CardGameTablesTests.Play("dark_cards", 90));
+            string[] xueLiu = CardGameServer.XueLiuTables.Keys.ToArray();
+            // Their own threads: a run waiting for its turn holds no pool thread that the stand-ins' answers need.
+            var xueLiuRuns = xueLiu.Select(mode => Task.Factory.StartNew(() => CardGameTablesTests.Play(mode, 40), TaskCreationOptions.LongRunning)).ToArray();
             foreach (var (mode, run) in modes.Zip(runs))
             {
                 var (requests, table, log) = run.Result;
@@ -45,6 +49,20 @@ namespace Game.Tests
                 string shown = Regex.Match(log, @"\[player\] sees the settlement: (.*)").Groups[1].Value.Trim();
                 Assert.Equal(moved.Split(", ").Select(long.Parse).OrderBy(c => c), shown.Split(", ").Select(long.Parse).OrderBy(c => c));
                 Assert.Contains(moved.Split(", "), change => long.Parse(change) != 0);
+            }
+
+            // The xueliubabao tables: each seat draws and discards, the player each time it draws (chu_pai, the card it
+            // touched twice), until the wall is drawn; the settlement shows the seats' changes, the player's a win.
+            foreach (var (mode, run) in xueLiu.Zip(xueLiuRuns))
+            {
+                var (requests, table, log) = run.Result;
+                Assert.True(requests.Any(r => r.Contains("\"cmd\":\"quick_start\"") && r.Contains($"\"roomId\":{CardGameServer.RoomOf(mode)}")), mode);
+                for (int seat = 2; seat <= 4; seat++) Assert.Contains(table, line => line.Contains($"seat {seat} plays"));
+                Assert.Equal(table.Count(line => line.Contains("seat 1 draws")), requests.Count(r => r.Contains("\"action\":\"chu_pai\"")));
+                string moved = Regex.Match(table.First(line => line.Contains("chips move by")), @"move by (.*)$").Groups[1].Value;
+                string shown = Regex.Match(log, @"\[player\] sees the settlement: (.*)").Groups[1].Value.Trim();
+                Assert.Equal(moved.Split(", ").Select(long.Parse), shown.Split(", ").Select(long.Parse));
+                Assert.True(long.Parse(moved.Split(", ")[0]) > 0, mode);
             }
         }
     }
