@@ -54,6 +54,13 @@ namespace Host
             // The qiwangwuersan cards' faces are UI objects.
             foreach (string card in new[] { "TALVARIOCardPrefab", "TALVARIOCardOutPrefab" })
                 Engine.Prefabs[card] = root => root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();
+            // The xueliubabao tutorial table: the live table's parts, its guide, and the click behind the guide's masks.
+            Engine.Prefabs["GuideUITableXueLiu"] = root =>
+            {
+                Engine.Prefabs["UITableXueLiu"](root);
+                GuideComment(root);
+                root.transform.Find("BackClick").gameObject.AddComponent<DDZ.UI.XLBackClick>();
+            };
             // The dark-cards tutorial's settlement: the live one's.
             Engine.Prefabs["GuideUIJiesuanDarkCard"] = root => Engine.Prefabs["UIJiesuanDarkCard"](root);
             // The five-joker and double-landlord settlements (also the tutorials'): one result row for each seat.

@@ -13,7 +13,7 @@ namespace DDZ
         public const int Event_Watch_Video_Result = 1307;
         public const int JumpToGameStore = 800000191;
         public const int LDResult = 401750;
-        public const int OPEN_APPDOWNLOADTIP = 800000192;
+        public const int OPEN_APPDOWNLOADTIP = 150001;
         public const int RefreshMoreFortuneInfo = 800000193;
         public const int RefreshMoreFortuneView = 800000194;
         public const int SpeedupSuccese = 800000195;

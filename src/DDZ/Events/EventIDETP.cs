@@ -12,6 +12,6 @@ namespace DDZ
         public const int OnRecvServerData = 800000961;
         public const int TableClickBack = 800000962;
         public const int TableClickBackSuper = 800000963;
-        public const int XLOnClickBackButton = 800000964;
+        public const int XLOnClickBackButton = 40910;
     }
 }

@@ -9,9 +9,9 @@ namespace DDZ
         public const int EnterObClearTable = 40924;
         public const int HintWinningHandFinish = 800001365;
         public const int LeaveObResetTable = 40925;
-        public const int NeedToRefreshEnergy = 800001366;
-        public const int OpenRecommentAfterLine = 800001367;
+        public const int NeedToRefreshEnergy = 800000920;
+        public const int OpenRecommentAfterLine = 150007;
         public const int PressMask = 800001368;
-        public const int UILayerClickEnd = 800001369;
+        public const int UILayerClickEnd = 150001;
     }
 }
