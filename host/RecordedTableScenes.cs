@@ -2,6 +2,7 @@
 // controller with its table references unset, as the table (or the tutorial table) hands itself over (initView), and
 // the slots of its base cards; the tutorial table's guide carries its list of speeds and its caption; the
 // settlement a result row a seat.
+using System.Linq;
 using UnityEngine;
 
 namespace Host
@@ -54,12 +55,23 @@ namespace Host
             // The qiwangwuersan cards' faces are UI objects.
             foreach (string card in new[] { "TALVARIOCardPrefab", "TALVARIOCardOutPrefab" })
                 Engine.Prefabs[card] = root => root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();
-            // The xueliubabao tutorial table: the live table's parts, its guide, and the click behind the guide's masks.
+            // The xueliubabao tutorial table: the live table's parts, its guide, and the click behind the guide's masks. As
+            // at the live table, it adds its four operators itself, and no prefab hands the player's its countdown.
             Engine.Prefabs["GuideUITableXueLiu"] = root =>
             {
                 Engine.Prefabs["UITableXueLiu"](root);
                 GuideComment(root);
                 root.transform.Find("BackClick").gameObject.AddComponent<DDZ.UI.XLBackClick>();
+            };
+            Engine.PlaceholderComponentAdded += c =>
+            {
+                if (c is DDZ.UI.GuideXLMyOperator op) op._clockCountdown = null;
+                if (c is DDZ.UI.GuideUITableXL table)
+                    foreach (var field in typeof(DDZ.UI.GuideUITableXL).GetFields().Where(f => typeof(DDZ.UI.GuideXLBaseOperator).IsAssignableFrom(f.FieldType)))
+                    {
+                        if (field.GetValue(table) is Component blank) Object.DestroyImmediate(blank.gameObject);
+                        field.SetValue(table, null);
+                    }
             };
             // The dark-cards tutorial's settlement: the live one's.
             Engine.Prefabs["GuideUIJiesuanDarkCard"] = root => Engine.Prefabs["UIJiesuanDarkCard"](root);

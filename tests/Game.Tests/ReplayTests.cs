@@ -99,6 +99,9 @@ namespace Game.Tests
         /// Then dark cards': the rates window, a pair of 2s settled in turn, then the jokers dealt and the whole hand played.
         /// Then super guandan's: the sort locks a straight flush, four 9s on the left seat's four 8s, the straight flush on
         /// the right seat's five 10s, four jokers on the left seat's six kings, and four queens led that empty the hand.
+        /// Then xueliubabao's: the card types and the rules, the first draw, the 6 played to wait on the 5 (the winnings'
+        /// hint), a bomb of aces on the right seat's ace, the 5 drawn and played, the win on the right seat's 5, and the
+        /// 5 drawn again (the win by itself).
         /// </summary>
         [Fact]
         public void TheGanDengYanTutorialTablePausesForThePlayerAndEndsWithItsReward()
@@ -177,6 +180,23 @@ namespace Game.Tests
             tutorial.Pick("打出Q炸", 0, "PlayCardCanNotPassOp", 3);
             tutorial.Step("当头游决出后", "GuideClick");
             tutorial.Reward();
+
+            tutorial = Tutorial.Start<GuideUITableXL>("xueliubabao");
+            tutorial.Hand = "Player0/HandCards";
+            tutorial.Press("可查看更多牌型", "CardTypePanel/Button");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIXLInfo>() && tutorial.Shows("CircleUI"), 10, paced: true));
+            DDZUIMgr.Instance.GetWindowView<UIXLInfo>().transform.Find("ContentRoot/bgWindow/UIWindowBigBg/bg/btn_close").GetComponent<Button>().onClick.Invoke();
+            tutorial.Step("只差一步", Tutorial.Tap);
+            tutorial.Step("打出6", Tutorial.Tap);
+            tutorial.Touch("双击出牌", 0, 18);
+            tutorial.Press("查看和牌收益", "BottomParent/RightCorner/btn_winHint");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<GuideXLHintPanel>() && tutorial.Shows("RectUI"), 10, paced: true));
+            tutorial.Press(null, "BackClick");
+            tutorial.Press("可炸", "Player0/Op/op2/zha1");
+            tutorial.Touch("双击出牌", 4, 4);
+            tutorial.Press("点击和牌", "Player0/Op/op4");
+            tutorial.Step("自摸了", Tutorial.Tap);
+            tutorial.Finish<GuideUIJiesuanXL>();
         }
 
         /// <summary>A mode's tutorial table from the start, and the player's answers to its guide's steps.</summary>
@@ -216,6 +236,30 @@ namespace Game.Tests
                 Assert.True(Engine.RunUntil(() => Shown != shown && Shown.Contains(expected), 20, paced: true), expected + " / " + Shown);
                 shown = Shown;
                 if (button != null) table.Find(button).GetComponent<Button>().onClick.Invoke();
+            }
+
+            /// <summary>Whether the guide shows its part (a circle, a frame).</summary>
+            public bool Shows(string part) => table.Find("GuideUIComment/" + part).gameObject.activeSelf;
+
+            /// <summary>A step (none: the one shown) whose button the table shows: the player presses it.</summary>
+            public void Press(string expected, string button)
+            {
+                if (expected != null) Step(expected, null);
+                Assert.True(table.Find(button).gameObject.activeInHierarchy, button);
+                table.Find(button).GetComponent<Button>().onClick.Invoke();
+            }
+
+            /// <summary>A card the guide frames: the player touches it twice (the first lifts it, the second plays it).</summary>
+            public void Touch(string expected, int card, int serverNum)
+            {
+                Step(expected, null);
+                var button = table.Find(Hand).GetChild(card).GetComponent<XLCardButton>();
+                Assert.Equal(serverNum, button.GetComponent<GuideXLMyCardComponent>().ServerNum);
+                button.onClick.Invoke();
+                // The guide frames the lifted card again (its next step, a tenth of a second on).
+                float lifted = Time.time;
+                Assert.True(Engine.RunUntil(() => button.GetComponent<GuideXLMyCardComponent>().isSelected && Time.time > lifted + 0.5f, 10, paced: true), expected);
+                button.onClick.Invoke();
             }
 
             /// <summary>The guide's step as it shows it: its tip and its bubble.</summary>
