@@ -100,6 +100,11 @@ namespace Game.Tests
         /// seat's 7, the player's three aces (two and a wild 3) that nobody follows (the trick settled), the hand filled to
         /// seven, a lead of three 9s, a bomb of four 2s (a 3 in it) and the player's 2 stuck on it, which breaks the others.
         /// Then dark cards': the rates window, a pair of 2s settled in turn, then the jokers dealt and the whole hand played.
+        /// Then super guandan's: the sort locks a straight flush, four 9s on the left seat's four 8s, the straight flush on
+        /// the right seat's five 10s, four jokers on the left seat's six kings, and four queens led that empty the hand.
+        /// Then xueliubabao's: the card types and the rules, the first draw, the 6 played to wait on the 5 (the winnings'
+        /// hint), a bomb of aces on the right seat's ace, the 5 drawn and played, the win on the right seat's 5, and the
+        /// 5 drawn again (the win by itself).
         /// </summary>
         [Fact]
         public void TheGanDengYanTutorialTablePausesForThePlayerAndEndsWithItsReward()
@@ -159,6 +164,42 @@ namespace Game.Tests
             tutorial.Step("电光天雷炸", Tutorial.Tap);
             tutorial.Step("大获全胜", Tutorial.Tap);
             tutorial.Finish<GuideUIJiesuanDarkCard>();
+
+            tutorial = Tutorial.Start<GuideUITableSuperGuanEgg>("super_guandan");
+            tutorial.Ops = "Operatings_vertical/MyPlayer/OpParent/";
+            const string column = "MyHandCardVertical/{0}/SuperGuanEggCardGroup(Clone)";
+            tutorial.Step("点击理牌按钮", "BottomParent/bottomRight/auto");
+            tutorial.Step("同花顺也是炸弹", Tutorial.Tap);
+            tutorial.Hand = string.Format(column, 4);
+            tutorial.Pick("先打出9炸", 0, "PlayCardCanPassOp", 3);
+            // A tap on a locked group picks the whole group.
+            tutorial.Hand = string.Format(column, 10001);
+            tutorial.Pick("同花顺炸弹", 0, "PlayCardCanPassOp");
+            tutorial.Step("天王炸", null);
+            tutorial.Swipe(0, 1, string.Format(column, 0));
+            tutorial.Hand = string.Format(column, 1);
+            tutorial.Pick(null, 0, "PlayCardCanPassOp", 1);
+            tutorial.Hand = string.Format(column, 0);
+            tutorial.Pick("打出Q炸", 0, "PlayCardCanNotPassOp", 3);
+            tutorial.Step("当头游决出后", "GuideClick");
+            tutorial.Reward();
+
+            tutorial = Tutorial.Start<GuideUITableXL>("xueliubabao");
+            tutorial.Hand = "Player0/HandCards";
+            tutorial.Press("可查看更多牌型", "CardTypePanel/Button");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIXLInfo>() && tutorial.Shows("CircleUI"), 10, paced: true));
+            DDZUIMgr.Instance.GetWindowView<UIXLInfo>().transform.Find("ContentRoot/bgWindow/UIWindowBigBg/bg/btn_close").GetComponent<Button>().onClick.Invoke();
+            tutorial.Step("只差一步", Tutorial.Tap);
+            tutorial.Step("打出6", Tutorial.Tap);
+            tutorial.Touch("双击出牌", 0, 18);
+            tutorial.Press("查看和牌收益", "BottomParent/RightCorner/btn_winHint");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<GuideXLHintPanel>() && tutorial.Shows("RectUI"), 10, paced: true));
+            tutorial.Press(null, "BackClick");
+            tutorial.Press("可炸", "Player0/Op/op2/zha1");
+            tutorial.Touch("双击出牌", 4, 4);
+            tutorial.Press("点击和牌", "Player0/Op/op4");
+            tutorial.Step("自摸了", Tutorial.Tap);
+            tutorial.Finish<GuideUIJiesuanXL>();
         }
 
         /// <summary>A mode's tutorial table from the start, and the player's answers to its guide's steps.</summary>
@@ -219,6 +260,30 @@ namespace Game.Tests
                 if (button != null) table.Find(button).GetComponent<Button>().onClick.Invoke();
             }
 
+            /// <summary>Whether the guide shows its part (a circle, a frame).</summary>
+            public bool Shows(string part) => table.Find("GuideUIComment/" + part).gameObject.activeSelf;
+
+            /// <summary>A step (none: the one shown) whose button the table shows: the player presses it.</summary>
+            public void Press(string expected, string button)
+            {
+                if (expected != null) Step(expected, null);
+                Assert.True(table.Find(button).gameObject.activeInHierarchy, button);
+                table.Find(button).GetComponent<Button>().onClick.Invoke();
+            }
+
+            /// <summary>A card the guide frames: the player touches it twice (the first lifts it, the second plays it).</summary>
+            public void Touch(string expected, int card, int serverNum)
+            {
+                Step(expected, null);
+                var button = table.Find(Hand).GetChild(card).GetComponent<XLCardButton>();
+                Assert.Equal(serverNum, button.GetComponent<GuideXLMyCardComponent>().ServerNum);
+                button.onClick.Invoke();
+                // The guide frames the lifted card again (its next step, a tenth of a second on).
+                float lifted = Time.time;
+                Assert.True(Engine.RunUntil(() => button.GetComponent<GuideXLMyCardComponent>().isSelected && Time.time > lifted + 0.5f, 10, paced: true), expected);
+                button.onClick.Invoke();
+            }
+
             /// <summary>The guide's step as it shows it: its tip and its bubble.</summary>
             string Shown => tip.text + "|" + bubble.text;
 
@@ -228,16 +293,17 @@ namespace Game.Tests
             /// </summary>
             public void Pick(string expected, int from, string playOp, int to = -1)
             {
-                Step(expected, null);
+                if (expected != null) Step(expected, null);
                 Swipe(from, to < 0 ? from : to);
                 Transform play = table.Find(Ops + playOp + "/BtnPlayCard");
                 Assert.True(Engine.RunUntil(() => table.Find("GuideUIComment/RectUI2").gameObject.activeSelf && play.gameObject.activeInHierarchy, 10, paced: true), expected);
                 play.GetComponent<Button>().onClick.Invoke();
             }
 
-            void Swipe(int from, int to)
+            /// <summary>A swipe over the hand's cards (or another's the table holds), from the first to the last.</summary>
+            public void Swipe(int from, int to, string other = null)
             {
-                Transform hand = table.Find(Hand);
+                Transform hand = table.Find(other ?? Hand);
                 var data = new PointerEventData(EventSystem.current);
                 ExecuteEvents.Execute(hand.GetChild(from).gameObject, data, ExecuteEvents.pointerDownHandler);
                 for (int card = from + 1; card <= to; card++)
@@ -260,9 +326,15 @@ namespace Game.Tests
             public void Finish<TSettlement>(string button = "ContentRoot/return") where TSettlement : UIBaseView
             {
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<TSettlement>(), 20, paced: true));
+                Reward();
+                DDZUIMgr.Instance.GetWindowView<TSettlement>().transform.Find(button).GetComponent<Button>().onClick.Invoke();
+            }
+
+            /// <summary>The guide done: the server's reward shows in its window.</summary>
+            public void Reward()
+            {
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGuideRewardPopupView>(), 10, paced: true));
                 Assert.Equal(CardGameServer.GuideRewardChips, MonoSingleton<GuideMgr>.Instance.finishResult.rewards[0].count);
-                DDZUIMgr.Instance.GetWindowView<TSettlement>().transform.Find(button).GetComponent<Button>().onClick.Invoke();
             }
         }
     }
