@@ -1,5 +1,6 @@
 // The card-games player at the xueliubabao table (see CardGamePlayer.cs): on its turn to discard it touches its lowest
-// card twice (the first touch lifts it, the second discards it); at the settlement it notes the chips the rows show
+// card twice (the first touch lifts it, the second discards it), noting at its first turn the hand and the mirror's
+// cards the table shows (and the mirror's window, when it opens); at the settlement it notes the chips the rows show
 // and presses the window's return button.
 using System;
 using System.Linq;
@@ -12,6 +13,8 @@ namespace Host
 {
     public partial class CardGamePlayer
     {
+        bool mirrorSeen, handSeen;
+
         /// <summary>The button to press at the xueliubabao table, or null when it is not open.</summary>
         Component NextAtXueLiuTable(DDZUIMgr ui)
         {
@@ -27,11 +30,25 @@ namespace Host
                 }
                 return leaving ? null : Shown(window, "return");
             }
+            if (ui.GetWindowActive<UIXLMirrorView>() && !mirrorSeen)
+            {
+                mirrorSeen = true;
+                Console.WriteLine("[player] sees the mirror");
+            }
             if (!ui.GetWindowActive<UITableXL>()) return null;
             if (leaving || MonoSingleton<XLManager>.Instance.myState != XLTableState.S_SEND) return null;
             var cards = ui.GetWindowView<UITableXL>().myOperator.handCardComponents
                 .Where(card => card.gameObject.activeInHierarchy && card.GetComponent<XLCardButton>() != null).ToArray();
             if (cards.Length == 0) return null;
+            if (!handSeen)
+            {
+                // Its first turn: the hand as the table shows it, and the mirror's cards beside it (mirror tables).
+                handSeen = true;
+                var mirror = ui.GetWindowView<UITableXL>().transform.Find("mirrorCardNode");
+                string mirrored = mirror.gameObject.activeSelf ? string.Join(", ", Enumerable.Range(0, mirror.Find("cardNode").childCount)
+                    .Select(i => mirror.Find("cardNode").GetChild(i).Find("Text").GetComponent<Text>().text)) : "none";
+                Console.WriteLine($"[player] holds {string.Join(", ", cards.Select(card => card.ServerNum).OrderBy(n => n))}; the mirror shows {mirrored}");
+            }
             // The lifted card, or the lowest to lift.
             var lifted = cards.FirstOrDefault(card => card.isSelected);
             return (lifted ?? cards.OrderBy(card => card.ServerNum >= 52 ? card.ServerNum - 39 : (card.ServerNum % 13 + 11) % 13).First()).GetComponent<XLCardButton>();

@@ -27,7 +27,16 @@ namespace Host
             // The table is a UI object, its parts too (each seat's layout groups: its hand, its discards, its zhulu scores).
             // The player's operator is added by the table, so no prefab hands it a countdown (it takes the lingji button's
             // when it sets up); the table adds its four operators itself, so the prefab holds none.
-            Engine.Prefabs["UITableXueLiu"] = root => root.AddComponent<RectTransform>();
+            // The mirror's cards beside the hand have two places, as the mirror's window has in each of its rows.
+            Engine.Prefabs["UITableXueLiu"] = root =>
+            {
+                root.AddComponent<RectTransform>();
+                for (int i = 0; i < 2; i++) root.transform.Find("mirrorCardNode/cardNode/card" + i);
+            };
+            Engine.Prefabs["UIXLMirrorView"] = root =>
+            {
+                for (int i = 0; i < 2; i++) { root.transform.Find("ContentRoot/upNode/card" + i); root.transform.Find("ContentRoot/downNode/card" + i); }
+            };
             Engine.PlaceholderComponentAdded += c =>
             {
                 if (c is DDZ.UI.XLMyOperator op) op._clockCountdown = null;

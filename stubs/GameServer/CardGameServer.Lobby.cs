@@ -159,6 +159,8 @@ namespace GameServer
                         ["roomFee"] = 0, ["basemulti"] = 1, ["specialRules"] = "",
                     }),
                 });
+                // A variant's room names its kind, which its table reads (RoomMgr.isMirrorPlayMode and the like).
+                if (XueLiuKinds.Contains(playMode)) sessions[sessions.Count - 1]["rooms"][0]["subPlayMode"] = playMode;
             }
             return new JsonObject
             {

@@ -2,7 +2,9 @@
 // (mirror, zhulu, baihua). Four seats (0 to 3 in its messages, the player on 0, the dealer), two decks, thirteen
 // cards a seat (kai_pai: the player's own), then each seat in turn draws from the wall (mo_pai) and discards
 // (chu_pai): the player the card it sends, the server's own seats their lowest card. The hand ends with the wall: the
-// seat that drew its last card takes the base from each other seat (table/chips), and play_over settles it.
+// seat that drew its last card takes the base from each other seat (table/chips), and play_over settles it. The
+// mirror's table mirrors the player's hand after the deal (mirror_transform) and holds the first draw until its own
+// clock says the table's show is over; the draw goes with the player's next heartbeat.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -19,6 +21,9 @@ namespace GameServer
             ["xueliubabao_zhulu"] = new TableRules(4, 2, 13, XueLiuWall, 10),
             ["xueliubabao_baihua"] = new TableRules(4, 2, 13, XueLiuWall, 10),
         };
+
+        /// <summary>The variants whose rooms name their kind (the lobby's subPlayMode) and that play their own turns.</summary>
+        static readonly string[] XueLiuKinds = { "xueliubabao_mirror" };
 
         /// <summary>The cards drawn from the wall in a hand (the table's base cards): the dealer draws its first and its last.</summary>
         const int XueLiuWall = 5;
@@ -77,6 +82,15 @@ namespace GameServer
                     ["recommendation"] = new JsonArray(),
                 }));
                 Log?.Invoke($"[game server] deals {rules.HandSize} cards to each of {rules.Seats} seats; {XueLiuWall} left in the wall");
+                if (playMode == "xueliubabao_mirror")
+                {
+                    XueLiuMirror(table, replies);
+                    // The first draw waits for the deal's flight and the mirror's show: it goes with a heartbeat once due.
+                    var held = new List<JsonObject>();
+                    XueLiuDraw(table, 1, held);
+                    lock (xueLiuHeld) xueLiuHeld[userId] = (System.DateTime.UtcNow.AddSeconds(XueLiuMirrorSeconds), held);
+                    return true;
+                }
                 XueLiuDraw(table, 1, replies);
                 return true;
             }
@@ -85,6 +99,42 @@ namespace GameServer
             if (at.over || action != "chu_pai") return true;
             XueLiuDiscard(at, 1, (int?)parameters?["tile"] ?? -1, replies);
             return true;
+        }
+
+        /// <summary>The real seconds the mirror's first draw is held: the deal's flight and the mirror's show (four seconds).</summary>
+        const int XueLiuMirrorSeconds = 8;
+
+        /// <summary>A player's held messages and when they are due.</summary>
+        readonly Dictionary<int, (System.DateTime due, List<JsonObject> replies)> xueLiuHeld = new Dictionary<int, (System.DateTime, List<JsonObject>)>();
+
+        /// <summary>The player's held messages once due (with its heartbeat), else null.</summary>
+        private List<string> HeldReplies(int userId)
+        {
+            lock (xueLiuHeld)
+            {
+                if (!xueLiuHeld.TryGetValue(userId, out var held) || System.DateTime.UtcNow < held.due) return null;
+                xueLiuHeld.Remove(userId);
+                Log?.Invoke($"[game server] sends the held {string.Join(", ", held.replies.Select(r => (string)r["result"]["action"]))}");
+                return held.replies.ConvertAll(reply => reply.ToJsonString());
+            }
+        }
+
+        /// <summary>
+        /// The mirror: the two lowest points of the player's hand (0 the ace to 12 the king) turn to their mirror
+        /// points (12 less the point), each card keeping its suit; the hand after it is the server's.
+        /// </summary>
+        private void XueLiuMirror(Table table, List<JsonObject> replies)
+        {
+            List<int> hand = table.hands[1];
+            var from = hand.Where(c => c < 52).Select(c => c % 13).Distinct().OrderBy(p => p).Take(2).ToList();
+            var to = from.Select(p => 12 - p).ToList();
+            for (int i = 0; i < hand.Count; i++)
+                if (hand[i] < 52 && from.Contains(hand[i] % 13)) hand[i] = hand[i] / 13 * 13 + to[from.IndexOf(hand[i] % 13)];
+            Log?.Invoke($"[game server] mirrors points {string.Join(", ", from)} to {string.Join(", ", to)}: the player holds {string.Join(", ", hand.OrderBy(c => c))}");
+            replies.Add(Message("table_call", "mirror_transform", new JsonObject
+            {
+                ["from"] = Ids(from), ["to"] = Ids(to), ["cardsAfterTrans"] = Ids(hand), ["huInfo"] = new JsonArray(), ["recommendation"] = new JsonArray(),
+            }));
         }
 
         /// <summary>The seat draws from the wall; the server's own seats discard at once.</summary>

@@ -102,7 +102,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>The replies to one request, in order, or null for a heartbeat.</summary>
+        /// <summary>The replies to one request, in order, or null for a heartbeat with nothing due.</summary>
         private List<string> Answer(string request)
         {
             JsonNode node = JsonNode.Parse(request);
@@ -110,7 +110,7 @@ namespace GameServer
             JsonNode parameters = node["params"];
             string action = (string)parameters?["action"] ?? "";
             if (cmd == "heart_beat")
-                return null;
+                return HeldReplies((int?)parameters?["userId"] ?? 0);
             var result = new JsonObject
             {
                 ["action"] = action,

@@ -21,7 +21,8 @@ namespace Game.Tests
             var darkCards = Task.Run(() => CardGameTablesTests.Play("dark_cards", 90));
             string[] xueLiu = CardGameServer.XueLiuTables.Keys.ToArray();
             // Their own threads: a run waiting for its turn holds no pool thread that the stand-ins' answers need.
-            var xueLiuRuns = xueLiu.Select(mode => Task.Factory.StartNew(() => CardGameTablesTests.Play(mode, 40), TaskCreationOptions.LongRunning)).ToArray();
+            // The mirror's first draw waits for the mirror's show, some seconds of the server's own time.
+            var xueLiuRuns = xueLiu.Select(mode => Task.Factory.StartNew(() => CardGameTablesTests.Play(mode, mode == "xueliubabao_mirror" ? 70 : 40), TaskCreationOptions.LongRunning)).ToArray();
             foreach (var (mode, run) in modes.Zip(runs))
             {
                 var (requests, table, log) = run.Result;
@@ -63,6 +64,18 @@ namespace Game.Tests
                 string shown = Regex.Match(log, @"\[player\] sees the settlement: (.*)").Groups[1].Value.Trim();
                 Assert.Equal(moved.Split(", ").Select(long.Parse), shown.Split(", ").Select(long.Parse));
                 Assert.True(long.Parse(moved.Split(", ")[0]) > 0, mode);
+                if (mode == "xueliubabao_mirror")
+                {
+                    // The mirror's window shows; when it closes the table turns the hand's cards to the server's hand after
+                    // the mirror and shows the mirror's points beside the hand, before the first draw.
+                    Assert.Contains("[player] sees the mirror", log);
+                    var mirror = Regex.Match(table.First(line => line.Contains("mirrors points")), @"to (.*): the player holds (.*)$");
+                    var held = Regex.Match(log, @"\[player\] holds (.*); the mirror shows (.*)");
+                    int drawn = int.Parse(Regex.Match(table.First(line => line.Contains("seat 1 draws")), @"draws (\d+)").Groups[1].Value);
+                    Assert.Equal(mirror.Groups[2].Value.Split(", ").Select(int.Parse).Append(drawn).OrderBy(c => c), held.Groups[1].Value.Split(", ").Select(int.Parse));
+                    string[] faces = { "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
+                    Assert.Equal(string.Join(", ", mirror.Groups[1].Value.Split(", ").Select(p => faces[int.Parse(p)])), held.Groups[2].Value.Trim());
+                }
             }
         }
     }

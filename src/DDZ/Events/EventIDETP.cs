@@ -8,7 +8,7 @@ namespace DDZ
     {
         public const int EnterObClearTable = 40924;
         public const int LeaveObResetTable = 40925;
-        public const int MirrorAnimEnd = 800000960;
+        public const int MirrorAnimEnd = 71501;
         public const int OnRecvServerData = 800000961;
         public const int TableClickBack = 800000962;
         public const int TableClickBackSuper = 800000963;
