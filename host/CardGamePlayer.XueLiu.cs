@@ -1,7 +1,7 @@
 // The card-games player at the xueliubabao table (see CardGamePlayer.cs): on its turn to discard it touches its lowest
 // card twice (the first touch lifts it, the second discards it), noting at its first turn the hand and the mirror's
-// cards the table shows (and the mirror's window, when it opens); at the settlement it notes the chips the rows show
-// and presses the window's return button.
+// cards the table shows (and the mirror's window, when it opens); of the hundred flowers it picks the second; at the
+// settlement it notes the chips the rows show and presses the window's return button.
 using System;
 using System.Linq;
 using DDZ;
@@ -13,7 +13,7 @@ namespace Host
 {
     public partial class CardGamePlayer
     {
-        bool mirrorSeen, handSeen;
+        bool mirrorSeen, handSeen, flowerChosen;
 
         /// <summary>The button to press at the xueliubabao table, or null when it is not open.</summary>
         Component NextAtXueLiuTable(DDZUIMgr ui)
@@ -34,6 +34,14 @@ namespace Host
             {
                 mirrorSeen = true;
                 Console.WriteLine("[player] sees the mirror");
+            }
+            if (ui.GetWindowActive<UIHundredFlowerExchangeNode>() && !flowerChosen)
+            {
+                // The hundred flowers: the second of the two offered, which the choice's close sends; pressed once (now, when
+                // it is the button waited for and the reaction time has passed).
+                var second = ui.GetWindowView<UIHundredFlowerExchangeNode>().GetComponent<UIRuntimeComponents>()?.ButtonList.FirstOrDefault(button => button != null && button.eventID == 2);
+                flowerChosen = second != null && second == waitingFor && Time.time - seenAt >= ReactionTime;
+                return second;
             }
             if (!ui.GetWindowActive<UITableXL>()) return null;
             if (leaving || MonoSingleton<XLManager>.Instance.myState != XLTableState.S_SEND) return null;

@@ -4,7 +4,10 @@
 // (chu_pai): the player the card it sends, the server's own seats their lowest card. The hand ends with the wall: the
 // seat that drew its last card takes the base from each other seat (table/chips), and play_over settles it. The
 // mirror's table mirrors the player's hand after the deal (mirror_transform) and holds the first draw until its own
-// clock says the table's show is over; the draw goes with the player's next heartbeat.
+// clock says the table's show is over; the draw goes with the player's next heartbeat. The hundred flowers' table
+// offers each seat two points after the deal (mirror_group_notify), closes the choice when its time is up
+// (choose_mirror_notify, with a heartbeat), and on the player's choice (choose_mirror) tells the seats' flowers
+// (mirror_res_notify) and the first draw follows.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -23,7 +26,7 @@ namespace GameServer
         };
 
         /// <summary>The variants whose rooms name their kind (the lobby's subPlayMode) and that play their own turns.</summary>
-        static readonly string[] XueLiuKinds = { "xueliubabao_mirror" };
+        static readonly string[] XueLiuKinds = { "xueliubabao_mirror", "xueliubabao_baihua" };
 
         /// <summary>The cards drawn from the wall in a hand (the table's base cards): the dealer draws its first and its last.</summary>
         const int XueLiuWall = 5;
@@ -91,11 +94,42 @@ namespace GameServer
                     lock (xueLiuHeld) xueLiuHeld[userId] = (System.DateTime.UtcNow.AddSeconds(XueLiuMirrorSeconds), held);
                     return true;
                 }
+                if (playMode == "xueliubabao_baihua")
+                {
+                    // The hundred flowers: each seat is offered two of its own points, the choice closed in the server's time.
+                    var groups = Enumerable.Range(1, rules.Seats).Select(seat => table.hands[seat].Where(c => c < 52).Select(c => c % 13).Distinct().OrderBy(p => p).TakeLast(2).ToList()).ToList();
+                    lock (xueLiuFlowers) xueLiuFlowers[table] = groups;
+                    Log?.Invoke($"[game server] offers the player the flowers {string.Join(", ", groups[0])}");
+                    replies.Add(Message("table_call", "mirror_group_notify", new JsonObject
+                    {
+                        ["roomId"] = roomId, ["tableId"] = table.tableId, ["mirrorGroup"] = Ids(groups[0]), ["timeout"] = XueLiuFlowerSeconds,
+                    }));
+                    var close = new List<JsonObject> { Message("table_call", "choose_mirror_notify", new JsonObject { ["roomId"] = roomId, ["tableId"] = table.tableId }) };
+                    lock (xueLiuHeld) xueLiuHeld[userId] = (System.DateTime.UtcNow.AddSeconds(XueLiuFlowerSeconds), close);
+                    return true;
+                }
                 XueLiuDraw(table, 1, replies);
                 return true;
             }
             Table at = player.table;
             if (cmd != "table_call" || at == null || !XueLiuTables.ContainsKey(at.playMode)) return false;
+            if (action == "choose_mirror" && !at.over)
+            {
+                // The player's flower (none chosen: its first); the server's own seats keep their first. Then the first draw.
+                List<List<int>> groups;
+                lock (xueLiuFlowers) if (!xueLiuFlowers.Remove(at, out groups)) return true;
+                int chosen = System.Math.Max(0, groups[0].IndexOf((int?)parameters?["tile"] ?? -1));
+                var choices = groups.Select((group, seat) => seat == 0 ? chosen : 0).ToList();
+                Log?.Invoke($"[game server] the seats keep the flowers {string.Join(", ", groups.Select((group, seat) => group[choices[seat]]))}");
+                replies.Add(Message("table_call", "mirror_res_notify", new JsonObject
+                {
+                    ["roomId"] = at.roomId, ["tableId"] = at.tableId,
+                    ["mirrorGroups"] = new JsonArray(groups.Select(group => (JsonNode)Ids(group)).ToArray()), ["mirrorChoices"] = Ids(choices),
+                    ["existTiles"] = Ids(groups.Select((group, seat) => group[choices[seat]])),
+                }));
+                XueLiuDraw(at, 1, replies);
+                return true;
+            }
             if (at.over || action != "chu_pai") return true;
             XueLiuDiscard(at, 1, (int?)parameters?["tile"] ?? -1, replies);
             return true;
@@ -103,6 +137,12 @@ namespace GameServer
 
         /// <summary>The real seconds the mirror's first draw is held: the deal's flight and the mirror's show (four seconds).</summary>
         const int XueLiuMirrorSeconds = 8;
+
+        /// <summary>The real seconds the hundred flowers' choice stays open.</summary>
+        const int XueLiuFlowerSeconds = 5;
+
+        /// <summary>The hundred flowers' offers of a table whose choice is open: each seat's two points, by seat.</summary>
+        readonly Dictionary<Table, List<List<int>>> xueLiuFlowers = new Dictionary<Table, List<List<int>>>();
 
         /// <summary>A player's held messages and when they are due.</summary>
         readonly Dictionary<int, (System.DateTime due, List<JsonObject> replies)> xueLiuHeld = new Dictionary<int, (System.DateTime, List<JsonObject>)>();

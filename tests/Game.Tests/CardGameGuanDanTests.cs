@@ -21,8 +21,9 @@ namespace Game.Tests
             var darkCards = Task.Run(() => CardGameTablesTests.Play("dark_cards", 90));
             string[] xueLiu = CardGameServer.XueLiuTables.Keys.ToArray();
             // Their own threads: a run waiting for its turn holds no pool thread that the stand-ins' answers need.
-            // The mirror's first draw waits for the mirror's show, some seconds of the server's own time.
-            var xueLiuRuns = xueLiu.Select(mode => Task.Factory.StartNew(() => CardGameTablesTests.Play(mode, mode == "xueliubabao_mirror" ? 70 : 40), TaskCreationOptions.LongRunning)).ToArray();
+            // The mirror's first draw waits for the mirror's show, the hundred flowers' for their choice: some seconds of the
+            // server's own time.
+            var xueLiuRuns = xueLiu.Select(mode => Task.Factory.StartNew(() => CardGameTablesTests.Play(mode, mode == "xueliubabao_mirror" || mode == "xueliubabao_baihua" ? 70 : 40), TaskCreationOptions.LongRunning)).ToArray();
             foreach (var (mode, run) in modes.Zip(runs))
             {
                 var (requests, table, log) = run.Result;
@@ -75,6 +76,16 @@ namespace Game.Tests
                     Assert.Equal(mirror.Groups[2].Value.Split(", ").Select(int.Parse).Append(drawn).OrderBy(c => c), held.Groups[1].Value.Split(", ").Select(int.Parse));
                     string[] faces = { "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
                     Assert.Equal(string.Join(", ", mirror.Groups[1].Value.Split(", ").Select(p => faces[int.Parse(p)])), held.Groups[2].Value.Trim());
+                }
+                if (mode == "xueliubabao_baihua")
+                {
+                    // The hundred flowers: the player picks the second offered; the server's close of the choice sends it,
+                    // and the seats' flowers are told before the first draw.
+                    string offered = Regex.Match(table.First(line => line.Contains("offers the player the flowers")), @"flowers (.*)$").Groups[1].Value;
+                    var choice = JsonNode.Parse(requests.Single(r => r.Contains("\"action\":\"choose_mirror\"")))["params"]["tile"];
+                    Assert.Equal(offered.Split(", ")[1], choice.ToString());
+                    int told = table.FindIndex(line => line.Contains("the seats keep the flowers " + offered.Split(", ")[1] + ","));
+                    Assert.True(told >= 0 && told < table.FindIndex(line => line.Contains("seat 1 draws")), string.Join("\n", table));
                 }
             }
         }
