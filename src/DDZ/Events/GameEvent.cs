@@ -104,7 +104,7 @@ namespace DDZ
         public const int UI_GamePaodekuai_ClearRoomData = 800001200;
         public const int UI_GameUIChargeLogicCtrl_ClearChargeData = 800001201;
         public const int UI_LEAVE_OB = 40925;
-        public const int UI_SHOW_REINSURANCE_BTN = 800001202;
+        public const int UI_SHOW_REINSURANCE_BTN = 40907;
         public const int UNLOCK_ALL_PIECES = 400031;
         public const int UPDATE_DECORATEINFO = 12008;
         public const int USE_COIN_SUCCESS = 1100;
