@@ -1,7 +1,7 @@
 // The card-games player at the xueliubabao table (see CardGamePlayer.cs): on its turn to discard it touches its lowest
-// card twice (the first touch lifts it, the second discards it), noting at its first turn the hand and the mirror's
-// cards the table shows (and the mirror's window, when it opens); of the hundred flowers it picks the second; at the
-// settlement it notes the chips the rows show and presses the window's return button.
+// card twice (the first touch lifts it, the second discards it), noting the hand at its first turn, and the mirror's
+// window and cards when the table shows them; of the hundred flowers it picks the second; at the settlement it notes
+// the chips the rows show and presses the window's return button.
 using System;
 using System.Linq;
 using DDZ;
@@ -13,7 +13,7 @@ namespace Host
 {
     public partial class CardGamePlayer
     {
-        bool mirrorSeen, handSeen, flowerChosen;
+        bool mirrorSeen, mirrorCardsSeen, handSeen, flowerChosen;
 
         /// <summary>The button to press at the xueliubabao table, or null when it is not open.</summary>
         Component NextAtXueLiuTable(DDZUIMgr ui)
@@ -44,18 +44,22 @@ namespace Host
                 return second;
             }
             if (!ui.GetWindowActive<UITableXL>()) return null;
+            // The mirror's cards beside the hand, once the table shows them.
+            var mirror = ui.GetWindowView<UITableXL>().transform.Find("mirrorCardNode/cardNode");
+            if (!mirrorCardsSeen && mirror.parent.gameObject.activeSelf && mirror.childCount > 0 && mirror.GetChild(0).Find("Text").GetComponent<Text>().text != "")
+            {
+                mirrorCardsSeen = true;
+                Console.WriteLine($"[player] sees the mirror's cards: {string.Join(", ", Enumerable.Range(0, mirror.childCount).Select(i => mirror.GetChild(i).Find("Text").GetComponent<Text>().text))}");
+            }
             if (leaving || MonoSingleton<XLManager>.Instance.myState != XLTableState.S_SEND) return null;
             var cards = ui.GetWindowView<UITableXL>().myOperator.handCardComponents
                 .Where(card => card.gameObject.activeInHierarchy && card.GetComponent<XLCardButton>() != null).ToArray();
             if (cards.Length == 0) return null;
             if (!handSeen)
             {
-                // Its first turn: the hand as the table shows it, and the mirror's cards beside it (mirror tables).
+                // Its first turn: the hand as the table shows it.
                 handSeen = true;
-                var mirror = ui.GetWindowView<UITableXL>().transform.Find("mirrorCardNode");
-                string mirrored = mirror.gameObject.activeSelf ? string.Join(", ", Enumerable.Range(0, mirror.Find("cardNode").childCount)
-                    .Select(i => mirror.Find("cardNode").GetChild(i).Find("Text").GetComponent<Text>().text)) : "none";
-                Console.WriteLine($"[player] holds {string.Join(", ", cards.Select(card => card.ServerNum).OrderBy(n => n))}; the mirror shows {mirrored}");
+                Console.WriteLine($"[player] holds {string.Join(", ", cards.Select(card => card.ServerNum).OrderBy(n => n))}");
             }
             // The lifted card, or the lowest to lift.
             var lifted = cards.FirstOrDefault(card => card.isSelected);

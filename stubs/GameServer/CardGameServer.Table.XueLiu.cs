@@ -139,7 +139,7 @@ namespace GameServer
         const int XueLiuMirrorSeconds = 8;
 
         /// <summary>The real seconds the hundred flowers' choice stays open.</summary>
-        const int XueLiuFlowerSeconds = 5;
+        const int XueLiuFlowerSeconds = 10;
 
         /// <summary>The hundred flowers' offers of a table whose choice is open: each seat's two points, by seat.</summary>
         readonly Dictionary<Table, List<List<int>>> xueLiuFlowers = new Dictionary<Table, List<List<int>>>();

@@ -68,14 +68,15 @@ namespace Game.Tests
                 if (mode == "xueliubabao_mirror")
                 {
                     // The mirror's window shows; when it closes the table turns the hand's cards to the server's hand after
-                    // the mirror and shows the mirror's points beside the hand, before the first draw.
-                    Assert.Contains("[player] sees the mirror", log);
+                    // the mirror and shows the mirror's points beside the hand.
+                    Assert.Contains("[player] sees the mirror\n", log.Replace("\r", ""));
                     var mirror = Regex.Match(table.First(line => line.Contains("mirrors points")), @"to (.*): the player holds (.*)$");
-                    var held = Regex.Match(log, @"\[player\] holds (.*); the mirror shows (.*)");
+                    var held = Regex.Match(log, @"\[player\] holds (.*)");
+                    var cardsShown = Regex.Match(log, @"\[player\] sees the mirror's cards: (.*)");
                     int drawn = int.Parse(Regex.Match(table.First(line => line.Contains("seat 1 draws")), @"draws (\d+)").Groups[1].Value);
-                    Assert.Equal(mirror.Groups[2].Value.Split(", ").Select(int.Parse).Append(drawn).OrderBy(c => c), held.Groups[1].Value.Split(", ").Select(int.Parse));
+                    Assert.Equal(mirror.Groups[2].Value.Split(", ").Select(int.Parse).Append(drawn).OrderBy(c => c), held.Groups[1].Value.Trim().Split(", ").Select(int.Parse));
                     string[] faces = { "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
-                    Assert.Equal(string.Join(", ", mirror.Groups[1].Value.Split(", ").Select(p => faces[int.Parse(p)])), held.Groups[2].Value.Trim());
+                    Assert.Equal(string.Join(", ", mirror.Groups[1].Value.Split(", ").Select(p => faces[int.Parse(p)])), cardsShown.Groups[1].Value.Trim());
                 }
                 if (mode == "xueliubabao_baihua")
                 {
