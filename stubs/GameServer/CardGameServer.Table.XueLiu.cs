@@ -2,7 +2,12 @@
 // (mirror, zhulu, baihua). Four seats (0 to 3 in its messages, the player on 0, the dealer), two decks, thirteen
 // cards a seat (kai_pai: the player's own), then each seat in turn draws from the wall (mo_pai) and discards
 // (chu_pai): the player the card it sends, the server's own seats their lowest card. The hand ends with the wall: the
-// seat that drew its last card takes the base from each other seat (table/chips), and play_over settles it.
+// seat that drew its last card takes the base from each other seat (table/chips), and play_over settles it. The
+// mirror's table mirrors the player's hand after the deal (mirror_transform) and holds the first draw until its own
+// clock says the table's show is over; the draw goes with the player's next heartbeat. The hundred flowers' table
+// offers each seat two points after the deal (mirror_group_notify), closes the choice when its time is up
+// (choose_mirror_notify, with a heartbeat), and on the player's choice (choose_mirror) tells the seats' flowers
+// (mirror_res_notify) and the first draw follows.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -19,6 +24,9 @@ namespace GameServer
             ["xueliubabao_zhulu"] = new TableRules(4, 2, 13, XueLiuWall, 10),
             ["xueliubabao_baihua"] = new TableRules(4, 2, 13, XueLiuWall, 10),
         };
+
+        /// <summary>The variants whose rooms name their kind (the lobby's subPlayMode) and that play their own turns.</summary>
+        static readonly string[] XueLiuKinds = { "xueliubabao_mirror", "xueliubabao_baihua" };
 
         /// <summary>The cards drawn from the wall in a hand (the table's base cards): the dealer draws its first and its last.</summary>
         const int XueLiuWall = 5;
@@ -77,14 +85,96 @@ namespace GameServer
                     ["recommendation"] = new JsonArray(),
                 }));
                 Log?.Invoke($"[game server] deals {rules.HandSize} cards to each of {rules.Seats} seats; {XueLiuWall} left in the wall");
+                if (playMode == "xueliubabao_mirror")
+                {
+                    XueLiuMirror(table, replies);
+                    // The first draw waits for the deal's flight and the mirror's show: it goes with a heartbeat once due.
+                    var held = new List<JsonObject>();
+                    XueLiuDraw(table, 1, held);
+                    lock (xueLiuHeld) xueLiuHeld[userId] = (System.DateTime.UtcNow.AddSeconds(XueLiuMirrorSeconds), held);
+                    return true;
+                }
+                if (playMode == "xueliubabao_baihua")
+                {
+                    // The hundred flowers: each seat is offered two of its own points, the choice closed in the server's time.
+                    var groups = Enumerable.Range(1, rules.Seats).Select(seat => table.hands[seat].Where(c => c < 52).Select(c => c % 13).Distinct().OrderBy(p => p).TakeLast(2).ToList()).ToList();
+                    lock (xueLiuFlowers) xueLiuFlowers[table] = groups;
+                    Log?.Invoke($"[game server] offers the player the flowers {string.Join(", ", groups[0])}");
+                    replies.Add(Message("table_call", "mirror_group_notify", new JsonObject
+                    {
+                        ["roomId"] = roomId, ["tableId"] = table.tableId, ["mirrorGroup"] = Ids(groups[0]), ["timeout"] = XueLiuFlowerSeconds,
+                    }));
+                    var close = new List<JsonObject> { Message("table_call", "choose_mirror_notify", new JsonObject { ["roomId"] = roomId, ["tableId"] = table.tableId }) };
+                    lock (xueLiuHeld) xueLiuHeld[userId] = (System.DateTime.UtcNow.AddSeconds(XueLiuFlowerSeconds), close);
+                    return true;
+                }
                 XueLiuDraw(table, 1, replies);
                 return true;
             }
             Table at = player.table;
             if (cmd != "table_call" || at == null || !XueLiuTables.ContainsKey(at.playMode)) return false;
+            if (action == "choose_mirror" && !at.over)
+            {
+                // The player's flower (none chosen: its first); the server's own seats keep their first. Then the first draw.
+                List<List<int>> groups;
+                lock (xueLiuFlowers) if (!xueLiuFlowers.Remove(at, out groups)) return true;
+                int chosen = System.Math.Max(0, groups[0].IndexOf((int?)parameters?["tile"] ?? -1));
+                var choices = groups.Select((group, seat) => seat == 0 ? chosen : 0).ToList();
+                Log?.Invoke($"[game server] the seats keep the flowers {string.Join(", ", groups.Select((group, seat) => group[choices[seat]]))}");
+                replies.Add(Message("table_call", "mirror_res_notify", new JsonObject
+                {
+                    ["roomId"] = at.roomId, ["tableId"] = at.tableId,
+                    ["mirrorGroups"] = new JsonArray(groups.Select(group => (JsonNode)Ids(group)).ToArray()), ["mirrorChoices"] = Ids(choices),
+                    ["existTiles"] = Ids(groups.Select((group, seat) => group[choices[seat]])),
+                }));
+                XueLiuDraw(at, 1, replies);
+                return true;
+            }
             if (at.over || action != "chu_pai") return true;
             XueLiuDiscard(at, 1, (int?)parameters?["tile"] ?? -1, replies);
             return true;
+        }
+
+        /// <summary>The real seconds the mirror's first draw is held: the deal's flight and the mirror's show (four seconds).</summary>
+        const int XueLiuMirrorSeconds = 8;
+
+        /// <summary>The real seconds the hundred flowers' choice stays open.</summary>
+        const int XueLiuFlowerSeconds = 10;
+
+        /// <summary>The hundred flowers' offers of a table whose choice is open: each seat's two points, by seat.</summary>
+        readonly Dictionary<Table, List<List<int>>> xueLiuFlowers = new Dictionary<Table, List<List<int>>>();
+
+        /// <summary>A player's held messages and when they are due.</summary>
+        readonly Dictionary<int, (System.DateTime due, List<JsonObject> replies)> xueLiuHeld = new Dictionary<int, (System.DateTime, List<JsonObject>)>();
+
+        /// <summary>The player's held messages once due (with its heartbeat), else null.</summary>
+        private List<string> HeldReplies(int userId)
+        {
+            lock (xueLiuHeld)
+            {
+                if (!xueLiuHeld.TryGetValue(userId, out var held) || System.DateTime.UtcNow < held.due) return null;
+                xueLiuHeld.Remove(userId);
+                Log?.Invoke($"[game server] sends the held {string.Join(", ", held.replies.Select(r => (string)r["result"]["action"]))}");
+                return held.replies.ConvertAll(reply => reply.ToJsonString());
+            }
+        }
+
+        /// <summary>
+        /// The mirror: the two lowest points of the player's hand (0 the ace to 12 the king) turn to their mirror
+        /// points (12 less the point), each card keeping its suit; the hand after it is the server's.
+        /// </summary>
+        private void XueLiuMirror(Table table, List<JsonObject> replies)
+        {
+            List<int> hand = table.hands[1];
+            var from = hand.Where(c => c < 52).Select(c => c % 13).Distinct().OrderBy(p => p).Take(2).ToList();
+            var to = from.Select(p => 12 - p).ToList();
+            for (int i = 0; i < hand.Count; i++)
+                if (hand[i] < 52 && from.Contains(hand[i] % 13)) hand[i] = hand[i] / 13 * 13 + to[from.IndexOf(hand[i] % 13)];
+            Log?.Invoke($"[game server] mirrors points {string.Join(", ", from)} to {string.Join(", ", to)}: the player holds {string.Join(", ", hand.OrderBy(c => c))}");
+            replies.Add(Message("table_call", "mirror_transform", new JsonObject
+            {
+                ["from"] = Ids(from), ["to"] = Ids(to), ["cardsAfterTrans"] = Ids(hand), ["huInfo"] = new JsonArray(), ["recommendation"] = new JsonArray(),
+            }));
         }
 
         /// <summary>The seat draws from the wall; the server's own seats discard at once.</summary>
