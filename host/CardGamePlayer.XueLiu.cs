@@ -1,6 +1,6 @@
 // The card-games player at the xueliubabao table (see CardGamePlayer.cs): on its turn to discard it touches its lowest
 // card twice (the first touch lifts it, the second discards it), noting the hand at its first turn, and the mirror's
-// window and cards when the table shows them; of the hundred flowers it picks the second; at the settlement it notes
+// window and cards when the table shows them, and the treasure cards at the top; of the hundred flowers it picks the second; at the settlement it notes
 // the chips the rows show and presses the window's return button.
 using System;
 using System.Linq;
@@ -13,7 +13,7 @@ namespace Host
 {
     public partial class CardGamePlayer
     {
-        bool mirrorSeen, mirrorCardsSeen, handSeen, flowerChosen;
+        bool mirrorSeen, mirrorCardsSeen, handSeen, flowerChosen, treasureShowing, treasureSeen;
 
         /// <summary>The button to press at the xueliubabao table, or null when it is not open.</summary>
         Component NextAtXueLiuTable(DDZUIMgr ui)
@@ -50,6 +50,16 @@ namespace Host
             {
                 mirrorCardsSeen = true;
                 Console.WriteLine($"[player] sees the mirror's cards: {string.Join(", ", Enumerable.Range(0, mirror.childCount).Select(i => mirror.GetChild(i).Find("Text").GetComponent<Text>().text))}");
+            }
+            // The treasure cards: shown in the middle, then at the top (their faces are missing art: the places shown, and
+            // the cards the table holds).
+            var table = ui.GetWindowView<UITableXL>().transform;
+            treasureShowing |= table.Find("nodeDuobao").gameObject.activeSelf;
+            if (treasureShowing && !treasureSeen && !table.Find("nodeDuobao").gameObject.activeSelf && table.Find("topDuobao").gameObject.activeSelf)
+            {
+                treasureSeen = true;
+                int places = Enumerable.Range(0, 3).Count(i => table.Find($"topDuobao/cards/card{i}").gameObject.activeSelf);
+                Console.WriteLine($"[player] sees {places} treasure cards at the top: {string.Join(", ", MonoSingleton<XLManager>.Instance.duobaoCards)}");
             }
             if (leaving || MonoSingleton<XLManager>.Instance.myState != XLTableState.S_SEND) return null;
             var cards = ui.GetWindowView<UITableXL>().myOperator.handCardComponents

@@ -85,7 +85,9 @@ namespace Host
                 if (ModeTab(ui.GetWindowView<UISecondaryHallView>()) is { } tab) return tab;
                 // The rooms of a tab just chosen come after its fade, after the rooms shown first.
                 if (Time.time - tabPressedAt < 2) return null;
-                var item = ui.GetWindowView<UISecondaryHallView>().GetComponentsInChildren<SecondaryHallItem>().LastOrDefault();
+                // The mode's own room where the tab lists another's too, else the last.
+                var items = ui.GetWindowView<UISecondaryHallView>().GetComponentsInChildren<SecondaryHallItem>();
+                var item = items.FirstOrDefault(room => room.m_title_Text?.text == PlayMode) ?? items.LastOrDefault();
                 return item?.GetComponent<UIRuntimeComponents>()?.ButtonList.FirstOrDefault(button => button != null && button.eventID == 1);
             }
             if (ui.GetWindowActive<UILobbyView>())
@@ -100,7 +102,7 @@ namespace Host
         }
 
         /// <summary>The lobby entry the mode is played from: its own, or that of the hall whose tab it is.</summary>
-        static string HallMode => GameServer.CardGameServer.HallOf.TryGetValue(PlayMode, out string hall) ? hall : PlayMode;
+        static string HallMode => GameServer.CardGameServer.HallOf.TryGetValue(PlayMode, out string hall) || GameServer.CardGameServer.RoomVariants.TryGetValue(PlayMode, out hall) ? hall : PlayMode;
 
         /// <summary>The secondary hall's tab of the mode when another tab is highlighted, else null.</summary>
         static MButton ModeTab(UISecondaryHallView hall)

@@ -32,6 +32,12 @@ namespace Host
             {
                 root.AddComponent<RectTransform>();
                 for (int i = 0; i < 2; i++) root.transform.Find("mirrorCardNode/cardNode/card" + i);
+                // The treasure cards' show and their places at the top, three each.
+                for (int i = 0; i < 3; i++)
+                {
+                    foreach (string part in new[] { "Back", "Front/CardNum", "Front/ColorS" }) root.transform.Find($"nodeDuobao/cards/card{i}/{part}");
+                    foreach (string part in new[] { "num", "type" }) root.transform.Find($"topDuobao/cards/card{i}/{part}");
+                }
             };
             Engine.Prefabs["UIXLMirrorView"] = root =>
             {

@@ -23,12 +23,18 @@ namespace GameServer
             "bxp_guandan", "dark_cards",
         };
 
+        /// <summary>The modes with no lobby entry, each a room of another mode's session (its kind its subPlayMode); their rooms are numbered after PlayModes'.</summary>
+        public static readonly Dictionary<string, string> RoomVariants = new Dictionary<string, string> { ["xueliubabao_duobao"] = "xueliubabao" };
+
+        /// <summary>The play modes by room, from 601.</summary>
+        static readonly string[] Rooms = PlayModes.Concat(RoomVariants.Keys).ToArray();
+
         /// <summary>The room of a play mode.</summary>
-        public static int RoomOf(string playMode) => 601 + System.Array.IndexOf(PlayModes, playMode);
+        public static int RoomOf(string playMode) => 601 + System.Array.IndexOf(Rooms, playMode);
 
         /// <summary>The play mode of a room, or null.</summary>
         public static string PlayModeOf(int roomId) =>
-            roomId >= 601 && roomId < 601 + PlayModes.Length ? PlayModes[roomId - 601] : null;
+            roomId >= 601 && roomId < 601 + Rooms.Length ? Rooms[roomId - 601] : null;
 
         /// <summary>The bottom bar's buttons, each with its text.</summary>
         static readonly string[] DownButtons = { "chipStore", "decorStore", "bag", "activity", "benefit", "service", "setting", "collect" };
@@ -124,10 +130,10 @@ namespace GameServer
                     result["tabInfo"] = new JsonArray(HallTabs(playMode).Select(mode => (JsonNode)new JsonObject
                     {
                         ["tabType"] = 1, ["tabName"] = mode, ["playMode"] = mode, ["highlightRoomIndex"] = 0,
-                        ["roomList"] = new JsonArray(new JsonObject
+                        ["roomList"] = new JsonArray(new[] { mode }.Concat(RoomVariants.Where(v => v.Value == mode).Select(v => v.Key)).Select(room => (JsonNode)new JsonObject
                         {
-                            ["roomId"] = RoomOf(mode), ["mixId"] = "", ["name"] = mode, ["playerCount"] = 3, ["downTip"] = new JsonArray(),
-                        }),
+                            ["roomId"] = RoomOf(room), ["mixId"] = "", ["name"] = room, ["playerCount"] = 3, ["downTip"] = new JsonArray(),
+                        }).ToArray()),
                     }).ToArray());
                     break;
                 case "dizhu/entry_ticket_animation":
@@ -161,6 +167,12 @@ namespace GameServer
                 });
                 // A variant's room names its kind, which its table reads (RoomMgr.isMirrorPlayMode and the like).
                 if (XueLiuKinds.Contains(playMode)) sessions[sessions.Count - 1]["rooms"][0]["subPlayMode"] = playMode;
+                foreach (var variant in RoomVariants.Where(v => v.Value == playMode))
+                    sessions[sessions.Count - 1]["rooms"].AsArray().Add(new JsonObject
+                    {
+                        ["id"] = RoomOf(variant.Key), ["name"] = variant.Key, ["mixId"] = "", ["minCoin"] = 0, ["maxCoin"] = 0,
+                        ["roomFee"] = 0, ["basemulti"] = 1, ["specialRules"] = "", ["subPlayMode"] = variant.Key,
+                    });
             }
             return new JsonObject
             {

@@ -7,7 +7,8 @@
 // clock says the table's show is over; the draw goes with the player's next heartbeat. The hundred flowers' table
 // offers each seat two points after the deal (mirror_group_notify), closes the choice when its time is up
 // (choose_mirror_notify, with a heartbeat), and on the player's choice (choose_mirror) tells the seats' flowers
-// (mirror_res_notify) and the first draw follows.
+// (mirror_res_notify) and the first draw follows. The treasure room (duobao) shows its treasure cards after the deal
+// (duobao_res: the deck's three after the wall) and holds the first draw as the mirror's does.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -23,6 +24,8 @@ namespace GameServer
             ["xueliubabao_mirror"] = new TableRules(4, 2, 13, XueLiuWall, 10),
             ["xueliubabao_zhulu"] = new TableRules(4, 2, 13, XueLiuWall, 10),
             ["xueliubabao_baihua"] = new TableRules(4, 2, 13, XueLiuWall, 10),
+            // The treasure room's deck holds its treasure cards after the wall.
+            ["xueliubabao_duobao"] = new TableRules(4, 2, 13, XueLiuWall + 3, 10),
         };
 
         /// <summary>The variants whose rooms name their kind (the lobby's subPlayMode) and that play their own turns.</summary>
@@ -94,6 +97,17 @@ namespace GameServer
                     lock (xueLiuHeld) xueLiuHeld[userId] = (System.DateTime.UtcNow.AddSeconds(XueLiuMirrorSeconds), held);
                     return true;
                 }
+                if (playMode == "xueliubabao_duobao")
+                {
+                    // The treasure cards, shown after the deal; the first draw waits for their show like the mirror's.
+                    var treasure = table.baseCards.Skip(XueLiuWall).ToList();
+                    Log?.Invoke($"[game server] shows the treasure cards {string.Join(", ", treasure)}");
+                    replies.Add(Message("table_call", "duobao_res", new JsonObject { ["roomId"] = roomId, ["tableId"] = table.tableId, ["duobaoCards"] = Ids(treasure), ["globalTip"] = "" }));
+                    var held = new List<JsonObject>();
+                    XueLiuDraw(table, 1, held);
+                    lock (xueLiuHeld) xueLiuHeld[userId] = (System.DateTime.UtcNow.AddSeconds(XueLiuMirrorSeconds), held);
+                    return true;
+                }
                 if (playMode == "xueliubabao_baihua")
                 {
                     // The hundred flowers: each seat is offered two of its own points, the choice closed in the server's time.
@@ -135,7 +149,7 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>The real seconds the mirror's first draw is held: the deal's flight and the mirror's show (four seconds).</summary>
+        /// <summary>The real seconds the mirror's first draw is held: the deal's flight and the mirror's show (four seconds), or the treasure cards' show.</summary>
         const int XueLiuMirrorSeconds = 8;
 
         /// <summary>The real seconds the hundred flowers' choice stays open.</summary>

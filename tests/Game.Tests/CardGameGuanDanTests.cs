@@ -7,6 +7,7 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using GameServer;
+using HallServer;
 using Xunit;
 
 namespace Game.Tests
@@ -19,11 +20,15 @@ namespace Game.Tests
             string[] modes = CardGameServer.TeamTables.Keys.ToArray();
             var runs = modes.Select(mode => Task.Run(() => CardGameTablesTests.Play(mode))).ToArray();
             var darkCards = Task.Run(() => CardGameTablesTests.Play("dark_cards", 90));
-            string[] xueLiu = CardGameServer.XueLiuTables.Keys.ToArray();
+            string[] xueLiu = CardGameServer.XueLiuTables.Keys.Where(mode => !CardGameServer.RoomVariants.ContainsKey(mode)).ToArray();
+            var accounts = new Accounts();
             // Their own threads: a run waiting for its turn holds no pool thread that the stand-ins' answers need.
             // The mirror's first draw waits for the mirror's show, the hundred flowers' for their choice: some seconds of the
             // server's own time.
-            var xueLiuRuns = xueLiu.Select(mode => Task.Factory.StartNew(() => CardGameTablesTests.Play(mode, mode == "xueliubabao_mirror" || mode == "xueliubabao_baihua" ? 70 : 40), TaskCreationOptions.LongRunning)).ToArray();
+            var xueLiuRuns = xueLiu.Select(mode => Task.Factory.StartNew(() => CardGameTablesTests.Play(mode, mode == "xueliubabao_mirror" || mode == "xueliubabao_baihua" ? 70 : 40, mode == "xueliubabao" ? accounts : null), TaskCreationOptions.LongRunning)).ToArray();
+            // The treasure room: the player back after its first xueliubabao hand (its guide is offered to new players) picks
+            // it from xueliubabao's room list.
+            var duoBao = xueLiuRuns[System.Array.IndexOf(xueLiu, "xueliubabao")].ContinueWith(_ => CardGameTablesTests.Play("xueliubabao_duobao", 40, accounts), TaskContinuationOptions.LongRunning);
             foreach (var (mode, run) in modes.Zip(runs))
             {
                 var (requests, table, log) = run.Result;
@@ -55,7 +60,7 @@ namespace Game.Tests
 
             // The xueliubabao tables: each seat draws and discards, the player each time it draws (chu_pai, the card it
             // touched twice), until the wall is drawn; the settlement shows the seats' changes, the player's a win.
-            foreach (var (mode, run) in xueLiu.Zip(xueLiuRuns))
+            foreach (var (mode, run) in xueLiu.Zip(xueLiuRuns).Append(("xueliubabao_duobao", duoBao)))
             {
                 var (requests, table, log) = run.Result;
                 Assert.True(requests.Any(r => r.Contains("\"cmd\":\"quick_start\"") && r.Contains($"\"roomId\":{CardGameServer.RoomOf(mode)}")), mode);
@@ -77,6 +82,13 @@ namespace Game.Tests
                     Assert.Equal(mirror.Groups[2].Value.Split(", ").Select(int.Parse).Append(drawn).OrderBy(c => c), held.Groups[1].Value.Trim().Split(", ").Select(int.Parse));
                     string[] faces = { "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
                     Assert.Equal(string.Join(", ", mirror.Groups[1].Value.Split(", ").Select(p => faces[int.Parse(p)])), cardsShown.Groups[1].Value.Trim());
+                }
+                if (mode == "xueliubabao_duobao")
+                {
+                    // The treasure cards the server shows after the deal stand at the table's top before the first draw.
+                    string treasure = Regex.Match(table.First(line => line.Contains("shows the treasure cards")), @"cards (.*)$").Groups[1].Value;
+                    Assert.Contains($"[player] sees 3 treasure cards at the top: {treasure}\n", log.Replace("\r", ""));
+                    Assert.True(log.IndexOf("treasure cards at the top") < log.IndexOf("[player] holds"), log);
                 }
                 if (mode == "xueliubabao_baihua")
                 {

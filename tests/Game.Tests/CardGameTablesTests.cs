@@ -43,21 +43,21 @@ namespace Game.Tests
 
         /// <summary>Runs a player process at the mode's table (the classic with none) against its own sign-in and game-server
         /// stand-ins for the frame seconds given; gives the game server's requests, its table log and the player's log.</summary>
-        internal static (string[] requests, List<string> table, string log) Play(string mode, int seconds = 100)
+        internal static (string[] requests, List<string> table, string log) Play(string mode, int seconds = 100, Accounts accounts = null)
         {
             // The player runs its frames as fast as a core takes them: no more players at once than half the cores, the rest left to the engine's tests.
             Players.Wait();
-            try { return PlayAlone(mode, seconds); }
+            try { return PlayAlone(mode, seconds, accounts); }
             finally { Players.Release(); }
         }
 
         static readonly System.Threading.SemaphoreSlim Players = new(Math.Max(1, Environment.ProcessorCount / 2));
 
-        static (string[] requests, List<string> table, string log) PlayAlone(string mode, int seconds)
+        static (string[] requests, List<string> table, string log) PlayAlone(string mode, int seconds, Accounts accounts)
         {
             var table = new List<string>();
             using var server = new CardGameServer { Log = line => { lock (table) table.Add(line); } };
-            var signIn = new SignInServer(new Accounts(), server.Port);
+            var signIn = new SignInServer(accounts ?? new Accounts(), server.Port);
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
             foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "main", "--seconds", seconds.ToString(), "--unpaced" })
                 start.ArgumentList.Add(arg);
