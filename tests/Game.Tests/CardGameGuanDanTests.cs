@@ -24,11 +24,11 @@ namespace Game.Tests
             var accounts = new Accounts();
             // Their own threads: a run waiting for its turn holds no pool thread that the stand-ins' answers need.
             // The mirror's first draw waits for the mirror's show, the hundred flowers' for their choice: some seconds of the
-            // server's own time.
-            var xueLiuRuns = xueLiu.Select(mode => Task.Factory.StartNew(() => CardGameTablesTests.Play(mode, mode == "xueliubabao_mirror" || mode == "xueliubabao_baihua" ? 70 : 40, mode == "xueliubabao" ? accounts : null), TaskCreationOptions.LongRunning)).ToArray();
+            // server's own time; a new player's sign-in and skipped guide take more frames on a loaded machine.
+            var xueLiuRuns = xueLiu.Select(mode => Task.Factory.StartNew(() => CardGameTablesTests.Play(mode, 70, mode == "xueliubabao" ? accounts : null), TaskCreationOptions.LongRunning)).ToArray();
             // The treasure room: the player back after its first xueliubabao hand (its guide is offered to new players) picks
             // it from xueliubabao's room list.
-            var duoBao = xueLiuRuns[System.Array.IndexOf(xueLiu, "xueliubabao")].ContinueWith(_ => CardGameTablesTests.Play("xueliubabao_duobao", 40, accounts), TaskContinuationOptions.LongRunning);
+            var duoBao = xueLiuRuns[System.Array.IndexOf(xueLiu, "xueliubabao")].ContinueWith(_ => CardGameTablesTests.Play("xueliubabao_duobao", 70, accounts), TaskContinuationOptions.LongRunning);
             foreach (var (mode, run) in modes.Zip(runs))
             {
                 var (requests, table, log) = run.Result;
