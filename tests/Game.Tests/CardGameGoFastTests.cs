@@ -17,7 +17,7 @@ namespace Game.Tests
         public void EachRacingTableDealsPlaysAndSettlesAMatch()
         {
             string[] modes = CardGameServer.GoFastTables.Keys.ToArray();
-            var runs = modes.Select(mode => Task.Run(() => CardGameTablesTests.Play(mode, 60))).ToArray();
+            var runs = modes.Select(mode => Task.Run(() => CardGameTablesTests.Play(mode, 100))).ToArray();
             foreach (var (mode, run) in modes.Zip(runs))
             {
                 var (requests, table, log) = run.Result;

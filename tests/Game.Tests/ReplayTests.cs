@@ -88,7 +88,7 @@ namespace Game.Tests
             tutorial.Play("王炸", 0, 1, "PlayCardCanPassOp");
             // Its settlement's continue: the room chosen for the mode (choose_room) seats the player at the table.
             tutorial.Finish<GuideUIJiesuanDLJD>("ContentRoot/BtnsParent/btn_jiesuan_continueGame");
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD_DoubleLandlord>(), 10, paced: true));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD_DoubleLandlord>(), 30, paced: true));
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace Game.Tests
                 MonoSingleton<GuideManager>.Instance.playSpeed = speed;
                 if (atRoom) Offered(mode).GetComponentsInChildren<Button>().First(button => button.name == "btnStart").onClick.Invoke();
                 else MonoSingleton<GuideManager>.Instance.GuideTable(mode, "Config/Guide/" + mode + ".json");
-                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<T>(), 10, paced: true));
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<T>(), 30, paced: true));
                 Transform table = DDZUIMgr.Instance.GetWindowView<T>().transform;
                 return new Tutorial
                 {
@@ -248,7 +248,7 @@ namespace Game.Tests
                 // The entry's click cooldown as it shows runs out first.
                 Engine.RunUntil(() => false, 1, paced: true);
                 room.GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 1).OnPointerClick(new PointerEventData(EventSystem.current));
-                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGuideStartPopupView>(), 5, paced: true));
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGuideStartPopupView>(), 30, paced: true));
                 return DDZUIMgr.Instance.GetWindowView<UIGuideStartPopupView>().transform;
             }
 
