@@ -104,7 +104,9 @@ namespace Game.Tests
         /// the right seat's five 10s, four jokers on the left seat's six kings, and four queens led that empty the hand.
         /// Then xueliubabao's: the card types and the rules, the first draw, the 6 played to wait on the 5 (the winnings'
         /// hint), a bomb of aces on the right seat's ace, the 5 drawn and played, the win on the right seat's 5, and the
-        /// 5 drawn again (the win by itself).
+        /// 5 drawn again (the win by itself). Then the hundred flowers': the 8 chosen of the two points offered, the flowers
+        /// told (the 8 kept), a bomb of 8s, two 8s burst and the joker burst, which breaks the room's cap; there the guide
+        /// stops (its step's back click continues nothing).
         /// </summary>
         [Fact]
         public void TheGanDengYanTutorialTablePausesForThePlayerAndEndsWithItsReward()
@@ -200,6 +202,20 @@ namespace Game.Tests
             tutorial.Press("点击和牌", "Player0/Op/op4");
             tutorial.Step("自摸了", Tutorial.Tap);
             tutorial.Finish<GuideUIJiesuanXL>();
+
+            tutorial = Tutorial.Start<GuideUITableXL>("xueliubabao_baihua");
+            tutorial.Hand = "Player0/HandCards";
+            tutorial.Step("选择自己的祝福牌", null);
+            // The first of the two flowers (the 8), in the exchange window the guide frames.
+            DDZUIMgr.Instance.GetWindowView<GuideUIHundredFlowerExchangeNode>().GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 1).OnPointerClick(new PointerEventData(EventSystem.current));
+            tutorial.Step("会增加到20张", Tutorial.Tap);
+            tutorial.Step("八攻八克", Tutorial.Tap);
+            tutorial.Press("先炸牌", "Player0/Op/op2/zha1");
+            tutorial.Press("可继续爆牌", "Player0/Op/op5");
+            tutorial.Press("继续爆", "Player0/Op/op5");
+            tutorial.Touch("王牌是万能牌", 0, 52);
+            tutorial.Step("破除场次封顶", null);
+            Assert.True(DDZUIMgr.Instance.GetWindowView<GuideUITableXL>().transform.Find("Player0/ImageBreak").gameObject.activeSelf);
         }
 
         /// <summary>A mode's tutorial table from the start, and the player's answers to its guide's steps.</summary>

@@ -113,7 +113,7 @@ namespace DDZ
         public const int LuckyEggInfoChangeOnAnim = 400701;
         public const int MAIN_PAGE_PRIVILEGE_UPDATE = 800000822;
         public const int MEDAL_NOT_ENOUGH = 800000823;
-        public const int MIRROR_GAME_END = 800000824;
+        public const int MIRROR_GAME_END = 230001;
         public const int MatchCloseTable = 800000825;
         public const int MatchOpenTable = 800000826;
         public const int MsgBigStepReport = 800000827;
