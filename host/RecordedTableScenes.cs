@@ -73,6 +73,8 @@ namespace Host
                         field.SetValue(table, null);
                     }
             };
+            // The xueliubabao mirror tutorial's mirror window: the live one's.
+            Engine.Prefabs["GuideUIXLMirrorView"] = root => Engine.Prefabs["UIXLMirrorView"](root);
             // The dark-cards tutorial's settlement: the live one's.
             Engine.Prefabs["GuideUIJiesuanDarkCard"] = root => Engine.Prefabs["UIJiesuanDarkCard"](root);
             // The five-joker and double-landlord settlements (also the tutorials'): one result row for each seat.

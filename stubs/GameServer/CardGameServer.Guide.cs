@@ -13,7 +13,7 @@ namespace GameServer
     public sealed partial class CardGameServer
     {
         /// <summary>The modes with a tutorial table.</summary>
-        public static readonly string[] GuideModes = { "combo_bomb_joker", "bomb_shuangdizhu", "gandengyan", "zhahongyan", "qiwangwuersan", "dark_cards", "super_guandan", "xueliubabao" };
+        public static readonly string[] GuideModes = { "combo_bomb_joker", "bomb_shuangdizhu", "gandengyan", "zhahongyan", "qiwangwuersan", "dark_cards", "super_guandan", "xueliubabao", "xueliubabao_mirror" };
 
         public const int GuideRewardChips = 2000;
 

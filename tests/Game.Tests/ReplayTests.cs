@@ -104,7 +104,8 @@ namespace Game.Tests
         /// the right seat's five 10s, four jokers on the left seat's six kings, and four queens led that empty the hand.
         /// Then xueliubabao's: the card types and the rules, the first draw, the 6 played to wait on the 5 (the winnings'
         /// hint), a bomb of aces on the right seat's ace, the 5 drawn and played, the win on the right seat's 5, and the
-        /// 5 drawn again (the win by itself).
+        /// 5 drawn again (the win by itself). Then the mirror's: the mirror shown, the hand's aces and 2s turned to kings and
+        /// queens, the card types and the rules, a king played, a bomb of queens, three bursts, the joker played and the win.
         /// </summary>
         [Fact]
         public void TheGanDengYanTutorialTablePausesForThePlayerAndEndsWithItsReward()
@@ -199,6 +200,27 @@ namespace Game.Tests
             tutorial.Touch("双击出牌", 4, 4);
             tutorial.Press("点击和牌", "Player0/Op/op4");
             tutorial.Step("自摸了", Tutorial.Tap);
+            tutorial.Finish<GuideUIJiesuanXL>();
+
+            tutorial = Tutorial.Start<GuideUITableXL>("xueliubabao_mirror");
+            tutorial.Hand = "Player0/HandCards";
+            tutorial.Step("被镜像的牌消失", null);
+            Assert.True(DDZUIMgr.Instance.GetWindowActive<GuideUIXLMirrorView>());
+            tutorial.Press(null, "Guide/mirr/mirrNextBtn");
+            // The mirror's show ends: the hand's aces and 2s turn to kings and queens, shown beside the hand.
+            Text mirrored = DDZUIMgr.Instance.GetWindowView<GuideUITableXL>().transform.Find("mirrorCardNode/cardNode/card0/Text").GetComponent<Text>();
+            Assert.True(Engine.RunUntil(() => mirrored.text == "K", 10, paced: true));
+            tutorial.Press("郎才女貌", "CardTypePanel/Button");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIXLInfo>() && tutorial.Shows("CircleUI"), 10, paced: true));
+            DDZUIMgr.Instance.GetWindowView<UIXLInfo>().transform.Find("ContentRoot/bgWindow/UIWindowBigBg/bg/btn_close").GetComponent<Button>().onClick.Invoke();
+            tutorial.Step("打出K", null);
+            tutorial.Touch("双击出牌", 0, 38);
+            tutorial.Press("可炸", "Player0/Op/op2/zha1");
+            tutorial.Press("可以爆牌", "Player0/Op/op5");
+            tutorial.Press("继续爆", "Player0/Op/op5");
+            tutorial.Press("继续爆", "Player0/Op/op5");
+            tutorial.Touch("王牌是癞子牌", 0, 52);
+            tutorial.Press("自摸了", "Player0/Op/op3");
             tutorial.Finish<GuideUIJiesuanXL>();
         }
 

@@ -70,8 +70,8 @@ namespace DDZ
         public const int EVT_DEFENDING_ANCHOR_INFOS = 800000782;
         public const int EVT_DEFENDING_ANCHOR_OVER = 49019;
         public const int EVT_DEFENDING_MATCHING_RADAR_ITENS = 10410;
-        public const int EVT_UPDATE_ROOM = 800000784;
-        public const int EVT_XIANNAN_MIRROR_CLOSE = 800000785;
+        public const int EVT_UPDATE_ROOM = 150002;
+        public const int EVT_XIANNAN_MIRROR_CLOSE = 71501;
         public const int EggCardShowCantAffordOp = 800000786;
         public const int EggCardShowResultCantAffordOp = 800000787;
         public const int EnterQuickMainView = 800000788;
