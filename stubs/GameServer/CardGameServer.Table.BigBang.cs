@@ -2,6 +2,7 @@
 // The deal names a landlord card (game_ready's landlordCard): the seat dealt it is the open landlord, the seat dealt
 // its twin the hidden landlord, the others farmers (identity 1, 2, 3). In the identity round a seat that reveals
 // (reveal) doubles the hand's multiple; the result names the landlord and each revealed seat (reveal_identity_result).
+// When the player is the landlord and has no choice, the round closes in the server's own time (with a heartbeat).
 // Then each seat hands on four cards in the round's direction (exchange_cards_start, one_exchange_cards, the player's
 // exchange_cards with the cards it is handed), takes the cards it keeps of them (discard_cards_start,
 // one_discard_cards, discard_cards with what each seat dropped), and the landlord leads the play as at the classic
@@ -54,7 +55,14 @@ namespace GameServer
                 ready["result"]["opTime"] = 15;
                 replies.Add(ready);
                 Log?.Invoke($"[game server] deals 27 cards to each of 4 seats; seat {table.dizhu} is the landlord, seat {table.partner} the hidden landlord");
-                if (table.dizhu == 1) BigBangReveal(table, false, replies);
+                if (table.dizhu == 1)
+                {
+                    // The player is the landlord: the identity round closes in the server's time, after the table's show
+                    // of the landlord card, with a heartbeat.
+                    var close = new List<JsonObject>();
+                    BigBangReveal(table, false, close);
+                    lock (xueLiuHeld) xueLiuHeld[userId] = (System.DateTime.UtcNow.AddSeconds(BigBangIdentitySeconds), close);
+                }
                 return true;
             }
             Table at = player.table;
@@ -90,6 +98,10 @@ namespace GameServer
             bigBangRevealed = new bool[5];
             return card;
         }
+
+        /// <summary>The real seconds the identity round stays open when the player is the landlord: the table shows the
+        /// landlord card's flight to its seat (about four seconds) before it takes the round's close.</summary>
+        const int BigBangIdentitySeconds = 6;
 
         /// <summary>The identity round: the player's choice (when it is not the landlord), the server's seats reveal nothing;
         /// then the exchange round starts.</summary>
