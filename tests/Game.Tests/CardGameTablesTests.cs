@@ -53,6 +53,14 @@ namespace Game.Tests
 
         static readonly System.Threading.SemaphoreSlim Players = new(Math.Max(1, Environment.ProcessorCount / 2));
 
+        /// <summary>Each run holds a pool thread while it waits for its turn and its player: the pool starts with a thread
+        /// for each, so that the engine's tests' web requests and the sign-in stand-in's answers are not queued behind them.</summary>
+        static CardGameTablesTests()
+        {
+            System.Threading.ThreadPool.GetMinThreads(out _, out int completion);
+            System.Threading.ThreadPool.SetMinThreads(64, completion);
+        }
+
         static (string[] requests, List<string> table, string log) PlayAlone(string mode, int seconds, Accounts accounts)
         {
             var table = new List<string>();
