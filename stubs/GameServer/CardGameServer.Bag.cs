@@ -73,8 +73,8 @@ namespace GameServer
             {
                 case "query_red_point_state":
                     // The decorations' red point, and the lucky wheel's where it is asked too (CardGameServer.Turntable.cs).
-                    result["states"] = new JsonArray(parameters?["redPoints"]?.AsArray().Where(k => (string)k == "decoration" || (string)k == "turnplate")
-                        .Select(k => (string)k == "turnplate" ? TurnplateRedPoint(userId)
+                    result["states"] = new JsonArray(parameters?["redPoints"]?.AsArray().Where(k => (string)k == "decoration" || (string)k == "turnplate" || (string)k == "infiniteCoin")
+                        .Select(k => (string)k == "turnplate" ? TurnplateRedPoint(userId) : (string)k == "infiniteCoin" ? InfiniteCoinRedPoint()
                             : (JsonNode)new JsonObject { ["key"] = "decoration", ["count"] = 0, ["end"] = 0, ["info"] = new JsonArray() }).ToArray() ?? new JsonNode[0]);
                     result["drawerRedPoint"] = new JsonArray();
                     break;

@@ -61,6 +61,8 @@ namespace GameServer
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))
                 AnswerGiftPack(result);
+            else if (IsGiftPacksRequest(cmd, action))
+                AnswerGiftPacks(action, result, userId);
             else if (IsGuideRequest(cmd, action))
                 AnswerGuide(action, parameters, result, player, userId);
             else if (IsAnchorPkRequest(cmd, action))

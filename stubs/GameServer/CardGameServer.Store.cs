@@ -64,7 +64,7 @@ namespace GameServer
                     break;
                 case "check":
                     string productId = (string)parameters?["productId"];
-                    bool onSale = DiamondPacks.Any(p => p.id == productId) || CoinPacks.Any(p => p.id == productId) || productId == FirstChargeGift.id;
+                    bool onSale = DiamondPacks.Any(p => p.id == productId) || CoinPacks.Any(p => p.id == productId) || productId == FirstChargeGift.id || GiftPackOnSale(productId);
                     result["canBuy"] = onSale;
                     result["info"] = onSale ? "" : $"{productId} is not on sale";
                     break;

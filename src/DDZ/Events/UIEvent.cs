@@ -14,7 +14,7 @@ namespace DDZ
         public const int UICommonOperatorInfoUpLoadAndCacheData = 800001463;
         public const int UI_COMMON_FAIL_FINISH_ACTION = 800001464;
         public const int UpdateMyDecoration = 4206;
-        public const int UpdateZhouyiInfo = 800001465;
+        public const int UpdateZhouyiInfo = 800001568;
         public const int sevenStarRateUpdate = 800001466;
     }
 }

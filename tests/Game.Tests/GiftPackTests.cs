@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DDZ;
+using DDZ.UI;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GiftPackTests : EngineTest, IDisposable
+    {
+        /// <summary>Each test leaves the card games, so that no reply still under way reaches the next test's start.</summary>
+        void IDisposable.Dispose()
+        {
+            EndgameTests.Leave();
+            Engine.Reset();
+        }
+
+        readonly List<string> tips = new List<string>();
+        int failed;
+
+        /// <summary>
+        /// From the card games' start, signed in: the gift packs bought for money, each from its lobby icon. The infinite-coin
+        /// offer shows its three packs; the first's buy ends unpaid through the billing service. The shake gift's shake offers
+        /// its pack, whose buy ends unpaid; the shake used, the icon is refused with the server's word. The Monday gift's
+        /// buy with its slots not chosen is refused by the window; each slot chosen, its buy ends unpaid. The mystery shop's
+        /// pack and the one-fen purchase's end unpaid the same way.
+        /// </summary>
+        [Fact]
+        public void TheGiftPacksForMoneyEndUnpaid()
+        {
+            Start();
+            Action chargeFailed = () => failed++;
+            Action<string> tip = tips.Add;
+            EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, tip);
+            try
+            {
+                var infinite = Open<UIWXJBGiftView>("infiniteCoin");
+                Assert.Equal($"{CardGameServer.InfiniteCoinPacks[0].price}元买它", Find<Text>(infinite, "ContentRoot/root/leftview/btn_buy/txt_price").text);
+                Press(infinite, "ContentRoot/root/leftview/btn_buy");
+                Assert.True(Engine.RunUntil(() => failed == 1, 10, paced: true));
+                Press(infinite, "ContentRoot/root/btn_x");
+
+                var shake = Open<SharkChargeViewCommon>("douYiDou");
+                Press(shake, "ContentRoot/spine/btn_click");
+                SharkChargeGiftViewCommon gift = null;
+                Assert.True(Engine.RunUntil(() => (gift = Window<SharkChargeGiftViewCommon>()) != null, 10, paced: true));
+                Assert.Equal($"{CardGameServer.DydPack.price}元", Find<Text>(gift, "ContentRoot/btn_buy/price").text);
+                Press(gift, "ContentRoot/btn_buy");
+                Assert.True(Engine.RunUntil(() => failed == 2, 10, paced: true));
+                Press(gift, "ContentRoot/btn_x");
+                Press(shake, "ContentRoot/btn_x");
+                PressIcon("douYiDou");
+                Assert.True(Engine.RunUntil(() => tips.Contains(CardGameServer.DydEmptyTip), 5, paced: true));
+                Assert.Null(Window<SharkChargeViewCommon>());
+
+                var monday = Open<ZhouYiGiftShopView>("mondayGift");
+                Assert.True(Engine.RunUntil(() => Find<Text>(monday, "ContentRoot/bg_img/haohua/btn_buy/Text").text == $"{CardGameServer.MondayGifts[0].price}元购买", 5, paced: true));
+                Press(monday, "ContentRoot/bg_img/haohua/btn_buy");
+                Assert.Contains("选满4个道具才能购买", tips);
+                Assert.Equal(2, failed);
+                for (int slot = 1; slot < 4; slot++)
+                {
+                    Press(monday, $"ContentRoot/bg_img/haohua/item{slot + 1}/add");
+                    Assert.True(monday.transform.Find("SelectPanel").gameObject.activeSelf);
+                    Press(monday, "SelectPanel/confirm");
+                }
+                Press(monday, "ContentRoot/bg_img/haohua/btn_buy");
+                Assert.True(Engine.RunUntil(() => failed == 3, 10, paced: true));
+                Press(monday, "ContentRoot/bg_img/btn_x");
+
+                // The mystery shop's packs come out one by one; a pack's buy ends unpaid. The one-fen purchase's too.
+                var mystery = Open<UIMysteryStoreView>("mysteryShopV2");
+                Transform pack = null;
+                Assert.True(Engine.RunUntil(() => (pack = Enumerable.Range(0, mystery.m_Content_RectTransform.childCount).Select(mystery.m_Content_RectTransform.GetChild)
+                    .FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponentsInChildren<Text>(true).Any(x => x.text == $"¥{CardGameServer.MysteryPacks[0].price}"))) != null, 5, paced: true));
+                // A button shown takes clicks after its click cooldown (MButton.ClickedCDTime), as a player's press comes.
+                Engine.RunUntil(() => false, 1, paced: true);
+                pack.GetComponentsInChildren<MButton>(true).First(b => !b.IsClickCallBackEmpty()).onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => failed == 4, 10, paced: true));
+                DDZUIMgr.Instance.CloseWindow<UIMysteryStoreView>();
+                Press(Open<UIOnePurchaseView>("alipay1fengou"), "ContentRoot/Button");
+                Assert.True(Engine.RunUntil(() => failed == 5, 10, paced: true));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister(LorsanexEventType.ChargeFailed, chargeFailed);
+                EventCenter.Instance.Unregister((int)EEvent.e_ShowTips, tip);
+            }
+        }
+
+        /// <summary>The card games' start, signed in, the app shell naming the game it entered (to which payment results go).</summary>
+        static void Start()
+        {
+            EndgameTests.StartSignedIn();
+            GamePlugin.Manage.Instance.currentGame = GamePlugin.PluginGameType.DDZ;
+        }
+
+        /// <summary>Presses the lobby's activity icon of that name.</summary>
+        static void PressIcon(string name)
+        {
+            LobbyActivityIconSingle icon = null;
+            Assert.True(Engine.RunUntil(() => (icon = DDZUIMgr.Instance.GetWindowView<UILobbyView>().GetComponentsInChildren<LobbyActivityIconSingle>(true).FirstOrDefault(i => i.name == name)) != null, 5, paced: true));
+            icon.GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>Presses the lobby's icon of that name and waits for the window it opens.</summary>
+        static T Open<T>(string icon) where T : UIBaseView
+        {
+            PressIcon(icon);
+            T window = null;
+            Assert.True(Engine.RunUntil(() => (window = Window<T>()) != null, 10, paced: true));
+            return window;
+        }
+
+        static T Window<T>() where T : UIBaseView => DDZUIMgr.Instance.GetWindowActive<T>() ? DDZUIMgr.Instance.GetWindowView<T>() : null;
+
+        static T Find<T>(Component window, string path) where T : Component => window.transform.Find(path).GetComponent<T>();
+
+        /// <summary>Presses the window's button at that path, as the player does.</summary>
+        static void Press(Component window, string path) => Find<Button>(window, path).onClick.Invoke();
+    }
+}
