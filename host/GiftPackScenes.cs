@@ -1,5 +1,5 @@
 // The gift packs' windows behind the lobby's icons: the prefabs with the parts their readers find by position (the
-// infinite-coin packs' reward slots); the references each hands its readers come from the readers (PrefabWiring.cs).
+// infinite-coin packs' reward slots, the monthly cards' reward cells); the references each hands its readers come from the readers (PrefabWiring.cs).
 using UnityEngine;
 
 namespace Host
@@ -13,6 +13,13 @@ namespace Host
             {
                 foreach (string pack in new[] { "leftview", "centerView", "rightview" })
                     root.transform.Find("ContentRoot/root/" + pack + "/rewarditemList/item0");
+            };
+            // The monthly cards: each card's upper row holds its daily rewards' cells and its immediate reward's third.
+            Engine.Prefabs["UIYueKaView"] = root =>
+            {
+                foreach (string row in new[] { "m_rewardUpGObjLeft_RectTransform", "m_rewardUpGObjRight_RectTransform" })
+                    for (int i = 0; i < 3; i++)
+                        root.transform.Find(row).Find("cell" + i);
             };
         }
 

@@ -63,6 +63,8 @@ namespace GameServer
                 AnswerGiftPack(result);
             else if (IsGiftPacksRequest(cmd, action))
                 AnswerGiftPacks(action, result, userId);
+            else if (IsMonthlyCardRequest(cmd, action))
+                AnswerMonthlyCard(action, parameters, result, player, userId);
             else if (IsGuideRequest(cmd, action))
                 AnswerGuide(action, parameters, result, player, userId);
             else if (IsAnchorPkRequest(cmd, action))

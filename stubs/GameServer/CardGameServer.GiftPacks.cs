@@ -46,7 +46,7 @@ namespace GameServer
         /// <summary>The products the gift packs sell, which the store's product check lets be bought.</summary>
         private static bool GiftPackOnSale(string productId)
             => InfiniteCoinPacks.Any(p => p.id == productId) || productId == DydPack.id || MondayGifts.Any(p => p.id == productId)
-                || MysteryPacks.Any(p => p.id == productId) || productId == OneFenPack.id;
+                || MysteryPacks.Any(p => p.id == productId) || productId == OneFenPack.id || MonthlyCards.Any(c => c.id == productId);
 
         private static bool IsGiftPacksRequest(string cmd, string action)
             => cmd == "dizhu" && (action == "infinite_coin_info" || action == "dyd_info" || action == "dyd_ui" || action == "mondayGiftInfo"

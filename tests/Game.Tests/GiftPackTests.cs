@@ -93,6 +93,37 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the top bar's monthly-card button opens the cards with the server's offer;
+        /// no card is held (billing answers unpaid), so each button buys its card rather than claiming today's reward, and
+        /// the normal card's buy ends unpaid.
+        /// </summary>
+        [Fact]
+        public void TheMonthlyCardIsOfferedAndItsPaymentEndsUnpaid()
+        {
+            Start();
+            FeatureShopTests.Press(DDZUIMgr.Instance.GetWindowView<UILobbyView>().transform, "btn_carefreeRights");
+            UIYueKaView cards = null;
+            Assert.True(Engine.RunUntil(() => (cards = Window<UIYueKaView>()) != null, 10, paced: true));
+            Assert.Equal($"{CardGameServer.MonthlyCards[0].price}元<size=25>(30天)</size>", cards.m_btnTextLeft_Text.text);
+            Assert.Equal($"{CardGameServer.MonthlyCards[1].price}元<size=25>(30天)</size>", cards.m_btnTextRight_Text.text);
+            Action chargeFailed = () => failed++;
+            EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
+            try
+            {
+                // A button shown takes clicks after its click cooldown (MButton.ClickedCDTime), as a player's press comes.
+                Engine.RunUntil(() => false, 1, paced: true);
+                Find<MButton>(cards, "btnLeft").onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => failed == 1, 10, paced: true));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister(LorsanexEventType.ChargeFailed, chargeFailed);
+            }
+            lock (Host.CardGameStandIns.Server.Requests)
+                Assert.DoesNotContain(Host.CardGameStandIns.Server.Requests, r => r.Contains("monthlyCardTodayRewards"));
+        }
+
         /// <summary>The card games' start, signed in, the app shell naming the game it entered (to which payment results go).</summary>
         static void Start()
         {
