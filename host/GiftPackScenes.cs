@@ -1,5 +1,6 @@
 // The gift packs' windows behind the lobby's icons: the prefabs with the parts their readers find by position (the
-// infinite-coin packs' reward slots, the monthly cards' reward cells); the references each hands its readers come from the readers (PrefabWiring.cs).
+// infinite-coin packs' reward slots, the monthly cards' reward cells, the accumulated-pay event's pages); the surprise
+// bundle's claim button is a plain button, in no button group; the references each hands its readers come from the readers (PrefabWiring.cs).
 using UnityEngine;
 
 namespace Host
@@ -20,6 +21,17 @@ namespace Host
                 foreach (string row in new[] { "m_rewardUpGObjLeft_RectTransform", "m_rewardUpGObjRight_RectTransform" })
                     for (int i = 0; i < 3; i++)
                         root.transform.Find(row).Find("cell" + i);
+            };
+            // The surprise bundle: its first reward's claim button, pressed once a reward, is in no group that would take a
+            // second press for a press of the one chosen.
+            Engine.Prefabs["UIUnLimitedGiftView"] = root =>
+                root.transform.Find("m_item1_UIUnLimitedGiftItem/Button").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
+            // The accumulated-pay event: a page a tier, UI objects it slides between.
+            Engine.Prefabs["ActivityLeiChong"] = root =>
+            {
+                Transform pages = root.transform.Find("pageContent");
+                for (int i = 0; i < 3; i++)
+                    pages.Find("page" + i).gameObject.AddComponent<RectTransform>();
             };
         }
 

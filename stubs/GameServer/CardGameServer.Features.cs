@@ -65,6 +65,8 @@ namespace GameServer
                 AnswerGiftPacks(action, result, userId);
             else if (IsMonthlyCardRequest(cmd, action))
                 AnswerMonthlyCard(action, parameters, result, player, userId);
+            else if (IsRechargeRequest(cmd, action))
+                AnswerRecharge(action, parameters, result, player, userId);
             else if (IsGuideRequest(cmd, action))
                 AnswerGuide(action, parameters, result, player, userId);
             else if (IsAnchorPkRequest(cmd, action))

@@ -1,12 +1,13 @@
 // Plain stand-in for the game server's gift packs behind the lobby's icons (dizhu "infinite_coin_info", "dyd_info",
-// "dyd_ui", "mondayGiftInfo", "mystery_shop_v2_info", "alipay_1fengou"), a part of CardGameServer. Each pack is bought for money through the billing service,
+// "dyd_ui", "mondayGiftInfo", "mystery_shop_v2_info", "alipay_1fengou", "topOnceMoreInfo", "zeroDiamondBundleInfo"), a part of CardGameServer. Each pack is bought for money through the billing service,
 // which answers unpaid, so no player has bought one: the infinite-coin offer shows its three packs (InfiniteCoinPacks)
 // until its end (the red point's InfiniteCoinSeconds from the server's start); the shake gift gives each player
 // DydShakes shake a day, a shake uses one and offers its pack (DydPack), none left is refused with the server's word
 // (DydEmptyTip); the Monday gift shows its three packs (MondayGifts), each of four slots, the first given and the
 // others the player's choice among MondayChoices rewards, none chosen yet; the mystery shop shows its diamond packs
 // (MysteryPacks) at the first of its bonus steps (MysteryBonuses) for MysteryShopSeconds; the one-fen purchase offers
-// its pack (OneFenPack). The store's product check lets each be bought.
+// its pack (OneFenPack); the comeback pack (TopOnceMorePack) and the zero-diamond pack (ZeroDiamondPack, its price
+// returned as diamonds) are offered for GiftPackSeconds. The store's product check lets each be bought.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,17 +41,23 @@ namespace GameServer
         /// <summary>The one-fen purchase's pack: (product id, price in yuan, coins).</summary>
         public static readonly (string id, string price, long coins) OneFenPack = ("TY9999F0000001", "0.01", 20000);
 
+        /// <summary>The comeback pack: (product id, price in yuan, coins, entry tickets), and the zero-diamond pack: (product id, price in yuan, coins, diamonds returned).</summary>
+        public static readonly (string id, int price, long coins, int tickets) TopOnceMorePack = ("TY9999T0000601", 6, 100000, 2);
+        public static readonly (string id, int price, long coins, long diamonds) ZeroDiamondPack = ("TY9999L0000601", 6, 60000, 60);
+        public const int GiftPackSeconds = 24 * 3600;
+
         private readonly int giftPacksStart = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         private readonly Dictionary<int, int> dydShakesUsed = new Dictionary<int, int>();
 
         /// <summary>The products the gift packs sell, which the store's product check lets be bought.</summary>
         private static bool GiftPackOnSale(string productId)
             => InfiniteCoinPacks.Any(p => p.id == productId) || productId == DydPack.id || MondayGifts.Any(p => p.id == productId)
-                || MysteryPacks.Any(p => p.id == productId) || productId == OneFenPack.id || MonthlyCards.Any(c => c.id == productId);
+                || MysteryPacks.Any(p => p.id == productId) || productId == OneFenPack.id || MonthlyCards.Any(c => c.id == productId)
+                || productId == TopOnceMorePack.id || productId == ZeroDiamondPack.id;
 
         private static bool IsGiftPacksRequest(string cmd, string action)
             => cmd == "dizhu" && (action == "infinite_coin_info" || action == "dyd_info" || action == "dyd_ui" || action == "mondayGiftInfo"
-                || action == "mystery_shop_v2_info" || action == "alipay_1fengou");
+                || action == "mystery_shop_v2_info" || action == "alipay_1fengou" || action == "topOnceMoreInfo" || action == "zeroDiamondBundleInfo");
 
         /// <summary>The infinite-coin offer's red point: its end, at which its window closes.</summary>
         private JsonObject InfiniteCoinRedPoint() =>
@@ -141,6 +148,31 @@ namespace GameServer
                         ["productInfo"] = new JsonObject { ["id"] = OneFenPack.id, ["name"] = "one-fen pack", ["nameurl"] = "", ["price"] = OneFenPack.price, ["buy_type"] = "direct" },
                         ["rewards"] = Coins(OneFenPack.coins),
                     };
+                    break;
+                case "topOnceMoreInfo":
+                    result["code"] = 0;
+                    result["errMsg"] = "";
+                    result["productId"] = TopOnceMorePack.id;
+                    result["leftSeconds"] = GiftPackSeconds;
+                    result["extraValue"] = 10;
+                    result["chipCount"] = TopOnceMorePack.coins;
+                    result["entryTicketType"] = "item:1311";
+                    result["entryTicketCount"] = TopOnceMorePack.tickets;
+                    result["priceType"] = 1;
+                    result["price"] = TopOnceMorePack.price;
+                    break;
+                case "zeroDiamondBundleInfo":
+                    result["isOk"] = true;
+                    result["errMsg"] = "";
+                    result["giftState"] = 0;
+                    result["buyTimes"] = "0";
+                    result["productId"] = ZeroDiamondPack.id;
+                    result["price"] = ZeroDiamondPack.price;
+                    result["rebateDiamond"] = ZeroDiamondPack.diamonds;
+                    result["leftTime"] = GiftPackSeconds;
+                    result["chipCount"] = ZeroDiamondPack.coins;
+                    result["optionalRewards"] = new JsonArray();
+                    result["roleId"] = "";
                     break;
             }
         }

@@ -27,7 +27,7 @@ namespace Game.Tests
         /// offer shows its three packs; the first's buy ends unpaid through the billing service. The shake gift's shake offers
         /// its pack, whose buy ends unpaid; the shake used, the icon is refused with the server's word. The Monday gift's
         /// buy with its slots not chosen is refused by the window; each slot chosen, its buy ends unpaid. The mystery shop's
-        /// pack and the one-fen purchase's end unpaid the same way.
+        /// pack, the one-fen purchase's, the comeback pack's and the zero-diamond pack's end unpaid the same way.
         /// </summary>
         [Fact]
         public void TheGiftPacksForMoneyEndUnpaid()
@@ -85,6 +85,18 @@ namespace Game.Tests
                 DDZUIMgr.Instance.CloseWindow<UIMysteryStoreView>();
                 Press(Open<UIOnePurchaseView>("alipay1fengou"), "ContentRoot/Button");
                 Assert.True(Engine.RunUntil(() => failed == 5, 10, paced: true));
+
+                // The comeback pack and the zero-diamond pack: their buy buttons end unpaid.
+                var comeback = Open<UIChongHuiDianFengView>("topOnceMore");
+                Assert.Equal($"{CardGameServer.TopOnceMorePack.price}元", comeback.m_textRMB_buy_Text.text);
+                Engine.RunUntil(() => false, 1, paced: true);
+                Find<MButton>(comeback, "btn_buy").onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => failed == 6, 10, paced: true));
+                Find<MButton>(comeback, "btn_close").onClick.Invoke();
+                var zero = Open<UILingZuanGouView>("zeroDiamondBundle");
+                Engine.RunUntil(() => false, 1, paced: true);
+                Find<MButton>(zero, "btnBuy").onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => failed == 7, 10, paced: true));
             }
             finally
             {
@@ -122,6 +134,56 @@ namespace Game.Tests
             }
             lock (Host.CardGameStandIns.Server.Requests)
                 Assert.DoesNotContain(Host.CardGameStandIns.Server.Requests, r => r.Contains("monthlyCardTodayRewards"));
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the recharge rewards, each from its lobby icon. The accumulated-pay event
+        /// opens on its first tier, not reached as nothing is paid: its recharge button opens the store's diamonds. The
+        /// surprise bundle's first reward is free: its claim pays its coins, and the next, for diamonds the player lacks,
+        /// is refused by the bundle, which offers the diamonds for money instead and asks the server for no reward.
+        /// </summary>
+        [Fact]
+        public void TheRechargeRewardsPayWhatIsReachedOnce()
+        {
+            Start();
+            var accumulated = Open<UIActivityLeiChongView>("accumulatePay");
+            Assert.Equal($"活动期间累充<color=#fdff00> {CardGameServer.AccumulatePayTiers[0].pay}元 </color>奖励", accumulated.txtDesc.text);
+            Assert.True(accumulated.objChongZhi.activeSelf);
+            accumulated.btnChongZhi.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => Window<UIStoreView>() != null, 10, paced: true));
+            DDZUIMgr.Instance.CloseWindow<UIStoreView>();
+            DDZUIMgr.Instance.CloseWindow<UIActivityLeiChongView>();
+
+            var surprise = Open<UIUnLimitedGiftView>("infiniteSurpriseBundle");
+            UIUnLimitedGiftItem first = surprise.m_item1_UIUnLimitedGiftItem;
+            // A button shown takes clicks after its click cooldown (MButton.ClickedCDTime), as a player's press comes.
+            Engine.RunUntil(() => false, 1, paced: true);
+            Find<MButton>(first, "Button").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && UIRewardPopupsMgr.Instance.okBtnCallback != null, 10, paced: true));
+            Assert.Equal(CardGameServer.SurpriseCoins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            UIRewardPopupsMgr.Instance.okBtnCallback();
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == CardGameServer.StartingChips + CardGameServer.SurpriseCoins
+                && first.m_txtZS_Text.gameObject.activeSelf && first.m_txtZS_Text.text == CardGameServer.SurpriseDiamonds.ToString(), 10, paced: true));
+
+            // Opened again, the bundle's first reward is the next, for diamonds: its claim offers the diamonds for money.
+            Engine.RunUntil(() => false, 2, paced: true);
+            Find<MButton>(surprise, "BtnClose").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => Window<UIUnLimitedGiftView>() == null, 5, paced: true));
+            surprise = Open<UIUnLimitedGiftView>("infiniteSurpriseBundle");
+            first = surprise.m_item1_UIUnLimitedGiftItem;
+            Assert.True(first.m_txtZS_Text.gameObject.activeSelf);
+            int rewards = SurpriseRequests();
+            Engine.RunUntil(() => false, 1, paced: true);
+            Find<MButton>(first, "Button").onClick.Invoke();
+            Text prompt = null;
+            Assert.True(Engine.RunUntil(() => (prompt = MonoSingleton<UINoticeTip>.Instance.UIGameObject?.GetComponentsInChildren<Text>(true).FirstOrDefault(t => t.text?.Contains("¥") == true)) != null, 5, paced: true));
+            Assert.Contains($"¥<color=#FF0000>{CardGameServer.DiamondPacks[0].price}</color>", prompt.text);
+            Assert.Equal(rewards, SurpriseRequests());
+        }
+
+        static int SurpriseRequests()
+        {
+            lock (Host.CardGameStandIns.Server.Requests) return Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("infiniteSurpriseBundleReward"));
         }
 
         /// <summary>The card games' start, signed in, the app shell naming the game it entered (to which payment results go).</summary>
