@@ -62,7 +62,7 @@ namespace GameServer
             else if (IsGiftPackRequest(cmd, action))
                 AnswerGiftPack(result);
             else if (IsGiftPacksRequest(cmd, action))
-                AnswerGiftPacks(action, result, userId);
+                AnswerGiftPacks(action, parameters, result, userId);
             else if (IsMonthlyCardRequest(cmd, action))
                 AnswerMonthlyCard(action, parameters, result, player, userId);
             else if (IsRechargeRequest(cmd, action))

@@ -1,5 +1,6 @@
 // Plain stand-in for the game server's gift packs behind the lobby's icons (dizhu "infinite_coin_info", "dyd_info",
-// "dyd_ui", "mondayGiftInfo", "mystery_shop_v2_info", "alipay_1fengou", "topOnceMoreInfo", "zeroDiamondBundleInfo"), a part of CardGameServer. Each pack is bought for money through the billing service,
+// "dyd_ui", "mondayGiftInfo", "mystery_shop_v2_info", "alipay_1fengou", "topOnceMoreInfo", "zeroDiamondBundleInfo",
+// "gemWorkshopInfo", "checkCanBuyGem"), a part of CardGameServer. Each pack is bought for money through the billing service,
 // which answers unpaid, so no player has bought one: the infinite-coin offer shows its three packs (InfiniteCoinPacks)
 // until its end (the red point's InfiniteCoinSeconds from the server's start); the shake gift gives each player
 // DydShakes shake a day, a shake uses one and offers its pack (DydPack), none left is refused with the server's word
@@ -7,7 +8,9 @@
 // others the player's choice among MondayChoices rewards, none chosen yet; the mystery shop shows its diamond packs
 // (MysteryPacks) at the first of its bonus steps (MysteryBonuses) for MysteryShopSeconds; the one-fen purchase offers
 // its pack (OneFenPack); the comeback pack (TopOnceMorePack) and the zero-diamond pack (ZeroDiamondPack, its price
-// returned as diamonds) are offered for GiftPackSeconds. The store's product check lets each be bought.
+// returned as diamonds) are offered for GiftPackSeconds; the gem workshop books its gem packs (GemBookings), up to
+// GemWeekLimit gems a week (none booked yet), a booking past it refused with the server's word (GemOverLimit). The
+// store's product check lets each be bought.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,6 +49,11 @@ namespace GameServer
         public static readonly (string id, int price, long coins, long diamonds) ZeroDiamondPack = ("TY9999L0000601", 6, 60000, 60);
         public const int GiftPackSeconds = 24 * 3600;
 
+        /// <summary>The gem workshop's bookings: (product id, price in yuan, gems), and the gems a player may book a week.</summary>
+        public static readonly (string id, int price, int gems)[] GemBookings = { ("TY9999G0000602", 6, 60), ("TY9999G0003002", 30, 300) };
+        public const int GemWeekLimit = 100;
+        public const string GemOverLimit = "This booking passes the week's gem limit.";
+
         private readonly int giftPacksStart = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         private readonly Dictionary<int, int> dydShakesUsed = new Dictionary<int, int>();
 
@@ -53,11 +61,12 @@ namespace GameServer
         private static bool GiftPackOnSale(string productId)
             => InfiniteCoinPacks.Any(p => p.id == productId) || productId == DydPack.id || MondayGifts.Any(p => p.id == productId)
                 || MysteryPacks.Any(p => p.id == productId) || productId == OneFenPack.id || MonthlyCards.Any(c => c.id == productId)
-                || productId == TopOnceMorePack.id || productId == ZeroDiamondPack.id;
+                || productId == TopOnceMorePack.id || productId == ZeroDiamondPack.id || GemBookings.Any(g => g.id == productId);
 
         private static bool IsGiftPacksRequest(string cmd, string action)
             => cmd == "dizhu" && (action == "infinite_coin_info" || action == "dyd_info" || action == "dyd_ui" || action == "mondayGiftInfo"
-                || action == "mystery_shop_v2_info" || action == "alipay_1fengou" || action == "topOnceMoreInfo" || action == "zeroDiamondBundleInfo");
+                || action == "mystery_shop_v2_info" || action == "alipay_1fengou" || action == "topOnceMoreInfo" || action == "zeroDiamondBundleInfo"
+                || action == "gemWorkshopInfo" || action == "checkCanBuyGem");
 
         /// <summary>The infinite-coin offer's red point: its end, at which its window closes.</summary>
         private JsonObject InfiniteCoinRedPoint() =>
@@ -65,7 +74,7 @@ namespace GameServer
 
         private static JsonArray Coins(long coins) => new JsonArray(new JsonObject { ["itemId"] = "user:chip", ["count"] = coins, ["desc"] = $"{coins} coins", ["pic"] = "" });
 
-        private void AnswerGiftPacks(string action, JsonObject result, int userId)
+        private void AnswerGiftPacks(string action, JsonNode parameters, JsonObject result, int userId)
         {
             int shakesLeft;
             lock (dydShakesUsed) shakesLeft = DydShakes - dydShakesUsed.GetValueOrDefault(userId);
@@ -173,6 +182,22 @@ namespace GameServer
                     result["chipCount"] = ZeroDiamondPack.coins;
                     result["optionalRewards"] = new JsonArray();
                     result["roleId"] = "";
+                    break;
+                case "gemWorkshopInfo":
+                    result["code"] = 0;
+                    result["errMsg"] = "";
+                    result["gemHasBuyCount"] = 0;
+                    result["gemLimitPerWeek"] = GemWeekLimit;
+                    result["productList"] = new JsonArray(GemBookings.Select(g => (JsonNode)new JsonObject
+                    {
+                        ["id"] = g.id, ["name"] = $"{g.gems} gems", ["price"] = g.price.ToString(), ["desc"] = $"{g.gems} gems", ["buy_type"] = "direct",
+                        ["clientParams"] = new JsonObject { ["gemCount"] = g.gems, ["originPrice"] = "", ["tips"] = "" },
+                    }).ToArray());
+                    break;
+                case "checkCanBuyGem":
+                    bool allowed = ((int?)parameters?["count"] ?? 0) <= GemWeekLimit;
+                    result["code"] = allowed ? 0 : 1;
+                    result["errMsg"] = allowed ? "" : GemOverLimit;
                     break;
             }
         }

@@ -27,7 +27,8 @@ namespace Game.Tests
         /// offer shows its three packs; the first's buy ends unpaid through the billing service. The shake gift's shake offers
         /// its pack, whose buy ends unpaid; the shake used, the icon is refused with the server's word. The Monday gift's
         /// buy with its slots not chosen is refused by the window; each slot chosen, its buy ends unpaid. The mystery shop's
-        /// pack, the one-fen purchase's, the comeback pack's and the zero-diamond pack's end unpaid the same way.
+        /// pack, the one-fen purchase's, the comeback pack's, the zero-diamond pack's and the gem workshop's booking end
+        /// unpaid the same way; a gem booking past the week's limit is refused with the server's word.
         /// </summary>
         [Fact]
         public void TheGiftPacksForMoneyEndUnpaid()
@@ -97,6 +98,18 @@ namespace Game.Tests
                 Engine.RunUntil(() => false, 1, paced: true);
                 Find<MButton>(zero, "btnBuy").onClick.Invoke();
                 Assert.True(Engine.RunUntil(() => failed == 7, 10, paced: true));
+
+                // The gem workshop's booking within the week's limit ends unpaid; one past it is refused with the server's word.
+                var gems = Open<UIGemShopView>("gemWorkshop");
+                Assert.Equal($"{CardGameServer.GemBookings[0].price}元", gems.m_leftPrice_MText.text);
+                Engine.RunUntil(() => false, 1, paced: true);
+                Find<MButton>(gems, "leftBuyBtn").onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => failed == 8, 10, paced: true));
+                // A booking holds the next for five seconds (UIGemShopMgr.SendMsgCanBuyInfo).
+                Engine.RunUntil(() => false, 5, paced: true);
+                Find<MButton>(gems, "rightBuyBtn").onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => tips.Contains(CardGameServer.GemOverLimit), 5, paced: true));
+                Assert.Equal(8, failed);
             }
             finally
             {

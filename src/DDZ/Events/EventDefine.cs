@@ -65,7 +65,7 @@ namespace DDZ
         public const int HideTableTexiaoPool = 800000473;
         public const int IS_PLAY_ROCKET_TO_CLOSE_GPS = 800000474;
         public const int JumpThirdPartyGame = 800000475;
-        public const int LeiChongRewarded = 800000476;
+        public const int LeiChongRewarded = 800001209;
         public const int MAGIC_SMILES__NORMAL_SEND_RESULT = 800000477;
         public const int MIANSHU_BUY_WINDOW_OPEN = 800000478;
         public const int MSG_BUY_RET = 1303;
