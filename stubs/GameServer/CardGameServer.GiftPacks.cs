@@ -1,6 +1,6 @@
 // Plain stand-in for the game server's gift packs behind the lobby's icons (dizhu "infinite_coin_info", "dyd_info",
 // "dyd_ui", "mondayGiftInfo", "mystery_shop_v2_info", "alipay_1fengou", "topOnceMoreInfo", "zeroDiamondBundleInfo",
-// "gemWorkshopInfo", "checkCanBuyGem"), a part of CardGameServer. Each pack is bought for money through the billing service,
+// "gemWorkshopInfo", "checkCanBuyGem", "baihua_bundle_info", "baihua_bundle_get_return_chip"), a part of CardGameServer. Each pack is bought for money through the billing service,
 // which answers unpaid, so no player has bought one: the infinite-coin offer shows its three packs (InfiniteCoinPacks)
 // until its end (the red point's InfiniteCoinSeconds from the server's start); the shake gift gives each player
 // DydShakes shake a day, a shake uses one and offers its pack (DydPack), none left is refused with the server's word
@@ -9,8 +9,9 @@
 // (MysteryPacks) at the first of its bonus steps (MysteryBonuses) for MysteryShopSeconds; the one-fen purchase offers
 // its pack (OneFenPack); the comeback pack (TopOnceMorePack) and the zero-diamond pack (ZeroDiamondPack, its price
 // returned as diamonds) are offered for GiftPackSeconds; the gem workshop books its gem packs (GemBookings), up to
-// GemWeekLimit gems a week (none booked yet), a booking past it refused with the server's word (GemOverLimit). The
-// store's product check lets each be bought.
+// GemWeekLimit gems a week (none booked yet), a booking past it refused with the server's word (GemOverLimit); the
+// hundred flowers' bundles (BaihuaBundles) are bought with diamonds, none bought (no player holds diamonds), so no chips
+// are due back and a claim of them is refused (BaihuaNothingDue). The store's product check lets each be bought.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,6 +55,11 @@ namespace GameServer
         public const int GemWeekLimit = 100;
         public const string GemOverLimit = "This booking passes the week's gem limit.";
 
+        /// <summary>The hundred flowers' bundles: (product id, diamonds, coins, most coins returned).</summary>
+        public static readonly (string id, long diamonds, long coins, long returned)[] BaihuaBundles =
+            { ("TY9999H0000601", 60, 60000, 30000), ("TY9999H0003001", 300, 300000, 150000), ("TY9999H0009801", 980, 1000000, 500000) };
+        public const string BaihuaNothingDue = "No chips are due back from this bundle.";
+
         private readonly int giftPacksStart = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         private readonly Dictionary<int, int> dydShakesUsed = new Dictionary<int, int>();
 
@@ -66,7 +72,7 @@ namespace GameServer
         private static bool IsGiftPacksRequest(string cmd, string action)
             => cmd == "dizhu" && (action == "infinite_coin_info" || action == "dyd_info" || action == "dyd_ui" || action == "mondayGiftInfo"
                 || action == "mystery_shop_v2_info" || action == "alipay_1fengou" || action == "topOnceMoreInfo" || action == "zeroDiamondBundleInfo"
-                || action == "gemWorkshopInfo" || action == "checkCanBuyGem");
+                || action == "gemWorkshopInfo" || action == "checkCanBuyGem" || action.StartsWith("baihua_bundle_"));
 
         /// <summary>The infinite-coin offer's red point: its end, at which its window closes.</summary>
         private JsonObject InfiniteCoinRedPoint() =>
@@ -198,6 +204,25 @@ namespace GameServer
                     bool allowed = ((int?)parameters?["count"] ?? 0) <= GemWeekLimit;
                     result["code"] = allowed ? 0 : 1;
                     result["errMsg"] = allowed ? "" : GemOverLimit;
+                    break;
+                case "baihua_bundle_info":
+                    result["code"] = 0;
+                    result["tips"] = "";
+                    result["endTime"] = GiftPackSeconds;
+                    result["bundlePlayMode"] = (string)parameters?["playMode"] ?? "baihua";
+                    result["jumpToPlayMode"] = "xueliubabao_baihua";
+                    result["deltaChip"] = 0;
+                    result["pinnedBundleIndex"] = 0;
+                    result["bundleList"] = new JsonArray(BaihuaBundles.Select(b => (JsonNode)new JsonObject
+                    {
+                        ["productId"] = b.id, ["diamondPrice"] = b.diamonds, ["chipCount"] = b.coins, ["maxReturnChip"] = b.returned, ["currentReturnChip"] = 0, ["status"] = 0,
+                    }).ToArray());
+                    break;
+                case "baihua_bundle_get_return_chip":
+                    result["code"] = -1;
+                    result["tips"] = BaihuaNothingDue;
+                    result["bundleIndex"] = (int?)parameters?["bundleIndex"] ?? 0;
+                    result["rewards"] = new JsonArray();
                     break;
             }
         }

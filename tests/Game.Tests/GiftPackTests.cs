@@ -28,7 +28,8 @@ namespace Game.Tests
         /// its pack, whose buy ends unpaid; the shake used, the icon is refused with the server's word. The Monday gift's
         /// buy with its slots not chosen is refused by the window; each slot chosen, its buy ends unpaid. The mystery shop's
         /// pack, the one-fen purchase's, the comeback pack's, the zero-diamond pack's and the gem workshop's booking end
-        /// unpaid the same way; a gem booking past the week's limit is refused with the server's word.
+        /// unpaid the same way; a gem booking past the week's limit is refused with the server's word. The hundred flowers'
+        /// bundle, for diamonds the player lacks, offers the diamonds for money, which ends unpaid.
         /// </summary>
         [Fact]
         public void TheGiftPacksForMoneyEndUnpaid()
@@ -110,6 +111,17 @@ namespace Game.Tests
                 Find<MButton>(gems, "rightBuyBtn").onClick.Invoke();
                 Assert.True(Engine.RunUntil(() => tips.Contains(CardGameServer.GemOverLimit), 5, paced: true));
                 Assert.Equal(8, failed);
+
+                // The hundred flowers' bundle costs diamonds the player lacks: its buy offers the diamond pack that covers
+                // them, whose payment ends unpaid.
+                var flowers = Open<UIBhdfGiftView>("bhdfGift");
+                Engine.RunUntil(() => false, 1, paced: true);
+                Find<MButton>(flowers, "btn_bhdf_buy").onClick.Invoke();
+                Text prompt = null;
+                Assert.True(Engine.RunUntil(() => (prompt = MonoSingleton<UINoticeTip>.Instance.UIGameObject?.GetComponentsInChildren<Text>(true).FirstOrDefault(t => t.text?.Contains("¥") == true)) != null, 5, paced: true));
+                Assert.Contains($"¥<color=#FF0000>{CardGameServer.DiamondPacks[0].price}</color>", prompt.text);
+                EndgameTests.Confirm();
+                Assert.True(Engine.RunUntil(() => failed == 9, 10, paced: true));
             }
             finally
             {
