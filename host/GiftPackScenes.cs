@@ -26,6 +26,8 @@ namespace Host
             // second press for a press of the one chosen.
             Engine.Prefabs["UIUnLimitedGiftView"] = root =>
                 root.transform.Find("m_item1_UIUnLimitedGiftItem/Button").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
+            // The comeback event's sign-in: its claim-all button, likewise.
+            Engine.Prefabs["UIUserBackSignIn"] = root => root.transform.Find("get_rewardBtn").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
             // The accumulated-pay event: a page a tier, UI objects it slides between.
             Engine.Prefabs["ActivityLeiChong"] = root =>
             {

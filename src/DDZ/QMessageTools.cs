@@ -438,6 +438,7 @@ namespace DDZ
             QMessageTools.RegisterNetType<UserBackTaskRewardPackage>("dizhu", "go_back_bundle_v2_task_get");
             QMessageTools.RegisterNetType<UserBackTaskInfoPackage>("dizhu", "go_back_bundle_v2_task_info");
             QMessageTools.RegisterNetType<UserBackSignInGetRewardPackage>("dizhu", "go_back_bundle_v2_login_reward_get");
+            QMessageTools.RegisterNetType<UserBackSignInGetRewardPackage>("dizhu", "go_back_bundle_v2_login_reward_get_all");
             QMessageTools.RegisterNetType<UserBackSignInBuyProductPackage>("dizhu", "go_back_bundle_v2_buy_product");
             QMessageTools.RegisterNetType<UserBackPrivilegeGetCumulativePackage>("dizhu", "go_back_bundle_v2_privilege_get_cumulative");
             QMessageTools.RegisterNetType<UserBackIconPackage>("dizhu", "go_back_bundle_v3_info");

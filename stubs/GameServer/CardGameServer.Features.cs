@@ -67,6 +67,8 @@ namespace GameServer
                 AnswerMonthlyCard(action, parameters, result, player, userId);
             else if (IsRechargeRequest(cmd, action))
                 AnswerRecharge(action, parameters, result, player, userId);
+            else if (IsGoBackRequest(cmd, action))
+                AnswerGoBack(action, parameters, result, player, userId);
             else if (IsGuideRequest(cmd, action))
                 AnswerGuide(action, parameters, result, player, userId);
             else if (IsAnchorPkRequest(cmd, action))

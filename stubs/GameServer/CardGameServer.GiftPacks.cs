@@ -67,7 +67,8 @@ namespace GameServer
         private static bool GiftPackOnSale(string productId)
             => InfiniteCoinPacks.Any(p => p.id == productId) || productId == DydPack.id || MondayGifts.Any(p => p.id == productId)
                 || MysteryPacks.Any(p => p.id == productId) || productId == OneFenPack.id || MonthlyCards.Any(c => c.id == productId)
-                || productId == TopOnceMorePack.id || productId == ZeroDiamondPack.id || GemBookings.Any(g => g.id == productId);
+                || productId == TopOnceMorePack.id || productId == ZeroDiamondPack.id || GemBookings.Any(g => g.id == productId)
+                || productId == GoBackUnlock.id;
 
         private static bool IsGiftPacksRequest(string cmd, string action)
             => cmd == "dizhu" && (action == "infinite_coin_info" || action == "dyd_info" || action == "dyd_ui" || action == "mondayGiftInfo"

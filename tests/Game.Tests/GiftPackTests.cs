@@ -206,15 +206,62 @@ namespace Game.Tests
             Assert.Equal(rewards, SurpriseRequests());
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the comeback event, from its lobby icon, opens on its sign-in at the first
+        /// day; its claim-all button pays the day's free rewards, after which nothing is left to claim and a second press
+        /// asks the server for nothing. The extra rewards stay locked: their unlock is bought for money, which ends unpaid.
+        /// </summary>
+        [Fact]
+        public void TheComebackSignInPaysTheDayOnce()
+        {
+            Start();
+            Open<UIUserBackMain>("goBackBundle");
+            var back = MonoSingleton<UIUserBackActivityMgr>.Instance;
+            UIUserBackSignIn signIn = null;
+            Assert.True(Engine.RunUntil(() => (signIn = UnityEngine.Object.FindObjectOfType<UIUserBackSignIn>()) != null && back.curSignInCanGetRewardNum == 2, 10, paced: true));
+            MButton claimAll = signIn.GetComponent<UIRuntimeComponents>().ButtonList.First(b => b.name == "get_rewardBtn");
+            Engine.RunUntil(() => false, 1, paced: true);
+            claimAll.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && back.curSignInCanGetRewardNum == 0
+                && UserData.Instance.chip == CardGameServer.StartingChips + 2 * CardGameServer.GoBackDayCoins, 10, paced: true));
+            int claims = GoBackClaims();
+            Engine.RunUntil(() => false, 1, paced: true);
+            claimAll.onClick.Invoke();
+            Engine.RunUntil(() => false, 1, paced: true);
+            Assert.Equal(claims, GoBackClaims());
+
+            Action chargeFailed = () => failed++;
+            EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
+            try
+            {
+                signIn.GetComponent<UIRuntimeComponents>().ButtonList.First(b => b.name == "payBtn").onClick.Invoke();
+                Assert.Contains(MonoSingleton<UINoticeTip>.Instance.UIGameObject.GetComponentsInChildren<Text>(true), t => t.text == $"是否{CardGameServer.GoBackUnlock.price}元开启额外奖励");
+                EndgameTests.Confirm();
+                Assert.True(Engine.RunUntil(() => failed == 1, 10, paced: true));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister(LorsanexEventType.ChargeFailed, chargeFailed);
+            }
+        }
+
+        static int GoBackClaims()
+        {
+            lock (Host.CardGameStandIns.Server.Requests) return Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("go_back_bundle_v2_login_reward_get"));
+        }
+
         static int SurpriseRequests()
         {
             lock (Host.CardGameStandIns.Server.Requests) return Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("infiniteSurpriseBundleReward"));
         }
 
-        /// <summary>The card games' start, signed in, the app shell naming the game it entered (to which payment results go).</summary>
-        static void Start()
+        /// <summary>
+        /// The card games' start, signed in on an account of the test's own (its rewards and chips its own), the app shell
+        /// naming the game it entered (to which payment results go).
+        /// </summary>
+        static void Start([System.Runtime.CompilerServices.CallerMemberName] string account = null)
         {
-            EndgameTests.StartSignedIn();
+            EndgameTests.StartSignedIn(account);
             GamePlugin.Manage.Instance.currentGame = GamePlugin.PluginGameType.DDZ;
         }
 

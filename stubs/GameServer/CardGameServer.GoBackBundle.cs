@@ -1,0 +1,77 @@
+// Plain stand-in for the game server's comeback event (dizhu "go_back_bundle_v2_info", "go_back_bundle_v2_login_reward",
+// "go_back_bundle_v2_login_reward_get", "go_back_bundle_v2_login_reward_get_all"), a part of CardGameServer. The event
+// opens on its sign-in (GoBackDays days, a player at its first day), each day with two free rewards of
+// GoBackDayCoins coins times the day and two extra rewards unlocked for money (GoBackUnlock, through the billing
+// service, which answers unpaid, so they stay locked). A free reward of a day reached is paid once; one not reached,
+// taken, or locked is refused with the server's word (GoBackNotReached, GoBackTaken, GoBackLocked).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class CardGameServer
+    {
+        public const int GoBackDays = 7;
+        public const long GoBackDayCoins = 1000;
+        /// <summary>The extra rewards' unlock: (product id, price in yuan).</summary>
+        public static readonly (string id, int price) GoBackUnlock = ("TY9999B0000601", 6);
+        public const string GoBackNotReached = "This day is not reached yet.", GoBackTaken = "This day's reward is taken.", GoBackLocked = "The extra rewards are locked.";
+
+        /// <summary>The days whose free rewards each player has taken (the player is at the first day).</summary>
+        private readonly Dictionary<int, HashSet<int>> goBackTaken = new Dictionary<int, HashSet<int>>();
+        private const int GoBackCurrentDay = 1;
+
+        private static bool IsGoBackRequest(string cmd, string action) => cmd == "dizhu" && action.StartsWith("go_back_bundle_v2_");
+
+        private static JsonObject GoBackReward(string itemId, long count) => new JsonObject { ["itemId"] = itemId, ["count"] = count, ["pic"] = "", ["desc"] = $"{count} coins", ["tips"] = "" };
+
+        private void AnswerGoBack(string action, JsonNode parameters, JsonObject result, Player player, int userId)
+        {
+            HashSet<int> taken = CardsOf(goBackTaken, userId);
+            result["isOk"] = 1;
+            result["tip"] = "";
+            switch (action)
+            {
+                case "go_back_bundle_v2_info":
+                    result["endTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + GoBackDays * 24 * 3600;
+                    result["showModule"] = "loginReward";
+                    result["redPointState"] = new JsonObject
+                    {
+                        ["homepage"] = 0, ["loginReward"] = taken.Contains(GoBackCurrentDay) ? 0 : 1, ["dailyTask"] = 0, ["privilege"] = 0,
+                    };
+                    break;
+                case "go_back_bundle_v2_login_reward":
+                    result["currentDays"] = GoBackCurrentDay;
+                    result["extraUnlocked"] = 0;
+                    result["extraUnlockProduct"] = GoBackUnlock.id;
+                    result["extraUnlockPrice"] = GoBackUnlock.price;
+                    result["extraUnlockProductName"] = "extra rewards";
+                    result["extraUnlockDiscount"] = 100;
+                    result["loginRewards"] = new JsonArray(Enumerable.Range(1, GoBackDays).Select(day => (JsonNode)new JsonObject
+                    {
+                        ["freeRewards"] = new JsonArray(GoBackReward("user:chip", GoBackDayCoins * day), GoBackReward("user:chip", GoBackDayCoins * day)),
+                        ["extraRewards"] = new JsonArray(GoBackReward("user:chip", 2 * GoBackDayCoins * day), GoBackReward("user:chip", 2 * GoBackDayCoins * day)),
+                    }).ToArray());
+                    result["rewardsGot"] = new JsonArray(Enumerable.Range(1, GoBackDays).Select(day => (JsonNode)new JsonArray(taken.Contains(day) ? 1 : 0, 0)).ToArray());
+                    break;
+                case "go_back_bundle_v2_login_reward_get":
+                case "go_back_bundle_v2_login_reward_get_all":
+                    bool all = action.EndsWith("_all");
+                    int asked = (int?)parameters?["day"] ?? 0;
+                    bool locked = !all && (int?)parameters?["rewardType"] == 1;
+                    var days = Enumerable.Range(1, GoBackCurrentDay).Where(day => (all || day == asked + 1) && !locked && !taken.Contains(day)).ToList();
+                    long coins = days.Sum(day => 2 * GoBackDayCoins * day);
+                    taken.UnionWith(days);
+                    player.chip += coins;
+                    result["isOk"] = days.Count > 0 ? 1 : 0;
+                    result["tip"] = days.Count > 0 ? "" : locked ? GoBackLocked : asked + 1 > GoBackCurrentDay ? GoBackNotReached : GoBackTaken;
+                    result["rewards"] = new JsonArray(days.Select(day => (JsonNode)GoBackReward("user:chip", 2 * GoBackDayCoins * day)).ToArray());
+                    if (days.Count > 0)
+                        Push("update_notify", new JsonObject { ["userId"] = userId, ["changes"] = new JsonArray("udata") });
+                    break;
+            }
+        }
+    }
+}
