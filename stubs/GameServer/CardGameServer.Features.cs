@@ -57,6 +57,8 @@ namespace GameServer
                 AnswerBlindBox(action, parameters, result, player, userId);
             else if (IsActivityRequest(cmd, action))
                 AnswerActivity(action, parameters, result, player, userId);
+            else if (IsBoardRequest(cmd, action))
+                AnswerBoard(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

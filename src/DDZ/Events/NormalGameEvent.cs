@@ -7,8 +7,8 @@ namespace DDZ
     public static class NormalGameEvent
     {
         public const int OnCrushBlockChange = 800001344;
-        public const int ReceiveAcUCollection = 800001345;
-        public const int ReceiveAcUCollectionTabInfo = 800001346;
+        public const int ReceiveAcUCollection = 800000239;
+        public const int ReceiveAcUCollectionTabInfo = 800000238;
         public const int ReceiveCrushWestRoadClick = 800001347;
         public const int ReceiveCrushWestRoadClickNoITemCount = 800001348;
         public const int ReceiveCrushWestRoadCollect = 800001349;
