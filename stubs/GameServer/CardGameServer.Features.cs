@@ -59,6 +59,8 @@ namespace GameServer
                 AnswerActivity(action, parameters, result, player, userId);
             else if (IsBoardRequest(cmd, action))
                 AnswerBoard(action, parameters, result, player, userId);
+            else if (IsSurveyRequest(cmd, action))
+                AnswerSurvey(action, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

@@ -73,6 +73,54 @@ namespace Game.Tests
             Assert.Equal(chips + CardGameServer.RoleShelves[0].coins, FeatureMailTests.Chips());
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's survey icon opens the survey's start with its reward; its start
+        /// button opens the questions; sent with a question unanswered, it is refused with the survey's tip; answered, it is
+        /// sent, the thanks show and the reward is paid; the survey then names no reward, and a second send pays nothing.
+        /// </summary>
+        [Fact]
+        public void TheSurveyIsAnsweredAndSentForItsRewardOnce()
+        {
+            EndgameTests.StartSignedIn();
+            long chips = FeatureMailTests.Chips();
+            PressIcon("surveySystem");
+            UIWenjuanStartView start = null;
+            Assert.True(Engine.RunUntil(() => (start = DDZUIMgr.Instance.GetWindowView<UIWenjuanStartView>()) != null
+                && MonoSingleton<UIWenjuanMgr>.Instance.wenjuanSurveyInfo?.rewards.Count == 1, 5, paced: true));
+            Assert.Equal(CardGameServer.SurveyCoins, MonoSingleton<UIWenjuanMgr>.Instance.wenjuanSurveyInfo.rewards[0].count);
+            FeatureShopTests.Press(start.transform, "btn_startWJ");
+            UIWenjuanView survey = null;
+            Transform questions = null;
+            Assert.True(Engine.RunUntil(() => (survey = DDZUIMgr.Instance.GetWindowView<UIWenjuanView>()) != null
+                && (questions = survey.transform.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == "WenjuanContent")) != null
+                && questions.childCount == CardGameServer.SurveyQuestions.Length, 5, paced: true));
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            questions.GetChild(0).GetComponentsInChildren<Toggle>(true)[1].isOn = true;
+            FeatureShopTests.Press(survey.transform, "btn_submit");
+            Assert.Equal("有题目还未作答，请完成后提交:)", tip);
+            questions.GetChild(1).GetComponentsInChildren<Toggle>(true)[0].isOn = true;
+            FeatureShopTests.Press(survey.transform, "btn_submit");
+            Assert.True(Engine.RunUntil(() => MonoSingleton<UIWenjuanMgr>.Instance.wenjuanDoneInfo != null, 5, paced: true));
+            Assert.True(survey.transform.GetComponentsInChildren<Transform>(true).First(t => t.name == "WenjuanSuccess").gameObject.activeSelf);
+            Assert.Equal(chips + CardGameServer.SurveyCoins, FeatureMailTests.Chips());
+
+            MonoSingleton<UIWenjuanMgr>.Instance.SendWenjuanResult();
+            MonoSingleton<UIWenjuanMgr>.Instance.SendMsgForWenjuanBonus();
+            Assert.True(Engine.RunUntil(() => MonoSingleton<UIWenjuanMgr>.Instance.wenjuanSurveyInfo.rewards.Count == 0, 5, paced: true));
+            Assert.Equal(chips + CardGameServer.SurveyCoins, FeatureMailTests.Chips());
+        }
+
+        /// <summary>The player presses the lobby's activity icon of that name.</summary>
+        internal static void PressIcon(string name)
+        {
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+            LobbyActivityIconSingle icon = null;
+            Assert.True(Engine.RunUntil(() => (icon = lobby.GetComponentsInChildren<LobbyActivityIconSingle>(true).FirstOrDefault(i => i.name == name)) != null, 5, paced: true));
+            icon.GetComponent<Button>().onClick.Invoke();
+        }
+
         /// <summary>The player presses the lobby's bottom-bar button of that name.</summary>
         internal static void PressBottom(string name)
         {

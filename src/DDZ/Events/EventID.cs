@@ -101,7 +101,7 @@ namespace DDZ
         public const int HideNewModeIcon = 800000809;
         public const int HideRoleView = 800000810;
         public const int InitWenjuanBonus = 800000811;
-        public const int InitWenjuanView = 800000812;
+        public const int InitWenjuanView = 43000;
         public const int JIESUAN_BACK_CLICK = 30030;
         public const int JIESUAN_BTNS_CHANGE = 20102;
         public const int JingdianGameWinSuccess = 800000815;
