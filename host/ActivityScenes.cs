@@ -1,5 +1,5 @@
 // The prefabs of the activities behind the lobby's icons and bottom bar, with the parts their code walks: the
-// collection's tab list and its role panel's shelf and tab lists are scroll views with their content, the tab lists'
+// carnival's lists of cells and its daily box's prize slots with the cell they copy (its references); the collection's tab list and its role panel's shelf and tab lists are scroll views with their content, the tab lists'
 // content a button group (its buttons' selection). The references each hands its readers come from the readers
 // (PrefabWiring.cs): a part named here is the one a reader's entry of that name takes.
 using DDZ;
@@ -13,7 +13,25 @@ namespace Host
         static partial void RegisterActivities()
         {
             // The board's scrolling notice bar is a UI object, which it sizes.
-            Engine.Prefabs["UIBulletinActivityView"] = root => root.transform.Find("ContentRoot/ledBg").gameObject.AddComponent<RectTransform>();
+            Engine.Prefabs["UIBulletinActivity"] = root => root.transform.Find("ContentRoot/ledBg").gameObject.AddComponent<RectTransform>();
+            // The carnival's lists: the sign-in's rows (free and supreme), the challenges' and the gift packs'.
+            Engine.Prefabs["UICommonActivity"] = root =>
+            {
+                Transform contents = root.transform.Find("ContentRoot/contents");
+                CellList<UICarnivalSignInItem>(contents, "signin/rewards/normal", "signin_item");
+                CellList<UICarnivalSignInSupremeItem>(contents, "signin/rewards/supreme", "signin_supreme_item");
+                CellList<UICarnivalChallengeItem>(contents, "challenge/rewards/normal", "challenge_item");
+                // The daily box's prize slots, read by position.
+                Transform slots = contents.Find("dailyBox/m_rewardsContent").gameObject.AddComponent<RectTransform>();
+                for (int i = 0; i < 4; i++) slots.Find("slot" + i);
+                // The prize cell the slots copy: its picture, its count and its two effects (stop, flicker).
+                Transform prize = contents.Find("dailyBox/m_rewardItem");
+                prize.gameObject.AddComponent<UIRuntimeComponents>().m_objects = new Object[]
+                {
+                    prize.Find("pic").gameObject.AddComponent<DDZ.UI.URLRawImage>(), prize.Find("num").gameObject.AddComponent<UnityEngine.UI.Text>(),
+                    prize.Find("stop").gameObject.AddComponent<Animator>(), prize.Find("flicker").gameObject.AddComponent<Animator>(),
+                };
+            };
             Engine.Prefabs["UICollectionView"] = root =>
             {
                 ScrollContent(root.transform, "m_tabBtnList_MScrollView", true);
@@ -21,6 +39,19 @@ namespace Host
                 ScrollContent(role, "MScrollView0", false);
                 ScrollContent(role, "MScrollView2", true);
             };
+        }
+
+        /// <summary>A list of cells (EnhancedScroller) at path under root, with its viewport and its template cell of that kind, sized.</summary>
+        static void CellList<T>(Transform root, string path, string cell) where T : Component
+        {
+            Transform list = root.Find(path);
+            var scroll = list.GetComponent<UnityEngine.UI.ScrollRect>() ?? list.gameObject.AddComponent<UnityEngine.UI.ScrollRect>();
+            scroll.viewport = (RectTransform)new GameObject("Viewport", typeof(RectTransform)).transform;
+            scroll.viewport.SetParent(list, false);
+            scroll.viewport.sizeDelta = new Vector2(600, 700);
+            Transform template = list.Find(cell);
+            (template.GetComponent<RectTransform>() ?? template.gameObject.AddComponent<RectTransform>()).sizeDelta = new Vector2(600, 100);
+            if (template.GetComponent<T>() == null) template.gameObject.AddComponent<T>();
         }
 
         /// <summary>A scroll view of that name under parent, with its content (a button group where its cells are tabs).</summary>

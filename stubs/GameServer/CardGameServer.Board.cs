@@ -17,6 +17,7 @@ namespace GameServer
         public static readonly (string actId, string typeId, string desc)[] BoardActivities =
         {
             ("wenjuandiaocha", "ddz.act.wenjuandiaocha", "Survey"),
+            ("carnival", "ddz.act.wx.carnival", "Carnival"),
             ("treasure", "ddz.act.treasure", "Dragon palace"),
         };
 

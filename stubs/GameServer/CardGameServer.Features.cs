@@ -61,6 +61,8 @@ namespace GameServer
                 AnswerBoard(action, parameters, result, player, userId);
             else if (IsSurveyRequest(cmd, action))
                 AnswerSurvey(action, result, player, userId);
+            else if (IsCarnivalRequest(cmd, action))
+                AnswerCarnival(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

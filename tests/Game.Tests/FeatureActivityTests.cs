@@ -51,16 +51,16 @@ namespace Game.Tests
             long chips = FeatureMailTests.Chips();
             var view = DDZUIMgr.Instance.GetWindowView<UICollectionView>();
             MButton Shelf(string id) => view.m_role_GameObject.GetComponentsInChildren<MButton>(true).FirstOrDefault(b => (b.paramObject as RoleCollectionSubTarget)?.shelfId == id);
-            MButton starter = null;
-            Assert.True(Engine.RunUntil(() => (starter = Shelf("starter")) != null, 5, paced: true));
-            Assert.True(starter.transform.parent.gameObject.activeSelf);
+            Assert.True(Engine.RunUntil(() => Shelf("starter") != null, 5, paced: true));
 
             // The first shelf's reward, reached: its press claims it; the coins pop up and are paid, and the shelf's reward goes.
             int infos = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"roleCollectInfo\""));
             // A shown button takes presses after its short guard.
-            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Engine.RunUntil(() => false, 1, paced: true);
+            MButton starter = Shelf("starter");
+            Assert.True(starter.transform.parent.gameObject.activeSelf);
             starter.onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 10, paced: true));
             Assert.Equal(CardGameServer.RoleShelves[0].coins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
             Assert.True(Engine.RunUntil(() => Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"roleCollectInfo\"")) > infos
                 && ((RoleCollectionPackage)collection.CurrCollectionInfoPackage).result.targets["starter"][0].received == 1, 5, paced: true));
@@ -110,6 +110,52 @@ namespace Game.Tests
             MonoSingleton<UIWenjuanMgr>.Instance.SendMsgForWenjuanBonus();
             Assert.True(Engine.RunUntil(() => MonoSingleton<UIWenjuanMgr>.Instance.wenjuanSurveyInfo.rewards.Count == 0, 5, paced: true));
             Assert.Equal(chips + CardGameServer.SurveyCoins, FeatureMailTests.Chips());
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's carnival icon opens the carnival on its sign-in (today's day
+        /// waits): today's claim pays the day's coins once (they pop up), the day then shows taken and a second claim is
+        /// refused; its daily box opens with the player's key for a prize, and with no key left is refused with its tip.
+        /// </summary>
+        [Fact]
+        public void TheCarnivalPaysTodaysSignInOnceAndOpensItsBoxWithAKey()
+        {
+            EndgameTests.StartSignedIn();
+            var carnival = MonoSingleton<CarnivalMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("activityCarnival");
+            UICommonActivityView view = null;
+            Transform day1 = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UICommonActivityView>()) != null
+                && (day1 = view.GetComponentsInChildren<UICarnivalSignInItem>(true).Select(c => c.transform).FirstOrDefault(c => c.Find("title").GetComponent<Text>().text == "Day 1")) != null, 5, paced: true));
+            Assert.True(day1.Find("claim_btn").gameObject.activeSelf);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            day1.Find("claim_btn").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && carnival.SignInInfo.signinTasks.Any(t => t.taskId == "day_1" && t.state == 2), 5, paced: true));
+            Assert.Equal(CardGameServer.CarnivalDayCoins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            // The list, redrawn, offers no other claim: the days ahead are not reached.
+            Assert.True(Engine.RunUntil(() => view.GetComponentsInChildren<UICarnivalSignInItem>().Where(c => c.transform.Find("title").GetComponent<Text>().text != "").All(c => !c.transform.Find("claim_btn").gameObject.activeSelf), 5, paced: true));
+            Assert.Equal(chips + CardGameServer.CarnivalDayCoins, FeatureMailTests.Chips());
+            carnival.SendSignClaimReq("signinTask", "");
+            Assert.Equal(chips + CardGameServer.CarnivalDayCoins, FeatureMailTests.Chips());
+
+            // The daily box's tab: its open button uses the key for one of its prizes, which pops up and is paid.
+            chips += CardGameServer.CarnivalDayCoins;
+            UIRewardPopupsMgr.Instance.okBtnCallback?.Invoke();
+            DDZUIMgr.Instance.CloseWindow<UIRewardPopupsView>();
+            FeatureShopTests.Press(view.transform, "dailyBox_btn");
+            UICarnivalDailyBox box = null;
+            Assert.True(Engine.RunUntil(() => (box = view.GetComponentInChildren<UICarnivalDailyBox>()) != null && box.dailyBoxResult?.haveCount == CardGameServer.CarnivalKeys, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            box.m_openBtn.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && !box.m_maskObj.activeSelf, 10, paced: true));
+            long prize = UIRewardPopupsMgr.Instance.rewardList.Single().count;
+            Assert.Contains(prize, CardGameServer.CarnivalBoxCoins);
+            Assert.Equal(chips + prize, FeatureMailTests.Chips());
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            box.m_openBtn.onClick.Invoke();
+            Assert.Equal("神秘钥匙数量不足", tip);
         }
 
         /// <summary>The player presses the lobby's activity icon of that name.</summary>

@@ -301,10 +301,10 @@ namespace DDZ
         public const int OnChatConfig = 3090;
         public const int OnMyOperatingCantAffordChange = 800001011;
         public const int OnMyPlayerOperateTimeOver = 800001012;
-        public const int OnReceiveCarnvalInfoMsg = 800001013;
+        public const int OnReceiveCarnvalInfoMsg = 800001016;
         public const int OnRefreshBindPhoneReward = 800001014;
-        public const int OnRefreshCarnivalContentUI = 800001015;
-        public const int OnRefreshCarnvalTabRedUI = 800001016;
+        public const int OnRefreshCarnivalContentUI = 800001509;
+        public const int OnRefreshCarnvalTabRedUI = 800001508;
         public const int OnRefreshDailyBoxContentUI = 44100;
         public const int OnRefreshDailyBoxOpenAnimUI = 44101;
         public const int OpenStoreInGame = 800001019;
