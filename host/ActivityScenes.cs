@@ -2,9 +2,11 @@
 // carnival's lists of cells and its daily box's prize slots with the cell they copy (its references); the collection's tab list and its role panel's shelf and tab lists are scroll views with their content, the tab lists'
 // content a button group (its buttons' selection). The references each hands its readers come from the readers
 // (PrefabWiring.cs): a part named here is the one a reader's entry of that name takes.
+using System.Linq;
 using DDZ;
 using DDZ.UI;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -25,12 +27,18 @@ namespace Host
                 Transform slots = contents.Find("dailyBox/m_rewardsContent").gameObject.AddComponent<RectTransform>();
                 for (int i = 0; i < 4; i++) slots.Find("slot" + i);
                 // The prize cell the slots copy: its picture, its count and its two effects (stop, flicker).
-                Transform prize = contents.Find("dailyBox/m_rewardItem");
-                prize.gameObject.AddComponent<UIRuntimeComponents>().m_objects = new Object[]
+                Parts(contents.Find("dailyBox/m_rewardItem"), ("pic", typeof(URLRawImage)), ("num", typeof(Text)), ("stop", typeof(Animator)), ("flicker", typeof(Animator)));
+            };
+            // The exclusive sign-in's days, each with its parts (its mark for today, its taken mark, three rewards, its text).
+            Engine.Prefabs["UIDaldalinSignInView"] = root =>
+            {
+                Transform days = root.transform.Find("m_ui_content_RectTransform").gameObject.AddComponent<RectTransform>();
+                for (int i = 0; i < 3; i++)
                 {
-                    prize.Find("pic").gameObject.AddComponent<DDZ.UI.URLRawImage>(), prize.Find("num").gameObject.AddComponent<UnityEngine.UI.Text>(),
-                    prize.Find("stop").gameObject.AddComponent<Animator>(), prize.Find("flicker").gameObject.AddComponent<Animator>(),
-                };
+                    Transform day = days.Find("day" + i);
+                    day.gameObject.AddComponent<CanvasGroup>();
+                    Parts(day, ("unChecked", typeof(GameObject)), ("select", typeof(GameObject)), ("item1", typeof(Image)), ("item2", typeof(Image)), ("item3", typeof(Image)), ("btnText", typeof(Text)));
+                }
             };
             Engine.Prefabs["UICollectionView"] = root =>
             {
@@ -52,6 +60,13 @@ namespace Host
             Transform template = list.Find(cell);
             (template.GetComponent<RectTransform>() ?? template.gameObject.AddComponent<RectTransform>()).sizeDelta = new Vector2(600, 100);
             if (template.GetComponent<T>() == null) template.gameObject.AddComponent<T>();
+        }
+
+        /// <summary>A prefab's part that reads its own references (UIRuntimeComponents) from where its copies are used: its children of those names and kinds, in order.</summary>
+        static void Parts(Transform part, params (string name, System.Type type)[] children)
+        {
+            part.gameObject.AddComponent<UIRuntimeComponents>().m_objects = children.Select(c => c.type == typeof(GameObject)
+                ? (Object)part.Find(c.name).gameObject : part.Find(c.name).gameObject.AddComponent(c.type)).ToArray();
         }
 
         /// <summary>A scroll view of that name under parent, with its content (a button group where its cells are tabs).</summary>

@@ -63,6 +63,8 @@ namespace GameServer
                 AnswerSurvey(action, result, player, userId);
             else if (IsCarnivalRequest(cmd, action))
                 AnswerCarnival(action, parameters, result, player, userId);
+            else if (IsExclusiveSignInRequest(cmd, action))
+                AnswerExclusiveSignIn(action, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

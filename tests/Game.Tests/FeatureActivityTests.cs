@@ -158,6 +158,35 @@ namespace Game.Tests
             Assert.Equal("神秘钥匙数量不足", tip);
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's exclusive sign-in icon opens its days on the first, today's;
+        /// its press pays the day's coins (they pop up) and marks it taken; the next day's press, the same day, is refused
+        /// with the server's message.
+        /// </summary>
+        [Fact]
+        public void TheExclusiveSignInPaysTodaysDayOnce()
+        {
+            EndgameTests.StartSignedIn();
+            long chips = FeatureMailTests.Chips();
+            PressIcon("exclusiveSignIn");
+            UIDaldalinSignInView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIDaldalinSignInView>()) != null && view.gameObject.activeInHierarchy, 5, paced: true));
+            Transform first = view.m_ui_content_RectTransform.GetChild(0);
+            Assert.True(first.Find("unChecked").gameObject.activeSelf);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            view.m_ui_daily_info1_MButton.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && first.Find("select").gameObject.activeSelf, 5, paced: true));
+            Assert.Equal(CardGameServer.ExclusiveSignInCoins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.False(first.Find("unChecked").gameObject.activeSelf);
+            Assert.Equal(chips + CardGameServer.ExclusiveSignInCoins, FeatureMailTests.Chips());
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            view.m_ui_daily_info2_MButton.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => tip == CardGameServer.ExclusiveSignInTaken, 5, paced: true));
+            Assert.Equal(chips + CardGameServer.ExclusiveSignInCoins, FeatureMailTests.Chips());
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         internal static void PressIcon(string name)
         {

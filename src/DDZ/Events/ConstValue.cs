@@ -15,7 +15,7 @@ namespace DDZ
         }
         public static class DaldalinSignInEvt
         {
-            public const int UPDATE_EXCLUSIVESIGNIN_STATE = 800000039;
+            public const int UPDATE_EXCLUSIVESIGNIN_STATE = 303201;
         }
         public static class LobbyEvt
         {
