@@ -65,6 +65,8 @@ namespace GameServer
                 AnswerCarnival(action, parameters, result, player, userId);
             else if (IsExclusiveSignInRequest(cmd, action))
                 AnswerExclusiveSignIn(action, result, player, userId);
+            else if (IsYearCollectRequest(cmd, action))
+                AnswerYearCollect(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

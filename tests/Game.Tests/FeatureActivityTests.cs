@@ -187,6 +187,51 @@ namespace Game.Tests
             Assert.Equal(chips + CardGameServer.ExclusiveSignInCoins, FeatureMailTests.Chips());
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's year collection icon opens the puzzle; a locked cell's exchange,
+        /// confirmed, takes the player's piece and the cell shows held; the first milestone, reached, pays its coins once (a
+        /// second claim is refused with the server's message); a second cell's exchange, with no piece left, is refused.
+        /// </summary>
+        [Fact]
+        public void TheYearCollectionExchangesAPieceAndPaysAMilestoneOnce()
+        {
+            EndgameTests.StartSignedIn();
+            var puzzle = Singleton<UIPuzzleMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("yearCollect");
+            UIPuzzleView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIPuzzleView>()) != null && view.m_list_MScrollView.transform.GetComponentsInChildren<UIRuntimeComponents>().Length >= CardGameServer.YearCollectCells, 5, paced: true));
+            // A cell's parts: its exchange button is its fourth; the exchange window's confirm is its ninth.
+            MButton Part(UIRuntimeComponents list, int index) => (MButton)list.m_objects[index];
+            UIRuntimeComponents Cell(int i) => view.m_list_MScrollView.transform.GetComponentsInChildren<UIRuntimeComponents>().Where(c => c.gameObject != view.m_list_MScrollView.gameObject).ElementAt(i);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Part(Cell(0), 3).onClick.Invoke();
+            Assert.True(view.m_exchange_GameObject.activeSelf);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Part(view.m_exchange_GameObject.GetComponent<UIRuntimeComponents>(), 8).onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => puzzle.PuzzleInfoResult.puzzle[0].isHave && puzzle.PuzzleInfoResult.pieceCount == 0, 5, paced: true));
+            Assert.Equal(1, puzzle.GetHavePuzzleCount());
+
+            // The first milestone's button, once the new cell's fly-in is over.
+            MButton first = view.m_progressReward1_GameObject.GetComponent<MButton>();
+            Assert.True(Engine.RunUntil(() => puzzle.PuzzleInfoResult.process[0].state == 1, 5, paced: true));
+            Engine.RunUntil(() => false, 3, paced: true);
+            first.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && puzzle.PuzzleInfoResult.process[0].state == 2, 5, paced: true));
+            Assert.Equal(CardGameServer.YearCollectMilestones[0].coins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.Equal(chips + CardGameServer.YearCollectMilestones[0].coins, FeatureMailTests.Chips());
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            puzzle.SendReqGetProgressReward(CardGameServer.YearCollectMilestones[0].needCount);
+            Assert.True(Engine.RunUntil(() => tip == CardGameServer.YearCollectNotReached, 5, paced: true));
+
+            Part(Cell(1), 3).onClick.Invoke();
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Part(view.m_exchange_GameObject.GetComponent<UIRuntimeComponents>(), 8).onClick.Invoke();
+            Assert.Equal("道具不足！请前往对局获取", tip);
+            Assert.Equal(chips + CardGameServer.YearCollectMilestones[0].coins, FeatureMailTests.Chips());
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         internal static void PressIcon(string name)
         {

@@ -216,8 +216,8 @@ namespace DDZ
         public const int UI_TASK_REFRESH_MIN_UI = 41920;
         public const int UI_VIDEOGAMEWIN_REFRESH = 800001068;
         public const int UPDATE_EVERYONE_MY_DECORATION = 4206;
-        public const int UPDATE_PUZZLE_INFO = 400030;
-        public const int UPDATE_PUZZLE_PROCESS = 800000915;
+        public const int UPDATE_PUZZLE_INFO = 403900;
+        public const int UPDATE_PUZZLE_PROCESS = 403901;
         public const int UPDATE_ROLE_DETAIL = 800000916;
         public const int UPDATE_RUCHANGKA = 3003;
         public const int UPDATE_SHOW_CARD_SIZE_BTN = 800000917;
