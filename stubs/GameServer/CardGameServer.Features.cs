@@ -67,6 +67,8 @@ namespace GameServer
                 AnswerExclusiveSignIn(action, result, player, userId);
             else if (IsYearCollectRequest(cmd, action))
                 AnswerYearCollect(action, parameters, result, player, userId);
+            else if (IsLuckyEggRequest(cmd, action))
+                AnswerLuckyEgg(action, parameters, result);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

@@ -232,6 +232,26 @@ namespace Game.Tests
             Assert.Equal(chips + CardGameServer.YearCollectMilestones[0].coins, FeatureMailTests.Chips());
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's lucky egg icon opens the eggs with their pack unbought (billing
+        /// answers unpaid); an egg's press is refused with the server's message.
+        /// </summary>
+        [Fact]
+        public void TheLuckyEggRefusesABreakWithoutItsPack()
+        {
+            EndgameTests.StartSignedIn();
+            PressIcon("luckyEgg");
+            UILuckyEggView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UILuckyEggView>()) != null && view.gameObject.activeInHierarchy, 5, paced: true));
+            Assert.False(MonoSingleton<LuckyEggManager>.Instance.LuckyEggInfo.haveBuy);
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            view.GetComponentsInChildren<MButton>(true).First(b => b.name == "Egg0").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => tip == CardGameServer.LuckyEggUnbought, 5, paced: true));
+            Assert.Null(MonoSingleton<LuckyEggManager>.Instance.LuckyEggRewardResult);
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         internal static void PressIcon(string name)
         {
