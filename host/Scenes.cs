@@ -62,6 +62,7 @@ namespace Host
             RegisterFeatures();
             RegisterLandlordTables();
             RegisterGiftPacks();
+            RegisterActivities();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>

@@ -57,6 +57,18 @@ namespace GameServer
                 AnswerBlindBox(action, parameters, result, player, userId);
             else if (IsActivityRequest(cmd, action))
                 AnswerActivity(action, parameters, result, player, userId);
+            else if (IsBoardRequest(cmd, action))
+                AnswerBoard(action, parameters, result, player, userId);
+            else if (IsSurveyRequest(cmd, action))
+                AnswerSurvey(action, result, player, userId);
+            else if (IsCarnivalRequest(cmd, action))
+                AnswerCarnival(action, parameters, result, player, userId);
+            else if (IsExclusiveSignInRequest(cmd, action))
+                AnswerExclusiveSignIn(action, result, player, userId);
+            else if (IsYearCollectRequest(cmd, action))
+                AnswerYearCollect(action, parameters, result, player, userId);
+            else if (IsLuckyEggRequest(cmd, action))
+                AnswerLuckyEgg(action, parameters, result);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

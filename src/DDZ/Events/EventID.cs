@@ -101,7 +101,7 @@ namespace DDZ
         public const int HideNewModeIcon = 800000809;
         public const int HideRoleView = 800000810;
         public const int InitWenjuanBonus = 800000811;
-        public const int InitWenjuanView = 800000812;
+        public const int InitWenjuanView = 43000;
         public const int JIESUAN_BACK_CLICK = 30030;
         public const int JIESUAN_BTNS_CHANGE = 20102;
         public const int JingdianGameWinSuccess = 800000815;
@@ -216,8 +216,8 @@ namespace DDZ
         public const int UI_TASK_REFRESH_MIN_UI = 41920;
         public const int UI_VIDEOGAMEWIN_REFRESH = 800001068;
         public const int UPDATE_EVERYONE_MY_DECORATION = 4206;
-        public const int UPDATE_PUZZLE_INFO = 400030;
-        public const int UPDATE_PUZZLE_PROCESS = 800000915;
+        public const int UPDATE_PUZZLE_INFO = 403900;
+        public const int UPDATE_PUZZLE_PROCESS = 403901;
         public const int UPDATE_ROLE_DETAIL = 800000916;
         public const int UPDATE_RUCHANGKA = 3003;
         public const int UPDATE_SHOW_CARD_SIZE_BTN = 800000917;
@@ -301,10 +301,10 @@ namespace DDZ
         public const int OnChatConfig = 3090;
         public const int OnMyOperatingCantAffordChange = 800001011;
         public const int OnMyPlayerOperateTimeOver = 800001012;
-        public const int OnReceiveCarnvalInfoMsg = 800001013;
+        public const int OnReceiveCarnvalInfoMsg = 800001016;
         public const int OnRefreshBindPhoneReward = 800001014;
-        public const int OnRefreshCarnivalContentUI = 800001015;
-        public const int OnRefreshCarnvalTabRedUI = 800001016;
+        public const int OnRefreshCarnivalContentUI = 800001509;
+        public const int OnRefreshCarnvalTabRedUI = 800001508;
         public const int OnRefreshDailyBoxContentUI = 44100;
         public const int OnRefreshDailyBoxOpenAnimUI = 44101;
         public const int OpenStoreInGame = 800001019;

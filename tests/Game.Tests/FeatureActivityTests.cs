@@ -1,0 +1,273 @@
+using System.Linq;
+using DDZ;
+using DDZ.UI;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class FeatureActivityTests : EngineTest
+    {
+
+        /// <summary>
+        /// From the card games' start, signed in: the bottom bar's activity button opens the board with the server's activities
+        /// and notices as its tabs; the first notice's text is asked for and shown, and a second notice tab shows its own.
+        /// </summary>
+        [Fact]
+        public void TheBoardShowsTheServersActivitiesAndNotices()
+        {
+            EndgameTests.StartSignedIn();
+            PressBottom("btn_activity");
+            UIBulletinActivityView board = null;
+            Assert.True(Engine.RunUntil(() => (board = DDZUIMgr.Instance.GetWindowView<UIBulletinActivityView>()) != null && board.gameObject.activeInHierarchy, 5, paced: true));
+            Transform notices = board.transform.Find("ContentRoot/Bulletin/bulletinList/Viewport/itemPanel");
+            Transform activities = board.transform.Find("ContentRoot/Activity/activityList/Viewport/itemPanel");
+            Text title = board.transform.Find("ContentRoot/Bulletin/bulletinScrollView/title/wenzi").GetComponent<Text>();
+            Text content = board.transform.Find("ContentRoot/Bulletin/bulletinScrollView/Viewport/Content").GetComponent<Text>();
+            Assert.True(Engine.RunUntil(() => content.text == CardGameServer.BoardNotices[0].content, 5, paced: true));
+            Assert.Equal(CardGameServer.BoardNotices[0].desc, title.text);
+            Assert.Equal(CardGameServer.BoardNotices.Length, notices.childCount);
+            Assert.Equal(CardGameServer.BoardActivities.Select(a => a.actId), Enumerable.Range(0, activities.childCount).Select(i => activities.GetChild(i).name));
+
+            FeatureShopTests.Press(board.transform, "btn_bulletin");
+            notices.GetChild(1).GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => content.text == CardGameServer.BoardNotices[1].content, 5, paced: true));
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the bottom bar's collect button opens the collection on its roles tab; the
+        /// first shelf, whose roles the player owns, is claimed (its coins pop up and are paid) and its reward goes; the second,
+        /// not reached, shows no claim, and its claim, sent anyway, is refused, as is the first's again.
+        /// </summary>
+        [Fact]
+        public void TheCollectionPaysAShelfReachedOnceAndRefusesOneNotReached()
+        {
+            EndgameTests.StartSignedIn();
+            var collection = Singleton<UICollectionMgr>.Instance;
+            PressBottom("btn_collect");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UICollectionView>() && collection.CurrCollectionInfoTab == "roleCollectInfo", 5, paced: true));
+            long chips = FeatureMailTests.Chips();
+            var view = DDZUIMgr.Instance.GetWindowView<UICollectionView>();
+            MButton Shelf(string id) => view.m_role_GameObject.GetComponentsInChildren<MButton>(true).FirstOrDefault(b => (b.paramObject as RoleCollectionSubTarget)?.shelfId == id);
+            Assert.True(Engine.RunUntil(() => Shelf("starter") != null, 5, paced: true));
+
+            // The first shelf's reward, reached: its press claims it; the coins pop up and are paid, and the shelf's reward goes.
+            int infos = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"roleCollectInfo\""));
+            // A shown button takes presses after its short guard.
+            Engine.RunUntil(() => false, 1, paced: true);
+            MButton starter = Shelf("starter");
+            Assert.True(starter.transform.parent.gameObject.activeSelf);
+            starter.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 10, paced: true));
+            Assert.Equal(CardGameServer.RoleShelves[0].coins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.True(Engine.RunUntil(() => Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"roleCollectInfo\"")) > infos
+                && ((RoleCollectionPackage)collection.CurrCollectionInfoPackage).result.targets["starter"][0].received == 1, 5, paced: true));
+            Assert.Equal(chips + CardGameServer.RoleShelves[0].coins, FeatureMailTests.Chips());
+
+            // The second, not reached, offers no claim; its claim, sent anyway, and the first's again are refused.
+            Assert.Equal(0, ((RoleCollectionPackage)collection.CurrCollectionInfoPackage).result.targets["classic"][0].redPoint);
+            collection.SendReqRoleSingleReward("classic", 1);
+            collection.SendReqRoleSingleReward("starter", 1);
+            Assert.Equal(chips + CardGameServer.RoleShelves[0].coins, FeatureMailTests.Chips());
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's survey icon opens the survey's start with its reward; its start
+        /// button opens the questions; sent with a question unanswered, it is refused with the survey's tip; answered, it is
+        /// sent, the thanks show and the reward is paid; the survey then names no reward, and a second send pays nothing.
+        /// </summary>
+        [Fact]
+        public void TheSurveyIsAnsweredAndSentForItsRewardOnce()
+        {
+            EndgameTests.StartSignedIn();
+            long chips = FeatureMailTests.Chips();
+            PressIcon("surveySystem");
+            UIWenjuanStartView start = null;
+            Assert.True(Engine.RunUntil(() => (start = DDZUIMgr.Instance.GetWindowView<UIWenjuanStartView>()) != null
+                && MonoSingleton<UIWenjuanMgr>.Instance.wenjuanSurveyInfo?.rewards.Count == 1, 5, paced: true));
+            Assert.Equal(CardGameServer.SurveyCoins, MonoSingleton<UIWenjuanMgr>.Instance.wenjuanSurveyInfo.rewards[0].count);
+            FeatureShopTests.Press(start.transform, "btn_startWJ");
+            UIWenjuanView survey = null;
+            Transform questions = null;
+            Assert.True(Engine.RunUntil(() => (survey = DDZUIMgr.Instance.GetWindowView<UIWenjuanView>()) != null
+                && (questions = survey.transform.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == "WenjuanContent")) != null
+                && questions.childCount == CardGameServer.SurveyQuestions.Length, 5, paced: true));
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            questions.GetChild(0).GetComponentsInChildren<Toggle>(true)[1].isOn = true;
+            FeatureShopTests.Press(survey.transform, "btn_submit");
+            Assert.Equal("有题目还未作答，请完成后提交:)", tip);
+            questions.GetChild(1).GetComponentsInChildren<Toggle>(true)[0].isOn = true;
+            FeatureShopTests.Press(survey.transform, "btn_submit");
+            Assert.True(Engine.RunUntil(() => MonoSingleton<UIWenjuanMgr>.Instance.wenjuanDoneInfo != null, 5, paced: true));
+            Assert.True(survey.transform.GetComponentsInChildren<Transform>(true).First(t => t.name == "WenjuanSuccess").gameObject.activeSelf);
+            Assert.Equal(chips + CardGameServer.SurveyCoins, FeatureMailTests.Chips());
+
+            MonoSingleton<UIWenjuanMgr>.Instance.SendWenjuanResult();
+            MonoSingleton<UIWenjuanMgr>.Instance.SendMsgForWenjuanBonus();
+            Assert.True(Engine.RunUntil(() => MonoSingleton<UIWenjuanMgr>.Instance.wenjuanSurveyInfo.rewards.Count == 0, 5, paced: true));
+            Assert.Equal(chips + CardGameServer.SurveyCoins, FeatureMailTests.Chips());
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's carnival icon opens the carnival on its sign-in (today's day
+        /// waits): today's claim pays the day's coins once (they pop up), the day then shows taken and a second claim is
+        /// refused; its daily box opens with the player's key for a prize, and with no key left is refused with its tip.
+        /// </summary>
+        [Fact]
+        public void TheCarnivalPaysTodaysSignInOnceAndOpensItsBoxWithAKey()
+        {
+            EndgameTests.StartSignedIn();
+            var carnival = MonoSingleton<CarnivalMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("activityCarnival");
+            UICommonActivityView view = null;
+            Transform day1 = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UICommonActivityView>()) != null
+                && (day1 = view.GetComponentsInChildren<UICarnivalSignInItem>(true).Select(c => c.transform).FirstOrDefault(c => c.Find("title").GetComponent<Text>().text == "Day 1")) != null, 5, paced: true));
+            Assert.True(day1.Find("claim_btn").gameObject.activeSelf);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            day1.Find("claim_btn").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && carnival.SignInInfo.signinTasks.Any(t => t.taskId == "day_1" && t.state == 2), 5, paced: true));
+            Assert.Equal(CardGameServer.CarnivalDayCoins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            // The list, redrawn, offers no other claim: the days ahead are not reached.
+            Assert.True(Engine.RunUntil(() => view.GetComponentsInChildren<UICarnivalSignInItem>().Where(c => c.transform.Find("title").GetComponent<Text>().text != "").All(c => !c.transform.Find("claim_btn").gameObject.activeSelf), 5, paced: true));
+            Assert.Equal(chips + CardGameServer.CarnivalDayCoins, FeatureMailTests.Chips());
+            carnival.SendSignClaimReq("signinTask", "");
+            Assert.Equal(chips + CardGameServer.CarnivalDayCoins, FeatureMailTests.Chips());
+
+            // The daily box's tab: its open button uses the key for one of its prizes, which pops up and is paid.
+            chips += CardGameServer.CarnivalDayCoins;
+            UIRewardPopupsMgr.Instance.okBtnCallback?.Invoke();
+            DDZUIMgr.Instance.CloseWindow<UIRewardPopupsView>();
+            FeatureShopTests.Press(view.transform, "dailyBox_btn");
+            UICarnivalDailyBox box = null;
+            Assert.True(Engine.RunUntil(() => (box = view.GetComponentInChildren<UICarnivalDailyBox>()) != null && box.dailyBoxResult?.haveCount == CardGameServer.CarnivalKeys, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            box.m_openBtn.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && !box.m_maskObj.activeSelf, 10, paced: true));
+            long prize = UIRewardPopupsMgr.Instance.rewardList.Single().count;
+            Assert.Contains(prize, CardGameServer.CarnivalBoxCoins);
+            Assert.Equal(chips + prize, FeatureMailTests.Chips());
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            box.m_openBtn.onClick.Invoke();
+            Assert.Equal("神秘钥匙数量不足", tip);
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's exclusive sign-in icon opens its days on the first, today's;
+        /// its press pays the day's coins (they pop up) and marks it taken; the next day's press, the same day, is refused
+        /// with the server's message.
+        /// </summary>
+        [Fact]
+        public void TheExclusiveSignInPaysTodaysDayOnce()
+        {
+            EndgameTests.StartSignedIn();
+            long chips = FeatureMailTests.Chips();
+            PressIcon("exclusiveSignIn");
+            UIDaldalinSignInView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIDaldalinSignInView>()) != null && view.gameObject.activeInHierarchy, 5, paced: true));
+            Transform first = view.m_ui_content_RectTransform.GetChild(0);
+            Assert.True(first.Find("unChecked").gameObject.activeSelf);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            view.m_ui_daily_info1_MButton.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && first.Find("select").gameObject.activeSelf, 5, paced: true));
+            Assert.Equal(CardGameServer.ExclusiveSignInCoins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.False(first.Find("unChecked").gameObject.activeSelf);
+            Assert.Equal(chips + CardGameServer.ExclusiveSignInCoins, FeatureMailTests.Chips());
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            view.m_ui_daily_info2_MButton.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => tip == CardGameServer.ExclusiveSignInTaken, 5, paced: true));
+            Assert.Equal(chips + CardGameServer.ExclusiveSignInCoins, FeatureMailTests.Chips());
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's year collection icon opens the puzzle; a locked cell's exchange,
+        /// confirmed, takes the player's piece and the cell shows held; the first milestone, reached, pays its coins once (a
+        /// second claim is refused with the server's message); a second cell's exchange, with no piece left, is refused.
+        /// </summary>
+        [Fact]
+        public void TheYearCollectionExchangesAPieceAndPaysAMilestoneOnce()
+        {
+            EndgameTests.StartSignedIn();
+            var puzzle = Singleton<UIPuzzleMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("yearCollect");
+            UIPuzzleView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIPuzzleView>()) != null && view.m_list_MScrollView.transform.GetComponentsInChildren<UIRuntimeComponents>().Length >= CardGameServer.YearCollectCells, 5, paced: true));
+            // A cell's parts: its exchange button is its fourth; the exchange window's confirm is its ninth.
+            MButton Part(UIRuntimeComponents list, int index) => (MButton)list.m_objects[index];
+            UIRuntimeComponents Cell(int i) => view.m_list_MScrollView.transform.GetComponentsInChildren<UIRuntimeComponents>().Where(c => c.gameObject != view.m_list_MScrollView.gameObject).ElementAt(i);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Part(Cell(0), 3).onClick.Invoke();
+            Assert.True(view.m_exchange_GameObject.activeSelf);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Part(view.m_exchange_GameObject.GetComponent<UIRuntimeComponents>(), 8).onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => puzzle.PuzzleInfoResult.puzzle[0].isHave && puzzle.PuzzleInfoResult.pieceCount == 0, 5, paced: true));
+            Assert.Equal(1, puzzle.GetHavePuzzleCount());
+
+            // The first milestone's button, once the new cell's fly-in is over.
+            MButton first = view.m_progressReward1_GameObject.GetComponent<MButton>();
+            Assert.True(Engine.RunUntil(() => puzzle.PuzzleInfoResult.process[0].state == 1, 5, paced: true));
+            Engine.RunUntil(() => false, 3, paced: true);
+            first.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && puzzle.PuzzleInfoResult.process[0].state == 2, 5, paced: true));
+            Assert.Equal(CardGameServer.YearCollectMilestones[0].coins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.Equal(chips + CardGameServer.YearCollectMilestones[0].coins, FeatureMailTests.Chips());
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            puzzle.SendReqGetProgressReward(CardGameServer.YearCollectMilestones[0].needCount);
+            Assert.True(Engine.RunUntil(() => tip == CardGameServer.YearCollectNotReached, 5, paced: true));
+
+            Part(Cell(1), 3).onClick.Invoke();
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Part(view.m_exchange_GameObject.GetComponent<UIRuntimeComponents>(), 8).onClick.Invoke();
+            Assert.Equal("道具不足！请前往对局获取", tip);
+            Assert.Equal(chips + CardGameServer.YearCollectMilestones[0].coins, FeatureMailTests.Chips());
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's lucky egg icon opens the eggs with their pack unbought (billing
+        /// answers unpaid); an egg's press is refused with the server's message.
+        /// </summary>
+        [Fact]
+        public void TheLuckyEggRefusesABreakWithoutItsPack()
+        {
+            EndgameTests.StartSignedIn();
+            PressIcon("luckyEgg");
+            UILuckyEggView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UILuckyEggView>()) != null && view.gameObject.activeInHierarchy, 5, paced: true));
+            Assert.False(MonoSingleton<LuckyEggManager>.Instance.LuckyEggInfo.haveBuy);
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            view.GetComponentsInChildren<MButton>(true).First(b => b.name == "Egg0").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => tip == CardGameServer.LuckyEggUnbought, 5, paced: true));
+            Assert.Null(MonoSingleton<LuckyEggManager>.Instance.LuckyEggRewardResult);
+        }
+
+        /// <summary>The player presses the lobby's activity icon of that name.</summary>
+        internal static void PressIcon(string name)
+        {
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+            LobbyActivityIconSingle icon = null;
+            Assert.True(Engine.RunUntil(() => (icon = lobby.GetComponentsInChildren<LobbyActivityIconSingle>(true).FirstOrDefault(i => i.name == name)) != null, 5, paced: true));
+            icon.GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>The player presses the lobby's bottom-bar button of that name.</summary>
+        internal static void PressBottom(string name)
+        {
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+            Button button = null;
+            Assert.True(Engine.RunUntil(() => (button = lobby.GetComponentsInChildren<Button>(true).FirstOrDefault(b => b.name == name && b.gameObject.activeSelf)) != null, 5, paced: true));
+            button.onClick.Invoke();
+        }
+    }
+}
