@@ -139,10 +139,11 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy && !isAsset) return null;
+            // The object asked is searched whether active or not; its children only while active, unless inactive ones are asked for.
             foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             foreach (Transform child in transform.children)
             {
+                if (!includeInactive && !child.gameObject.activeInHierarchy && !child.gameObject.isAsset) continue;
                 Component found = child.gameObject.GetComponentInChildren(type, includeInactive);
                 if (found != null) return found;
             }
