@@ -98,7 +98,8 @@ namespace Host
 
         /// <summary>
         /// The list's MButtons: a project component on the list's object that names its buttons' event ids (its
-        /// MButtonEventID enum) is handed one MButton a member, on a child named after it, in the order of their ids.
+        /// MButtonEventID enum) is handed one MButton a member, in the order of their ids: on the entry the reader names
+        /// after it (m_<id>_<type>), which takes the button's name, else on a child named after it.
         /// </summary>
         static void Buttons(UIRuntimeComponents list)
         {
@@ -109,9 +110,20 @@ namespace Host
                     if (ids == null || !ids.IsEnum) continue;
                     foreach (object id in Enum.GetValues(ids).Cast<object>().OrderBy(Convert.ToInt32))
                     {
-                        Transform child = list.transform.Find(id.ToString()) ?? new GameObject(id.ToString()).transform;
-                        child.SetParent(list.transform, false);
+                        // The object the reader names after the button (its field m_<id>_<type>) is the button, which it shows and hides.
+                        UnityEngine.Object named = list.m_objects.FirstOrDefault(o => o != null && o.name.StartsWith("m_" + id + "_") && !o.name.Substring(id.ToString().Length + 3).Contains('_')
+                            && (o is GameObject || o is Component && !(o is UnityEngine.UI.Selectable && !(o is DDZ.UI.MButton)) && !(o is UIRuntimeComponents)));
+                        Transform child = (named as GameObject)?.transform ?? (named as Component)?.transform;
+                        if (child != null) child.name = id.ToString();
+                        else
+                        {
+                            child = list.transform.Find(id.ToString()) ?? new GameObject(id.ToString()).transform;
+                            child.SetParent(list.transform, false);
+                        }
                         var button = child.GetComponent<DDZ.UI.MButton>() ?? child.gameObject.AddComponent<DDZ.UI.MButton>();
+                        // A button that the reader does not take as its own MButton is no tab: the group the placeholder gave
+                        // it would take its second press for a tab chosen again.
+                        if (!(named is DDZ.UI.MButton)) button.mButtonGroup = null;
                         button.eventID = Convert.ToInt32(id);
                         list.ButtonList.Add(button);
                     }
@@ -138,7 +150,7 @@ namespace Host
         static UnityEngine.Object Blank(Transform parent, Entry e, int index)
         {
             string name = e.Name ?? (e.Type == null ? "slot" + index : e.Type.Name + index);
-            Transform child = parent.Find(name);
+            Transform child = Placed(parent, name) ?? parent.Find(name);
             if (child == null)
             {
                 child = new GameObject(name).transform;
@@ -155,6 +167,23 @@ namespace Host
             var asset = (UnityEngine.Object)Activator.CreateInstance(e.Type, true);
             asset.name = name;
             return asset;
+        }
+
+        /// <summary>
+        /// A part of that name that the prefab places deeper under the list's object (not among a nested list's parts): it
+        /// comes before a blank one beside the list.
+        /// </summary>
+        static Transform Placed(Transform parent, string name)
+        {
+            for (int i = 0; i < parent.childCount; i++)
+            {
+                Transform child = parent.GetChild(i);
+                if (child.GetComponents<UIRuntimeComponents>().Length > 0) continue;
+                for (int j = 0; j < child.childCount; j++)
+                    if (child.GetChild(j).name == name) return child.GetChild(j);
+                if (Placed(child, name) is Transform found) return found;
+            }
+            return null;
         }
 
         /// <summary>The list's ordered reads: those of the method in scope that reads key most.</summary>

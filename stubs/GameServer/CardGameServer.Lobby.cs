@@ -176,7 +176,8 @@ namespace GameServer
             }
             return new JsonObject
             {
-                ["switchConf"] = new JsonObject(), ["payFailedConf"] = new JsonObject(), ["gamePlayCountCtrl"] = new JsonObject(),
+                // The profile's avatar button is on (newHeadSwitch).
+                ["switchConf"] = new JsonObject { ["newHeadSwitch"] = 1 }, ["payFailedConf"] = new JsonObject(), ["gamePlayCountCtrl"] = new JsonObject(),
                 ["hallLayoutAll"] = new JsonObject { ["hasMoreButton"] = 0, ["layout"] = layout }, ["sessions"] = sessions,
             };
         }

@@ -229,10 +229,7 @@ namespace Game.Tests
             Assert.Equal(GameServer.CardGameServer.BlindBoxKeys, box.blindBoxInfoResult.blindBoxItemCount);
             long chips = FeatureMailTests.Chips();
 
-            // The open button (its eventID 1, as the prefab sets it).
-            var open = new GameObject("btn_open").AddComponent<MButton>();
-            open.eventID = 1;
-            main.OnButtonClick(open);
+            FeatureMailTests.PressButton(main, "btn_open");
             ActBlindBoxDrawUI draw = null;
             Assert.True(Engine.RunUntil(() => (draw = Object.FindObjectOfType<ActBlindBoxDrawUI>()) != null, 5, paced: true));
             Assert.False(main.m_btn_open_MButton.gameObject.activeSelf);
@@ -319,11 +316,8 @@ namespace Game.Tests
             Assert.Equal(GameServer.CardGameServer.PuzzlePieces, puzzle.puzzleInfo.pieces.Count);
             Assert.True(puzzle.puzzleInfo.todayCanReceive);
 
-            // The window's claim button (its eventID 3, as the prefab sets it).
             var view = DDZUIMgr.Instance.GetWindowView<UIActivityPuzzleView311>();
-            var claim = new GameObject("btnClaim").AddComponent<MButton>();
-            claim.eventID = 3;
-            view.OnButtonClick(claim);
+            FeatureMailTests.PressButton(view, "btnClaim");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
             Assert.Equal(2, puzzle.puzzleInfo.pieces[0].state);
             Assert.Equal(1, puzzle.puzzleInfo.pieces[1].state);
@@ -331,8 +325,7 @@ namespace Game.Tests
 
             string tip = null;
             EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
-            Engine.RunUntil(() => false, 0.5f, paced: true);
-            view.OnButtonClick(claim);
+            FeatureMailTests.PressButton(view, "btnClaim");
             Assert.Equal("明日才能免费领取拼图块~", tip);
 
             // The Bajie wheel, the next event, once the piece's reward and the puzzle are closed: its window with the server's cells.
@@ -346,10 +339,7 @@ namespace Game.Tests
             Assert.Equal(GameServer.CardGameServer.BajieGrids, wheel.BajieTurnTableBasePackageResult.grids.Select(g => g.count));
 
             var wheelView = DDZUIMgr.Instance.GetWindowView<UIBajieTurnTableView>();
-            // The single draw button (its eventID 2, as the prefab sets it).
-            var hunt = new GameObject("_hunt1_btn").AddComponent<MButton>();
-            hunt.eventID = 2;
-            wheelView.OnButtonClick(hunt);
+            FeatureMailTests.PressButton(wheelView, "_hunt1_btn");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 15, paced: true));
             var draw = wheel.BajieTurnTableGachaGetPackageResult;
             Assert.Equal(GameServer.CardGameServer.BajieGrids[draw.rewardIndex], UIRewardPopupsMgr.Instance.rewardList.Single().count);
@@ -357,8 +347,7 @@ namespace Game.Tests
             Assert.Equal(0, UserData.Instance.raffleCoin);
 
             // No coin left: the draw is refused and the coins' pack is offered (billing answers unpaid).
-            Engine.RunUntil(() => false, 0.5f, paced: true);
-            wheelView.OnButtonClick(hunt);
+            FeatureMailTests.PressButton(wheelView, "_hunt1_btn");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFestivalZPBuy>(), 5, paced: true));
             Assert.Equal(2, wheel.BajieTurnTableGachaGetPackageResult.code);
 

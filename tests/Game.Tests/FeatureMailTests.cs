@@ -120,10 +120,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIStartupFundView>(), 5, paced: true));
             var relief = DDZUIMgr.Instance.GetWindowView<UIStartupFundView>();
             Assert.Equal($"{CardGameServer.ReliefChips * 0.0001}万", relief.m_coinText_Text.text);
-            // The OK button (its eventID 2, as the prefab sets it).
-            var ok = new GameObject("btn_ok").AddComponent<MButton>();
-            ok.eventID = 2;
-            relief.OnButtonClick(ok);
+            PressButton(relief, "btn_ok");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && UserData.Instance.chip == chips + CardGameServer.ReliefChips, 5, paced: true));
             Assert.Equal(CardGameServer.ReliefChips, UIRewardPopupsMgr.Instance.rewardList.Single().count);
             WelfareLobbyItem entry = null;
@@ -261,9 +258,6 @@ namespace Game.Tests
             Assert.Equal(new[] { "提交失败，请输入文字内容提交哦~" }, tips);
             Assert.True(DDZUIMgr.Instance.GetWindowActive<UIFiveStarTipView>());
 
-            // The placeholder button has a blank toggle group of its own, which would take the second press for a tab
-            // selected again (MButton.HasBeenClicked); the prefab's submit button is no tab.
-            submit.mButtonGroup.currMButton = null;
             view.m_InputField.text = "出牌太慢了";
             submit.onClick.Invoke();
             Assert.Equal("感谢您的反馈~ 我们会努力改善您的体验！", tips.Last());
@@ -310,12 +304,10 @@ namespace Game.Tests
         /// <summary>The lobby's welfare button, then the welfare list's entry of that type.</summary>
         static void OpenWelfareEntry(string typeId)
         {
-            // The lobby's welfare button (UILobbyView.FuliBtnFunc).
-            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<WelfareLobby>();
+            PressBottom("benefit");
             WelfareLobbyItem entry = null;
             Assert.True(Engine.RunUntil(() => (entry = Window<WelfareLobby>().GetComponentsInChildren<WelfareLobbyItem>().FirstOrDefault(i => Entry(i)?.typeId == typeId)) != null, 5, paced: true));
-            // The entry's button (its bg, WelfareLobbyItem.OnButtonClick).
-            entry.OpenView();
+            PressButton(entry, "bg");
         }
 
         static WelfareListInfo Entry(WelfareLobbyItem item)
@@ -337,6 +329,26 @@ namespace Game.Tests
         {
             Transform button = root.GetComponentsInChildren<Transform>(true).First(t => t.name == name);
             button.GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>
+        /// The player presses the window's button of that name (one of its list's buttons, which take no press for their
+        /// click cooldown as they show, MButton.ClickedCDTime).
+        /// </summary>
+        internal static void PressButton(Component window, string name)
+        {
+            MButton button = window.GetComponentsInChildren<UIRuntimeComponents>(true).Prepend(window.GetComponent<UIRuntimeComponents>())
+                .Where(list => list != null).SelectMany(list => list.ButtonList).First(b => b != null && b.name == name);
+            Engine.RunUntil(() => false, 0.4f, paced: true);
+            button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+        }
+
+        /// <summary>The player presses the lobby's bottom bar button that the hall info lists by that name (and labels with it).</summary>
+        internal static void PressBottom(string button)
+        {
+            Text label = null;
+            Assert.True(Engine.RunUntil(() => (label = Lobby().GetComponentsInChildren<Text>().FirstOrDefault(t => t.name == "name" && t.text.Replace("<size=26>", "").Replace("</size>", "") == button)) != null, 5, paced: true));
+            label.transform.parent.GetComponent<Button>().onClick.Invoke();
         }
 
         /// <summary>The player's chips, as the server's player data reports them now.</summary>

@@ -98,9 +98,7 @@ namespace Game.Tests
             EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
             try
             {
-                var buy = new GameObject("BuyButton").AddComponent<MButton>();
-                buy.eventID = 3;
-                gift.OnButtonClick(buy);
+                FeatureMailTests.PressButton(gift, "BuyButton");
                 Assert.True(Engine.RunUntil(() => failed == 2, 10, paced: true));
             }
             finally
@@ -120,9 +118,8 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn();
             // The red points, as the lobby asks for them as it opens; then the lobby's bottom bar bag button (OnClickLobbyBag).
-            MonoSingleton<RedPointMgr>.Instance.SendRedPointHallQueryRedPointStateReqMsg();
             Assert.True(Engine.RunUntil(() => MonoSingleton<RedPointMgr>.Instance.decorationRedInfo != null, 5, paced: true));
-            DDZUIMgr.Instance.OpenWindow<UIBagMain>();
+            FeatureMailTests.PressBottom("bag");
             var decorations = Singleton<DecorationMgr>.Instance;
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIBagMain>() && decorations.showItemInfo.Count == 1
                 && decorations.showItemInfo[0].Count == CardGameServer.OwnedHeadFrames.Length, 10, paced: true));
@@ -142,9 +139,7 @@ namespace Game.Tests
             // pop up and come to the player, and the bag holds one box less; the last one opened, the tab is empty.
             var bag = DDZUIMgr.Instance.GetWindowView<UIBagMain>();
             var props = bag.GetComponentsInChildren<UIBagOrStoreTabItemLeft>(true).Single(t => t.itemData?.defaultChildTabId == CardGameServer.PropTab);
-            var press = new GameObject("UIBagTabItemLeft").AddComponent<MButton>();
-            press.eventID = 1;
-            props.OnButtonClick(press);
+            FeatureMailTests.PressButton(props, "UIBagTabItemLeft");
             // The player's coins, as the server's record gives them (asked as the client asks for the record).
             UserData.Instance.chip = -1;
             Singleton<UpdateUserData>.Instance.SendMsg_UserInfo();
@@ -173,16 +168,16 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn();
             var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+            // The hall info the lobby asks for as it opens turns the profile's avatar button on.
+            Assert.True(Engine.RunUntil(() => LobbyMgr.Instance.isShowChangeHead, 5, paced: true));
             Press(lobby.transform, "userAvatar");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIPersonalInfoView>(), 10, paced: true));
             var profile = DDZUIMgr.Instance.GetWindowView<UIPersonalInfoView>().GetComponentInChildren<PersonInfoCommon>(true);
             Assert.Equal(UserData.Instance.userId.ToString(), profile.m_id_Text.text);
 
-            // The rename button (the prefab's button of id change_name, missing art here) asks whether a rename may be
-            // made; the window opens.
-            var changeName = new GameObject("change_name").AddComponent<MButton>();
-            changeName.eventID = 3;
-            profile.OnButtonClick(changeName);
+            // The rename button, shown as the login's hall info leaves it on, asks whether a rename may be made; the window opens.
+            Assert.True(profile.m_change_name_GameObject.activeInHierarchy);
+            FeatureMailTests.PressButton(profile, "change_name");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZChangeNameView>(), 5, paced: true));
             var rename = DDZUIMgr.Instance.GetWindowView<DDZChangeNameView>().transform;
             InputField field = rename.Find("ContentRoot/InputField").GetComponent<InputField>();
@@ -201,9 +196,7 @@ namespace Game.Tests
             // The avatar button (id selectBtn) opens the avatar choice: the upload, the player's avatars, the worn one
             // selected (it has no change button), and the avatar on sale; a press on the other avatar selects it, and its
             // change button wears it.
-            var select = new GameObject("selectBtn").AddComponent<MButton>();
-            select.eventID = 1;
-            profile.OnButtonClick(select);
+            FeatureMailTests.PressButton(profile, "selectBtn");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<PersonalInfoSelectHead>(), 5, paced: true));
             Transform choice = DDZUIMgr.Instance.GetWindowView<PersonalInfoSelectHead>().transform.Find("ContentRoot/pre_UIStoreItem");
             Transform heads = choice.Find("node_scrollviewProduct/Viewport/node_content");
