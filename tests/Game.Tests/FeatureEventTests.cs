@@ -54,10 +54,8 @@ namespace Game.Tests
             Assert.False(second.m_getCommentBtn_GameObject.activeSelf);
             Assert.True(second.m_lockImg_GameObject.activeSelf);
 
-            // The first row's free claim button (its eventID 1, as the prefab sets it).
-            var claim = first.m_getCommentBtn_GameObject.GetComponent<MButton>();
-            claim.eventID = 1;
-            first.OnButtonClick(claim);
+            // The first row's free claim button.
+            FeatureMailTests.PressButton(first, "_getCommentBtn");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDoushenRewardPopups>(), 5, paced: true));
             Assert.Equal(1, pass.GetFreeLevelReward(1).state);
             Assert.False(first.m_getCommentBtn_GameObject.activeSelf);
@@ -413,7 +411,7 @@ namespace Game.Tests
         /// The player presses the lobby's activity icon of that name, once the lobby shows it (the hall info's icon layout); the
         /// server's unlocked answer opens the icon's window through its manager (UILobbyView.CheckLobbyIconLockCallBack).
         /// </summary>
-        static void PressIcon(string name)
+        internal static void PressIcon(string name)
         {
             var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
             LobbyActivityIconSingle icon = null;

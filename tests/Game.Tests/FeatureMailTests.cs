@@ -24,7 +24,6 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn(nameof(MailIsListedItsAttachmentTakenAndAMailDeleted));
             var mail = Singleton<UIEmailMgr>.Instance;
-            mail.UpdateEmailList();
             Assert.True(Engine.RunUntil(() => mail.emailDataList.Count == 2, 5, paced: true));
             long chips = Chips();
 
@@ -73,7 +72,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => signIn.checkInfoResult.series[0].state == 2, 5, paced: true));
             Assert.Equal(1, signIn.checkInfoResult.addUpDays);
 
-            // Today again: no rewards, the tip says so and the chips stay.
+            // Today again, asked anyway (a signed day's cell takes no press): no rewards, the tip says so and the chips stay.
             List<string> tips = Tips();
             signIn.SendMsgGetReward(2, 0);
             Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
@@ -90,10 +89,7 @@ namespace Game.Tests
         public void AWelfareTaskRewardIsTakenOnce()
         {
             EndgameTests.StartSignedIn(nameof(AWelfareTaskRewardIsTakenOnce));
-            long chips = Chips();
-            MonoSingleton<UICheckInMgr>.Instance.SendMsgGetReward(2, 0);
-            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5, paced: true));
-            chips = UserData.Instance.chip;
+            long chips = SignInToday();
 
             OpenWelfareEntry("activeTask");
             WelfareTaskItem task = null;
@@ -142,10 +138,7 @@ namespace Game.Tests
         public void AnAchievementRewardIsTakenAndItsRedPointGoes()
         {
             EndgameTests.StartSignedIn(nameof(AnAchievementRewardIsTakenAndItsRedPointGoes));
-            long chips = Chips();
-            MonoSingleton<UICheckInMgr>.Instance.SendMsgGetReward(2, 0);
-            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5, paced: true));
-            chips = UserData.Instance.chip;
+            long chips = SignInToday();
 
             // The achievement icon (UIAchievementTaskTableView.IconClickFunc).
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIAchievementTaskTableView>();
@@ -194,14 +187,14 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn(nameof(AMusicVolumeSetIsKeptOverANewStart));
             float volume = SoundMgr.Instance.GetSoundVolume() == 0.25f ? 0.75f : 0.25f;
-            // The lobby's settings button (UILobbyView.SettingBtnFunc).
-            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISettingView>();
+            // The lobby's bottom bar settings button (UILobbyView.SettingBtnFunc).
+            PressBottom("setting");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISettingView>(), 5, paced: true));
             Window<UISettingView>().Find("ContentRoot/RightView/view1/soundSlider").GetComponent<Slider>().value = volume;
 
             Engine.Reset();
             EndgameTests.StartSignedIn(nameof(AMusicVolumeSetIsKeptOverANewStart));
-            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISettingView>();
+            PressBottom("setting");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISettingView>(), 5, paced: true));
             Assert.Equal(volume, Window<UISettingView>().Find("ContentRoot/RightView/view1/soundSlider").GetComponent<Slider>().value);
             Assert.Contains(volume, SoundMgr.Instance.GetComponentsInChildren<AudioSource>(true).Select(a => a.volume));
@@ -349,6 +342,21 @@ namespace Game.Tests
             Text label = null;
             Assert.True(Engine.RunUntil(() => (label = Lobby().GetComponentsInChildren<Text>().FirstOrDefault(t => t.name == "name" && t.text.Replace("<size=26>", "").Replace("</size>", "") == button)) != null, 5, paced: true));
             label.transform.parent.GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>
+        /// The lobby's sign-in icon opens the week's sign-in; today's cell is claimed and the window closed: the player's chips
+        /// after it.
+        /// </summary>
+        static long SignInToday()
+        {
+            long chips = Chips();
+            FeatureEventTests.PressIcon("signIn");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UICheckInView>(), 5, paced: true));
+            Window<UICheckInView>().Find("m_dayGroup_RectTransform").GetChild(0).GetComponent<MButton>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5, paced: true));
+            PressButton(DDZUIMgr.Instance.GetWindowView<UICheckInView>(), "_closeBtn");
+            return UserData.Instance.chip;
         }
 
         /// <summary>The player's chips, as the server's player data reports them now.</summary>
