@@ -89,7 +89,8 @@ namespace Game.Tests
             // A tier's free reward in the pass's list: the first, reached, glows, and is claimed as its press asks.
             Transform Free(int tier) => view.m_MScrollView.transform.GetChild(tier).GetChild(0).Find("AnPaiRewardItem");
             Assert.True(Free(0).Find("m_UIReward_Light_GameObject").gameObject.activeSelf);
-            manual.SendReqSingleReward(0, 0);
+            // Its icon (the item list's eighth entry, MButton7) claims it while it glows.
+            FeatureMailTests.PressButton(Free(0), "MButton7");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIAnPaiRewardPopups>() && manual.GetLevelReward(0)?.recvStat[0] == 1, 5, paced: true));
 
             // The second, not reached, does not glow (its press shows the reward's tip); its claim, sent anyway, is refused.
@@ -148,9 +149,10 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn();
             var wheel = Singleton<UITurnplateMgr>.Instance;
-            // The lobby's red-point query reports the spins left.
-            MonoSingleton<RedPointMgr>.Instance.SendOneRedPoint("turnplate");
+            // The lobby's red-point query, as it opens, reports the spins left.
             Assert.True(Engine.RunUntil(() => wheel.timesLeft == GameServer.CardGameServer.TurnplateSpins, 5, paced: true));
+            // A jump to the turntable opens it (JumpMgr's To_Turntable, from data the game server does not send); the reward
+            // window whose button also opens it (UIRewardIntegrateView) is opened by nothing in the tree.
             wheel.OpenWindow(true);
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITurnplateView>() && wheel.rewardsListResult != null, 5, paced: true));
             var view = DDZUIMgr.Instance.GetWindowView<UITurnplateView>();
@@ -182,20 +184,21 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn();
             var wheel = MonoSingleton<TurntableGameMgr>.Instance;
+            // The fortune list's get button opens it (UIMoreFortuneItem), the list itself on the lobby's hyll icon, which the
+            // game server does not offer.
             wheel.SendBaseReq(TurntableGameEnterType.Disposable);
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITurntableGame>(), 5, paced: true));
             var view = DDZUIMgr.Instance.GetWindowView<UITurntableGame>();
             long chips = FeatureMailTests.Chips();
 
-            view.OnButtonClick(view.GetComponentsInChildren<MButton>(true).First(b => b.name == "drawBtnLow"));
+            FeatureMailTests.PressButton(view, "drawBtnLow");
             // The wheel turns, stops on the server's slot and shows the breakdown (its close button held while it shows); its
             // collect button pops the coins up.
             Assert.True(Engine.RunUntil(() => wheel.turntableGamePlayResult != null && !view.m_closeTurntableBtn_MButton.interactable, 10, paced: true));
             Assert.True(view.m_detailPanel_GameObject.activeSelf);
             TurntableGameRewardPackageResult spin = wheel.turntableGamePlayResult;
             Assert.InRange(spin.turntableIndex, 0, GameServer.CardGameServer.TurntableGameSlots - 1);
-            Engine.RunUntil(() => false, 0.5f, paced: true);
-            view.OnButtonClick(view.GetComponentsInChildren<MButton>(true).First(b => b.name == "btnCollect"));
+            FeatureMailTests.PressButton(view, "btnCollect");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
             Assert.Equal(spin.reward.count, UIRewardPopupsMgr.Instance.rewardList.Single().count);
             Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + spin.reward.count, 5, paced: true));
@@ -203,7 +206,7 @@ namespace Game.Tests
             // The luxury wheel's spin, with no coupon: refused, nothing paid.
             string tip = null;
             EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
-            wheel.SendTurnReq(true);
+            FeatureMailTests.PressButton(view, "drawBtnLuxury");
             Assert.True(Engine.RunUntil(() => tip == "您的加成券不足", 5, paced: true));
             Assert.Equal(0, wheel.turntableGameResult.buffItem.count);
             Assert.Equal(chips + spin.reward.count, UserData.Instance.chip);
@@ -268,6 +271,7 @@ namespace Game.Tests
         public void TheVideoCollectionPlaysAVideoToItsEnd()
         {
             EndgameTests.StartSignedIn();
+            // Nothing in the tree opens the video collection.
             DDZUIMgr.Instance.OpenWindow<UIVideoCollectionView>();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIVideoCollectionView>(), 5, paced: true));
             var view = DDZUIMgr.Instance.GetWindowView<UIVideoCollectionView>();
@@ -370,6 +374,7 @@ namespace Game.Tests
             Assert.Equal(GameServer.CardGameServer.MonopolyGrids, board.dfwMapInfoResult.gridValueList);
             Assert.Equal(GameServer.CardGameServer.MonopolyDice, board.dfwMapInfoResult.diceCount);
             chips = FeatureMailTests.Chips();
+            // No press in the tree rolls the plain dice (the dice view's press rolls the chosen points, ctrlDice).
             board.SendUseDiceInfo(board.dfwMapInfoResult.mapType, "dice");
             Assert.True(Engine.RunUntil(() => board.dfwUseDiceInfoResult != null, 5, paced: true));
             int landed = board.dfwUseDiceInfoResult.location;

@@ -325,13 +325,13 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The player presses the window's button of that name (one of its list's buttons, which take no press for their
-        /// click cooldown as they show, MButton.ClickedCDTime).
+        /// The player presses the window's button of that name (one of its lists' buttons, or another of its MButtons), which
+        /// takes no press for its click cooldown as it shows (MButton.ClickedCDTime).
         /// </summary>
         internal static void PressButton(Component window, string name)
         {
             MButton button = window.GetComponentsInChildren<UIRuntimeComponents>(true).Prepend(window.GetComponent<UIRuntimeComponents>())
-                .Where(list => list != null).SelectMany(list => list.ButtonList).First(b => b != null && b.name == name);
+                .Where(list => list != null).SelectMany(list => list.ButtonList).Concat(window.GetComponentsInChildren<MButton>(true)).First(b => b != null && b.name == name);
             Engine.RunUntil(() => false, 0.4f, paced: true);
             button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
         }
