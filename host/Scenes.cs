@@ -63,6 +63,7 @@ namespace Host
             RegisterLandlordTables();
             RegisterGiftPacks();
             RegisterActivities();
+            RegisterWindowButtons();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>

@@ -54,10 +54,8 @@ namespace Game.Tests
             Assert.False(second.m_getCommentBtn_GameObject.activeSelf);
             Assert.True(second.m_lockImg_GameObject.activeSelf);
 
-            // The first row's free claim button (its eventID 1, as the prefab sets it).
-            var claim = first.m_getCommentBtn_GameObject.GetComponent<MButton>();
-            claim.eventID = 1;
-            first.OnButtonClick(claim);
+            // The first row's free claim button.
+            FeatureMailTests.PressButton(first, "_getCommentBtn");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDoushenRewardPopups>(), 5, paced: true));
             Assert.Equal(1, pass.GetFreeLevelReward(1).state);
             Assert.False(first.m_getCommentBtn_GameObject.activeSelf);
@@ -91,7 +89,8 @@ namespace Game.Tests
             // A tier's free reward in the pass's list: the first, reached, glows, and is claimed as its press asks.
             Transform Free(int tier) => view.m_MScrollView.transform.GetChild(tier).GetChild(0).Find("AnPaiRewardItem");
             Assert.True(Free(0).Find("m_UIReward_Light_GameObject").gameObject.activeSelf);
-            manual.SendReqSingleReward(0, 0);
+            // Its icon (the item list's eighth entry, MButton7) claims it while it glows.
+            FeatureMailTests.PressButton(Free(0), "MButton7");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIAnPaiRewardPopups>() && manual.GetLevelReward(0)?.recvStat[0] == 1, 5, paced: true));
 
             // The second, not reached, does not glow (its press shows the reward's tip); its claim, sent anyway, is refused.
@@ -150,9 +149,10 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn();
             var wheel = Singleton<UITurnplateMgr>.Instance;
-            // The lobby's red-point query reports the spins left.
-            MonoSingleton<RedPointMgr>.Instance.SendOneRedPoint("turnplate");
+            // The lobby's red-point query, as it opens, reports the spins left.
             Assert.True(Engine.RunUntil(() => wheel.timesLeft == GameServer.CardGameServer.TurnplateSpins, 5, paced: true));
+            // A jump to the turntable opens it (JumpMgr's To_Turntable, from data the game server does not send); the reward
+            // window whose button also opens it (UIRewardIntegrateView) is opened by nothing in the tree.
             wheel.OpenWindow(true);
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITurnplateView>() && wheel.rewardsListResult != null, 5, paced: true));
             var view = DDZUIMgr.Instance.GetWindowView<UITurnplateView>();
@@ -184,20 +184,21 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn();
             var wheel = MonoSingleton<TurntableGameMgr>.Instance;
+            // The fortune list's get button opens it (UIMoreFortuneItem), the list itself on the lobby's hyll icon, which the
+            // game server does not offer.
             wheel.SendBaseReq(TurntableGameEnterType.Disposable);
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITurntableGame>(), 5, paced: true));
             var view = DDZUIMgr.Instance.GetWindowView<UITurntableGame>();
             long chips = FeatureMailTests.Chips();
 
-            view.OnButtonClick(view.GetComponentsInChildren<MButton>(true).First(b => b.name == "drawBtnLow"));
+            FeatureMailTests.PressButton(view, "drawBtnLow");
             // The wheel turns, stops on the server's slot and shows the breakdown (its close button held while it shows); its
             // collect button pops the coins up.
             Assert.True(Engine.RunUntil(() => wheel.turntableGamePlayResult != null && !view.m_closeTurntableBtn_MButton.interactable, 10, paced: true));
             Assert.True(view.m_detailPanel_GameObject.activeSelf);
             TurntableGameRewardPackageResult spin = wheel.turntableGamePlayResult;
             Assert.InRange(spin.turntableIndex, 0, GameServer.CardGameServer.TurntableGameSlots - 1);
-            Engine.RunUntil(() => false, 0.5f, paced: true);
-            view.OnButtonClick(view.GetComponentsInChildren<MButton>(true).First(b => b.name == "btnCollect"));
+            FeatureMailTests.PressButton(view, "btnCollect");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
             Assert.Equal(spin.reward.count, UIRewardPopupsMgr.Instance.rewardList.Single().count);
             Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + spin.reward.count, 5, paced: true));
@@ -205,7 +206,7 @@ namespace Game.Tests
             // The luxury wheel's spin, with no coupon: refused, nothing paid.
             string tip = null;
             EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
-            wheel.SendTurnReq(true);
+            FeatureMailTests.PressButton(view, "drawBtnLuxury");
             Assert.True(Engine.RunUntil(() => tip == "您的加成券不足", 5, paced: true));
             Assert.Equal(0, wheel.turntableGameResult.buffItem.count);
             Assert.Equal(chips + spin.reward.count, UserData.Instance.chip);
@@ -229,10 +230,7 @@ namespace Game.Tests
             Assert.Equal(GameServer.CardGameServer.BlindBoxKeys, box.blindBoxInfoResult.blindBoxItemCount);
             long chips = FeatureMailTests.Chips();
 
-            // The open button (its eventID 1, as the prefab sets it).
-            var open = new GameObject("btn_open").AddComponent<MButton>();
-            open.eventID = 1;
-            main.OnButtonClick(open);
+            FeatureMailTests.PressButton(main, "btn_open");
             ActBlindBoxDrawUI draw = null;
             Assert.True(Engine.RunUntil(() => (draw = Object.FindObjectOfType<ActBlindBoxDrawUI>()) != null, 5, paced: true));
             Assert.False(main.m_btn_open_MButton.gameObject.activeSelf);
@@ -273,6 +271,7 @@ namespace Game.Tests
         public void TheVideoCollectionPlaysAVideoToItsEnd()
         {
             EndgameTests.StartSignedIn();
+            // Nothing in the tree opens the video collection.
             DDZUIMgr.Instance.OpenWindow<UIVideoCollectionView>();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIVideoCollectionView>(), 5, paced: true));
             var view = DDZUIMgr.Instance.GetWindowView<UIVideoCollectionView>();
@@ -319,11 +318,8 @@ namespace Game.Tests
             Assert.Equal(GameServer.CardGameServer.PuzzlePieces, puzzle.puzzleInfo.pieces.Count);
             Assert.True(puzzle.puzzleInfo.todayCanReceive);
 
-            // The window's claim button (its eventID 3, as the prefab sets it).
             var view = DDZUIMgr.Instance.GetWindowView<UIActivityPuzzleView311>();
-            var claim = new GameObject("btnClaim").AddComponent<MButton>();
-            claim.eventID = 3;
-            view.OnButtonClick(claim);
+            FeatureMailTests.PressButton(view, "btnClaim");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
             Assert.Equal(2, puzzle.puzzleInfo.pieces[0].state);
             Assert.Equal(1, puzzle.puzzleInfo.pieces[1].state);
@@ -331,8 +327,7 @@ namespace Game.Tests
 
             string tip = null;
             EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
-            Engine.RunUntil(() => false, 0.5f, paced: true);
-            view.OnButtonClick(claim);
+            FeatureMailTests.PressButton(view, "btnClaim");
             Assert.Equal("明日才能免费领取拼图块~", tip);
 
             // The Bajie wheel, the next event, once the piece's reward and the puzzle are closed: its window with the server's cells.
@@ -346,10 +341,7 @@ namespace Game.Tests
             Assert.Equal(GameServer.CardGameServer.BajieGrids, wheel.BajieTurnTableBasePackageResult.grids.Select(g => g.count));
 
             var wheelView = DDZUIMgr.Instance.GetWindowView<UIBajieTurnTableView>();
-            // The single draw button (its eventID 2, as the prefab sets it).
-            var hunt = new GameObject("_hunt1_btn").AddComponent<MButton>();
-            hunt.eventID = 2;
-            wheelView.OnButtonClick(hunt);
+            FeatureMailTests.PressButton(wheelView, "_hunt1_btn");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 15, paced: true));
             var draw = wheel.BajieTurnTableGachaGetPackageResult;
             Assert.Equal(GameServer.CardGameServer.BajieGrids[draw.rewardIndex], UIRewardPopupsMgr.Instance.rewardList.Single().count);
@@ -357,8 +349,7 @@ namespace Game.Tests
             Assert.Equal(0, UserData.Instance.raffleCoin);
 
             // No coin left: the draw is refused and the coins' pack is offered (billing answers unpaid).
-            Engine.RunUntil(() => false, 0.5f, paced: true);
-            wheelView.OnButtonClick(hunt);
+            FeatureMailTests.PressButton(wheelView, "_hunt1_btn");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFestivalZPBuy>(), 5, paced: true));
             Assert.Equal(2, wheel.BajieTurnTableGachaGetPackageResult.code);
 
@@ -383,6 +374,7 @@ namespace Game.Tests
             Assert.Equal(GameServer.CardGameServer.MonopolyGrids, board.dfwMapInfoResult.gridValueList);
             Assert.Equal(GameServer.CardGameServer.MonopolyDice, board.dfwMapInfoResult.diceCount);
             chips = FeatureMailTests.Chips();
+            // No press in the tree rolls the plain dice (the dice view's press rolls the chosen points, ctrlDice).
             board.SendUseDiceInfo(board.dfwMapInfoResult.mapType, "dice");
             Assert.True(Engine.RunUntil(() => board.dfwUseDiceInfoResult != null, 5, paced: true));
             int landed = board.dfwUseDiceInfoResult.location;
@@ -424,7 +416,7 @@ namespace Game.Tests
         /// The player presses the lobby's activity icon of that name, once the lobby shows it (the hall info's icon layout); the
         /// server's unlocked answer opens the icon's window through its manager (UILobbyView.CheckLobbyIconLockCallBack).
         /// </summary>
-        static void PressIcon(string name)
+        internal static void PressIcon(string name)
         {
             var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
             LobbyActivityIconSingle icon = null;

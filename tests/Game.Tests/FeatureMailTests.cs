@@ -24,7 +24,6 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn(nameof(MailIsListedItsAttachmentTakenAndAMailDeleted));
             var mail = Singleton<UIEmailMgr>.Instance;
-            mail.UpdateEmailList();
             Assert.True(Engine.RunUntil(() => mail.emailDataList.Count == 2, 5, paced: true));
             long chips = Chips();
 
@@ -73,7 +72,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => signIn.checkInfoResult.series[0].state == 2, 5, paced: true));
             Assert.Equal(1, signIn.checkInfoResult.addUpDays);
 
-            // Today again: no rewards, the tip says so and the chips stay.
+            // Today again, asked anyway (a signed day's cell takes no press): no rewards, the tip says so and the chips stay.
             List<string> tips = Tips();
             signIn.SendMsgGetReward(2, 0);
             Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
@@ -90,10 +89,7 @@ namespace Game.Tests
         public void AWelfareTaskRewardIsTakenOnce()
         {
             EndgameTests.StartSignedIn(nameof(AWelfareTaskRewardIsTakenOnce));
-            long chips = Chips();
-            MonoSingleton<UICheckInMgr>.Instance.SendMsgGetReward(2, 0);
-            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5, paced: true));
-            chips = UserData.Instance.chip;
+            long chips = SignInToday();
 
             OpenWelfareEntry("activeTask");
             WelfareTaskItem task = null;
@@ -120,10 +116,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIStartupFundView>(), 5, paced: true));
             var relief = DDZUIMgr.Instance.GetWindowView<UIStartupFundView>();
             Assert.Equal($"{CardGameServer.ReliefChips * 0.0001}万", relief.m_coinText_Text.text);
-            // The OK button (its eventID 2, as the prefab sets it).
-            var ok = new GameObject("btn_ok").AddComponent<MButton>();
-            ok.eventID = 2;
-            relief.OnButtonClick(ok);
+            PressButton(relief, "btn_ok");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && UserData.Instance.chip == chips + CardGameServer.ReliefChips, 5, paced: true));
             Assert.Equal(CardGameServer.ReliefChips, UIRewardPopupsMgr.Instance.rewardList.Single().count);
             WelfareLobbyItem entry = null;
@@ -145,10 +138,7 @@ namespace Game.Tests
         public void AnAchievementRewardIsTakenAndItsRedPointGoes()
         {
             EndgameTests.StartSignedIn(nameof(AnAchievementRewardIsTakenAndItsRedPointGoes));
-            long chips = Chips();
-            MonoSingleton<UICheckInMgr>.Instance.SendMsgGetReward(2, 0);
-            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5, paced: true));
-            chips = UserData.Instance.chip;
+            long chips = SignInToday();
 
             // The achievement icon (UIAchievementTaskTableView.IconClickFunc).
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIAchievementTaskTableView>();
@@ -197,14 +187,14 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn(nameof(AMusicVolumeSetIsKeptOverANewStart));
             float volume = SoundMgr.Instance.GetSoundVolume() == 0.25f ? 0.75f : 0.25f;
-            // The lobby's settings button (UILobbyView.SettingBtnFunc).
-            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISettingView>();
+            // The lobby's bottom bar settings button (UILobbyView.SettingBtnFunc).
+            PressBottom("setting");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISettingView>(), 5, paced: true));
             Window<UISettingView>().Find("ContentRoot/RightView/view1/soundSlider").GetComponent<Slider>().value = volume;
 
             Engine.Reset();
             EndgameTests.StartSignedIn(nameof(AMusicVolumeSetIsKeptOverANewStart));
-            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISettingView>();
+            PressBottom("setting");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISettingView>(), 5, paced: true));
             Assert.Equal(volume, Window<UISettingView>().Find("ContentRoot/RightView/view1/soundSlider").GetComponent<Slider>().value);
             Assert.Contains(volume, SoundMgr.Instance.GetComponentsInChildren<AudioSource>(true).Select(a => a.volume));
@@ -261,9 +251,6 @@ namespace Game.Tests
             Assert.Equal(new[] { "提交失败，请输入文字内容提交哦~" }, tips);
             Assert.True(DDZUIMgr.Instance.GetWindowActive<UIFiveStarTipView>());
 
-            // The placeholder button has a blank toggle group of its own, which would take the second press for a tab
-            // selected again (MButton.HasBeenClicked); the prefab's submit button is no tab.
-            submit.mButtonGroup.currMButton = null;
             view.m_InputField.text = "出牌太慢了";
             submit.onClick.Invoke();
             Assert.Equal("感谢您的反馈~ 我们会努力改善您的体验！", tips.Last());
@@ -310,12 +297,10 @@ namespace Game.Tests
         /// <summary>The lobby's welfare button, then the welfare list's entry of that type.</summary>
         static void OpenWelfareEntry(string typeId)
         {
-            // The lobby's welfare button (UILobbyView.FuliBtnFunc).
-            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<WelfareLobby>();
+            PressBottom("benefit");
             WelfareLobbyItem entry = null;
             Assert.True(Engine.RunUntil(() => (entry = Window<WelfareLobby>().GetComponentsInChildren<WelfareLobbyItem>().FirstOrDefault(i => Entry(i)?.typeId == typeId)) != null, 5, paced: true));
-            // The entry's button (its bg, WelfareLobbyItem.OnButtonClick).
-            entry.OpenView();
+            PressButton(entry, "bg");
         }
 
         static WelfareListInfo Entry(WelfareLobbyItem item)
@@ -337,6 +322,41 @@ namespace Game.Tests
         {
             Transform button = root.GetComponentsInChildren<Transform>(true).First(t => t.name == name);
             button.GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>
+        /// The player presses the window's button of that name (one of its lists' buttons, or another of its MButtons), which
+        /// takes no press for its click cooldown as it shows (MButton.ClickedCDTime).
+        /// </summary>
+        internal static void PressButton(Component window, string name)
+        {
+            MButton button = window.GetComponentsInChildren<UIRuntimeComponents>(true).Prepend(window.GetComponent<UIRuntimeComponents>())
+                .Where(list => list != null).SelectMany(list => list.ButtonList).Concat(window.GetComponentsInChildren<MButton>(true)).First(b => b != null && b.name == name);
+            Engine.RunUntil(() => false, 0.4f, paced: true);
+            button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+        }
+
+        /// <summary>The player presses the lobby's bottom bar button that the hall info lists by that name (and labels with it).</summary>
+        internal static void PressBottom(string button)
+        {
+            Text label = null;
+            Assert.True(Engine.RunUntil(() => (label = Lobby().GetComponentsInChildren<Text>().FirstOrDefault(t => t.name == "name" && t.text.Replace("<size=26>", "").Replace("</size>", "") == button)) != null, 5, paced: true));
+            label.transform.parent.GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>
+        /// The lobby's sign-in icon opens the week's sign-in; today's cell is claimed and the window closed: the player's chips
+        /// after it.
+        /// </summary>
+        static long SignInToday()
+        {
+            long chips = Chips();
+            FeatureEventTests.PressIcon("signIn");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UICheckInView>(), 5, paced: true));
+            Window<UICheckInView>().Find("m_dayGroup_RectTransform").GetChild(0).GetComponent<MButton>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.SignInDayChips, 5, paced: true));
+            PressButton(DDZUIMgr.Instance.GetWindowView<UICheckInView>(), "_closeBtn");
+            return UserData.Instance.chip;
         }
 
         /// <summary>The player's chips, as the server's player data reports them now.</summary>
