@@ -61,6 +61,7 @@ namespace Host
             RegisterPlayTables();
             RegisterFeatures();
             RegisterLandlordTables();
+            RegisterStreamerTable();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>
@@ -80,5 +81,8 @@ namespace Host
 
         /// <summary>The hall and chess scenes and prefabs (HallScenes.cs).</summary>
         static partial void RegisterHall();
+
+        /// <summary>The tables' side windows and the streamers' entries (StreamerTableScenes.cs).</summary>
+        static partial void RegisterStreamerTable();
     }
 }

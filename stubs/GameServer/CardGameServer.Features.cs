@@ -71,6 +71,8 @@ namespace GameServer
                 AnswerDefendingAnchor(action, parameters, result, userId, player);
             else if (IsVillageRequest(cmd, action))
                 AnswerVillage(action, parameters, result, userId, player);
+            else if (IsTableButtonRequest(cmd, action))
+                AnswerTableButton(action, parameters, result, player, userId);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });

@@ -314,7 +314,7 @@ namespace GameServer
                     ["uid"] = table.uids[seat], ["name"] = table.names[seat], ["sex"] = 0, ["purl"] = "", ["headKindId"] = 0,
                     ["buyinChip"] = table.chips[seat], ["card"] = new JsonArray(), ["outCards"] = new JsonArray(), ["robot"] = 0,
                     ["double"] = 1, ["titleGrade"] = 0, ["roleId"] = "item:17999", ["roleInfo"] = new JsonObject { ["level"] = 0, ["effects"] = new JsonArray() },
-                    ["user_info"] = new JsonObject(),
+                    ["user_info"] = new JsonObject(), ["decoration"] = new JsonArray(),
                 };
             return Message("table_info", null, info);
         }
