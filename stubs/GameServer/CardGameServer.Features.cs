@@ -73,6 +73,8 @@ namespace GameServer
                 AnswerVillage(action, parameters, result, userId, player);
             else if (IsTableButtonRequest(cmd, action))
                 AnswerTableButton(action, parameters, result, player, userId);
+            else if (IsAnchorCupRequest(cmd, action))
+                AnswerAnchorCup(action, parameters, result, userId);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });
