@@ -1,6 +1,8 @@
 // The prefabs of the tables' side windows and of the streamers' entries, with the parts their code counts: the carefree
 // card's window (the card recorder's item) carries the three reward slots of each card's upper row (its two daily rewards
-// and the immediate one), whose reference lists the window reads as it fills them.
+// and the immediate one), whose reference lists the window reads as it fills them. The streamers' records and a
+// streamer's page carry their lists' scroll views and their rows: two streamers a row, two game records a row; the
+// page its follow toggle's two graphics and its modes' filter list.
 using UnityEngine;
 
 namespace Host
@@ -14,6 +16,37 @@ namespace Host
                 foreach (string row in new[] { "m_rewardUpGObjLeft_RectTransform", "m_rewardUpGObjRight_RectTransform" })
                     for (int slot = 0; slot < 3; slot++)
                         root.transform.Find(row).Find("slot" + slot);
+            };
+            RecordList<DDZ.UI.AnchorGameRecordItem, DDZ.UI.AnchorRecordItem>("AnchorGameRecord", "m_lisAnchor_AnchorGameRecordList");
+            RecordList<DDZ.UI.AnchorHomepageItem, DDZ.UI.GameRecordItem>("AnchorHomepage", "m_lisAnchor_AnchorHomepageList");
+            // A streamer's page: its follow toggle's on and off graphics, and its modes' filter, a list of a row sample.
+            Engine.Prefabs["AnchorHomepage"] += root =>
+            {
+                root.transform.Find("m_favor_Toggle/on");
+                root.transform.Find("m_favor_Toggle/off");
+                root.transform.Find("m_filter_Toggle/scroll/container").GetComponent<RectTransform>();
+                root.transform.Find("m_filter_Toggle/scroll/_filterItem").GetComponent<RectTransform>().sizeDelta = new Vector2(200, 40);
+            };
+        }
+
+        /// <summary>A window's scrolled list of rows (its row sample itemNode beside the list), each of two cells.</summary>
+        static void RecordList<TRow, TCell>(string prefab, string list) where TRow : Component where TCell : Component
+        {
+            Engine.Prefabs[prefab] = root =>
+            {
+                var scroller = root.transform.Find(list).gameObject.AddComponent<DDZ.EnhancedUI.EnhancedScroller.EnhancedScroller>();
+                var viewport = new GameObject("Viewport", typeof(RectTransform)).GetComponent<RectTransform>();
+                viewport.SetParent(scroller.transform, false);
+                viewport.sizeDelta = new Vector2(1400, 700);
+                scroller.ScrollRect.viewport = viewport;
+                scroller.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
+                scroller.ScrollRect.content.SetParent(viewport, false);
+                var row = root.transform.Find("itemNode").GetComponent<RectTransform>();
+                row.sizeDelta = new Vector2(1400, 200);
+                for (int cell = 0; cell < 2; cell++) row.Find("cell" + cell).gameObject.AddComponent<TCell>();
+                row.gameObject.AddComponent<TRow>();
+                // The sample row stays hidden; the list shows its copies.
+                row.gameObject.SetActive(false);
             };
         }
     }

@@ -75,6 +75,8 @@ namespace GameServer
                 AnswerTableButton(action, parameters, result, player, userId);
             else if (IsAnchorCupRequest(cmd, action))
                 AnswerAnchorCup(action, parameters, result, userId);
+            else if (IsAnchorReplayRequest(cmd, action))
+                AnswerAnchorReplay(action, parameters, result, userId);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });

@@ -47,6 +47,36 @@ namespace Game.Tests
             Assert.Single(tips);
         }
 
+        /// <summary>
+        /// The lobby's game records icon lists the streamers (AnchorGameRecord) with their recorded hands; a streamer's
+        /// go button opens its page (AnchorHomepage) with its hands, and a hand's item plays it back
+        /// (ReplayManager.ReplayTable): the record is fetched from the recorded tables' store, the mode's table
+        /// (UITableGDY) and the replay window open and the table takes the record's messages, seen from the streamer's
+        /// seat; the server is told the hand is watched.
+        /// </summary>
+        [Fact]
+        public void AStreamersRecordedHandPlaysBackFromItsRecord()
+        {
+            EndgameTests.StartSignedIn(nameof(AStreamersRecordedHandPlaysBackFromItsRecord));
+            float progress = 0;
+            EventCenter.Instance.Register(400000, new Action<object>(done => progress = (float)done));
+            PressIcon("anchorReplay");
+            AnchorRecordItem streamer = null;
+            Assert.True(Engine.RunUntil(() => (streamer = DDZUIMgr.Instance.GetWindowView<AnchorGameRecord>()?.GetComponentsInChildren<AnchorRecordItem>()
+                .FirstOrDefault(item => item.transform.Find("name").GetComponent<Text>().text == "anchor" + CardGameServer.FansMatchAnchor)) != null, 5, paced: true));
+            Assert.Equal("0/1", streamer.transform.Find("num").GetComponent<Text>().text);
+            FeatureMailTests.Press(streamer.transform, "btnGo");
+            GameRecordItem hand = null;
+            Assert.True(Engine.RunUntil(() => (hand = DDZUIMgr.Instance.GetWindowView<AnchorHomepage>()?.GetComponentsInChildren<GameRecordItem>().FirstOrDefault()) != null, 5, paced: true));
+            Assert.False(hand.transform.Find("watched").gameObject.activeSelf);
+            FeatureMailTests.Press(hand.transform, "tableBg");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<ReplayUIComment>() && DDZUIMgr.Instance.GetWindowActive<UITableGDY>(), 10, paced: true));
+            Assert.True(Engine.RunUntil(() => progress > 0.2f, 20));
+            Assert.Equal(1, MonoSingleton<GDYManager>.Instance.mySeatId);
+            // The hand is told watched at the server (anchor_replay_play).
+            lock (CardGameStandIns.Server.Requests) Assert.Single(CardGameStandIns.Server.Requests, request => request.Contains("anchor_replay_play"));
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         static void PressIcon(string name)
         {
