@@ -1,6 +1,6 @@
-// The prefabs of the tables' side windows and of the streamers' entries, with the parts their code counts: the carefree
-// card's window (the card recorder's item) carries the three reward slots of each card's upper row (its two daily rewards
-// and the immediate one), whose reference lists the window reads as it fills them. The streamers' records and a
+// The prefabs of the tables' side windows and of the streamers' entries, with the parts their code counts: the
+// invitational's lobby entry carries its button's script; the carefree card's window (the card recorder's item) carries
+// the three reward slots of each card's upper row (its two daily rewards and the immediate one), whose reference lists the window reads as it fills them. The streamers' records and a
 // streamer's page carry their lists' scroll views and their rows: two streamers a row, two game records a row; the
 // page its follow toggle's two graphics and its modes' filter list.
 using UnityEngine;
@@ -11,6 +11,8 @@ namespace Host
     {
         static partial void RegisterStreamerTable()
         {
+            // The invitational's lobby entry.
+            Engine.Prefabs["btn_arenaOB"] = root => root.AddComponent<DDZ.LobbyEnterBtnArenaOB>();
             Engine.Prefabs["UIYueKaView"] = root =>
             {
                 foreach (string row in new[] { "m_rewardUpGObjLeft_RectTransform", "m_rewardUpGObjRight_RectTransform" })

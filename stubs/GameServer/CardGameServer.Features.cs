@@ -77,6 +77,8 @@ namespace GameServer
                 AnswerAnchorCup(action, parameters, result, userId);
             else if (IsAnchorReplayRequest(cmd, action))
                 AnswerAnchorReplay(action, parameters, result, userId);
+            else if (IsInvitationalRequest(cmd, action))
+                AnswerInvitational(action, parameters, result, userId);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });

@@ -174,6 +174,13 @@ namespace GameServer
                         ["roomFee"] = 0, ["basemulti"] = 1, ["specialRules"] = "", ["subPlayMode"] = variant.Key,
                     });
             }
+            foreach (string entry in LobbyEntries)
+            {
+                if (row.Count == 2) layout.Add(row = new JsonArray());
+                row.Add(new JsonObject { ["playMode"] = entry, ["showType"] = 1 });
+            }
+            // A row holds two cells (UILobbyView.LoadLobbyEnterBtn): a last one alone leaves its second empty (no prefab).
+            if (row.Count == 1) row.Add(new JsonObject { ["playMode"] = "", ["showType"] = 1 });
             return new JsonObject
             {
                 ["switchConf"] = new JsonObject(), ["payFailedConf"] = new JsonObject(), ["gamePlayCountCtrl"] = new JsonObject(),

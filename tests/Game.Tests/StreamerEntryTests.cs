@@ -77,6 +77,35 @@ namespace Game.Tests
             lock (CardGameStandIns.Server.Requests) Assert.Single(CardGameStandIns.Server.Requests, request => request.Contains("anchor_replay_play"));
         }
 
+        /// <summary>
+        /// The lobby's invitational entry (LobbyEnterBtnArenaOB) asks for the invitational's room (invitational_room) and
+        /// opens it (DDZArenaOBLobbyDetail) with its title; its enter button readies the player (invitational_ready): the
+        /// pre-ready window opens with the ready places counting the player. A room no invitational has, asked anyway, is
+        /// refused with the server's word.
+        /// </summary>
+        [Fact]
+        public void TheInvitationalEntryOpensItsRoomAndReadiesThePlayer()
+        {
+            EndgameTests.StartSignedIn(nameof(TheInvitationalEntryOpensItsRoomAndReadiesThePlayer));
+            LobbyEnterBtn entry = null;
+            Assert.True(Engine.RunUntil(() => (entry = FeatureMailTests.Lobby().GetComponentsInChildren<LobbyEnterBtn>().FirstOrDefault(e => e.PlayMode == "yaoqingsai")) != null, 5, paced: true));
+            Assert.IsType<LobbyEnterBtnArenaOB>(entry);
+            entry.GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZArenaOBLobbyDetail>(), 5, paced: true));
+            Transform room = FeatureMailTests.Window<DDZArenaOBLobbyDetail>();
+            var invitational = MonoSingleton<DDZArenaOBMgr>.Instance;
+            Assert.Equal(CardGameServer.InvitationalTitle, invitational.arenaOBLobbyDetailInfo.name);
+
+            FeatureMailTests.Press(room, "Btn_Enter");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZArenaOBPreReady>(), 5, paced: true));
+            Assert.Equal(CardGameServer.InvitationalInvited + 1, invitational.arenaOBReadyInfo.readyCount);
+
+            List<string> tips = FeatureMailTests.Tips();
+            invitational.SendOBLobbyDetailMsg(CardGameServer.InvitationalRoom + 1);
+            Assert.True(Engine.RunUntil(() => tips.Count == 1, 5, paced: true));
+            Assert.Equal("邀请赛不存在", tips[0]);
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         static void PressIcon(string name)
         {
