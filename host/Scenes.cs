@@ -64,6 +64,7 @@ namespace Host
             RegisterGiftPacks();
             RegisterActivities();
             RegisterWindowButtons();
+            RegisterStreamerTable();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>
@@ -83,5 +84,8 @@ namespace Host
 
         /// <summary>The hall and chess scenes and prefabs (HallScenes.cs).</summary>
         static partial void RegisterHall();
+
+        /// <summary>The tables' side windows and the streamers' entries (StreamerTableScenes.cs).</summary>
+        static partial void RegisterStreamerTable();
     }
 }

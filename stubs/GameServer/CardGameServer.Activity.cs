@@ -32,7 +32,7 @@ namespace GameServer
         public static readonly string[] LobbyIcons = { "doushen", "activityCollection", "firstChargeV2", "gameManual", "blindBox", "infiniteCoin", "douYiDou",
             "mondayGift", "mysteryShopV2", "alipay1fengou", "topOnceMore", "zeroDiamondBundle", "accumulatePay",
             "infiniteSurpriseBundle", "gemWorkshop", "bhdfGift", "goBackBundle", "surveySystem", "activityCarnival",
-            "exclusiveSignIn", "yearCollect", "luckyEgg", "signIn", "sxzp", "baJieZP" };
+            "exclusiveSignIn", "yearCollect", "luckyEgg", "signIn", "sxzp", "baJieZP", "anchorCupMatch", "anchorReplay" };
 
         private static JsonArray ActivityIcons() => new JsonArray(LobbyIcons.Select(icon => (JsonNode)new JsonObject
         {

@@ -91,6 +91,14 @@ namespace GameServer
                 AnswerDefendingAnchor(action, parameters, result, userId, player);
             else if (IsVillageRequest(cmd, action))
                 AnswerVillage(action, parameters, result, userId, player);
+            else if (IsTableButtonRequest(cmd, action))
+                AnswerTableButton(action, parameters, result, player, userId);
+            else if (IsAnchorCupRequest(cmd, action))
+                AnswerAnchorCup(action, parameters, result, userId);
+            else if (IsAnchorReplayRequest(cmd, action))
+                AnswerAnchorReplay(action, parameters, result, userId);
+            else if (IsInvitationalRequest(cmd, action))
+                AnswerInvitational(action, parameters, result, userId);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });
