@@ -1,6 +1,5 @@
 // The prefabs of the tables' side windows and of the streamers' entries, with the parts their code counts: the
-// invitational's lobby entry carries its button's script; the carefree card's window (the card recorder's item) carries
-// the three reward slots of each card's upper row (its two daily rewards and the immediate one), whose reference lists the window reads as it fills them. The streamers' records and a
+// invitational's lobby entry carries its button's script. The streamers' records and a
 // streamer's page carry their lists' scroll views and their rows: two streamers a row, two game records a row; the
 // page its follow toggle's two graphics and its modes' filter list.
 using UnityEngine;
@@ -13,12 +12,6 @@ namespace Host
         {
             // The invitational's lobby entry.
             Engine.Prefabs["btn_arenaOB"] = root => root.AddComponent<DDZ.LobbyEnterBtnArenaOB>();
-            Engine.Prefabs["UIYueKaView"] = root =>
-            {
-                foreach (string row in new[] { "m_rewardUpGObjLeft_RectTransform", "m_rewardUpGObjRight_RectTransform" })
-                    for (int slot = 0; slot < 3; slot++)
-                        root.transform.Find(row).Find("slot" + slot);
-            };
             RecordList<DDZ.UI.AnchorGameRecordItem, DDZ.UI.AnchorRecordItem>("AnchorGameRecord", "m_lisAnchor_AnchorGameRecordList");
             RecordList<DDZ.UI.AnchorHomepageItem, DDZ.UI.GameRecordItem>("AnchorHomepage", "m_lisAnchor_AnchorHomepageList");
             // A streamer's page: its follow toggle's on and off graphics, and its modes' filter, a list of a row sample.

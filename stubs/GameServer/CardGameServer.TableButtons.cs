@@ -1,10 +1,9 @@
 // Plain stand-in for the game server's answers to a table's side buttons (dizhu "table_task_center_info",
-// "table_task_reward", "monthlyCardInfo"), a part of CardGameServer. The task centre lists a room's table tasks
+// "table_task_reward", "game_history_playmode"), a part of CardGameServer. The task centre lists a room's table tasks
 // (TableTasks), worked out from the player's record: "sit at a table of the room" is done once the player sits at
 // one, "win a hand" once the player has won a hand (glory points). A done task shows its reward to take (state 1),
 // taken once (TableTaskChips, state 2); a claim of one not done or taken already is refused with the server's word.
-// The carefree cards (the card recorder's item, monthlyCardInfo) are offered for money, none active: billing answers
-// unpaid.
+// The carefree cards (the card recorder's item) are the monthly cards (CardGameServer.MonthlyCard.cs).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -13,31 +12,19 @@ namespace GameServer
 {
     public sealed partial class CardGameServer
     {
-        public const int TableTaskChips = 300, CarefreeCardCoins = 1000;
+        public const int TableTaskChips = 300;
 
         /// <summary>The table tasks: id and name.</summary>
         public static readonly (int id, string name)[] TableTasks = { (1, "Sit at a table of the room"), (2, "Win a hand") };
-
-        /// <summary>The carefree cards offered: normal and advanced (product id, price in yuan).</summary>
-        public static readonly (string productId, string price)[] CarefreeCards = { ("TY9999D0030001", "30"), ("TY9999D0068001", "68") };
 
         /// <summary>Table tasks taken, by player and room.</summary>
         private readonly HashSet<(int userId, int roomId, int task)> tableTasksTaken = new HashSet<(int, int, int)>();
 
         private static bool IsTableButtonRequest(string cmd, string action)
-            => cmd == "dizhu" && (action == "table_task_center_info" || action == "table_task_reward" || action == "monthlyCardInfo" || action == "game_history_playmode");
+            => cmd == "dizhu" && (action == "table_task_center_info" || action == "table_task_reward" || action == "game_history_playmode");
 
         private void AnswerTableButton(string action, JsonNode parameters, JsonObject result, Player player, int userId)
         {
-            if (action == "monthlyCardInfo")
-            {
-                result["isOk"] = true;
-                result["errMsg"] = "";
-                result["todayLeftTime"] = 3600;
-                result["normal"] = CarefreeCard(CarefreeCards[0]);
-                result["advanced"] = CarefreeCard(CarefreeCards[1]);
-                return;
-            }
             if (action == "game_history_playmode")
             {
                 // The asked player's record: the glory points won so far, under the mode of the player's table.
@@ -88,14 +75,5 @@ namespace GameServer
             result["rewards"] = new JsonArray(new JsonObject { ["itemId"] = "user:chip", ["count"] = TableTaskChips, ["desc"] = "coins" });
             Push("update_notify", new JsonObject { ["userId"] = userId, ["changes"] = new JsonArray("udata") });
         }
-
-        private static JsonObject Coins(long count) => new JsonObject { ["itemId"] = "user:chip", ["count"] = count, ["desc"] = "coins", ["pic"] = "", ["name"] = "coins" };
-
-        private static JsonObject CarefreeCard((string productId, string price) card) => new JsonObject
-        {
-            ["productId"] = card.productId, ["price"] = card.price, ["originPrice"] = card.price, ["active"] = 0, ["leftTime"] = 0, ["duration"] = 30,
-            ["todayReceived"] = 2, ["tips"] = "", ["originTips"] = "", ["discountPriceTips"] = "", ["discountItemLeftTime"] = 0,
-            ["immediateRewards"] = new JsonArray(Coins(CarefreeCardCoins * 3)), ["everydayRewards"] = new JsonArray(Coins(CarefreeCardCoins), Coins(CarefreeCardCoins)), ["otherRewards"] = new JsonArray(), ["specialPrivileges"] = new JsonArray(),
-        };
     }
 }

@@ -68,7 +68,7 @@ namespace Game.Tests
             Assert.False(CardPlayerMgr.Instance.IsCardRecorderAvailable());
             Press(table, "BtnCardRecorder");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIYueKaView>(), 5, paced: true));
-            Assert.Equal(CardGameServer.CarefreeCards.Select(card => card.price), new[] { YueKaMgr.Instance.MainData.normal.price, YueKaMgr.Instance.MainData.advanced.price });
+            Assert.Equal(CardGameServer.MonthlyCards.Select(card => card.price.ToString()), new[] { YueKaMgr.Instance.MainData.normal.price, YueKaMgr.Instance.MainData.advanced.price });
             DDZUIMgr.Instance.CloseWindow<UIYueKaView>();
 
             Press(table, "BtnMenu");
