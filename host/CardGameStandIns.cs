@@ -17,11 +17,14 @@ namespace Host
         /// <summary>The game server stand-in that the card games sign in to, once started here.</summary>
         public static CardGameServer Server { get; private set; }
 
+        /// <summary>The accounts the account service signs in, once started here.</summary>
+        public static Accounts Accounts { get; private set; }
+
         public static void Start()
         {
             if (Environment.GetEnvironmentVariable("DDZ_SDK_URL") != null) return;
             Server = new CardGameServer { EndgameAnswer = EndgameAnswer, Log = Console.WriteLine };
-            Environment.SetEnvironmentVariable("DDZ_SDK_URL", new SignInServer(new Accounts(), Server.Port).Url);
+            Environment.SetEnvironmentVariable("DDZ_SDK_URL", new SignInServer(Accounts = new Accounts(), Server.Port).Url);
             if (Environment.GetEnvironmentVariable("DDZ_REPLAY_URL") == null)
                 Environment.SetEnvironmentVariable("DDZ_REPLAY_URL", new ReplayServer().Url);
         }

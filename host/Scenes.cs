@@ -61,6 +61,7 @@ namespace Host
             RegisterPlayTables();
             RegisterFeatures();
             RegisterLandlordTables();
+            RegisterLobbyEntries();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>

@@ -29,11 +29,15 @@ namespace GameServer
         }
 
         /// <summary>The activity icons the lobby shows (its icon layout's top right, one icon a cell), all open.</summary>
-        public static readonly string[] LobbyIcons = { "doushen", "activityCollection", "firstChargeV2", "gameManual", "blindBox" };
+        public static readonly string[] LobbyIcons = { "doushen", "activityCollection", "firstChargeV2", "gameManual", "blindBox",
+            "live", "peakMatch", "friendlyMatch", "jumpToRoom", "sniping", "anchorPk", "defendingAnchor", "pokerUnion" };
+
+        /// <summary>The room list the jump icon (jumpToRoom) opens: the classic's, by the client's list index.</summary>
+        public const int JumpToRoomList = 1;
 
         private static JsonArray ActivityIcons() => new JsonArray(LobbyIcons.Select(icon => (JsonNode)new JsonObject
         {
-            ["showType"] = 1, ["iconList"] = new JsonArray(new JsonObject { ["icon"] = icon }),
+            ["showType"] = 1, ["iconList"] = new JsonArray(new JsonObject { ["icon"] = icon, ["sessionIndex"] = icon == "jumpToRoom" ? JumpToRoomList : 0 }),
         }).ToArray());
 
         private static bool IsActivityRequest(string cmd, string action)

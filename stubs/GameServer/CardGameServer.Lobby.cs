@@ -1,6 +1,7 @@
 // The card-game server stand-in's lobby (not rebuilt): the login reply with the lobby layout and one room per play
-// mode whose table is in the client, the replies the login and the lobby's opening ask for (the player's record,
-// empty lists where the server has nothing), and the way to a room (get_room_layout, entry_ticket_animation).
+// mode whose table is in the client, the entries of the features beside them (FeatureEntries) with the matches'
+// sessions, the replies the login and the lobby's opening ask for (the player's record,
+// empty lists where the server has nothing; a streamer's login names its streamer's code), and the way to a room (get_room_layout, entry_ticket_animation).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -23,6 +24,12 @@ namespace GameServer
             "bxp_guandan", "dark_cards",
         };
 
+        /// <summary>
+        /// The lobby's entries of the features beside the play modes, after them in its layout: the matches, the friend
+        /// rooms, the endgame puzzles and their match, the arena's levels and the mode list (heji, as the more button).
+        /// </summary>
+        public static readonly string[] FeatureEntries = { "match", "friend", "canju", "canjuMatch", "xtcg", "heji" };
+
         /// <summary>The modes with no lobby entry, each a room of another mode's session (its kind its subPlayMode); their rooms are numbered after PlayModes'.</summary>
         public static readonly Dictionary<string, string> RoomVariants = new Dictionary<string, string> { ["xueliubabao_duobao"] = "xueliubabao" };
 
@@ -35,6 +42,9 @@ namespace GameServer
         /// <summary>The play mode of a room, or null.</summary>
         public static string PlayModeOf(int roomId) =>
             roomId >= 601 && roomId < 601 + Rooms.Length ? Rooms[roomId - 601] : null;
+
+        /// <summary>The players the server knows as streamers, by user id: their login names their streamer's code (anchorInfo).</summary>
+        public readonly HashSet<int> Streamers = new HashSet<int>();
 
         /// <summary>The bottom bar's buttons, each with its text.</summary>
         static readonly string[] DownButtons = { "chipStore", "decorStore", "bag", "activity", "benefit", "service", "setting", "collect" };
@@ -50,6 +60,8 @@ namespace GameServer
                     result["userTitleInfo"] = new JsonObject { ["title"] = 0, ["medals"] = 0, ["totalMedals"] = 0 };
                     int lastRoom = player.lastRoomId != 0 ? player.lastRoomId : RoomOf("123");
                     result["lastQuickStartInfo"] = new JsonObject { ["roomId"] = lastRoom, ["mixId"] = "" };
+                    lock (Streamers)
+                        if (Streamers.Contains(userId)) result["anchorInfo"] = new JsonObject { ["exchangeCode"] = "anchor" + userId };
                     break;
                 case "hall/info":
                     // hall_info is a push of its own: no action, as the client registers it.
@@ -152,10 +164,13 @@ namespace GameServer
             var layout = new JsonArray();
             var sessions = new JsonArray();
             JsonArray row = null;
-            foreach (string playMode in PlayModes)
+            foreach (string entry in PlayModes.Concat(FeatureEntries))
             {
                 if (row == null || row.Count == 2) layout.Add(row = new JsonArray());
-                row.Add(new JsonObject { ["playMode"] = playMode, ["showType"] = 1 });
+                row.Add(new JsonObject { ["playMode"] = entry, ["showType"] = 1 });
+            }
+            foreach (string playMode in PlayModes)
+            {
                 sessions.Add(new JsonObject
                 {
                     ["session"] = playMode, ["playMode"] = playMode,
@@ -174,10 +189,21 @@ namespace GameServer
                         ["roomFee"] = 0, ["basemulti"] = 1, ["specialRules"] = "", ["subPlayMode"] = variant.Key,
                     });
             }
+            // The matches' sessions, a room each: the arena's, the endgame match's and the fans match's (a score table).
+            foreach (var (session, room) in new[] { ("match", ArenaRoom), ("end_game_match", EndgameMatchRoom), (FansMatchMode, FansMatchRoom) })
+                sessions.Add(new JsonObject
+                {
+                    ["session"] = session, ["playMode"] = session,
+                    ["rooms"] = new JsonArray(new JsonObject { ["id"] = room, ["name"] = session, ["mixId"] = "", ["is_score_table"] = session == FansMatchMode ? 1 : 0 }),
+                });
+            // The mode list (heji, the more button): the lobby's other entries, keyed from 1.
+            var modeList = new JsonObject();
+            foreach (string entry in PlayModes.Concat(FeatureEntries).Where(entry => entry != "heji"))
+                modeList[(modeList.Count + 1).ToString()] = new JsonObject { ["playMode"] = entry, ["showType"] = 1, ["name"] = entry };
             return new JsonObject
             {
                 ["switchConf"] = new JsonObject(), ["payFailedConf"] = new JsonObject(), ["gamePlayCountCtrl"] = new JsonObject(),
-                ["hallLayoutAll"] = new JsonObject { ["hasMoreButton"] = 0, ["layout"] = layout }, ["sessions"] = sessions,
+                ["hallLayoutAll"] = new JsonObject { ["hasMoreButton"] = 1, ["layout"] = layout }, ["sessions"] = sessions, ["subHallLayout"] = modeList,
             };
         }
     }

@@ -27,17 +27,19 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => canju.newCanjuSwitch, 5, paced: true));
 
             // The lobby's endgame entry (LobbyEnterBtnCanju) asks for the levels and opens their list.
-            canju.SendReqLevelsInfo(true);
+            PressEntry("canju");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuLevelSelView>(), 5, paced: true));
             int hearts = canju.HeartCount;
             Assert.Equal(CardGameServer.EndgameHeartLimit, canju.HeartMaxCount);
             Assert.Equal(1, canju.CurLevelId);
 
             // The first level's node (CanjuLevelNode.GotoGame), then the start view's start button.
-            canju.CurSelLevel = 1;
-            canju.SendReqLevelStartInfo(1);
+            CanjuLevelNode level = null;
+            Assert.True(Engine.RunUntil(() => (level = DDZUIMgr.Instance.GetWindowView<DDZCanjuLevelSelView>().GetComponentsInChildren<CanjuLevelNode>().FirstOrDefault(node => node.name == "1")) != null, 5, paced: true));
+            level.transform.Find("panel_touch").GetComponent<Button>().onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuStartView>(), 5, paced: true));
-            canju.SendReqStartGame();
+            Assert.Equal(1, canju.CurSelLevel);
+            DDZUIMgr.Instance.GetWindowView<DDZCanjuStartView>().transform.Find("ContentRoot/content/bottom/btn_start").GetComponent<Button>().onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuTable>() && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10, paced: true));
             Assert.Equal(hearts - 1, canju.HeartCount);
             var table = DDZUIMgr.Instance.GetWindowView<DDZCanjuTable>();
@@ -56,18 +58,18 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != null, 10, paced: true));
             Assert.Equal(2, canju.JiesuanInfo.playerStatus);
 
-            // The result window's retry: a cleared level costs no heart. Leading the 3 loses: the landlord keeps its A
+            // The table's replay button: a cleared level costs no heart. Leading the 3 loses: the landlord keeps its A
             // and answers with the 4, takes the king that beats it with the A and empties its hand; the table settles the loss.
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuJiesuan>() && canju.CurLevelId == 2, 5, paced: true));
-            canju.JiesuanInfo = null;
-            canju.SendReqStartGame();
+            var won = canju.JiesuanInfo;
+            table.transform.Find("topLeftBtns/btnReplay").GetComponent<Button>().onClick.Invoke();
             Assert.True(Engine.RunUntil(() => Hand(CanjuMgr.PlayerPos.Down).Count == 3 && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10, paced: true));
             Assert.Equal(hearts - 1, canju.HeartCount);
             Play(play, 2);
             Assert.True(Engine.RunUntil(() => !table.IsRobotTurn && Hand(CanjuMgr.PlayerPos.Up).Count == 1, 10, paced: true));
             Assert.Equal(0, Hand(CanjuMgr.PlayerPos.Up)[0].cardInfo.ServerNum);
             Play(play, 12);
-            Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != null, 10, paced: true));
+            Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != won, 10, paced: true));
             Assert.False(DDZCanjuTableTools.IsWin);
             Assert.Equal(3, canju.JiesuanInfo.playerStatus);
         }
@@ -82,22 +84,20 @@ namespace Game.Tests
         public void TheEndgameMatchTakesItsFeeOrRefusesThePlayerThenPlaysAStage()
         {
             StartSignedIn();
-            // The login reply's room list: the match's session, one room.
-            HallInfo.Instance.sessionsDictionary["end_game_match"] = new Sessions { playMode = "end_game_match", rooms = new List<RoomInfo> { new RoomInfo { id = CardGameServer.EndgameMatchRoom } } };
-            RoomMgr.Instance.GetSessions();
             var match = MonoSingleton<DDZCanjuMatchMgr>.Instance;
             // The lobby's match entry (LobbyEnterBtnCanjuMatch).
-            match.OpenMatchLobbyView();
+            PressEntry("canjuMatch");
             Assert.True(Engine.RunUntil(() => match.detailInfo != null, 5, paced: true));
             int hearts = match.detailInfo.curHp;
             int fee = match.detailInfo.feeData[0].count;
 
             // The page's enroll button, then, once the fee's reply is in, its prompt's confirm button.
+            Button enroll = DDZUIMgr.Instance.GetWindowView<DDZCanjuMatchLobbyDetail>().transform.Find("layout/right/Node/bg/Bottom/Btn_Enter").GetComponent<Button>();
             CardGameStandIns.Server.EndgameMatchFee = 9;
             try
             {
-                match.SendMsgForMatchTicket(match.detailInfo.roomId);
-                Assert.True(Engine.RunUntil(() => match.CurRoomId == match.detailInfo.roomId, 5, paced: true));
+                enroll.onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => Prompted("fee: 9 hearts"), 5, paced: true));
                 Confirm();
                 Assert.True(Engine.RunUntil(() => MonoSingleton<DDZCanjuMgr>.Instance.GetHeartInfo != null, 5, paced: true));
                 Assert.Null(match.enterWaitInfo);
@@ -107,9 +107,8 @@ namespace Game.Tests
                 CardGameStandIns.Server.EndgameMatchFee = fee;
             }
 
-            match.CurRoomId = 0;
-            match.SendMsgForMatchTicket(match.detailInfo.roomId);
-            Assert.True(Engine.RunUntil(() => match.CurRoomId == match.detailInfo.roomId, 5, paced: true));
+            enroll.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => Prompted($"fee: {fee} hearts"), 5, paced: true));
             Confirm();
             Assert.True(Engine.RunUntil(() => match.enterWaitInfo != null, 5, paced: true));
             Assert.Equal(0, match.enterWaitInfo.code);
@@ -134,7 +133,8 @@ namespace Game.Tests
             Assert.True(match.rankInfoPackage.isMatchOver);
             ScoreBoardItem mine = match.rankInfoPackage.scoreBoard.Single(item => item.userId == match._curUserId);
             Assert.Equal((1, CardGameServer.EndgameMatchWinScore), (mine.totalRank, mine.totalScore));
-            match.OpenMatchLobbyView();
+            // Its confirm button leads back to the match's page, with the hearts the fee left.
+            FeatureShopTests.Press(DDZUIMgr.Instance.GetWindowView<DDZCanjuMatchFinish>().transform, "btn");
             Assert.True(Engine.RunUntil(() => match.detailInfo.curHp == hearts - fee, 5, paced: true));
         }
 
@@ -143,6 +143,10 @@ namespace Game.Tests
             var table = DDZCanjuMatchTableTools.canjuTable;
             return table == null ? new List<PokerCard>() : table.GetComponent<DDZCanjuMatchTableTools>().handCards[side];
         }
+
+        /// <summary>Whether the prompt shows with that text (a press on its buttons hides it).</summary>
+        static bool Prompted(string text) => MonoSingleton<UINoticeTip>.Instance.UIGameObject is { } tip && tip.activeSelf
+            && tip.transform.Find("Content").GetComponent<Text>().text.StartsWith(text);
 
         internal static void Confirm() => MonoSingleton<UINoticeTip>.Instance.UIGameObject.transform.Find("TwoButton/RightButton").GetComponent<Button>().onClick.Invoke();
 
@@ -160,6 +164,22 @@ namespace Game.Tests
             foreach (PokerCard card in hand)
                 card.cardClickable.SetSelected(cards.Contains(card.cardInfo.ServerNum));
             play.onClick.Invoke();
+        }
+
+        /// <summary>The player presses the lobby's entry of that play mode once it shows.</summary>
+        internal static void PressEntry(string playMode)
+        {
+            LobbyEnterBtn entry = null;
+            Assert.True(Engine.RunUntil(() => (entry = DDZUIMgr.Instance.GetWindowView<UILobbyView>().GetComponentsInChildren<LobbyEnterBtn>().FirstOrDefault(e => e.PlayMode == playMode)) != null, 5, paced: true));
+            entry.GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>The player presses the lobby's activity icon of that name once it shows.</summary>
+        internal static void PressIcon(string icon)
+        {
+            LobbyActivityIconSingle single = null;
+            Assert.True(Engine.RunUntil(() => (single = DDZUIMgr.Instance.GetWindowView<UILobbyView>().GetComponentsInChildren<LobbyActivityIconSingle>().FirstOrDefault(i => i.name == icon)) != null, 5, paced: true));
+            single.GetComponent<Button>().onClick.Invoke();
         }
 
         /// <summary>The card games left as the app shell leaves them: their data, connection and login cleared.</summary>

@@ -287,7 +287,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// From the card games' start, signed in: the match room (as the modes view's match button opens it) shows the
+        /// From the card games' start, signed in: the match room (the lobby's mode list, then its match button) shows the
         /// player's prize coupon among its prizes; its exchange opens the address form on the server's regions, which
         /// refuses an empty contact itself; the address filled in is kept and shown again in the confirmation, whose
         /// confirm exchanges the coupon at the server ("兑换成功"): the room's prize is then gone, and its exchange is refused.
@@ -296,11 +296,14 @@ namespace Game.Tests
         public void APrizeCouponIsExchangedForGoodsSentToAnAddress()
         {
             EndgameTests.StartSignedIn();
-            // The login reply's room list: the match's session.
-            RoomMgr.Instance.sessionMatch = HallInfo.Instance.sessionsDictionary["match"] = new Sessions { playMode = "match", rooms = new System.Collections.Generic.List<RoomInfo> { new RoomInfo { id = CardGameServer.ArenaRoom } } };
             // The bag's lists, as the lobby asks for them as it opens.
             Assert.True(Engine.RunUntil(() => MonoSingleton<BagMgr>.Instance.exchangeList?.Any(i => i.id == CardGameServer.PrizeCoupon.id) == true, 10, paced: true));
-            MonoSingleton<MatchMgr>.Instance.ToShowMatchRoomView();
+            // The lobby's mode list entry (heji), then the list's match button.
+            EndgameTests.PressEntry("heji");
+            mode_btn_common matchMode = null;
+            Assert.True(Engine.RunUntil(() => (matchMode = UnityEngine.Object.FindObjectsOfType<mode_btn_common>().FirstOrDefault(m => m.m_modeName_TextMeshProUGUI.text == "match")) != null, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            matchMode.GetComponent<UIRuntimeComponents>().ButtonList.Single(b => b.eventID == 1).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
             MatchRoomExhangeItem prize = null;
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIMatchRoomView>()
                 && (prize = UnityEngine.Object.FindObjectsOfType<MatchRoomExhangeItem>().FirstOrDefault(c => c.gameObject.activeSelf)) != null, 10, paced: true));

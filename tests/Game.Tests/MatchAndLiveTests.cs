@@ -24,10 +24,8 @@ namespace Game.Tests
         public void TheArenaRefusesASignUpWithoutTheFeeAndSignsUpWithIt()
         {
             EndgameTests.StartSignedIn();
-            // The login reply's room list: the match's session, the arena's room.
-            RoomMgr.Instance.sessionMatch = HallInfo.Instance.sessionsDictionary["match"] = new Sessions { playMode = "match", rooms = new List<RoomInfo> { new RoomInfo { id = CardGameServer.ArenaRoom } } };
             // The lobby's match entry (LobbyEnterBtnMatch).
-            DDZUIMgr.Instance.OpenWindow<DDZMatchLobby>();
+            EndgameTests.PressEntry("match");
             DDZMatchLobbyNode node = null;
             Assert.True(Engine.RunUntil(() => (node = DDZUIMgr.Instance.GetWindowView<DDZMatchLobby>()?.GetComponentsInChildren<DDZMatchLobbyNode>().FirstOrDefault()) != null, 5, paced: true));
             node.GetComponent<Button>().onClick.Invoke();
@@ -73,6 +71,40 @@ namespace Game.Tests
             Assert.Equal(over.rank.ToString(), reward.Find("bg/jin2/text_rank1").GetComponent<Text>().text);
             // The first takes the arena's reward.
             Assert.Equal(over.rank == 1, reward.Find("Node/RewardContent").gameObject.activeSelf);
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's streamer defence icon opens the streamers' defences by mode;
+        /// the live streamer's go button opens its defence on the server's info, whose sign-up button signs the player up.
+        /// </summary>
+        [Fact]
+        public void TheStreamerDefenceSignsThePlayerUp()
+        {
+            EndgameTests.StartSignedIn();
+            // The lobby's defendingAnchor icon: the streamers' defences by mode; the live streamer's go button opens its
+            // defence on the server's info, whose sign-up button signs the player up (the sign-out box comes instead).
+            EndgameTests.PressIcon("defendingAnchor");
+            DefendingAnchorListItem2[] defences = null;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDefendingAnchorListView2>() && (defences = DDZUIMgr.Instance.GetWindowView<UIDefendingAnchorListView2>().GetComponentsInChildren<DefendingAnchorListItem2>()).Length == 2, 5, paced: true));
+            defences[0].GetComponentsInChildren<Button>(true).Single(button => button.name == "btn_go").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDefendingAnchorMainView>(), 5, paced: true));
+            Transform defence = DDZUIMgr.Instance.GetWindowView<UIDefendingAnchorMainView>().transform.Find("ContentRoot");
+            Assert.Equal("anchor" + CardGameServer.FansMatchAnchor, defence.Find("center/anchorHeadBox/anchorName").GetComponent<Text>().text);
+            Button signUp = defence.Find("status/signUpBtn").GetComponent<Button>();
+            Assert.True(signUp.gameObject.activeSelf);
+            signUp.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => defence.Find("status/outBox").gameObject.activeSelf && !signUp.gameObject.activeSelf, 5, paced: true));
+            Assert.Equal(UserIdentityEnum.SignIn, Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo.identity);
+        }
+
+        /// <summary>The buttons the window's prefab gives it, by their event ids (its MButtonEventID).</summary>
+        static List<MButton> Buttons(Component window) => window.GetComponent<UIRuntimeComponents>().ButtonList;
+
+        /// <summary>Presses the button a moment after it shows (a button takes clicks once its cooldown on showing is over).</summary>
+        static void Press(MButton button)
+        {
+            Engine.RunUntil(() => false, 0.5, paced: true);
+            button.OnPointerClick(new PointerEventData(EventSystem.current));
         }
 
         /// <summary>
@@ -123,7 +155,7 @@ namespace Game.Tests
             EndgameTests.StartSignedIn();
             var friends = Singleton<FriendTableManager>.Instance;
             // The lobby's friend entry (LobbyEnterBtnFriend).
-            friends.SendMsg_GetFtConfig();
+            EndgameTests.PressEntry("friend");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFriendRoomView>(), 5, paced: true));
             var page = DDZUIMgr.Instance.GetWindowView<UIFriendRoomView>();
 
@@ -140,7 +172,8 @@ namespace Game.Tests
             EventCenter.Instance.Unregister(EEvent.e_ShowTips, onTip);
             Assert.Contains("999999", tips[0]);
             Assert.False(DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>());
-            DDZUIMgr.Instance.CloseWindow<UIJoinRoomView>();
+            // The pad's close button.
+            DDZUIMgr.Instance.GetWindowView<UIJoinRoomView>().transform.Find("ContentRoot/buttons/btn_x").GetComponent<Button>().onClick.Invoke();
 
             // The page's first choice of rounds, three.
             Toggle rounds = page.transform.Find("ContentRoot/Right/view/List0/number/Toggle0").GetComponent<Toggle>();
@@ -191,34 +224,30 @@ namespace Game.Tests
         public void AFansMatchRefusesAWrongCodeAndSignsThePlayerUp()
         {
             EndgameTests.StartSignedIn();
-            // The login reply's room list: the fans match's session, its room.
-            HallInfo.Instance.sessionsDictionary[CardGameServer.FansMatchMode] = new Sessions { playMode = CardGameServer.FansMatchMode, rooms = new List<RoomInfo> { new RoomInfo { id = CardGameServer.FansMatchRoom, is_score_table = 1 } } };
-            RoomMgr.Instance.GetSessions();
             var fans = MonoSingleton<FansMatchManager>.Instance;
             // The lobby's friendlyMatch icon (UILobbyView.CheckLobbyIconLockCallBack).
-            DDZUIMgr.Instance.OpenWindow<FansMatchList>();
+            EndgameTests.PressIcon("friendlyMatch");
             FansMatchItem item = null;
             Assert.True(Engine.RunUntil(() => fans.anchorLsitResult != null && (item = DDZUIMgr.Instance.GetWindowView<FansMatchList>().GetComponentsInChildren<FansMatchItem>().FirstOrDefault(i => i.name == "cellView_0")) != null, 5, paced: true));
             Assert.Equal(CardGameServer.FansMatchTitle, fans.anchorLsitResult.matchList[0].matchInfo.title);
-            item.SignBtn();
+            item.m_signBtn_UISoundButton.onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<FansMatchSign>(), 5, paced: true));
             var sign = DDZUIMgr.Instance.GetWindowView<FansMatchSign>();
-            // The window's sign button, with the event id its prefab gives it (FansMatchSign.MButtonEventID._signBtn).
-            MButton signButton = new GameObject("_signBtn").AddComponent<MButton>();
-            signButton.eventID = 2;
+            // The window's sign button (FansMatchSign.MButtonEventID._signBtn).
+            MButton signButton = Buttons(sign).Single(button => button.eventID == 2);
 
             var tips = new List<string>();
             Action<string> onTip = tips.Add;
             EventCenter.Instance.Register(EEvent.e_ShowTips, onTip);
             sign.m_InputField.text = "1111";
-            sign.OnButtonClick(signButton);
+            Press(signButton);
             Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
             EventCenter.Instance.Unregister(EEvent.e_ShowTips, onTip);
             Assert.Equal("wrong entry code", tips[0]);
             Assert.False(DDZUIMgr.Instance.GetWindowActive<FansMatchReady>());
 
             sign.m_InputField.text = CardGameServer.FansMatchSecret;
-            sign.OnButtonClick(signButton);
+            Press(signButton);
             // The match fills and starts: its table opens and a hand is played at its buttons to the result.
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD_FansMatch>(), 10, paced: true));
             Assert.True(fans.signResult.matchInfo.hasSignin);
@@ -242,33 +271,86 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// From the card games' start, signed in: the lobby's live icon asks for the live info, and the live list opens with the
-        /// streamer who is live; the player goes live (the game table's live switch), and the list's refresh shows the
-        /// player among the streams; the sniping icon opens the streamers' list, where a fan backs the streamer in a PK
-        /// (the one not in a PK cannot be backed), and where the streamer not live cannot be sniped and the live one is:
-        /// the player sits at the streamer's table; the peak race's icon opens the race on the server's info, with its tabs
-        /// and the day's task's reward; the streamer defence's icon opens the defences, where the player signs up to one;
-        /// the villages' icon opens the villages, where the player joins one.
+        /// From the card games' start, signed in as a streamer: the lobby's top bar shows the live button, which takes the
+        /// player live; the lobby's live icon asks for the live info, and the live list opens with the streamer who is live
+        /// and the player; the peak race's icon opens the race on the server's info, with its tabs and the day's task's
+        /// reward; the villages' icon opens the villages, where the player joins one; the sniping icon opens the streamers' list, where a fan backs
+        /// the streamer in a PK (the one not in a PK cannot be backed), and where the streamer not live cannot be sniped
+        /// and the live one is: the player sits at the streamer's table.
         /// </summary>
         [Fact]
         public void TheLiveListShowsTheServersStreamsAndThePlayerGoingLive()
         {
-            EndgameTests.StartSignedIn();
+            // A streamer's account, which the server knows as one.
+            CardGameStandIns.Start();
+            int streamer = CardGameStandIns.Accounts.Guest("streamer").userId;
+            lock (CardGameStandIns.Server.Streamers) CardGameStandIns.Server.Streamers.Add(streamer);
+            EndgameTests.StartSignedIn("streamer");
             var live = MonoSingleton<LiveStreamingMgr>.Instance;
+            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>().transform;
+            Button goLive = lobby.GetComponentsInChildren<Button>(true).Single(button => button.name == "btn_zhibo");
+            Assert.True(Engine.RunUntil(() => goLive.gameObject.activeInHierarchy, 5, paced: true));
+            goLive.onClick.Invoke();
+
             // The lobby's live icon (UILobbyView.CheckLobbyIconLockCallBack).
-            live.SendMsgLiveInfo();
+            EndgameTests.PressIcon("live");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILiveStreaming>(), 5, paced: true));
             var list = DDZUIMgr.Instance.GetWindowView<UILiveStreaming>();
             Assert.True(list.liveInfoResult.isLiving);
-            Assert.Equal(CardGameServer.FansMatchAnchor, Assert.Single(live.liveInfoDatas).userId);
+            Assert.Equal(new long[] { CardGameServer.FansMatchAnchor, UserData.Instance.userId }.OrderBy(id => id), live.liveInfoDatas.Select(d => (long)d.userId).OrderBy(id => id));
 
-            live.SendMsgStartLiveo(1, true);
-            list.m_refresh_UISoundButton.onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => live.liveInfoDatas.Count == 2, 5, paced: true));
-            Assert.Contains(live.liveInfoDatas, d => d.userId == UserData.Instance.userId);
+            // The lobby's peakMatch icon: the peak race opens on the server's info.
+            EndgameTests.PressIcon("peakMatch");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIPeakRaceMain>(), 5, paced: true));
+            Assert.Equal(1, PeakRaceMgr.Instance.peakMatchInfo.currentDay);
+            // Its tabs (UIPeakRaceMain.MButtonEventID): the situation shows the
+            // day's ranking of the streamers; the tasks the day's task, done by opening the race, whose reward is taken
+            // once (the rewards window, the task taken and a day signed in).
+            var peak = DDZUIMgr.Instance.GetWindowView<UIPeakRaceMain>();
+            void Tab(int id) => Press(Buttons(peak).Single(button => button.eventID == id));
+            Tab(6);
+            pre_situationItem[] ranked = null;
+            Assert.True(Engine.RunUntil(() => (ranked = peak.GetComponentsInChildren<pre_situationItem>()).Length == 2, 5, paced: true));
+            Assert.Equal("anchor" + CardGameServer.FansMatchAnchor, ranked[0].m_txt_name_Text.text);
+            Tab(8);
+            pre_taskItem task = null;
+            Assert.True(Engine.RunUntil(() => (task = peak.GetComponentsInChildren<pre_taskItem>().FirstOrDefault(row => row.m_txt_task_Text?.text == "open the peak race")) != null, 5, paced: true));
+            Assert.True(task.m_receive_GameObject.activeSelf);
+            Engine.RunUntil(() => false, 0.5, paced: true);
+            task.m_btn_reward_MButton.OnPointerClick(new PointerEventData(EventSystem.current));
+            // The task taken leaves the day's list, which then tells that all are done.
+            var tasks = peak.GetComponentInChildren<pre_task>();
+            Assert.True(Engine.RunUntil(() => tasks.m_txt_empty_tip_Text.gameObject.activeSelf && !task.gameObject.activeInHierarchy, 5, paced: true));
+            Assert.Equal(2, Assert.Single(PeakRaceMgr.Instance.peakRaceTaskInfoResult.dailyTasks).state);
+            Assert.Equal(1, PeakRaceMgr.Instance.peakRaceTaskInfoResult.signInInfo.progress);
+            Assert.True(DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>());
+            Assert.Equal(CardGameServer.PeakRaceTaskChips, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            // Its close button leads back to the lobby.
+            Tab(1);
+            Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIPeakRaceMain>(), 5, paced: true));
+
+            // The lobby's pokerUnion icon: the streamers' villages; the first opens on the server's info, and its follow
+            // button joins it (the server's word, the button then offering to leave, the list marking it joined).
+            EndgameTests.PressIcon("pokerUnion");
+            VillageOfAnchorItem[] villages = null;
+            Assert.True(Engine.RunUntil(() => (villages = DDZUIMgr.Instance.GetWindowView<VillageOfAnchorList>()?.GetComponentsInChildren<VillageOfAnchorItem>())?.Length == 2, 5, paced: true));
+            Assert.Equal("anchor" + CardGameServer.FansMatchAnchor, villages[0].m_villageName.text);
+            villages[0].m_itemBtn.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIVillageOfAnchorMainView>() && Singleton<VillageOfAnchorMgr>.Instance.VillageMainData != null, 5, paced: true));
+            Transform village = DDZUIMgr.Instance.GetWindowView<UIVillageOfAnchorMainView>().transform.Find("ContentRoot/topLeftNode/instroduction");
+            Assert.Equal("village" + CardGameServer.FansMatchAnchor, village.Find("villName").GetComponent<Text>().text);
+            Assert.True(village.Find("btn_anchor/follow").gameObject.activeSelf);
+            var tips = new List<string>();
+            Action<string> onTip = tips.Add;
+            EventCenter.Instance.Register(EEvent.e_ShowTips, onTip);
+            village.Find("btn_anchor").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => village.Find("btn_anchor/cancleFollow").gameObject.activeSelf && villages[0].m_tipNode.gameObject.activeSelf, 5, paced: true));
+            EventCenter.Instance.Unregister(EEvent.e_ShowTips, onTip);
+            Assert.Equal("joined village" + CardGameServer.FansMatchAnchor, Assert.Single(tips));
+            Assert.False(village.Find("btn_anchor/follow").gameObject.activeSelf);
 
             // The lobby's sniping icon: the streamers' list opens, the live one online to be sniped.
-            Singleton<SniperAnchorMgr>.Instance.SendReqAnchorList();
+            EndgameTests.PressIcon("sniping");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISniperAnchorListView>(), 5, paced: true));
             Assert.Equal(new[] { true, false }, Singleton<SniperAnchorMgr>.Instance.anchorList.Select(a => a.isOnline));
 
@@ -297,68 +379,6 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISniperAnchorMatchedView>(), 10, paced: true));
             Assert.Equal(CardGameServer.FansMatchAnchor, Singleton<SniperAnchorMgr>.Instance.matchResult.streamerId);
             Assert.True(Engine.RunUntil(() => MonoSingleton<JingdianManager>.Instance.tableInfo?.seat2.uid == CardGameServer.FansMatchAnchor, 10, paced: true));
-
-            // The lobby's peakMatch icon: the peak race opens on the server's info.
-            PeakRaceMgr.Instance.SendPeakMatchInfo();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIPeakRaceMain>(), 5, paced: true));
-            Assert.Equal(1, PeakRaceMgr.Instance.peakMatchInfo.currentDay);
-            // Its tabs, with the event ids their prefab gives them (UIPeakRaceMain.MButtonEventID): the situation shows the
-            // day's ranking of the streamers; the tasks the day's task, done by opening the race, whose reward is taken
-            // once (the rewards window, the task taken and a day signed in).
-            var peak = DDZUIMgr.Instance.GetWindowView<UIPeakRaceMain>();
-            void Tab(int id) { var tab = new GameObject("tab").AddComponent<MButton>(); tab.eventID = id; peak.OnButtonClick(tab); }
-            Tab(6);
-            pre_situationItem[] ranked = null;
-            Assert.True(Engine.RunUntil(() => (ranked = peak.GetComponentsInChildren<pre_situationItem>()).Length == 2, 5, paced: true));
-            Assert.Equal("anchor" + CardGameServer.FansMatchAnchor, ranked[0].m_txt_name_Text.text);
-            Tab(8);
-            pre_taskItem task = null;
-            Assert.True(Engine.RunUntil(() => (task = peak.GetComponentsInChildren<pre_taskItem>().FirstOrDefault(row => row.m_txt_task_Text?.text == "open the peak race")) != null, 5, paced: true));
-            Assert.True(task.m_receive_GameObject.activeSelf);
-            Engine.RunUntil(() => false, 0.5, paced: true);
-            task.m_btn_reward_MButton.OnPointerClick(new PointerEventData(EventSystem.current));
-            // The task taken leaves the day's list, which then tells that all are done.
-            var tasks = peak.GetComponentInChildren<pre_task>();
-            Assert.True(Engine.RunUntil(() => tasks.m_txt_empty_tip_Text.gameObject.activeSelf && !task.gameObject.activeInHierarchy, 5, paced: true));
-            Assert.Equal(2, Assert.Single(PeakRaceMgr.Instance.peakRaceTaskInfoResult.dailyTasks).state);
-            Assert.Equal(1, PeakRaceMgr.Instance.peakRaceTaskInfoResult.signInInfo.progress);
-            Assert.True(DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>());
-            Assert.Equal(CardGameServer.PeakRaceTaskChips, UIRewardPopupsMgr.Instance.rewardList.Single().count);
-
-            // The lobby's defendingAnchor icon: the streamers' defences by mode; the live streamer's go button opens its
-            // defence on the server's info, whose sign-up button signs the player up (the sign-out box comes instead).
-            Singleton<DefendingAnchorMgr>.Instance.SendAnchorList2();
-            DefendingAnchorListItem2[] defences = null;
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDefendingAnchorListView2>() && (defences = DDZUIMgr.Instance.GetWindowView<UIDefendingAnchorListView2>().GetComponentsInChildren<DefendingAnchorListItem2>()).Length == 2, 5, paced: true));
-            defences[0].GetComponentsInChildren<Button>(true).Single(button => button.name == "btn_go").onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIDefendingAnchorMainView>(), 5, paced: true));
-            Transform defence = DDZUIMgr.Instance.GetWindowView<UIDefendingAnchorMainView>().transform.Find("ContentRoot");
-            Assert.Equal("anchor" + CardGameServer.FansMatchAnchor, defence.Find("center/anchorHeadBox/anchorName").GetComponent<Text>().text);
-            Button signUp = defence.Find("status/signUpBtn").GetComponent<Button>();
-            Assert.True(signUp.gameObject.activeSelf);
-            signUp.onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => defence.Find("status/outBox").gameObject.activeSelf && !signUp.gameObject.activeSelf, 5, paced: true));
-            Assert.Equal(UserIdentityEnum.SignIn, Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo.identity);
-
-            // The lobby's pokerUnion icon: the streamers' villages; the first opens on the server's info, and its follow
-            // button joins it (the server's word, the button then offering to leave, the list marking it joined).
-            DDZUIMgr.Instance.OpenWindow<VillageOfAnchorList>();
-            VillageOfAnchorItem[] villages = null;
-            Assert.True(Engine.RunUntil(() => (villages = DDZUIMgr.Instance.GetWindowView<VillageOfAnchorList>()?.GetComponentsInChildren<VillageOfAnchorItem>()).Length == 2, 5, paced: true));
-            Assert.Equal("anchor" + CardGameServer.FansMatchAnchor, villages[0].m_villageName.text);
-            villages[0].m_itemBtn.onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIVillageOfAnchorMainView>() && Singleton<VillageOfAnchorMgr>.Instance.VillageMainData != null, 5, paced: true));
-            Transform village = DDZUIMgr.Instance.GetWindowView<UIVillageOfAnchorMainView>().transform.Find("ContentRoot/topLeftNode/instroduction");
-            Assert.Equal("village" + CardGameServer.FansMatchAnchor, village.Find("villName").GetComponent<Text>().text);
-            Assert.True(village.Find("btn_anchor/follow").gameObject.activeSelf);
-            var tips = new List<string>();
-            Action<string> onTip = tips.Add;
-            EventCenter.Instance.Register(EEvent.e_ShowTips, onTip);
-            village.Find("btn_anchor").GetComponent<Button>().onClick.Invoke();
-            Assert.True(Engine.RunUntil(() => village.Find("btn_anchor/cancleFollow").gameObject.activeSelf && villages[0].m_tipNode.gameObject.activeSelf, 5, paced: true));
-            EventCenter.Instance.Unregister(EEvent.e_ShowTips, onTip);
-            Assert.Equal("joined village" + CardGameServer.FansMatchAnchor, Assert.Single(tips));
-            Assert.False(village.Find("btn_anchor/follow").gameObject.activeSelf);
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using DDZ;
 using DDZ.UI;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -12,42 +13,46 @@ namespace Game.Tests
     public class WindowTests : EngineTest
     {
         /// <summary>
-        /// The windows open one after another from one start, as a player goes: the secondary hall of a play mode, the
-        /// classic table when a classic room's queue is entered, and back to the lobby.
+        /// The windows open one after another from one start, as a player goes: the lobby with the entries of the server's
+        /// layout (two a row), its features' among them, the secondary hall from the classic entry, and the classic table
+        /// from its room.
         /// </summary>
         [Fact]
-        public void TheSecondaryHallTheClassicTableAndTheLobbyOpenThroughTheirManagers()
+        public void TheSecondaryHallAndTheClassicTableOpenFromTheLobbysEntries()
         {
-            StartCardGames();
-            // The login reply's hall layout (one row of two play-mode entries), room list (the classic session, one room) and chips.
-            LobbyEnterMgr.Instance.LobbyShowLayoutEnterDataDict = new List<List<LobbyEnterData>> { new List<LobbyEnterData> { new LobbyEnterData { playMode = "123" }, new LobbyEnterData { playMode = "bomb" } } };
-            HallInfo.Instance.sessionsDictionary["123"] = new Sessions { playMode = "123", rooms = new List<RoomInfo> { new RoomInfo { id = 601 } } };
-            RoomMgr.Instance.GetSessions();
-
-            UserData.Instance.chip = 12000;
-
-            MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall("123");
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISecondaryHallView>(), 5));
-            var hall = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>();
-            Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(12000), hall.transform.Find("m_txtCoin_Text").GetComponent<UnityEngine.UI.Text>().text);
-
             var failures = new List<string>();
             Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception) failures.Add(stack); };
             Application.logMessageReceived += onLog;
-            MonoSingleton<TableLogicCtrl>.Instance.ProcessMsg_Room(new RoomCmdResult { action = "enter_room_queue", roomId = 601, maxSeatN = 3 });
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD>(), 5));
-            // The table's top bar came up in its waiting state, and the table's own setup ran through (UITableJD.initView).
-            Assert.Equal(10, MonoSingleton<JingdianManager>.Instance.curTopState);
-            Assert.DoesNotContain(failures, stack => stack.Contains("UITableJD.initView"));
+            try
+            {
+                // The start's login, with the host app's enter parameters, opens the lobby.
+                Environment.SetEnvironmentVariable("GAME_ENTER_PARAMS", "{\"token\":\"t\",\"userId\":\"42\"}");
+                StartCardGames();
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>(), 60, paced: true));
+                var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
+                LobbyEnterBtn[] entries = null;
+                Assert.True(Engine.RunUntil(() => CardGameServer.FeatureEntries.All((entries = lobby.GetComponentsInChildren<LobbyEnterBtn>(true)).Select(entry => entry.PlayMode).Contains), 5, paced: true));
+                Assert.Equal("model_1", entries.Single(entry => entry.PlayMode == CardGameServer.PlayModes[1]).transform.parent.name);
 
-            MonoSingleton<LobbyMgr>.Instance.OpenLobbyView();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>(), 5));
-            Application.logMessageReceived -= onLog;
-            // The table's seat parts and the lobby took all their references: nothing failed on the way.
+                EndgameTests.PressEntry("123");
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISecondaryHallView>(), 5, paced: true));
+                var hall = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>();
+                Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(UserData.Instance.chip), hall.transform.Find("m_txtCoin_Text").GetComponent<UnityEngine.UI.Text>().text);
+
+                // The hall's classic room: the classic table opens, its own setup (UITableJD.initView) running through.
+                SecondaryHallItem room = null;
+                Assert.True(Engine.RunUntil(() => (room = hall.GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault()) != null, 5, paced: true));
+                Engine.RunUntil(() => false, 0.5, paced: true);
+                room.GetComponent<UIRuntimeComponents>().ButtonList.Single(button => button.eventID == 1).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD>(), 5, paced: true));
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+                Environment.SetEnvironmentVariable("GAME_ENTER_PARAMS", null);
+            }
+            // The lobby, the hall and the table's seat parts took all their references: nothing failed on the way.
             Assert.Empty(failures);
-            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
-            Assert.True(Engine.RunUntil(() => lobby.GetComponentsInChildren<LobbyEnterBtn>(true).Length == 2, 2));
-            Assert.Equal("model_1", lobby.GetComponentsInChildren<LobbyEnterBtn>(true)[1].transform.parent.name);
         }
 
         /// <summary>
