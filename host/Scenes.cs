@@ -65,6 +65,7 @@ namespace Host
             RegisterActivities();
             RegisterWindowButtons();
             RegisterStreamerTable();
+            RegisterLobbyEntries();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>

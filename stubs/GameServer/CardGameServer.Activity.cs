@@ -32,11 +32,12 @@ namespace GameServer
         public static readonly string[] LobbyIcons = { "doushen", "activityCollection", "firstChargeV2", "gameManual", "blindBox", "infiniteCoin", "douYiDou",
             "mondayGift", "mysteryShopV2", "alipay1fengou", "topOnceMore", "zeroDiamondBundle", "accumulatePay",
             "infiniteSurpriseBundle", "gemWorkshop", "bhdfGift", "goBackBundle", "surveySystem", "activityCarnival",
-            "exclusiveSignIn", "yearCollect", "luckyEgg", "signIn", "sxzp", "baJieZP", "anchorCupMatch", "anchorReplay" };
+            "exclusiveSignIn", "yearCollect", "luckyEgg", "signIn", "sxzp", "baJieZP", "anchorCupMatch", "anchorReplay",
+            "live", "peakMatch", "friendlyMatch", "jumpToRoom", "sniping", "anchorPk", "defendingAnchor", "pokerUnion" };
 
         private static JsonArray ActivityIcons() => new JsonArray(LobbyIcons.Select(icon => (JsonNode)new JsonObject
         {
-            ["showType"] = 1, ["iconList"] = new JsonArray(new JsonObject { ["icon"] = icon }),
+            ["showType"] = 1, ["iconList"] = new JsonArray(new JsonObject { ["icon"] = icon, ["sessionIndex"] = icon == "jumpToRoom" ? JumpToRoomList : 0 }),
         }).ToArray());
 
         private static bool IsActivityRequest(string cmd, string action)
