@@ -38,7 +38,8 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.MailWelcomeChips, 5, paced: true));
             Assert.Equal(1, welcome.received);
 
-            // The same attachment again: the server refuses it and the chips stay.
+            // The same attachment again, asked anyway (a taken mail's detail button deletes it): the server refuses it and
+            // the chips stay.
             List<string> tips = Tips();
             mail.GetEmailReward(welcome, Cell("Welcome").gameObject);
             Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
@@ -140,7 +141,7 @@ namespace Game.Tests
             EndgameTests.StartSignedIn(nameof(AnAchievementRewardIsTakenAndItsRedPointGoes));
             long chips = SignInToday();
 
-            // The achievement icon (UIAchievementTaskTableView.IconClickFunc).
+            // The achievement icon (UIAchievementTaskTableView.IconClickFunc), which nothing in the tree opens.
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIAchievementTaskTableView>();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIAchievementTaskTableView>(), 5, paced: true));
             Press(Window<UIAchievementTaskTableView>(), "StaticIcon");
@@ -167,7 +168,8 @@ namespace Game.Tests
         public void TheRulesOfAPlayModeOpen()
         {
             EndgameTests.StartSignedIn(nameof(TheRulesOfAPlayModeOpen));
-            // The bombs session picked, then the modes view's rules button (UIModeView.InfoBtnFunc).
+            // The bombs session picked, then the modes view's rules button (UIModeView.InfoBtnFunc): the modes view comes from
+            // the lobby's more button, which the game server's hall layout does not offer yet (hasMoreButton).
             RoomMgr.Instance.selectedSession = new Sessions { playMode = "bomb" };
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIGameRuleView>();
             Transform tabs = null;
@@ -259,6 +261,8 @@ namespace Game.Tests
 
         static UIFiveStarTipView OpenFeedback()
         {
+            // The rating window's complaint button (UIFiveStarView), a window the server's pop-ups bring, which the game
+            // server does not send.
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIFiveStarTipView>();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFiveStarTipView>(), 5, paced: true));
             // The buttons' click cooldown as they show (MButton.OnEnable) runs out first.
@@ -274,7 +278,7 @@ namespace Game.Tests
         public void AShareWithoutWeChatIsRefusedWithItsNotice()
         {
             EndgameTests.StartSignedIn(nameof(AShareWithoutWeChatIsRefusedWithItsNotice));
-            // The lobby's share button (UILobbyView.ShareToWx).
+            // The lobby's share (UILobbyView.ShareToWx), which no button of the tree calls.
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<HallShareView>();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<HallShareView>(), 5, paced: true));
             int asked = Sent("hall_share3");

@@ -140,11 +140,7 @@ namespace Game.Tests
             var bag = DDZUIMgr.Instance.GetWindowView<UIBagMain>();
             var props = bag.GetComponentsInChildren<UIBagOrStoreTabItemLeft>(true).Single(t => t.itemData?.defaultChildTabId == CardGameServer.PropTab);
             FeatureMailTests.PressButton(props, "UIBagTabItemLeft");
-            // The player's coins, as the server's record gives them (asked as the client asks for the record).
-            UserData.Instance.chip = -1;
-            Singleton<UpdateUserData>.Instance.SendMsg_UserInfo();
-            Assert.True(Engine.RunUntil(() => UserData.Instance.chip >= 0, 5, paced: true));
-            long chip = UserData.Instance.chip;
+            long chip = FeatureMailTests.Chips();
             for (int left = CardGameServer.StartingBoxes; left > 0; left--)
             {
                 BagPropItem box = null;
@@ -237,25 +233,20 @@ namespace Game.Tests
         public void ARedeemCodeIsRedeemedOnce()
         {
             EndgameTests.StartSignedIn();
+            // The activity list's code entry opens it (UIBulletinActivityView, activity_anchor_role), a list the game server
+            // does not answer (act_wx_activity).
             DDZUIMgr.Instance.OpenWindow<UIExchangeCodeView>();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>(), 5, paced: true));
             var view = DDZUIMgr.Instance.GetWindowView<UIExchangeCodeView>();
-            // The window's exchange button (the prefab's button of id exchangeBtn, missing art).
-            var exchange = new GameObject("exchangeBtn").AddComponent<MButton>();
-            exchange.eventID = 3;
             int sent = Requests("act");
             view.m_InputContentTxt_InputField.text = "";
-            view.OnButtonClick(exchange);
+            FeatureMailTests.PressButton(view, "exchangeBtn");
             Engine.RunUntil(() => false, 0.5f);
             Assert.Equal(sent, Requests("act"));
 
-            // The player's coins, as the server's record gives them (asked as the client asks for the record).
-            UserData.Instance.chip = -1;
-            Singleton<UpdateUserData>.Instance.SendMsg_UserInfo();
-            Assert.True(Engine.RunUntil(() => UserData.Instance.chip >= 0, 5, paced: true));
-            long chip = UserData.Instance.chip;
+            long chip = FeatureMailTests.Chips();
             view.m_InputContentTxt_InputField.text = "WELCOME";
-            view.OnButtonClick(exchange);
+            FeatureMailTests.PressButton(view, "exchangeBtn");
             Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>() && UserData.Instance.chip == chip + 1000, 5, paced: true));
 
             var tips = new System.Collections.Generic.List<string>();
@@ -267,7 +258,7 @@ namespace Game.Tests
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>(), 5, paced: true));
                 view = DDZUIMgr.Instance.GetWindowView<UIExchangeCodeView>();
                 view.m_InputContentTxt_InputField.text = "WELCOME";
-                view.OnButtonClick(exchange);
+                FeatureMailTests.PressButton(view, "exchangeBtn");
                 Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
             }
             finally
