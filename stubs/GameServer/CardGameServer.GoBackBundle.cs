@@ -1,9 +1,11 @@
-// Plain stand-in for the game server's comeback event (dizhu "go_back_bundle_v2_info", "go_back_bundle_v2_login_reward",
-// "go_back_bundle_v2_login_reward_get", "go_back_bundle_v2_login_reward_get_all"), a part of CardGameServer. The event
+// Plain stand-in for the game server's comeback events (dizhu "go_back_bundle_v2_info", "go_back_bundle_v2_login_reward",
+// "go_back_bundle_v2_login_reward_get", "go_back_bundle_v2_login_reward_get_all", and the new event's "go_back_bundle_v3_info",
+// "go_back_bundle_v3_login_reward", "go_back_bundle_v3_login_reward_get"), a part of CardGameServer. The event
 // opens on its sign-in (GoBackDays days, a player at its first day), each day with two free rewards of
 // GoBackDayCoins coins times the day and two extra rewards unlocked for money (GoBackUnlock, through the billing
 // service, which answers unpaid, so they stay locked). A free reward of a day reached is paid once; one not reached,
-// taken, or locked is refused with the server's word (GoBackNotReached, GoBackTaken, GoBackLocked).
+// taken, or locked is refused with the server's word (GoBackNotReached, GoBackTaken, GoBackLocked). The new event opens
+// on its own sign-in of GoBackDays days, a day's reward (GoBackDayCoins coins times the day) paid once on a day reached.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,21 +22,22 @@ namespace GameServer
         public const string GoBackNotReached = "This day is not reached yet.", GoBackTaken = "This day's reward is taken.", GoBackLocked = "The extra rewards are locked.";
 
         /// <summary>The days whose free rewards each player has taken (the player is at the first day).</summary>
-        private readonly Dictionary<int, HashSet<int>> goBackTaken = new Dictionary<int, HashSet<int>>();
+        private readonly Dictionary<int, HashSet<int>> goBackTaken = new Dictionary<int, HashSet<int>>(), goBackNewTaken = new Dictionary<int, HashSet<int>>();
         private const int GoBackCurrentDay = 1;
 
-        private static bool IsGoBackRequest(string cmd, string action) => cmd == "dizhu" && action.StartsWith("go_back_bundle_v2_");
+        private static bool IsGoBackRequest(string cmd, string action) => cmd == "dizhu" && (action.StartsWith("go_back_bundle_v2_") || action.StartsWith("go_back_bundle_v3_"));
 
         private static JsonObject GoBackReward(string itemId, long count) => new JsonObject { ["itemId"] = itemId, ["count"] = count, ["pic"] = "", ["desc"] = $"{count} coins", ["tips"] = "" };
 
         private void AnswerGoBack(string action, JsonNode parameters, JsonObject result, Player player, int userId)
         {
-            HashSet<int> taken = CardsOf(goBackTaken, userId);
+            HashSet<int> taken = CardsOf(action.StartsWith("go_back_bundle_v3_") ? goBackNewTaken : goBackTaken, userId);
             result["isOk"] = 1;
             result["tip"] = "";
             switch (action)
             {
                 case "go_back_bundle_v2_info":
+                case "go_back_bundle_v3_info":
                     result["endTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + GoBackDays * 24 * 3600;
                     result["showModule"] = "loginReward";
                     result["redPointState"] = new JsonObject
@@ -55,6 +58,27 @@ namespace GameServer
                         ["extraRewards"] = new JsonArray(GoBackReward("user:chip", 2 * GoBackDayCoins * day), GoBackReward("user:chip", 2 * GoBackDayCoins * day)),
                     }).ToArray());
                     result["rewardsGot"] = new JsonArray(Enumerable.Range(1, GoBackDays).Select(day => (JsonNode)new JsonArray(taken.Contains(day) ? 1 : 0, 0)).ToArray());
+                    break;
+                case "go_back_bundle_v3_login_reward":
+                    result["currentDays"] = GoBackCurrentDay;
+                    result["extraUnlocked"] = 0;
+                    result["loginRewards"] = new JsonArray(Enumerable.Range(1, GoBackDays).Select(day => (JsonNode)new JsonObject
+                    {
+                        ["itemId"] = "user:chip", ["count"] = GoBackDayCoins * day, ["desc"] = $"{GoBackDayCoins * day} coins", ["pic"] = "", ["isSpecial"] = day == GoBackDays ? 1 : 0,
+                        ["status"] = taken.Contains(day) ? 2 : day <= GoBackCurrentDay ? 1 : 0,
+                    }).ToArray());
+                    result["rewardsGot"] = new JsonArray();
+                    break;
+                case "go_back_bundle_v3_login_reward_get":
+                    int newDay = (int?)parameters?["day"] ?? 0;
+                    bool paid = newDay >= 1 && newDay <= GoBackCurrentDay && taken.Add(newDay);
+                    if (paid)
+                        player.chip += GoBackDayCoins * newDay;
+                    result["isOk"] = paid ? 1 : 0;
+                    result["tip"] = paid ? "" : newDay > GoBackCurrentDay ? GoBackNotReached : GoBackTaken;
+                    result["rewards"] = new JsonArray(paid ? new JsonNode[] { GoBackReward("user:chip", GoBackDayCoins * newDay) } : new JsonNode[0]);
+                    if (paid)
+                        Push("update_notify", new JsonObject { ["userId"] = userId, ["changes"] = new JsonArray("udata") });
                     break;
                 case "go_back_bundle_v2_login_reward_get":
                 case "go_back_bundle_v2_login_reward_get_all":

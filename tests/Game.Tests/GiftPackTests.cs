@@ -210,9 +210,10 @@ namespace Game.Tests
         /// From the card games' start, signed in: the comeback event, from its lobby icon, opens on its sign-in at the first
         /// day; its claim-all button pays the day's free rewards, after which nothing is left to claim and a second press
         /// asks the server for nothing. The extra rewards stay locked: their unlock is bought for money, which ends unpaid.
+        /// The new comeback event's sign-in pays its first day, and refuses the second, not reached, with the server's word.
         /// </summary>
         [Fact]
-        public void TheComebackSignInPaysTheDayOnce()
+        public void TheComebackSignInsPayTheDayOnce()
         {
             Start();
             Open<UIUserBackMain>("goBackBundle");
@@ -242,6 +243,30 @@ namespace Game.Tests
             finally
             {
                 EventCenter.Instance.Unregister(LorsanexEventType.ChargeFailed, chargeFailed);
+            }
+            DDZUIMgr.Instance.CloseWindow<UIUserBackMain>();
+
+            // The new comeback event opens on its own sign-in: the first day's get button pays it, the second day's, not
+            // reached, is refused with the server's word.
+            Open<UIUserBackMainNew>("goBackBundleV3");
+            UIUserBackSignInNew newSignIn = null;
+            Assert.True(Engine.RunUntil(() => (newSignIn = UnityEngine.Object.FindObjectOfType<UIUserBackSignInNew>()) != null
+                && newSignIn.transform.Find("m_signIn2_GameObject")?.GetComponent<UserBackSignInItemNew>() != null, 10, paced: true));
+            MButton Get(int day) => newSignIn.transform.Find($"m_signIn{day}_GameObject").GetComponent<UIRuntimeComponents>().ButtonList.First(b => b.name == "btn_get");
+            Engine.RunUntil(() => false, 1, paced: true);
+            Get(1).onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>()
+                && UserData.Instance.chip == CardGameServer.StartingChips + 3 * CardGameServer.GoBackDayCoins, 10, paced: true));
+            Action<string> tip = tips.Add;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, tip);
+            try
+            {
+                Get(2).onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => tips.Contains(CardGameServer.GoBackNotReached), 5, paced: true));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister((int)EEvent.e_ShowTips, tip);
             }
         }
 

@@ -112,7 +112,7 @@ namespace DDZ
         public const int UPDATE_NEW_SIGN_IN_NORMAL_RP = 70004;
         public const int UPDATE_REWARD_INTEGRATE = 800000509;
         public const int UPDATE_TURNPLATE_STATUS = 800000510;
-        public const int USER_BACK_NEW_SELECTED = 800000511;
+        public const int USER_BACK_NEW_SELECTED = 800000657;
         public const int UpdateCheckInInfo = 800000512;
         public const int UpdateCheckInReward = 800000513;
         public const int UpdateCollectCardTypeShow = 111106;
