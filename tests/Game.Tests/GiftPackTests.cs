@@ -186,7 +186,7 @@ namespace Game.Tests
             Find<MButton>(first, "Button").onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && UIRewardPopupsMgr.Instance.okBtnCallback != null, 10, paced: true));
             Assert.Equal(CardGameServer.SurpriseCoins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
-            UIRewardPopupsMgr.Instance.okBtnCallback();
+            TakeRewards();
             Assert.True(Engine.RunUntil(() => UserData.Instance.chip == CardGameServer.StartingChips + CardGameServer.SurpriseCoins
                 && first.m_txtZS_Text.gameObject.activeSelf && first.m_txtZS_Text.text == CardGameServer.SurpriseDiamonds.ToString(), 10, paced: true));
 
@@ -225,6 +225,7 @@ namespace Game.Tests
             claimAll.onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && back.curSignInCanGetRewardNum == 0
                 && UserData.Instance.chip == CardGameServer.StartingChips + 2 * CardGameServer.GoBackDayCoins, 10, paced: true));
+            TakeRewards();
             int claims = GoBackClaims();
             Engine.RunUntil(() => false, 1, paced: true);
             claimAll.onClick.Invoke();
@@ -257,6 +258,7 @@ namespace Game.Tests
             Get(1).onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>()
                 && UserData.Instance.chip == CardGameServer.StartingChips + 3 * CardGameServer.GoBackDayCoins, 10, paced: true));
+            TakeRewards();
             Action<string> tip = tips.Add;
             EventCenter.Instance.Register((int)EEvent.e_ShowTips, tip);
             try
@@ -268,6 +270,17 @@ namespace Game.Tests
             {
                 EventCenter.Instance.Unregister((int)EEvent.e_ShowTips, tip);
             }
+        }
+
+        /// <summary>Presses the reward window's OK button until the rewards shown, and any queued after them, are taken.</summary>
+        static void TakeRewards()
+        {
+            Assert.True(Engine.RunUntil(() =>
+            {
+                if (DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>())
+                    DDZUIMgr.Instance.GetWindowView<UIRewardPopupsView>().GetComponentsInChildren<Button>(true).First(b => b.name == "btn_ok").onClick.Invoke();
+                return !DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && UIRewardPopupsMgr.Instance.showList.Count == 0;
+            }, 5, paced: true));
         }
 
         static int GoBackClaims()
