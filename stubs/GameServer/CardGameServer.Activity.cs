@@ -33,7 +33,8 @@ namespace GameServer
             "mondayGift", "mysteryShopV2", "alipay1fengou", "topOnceMore", "zeroDiamondBundle", "accumulatePay",
             "infiniteSurpriseBundle", "gemWorkshop", "bhdfGift", "goBackBundle", "surveySystem", "activityCarnival",
             "exclusiveSignIn", "yearCollect", "luckyEgg", "signIn", "sxzp", "baJieZP", "anchorCupMatch", "anchorReplay",
-            "live", "peakMatch", "friendlyMatch", "jumpToRoom", "sniping", "anchorPk", "defendingAnchor", "pokerUnion" };
+            "live", "peakMatch", "friendlyMatch", "jumpToRoom", "sniping", "anchorPk", "defendingAnchor", "pokerUnion",
+            "goBackBundleV3" };
 
         private static JsonArray ActivityIcons() => new JsonArray(LobbyIcons.Select(icon => (JsonNode)new JsonObject
         {

@@ -186,7 +186,7 @@ namespace Game.Tests
             Find<MButton>(first, "Button").onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && UIRewardPopupsMgr.Instance.okBtnCallback != null, 10, paced: true));
             Assert.Equal(CardGameServer.SurpriseCoins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
-            UIRewardPopupsMgr.Instance.okBtnCallback();
+            TakeRewards();
             Assert.True(Engine.RunUntil(() => UserData.Instance.chip == CardGameServer.StartingChips + CardGameServer.SurpriseCoins
                 && first.m_txtZS_Text.gameObject.activeSelf && first.m_txtZS_Text.text == CardGameServer.SurpriseDiamonds.ToString(), 10, paced: true));
 
@@ -210,9 +210,10 @@ namespace Game.Tests
         /// From the card games' start, signed in: the comeback event, from its lobby icon, opens on its sign-in at the first
         /// day; its claim-all button pays the day's free rewards, after which nothing is left to claim and a second press
         /// asks the server for nothing. The extra rewards stay locked: their unlock is bought for money, which ends unpaid.
+        /// The new comeback event's sign-in pays its first day, and refuses the second, not reached, with the server's word.
         /// </summary>
         [Fact]
-        public void TheComebackSignInPaysTheDayOnce()
+        public void TheComebackSignInsPayTheDayOnce()
         {
             Start();
             Open<UIUserBackMain>("goBackBundle");
@@ -224,6 +225,7 @@ namespace Game.Tests
             claimAll.onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && back.curSignInCanGetRewardNum == 0
                 && UserData.Instance.chip == CardGameServer.StartingChips + 2 * CardGameServer.GoBackDayCoins, 10, paced: true));
+            TakeRewards();
             int claims = GoBackClaims();
             Engine.RunUntil(() => false, 1, paced: true);
             claimAll.onClick.Invoke();
@@ -243,6 +245,42 @@ namespace Game.Tests
             {
                 EventCenter.Instance.Unregister(LorsanexEventType.ChargeFailed, chargeFailed);
             }
+            DDZUIMgr.Instance.CloseWindow<UIUserBackMain>();
+
+            // The new comeback event opens on its own sign-in: the first day's get button pays it, the second day's, not
+            // reached, is refused with the server's word.
+            Open<UIUserBackMainNew>("goBackBundleV3");
+            UIUserBackSignInNew newSignIn = null;
+            Assert.True(Engine.RunUntil(() => (newSignIn = UnityEngine.Object.FindObjectOfType<UIUserBackSignInNew>()) != null
+                && newSignIn.transform.Find("m_signIn2_GameObject")?.GetComponent<UserBackSignInItemNew>() != null, 10, paced: true));
+            MButton Get(int day) => newSignIn.transform.Find($"m_signIn{day}_GameObject").GetComponent<UIRuntimeComponents>().ButtonList.First(b => b.name == "btn_get");
+            Engine.RunUntil(() => false, 1, paced: true);
+            Get(1).onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>()
+                && UserData.Instance.chip == CardGameServer.StartingChips + 3 * CardGameServer.GoBackDayCoins, 10, paced: true));
+            TakeRewards();
+            Action<string> tip = tips.Add;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, tip);
+            try
+            {
+                Get(2).onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => tips.Contains(CardGameServer.GoBackNotReached), 5, paced: true));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister((int)EEvent.e_ShowTips, tip);
+            }
+        }
+
+        /// <summary>Presses the reward window's OK button until the rewards shown, and any queued after them, are taken.</summary>
+        static void TakeRewards()
+        {
+            Assert.True(Engine.RunUntil(() =>
+            {
+                if (DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>())
+                    DDZUIMgr.Instance.GetWindowView<UIRewardPopupsView>().GetComponentsInChildren<Button>(true).First(b => b.name == "btn_ok").onClick.Invoke();
+                return !DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && UIRewardPopupsMgr.Instance.showList.Count == 0;
+            }, 5, paced: true));
         }
 
         static int GoBackClaims()
