@@ -40,6 +40,20 @@ namespace Host
                     Parts(day, ("unChecked", typeof(GameObject)), ("select", typeof(GameObject)), ("item1", typeof(Image)), ("item2", typeof(Image)), ("item3", typeof(Image)), ("btnText", typeof(Text)));
                 }
             };
+            // The daily treasure hunt's machine: its eight prize cells (UI objects) with their parts, read by position, and its
+            // draw buttons.
+            Engine.Prefabs["UIDailyTreasureHuntView"] = root =>
+            {
+                Transform cells = root.transform.Find("m_gacha_rewards_panel").gameObject.AddComponent<RectTransform>();
+                for (int i = 0; i < 8; i++)
+                {
+                    Transform cell = cells.Find("cell" + i).gameObject.AddComponent<RectTransform>();
+                    foreach (string part in new[] { "shadow", "selected_frame", "content_img", "Text" }) cell.Find(part);
+                }
+                // Its draw buttons stand alone: no button group.
+                foreach (string draw in new[] { "_hunt1_btn", "_hunt5_btn" })
+                    root.transform.Find(draw).gameObject.AddComponent<MButton>().mButtonGroup = null;
+            };
             Engine.Prefabs["UICollectionView"] = root =>
             {
                 ScrollContent(root.transform, "m_tabBtnList_MScrollView", true);

@@ -69,6 +69,8 @@ namespace GameServer
                 AnswerYearCollect(action, parameters, result, player, userId);
             else if (IsLuckyEggRequest(cmd, action))
                 AnswerLuckyEgg(action, parameters, result);
+            else if (IsDailyGachaRequest(cmd, action))
+                AnswerDailyGacha(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

@@ -252,6 +252,38 @@ namespace Game.Tests
             Assert.Null(MonoSingleton<LuckyEggManager>.Instance.LuckyEggRewardResult);
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's daily treasure hunt icon opens its machine with the player's lucky
+        /// coin; a draw of one uses it for the prize the server picked, which pops up and is paid; with no coin left a draw is
+        /// refused with its tip, and the server is asked no more.
+        /// </summary>
+        [Fact]
+        public void TheDailyTreasureHuntDrawsWithItsCoinAndRefusesADrawWithout()
+        {
+            EndgameTests.StartSignedIn();
+            var hunt = Singleton<DailyTreasureHuntMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("dailyGacha");
+            UIDailyTreasureHuntView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIDailyTreasureHuntView>()) != null && view.gameObject.activeInHierarchy, 5, paced: true));
+            Assert.Equal(CardGameServer.DailyGachaTickets, hunt.GetTicketCount());
+            MButton Button(string name) => view.GetComponentsInChildren<MButton>(true).First(b => b.name == name);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Button("_hunt1_btn").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 20, paced: true));
+            long prize = UIRewardPopupsMgr.Instance.rewardList.Single().count;
+            Assert.Contains(prize, CardGameServer.DailyGachaPrizes);
+            Assert.Equal(chips + prize, FeatureMailTests.Chips());
+            Assert.Equal(0, hunt.GetTicketCount());
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Button("_hunt1_btn").onClick.Invoke();
+            Assert.Equal("幸运币不足", tip);
+            Assert.Equal(1, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("daily_gacha_gacha_get")));
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         internal static void PressIcon(string name)
         {
