@@ -71,6 +71,8 @@ namespace GameServer
                 AnswerLuckyEgg(action, parameters, result);
             else if (IsDailyGachaRequest(cmd, action))
                 AnswerDailyGacha(action, parameters, result, player, userId);
+            else if (IsChipChallengeRequest(cmd, action))
+                AnswerChipChallenge(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

@@ -284,6 +284,32 @@ namespace Game.Tests
             Assert.Equal(1, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("daily_gacha_gacha_get")));
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's chip challenge icon opens its tiers on the one the player's coins
+        /// fit; its challenge button signs the player up (the server's record names the tier); the next tier's, above the
+        /// player's coins, is refused with its prompt and sends nothing.
+        /// </summary>
+        [Fact]
+        public void TheChipChallengeSignsUpToTheTierThePlayersCoinsFit()
+        {
+            EndgameTests.StartSignedIn();
+            var challenge = MonoSingleton<CoinGoMgr>.Instance;
+            PressIcon("chipChallenge");
+            CoinGoReady view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<CoinGoReady>()) != null && view.GetComponentsInChildren<CoinGoPage>().Length == CardGameServer.ChipChallengeTiers.Length, 5, paced: true));
+            Assert.Equal(0, challenge.coinGoChallengeInfoResul.matchIndex);
+            CoinGoPage Page(int tier) => view.GetComponentsInChildren<CoinGoPage>().Single(p => p.curSelectPage == tier);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Page(0).m_challenge_UISoundButton.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => challenge.isSignin && challenge.coinGoChallengeInfoResul.signState == 1, 5, paced: true));
+
+            int signUps = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("chip_challenge_signup"));
+            Page(1).m_challenge_UISoundButton.onClick.Invoke();
+            Assert.True(MonoSingleton<UINoticeTip>.Instance.UIGameObject.activeInHierarchy);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Assert.Equal(signUps, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("chip_challenge_signup")));
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         internal static void PressIcon(string name)
         {
