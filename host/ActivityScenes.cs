@@ -54,6 +54,10 @@ namespace Host
                 foreach (string draw in new[] { "_hunt1_btn", "_hunt5_btn" })
                     root.transform.Find(draw).gameObject.AddComponent<MButton>().mButtonGroup = null;
             };
+            // The guide books: their point rewards and day tabs, read by position, and their task lists.
+            Engine.Prefabs["UINewcomerGuideAct"] = root => GuideBook(root.transform, "pointReward", "dayTab", "lisTask", "taskItem");
+            foreach (string book in new[] { "NewPlayerBookFuXingView", "NewPlayerBookDalleLorView" })
+                Engine.Prefabs[book] = root => GuideBook(root.transform, "m_pointReward_GameObject", "m_days_GameObject", "m_lisTask_EnhancedScroller", "m_taskItem_NewPlayerActTaskItem");
             Engine.Prefabs["UICollectionView"] = root =>
             {
                 ScrollContent(root.transform, "m_tabBtnList_MScrollView", true);
@@ -74,6 +78,18 @@ namespace Host
             Transform template = list.Find(cell);
             (template.GetComponent<RectTransform>() ?? template.gameObject.AddComponent<RectTransform>()).sizeDelta = new Vector2(600, 100);
             if (template.GetComponent<T>() == null) template.gameObject.AddComponent<T>();
+        }
+
+        /// <summary>A guide book: its five point rewards, its seven day tabs, its task list with its viewport and its task cell, sized.</summary>
+        static void GuideBook(Transform root, string rewards, string days, string tasks, string task)
+        {
+            for (int i = 0; i < 5; i++) root.Find(rewards).Find("reward" + i);
+            for (int i = 0; i < 7; i++) root.Find(days).Find("day" + i);
+            var scroll = root.Find(tasks).gameObject.AddComponent<RectTransform>().gameObject.AddComponent<UnityEngine.UI.ScrollRect>();
+            scroll.viewport = (RectTransform)new GameObject("Viewport", typeof(RectTransform)).transform;
+            scroll.viewport.SetParent(scroll.transform, false);
+            scroll.viewport.sizeDelta = new Vector2(750, 437);
+            root.Find(task).gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(750, 120);
         }
 
         /// <summary>A prefab's part that reads its own references (UIRuntimeComponents) from where its copies are used: its children of those names and kinds, in order.</summary>

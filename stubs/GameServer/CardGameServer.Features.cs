@@ -73,6 +73,8 @@ namespace GameServer
                 AnswerDailyGacha(action, parameters, result, player, userId);
             else if (IsChipChallengeRequest(cmd, action))
                 AnswerChipChallenge(action, parameters, result, player, userId);
+            else if (IsGuideActRequest(cmd, action))
+                AnswerGuideAct(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

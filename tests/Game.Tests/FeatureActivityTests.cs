@@ -310,6 +310,50 @@ namespace Game.Tests
             Assert.Equal(signUps, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("chip_challenge_signup")));
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's newcomer guide icon opens its book on its first day's tasks; the
+        /// sign-in task, done, is claimed from its row for its points (they pop up); the first point reward, now reached,
+        /// pays its coins from its press, and its claim again is refused with the server's message. The advanced and the
+        /// excellent guides' icons open their books on their own records, their first reward not reached.
+        /// </summary>
+        [Fact]
+        public void TheGuideBooksPayADoneTasksPointsAndAPointRewardReachedOnce()
+        {
+            EndgameTests.StartSignedIn();
+            var guide = Singleton<NewcomerGuideActMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("newcomerGuideAct");
+            UINewcomerGuideActView view = null;
+            NewcomerGuideActTaskItem signIn = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UINewcomerGuideActView>()) != null
+                && (signIn = view.GetComponentsInChildren<NewcomerGuideActTaskItem>().FirstOrDefault(c => ((Text)c.GetComponent<UIRuntimeComponents>().m_objects[0]).text == "Sign in")) != null, 5, paced: true));
+            // A task row's parts: its claim button is its tenth; a point reward's button is its first.
+            var claim = (UISoundButton)signIn.GetComponent<UIRuntimeComponents>().m_objects[9];
+            Assert.True(claim.gameObject.activeSelf);
+            claim.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && guide.actInfo.points == CardGameServer.GuideActTaskPoints, 5, paced: true));
+            UIRewardPopupsMgr.Instance.okBtnCallback?.Invoke();
+            DDZUIMgr.Instance.CloseWindow<UIRewardPopupsView>();
+
+            var first = (UISoundButton)view.transform.Find("pointReward").GetChild(0).GetComponent<UIRuntimeComponents>().m_objects[0];
+            first.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && guide.actInfo.rewards[0].state == 1, 5, paced: true));
+            Assert.Equal(CardGameServer.GuideActRewards[0].coins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.Equal(chips + CardGameServer.GuideActRewards[0].coins, FeatureMailTests.Chips());
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            guide.ReqNewcomerGuideActPointReward(0);
+            Assert.True(Engine.RunUntil(() => tip == CardGameServer.GuideActRewardRefused, 5, paced: true));
+            Assert.Equal(chips + CardGameServer.GuideActRewards[0].coins, FeatureMailTests.Chips());
+
+            DDZUIMgr.Instance.CloseWindow<UINewcomerGuideActView>();
+            PressIcon("advancedGuideAct");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<NewPlayerBookFuXingView>() && guide.actInfo.points == 0, 5, paced: true));
+            PressIcon("excellentGuideAct");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<NewPlayerBookDalleLorView>(), 5, paced: true));
+            Assert.Equal(0, guide.actInfo.rewards[0].state);
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         internal static void PressIcon(string name)
         {
