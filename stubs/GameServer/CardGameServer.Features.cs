@@ -75,6 +75,8 @@ namespace GameServer
                 AnswerChipChallenge(action, parameters, result, player, userId);
             else if (IsGuideActRequest(cmd, action))
                 AnswerGuideAct(action, parameters, result, player, userId);
+            else if (IsMoreFortuneRequest(cmd, action))
+                AnswerMoreFortune(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

@@ -354,6 +354,44 @@ namespace Game.Tests
             Assert.Equal(0, guide.actInfo.rewards[0].state);
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's good fortune icon opens its hall with its fortune wheel and
+        /// its coin gifts; the good luck's receive button asks the coin check, whose true coin, picked, receives the gift's
+        /// coins (they pop up); the gift then waits, and its check again is refused with the hall's tip.
+        /// </summary>
+        [Fact]
+        public void TheGoodFortuneHallGivesItsGoodLuckOnceItsCoinCheckIsPassed()
+        {
+            EndgameTests.StartSignedIn();
+            var hall = MonoSingleton<UIMoreFortuneMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("hyll");
+            // A gift's parts: its name is its third, its receive button its eighth.
+            UIRuntimeComponents goodLuck = null;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIMoreFortuneView>()
+                && (goodLuck = DDZUIMgr.Instance.GetWindowView<UIMoreFortuneView>().GetComponentsInChildren<UIMoreFortuneItem>().Select(i => i.GetComponent<UIRuntimeComponents>())
+                    .FirstOrDefault(l => (l.m_objects[2] as Text)?.text == "Good luck")) != null, 5, paced: true));
+            var receive = (MButton)goodLuck.m_objects[7];
+            Assert.True(receive.gameObject.activeSelf);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            receive.onClick.Invoke();
+            UINoticeGame check = null;
+            Assert.True(Engine.RunUntil(() => (check = DDZUIMgr.Instance.GetWindowView<UINoticeGame>()) != null && check.gameObject.activeInHierarchy, 5, paced: true));
+            // The true coin (its button's id), as the check shows it.
+            int trueCoin = (int)typeof(UINoticeGame).GetField("_trueBtnId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(check);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            check.GetComponentsInChildren<MButton>().First(b => b.eventID == trueCoin && b.name.StartsWith("btn_")).onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
+            Assert.Equal(CardGameServer.MoreFortuneCoins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.Equal(chips + CardGameServer.MoreFortuneCoins, FeatureMailTests.Chips());
+            Assert.True(Engine.RunUntil(() => hall.GetMoreFortuneItemInfo(MoreFortuneType.GoodLuck).countDown > 0, 5, paced: true));
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            hall.SendRequestCanReceiveGoodLuckInfo();
+            Assert.True(Engine.RunUntil(() => tip == "未倒领取时间", 5, paced: true));
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         internal static void PressIcon(string name)
         {

@@ -15,7 +15,7 @@ namespace DDZ
         public const int LDResult = 401750;
         public const int OPEN_APPDOWNLOADTIP = 150001;
         public const int RefreshMoreFortuneInfo = 800000193;
-        public const int RefreshMoreFortuneView = 800000194;
+        public const int RefreshMoreFortuneView = 800000604;
         public const int SpeedupSuccese = 800000195;
         public const int TopUserDataChange = 1100;
         public const int TrackingSystemOptions = 800000196;
