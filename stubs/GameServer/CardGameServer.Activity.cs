@@ -34,7 +34,8 @@ namespace GameServer
             "infiniteSurpriseBundle", "gemWorkshop", "bhdfGift", "goBackBundle", "surveySystem", "activityCarnival",
             "exclusiveSignIn", "yearCollect", "luckyEgg", "signIn", "sxzp", "baJieZP", "anchorCupMatch", "anchorReplay",
             "live", "peakMatch", "friendlyMatch", "jumpToRoom", "sniping", "anchorPk", "defendingAnchor", "pokerUnion",
-            "goBackBundleV3" };
+            "goBackBundleV3", "dailyGacha", "chipChallenge", "newcomerGuideAct", "advancedGuideAct", "excellentGuideAct",
+            "hyll" };
 
         private static JsonArray ActivityIcons() => new JsonArray(LobbyIcons.Select(icon => (JsonNode)new JsonObject
         {

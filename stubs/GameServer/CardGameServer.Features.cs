@@ -69,6 +69,14 @@ namespace GameServer
                 AnswerYearCollect(action, parameters, result, player, userId);
             else if (IsLuckyEggRequest(cmd, action))
                 AnswerLuckyEgg(action, parameters, result);
+            else if (IsDailyGachaRequest(cmd, action))
+                AnswerDailyGacha(action, parameters, result, player, userId);
+            else if (IsChipChallengeRequest(cmd, action))
+                AnswerChipChallenge(action, parameters, result, player, userId);
+            else if (IsGuideActRequest(cmd, action))
+                AnswerGuideAct(action, parameters, result, player, userId);
+            else if (IsMoreFortuneRequest(cmd, action))
+                AnswerMoreFortune(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

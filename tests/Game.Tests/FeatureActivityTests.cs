@@ -252,6 +252,146 @@ namespace Game.Tests
             Assert.Null(MonoSingleton<LuckyEggManager>.Instance.LuckyEggRewardResult);
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's daily treasure hunt icon opens its machine with the player's lucky
+        /// coin; a draw of one uses it for the prize the server picked, which pops up and is paid; with no coin left a draw is
+        /// refused with its tip, and the server is asked no more.
+        /// </summary>
+        [Fact]
+        public void TheDailyTreasureHuntDrawsWithItsCoinAndRefusesADrawWithout()
+        {
+            EndgameTests.StartSignedIn();
+            var hunt = Singleton<DailyTreasureHuntMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("dailyGacha");
+            UIDailyTreasureHuntView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIDailyTreasureHuntView>()) != null && view.gameObject.activeInHierarchy, 5, paced: true));
+            Assert.Equal(CardGameServer.DailyGachaTickets, hunt.GetTicketCount());
+            MButton Button(string name) => view.GetComponentsInChildren<MButton>(true).First(b => b.name == name);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Button("_hunt1_btn").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 20, paced: true));
+            long prize = UIRewardPopupsMgr.Instance.rewardList.Single().count;
+            Assert.Contains(prize, CardGameServer.DailyGachaPrizes);
+            Assert.Equal(chips + prize, FeatureMailTests.Chips());
+            Assert.Equal(0, hunt.GetTicketCount());
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Button("_hunt1_btn").onClick.Invoke();
+            Assert.Equal("幸运币不足", tip);
+            Assert.Equal(1, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("daily_gacha_gacha_get")));
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's chip challenge icon opens its tiers on the one the player's coins
+        /// fit; its challenge button signs the player up (the server's record names the tier); the next tier's, above the
+        /// player's coins, is refused with its prompt and sends nothing.
+        /// </summary>
+        [Fact]
+        public void TheChipChallengeSignsUpToTheTierThePlayersCoinsFit()
+        {
+            EndgameTests.StartSignedIn();
+            var challenge = MonoSingleton<CoinGoMgr>.Instance;
+            PressIcon("chipChallenge");
+            CoinGoReady view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<CoinGoReady>()) != null && view.GetComponentsInChildren<CoinGoPage>().Length == CardGameServer.ChipChallengeTiers.Length, 5, paced: true));
+            Assert.Equal(0, challenge.coinGoChallengeInfoResul.matchIndex);
+            CoinGoPage Page(int tier) => view.GetComponentsInChildren<CoinGoPage>().Single(p => p.curSelectPage == tier);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Page(0).m_challenge_UISoundButton.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => challenge.isSignin && challenge.coinGoChallengeInfoResul.signState == 1, 5, paced: true));
+
+            int signUps = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("chip_challenge_signup"));
+            Page(1).m_challenge_UISoundButton.onClick.Invoke();
+            Assert.True(MonoSingleton<UINoticeTip>.Instance.UIGameObject.activeInHierarchy);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Assert.Equal(signUps, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("chip_challenge_signup")));
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's newcomer guide icon opens its book on its first day's tasks; the
+        /// sign-in task, done, is claimed from its row for its points (they pop up); the first point reward, now reached,
+        /// pays its coins from its press, and its claim again is refused with the server's message. The advanced and the
+        /// excellent guides' icons open their books on their own records, their first reward not reached.
+        /// </summary>
+        [Fact]
+        public void TheGuideBooksPayADoneTasksPointsAndAPointRewardReachedOnce()
+        {
+            EndgameTests.StartSignedIn();
+            var guide = Singleton<NewcomerGuideActMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("newcomerGuideAct");
+            UINewcomerGuideActView view = null;
+            NewcomerGuideActTaskItem signIn = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UINewcomerGuideActView>()) != null
+                && (signIn = view.GetComponentsInChildren<NewcomerGuideActTaskItem>().FirstOrDefault(c => ((Text)c.GetComponent<UIRuntimeComponents>().m_objects[0]).text == "Sign in")) != null, 5, paced: true));
+            // A task row's parts: its claim button is its tenth; a point reward's button is its first.
+            var claim = (UISoundButton)signIn.GetComponent<UIRuntimeComponents>().m_objects[9];
+            Assert.True(claim.gameObject.activeSelf);
+            claim.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && guide.actInfo.points == CardGameServer.GuideActTaskPoints, 5, paced: true));
+            UIRewardPopupsMgr.Instance.okBtnCallback?.Invoke();
+            DDZUIMgr.Instance.CloseWindow<UIRewardPopupsView>();
+
+            var first = (UISoundButton)view.transform.Find("pointReward").GetChild(0).GetComponent<UIRuntimeComponents>().m_objects[0];
+            first.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && guide.actInfo.rewards[0].state == 1, 5, paced: true));
+            Assert.Equal(CardGameServer.GuideActRewards[0].coins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.Equal(chips + CardGameServer.GuideActRewards[0].coins, FeatureMailTests.Chips());
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            guide.ReqNewcomerGuideActPointReward(0);
+            Assert.True(Engine.RunUntil(() => tip == CardGameServer.GuideActRewardRefused, 5, paced: true));
+            Assert.Equal(chips + CardGameServer.GuideActRewards[0].coins, FeatureMailTests.Chips());
+
+            DDZUIMgr.Instance.CloseWindow<UINewcomerGuideActView>();
+            PressIcon("advancedGuideAct");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<NewPlayerBookFuXingView>() && guide.actInfo.points == 0, 5, paced: true));
+            PressIcon("excellentGuideAct");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<NewPlayerBookDalleLorView>(), 5, paced: true));
+            Assert.Equal(0, guide.actInfo.rewards[0].state);
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's good fortune icon opens its hall with its fortune wheel and
+        /// its coin gifts; the good luck's receive button asks the coin check, whose true coin, picked, receives the gift's
+        /// coins (they pop up); the gift then waits, and its check again is refused with the hall's tip.
+        /// </summary>
+        [Fact]
+        public void TheGoodFortuneHallGivesItsGoodLuckOnceItsCoinCheckIsPassed()
+        {
+            EndgameTests.StartSignedIn();
+            var hall = MonoSingleton<UIMoreFortuneMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("hyll");
+            // A gift's parts: its name is its third, its receive button its eighth.
+            UIRuntimeComponents goodLuck = null;
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIMoreFortuneView>()
+                && (goodLuck = DDZUIMgr.Instance.GetWindowView<UIMoreFortuneView>().GetComponentsInChildren<UIMoreFortuneItem>().Select(i => i.GetComponent<UIRuntimeComponents>())
+                    .FirstOrDefault(l => (l.m_objects[2] as Text)?.text == "Good luck")) != null, 5, paced: true));
+            var receive = (MButton)goodLuck.m_objects[7];
+            Assert.True(receive.gameObject.activeSelf);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            receive.onClick.Invoke();
+            UINoticeGame check = null;
+            Assert.True(Engine.RunUntil(() => (check = DDZUIMgr.Instance.GetWindowView<UINoticeGame>()) != null && check.gameObject.activeInHierarchy, 5, paced: true));
+            // The true coin (its button's id), as the check shows it.
+            int trueCoin = (int)typeof(UINoticeGame).GetField("_trueBtnId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(check);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            check.GetComponentsInChildren<MButton>().First(b => b.eventID == trueCoin && b.name.StartsWith("btn_")).onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
+            Assert.Equal(CardGameServer.MoreFortuneCoins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.Equal(chips + CardGameServer.MoreFortuneCoins, FeatureMailTests.Chips());
+            Assert.True(Engine.RunUntil(() => hall.GetMoreFortuneItemInfo(MoreFortuneType.GoodLuck).countDown > 0, 5, paced: true));
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            hall.SendRequestCanReceiveGoodLuckInfo();
+            Assert.True(Engine.RunUntil(() => tip == "未倒领取时间", 5, paced: true));
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         internal static void PressIcon(string name)
         {
