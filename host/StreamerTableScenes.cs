@@ -1,5 +1,5 @@
 // The prefabs of the tables' side windows and of the streamers' entries, with the parts their code counts: the
-// invitational's lobby entry carries its button's script; the carefree card's window (the card recorder's item) carries
+// invitational's lobby entry carries its button's script, the new fans matches' list its scroll view's width; the carefree card's window (the card recorder's item) carries
 // the three reward slots of each card's upper row (its two daily rewards and the immediate one), whose reference lists the window reads as it fills them. The streamers' records and a
 // streamer's page carry their lists' scroll views and their rows: two streamers a row, two game records a row; the
 // page its follow toggle's two graphics and its modes' filter list.
@@ -11,6 +11,17 @@ namespace Host
     {
         static partial void RegisterStreamerTable()
         {
+            // The new fans matches' list: its scroll view as wide as the list's art, four cells.
+            Engine.Prefabs["FansMatchList310"] = root =>
+            {
+                var list = root.transform.Find("lisAnchor").gameObject.AddComponent<DDZ.EnhancedUI.EnhancedScroller.EnhancedScroller>();
+                var viewport = new GameObject("Viewport", typeof(RectTransform)).GetComponent<RectTransform>();
+                viewport.SetParent(list.transform, false);
+                viewport.sizeDelta = new Vector2(1180, 400);
+                list.ScrollRect.viewport = viewport;
+                list.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
+                list.ScrollRect.content.SetParent(viewport, false);
+            };
             // The invitational's lobby entry.
             Engine.Prefabs["btn_arenaOB"] = root => root.AddComponent<DDZ.LobbyEnterBtnArenaOB>();
             Engine.Prefabs["UIYueKaView"] = root =>

@@ -79,6 +79,8 @@ namespace GameServer
                 AnswerAnchorReplay(action, parameters, result, userId);
             else if (IsInvitationalRequest(cmd, action))
                 AnswerInvitational(action, parameters, result, userId);
+            else if (IsFansMatch310Request(cmd, action))
+                AnswerFansMatch310(action, parameters, result, userId);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });

@@ -106,6 +106,39 @@ namespace Game.Tests
             Assert.Equal("邀请赛不存在", tips[0]);
         }
 
+        /// <summary>
+        /// The lobby's fans match icon opens the new fans matches' list (UIFansMatchListView310) with the streamer's
+        /// match; its sign-up button opens the pass code window (UIFansMatchSignView310), which refuses a wrong code
+        /// itself (its error shows, nothing is sent); the match's code signs the player up and, the start near, enters
+        /// the match: its ready window opens (UIFansMatchReadyView310).
+        /// </summary>
+        [Fact]
+        public void TheNewFansMatchRefusesAWrongCodeAndSignsUpWithItsOwn()
+        {
+            EndgameTests.StartSignedIn(nameof(TheNewFansMatchRefusesAWrongCodeAndSignsUpWithItsOwn));
+            PressIcon("fansMatch");
+            FansMatchItem310 match = null;
+            Assert.True(Engine.RunUntil(() => (match = DDZUIMgr.Instance.GetWindowView<UIFansMatchListView310>()?.GetComponentsInChildren<FansMatchItem310>().FirstOrDefault()) != null, 5, paced: true));
+            Assert.Equal(CardGameServer.FansMatch310Title, match.GetComponentsInChildren<Text>(true).First(text => text.name == "matchName").text);
+            FeatureMailTests.Press(match.transform, "btnSign");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFansMatchSignView310>(), 5, paced: true));
+            var sign = DDZUIMgr.Instance.GetWindowView<UIFansMatchSignView310>();
+            InputField password = sign.GetComponentsInChildren<InputField>(true).First();
+            Transform error = sign.GetComponentsInChildren<Transform>(true).First(t => t.name == "btnError");
+
+            int signUps;
+            lock (CardGameStandIns.Server.Requests) signUps = CardGameStandIns.Server.Requests.Count(request => request.Contains("fans_match_signin"));
+            password.text = "0000";
+            FeatureMailTests.Press(sign.transform, "btnSign");
+            Assert.True(error.gameObject.activeSelf);
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            lock (CardGameStandIns.Server.Requests) Assert.Equal(signUps, CardGameStandIns.Server.Requests.Count(request => request.Contains("fans_match_signin")));
+
+            password.text = CardGameServer.FansMatch310Secret;
+            FeatureMailTests.Press(sign.transform, "btnSign");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFansMatchReadyView310>() && !DDZUIMgr.Instance.GetWindowActive<UIFansMatchSignView310>(), 5, paced: true));
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         static void PressIcon(string name)
         {

@@ -80,7 +80,7 @@ namespace DDZ
         public const int FANS_MATCH_PREPARE = 400236;
         public const int FHDBStartGame = 800000792;
         public const int FansMatchAnchorHistoryResult = 800000793;
-        public const int FansMatchAnchorListChanged = 800000794;
+        public const int FansMatchAnchorListChanged = EventType310.FansMatch_MatchListBack;
         public const int FansMatchLisNextPage = 800000795;
         public const int FansMatchRankListResult = 800000796;
         public const int FansMatchUserHistoryResult = 800000797;

@@ -17,9 +17,9 @@ namespace DDZ
         public const int FansMatch_ReceiveRewardFail = 800001094;
         public const int FansMatch_ReviveConfirm = 800001095;
         public const int FansMatch_ReviveStart = 400240;
-        public const int FansMatch_Signup = 800001097;
+        public const int FansMatch_Signup = 400221;
         public const int FansMatch_SimpleRulesBack = 400233;
         public const int FansMatch_TableShow = 400205;
-        public const int FansMatch_Update = 800001100;
+        public const int FansMatch_Update = 400222;
     }
 }
