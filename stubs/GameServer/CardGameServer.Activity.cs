@@ -35,7 +35,7 @@ namespace GameServer
             "exclusiveSignIn", "yearCollect", "luckyEgg", "signIn", "sxzp", "baJieZP", "anchorCupMatch", "anchorReplay",
             "live", "peakMatch", "friendlyMatch", "jumpToRoom", "sniping", "anchorPk", "defendingAnchor", "pokerUnion",
             "goBackBundleV3", "dailyGacha", "chipChallenge", "newcomerGuideAct", "advancedGuideAct", "excellentGuideAct",
-            "hyll" };
+            "hyll", "fansMatch" };
 
         private static JsonArray ActivityIcons() => new JsonArray(LobbyIcons.Select(icon => (JsonNode)new JsonObject
         {
