@@ -37,6 +37,9 @@ namespace GameServer
             "goBackBundleV3", "dailyGacha", "chipChallenge", "newcomerGuideAct", "advancedGuideAct", "excellentGuideAct",
             "hyll", "fansMatch" };
 
+        /// <summary>The room list the jump icon (jumpToRoom) opens: the classic's, by the client's list index.</summary>
+        public const int JumpToRoomList = 1;
+
         private static JsonArray ActivityIcons() => new JsonArray(LobbyIcons.Select(icon => (JsonNode)new JsonObject
         {
             ["showType"] = 1, ["iconList"] = new JsonArray(new JsonObject { ["icon"] = icon, ["sessionIndex"] = icon == "jumpToRoom" ? JumpToRoomList : 0 }),
