@@ -3,11 +3,12 @@
 // that asks for it (on the call stack) keeps it in a local, a field or uses it at once; that list's reads give its
 // entries in order (CurrentObject followed by `as T` or `(T)` and the field that takes it; a read with no use is a
 // skipped slot), then the names asked through TryGetComponentByName and the indexes through TryGetComponentByIndex.
-// Each entry is a blank child named after the field that takes it, as the object, its transform or a component. A
-// nested list (`as UIRuntimeComponents`) is given the reads of where it is kept; a project component in the list
-// reads its own list when it wakes; a project component's serialized list is given the reads of its field. A list
-// that its first asker does not read is the one a component on its object reads of its own object. A reader that
-// names its buttons' event ids (MButtonEventID) gets one MButton an id in the list's ButtonList.
+// Each entry is a blank child named after the field that takes it (or the part of that name the prefab places deeper),
+// as the object, its transform or a component. A nested list (`as UIRuntimeComponents`) is given the reads of where
+// it is kept; a project component in the list reads its own list when it wakes; a project component's serialized list
+// is given the reads of its field. A list that its first asker does not read is the one a component on its object
+// reads of its own object. A reader that names its buttons' event ids (MButtonEventID) gets one MButton an id in the
+// list's ButtonList, on the entry it names after the id.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -102,6 +102,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.WelfareTaskChips, 5, paced: true));
             Assert.True(Engine.RunUntil(() => welfare.welfareTaskResult.taskList[0].state == 2 && task.m_getedObj.activeSelf, 5, paced: true));
 
+            // Its claim again, asked anyway (the taken task shows no get button).
             List<string> tips = Tips();
             welfare.SendMsgTaskGetReward(1, 0);
             Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
