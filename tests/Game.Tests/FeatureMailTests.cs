@@ -24,6 +24,8 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn(nameof(MailIsListedItsAttachmentTakenAndAMailDeleted));
             var mail = Singleton<UIEmailMgr>.Instance;
+            // Asked as the lobby's opening asks on a first start only (LobbyMgr.lobbyRefresh).
+            mail.UpdateEmailList();
             Assert.True(Engine.RunUntil(() => mail.emailDataList.Count == 2, 5, paced: true));
             long chips = Chips();
 
