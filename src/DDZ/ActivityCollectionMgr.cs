@@ -27,8 +27,7 @@ namespace DDZ
         protected override void Init()
         {
             base.Init();
-            // RegisterActions uses Dictionary.Add, so a second call throws on duplicate keys. This
-            // relies on Init running once per singleton.
+            // The manager is made again when the card games are entered again (their singletons are cleared on leaving).
             ActivityConfig.RegisterActions();
         }
 

@@ -180,10 +180,11 @@ namespace DDZ
 
         /// <summary>
         /// Each tab type needs exactly one handler. Adding a new ActivityType means adding its
-        /// handler here as well, and calling this twice throws.
+        /// handler here as well.
         /// </summary>
         public static void RegisterActions()
         {
+            ActivityAction.Clear();
             ActivityAction.Add(ActivityType.Puzzle, OnbtnPuzzleClicked);
             ActivityAction.Add(ActivityType.Character, OnbtnCharacterClicked);
             ActivityAction.Add(ActivityType.BattlePass, OnbtnBattlePassClicked);
