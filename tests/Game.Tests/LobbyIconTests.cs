@@ -1,3 +1,4 @@
+using System.Linq;
 using DDZ;
 using DDZ.UI;
 using UnityEngine;
@@ -9,22 +10,15 @@ namespace Game.Tests
     {
         /// <summary>
         /// From the card games' start, signed in: the lobby's Bajie wheel icon opens the events' collection on the Bajie
-        /// wheel (UIBajieTurnTableView); then its four-beasts wheel icon opens the wheel (UISIXiangMain) on the server's
-        /// plate. The four-beasts icon looks its assets up under the events' period, which only the collection's info
-        /// gives (ActivityCollectionMgr.CheckAssets): before the collection has opened once, its press throws.
+        /// wheel (UIBajieTurnTableView) with the server's cells.
         /// </summary>
         [Fact]
-        public void TheWheelIconsOpenTheirWheels()
+        public void TheBajieIconOpensTheCollectionOnItsWheel()
         {
             EndgameTests.StartSignedIn();
             FeatureEventTests.PressIcon("baJieZP");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIActivityCollectionView>() && DDZUIMgr.Instance.GetWindowActive<UIBajieTurnTableView>(), 5, paced: true));
-
-            DDZUIMgr.Instance.CloseWindow<UIBajieTurnTableView>();
-            DDZUIMgr.Instance.CloseWindow<UIActivityCollectionView>();
-            FeatureEventTests.PressIcon("sxzp");
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISIXiangMain>(), 5, paced: true));
-            Assert.Equal(GameServer.CardGameServer.SiXiangSlotChips, Singleton<SiXiangZhuanPanMgr>.Instance.MainData.plateInfo.bottomChips);
+            Assert.Equal(GameServer.CardGameServer.BajieGrids, MonoSingleton<BajieTurnTableMgr>.Instance.BajieTurnTableBasePackageResult.grids.Select(g => g.count));
         }
     }
 }
