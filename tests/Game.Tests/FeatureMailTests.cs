@@ -24,6 +24,8 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn(nameof(MailIsListedItsAttachmentTakenAndAMailDeleted));
             var mail = Singleton<UIEmailMgr>.Instance;
+            // Asked as the lobby's opening asks on a first start only (LobbyMgr.lobbyRefresh).
+            mail.UpdateEmailList();
             Assert.True(Engine.RunUntil(() => mail.emailDataList.Count == 2, 5, paced: true));
             long chips = Chips();
 
@@ -102,6 +104,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => UserData.Instance.chip == chips + CardGameServer.WelfareTaskChips, 5, paced: true));
             Assert.True(Engine.RunUntil(() => welfare.welfareTaskResult.taskList[0].state == 2 && task.m_getedObj.activeSelf, 5, paced: true));
 
+            // Its claim again, asked anyway (the taken task shows no get button).
             List<string> tips = Tips();
             welfare.SendMsgTaskGetReward(1, 0);
             Assert.True(Engine.RunUntil(() => tips.Count > 0, 5, paced: true));
