@@ -1,5 +1,6 @@
 // The prefabs of the tables' side windows and of the streamers' entries, with the parts their code counts: the
-// invitational's lobby entry carries its button's script, the new fans matches' list its scroll view's width; the carefree card's window (the card recorder's item) carries
+// invitational's lobby entry carries its button's script, the new fans matches' list its scroll view's width, its table
+// its base-card slots and effect controller; the carefree card's window (the card recorder's item) carries
 // the three reward slots of each card's upper row (its two daily rewards and the immediate one), whose reference lists the window reads as it fills them. The streamers' records and a
 // streamer's page carry their lists' scroll views and their rows: two streamers a row, two game records a row; the
 // page its follow toggle's two graphics and its modes' filter list.
@@ -21,6 +22,15 @@ namespace Host
                 list.ScrollRect.viewport = viewport;
                 list.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
                 list.ScrollRect.content.SetParent(viewport, false);
+            };
+            // The new fans match's table: the top bar's base-card slots and its effect controller with its table unset, as
+            // the table hands itself over (as the other fans match's table, MatchScenes.cs).
+            Engine.Prefabs["UITableJD_FansMatch310"] = root =>
+            {
+                BaseCardSlots(root);
+                var fx = root.AddComponent<DDZ.FansMatchJDTableFxCtrl310>();
+                if (fx._uiTableFansMatchJD != null) Object.DestroyImmediate(fx._uiTableFansMatchJD.gameObject, true);
+                fx._uiTableFansMatchJD = null;
             };
             // The invitational's lobby entry.
             Engine.Prefabs["btn_arenaOB"] = root => root.AddComponent<DDZ.LobbyEnterBtnArenaOB>();

@@ -80,7 +80,7 @@ namespace GameServer
             else if (IsInvitationalRequest(cmd, action))
                 AnswerInvitational(action, parameters, result, userId);
             else if (IsFansMatch310Request(cmd, action))
-                AnswerFansMatch310(action, parameters, result, userId);
+                AnswerFansMatch310(action, parameters, result, userId, player);
             else
                 return false;
             replies.Add(new JsonObject { ["cmd"] = cmd, ["result"] = result });

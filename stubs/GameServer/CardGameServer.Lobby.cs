@@ -174,6 +174,12 @@ namespace GameServer
                         ["roomFee"] = 0, ["basemulti"] = 1, ["specialRules"] = "", ["subPlayMode"] = variant.Key,
                     });
             }
+            // The new fans match's session: its room, a score table, entered from its match (CardGameServer.FansMatch310.cs).
+            sessions.Add(new JsonObject
+            {
+                ["session"] = FansMatch310Mode, ["playMode"] = FansMatch310Mode,
+                ["rooms"] = new JsonArray(new JsonObject { ["id"] = FansMatch310Room, ["name"] = FansMatch310Title, ["mixId"] = "", ["is_score_table"] = 1 }),
+            });
             foreach (string entry in LobbyEntries)
             {
                 if (row.Count == 2) layout.Add(row = new JsonArray());

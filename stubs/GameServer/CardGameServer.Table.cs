@@ -278,6 +278,7 @@ namespace GameServer
             if (table.roomId == ArenaRoom) MatchOver(table, result, replies);
             if (table.roomId == FriendRoom) FriendRoundOver(table, result, replies);
             if (table.roomId == FansMatchRoom) FansMatchOver(table, replies);
+            if (table.roomId == FansMatch310Room) FansMatch310Over(table, replies);
         }
 
         /// <summary>The table's state as its messages carry it.</summary>

@@ -80,7 +80,7 @@ namespace Game.Tests
         /// (host/CardGamePlayer.cs): the highest call, then on each turn the hint and the play button (the pass button when
         /// the hint selects nothing, its lowest card on a lead that the hint leaves open), until done.
         /// </summary>
-        static bool PlayHand(Transform table, Func<bool> done)
+        internal static bool PlayHand(Transform table, Func<bool> done)
         {
             float pressedAt = 0;
             bool hinted = false;

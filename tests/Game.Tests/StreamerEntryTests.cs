@@ -110,12 +110,14 @@ namespace Game.Tests
         /// The lobby's fans match icon opens the new fans matches' list (UIFansMatchListView310) with the streamer's
         /// match; its sign-up button opens the pass code window (UIFansMatchSignView310), which refuses a wrong code
         /// itself (its error shows, nothing is sent); the match's code signs the player up and, the start near, enters
-        /// the match: its ready window opens (UIFansMatchReadyView310).
+        /// the match, which the server's players fill: its table (UITableJD_FansMatch310) deals a hand, played at the
+        /// table's buttons, and the match's end opens its settlement (UIFansMatchSettlementView310), the seats ranked by
+        /// score.
         /// </summary>
         [Fact]
-        public void TheNewFansMatchRefusesAWrongCodeAndSignsUpWithItsOwn()
+        public void TheNewFansMatchRefusesAWrongCodeAndPlaysToItsSettlement()
         {
-            EndgameTests.StartSignedIn(nameof(TheNewFansMatchRefusesAWrongCodeAndSignsUpWithItsOwn));
+            EndgameTests.StartSignedIn(nameof(TheNewFansMatchRefusesAWrongCodeAndPlaysToItsSettlement));
             PressIcon("fansMatch");
             FansMatchItem310 match = null;
             Assert.True(Engine.RunUntil(() => (match = DDZUIMgr.Instance.GetWindowView<UIFansMatchListView310>()?.GetComponentsInChildren<FansMatchItem310>().FirstOrDefault()) != null, 5, paced: true));
@@ -136,7 +138,14 @@ namespace Game.Tests
 
             password.text = CardGameServer.FansMatch310Secret;
             FeatureMailTests.Press(sign.transform, "btnSign");
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFansMatchReadyView310>() && !DDZUIMgr.Instance.GetWindowActive<UIFansMatchSignView310>(), 5, paced: true));
+            // The match starts as the player enters it: its table opens, a hand is played at the table's buttons, and the
+            // match's end opens its settlement with the seats ranked by score.
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD_FansMatch310>() && MonoSingleton<FansMatchJDManager310>.Instance.mySeatId == 1, 10, paced: true));
+            Assert.True(MatchAndLiveTests.PlayHand(FeatureMailTests.Window<UITableJD_FansMatch310>(), () => DDZUIMgr.Instance.GetWindowActive<UIFansMatchSettlementView310>()));
+            FansMatchEndResult310 end = MonoSingleton<FansMatchManager310>.Instance.endResult;
+            Assert.Equal(3, end.topPlayers.Count);
+            Assert.Equal(end.topPlayers.OrderByDescending(seat => seat.score).Select(seat => seat.userId), end.topPlayers.Select(seat => seat.userId));
+            Assert.Equal(UserData.Instance.userId, end.topPlayers[end.rank - 1].userId);
         }
 
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
