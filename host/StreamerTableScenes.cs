@@ -1,9 +1,10 @@
 // The prefabs of the tables' side windows and of the streamers' entries, with the parts their code counts: the
 // invitational's lobby entry carries its button's script, the new fans matches' list its scroll view's width, its table
-// its base-card slots and effect controller; the carefree card's window (the card recorder's item) carries
-// the three reward slots of each card's upper row (its two daily rewards and the immediate one), whose reference lists the window reads as it fills them. The streamers' records and a
-// streamer's page carry their lists' scroll views and their rows: two streamers a row, two game records a row; the
-// page its follow toggle's two graphics and its modes' filter list.
+// its base-card slots and effect controller; the carefree card's window (the card recorder's item) carries the three
+// reward slots of each card's upper row (its two daily rewards and the immediate one), whose reference lists the
+// window reads as it fills them. The streamers' records and a streamer's page carry their lists' scroll views and their
+// rows: two streamers a row, two game records a row; the page its follow toggle's two graphics and its modes' filter
+// list.
 using UnityEngine;
 
 namespace Host

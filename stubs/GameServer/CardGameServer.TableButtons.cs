@@ -1,10 +1,12 @@
 // Plain stand-in for the game server's answers to a table's side buttons (dizhu "table_task_center_info",
-// "table_task_reward", "monthlyCardInfo"), a part of CardGameServer. The task centre lists a room's table tasks
+// "table_task_reward", "monthlyCardInfo", "game_history_playmode", game "refresh_table"), a part of CardGameServer. The task centre lists a room's table tasks
 // (TableTasks), worked out from the player's record: "sit at a table of the room" is done once the player sits at
 // one, "win a hand" once the player has won a hand (glory points). A done task shows its reward to take (state 1),
 // taken once (TableTaskChips, state 2); a claim of one not done or taken already is refused with the server's word.
 // The carefree cards (the card recorder's item, monthlyCardInfo) are offered for money, none active: billing answers
-// unpaid.
+// unpaid. A seat's record (game_history_playmode) names the mode of the player's table with the glory points won. The
+// menu's refresh (refresh_table) sends the player's table again as it stands, the hand under way (its state, each seat's
+// hand and plays), then the turn.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -25,7 +27,8 @@ namespace GameServer
         private readonly HashSet<(int userId, int roomId, int task)> tableTasksTaken = new HashSet<(int, int, int)>();
 
         private static bool IsTableButtonRequest(string cmd, string action)
-            => cmd == "dizhu" && (action == "table_task_center_info" || action == "table_task_reward" || action == "monthlyCardInfo" || action == "game_history_playmode");
+            => (cmd == "game" && action == "refresh_table")
+               || (cmd == "dizhu" && (action == "table_task_center_info" || action == "table_task_reward" || action == "monthlyCardInfo" || action == "game_history_playmode"));
 
         private void AnswerTableButton(string action, JsonNode parameters, JsonObject result, Player player, int userId)
         {
@@ -36,6 +39,24 @@ namespace GameServer
                 result["todayLeftTime"] = 3600;
                 result["normal"] = CarefreeCard(CarefreeCards[0]);
                 result["advanced"] = CarefreeCard(CarefreeCards[1]);
+                return;
+            }
+            if (action == "refresh_table")
+            {
+                Table table = player.table;
+                if (table == null || table.over || table.tableId != ((int?)parameters?["tableId"] ?? 0)) return;
+                JsonObject info = TableInfo(table, userId);
+                bool bidding = table.dizhu == 0;
+                info["result"]["stat"] = bidding
+                    ? new JsonObject { ["state"] = 15, ["call"] = table.call, ["ccrc"] = table.ccrc, ["dizhu"] = 0, ["basecard"] = new JsonArray(), ["topcard"] = new JsonArray(), ["topseat"] = 0, ["nowop"] = table.nowop }
+                    : Stat(table, 20);
+                for (int seat = 1; seat <= table.rules.Seats; seat++)
+                {
+                    info["result"]["seat" + seat]["card"] = Ids(table.hands[seat]);
+                    info["result"]["seat" + seat]["outCards"] = new JsonArray(table.outCards[seat].Select(group => (JsonNode)group.DeepClone()).ToArray());
+                }
+                pushes.Add(info);
+                Turn(table, pushes);
                 return;
             }
             if (action == "game_history_playmode")

@@ -5,6 +5,7 @@ using DDZ.UI;
 using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
+using DDZ.Table;
 using Xunit;
 
 namespace Game.Tests
@@ -75,6 +76,35 @@ namespace Game.Tests
             Engine.RunUntil(() => false, 0.5f, paced: true);
             Press(table, "BtnSetting");
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISettingView>(), 5, paced: true));
+        }
+
+        /// <summary>
+        /// The menu's refresh button asks for the table again (refresh_table): the table comes back as it stands, the
+        /// seats bidding (its state, the player's seventeen cards) and the player's call with it; a second refresh within
+        /// five seconds is refused by the table itself (点击过于频繁...).
+        /// </summary>
+        [Fact]
+        public void TheMenusRefreshBringsTheHandUnderWayBack()
+        {
+            Transform table = AtTheClassicTable(nameof(TheMenusRefreshBringsTheHandUnderWayBack));
+            var jd = MonoSingleton<JingdianManager>.Instance;
+            Transform call = table.Find("Operatings/MyPlayer/OpParent/CallScoreOp");
+            Assert.True(Engine.RunUntil(() => call.gameObject.activeInHierarchy, 10, paced: true));
+            TableInfo before = jd.tableInfo;
+            List<string> tips = FeatureMailTests.Tips();
+            Press(table, "BtnMenu");
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Press(table, "BtnRefrash");
+            Assert.True(Engine.RunUntil(() => jd.tableInfo != before, 5, paced: true));
+            Assert.Equal(15, jd.tableInfo.stat.state);
+            Assert.Equal(17, jd.tableInfo.seat1.card.Count);
+            Assert.True(Engine.RunUntil(() => call.gameObject.activeInHierarchy && table.GetComponentsInChildren<JDCardEndgameClickable>().Length == 17, 5, paced: true));
+            Assert.Empty(tips);
+
+            Press(table, "BtnMenu");
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Press(table, "BtnRefrash");
+            Assert.Equal(new[] { "点击过于频繁..." }, tips);
         }
 
         /// <summary>The lobby's classic entry, the secondary hall's first room, the table once dealt.</summary>
