@@ -1,12 +1,12 @@
 // Plain stand-in for the game server's answers to a table's side buttons (dizhu "table_task_center_info",
-// "table_task_reward", "monthlyCardInfo", "game_history_playmode", game "refresh_table"), a part of CardGameServer. The task centre lists a room's table tasks
-// (TableTasks), worked out from the player's record: "sit at a table of the room" is done once the player sits at
-// one, "win a hand" once the player has won a hand (glory points). A done task shows its reward to take (state 1),
-// taken once (TableTaskChips, state 2); a claim of one not done or taken already is refused with the server's word.
-// The carefree cards (the card recorder's item, monthlyCardInfo) are offered for money, none active: billing answers
-// unpaid. A seat's record (game_history_playmode) names the mode of the player's table with the glory points won. The
-// menu's refresh (refresh_table) sends the player's table again as it stands, the hand under way (its state, each seat's
-// hand and plays), then the turn.
+// "table_task_reward", "monthlyCardInfo", "game_history_playmode", game "refresh_table"), a part of CardGameServer. The
+// task centre lists a room's table tasks (TableTasks), worked out from the player's record: "sit at a table of the
+// room" is done while the player sits at one, "win a hand" once the player has won a hand (glory points). A done task
+// shows its reward to take (state 1), taken once (TableTaskChips, state 2); a claim of one not done or taken already is
+// refused with the server's word. The carefree cards (the card recorder's item, monthlyCardInfo) are offered for money,
+// none active: billing answers unpaid. A seat's record (game_history_playmode) names the mode of the player's table with
+// the glory points won. The menu's refresh (refresh_table) sends the player's table again as it stands, the hand under
+// way (its state, each seat's hand and plays), then the turn.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
