@@ -1,7 +1,8 @@
 // The prefabs of the tables' side windows and of the streamers' entries, with the parts their code counts: the
-// invitational's lobby entry carries its button's script, the new fans matches' list its scroll view's width. The streamers' records and a
-// streamer's page carry their lists' scroll views and their rows: two streamers a row, two game records a row; the
-// page its follow toggle's two graphics and its modes' filter list.
+// invitational's lobby entry carries its button's script, the new fans matches' list its scroll view's width, its table
+// its base-card slots and effect controller. The streamers' records and a streamer's page carry their lists' scroll
+// views and their rows: two streamers a row, two game records a row; the page its follow toggle's two graphics and its
+// modes' filter list.
 using UnityEngine;
 
 namespace Host
@@ -20,6 +21,15 @@ namespace Host
                 list.ScrollRect.viewport = viewport;
                 list.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
                 list.ScrollRect.content.SetParent(viewport, false);
+            };
+            // The new fans match's table: the top bar's base-card slots and its effect controller with its table unset, as
+            // the table hands itself over (as the other fans match's table, MatchScenes.cs).
+            Engine.Prefabs["UITableJD_FansMatch310"] = root =>
+            {
+                BaseCardSlots(root);
+                var fx = root.AddComponent<DDZ.FansMatchJDTableFxCtrl310>();
+                if (fx._uiTableFansMatchJD != null) Object.DestroyImmediate(fx._uiTableFansMatchJD.gameObject, true);
+                fx._uiTableFansMatchJD = null;
             };
             // The invitational's lobby entry.
             Engine.Prefabs["btn_arenaOB"] = root => root.AddComponent<DDZ.LobbyEnterBtnArenaOB>();

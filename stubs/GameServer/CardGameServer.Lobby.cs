@@ -196,6 +196,12 @@ namespace GameServer
                     ["session"] = session, ["playMode"] = session,
                     ["rooms"] = new JsonArray(new JsonObject { ["id"] = room, ["name"] = session, ["mixId"] = "", ["is_score_table"] = session == FansMatchMode ? 1 : 0 }),
                 });
+            // The new fans match's session: its room, a score table, entered from its match (CardGameServer.FansMatch310.cs).
+            sessions.Add(new JsonObject
+            {
+                ["session"] = FansMatch310Mode, ["playMode"] = FansMatch310Mode,
+                ["rooms"] = new JsonArray(new JsonObject { ["id"] = FansMatch310Room, ["name"] = FansMatch310Title, ["mixId"] = "", ["is_score_table"] = 1 }),
+            });
             foreach (string entry in LobbyEntries)
             {
                 if (row.Count == 2) layout.Add(row = new JsonArray());
