@@ -77,6 +77,8 @@ namespace GameServer
                 AnswerGuideAct(action, parameters, result, player, userId);
             else if (IsMoreFortuneRequest(cmd, action))
                 AnswerMoreFortune(action, parameters, result, player, userId);
+            else if (IsPlayModeChallengeRequest(cmd, action))
+                AnswerPlayModeChallenge(action, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

@@ -392,6 +392,33 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => tip == "未倒领取时间", 5, paced: true));
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's play-mode challenge icon opens the challenge with its free gift;
+        /// the gift's button pays its coins once (they pop up, the button goes), and its claim again is refused with the
+        /// server's message.
+        /// </summary>
+        [Fact]
+        public void ThePlayModeChallengeGivesItsFreeGiftOnce()
+        {
+            EndgameTests.StartSignedIn();
+            var challenge = MonoSingleton<PlayModeChallengeMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("playModeChallenge");
+            UIPlayModeChallengeView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIPlayModeChallengeView>()) != null && view.m_FreeGiftBtn_GameObject.activeSelf, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            view.GetComponentsInChildren<MButton>(true).First(b => b.name == "FreeGiftBtn").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && !view.m_FreeGiftBtn_GameObject.activeSelf, 5, paced: true));
+            Assert.Equal(CardGameServer.PlayModeChallengeGiftCoins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.Equal(chips + CardGameServer.PlayModeChallengeGiftCoins, FeatureMailTests.Chips());
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            challenge.SendGetFreeGift();
+            Assert.True(Engine.RunUntil(() => tip == CardGameServer.PlayModeChallengeGiftTaken, 5, paced: true));
+            Assert.Equal(chips + CardGameServer.PlayModeChallengeGiftCoins, FeatureMailTests.Chips());
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         internal static void PressIcon(string name)
         {
