@@ -79,6 +79,8 @@ namespace GameServer
                 AnswerMoreFortune(action, parameters, result, player, userId);
             else if (IsPlayModeChallengeRequest(cmd, action))
                 AnswerPlayModeChallenge(action, result, player, userId);
+            else if (IsLuckyHuntRequest(cmd, action))
+                AnswerLuckyHunt(action, result);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

@@ -419,6 +419,23 @@ namespace Game.Tests
             Assert.Equal(chips + CardGameServer.PlayModeChallengeGiftCoins, FeatureMailTests.Chips());
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's lucky hunt icon opens the hunt, whose info from the server shows
+        /// each chest with the player's keys.
+        /// </summary>
+        [Fact]
+        public void TheLuckyHuntShowsItsChestsWithThePlayersKeys()
+        {
+            EndgameTests.StartSignedIn();
+            var hunt = MonoSingleton<UILuckyHuntMgr>.Instance;
+            PressIcon("luckyHunt");
+            UILuckyHuntView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UILuckyHuntView>()) != null && hunt.luckyHuntInfo != null
+                && view.m_box_golden_LuckyHuntBoxItem.gameObject.activeSelf, 5, paced: true));
+            Assert.Equal(CardGameServer.LuckyHuntKeys, hunt.GetBoxInfo("gold").keyNum);
+            Assert.Equal("特权加赠<color=#FAEC5D>0%</color>", view.m_detailTxt_Text.text);
+        }
+
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         internal static void PressIcon(string name)
         {

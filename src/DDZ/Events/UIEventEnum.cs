@@ -6,7 +6,7 @@ namespace DDZ
     /// </summary>
     public static class UIEventEnum
     {
-        public const int Event_Hall_LuckyHunt = 800001467;
+        public const int Event_Hall_LuckyHunt = 800001478;
         public const int Event_Hall_LuckyHuntGuideReward = 800001468;
         public const int Event_Hall_LuckyHuntHideRedPointTips = 800001469;
         public const int Event_Hall_LuckyHuntOpenBox = 300402;
