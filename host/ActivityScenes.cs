@@ -1,7 +1,9 @@
-// The prefabs of the activities behind the lobby's icons and bottom bar, with the parts their code walks: the
-// carnival's lists of cells and its daily box's prize slots with the cell they copy (its references); the collection's tab list and its role panel's shelf and tab lists are scroll views with their content, the tab lists'
-// content a button group (its buttons' selection). The references each hands its readers come from the readers
-// (PrefabWiring.cs): a part named here is the one a reader's entry of that name takes.
+// The prefabs of the activities behind the lobby's icons and bottom bar, with the parts their code walks: the board's
+// notice bar; the carnival's lists of cells and its daily box's prize slots with the cell they copy (its references);
+// the exclusive sign-in's days; the daily treasure hunt's prize cells and stand-alone draw buttons; the guide books'
+// point rewards, day tabs and task lists; the collection's tab list and its role panel's shelf and tab lists, scroll
+// views with their content, the tab lists' content a button group (its buttons' selection). The references each hands
+// its readers come from the readers (PrefabWiring.cs): a part named here is the one a reader's entry of that name takes.
 using System.Linq;
 using DDZ;
 using DDZ.UI;
@@ -16,7 +18,7 @@ namespace Host
         {
             // The board's scrolling notice bar is a UI object, which it sizes.
             Engine.Prefabs["UIBulletinActivity"] = root => root.transform.Find("ContentRoot/ledBg").gameObject.AddComponent<RectTransform>();
-            // The carnival's lists: the sign-in's rows (free and supreme), the challenges' and the gift packs'.
+            // The carnival's lists: the sign-in's rows (free and supreme) and the challenges'.
             Engine.Prefabs["UICommonActivity"] = root =>
             {
                 Transform contents = root.transform.Find("ContentRoot/contents");

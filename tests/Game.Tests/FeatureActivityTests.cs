@@ -53,7 +53,8 @@ namespace Game.Tests
             MButton Shelf(string id) => view.m_role_GameObject.GetComponentsInChildren<MButton>(true).FirstOrDefault(b => (b.paramObject as RoleCollectionSubTarget)?.shelfId == id);
             Assert.True(Engine.RunUntil(() => Shelf("starter") != null, 5, paced: true));
 
-            // The first shelf's reward, reached: its press claims it; the coins pop up and are paid, and the shelf's reward goes.
+            // The first shelf's reward, reached: its press claims it; the coins pop up and are paid, and the shelf's reward goes
+            // (the client drops it from its list, then the tab's info shows it taken).
             int infos = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"roleCollectInfo\""));
             // A shown button takes presses after its short guard.
             Engine.RunUntil(() => false, 1, paced: true);
@@ -63,7 +64,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 10, paced: true));
             Assert.Equal(CardGameServer.RoleShelves[0].coins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
             Assert.True(Engine.RunUntil(() => Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"roleCollectInfo\"")) > infos
-                && ((RoleCollectionPackage)collection.CurrCollectionInfoPackage).result.targets["starter"][0].received == 1, 5, paced: true));
+                && ((RoleCollectionPackage)collection.CurrCollectionInfoPackage).result.targets["starter"].FirstOrDefault()?.received == 1, 5, paced: true));
             Assert.Equal(chips + CardGameServer.RoleShelves[0].coins, FeatureMailTests.Chips());
 
             // The second, not reached, offers no claim; its claim, sent anyway, and the first's again are refused.
