@@ -53,7 +53,8 @@ namespace Game.Tests
             MButton Shelf(string id) => view.m_role_GameObject.GetComponentsInChildren<MButton>(true).FirstOrDefault(b => (b.paramObject as RoleCollectionSubTarget)?.shelfId == id);
             Assert.True(Engine.RunUntil(() => Shelf("starter") != null, 5, paced: true));
 
-            // The first shelf's reward, reached: its press claims it; the coins pop up and are paid, and the shelf's reward goes.
+            // The first shelf's reward, reached: its press claims it; the coins pop up and are paid, and the shelf's reward goes
+            // (the client drops it from its list, then the tab's info shows it taken).
             int infos = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"roleCollectInfo\""));
             // A shown button takes presses after its short guard.
             Engine.RunUntil(() => false, 1, paced: true);
@@ -63,7 +64,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 10, paced: true));
             Assert.Equal(CardGameServer.RoleShelves[0].coins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
             Assert.True(Engine.RunUntil(() => Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"roleCollectInfo\"")) > infos
-                && ((RoleCollectionPackage)collection.CurrCollectionInfoPackage).result.targets["starter"][0].received == 1, 5, paced: true));
+                && ((RoleCollectionPackage)collection.CurrCollectionInfoPackage).result.targets["starter"].FirstOrDefault()?.received == 1, 5, paced: true));
             Assert.Equal(chips + CardGameServer.RoleShelves[0].coins, FeatureMailTests.Chips());
 
             // The second, not reached, offers no claim; its claim, sent anyway, and the first's again are refused.
@@ -390,6 +391,50 @@ namespace Game.Tests
             EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
             hall.SendRequestCanReceiveGoodLuckInfo();
             Assert.True(Engine.RunUntil(() => tip == "未倒领取时间", 5, paced: true));
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's play-mode challenge icon opens the challenge with its free gift;
+        /// the gift's button pays its coins once (they pop up, the button goes), and its claim again is refused with the
+        /// server's message.
+        /// </summary>
+        [Fact]
+        public void ThePlayModeChallengeGivesItsFreeGiftOnce()
+        {
+            EndgameTests.StartSignedIn();
+            var challenge = MonoSingleton<PlayModeChallengeMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("playModeChallenge");
+            UIPlayModeChallengeView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIPlayModeChallengeView>()) != null && view.m_FreeGiftBtn_GameObject.activeSelf, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            view.GetComponentsInChildren<MButton>(true).First(b => b.name == "FreeGiftBtn").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && !view.m_FreeGiftBtn_GameObject.activeSelf, 5, paced: true));
+            Assert.Equal(CardGameServer.PlayModeChallengeGiftCoins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
+            Assert.Equal(chips + CardGameServer.PlayModeChallengeGiftCoins, FeatureMailTests.Chips());
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            challenge.SendGetFreeGift();
+            Assert.True(Engine.RunUntil(() => tip == CardGameServer.PlayModeChallengeGiftTaken, 5, paced: true));
+            Assert.Equal(chips + CardGameServer.PlayModeChallengeGiftCoins, FeatureMailTests.Chips());
+        }
+
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's lucky hunt icon opens the hunt, whose info from the server shows
+        /// each chest with the player's keys.
+        /// </summary>
+        [Fact]
+        public void TheLuckyHuntShowsItsChestsWithThePlayersKeys()
+        {
+            EndgameTests.StartSignedIn();
+            var hunt = MonoSingleton<UILuckyHuntMgr>.Instance;
+            PressIcon("luckyHunt");
+            UILuckyHuntView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UILuckyHuntView>()) != null && hunt.luckyHuntInfo != null
+                && view.m_box_golden_LuckyHuntBoxItem.gameObject.activeSelf, 5, paced: true));
+            Assert.Equal(CardGameServer.LuckyHuntKeys, hunt.GetBoxInfo("gold").keyNum);
+            Assert.Equal("特权加赠<color=#FAEC5D>0%</color>", view.m_detailTxt_Text.text);
         }
 
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
