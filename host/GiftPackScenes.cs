@@ -28,6 +28,8 @@ namespace Host
                 root.transform.Find("m_item1_UIUnLimitedGiftItem/Button").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
             // The comeback event's sign-in: its claim-all button, likewise.
             Engine.Prefabs["UIUserBackSignIn"] = root => root.transform.Find("get_rewardBtn").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
+            // The cumulative recharge: its free reward's button (box), likewise.
+            Engine.Prefabs["UICumulativeRechargeView"] = root => root.transform.Find("box").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
             // The accumulated-pay event: a page a tier, UI objects it slides between.
             Engine.Prefabs["ActivityLeiChong"] = root =>
             {

@@ -164,6 +164,7 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the recharge rewards, each from its lobby icon. The accumulated-pay event
         /// opens on its first tier, not reached as nothing is paid: its recharge button opens the store's diamonds. The
+        /// cumulative recharge's gift box pays its free reward once, and refuses a second claim. The
         /// surprise bundle's first reward is free: its claim pays its coins, and the next, for diamonds the player lacks,
         /// is refused by the bundle, which offers the diamonds for money instead and asks the server for no reward.
         /// </summary>
@@ -179,6 +180,29 @@ namespace Game.Tests
             DDZUIMgr.Instance.CloseWindow<UIStoreView>();
             DDZUIMgr.Instance.CloseWindow<UIActivityLeiChongView>();
 
+            // The cumulative recharge's first gift box: its free reward is paid once a day, a second claim refused with the
+            // window's own word.
+            var recharge = Open<UICumulativeRechargeView>("cumulativeRecharge");
+            MButton free = recharge.GetComponent<UIRuntimeComponents>().ButtonList.First(b => b.name == "box");
+            Engine.RunUntil(() => false, 1, paced: true);
+            free.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>()
+                && UserData.Instance.chip == CardGameServer.StartingChips + CardGameServer.RechargeBoxes[0].freeCoins, 10, paced: true));
+            TakeRewards();
+            Action<string> tip = tips.Add;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, tip);
+            try
+            {
+                Engine.RunUntil(() => false, 1, paced: true);
+                free.onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => tips.Contains("您今日已领取免费奖励，请明日再来"), 5, paced: true));
+            }
+            finally
+            {
+                EventCenter.Instance.Unregister((int)EEvent.e_ShowTips, tip);
+            }
+            DDZUIMgr.Instance.CloseWindow<UICumulativeRechargeView>();
+
             var surprise = Open<UIUnLimitedGiftView>("infiniteSurpriseBundle");
             UIUnLimitedGiftItem first = surprise.m_item1_UIUnLimitedGiftItem;
             // A button shown takes clicks after its click cooldown (MButton.ClickedCDTime), as a player's press comes.
@@ -187,7 +211,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && UIRewardPopupsMgr.Instance.okBtnCallback != null, 10, paced: true));
             Assert.Equal(CardGameServer.SurpriseCoins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
             TakeRewards();
-            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == CardGameServer.StartingChips + CardGameServer.SurpriseCoins
+            Assert.True(Engine.RunUntil(() => UserData.Instance.chip == CardGameServer.StartingChips + CardGameServer.RechargeBoxes[0].freeCoins + CardGameServer.SurpriseCoins
                 && first.m_txtZS_Text.gameObject.activeSelf && first.m_txtZS_Text.text == CardGameServer.SurpriseDiamonds.ToString(), 10, paced: true));
 
             // Opened again, the bundle's first reward is the next, for diamonds: its claim offers the diamonds for money.
