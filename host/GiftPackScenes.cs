@@ -30,6 +30,13 @@ namespace Host
             Engine.Prefabs["UIUserBackSignIn"] = root => root.transform.Find("get_rewardBtn").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
             // The cumulative recharge: its free reward's button (box), likewise.
             Engine.Prefabs["UICumulativeRechargeView"] = root => root.transform.Find("box").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
+            // The role-piece draw: its draw buttons (one, ten and fifty draws, and the free draw), read by position.
+            Engine.Prefabs["JiJiaChouJiangMain"] = root =>
+            {
+                Transform draws = root.transform.Find("m_btn_chou_RectTransform");
+                for (int i = 0; i < 4; i++)
+                    draws.Find("draw" + i);
+            };
             // The accumulated-pay event: a page a tier, UI objects it slides between.
             Engine.Prefabs["ActivityLeiChong"] = root =>
             {

@@ -30,7 +30,7 @@ namespace GameServer
 
         /// <summary>The activity icons the lobby shows (its icon layout's top right, one icon a cell), all open.</summary>
         public static readonly string[] LobbyIcons = { "doushen", "activityCollection", "firstChargeV2", "gameManual", "blindBox", "infiniteCoin", "douYiDou", "mondayGift", "mysteryShopV2", "alipay1fengou",
-            "topOnceMore", "zeroDiamondBundle", "accumulatePay", "infiniteSurpriseBundle", "gemWorkshop", "bhdfGift", "goBackBundle", "goBackBundleV3", "cumulativeRecharge" };
+            "topOnceMore", "zeroDiamondBundle", "accumulatePay", "infiniteSurpriseBundle", "gemWorkshop", "bhdfGift", "goBackBundle", "goBackBundleV3", "cumulativeRecharge", "legendWish", "rolePieceInfo" };
 
         private static JsonArray ActivityIcons() => new JsonArray(LobbyIcons.Select(icon => (JsonNode)new JsonObject
         {

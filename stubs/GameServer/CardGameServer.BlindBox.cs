@@ -39,7 +39,7 @@ namespace GameServer
                     result["tabInfo"] = new JsonArray(new JsonObject
                     {
                         ["defaultChildTabId"] = BlindBoxTab, ["tabDesc"] = "blind box", ["tipsType"] = 0, ["roleItemId"] = BlindBoxRole, ["childTabs"] = new JsonArray(),
-                    });
+                    }, RoleDrawTab(RolePieceTab, "role pieces"), RoleDrawTab(LegendWishTab, "legend wish"));
                     break;
                 case "blindBoxInfo":
                     result["blindBoxType"] = type;

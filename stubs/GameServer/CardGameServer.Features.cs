@@ -69,6 +69,8 @@ namespace GameServer
                 AnswerRecharge(action, parameters, result, player, userId);
             else if (IsGoBackRequest(cmd, action))
                 AnswerGoBack(action, parameters, result, player, userId);
+            else if (IsRoleDrawRequest(cmd, action))
+                AnswerRoleDraw(action, parameters, result);
             else if (IsGuideRequest(cmd, action))
                 AnswerGuide(action, parameters, result, player, userId);
             else if (IsAnchorPkRequest(cmd, action))

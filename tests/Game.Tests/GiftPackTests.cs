@@ -318,6 +318,25 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// From the card games' start, signed in: the legend wish's icon opens the decoration store on its tab, with the
+        /// server's wish; a wish without wish cards opens the cards' purchase and asks the server for no draw.
+        /// </summary>
+        [Fact]
+        public void TheLegendWishOffersItsCards()
+        {
+            Start();
+            PressIcon("legendWish");
+            LegendWishMain wish = null;
+            Assert.True(Engine.RunUntil(() => Window<UIStoreDecoration>() != null && (wish = UnityEngine.Object.FindObjectOfType<LegendWishMain>()) != null
+                && LegendWishMgr.Instance.legendWishInfoResult != null, 10, paced: true));
+            Engine.RunUntil(() => false, 1, paced: true);
+            wish.GetComponent<UIRuntimeComponents>().ButtonList.First(b => b.name == "btn_open1").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => Window<LegendWishBuy>() != null, 5, paced: true));
+            lock (Host.CardGameStandIns.Server.Requests)
+                Assert.DoesNotContain(Host.CardGameStandIns.Server.Requests, r => r.Contains("legendWishLottery"));
+        }
+
+        /// <summary>
         /// The card games' start, signed in on an account of the test's own (its rewards and chips its own), the app shell
         /// naming the game it entered (to which payment results go).
         /// </summary>

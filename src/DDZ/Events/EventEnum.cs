@@ -99,7 +99,7 @@ namespace DDZ
         public const int EnterStoreViewList = 800000580;
         public const int EventRefresh = 800000581;
         public const int ExitMatchInTable = 800000582;
-        public const int FROM_JIJIACHOUJIANG_TO_MAIN_VIEW = 800000583;
+        public const int FROM_JIJIACHOUJIANG_TO_MAIN_VIEW = 405002;
         public const int FROM_JIJIACHOUJIANG_TO_MAIN_VIEW_CELL = 800000584;
         public const int ForcedGuide = 800000585;
         public const int GAME_JIESUAN_SHOW_POP_WIND = 800000586;
@@ -138,7 +138,7 @@ namespace DDZ
         public const int ON_OTHER_TAB_CLICK = 800000613;
         public const int ON_REPLAY_LIVE = 40301;
         public const int OPEN_ANOTHET_TOP = 40919;
-        public const int OPEN_LEGENDWISH_VIEW = 800000614;
+        public const int OPEN_LEGENDWISH_VIEW = 406001;
         public const int OnGoFastMatchStarted = 401101;
         public const int OnInMatchQueue = 401106;
         public const int OnShowBoardcastSystemResource_3047 = 800000615;
