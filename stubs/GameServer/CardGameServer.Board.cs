@@ -19,6 +19,7 @@ namespace GameServer
             ("wenjuandiaocha", "ddz.act.wenjuandiaocha", "Survey"),
             ("carnival", "ddz.act.wx.carnival", "Carnival"),
             ("treasure", "ddz.act.treasure", "Dragon palace"),
+            ("activity_anchor_role", "ddz.act.common_one_button", "Redeem code"),
         };
 
         /// <summary>The board's notices: actId, the tab's text and the notice's text.</summary>

@@ -175,7 +175,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// From the card games' start, signed in: the fortune wheel opens on the player's entry ticket (as the fortune list's
+        /// From the card games' start, signed in: the fortune wheel opens on the player's entry ticket (the lobby's hyll list's
         /// get button asks); its draw button spins the wheel to the slot the server picked, whose coins pop up and are paid;
         /// the luxury wheel's spin, with no bonus coupon, is refused (the coupons are short) and pays nothing.
         /// </summary>
@@ -184,9 +184,13 @@ namespace Game.Tests
         {
             EndgameTests.StartSignedIn();
             var wheel = MonoSingleton<TurntableGameMgr>.Instance;
-            // The fortune list's get button opens it (UIMoreFortuneItem), the list itself on the lobby's hyll icon, which the
-            // game server does not offer.
-            wheel.SendBaseReq(TurntableGameEnterType.Disposable);
+            // The lobby's hyll icon opens the fortune list, whose wheel's get button (UIMoreFortuneItem's eighth part) opens it.
+            PressIcon("hyll");
+            UIRuntimeComponents fortune = null;
+            Assert.True(Engine.RunUntil(() => (fortune = DDZUIMgr.Instance.GetWindowView<UIMoreFortuneView>()?.GetComponentsInChildren<UIMoreFortuneItem>().Select(i => i.GetComponent<UIRuntimeComponents>())
+                .FirstOrDefault(l => (l.m_objects[2] as Text)?.text == "Fortune wheel")) != null, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            ((MButton)fortune.m_objects[7]).onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITurntableGame>(), 5, paced: true));
             var view = DDZUIMgr.Instance.GetWindowView<UITurntableGame>();
             long chips = FeatureMailTests.Chips();

@@ -163,21 +163,24 @@ namespace Game.Tests
             Assert.Equal(chips + CardGameServer.AchievementChips, UserData.Instance.chip);
         }
 
-        /// <summary>The rules of the picked play mode open on its tab, with a tab for each play mode the server seats.</summary>
+        /// <summary>
+        /// The lobby's more button opens the modes view; its rules button opens the rules on the tab of the play mode its quick
+        /// start picked (the classic), with a tab for each play mode the server seats.
+        /// </summary>
         [Fact]
         public void TheRulesOfAPlayModeOpen()
         {
             EndgameTests.StartSignedIn(nameof(TheRulesOfAPlayModeOpen));
-            // The bombs session picked, then the modes view's rules button (UIModeView.InfoBtnFunc): the modes view comes from
-            // the lobby's more button, which the game server's hall layout does not offer yet (hasMoreButton).
-            RoomMgr.Instance.selectedSession = new Sessions { playMode = "bomb" };
-            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIGameRuleView>();
+            // The lobby's more button opens the modes view, whose rules button (UIModeView.InfoBtnFunc) opens the rules.
+            Lobby().GetComponentsInChildren<Button>(true).Single(button => button.name == "playModeMore").onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIModeView>(), 5, paced: true));
+            Press(Window<UIModeView>(), "btn_info");
             Transform tabs = null;
             Assert.True(Engine.RunUntil(() => (tabs = DDZUIMgr.Instance.GetWindowView<UIGameRuleView>()?.m_LeftContent_RectTransform) != null && tabs.childCount == CardGameServer.RulePlayModes.Length, 5, paced: true));
-            Transform bomb = tabs.GetChild(1);
-            Assert.True(bomb.Find("selected").gameObject.activeSelf);
-            Assert.Equal("Bombs", bomb.Find("selected/Text").GetComponent<Text>().text);
-            Assert.False(tabs.GetChild(0).Find("selected").gameObject.activeSelf);
+            Transform classic = tabs.GetChild(0);
+            Assert.True(classic.Find("selected").gameObject.activeSelf);
+            Assert.Equal("Classic", classic.Find("selected/Text").GetComponent<Text>().text);
+            Assert.False(tabs.GetChild(1).Find("selected").gameObject.activeSelf);
         }
 
         /// <summary>

@@ -226,16 +226,27 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// From the card games' start, signed in: the redeem code window (as the code activity's entry opens it) refuses an
+        /// From the card games' start, signed in: the board's code entry opens the redeem code window, which refuses an
         /// empty code itself; a code is redeemed once: its coins come to the player, and the same code again is refused.
         /// </summary>
         [Fact]
         public void ARedeemCodeIsRedeemedOnce()
         {
             EndgameTests.StartSignedIn();
-            // The activity list's code entry opens it (UIBulletinActivityView, activity_anchor_role), a list the game server
-            // does not answer (act_wx_activity).
-            DDZUIMgr.Instance.OpenWindow<UIExchangeCodeView>();
+            // The bottom bar's activity button opens the board; its code entry's tab (activity_anchor_role) shows its one
+            // button, which opens the code window.
+            FeatureActivityTests.PressBottom("btn_activity");
+            Transform tab = null, content = null;
+            static Transform Children(Component board, string name) => board?.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == name);
+            // The tab, once the board has laid it out (its text) and its first tab's content has come (the tabs take no press
+            // while a tab's content is asked).
+            Assert.True(Engine.RunUntil(() => (tab = Children(DDZUIMgr.Instance.GetWindowView<UIBulletinActivityView>(), "activity_anchor_role")) != null
+                && Children(tab, "unselect_wenzi")?.GetComponent<Text>().text == "Redeem code" && Children(tab.parent.GetChild(0), "selected").gameObject.activeSelf
+                && Singleton<UIBulletinActivityMgr>.Instance.isCanClickTab, 5, paced: true));
+            tab.GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => (content = Children(DDZUIMgr.Instance.GetWindowView<UIBulletinActivityView>(), "rolePieceInfo")) != null && content.gameObject.activeInHierarchy, 5, paced: true));
+            Button code = content.Find("ContentRoot").GetComponent<Button>();
+            code.onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>(), 5, paced: true));
             var view = DDZUIMgr.Instance.GetWindowView<UIExchangeCodeView>();
             int sent = Requests("act");
@@ -254,7 +265,7 @@ namespace Game.Tests
             EventCenter.Instance.Register((int)EEvent.e_ShowTips, tip);
             try
             {
-                DDZUIMgr.Instance.OpenWindow<UIExchangeCodeView>();
+                code.onClick.Invoke();
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIExchangeCodeView>(), 5, paced: true));
                 view = DDZUIMgr.Instance.GetWindowView<UIExchangeCodeView>();
                 view.m_InputContentTxt_InputField.text = "WELCOME";

@@ -56,39 +56,6 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The lobby builds its activity icons and banners from the hall info's icon layout; pressing one asks the server whether it is
-        /// locked, and the unlocked answer opens the icon's window (mondayGift: the Monday gift shop).
-        /// </summary>
-        [Fact]
-        public void TheLobbysActivityIconOpensItsWindowOnTheUnlockedAnswer()
-        {
-            StartCardGames();
-            QMessageTools.InitRegisterType();
-            MonoSingleton<LobbyMgr>.Instance.OpenLobbyView();
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>(), 5));
-            var lobby = DDZUIMgr.Instance.GetWindowView<UILobbyView>();
-
-            Assert.Empty(lobby.GetComponentsInChildren<LobbyActScrollImg>(true));
-            Reply("{\"cmd\":\"hall_info\",\"result\":{\"switchConf\":{},\"gamePlayCountCtrl\":{},\"hallLayoutAll\":{\"layout\":[]},\"sessions\":[]," +
-                "\"iconLayout\":{\"topRight\":[{\"showType\":1,\"iconList\":[{\"icon\":\"mondayGift\"}]}]," +
-                "\"left\":[{\"showType\":3,\"iconList\":[{\"icon\":\"signIn\"},{\"icon\":\"treasure\"}]}]}}}");
-            LobbyActivityIconSingle icon = null;
-            Assert.True(Engine.RunUntil(() => (icon = lobby.GetComponentsInChildren<LobbyActivityIconSingle>(true).FirstOrDefault(i => i.name == "mondayGift")) != null, 5));
-            // The left column's entry of showType 3 is a banner scrolling the icons it lists.
-            Assert.True(Engine.RunUntil(() => lobby.GetComponentsInChildren<LobbyActScrollImg>(true).Length > 0, 5));
-
-            icon.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            Reply("{\"cmd\":\"dizhu\",\"result\":{\"action\":\"check_icon_lock\",\"isLocked\":0,\"icon\":\"mondayGift\"}}");
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowOpened<ZhouYiGiftShopView>(), 5));
-        }
-
-        /// <summary>A game server's reply, handed to the client's socket as it comes off the wire.</summary>
-        static void Reply(string json)
-        {
-            typeof(QMsgService).GetMethod("DistributeMsg", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(QMsgService.Instance, new object[] { json });
-        }
-
-        /// <summary>
         /// One window of each feature family opens through DDZUIMgr on its placeholder prefab, and its reader takes every
         /// reference it reads: the prefab's list holds them, and each field that takes one holds it.
         /// </summary>
