@@ -182,10 +182,15 @@ namespace Game.Tests
             single.GetComponent<Button>().onClick.Invoke();
         }
 
-        /// <summary>The card games left as the app shell leaves them: their data, connection and login cleared.</summary>
+        /// <summary>
+        /// The card games left as the app shell leaves them: their data, connection and login cleared, with a frame between, as
+        /// in DDZInject.ClearRes, so that the destroys the data's clearing defers (GameMgr's, which makes the login afresh
+        /// to drop its handlers) end before the login is cleared, and no login without handlers is left to the next start.
+        /// </summary>
         internal static void Leave()
         {
             GamePlugin.DDZInject.CleanData();
+            Engine.Step();
             QMsgService.Instance.Destroy();
             LobbyMgr.Instance.DestroySelf();
             UpdateUserData.Instance.DestroySelf();

@@ -337,6 +337,35 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// From the card games' start, signed in: the role-piece icon opens the decoration store on its tab, with the
+        /// server's draw; a draw without draw coins opens the coins' purchase, whose buy, for diamonds the player lacks,
+        /// offers the diamond pack, whose payment ends unpaid. Entered again, the card games reach the lobby.
+        /// </summary>
+        [Fact]
+        public void TheRolePieceDrawOffersItsCoins()
+        {
+            Start();
+            PressIcon("rolePieceInfo");
+            JiJiaChouJiangMain draw = null;
+            Assert.True(Engine.RunUntil(() => Window<UIStoreDecoration>() != null && (draw = UnityEngine.Object.FindObjectOfType<JiJiaChouJiangMain>()) != null
+                && JiJiaChouJiangMgr.Instance.MainData != null, 10, paced: true));
+            Engine.RunUntil(() => false, 1, paced: true);
+            draw.m_btn_chou_RectTransform.GetChild(0).GetComponent<MButton>().onClick.Invoke();
+            JiJiaChouJiangGouMai buy = null;
+            Assert.True(Engine.RunUntil(() => (buy = Window<JiJiaChouJiangGouMai>()) != null, 5, paced: true));
+            Action chargeFailed = () => failed++;
+            EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
+            buy.m_ui_btn_buy_UISoundButton.onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => MonoSingleton<UINoticeTip>.Instance.UIGameObject?.GetComponentsInChildren<Text>(true).Any(t => t.text?.Contains("¥") == true) == true, 5, paced: true));
+            EndgameTests.Confirm();
+            Assert.True(Engine.RunUntil(() => failed == 1, 10, paced: true));
+
+            EndgameTests.Leave();
+            Engine.Reset();
+            Start();
+        }
+
+        /// <summary>
         /// The card games' start, signed in on an account of the test's own (its rewards and chips its own), the app shell
         /// naming the game it entered (to which payment results go).
         /// </summary>

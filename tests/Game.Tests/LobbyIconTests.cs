@@ -20,5 +20,24 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIActivityCollectionView>() && DDZUIMgr.Instance.GetWindowActive<UIBajieTurnTableView>(), 5, paced: true));
             Assert.Equal(GameServer.CardGameServer.BajieGrids, MonoSingleton<BajieTurnTableMgr>.Instance.BajieTurnTableBasePackageResult.grids.Select(g => g.count));
         }
+
+        /// <summary>
+        /// From the card games' start, signed in, the events' collection having given its period: the lobby's four-beasts
+        /// icon opens the wheel (UISIXiangMain) on the server's plate. Entered again, the card games reach the lobby.
+        /// </summary>
+        [Fact]
+        public void TheFourBeastsIconOpensItsWheel()
+        {
+            TheBajieIconOpensTheCollectionOnItsWheel();
+            DDZUIMgr.Instance.CloseWindow<UIBajieTurnTableView>();
+            DDZUIMgr.Instance.CloseWindow<UIActivityCollectionView>();
+            FeatureEventTests.PressIcon("sxzp");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISIXiangMain>(), 5, paced: true));
+            Assert.Equal(GameServer.CardGameServer.SiXiangSlotChips, Singleton<SiXiangZhuanPanMgr>.Instance.MainData.plateInfo.bottomChips);
+
+            EndgameTests.Leave();
+            Engine.Reset();
+            EndgameTests.StartSignedIn();
+        }
     }
 }
