@@ -80,7 +80,7 @@ namespace GameServer
             else if (IsPlayModeChallengeRequest(cmd, action))
                 AnswerPlayModeChallenge(action, result, player, userId);
             else if (IsLuckyHuntRequest(cmd, action))
-                AnswerLuckyHunt(action, result);
+                AnswerLuckyHunt(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

@@ -422,20 +422,56 @@ namespace Game.Tests
 
         /// <summary>
         /// From the card games' start, signed in: the lobby's lucky hunt icon opens the hunt, whose info from the server shows
-        /// each chest with the player's keys.
+        /// each chest with the player's keys. The gold chest's box opened with its key finds the treasure, whose prize the
+        /// player picks and is paid; another box of that chest is refused with the hunt's message, and the wood chest, with
+        /// no key, opens no box and sends the player to the key shop.
         /// </summary>
         [Fact]
         public void TheLuckyHuntShowsItsChestsWithThePlayersKeys()
         {
             EndgameTests.StartSignedIn();
             var hunt = MonoSingleton<UILuckyHuntMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
             PressIcon("luckyHunt");
             UILuckyHuntView view = null;
             Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UILuckyHuntView>()) != null && hunt.luckyHuntInfo != null
                 && view.m_box_golden_LuckyHuntBoxItem.gameObject.activeSelf, 5, paced: true));
-            Assert.Equal(CardGameServer.LuckyHuntKeys, hunt.GetBoxInfo("gold").keyNum);
+            Assert.Equal(CardGameServer.LuckyHuntKeys[2], hunt.GetBoxInfo("gold").keyNum);
             Assert.Equal("特权加赠<color=#FAEC5D>0%</color>", view.m_detailTxt_Text.text);
+
+            // The buttons wait out their click cooldown once shown.
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Press(view.m_box_golden_LuckyHuntBoxItem, "boxBtn");
+            UILuckyHuntRewardView room = null;
+            Assert.True(Engine.RunUntil(() => (room = DDZUIMgr.Instance.GetWindowView<UILuckyHuntRewardView>()) != null, 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Press(room, "btnBox3");
+            UILuckyHuntSelectView select = null;
+            Assert.True(Engine.RunUntil(() => (select = DDZUIMgr.Instance.GetWindowView<UILuckyHuntSelectView>()) != null
+                && DDZUIMgr.Instance.GetWindowActive<UILuckyHuntSelectView>(), 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Assert.Equal(CardGameServer.LuckyHuntPrizes.Length, select.m_extendContent_RectTransform.childCount);
+            select.m_extendContent_RectTransform.GetChild(2).GetComponentsInChildren<MButton>(true).First().onClick.Invoke();
+            Press(select, "okBtn");
+            Assert.True(Engine.RunUntil(() => FeatureMailTests.Chips() == chips + CardGameServer.LuckyHuntPrizes[2], 5, paced: true));
+            Assert.True(Engine.RunUntil(() => hunt.GetBoxInfo("gold").rewarded == 1 && hunt.GetBoxInfo("gold").openedBox.SequenceEqual(new[] { 3 }), 5, paced: true));
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            Press(room, "btnBox4");
+            Assert.True(Engine.RunUntil(() => hunt.luckyHuntOpenBoxResult.code == 5 && tip == "已经找到地主的小金库啦！", 5, paced: true));
+            Press(room, "leftBtn");
+            Assert.Equal("copper", hunt.curOpenBoxType);
+            int shops = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"lucky_hunt_key_promotion\""));
+            Press(room, "btnBox1");
+            Assert.True(Engine.RunUntil(() => hunt.luckyHuntOpenBoxResult.code == 2
+                && Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"lucky_hunt_key_promotion\"")) == shops + 1, 5, paced: true));
+            Assert.Empty(hunt.GetBoxInfo("copper").openedBox);
+            Assert.Equal(chips + CardGameServer.LuckyHuntPrizes[2], FeatureMailTests.Chips());
         }
+
+        /// <summary>The player presses the window's button of that name.</summary>
+        static void Press(Component window, string name) => window.GetComponentsInChildren<MButton>(true).First(b => b.name == name).onClick.Invoke();
 
         /// <summary>The player presses the lobby's activity icon of that name.</summary>
         internal static void PressIcon(string name)
