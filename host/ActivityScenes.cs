@@ -1,9 +1,10 @@
 // The prefabs of the activities behind the lobby's icons and bottom bar, with the parts their code walks: the board's
 // notice bar; the carnival's lists of cells and its daily box's prize slots with the cell they copy (its references);
-// the exclusive sign-in's days; the daily treasure hunt's prize cells and stand-alone draw buttons; the guide books'
-// point rewards, day tabs and task lists; the collection's tab list and its role panel's shelf and tab lists, scroll
-// views with their content, the tab lists' content a button group (its buttons' selection). The references each hands
-// its readers come from the readers (PrefabWiring.cs): a part named here is the one a reader's entry of that name takes.
+// the exclusive sign-in's days; the daily treasure hunt's prize cells and stand-alone draw buttons; the dragon palace's
+// stand-alone draw buttons; the guide books' point rewards, day tabs and task lists; the collection's tab list and its
+// role panel's shelf and tab lists, scroll views with their content, the tab lists' content a button group (its
+// buttons' selection). The references each hands its readers come from the readers (PrefabWiring.cs): a part named here
+// is the one a reader's entry of that name takes.
 using System.Linq;
 using DDZ;
 using DDZ.UI;
@@ -54,6 +55,12 @@ namespace Host
                 }
                 // Its draw buttons stand alone: no button group.
                 foreach (string draw in new[] { "_hunt1_btn", "_hunt5_btn" })
+                    root.transform.Find(draw).gameObject.AddComponent<MButton>().mButtonGroup = null;
+            };
+            // The dragon palace's draw buttons stand alone: no button group.
+            Engine.Prefabs["UIDragonPalaceView"] = root =>
+            {
+                foreach (string draw in new[] { "_huntBtn1", "_huntBtn10" })
                     root.transform.Find(draw).gameObject.AddComponent<MButton>().mButtonGroup = null;
             };
             // The guide books: their point rewards and day tabs, read by position, and their task lists.

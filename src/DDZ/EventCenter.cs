@@ -208,14 +208,14 @@ namespace DDZ
         }
         public static class EventType
         {
-            public const int DRAGONPALACE_BASEINFO_SUCCESS = 800000255;
+            public const int DRAGONPALACE_BASEINFO_SUCCESS = 800001169;
             public const int DRAGONPALACE_BUYPRODUCT_SUCCESS = 800000256;
             public const int DRAGONPALACE_GETALLTASKREWARD_SUCCESS = 180032;
             public const int DRAGONPALACE_GETFREETICKET_SUCCESS = 180004;
             public const int DRAGONPALACE_GETSINGLETASKREWARD_SUCCESS = 180031;
-            public const int DRAGONPALACE_HUNT_SUCCESS = 800000257;
+            public const int DRAGONPALACE_HUNT_SUCCESS = 800001171;
             public const int DRAGONPALACE_REWARDINFO_TIPS = 800000258;
-            public const int DRAGONPALACE_SHOPINFO_SUCCESS = 800000259;
+            public const int DRAGONPALACE_SHOPINFO_SUCCESS = 800001172;
             public const int DRAGONPALACE_TASKINFO_SUCCESS = 800000260;
             public const int DRAGONPALACE_TIGERINFO_SUCCESS = 800000261;
             public const int UI_OPENORCLOSE_WITHMODEL = 800000262;

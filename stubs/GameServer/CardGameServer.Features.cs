@@ -79,6 +79,8 @@ namespace GameServer
                 AnswerMoreFortune(action, parameters, result, player, userId);
             else if (IsPlayModeChallengeRequest(cmd, action))
                 AnswerPlayModeChallenge(action, result, player, userId);
+            else if (IsTreasureRequest(cmd, action, parameters))
+                AnswerTreasure(action, parameters, result, player, userId);
             else if (IsLuckyHuntRequest(cmd, action))
                 AnswerLuckyHunt(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))

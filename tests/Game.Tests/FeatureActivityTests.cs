@@ -470,6 +470,35 @@ namespace Game.Tests
             Assert.Equal(chips + CardGameServer.LuckyHuntPrizes[2], FeatureMailTests.Chips());
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's dragon palace icon opens the palace on its pool and the player's
+        /// ticket; a draw of one uses it for a prize of the pool, paid at once, and a draw with no ticket left is refused by
+        /// the palace.
+        /// </summary>
+        [Fact]
+        public void TheDragonPalaceDrawsAPrizeForItsTicket()
+        {
+            EndgameTests.StartSignedIn();
+            var palace = DDZ.Singleton<DragonPalaceMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("treasure");
+            UIDragonPalaceView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIDragonPalaceView>()) != null && palace.IsEnable()
+                && view.m_ticketTxt_Text.text == CardGameServer.TreasureTickets.ToString(), 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Press(view, "_huntBtn1");
+            Assert.True(Engine.RunUntil(() => view.m_ticketTxt_Text.text == "0" && FeatureMailTests.Chips() > chips, 5, paced: true));
+            Assert.Contains(FeatureMailTests.Chips() - chips, CardGameServer.TreasurePool);
+
+            string tip = null;
+            EventCenter.Instance.Register((int)EEvent.e_ShowTips, (EventCenter.EventStringHandler)(text => tip = text));
+            int draws = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"lottery_draw\""));
+            Engine.RunUntil(() => false, 1, paced: true);
+            Press(view, "_huntBtn1");
+            Assert.True(Engine.RunUntil(() => tip == "探宝券不足", 5, paced: true));
+            Assert.Equal(draws, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"lottery_draw\"")));
+        }
+
         /// <summary>The player presses the window's button of that name.</summary>
         static void Press(Component window, string name) => window.GetComponentsInChildren<MButton>(true).First(b => b.name == name).onClick.Invoke();
 
