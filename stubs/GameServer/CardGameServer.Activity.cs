@@ -35,7 +35,8 @@ namespace GameServer
             "exclusiveSignIn", "yearCollect", "luckyEgg", "signIn", "sxzp", "baJieZP", "anchorCupMatch", "anchorReplay",
             "live", "peakMatch", "friendlyMatch", "jumpToRoom", "sniping", "anchorPk", "defendingAnchor", "pokerUnion",
             "goBackBundleV3", "dailyGacha", "chipChallenge", "newcomerGuideAct", "advancedGuideAct", "excellentGuideAct",
-            "hyll", "fansMatch", "playModeChallenge", "luckyHunt", "cumulativeRecharge", "legendWish", "rolePieceInfo" };
+            "hyll", "fansMatch", "playModeChallenge", "luckyHunt", "cumulativeRecharge", "legendWish", "rolePieceInfo",
+            "treasure" };
 
         /// <summary>The room list the jump icon (jumpToRoom) opens: the classic's, by the client's list index.</summary>
         public const int JumpToRoomList = 1;
