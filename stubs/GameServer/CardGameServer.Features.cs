@@ -78,7 +78,7 @@ namespace GameServer
             else if (IsAnchorReplayRequest(cmd, action))
                 AnswerAnchorReplay(action, parameters, result, userId);
             else if (IsInvitationalRequest(cmd, action))
-                AnswerInvitational(action, parameters, result, userId);
+                AnswerInvitational(action, parameters, result, userId, player);
             else if (IsFansMatch310Request(cmd, action))
                 AnswerFansMatch310(action, parameters, result, userId, player);
             else

@@ -180,6 +180,12 @@ namespace GameServer
                 ["session"] = FansMatch310Mode, ["playMode"] = FansMatch310Mode,
                 ["rooms"] = new JsonArray(new JsonObject { ["id"] = FansMatch310Room, ["name"] = FansMatch310Title, ["mixId"] = "", ["is_score_table"] = 1 }),
             });
+            // The matches' session: the arena's room and the invitational's (CardGameServer.Match.cs, .Invitational.cs).
+            sessions.Add(new JsonObject
+            {
+                ["session"] = "match", ["playMode"] = "match",
+                ["rooms"] = new JsonArray(new JsonObject { ["id"] = ArenaRoom, ["name"] = "arena", ["mixId"] = ArenaMixId }, new JsonObject { ["id"] = InvitationalRoom, ["name"] = InvitationalTitle, ["mixId"] = "" }),
+            });
             foreach (string entry in LobbyEntries)
             {
                 if (row.Count == 2) layout.Add(row = new JsonArray());

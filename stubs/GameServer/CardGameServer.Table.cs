@@ -265,7 +265,7 @@ namespace GameServer
                 roles.Add("item:17999");
                 levels.Add(1);
             }
-            if (table.roomId != ArenaRoom && table.roomId != FriendRoom && table.roomId != FansMatchRoom) table.player.chip = table.chips[1];
+            if (table.roomId != ArenaRoom && table.roomId != FriendRoom && table.roomId != FansMatchRoom && table.roomId != InvitationalRoom) table.player.chip = table.chips[1];
             result["seatmulti"] = seatMulti;
             result["cards"] = rest;
             result["refundCardInfo"] = refund;
@@ -279,6 +279,7 @@ namespace GameServer
             if (table.roomId == FriendRoom) FriendRoundOver(table, result, replies);
             if (table.roomId == FansMatchRoom) FansMatchOver(table, replies);
             if (table.roomId == FansMatch310Room) FansMatch310Over(table, replies);
+            if (table.roomId == InvitationalRoom) InvitationalOver(table, result);
         }
 
         /// <summary>The table's state as its messages carry it.</summary>

@@ -79,14 +79,15 @@ namespace Game.Tests
 
         /// <summary>
         /// The lobby's invitational entry (LobbyEnterBtnArenaOB) asks for the invitational's room (invitational_room) and
-        /// opens it (DDZArenaOBLobbyDetail) with its title; its enter button readies the player (invitational_ready): the
-        /// pre-ready window opens with the ready places counting the player. A room no invitational has, asked anyway, is
-        /// refused with the server's word.
+        /// opens it (DDZArenaOBLobbyDetail) with its title; its enter button readies the player (invitational_ready), whose
+        /// ready fills the places: the match starts at the match table as an invitational, a hand is played at the table's
+        /// buttons to its settlement (UIJiesuanArenaOB), and the invitational's results (DDZArenaOBFinish) rank the seats by
+        /// score. A room no invitational has, asked anyway, is refused with the server's word.
         /// </summary>
         [Fact]
-        public void TheInvitationalEntryOpensItsRoomAndReadiesThePlayer()
+        public void TheInvitationalEntryReadiesThePlayerAndPlaysItsMatchToItsResults()
         {
-            EndgameTests.StartSignedIn(nameof(TheInvitationalEntryOpensItsRoomAndReadiesThePlayer));
+            EndgameTests.StartSignedIn(nameof(TheInvitationalEntryReadiesThePlayerAndPlaysItsMatchToItsResults));
             LobbyEnterBtn entry = null;
             Assert.True(Engine.RunUntil(() => (entry = FeatureMailTests.Lobby().GetComponentsInChildren<LobbyEnterBtn>().FirstOrDefault(e => e.PlayMode == "yaoqingsai")) != null, 5, paced: true));
             Assert.IsType<LobbyEnterBtnArenaOB>(entry);
@@ -97,8 +98,16 @@ namespace Game.Tests
             Assert.Equal(CardGameServer.InvitationalTitle, invitational.arenaOBLobbyDetailInfo.name);
 
             FeatureMailTests.Press(room, "Btn_Enter");
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZArenaOBPreReady>(), 5, paced: true));
-            Assert.Equal(CardGameServer.InvitationalInvited + 1, invitational.arenaOBReadyInfo.readyCount);
+            // The player's ready fills the places: the match starts at the match table as an invitational.
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableMatchJD>() && MonoSingleton<MatchTableManager>.Instance.tableInfo?.mInfos != null, 10, paced: true));
+            Assert.Equal(CardGameServer.InvitationalPlaces, invitational.arenaOBReadyInfo.readyCount);
+            Assert.True(MonoSingleton<MatchMgr>.Instance.isInvitational);
+            Assert.True(MatchAndLiveTests.PlayHand(FeatureMailTests.Window<UITableMatchJD>(), () => DDZUIMgr.Instance.GetWindowActive<UIJiesuanArenaOB>()));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZArenaOBFinish>(), 15, paced: true));
+            Assert.False(DDZUIMgr.Instance.GetWindowActive<UIJiesuanArenaOB>());
+            List<DDZArenaOBRankItem> ranks = invitational.rankInfo.rankList;
+            Assert.Equal(ranks.OrderByDescending(seat => seat.score).Select(seat => seat.userId), ranks.Select(seat => seat.userId));
+            Assert.Contains(ranks, seat => seat.userId == UserData.Instance.userId);
 
             List<string> tips = FeatureMailTests.Tips();
             invitational.SendOBLobbyDetailMsg(CardGameServer.InvitationalRoom + 1);
