@@ -79,8 +79,10 @@ namespace GameServer
                 AnswerMoreFortune(action, parameters, result, player, userId);
             else if (IsPlayModeChallengeRequest(cmd, action))
                 AnswerPlayModeChallenge(action, result, player, userId);
+            else if (IsTreasureRequest(cmd, action, parameters))
+                AnswerTreasure(action, parameters, result, player, userId);
             else if (IsLuckyHuntRequest(cmd, action))
-                AnswerLuckyHunt(action, result);
+                AnswerLuckyHunt(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))
@@ -112,7 +114,7 @@ namespace GameServer
             else if (IsAnchorReplayRequest(cmd, action))
                 AnswerAnchorReplay(action, parameters, result, userId);
             else if (IsInvitationalRequest(cmd, action))
-                AnswerInvitational(action, parameters, result, userId);
+                AnswerInvitational(action, parameters, result, userId, player);
             else if (IsFansMatch310Request(cmd, action))
                 AnswerFansMatch310(action, parameters, result, userId, player);
             else

@@ -196,6 +196,8 @@ namespace GameServer
                     ["session"] = session, ["playMode"] = session,
                     ["rooms"] = new JsonArray(new JsonObject { ["id"] = room, ["name"] = session, ["mixId"] = "", ["is_score_table"] = session == FansMatchMode ? 1 : 0 }),
                 });
+            // The match session holds the invitational's room beside the arena's (CardGameServer.Invitational.cs).
+            sessions.First(s => (string)s["session"] == "match")["rooms"].AsArray().Add(new JsonObject { ["id"] = InvitationalRoom, ["name"] = InvitationalTitle, ["mixId"] = "" });
             // The new fans match's session: its room, a score table, entered from its match (CardGameServer.FansMatch310.cs).
             sessions.Add(new JsonObject
             {
