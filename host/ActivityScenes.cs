@@ -63,6 +63,17 @@ namespace Host
                 foreach (string draw in new[] { "_huntBtn1", "_huntBtn10" })
                     root.transform.Find(draw).gameObject.AddComponent<MButton>().mButtonGroup = null;
             };
+            // The marbles' cannons, muzzles and targets each carry their high-mode look or flash as their first child.
+            Engine.Prefabs["majiang_balinko"] = root =>
+            {
+                for (int i = 1; i <= 9; i++)
+                {
+                    root.transform.Find($"bg/anchor/normal/bottom/ui_image_{i}_1/ui_image_h");
+                    root.transform.Find($"bg/anchor/normal/bottom/ui_image_{i}/ui_image_h");
+                }
+                for (int i = 1; i <= 38; i++)
+                    root.transform.Find($"bg/anchor/normal/ui_center/ui_ball_{i}/glow_flash");
+            };
             // The guide books: their point rewards and day tabs, read by position, and their task lists.
             Engine.Prefabs["UINewcomerGuideAct"] = root => GuideBook(root.transform, "pointReward", "dayTab", "lisTask", "taskItem");
             foreach (string book in new[] { "NewPlayerBookFuXingView", "NewPlayerBookDalleLorView" })

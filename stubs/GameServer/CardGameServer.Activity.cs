@@ -29,7 +29,7 @@ namespace GameServer
         }
 
         /// <summary>The activity icons the lobby shows (its icon layout's top right, one icon a cell), all open.</summary>
-        public static readonly string[] LobbyIcons = { "doushen", "activityCollection", "firstChargeV2", "gameManual", "blindBox", "surveySystem", "activityCarnival", "exclusiveSignIn", "yearCollect", "luckyEgg", "dailyGacha", "chipChallenge", "newcomerGuideAct", "advancedGuideAct", "excellentGuideAct", "hyll", "playModeChallenge", "luckyHunt", "treasure" };
+        public static readonly string[] LobbyIcons = { "doushen", "activityCollection", "firstChargeV2", "gameManual", "blindBox", "surveySystem", "activityCarnival", "exclusiveSignIn", "yearCollect", "luckyEgg", "dailyGacha", "chipChallenge", "newcomerGuideAct", "advancedGuideAct", "excellentGuideAct", "hyll", "playModeChallenge", "luckyHunt", "treasure", "marblesGame" };
 
         private static JsonArray ActivityIcons() => new JsonArray(LobbyIcons.Select(icon => (JsonNode)new JsonObject
         {

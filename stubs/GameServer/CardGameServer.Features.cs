@@ -83,6 +83,8 @@ namespace GameServer
                 AnswerTreasure(action, parameters, result, player, userId);
             else if (IsLuckyHuntRequest(cmd, action))
                 AnswerLuckyHunt(action, parameters, result, player, userId);
+            else if (IsMarblesRequest(cmd, action))
+                AnswerMarbles(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

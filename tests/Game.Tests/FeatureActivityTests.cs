@@ -499,6 +499,34 @@ namespace Game.Tests
             Assert.Equal(draws, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"lottery_draw\"")));
         }
 
+        /// <summary>
+        /// From the card games' start, signed in: the lobby's marbles icon opens the board on the player's marble; a launcher's
+        /// fire uses it, the ball runs its recorded path into a hole, whose coins are paid at once and shown; a fire with no
+        /// marble left asks nothing of the server and opens the marbles' shop.
+        /// </summary>
+        [Fact]
+        public void TheMarblesFireABallIntoAHoleForTheMarble()
+        {
+            EndgameTests.StartSignedIn();
+            var marbles = DDZ.Singleton<ActivityBalinkoMgr>.Instance;
+            long chips = FeatureMailTests.Chips();
+            PressIcon("marblesGame");
+            UIBalinkoView view = null;
+            Assert.True(Engine.RunUntil(() => (view = DDZUIMgr.Instance.GetWindowView<UIBalinkoView>()) != null && view.gameObject.activeInHierarchy, 5, paced: true));
+            Assert.Equal(CardGameServer.MarblesBalls, marbles.marblesInfo.colorfulBallCount);
+            UISoundButton Fire() => view.transform.Find("bg/anchor/normal/ui_btn_group/ui_btn_start_3").GetComponent<UISoundButton>();
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Fire().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIBalinkoShowRewardsView>(), 20, paced: true));
+            Assert.Contains(FeatureMailTests.Chips() - chips, CardGameServer.MarblesHoles);
+            Assert.Equal(0, marbles.marblesInfo.colorfulBallCount);
+
+            int draws = Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"marbles_draw\""));
+            Fire().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIFestivalZPBuy>(), 5, paced: true));
+            Assert.Equal(draws, Host.CardGameStandIns.Server.Requests.Count(r => r.Contains("\"marbles_draw\"")));
+        }
+
         /// <summary>The player presses the window's button of that name.</summary>
         static void Press(Component window, string name) => window.GetComponentsInChildren<MButton>(true).First(b => b.name == name).onClick.Invoke();
 
