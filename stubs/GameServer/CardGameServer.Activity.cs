@@ -36,7 +36,7 @@ namespace GameServer
             "live", "peakMatch", "friendlyMatch", "jumpToRoom", "sniping", "anchorPk", "defendingAnchor", "pokerUnion",
             "goBackBundleV3", "dailyGacha", "chipChallenge", "newcomerGuideAct", "advancedGuideAct", "excellentGuideAct",
             "hyll", "fansMatch", "playModeChallenge", "luckyHunt", "cumulativeRecharge", "legendWish", "rolePieceInfo",
-            "treasure" };
+            "treasure", "marblesGame" };
 
         /// <summary>The room list the jump icon (jumpToRoom) opens: the classic's, by the client's list index.</summary>
         public const int JumpToRoomList = 1;
