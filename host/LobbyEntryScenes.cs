@@ -19,16 +19,7 @@ namespace Host
             // The mode list's button, one a mode.
             Engine.Prefabs["mode_btn_common"] = root => root.AddComponent<DDZ.UI.mode_btn_common>();
 
-            Engine.Prefabs["DDZCanjuLevelSel"] = root =>
-            {
-                var list = root.transform.Find("ScrollLevels").gameObject.AddComponent<DDZ.EnhancedUI.EnhancedScroller.EnhancedScroller>();
-                var viewport = new GameObject("Viewport", typeof(RectTransform)).GetComponent<RectTransform>();
-                viewport.SetParent(list.transform, false);
-                viewport.sizeDelta = new Vector2(1920, 1080);
-                list.ScrollRect.viewport = viewport;
-                list.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
-                list.ScrollRect.content.SetParent(viewport, false);
-            };
+            Engine.Prefabs["DDZCanjuLevelSel"] = root => EnhancedList(root.transform, "ScrollLevels", 1920, 1080);
             foreach (string page in new[] { "CJScrollItem1", "CJScrollItem2" })
                 Engine.Prefabs[page] = root =>
                 {

@@ -24,16 +24,7 @@ namespace Host
                     TableFx(root);
                 };
             // The fans match list's scroll view is as wide as the list's art, four cells (FansMatchList.cellItemWidth).
-            Engine.Prefabs["FansMatchList"] = root =>
-            {
-                var list = root.transform.Find("m_list_EnhancedScroller").gameObject.AddComponent<DDZ.EnhancedUI.EnhancedScroller.EnhancedScroller>();
-                var viewport = new GameObject("Viewport", typeof(RectTransform)).GetComponent<RectTransform>();
-                viewport.SetParent(list.transform, false);
-                viewport.sizeDelta = new Vector2(1180, 400);
-                list.ScrollRect.viewport = viewport;
-                list.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
-                list.ScrollRect.content.SetParent(viewport, false);
-            };
+            Engine.Prefabs["FansMatchList"] = root => EnhancedList(root.transform, "m_list_EnhancedScroller", 1180, 400);
             // The match's reward window: a slot for each reward it shows.
             Engine.Prefabs["DDZArenaReward"] = root =>
             {
@@ -48,13 +39,7 @@ namespace Host
             Engine.Prefabs["VillageOfAnchorList"] = root =>
             {
                 Transform list = root.transform.Find("ContentRoot/Right/listContainer/ListView");
-                var scroller = list.Find("list").gameObject.AddComponent<DDZ.EnhancedUI.EnhancedScroller.EnhancedScroller>();
-                var viewport = new GameObject("Viewport", typeof(RectTransform)).GetComponent<RectTransform>();
-                viewport.SetParent(scroller.transform, false);
-                viewport.sizeDelta = new Vector2(1400, 700);
-                scroller.ScrollRect.viewport = viewport;
-                scroller.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
-                scroller.ScrollRect.content.SetParent(viewport, false);
+                EnhancedList(list, "list", 1400, 700);
                 Transform page = list.Find("ItemNode");
                 page.gameObject.AddComponent<DDZ.UI.VillageOfAnchorListItem>();
                 for (int slot = 0; slot < 5; slot++) page.Find("item" + slot);
@@ -66,6 +51,18 @@ namespace Host
                 if (fx._uiTableFansMatchJD != null) Object.DestroyImmediate(fx._uiTableFansMatchJD.gameObject, true);
                 fx._uiTableFansMatchJD = null;
             };
+        }
+
+        /// <summary>A list of cells (EnhancedScroller) at path under parent, with its viewport of that size and the viewport's content.</summary>
+        static void EnhancedList(Transform parent, string path, float width, float height)
+        {
+            var list = parent.Find(path).gameObject.AddComponent<DDZ.EnhancedUI.EnhancedScroller.EnhancedScroller>();
+            var viewport = new GameObject("Viewport", typeof(RectTransform)).GetComponent<RectTransform>();
+            viewport.SetParent(list.transform, false);
+            viewport.sizeDelta = new Vector2(width, height);
+            list.ScrollRect.viewport = viewport;
+            list.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
+            list.ScrollRect.content.SetParent(viewport, false);
         }
 
         /// <summary>The top bar's three base-card slots, which the landlord's base cards are shown in.</summary>

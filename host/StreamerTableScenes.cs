@@ -12,16 +12,7 @@ namespace Host
         static partial void RegisterStreamerTable()
         {
             // The new fans matches' list: its scroll view as wide as the list's art, four cells.
-            Engine.Prefabs["FansMatchList310"] = root =>
-            {
-                var list = root.transform.Find("lisAnchor").gameObject.AddComponent<DDZ.EnhancedUI.EnhancedScroller.EnhancedScroller>();
-                var viewport = new GameObject("Viewport", typeof(RectTransform)).GetComponent<RectTransform>();
-                viewport.SetParent(list.transform, false);
-                viewport.sizeDelta = new Vector2(1180, 400);
-                list.ScrollRect.viewport = viewport;
-                list.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
-                list.ScrollRect.content.SetParent(viewport, false);
-            };
+            Engine.Prefabs["FansMatchList310"] = root => EnhancedList(root.transform, "lisAnchor", 1180, 400);
             // The new fans match's table: the top bar's base-card slots and its effect controller with its table unset, as
             // the table hands itself over (as the other fans match's table, MatchScenes.cs).
             Engine.Prefabs["UITableJD_FansMatch310"] = root =>
@@ -50,13 +41,7 @@ namespace Host
         {
             Engine.Prefabs[prefab] = root =>
             {
-                var scroller = root.transform.Find(list).gameObject.AddComponent<DDZ.EnhancedUI.EnhancedScroller.EnhancedScroller>();
-                var viewport = new GameObject("Viewport", typeof(RectTransform)).GetComponent<RectTransform>();
-                viewport.SetParent(scroller.transform, false);
-                viewport.sizeDelta = new Vector2(1400, 700);
-                scroller.ScrollRect.viewport = viewport;
-                scroller.ScrollRect.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
-                scroller.ScrollRect.content.SetParent(viewport, false);
+                EnhancedList(root.transform, list, 1400, 700);
                 var row = root.transform.Find("itemNode").GetComponent<RectTransform>();
                 row.sizeDelta = new Vector2(1400, 200);
                 for (int cell = 0; cell < 2; cell++) row.Find("cell" + cell).gameObject.AddComponent<TCell>();
