@@ -94,7 +94,7 @@ namespace DDZ
             MarblesTurnResult result = (netpackage.registerObj as MarblesTurnPackage).result;
             marblesTurn = result;
 
-            EventCenter.Instance.SendEvent(EventEnum.UI_NOTICE_BALINKO_REFRESH_BTNS_ON_SWITCH);
+            EventCenter.Instance.SendEvent(EventEnum.MarblesTurn);
         }
 
         void MarblesBattleRwsInfoHandler(TMsgBody netpackage)

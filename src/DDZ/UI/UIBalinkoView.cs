@@ -465,7 +465,7 @@ namespace DDZ.UI
             base.OnAddListener();
             EventCenter.Instance.Register((int)ActivityEvent.MarblesDrawSend, PlayStart);
             EventCenter.Instance.Register((int)ActivityEvent.MarblesRewardClose, OnBackFromShowRewards);
-            EventCenter.Instance.Register((int)ActivityEvent.MarblesCloseTurntable, OnBackFromTurntable);
+            EventCenter.Instance.Register((int)EventEnum.MarblesClose, OnBackFromTurntable);
             EventCenter.Instance.Register((int)ActivityEvent.MarblesRewardHit, UpdateBallCount);
             EventCenter.Instance.Register((int)ActivityEvent.MarblesHitRes, ReceiveHit);
             EventCenter.Instance.Register((int)EventId.HallPositionChanged, OnBuySuccess);
@@ -477,7 +477,7 @@ namespace DDZ.UI
             base.OnRemoveListener();
             EventCenter.Instance.Unregister((int)ActivityEvent.MarblesDrawSend, PlayStart);
             EventCenter.Instance.Unregister((int)ActivityEvent.MarblesRewardClose, OnBackFromShowRewards);
-            EventCenter.Instance.Unregister((int)ActivityEvent.MarblesCloseTurntable, OnBackFromTurntable);
+            EventCenter.Instance.Unregister((int)EventEnum.MarblesClose, OnBackFromTurntable);
             EventCenter.Instance.Unregister((int)ActivityEvent.MarblesRewardHit, UpdateBallCount);
             EventCenter.Instance.Unregister((int)ActivityEvent.MarblesHitRes, ReceiveHit);
             EventCenter.Instance.Unregister((int)EventId.HallPositionChanged, OnBuySuccess);
