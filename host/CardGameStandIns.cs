@@ -24,6 +24,7 @@ namespace Host
         {
             if (Environment.GetEnvironmentVariable("DDZ_SDK_URL") != null) return;
             Server = new CardGameServer { EndgameAnswer = EndgameAnswer, Log = Console.WriteLine };
+            if (Environment.GetEnvironmentVariable("DDZ_ACTIVITY_PERIOD") is string period) Server.ActivityPeriod = period;
             Environment.SetEnvironmentVariable("DDZ_SDK_URL", new SignInServer(Accounts = new Accounts(), Server.Port).Url);
             if (Environment.GetEnvironmentVariable("DDZ_REPLAY_URL") == null)
                 Environment.SetEnvironmentVariable("DDZ_REPLAY_URL", new ReplayServer().Url);

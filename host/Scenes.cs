@@ -66,6 +66,7 @@ namespace Host
             RegisterWindowButtons();
             RegisterStreamerTable();
             RegisterLobbyEntries();
+            RegisterFeedMonkey();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>

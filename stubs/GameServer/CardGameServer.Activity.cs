@@ -1,11 +1,13 @@
 // Plain stand-in for the game server's seasonal events (dizhu "check_icon_lock", "activityCollection*", "acSignIn*"),
 // a part of CardGameServer. The lobby shows the activity icons LobbyIcons (its hall info's icon layout), each open to
-// check_icon_lock; any other icon is locked. The events' collection is the period ActivityPeriod, with the events
-// ActivityEvents listed and shown. Its puzzle sign-in has PuzzlePieces pieces in a row (each the neighbour of the next),
-// a piece of PuzzlePieceCoins coins a day (the rewards for ten pieces and for the whole puzzle are shown, no privilege
-// adds to them): each player's record holds the pieces taken and whether today's is taken. Today's piece is given once,
-// on a piece that is open (the first, or a neighbour of one taken); another claim the same day is refused with its
-// message.
+// check_icon_lock; any other icon is locked. The server runs one period of the events' collection at a time, its
+// setting ActivityPeriod (20240315 unless set; the host's DDZ_ACTIVITY_PERIOD), with the events PeriodEvents lists for
+// it, all shown: 20240315 has ActivityEvents, 20240715 the feed-the-monkey house (CardGameServer.FeedMonkey.cs), whose
+// lobby icon bjrsg the layout offers, open, while that period runs. Its puzzle sign-in has PuzzlePieces pieces in a
+// row (each the neighbour of the next), a piece of PuzzlePieceCoins coins a day (the rewards for ten pieces and for
+// the whole puzzle are shown, no privilege adds to them): each player's record holds the pieces taken and whether
+// today's is taken. Today's piece is given once, on a piece that is open (the first, or a neighbour of one taken);
+// another claim the same day is refused with its message.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -14,8 +16,14 @@ namespace GameServer
 {
     public sealed partial class CardGameServer
     {
-        public const string ActivityPeriod = "20240315";
+        /// <summary>The period of the events' collection that the server runs.</summary>
+        public string ActivityPeriod { get; set; } = "20240315";
         public static readonly string[] ActivityEvents = { "sign_in", "battle_pass", "ba_jie_zhuan_pan", "si_xiang_zhuan_pan", "monopoly" };
+        /// <summary>The events each period of the collection lists, by period.</summary>
+        public static readonly Dictionary<string, string[]> PeriodEvents = new Dictionary<string, string[]>
+        {
+            ["20240315"] = ActivityEvents, ["20240715"] = new[] { "feed_monkey" },
+        };
         public const int PuzzlePieces = 21, PuzzleSmallRewardTarget = 10, PrivilegeLevels = 11;
         public const long PuzzlePieceCoins = 2000;
         public const string PuzzleTakenToday = "Today's piece is taken: come back tomorrow.";
@@ -41,7 +49,10 @@ namespace GameServer
         /// <summary>The room list the jump icon (jumpToRoom) opens: the classic's, by the client's list index.</summary>
         public const int JumpToRoomList = 1;
 
-        private static JsonArray ActivityIcons() => new JsonArray(LobbyIcons.Select(icon => (JsonNode)new JsonObject
+        /// <summary>The icons the lobby shows: LobbyIcons, and the feed-the-monkey house's while the period running has it.</summary>
+        private string[] OfferedIcons() => PeriodEvents[ActivityPeriod].Contains("feed_monkey") ? LobbyIcons.Append("bjrsg").ToArray() : LobbyIcons;
+
+        private JsonArray ActivityIcons() => new JsonArray(OfferedIcons().Select(icon => (JsonNode)new JsonObject
         {
             ["showType"] = 1, ["iconList"] = new JsonArray(new JsonObject { ["icon"] = icon, ["sessionIndex"] = icon == "jumpToRoom" ? JumpToRoomList : 0 }),
         }).ToArray());
@@ -66,16 +77,17 @@ namespace GameServer
                 case "check_icon_lock":
                     string icon = (string)parameters?["icon"] ?? "";
                     result["icon"] = icon;
-                    result["isLocked"] = LobbyIcons.Contains(icon) ? 0 : 1;
+                    result["isLocked"] = OfferedIcons().Contains(icon) ? 0 : 1;
                     result["tips"] = "";
                     break;
                 case "activityCollectionInfo":
                     result["battlePassExp"] = 0;
                     result["startTime"] = "";
                     result["endTime"] = "";
-                    result["activeActivities"] = new JsonArray(ActivityEvents.Select(e => (JsonNode)e).ToArray());
-                    result["showState"] = new JsonArray(ActivityEvents.Select(e => (JsonNode)1).ToArray());
-                    result["redPointState"] = new JsonArray(ActivityEvents.Select(e => (JsonNode)0).ToArray());
+                    string[] events = PeriodEvents[ActivityPeriod];
+                    result["activeActivities"] = new JsonArray(events.Select(e => (JsonNode)e).ToArray());
+                    result["showState"] = new JsonArray(events.Select(e => (JsonNode)1).ToArray());
+                    result["redPointState"] = new JsonArray(events.Select(e => (JsonNode)0).ToArray());
                     break;
                 case "acSignInInfo":
                     result["todayCanReceive"] = !puzzle.takenToday;

@@ -85,6 +85,8 @@ namespace GameServer
                 AnswerLuckyHunt(action, parameters, result, player, userId);
             else if (IsMarblesRequest(cmd, action))
                 AnswerMarbles(action, parameters, result, player, userId);
+            else if (IsFeedMonkeyRequest(cmd, action))
+                AnswerFeedMonkey(action, parameters, result, player, userId);
             else if (IsChatRequest(cmd, action))
                 cmd = AnswerChat(action, parameters, result, player, userId);
             else if (IsGiftPackRequest(cmd, action))

@@ -163,7 +163,7 @@ namespace GameServer
                         result["udata"] = new JsonObject
                         {
                             ["name"] = player.name, ["sex"] = player.sex, ["purl"] = "", ["chip"] = player.chip,
-                            ["roleInfo"] = new JsonObject { ["level"] = 1 }, ["roleId"] = StartingRole,
+                            ["roleInfo"] = new JsonObject { ["level"] = 1 }, ["roleId"] = StartingRole, ["raffleCoin"] = RaffleCoins(userId),
                         };
                     }
                     if (cmd == "dizhu" && action == "login") replies.AddRange(GuideAtLogin(userId, player));
