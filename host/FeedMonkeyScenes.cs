@@ -1,6 +1,8 @@
-// The feed-the-monkey house's prefab (UIFuHaoBaoBaoWuView), with the parts its draw walks by position: its pond's
-// slots, each an item (its references: the item's image) holding its looks, one a kind of prize (the fish 0-4, the
-// gourd, the ginseng), then its icon. The references each hands its readers come from the readers (PrefabWiring.cs).
+// The feed-the-monkey house's prefabs, with the parts their code walks by position: the house's (UIFuHaoBaoBaoWuView)
+// pond's slots, each an item (its references: the item's image) holding its looks, one a kind of prize (the fish 0-4,
+// the gourd, the ginseng), then its icon; the gourd's (UIFuHaoBaoBaoProgressView) reward rows (SeaShellRewarditem) and
+// their counts' labels, one a reward of the stand-in's gourd. The references each hands its readers come from the
+// readers (PrefabWiring.cs).
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,6 +12,9 @@ namespace Host
     {
         /// <summary>The pond's slots, one a prize a draw shows (the stand-in's coins and gourd).</summary>
         const int FeedMonkeyPondSlots = 2;
+
+        /// <summary>The gourd's reward rows, one a reward of the stand-in's gourd.</summary>
+        const int FeedMonkeyGourdRows = 3;
 
         static partial void RegisterFeedMonkey()
         {
@@ -23,9 +28,19 @@ namespace Host
                     Parts(item, ("icon/ItemImg", typeof(Image)));
                 }
             };
+            Engine.Prefabs["UIFuHaoBaoBaoProgressView"] = root =>
+            {
+                Transform rows = root.transform.Find("m_seaShellReward_RectTransform").gameObject.AddComponent<RectTransform>();
+                Transform labels = root.transform.Find("m_seaShellImg_RectTransform").gameObject.AddComponent<RectTransform>();
+                for (int i = 0; i < FeedMonkeyGourdRows; i++)
+                {
+                    rows.Find("row" + i).gameObject.AddComponent<DDZ.UI.SeaShellRewarditem>();
+                    labels.Find("label" + i).gameObject.AddComponent<Text>();
+                }
+            };
         }
 
-        /// <summary>The feed-the-monkey house's prefab (FeedMonkeyScenes.cs).</summary>
+        /// <summary>The feed-the-monkey house's prefabs (FeedMonkeyScenes.cs).</summary>
         static partial void RegisterFeedMonkey();
     }
 }
