@@ -67,6 +67,7 @@ namespace Host
             RegisterStreamerTable();
             RegisterLobbyEntries();
             RegisterMarbles();
+            RegisterFeedMonkey();
         }
 
         /// <summary>An instance of the prefab of that name: blank art, with the components the host registers for it.</summary>
