@@ -1,8 +1,9 @@
 // The references a prefab hands its views through UIRuntimeComponents: a placeholder's list is the one its reader
 // takes, read from the reader's compiled code. When a placeholder is given a UIRuntimeComponents, the project method
-// that asks for it (on the call stack) keeps it in a local, a field or uses it at once; that list's reads give its
-// entries in order (CurrentObject followed by `as T` or `(T)` and the field that takes it; a read with no use is a
-// skipped slot), then the names asked through TryGetComponentByName and the indexes through TryGetComponentByIndex.
+// that asks for it (on the call stack) keeps it in a local (or the local it is copied into at once), a field or uses it
+// at once; that list's reads give its entries in order (CurrentObject followed by `as T` or `(T)` and the field that
+// takes it; a read with no use is a skipped slot), then the names asked through TryGetComponentByName and the indexes
+// through TryGetComponentByIndex.
 // Each entry is a blank child named after the field that takes it (or the part of that name the prefab places deeper),
 // as the object, its transform or a component. A nested list (`as UIRuntimeComponents`) is given the reads of where
 // it is kept; a project component in the list reads its own list when it wakes; a project component's serialized list
@@ -297,6 +298,10 @@ namespace Host
             if (j < b.Ops.Length)
             {
                 int local = Local(b.Ops[j], OpCodes.Stloc_0, OpCodes.Stloc_S, OpCodes.Stloc);
+                // A local copied at once into another (`var a = list; var b = a;`) is kept in the other.
+                if (local >= 0 && j + 2 < b.Ops.Length && Local(b.Ops[j + 1], OpCodes.Ldloc_0, OpCodes.Ldloc_S, OpCodes.Ldloc) == local
+                    && Local(b.Ops[j + 2], OpCodes.Stloc_0, OpCodes.Stloc_S, OpCodes.Stloc) is int copy && copy >= 0)
+                    local = copy;
                 if (local >= 0) return (b.Method, "local", local);
                 if (b.Ops[j].Operand is FieldInfo f && (b.Ops[j].Code == OpCodes.Stfld || b.Ops[j].Code == OpCodes.Stsfld)) return f;
             }

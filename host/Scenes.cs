@@ -63,6 +63,7 @@ namespace Host
             RegisterLandlordTables();
             RegisterGiftPacks();
             RegisterActivities();
+            RegisterDragonPalace();
             RegisterWindowButtons();
             RegisterStreamerTable();
             RegisterLobbyEntries();

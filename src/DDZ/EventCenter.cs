@@ -216,8 +216,8 @@ namespace DDZ
             public const int DRAGONPALACE_HUNT_SUCCESS = 800001171;
             public const int DRAGONPALACE_REWARDINFO_TIPS = 800000258;
             public const int DRAGONPALACE_SHOPINFO_SUCCESS = 800001172;
-            public const int DRAGONPALACE_TASKINFO_SUCCESS = 800000260;
-            public const int DRAGONPALACE_TIGERINFO_SUCCESS = 800000261;
+            public const int DRAGONPALACE_TASKINFO_SUCCESS = 800001174;
+            public const int DRAGONPALACE_TIGERINFO_SUCCESS = 800001173;
             public const int UI_OPENORCLOSE_WITHMODEL = 800000262;
             public const int UPDATE_USER_ASSETS_INFO = 1100;
             public const int on_new_store_select_item_info_change = 800000263;

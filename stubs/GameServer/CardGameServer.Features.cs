@@ -79,6 +79,8 @@ namespace GameServer
                 AnswerMoreFortune(action, parameters, result, player, userId);
             else if (IsPlayModeChallengeRequest(cmd, action))
                 AnswerPlayModeChallenge(action, result, player, userId);
+            else if (IsPalaceSupplyRequest(cmd, action, parameters))
+                cmd = AnswerPalaceSupply(action, parameters, result, userId);
             else if (IsTreasureRequest(cmd, action, parameters))
                 AnswerTreasure(action, parameters, result, player, userId);
             else if (IsLuckyHuntRequest(cmd, action))

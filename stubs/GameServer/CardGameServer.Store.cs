@@ -3,8 +3,9 @@
 // packs bought with diamonds ("diamond2coin", buy_type exchange) and diamond packs bought with gems ("gem2diamond").
 // A query for the ways to pay a diamond shortfall names the smallest diamond pack that covers it, with the request's
 // exchange info; a product check lets a catalogue product (or the first-charge gift, CardGameServer.GiftPack.cs) be
-// bought and refuses any other; the real-name check lets the payment go on. The payment itself is the billing
-// service's, which answers unpaid.
+// bought and refuses any other; a product's info names the dragon palace supply's unlock (CardGameServer.
+// DragonPalaceSupply.cs), which the check lets be bought too; the real-name check lets the payment go on. The payment
+// itself is the billing service's, which answers unpaid.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -64,9 +65,18 @@ namespace GameServer
                     break;
                 case "check":
                     string productId = (string)parameters?["productId"];
-                    bool onSale = DiamondPacks.Any(p => p.id == productId) || CoinPacks.Any(p => p.id == productId) || productId == FirstChargeGift.id || GiftPackOnSale(productId);
+                    bool onSale = DiamondPacks.Any(p => p.id == productId) || CoinPacks.Any(p => p.id == productId) || productId == FirstChargeGift.id || GiftPackOnSale(productId)
+                        || productId == SupplyUnlock.id;
                     result["canBuy"] = onSale;
                     result["info"] = onSale ? "" : $"{productId} is not on sale";
+                    break;
+                case "info":
+                    // The dragon palace supply's unlock, the product the client asks about by id.
+                    if ((string)parameters?["productId"] == SupplyUnlock.id)
+                        result["product"] = new JsonObject
+                        {
+                            ["id"] = SupplyUnlock.id, ["name"] = SupplyUnlock.name, ["price"] = SupplyUnlock.price.ToString(), ["desc"] = "", ["pic"] = "", ["buy_type"] = "direct",
+                        };
                     break;
                 case "verifySystem_info":
                     result["code"] = 0;

@@ -1,9 +1,9 @@
 // Plain stand-in for the game server's dragon palace treasure hunt (act_wx "info", "store_list", "lottery_draw" with
 // actId treasure), a part of CardGameServer. Its pool holds TreasurePool coins, the last its big reward, given on the
-// TreasureMustHit-th draw; each player holds TreasureTickets tickets at the start (more from its tasks, or bought
-// through billing, which answers unpaid: its store lists nothing and no free ticket). A draw the tickets cover uses
+// TreasureMustHit-th draw; each player holds TreasureTickets tickets at the start (more from its supply's levels, or
+// bought through billing, which answers unpaid: its store lists nothing and no free ticket). A draw the tickets cover uses
 // them for that many of the pool's prizes at random, paid at once; one they do not cover is refused. Its supply and
-// tasks (act_wx "battle_pass_*") are not answered.
+// tasks (act_wx "battle_pass_*") are CardGameServer.DragonPalaceSupply.cs, whose levels add tickets here.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
