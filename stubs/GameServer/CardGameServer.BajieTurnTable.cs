@@ -18,16 +18,24 @@ namespace GameServer
         /// <summary>Each player's raffle coins left, by user id.</summary>
         private readonly Dictionary<int, int> raffleCoins = new Dictionary<int, int>();
 
+        /// <summary>The player's raffle coins left.</summary>
+        private int RaffleCoins(int userId)
+        {
+            lock (raffleCoins)
+            {
+                if (!raffleCoins.TryGetValue(userId, out int coins))
+                    raffleCoins[userId] = coins = BajieRaffleCoins;
+                return coins;
+            }
+        }
+
         private static bool IsBajieRequest(string cmd, string action) => cmd == "dizhu" && (action == "acBaJieZP" || action == "acPlayBaJieZP");
 
         private static JsonObject BajieGrid(int cell) => new JsonObject { ["itemId"] = "user:chip", ["count"] = BajieGrids[cell], ["levelType"] = 1 };
 
         private void AnswerBajie(string action, JsonNode parameters, JsonObject result, Player player, int userId)
         {
-            int coins;
-            lock (raffleCoins)
-                if (!raffleCoins.TryGetValue(userId, out coins))
-                    raffleCoins[userId] = coins = BajieRaffleCoins;
+            int coins = RaffleCoins(userId);
             result["code"] = 0;
             result["errMsg"] = "";
             result["collectState"] = new JsonArray(0, 0, 0);

@@ -32,17 +32,6 @@ namespace GameServer
 
         private static bool IsFeedMonkeyRequest(string cmd, string action) => cmd == "dizhu" && action.StartsWith("acFeedMonkey");
 
-        /// <summary>The player's raffle coins left.</summary>
-        private int RaffleCoins(int userId)
-        {
-            lock (raffleCoins)
-            {
-                if (!raffleCoins.TryGetValue(userId, out int coins))
-                    raffleCoins[userId] = coins = BajieRaffleCoins;
-                return coins;
-            }
-        }
-
         private static int[] ReachedGourdRewards(MonkeyHouse house) => Enumerable.Range(0, FeedMonkeyGourdRewards.Length)
             .Where(i => house.gourds >= FeedMonkeyGourdRewards[i].gourds && !house.taken.Contains(i)).ToArray();
 

@@ -30,13 +30,9 @@ namespace GameServer
 
         private void AnswerSiXiang(string action, JsonNode parameters, JsonObject result, Player player, int userId)
         {
-            int pointer, coins;
+            int pointer, coins = RaffleCoins(userId);
             lock (raffleCoins)
-            {
-                if (!raffleCoins.TryGetValue(userId, out coins))
-                    raffleCoins[userId] = coins = BajieRaffleCoins;
                 siXiangPointers.TryGetValue(userId, out pointer);
-            }
             result["code"] = 0;
             result["errMsg"] = "";
             if (action == "acSiXiangZP")
