@@ -53,6 +53,8 @@ namespace GameServer
                 AnswerFirePass(action, parameters, result, player, userId);
             else if (cmd == "dizhu" && action == "apply_startup_fund")
                 AnswerRelief(result, player, userId);
+            else if (cmd == "dizhu" && action == "mianshu_icon")
+                AnswerMianshu(result, userId);
             else if (IsBlindBoxRequest(cmd, action))
                 AnswerBlindBox(action, parameters, result, player, userId);
             else if (IsActivityRequest(cmd, action))

@@ -4,7 +4,7 @@
 // A query for the ways to pay a diamond shortfall names the smallest diamond pack that covers it, with the request's
 // exchange info; a product check lets a catalogue product (or the first-charge gift, CardGameServer.GiftPack.cs) be
 // bought and refuses any other; a product's info names the dragon palace supply's unlock (CardGameServer.
-// DragonPalaceSupply.cs), which the check lets be bought too; the real-name check lets the payment go on. The payment
+// DragonPalaceSupply.cs), which the check lets be bought too, as the no-lose pack (CardGameServer.Mianshu.cs); the real-name check lets the payment go on. The payment
 // itself is the billing service's, which answers unpaid.
 using System.Collections.Generic;
 using System.Linq;
@@ -66,7 +66,7 @@ namespace GameServer
                 case "check":
                     string productId = (string)parameters?["productId"];
                     bool onSale = DiamondPacks.Any(p => p.id == productId) || CoinPacks.Any(p => p.id == productId) || productId == FirstChargeGift.id || GiftPackOnSale(productId)
-                        || productId == SupplyUnlock.id;
+                        || productId == SupplyUnlock.id || productId == MianshuPack.id;
                     result["canBuy"] = onSale;
                     result["info"] = onSale ? "" : $"{productId} is not on sale";
                     break;

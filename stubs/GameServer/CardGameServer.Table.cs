@@ -1,7 +1,8 @@
 // The card-game server stand-in's tables (not rebuilt): a quick start seats the player with the server's own seats,
 // shuffles and deals (game_ready), asks each seat in turn (next), broadcasts every call and play (call, card) and the
 // landlord's base cards (game_start), and ends the hand with game_win when a seat has no cards left, the chips moved by
-// the base and the multiples counted (the highest call, two for each bomb or rocket). Its own seats call 0, pass
+// the base and the multiples counted (the highest call, two for each bomb or rocket). Its own seats call 1 when no seat
+// has called before them and 0 otherwise, pass
 // whenever passing is allowed and play their lowest single when they must lead. It checks no rules: the client's own
 // table does. A mode's table is its rules (seats, decks, hand size, base cards); modes without rules here get no table.
 using System;
@@ -164,7 +165,7 @@ namespace GameServer
                 }));
                 if (seat == 1) return;
                 if (bidding)
-                    Call(table, seat, 0, replies);
+                    Call(table, seat, table.call == 0 ? 1 : 0, replies);
                 else if (table.topseat != 0)
                     Play(table, seat, new List<int>(), 0, replies);
                 else
@@ -265,7 +266,11 @@ namespace GameServer
                 roles.Add("item:17999");
                 levels.Add(1);
             }
-            if (table.roomId != ArenaRoom && table.roomId != FriendRoom && table.roomId != FansMatchRoom && table.roomId != InvitationalRoom) table.player.chip = table.chips[1];
+            if (table.roomId != ArenaRoom && table.roomId != FriendRoom && table.roomId != FansMatchRoom && table.roomId != InvitationalRoom)
+            {
+                table.player.chip = table.chips[1];
+                OfferMianshu((int)table.uids[1], (long)result["seat1"][0], result);
+            }
             result["seatmulti"] = seatMulti;
             result["cards"] = rest;
             result["refundCardInfo"] = refund;

@@ -67,7 +67,7 @@ namespace DDZ
         public const int JumpThirdPartyGame = 800000475;
         public const int LeiChongRewarded = 800001209;
         public const int MAGIC_SMILES__NORMAL_SEND_RESULT = 800000477;
-        public const int MIANSHU_BUY_WINDOW_OPEN = 800000478;
+        public const int MIANSHU_BUY_WINDOW_OPEN = 46000;
         public const int MSG_BUY_RET = 1303;
         public const int MSG_UPDATE_USER_INFO = 1100;
         public const int MainViewUpdateTopLeftInfo = 800000480;
