@@ -112,8 +112,10 @@ namespace Host
                     if (ids == null || !ids.IsEnum) continue;
                     foreach (object id in Enum.GetValues(ids).Cast<object>().OrderBy(Convert.ToInt32))
                     {
-                        // The object the reader names after the button (its field m_<id>_<type>) is the button, which it shows and hides.
-                        UnityEngine.Object named = list.m_objects.FirstOrDefault(o => o != null && o.name.StartsWith("m_" + id + "_") && !o.name.Substring(id.ToString().Length + 3).Contains('_')
+                        // The object the reader names after the button (its field m_<id>_<type>, or m_<Name>_<type> for an id
+                        // btn_<name>) is the button, which it shows and hides.
+                        string core = id.ToString().StartsWith("btn_") ? id.ToString().Substring(4) : id.ToString();
+                        UnityEngine.Object named = list.m_objects.FirstOrDefault(o => o != null && (NamedAfter(o.name, id.ToString()) || NamedAfter(o.name, core))
                             && (o is GameObject || o is Component && !(o is UnityEngine.UI.Selectable && !(o is DDZ.UI.MButton)) && !(o is UIRuntimeComponents)));
                         Transform child = (named as GameObject)?.transform ?? (named as Component)?.transform;
                         if (child != null) child.name = id.ToString();
@@ -132,6 +134,10 @@ namespace Host
                     return;
                 }
         }
+
+        /// <summary>Whether a list entry's name is m_<key>_<type>, the key's first letter in either case.</summary>
+        static bool NamedAfter(string name, string key) => name.Length > key.Length + 3 && name.StartsWith("m_") && !name.Substring(key.Length + 3).Contains('_')
+            && string.Equals(name.Substring(2, 1), key.Substring(0, 1), StringComparison.OrdinalIgnoreCase) && name.Substring(3, key.Length - 1) == key.Substring(1) && name[key.Length + 2] == '_';
 
         /// <summary>The names (TryGetComponentByName) and indexes (TryGetComponentByIndex) asked of key's list, with the types asked.</summary>
         static IEnumerable<(object at, Type type)> Asked(object key)

@@ -27,6 +27,12 @@ namespace GameServer
                 AnswerTask(action, parameters, result, player, userId);
             else if (cmd == "dizhu" && action == "game_rule_v3")
                 AnswerRules(parameters, result);
+            else if (cmd == "dizhu" && action == "game_rule_v4")
+                AnswerRulesV4(parameters, result);
+            else if (IsCardTypeCollectRequest(cmd, action))
+                AnswerCardTypeCollect(action, parameters, result, userId);
+            else if (IsDarkCardsKingRequest(cmd, action))
+                AnswerDarkCardsKing(action, parameters, result, player);
             else if (cmd == "message")
                 result["action"] = AnswerMail(action, parameters, result, player, userId);
             else if (IsRankRequest(cmd, action))

@@ -142,6 +142,11 @@ namespace GameServer
                     result["tabInfo"] = new JsonArray(HallTabs(playMode).Select(mode => (JsonNode)new JsonObject
                     {
                         ["tabType"] = 1, ["tabName"] = mode, ["playMode"] = mode, ["highlightRoomIndex"] = 0,
+                        // The hall's buttons of the tab's features: the card-type collection, the play-mode challenge (the
+                        // classic's), the dark-cards master and game manual (the dark cards').
+                        ["fanCollect"] = CardTypeCollections.ContainsKey(CollectionOf(mode)) ? CollectionOf(mode) : "",
+                        ["playModeChallenge"] = mode == "123" ? "play_mode_challenge" : "",
+                        ["darkCardsKing"] = mode == "dark_cards" ? "dark_cards_king" : "", ["gameManual"] = mode == "dark_cards" ? "gameManual" : "",
                         ["roomList"] = new JsonArray(new[] { mode }.Concat(RoomVariants.Where(v => v.Value == mode).Select(v => v.Key)).Select(room => (JsonNode)new JsonObject
                         {
                             ["roomId"] = RoomOf(room), ["mixId"] = "", ["name"] = room, ["playerCount"] = 3, ["downTip"] = new JsonArray(),

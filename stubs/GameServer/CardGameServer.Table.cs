@@ -87,10 +87,13 @@ namespace GameServer
                 }));
                 replies.Add(Message("room", "enter_room_queue", new JsonObject
                 {
-                    ["roomId"] = roomId, ["mixId"] = "", ["maxSeatN"] = rules.Seats, ["enableBaseCardItem"] = 0,
+                    ["roomId"] = roomId, ["mixId"] = "", ["maxSeatN"] = rules.Seats, ["enableBaseCardItem"] = BaseCardItemEnabled(table) ? 1 : 0,
                 }));
-                replies.Add(TableInfo(table, userId));
-                replies.Add(GameReady(table));
+                JsonObject info = TableInfo(table, userId), ready = GameReady(table);
+                BaseCardItemInfo(table, info);
+                BaseCardItemReady(table, userId, ready);
+                replies.Add(info);
+                replies.Add(ready);
                 if (PlayTables.ContainsKey(playMode)) StartPlay(table, replies);
                 Turn(table, replies);
                 ModeFields(table, replies);
@@ -103,9 +106,14 @@ namespace GameServer
                 replies.Add(Message("room_leave", null, new JsonObject { ["reason"] = 0, ["roomId"] = parameters?["roomId"]?.DeepClone(), ["mixId"] = "" }));
                 return true;
             }
-            if (cmd != "table_call") return false;
+            if (cmd != "table_call" && (cmd != "table" || action != "buyBaseCardItem")) return false;
             Table at = player.table;
             if (at == null || at.over) return true;
+            if (action == "showBaseCard" || action == "buyBaseCardItem")
+            {
+                AnswerBaseCardItem(cmd, at, userId, replies);
+                return true;
+            }
             if (action == "call")
                 Call(at, 1, (int?)parameters?["call"] ?? 0, replies);
             else if (action == "card")
@@ -208,6 +216,7 @@ namespace GameServer
                 if (!table.hands[seat].Remove(card)) RemoveWild(table, seat);
             if (cards.Count > 0)
             {
+                if (seat == 1) CollectCardType(table, (int)table.uids[1], cards);
                 table.topcard = cards;
                 table.topseat = seat;
                 table.topCardTypeId = cardTypeId;

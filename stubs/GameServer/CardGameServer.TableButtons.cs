@@ -34,6 +34,7 @@ namespace GameServer
                 Table table = player.table;
                 if (table == null || table.over || table.tableId != ((int?)parameters?["tableId"] ?? 0)) return;
                 JsonObject info = TableInfo(table, userId);
+                BaseCardItemInfo(table, info);
                 bool bidding = table.dizhu == 0;
                 info["result"]["stat"] = bidding
                     ? new JsonObject { ["state"] = 15, ["call"] = table.call, ["ccrc"] = table.ccrc, ["dizhu"] = 0, ["basecard"] = new JsonArray(), ["topcard"] = new JsonArray(), ["topseat"] = 0, ["nowop"] = table.nowop }

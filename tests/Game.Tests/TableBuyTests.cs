@@ -51,5 +51,59 @@ namespace Game.Tests
             card.GetComponent<Button>().onClick.Invoke();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIMianshuVipView>(), 5, paced: true));
         }
+
+        /// <summary>
+        /// The base-card item at the five-joker table (combo_bomb_joker, a tab of the combo-bomb hall): after the deal the top
+        /// bar shows the item the player holds; its press shows the base cards (the item hides, the cards' faces show). The
+        /// next hand, with no item left, its buy is refused with the server's word, as the player holds no diamonds.
+        /// </summary>
+        [Fact]
+        public void TheFiveJokerTablesBaseCardItemShowsTheBaseCardsAndItsUnpaidBuyIsRefused()
+        {
+            EndgameTests.StartSignedIn(nameof(TheFiveJokerTablesBaseCardItemShowsTheBaseCardsAndItsUnpaidBuyIsRefused));
+            EndgameTests.PressEntry("combo_bomb");
+            UISecondaryHallView hall = null;
+            Assert.True(Engine.RunUntil(() => (hall = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>()) != null && SecondaryHallMgr.Instance.RoomLayoutResult?.tabInfo != null, 5, paced: true));
+            Engine.RunUntil(() => false, 1, paced: true);
+            int tab = SecondaryHallMgr.Instance.RoomLayoutResult.tabInfo.FindIndex(t => t.playMode == "combo_bomb_joker");
+            hall.m_TabList_RectTransform.GetChild(tab).GetComponent<MButton>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            SecondaryHallItem room = null;
+            Assert.True(Engine.RunUntil(() => (room = hall.GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault(r => r.m_title_Text.text == "combo_bomb_joker")) != null, 10, paced: true));
+            Engine.RunUntil(() => false, 1, paced: true);
+            room.GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 1).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            // The mode's tutorial, offered to a new player at the room, skipped: its skip confirmed, the reward window closed.
+            foreach (Type popup in new[] { typeof(UIGuideStartPopupView), typeof(UIGuideSkipPopupView), typeof(UIRewardPopupsView) })
+            {
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive(popup), 5, paced: true));
+                Engine.RunUntil(() => false, 0.5f, paced: true);
+                FeatureMailTests.Press(UnityEngine.Object.FindObjectsOfType<UIBaseView>().First(v => v.GetType() == popup && v.gameObject.activeInHierarchy).transform, popup == typeof(UIRewardPopupsView) ? "btn_ok" : "btnSkip");
+            }
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableWuWangZha>() && WuWangZhaManager.Instance.gameReady != null, 10, paced: true));
+            Transform table = FeatureMailTests.Window<UITableWuWangZha>();
+            Transform show = table.GetComponentsInChildren<Transform>(true).First(t => t.name == "ShowBaseCardView");
+            Assert.True(Engine.RunUntil(() => show.gameObject.activeInHierarchy && show.Find("item").gameObject.activeSelf, 5, paced: true));
+            Assert.Equal($"{CardGameServer.StartingBaseCardItems}局", show.Find("item/icon/img/countBg/count").GetComponent<Text>().text);
+            Engine.RunUntil(() => false, 1, paced: true);
+            show.Find("item/icon/img").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => !show.Find("item").gameObject.activeSelf && show.Find("card/KDPAnimation/Poker1/F").gameObject.activeSelf, 5, paced: true));
+
+            // The hand lost (no call, every turn passed), its settlement's continue deals the next hand, with no item left.
+            Transform ops = table.Find("Operatings/MyPlayer/OpParent");
+            Assert.True(Engine.RunUntil(() => ops.Find("CallScoreOp").gameObject.activeInHierarchy, 10, paced: true));
+            ops.Find("CallScoreOp/BtnScore_0").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() =>
+            {
+                if (ops.Find("PlayCardCanPassOp").gameObject.activeInHierarchy) ops.Find("PlayCardCanPassOp/BtnPass").GetComponent<Button>().onClick.Invoke();
+                return DDZUIMgr.Instance.GetWindowActive<UIJiesuanWuWangZha>();
+            }, 120, paced: false));
+            WuWangZhaManager.Instance.gameReady = null;
+            Engine.RunUntil(() => false, 1, paced: true);
+            FeatureMailTests.Press(FeatureMailTests.Window<UIJiesuanWuWangZha>(), "btn_jiesuan_continueGame");
+            Assert.True(Engine.RunUntil(() => WuWangZhaManager.Instance.gameReady != null && show.Find("item/btn").gameObject.activeSelf, 10, paced: true));
+            var tips = FeatureMailTests.Tips();
+            Engine.RunUntil(() => false, 1, paced: true);
+            show.Find("item/btn/buy").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => tips.Contains(CardGameServer.BaseCardItemRefused), 5, paced: true));
+        }
     }
 }

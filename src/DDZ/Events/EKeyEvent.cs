@@ -6,6 +6,6 @@ namespace DDZ
     /// </summary>
     public static class EKeyEvent
     {
-        public const int On_Dark_Cards_King_Tab_Clicked = 5801;
+        public const int On_Dark_Cards_King_Tab_Clicked = 5851;
     }
 }
