@@ -13,6 +13,12 @@ namespace Host
     {
         static partial void RegisterFeatures()
         {
+            // The store's tab panels stand hidden until their tab shows them (each loads its item on waking).
+            Engine.Prefabs["UIStore"] = root =>
+            {
+                foreach (string panel in new[] { "pre_UIStoreDiamond", "pre_UIStoreCoin", "pre_UIStoreSubscribe", "pre_UIStoreGem" })
+                    root.transform.Find("ContentRoot/Right/node_right/" + panel).gameObject.SetActive(false);
+            };
             // The mail list: its scroll view and its cell.
             Engine.Prefabs["Assets/AssetsDDZ/Res/UI/Prefabs/View/email/UIEmail.prefab"] = root => ScrollView(root, "ContentRoot/emailList");
             Engine.Prefabs["Assets/AssetsDDZ/Res/UI/Prefabs/View/email/item.prefab"] = root => root.AddComponent<DDZ.UI.EmailItemView>();

@@ -216,10 +216,11 @@ namespace GameServer
             }
             // A row holds two cells (UILobbyView.LoadLobbyEnterBtn): a last one alone leaves its second empty (no prefab).
             if (row.Count == 1) row.Add(new JsonObject { ["playMode"] = "", ["showType"] = 1 });
-            // The mode list (heji, the more button): the lobby's other entries, keyed from 1.
+            // The mode list (heji, the more button): the lobby's other entries, keyed from 1, each on the first background
+            // (bgType, whose font material the list caches by it).
             var modeList = new JsonObject();
             foreach (string entry in PlayModes.Concat(FeatureEntries).Where(entry => entry != "heji"))
-                modeList[(modeList.Count + 1).ToString()] = new JsonObject { ["playMode"] = entry, ["showType"] = 1, ["name"] = entry };
+                modeList[(modeList.Count + 1).ToString()] = new JsonObject { ["playMode"] = entry, ["showType"] = 1, ["name"] = entry, ["bgType"] = "1" };
             return new JsonObject
             {
                 // The profile's avatar button is on (newHeadSwitch).

@@ -17,7 +17,14 @@ namespace YooAsset
             Error = error;
         }
 
-        bool IEnumerator.MoveNext() => !IsDone;
+        bool yielded;
+
+        bool IEnumerator.MoveNext()
+        {
+            if (yielded) return !IsDone;
+            yielded = true;
+            return true;
+        }
         void IEnumerator.Reset() { }
         object IEnumerator.Current => null;
     }

@@ -157,7 +157,7 @@ namespace DDZ.UI
         void OnClickLeftBtn(string type)
         {
 
-            foreach (var item in _toggleDic)
+            if (_toggleDic != null) foreach (var item in _toggleDic)
             {
                 var btn = item.Value;
                 if (btn!=null)
