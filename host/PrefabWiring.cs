@@ -164,6 +164,8 @@ namespace Host
                 child = new GameObject(name).transform;
                 child.SetParent(parent, false);
             }
+            // A UI object's parts are UI objects (RectTransform), as its readers take them.
+            if (parent is RectTransform && child.GetType() == typeof(Transform)) child = child.gameObject.AddComponent<RectTransform>();
             if (e.Type == null || !typeof(UnityEngine.Object).IsAssignableFrom(e.Type) || e.Type == typeof(GameObject)) return child.gameObject;
             if (typeof(Component).IsAssignableFrom(e.Type))
             {

@@ -24,7 +24,10 @@ namespace GameServer
         {
             ["20240315"] = ActivityEvents, ["20240715"] = new[] { "feed_monkey" },
         };
-        public const int PuzzlePieces = 21, PuzzleSmallRewardTarget = 10, PrivilegeLevels = 11;
+        public const int PuzzlePieces = 21, PuzzleSmallRewardTarget = 10;
+
+        /// <summary>The privilege's levels, one a tab of the privilege window (UIPrivilege's sixteen).</summary>
+        public const int PrivilegeLevels = 16;
         public const long PuzzlePieceCoins = 2000;
         public const string PuzzleTakenToday = "Today's piece is taken: come back tomorrow.";
 

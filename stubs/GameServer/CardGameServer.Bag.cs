@@ -3,7 +3,8 @@
 // (tab 100). Each player owns the head frames of OwnedHeadFrames, none worn at first, the avatars of OwnedAvatars
 // (tab 8), the first worn at first (AvatarOnSale is on sale for star beans), and StartingBoxes lucky boxes. Wearing a decoration the player owns wears it alone
 // in its tab (errorCode 0) and sends the tab's items again after the reply, as the bag shows them; wearing one the
-// player does not own is refused (errorCode 1, the reason). Opening a box the player holds (item "open" of its id)
+// player does not own is refused (errorCode 1, the reason); the star beans' rules (decoration "starBeanRules") are
+// StarBeanRules. Opening a box the player holds (item "open" of its id)
 // takes one from the bag and gives its coins to the player's record: the rewards are shown (show_box_rewards), the
 // props tab and the record sent again; a box the player does not hold gives nothing. The hall's red points (hall
 // "query_red_point_state") report the decorations' when asked: nothing new to claim.
@@ -38,6 +39,8 @@ namespace GameServer
 
         public const int PropTab = 100;
 
+        public const string StarBeanRules = "Star beans are exchange coupons: the star shop's goods are bought with them.";
+
         /// <summary>The lucky box (item id, kind id, name), how many each player starts with, and the coins one gives.</summary>
         public static readonly (long id, int kindId, string name) LuckyBox = (11, 13652, "lucky box");
         public const int StartingBoxes = 2, BoxCoins = 500;
@@ -45,7 +48,7 @@ namespace GameServer
         private readonly Dictionary<int, int> boxesOpened = new Dictionary<int, int>();
 
         private static bool IsBagRequest(string cmd, string action)
-            => (cmd == "item" && (action == "tabInfo" || action == "open")) || (cmd == "hall" && action == "query_red_point_state") || (cmd == "decoration" && (action == "oneKindItemInfo" || action == "wear" || action == "all_wear"));
+            => (cmd == "item" && (action == "tabInfo" || action == "open")) || (cmd == "hall" && action == "query_red_point_state") || (cmd == "decoration" && (action == "oneKindItemInfo" || action == "wear" || action == "all_wear" || action == "starBeanRules"));
 
         /// <summary>The decorations a player owns in a tab.</summary>
         private static (long id, int kindId, string name)[] Owned(int tab)
@@ -77,6 +80,10 @@ namespace GameServer
                         .Select(k => (string)k == "turnplate" ? TurnplateRedPoint(userId) : (string)k == "infiniteCoin" ? InfiniteCoinRedPoint()
                             : (JsonNode)new JsonObject { ["key"] = "decoration", ["count"] = 0, ["end"] = 0, ["info"] = new JsonArray() }).ToArray() ?? new JsonNode[0]);
                     result["drawerRedPoint"] = new JsonArray();
+                    break;
+                case "starBeanRules":
+                    // The star beans' rules, which the bag's exchange shows.
+                    result["rules"] = new JsonObject { ["title"] = "Star beans", ["msg"] = StarBeanRules };
                     break;
                 case "tabInfo":
                     result["tabInfo"] = new JsonArray(new JsonObject

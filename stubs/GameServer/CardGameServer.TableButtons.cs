@@ -1,5 +1,5 @@
 // Plain stand-in for the game server's answers to a table's side buttons (dizhu "table_task_center_info",
-// "table_task_reward", "game_history_playmode", game "refresh_table"), a part of CardGameServer. The
+// "table_task_reward", "game_history_playmode", "game_history_tabs", game "refresh_table"), a part of CardGameServer. The
 // task centre lists a room's table tasks (TableTasks), worked out from the player's record: "sit at a table of the
 // room" is done while the player sits at one, "win a hand" once the player has won a hand (glory points). A done task
 // shows its reward to take (state 1), taken once (TableTaskChips, state 2); a claim of one not done or taken already is
@@ -25,7 +25,7 @@ namespace GameServer
 
         private static bool IsTableButtonRequest(string cmd, string action)
             => (cmd == "game" && action == "refresh_table")
-               || (cmd == "dizhu" && (action == "table_task_center_info" || action == "table_task_reward" || action == "game_history_playmode"));
+               || (cmd == "dizhu" && (action == "table_task_center_info" || action == "table_task_reward" || action == "game_history_playmode" || action == "game_history_tabs"));
 
         private void AnswerTableButton(string action, JsonNode parameters, JsonObject result, Player player, int userId)
         {
@@ -46,6 +46,18 @@ namespace GameServer
                 }
                 pushes.Add(info);
                 Turn(table, pushes);
+                return;
+            }
+            if (action == "game_history_tabs")
+            {
+                // The player's own record (the profile's): one tab of the classic, with the glory points won so far.
+                long points;
+                lock (glory) points = glory.TryGetValue(userId, out var g) ? g.score : 0;
+                result["tabs"] = new JsonArray(new JsonObject
+                {
+                    ["name"] = "Card games",
+                    ["playmodes"] = new JsonArray(new JsonObject { ["name"] = "123", ["gameHistory"] = new JsonArray(new JsonArray("Points", points.ToString())) }),
+                });
                 return;
             }
             if (action == "game_history_playmode")
