@@ -13,11 +13,11 @@ namespace Host
     {
         static partial void RegisterFeatures()
         {
-            // The store's tab panels stand hidden until their tab shows them (each loads its item on waking).
-            Engine.Prefabs["UIStore"] = root =>
+            // The peak race's rank list: its tab scroll's content holds a tab a day of the race.
+            Engine.Prefabs["UIPeakRaceRankingList"] = root =>
             {
-                foreach (string panel in new[] { "pre_UIStoreDiamond", "pre_UIStoreCoin", "pre_UIStoreSubscribe", "pre_UIStoreGem" })
-                    root.transform.Find("ContentRoot/Right/node_right/" + panel).gameObject.SetActive(false);
+                for (int day = 0; day < GameServer.CardGameServer.PeakRaceDays; day++)
+                    root.transform.Find("ContentRoot/lisTab/content/day" + day);
             };
             // The mail list: its scroll view and its cell.
             Engine.Prefabs["Assets/AssetsDDZ/Res/UI/Prefabs/View/email/UIEmail.prefab"] = root => ScrollView(root, "ContentRoot/emailList");

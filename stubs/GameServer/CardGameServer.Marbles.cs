@@ -56,7 +56,10 @@ namespace GameServer
                     case "marbles_info":
                         result["status"] = 1;
                         result["remainTimes"] = 7 * 24 * 3600;
+                        // The shop's pack: the alarm clock, with a colourful marble (item:19463, the board's count) given with
+                        // each, as the pack's window reads its two items.
                         result["probInfoH"] = MarblesProduct("marbles", "6");
+                        result["probInfoH"]["items"] = new JsonArray(new JsonObject { ["itemId"] = "item:alarmClock", ["count"] = 1 }, new JsonObject { ["itemId"] = "item:19463", ["count"] = 1 });
                         result["turn_reward_list"] = new JsonArray(record.turnsWon.Select(i => (JsonNode)i).ToArray());
                         result["turn"] = record.turn;
                         result["turn_rewards"] = new JsonArray(MarblesTurnPrizes.Select((coins, i) => (JsonNode)new JsonObject

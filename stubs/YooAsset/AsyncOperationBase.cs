@@ -17,14 +17,7 @@ namespace YooAsset
             Error = error;
         }
 
-        bool yielded;
-
-        bool IEnumerator.MoveNext()
-        {
-            if (yielded) return !IsDone;
-            yielded = true;
-            return true;
-        }
+        bool IEnumerator.MoveNext() => !IsDone;
         void IEnumerator.Reset() { }
         object IEnumerator.Current => null;
     }
