@@ -2,7 +2,8 @@
 // of CardGameServer. It keeps the streamers (LiveStreamers: one live, one not) and each player who has gone live
 // (changeLiveStatus state 1, startLive; state 0 ends it). The live info lists every streamer with their live state,
 // the players live among them, and whether anyone is live. The snipers' streamer list (sniping_info) lists the same
-// streamers, those live online to be sniped. A snipe (a quick start naming the streamer) seats a live streamer at the
+// streamers, those live online to be sniped; a streamer's snipes (sniping_rank, sniping_weekly_rank, sniping_record) count
+// none, as the server keeps no snipe's result. A snipe (a quick start naming the streamer) seats a live streamer at the
 // player's table, on its second seat, and reports the match after the table (sniping_queue_result: 2 matched, 0 when the
 // streamer is not live).
 using System.Collections.Generic;
@@ -19,7 +20,8 @@ namespace GameServer
         private readonly HashSet<int> livePlayers = new HashSet<int>();
 
         private static bool IsLiveRequest(string cmd, string action)
-            => cmd == "dizhu" && (action == "getLiveInfo" || action == "changeLiveStatus" || action == "startLive" || action == "sniping_info");
+            => cmd == "dizhu" && (action == "getLiveInfo" || action == "changeLiveStatus" || action == "startLive" || action == "sniping_info"
+                || action == "sniping_rank" || action == "sniping_weekly_rank" || action == "sniping_record");
 
         /// <summary>Fills the reply to a live-stream request.</summary>
         private JsonObject AnswerLive(string action, JsonNode parameters, JsonObject result, int userId)
@@ -33,6 +35,23 @@ namespace GameServer
                     ["lostChip"] = 0, ["lastRoom"] = "", ["snipingFlag"] = s.live, ["isOnline"] = s.live, ["isInPeriod"] = true,
                     ["minCoin"] = 0, ["maxCoin"] = 0, ["startTime"] = 0, ["endTime"] = 0, ["playMode"] = "123",
                 }).ToArray());
+                return result;
+            }
+            if (action == "sniping_rank" || action == "sniping_weekly_rank")
+            {
+                // A streamer's snipes, the day's or the week's: the server keeps no snipe's result, so none are counted.
+                int streamerId = (int?)parameters?["streamerId"] ?? 0;
+                result["total"] = 0;
+                result["failed"] = 0;
+                result["name"] = "anchor" + streamerId;
+                result["avatar"] = "";
+                result["rankList"] = new JsonArray();
+                result["playerData"] = new JsonObject { ["userId"] = userId, ["snipingCount"] = 0, ["winChip"] = 0, ["name"] = "player" + userId, ["avatar"] = "", ["rank"] = 0 };
+                return result;
+            }
+            if (action == "sniping_record")
+            {
+                result["record"] = new JsonArray();
                 return result;
             }
             lock (livePlayers)
