@@ -2,7 +2,7 @@
 // (ChipChallengeTiers) each take players whose chips lie in their range and set a day's winnings to reach; a sign-up
 // to a tier the player's chips fit signs the player up (its info then names the tier), one they do not fit is refused
 // with its message; a sign-out clears it. The day's winnings count won games (none here), so a reward not reached is
-// refused; the exchange shop lists nothing.
+// refused; a tier's rank lists the players signed up to it; the exchange shop lists nothing.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -77,6 +77,26 @@ namespace GameServer
                     result["errMsg"] = "The day's target is not reached.";
                     result["rewards"] = new JsonArray();
                     result["targetRewards"] = new JsonArray();
+                    break;
+                case "chip_challenge_ranklist":
+                    // A tier's rank: the players signed up to it, none with winnings counted, in sign-up order.
+                    int index = (int?)parameters?["matchIndex"] ?? 0;
+                    int[] signedUp;
+                    lock (chipChallengeSignUps) signedUp = chipChallengeSignUps.Where(s => s.Value == index).Select(s => s.Key).ToArray();
+                    result["page"] = (int?)parameters?["page"] ?? 1;
+                    result["totalPage"] = 1;
+                    result["perPageCount"] = 20;
+                    result["matchIndex"] = index;
+                    result["rank"] = System.Array.IndexOf(signedUp, userId) + 1;
+                    result["rankShow"] = signed == index ? 1 : 0;
+                    result["roomName"] = index >= 0 && index < ChipChallengeTiers.Length ? ChipChallengeTiers[index].name : "";
+                    result["winChip"] = 0;
+                    result["rewards"] = new JsonArray();
+                    result["rankList"] = new JsonArray(signedUp.Select((id, i) => (JsonNode)new JsonObject
+                    {
+                        ["rank"] = i + 1, ["userId"] = id, ["name"] = "player" + id, ["winChip"] = 0, ["avatar"] = "", ["roomName"] = result["roomName"].DeepClone(),
+                        ["rewards"] = new JsonArray(),
+                    }).ToArray());
                     break;
                 case "chip_challenge_store_list":
                     result["items"] = new JsonArray();

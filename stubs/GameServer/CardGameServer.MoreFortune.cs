@@ -1,10 +1,10 @@
 // Plain stand-in for the game server's good fortune hall (dizhu "hyllMain", "hyllCheckReceive*", "hyllReceive*",
-// "hyllSpeedUp"), a part of CardGameServer. Its fortune wheel (CardGameServer.TurntableGame.cs, its one-off tickets), its dice (a game won rolls them: none
+// "hyllSpeedUp", "hyllDiceEnter"), a part of CardGameServer. Its fortune wheel (CardGameServer.TurntableGame.cs, its one-off tickets), its dice (a game won rolls them: none
 // here) and its two coin gifts:
 // the little luck and the good luck, each MoreFortuneCoins coins, ready at the start and again MoreFortuneWait seconds
 // after each receipt, for a player holding no more than MoreFortuneChipLimit coins. A check or receipt before the gift
 // is ready is refused (code -1), one above the limit too (code -2), and a receipt whose coin check the player failed
-// (code -3); the good luck's speed-up needs an item no player holds here.
+// (code -3); the good luck's speed-up needs an item no player holds here, sold for diamonds (SpeedUpProduct).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +20,14 @@ namespace GameServer
         /// <summary>When each player's little luck (4) and good luck (3) are ready again, by user id and kind.</summary>
         private readonly Dictionary<(int, int), DateTime> fortunesReady = new Dictionary<(int, int), DateTime>();
 
-        private static bool IsMoreFortuneRequest(string cmd, string action) => cmd == "dizhu" && action.StartsWith("hyll") && !action.StartsWith("hyllTurntable") && !action.StartsWith("hyllDice");
+        private static bool IsMoreFortuneRequest(string cmd, string action) => cmd == "dizhu" && action.StartsWith("hyll") && !action.StartsWith("hyllTurntable") && !action.StartsWith("hyllDicePlay");
+
+        /// <summary>The speed-up item's product, bought with diamonds (which no player holds here): one item.</summary>
+        private static JsonObject SpeedUpProduct() => new JsonObject
+        {
+            ["buyType"] = "exchange", ["productId"] = "TY9999S0000101", ["name"] = "speed-up", ["price"] = 10,
+            ["rewards"] = new JsonArray(new JsonObject { ["itemId"] = "item:speedUp", ["count"] = 1, ["desc"] = "speed-up", ["pic"] = "" }),
+        };
 
         private int FortuneWait(int userId, int kind)
         {
@@ -37,6 +44,14 @@ namespace GameServer
             int code = wait > 0 ? -1 : player.chip > MoreFortuneChipLimit ? -2 : 0;
             switch (action)
             {
+                case "hyllDiceEnter":
+                    // The dice: no roll won (a game won rolls them: none here), its double-up item none held, sold for diamonds.
+                    result["buffItem"] = new JsonObject { ["itemId"] = "item:speedUp", ["count"] = 0, ["desc"] = "speed-up" };
+                    result["baseRewardValue"] = MoreFortuneCoins;
+                    result["productInfo"] = SpeedUpProduct();
+                    result["vipBonusList"] = new JsonArray(Enumerable.Range(0, PrivilegeLevels).Select(l => (JsonNode)0).ToArray());
+                    result["currentLevel"] = 0;
+                    return;
                 case "hyllMain":
                     result["manual"] = "";
                     result["vipText"] = "";
@@ -50,7 +65,7 @@ namespace GameServer
                     result["moduleList"] = new JsonArray(
                         new JsonObject { ["name"] = "Fortune wheel", ["text"] = "", ["moduleType"] = 1, ["reward"] = FortuneCoins(0), ["buffItem"] = FortuneCoins(0), ["progress"] = new JsonArray(1, 1), ["countDown"] = 0 },
                         new JsonObject { ["name"] = "Dice", ["text"] = "Win a game to roll", ["moduleType"] = 2, ["reward"] = FortuneCoins(0), ["buffItem"] = FortuneCoins(0), ["progress"] = new JsonArray(0, 1), ["countDown"] = 0 },
-                        new JsonObject { ["name"] = "Good luck", ["text"] = "", ["moduleType"] = 3, ["reward"] = FortuneCoins(MoreFortuneCoins), ["buffItem"] = new JsonObject { ["itemId"] = "item:speedUp", ["count"] = 0 }, ["progress"] = new JsonArray(), ["countDown"] = FortuneWait(userId, 3) },
+                        new JsonObject { ["name"] = "Good luck", ["text"] = "", ["moduleType"] = 3, ["reward"] = FortuneCoins(MoreFortuneCoins), ["buffItem"] = new JsonObject { ["itemId"] = "item:speedUp", ["count"] = 0 }, ["progress"] = new JsonArray(), ["countDown"] = FortuneWait(userId, 3), ["productInfo"] = SpeedUpProduct() },
                         new JsonObject { ["name"] = "Little luck", ["text"] = "", ["moduleType"] = 4, ["reward"] = FortuneCoins(MoreFortuneCoins), ["buffItem"] = FortuneCoins(0), ["progress"] = new JsonArray(), ["countDown"] = FortuneWait(userId, 4) });
                     break;
                 case "hyllCheckReceiveKy":
