@@ -16,6 +16,9 @@ namespace Host
                 if (component is DDZ.UI.UITableDarkCard or DDZ.UI.GuideUITableDarkCard && component.transform.parent?.GetComponents<DDZ.UI.UICanvasLayer>().Length == 0)
                     component.gameObject.SetActive(false);
                 HandReferences(component);
+                // The mail window loads its cell itself (its field stays empty in its prefab until then, and the list
+                // counts no cells without it).
+                if (component is DDZ.UI.UIEmailView mail) mail.cellViewPrefab = null;
             };
             // The classic table: each seat's head carries the share bar (UIShareTableCom).
             Engine.Prefabs["UITableJD"] = root =>
