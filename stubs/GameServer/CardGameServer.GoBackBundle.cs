@@ -6,6 +6,8 @@
 // service, which answers unpaid, so they stay locked). A free reward of a day reached is paid once; one not reached,
 // taken, or locked is refused with the server's word (GoBackNotReached, GoBackTaken, GoBackLocked). The new event opens
 // on its own sign-in of GoBackDays days, a day's reward (GoBackDayCoins coins times the day) paid once on a day reached.
+// The home page (go_back_bundle_v2_homepage) shows the comeback gift and the tasks' final reward, neither reached; the
+// tasks (go_back_bundle_v2_task_info) a hand a day for GoBackTaskExp experience, none counted here, and their chests.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +19,7 @@ namespace GameServer
     {
         public const int GoBackDays = 7;
         public const long GoBackDayCoins = 1000;
+        public const int GoBackTaskExp = 10;
         /// <summary>The extra rewards' unlock: (product id, price in yuan).</summary>
         public static readonly (string id, int price) GoBackUnlock = ("TY9999B0000601", 6);
         public const string GoBackNotReached = "This day is not reached yet.", GoBackTaken = "This day's reward is taken.", GoBackLocked = "The extra rewards are locked.";
@@ -44,6 +47,31 @@ namespace GameServer
                     {
                         ["homepage"] = 0, ["loginReward"] = taken.Contains(GoBackCurrentDay) ? 0 : 1, ["dailyTask"] = 0, ["privilege"] = 0,
                     };
+                    break;
+                case "go_back_bundle_v2_homepage":
+                    // The home page: its comeback gift (coins, diamonds and a table card, as the page shows three), given
+                    // with the week's tasks done (none here), and the tasks' final reward, not reached.
+                    result["helpText"] = "";
+                    result["remainTime"] = GoBackDays * 24 * 3600;
+                    result["goBackReward"] = new JsonArray(GoBackReward("user:chip", GoBackDayCoins * GoBackDays), GoBackReward("user:diamond", 0), GoBackReward("item:tableCard", 0));
+                    result["goBackRewardGot"] = 0;
+                    result["dailyTaskFinalReward"] = new JsonArray(GoBackReward("user:chip", GoBackDayCoins * GoBackDays));
+                    result["dailyTaskFinalRewardGot"] = 0;
+                    break;
+                case "go_back_bundle_v2_task_info":
+                    // The week's daily tasks, a hand a day (its experience GoBackTaskExp), and the experience's chests;
+                    // the hands are not counted here, so none is done and no chest reached.
+                    result["currentExp"] = 0;
+                    result["dailyTasks"] = new JsonArray(Enumerable.Range(1, GoBackDays).Select(day => (JsonNode)new JsonArray(new JsonObject
+                    {
+                        ["taskId"] = day, ["subTaskId"] = 1, ["desc"] = "Play a hand", ["state"] = 2, ["expCount"] = GoBackTaskExp, ["progress"] = 0,
+                        ["totalProgress"] = 1, ["todo"] = "eventA",
+                    })).ToArray());
+                    result["expRewards"] = new JsonArray(new[] { 1, 3, GoBackDays }.Select(days => (JsonNode)new JsonObject
+                    {
+                        ["exp"] = days * GoBackTaskExp, ["rewards"] = new JsonArray(GoBackReward("user:chip", GoBackDayCoins * days)),
+                    }).ToArray());
+                    result["expRewardsState"] = new JsonArray(0, 0, 0);
                     break;
                 case "go_back_bundle_v2_login_reward":
                     result["currentDays"] = GoBackCurrentDay;
