@@ -7,7 +7,9 @@
 // taken, or locked is refused with the server's word (GoBackNotReached, GoBackTaken, GoBackLocked). The new event opens
 // on its own sign-in of GoBackDays days, a day's reward (GoBackDayCoins coins times the day) paid once on a day reached.
 // The home page (go_back_bundle_v2_homepage) shows the comeback gift and the tasks' final reward, neither reached; the
-// tasks (go_back_bundle_v2_task_info) a hand a day for GoBackTaskExp experience, none counted here, and their chests.
+// tasks (go_back_bundle_v2_task_info, and the new event's) a hand a day for GoBackTaskExp experience, none counted here,
+// and their chests; the new event's news (go_back_bundle_v3_recent_update) three pages, its privileges
+// (go_back_bundle_v3_privilege_info) none reached and the monthly card not held.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,7 +60,28 @@ namespace GameServer
                     result["dailyTaskFinalReward"] = new JsonArray(GoBackReward("user:chip", GoBackDayCoins * GoBackDays));
                     result["dailyTaskFinalRewardGot"] = 0;
                     break;
+                case "go_back_bundle_v3_recent_update":
+                    // The event's news: the three pages it shows, each with its jump and a reward not given here.
+                    result["updateList"] = new JsonArray(new[] { "Classic", "Bombs", "Combo bombs" }.Select((name, i) => (JsonNode)new JsonObject
+                    {
+                        ["updateId"] = "update" + i, ["bgUrl"] = "", ["buttonText"] = name, ["jumpTo"] = "", ["reward"] = GoBackReward("user:chip", 0),
+                    }).ToArray());
+                    break;
+                case "go_back_bundle_v3_privilege_info":
+                    // The privileges: the diamonds' exchange rate, the cumulative reward not reached, the monthly card not held.
+                    result["privilegeMulti"] = "1";
+                    result["cumulativeRewardState"] = 0;
+                    result["doushenOpen"] = 0;
+                    result["monthlyCardButtonState"] = 0;
+                    result["monthlyCardTrailLeftTime"] = 0;
+                    // The page shows the card's daily coins and diamonds beside its privilege, the card recorder.
+                    JsonObject card = MonthlyCardInfo(0, userId);
+                    card["otherRewards"] = new JsonArray(card["everydayRewards"][0].DeepClone(), card["immediateRewards"][0].DeepClone());
+                    card["specialPrivileges"] = new JsonArray(new JsonObject { ["itemId"] = "item:cardRecorder", ["count"] = 30, ["desc"] = "card recorder", ["pic"] = "" });
+                    result["monthlyCardInfo"] = card;
+                    break;
                 case "go_back_bundle_v2_task_info":
+                case "go_back_bundle_v3_task_info":
                     // The week's daily tasks, a hand a day (its experience GoBackTaskExp), and the experience's chests;
                     // the hands are not counted here, so none is done and no chest reached.
                     result["currentExp"] = 0;
