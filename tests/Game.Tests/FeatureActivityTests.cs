@@ -293,7 +293,8 @@ namespace Game.Tests
         [Fact]
         public void TheChipChallengeSignsUpToTheTierThePlayersCoinsFit()
         {
-            EndgameTests.StartSignedIn();
+            // An account of the test's own, whose coins no other test's hands have moved.
+            EndgameTests.StartSignedIn(nameof(TheChipChallengeSignsUpToTheTierThePlayersCoinsFit));
             var challenge = MonoSingleton<CoinGoMgr>.Instance;
             PressIcon("chipChallenge");
             CoinGoReady view = null;
