@@ -96,10 +96,10 @@ namespace Game.Tests
                 if (ops.Find("PlayCardCanPassOp").gameObject.activeInHierarchy) ops.Find("PlayCardCanPassOp/BtnPass").GetComponent<Button>().onClick.Invoke();
                 return DDZUIMgr.Instance.GetWindowActive<UIJiesuanWuWangZha>();
             }, 120, paced: false));
-            WuWangZhaManager.Instance.gameReady = null;
+            var firstDeal = WuWangZhaManager.Instance.gameReady;
             Engine.RunUntil(() => false, 1, paced: true);
             FeatureMailTests.Press(FeatureMailTests.Window<UIJiesuanWuWangZha>(), "btn_jiesuan_continueGame");
-            Assert.True(Engine.RunUntil(() => WuWangZhaManager.Instance.gameReady != null && show.Find("item/btn").gameObject.activeSelf, 10, paced: true));
+            Assert.True(Engine.RunUntil(() => WuWangZhaManager.Instance.gameReady != firstDeal && show.Find("item/btn").gameObject.activeSelf, 10, paced: true));
             var tips = FeatureMailTests.Tips();
             Engine.RunUntil(() => false, 1, paced: true);
             show.Find("item/btn/buy").GetComponent<Button>().onClick.Invoke();
