@@ -41,7 +41,7 @@ namespace GameServer
 
         /// <summary>The play mode of a room, or null.</summary>
         public static string PlayModeOf(int roomId) =>
-            roomId >= 601 && roomId < 601 + Rooms.Length ? Rooms[roomId - 601] : null;
+            roomId >= 601 && roomId < 601 + Rooms.Length ? Rooms[roomId - 601] : UpperRooms.FirstOrDefault(room => room.Value.id == roomId).Key;
 
         /// <summary>The players the server knows as streamers, by user id: their login names their streamer's code (anchorInfo).</summary>
         public readonly HashSet<int> Streamers = new HashSet<int>();
@@ -164,7 +164,7 @@ namespace GameServer
         }
 
         /// <summary>The lobby's info: the layout (two play modes a row) and the sessions, one room each.</summary>
-        private static JsonObject HallInfo()
+        private JsonObject HallInfo()
         {
             var layout = new JsonArray();
             var sessions = new JsonArray();
@@ -193,6 +193,7 @@ namespace GameServer
                         ["id"] = RoomOf(variant.Key), ["name"] = variant.Key, ["mixId"] = "", ["minCoin"] = 0, ["maxCoin"] = 0,
                         ["roomFee"] = 0, ["basemulti"] = 1, ["specialRules"] = "", ["subPlayMode"] = variant.Key,
                     });
+                RoomBounds(playMode, sessions[sessions.Count - 1]["rooms"].AsArray());
             }
             // The matches' sessions, a room each: the arena's, the endgame match's and the fans match's (a score table).
             foreach (var (session, room) in new[] { ("match", ArenaRoom), ("end_game_match", EndgameMatchRoom), (FansMatchMode, FansMatchRoom) })

@@ -66,7 +66,7 @@ namespace GameServer
                 case "check":
                     string productId = (string)parameters?["productId"];
                     bool onSale = DiamondPacks.Any(p => p.id == productId) || CoinPacks.Any(p => p.id == productId) || productId == FirstChargeGift.id || GiftPackOnSale(productId)
-                        || productId == SupplyUnlock.id || productId == MianshuPack.id;
+                        || productId == SupplyUnlock.id || productId == MianshuPack.id || RevivePacks.Any(p => p.id == productId);
                     result["canBuy"] = onSale;
                     result["info"] = onSale ? "" : $"{productId} is not on sale";
                     break;

@@ -135,7 +135,7 @@ namespace GameServer
         {
             var table = new Table
             {
-                player = player, rules = rules, playMode = playMode, roomId = roomId, tableId = roomId * 10000 + 1,
+                player = player, rules = RoomRules(rules, roomId), playMode = playMode, roomId = roomId, tableId = roomId * 10000 + 1,
                 uids = new long[rules.Seats + 1], chips = new long[rules.Seats + 1], names = new string[rules.Seats + 1],
                 hands = new List<int>[rules.Seats + 1], outCards = new List<JsonArray>[rules.Seats + 1], played = new bool[rules.Seats + 1],
             };
@@ -278,7 +278,7 @@ namespace GameServer
             if (table.roomId != ArenaRoom && table.roomId != FriendRoom && table.roomId != FansMatchRoom && table.roomId != InvitationalRoom)
             {
                 table.player.chip = table.chips[1];
-                OfferMianshu((int)table.uids[1], (long)result["seat1"][0], result);
+                SettlementOffers(table, (long)result["seat1"][0], result);
             }
             result["seatmulti"] = seatMulti;
             result["cards"] = rest;

@@ -41,6 +41,9 @@ namespace GameServer
         /// <summary>The chips a new player record starts with.</summary>
         public const long StartingChips = 10000;
 
+        /// <summary>The chips the server gives the player records it makes from now (StartingChips unless set).</summary>
+        public long NewPlayerChips = StartingChips;
+
         /// <summary>Where the server tells what happens at its tables (null: nowhere).</summary>
         public Action<string> Log;
 
@@ -122,7 +125,7 @@ namespace GameServer
             lock (players)
             {
                 if (!players.TryGetValue(userId, out player))
-                    players[userId] = player = new Player { name = "player" + userId };
+                    players[userId] = player = new Player { name = "player" + userId, chip = NewPlayerChips };
                 if (cmd == "bind_user")
                 {
                     player.name = (string)parameters?["name"] ?? player.name;

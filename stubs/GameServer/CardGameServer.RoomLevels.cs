@@ -1,0 +1,115 @@
+// Plain stand-in for the game server's room levels and the offers a hand's settlement makes by them, a part of
+// CardGameServer. Each coin session's first room keeps a player whose chips stay at KickOutCoin or more (kickOutCoin);
+// the classic mode's room holds players up to LevelUpCoin (maxCoin), above which its upper room, the elite room, takes
+// them; the dark-cards mode's upper room is its star room. An upper room's base is UpperMulti times its mode's.
+// A hand lost at a coin table that leaves the player's chips under KickOutCoin offers the bankrupt revive
+// (reviveBundle) in place of the no-lose card: in the classic room its two packs, in an upper room its one, in the
+// other rooms its three (RevivePacks); their buys end unpaid through billing. A hand won in the classic room that
+// takes the chips past LevelUpCoin prompts the elite room (roomLevelUpPrompt): the player's first hand there, if it
+// is the player's next, doubles a win and offers a loss's compensation (showType 1, baopeiDic) for BaopeiSeconds.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public sealed partial class CardGameServer
+    {
+        /// <summary>The chips under which a coin room's player is bankrupt (its rooms' kickOutCoin).</summary>
+        public long KickOutCoin = StartingChips / 10;
+
+        /// <summary>The classic room's most chips (its maxCoin), the upper rooms' least (their minCoin).</summary>
+        public long LevelUpCoin = StartingChips * 10;
+
+        /// <summary>The upper room of a mode: its id and name.</summary>
+        public static readonly Dictionary<string, (int id, string name)> UpperRooms = new Dictionary<string, (int, string)>
+        {
+            ["123"] = (651, "elite room"), ["dark_cards"] = (652, "star room"),
+        };
+
+        /// <summary>How long the compensation's offer stands, in seconds.</summary>
+        public const int BaopeiSeconds = 30;
+
+        /// <summary>How many times its mode's base an upper room's base is.</summary>
+        public const int UpperMulti = 10;
+
+        /// <summary>The revive's packs: (product id, price in yuan, coins).</summary>
+        public static readonly (string id, int price, long coins)[] RevivePacks =
+            { ("TY9999R0000601", 6, 60000), ("TY9999R0001201", 12, 130000), ("TY9999R0003001", 30, 350000) };
+
+        /// <summary>The rules of a table in the room: an upper room's base is UpperMulti times the mode's.</summary>
+        private static TableRules RoomRules(TableRules rules, int roomId)
+            => UpperRooms.Values.Any(room => room.id == roomId) ? rules with { BaseChips = rules.BaseChips * UpperMulti } : rules;
+
+        /// <summary>Gives a coin session's rooms their bounds, and the mode's upper room after them.</summary>
+        private void RoomBounds(string playMode, JsonArray rooms)
+        {
+            rooms[0]["kickOutCoin"] = KickOutCoin;
+            if (playMode == "123") rooms[0]["maxCoin"] = LevelUpCoin;
+            if (UpperRooms.TryGetValue(playMode, out var upper))
+                rooms.Add(new JsonObject
+                {
+                    ["id"] = upper.id, ["name"] = upper.name, ["mixId"] = "", ["minCoin"] = LevelUpCoin, ["maxCoin"] = -1,
+                    ["roomFee"] = 0, ["basemulti"] = UpperMulti, ["specialRules"] = "", ["kickOutCoin"] = KickOutCoin,
+                });
+        }
+
+        /// <summary>A pack of the revive as its windows read it.</summary>
+        private static JsonObject RevivePack((string id, int price, long coins) pack) => new JsonObject
+        {
+            ["buyType"] = "direct", ["productId"] = pack.id, ["price"] = pack.price, ["originalPrice"] = pack.price * 2, ["discount"] = 50,
+            ["des"] = $"{pack.coins} coins", ["chipCount"] = pack.coins, ["privilegeChipCount"] = pack.coins, ["rate"] = 1, ["tag"] = "",
+        };
+
+        /// <summary>The players prompted to the elite room whose first hand there is still to come.</summary>
+        private readonly HashSet<int> levelUps = new HashSet<int>();
+
+        /// <summary>
+        /// The offers of a hand the player played at a coin table, its change delta: the revive where it leaves the chips
+        /// under KickOutCoin; at the first hand in the elite room after its prompt, a win doubled or a loss's compensation
+        /// (roomLevelUpPromptReward, baopeiDic); else a loss's no-lose card; the elite room's prompt where a win in the
+        /// classic room takes the chips past LevelUpCoin.
+        /// </summary>
+        private void SettlementOffers(Table table, long delta, JsonObject result)
+        {
+            int userId = (int)table.uids[1];
+            bool promoted;
+            lock (levelUps) promoted = levelUps.Remove(userId) && table.roomId == UpperRooms["123"].id;
+            if (promoted && delta > 0)
+            {
+                table.player.chip = table.chips[1] += delta;
+                result["seat1"] = new JsonArray(delta *= 2, table.chips[1]);
+            }
+            long chips = table.player.chip;
+            if (delta < 0 && chips < KickOutCoin)
+            {
+                var packs = table.roomId == RoomOf("123") ? RevivePacks.Take(2) : UpperRooms.Values.Any(room => room.id == table.roomId) ? RevivePacks.Take(1) : null;
+                var bundle = new JsonObject { ["showConfirmation"] = false };
+                if (packs != null) bundle["newProducts"] = new JsonArray(packs.Select(pack => (JsonNode)RevivePack(pack)).ToArray());
+                else for (int i = 0; i < RevivePacks.Length; i++) bundle["product" + (i + 1)] = RevivePack(RevivePacks[i]);
+                result["reviveBundle"] = bundle;
+                Log?.Invoke($"[game server] {table.player.name} has {chips} chips, under {KickOutCoin}: the revive is offered");
+            }
+            else if (promoted)
+            {
+                result["roomLevelUpPromptReward"] = true;
+                if (delta < 0)
+                {
+                    result["showType"] = 1;
+                    result["baopeiDic"] = new JsonObject { ["lostCoin"] = -delta, ["visiable"] = true, ["remainBaopeiTimes"] = 0, ["closeSeconds"] = BaopeiSeconds };
+                }
+            }
+            else
+                OfferMianshu(userId, delta, result);
+            if (delta > 0 && table.roomId == RoomOf("123") && chips > LevelUpCoin)
+            {
+                lock (levelUps) levelUps.Add(userId);
+                result["roomLevelUpPrompt"] = new JsonObject
+                {
+                    ["desc"] = "You may move up", ["roomName"] = UpperRooms["123"].name, ["targetRoomId"] = UpperRooms["123"].id, ["mixId"] = "",
+                    ["winMulti"] = 2, ["loseMulti"] = 1,
+                };
+            }
+        }
+    }
+}
