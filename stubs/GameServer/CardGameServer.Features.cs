@@ -32,7 +32,7 @@ namespace GameServer
             else if (IsCardTypeCollectRequest(cmd, action))
                 AnswerCardTypeCollect(action, parameters, result, userId);
             else if (IsDarkCardsKingRequest(cmd, action))
-                AnswerDarkCardsKing(action, parameters, result, player);
+                AnswerDarkCardsKing(action, parameters, result, player, userId);
             else if (cmd == "message")
                 result["action"] = AnswerMail(action, parameters, result, player, userId);
             else if (IsRankRequest(cmd, action))

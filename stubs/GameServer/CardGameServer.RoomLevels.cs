@@ -1,7 +1,8 @@
 // Plain stand-in for the game server's room levels and the offers a hand's settlement makes by them, a part of
 // CardGameServer. Each coin session's first room keeps a player whose chips stay at KickOutCoin or more (kickOutCoin);
 // the classic mode's room holds players up to LevelUpCoin (maxCoin), above which its upper room, the elite room, takes
-// them; the dark-cards mode's upper room is its star room. An upper room's base is UpperMulti times its mode's.
+// them; the dark-cards mode's upper room is its star room (isMingXing). An upper room's base is UpperMulti times its
+// mode's.
 // A hand lost at a coin table that leaves the player's chips under KickOutCoin offers the bankrupt revive
 // (reviveBundle) in place of the no-lose card: in the classic room its two packs, in an upper room its one, in the
 // other rooms its three (RevivePacks); their buys end unpaid through billing. A hand won in the classic room that
@@ -50,7 +51,7 @@ namespace GameServer
                 rooms.Add(new JsonObject
                 {
                     ["id"] = upper.id, ["name"] = upper.name, ["mixId"] = "", ["minCoin"] = LevelUpCoin, ["maxCoin"] = -1,
-                    ["roomFee"] = 0, ["basemulti"] = UpperMulti, ["specialRules"] = "", ["kickOutCoin"] = KickOutCoin,
+                    ["roomFee"] = 0, ["basemulti"] = UpperMulti, ["specialRules"] = "", ["kickOutCoin"] = KickOutCoin, ["isMingXing"] = playMode == "dark_cards" ? 1 : 0,
                 });
         }
 

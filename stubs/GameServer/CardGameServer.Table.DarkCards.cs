@@ -159,6 +159,7 @@ namespace GameServer
                 result["seat" + seat] = new JsonArray(darkChanges[seat], table.chips[seat]);
             }
             result["dcPlayersInfo"] = players;
+            DarkCardsOffers(table, darkChanges[1], result);
             replies.Add(Message("table_call", "dc_game_over_hand_cards", new JsonObject { ["gameOverHandCards"] = hands }));
             Log?.Invoke($"[game server] the game is over: the seats' chips move by {string.Join(", ", darkChanges.Skip(1))}");
             replies.Add(Message("table_call", "dc_player_game_win", result));

@@ -93,6 +93,59 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// At the dark-cards tables: a game won in the dark-cards room (the player plays its highest card each round, the
+        /// server's seats their lowest) pops the star room's ticket (DarkCardObtainTicket), whose enter button seats the
+        /// player in the star room. A game won there auditions for the master match and joins it (DarkCardsKingJoin), whose
+        /// yes button opens the master's page with the player in the match.
+        /// </summary>
+        [Fact]
+        public void TheDarkCardsTablesGiveTheStarTicketAndTheMastersAudition()
+        {
+            EndgameTests.StartSignedIn(nameof(TheDarkCardsTablesGiveTheStarTicketAndTheMastersAudition));
+            EndgameTests.PressEntry("dark_cards");
+            SecondaryHallItem room = null;
+            Assert.True(Engine.RunUntil(() => (room = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>()?.GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault()) != null, 5, paced: true));
+            Engine.RunUntil(() => false, 1, paced: true);
+            room.GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 1).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            TableBuyTests.SkipTutorial();
+
+            Assert.True(PlayDarkCards(highest: true, () => DDZUIMgr.Instance.GetWindowActive<DarkCardObtainTicket>()));
+            Press(FeatureMailTests.Window<DarkCardObtainTicket>(), 2);
+            Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIJiesuanDarkCard>() && DarkCardManager.Instance.isDarkCardStarRoom && DDZUIMgr.Instance.GetWindowActive<UITableDarkCard>(), 10, paced: true));
+
+            Assert.True(PlayDarkCards(highest: true, () => DDZUIMgr.Instance.GetWindowActive<DarkCardsKingJoin>()));
+            Press(FeatureMailTests.Window<DarkCardsKingJoin>(), 2);
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DarkCardsKingMain>() && MonoSingleton<DarkCardsKingMgr>.Instance.DarkCardKingInfo?.matchData?.state == 1, 5, paced: true));
+            DDZUIMgr.Instance.CloseWindow<DarkCardsKingMain>();
+        }
+
+        /// <summary>Plays the player's dark cards, its highest or lowest card each round, until done.</summary>
+        static bool PlayDarkCards(bool highest, Func<bool> done) => Engine.RunUntil(() =>
+        {
+            if (done()) return true;
+            var view = DDZUIMgr.Instance.GetWindowView<UITableDarkCard>();
+            Transform play = view?.myOperator?.transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == "BtnPlayCard");
+            var cards = view?.myOperator?.handCardComponents.ToArray();
+            if (play == null || cards.Length == 0 || cards.Any(card => card == null || !card.transform.Find("Panel").gameObject.activeInHierarchy)) return false;
+            if (!cards.Any(card => card.IsSelected()))
+            {
+                var ordered = cards.OrderBy(card => card.GetCardNum() % 10000 >= 52 ? card.GetCardNum() % 10000 - 39 : (card.GetCardNum() % 13 + 11) % 13);
+                var touch = EventTriggerListener.GetListener((highest ? ordered.Last() : ordered.First()).gameObject);
+                touch.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+                touch.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            }
+            play.GetComponent<Button>().onClick.Invoke();
+            return false;
+        }, 120, paced: true);
+
+        /// <summary>The window's button of that event id (its MButtonEventID: 2 its yes or enter button).</summary>
+        static void Press(Transform window, int id)
+        {
+            Engine.RunUntil(() => false, 1, paced: true);
+            window.GetComponentsInChildren<MButton>().First(button => button.eventID == id).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+        }
+
         static long Tables123Base => CardGameServer.Tables["123"].BaseChips;
     }
 }

@@ -12,6 +12,17 @@ namespace Game.Tests
     /// <summary>The table's buys, from the lobby's classic room and the table's own buttons, against the server stand-in.</summary>
     public class TableBuyTests : EngineTest
     {
+        /// <summary>The mode's tutorial, offered to a new player at the room, skipped: its skip confirmed, the reward window closed.</summary>
+        internal static void SkipTutorial()
+        {
+            foreach (Type popup in new[] { typeof(UIGuideStartPopupView), typeof(UIGuideSkipPopupView), typeof(UIRewardPopupsView) })
+            {
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive(popup), 5, paced: true));
+                Engine.RunUntil(() => false, 0.5f, paced: true);
+                FeatureMailTests.Press(UnityEngine.Object.FindObjectsOfType<UIBaseView>().First(v => v.GetType() == popup && v.gameObject.activeInHierarchy).transform, popup == typeof(UIRewardPopupsView) ? "btn_ok" : "btnSkip");
+            }
+        }
+
         /// <summary>
         /// The no-lose card: with nothing lost the top bar shows no card. The player makes no call, the server's seat takes the
         /// landlord, and the player passes until the hand is lost: the settlement pops the no-lose offer (privilege level 0:
@@ -71,13 +82,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => (room = hall.GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault(r => r.m_title_Text.text == "combo_bomb_joker")) != null, 10, paced: true));
             Engine.RunUntil(() => false, 1, paced: true);
             room.GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 1).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
-            // The mode's tutorial, offered to a new player at the room, skipped: its skip confirmed, the reward window closed.
-            foreach (Type popup in new[] { typeof(UIGuideStartPopupView), typeof(UIGuideSkipPopupView), typeof(UIRewardPopupsView) })
-            {
-                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive(popup), 5, paced: true));
-                Engine.RunUntil(() => false, 0.5f, paced: true);
-                FeatureMailTests.Press(UnityEngine.Object.FindObjectsOfType<UIBaseView>().First(v => v.GetType() == popup && v.gameObject.activeInHierarchy).transform, popup == typeof(UIRewardPopupsView) ? "btn_ok" : "btnSkip");
-            }
+            SkipTutorial();
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableWuWangZha>() && WuWangZhaManager.Instance.gameReady != null, 10, paced: true));
             Transform table = FeatureMailTests.Window<UITableWuWangZha>();
             Transform show = table.GetComponentsInChildren<Transform>(true).First(t => t.name == "ShowBaseCardView");
