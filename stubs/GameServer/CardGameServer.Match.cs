@@ -17,7 +17,7 @@ namespace GameServer
 {
     public sealed partial class CardGameServer
     {
-        public const int ArenaRoom = 801, ArenaTickets = 1, ArenaPlayers = 3, ArenaRewardChips = 1000;
+        public const int ArenaRoom = 801, ArenaTickets = 1, ArenaPlayers = 3, ArenaRewardChips = 1000, ArenaResultSeconds = 3;
         public const string ArenaMixId = "801_1";
 
         /// <summary>The sign-up tickets an arena sign-up costs.</summary>
@@ -143,8 +143,9 @@ namespace GameServer
 
         /// <summary>
         /// The match's hand is over (its game_win in result): the seats' coins stay as they were (seatNChip), the seats
-        /// are ranked by score (m_rank, riseStatus: the first rises) and the match ends (m_over) with the player's rank;
-        /// the first takes the reward.
+        /// are ranked by score (m_rank, riseStatus: the first rises) and the match ends (m_over, ArenaResultSeconds later,
+        /// as the table takes up its hand's settlement first) with the player's rank; the first takes the reward, and a
+        /// player whose chips are under KickOutCoin is offered the revive.
         /// </summary>
         private void MatchOver(Table table, JsonObject result, List<JsonObject> replies)
         {
@@ -169,12 +170,14 @@ namespace GameServer
             lock (matches) matches[(int)table.uids[1]].signedUp = false;
             Log?.Invoke($"[game server] the match is over: {table.names[1]} ranks {rank} of {table.rules.Seats}");
             DateTime now = DateTime.Now;
-            replies.Add(Message("m_over", null, new JsonObject
+            var over = Message("m_over", null, new JsonObject
             {
                 ["roomId"] = ArenaRoom, ["mixId"] = ArenaMixId, ["rank"] = rank, ["score"] = table.chips[1], ["mucount"] = table.rules.Seats,
                 ["mname"] = "arena", ["info"] = "", ["date"] = now.ToString("yyyy-MM-dd"), ["time"] = now.ToString("HH:mm"),
                 ["reward"] = rank == 1 ? new JsonArray(ArenaReward()) : null, ["rewardDesc"] = "", ["feeList"] = new JsonArray(),
-            }));
+                ["reviveBundle"] = table.player.chip < KickOutCoin ? ReviveBundle(ArenaRoom) : null,
+            });
+            lock (xueLiuHeld) xueLiuHeld[(int)table.uids[1]] = (DateTime.UtcNow.AddSeconds(ArenaResultSeconds), new List<JsonObject> { over });
         }
     }
 }

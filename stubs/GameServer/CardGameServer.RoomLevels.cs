@@ -5,7 +5,8 @@
 // mode's.
 // A hand lost at a coin table that leaves the player's chips under KickOutCoin offers the bankrupt revive
 // (reviveBundle) in place of the no-lose card: in the classic room its two packs, in an upper room its one, in the
-// other rooms its three (RevivePacks); their buys end unpaid through billing. A hand won in the classic room that
+// other rooms its three (RevivePacks); their buys end unpaid through billing. An arena match's end offers its revive
+// (three packs) to a player whose chips are under KickOutCoin. A hand won in the classic room that
 // takes the chips past LevelUpCoin prompts the elite room (roomLevelUpPrompt): the player's first hand there, if it
 // is the player's next, doubles a win and offers a loss's compensation (showType 1, baopeiDic) for BaopeiSeconds.
 using System.Collections.Generic;
@@ -62,6 +63,16 @@ namespace GameServer
             ["des"] = $"{pack.coins} coins", ["chipCount"] = pack.coins, ["privilegeChipCount"] = pack.coins, ["rate"] = 1, ["tag"] = "",
         };
 
+        /// <summary>The revive of a room: two packs in the classic room, one in an upper room, three (product1 to 3) elsewhere.</summary>
+        private static JsonObject ReviveBundle(int roomId)
+        {
+            var packs = roomId == RoomOf("123") ? RevivePacks.Take(2) : UpperRooms.Values.Any(room => room.id == roomId) ? RevivePacks.Take(1) : null;
+            var bundle = new JsonObject { ["showConfirmation"] = false };
+            if (packs != null) bundle["newProducts"] = new JsonArray(packs.Select(pack => (JsonNode)RevivePack(pack)).ToArray());
+            else for (int i = 0; i < RevivePacks.Length; i++) bundle["product" + (i + 1)] = RevivePack(RevivePacks[i]);
+            return bundle;
+        }
+
         /// <summary>The players prompted to the elite room whose first hand there is still to come.</summary>
         private readonly HashSet<int> levelUps = new HashSet<int>();
 
@@ -84,11 +95,7 @@ namespace GameServer
             long chips = table.player.chip;
             if (delta < 0 && chips < KickOutCoin)
             {
-                var packs = table.roomId == RoomOf("123") ? RevivePacks.Take(2) : UpperRooms.Values.Any(room => room.id == table.roomId) ? RevivePacks.Take(1) : null;
-                var bundle = new JsonObject { ["showConfirmation"] = false };
-                if (packs != null) bundle["newProducts"] = new JsonArray(packs.Select(pack => (JsonNode)RevivePack(pack)).ToArray());
-                else for (int i = 0; i < RevivePacks.Length; i++) bundle["product" + (i + 1)] = RevivePack(RevivePacks[i]);
-                result["reviveBundle"] = bundle;
+                result["reviveBundle"] = ReviveBundle(table.roomId);
                 Log?.Invoke($"[game server] {table.player.name} has {chips} chips, under {KickOutCoin}: the revive is offered");
             }
             else if (promoted)

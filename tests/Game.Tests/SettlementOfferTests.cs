@@ -60,6 +60,37 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The match's revive: a player who comes under the rooms' kick-out line signs up for the arena and loses its match;
+        /// the match's end offers the arena's revive (three packs: UIResurgenceGiftView) beside its reward window.
+        /// </summary>
+        [Fact]
+        public void ALostArenaMatchUnderTheKickOutLineEndsWithItsRevive()
+        {
+            CardGameStandIns.Start();
+            CardGameStandIns.Server.NewPlayerChips = CardGameStandIns.Server.KickOutCoin - 1;
+            try
+            {
+                EndgameTests.StartSignedIn(nameof(ALostArenaMatchUnderTheKickOutLineEndsWithItsRevive));
+                EndgameTests.PressEntry("match");
+                DDZMatchLobbyNode node = null;
+                Assert.True(Engine.RunUntil(() => (node = DDZUIMgr.Instance.GetWindowView<DDZMatchLobby>()?.GetComponentsInChildren<DDZMatchLobbyNode>().FirstOrDefault()) != null, 5, paced: true));
+                node.GetComponent<Button>().onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZArenaLobbyDetail>(), 5, paced: true));
+                FeatureMailTests.Window<DDZArenaLobbyDetail>().Find("Btn_Enter").GetComponent<Button>().onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableMatchJD>() && MonoSingleton<MatchTableManager>.Instance.tableInfo?.mInfos != null, 10, paced: true));
+                Assert.True(LoseHand(FeatureMailTests.Window<UITableMatchJD>(), () => DDZUIMgr.Instance.GetWindowActive<UIResurgenceGiftView>()));
+                Assert.True(DDZUIMgr.Instance.GetWindowActive<DDZArenaReward>());
+                Assert.Equal($"{CardGameServer.RevivePacks[2].price}元", FeatureMailTests.Window<UIResurgenceGiftView>().Find("ContentRoot/right/gift_2/buy_btn/cur_price/Text").GetComponent<Text>().text);
+                FeatureMailTests.Window<UIResurgenceGiftView>().Find("ContentRoot/close_btn").GetComponent<Button>().onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIResurgenceGiftView>(), 5, paced: true));
+            }
+            finally
+            {
+                CardGameStandIns.Server.NewPlayerChips = CardGameServer.StartingChips;
+            }
+        }
+
+        /// <summary>
         /// The level-up: a player who comes with the classic room's most chips wins a hand, which takes the player past them;
         /// the settlement pops the elite room's prompt (UIUpgradeTableView), whose up button seats the player at the elite
         /// room's table. Its first hand, lost, is marked covered and offers the loss's compensation (UIBaopeiView) for the
