@@ -99,7 +99,7 @@ namespace Host
             Engine.Prefabs["UIJiesuanBigbang"] = Engine.Prefabs["UIJiesuanNormal4"];
         }
 
-        /// <summary>The other landlord tables' top bars: a slot for each base card (normal4's eight), as on the classic table, beside the parts registered before.</summary>
+        /// <summary>The other landlord tables' top bars: a slot for each base card (normal4's eight), as on the classic table, and the wild-card table's two wild cards, beside the parts registered before.</summary>
         static void RegisterLandlordTables()
         {
             foreach (string table in new[] { "UITableWuWangZha", "UITableJD_DoubleLandlord", "UITableErdou", "UITableTDLZ", "UITableLongWangDou", "UITableBigBang", "UITableNormal4" })
@@ -112,6 +112,9 @@ namespace Host
                     string slots = table == "UITableNormal4" ? "TopParent/DownCards/Cards/card" : "TopParent/TopCenter/DownCards/Cards/card";
                     // The double-landlord table's three more slots hold the second landlord's copy.
                     for (int i = 0; i < (table == "UITableNormal4" ? 8 : table == "UITableJD_DoubleLandlord" ? 6 : 3); i++) root.transform.Find(slots + i);
+                    // The wild-card table's top bar: its sky and ground wild cards, which turn gray when all four of a kind are played.
+                    if (table == "UITableTDLZ")
+                        for (int i = 0; i < 2; i++) root.transform.Find("TopParent/TopCenter/LZCards/card" + i).gameObject.AddComponent<DDZ.UI.TDLZCardEndComponent>();
                 };
             }
         }
