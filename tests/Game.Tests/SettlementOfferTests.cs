@@ -148,7 +148,8 @@ namespace Game.Tests
             Assert.True(PlayDarkCards(highest: true, () => DDZUIMgr.Instance.GetWindowActive<DarkCardsKingJoin>()));
             Press(FeatureMailTests.Window<DarkCardsKingJoin>(), 2);
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DarkCardsKingMain>() && MonoSingleton<DarkCardsKingMgr>.Instance.DarkCardKingInfo?.matchData?.state == 1, 5, paced: true));
-            DDZUIMgr.Instance.CloseWindow<DarkCardsKingMain>();
+            Press(FeatureMailTests.Window<DarkCardsKingMain>(), 1);
+            Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<DarkCardsKingMain>(), 5, paced: true));
         }
 
         /// <summary>Plays the player's dark cards, its highest or lowest card each round, until done.</summary>
@@ -170,7 +171,7 @@ namespace Game.Tests
             return false;
         }, 120, paced: true);
 
-        /// <summary>The window's button of that event id (its MButtonEventID: 2 its yes or enter button).</summary>
+        /// <summary>The window's button of that event id (its MButtonEventID: 1 its close button, 2 its yes or enter button).</summary>
         static void Press(Transform window, int id)
         {
             Engine.RunUntil(() => false, 1, paced: true);
