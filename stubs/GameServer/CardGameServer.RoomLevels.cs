@@ -9,6 +9,8 @@
 // (three packs) to a player whose chips are under KickOutCoin. A hand won in the classic room that
 // takes the chips past LevelUpCoin prompts the elite room (roomLevelUpPrompt): the player's first hand there, if it
 // is the player's next, doubles a win and offers a loss's compensation (showType 1, baopeiDic) for BaopeiSeconds.
+// Another hand lost that takes the chips from LevelUpCoin or more to under it offers the repeat bundle
+// (topOnceMoreBundle), the lobby's topOnceMore pack, back to the peak.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -79,7 +81,8 @@ namespace GameServer
         /// <summary>
         /// The offers of a hand the player played at a coin table, its change delta: the revive where it leaves the chips
         /// under KickOutCoin; at the first hand in the elite room after its prompt, a win doubled or a loss's compensation
-        /// (roomLevelUpPromptReward, baopeiDic); else a loss's no-lose card; the elite room's prompt where a win in the
+        /// (roomLevelUpPromptReward, baopeiDic); else the repeat bundle where a loss takes the chips from LevelUpCoin to under
+        /// it, or a loss's no-lose card; the elite room's prompt where a win in the
         /// classic room takes the chips past LevelUpCoin.
         /// </summary>
         private void SettlementOffers(Table table, long delta, JsonObject result)
@@ -106,6 +109,11 @@ namespace GameServer
                     result["showType"] = 1;
                     result["baopeiDic"] = new JsonObject { ["lostCoin"] = -delta, ["visiable"] = true, ["remainBaopeiTimes"] = 0, ["closeSeconds"] = BaopeiSeconds };
                 }
+            }
+            else if (delta < 0 && chips < LevelUpCoin && chips - delta >= LevelUpCoin)
+            {
+                result["topOnceMoreBundle"] = true;
+                Log?.Invoke($"[game server] {table.player.name} fell from {LevelUpCoin} chips: the repeat bundle is offered");
             }
             else
                 OfferMianshu(userId, delta, result);

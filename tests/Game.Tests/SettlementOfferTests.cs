@@ -60,6 +60,31 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The repeat bundle: a player who comes with the classic room's most chips loses a hand, which takes the player
+        /// under them; the settlement pops the comeback pack (UIChongHuiDianFengView) in place of the no-lose card, and
+        /// its close shows the settlement.
+        /// </summary>
+        [Fact]
+        public void ALossFromTheRoomsMostChipsOffersTheRepeatBundle()
+        {
+            CardGameStandIns.Start();
+            CardGameStandIns.Server.NewPlayerChips = CardGameStandIns.Server.LevelUpCoin;
+            try
+            {
+                Transform table = TableSideButtonTests.AtTheClassicTable(nameof(ALossFromTheRoomsMostChipsOffersTheRepeatBundle));
+                Assert.True(LoseHand(table, () => DDZUIMgr.Instance.GetWindowActive<UIChongHuiDianFengView>()));
+                Assert.True(JingdianManager.Instance.gameWinData.topOnceMoreBundle);
+                Assert.False(DDZUIMgr.Instance.GetWindowActive<UIMianshuVipView>());
+                Press(FeatureMailTests.Window<UIChongHuiDianFengView>(), 2);
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIJiesuanJD>(), 10, paced: true));
+            }
+            finally
+            {
+                CardGameStandIns.Server.NewPlayerChips = CardGameServer.StartingChips;
+            }
+        }
+
+        /// <summary>
         /// The match's revive: a player who comes under the rooms' kick-out line signs up for the arena and loses its match;
         /// the match's end offers the arena's revive (three packs: UIResurgenceGiftView) beside its reward window.
         /// </summary>
@@ -171,7 +196,7 @@ namespace Game.Tests
             return false;
         }, 120, paced: true);
 
-        /// <summary>The window's button of that event id (its MButtonEventID: 1 its close button, 2 its yes or enter button).</summary>
+        /// <summary>The window's button of that event id (its MButtonEventID: 1 its close button, 2 its yes or enter button; the comeback pack's close is its 2).</summary>
         static void Press(Transform window, int id)
         {
             Engine.RunUntil(() => false, 1, paced: true);
