@@ -170,6 +170,8 @@ namespace Host
             if (typeof(Component).IsAssignableFrom(e.Type))
             {
                 Component c = e.Type.IsAbstract ? null : child.GetComponent(e.Type) ?? child.gameObject.AddComponent(e.Type);
+                // A scroller's cell is the template its scroller copies: not shown itself.
+                if (c is DDZ.EnhancedUI.EnhancedScroller.EnhancedScrollerCellView) child.gameObject.SetActive(false);
                 if (c is UIRuntimeComponents nested && e.Nested != null && nested.m_objects?.Length == 0) Fill(nested, e.Nested);
                 return c != null ? c : child.gameObject;
             }

@@ -83,8 +83,13 @@ namespace UnityEngine
             // A reference to one of the project's own parts (not an engine control it extends) points at the one that
             // encloses it, where there is one, as a prefab's reference to its enclosing view does.
             if (OwnPart(type) && owner.GetComponentInParent(type) is { } enclosing) return enclosing;
+            // A part of the field's name that the prefab holds is the one the field takes.
             if (typeof(Component).IsAssignableFrom(type))
-                return type.IsAbstract ? null : NewChild(owner, name).AddComponent(type);
+            {
+                if (type.IsAbstract) return null;
+                GameObject part = owner.FindExisting(name)?.gameObject ?? NewChild(owner, name);
+                return part.GetComponent(type) ?? part.AddComponent(type);
+            }
             if (typeof(Object).IsAssignableFrom(type))
             {
                 if (type.IsAbstract || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;

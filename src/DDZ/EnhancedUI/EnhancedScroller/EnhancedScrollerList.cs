@@ -154,6 +154,8 @@ namespace DDZ.EnhancedUI.EnhancedScroller
             }
             view = Instantiate(cellPrefab.gameObject).GetComponent<EnhancedScrollerCellView>();
             view.transform.SetParent(Container, false);
+            // A copy is shown, as a copy of the prefab's cell is, whose template here is hidden.
+            view.gameObject.SetActive(true);
             return view;
         }
 
