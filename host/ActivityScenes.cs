@@ -1,5 +1,6 @@
 // The prefabs of the activities behind the lobby's icons and bottom bar, with the parts their code walks: the board's
-// notice bar; the carnival's lists of cells and its daily box's prize slots with the cell they copy (its references);
+// notice bar; the carnival's lists of cells, its tabs' rewards, its exchange's row and its slots, and its daily box's prize slots with
+// the cell they copy (its references);
 // the exclusive sign-in's days; the daily treasure hunt's prize cells and stand-alone draw buttons; the dragon palace's
 // stand-alone draw buttons; the guide books' point rewards, day tabs and task lists; the collection's tab list and its
 // role panel's shelf and tab lists, scroll views with their content, the tab lists' content a button group (its
@@ -26,6 +27,13 @@ namespace Host
                 CellList<UICarnivalSignInItem>(contents, "signin/rewards/normal", "signin_item");
                 CellList<UICarnivalSignInSupremeItem>(contents, "signin/rewards/supreme", "signin_supreme_item");
                 CellList<UICarnivalChallengeItem>(contents, "challenge/rewards/normal", "challenge_item");
+                // The tabs' rewards, which slide in, are UI objects, as is the gift packs' row that their list copies.
+                foreach (string tab in new[] { "signin", "challenge", "gift" }) contents.Find(tab + "/rewards").gameObject.AddComponent<RectTransform>();
+                contents.Find("gift/rewards/gift_item").gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(600, 100);
+                // The exchange's row, which its list copies, with its rewards' slots, read by position.
+                Transform row = contents.Find("exchange/m_itemNode").gameObject.AddComponent<RectTransform>();
+                row.gameObject.AddComponent<UICarnivalExchangeItem>();
+                for (int i = 0; i < 3; i++) row.Find("m_rewards/slot" + i);
                 // The daily box's prize slots, read by position.
                 Transform slots = contents.Find("dailyBox/m_rewardsContent").gameObject.AddComponent<RectTransform>();
                 for (int i = 0; i < 4; i++) slots.Find("slot" + i);
