@@ -58,8 +58,7 @@ namespace Host
                     plate.Find("slot" + i);
                 for (int i = 0; i < 5; i++)
                 {
-                    Transform beasts = formulas.Find("formula" + i).Find("m_itemContent_RectTransform");
-                    beasts.gameObject.AddComponent<RectTransform>();
+                    Transform beasts = formulas.Find("formula" + i).Find("m_itemContent_RectTransform").gameObject.AddComponent<RectTransform>();
                     for (int j = 0; j < 6; j++)
                         beasts.Find("beast" + j);
                 }

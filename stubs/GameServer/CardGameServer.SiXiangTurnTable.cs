@@ -54,7 +54,8 @@ namespace GameServer
                 result["productInfo"] = new JsonObject
                 {
                     ["productId"] = "raffle_coin_10", ["name"] = "10 raffle coins", ["price"] = 6, ["pic"] = "", ["buyType"] = "today",
-                    ["buyLimit"] = 10, ["remain"] = 10, ["items"] = new JsonArray(new JsonObject { ["itemId"] = "item:raffleCoin", ["count"] = 10 }),
+                    ["buyLimit"] = 10, ["remain"] = 10, ["items"] = new JsonArray(new JsonObject { ["itemId"] = "item:raffleCoin", ["count"] = 10 },
+                        new JsonObject { ["itemId"] = "acBattlePass:exp", ["count"] = 10 }),
                 };
                 return;
             }
