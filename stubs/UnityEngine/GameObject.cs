@@ -249,6 +249,8 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (destroyed) return;
+            // The whole hierarchy is disabled (OnDisable) before any of it is destroyed.
+            if (activeInHierarchy) SetActive(false);
             foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
             bool wasActive = activeInHierarchy;
             for (int i = components.Count - 1; i >= 0; i--)
