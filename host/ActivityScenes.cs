@@ -1,6 +1,6 @@
 // The prefabs of the activities behind the lobby's icons and bottom bar, with the parts their code walks: the board's
-// notice bar; the carnival's lists of cells, its tabs' rewards, its exchange's row and its slots, and its daily box's prize slots with
-// the cell they copy (its references);
+// notice bar; the carnival's lists of cells, its tabs' rewards, its exchange's row and its slots, and its daily box's
+// prize slots with the cell they copy (its references);
 // the exclusive sign-in's days; the daily treasure hunt's prize cells and stand-alone draw buttons; the dragon palace's
 // stand-alone draw buttons; the guide books' point rewards, day tabs and task lists; the collection's tab list and its
 // role panel's shelf and tab lists, scroll views with their content, the tab lists' content a button group (its
