@@ -3,8 +3,8 @@
 // then ranks) stand in its tab list in that order; the puzzle sign-in's claim and unlock buttons are UI objects
 // (RectTransform), which it moves; the fortune wheel's privilege row has its parts (the third, its text, read by
 // position) and the Bajie wheel its ring of cells (UI objects), the four-beasts wheel its plate's slots and its
-// formulas' cells; the game manual's tier item and scroll view have their sizes. The references each hands its
-// readers come from the readers (PrefabWiring.cs).
+// formulas' cells; the game manual's tier item and scroll view have their sizes; the store's tab panels sleep until
+// their tab shows them. The references each hands its readers come from the readers (PrefabWiring.cs).
 using UnityEngine;
 
 namespace Host
@@ -27,6 +27,16 @@ namespace Host
                 Transform tabs = root.transform.Find("ContentRoot/LeftTab/Viewport/Content");
                 tabs.Find("ruleTab");
                 tabs.Find("rankTab");
+            };
+            // The store's tab panels, asleep until their tab shows them (each loads its item as it wakes).
+            Engine.Prefabs["UIStore"] = root =>
+            {
+                foreach (System.Type panel in new[] { typeof(DDZ.UI.UIStoreDiamond), typeof(DDZ.UI.UIStoreCoin), typeof(DDZ.UI.UIStoreSubscribe), typeof(DDZ.UI.UIStoreGem) })
+                {
+                    GameObject tab = root.transform.Find("ContentRoot/Right/node_right/pre_" + panel.Name).gameObject;
+                    tab.SetActive(false);
+                    tab.AddComponent(panel);
+                }
             };
             // The bag's rows: the row cells its scrollers copy, three decorations or four props a row.
             Engine.Prefabs["UIBagMain"] = root =>

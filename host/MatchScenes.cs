@@ -47,6 +47,7 @@ namespace Host
             Engine.Prefabs["UITableJD_FansMatch"] = root =>
             {
                 BaseCardSlots(root);
+                root.AddComponent<RectTransform>();
                 var fx = root.AddComponent<DDZ.FansMatchJDTableFxCtrl>();
                 if (fx._uiTableFansMatchJD != null) Object.DestroyImmediate(fx._uiTableFansMatchJD.gameObject, true);
                 fx._uiTableFansMatchJD = null;

@@ -73,9 +73,10 @@ namespace Host
             Engine.Prefabs["UITableGameGuidelView"] = root => root.transform.Find("NextButton").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
         }
 
-        /// <summary>Adds the table's effect controller with no table views of its own.</summary>
+        /// <summary>Adds the table's effect controller with no table views of its own, on the table's UI object.</summary>
         static void EffectController(GameObject root, Type controller)
         {
+            root.AddComponent<RectTransform>();
             Component fx = root.AddComponent(controller);
             foreach (FieldInfo field in controller.GetFields())
                 if (typeof(DDZ.UI.UIBaseView).IsAssignableFrom(field.FieldType) && field.GetValue(fx) is Component table)

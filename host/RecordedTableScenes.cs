@@ -16,6 +16,7 @@ namespace Host
                 {
                     if (table != "GuideUITableJD_DL")
                     {
+                        root.AddComponent<RectTransform>();
                         var fx = root.AddComponent<DDZ.WuWangZhaTableFxCtrl>();
                         foreach (Component view in new Component[] { fx._uiTable, fx._guideUITable })
                             if (view != null) Object.DestroyImmediate(view.gameObject, true);
@@ -24,6 +25,7 @@ namespace Host
                     }
                     else
                     {
+                        root.AddComponent<RectTransform>();
                         var fx = root.AddComponent<DDZ.DLJDTableFxCtrl>();
                         foreach (Component view in new Component[] { fx._uiTableJD, fx._guideUITableJD })
                             if (view != null) Object.DestroyImmediate(view.gameObject, true);

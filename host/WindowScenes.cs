@@ -45,6 +45,7 @@ namespace Host
             // The four-seat table's effect controller, its table reference unset: the table hands itself over (initView).
             Engine.Prefabs["UITableGuanEgg"] = root =>
             {
+                root.AddComponent<RectTransform>();
                 var fx = root.AddComponent<DDZ.DDZGuanEggTableFxCtrl>();
                 if (fx._uiTable != null) Object.DestroyImmediate(fx._uiTable.gameObject, true);
                 fx._uiTable = null;
@@ -126,9 +127,10 @@ namespace Host
             ["UITableLongWangDou"] = typeof(DDZ.LWDTableFxCtrl), ["UITableBigBang"] = typeof(DDZ.DDZBigBangTableFxCtrl),
         };
 
-        /// <summary>An effect controller with its table references unset (as TableFx): the table hands itself over.</summary>
+        /// <summary>An effect controller with its table references unset (as TableFx), on the table's UI object: the table hands itself over.</summary>
         static void TableFxWithoutTables(GameObject root, System.Type fxType)
         {
+            root.AddComponent<RectTransform>();
             Component fx = root.AddComponent(fxType);
             foreach (var field in fxType.GetFields().Where(field => typeof(DDZ.UI.UIBaseView).IsAssignableFrom(field.FieldType)))
             {
@@ -137,9 +139,10 @@ namespace Host
             }
         }
 
-        /// <summary>The table's effect controller, its table references unset: the table hands itself over (initView).</summary>
+        /// <summary>The table's effect controller on the table's UI object, its table references unset: the table hands itself over (initView).</summary>
         static void TableFx(GameObject root)
         {
+            root.AddComponent<RectTransform>();
             var fx = root.AddComponent<DDZ.JDTableFxCtrl>();
             foreach (Component table in new Component[] { fx._uiTableJD, fx._uiTableMatchJD })
                 if (table != null) Object.DestroyImmediate(table.gameObject, true);

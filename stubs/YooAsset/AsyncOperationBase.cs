@@ -1,5 +1,6 @@
 // Stand-in for YooAsset.AsyncOperationBase: an operation a coroutine can yield on. The stand-in's content is local
-// (blank placeholders), so every operation has finished when it is handed out.
+// (blank placeholders), so every operation has finished when it is handed out; an asynchronous load still hands its
+// result on in the asset system's next update, so a coroutine that yields on it resumes a frame later.
 using System.Collections;
 
 namespace YooAsset
@@ -17,7 +18,14 @@ namespace YooAsset
             Error = error;
         }
 
-        bool IEnumerator.MoveNext() => !IsDone;
+        internal bool awaitsUpdate;
+
+        bool IEnumerator.MoveNext()
+        {
+            if (!awaitsUpdate) return !IsDone;
+            awaitsUpdate = false;
+            return true;
+        }
         void IEnumerator.Reset() { }
         object IEnumerator.Current => null;
     }

@@ -62,8 +62,13 @@ namespace YooAsset
 
         public AssetOperationHandle LoadAssetSync<TObject>(string location) where TObject : UnityEngine.Object => LoadAssetSync(location, typeof(TObject));
         public AssetOperationHandle LoadAssetSync(string location, Type type) => new AssetOperationHandle(Info(location, type), CheckLoad(location));
-        public AssetOperationHandle LoadAssetAsync<TObject>(string location) where TObject : UnityEngine.Object => LoadAssetSync(location, typeof(TObject));
-        public AssetOperationHandle LoadAssetAsync(string location, Type type) => LoadAssetSync(location, type);
+        public AssetOperationHandle LoadAssetAsync<TObject>(string location) where TObject : UnityEngine.Object => LoadAssetAsync(location, typeof(TObject));
+        public AssetOperationHandle LoadAssetAsync(string location, Type type)
+        {
+            AssetOperationHandle handle = LoadAssetSync(location, type);
+            handle.awaitsUpdate = true;
+            return handle;
+        }
 
         public RawFileOperationHandle LoadRawFileSync(string location) => new RawFileOperationHandle(Info(location, null), CheckLoad(location));
 

@@ -210,7 +210,9 @@ namespace Game.Tests
             try
             {
                 Assert.True(Program.Start("main"));
-                Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DDZUIMgr>()?.GetWindowActive<UILobbyView>() == true, 60, paced: true));
+                // The lobby shows, then its entries as their prefabs' loads come.
+                Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DDZUIMgr>()?.GetWindowActive<UILobbyView>() == true
+                    && DDZUIMgr.Instance.GetWindowView<UILobbyView>().GetComponentsInChildren<LobbyEnterBtn>().Length > 0, 60, paced: true));
             }
             finally
             {

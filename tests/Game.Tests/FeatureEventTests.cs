@@ -254,7 +254,9 @@ namespace Game.Tests
 
             // The prize closed, the boxes left are touched again, without a key: the purchase opens, nothing is opened.
             var popup = DDZUIMgr.Instance.GetWindowView<UIRewardPopupsView>();
-            popup.GetComponentsInChildren<Button>(true).First(b => b.name == "btn_ok").onClick.Invoke();
+            Button ok = popup.GetComponentsInChildren<Button>(true).First(b => b.name == "btn_ok");
+            Assert.True(Engine.RunUntil(() => ok.gameObject.activeInHierarchy, 5, paced: true));
+            ok.onClick.Invoke();
             Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 5, paced: true));
             var opened = box.blindBoxOpenResult;
             Transform next = draw.m_Bone001_Transform.Find("MH_014").GetChild(0);

@@ -124,7 +124,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && UserData.Instance.chip == chips + CardGameServer.ReliefChips, 5, paced: true));
             Assert.Equal(CardGameServer.ReliefChips, UIRewardPopupsMgr.Instance.rewardList.Single().count);
             WelfareLobbyItem entry = null;
-            Assert.True(Engine.RunUntil(() => (entry = Window<WelfareLobby>().GetComponentsInChildren<WelfareLobbyItem>().FirstOrDefault(i => Entry(i)?.typeId == "startup_fund" && Entry(i).state == 0)) != null, 5, paced: true));
+            Assert.True(Engine.RunUntil(() => (entry = DDZUIMgr.Instance.GetWindowView<WelfareLobby>()?.GetComponentsInChildren<WelfareLobbyItem>().FirstOrDefault(i => Entry(i)?.typeId == "startup_fund" && Entry(i).state == 0)) != null, 5, paced: true));
             tips.Clear();
             entry.OpenView();
             Assert.Equal(CardGameServer.ReliefRefused, tips.Single());
@@ -309,7 +309,7 @@ namespace Game.Tests
         {
             PressBottom("benefit");
             WelfareLobbyItem entry = null;
-            Assert.True(Engine.RunUntil(() => (entry = Window<WelfareLobby>().GetComponentsInChildren<WelfareLobbyItem>().FirstOrDefault(i => Entry(i)?.typeId == typeId)) != null, 5, paced: true));
+            Assert.True(Engine.RunUntil(() => (entry = DDZUIMgr.Instance.GetWindowView<WelfareLobby>()?.GetComponentsInChildren<WelfareLobbyItem>().FirstOrDefault(i => Entry(i)?.typeId == typeId)) != null, 5, paced: true));
             PressButton(entry, "bg");
         }
 

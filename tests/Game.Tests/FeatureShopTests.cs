@@ -20,7 +20,7 @@ namespace Game.Tests
 
         /// <summary>
         /// From the card games' start, signed in: the lobby's coin button opens the store on its coin tab with the server's
-        /// coin packs; a coin pack costs diamonds the player lacks, so the store offers the diamond pack that covers them
+        /// coin packs, logging no exception; a coin pack costs diamonds the player lacks, so the store offers the diamond pack that covers them
         /// for money; the player takes it and the billing service answers unpaid: the charge fails and no diamond comes. A gem
         /// pack, with no gem, is refused. The first-charge gift pack's buy ends unpaid the same way.
         /// </summary>
@@ -30,10 +30,22 @@ namespace Game.Tests
             EndgameTests.StartSignedIn();
             // The app shell names the game it entered, to which the host app's payment results go.
             GamePlugin.Manage.Instance.currentGame = GamePlugin.PluginGameType.DDZ;
-            Press(DDZUIMgr.Instance.GetWindowView<UILobbyView>().transform, "btn_coin");
+            // The store's panels draw their packs as their item's load comes, with no exception on the way.
+            var exceptions = new System.Collections.Generic.List<string>();
+            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+            Application.logMessageReceived += onLog;
             Transform coins = null;
-            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIStoreView>()
-                && (coins = DDZUIMgr.Instance.GetWindowView<UIStoreView>().transform.Find("ContentRoot/Right/node_right/pre_UIStoreCoin/node_scrollviewProduct/Viewport/node_content")).childCount == CardGameServer.CoinPacks.Length, 10, paced: true));
+            try
+            {
+                Press(DDZUIMgr.Instance.GetWindowView<UILobbyView>().transform, "btn_coin");
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIStoreView>()
+                    && (coins = DDZUIMgr.Instance.GetWindowView<UIStoreView>().transform.Find("ContentRoot/Right/node_right/pre_UIStoreCoin/node_scrollviewProduct/Viewport/node_content")).childCount == CardGameServer.CoinPacks.Length, 10, paced: true));
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+            }
+            Assert.Empty(exceptions);
             Assert.Equal($"{CardGameServer.CoinPacks[0].coins} coins", coins.GetChild(0).Find("ImageDes/txt_item_desc").GetComponent<Text>().text);
 
             // The first coin pack's buy button, then the count window's buy button: the player has no diamonds.

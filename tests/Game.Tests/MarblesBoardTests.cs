@@ -51,7 +51,7 @@ namespace Game.Tests
             table = Window<UIBalinkoTurntableView>();
             table.transform.Find("ui_toggle").GetComponent<Toggle>().isOn = true;
             Press(table.transform, "ui_turntable/turntable/ui_free_play");
-            Window<UIRewardPopupsView>();
+            RewardShown();
             long turn = UIRewardPopupsMgr.Instance.rewardList.Single().count;
             Assert.Contains(turn, CardGameServer.MarblesTurnPrizes);
             Assert.Equal(0, marbles.marblesInfo.turn);
@@ -64,7 +64,7 @@ namespace Game.Tests
             pass = Window<UIBalinkoZhanlingView>();
             Assert.True(Engine.RunUntil(() => pass.transform.Find("bg/Image3/ui_btn_ok").gameObject.activeSelf, 5, paced: true));
             Press(pass.transform, "bg/Image3/ui_btn_ok");
-            Window<UIRewardPopupsView>();
+            RewardShown();
             Assert.Equal(CardGameServer.MarblesPassTiers[0].coins, UIRewardPopupsMgr.Instance.rewardList.Single().count);
             Assert.True(Engine.RunUntil(() => marbles.battleRwsInfo.normalRewards[0].state == 0 && !pass.transform.Find("bg/Image3/ui_btn_ok").gameObject.activeSelf, 5, paced: true));
             Assert.Equal(chips + hole + turn + CardGameServer.MarblesPassTiers[0].coins, FeatureMailTests.Chips());
@@ -82,6 +82,10 @@ namespace Game.Tests
         static void Press(Transform window, string path) => window.Find(path).GetComponent<Button>().onClick.Invoke();
 
         /// <summary>The window of that kind, once it shows.</summary>
+        /// <summary>The reward popup, shown with its buttons (as its rewards' items come).</summary>
+        static void RewardShown()
+            => Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowView<UIRewardPopupsView>()?.transform.Find("ContentRoot/Buttons/btn_ok").gameObject.activeInHierarchy == true, 5, paced: true));
+
         static T Window<T>(float seconds = 5) where T : UIBaseView
         {
             T window = null;
