@@ -1,8 +1,11 @@
 // The card-game server stand-in's xueliubabao tables (not rebuilt): xueliubabao and the modes played at its table
-// (mirror, zhulu, baihua). Four seats (0 to 3 in its messages, the player on 0, the dealer), two decks, thirteen
-// cards a seat (kai_pai: the player's own), then each seat in turn draws from the wall (mo_pai) and discards
-// (chu_pai): the player the card it sends, the server's own seats their lowest card. The hand ends with the wall: the
-// seat that drew its last card takes the base from each other seat (table/chips), and play_over settles it. The
+// (mirror, zhulu, baihua). Four seats (0 to 3 in its messages, the player on 0), two decks, thirteen cards a seat
+// (kai_pai: the player's own), then each seat in turn from the dealer draws from the wall (mo_pai) and discards
+// (chu_pai): the player the card it sends, the server's own seats their lowest card. The player deals its first hand
+// at these tables, the next seat its next, and so on. The hand ends with the wall: the seat that drew its last card
+// (the dealer) takes the base from each other seat (table/chips), and play_over settles it. A hand lost that leaves
+// the player's chips under KickOutCoin makes the player bankrupt (bankrupt, with the revive's three packs, whose buys
+// end unpaid): the settlement waits until the player gives up (bankrupt_process) or the revive's time is up. The
 // mirror's table mirrors the player's hand after the deal (mirror_transform) and holds the first draw until its own
 // clock says the table's show is over; the draw goes with the player's next heartbeat. The hundred flowers' table
 // offers each seat two points after the deal (mirror_group_notify), closes the choice when its time is up
@@ -44,7 +47,13 @@ namespace GameServer
                 if (playMode == null || !XueLiuTables.TryGetValue(playMode, out TableRules rules)) return false;
                 player.lastRoomId = roomId;
                 Table table = player.table = Deal(rules, playMode, roomId, userId, player);
-                Log?.Invoke($"[game server] {player.name} sits at table {table.tableId} ({playMode}), quick start");
+                lock (xueLiuHands)
+                {
+                    xueLiuHands.TryGetValue(userId, out int hands);
+                    table.firstSeat = 1 + hands % rules.Seats;
+                    xueLiuHands[userId] = hands + 1;
+                }
+                Log?.Invoke($"[game server] {player.name} sits at table {table.tableId} ({playMode}), quick start; seat {table.firstSeat} deals");
                 replies.Add(Message("quick_start", null, new JsonObject
                 {
                     ["roomId"] = roomId, ["mixId"] = "", ["isOK"] = true, ["resCode"] = 0, ["resMsg"] = "", ["tableType"] = "normal",
@@ -77,13 +86,13 @@ namespace GameServer
                 replies.Add(Message("table", "info", new JsonObject
                 {
                     ["roomId"] = roomId, ["tableId"] = table.tableId, ["playMode"] = playMode, ["tableKindId"] = 0,
-                    ["players"] = players, ["playerInfos"] = sits, ["duobaoCards"] = new JsonArray(), ["isReconnect"] = false,
+                    ["players"] = players, ["playerInfos"] = sits, ["duobaoCards"] = new JsonArray(), ["isReconnect"] = false, ["windSeatId"] = table.firstSeat - 1,
                     ["tileRemainingCount"] = XueLiuWall,
                 }));
                 replies.Add(Message("table", "play_start", new JsonObject { ["roomId"] = roomId, ["tableId"] = table.tableId }));
                 replies.Add(Message("table_call", "kai_pai", new JsonObject
                 {
-                    ["roomId"] = roomId, ["tableId"] = table.tableId, ["seatId"] = 0, ["windSeatId"] = 0, ["tileRemainingCount"] = XueLiuWall,
+                    ["roomId"] = roomId, ["tableId"] = table.tableId, ["seatId"] = 0, ["windSeatId"] = table.firstSeat - 1, ["tileRemainingCount"] = XueLiuWall,
                     ["tiles"] = Ids(table.hands[1]), ["actions"] = new JsonArray(), ["timeout"] = 15, ["huInfo"] = new JsonArray(),
                     ["recommendation"] = new JsonArray(),
                 }));
@@ -93,7 +102,7 @@ namespace GameServer
                     XueLiuMirror(table, replies);
                     // The first draw waits for the deal's flight and the mirror's show: it goes with a heartbeat once due.
                     var held = new List<JsonObject>();
-                    XueLiuDraw(table, 1, held);
+                    XueLiuDraw(table, table.firstSeat, held);
                     lock (xueLiuHeld) xueLiuHeld[userId] = (System.DateTime.UtcNow.AddSeconds(XueLiuMirrorSeconds), held);
                     return true;
                 }
@@ -104,7 +113,7 @@ namespace GameServer
                     Log?.Invoke($"[game server] shows the treasure cards {string.Join(", ", treasure)}");
                     replies.Add(Message("table_call", "duobao_res", new JsonObject { ["roomId"] = roomId, ["tableId"] = table.tableId, ["duobaoCards"] = Ids(treasure), ["globalTip"] = "" }));
                     var held = new List<JsonObject>();
-                    XueLiuDraw(table, 1, held);
+                    XueLiuDraw(table, table.firstSeat, held);
                     lock (xueLiuHeld) xueLiuHeld[userId] = (System.DateTime.UtcNow.AddSeconds(XueLiuMirrorSeconds), held);
                     return true;
                 }
@@ -122,7 +131,7 @@ namespace GameServer
                     lock (xueLiuHeld) xueLiuHeld[userId] = (System.DateTime.UtcNow.AddSeconds(XueLiuFlowerSeconds), close);
                     return true;
                 }
-                XueLiuDraw(table, 1, replies);
+                XueLiuDraw(table, table.firstSeat, replies);
                 return true;
             }
             Table at = player.table;
@@ -141,7 +150,13 @@ namespace GameServer
                     ["mirrorGroups"] = new JsonArray(groups.Select(group => (JsonNode)Ids(group)).ToArray()), ["mirrorChoices"] = Ids(choices),
                     ["existTiles"] = Ids(groups.Select((group, seat) => group[choices[seat]])),
                 }));
-                XueLiuDraw(at, 1, replies);
+                XueLiuDraw(at, at.firstSeat, replies);
+                return true;
+            }
+            if (action == "bankrupt_process")
+            {
+                // The player gives up its bankrupt hand: the settlement held for it goes now.
+                lock (xueLiuHeld) if (xueLiuHeld.Remove(userId, out var held)) replies.AddRange(held.replies);
                 return true;
             }
             if (at.over || action != "chu_pai") return true;
@@ -154,6 +169,12 @@ namespace GameServer
 
         /// <summary>The real seconds the hundred flowers' choice stays open.</summary>
         const int XueLiuFlowerSeconds = 10;
+
+        /// <summary>The real seconds a bankrupt player has to revive (the revive's clock), before the settlement goes.</summary>
+        public const int XueLiuReviveSeconds = 15;
+
+        /// <summary>The hands each player has been dealt at the xueliubabao tables.</summary>
+        readonly Dictionary<int, int> xueLiuHands = new Dictionary<int, int>();
 
         /// <summary>The hundred flowers' offers of a table whose choice is open: each seat's two points, by seat.</summary>
         readonly Dictionary<Table, List<List<int>>> xueLiuFlowers = new Dictionary<Table, List<List<int>>>();
@@ -238,7 +259,7 @@ namespace GameServer
                 ["deltaChips"] = new JsonArray(deltas.Skip(1).Select(d => (JsonNode)d).ToArray()), ["userChips"] = new JsonArray(table.chips.Skip(1).Select(c => (JsonNode)c).ToArray()),
                 ["deltaChipsMode"] = new JsonArray(0, 0, 0, 0), ["preActionName"] = "chu_pai",
             }));
-            replies.Add(Message("table", "play_over", new JsonObject
+            var playOver = Message("table", "play_over", new JsonObject
             {
                 ["isLiuJu"] = false, ["roundId"] = 1, ["bigRoomId"] = table.roomId, ["tableNo"] = table.tableId.ToString(), ["huCount"] = 0,
                 ["players"] = new JsonArray(Enumerable.Range(1, table.rules.Seats).Select(s => (JsonNode)new JsonObject
@@ -253,7 +274,23 @@ namespace GameServer
                     ["roleId"] = "item:17999", ["roleLevel"] = 0, ["headKindId"] = 0,
                 }).ToArray()),
                 ["roundDetails"] = new JsonArray(), ["roundScoreFlow"] = new JsonArray(), ["allHuTiles"] = new JsonObject(),
+            });
+            if (deltas[1] >= 0 || table.chips[1] >= KickOutCoin)
+            {
+                replies.Add(playOver);
+                return;
+            }
+            Log?.Invoke($"[game server] {table.player.name} has {table.chips[1]} chips, under {KickOutCoin}: bankrupt, the revive is offered");
+            replies.Add(Message("table_call", "bankrupt", new JsonObject
+            {
+                ["roomId"] = table.roomId, ["tableId"] = table.tableId, ["bankruptSeatIds"] = new JsonArray(0), ["bankruptTimeOut"] = XueLiuReviveSeconds,
+                ["reviveTimeOut"] = XueLiuReviveSeconds, ["reviveBundle"] = ReviveBundle(table.roomId),
             }));
+            var giveUp = Message("table_call", "bankrupt_process", new JsonObject
+            {
+                ["player"] = new JsonObject { ["userId"] = table.uids[1], ["seatId"] = 0, ["bankruptState"] = 3, ["userChips"] = table.chips[1] },
+            });
+            lock (xueLiuHeld) xueLiuHeld[(int)table.uids[1]] = (System.DateTime.UtcNow.AddSeconds(XueLiuReviveSeconds), new List<JsonObject> { giveUp, playOver });
         }
     }
 }

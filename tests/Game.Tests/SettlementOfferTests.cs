@@ -177,6 +177,68 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<DarkCardsKingMain>(), 5, paced: true));
         }
 
+        /// <summary>
+        /// The xueliu revive: a player who comes a little under the kick-out line (with its skipped tutorial's reward) deals
+        /// and wins its first hand at the xueliubabao table, continues, and loses the next (the next seat deals), which leaves
+        /// it under the line: the table opens the xueliu revive (UIXLResurgenceGiftView) at its three packs' prices; a pack's
+        /// buy ends unpaid through billing, and at the revive's time the hand is given up and its settlement shows.
+        /// </summary>
+        [Fact]
+        public void AXueLiuLossUnderTheKickOutLineOffersItsRevive()
+        {
+            CardGameStandIns.Start();
+            var rules = CardGameServer.XueLiuTables["xueliubabao"];
+            // The tutorial it skips gives its reward first.
+            CardGameStandIns.Server.NewPlayerChips = CardGameStandIns.Server.KickOutCoin - CardGameServer.GuideRewardChips - (rules.Seats - 1) * rules.BaseChips + rules.BaseChips / 2;
+            try
+            {
+                int failed = 0;
+                Action chargeFailed = () => failed++;
+                EndgameTests.StartSignedIn(nameof(AXueLiuLossUnderTheKickOutLineOffersItsRevive));
+                EndgameTests.PressEntry("xueliubabao");
+                SecondaryHallItem room = null;
+                Assert.True(Engine.RunUntil(() => (room = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>()?.GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault()) != null, 5, paced: true));
+                Engine.RunUntil(() => false, 1, paced: true);
+                room.GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 1).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+                TableBuyTests.SkipTutorial();
+                GamePlugin.Manage.Instance.currentGame = GamePlugin.PluginGameType.DDZ;
+                EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
+
+                Assert.True(PlayXueLiu(() => DDZUIMgr.Instance.GetWindowActive<UIJiesuanXL>()));
+                Assert.False(DDZUIMgr.Instance.GetWindowActive<UIXLResurgenceGiftView>());
+                Engine.RunUntil(() => false, 1, paced: true);
+                FeatureMailTests.Press(FeatureMailTests.Window<UIJiesuanXL>(), "btn_jiesuan_continueGame");
+                Assert.True(PlayXueLiu(() => DDZUIMgr.Instance.GetWindowActive<UIXLResurgenceGiftView>()));
+                Transform offer = FeatureMailTests.Window<UIXLResurgenceGiftView>();
+                for (int i = 0; i < 3; i++)
+                    Assert.Equal($"{CardGameServer.RevivePacks[i].price}", offer.Find($"ContentRoot/bigRoot/right/gift_{i}/buy_btn/cur_price/price").GetComponent<Text>().text);
+                // The pack costs diamonds the player lacks: the shortfall's prompt, whose confirm pays for it.
+                offer.Find("ContentRoot/bigRoot/right/gift_0/buy_btn").GetComponent<Button>().onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => MonoSingleton<UINoticeTip>.Instance.UIGameObject?.GetComponentsInChildren<Text>(true).Any(t => t.text?.Contains("¥") == true) == true, 5, paced: true));
+                EndgameTests.Confirm();
+                Assert.True(Engine.RunUntil(() => failed == 1, 10, paced: true));
+                // Unrevived, the player gives the hand up when the revive's time is up, and the settlement shows.
+                Assert.False(DDZUIMgr.Instance.GetWindowActive<UIJiesuanXL>());
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIJiesuanXL>(), CardGameServer.XueLiuReviveSeconds + 5, paced: true));
+                Assert.False(DDZUIMgr.Instance.GetWindowActive<UIXLResurgenceGiftView>());
+            }
+            finally
+            {
+                CardGameStandIns.Server.NewPlayerChips = CardGameServer.StartingChips;
+            }
+        }
+
+        /// <summary>Plays the player's xueliu cards, its lowest each turn (touched twice: lifted, then discarded), until done.</summary>
+        static bool PlayXueLiu(Func<bool> done) => Engine.RunUntil(() =>
+        {
+            if (done()) return true;
+            var view = DDZUIMgr.Instance.GetWindowView<UITableXL>();
+            if (view == null || !view.gameObject.activeInHierarchy || XLManager.Instance.myState != XLTableState.S_SEND) return false;
+            var cards = view.myOperator.handCardComponents.Where(card => card.gameObject.activeInHierarchy && card.GetComponent<XLCardButton>() != null).ToArray();
+            if (cards.Length > 0) (cards.FirstOrDefault(card => card.isSelected) ?? cards.OrderBy(card => card.ServerNum).First()).GetComponent<XLCardButton>().onClick.Invoke();
+            return false;
+        }, 120, paced: true);
+
         /// <summary>Plays the player's dark cards, its highest or lowest card each round, until done.</summary>
         static bool PlayDarkCards(bool highest, Func<bool> done) => Engine.RunUntil(() =>
         {
