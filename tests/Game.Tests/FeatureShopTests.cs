@@ -20,9 +20,9 @@ namespace Game.Tests
 
         /// <summary>
         /// From the card games' start, signed in: the lobby's coin button opens the store on its coin tab with the server's
-        /// coin packs, logging no exception; a coin pack costs diamonds the player lacks, so the store offers the diamond pack that covers them
-        /// for money; the player takes it and the billing service answers unpaid: the charge fails and no diamond comes. A gem
-        /// pack, with no gem, is refused. The first-charge gift pack's buy ends unpaid the same way.
+        /// coin packs, logging no exception; a coin pack costs diamonds the player lacks, so the store offers the diamond
+        /// pack that covers them for money; the player takes it and the billing service answers unpaid: the charge fails and
+        /// no diamond comes. A gem pack, with no gem, is refused. The first-charge gift pack's buy ends unpaid the same way.
         /// </summary>
         [Fact]
         public void TheStoreOffersCoinsAndItsPaymentEndsUnpaid()

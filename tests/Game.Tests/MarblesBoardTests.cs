@@ -81,11 +81,11 @@ namespace Game.Tests
         /// <summary>The player presses the button at that path under the window.</summary>
         static void Press(Transform window, string path) => window.Find(path).GetComponent<Button>().onClick.Invoke();
 
-        /// <summary>The window of that kind, once it shows.</summary>
         /// <summary>The reward popup, shown with its buttons (as its rewards' items come).</summary>
         static void RewardShown()
             => Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowView<UIRewardPopupsView>()?.transform.Find("ContentRoot/Buttons/btn_ok").gameObject.activeInHierarchy == true, 5, paced: true));
 
+        /// <summary>The window of that kind, once it shows.</summary>
         static T Window<T>(float seconds = 5) where T : UIBaseView
         {
             T window = null;
