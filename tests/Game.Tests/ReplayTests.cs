@@ -294,7 +294,7 @@ namespace Game.Tests
             /// <summary>A pause: the guide shows its step (its tip), the player presses what it points at (none: it goes on by itself).</summary>
             public void Step(string expected, string button)
             {
-                Assert.True(Engine.RunUntil(() => Shown != shown && Shown.Contains(expected), 20, paced: true), expected + " / " + Shown);
+                Assert.True(Engine.RunUntil(() => Shown != shown && Shown.Contains(expected), 20, paced: false), expected + " / " + Shown);
                 shown = Shown;
                 if (button != null) table.Find(button).GetComponent<Button>().onClick.Invoke();
             }
@@ -319,7 +319,7 @@ namespace Game.Tests
                 button.onClick.Invoke();
                 // The guide frames the lifted card again (its next step, a tenth of a second on).
                 float lifted = Time.time;
-                Assert.True(Engine.RunUntil(() => button.GetComponent<GuideXLMyCardComponent>().isSelected && Time.time > lifted + 0.5f, 10, paced: true), expected);
+                Assert.True(Engine.RunUntil(() => button.GetComponent<GuideXLMyCardComponent>().isSelected && Time.time > lifted + 0.5f, 10, paced: false), expected);
                 button.onClick.Invoke();
             }
 
@@ -335,7 +335,7 @@ namespace Game.Tests
                 if (expected != null) Step(expected, null);
                 Swipe(from, to < 0 ? from : to);
                 Transform play = table.Find(Ops + playOp + "/BtnPlayCard");
-                Assert.True(Engine.RunUntil(() => table.Find("GuideUIComment/RectUI2").gameObject.activeSelf && play.gameObject.activeInHierarchy, 10, paced: true), expected);
+                Assert.True(Engine.RunUntil(() => table.Find("GuideUIComment/RectUI2").gameObject.activeSelf && play.gameObject.activeInHierarchy, 10, paced: false), expected);
                 play.GetComponent<Button>().onClick.Invoke();
             }
 
@@ -364,7 +364,7 @@ namespace Game.Tests
             /// </summary>
             public void Finish<TSettlement>(string button = "ContentRoot/return") where TSettlement : UIBaseView
             {
-                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<TSettlement>(), 20, paced: true));
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<TSettlement>(), 20, paced: false));
                 Reward();
                 DDZUIMgr.Instance.GetWindowView<TSettlement>().transform.Find(button).GetComponent<Button>().onClick.Invoke();
             }
