@@ -54,8 +54,8 @@ namespace Host
                     }
             };
             Engine.Prefabs["UITableTALVARIO"] = root => EffectController(root, typeof(DDZ.TALVARIOTableFxCtrl));
-            Engine.Prefabs["UITableGoFast"] = root => EffectController(root, typeof(DDZ.GoFastTableFxCtrl));
-            Engine.Prefabs["UITableGoFastChip"] = root => EffectController(root, typeof(DDZ.GoFastChipTableFxCtrl));
+            Engine.Prefabs["UITableGoFast"] = root => { EffectController(root, typeof(DDZ.GoFastTableFxCtrl)); OperationBarsHidden(root); };
+            Engine.Prefabs["UITableGoFastChip"] = root => { EffectController(root, typeof(DDZ.GoFastChipTableFxCtrl)); OperationBarsHidden(root); };
             // Its cards' faces are UI objects.
             foreach (string card in new[] { "GDYCardPrefab", "GDYCardOutPrefab", "TALVARIOCardPrefab", "TALVARIOCardOutPrefab", "GoFastCardPrefab" })
                 Engine.Prefabs[card] = root => root.transform.Find("Panel/Front").gameObject.AddComponent<RectTransform>();
@@ -71,6 +71,13 @@ namespace Host
             Engine.Prefabs["targettask"] = root => root.AddComponent<RectTransform>();
             // The mode guide's next button is a push button of no group: it is pressed once a page.
             Engine.Prefabs["UITableGameGuidelView"] = root => root.transform.Find("NextButton").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
+        }
+
+        /// <summary>The player's operation bars, hidden until a turn shows one (the table's room queue shows none).</summary>
+        static void OperationBarsHidden(GameObject root)
+        {
+            foreach (string op in new[] { "PlayCardCanNotPassOp", "CantAffordOp", "PlayCardCanPassOp" })
+                root.transform.Find("Operatings/MyPlayer/OpParent/" + op).gameObject.SetActive(false);
         }
 
         /// <summary>Adds the table's effect controller with no table views of its own, on the table's UI object.</summary>

@@ -44,6 +44,9 @@ namespace GameServer
         /// <summary>The chips the server gives the player records it makes from now (StartingChips unless set).</summary>
         public long NewPlayerChips = StartingChips;
 
+        /// <summary>How long the room queue takes to match the player with a table.</summary>
+        public int MatchingMilliseconds = 1000;
+
         /// <summary>Where the server tells what happens at its tables (null: nowhere).</summary>
         public Action<string> Log;
 
@@ -93,7 +96,12 @@ namespace GameServer
                     if (replies == null)
                         Write(stream, Encoding.ASCII.GetBytes("0000"));
                     else
-                        foreach (string reply in replies) Write(stream, Frame(reply));
+                        foreach (string reply in replies)
+                        {
+                            Write(stream, Frame(reply));
+                            // The room queue's matching time: the table is dealt a moment after the queue takes the player.
+                            if (reply.Contains("\"enter_room_queue\"")) Thread.Sleep(MatchingMilliseconds);
+                        }
                 }
             }
             catch (IOException) { }

@@ -14,7 +14,7 @@ namespace Game.Tests
     public class SettlementOfferTests : EngineTest
     {
         /// <summary>The player makes no call and passes until the server's landlord has won the hand.</summary>
-        static bool LoseHand(Transform table, Func<bool> done)
+        internal static bool LoseHand(Transform table, Func<bool> done)
         {
             Transform ops = table.Find("Operatings/MyPlayer/OpParent");
             return Engine.RunUntil(() =>

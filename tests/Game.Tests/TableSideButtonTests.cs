@@ -107,6 +107,38 @@ namespace Game.Tests
             Assert.Equal(new[] { "点击过于频繁..." }, tips);
         }
 
+        /// <summary>
+        /// The table's return after a hand: the settlement's return, then the table's own, lead to the secondary hall,
+        /// whose room seats the player again at the kept table window; it takes the new table's info and deals the hand,
+        /// logging no exception.
+        /// </summary>
+        [Fact]
+        public void TheTablesReturnLeadsToTheHallWhoseRoomSeatsThePlayerAgain()
+        {
+            Transform table = AtTheClassicTable(nameof(TheTablesReturnLeadsToTheHallWhoseRoomSeatsThePlayerAgain));
+            Assert.True(SettlementOfferTests.LoseHand(table, () => DDZUIMgr.Instance.GetWindowActive<UIJiesuanJD>()));
+            Press(FeatureMailTests.Window<UIJiesuanJD>(), "return");
+            Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIJiesuanJD>(), 5, paced: true));
+            Press(table, "BtnReturn");
+            SecondaryHallItem room = null;
+            Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UITableJD>()
+                && (room = DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>()?.GetComponentsInChildren<SecondaryHallItem>().FirstOrDefault()) != null, 5, paced: true));
+            Engine.RunUntil(() => false, 1, paced: true);
+            var exceptions = new List<string>();
+            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+            Application.logMessageReceived += onLog;
+            try
+            {
+                room.GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 1).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD>() && table.GetComponentsInChildren<JDCardEndgameClickable>().Length == 17, 30, paced: false));
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+            }
+            Assert.Empty(exceptions);
+        }
+
         /// <summary>The lobby's classic entry, the secondary hall's first room, the table once dealt.</summary>
         internal static Transform AtTheClassicTable(string player)
         {
