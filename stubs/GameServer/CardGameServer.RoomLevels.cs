@@ -9,8 +9,11 @@
 // (three packs) to a player whose chips are under KickOutCoin. A hand won in the classic room that
 // takes the chips past LevelUpCoin prompts the elite room (roomLevelUpPrompt): the player's first hand there, if it
 // is the player's next, doubles a win and offers a loss's compensation (showType 1, baopeiDic) for BaopeiSeconds.
-// Another hand lost that takes the chips from LevelUpCoin or more to under it offers the repeat bundle
-// (topOnceMoreBundle), the lobby's topOnceMore pack, back to the peak.
+// The elite room takes the master's entry ticket (entryTicketType): a hand lost there, past that first, that leaves
+// the chips under its least offers the entry-ticket revive (entryTicketReviveBundle): a coin pack bought with money
+// and a pack of its tickets bought with diamonds (TicketRevivePacks). Another hand lost that takes the chips from
+// LevelUpCoin or more to under it offers the repeat bundle (topOnceMoreBundle), the lobby's topOnceMore pack, back
+// to the peak.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -30,6 +33,13 @@ namespace GameServer
         {
             ["123"] = (651, "elite room"), ["dark_cards"] = (652, "star room"),
         };
+
+        /// <summary>The entry ticket of the elite room (its entryTicketType): the master's.</summary>
+        public const string EliteTicket = "dashi";
+
+        /// <summary>The entry-ticket revive's packs: (product id, buy type, price, bundle type, count).</summary>
+        public static readonly (string id, string buyType, int price, string type, long count)[] TicketRevivePacks =
+            { ("TY9999R0000601", "direct", 6, "chip", 60000), ("TY9999E0000301", "exchange", 60, EliteTicket, 3) };
 
         /// <summary>How long the compensation's offer stands, in seconds.</summary>
         public const int BaopeiSeconds = 30;
@@ -55,6 +65,7 @@ namespace GameServer
                 {
                     ["id"] = upper.id, ["name"] = upper.name, ["mixId"] = "", ["minCoin"] = LevelUpCoin, ["maxCoin"] = -1,
                     ["roomFee"] = 0, ["basemulti"] = UpperMulti, ["specialRules"] = "", ["kickOutCoin"] = KickOutCoin, ["isMingXing"] = playMode == "dark_cards" ? 1 : 0,
+                    ["entryTicketType"] = playMode == "123" ? EliteTicket : null,
                 });
         }
 
@@ -75,14 +86,25 @@ namespace GameServer
             return bundle;
         }
 
+        /// <summary>The entry-ticket revive as its window reads it: a pack each side, its price doubled as the first.</summary>
+        private static JsonArray TicketReviveBundle() => new JsonArray(TicketRevivePacks.Select(pack => (JsonNode)new JsonObject
+        {
+            ["id"] = pack.id, ["name"] = $"{pack.count} {pack.type}", ["price"] = pack.price.ToString(), ["desc"] = "", ["pic"] = "", ["buy_type"] = pack.buyType,
+            ["clientParams"] = new JsonObject
+            {
+                ["entryBundleType"] = pack.type, ["entryBundleTitle"] = pack.type, ["originPrice"] = (pack.price * 2).ToString(), ["entryBundlePicName"] = "",
+                ["entryBundleCount"] = pack.count,
+            },
+        }).ToArray());
+
         /// <summary>The players prompted to the elite room whose first hand there is still to come.</summary>
         private readonly HashSet<int> levelUps = new HashSet<int>();
 
         /// <summary>
         /// The offers of a hand the player played at a coin table, its change delta: the revive where it leaves the chips
         /// under KickOutCoin; at the first hand in the elite room after its prompt, a win doubled or a loss's compensation
-        /// (roomLevelUpPromptReward, baopeiDic); else the repeat bundle where a loss takes the chips from LevelUpCoin to under
-        /// it, or a loss's no-lose card; the elite room's prompt where a win in the
+        /// (roomLevelUpPromptReward, baopeiDic); else the entry-ticket revive where a loss leaves the chips under the elite
+        /// room's least, the repeat bundle where a loss takes the chips from LevelUpCoin to under it, or a loss's no-lose card; the elite room's prompt where a win in the
         /// classic room takes the chips past LevelUpCoin.
         /// </summary>
         private void SettlementOffers(Table table, long delta, JsonObject result)
@@ -109,6 +131,11 @@ namespace GameServer
                     result["showType"] = 1;
                     result["baopeiDic"] = new JsonObject { ["lostCoin"] = -delta, ["visiable"] = true, ["remainBaopeiTimes"] = 0, ["closeSeconds"] = BaopeiSeconds };
                 }
+            }
+            else if (delta < 0 && chips < LevelUpCoin && table.roomId == UpperRooms["123"].id)
+            {
+                result["entryTicketReviveBundle"] = TicketReviveBundle();
+                Log?.Invoke($"[game server] {table.player.name} has {chips} chips, under the elite room's {LevelUpCoin}: the entry-ticket revive is offered");
             }
             else if (delta < 0 && chips < LevelUpCoin && chips - delta >= LevelUpCoin)
             {

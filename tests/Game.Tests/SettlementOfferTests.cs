@@ -119,16 +119,18 @@ namespace Game.Tests
         /// The level-up: a player who comes with the classic room's most chips wins a hand, which takes the player past them;
         /// the settlement pops the elite room's prompt (UIUpgradeTableView), whose up button seats the player at the elite
         /// room's table. Its first hand, lost, is marked covered and offers the loss's compensation (UIBaopeiView) for the
-        /// coins lost, at the elite room's base.
+        /// coins lost, at the elite room's base. The next hand there, lost under the room's least, offers the entry-ticket
+        /// revive (UIGiftRuChangKaZhuanYun), whose coin pack's buy ends unpaid through billing and whose close shows the
+        /// settlement.
         /// </summary>
         [Fact]
-        public void AWinPastTheRoomsMostChipsPromptsTheEliteRoomWhoseFirstLossIsCompensated()
+        public void AWinPastTheRoomsMostChipsPromptsTheEliteRoomWhoseFirstLossIsCompensatedAndNextOffersTheTicketRevive()
         {
             CardGameStandIns.Start();
             CardGameStandIns.Server.NewPlayerChips = CardGameStandIns.Server.LevelUpCoin;
             try
             {
-                Transform table = TableSideButtonTests.AtTheClassicTable(nameof(AWinPastTheRoomsMostChipsPromptsTheEliteRoomWhoseFirstLossIsCompensated));
+                Transform table = TableSideButtonTests.AtTheClassicTable(nameof(AWinPastTheRoomsMostChipsPromptsTheEliteRoomWhoseFirstLossIsCompensatedAndNextOffersTheTicketRevive));
                 Assert.True(MatchAndLiveTests.PlayHand(table, () => DDZUIMgr.Instance.GetWindowActive<UIUpgradeTableView>()));
                 Transform prompt = FeatureMailTests.Window<UIUpgradeTableView>();
                 Assert.Contains(CardGameServer.UpperRooms["123"].name, prompt.Find("ContentRoot/text_tips").GetComponent<Text>().text);
@@ -141,6 +143,19 @@ namespace Game.Tests
                 Assert.Equal(-(long)Convert.ToInt64(JingdianManager.Instance.gameWinData.seat1[0]), MonoSingleton<GameFinishGiftMgr>.Instance._baopeiData.baopeiLostCoin);
                 Assert.Equal(0, Convert.ToInt64(JingdianManager.Instance.gameWinData.seat1[0]) % (Tables123Base * CardGameServer.UpperMulti));
                 FeatureMailTests.Window<UIBaopeiView>().Find("ContentRoot/btn_close").GetComponent<Button>().onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIJiesuanJD>(), 10, paced: true));
+
+                int failed = 0;
+                Action chargeFailed = () => failed++;
+                GamePlugin.Manage.Instance.currentGame = GamePlugin.PluginGameType.DDZ;
+                EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
+                Engine.RunUntil(() => false, 1, paced: true);
+                FeatureMailTests.Press(FeatureMailTests.Window<UIJiesuanJD>(), "btn_jiesuan_continueGame");
+                Assert.True(LoseHand(table, () => DDZUIMgr.Instance.GetWindowActive<UIGiftRuChangKaZhuanYun>()));
+                Assert.Equal(CardGameServer.EliteTicket, MonoSingleton<RoomMgr>.Instance.entryTicketType);
+                Press(FeatureMailTests.Window<UIGiftRuChangKaZhuanYun>(), 2);
+                Assert.True(Engine.RunUntil(() => failed == 1, 10, paced: true));
+                Press(FeatureMailTests.Window<UIGiftRuChangKaZhuanYun>(), 4);
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIJiesuanJD>(), 10, paced: true));
             }
             finally
