@@ -37,10 +37,6 @@ namespace GameServer
         /// <summary>The entry ticket of the elite room (its entryTicketType): the master's.</summary>
         public const string EliteTicket = "dashi";
 
-        /// <summary>The entry-ticket revive's packs: (product id, buy type, price, bundle type, count).</summary>
-        public static readonly (string id, string buyType, int price, string type, long count)[] TicketRevivePacks =
-            { ("TY9999R0000601", "direct", 6, "chip", 60000), ("TY9999E0000301", "exchange", 60, EliteTicket, 3) };
-
         /// <summary>How long the compensation's offer stands, in seconds.</summary>
         public const int BaopeiSeconds = 30;
 
@@ -50,6 +46,10 @@ namespace GameServer
         /// <summary>The revive's packs: (product id, price in yuan, coins).</summary>
         public static readonly (string id, int price, long coins)[] RevivePacks =
             { ("TY9999R0000601", 6, 60000), ("TY9999R0001201", 12, 130000), ("TY9999R0003001", 30, 350000) };
+
+        /// <summary>The entry-ticket revive's packs: (product id, buy type, price, bundle type, count); its coins are the revive's first pack.</summary>
+        public static readonly (string id, string buyType, int price, string type, long count)[] TicketRevivePacks =
+            { (RevivePacks[0].id, "direct", RevivePacks[0].price, "chip", RevivePacks[0].coins), ("TY9999E0000301", "exchange", 60, EliteTicket, 3) };
 
         /// <summary>The rules of a table in the room: an upper room's base is UpperMulti times the mode's.</summary>
         private static TableRules RoomRules(TableRules rules, int roomId)
@@ -104,8 +104,8 @@ namespace GameServer
         /// The offers of a hand the player played at a coin table, its change delta: the revive where it leaves the chips
         /// under KickOutCoin; at the first hand in the elite room after its prompt, a win doubled or a loss's compensation
         /// (roomLevelUpPromptReward, baopeiDic); else the entry-ticket revive where a loss leaves the chips under the elite
-        /// room's least, the repeat bundle where a loss takes the chips from LevelUpCoin to under it, or a loss's no-lose card; the elite room's prompt where a win in the
-        /// classic room takes the chips past LevelUpCoin.
+        /// room's least, the repeat bundle where a loss takes the chips from LevelUpCoin to under it, or a loss's no-lose
+        /// card; the elite room's prompt where a win in the classic room takes the chips past LevelUpCoin.
         /// </summary>
         private void SettlementOffers(Table table, long delta, JsonObject result)
         {
