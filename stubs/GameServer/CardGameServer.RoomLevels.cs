@@ -5,7 +5,8 @@
 // mode's.
 // A hand lost at a coin table that leaves the player's chips under KickOutCoin offers the bankrupt revive
 // (reviveBundle) in place of the no-lose card: in the classic room its two packs, in an upper room its one, in the
-// other rooms its three (RevivePacks); their buys end unpaid through billing. An arena match's end offers its revive
+// other rooms its three (RevivePacks); their buys end unpaid through billing. While the infinite-coin offer stands
+// (InfiniteCoinSeconds), that loss also asks for it (icPop). An arena match's end offers its revive
 // (three packs) to a player whose chips are under KickOutCoin. A hand won in the classic room that
 // takes the chips past LevelUpCoin prompts the elite room (roomLevelUpPrompt): the player's first hand there, if it
 // is the player's next, doubles a win and offers a loss's compensation (showType 1, baopeiDic) for BaopeiSeconds.
@@ -14,6 +15,7 @@
 // and a pack of its tickets bought with diamonds (TicketRevivePacks). Another hand lost that takes the chips from
 // LevelUpCoin or more to under it offers the repeat bundle (topOnceMoreBundle), the lobby's topOnceMore pack, back
 // to the peak.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -102,7 +104,7 @@ namespace GameServer
 
         /// <summary>
         /// The offers of a hand the player played at a coin table, its change delta: the revive where it leaves the chips
-        /// under KickOutCoin; at the first hand in the elite room after its prompt, a win doubled or a loss's compensation
+        /// under KickOutCoin, with the infinite-coin offer while it stands; at the first hand in the elite room after its prompt, a win doubled or a loss's compensation
         /// (roomLevelUpPromptReward, baopeiDic); else the entry-ticket revive where a loss leaves the chips under the elite
         /// room's least, the repeat bundle where a loss takes the chips from LevelUpCoin to under it, or a loss's no-lose
         /// card; the elite room's prompt where a win in the classic room takes the chips past LevelUpCoin.
@@ -121,6 +123,7 @@ namespace GameServer
             if (delta < 0 && chips < KickOutCoin)
             {
                 result["reviveBundle"] = ReviveBundle(table.roomId);
+                result["icPop"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() < giftPacksStart + InfiniteCoinSeconds;
                 Log?.Invoke($"[game server] {table.player.name} has {chips} chips, under {KickOutCoin}: the revive is offered");
             }
             else if (promoted)

@@ -28,8 +28,8 @@ namespace Game.Tests
         /// <summary>
         /// The bankrupt revive: a player who comes with the rooms' kick-out line's chips loses a hand in the classic room,
         /// which leaves the player under it, and the settlement pops the classic room's revive (two packs: UIResurgenceGiftBView) in place
-        /// of the no-lose card, at its packs' prices; a pack's buy ends unpaid through billing, and its close shows the
-        /// settlement.
+        /// of the no-lose card, at its packs' prices, and the infinite-coin offer (UIWXJBGiftView), asked for after a hand
+        /// (icPop), which closes; a pack's buy ends unpaid through billing, and its close shows the settlement.
         /// </summary>
         [Fact]
         public void ALossUnderTheKickOutLineOffersTheRevive()
@@ -45,6 +45,10 @@ namespace Game.Tests
                 EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
                 Assert.True(LoseHand(table, () => DDZUIMgr.Instance.GetWindowActive<UIResurgenceGiftBView>()));
                 Assert.False(DDZUIMgr.Instance.GetWindowActive<UIMianshuVipView>());
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIWXJBGiftView>(), 10, paced: true));
+                lock (CardGameStandIns.Server.Requests) Assert.Contains(CardGameStandIns.Server.Requests, r => r.Contains("infinite_coin_info") && r.Contains("\"gameWin\":1"));
+                FeatureMailTests.Window<UIWXJBGiftView>().Find("ContentRoot/root/btn_x").GetComponent<Button>().onClick.Invoke();
+                Assert.False(DDZUIMgr.Instance.GetWindowActive<UIWXJBGiftView>());
                 Transform offer = FeatureMailTests.Window<UIResurgenceGiftBView>();
                 for (int i = 0; i < 2; i++)
                     Assert.Equal($"{CardGameServer.RevivePacks[i].price}元", offer.Find($"ContentRoot/right/gift_{i}/buy_btn/price").GetComponent<Text>().text);
