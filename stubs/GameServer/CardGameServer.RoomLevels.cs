@@ -6,7 +6,8 @@
 // A hand lost at a coin table that leaves the player's chips under KickOutCoin offers the bankrupt revive
 // (reviveBundle) in place of the no-lose card: in the classic room its two packs, in an upper room its one, in the
 // other rooms its three (RevivePacks); their buys end unpaid through billing. While the infinite-coin offer stands
-// (InfiniteCoinSeconds), that loss also asks for it (icPop). An arena match's end offers its revive
+// (InfiniteCoinSeconds), that loss also asks for it (icPop); and it names the relief (bankruptChipState) where the
+// player may take it (CardGameServer.Relief.cs), which the first of those offers to close applies. An arena match's end offers its revive
 // (three packs) to a player whose chips are under KickOutCoin. A hand won in the classic room that
 // takes the chips past LevelUpCoin prompts the elite room (roomLevelUpPrompt): the player's first hand there, if it
 // is the player's next, doubles a win and offers a loss's compensation (showType 1, baopeiDic) for BaopeiSeconds.
@@ -104,7 +105,7 @@ namespace GameServer
 
         /// <summary>
         /// The offers of a hand the player played at a coin table, its change delta: the revive where it leaves the chips
-        /// under KickOutCoin, with the infinite-coin offer while it stands; at the first hand in the elite room after its prompt, a win doubled or a loss's compensation
+        /// under KickOutCoin, with the infinite-coin offer while it stands and the relief if it may be taken; at the first hand in the elite room after its prompt, a win doubled or a loss's compensation
         /// (roomLevelUpPromptReward, baopeiDic); else the entry-ticket revive where a loss leaves the chips under the elite
         /// room's least, the repeat bundle where a loss takes the chips from LevelUpCoin to under it, or a loss's no-lose
         /// card; the elite room's prompt where a win in the classic room takes the chips past LevelUpCoin.
@@ -124,6 +125,7 @@ namespace GameServer
             {
                 result["reviveBundle"] = ReviveBundle(table.roomId);
                 result["icPop"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() < giftPacksStart + InfiniteCoinSeconds;
+                result["bankruptChipState"] = new JsonObject { ["haveStartupFund"] = ReliefRefusal(table.player, userId) == "", ["bankruptWindow"] = false };
                 Log?.Invoke($"[game server] {table.player.name} has {chips} chips, under {KickOutCoin}: the revive is offered");
             }
             else if (promoted)

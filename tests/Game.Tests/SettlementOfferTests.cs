@@ -29,7 +29,8 @@ namespace Game.Tests
         /// The bankrupt revive: a player who comes with the rooms' kick-out line's chips loses a hand in the classic room,
         /// which leaves the player under it, and the settlement pops the classic room's revive (two packs: UIResurgenceGiftBView) in place
         /// of the no-lose card, at its packs' prices, and the infinite-coin offer (UIWXJBGiftView), asked for after a hand
-        /// (icPop), which closes; a pack's buy ends unpaid through billing, and its close shows the settlement.
+        /// (icPop), whose close applies the relief (UIStartupFundView, its coins come); a pack's buy ends unpaid through
+        /// billing, and its close shows the settlement, the relief not applied again.
         /// </summary>
         [Fact]
         public void ALossUnderTheKickOutLineOffersTheRevive()
@@ -49,6 +50,10 @@ namespace Game.Tests
                 lock (CardGameStandIns.Server.Requests) Assert.Contains(CardGameStandIns.Server.Requests, r => r.Contains("infinite_coin_info") && r.Contains("\"gameWin\":1"));
                 FeatureMailTests.Window<UIWXJBGiftView>().Find("ContentRoot/root/btn_x").GetComponent<Button>().onClick.Invoke();
                 Assert.False(DDZUIMgr.Instance.GetWindowActive<UIWXJBGiftView>());
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIStartupFundView>(), 10, paced: true));
+                FeatureMailTests.PressButton(DDZUIMgr.Instance.GetWindowView<UIStartupFundView>(), "btn_ok");
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>(), 10, paced: true));
+                Assert.Equal(CardGameServer.ReliefChips, UIRewardPopupsMgr.Instance.rewardList.Single().count);
                 Transform offer = FeatureMailTests.Window<UIResurgenceGiftBView>();
                 for (int i = 0; i < 2; i++)
                     Assert.Equal($"{CardGameServer.RevivePacks[i].price}元", offer.Find($"ContentRoot/right/gift_{i}/buy_btn/price").GetComponent<Text>().text);
@@ -56,6 +61,7 @@ namespace Game.Tests
                 Assert.True(Engine.RunUntil(() => failed == 1, 10, paced: true));
                 offer.Find("ContentRoot/close_btn").GetComponent<Button>().onClick.Invoke();
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIJiesuanJD>(), 10, paced: true));
+                lock (CardGameStandIns.Server.Requests) Assert.Single(CardGameStandIns.Server.Requests, r => r.Contains("apply_startup_fund"));
             }
             finally
             {
