@@ -7,8 +7,8 @@
 // (reviveBundle) in place of the no-lose card: in the classic room its two packs, in an upper room its one, in the
 // other rooms its three (RevivePacks); their buys end unpaid through billing. While the infinite-coin offer stands
 // (InfiniteCoinSeconds), that loss also asks for it (icPop); and it names the relief (bankruptChipState) where the
-// player may take it (CardGameServer.Relief.cs), which the first of those offers to close applies. An arena match's end offers its revive
-// (three packs) to a player whose chips are under KickOutCoin. A hand won in the classic room that
+// player may take it (CardGameServer.Relief.cs), which the first of those offers to close applies. An arena match's
+// end offers its revive (three packs) to a player whose chips are under KickOutCoin. A hand won in the classic room that
 // takes the chips past LevelUpCoin prompts the elite room (roomLevelUpPrompt): the player's first hand there, if it
 // is the player's next, doubles a win and offers a loss's compensation (showType 1, baopeiDic) for BaopeiSeconds.
 // The elite room takes the master's entry ticket (entryTicketType): a hand lost there, past that first, that leaves
@@ -105,8 +105,9 @@ namespace GameServer
 
         /// <summary>
         /// The offers of a hand the player played at a coin table, its change delta: the revive where it leaves the chips
-        /// under KickOutCoin, with the infinite-coin offer while it stands and the relief if it may be taken; at the first hand in the elite room after its prompt, a win doubled or a loss's compensation
-        /// (roomLevelUpPromptReward, baopeiDic); else the entry-ticket revive where a loss leaves the chips under the elite
+        /// under KickOutCoin, with the infinite-coin offer while it stands and the relief if it may be taken; at the first
+        /// hand in the elite room after its prompt, a win doubled or a loss's compensation (roomLevelUpPromptReward,
+        /// baopeiDic); else the entry-ticket revive where a loss leaves the chips under the elite
         /// room's least, the repeat bundle where a loss takes the chips from LevelUpCoin to under it, or a loss's no-lose
         /// card; the elite room's prompt where a win in the classic room takes the chips past LevelUpCoin.
         /// </summary>

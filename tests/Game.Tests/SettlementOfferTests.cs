@@ -44,6 +44,8 @@ namespace Game.Tests
                 Transform table = TableSideButtonTests.AtTheClassicTable(nameof(ALossUnderTheKickOutLineOffersTheRevive));
                 GamePlugin.Manage.Instance.currentGame = GamePlugin.PluginGameType.DDZ;
                 EventCenter.Instance.Register(LorsanexEventType.ChargeFailed, chargeFailed);
+                Func<int> reliefs = () => { lock (CardGameStandIns.Server.Requests) return CardGameStandIns.Server.Requests.Count(r => r.Contains("apply_startup_fund")); };
+                int reliefsBefore = reliefs();
                 Assert.True(LoseHand(table, () => DDZUIMgr.Instance.GetWindowActive<UIResurgenceGiftBView>()));
                 Assert.False(DDZUIMgr.Instance.GetWindowActive<UIMianshuVipView>());
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIWXJBGiftView>(), 10, paced: true));
@@ -61,7 +63,7 @@ namespace Game.Tests
                 Assert.True(Engine.RunUntil(() => failed == 1, 10, paced: true));
                 offer.Find("ContentRoot/close_btn").GetComponent<Button>().onClick.Invoke();
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIJiesuanJD>(), 10, paced: true));
-                lock (CardGameStandIns.Server.Requests) Assert.Single(CardGameStandIns.Server.Requests, r => r.Contains("apply_startup_fund"));
+                Assert.Equal(reliefsBefore + 1, reliefs());
             }
             finally
             {
