@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using DDZ;
 using DDZ.UI;
@@ -13,13 +14,15 @@ namespace Game.Tests
     {
         /// <summary>
         /// The classic hall's rules button opens the mode's rules (game_rule_v4) under its name, a tab of each kind; the cards'
-        /// tab shows its page. The hall shows the buttons its tab names (the play-mode challenge), not the others' (the
-        /// card-type collection, the dark-cards master and manual).
+        /// tab shows its page. Closed by its own close button and opened again, then from the combo-bomb hall after the back
+        /// button, the window shows each reply's tabs alone, under that mode's name, and logs no exception. The hall shows the
+        /// buttons its tab names (the play-mode challenge), not the others' (the card-type collection, the dark-cards master
+        /// and manual).
         /// </summary>
         [Fact]
-        public void TheClassicHallsRulesShowTheModesTabsAndItsButtonsFollowItsTab()
+        public void TheHallsRulesShowTheModesTabsAtEachOpeningAndItsButtonsFollowItsTab()
         {
-            Transform hall = Hall(nameof(TheClassicHallsRulesShowTheModesTabsAndItsButtonsFollowItsTab), "123");
+            Transform hall = Hall(nameof(TheHallsRulesShowTheModesTabsAtEachOpeningAndItsButtonsFollowItsTab), "123");
             Assert.True(Shown(hall, "btn_playModeChallenge"));
             Assert.False(Shown(hall, "btn_cardTypeCollect"));
             Assert.False(Shown(hall, "btn_darkCardsKing"));
@@ -37,6 +40,53 @@ namespace Game.Tests
             tabs[1].GetComponent<UISoundButton>().onClick.Invoke();
             Assert.False(play.gameObject.activeSelf);
             Assert.True(cards.gameObject.activeSelf);
+
+            var exceptions = new List<string>();
+            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+            Application.logMessageReceived += onLog;
+            try
+            {
+                FeatureMailTests.Press(rules, "btnClose");
+                Assert.True(Engine.RunUntil(() => !DDZUIMgr.Instance.GetWindowActive<UIGameRuleV4View>(), 5, paced: true));
+                AssertRules(hall, "Classic");
+                FeatureMailTests.Press(FeatureMailTests.Window<UIGameRuleV4View>(), "btnClose");
+                FeatureMailTests.PressButton(hall, "_backBtn");
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>(), 5, paced: true));
+                AssertRules(Hall(null, "combo_bomb"), "Combo bombs");
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+            }
+            Assert.Empty(exceptions);
+        }
+
+        /// <summary>
+        /// A second mode's hall is its own: the dark-cards hall, left by its back button, then the combo-bomb entry shows the
+        /// combo-bomb layout's tabs and buttons (its card-type collection, not the dark-cards master), and its first room seats
+        /// the player at the combo-bomb table.
+        /// </summary>
+        [Fact]
+        public void ASecondModesHallShowsItsOwnTabsButtonsAndRooms()
+        {
+            Transform hall = Hall(nameof(ASecondModesHallShowsItsOwnTabsButtonsAndRooms), "dark_cards");
+            Assert.True(Shown(hall, "btn_darkCardsKing"));
+            FeatureMailTests.PressButton(hall, "_backBtn");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>(), 5, paced: true));
+
+            hall = Hall(null, "combo_bomb");
+            var layout = MonoSingleton<SecondaryHallMgr>.Instance.RoomLayoutResult;
+            Assert.Contains(layout.tabInfo, tab => tab.playMode == "combo_bomb");
+            Assert.DoesNotContain(layout.tabInfo, tab => tab.playMode == "dark_cards");
+            Assert.True(Engine.RunUntil(() => Shown(hall, "btn_cardTypeCollect"), 5, paced: true));
+            Assert.False(Shown(hall, "btn_darkCardsKing"));
+            Assert.False(Shown(hall, "btn_DarkCardBattlePass"));
+
+            SecondaryHallItem room = hall.GetComponentsInChildren<SecondaryHallItem>().First();
+            room.GetComponent<UIRuntimeComponents>().ButtonList.First(button => button != null && button.eventID == 1).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableJD>(), 10, paced: true));
+            Assert.False(DDZUIMgr.Instance.GetWindowActive<UITableDarkCard>());
+            Assert.Equal("combo_bomb", MonoSingleton<RoomMgr>.Instance.selectedSession.playMode);
         }
 
         /// <summary>
@@ -82,11 +132,23 @@ namespace Game.Tests
         /// <summary>The lobby's entry of that mode pressed, its secondary hall once it shows its rooms.</summary>
         static Transform Hall(string player, string playMode)
         {
-            EndgameTests.StartSignedIn(player);
+            if (player != null) EndgameTests.StartSignedIn(player);
             EndgameTests.PressEntry(playMode);
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowView<UISecondaryHallView>()?.GetComponentsInChildren<SecondaryHallItem>().Any() == true, 5, paced: true));
             Engine.RunUntil(() => false, 1, paced: true);
             return FeatureMailTests.Window<UISecondaryHallView>();
+        }
+
+        /// <summary>The hall's rules button pressed, the rules once they show the mode's name and one tab of each kind the reply names.</summary>
+        static void AssertRules(Transform hall, string groupName)
+        {
+            FeatureMailTests.PressButton(hall, "_infoBtn");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIGameRuleV4View>()
+                && FeatureMailTests.Window<UIGameRuleV4View>().GetComponentsInChildren<Text>().Any(t => t.text == groupName), 5, paced: true));
+            Engine.RunUntil(() => false, 0.5f, paced: true);
+            Transform rules = FeatureMailTests.Window<UIGameRuleV4View>();
+            Assert.Equal(CardGameServer.RuleTabs.Select(tab => tab.name), rules.GetComponentsInChildren<Transform>().Where(t => t.name == "objTabItem(Clone)").Select(t => t.GetComponentsInChildren<Text>(true).First(text => text.text != "").text));
+            Assert.Equal(CardGameServer.RuleTabs.Length, rules.GetComponentsInChildren<Transform>(true).Count(t => t.name == "objPlayPanel(Clone)" || t.name == "objCardPanel(Clone)" || t.name == "objTargetPanel(Clone)" || t.name == "objVideoPanel(Clone)"));
         }
 
         static bool Shown(Transform root, string name) => root.GetComponentsInChildren<Transform>().Any(t => t.name == name);

@@ -97,7 +97,7 @@ namespace DDZ.UI
                 , "UI/Prefabs/View/UIGameRule/UIGameRule.prefab"));
 
             UIWindowsConfig.Add(typeof(UIGameRuleV4View), new UIWindow("UIGameRuleV4View", UILayers.NormalLayer, typeof(UIGameRuleV4View)
-                , "UI/Prefabs/View/UIGameRule/UIGameRuleV4.prefab"));
+                , "UI/Prefabs/View/UIGameRule/UIGameRuleV4.prefab", false));
 
             //背景模糊
             UIWindowsConfig.Add(typeof(UIBlurView), new UIWindow("UIBlurView", UILayers.BackgroudLayer, typeof(UIBlurView)
@@ -161,7 +161,7 @@ namespace DDZ.UI
             //模式选择界面
             UIWindowsConfig.Add(typeof(UIModeView), new UIWindow("UIMode", UILayers.SceneLayer, typeof(UIModeView), "UI/Prefabs/View/UIMode/UIMode.prefab"));
 
-            UIWindowsConfig.Add(typeof(UISecondaryHallView), new UIWindow("UISecondaryHallView", UILayers.SceneLayer, typeof(UISecondaryHallView), "UI/Prefabs/View/UISecondaryHall/UISecondaryHallView.prefab"));
+            UIWindowsConfig.Add(typeof(UISecondaryHallView), new UIWindow("UISecondaryHallView", UILayers.SceneLayer, typeof(UISecondaryHallView), "UI/Prefabs/View/UISecondaryHall/UISecondaryHallView.prefab", false));
             // The chat panel is one of the few entries that pass true as the last argument. Most
             // others pass false or leave it out.
             UIWindowsConfig.Add(typeof(ChatPanelView), new UIWindow("ChatPanelView", UILayers.NormalLayer, typeof(ChatPanelView), "UI/Prefabs/View/chat/ChatPanel.prefab", true));
