@@ -4,7 +4,8 @@
 // (RectTransform), which it moves; the fortune wheel's privilege row has its parts (the third, its text, read by
 // position) and the Bajie wheel its ring of cells (UI objects), the four-beasts wheel its plate's slots and its
 // formulas' cells; the game manual's tier item and scroll view have their sizes; the store's tab panels sleep until
-// their tab shows them. The references each hands its readers come from the readers (PrefabWiring.cs).
+// their tab shows them; each store carries its top bar. The references each hands its readers come from the readers
+// (PrefabWiring.cs).
 using UnityEngine;
 
 namespace Host
@@ -28,9 +29,10 @@ namespace Host
                 tabs.Find("ruleTab");
                 tabs.Find("rankTab");
             };
-            // The store's tab panels, asleep until their tab shows them (each loads its item as it wakes).
+            // The store's tab panels, asleep until their tab shows them (each loads its item as it wakes), and its top bar.
             Engine.Prefabs["UIStore"] = root =>
             {
+                TopBar<DDZ.UI.UIStoreTop>(root);
                 foreach (System.Type panel in new[] { typeof(DDZ.UI.UIStoreDiamond), typeof(DDZ.UI.UIStoreCoin), typeof(DDZ.UI.UIStoreSubscribe), typeof(DDZ.UI.UIStoreGem) })
                 {
                     GameObject tab = root.transform.Find("ContentRoot/Right/node_right/pre_" + panel.Name).gameObject;
@@ -38,6 +40,8 @@ namespace Host
                     tab.AddComponent(panel);
                 }
             };
+            // The decoration store's top bar.
+            Engine.Prefabs["UIStoreDecoration"] = root => TopBar<DDZ.UI.UIStoreDecorationTop>(root);
             // The bag's rows: the row cells its scrollers copy, three decorations or four props a row.
             Engine.Prefabs["UIBagMain"] = root =>
             {
@@ -94,6 +98,15 @@ namespace Host
                 foreach (string button in new[] { "objClaimBtn", "objUnlockBtn" })
                     root.transform.Find(button).gameObject.AddComponent<RectTransform>();
             };
+        }
+
+        /// <summary>A store's top bar, at the top its view shows (BgRoot/Top); the bar finds its parts by their paths as it wakes.</summary>
+        static void TopBar<T>(GameObject root) where T : Component
+        {
+            Transform top = root.transform.Find("BgRoot/Top");
+            top.gameObject.AddComponent<T>();
+            // The blank parts its fields were given stand beside those: they go.
+            while (top.childCount > 0) Object.DestroyImmediate(top.GetChild(0).gameObject, true);
         }
 
         /// <summary>A list's scroll view: its viewport, with its size.</summary>

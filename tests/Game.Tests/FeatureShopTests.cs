@@ -121,6 +121,42 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Each store's top bar leads back where the store was opened from: from the lobby's coin button the bar shows the
+        /// player's coins and its close shows the lobby again; its star beans open the decoration store, whose own bar's close
+        /// shows the lobby; from the combo-bomb hall's coin button the bar's close shows that hall again, with its rooms.
+        /// </summary>
+        [Fact]
+        public void EachStoresTopBarLeadsBackWhereTheStoreWasOpened()
+        {
+            EndgameTests.StartSignedIn();
+            Transform top = OpenStore(() => Press(DDZUIMgr.Instance.GetWindowView<UILobbyView>().transform, "btn_coin"));
+            Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(UserData.Instance.chip), top.Find("topCoins/btns/btn_coin/txtCoin").GetComponent<Text>().text);
+            Press(top, "btn_close");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>() && !DDZUIMgr.Instance.GetWindowActive<UIStoreView>(), 5, paced: true));
+
+            Press(OpenStore(() => Press(DDZUIMgr.Instance.GetWindowView<UILobbyView>().transform, "btn_coin")), "btn_xingdou");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIStoreDecoration>(), 5, paced: true));
+            Engine.RunUntil(() => false, 1, paced: true);
+            Press(FeatureMailTests.Window<UIStoreDecoration>().Find("BgRoot/Top"), "btn_close");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UILobbyView>() && !DDZUIMgr.Instance.GetWindowActive<UIStoreDecoration>(), 5, paced: true));
+
+            Transform hall = SecondaryHallButtonTests.Hall(null, "combo_bomb");
+            Press(OpenStore(() => FeatureMailTests.PressButton(hall, "_btn_coin")), "btn_close");
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISecondaryHallView>() && !DDZUIMgr.Instance.GetWindowActive<UIStoreView>()
+                && FeatureMailTests.Window<UISecondaryHallView>().GetComponentsInChildren<SecondaryHallItem>().Any(), 5, paced: true));
+            Assert.Equal("combo_bomb", MonoSingleton<SecondaryHallMgr>.Instance.CurrentPlayMode);
+        }
+
+        /// <summary>The store opened by that press, its top bar once it shows.</summary>
+        static Transform OpenStore(Action press)
+        {
+            press();
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UIStoreView>(), 5, paced: true));
+            Engine.RunUntil(() => false, 1, paced: true);
+            return FeatureMailTests.Window<UIStoreView>().Find("BgRoot/Top");
+        }
+
+        /// <summary>
         /// From the card games' start, signed in: the bag opens on its tab with the player's head frames, the first shown;
         /// its use button wears it (a second press while the wear is under way sends nothing), and the bag shows it worn. Its
         /// props tab lists the player's lucky boxes; using one opens it: its coins come, and the bag holds one less.

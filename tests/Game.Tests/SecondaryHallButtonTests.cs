@@ -130,7 +130,7 @@ namespace Game.Tests
         }
 
         /// <summary>The lobby's entry of that mode pressed, its secondary hall once it shows its rooms.</summary>
-        static Transform Hall(string player, string playMode)
+        internal static Transform Hall(string player, string playMode)
         {
             if (player != null) EndgameTests.StartSignedIn(player);
             EndgameTests.PressEntry(playMode);
