@@ -51,6 +51,10 @@ namespace Game.Tests
             finally { Players.Release(); }
         }
 
+        /// <summary>The modes whose game server holds a message for real seconds: the mirror's and the treasure cards' show,
+        /// the hundred flowers' choice, the BigBang identity round.</summary>
+        static readonly string[] HeldInRealTime = { "xueliubabao_mirror", "xueliubabao_duobao", "xueliubabao_baihua", "BigBang" };
+
         static readonly System.Threading.SemaphoreSlim Players = new(Math.Max(1, Environment.ProcessorCount / 2));
 
         /// <summary>Each run holds a pool thread while it waits for its turn and its player: the pool starts with a thread
@@ -67,8 +71,10 @@ namespace Game.Tests
             using var server = new CardGameServer { Log = line => { lock (table) table.Add(line); } };
             var signIn = new SignInServer(accounts ?? new Accounts(), server.Port);
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
-            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "main", "--seconds", seconds.ToString(), "--unpaced" })
+            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "main", "--seconds", seconds.ToString() })
                 start.ArgumentList.Add(arg);
+            // Paced where the game server holds a message for real seconds: the frame time then never runs ahead of them.
+            if (!HeldInRealTime.Contains(mode)) start.ArgumentList.Add("--unpaced");
             start.Environment["DDZ_SDK_URL"] = signIn.Url;
             if (mode != null) start.Environment["DDZ_PLAY_MODE"] = mode;
             start.Environment["GAME_ENTER_PARAMS"] = "{\"token\":\"hall-token\",\"userId\":\"42\"}";

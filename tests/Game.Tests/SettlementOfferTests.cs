@@ -13,8 +13,9 @@ namespace Game.Tests
     /// <summary>The offers a hand's settlement makes by the rooms' coin bounds, at the tables' own buttons, against the server stand-in.</summary>
     public class SettlementOfferTests : EngineTest
     {
-        /// <summary>The player makes no call and passes until the server's landlord has won the hand.</summary>
-        internal static bool LoseHand(Transform table, Func<bool> done)
+        /// <summary>The player makes no call and passes until the server's landlord has won the hand (paced where what comes
+        /// after it is held for real seconds).</summary>
+        internal static bool LoseHand(Transform table, Func<bool> done, bool paced = false)
         {
             Transform ops = table.Find("Operatings/MyPlayer/OpParent");
             return Engine.RunUntil(() =>
@@ -22,7 +23,7 @@ namespace Game.Tests
                 if (ops.Find("CallScoreOp").gameObject.activeInHierarchy) ops.Find("CallScoreOp/BtnScore_0").GetComponent<Button>().onClick.Invoke();
                 if (ops.Find("PlayCardCanPassOp").gameObject.activeInHierarchy) ops.Find("PlayCardCanPassOp/BtnPass").GetComponent<Button>().onClick.Invoke();
                 return done();
-            }, 120, paced: false);
+            }, 120, paced);
         }
 
         /// <summary>
@@ -115,7 +116,7 @@ namespace Game.Tests
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZArenaLobbyDetail>(), 5, paced: true));
                 FeatureMailTests.Window<DDZArenaLobbyDetail>().Find("Btn_Enter").GetComponent<Button>().onClick.Invoke();
                 Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UITableMatchJD>() && MonoSingleton<MatchTableManager>.Instance.tableInfo?.mInfos != null, 10, paced: true));
-                Assert.True(LoseHand(FeatureMailTests.Window<UITableMatchJD>(), () => DDZUIMgr.Instance.GetWindowActive<UIResurgenceGiftView>()));
+                Assert.True(LoseHand(FeatureMailTests.Window<UITableMatchJD>(), () => DDZUIMgr.Instance.GetWindowActive<UIResurgenceGiftView>(), paced: true));
                 Assert.True(DDZUIMgr.Instance.GetWindowActive<DDZArenaReward>());
                 Assert.Equal($"{CardGameServer.RevivePacks[2].price}元", FeatureMailTests.Window<UIResurgenceGiftView>().Find("ContentRoot/right/gift_2/buy_btn/cur_price/Text").GetComponent<Text>().text);
                 FeatureMailTests.Window<UIResurgenceGiftView>().Find("ContentRoot/close_btn").GetComponent<Button>().onClick.Invoke();
