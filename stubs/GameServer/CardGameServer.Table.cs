@@ -275,7 +275,8 @@ namespace GameServer
                 roles.Add("item:17999");
                 levels.Add(1);
             }
-            if (table.roomId != ArenaRoom && table.roomId != FriendRoom && table.roomId != FansMatchRoom && table.roomId != InvitationalRoom)
+            bool chipsMoved = table.roomId != ArenaRoom && table.roomId != FriendRoom && table.roomId != FansMatchRoom && table.roomId != InvitationalRoom;
+            if (chipsMoved)
             {
                 table.player.chip = table.chips[1];
                 SettlementOffers(table, (long)result["seat1"][0], result);
@@ -289,6 +290,8 @@ namespace GameServer
             Log?.Invoke($"[game server] seat {winner} has no cards left: the seats' chips move by {string.Join(", ", Enumerable.Range(1, table.rules.Seats).Select(s => result["seat" + s][0].ToString()))}");
             result["winSeat"] = winner;
             replies.Add(Message("table_call", WinAction(table, winner), result));
+            // The player's chips moved: an update_notify of udata, on which the client asks for its user_info.
+            if (chipsMoved) replies.Add(new JsonObject { ["cmd"] = "update_notify", ["result"] = new JsonObject { ["userId"] = table.uids[1], ["changes"] = new JsonArray("udata") } });
             if (table.roomId == ArenaRoom) MatchOver(table, result, replies);
             if (table.roomId == FriendRoom) FriendRoundOver(table, result, replies);
             if (table.roomId == FansMatchRoom) FansMatchOver(table, replies);

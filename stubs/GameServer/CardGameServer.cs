@@ -4,7 +4,7 @@
 // with the key stream of seed + length; a reply is zlib-deflated, then XOR-coded the same way. A heart_beat gets the
 // empty frame "0000". Any other request {"cmd", "params": {"action", "userId", ...}} is answered with
 // {"cmd", "result": {"action", "userId", "gameId"}}. It keeps one player record per user (name and sex from bind_user,
-// chips), which user_info reports. The lobby's replies are in CardGameServer.Lobby.cs, the table's in
+// chips), which user_info reports, also in answer to bind_user. The lobby's replies are in CardGameServer.Lobby.cs, the table's in
 // CardGameServer.Table.cs: a table request is answered with the messages the table sends, no echo.
 using System;
 using System.Collections.Generic;
@@ -139,6 +139,9 @@ namespace GameServer
                     player.name = (string)parameters?["name"] ?? player.name;
                     player.sex = (int?)parameters?["sex"] ?? player.sex;
                     if ((int?)parameters?["isCreate"] == 1) lock (guidesDone) newPlayers.Add(userId);
+                    // bind_user is answered with the player's user_info; no loc, as no table is kept across a connection.
+                    cmd = "user_info";
+                    result["reason"] = "bind_user";
                 }
             }
             var replies = new List<JsonObject>();

@@ -6,6 +6,7 @@ using DDZ;
 using DDZ.UI;
 using GameServer;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -56,6 +57,20 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A new player's sign-in: the game server answers bind_user with the player's user_info, and the lobby shows the
+        /// player's name and the chips the server holds.
+        /// </summary>
+        [Fact]
+        public void TheLobbyShowsThePlayersNameAndChipsAfterSignIn()
+        {
+            EndgameTests.StartSignedIn(nameof(TheLobbyShowsThePlayersNameAndChipsAfterSignIn));
+            Text[] texts = FeatureMailTests.Lobby().GetComponentsInChildren<Text>(true);
+            Assert.True(Engine.RunUntil(() => texts.First(t => t.name == "txt_userName").text != "", 5, paced: true));
+            Assert.Equal(GameCommon.ConvertLongStr2Short("guest" + UserData.Instance.userId, 7), texts.First(t => t.name == "txt_userName").text);
+            Assert.Equal(GameCommon.ConvertLongNum2DisplayStr(CardGameServer.StartingChips), texts.First(t => t.name == "txtCoin").text);
+        }
+
+        /// <summary>
         /// One window of each feature family opens through DDZUIMgr on its placeholder prefab, and its reader takes every
         /// reference it reads: the prefab's list holds them, and each field that takes one holds it.
         /// </summary>
@@ -84,11 +99,11 @@ namespace Game.Tests
 
         /// <summary>
         /// The card games' start (scene "main"), up to GameMgr's managers and its first windows; a card game that an earlier
-        /// run left is cleared first, as the app shell clears it on leaving.
+        /// run left is cleared first, its connection and login with it, as the app shell clears it on leaving.
         /// </summary>
         static void StartCardGames()
         {
-            GamePlugin.DDZInject.CleanData();
+            EndgameTests.Leave();
             Assert.True(Host.Program.Start("main"));
             Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DDZUIMgr>()?.GetWindowOpened<UIBackgroundView>() == true, 30, paced: true));
         }
