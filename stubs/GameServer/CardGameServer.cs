@@ -4,8 +4,8 @@
 // with the key stream of seed + length; a reply is zlib-deflated, then XOR-coded the same way. A heart_beat gets the
 // empty frame "0000". Any other request {"cmd", "params": {"action", "userId", ...}} is answered with
 // {"cmd", "result": {"action", "userId", "gameId"}}. It keeps one player record per user (name and sex from bind_user,
-// chips), which user_info reports, also in answer to bind_user. The lobby's replies are in CardGameServer.Lobby.cs, the table's in
-// CardGameServer.Table.cs: a table request is answered with the messages the table sends, no echo.
+// chips), which user_info reports, also in answer to bind_user. The lobby's replies are in CardGameServer.Lobby.cs,
+// the table's in CardGameServer.Table.cs: a table request is answered with the messages the table sends, no echo.
 using System;
 using System.Collections.Generic;
 using System.IO;
