@@ -13,6 +13,7 @@ public class CameraShakev2 : MonoBehaviour
     public float shakeTimer = 0;
 
     private Vector3 currentPosition;
+    private Vector3 startPosition;
     void Update()
     {
         if (isShake == true)
@@ -24,9 +25,11 @@ public class CameraShakev2 : MonoBehaviour
                 shakeCount -= 1;
                 currentPosition.x = Random.Range(-1f, 1f) * shakeLevel;
                 currentPosition.y = Random.Range(-1f, 1f) * shakeLevel;
+                transform.localPosition = startPosition + currentPosition;
                 // Shaking stops when the count reaches 1: starting from 5, four steps run.
                 if (shakeCount == 1)
                 {
+                    transform.localPosition = startPosition;
                     isShake = false;
                 }
                 this.shakeTimer = 0;
@@ -35,6 +38,10 @@ public class CameraShakev2 : MonoBehaviour
     }
     public void Shake()
     {
+        if (!isShake)
+        {
+            startPosition = transform.localPosition;
+        }
         isShake = true;
     }
 }
