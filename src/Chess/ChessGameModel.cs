@@ -142,7 +142,7 @@ namespace Chess
 			{
 				// Seat 1000 is the observer seat. Seats 0 and 1 reset the game state; an observer
 				// keeps its state and only updates table ids.
-				if (seatId != 1000)
+				if (d.seatId != 1000)
 				{
 					//1000 观察模式 0 1 才记录游戏状态
 					//观战者只更改桌台id
@@ -152,8 +152,7 @@ namespace Chess
 			}
 			roomId = d.roomId;
 			tableId = d.tableId;
-			// This checks seatId before it is overwritten, so the observer test uses the previous
-			// seat, not the one in this message.
+			// The observer test above uses the seat in this message.
 			seatId = d.seatId;
 			// Evaluation tables are the cloud-battlefield type.
 			tableType = d.isEvaluation ? ChessTableType.Evaluation : ChessTableType.Noraml;
