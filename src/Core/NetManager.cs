@@ -115,9 +115,9 @@ namespace Core
             var result = jobj["result"];
             var action = result != null && result["action"] != null ? result["action"].ToString() : "";
 
-            if (_msgDic.ContainsKey(cmd))
+            if (result != null && _msgDic.ContainsKey(cmd))
             {
-                foreach (var context in _msgDic[cmd])
+                foreach (var context in _msgDic[cmd].ToArray())
                 {
                     if (context.action == "" || context.action == action)
                     {
@@ -133,7 +133,7 @@ namespace Core
             for (var i = _msgListenerOnce.Count - 1; i >= 0; i--)
             {
                 var msgListenerOnce = _msgListenerOnce[i];
-                if (msgListenerOnce.cmd == cmd && msgListenerOnce.action == action)
+                if (result != null && msgListenerOnce.cmd == cmd && msgListenerOnce.action == action)
                 {
                     var instance = System.Activator.CreateInstance(msgListenerOnce.type);
                     var resultobj = instance as MsgResultBase;
