@@ -122,8 +122,9 @@ namespace Core
                     if (time > _connectTimeout)
                     {
                         Log(1,"TCP 获取种子超时");
+                        State = TCPState.Error;
                         EnumEventSystem.Global.Send(TCPEvent.ConnectFailed);
-                        throw new Exception("Connect server error! Get seed bytes timeout.");
+                        return;
                     }
                 }
 
@@ -273,8 +274,14 @@ namespace Core
         {
             byte[] array = new byte[65536];
             Stream stream = new MemoryStream(input);
-            int count = new Ionic.Zlib.ZlibStream(stream, Ionic.Zlib.CompressionMode.Decompress).Read(array, 0, array.Length);
-            return Encoding.UTF8.GetString(array, 0, count);
+            var zlib = new Ionic.Zlib.ZlibStream(stream, Ionic.Zlib.CompressionMode.Decompress);
+            var output = new MemoryStream();
+            int count;
+            while ((count = zlib.Read(array, 0, array.Length)) > 0)
+            {
+                output.Write(array, 0, count);
+            }
+            return Encoding.UTF8.GetString(output.ToArray());
         }
 
         private string BytesToHex(byte[] bytes)
