@@ -108,6 +108,11 @@ public class UIContentAnimation : MonoBehaviour
                 LeftRight();
                 break;
             default:
+                if (_layoutGroup)
+                {
+                    _layoutGroup.enabled = _layoutGroupEnable;
+                }
+                completeCallback?.Invoke();
                 break;
         }
     }
