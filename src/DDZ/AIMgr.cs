@@ -3110,9 +3110,8 @@ namespace DDZ
         public BaseDeckPattern getPatternByCards(List<string> cards, bool assertMatch = true, TableType tableType = TableType.NORMAL3)
         {
             BaseDeckPattern.sortscore(cards);
-            string sortedCardsStr = StringTool.TransStrListToStr(cards);
-            // The cache key does not include tableType. A set seen first under one table type
-            // gives the same answer under every other table type.
+            string sortedCardsStr = StringTool.TransStrListToStr(cards) + "|" + tableType.ToString();
+            // The cache key includes tableType, so each table type keeps its own answer.
             if (cards2PatternMap.ContainsKey(sortedCardsStr))
             {
                 return cards2PatternMap[sortedCardsStr];
