@@ -200,8 +200,9 @@ namespace DDZ
         public bool CheckTurntablePieces()
         {
             bool can = false;
-            // Needs puzzleInfo to be loaded first. Entries are appended, never replaced, so
-            // calling this again adds the same ids again.
+            // Needs puzzleInfo to be loaded first. The list is rebuilt from puzzleInfo each
+            // time this is called.
+            turntablePieces.Clear();
             foreach (var meta in puzzleInfo.pieces)
             {
                 if (meta.turnTableAvailable)
