@@ -150,6 +150,7 @@ namespace DDZ
                 return null;
             }
             
+            commonCards = commonCards.OrderByDescending(c => GDYCardAnalyser.GetPointOfCard(c)).ToList();
             List<List<int>> rlCards = new List<List<int>>();
             for (int i = 0; i < cards.Count; i++)
             {
