@@ -138,7 +138,7 @@ namespace DDZ
             // GetMaxGameCount reads currentTab, so this must come after the tab is resolved.
             maxGameCount = GetMaxGameCount();
             //最大奖励档位
-            maxLevel = anPaiBattlePassPackageResult.battlePassList[(int)TabID.wushuang].rewards.Count;
+            maxLevel = anPaiBattlePassPackageResult.battlePassList[(int)currentTab].rewards.Count;
             currentLevel = anPaiBattlePassPackageResult.level;
 
             // The view only opens or refreshes for the period ids listed here. Any other period
