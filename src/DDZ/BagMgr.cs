@@ -302,8 +302,8 @@ namespace DDZ
     	}
 
         /// <summary>
-        /// Builds rewards in server order but stops at the first reward whose itemId is not
-        /// "item:14290". If the first reward differs, the popup opens with an empty list.
+        /// Builds rewards in server order but skips any reward whose itemId is not
+        /// "item:14290". If no reward matches, the popup opens with an empty list.
         /// </summary>
         protected void ShowRewardshandler(TMsgBody netpackage){
             ShowRewardsResult result = (netpackage.registerObj as ShowRewardsPackage).result;
@@ -315,9 +315,9 @@ namespace DDZ
             for (int i = 0; i < result.rewards.Count; i++)
 			{
                 Reward reward = result.rewards[i];
-                // This is a break, not a continue: the rest of the rewards are dropped.
+                // This is a continue: only this reward is skipped and the rest are still built.
                 if(reward.itemId != "item:14290"){
-                    break;
+                    continue;
                 }
                 RewardItem item = null;
                 // pic_yuan takes priority as the icon, and pic is used only when pic_yuan is null
