@@ -16,7 +16,7 @@ namespace DDZ
 
         /// <summary>
         /// Holds a gift reply only until it is merged into a stop draw's rewards or shown, then
-        /// MergeRewards sets it back to null.
+        /// it is set back to null.
         /// </summary>
         private CaishenZengliGetPackageResult  CaishenZengliGetPackageResult { get; set; }
         
@@ -203,6 +203,7 @@ namespace DDZ
                     // 单抽的话刷新基础数据
                     SendBaseReq();
                     ShowRewardBajieTurnTable(CaishenZengliGetPackageResult.reward);
+                    CaishenZengliGetPackageResult = null;
                 }
                 else
                 {
