@@ -49,9 +49,9 @@ namespace DDZ.Bridge
             }
             if (!string.IsNullOrEmpty(tempVer))
             {
-                // double.Parse uses the current culture and throws on text it cannot read, so a
-                // malformed version from the host stops this method here.
-                InVersion = double.Parse(tempVer);
+                // double.Parse reads the version with a dot decimal regardless of device locale and
+                // throws on text it cannot read, so a malformed version from the host stops this method here.
+                InVersion = double.Parse(tempVer, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 
