@@ -75,7 +75,7 @@ namespace DDZ.Bridge
             for (int i = 0; i < pathArr.Length; i++)
             {
                 tempKey = pathArr[i];
-                if (tempData.TryGetValue(tempKey, out tempData2))
+                if (tempData != null && tempData.TryGetValue(tempKey, out tempData2))
                 {
                     tempData = tempData2; tempData2 = null;
                 }
