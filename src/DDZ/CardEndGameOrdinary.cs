@@ -143,8 +143,9 @@ namespace DDZ
             }
             else
             {
-                // Numbers 52 and 53 are the two jokers; the panel scale is not restored on this
-                // path, so a joker stays at scale zero.
+                // Numbers 52 and 53 are the two jokers; they need no suit sprite, so the panel
+                // scale is restored right away.
+                _panel.localScale = Vector3.one;
                 UnityExtension.SetTransActive(_normalTrans, false);
                 UnityExtension.SetTransActive(_jokerTrans, true);
                 if (this._cardnum == 52)
