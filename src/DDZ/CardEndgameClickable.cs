@@ -105,6 +105,7 @@ namespace DDZ
         {
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
+            SetGray();
             // Handlers are registered in OnEnable and removed in OnDisable, keeping the pair
             // balanced while the card is inactive.
             EventCenter.Instance.Register((int)EcmdType.EndGame_Click_Pass, OnClickPassBtn);
