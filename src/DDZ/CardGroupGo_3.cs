@@ -104,7 +104,7 @@ namespace DDZ
         private CardGroupGo TryGetValid3_WildcardCount2(List<CardInfoGo> laiziList, List<DividedCardGo> dividedList, CardGroupGo playedCardGroup)
         {
             // Two wildcards and one natural card: both copies take that card's rank.
-            if (laiziList.Count == 2 && dividedList.Count == 1)
+            if (laiziList.Count == 2 && dividedList.Count == 1 && dividedList[0].CardList.Count == 1)
             {
                 DividedCardGo ddTarget0 = dividedList[0];
                 int cardLv = CardCommonGo.GetCardLvBySortedNum(ddTarget0.SortedNum);
@@ -133,6 +133,10 @@ namespace DDZ
         //匹配统配牌的情况,两种可能，3个大王或者其他牌型的3个统配
         private List<CardGroupGo> TryGetValid3_TotalWild(List<CardInfoGo> laiziList, List<DividedCardGo> dividedList, CardGroupGo playedCardGroup)
         {
+            if (dividedList.Count != 0)
+            {
+                return null;
+            }
             List<CardGroupGo> listCardGroup = new List<CardGroupGo>();
             //王牼三带任何牌，由后面的统配大小判断
             List<CardInfoGo> listL_W = CopyCardInfoGoList(laiziList);
