@@ -258,7 +258,7 @@ namespace DDZ
                     List<CardInfoGo> new_laiziList = CopyCardInfoGoList(laiziList);
                     DividedCardGo dividedCard = dividedList[0];
                     // When the natural card is already rank 13, two wildcards plus it make the
-                    // triple, and the third wildcard copies the value just given to the first one.
+                    // triple, and the third wildcard keeps its own value as the single.
                     if (dividedCard.SortedNum == 13)
                     {
                         int tempCount = 2;
@@ -269,7 +269,7 @@ namespace DDZ
 
                         for (int i = tempCount; i < new_laiziList.Count; i++)
                         {
-                            new_laiziList[i].WildcardNumChange2DestNum((new_laiziList[0]).SortedNum);
+                            new_laiziList[i].WildcardNumChange2DestNum((laiziList[i]).SortedNum);
                         }
                     }
                     else
@@ -330,8 +330,8 @@ namespace DDZ
                     List<CardInfoGo> new_laiziList = CopyCardInfoGoList(laiziList);
                     DividedCardGo dividedCard = dividedList[0];
                     // If the natural card already has the target rank, two wildcards complete the
-                    // triple and the third copies it. For example, a natural 5 with target 5 gives
-                    // 5,5,5 plus a wildcard set to 5.
+                    // triple and the third keeps its own value as the single. For example, a natural
+                    // 5 with target 5 gives 5,5,5 plus a wildcard at its own value.
                     if (dividedCard.SortedNum == srcSmallestSortNum)
                     {
                         int tempCount = 2;
@@ -342,7 +342,7 @@ namespace DDZ
 
                         for (int i = tempCount; i < new_laiziList.Count; i++)
                         {
-                            new_laiziList[i].WildcardNumChange2DestNum((new_laiziList[0]).SortedNum);
+                            new_laiziList[i].WildcardNumChange2DestNum((laiziList[i]).SortedNum);
                         }
                     }
                     else
