@@ -291,7 +291,8 @@ namespace DDZ
         private CardGroupGo TryGetValid32_WildcardCount2c(List<CardInfoGo> laiziList, List<DividedCardGo> dividedList, CardGroupGo playedCardGroup)
         {
             // Two wildcards with a natural triple: the wildcards form the kicker pair and are both
-            // set to rank 13. The level still comes from the natural triple.
+            // set to rank 13, or to rank 1 when the triple is rank 13. The level still comes from
+            // the natural triple.
             DividedCardGo dividedCard_ofCount3 = FindDividedCardByCount(dividedList, 3, out List<DividedCardGo> remain_dividedCards);
             if (null != dividedCard_ofCount3)
             {
@@ -304,8 +305,9 @@ namespace DDZ
                 List<CardInfoGo> cardGroupCardList = new List<CardInfoGo>();
 
                 List<CardInfoGo> new_laiziList = CopyCardInfoGoList(laiziList);
-                new_laiziList[0].WildcardNumChange2DestNum(13);
-                new_laiziList[1].WildcardNumChange2DestNum(13);
+                int pairSortNum = dividedCard_ofCount3.SortedNum == 13 ? 1 : 13;
+                new_laiziList[0].WildcardNumChange2DestNum(pairSortNum);
+                new_laiziList[1].WildcardNumChange2DestNum(pairSortNum);
                 cardGroupCardList.AddRange(new_laiziList);
 
                 cardGroupCardList.AddRange(dividedCard_ofCount3.CardList);
