@@ -26,7 +26,7 @@ namespace DDZ
                 cardGroupList.Add(cardGroup_max);
             }
             cardGroupGo_min = GetCandidateListMin_3322(laiziArray, dividedList, playedCardGroup);
-            if (cardGroup_max != null && cardGroupGo_min != null && cardGroup_max.GroupLv != cardGroupGo_min.GroupLv)
+            if (cardGroupGo_min != null && (cardGroup_max == null || cardGroup_max.GroupLv != cardGroupGo_min.GroupLv))
             {
                 cardGroupList.Add(cardGroupGo_min);
             }
@@ -136,11 +136,11 @@ namespace DDZ
                         {
                             targetList.AddRange(doubleArrayList);
                             int cardLv = this.GetCardLvBySortedNum(currentDivide.SortedNum);
-                            // The first valid group below the previous level stops the whole
-                            // search, because higher positions are not tried.
+                            // A valid group at or below the previous level is skipped, and
+                            // higher positions are still tried.
                             if (cardLv <= originGroupLv)
                             {
-                                break;
+                                continue;
                             }
                             cardGroup = new CardGroupGo(targetList, CardGroupTypeGo.AIRCRAFT_DOUBLE_CARD, cardLv);
                             break;
