@@ -162,11 +162,11 @@ namespace DDZ
                         {
                             targetList.AddRange(doubleArrayList);
                             int cardLv = this.GetCardLvBySortedNum(currentDivide.SortedNum);
-                            // Ascending levels mean a group not above the previous play ends the
-                            // search rather than trying higher windows.
+                            // A group not above the previous play is skipped so that higher
+                            // windows are still tried.
                             if (cardLv <= originGroupLv)
                             {
-                                break;
+                                continue;
                             }
                             cardGroup = new CardGroupGo(targetList, CardGroupTypeGo.AIRCRAFT_DOUBLE_CARD, cardLv);
                             break;
