@@ -39,7 +39,7 @@ namespace DDZ {
 
         /// <summary>
         /// Scans dicArray from index 3 upward and keeps the first run of four slots that wildcards
-        /// can complete. That run becomes the max candidate only if its level beats playedLv.
+        /// can complete and whose level beats playedLv. That run becomes the max candidate.
         /// </summary>
         private CardGroupGo GetCandidateListMax_33331111(List<CardInfoGo> laiziArray, List<DividedCardGo> dicArray, CardGroupGo playedCardGroup) {
             int playedLv = -1;
@@ -167,9 +167,9 @@ namespace DDZ {
 
                     // 存在同样的设大就退出上级for循环
                     if (tmpMaxLv <= playedLv) {
-                        // The first fillable run ends the search either way. If its level does not
-                        // beat playedLv, null is returned and no later run is tried.
-                        break;
+                        // A fillable run whose level does not beat playedLv is skipped, and the
+                        // next run up is tried.
+                        continue;
                     }
 
                     CandidateListMax = new CardGroupGo(tempArray, CardGroupTypeGo.AIRCRAFT_SINGLE_CARD, tmpMaxLv);
@@ -296,7 +296,7 @@ namespace DDZ {
                     // level.
                     int tmpMinLv = GetCardLvBySortedNum(tempDiv4.SortedNum);
 
-                    // Unlike the max search, a run that does not beat playedLv does not stop the
+                    // As in the max search, a run that does not beat playedLv does not stop the
                     // scan; the next run down is tried.
                     if (tmpMinLv > playedLv) {
                         CandidateListMin = new CardGroupGo(tempArray, CardGroupTypeGo.AIRCRAFT_SINGLE_CARD, tmpMinLv);
