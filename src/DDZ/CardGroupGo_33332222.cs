@@ -68,9 +68,9 @@ namespace DDZ {
 
 
                     List<CardInfoGo> laiziArrayTemp = new List<CardInfoGo>();
-                    // This list is a shallow copy of laiziArray. WildcardNumChange2DestNum acts on
-                    // the same card objects that laiziArray holds.
-                    laiziArrayTemp.AddRange(laiziArray);
+                    // A fresh wildcard copy is made per window, so WildcardNumChange2DestNum does
+                    // not act on the card objects that laiziArray holds.
+                    laiziArrayTemp = CopyCardInfoGoList(laiziArray);
                     List<CardInfoGo> TempArray = new List<CardInfoGo>();
                     List<CardInfoGo> TempArrayRetains = new List<CardInfoGo>();
 
