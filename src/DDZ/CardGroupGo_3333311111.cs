@@ -36,7 +36,7 @@ namespace DDZ {
 
         /// <summary>
         /// Max search over five-slot windows starting at index 3. It stops at the first fillable
-        /// run.
+        /// run that beats the played level.
         /// </summary>
         private CardGroupGo GetCandidateListMax_3333311111(List<CardInfoGo> laiziArray, List<DividedCardGo> dicArray, CardGroupGo playedCardGroup) {
             int playedLv = -1;
@@ -66,8 +66,8 @@ namespace DDZ {
 
                 if (laiziNumTemp >= 0) {
                     List<CardInfoGo> laiziArrayTemp1 = new List<CardInfoGo>();
-                    // The copy is made inside the loop. The search breaks on the first fillable
-                    // run, so only one window ever uses it.
+                    // The copy is made inside the loop, so each window that is filled works on
+                    // its own copy.
                     laiziArrayTemp1 = CopyCardInfoGoList(laiziArray);
 
                     List<CardInfoGo> tempArray = new List<CardInfoGo>();
@@ -179,8 +179,8 @@ namespace DDZ {
 
                     // 存在同样的设大就退出上级for循环
                     if (tmpMaxLv <= playedLv) {
-                        // A fillable run at or below playedLv ends the search with null.
-                        break;
+                        // A fillable run at or below playedLv is skipped and the scan moves on.
+                        continue;
                     }
 
                     CandidateListMax = new CardGroupGo(tempArray, CardGroupTypeGo.AIRCRAFT_SINGLE_CARD, tmpMaxLv);
@@ -192,8 +192,8 @@ namespace DDZ {
         }
 
         /// <summary>
-        /// Min search over five-slot windows from the last slot downward. Like the max search, it
-        /// stops at the first fillable run.
+        /// Min search over five-slot windows from the last slot downward. It stops at the first
+        /// fillable run.
         /// </summary>
         private CardGroupGo GetCandidateListMin_3333311111(List<CardInfoGo> laiziArray, List<DividedCardGo> dicArray, CardGroupGo playedCardGroup) {
             int playedLv = -1;
