@@ -442,7 +442,7 @@ namespace DDZ
                 // natural pair becomes the kickers. For example, pair of 6 plus single 10 gives
                 // four 10s plus the two 6s.
                 groupLv = GetCardLvBySortedNum(dividedCardGoSingle.SortedNum);
-                if (IsBiggerThanPlayedCards(groupLv, playedCardGroup))
+                if (dividedCardGoSingle.SortedNum != 52 && dividedCardGoSingle.SortedNum != 53 && IsBiggerThanPlayedCards(groupLv, playedCardGroup))
                 {
                     List<CardInfoGo> cardList = new List<CardInfoGo>();
                     cardList.AddRange(dividedCardGoPair.CardList);
@@ -547,7 +547,7 @@ namespace DDZ
             // Three wildcards plus either entry make the four, with the other entry and the last
             // wildcard as kickers. Each entry gets its own candidate if its level is high enough.
             int groupLv = GetCardLvBySortedNum(dividedCardGo1.SortedNum);
-            if (IsBiggerThanPlayedCards(groupLv, playedCardGroup))
+            if (dividedCardGo1.SortedNum != 52 && dividedCardGo1.SortedNum != 53 && IsBiggerThanPlayedCards(groupLv, playedCardGroup))
             {
                 List<CardInfoGo> cardList = new List<CardInfoGo>();
                 List<CardInfoGo> laiziList1 = CopyCardInfoGoList(laiziList);
@@ -565,7 +565,7 @@ namespace DDZ
             
              
             groupLv = GetCardLvBySortedNum(dividedCardGo2.SortedNum);
-            if (IsBiggerThanPlayedCards(groupLv, playedCardGroup))
+            if (dividedCardGo2.SortedNum != 52 && dividedCardGo2.SortedNum != 53 && IsBiggerThanPlayedCards(groupLv, playedCardGroup))
             {
                 List<CardInfoGo> cardList = new List<CardInfoGo>();
                 List<CardInfoGo> laiziList1 = CopyCardInfoGoList(laiziList);
