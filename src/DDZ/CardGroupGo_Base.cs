@@ -192,8 +192,9 @@ namespace DDZ
                     if (addGroup.GroupLv > g.GroupLv)
                     {
                         // Removing inside the forward loop shifts the next element into index i,
-                        // which the ++i then skips.
+                        // so i is stepped back to check it.
                         groupList.Remove(g);
+                        --i;
                     }
                 }
             }
