@@ -279,7 +279,7 @@ namespace DDZ
                 cardGroupType = CardGroupTypeGo.LIANDUI_CARD;
             }
 
-            // Mirror of the largest search: starts from the top slot and walks down to index 0.
+            // Mirror of the largest search: starts from the top slot and walks down to index 3.
             for (int i = dicArray.Count - 1; i > 2; i--)
             {
                 int laiziDestCount = 0;
@@ -287,7 +287,7 @@ namespace DDZ
                 List<CardInfoGo> transformList = new List<CardInfoGo>();
                 transformList = CopyCardInfoGoList(laiziArray);
                 int copyCount = 0;
-                for (int j = 0; j <= i; j++)
+                for (int j = 0; j <= i - 3; j++)
                 {
                     int k = i - j;
                     DividedCardGo curDividedCard = dicArray[k];
