@@ -309,7 +309,7 @@ namespace DDZ
                     }
                     for (int i = needChange; i < newLaiziList.Count; i++)
                     {
-                        newLaiziList[i].WildcardNumChange2DestNum(newLaiziList[0].SortedNum);
+                        newLaiziList[i].WildcardNumChange2DestNum(laiziList[i].SortedNum);
                     }
                 }
                 //题型2：赖子 赖子 赖子 Q
@@ -363,7 +363,7 @@ namespace DDZ
                     }
                     for (int i = needChange; i < newLaiziList.Count; i++)
                     {
-                        newLaiziList[i].WildcardNumChange2DestNum(newLaiziList[0].SortedNum);
+                        newLaiziList[i].WildcardNumChange2DestNum(laiziList[i].SortedNum);
                     }
                 }
                 //题型2：赖子 赖子 赖子 A
