@@ -479,7 +479,7 @@ namespace DDZ
                 DividedCard targetCard = dividedList[0];
                 // If the real card is already a 13, fewer wildcards are needed to finish the
                 // triple. The remaining wildcards are paired with each other by copying the value
-                // of the first wildcard after its conversion, which is 13.
+                // of the first wildcard that is not used in the triple.
                 if (targetCard.SortedNum == 13)
                 {
                     int testLength = 1;
@@ -489,7 +489,7 @@ namespace DDZ
                     }
                     for (int i = testLength; i < tempList.Count; i++)
                     {
-                        tempList[i].WildcardNumChange2DestNum(tempList[0].SortedNum);
+                        tempList[i].WildcardNumChange2DestNum(tempList[testLength].SortedNum);
 
                     }
                 }
@@ -516,7 +516,7 @@ namespace DDZ
                 if (targetCard.SortedNum == 13)
                 {
                     // With four wildcards and a real 13, two wildcards complete the 13 triple, and
-                    // the other two copy tempList[0].
+                    // the other two copy tempList[testLength].
                     int testLength = 2;
                     for (int i = 0; i < testLength; i++)
                     {
@@ -524,7 +524,7 @@ namespace DDZ
                     }
                     for (int i = testLength; i < tempList.Count; i++)
                     {
-                        tempList[i].WildcardNumChange2DestNum(tempList[0].SortedNum);
+                        tempList[i].WildcardNumChange2DestNum(tempList[testLength].SortedNum);
 
                     }
                 }
@@ -596,7 +596,7 @@ namespace DDZ
 
                     for (int i = testLength; i < tempList.Count; i++)
                     {
-                        tempList[i].WildcardNumChange2DestNum(tempList[0].SortedNum);
+                        tempList[i].WildcardNumChange2DestNum(tempList[testLength].SortedNum);
 
                     }
                 }
@@ -632,7 +632,7 @@ namespace DDZ
                     }
                     for (int i = testLength; i < tempList.Count; i++)
                     {
-                        tempList[i].WildcardNumChange2DestNum(tempList[0].SortedNum);//这个地方和拆炸弹一样 定义对子的数值，用第0个
+                        tempList[i].WildcardNumChange2DestNum(tempList[testLength].SortedNum);//这个地方和拆炸弹一样 定义对子的数值，用第testLength个
                     }
                 }
                 else
