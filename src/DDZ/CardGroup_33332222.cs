@@ -62,9 +62,9 @@ namespace DDZ {
                     DividedCard cardTmpC = dicArrayTmp[i + 2];
                     DividedCard cardTmpD = dicArrayTmp[i + 3];
                     List<CardInfo> laiziTmpArray = new List<CardInfo>(); //赖子数组 递减
-                    // This copies the list but not the cards in it, so WildcardNumChange2DestNum
-                    // below acts on the caller's wildcard objects.
-                    laiziTmpArray.AddRange(laiziArray);
+                    // This takes a copy of the wildcard cards, so WildcardNumChange2DestNum
+                    // below leaves laiziArray as it was.
+                    laiziTmpArray = CopyCardInfoList(laiziArray);
 
                     //1 处理第一个牌
                     List<CardInfo> cardFlag = new List<CardInfo>();
