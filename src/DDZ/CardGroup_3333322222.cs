@@ -196,10 +196,10 @@ namespace DDZ
                         // The level comes from the first rank of the window, the one at the lowest
                         // index.
                         int groupLv = GetCardLvBySortedNum(dividedInfo1.SortedNum);
-                        // Stops at the first complete window even when it does not beat the played
-                        // level, so no later window is tried.
+                        // A complete window that does not beat the played level lets the scan
+                        // continue to the next window.
                         if (groupLv <= playedGroupLv)
-                            break;
+                            continue;
                         candidateCardGroup = new CardGroup(resultArray, CardGroupType.AIRCRAFT_DOUBLE_CARD, groupLv, 0);
                         break;
                     }
