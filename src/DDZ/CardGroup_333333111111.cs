@@ -214,9 +214,9 @@ namespace DDZ
                     // The level is taken from the first rank of the window, the one at the lowest
                     // index.
                     int groupLv = GetCardLvBySortedNum(dividedInfo1.SortedNum);
-                    // Stops at the first usable window even when it loses to the played level.
+                    // Skips a usable window that does not beat the played level.
                     if (groupLv <= playedGroupLv)
-                        break;
+                        continue;
                     candidateCardGroup = new CardGroup(resultArray, CardGroupType.AIRCRAFT_SINGLE_CARD, groupLv, 0);
                     break;
                 }
