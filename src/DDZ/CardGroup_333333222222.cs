@@ -240,11 +240,11 @@ namespace DDZ
                         // The level is taken from the lowest rank of the run, ele1, because the
                         // scan goes upward.
                         int candidateLv = this.GetCardLvBySortedNum(ele1.SortedNum);
-                        // The first window that is fully formed ends the search. If it does not
-                        // beat the last play, no higher window is tried, and null is returned.
+                        // A window that does not beat the last play is skipped, and the scan
+                        // moves on to the next higher window.
                         if (candidateLv <= playedCardGroupLv)
                         {
-                            break;
+                            continue;
                         }
                         
                         CardGroup candidateCardGroup = new CardGroup(doubleCardInfoArray, CardGroupType.AIRCRAFT_DOUBLE_CARD, candidateLv, 0);
