@@ -267,12 +267,12 @@ namespace DDZ
                         }
                     }
 
-                    // The level comes from the lowest rank of the run. The first window that fits
-                    // ends the scan, and if it does not beat the last play the result is null.
+                    // The level comes from the lowest rank of the run. A window that fits but
+                    // does not beat the last play is skipped, and the first one that beats it ends the scan.
                     int candidateLv = this.GetCardLvBySortedNum(ele1.SortedNum);
                     if (candidateLv <= playedCardGroupLv)
                     {
-                        break;
+                        continue;
                     }
                     candidateListMax = new CardGroup(doubleCard, CardGroupType.AIRCRAFT_SINGLE_CARD, candidateLv, 0);
                     break;
@@ -505,9 +505,8 @@ namespace DDZ
                         }
                     }
 
-                    // The level comes from ele7, the lowest rank of the window. As in the Max
-                    // scan, a window that fits but does not beat the last play ends the search
-                    // with null.
+                    // The level comes from ele7, the lowest rank of the window. A window that
+                    // fits but does not beat the last play ends the search with null.
                     int candidateLv = this.GetCardLvBySortedNum(ele7.SortedNum);
                     if (candidateLv <= playedCardGroupLv)
                     {
