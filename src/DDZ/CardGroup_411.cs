@@ -420,7 +420,7 @@ namespace DDZ
                 }
 
                 lv = GetCardLvBySortedNum(dividedCard2.SortedNum);
-                if (IsBiggerThanPlayedCards(lv, playedCardGroup))
+                if (dividedCard2.SortedNum != 52 && dividedCard2.SortedNum != 53 && IsBiggerThanPlayedCards(lv, playedCardGroup))
                 {
                     List<CardInfo> cardInfoSum2 = new List<CardInfo>();
                     cardInfoSum2.AddRange(dividedCard1.CardList);
