@@ -60,14 +60,14 @@ namespace DDZ
                             have2 = true;
                             destLv = destLv3;
                         }
-                        if (have2)
+                        if (dividedList[i].CardList[0].SortedNum == 12)
                         {
-                            if (dividedList[i].CardList[0].SortedNum == 12)
-                            {
-                                have1 = true;
-                                destLv = destLv5;
-                            }
+                            have1 = true;
                         }
+                    }
+                    if (have2 && have1)
+                    {
+                        destLv = destLv5;
                     }
                     // Each reading works on fresh copies, because WildcardNumChange2DestNum
                     // changes the card in place and both readings share laiziList.
@@ -111,13 +111,13 @@ namespace DDZ
                         if (dividedList[i].CardList[0].SortedNum == 1)
                         {
                             have1_Max = true;
-                            destLv = destLv4;
+                            destLv = System.Math.Max(destLv, destLv4);
                         }
                         if (have1_Max)
                         {
                             if (dividedList[i].CardList[0].SortedNum == 2)
                             {
-                                destLv = destLv6;
+                                destLv = System.Math.Max(destLv, destLv6);
                             }
                         }
                     }
@@ -143,11 +143,11 @@ namespace DDZ
                 }
             }
 
-            // A single copy serves every stack tried below, so a wildcard changed for one stack
-            // keeps that change for the next.
+            // Each stack tried below takes its own copy of the wildcards, because a wildcard is
+            // changed in place.
             List<CardInfo> newLaiziList_Else = CopyCardInfoList(laiziList);
-            // Eight wildcards alone make the whole group; its level is the larger of the first two
-            // distinct sorted values among them.
+            // Eight wildcards alone make the whole group; its level is the higher level of the first
+            // two distinct sorted values among them.
             if (newLaiziList_Else.Count == GameCommon.EIGHT)
             {
                 List<int> lzServerNumList = new List<int>();
@@ -162,7 +162,7 @@ namespace DDZ
                 }
                 List<CardInfo> allList3 = new List<CardInfo>();
                 allList3.AddRange(newLaiziList_Else);
-                int groupLv = (lzServerNumList[0] > lzServerNumList[1] ? lzServerNumList[0] : lzServerNumList[1]);
+                int groupLv = (GetCardLvBySortedNum(lzServerNumList[0]) > GetCardLvBySortedNum(lzServerNumList[1]) ? GetCardLvBySortedNum(lzServerNumList[0]) : GetCardLvBySortedNum(lzServerNumList[1]));
                 if (playedCardGroup != null)
                 {
                     if (groupLv > playedCardGroup.GroupLv)
@@ -195,7 +195,7 @@ namespace DDZ
                         destLv = GetCardLvBySortedNum(cell.SortedNum);
                         candidateDDWZ_List.AddRange(cell.CardList);
                         List<CardInfo> candidateWildcardList = new List<CardInfo>();
-                        candidateWildcardList.AddRange(newLaiziList_Else);
+                        candidateWildcardList.AddRange(CopyCardInfoList(newLaiziList_Else));
                         if (needWildcardCount > 0)
                         {
                             for (int j = 0; j < needWildcardCount; j++)
