@@ -49,8 +49,8 @@ namespace DDZ
             #region 查询最小
 
             CardGroup minCardGroup = GetMinContinuous(laiziArray, dicArray, cell_count, total_count, playedCardGroup);
-            // The lowest run is added only when a highest run was also found.
-            if (maxCardGroup?.CardList.Count > 0 && minCardGroup?.CardList.Count > 0)
+            // The lowest run is added when it differs in level from the highest run.
+            if (minCardGroup?.CardList.Count > 0)
             {
                 if (maxCardGroup?.GroupLv != minCardGroup?.GroupLv)
                 {
@@ -324,7 +324,7 @@ namespace DDZ
                 List<CardInfo> tmpLZ = new List<CardInfo>();
                 tmpLZ = CopyCardInfoList(laiziArray);
                 int totalCount = 0;
-                while (index <= i)
+                while (index <= i && totalCount + total_lz < total_count)
                 {
                     int idx = i - index;
                     DividedCard cell = dicArray[idx];
