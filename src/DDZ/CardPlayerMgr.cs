@@ -116,8 +116,8 @@ namespace DDZ
             if (result.showInfo == null) return;
             cardMarkerLeft = result.showInfo.cardMarkerLeft; //记牌器道具信息
             cardMarkerRight = result.showInfo.cardMarkerRight; //记牌器道具信息
-            leftGood = GetCardPlayerGoods(cardMarkerLeft); //记牌器道具信息
-            rightGood = GetCardPlayerGoods(cardMarkerRight); //记牌器道具信息 
+            leftGood = cardMarkerLeft != null ? GetCardPlayerGoods(cardMarkerLeft) : new TableCardPlayerGoods(); //记牌器道具信息
+            rightGood = cardMarkerRight != null ? GetCardPlayerGoods(cardMarkerRight) : new TableCardPlayerGoods(); //记牌器道具信息 
             EventCenter.Instance.SendEvent(3053); //记牌器刷新
         }
 
