@@ -30,6 +30,9 @@ namespace DDZ{
                 //假定两个类型相同对象（比如List）类型一直，创建该类型的对象
                 //这样后面可以直接用t去访问（比如下面的t.GetMember（））
                 objCopy = Activator.CreateInstance(t);
+                if (obj is System.Collections.IList)
+                    foreach (object item in (System.Collections.IList)obj)
+                        ((System.Collections.IList)objCopy).Add(item is ICloneable ? (item as ICloneable).Clone() : DeepCopy(item));
                 //使用反射和递归
                 foreach (MemberInfo mi in obj.GetType().GetMembers())
                 {
@@ -49,7 +52,7 @@ namespace DDZ{
                     {
                         PropertyInfo pi = (PropertyInfo)mi;
                         //确定获取或设置索引属性的方法。
-                        if (pi.GetSetMethod(false) != null)
+                        if (pi.GetSetMethod(false) != null && pi.GetIndexParameters().Length == 0)
                         {
                             object oo = (object)pi.GetValue(obj, null);
                             if (oo is ICloneable)
