@@ -202,7 +202,8 @@ public class ChargeRebateMgr : Singleton<ChargeRebateMgr>
                 this.paramountData.endTimeStamp = actionVo.leftTime.endTimeStamp;
                 this.paramountData.severTimeStamp = actionVo.leftTime.severTimeStamp;
                 // The window opens and the countdown starts only while the server-reported end
-                // time is still ahead. An expired offer just clears the red point.
+                // time is still ahead. An expired offer is dropped, clears the red point and
+                // falls back to the plain rebate list.
                 if(this.paramountData.endTimeStamp > this.paramountData.severTimeStamp)
                 {
                     DDZUIMgr.Instance.OpenWindow<UIChargeRebateView>();
@@ -211,7 +212,9 @@ public class ChargeRebateMgr : Singleton<ChargeRebateMgr>
                 }
                 else
                 {
+                    this.paramountData = null;
                     RedPointMgr.Instance.UpdateChargeRebateRedpointData(0, RedPointMgr.Instance.chargerebateCount);
+                    this.SendReqChargeRebateList();
                 }
             }
         }
