@@ -252,7 +252,7 @@ namespace DDZ
             MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game,
                 "commonPatFace_btn",
                 "card1", "face_" + playMode + "_jump",
-                "card2", commonPatFaceData.slapFaceId ?? "");
+                "card2", commonPatFaceData?.slapFaceId ?? "");
         }
 
         private void QuickStart(string playMode)
@@ -292,7 +292,7 @@ namespace DDZ
             MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game,
                 "commonPatFace_btn",
                 "card1", "face_" + playMode + "_quick_start",
-                "card2", commonPatFaceData.slapFaceId ?? "");
+                "card2", commonPatFaceData?.slapFaceId ?? "");
         }
 
         /// <summary>
