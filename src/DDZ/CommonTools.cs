@@ -35,9 +35,9 @@ namespace DDZ
         public static int Get2Power(int value)
         {
             int index = 0;
-            // Loops until 2^index equals value, so only exact powers of two terminate; 8 gives 3,
-            // while 0, a negative number or a non-power never matches.
-            while (Math.Abs(value - Mathf.Pow(2, index)) > float.Epsilon)
+            // Loops until 2^index reaches value, so exact powers of two give their exponent; 8 gives 3,
+            // while 0 or a negative number gives 0 and a non-power rounds up.
+            while (Mathf.Pow(2, index) < value)
             {
                 index++;
             }
@@ -379,8 +379,9 @@ namespace DDZ
 
         public static string GetShortNumberByChineseWord(double number)
         {
-            // The absolute value is taken first, so the later sign check never adds "-" and
-            // negative input comes out unsigned.
+            // The sign is kept before the absolute value is taken, so negative input gets "-" in
+            // front.
+            bool negative = number < 0;
             number = Math.Abs(number);
             string str = number.ToString();
             if (number >= 100000000)
@@ -395,7 +396,7 @@ namespace DDZ
                 str = (number / 10000).ToString("#.##");
                 str = CutoffZero(str) + "万";
             }
-            return (number >= 0 ? "" : "-") + str;
+            return (negative ? "-" : "") + str;
         }
 
         private static string CutoffZero(string str)
