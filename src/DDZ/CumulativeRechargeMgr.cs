@@ -286,7 +286,7 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
         CumulativeRechargeActionVo vo = package.@params as CumulativeRechargeActionVo;
         // Free gift, draw and reset all act on the box for the currently selected type, and
         // nothing is sent until the base list has filled GiftBoxes.
-        if (GiftBoxes != null && GiftBoxes[cumulativeRechargeType] != null)
+        if (GiftBoxes != null && GiftBoxes.ContainsKey(cumulativeRechargeType) && GiftBoxes[cumulativeRechargeType] != null)
         {
             vo!.giftBoxId = GiftBoxes[cumulativeRechargeType].id;
             QMsgService.Instance.SendMsg(package);
@@ -304,7 +304,7 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
     {
         BaseNetSendPackage package = QMessageTools.GetBaseSendPackage<CumulativeRechargeActionVo>("dizhu", "cumulative_recharge_draw_reward");
         CumulativeRechargeActionVo vo = package.@params as CumulativeRechargeActionVo;
-        if (GiftBoxes != null && GiftBoxes[cumulativeRechargeType]!=null)
+        if (GiftBoxes != null && GiftBoxes.ContainsKey(cumulativeRechargeType) && GiftBoxes[cumulativeRechargeType]!=null)
         {
             vo!.giftBoxId = GiftBoxes[cumulativeRechargeType].id;
             QMsgService.Instance.SendMsg(package);
@@ -341,7 +341,7 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
     {
         BaseNetSendPackage package = QMessageTools.GetBaseSendPackage<CumulativeRechargeActionVo>("dizhu", "cumulative_recharge_reset_pool");
         CumulativeRechargeActionVo vo = package.@params as CumulativeRechargeActionVo;
-        if (GiftBoxes != null && GiftBoxes[cumulativeRechargeType] != null)
+        if (GiftBoxes != null && GiftBoxes.ContainsKey(cumulativeRechargeType) && GiftBoxes[cumulativeRechargeType] != null)
         {
             vo!.giftBoxId = GiftBoxes[cumulativeRechargeType].id;
             QMsgService.Instance.SendMsg(package);
