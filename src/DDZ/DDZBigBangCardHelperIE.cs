@@ -30,6 +30,8 @@ namespace DDZ
             {
                 yield return null;
             }
+            // Claimed in the same frame the gate opens, so another waiting call keeps waiting.
+            isRunning = true;
             // Skips one more frame so the previous call's coroutine has finished with the shared
             // state before it is replaced here.
             yield return null;
