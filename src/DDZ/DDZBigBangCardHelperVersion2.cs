@@ -1635,7 +1635,7 @@ namespace DDZ
                             k3d1.Add(cardsDict[k][1]);
                             k3d1.Add(cardsDict[k][2]);
                             k3d1.Add(DDZBigBangCardHelperVersion2.CARDKEYXW);
-                            k3d1.Add(DDZBigBangCardHelperVersion2.CARDKEYXW);
+                            k3d1.Add(DDZBigBangCardHelperVersion2.CARDKEYDW);
                             tips.Add(k3d1);
                         }
                     }
