@@ -59,6 +59,7 @@ namespace DDZ
         
         Transform contentRoot;
 
+        bool titleChanged;
 
         public void Init()
         {
@@ -235,6 +236,8 @@ namespace DDZ
         /// </summary>
         void XunZhangShow()
         {
+            // The server's title is one-based and the local titleNameNum is zero-based, hence the "- 1".
+            titleChanged = UserData.Instance.userTitleInfo.titleNameNum != MonoSingleton<DDZBigBangManager>.Instance.gameWinData.userTitleInfo.title-1;
             XunZhangChangeShow();
             StartCoroutine(AfterXunZhangShow());
         }
@@ -245,10 +248,10 @@ namespace DDZ
             //不到调到最后用户段位  跳过勋章动画
             if (!toEnd)
             {
-                // The server's title is one-based and the local titleNameNum is zero-based, hence
-                // the "- 1". A title change gets 3.5 seconds for the promotion or demotion
-                // animation; otherwise 1.5 seconds is enough for the medal slots alone.
-                waitTime = UserData.Instance.userTitleInfo.titleNameNum != MonoSingleton<DDZBigBangManager>.Instance.gameWinData.userTitleInfo.title-1 ? 3.5f : 1.5f;
+                // The title change is recorded before UserData is updated. A title change gets
+                // 3.5 seconds for the promotion or demotion animation; otherwise 1.5 seconds is
+                // enough for the medal slots alone.
+                waitTime = titleChanged ? 3.5f : 1.5f;
             }
             //开启首次达成奖励 跳过勋章动画
             if (Singleton<UserTitleMgr>.Instance.userTitleFirstReachRewardInfo != null)
