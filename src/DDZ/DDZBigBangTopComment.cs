@@ -329,7 +329,7 @@ namespace DDZ
             // seconds after the start, whether or not the 0.75-second scale has finished.
             mySequence.AppendCallback(() =>
             {
-                mySequence.Append(_discardLayer.DOScale(1f, 0.75f).SetEase(Ease.OutQuart));
+                _discardLayer.DOScale(1f, 0.75f).SetEase(Ease.OutQuart);
             });
             mySequence.AppendInterval(2f).onComplete = () =>
             {
