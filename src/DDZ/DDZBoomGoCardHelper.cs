@@ -106,17 +106,16 @@ namespace DDZ
                     else if (cardsStat[item.Key] == 3)
                     {
                         // Three of one key counts as a triple only when the hand is exactly three
-                        // cards. Five or more of one key falls through and returns 0 from this
-                        // branch.
+                        // cards. Four or more of one key is handled by the bomb check below.
                         if (cards.Count == 3)
                         {
                             keyvalue = item.Key;
                             return 3;
                         }
                     }
-                    else if (cardsStat[item.Key] == 4)
+                    else if (cardsStat[item.Key] >= 4)
                     {
-                        // Four of one key is a plain bomb. The multi-deck bomb size (5 to 8 of a
+                        // Four or more of one key is a bomb. The multi-deck bomb size (5 to 8 of a
                         // key) is ranked separately by GetBombType.
                         keyvalue = item.Key;
                         return 13;
@@ -129,7 +128,12 @@ namespace DDZ
                 // With two distinct keys, the card count picks the shape: 4 cards for
                 // three-plus-one, 5 for three-plus-pair, 2 for both jokers, 8 for a two-key
                 // chained bomb such as 4444 5555.
-                if (cards.Count == 4 && IsSandaiDan(cardsStat, cardkeys, out keyvalue))
+                if ((cards.Count == 3 || cards.Count == 4) && cards.IndexOf(CARDKEYXW) != -1 && cards.IndexOf(CARDKEYDW) != -1)
+                {
+                    // Three or four jokers holding both ids form a bomb; GetBombType ranks it.
+                    return 13;
+                }
+                else if (cards.Count == 4 && IsSandaiDan(cardsStat, cardkeys, out keyvalue))
                 {
                     return 4;
                 }
