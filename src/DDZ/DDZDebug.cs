@@ -101,9 +101,11 @@ namespace DDZ
 
         public static string getMemory(Object obj)
         {
-            // The pinned handle is never freed, so each call leaves the object pinned. Pinning
+            // The pinned handle is freed before returning. Pinning
             // throws for objects with non-blittable fields.
-            System.IntPtr IntPtr = GCHandle.ToIntPtr(GCHandle.Alloc(obj, GCHandleType.Pinned));
+            GCHandle handle = GCHandle.Alloc(obj, GCHandleType.Pinned);
+            System.IntPtr IntPtr = GCHandle.ToIntPtr(handle);
+            handle.Free();
             string memory = "0x" + IntPtr.ToString("X");
             return memory;
         }
