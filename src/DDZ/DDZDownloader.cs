@@ -85,7 +85,8 @@ namespace DDZ
                 instance.OnProgressEx = OnProgressEx;
                 instance.OnFinish = OnFinish;
                 instance.OnRetry = OnRetry;
-                instance.m_thread = new Thread(() => { instance.SyncCoroutine(false); });
+                DDZDownZip unit = instance;
+                instance.m_thread = new Thread(() => { unit.SyncCoroutine(false); });
                 long timestamp = DDZUtil.ConvertDateTimeToLong(DateTime.Now);
                 Debug.Log("下载线程开始-----------------= " + timestamp.ToString());
                 instance.m_thread.Start();
@@ -131,7 +132,16 @@ namespace DDZ
                 // return of 7 MB.
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(downUnit.downUrl);
                 req.Method = "HEAD";
-                var resp = (HttpWebResponse)req.GetResponse();
+                HttpWebResponse resp;
+                try
+                {
+                    resp = (HttpWebResponse)req.GetResponse();
+                }
+                catch (WebException)
+                {
+                    progress = 0.0f;
+                    return totalSize - curSize;
+                }
                 if (resp.StatusCode == HttpStatusCode.OK)
                 {
                     totalSize = resp.ContentLength;
@@ -264,6 +274,12 @@ namespace DDZ
 
                         respone = request.GetResponse();
                         ns = respone.GetResponseStream();
+                        if (dRange > 0 && ((HttpWebResponse)respone).StatusCode != HttpStatusCode.PartialContent)
+                        {
+                            fs.SetLength(0);
+                            fs.Seek(0, SeekOrigin.Begin);
+                            dRange = 0;
+                        }
 
                         // Example: a ranged response's Content-Length covers only the missing
                         // bytes. With 4 MB on disk and 6 MB returned, the total is 10 MB.
@@ -296,6 +312,8 @@ namespace DDZ
                             {
                                 // Blocks here while Stop holds the gate closed.
                                 handleDone.WaitOne();
+                                if (readlen <= 0)
+                                    throw new IOException("Connection closed before the full content was received.");
                                 fs.Write(buffer, 0, readlen);
                                 hasRead += readlen;
                                 m_curSize = hasRead;
