@@ -2132,7 +2132,7 @@ namespace DDZ
             {
                 if (cardkeys[i] == 14)
                 {
-                    dict.Add(noIndex, cardsStatDict[14]);
+                    dict.Add(noIndex, pureJiPaiCount);
                 }
                 else
                 {
@@ -2200,7 +2200,10 @@ namespace DDZ
             {
                 if (cardkeys[i] == 14)
                 {
-                    dict.Add(noIndex, cardsStatDict[14]);
+                    if (pureJiPaiCount > 0)
+                    {
+                        dict.Add(noIndex, cardsStatDict[14]);
+                    }
                 }
                 else
                 {
