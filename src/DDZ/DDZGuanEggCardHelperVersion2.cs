@@ -170,7 +170,7 @@ namespace DDZ
 				bool flag = false;
 				foreach (int key in cardkeys)
 				{
-					if (key != cardkey && cardsStat[key] == 2)
+					if (key != cardkey && cardsStat[key] == 2 && !(key == 14 && num2 < num))
 					{
 						list.AddRange(cardsDict[key]);
 						flag = true;
