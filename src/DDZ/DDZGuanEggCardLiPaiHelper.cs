@@ -876,10 +876,9 @@ namespace DDZ
                     List<int> tonghuashun = new List<int>();
                     for (int j = 0; j < cardNumList.Count; j++)
                     {
-                        // temp is matched instead of num for the first card. When num was clamped,
-                        // the card at num itself is not collected unless it equals temp, and wild
-                        // cards then fill the gap.
-                        if(cardNumList[j] == temp || cardNumList[j] == num + 1 || cardNumList[j] == num + 2 || cardNumList[j] == num + 3)
+                        // The first card is matched at num, the possibly clamped window start, and
+                        // wild cards fill any gap.
+                        if(cardNumList[j] == num || cardNumList[j] == num + 1 || cardNumList[j] == num + 2 || cardNumList[j] == num + 3)
                         {
                             if(!tonghuashun.Contains(cardNumList[j]))
                             {
@@ -1050,9 +1049,8 @@ namespace DDZ
                     if (fengRenPeiCount > 0)
                     {
                         resultCards.Add(cardsDict[needSortValue][0]);
-                        // The wild card is added as fengRenPeiNum itself, not as a server number
-                        // from listFeng.
-                        resultCards.Add(fengRenPeiNum);
+                        // The wild card is taken from listFeng in order of use.
+                        resultCards.Add(listFeng[listFeng.Count - fengRenPeiCount]);
                         result = true;
                         fengRenPeiCount = fengRenPeiCount - 1;
                     }
@@ -1077,7 +1075,7 @@ namespace DDZ
                             if (fengRenPeiCount > 0)
                             {
                                 resultCards.Add(pureJiPaiList[0]);
-                                resultCards.Add(fengRenPeiNum);
+                                resultCards.Add(listFeng[listFeng.Count - fengRenPeiCount]);
                                 result = true;
                                 fengRenPeiCount = fengRenPeiCount - 1;
                             }
@@ -1097,8 +1095,8 @@ namespace DDZ
             {
                 if (fengRenPeiCount>1)
                 {
-                    resultCards.Add(fengRenPeiNum);
-                    resultCards.Add(fengRenPeiNum);
+                    resultCards.Add(listFeng[listFeng.Count - fengRenPeiCount]);
+                    resultCards.Add(listFeng[listFeng.Count - fengRenPeiCount + 1]);
                     result = true;
                     fengRenPeiCount = fengRenPeiCount - 2;
                 }
