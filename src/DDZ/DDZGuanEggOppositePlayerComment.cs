@@ -524,7 +524,7 @@ namespace DDZ
                     // by comparing against the current top cards.
                     if (MonoSingleton<DDZGuanEggManager>.Instance.isNewRound)
                     {
-                        voice = TableVoiceHelper.ChuPai(MonoSingleton<DDZGuanEggManager>.Instance.leftGender, outcards, outCardType, outBombType);
+                        voice = TableVoiceHelper.ChuPai(MonoSingleton<DDZGuanEggManager>.Instance.oppositeGender, outcards, outCardType, outBombType);
                         if (voice != null)
                         {
                             SoundMgr.Instance.PlayVoice(voice);
@@ -536,7 +536,7 @@ namespace DDZ
                         bool isfriendNongmin = !MonoSingleton<DDZGuanEggManager>.Instance.IsDizhu(MonoSingleton<DDZGuanEggManager>.Instance.rightSeatId);
                         bool isOppositeNongmin = !MonoSingleton<DDZGuanEggManager>.Instance.IsDizhu(MonoSingleton<DDZGuanEggManager>.Instance.oppositeSeatId);
 
-                        voice = TableVoiceHelper.GuanPai(MonoSingleton<DDZGuanEggManager>.Instance.leftGender, isfriendNongmin, MonoSingleton<DDZGuanEggManager>.Instance.topcards,
+                        voice = TableVoiceHelper.GuanPai(MonoSingleton<DDZGuanEggManager>.Instance.oppositeGender, isfriendNongmin, MonoSingleton<DDZGuanEggManager>.Instance.topcards,
                             isOppositeNongmin,outcards, outCardType, outBombType);
                         
                         if (voice != null)
