@@ -380,10 +380,9 @@ namespace DDZ
                                 Dictionary<int, List<int>> other = new Dictionary<int, List<int>>();
                                 foreach (KeyValuePair<int, List<int>> param in cardsDict)
                                 {
-                                    // Pair candidates exclude only the plane's starting rank
-                                    // (findfeiji holds start ranks). Each qualifying rank adds its
-                                    // first two cards.
-                                    if (findfeiji.IndexOf(param.Key) == -1 && param.Value.Count >= 2)
+                                    // Pair candidates exclude every rank of this plane. Each
+                                    // qualifying rank adds its first two cards.
+                                    if ((param.Key < findfeiji[i] || param.Key >= findfeiji[i] + feijicount) && param.Value.Count >= 2)
                                     {
                                         other.Add(param.Key, param.Value);
                                     }
@@ -802,9 +801,9 @@ namespace DDZ
             int cardtype = 0;
             int cardvalue = 0;
             DDZJDCardHelper.GetCardType(upcards, out cardvalue, out cardtype, outedCardtype);
-            // A bomb beats any non-bomb play. Against a bomb it must have a higher rank, checked
-            // below.
-            if (outedCardtype != CARDKEYk && mycardtype == CARDKEYk)
+            // A bomb beats any play other than a bomb or the joker pair. Against a bomb it must
+            // have a higher rank, checked below.
+            if (outedCardtype != CARDKEYk && outedCardtype != CARDKEYA && mycardtype == CARDKEYk)
             {//如果上家不是炸弹 加入的是炸弹 可以直接加入
                 return true;
             }
@@ -961,7 +960,7 @@ namespace DDZ
             int cardtype = 0;
             int cardvalue = 0;
             GetCardType(upcards, out cardvalue, out cardtype, outedCardtype);
-            if (outedCardtype != CARDKEYk && mycardtype == CARDKEYk)
+            if (outedCardtype != CARDKEYk && outedCardtype != CARDKEYA && mycardtype == CARDKEYk)
             {//如果上家不是炸弹 加入的是炸弹 可以直接加入
                 return true;
             }
