@@ -31,6 +31,8 @@ namespace DDZ
             {
                 yield return null;
             }
+            // Claimed right away so another Tips call in the same frame keeps waiting.
+            isRunning = true;
             yield return null;
 
             // The lists are stored by reference, so the caller must not change them until the
