@@ -295,7 +295,7 @@ namespace DDZ
 
                     break;
                 case 10:
-                    foreach (var item in cardsStat)
+                    foreach (var item in cardsStat.OrderBy(p => p.Key))
                     {
                         if (item.Value == 3)
                         {
