@@ -48,6 +48,10 @@ namespace DDZ
 
                 isLoadedPlugin = false;
             }
+            else
+            {
+                isLoadedPlugin = true;
+            }
             return !isLoadedPlugin;
         }
 
