@@ -56,7 +56,7 @@ namespace DDZ
                 return -1;
             }
 
-            return Convert.ToInt32(verData);
+            return Convert.ToInt32(verData.ToString());
         }
 
         public static string GetDDZLoadExtenInfo(string gameName, string gameTheme)
