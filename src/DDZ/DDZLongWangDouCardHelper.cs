@@ -262,8 +262,7 @@ namespace DDZ
         }
         /// <summary>
         /// Counts bombs in a hand. Each four-of-a-kind counts as one, and holding both jokers
-        /// counts as one more. Long cards (10000) take the else branch, where 10000 % 13 + 1 = 3,
-        /// so they are grouped with the 3s.
+        /// counts as one more. Long cards (10000) are skipped and are not grouped with any rank.
         /// </summary>
         public static int FindZhadanNum(List<int> allcards)
         {
@@ -282,6 +281,10 @@ namespace DDZ
                 else if(card == CARDKEYDW)
                 {
                     hasDW = true;
+                }
+                else if(card == CARDKEYLONG)
+                {
+                    continue;
                 }
                 else
                 {
@@ -3383,6 +3386,10 @@ namespace DDZ
             List<List<int>> feijis = GetFeijis(cardkeys, cardsDict, cardsStat, out fjkeys);
 
             bool hasWangzha = cardkeys.IndexOf(CARDKEYXW) != -1 && cardkeys.IndexOf(CARDKEYDW) != -1;
+            if (myLongCardCount < upLongCardCount)
+            {
+                return allTips;
+            }
 
             foreach (int key in cardkeys)
             {
