@@ -24,13 +24,16 @@ namespace DDZ
         {
             // A new request waits until the previous thread has finished and its coroutine has
             // cleared runningTh, so inputs are never swapped mid-search.
-            while (isRunning || runningTh != null)
+            do
             {
+                while (isRunning || runningTh != null)
+                {
+                    yield return null;
+                }
+                // One extra frame lets the finishing coroutine return before the statics are
+                // overwritten.
                 yield return null;
-            }
-            // One extra frame lets the finishing coroutine return before the statics are
-            // overwritten.
-            yield return null;
+            } while (isRunning || runningTh != null);
             DDZLongWangDouCardHelperIE.allcards = allcards;
             DDZLongWangDouCardHelperIE.upcards = upcards;
             DDZLongWangDouCardHelperIE.outedCardType = outedCardType;
