@@ -32,6 +32,7 @@ namespace DDZ
             {
                 yield return null;
             }
+            isRunning = true;
             yield return null;
             DDZNormal4CardHelperIE.allcards = allcards;
             DDZNormal4CardHelperIE.upcards = upcards;
