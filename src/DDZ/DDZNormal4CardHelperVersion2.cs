@@ -770,12 +770,13 @@ namespace DDZ
         }
 
         /// <summary>
-        /// Adds a card number only when it is not already present. The pair pickers rely on this so
-        /// the same card is never chosen twice.
+        /// The pair pickers add cards two at a time. The first card of a pair is added only when it
+        /// is not already present, and the second card always follows an added first card, so the
+        /// same pair is never chosen twice and two identical card numbers stay together.
         /// </summary>
         static void AddIntNumToList(List<int> addTo, int intnum)
         {
-            if (addTo.IndexOf(intnum) == -1)
+            if (addTo.Count % 2 == 1 || addTo.IndexOf(intnum) == -1)
             {
                 addTo.Add(intnum);
             }
