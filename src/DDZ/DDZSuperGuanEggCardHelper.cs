@@ -2737,6 +2737,15 @@ namespace DDZ
                 lackArray.Add(cardvalue);
                 tempFengrenPeiCount--;
             }
+            else if (cardsStatServerDict[cardvalue] == 3 && cardvalue == fengRenPeiOriginalSortNum)
+            {
+                //头序号为癞子原始序号时癞子全部补充头序号.
+                while (tempFengrenPeiCount > 0)
+                {
+                    lackArray.Add(cardvalue);
+                    tempFengrenPeiCount--;
+                }
+            }
 
             // This loop only stops when tempFengrenPeiCount drops to zero or below. Every
             // iteration must therefore take at least one wildcard, or it does not terminate.
