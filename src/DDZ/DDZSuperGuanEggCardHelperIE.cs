@@ -125,8 +125,8 @@ namespace DDZ
                 {
                     // Locked bombs (13) and king bombs (14) are always offered against a non-bomb
                     // play. A group of the same type is offered only if the value from GetCardType
-                    // is above upcardvalue.
-                    if (cardType == 13 || cardType == 14 || (cardType == compareCardType && upbombType > upcardvalue))
+                    // is above upcardvalue and, for straights, its length matches the played cards.
+                    if (cardType == 13 || cardType == 14 || (cardType == compareCardType && upbombType > upcardvalue && (compareCardType < 6 || lockedcards.Count == _upcards.Count)))
                         allTips.Add(lockedcards);
                 }
             }
