@@ -240,6 +240,7 @@ namespace DDZ
             {
                 // A clear color hides the pendant image without deactivating it.
                 _guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 return;
             }
             Transform headEffectTrans = _guajianImg.transform;
