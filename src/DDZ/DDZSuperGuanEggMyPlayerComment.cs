@@ -646,7 +646,7 @@ namespace DDZ
                     // 主牌会有颜色偏移，-53
                     component.SetCardInfoByServerNum(EggCardInfo.GetFixedServerNum(servnum));
                     if (EggCardInfo.GetIsPureJiPaiByServerNum(servnum,
-                            MonoSingleton<DDZGuanEggManager>.Instance.fengRenPeiNum))
+                            DDZSuperGuanEggManager.Instance.fengRenPeiNum))
                     {
                         component.ShowOutCardJiTag();
                     }
