@@ -37,6 +37,8 @@ namespace DDZ
             {
                 yield return null;
             }
+            // Claimed at once, so another Tips call resumed in the same frame keeps waiting.
+            isRunning = true;
             yield return null;
             // Inputs are set before the thread starts. The lists are shared, not copied, so
             // callers must not change them until the search ends.
