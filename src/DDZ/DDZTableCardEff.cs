@@ -344,6 +344,7 @@ namespace DDZ
 		{
 			if(_aircraftAnimator != null)
 			{
+				HideAircraftAni();
 				_aircraftAnimator.gameObject.SetActive(true);
                 if (Singleton<ThemeMgr>.Instance.IsThemeTypeRes())
                 {
