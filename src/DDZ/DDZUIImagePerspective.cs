@@ -69,7 +69,7 @@ namespace DDZ
 
             // Only a plain four-vertex quad is handled. Meshes with more vertices keep their
             // original geometry.
-            if (vh.currentVertCount > 4)
+            if (vh.currentVertCount != 4)
             {
                 return;
             }
