@@ -3767,7 +3767,7 @@ namespace DDZ {
 
             int cardvalue = 0;
             foreach (int v in allcards) {
-                if (v != CARDKEYDW) {
+                if (v <= 51) {
                     cardvalue = v % 13 + 1;
                     if (cardvalue < 3) {
                         cardvalue += 13; //A>K
