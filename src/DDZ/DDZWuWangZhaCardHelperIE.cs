@@ -31,6 +31,7 @@ namespace DDZ
             {
                 yield return null;
             }
+            isRunning = true;
             // Skips one more frame, which lets the coroutine that ran the previous search set its
             // thread reference to null before new input is written.
             yield return null;
