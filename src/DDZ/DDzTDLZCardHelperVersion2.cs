@@ -110,7 +110,7 @@ namespace DDZ
 			cardkeys.Sort();
 			lzCardkeys.Sort((int a, int b) =>
 			{
-				return GetLzKeyValue(a) - GetLzKeyValue(b);
+				return a - b;
 			});
 			// Sorted by wild strength ascending, so lzCards[Count - 1] is the strongest wild card
 			// and lzCards[0] the weakest.
@@ -1855,19 +1855,22 @@ namespace DDZ
 			Dictionary<int, List<int>> cardsDict = GameUtils.Clone<Dictionary<int, List<int>>>(_cardsDict);
 			Dictionary<int, int> cardsStat = GameUtils.Clone<Dictionary<int, int>>(_cardsStat);
 			List<int> cardkeys = GameUtils.Clone<List<int>>(_cardkeys);
-			if (cardsStat[_exceptCard] < _exceptCount)
+			if (_exceptCount > 0)
 			{
-				return result_cards;
-			}
-			cardsStat[_exceptCard] -= _exceptCount;
-			if (cardsStat[_exceptCard] == 0)
-			{
-				cardsDict.Remove(_exceptCard);
-				cardkeys.Remove(_exceptCard);
-			}
-			else
-			{
-				cardsDict[_exceptCard].RemoveRange(0, _exceptCount);
+				if (cardsStat[_exceptCard] < _exceptCount)
+				{
+					return result_cards;
+				}
+				cardsStat[_exceptCard] -= _exceptCount;
+				if (cardsStat[_exceptCard] == 0)
+				{
+					cardsDict.Remove(_exceptCard);
+					cardkeys.Remove(_exceptCard);
+				}
+				else
+				{
+					cardsDict[_exceptCard].RemoveRange(0, _exceptCount);
+				}
 			}
 			List<int> hlszkeys = new List<int>();
 			List<List<int>> bhlSzArry = new List<List<int>>();
@@ -2893,11 +2896,11 @@ namespace DDZ
 						if (i + cnt - 1 < cardkeys.Count && cardkeys[i + cnt - 1] == cardkeys[i] + cnt - 1)
 						{
 							// The top end stays at or below A. When it reaches A, the wild card
-							// would extend downward, so the lowest ranks of the hand must not
-							// equal cardvalue. For example, outcardcount 5 and cnt 4: J-Q-K-A plus
+							// would extend downward, so the rank just below the run's start must
+							// not equal cardvalue. For example, outcardcount 5 and cnt 4: J-Q-K-A plus
 							// a wild card works unless 10 is the previous start.
 							if (cardkeys[i] + cnt - 1 < CARDKEYA
-								|| (cardkeys[i] + cnt - 1 == CARDKEYA && cardkeys[cardkeys.Count - cnt] != cardvalue))
+								|| (cardkeys[i] + cnt - 1 == CARDKEYA && cardkeys[i] - 1 != cardvalue))
 							{
 								List<int> oneTips = new List<int>();
 								for (int j = i; j < i + cnt; j++)
