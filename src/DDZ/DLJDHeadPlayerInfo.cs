@@ -165,7 +165,7 @@ namespace DDZ
 
             // The designation animation plays only once all three seats hold a user (uid > 0) and
             // a parent is given.
-            if (mySeat.uid > 0 && leftSeat.uid > 0 && rightSeat.uid > 0 && parent != null && JingdianManager.Instance.canShowDesignationAni)
+            if (mySeat.uid > 0 && leftSeat.uid > 0 && rightSeat.uid > 0 && parent != null && DLJingdianManager.Instance.canShowDesignationAni)
             {
                 Vector3 designationPos = pos;
                 Vector3 honorDesignationPos = pos;
@@ -319,7 +319,7 @@ namespace DDZ
                         }
                     });
             }
-            GameObjectEx.SetActiveEx(_honorImg.gameObject, TableLogicCtrl.Instance.IsReconnect());
+            GameObjectEx.SetActiveEx(_honorImg.gameObject, isPokerUnionAnchor && canShow && honorIndex != 0 && TableLogicCtrl.Instance.IsReconnect());
         }
 
         //自家头像 数据显示
