@@ -383,6 +383,7 @@ namespace DDZ
             // later.
             if (isMyself)
             {
+                EventCenter.Instance.SendEvent<int>(71300, 1);
                 PlayFx(Singleton<ThemeMgr>.Instance.GetPathByName("rocketTakeOff"), pathPos, destroyTime: 3f, isfanzhuan: false, new(100, 0, 0));
 
                 var _seq = DOTween.Sequence();
@@ -393,8 +394,7 @@ namespace DDZ
                 });
                 _seq.AppendInterval(1.9f).AppendCallback(() =>
                 {
-                    // This path sends -1 without sending +1 first; only the other seats' branch
-                    // pairs it.
+                    // Releases the +1 sent when the take-off started.
                     EventCenter.Instance.SendEvent<int>(71300, -1);
                 });
                 ShakeForCardRocket();
@@ -425,6 +425,7 @@ namespace DDZ
             if (isMyself)
             {
                 SoundMgr.Instance.PlayVoice(Singleton<ThemeMgr>.Instance.GetPathByName("voiceWangzha2"), null);
+                EventCenter.Instance.SendEvent<int>(71300, 1);
                 PlayFx(Singleton<ThemeMgr>.Instance.GetPathByName("rocketTakeOff"), pathPos, destroyTime: 3f, isfanzhuan: false, new(100, 0, 0));
 
                 var _seq = DOTween.Sequence();
