@@ -91,8 +91,8 @@ namespace DDZ
                     callback();
                 }
                 GameCommon.DelayCallBack(0.1f, delegate {
-                    // The delayed callback is not cancelled by DOKill. If Show or ShowNormalByAni
-                    // nulls deckSeq within that 0.1 s, a new pulse still starts.
+                    // The delayed call targets the transform, so DOKill in Hide, Show or
+                    // ShowNormalByAni cancels it within that 0.1 s.
                     if (this.deckSeq == null)
                     {
                         this.deckSeq = DOTween.Sequence();
@@ -100,7 +100,7 @@ namespace DDZ
                     this.deckSeq.Append(base.transform.DOScale(2.75f, 0.06f));
                     this.deckSeq.Append(base.transform.DOScale(2.5f, 0.06f));
                     this.deckSeq.SetLoops<Sequence>(-1, LoopType.Yoyo);
-                });
+                }).SetTarget<Tween>(base.transform);
             });
         }
 
