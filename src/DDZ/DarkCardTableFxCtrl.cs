@@ -562,12 +562,15 @@ namespace DDZ
 
         public void PlayFxGoldFly(Dictionary<int, bool> dicWin, Dictionary<int, long> dicChangeChip)
         {
-            // These debug lines index seat 1003 directly and throw if that seat has not been
+            // These debug lines index seat 1003 directly and are skipped if that seat has not been
             // registered through SetDicFlyParent and SetDicFlyDest.
+            if (this._dicFlyParent.ContainsKey(1003) && this._dicFlyDest.ContainsKey(1003))
+            {
             GameCommon.ColorDebug("fenrovia say _dicFlyParent:" + this._dicFlyParent[1003].position.x +
                                   "  y:" + this._dicFlyParent[1003].position.y + " z:" + this._dicFlyParent[1003].position.z);
             GameCommon.ColorDebug("fenrovia say _dicFlyDest:" + this._dicFlyDest[1003].position.x +
                                   "  y:" + this._dicFlyDest[1003].position.y + " z:" + this._dicFlyDest[1003].position.z);
+            }
 
             // Before any coins fly, each registered seat's fly anchor is snapped to its
             // destination transform, so flights start and end at those positions.
