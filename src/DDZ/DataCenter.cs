@@ -202,7 +202,7 @@ namespace DDZ{
             foreach ( var key in pathValueDict_.Keys)
             {
                 var dataJson = pathValueDict_[key];
-                if ( DataCenter.isStartsWith(key, path_) 
+                if ( DataCenter.isStartsWith(key, path_ + ".") 
                     && !dataJson.IsObject && !dataJson.IsArray)
                 {
                     from[DataCenter.excludeFromStart(key, path_.Length)] = dataJson;
@@ -235,7 +235,8 @@ namespace DDZ{
                     key = textBuilder.ToString();
                     textBuilder.Clear();
                     
-                    backJsonList.Add(backToNormalJsonDict(jsonDict_[key]));
+                    JsonData element = jsonDict_[key];
+                    backJsonList.Add(!element.IsObject ? element : (isList(element) ? backToNormalList(element) : backToNormalJsonDict(element)));
                 }
                 return backJsonList;
             }
@@ -587,7 +588,7 @@ namespace DDZ{
             {
                 // A float is stored as a double. Other value types fall through to reflection over
                 // their properties.
-                dcInstance.setValueToPath(path_, new JsonData((double)value_));
+                dcInstance.setValueToPath(path_, new JsonData((double)(float)value_));
             }
             else if (value_ is Array)
             {
@@ -729,6 +730,7 @@ namespace DDZ{
                 {
                     clearDictOnPathRightNow(clearPathWhenNotUseList[i]);
                 }
+                clearPathWhenNotUseList.Clear();
                 
                 // Everything under "temp" and "res" lasts only until the end of one dispatch.
                 // Server replies written to "res.*" must be read by listeners during this
@@ -1360,7 +1362,7 @@ namespace DDZ{
                         var removeKeyList = new List<string>();
                         foreach (string pathKey in pathValueDict.Keys)
                         {
-                            if (isStartsWith(pathKey, path_))
+                            if (pathKey == path_ || isStartsWith(pathKey, path_ + "."))
                             {
                                 removeKeyList.Add(pathKey);
                             }
@@ -1554,7 +1556,7 @@ namespace DDZ{
            
             // Appending requires an existing list at the path. Call setEmptyList first for a new
             // one.
-            if (!DataCenter.isList(DataCenter.getValueData(listPath_)))
+            if (DataCenter.getValueData(listPath_) == null || !DataCenter.isList(DataCenter.getValueData(listPath_)))
             {
                 Debug.LogError("ERROR " + MethodBase.GetCurrentMethod().ReflectedType.FullName + " -> " + (new System.Diagnostics.StackTrace().GetFrame(0).GetMethod()).Name + " : " + listPath_ + " 不是一个列表\n");
                 return;
@@ -2054,7 +2056,7 @@ namespace DDZ{
                     var mainInt = Math.Floor(cycleValue);
                     // subInt is the fractional part in thousandths of the suffix's unit. "2.5k"
                     // gives mainInt 2 and subInt 500, so 2 goes into group 1 and 500 into group 0.
-                    var subInt = Math.Floor(cycleValue * 1000d - mainInt * 1000d);
+                    var subInt = Math.Round(cycleValue * 1000d - mainInt * 1000d);
                     if (isAdd_)
                     {
                         this.addIdx(idxAndSuffix.idx, (int)mainInt);
@@ -2090,17 +2092,18 @@ namespace DDZ{
 
                 int idx = idx_;
                 this.intList[idx] += addInt_;
-                // Carry loop. A group above 999 gives 1000 to the next group, which is appended if
-                // missing. Adding 600 to [500] gives [100, 1].
+                // Carry loop. A group above 999 gives its whole thousands to the next group, which
+                // is appended if missing. Adding 600 to [500] gives [100, 1].
                 while (intList[idx] > 999)
                 {
-                    intList[idx] = intList[idx] - 1000;
+                    int carry = intList[idx] / 1000;
+                    intList[idx] = intList[idx] - carry * 1000;
                     idx++;
                     if (idx + 1 > intList.Count)
                     {
                         intList.Add(0);
                     }
-                    intList[idx] += 1;
+                    intList[idx] += carry;
                 }
                 
             }
@@ -2131,24 +2134,25 @@ namespace DDZ{
 
                 int idx = idx_;
                 intListCopy_[idx] -= subInt_;
-                // Borrow loop. A negative group takes 1000 from the next group. If there is no
+                // Borrow loop. A negative group takes the thousands it needs from the next group. If there is no
                 // higher group, the value would go below zero and false is returned; the copy is
                 // then abandoned by the caller.
                 while (intListCopy_[idx] < 0)
                 {
-                    intListCopy_[idx] = 1000 + intListCopy_[idx];
+                    int borrow = (999 - intListCopy_[idx]) / 1000;
+                    intListCopy_[idx] = borrow * 1000 + intListCopy_[idx];
                     idx++;
                     if (idx + 1 > intListCopy_.Count)
                     {
                         return false;
                     }
 
-                    intListCopy_[idx] -= 1;
+                    intListCopy_[idx] -= borrow;
                 }
                 
                 // Zero groups at the top are dropped so Count always picks the right suffix in
-                // convertTxt. For example, [0, 0, 1] minus 1m leaves no groups at all.
-                for (int i = intListCopy_.Count-1; i >= 0; i--)
+                // convertTxt, while group 0 is always kept. For example, [0, 0, 1] minus 1000000 leaves [0].
+                for (int i = intListCopy_.Count-1; i > 0; i--)
                 {
                     if (intListCopy_[i] != 0)
                     {
