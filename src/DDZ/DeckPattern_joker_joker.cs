@@ -250,7 +250,7 @@ namespace DDZ
 			{
 				string key = item.Key;
 				// A rank held four or more times also qualifies as a candidate triple.
-				if(item.Value >= 3) 
+				if(item.Value >= 3 && streakable.Contains(key)) 
 				{
 					keylist.Add(key);
 				}
@@ -407,7 +407,7 @@ namespace DDZ
 			foreach(var item in map)
 			{
 				string key = item.Key;
-				if(item.Value >= 3) 
+				if(item.Value >= 3 && item.Value % 2 == 1 && streakable.Contains(key)) 
 				{
 					keylist.Add(key);
 				}
