@@ -123,11 +123,13 @@ public class DecorationMgr : Singleton<DecorationMgr>
                 {
                     if (list.Count > 0)
                     {
+                        bool sameTab = false;
                         for (int i = list.Count - 1; i >= 0; i--)
                         {
                             DecorationItemInfo curItem = list[i];
                             if (curItem.tabId == tempInfo.tabId)
                             {
+                                sameTab = true;
                                 // Within one tab, an item of a higher level replaces a lower one.
                                 if (curItem.level < tempInfo.level)
                                 {
@@ -135,10 +137,10 @@ public class DecorationMgr : Singleton<DecorationMgr>
                                     list.Add(tempInfo);
                                 }
                             }
-                            else
-                            {
-                                list.Add(tempInfo);
-                            }
+                        }
+                        if (!sameTab)
+                        {
+                            list.Add(tempInfo);
                         }
                     }
                     else 
@@ -807,7 +809,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
         // Run for tab 3 only for its side effect of refreshing UserData's head frame path or URL.
         // The returned reward data is not used.
         SetSelfDecorationShow(3, out headFrameReward);
-        // The first reply always counts as a change. A longer list also counts as a change.
+        // The first reply always counts as a change. A list of a different length also counts as a change.
         // Otherwise the kindIds are compared position by position. For example, a previous list of
         // [3, 5] and a new list of [3, 6] compare unequal at index 1, so the wear counts as
         // changed.
@@ -819,7 +821,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
         else
         {
             //长度不同，直接判定为装扮发生变化
-            if (pre_all_wear.Count < decorationAllWear.all_wear.Count)
+            if (pre_all_wear.Count != decorationAllWear.all_wear.Count)
             {
                 pre_all_wear = decorationAllWear.all_wear;
                 all_wear_change = true;
