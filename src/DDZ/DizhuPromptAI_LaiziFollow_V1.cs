@@ -777,9 +777,9 @@ namespace DDZ
                     List<string> maincards = new List<string>();
                     foreach (var item in tipGroup.Keys)
                     {
-                        // This counts ranks seen exactly three times, so a true four of a kind
-                        // yields no entry and maincards[0] throws.
-                        if (3 == tipGroup[item])
+                        // This counts ranks seen three or more times, so a true four of a kind
+                        // is included as the main rank.
+                        if (3 <= tipGroup[item])
                         {
                             maincards.Add(item);
                         }
@@ -1060,26 +1060,22 @@ namespace DDZ
             foreach (var item in maincards)
             {
                 // In laiziMode 0, with two wildcards left over, the pair may be made of wildcards;
-                // these lists only ever use the first wildcard name.
+                // these lists take the first wildcard name before the second.
                 if (laiziMode == 0 && laiziCount - (int)item["useLaiziNum"] >= 2)
                 {
                     List<string> listData = new List<string>();
-                    if ((int)item["useLaiziNum"] == 0)
+                    for (int iK = 0; iK < 3 - (int)item["useLaiziNum"]; iK++)
                     {
-                        listData = new List<string> { (string)item["mainCard"], (string)item["mainCard"], (string)item["mainCard"], laiziCard1, laiziCard1 };
+                        listData.Add((string)item["mainCard"]);
                     }
-                    else if ((int)item["useLaiziNum"] == 1)
+                    for (int iK = 0; iK < (int)item["useLaiziNum"] + 2; iK++)
                     {
-                        listData = new List<string> { (string)item["mainCard"], (string)item["mainCard"], laiziCard1, laiziCard1, laiziCard1 };
-                    }
-                    else if ((int)item["useLaiziNum"] == 2)
-                    {
-                        listData = new List<string> { (string)item["mainCard"], laiziCard1, laiziCard1, laiziCard1, laiziCard1 };
+                        listData.Add(iK < laiziCard1Count ? laiziCard1 : laiziCard2);
                     }
                     result.Add(new Dictionary<string, System.Object>{
                         { "mismatch", laiziCount - 2 },
                         { "main", CardTransfer.CARD_SCORE_MAP[(string)item["mainCard"]] },
-                        { "sub", CardTransfer.CARD_SCORE_MAP[laiziCard1] },
+                        { "sub", CardTransfer.CARD_SCORE_MAP[listData[listData.Count - 1]] },
                         { "cards", listData }
                     });
                 }
@@ -1501,6 +1497,10 @@ namespace DDZ
                             {
                                 laiziCard2Count_Left--;
                                 foundNotSort.Add(laiziCard2);
+                            }
+                            else
+                            {
+                                continue;
                             }
                         }
                         else
@@ -2144,12 +2144,12 @@ namespace DDZ
                         int laiziCard2Count_Left = laiziCard2Count - useLaizi2Num;
 
                         List<string> foundNotSort = new List<string>();
+                        bool pairShort = false;
                         for (int iJ = 0; iJ < mainCard.Count; iJ++)
                         {
                             foundNotSort.Add(itemSub[iJ]);
                             // A single is paired with a free wildcard, first name before second;
-                            // with none left, that pair is one card short and is not caught by the
-                            // count check.
+                            // with none left, the hint is dropped.
                             if (subGroup[itemSub[iJ]] < 2)
                             {
                                 if (laiziCard1Count_Left > 0)
@@ -2162,11 +2162,19 @@ namespace DDZ
                                     laiziCard2Count_Left--;
                                     foundNotSort.Add(laiziCard2);
                                 }
+                                else
+                                {
+                                    pairShort = true;
+                                }
                             }
                             else
                             {
                                 foundNotSort.Add(itemSub[iJ]);
                             }
+                        }
+                        if (pairShort)
+                        {
+                            continue;
                         }
                         foundNotSort.Sort((left, right) => { return CardTransfer.CARD_SCORE_MAP[left] - CardTransfer.CARD_SCORE_MAP[right]; });
 
