@@ -250,9 +250,12 @@ namespace DDZ
                 EventCenter.Instance.SendEvent(EventID.DualDanPuzzle_Update);
 
                 List<DDZ.UI.RewardItem> rewards = new List<DDZ.UI.RewardItem>();
-                foreach (var reward in result.rewards)
+                if (result.rewards != null)
                 {
-                    rewards.Add(new DDZ.UI.RewardItem(reward.itemId, reward.count, "", 0));
+                    foreach (var reward in result.rewards)
+                    {
+                        rewards.Add(new DDZ.UI.RewardItem(reward.itemId, reward.count, "", 0));
+                    }
                 }
 
                 DualDanMainMgr.Instance.OpenRewardPopup(rewards, null);
