@@ -90,6 +90,7 @@ namespace DDZ
 
         public void ShowRewardView(List<DualDanPuzzleRewardItem> rewards)
         {
+            if (rewards == null) return;
             List<RewardItem> rewardItems = new List<RewardItem>();
             foreach (var i in rewards)
             {
