@@ -152,7 +152,10 @@ namespace DDZ.EndGame
                 EndGameCardHelper.LogList("playerCards", playercards);
                 EndGameCardHelper.LogList("aiCards", aicards);
                 ///计算数据和校验码
-                aiPreData.CheckSum = EndGameCardHelper.GetHashCode(playercards, aicards);
+                List<int> baseplayercards = EndGameCardHelper.ConvertToBase(playercards);
+                List<int> baseaicards = EndGameCardHelper.ConvertToBase(aicards);
+                baseplayercards.Sort(); baseaicards.Sort();
+                aiPreData.CheckSum = EndGameCardHelper.GetHashCode(baseplayercards, baseaicards);
 
                 LevelId = aiPreData.LevelId;
                 string version = aiPreData.Version == null ? "1.0" : aiPreData.Version;
