@@ -512,14 +512,13 @@ namespace DDZ.EndGame
             return true;
         }
         /// <summary>
-        /// Results are cached under a hash of the hand and the previous play. isPass is not part of
-        /// the key, so the same hand and previous play with a different isPass can return the other
-        /// mode's cached list. The cache is only written if the caller enumerates to the end; a
+        /// Results are cached under a hash of the hand, the previous play and isPass. The cache is
+        /// only written if the caller enumerates to the end; a
         /// partial enumeration stores nothing.
         /// </summary>
         public static System.Collections.Generic.IEnumerator<List<int>> GetPossibleOutCardsIEWithCache(List<int> allcards, List<int> upcards, bool isPass = false)
         {
-            var hashparams = CombineHashCodes(allcards, upcards);
+            var hashparams = CombineHashCodes(allcards, upcards, new List<int> { isPass ? 1 : 0 });
             List<int>[] cards;
             // A hash collision between different inputs returns the wrong stored list. The hash is
             // never checked against the actual cards.
@@ -720,13 +719,12 @@ namespace DDZ.EndGame
                         {
                             continue;
                         }
-                        // When following a play, only a straight of exactly the same length is
-                        // offered, taken as the whole run starting at c. A longer run that could
-                        // be trimmed to the right length is not offered.
-                        if (!isFirst && nums == upcards.Count && c > upcards[0])
+                        // When following a play, a straight of the same length is offered for
+                        // every start c above the previous lowest card, cut from the run at c.
+                        if (!isFirst && nums >= upcards.Count && c > upcards[0])
                         {
                             List<int> temp = new List<int>();
-                            for (int i = 0; i < nums; ++i)
+                            for (int i = 0; i < upcards.Count; ++i)
                             {
                                 temp.Add(c + i);
                             }
@@ -758,7 +756,7 @@ namespace DDZ.EndGame
                             continue;
                         }
                         int curlen = 1;
-                        while (allcards.Count(x => x.Equals((c + curlen))) >= 2)
+                        while (allcards.Count(x => x.Equals((c + curlen))) >= 2 && (c + curlen) < 14)
                         {
                             ++curlen;
                         }
@@ -766,8 +764,8 @@ namespace DDZ.EndGame
                         {
                             continue;
                         }
-                        // This offers the first upcards.Count/2 pairs starting at c. The pair run
-                        // itself is not stopped at 14 the way single straights are.
+                        // This offers the first upcards.Count/2 pairs starting at c. Like single
+                        // straights, the pair run stops before 14.
                         if (!isFirst && curlen * 2 >= upcards.Count && c > upcards[0])
                         {
                             List<int> temp = new List<int>();
@@ -799,6 +797,9 @@ namespace DDZ.EndGame
                 case OutCardType.CARD_TYPE_SANSHUN:
                     minnumberofcards = 2;
                     int outKeySan = (isFirst)?0:GetKeyCard(upcards, OutCardType.CARD_TYPE_SANSHUN);
+                    int outSanKey;
+                    OutCardType outSanType = (isFirst)?OutCardType.CARD_TYPE_NULL:GetCardsType(upcards, out outSanKey);
+                    int outSanLen = (outSanType == OutCardType.CARD_TYPE_FEIJIDAI1) ? upcards.Count / 4 : (outSanType == OutCardType.CARD_TYPE_FEIJIDAI2) ? upcards.Count / 5 : upcards.Count / 3;
                     foreach (int c in hashcards)
                     {
                         if (allcards.Count(x => x.Equals((int)c)) < 3)
@@ -806,7 +807,7 @@ namespace DDZ.EndGame
                             continue;
                         }
                         int curlen = 1;
-                        while (allcards.Count(x => x.Equals((c + curlen))) >= 3)
+                        while (allcards.Count(x => x.Equals((c + curlen))) >= 3 && (c + curlen) < 14)
                         {
                             ++curlen;
                         }
@@ -816,10 +817,10 @@ namespace DDZ.EndGame
                         }
                         // A triple run starting above the previous key triple is cut to the same
                         // number of triples as the previous play.
-                        if (!isFirst && curlen * 3 >= upcards.Count && c > outKeySan)
+                        if (!isFirst && curlen >= outSanLen && c > outKeySan)
                         {
                             List<int> temp = new List<int>();
-                            for (int i = 0; i < upcards.Count / 3; ++i)
+                            for (int i = 0; i < outSanLen; ++i)
                             {
                                 temp.Add(c + i);
                                 temp.Add(c + i);
