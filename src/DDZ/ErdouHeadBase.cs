@@ -299,17 +299,23 @@ namespace DDZ
             {
                 _refundAniTrans.gameObject.SetActive(false);
                 _refundCardObj.SetActive(true);
-                // Clearing the sequence lets ResetRefund run again; _isDoAni stays set until then.
+                // Clearing the sequence marks the fly-in as finished; _isDoAni stays set until ResetRefund.
                 _refundSeq = null;
             });
         }
 
         public void ResetRefund()
         {
-            // Skipped while the fly-in plays, so the callback cannot re-show a card just hidden.
-            if (_refundCardObj == null || _refundSeq != null)
+            // A playing fly-in is stopped first, so its callback cannot re-show a card just hidden.
+            if (_refundCardObj == null)
             {
                 return;
+            }
+
+            if (_refundSeq != null)
+            {
+                _refundSeq.Kill();
+                _refundSeq = null;
             }
 
             _isDoAni = false;
