@@ -21,7 +21,7 @@ namespace DDZ
 
         /// <summary>
         /// Counts get_product replies for the current load. The loading view closes when it reaches
-        /// 2, one reply per tab, and it is never reset here.
+        /// 2, one reply per tab, and is then reset for the next load.
         /// </summary>
         private int getProductReceiveCount;
 
@@ -142,6 +142,7 @@ namespace DDZ
                     getProductReceiveCount++;
                     if (getProductReceiveCount == 2)
                     {
+                        getProductReceiveCount = 0;
                         UILoadingView.Instance.CloseLoading();
                     }
                     break;
