@@ -846,7 +846,7 @@ namespace DDZ
                 tips.gameObject.SetActiveEx(false);
             }
             sjiabeiGrayBtn.gameObject.SetActiveEx(jiaBeiDay <= 0 && !(jiaBeiCount > 0));
-            jiabei4Btn.gameObject.SetActiveEx(false);
+            jiabei4Btn.gameObject.SetActiveEx(jiaBeiDay > 0 || jiaBeiCount > 0);
 
             ShowOp(multiplyOp);
             SetClockParent(multiplyOpClockTrans);
