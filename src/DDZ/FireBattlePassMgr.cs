@@ -36,10 +36,11 @@ namespace DDZ
         /// <summary>
         /// Rewards are taken in order with rising exp thresholds; level is the count of leading
         /// thresholds reached. Example: thresholds 100, 200, 300 and exp 250 give level 2. If none
-        /// is reached the field keeps its previous value rather than resetting to 0.
+        /// is reached the level is 0.
         /// </summary>
         public int GetCurrentLevel()
         {
+            currentLevel = 0;
             for (int i = 0; i < fireBattlePassRewardPackageResult.rewards.Count; i++)
             {
                 if (fireBattlePassRewardPackageResult.exp >= fireBattlePassRewardPackageResult.rewards[i].exp)
@@ -327,8 +328,13 @@ namespace DDZ
                 {
                     case "acBattlePassInfo":
                         FireBattlePassRewardPackage battlePassInfo = (netpackage.registerObj as FireBattlePassRewardPackage);
+                        FireBattlePassRewardPackageResult previousInfo = fireBattlePassRewardPackageResult;
                         fireBattlePassRewardPackageResult = battlePassInfo?.result;
                         FireBattlePassInfoServerCallback();
+                        if (fireBattlePassRewardPackageResult == null || fireBattlePassRewardPackageResult.code != 0)
+                        {
+                            fireBattlePassRewardPackageResult = previousInfo;
+                        }
                         break;
                     case "acBattlePassGetSingleReward":
                         FireBattlePassGetSingleRewardPackage getSingleRewardPackage = (netpackage.registerObj as FireBattlePassGetSingleRewardPackage);
