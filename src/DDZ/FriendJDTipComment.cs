@@ -91,7 +91,7 @@ namespace DDZ
                     break;
                 case 40:
                     readyBtn.gameObject.SetActive(!FriendJingdianManager.Instance.selfReady);
-                    cancelReadyBtn.gameObject.SetActive(true);
+                    cancelReadyBtn.gameObject.SetActive(FriendJingdianManager.Instance.selfReady);
                     // State 40 shows invite regardless of empty seats, overriding the check above.
                     inviteBtn.gameObject.SetActive(LORSANEXManager.Instance.IsWXAppInstalled());
                     break;
