@@ -414,12 +414,10 @@ namespace DDZ
                     // The three positions match the three children under Cards, in the same sorted
                     // order DownCardShow used. That is why index i picks both the value and the
                     // card to grey.
-                    for (int i = 0; i < 3; i++)
+                    for (int i = 0; i < 3 && i < basecardList.Count; i++)
                     {
-                        // basecardList[i] is read for i 0 to 2 with no count check, so this needs
-                        // DownCardShow to have filled three entries first. After a -1 marker the
-                        // list is left empty and a non-empty outcards list would index out of
-                        // range.
+                        // basecardList[i] is read for i 0 to 2 only while i is below its count.
+                        // After a -1 marker the list is left empty and nothing is greyed.
                         if (card == basecardList[i] && _downCardsTrans.GetChild(i) != null &&
                             _downCardsTrans.GetChild(i).GetComponent<JDCardEndComponent>() != null)
                         {
