@@ -26,7 +26,7 @@ namespace DDZ
             receieveBtn = transform.Find("ContentRoot/ReceieveBtn").GetComponent<Button>();
             disReceieve = transform.Find("ContentRoot/DisReceieve").GetComponent<Image>();
             receieved = transform.Find("ContentRoot/Receieved").GetComponent<Image>();
-            // Registered in Awake with no matching unregister in the shown code, so the claim
+            // Registered in Awake and unregistered in OnDestroy, so the claim
             // event updates this panel even while it is hidden.
             EventCenter.Instance.Register(EventID.ACTIVITY_FUNSWELFARE_RECEIEVE, OnFunsWelfareReward);
         }
@@ -67,6 +67,11 @@ namespace DDZ
 
         private void OnDisable()
         {
+        }
+
+        private void OnDestroy()
+        {
+            EventCenter.Instance.Unregister(EventID.ACTIVITY_FUNSWELFARE_RECEIEVE, OnFunsWelfareReward);
         }
     }
 }
