@@ -496,7 +496,7 @@ namespace DDZ
         /// </summary>
         public const string DecorationSceneTabBuy = "DecorationSceneTabBuy";
         public const string DecorationClockTabBuy = "DecorationClockTabBuy";
-        public const string DecorationRoleTabBuy = "DecorationClockTabBuy";
+        public const string DecorationRoleTabBuy = "DecorationRoleTabBuy";
         public const string DecorationAvatarBoxTabBuy = "DecorationAvatarBoxTabBuy";
         public const string DecorationBubbleTabBuy = "DecorationBubbleTabBuy";
         public const string DecorationMagicTabBuy = "DecorationMagicTabBuy";
