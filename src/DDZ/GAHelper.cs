@@ -523,12 +523,12 @@ namespace DDZ
         }
 
         /// <summary>
-        /// productId is not stored here. The event reports whatever product id an earlier call
-        /// left, or lastValue if none is set.
+        /// When productId is null, the event reports lastValue as param03.
         /// </summary>
         public void TrackExchangeClick(string sceneName, string productId = null)
         {
             lastExchangeScene = sceneName;
+            lastProductId = productId;
             performTrack(EventIdExchange, StageClick);
         }
 
