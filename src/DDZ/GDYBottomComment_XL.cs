@@ -316,11 +316,15 @@ namespace DDZ
 
                 Button source = ((GameObject) obj).GetComponent<Button>();
 
-                // A new copy is made on every load; callers running this more than once each add
-                // another button.
-                _sharkChargeBtn = Instantiate(source, bottomRight);
-                // Sibling index 1 sets where the button sits among the bar's right-side children.
-                _sharkChargeBtn.transform.SetSiblingIndex(1);
+                // One copy is made on the first load and reused on later calls.
+                if (_sharkChargeBtn == null)
+                {
+                    _sharkChargeBtn = Instantiate(source, bottomRight);
+                    // Sibling index 1 sets where the button sits among the bar's right-side children.
+                    _sharkChargeBtn.transform.SetSiblingIndex(1);
+                }
+                else
+                    SetBtnActive(_sharkChargeBtn.gameObject, true);
 
                 _sharkChargeBtn.onClick.RemoveAllListeners();
                 _sharkChargeBtn.onClick.AddListener(SharkChargeBtnFunc);
