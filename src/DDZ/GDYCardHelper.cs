@@ -197,7 +197,7 @@ namespace DDZ
                 if (outedCardType == CARDKEYk) baochanCardValue = cardValue;
                 // Bombs are collected before branching but only appended in the bomb section
                 // below. The early returns for types 1 to 3 skip that section.
-                List<int> zhadans = FindZhadan(cardsStat, baochanCardValue, upcards.Count);
+                List<int> zhadans = FindZhadan(cardsStat, baochanCardValue, outedCardType >= CARDKEYk ? upcards.Count : 4);
                 if (outedCardType == 1)
                 {
                     return FindDanBySort(cardsDict, cardsStat, cardkeys, cardValue);
@@ -360,10 +360,9 @@ namespace DDZ
                             Dictionary<int, List<int>> feijiRemainCardDict = new Dictionary<int, List<int>>();
                             foreach (KeyValuePair<int, List<int>> kvp in cardsDict)
                             {
-                                // The pair kickers exclude only the starting ranks in feijis, not
-                                // every rank inside each run. Dictionary order decides which pairs
-                                // are taken first.
-                                if (feijis.IndexOf(kvp.Key) == -1 && kvp.Value.Count >= 2)
+                                // The pair kickers exclude every rank inside the current run.
+                                // Dictionary order decides which pairs are taken first.
+                                if ((kvp.Key < feijis[i] || kvp.Key >= feijis[i] + feijicount) && kvp.Value.Count >= 2)
                                 {
                                     feijiRemainCardDict.Add(kvp.Key, kvp.Value);
                                 }
@@ -714,9 +713,14 @@ namespace DDZ
                 if (cards.Count != upcards.Count) return false;
                 return true;
             }
+            else if (outedCardtype == 9 && outedCardtype == mycardtype && curCardValue > outedCardValue)
+            {
+                if (cards.Count != upcards.Count) return false;
+                return true;
+            }
 
 
-            // Mismatched types, or types with no branch here (such as 9), are refused.
+            // Mismatched types, or types with no branch here, are refused.
             return false;
         }
 
