@@ -36,6 +36,7 @@ namespace DDZ
             {
                 yield return null;
             }
+            isRunning                       = true;
             yield return null;
             // Inputs go into statics because the thread entry point THTips takes no arguments, so
             // these must be set before Start.
