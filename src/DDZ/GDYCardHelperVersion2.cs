@@ -207,12 +207,12 @@ namespace DDZ
                     break;
                 case CardDefine.CardTypeFeijiWithTwoCards:
                 case CardDefine.CardTypeFeijiWithTwoDui:
-                    // A plane is compared by the first rank found with exactly three cards.
-                    foreach (var item in cardsStat)
+                    // A plane is compared by the lowest rank with exactly three cards.
+                    foreach (var key in cardKeyList)
                     {
-                        if (item.Value == 3)
+                        if (cardsStat[key] == 3)
                         {
-                            cvalue = item.Key;
+                            cvalue = key;
                             break;
                         }
                     }
@@ -1641,7 +1641,7 @@ namespace DDZ
                             tmpl.Add(cardsDict[item][1]);
                             tmpl.Add(cardsDict[item][2]);
                             tmpl.Add(CARDKEYXW);
-                            tmpl.Add(CARDKEYXW);
+                            tmpl.Add(CARDKEYDW);
                             cardsList.Add(tmpl);
                         }
                     }
