@@ -460,8 +460,8 @@ namespace DDZ
             {
                 _refundAniTrans.gameObject.SetActive(false);
                 _refundCardObj.SetActive(true);
-                // Clearing the sequence lets ResetRefund run. ResetRefund does nothing while a
-                // flight is in progress.
+                // Clearing the sequence marks the flight as finished. ResetRefund kills a flight
+                // that is still in progress.
                 _refundSeq = null;
             });
         }
@@ -471,9 +471,14 @@ namespace DDZ
         /// </summary>
         public void ResetRefund()
         {
-            // Does nothing during a flight, so the completion callback cannot show the counter
+            // Kills a flight in progress, so the completion callback cannot show the counter
             // again after a reset.
-            if (_refundCardObj == null || _refundSeq != null) return;
+            if (_refundCardObj == null) return;
+            if (_refundSeq != null)
+            {
+                _refundSeq.Kill();
+                _refundSeq = null;
+            }
 
             _isDoAni = false;
             _refundCardObj.SetActive(false);
