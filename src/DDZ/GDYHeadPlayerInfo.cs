@@ -361,7 +361,7 @@ namespace DDZ
             // The badge is shown at once only on reconnect; otherwise it stays hidden until the
             // honour entrance callback turns it on. The sprite is loaded for every honour type
             // other than 0; type 1 gets one sprite and every other type the second.
-            _honorImg.gameObject.SetActiveEx(MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
+            _honorImg.gameObject.SetActiveEx(MonoSingleton<TableLogicCtrl>.Instance.IsReconnect() && canHonorShow && honorActive && honorType != 0);
         }
 
         /// <summary>
