@@ -367,7 +367,7 @@ namespace DDZ
             
             // The badge is shown right away only after a reconnect; otherwise it waits for the
             // honor animation callback to enable it.
-            GameObjectEx.SetActiveEx(_honorImg.gameObject, MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
+            GameObjectEx.SetActiveEx(_honorImg.gameObject, MonoSingleton<TableLogicCtrl>.Instance.IsReconnect() && isPokerUnionAnchor && canApply && honorType != 0);
         }
 
         /// <summary>
