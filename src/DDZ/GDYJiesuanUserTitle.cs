@@ -316,6 +316,7 @@ namespace DDZ
             if (totalMedals <= 7)
             {
                 huizhangParent2.gameObject.SetActive(false);
+                huizhangParent.gameObject.SetActive(true);
                 if (isResult)
                 {
                     HuizhangShowBase(nowTotalMedals, lastMedals, isTitleChange);
@@ -328,6 +329,7 @@ namespace DDZ
             else
             {
                 huizhangParent.gameObject.SetActive(false);
+                huizhangParent2.gameObject.SetActive(true);
                 // The counter text comes from UserData, so it must already hold the new values
                 // when this runs.
                 huizhang2Num.text = string.Format("{0}/{1}", UserData.Instance.userTitleInfo.medals, UserData.Instance.userTitleInfo.totalMedals);
@@ -812,7 +814,7 @@ namespace DDZ
                             HuiZhangReduceAni(baseNum);
                             baseNum--;
                             reduceNum--;
-                            if (baseNum == 0)
+                            if (baseNum == 0 || lastMedals == 1)
                             {
                                 StartCoroutine(ReduceLess7(lastTotalMedals, lastMedals, nowTotalMedals, nowMedals));
                             }
