@@ -193,9 +193,12 @@ namespace DDZ
 
             // During the guide, only the guide table window opens and openCallback is never
             // invoked. It is also skipped when the normal table window is already open.
-            if (GuideManager.Instance.isGuide && !DDZUIMgr.Instance.GetWindowActive<GuideUITableGDY>())
+            if (GuideManager.Instance.isGuide)
             {
-                DDZUIMgr.Instance.OpenWindow<GuideUITableGDY>();
+                if (!DDZUIMgr.Instance.GetWindowActive<GuideUITableGDY>())
+                {
+                    DDZUIMgr.Instance.OpenWindow<GuideUITableGDY>();
+                }
                 return;
             }
 
