@@ -530,6 +530,11 @@ namespace DDZ
                             if (j < myOutCardsTran.childCount)
                             {
                                 outCard = myOutCardsTran.GetChild(j).gameObject;
+                                Transform oldTag = outCard.transform.Find(_zhaTag.name + "(Clone)");
+                                if (oldTag != null)
+                                {
+                                    DestroyImmediate(oldTag.gameObject);
+                                }
                             }
                             else
                             {
