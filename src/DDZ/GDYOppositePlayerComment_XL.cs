@@ -46,6 +46,8 @@ namespace DDZ
 
         private Vector3 _scale = new Vector3(0.9f, 0.9f, 0.9f);
 
+        private Vector3 _outCardsScale = Vector3.one;
+
         public Transform touyouParent;
         private readonly string[] cnNumberString = {"零", "一", "二", "三", "四", "五", "六", "七", "八", "九", "十", "十一", "十二", "十三", "十四", "十五", "十六", "十七", "十八", "十九", "二十"};
 
@@ -56,6 +58,7 @@ namespace DDZ
         void Awake()
         {
             outcardsTran = transform.Find("outCardList");
+            _outCardsScale = outcardsTran.localScale;
             myoutCardEffTran = transform.Find("outCardEff");
             fxUiPosTran = transform.parent.parent.transform.Find("BottomParent/FxUiPos_Opposite");
 
@@ -132,6 +135,7 @@ namespace DDZ
         public void ClearOutCards()
         {
             ShowOutOp(null);
+            outcardsTran.localScale = _outCardsScale;
             // Destroy is deferred until the end of the frame, so childCount stays stable during
             // the loop. SetActive hides each card at once.
             for (int i = 0; i < outcardsTran.childCount; i++)
@@ -411,9 +415,12 @@ namespace DDZ
                     gDYcardInfo.SetGrayShow(islast);
                     if (!islast)
                     {
+                        if (cnt == sortCards.Count - 1)
+                        {
                         // The full play effect runs only when the myCards list passed in is empty.
                         bool showAllEff = myCards.Count < 1;
                         MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniGDY_XL(showAllEff, (outCardType == CARD_TYPE.WANGZHA || outCardType == CARD_TYPE.ZHADAN), new Vector3(-40, 5, 0), outcardsTran, myoutCardEffTran, outcards, "oppositeSeat", false, outCardType);
+                        }
                     }
                     else
                     {
