@@ -1457,24 +1457,24 @@ namespace DDZ
             int nowSec = now.Second;
             int nowMSec = now.Millisecond;
 
-            int usedHour = nowHour - 24 * nowDayOfWeek;
-            int usedMin = nowMin - 60 * usedHour;
-            int usedSec = nowSec - 60 * usedMin - 3600 * usedHour - 86400 * nowDayOfWeek;
-            int usedMSec = nowMSec - 1000 * usedSec - 60000 * usedMin - 3600000 * usedHour - 86400000 * nowDayOfWeek;
+            int usedHour = nowHour;
+            int usedMin = nowMin;
+            int usedSec = nowSec;
+            int usedMSec = nowMSec;
 
-            // The base is the date that lies 7 - nowDayOfWeek days ahead, which is always the
-            // following Monday at 00:00. The later adds then offset it by the derived hour, minute
-            // and second terms.
+            // The base is the time that lies 7 - nowDayOfWeek days ahead at the current time of
+            // day. Removing the elapsed hour, minute, second and millisecond then brings it to the
+            // following Monday at 00:00.
             System.DateTime sundayTime = now.AddDays(7 - nowDayOfWeek);
-            sundayTime = sundayTime.Date;
+            sundayTime = sundayTime.AddTicks(-(sundayTime.Ticks % System.TimeSpan.TicksPerMillisecond));
             sundayTime = sundayTime.AddHours(-usedHour);
             sundayTime = sundayTime.AddMinutes(-usedMin);
             sundayTime = sundayTime.AddSeconds(-usedSec);
             sundayTime = sundayTime.AddMilliseconds(-usedMSec);
 
-            // The local result is subtracted from a UTC epoch, so no time zone conversion happens.
+            // The local result is converted to UTC before it is subtracted from the UTC epoch.
             var startTime = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-            var timeSpan = (sundayTime - startTime);
+            var timeSpan = (sundayTime.ToUniversalTime() - startTime);
 
             return (long) timeSpan.TotalSeconds; //获取当前时间戳
         }
@@ -2309,7 +2309,7 @@ namespace DDZ
                             callback();
                         }
                     }
-                },false,true);
+                },false,isResident);
             }
         }
 
@@ -3140,6 +3140,8 @@ namespace DDZ
                     label.text = desStr + "已结束";
                 }
             }
+
+            label.text = desStr + "已结束";
         }
 
         /// <summary>
@@ -3174,16 +3176,15 @@ namespace DDZ
         {
             var target = timeStamp;
 
-            // Both sides are compared as UTC calendar dates, not local dates. A timestamp just
-            // after local midnight can therefore count as a different day.
+            // Both sides are compared as local calendar dates.
             var now = DateTimeOffset.UtcNow;
             // This round trip through Unix seconds only drops the sub-second part of the current
             // time.
             var now2 = DateTimeOffset.FromUnixTimeSeconds(now.ToUnixTimeSeconds());
-            var now3 = now2.DateTime;
+            var now3 = now2.LocalDateTime;
 
             var target2 = DateTimeOffset.FromUnixTimeSeconds(target);
-            var target3 = target2.DateTime;
+            var target3 = target2.LocalDateTime;
 
             return now3.Date == target3.Date;
         }
