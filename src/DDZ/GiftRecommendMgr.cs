@@ -47,6 +47,8 @@ namespace DDZ
                     // giftData is replaced even when the cast fails, so a later PopRecommendGift
                     // can see null and do nothing.
                     giftData = (netpackage.registerObj as BunleRecommendPackage)?.result;
+                    if (giftData == null)
+                        break;
                     bool flag = false;
                     // The "hall" scene goes through PushWindowMgr and does not pop here. Any other
                     // scene pops at once, but only while the secondary hall view exists.
