@@ -44,11 +44,14 @@ namespace DDZ
             // 14 (A) and 15 (2) so they outrank K (13). For example, id 0 gives 1 and then 14, id
             // 1 gives 15, and id 2 gives 3.
             key2 = cardnum % 13 + 1;
-            // Jokers are not special-cased here, so ids 52 and 53 are compared by their modulo
-            // rank as well.
+            // Jokers keep their raw ids 52 and 53 as keys, so they rank above every other card.
             if (key2 < 3)
             {
                 key2 += 13;
+            }
+            if (cardnum > 51)
+            {
+                key2 = cardnum;
             }
             for (int j = 0; j < allcards.Count; j++)
             {
@@ -56,6 +59,10 @@ namespace DDZ
                 if (key1 < 3)
                 {
                     key1 += 13;
+                }
+                if (allcards[j] > 51)
+                {
+                    key1 = allcards[j];
                 }
                 if (key1 > key2)
                 {
@@ -891,7 +898,7 @@ namespace DDZ
                                         {
                                             if (cards.ContainsKey(itemKey))
                                             {
-                                                if (itemKey != indexs[i] && itemKey != (indexs[i] + 1))
+                                                if (itemKey < indexs[i] || itemKey >= indexs[i] + feijiCount)
                                                 {
                                                     for (int j = 0; j < cards[itemKey].Count; j++)
                                                     {
@@ -1117,7 +1124,7 @@ namespace DDZ
                 // 10 cards gives 2 triples.
                 newFeiji = upcards.Count / 5;
                 // Comparison uses the plane's lowest triple key from GetCardType.
-                if (newFeiji >= feijickeys && newKeys > upKeys)
+                if (cardType == 10 && newFeiji >= feijickeys && newKeys > upKeys)
                 {
                     if (cards.Count == upcards.Count)
                     {
@@ -2173,7 +2180,7 @@ namespace DDZ
                     }
                 }
                 // At least three keys below A, the lowest being 3. This forms A,2,3,4,5 or longer.
-                if (temp.Count < 3 || temp.Min() != 3)
+                if (temp.Count < 3 || temp.Min() != 3 || cardkeys.Max() > 15)
                 {
                     return false;
                 }
@@ -2189,7 +2196,7 @@ namespace DDZ
                         temp.Add(cardkeys[i]);
                     }
                 }
-                if (temp.Count < 3 || temp.Min() != 3)
+                if (cardsStat[15] != 1 || temp.Count < 3 || temp.Min() != 3 || cardkeys.Max() > 15)
                 {
                     return false;
                 }
