@@ -120,8 +120,6 @@ namespace DDZ
             flyScore.Init();
             finalWinLoseFly = transform.Find("FlyFinalChip").gameObject.TryAddComponent<GoFastFlyScore>();
             finalWinLoseFly.Init(true);
-            // From here on, ShowFinalWinLose flies through the same GoFastFlyScore as FlyScore.
-            finalWinLoseFly = flyScore;
 
             naozhongObj.gameObject.SetActive(false);
             renshuObj.gameObject.SetActive(false);
