@@ -67,7 +67,10 @@ namespace DDZ
 			flyScore.Init(false);
 			finalWinLoseFly = base.transform.Find("FlyFinalChip").gameObject.TryAddComponent<GoFastFlyScore>();
 			finalWinLoseFly.Init(true);
-			finalWinLoseFly = flyScore;
+			if (finalWinLoseFly == null)
+			{
+				finalWinLoseFly = flyScore;
+			}
 			cardNumTxt = paishuObj.transform.Find("Text").gameObject.GetComponent<Text>();
 			buchuObj.SetActive(false);
 			naozhongObj.SetActive(false);
@@ -678,7 +681,7 @@ namespace DDZ
 				{
 					_panel.DOLocalMoveX(_panelPosX, _closeTime).SetEase(Ease.InQuad);
 				};
-				_panel.DOLocalMoveY(panelPosY, 0.01f).SetEase(Ease.InQuad).SetDelay((float)(index / rowSize) * 0.33f)
+				_panel.DOLocalMoveY(panelPosY + offsetY, 0.01f).SetEase(Ease.InQuad).SetDelay((float)(index / rowSize) * 0.33f)
 					.onComplete += delegate
 				{
 					_panel.gameObject.SetActive(true);
