@@ -32,7 +32,7 @@ public class GoFastJiesuanManager : MonoSingleton<GoFastJiesuanManager>
 		MonoSingleton<PopWindMgr>.Instance.ChangeShowSwitch(false);
 		
 		// 添加新弹窗, 结算金币特效
-		if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && gameWinData.showEffects.gold.name != "" 
+		if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && !string.IsNullOrEmpty(gameWinData.showEffects.gold.name) 
             && gameWinData.showEffects.gold.name.Length > 0)
 		{
 			this.showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);
