@@ -186,6 +186,7 @@ namespace DDZ
             }
             if (GoFastManager.Instance.canJiabei)
             {
+                naozhongObj.transform.SetParent(transform, false);
                 naozhongObj.gameObject.SetActive(true);
                 naozhongObj.transform.localPosition = Vector3.zero;
                 _tableClock.PlayCountdown(DateTime.Now, time);
