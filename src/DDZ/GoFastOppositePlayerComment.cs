@@ -687,9 +687,9 @@ namespace DDZ
                         {
                             _panel.DOLocalMoveX(_panelPosX, _closeTime).SetEase(Ease.Linear);
                         };
-                // This near-instant move to the original y is only a timer: its delay matches the
+                // This near-instant move to the row's y is only a timer: its delay matches the
                 // x tween's delay, and its completion is what reveals the hidden card.
-                _panel.DOLocalMoveY(panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay((index / nums) * 0.33f)
+                _panel.DOLocalMoveY(panelPosY + Y, 0.01f).SetEase(Ease.Linear).SetDelay((index / nums) * 0.33f)
                     .onComplete = () =>
                     {
                         _panel.gameObject.SetActive(true);
