@@ -72,7 +72,7 @@ namespace DDZ
                 hitEmojiPath.TryGetValue(msgId, out hitPrefabPath);
             }
 
-            // Ids with no flying prefab skip straight to the hit effect, which then has no target.
+            // Ids with no flying prefab skip straight to the hit effect at the target.
             if (!string.IsNullOrEmpty(flyPrefabPath))
             {
                 MonoSingleton<ResourceMgr>.Instance.LoadAsync(flyPrefabPath, typeof(GameObject), delegate (UnityEngine.Object obj) {
@@ -89,9 +89,8 @@ namespace DDZ
             }
             else
             {
-                // Without a target the hit effect is created at the scene root with its prefab
-                // position; an unknown msgId shows nothing.
-                LoadHitEffect(hitPrefabPath, null);
+                // The hit effect is created at the target's position; an unknown msgId shows nothing.
+                LoadHitEffect(hitPrefabPath, to);
             }
         }
 
