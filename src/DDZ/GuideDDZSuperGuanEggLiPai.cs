@@ -75,8 +75,8 @@ namespace DDZ
 
         public void SetSuoGray(bool isGray)
         {
-            _suoPaiBtn.transform.GetComponent<UISoundButton>().interactable = isGray;
-            _jieSuoBtn.transform.GetComponent<UISoundButton>().interactable = isGray;
+            _suoPaiBtn.transform.GetComponent<UISoundButton>().interactable = !isGray;
+            _jieSuoBtn.transform.GetComponent<UISoundButton>().interactable = !isGray;
         }
 
         /// <summary>
