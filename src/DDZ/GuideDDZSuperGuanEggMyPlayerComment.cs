@@ -605,7 +605,7 @@ namespace DDZ
                     // Every card is first mapped through GetFixedServerNum. The wild-card and
                     // pairing tags are then decided from the unmapped number.
                     ccec.SetCardInfoByServerNum(EggCardInfo.GetFixedServerNum(server_card));
-                    if (EggCardInfo.GetIsPureJiPaiByServerNum(server_card, MonoSingleton<DDZGuanEggManager>.Instance.fengRenPeiNum))
+                    if (EggCardInfo.GetIsPureJiPaiByServerNum(server_card, MonoSingleton<DDZSuperGuanEggManager>.Instance.fengRenPeiNum))
                         ccec.ShowOutCardJiTag();
 
                     if (server_card > 53)
