@@ -421,9 +421,10 @@ namespace DDZ
                     }
                 }, true, false);
             }
-            // _honorImg is visible straight away only on reconnect; otherwise it stays hidden
-            // until the honor animation callback shows it.
-            GameObjectEx.SetActiveEx(_honorImg.gameObject, MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
+            // _honorImg is visible straight away only on reconnect for a player with an honor;
+            // otherwise it stays hidden until the honor animation callback shows it.
+            GameObjectEx.SetActiveEx(_honorImg.gameObject, MonoSingleton<TableLogicCtrl>.Instance.IsReconnect()
+                && isUnionVillage && applyHonorDesignation && userHonorType != 0);
         }
         
         
