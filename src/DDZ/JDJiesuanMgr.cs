@@ -39,7 +39,7 @@ namespace DDZ {
             }
 
             // The gold effect pop-up is queued only when the effect has a non-empty name.
-            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && gameWinData.showEffects.gold.name != "" && gameWinData.showEffects.gold.name.Length > 0) {
+            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && !string.IsNullOrEmpty(gameWinData.showEffects.gold.name)) {
                 showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);
             }
 
