@@ -43,6 +43,7 @@ namespace DDZ
         private GameObject _back;
         private Transform _front;
         private GameObject _gray;
+        private bool _isGrayShow = false;
         private Transform _bao;
 
         public System.Action pointDownAction = null;
@@ -535,6 +536,7 @@ namespace DDZ
         public void SetGrayShow(bool isShow)
         {
             // Small cards are never drawn grey.
+            _isGrayShow = isShow && !isSmall;
             if(isShow && !isSmall)
             {
                 _propertyBlock.Set_Intensity0or1(true);
@@ -552,7 +554,7 @@ namespace DDZ
         /// <returns></returns>
         public bool IsGrayShow()
         {
-            return _gray.activeSelf;
+            return _isGrayShow;
         }
 
         /// <summary>
