@@ -382,7 +382,7 @@ namespace DDZ
             {
                 return;
             }
-            if (isNeedFlyAni)
+            if (isNeedFlyAni && _refundAniTrans != null)
             {
                 DoRefundAni();
             }
