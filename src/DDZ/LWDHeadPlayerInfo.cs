@@ -408,7 +408,7 @@ namespace DDZ
             // On a normal entry, the badge stays hidden until the honor animation's callback
             // reveals it. On reconnect the animation is skipped, so the badge is shown straight
             // away.
-            GameObjectEx.SetActiveEx(_honorImg.gameObject, MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
+            GameObjectEx.SetActiveEx(_honorImg.gameObject, isPokerUnionAnchor && isHonorDesignationOpen && honorType != 0 && MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
         }
 
         public void SetMyPlayerNormalInfo(bool isReconnect = false)
