@@ -70,11 +70,11 @@ namespace DDZ
         {
             InitView();
 
+            curShowHaiBaoIdx = 0;
             InitSwichImgList(imgTypeList);
 
-            // scrollImgCount is the full list length, but at most three pages are built. With more
-            // than three entries, GetNextShowHaiBaoIdx can return an index past the built pages.
-            scrollImgCount = imgTypeList.Count;
+            // scrollImgCount is capped at the three pages that are built.
+            scrollImgCount = Mathf.Min(imgTypeList.Count, 3);
             // The first advance waits 3 s plus 0.1 s per moveOffset unit, for example moveOffset 5
             // gives 3.5 s. Each later advance waits 3 s.
             _moveOffset = 3 + 0.1f * moveOffset;
