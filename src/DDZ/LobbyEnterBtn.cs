@@ -225,6 +225,7 @@ namespace DDZ
                 Destroy(guideRoot);
                 guideRoot = null;
             }
+            guideLoading = false;
         }
 
         private int lockState;
@@ -442,8 +443,8 @@ namespace DDZ
                 {
                     if (!guideLoading)
                     {
-                        // Set once and never cleared in the shown code, so at most one guide load
-                        // is started per component.
+                        // Cleared only in OnDisable, so at most one guide load is started each
+                        // time the button is enabled.
                         guideLoading = true;
                         string guidePath = "EffPref/Guide/GuideClickNew_2024_dating.prefab";
                         StartCoroutine(MonoSingleton<ResourceMgr>.Instance.CoLoadAsync(guidePath, typeof(GameObject), pref =>
