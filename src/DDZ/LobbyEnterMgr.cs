@@ -388,11 +388,11 @@ namespace DDZ
 
         /// <summary>
         /// index is the row and index1 the slot, or -1 when no slot is given; GetLobbyEnterData is
-        /// then called with slot -1.
+        /// then called with slot 0.
         /// </summary>
         public string GetPathWithIndex(int index, int index1 = -1)
         {
-            LobbyEnterData lobbyEnterData = GetLobbyEnterData(index, index1);
+            LobbyEnterData lobbyEnterData = GetLobbyEnterData(index, index1 == -1 ? 0 : index1);
           
             if (lobbyEnterData != null)
             {
