@@ -101,6 +101,8 @@ namespace DDZ
               EventCenter.Instance.SendEvent(2921);
             }
           }
+          else if (isTriggerEvent)
+            EventCenter.Instance.SendEvent(2921);
         }
       }
     }
