@@ -70,10 +70,14 @@ namespace DDZ
         /// </summary>
         public void ReceiveMsg(TMsgBody netpackage)
         {
-            // A reply with no payload is dropped before any action is checked, so no callback runs
-            // and no state changes.
+            // A reply with no payload is dropped before any action is checked, so no callback runs;
+            // an empty fishing reply only releases the fishing lock.
             if (netpackage.registerObj == null)
             {
+                if (netpackage.Name == "dizhu" && netpackage.ActionName == "fishPondFishing")
+                {
+                    gachaLock = false;
+                }
                 return;
             }
             if (netpackage.Name == "dizhu")
