@@ -111,7 +111,7 @@ namespace DDZ
                     break;
                 case 199: //本轮比赛已经结束
                     startBtn.gameObject.SetActive(false);
-                    jiesuanInfoBtn.gameObject.SetActive(false);
+                    jiesuanInfoBtn.gameObject.SetActive(true);
                     waitingMessage.gameObject.SetActive(false);
                     break;
                 // Unlisted states change nothing, so the buttons and prompt keep whatever the last
