@@ -124,7 +124,7 @@ namespace DDZ
             MonoSingleton<DDZ.UI.DDZUIMgr>.Instance.OpenWindow<DDZ.UI.DDZArenaReward>();
             // A revive bundle is present only when the server offers one. The finish-gift manager
             // gets the table's win data with that bundle attached before it checks the gift.
-            if (matchOverRes.reviveBundle!=null)
+            if (matchOverRes?.reviveBundle!=null)
             {
                 int rid = MonoSingleton<RoomMgr>.Instance.curRoomId;
                 EventCenter.Instance.SendEvent(40902, $"arena_result_{rid}");
