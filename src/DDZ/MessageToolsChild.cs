@@ -135,12 +135,12 @@ public class PlayModeChallengeMgr : MonoSingleton<PlayModeChallengeMgr>
             GameCommon.ShowTips(playModeChallengeDailyRewardsPackageResult.tips);
             return;
         }
-        // The base refresh is requested before the local flag is cleared. Until that reply
-        // arrives, the UI sees dailyRewards = 0 at once.
+        // The base refresh is requested before the local flag is set. Until that reply
+        // arrives, the UI sees dailyRewards = 1 at once.
         SendBaseReq();
         // Depends on base data already being cached; if no base reply has arrived, this line
         // throws.
-        PlayModeChallengeBasePackageResult.dailyRewards = 0;
+        PlayModeChallengeBasePackageResult.dailyRewards = 1;
         ShowRewards(playModeChallengeDailyRewardsPackageResult.rewards);
         EventCenter.Instance.SendEvent(403503);
     }
