@@ -182,7 +182,7 @@ namespace DDZ
                 // Bombs are computed before the type dispatch so they can be appended after the
                 // ordinary replies. The single, pair and triple branches return early and never
                 // reach that step; they add their own bombs instead.
-                List<int> zhadans = FindZhadan(cardsStat, upcardvalue1, upcards.Count);
+                List<int> zhadans = FindZhadan(cardsStat, upcardvalue1, outedCardType == CARDKEYk ? upcards.Count : 4);
 
                 if (outedCardType == 1)
                 {
@@ -352,6 +352,7 @@ namespace DDZ
                             foreach (var item in cardsDict)
                             {
                                 if (tmpkys.IndexOf(item.Key) == -1
+                                    && (item.Key < tmpkys[i] || item.Key >= tmpkys[i] + feijiCount)
                                     && item.Value.Count >= 2)
                                 {
                                     tmDict.Add(item.Key, item.Value);
@@ -401,9 +402,23 @@ namespace DDZ
 
                     if (outedCardType == 11)
                     {
+                        int upFourValue = 0;
+                        Dictionary<int, int> upSortCount = new Dictionary<int, int>();
+                        foreach (CardInfo info in CardCommon.ConvertServerNumList2CardInfoList(upcards))
+                        {
+                            if (!upSortCount.ContainsKey(info.SortedNum))
+                            {
+                                upSortCount[info.SortedNum] = 0;
+                            }
+                            upSortCount[info.SortedNum] += 1;
+                            if (upSortCount[info.SortedNum] == 4)
+                            {
+                                upFourValue = info.SortedNum;
+                            }
+                        }
                         foreach (int key in sortDic.Keys)
                         {
-                            if (sortDic[key].Count == 4 && key > upCardValue)
+                            if (sortDic[key].Count == 4 && key > upFourValue)
                             {
                                 // tmpTriplePu collects candidate wing sets and tmpTriple collects
                                 // single cards. A trio rank feeds both, as two cards for a wing
@@ -639,7 +654,7 @@ namespace DDZ
 
             GetCardType(upcards, out outepcard_value, out outepcard_keyvalue, outedCardtype);
             // A bomb beats every non-bomb play regardless of rank or size.
-            if (outedCardtype != CARDKEYk && mycardtype == CARDKEYk)
+            if (outedCardtype != CARDKEYk && outedCardtype != CARDKEYA && mycardtype == CARDKEYk)
             {
                 return true;
             }
@@ -2073,7 +2088,7 @@ namespace DDZ
             //单牌
             for (int i = tempList.Count - 1; i >= 0; i--)
             {
-                // Ranks holding a single card are not appended here.
+                // Ranks holding a single card are appended in the else branch.
                 if (cardsDict[tempList[i]].Count != 1)
                 {
                     if (cardsDict[tempList[i]].Count > 3)
@@ -2085,6 +2100,10 @@ namespace DDZ
                         allSandaiDataList.Add(cardsDict[tempList[i]][0]);
                         allSandaiDataList.Add(cardsDict[tempList[i]][1]);
                     }
+                }
+                else
+                {
+                    allSandaiDataList.Add(cardsDict[tempList[i]][0]);
                 }
             }
             return allSandaiDataList;
