@@ -136,6 +136,7 @@ namespace DDZ
 
         public void SetGuajian(WoreItemData woreItemData) {
             if(woreItemData == null) {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 // With no pendant, the image is made transparent rather than disabled.
                 _guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);
             } else {
