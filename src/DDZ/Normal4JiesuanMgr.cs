@@ -43,7 +43,7 @@ public class Normal4JiesuanMgr : MonoSingleton<Normal4JiesuanMgr>
             SendReqHallShare3ToGetBurialShare("newerRedEnvelope");
         } else if (!string.IsNullOrEmpty(gameWin.firstLoseBurialId)) {
             QDebug.Log($"test--->");
-            SendReqHallShare3ToGetBurialShare("firstLose");
+            SendReqHallShare3ToGetBurialShare(gameWin.firstLoseBurialId);
         }
         //金币特效
         if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && gameWinData.showEffects.gold.name != "" && gameWinData.showEffects.gold.name.Length > 0)
