@@ -19,7 +19,7 @@ namespace DDZ
         return new T();
       T obj;
       lock (ObjectPool<T>._sync)
-        obj = ObjectPool<T>._items.Pop();
+        obj = ObjectPool<T>._items.Count > 0 ? ObjectPool<T>._items.Pop() : null;
       if ((object) obj == null)
         obj = new T();
       return obj;
