@@ -501,7 +501,7 @@ namespace DDZ
                             ClearOutCards();
                             playerinfo.SetMyPlayerNormalInfo(true);
                             playerinfo.JudgeJiabeiFunc(PaodekuaiManager.Instance.tableseatDict[PaodekuaiManager.Instance.mySeatId].@double);
-                            renshuObj.gameObject.SetActive(true);
+                            renshuObj.gameObject.SetActive(false);
                             // These markers read the stored seat dictionary for mySeatId rather
                             // than the tseat argument, so the dictionary must already hold this
                             // seat's entry.
