@@ -15,6 +15,7 @@ namespace DDZ
             MaskableGraphic graphic = GetComponent<MaskableGraphic>();
             if (graphic != null)
             {
+                graphic.material = new Material(graphic.material);
                 // Always passes and writes StencilID into the stencil, which ParticleMask children
                 // then test against.
                 graphic.material.SetFloat("_StencilComp", (float)CompareFunction.Always);
