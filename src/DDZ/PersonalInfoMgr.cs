@@ -1308,6 +1308,18 @@ namespace DDZ
             {
                 return GoFastChipManager.Instance.tableInfo.tableId;
             }
+            else if (DDZUIMgr.Instance.GetWindowActive<UITableJD_FansMatch>())
+            {
+                return FansMatchJDManager.Instance.tableInfo.tableId;
+            }
+            else if (DDZUIMgr.Instance.GetWindowActive<UITableJD_FansMatch310>())
+            {
+                return FansMatchJDManager310.Instance.tableInfo.tableId;
+            }
+            else if (DDZUIMgr.Instance.GetWindowActive<UITableDarkCard>())
+            {
+                return DarkCardManager.Instance.tableInfo.tableId;
+            }
             else if(DDZUIMgr.Instance.GetWindowActive<UITableLongWangDou>())
             {
                 return LWDManager.Instance.tableInfo.tableId;
