@@ -51,11 +51,16 @@ namespace DDZ
                     result.TryGetString("mixId", out var mixId);
                     DDZ.UI.RoomMgr.Instance.SetCurRoomInfo(roomId, mixId);
 
-                    // Only these two managers are unregistered here. Handlers that other variants
-                    // added in an earlier playback stay registered and also receive this session's
-                    // messages.
+                    // Every variant's manager is unregistered here, so handlers added in an earlier
+                    // playback do not receive this session's messages.
                     GuideXLManager.Instance.UNRegisterMsg();
                     DLJingdianManager.Instance.UNRegisterMsg();
+                    WuWangZhaManager.Instance.UNRegisterMsg();
+                    GDYManager.Instance.UNRegisterMsg();
+                    DDZSuperGuanEggManager.Instance.UNRegisterMsg();
+                    XLManager.Instance.UNRegisterMsg();
+                    TALVARIOManager.Instance.UNRegisterMsg();
+                    GDYManager_XL.Instance.UNRegisterMsg();
                     
                     if (curModeStr == "bomb_shuangdizhu")
                     {
