@@ -148,9 +148,10 @@ namespace DDZ
                     //回放和练习场不弹窗
                     if(MonoSingleton<ReplayManager>.Instance.isReplay)
                     {
-                        // Returning here in replay leaves the item at the head with nothing
-                        // opened. Since its view never becomes active, the open-to-closed check
-                        // never fires for it.
+                        // In replay the item is dropped from the head with nothing opened, since
+                        // its view never becomes active and the open-to-closed check would never
+                        // fire for it.
+                        showPopWindList.RemoveAt(0);
                         return;
                     }
 
@@ -228,6 +229,7 @@ namespace DDZ
                     //回放和练习场不弹窗
                     if(MonoSingleton<ReplayManager>.Instance.isReplay)
                     {
+                        showPopWindList.RemoveAt(0);
                         return;
                     }
 
@@ -267,6 +269,7 @@ namespace DDZ
                     //回放和练习场不弹窗
                     if(MonoSingleton<ReplayManager>.Instance.isReplay)
                     {
+                        showPopWindList.RemoveAt(0);
                         return;
                     }
 
@@ -658,6 +661,7 @@ namespace DDZ
             }
             
             currentShowPopWind = null;
+            showWindoLastState = false;
         }
 
         /// <summary>
