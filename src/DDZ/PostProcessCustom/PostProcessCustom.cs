@@ -198,6 +198,14 @@ namespace DDZ.PostProcessCustom
                 }
             }
  
+            if (m_Camera != null && m_Camera.targetTexture != null && m_ExclusiveMaterial != null)
+            {
+                var tempRT = m_Camera.targetTexture;
+                m_Camera.targetTexture = null;
+                Graphics.Blit(source, null, m_ExclusiveMaterial, 0);
+                RenderTexture.ReleaseTemporary(tempRT);
+                return;
+            }
             Graphics.Blit(source, destination);
         }
         #endregion
