@@ -122,12 +122,10 @@ namespace DDZ
                         {
                             QDebug.Log("延迟处理的callback出现问题");
                         }
-                        // 扣除当前次数
-                        if (_loopTime > 0) 
+                        if (!_isStart)
                         {
-                            // The loop count drops once per fired callback, not once per pass.
-                            // Three items with loopTimes 3 therefore end after one pass.
-                            _loopTime --;
+                            _listWait2Remove.Clear();
+                            return;
                         }
                         
                         // Indices are collected in ascending order and removed back to front so
@@ -145,6 +143,11 @@ namespace DDZ
                 {
                     if (_isLoop)
                     {
+                        // 扣除当前次数
+                        if (_loopTime > 0)
+                        {
+                            _loopTime--;
+                        }
                         // 无限循环或者有次数循环
                         if (_loopTime > 0 || _loopTime < 0) {
                             for (int i = 0; i < _listCachedItems.Count; i++) {
