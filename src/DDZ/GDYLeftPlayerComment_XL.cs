@@ -425,10 +425,13 @@ namespace DDZ
 
                     if (!islast)
                     {
+                        if (cardIndex == sortCards.Count - 1)
+                        {
                         // This passes whether this client's own hand is empty to the shared
                         // out-card animation.
                         bool isMyCardsAllOut = myCards.Count < 1;  //新增达到的牌已经出完判断
                         MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniGDY_XL(isMyCardsAllOut, (outCardType == 13 || outCardType == 14), new Vector3(-61.5f, -57f, 0), outcardsTran, myoutCardEffTran, outcards, "leftSeat", false, outCardType);
+                        }
                     }
                     else
                     {

@@ -391,13 +391,16 @@ namespace DDZ
                 gdyCardEndComponent.SetGrayShow(islast);
                 if (!islast)
                 {
+                    if (i2 == sortCards.Count - 1)
+                    {
                     // Reports whether the seat has just emptied its hand. The effect call runs
-                    // once per played card group.
+                    // once per play, at its last card group.
                     var isLast = myCards.Count < 1;
                     MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniGDY_XL
                         (isLast, outCardType == 13 || outCardType == 14,
                         new Vector3(61.5f, -57, 0), outcardsTran,
                         myoutCardEffTran, outcards, "rightSeat", false, outCardType, false);
+                    }
                 }
                 else
                 {
