@@ -61,7 +61,9 @@ namespace DDZ
             }
             // The loop only exits once the previous worker has finished, so every static field
             // below still belongs to that earlier request until this point. The extra yield waits
-            // one more frame before those fields are replaced.
+            // one more frame before those fields are replaced. The run is claimed first, so
+            // another Tips call in the same frame keeps waiting.
+            isRunning = true;
             yield return null;
 
             // These statics are the only way the worker thread gets its input. The caller must not

@@ -25,6 +25,8 @@ namespace DDZ
             // worker thread reads the shared static fields.
             while (isRunning || runningTh != null)
                 yield return null;
+            // Claimed right away so another Tips call in the same frame keeps waiting.
+            isRunning = true;
             yield return null;
             // The inputs are copied into statics before the thread starts because THTips takes no
             // arguments.

@@ -25,6 +25,8 @@ namespace DDZ
 			{
 				yield return null;
 			}
+			// Claimed right away so another Tips call in the same frame keeps waiting.
+			isRunning = true;
 			yield return null;
 		
 			TALVARIOCardHelperIE.allcards = allcards;
