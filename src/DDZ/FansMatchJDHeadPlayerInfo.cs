@@ -285,7 +285,7 @@ namespace DDZ
 			}
 			// The badge is shown right away only on reconnect. Otherwise it waits for the honour
 			// animation callback in SetPlayerNormalInfo.
-			_honorImg.gameObject.SetActiveEx(MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
+			_honorImg.gameObject.SetActiveEx(isPokerUnionAnchor && flag && userHonorType != 0 && MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
 		}
 
 		public void SetMyPlayerNormalInfo(bool isReconnect = false)

@@ -332,8 +332,8 @@ namespace DDZ
             var isApply = HallInfo.Instance.isPokerUnionAnchor;
             var canApply = Singleton<VillageOfAnchorMgr>.Instance.CanApplyHonorDesignation();
             var honorType = Singleton<VillageOfAnchorMgr>.Instance.GetUserHonorType(userId);
-            // This only loads the sprite. Whether the image is shown depends solely on reconnect
-            // state; without a reconnect, the animation's completion callback shows it.
+            // This only loads the sprite. The image is shown at once only on reconnect for a
+            // player with an honor; without a reconnect, the animation's completion callback shows it.
             if (isApply && canApply && honorType != (int)VillageHonorType.Null)
             {
                 var url = honorType == (int)VillageHonorType.Detain ? 
@@ -348,8 +348,8 @@ namespace DDZ
                 });
             }
             //重连的时候才显示静态爵位图片，没有动画效果
-            _honorImg.gameObject.SetActiveEx(MonoSingleton<TableLogicCtrl>.Instance
-                                                                         .IsReconnect());
+            _honorImg.gameObject.SetActiveEx(isApply && canApply && honorType != (int)VillageHonorType.Null
+                                             && MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
         }
 
         public void SetMyPlayerNormalInfo(bool isReconnect = false)

@@ -335,7 +335,7 @@ namespace DDZ
             }
             // The badge shows at once only on reconnect. Otherwise the title animation's callback
             // turns it on.
-            _honorImg.gameObject.SetActiveEx(MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
+            _honorImg.gameObject.SetActiveEx(isPokerUnion && CanApplyHonor && designationType != 0 && MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
         }
         public void SetMyPlayerNormalInfo(bool isReconnect = false)
         {

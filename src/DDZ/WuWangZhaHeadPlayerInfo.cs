@@ -327,7 +327,7 @@ namespace DDZ
             }
             // The badge is made visible right away only on reconnect; otherwise the honor
             // animation callback in SetPlayerNormalInfo reveals it.
-            GameObjectEx.SetActiveEx(this._honorImg.gameObject, MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
+            GameObjectEx.SetActiveEx(this._honorImg.gameObject, _isAnchor && _canApply && _honorType != 0 && MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
         }
         public void SetMyPlayerNormalInfo(bool isReconnect=false)
         {
