@@ -96,7 +96,7 @@ namespace DDZ
             // The gold-effect popup is queued ahead of the result window, but only when the effect
             // has a non-empty name.
             if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null &&
-                gameWinData.showEffects.gold.name != "" && gameWinData.showEffects.gold.name.Length > 0)
+                !string.IsNullOrEmpty(gameWinData.showEffects.gold.name) && gameWinData.showEffects.gold.name.Length > 0)
             {
                 // 经典场斗地主加金币特效
                 showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);

@@ -53,7 +53,7 @@ namespace DDZ
             }
 
             // The gold effect popup is queued ahead of the normal result, so it shows first.
-            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && gameWinData.showEffects.gold.name != "" && gameWinData.showEffects.gold.name.Length > 0) //弹框确认包含金银豆跑马灯
+            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && !string.IsNullOrEmpty(gameWinData.showEffects.gold.name) && gameWinData.showEffects.gold.name.Length > 0) //弹框确认包含金银豆跑马灯
             {
                 showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);
             }

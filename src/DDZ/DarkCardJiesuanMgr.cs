@@ -56,7 +56,7 @@ namespace DDZ
             // The gold effect pop-up is queued only when it has a non-empty name, and it always
             // comes before the normal result window.
             if (gameOverInfo.showEffects != null && gameOverInfo.showEffects.gold != null &&
-                gameOverInfo.showEffects.gold.name != "" &&
+                !string.IsNullOrEmpty(gameOverInfo.showEffects.gold.name) &&
                 (gameOverInfo.showEffects.gold.name != null && gameOverInfo.showEffects.gold.name.Length > 0))
             {
                 showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);

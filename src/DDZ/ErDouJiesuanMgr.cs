@@ -67,7 +67,7 @@ namespace DDZ
             }
 
             if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null &&
-                gameWinData.showEffects.gold.name != "" &&
+                !string.IsNullOrEmpty(gameWinData.showEffects.gold.name) &&
                 gameWinData.showEffects.gold.name.Length > 0)
             {
                 showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);

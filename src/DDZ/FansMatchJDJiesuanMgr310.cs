@@ -53,7 +53,7 @@ namespace DDZ
 
             //弹出效果
             if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null &&
-                gameWinData.showEffects.gold.name != "" && gameWinData.showEffects.gold.name.Length > 0)
+                !string.IsNullOrEmpty(gameWinData.showEffects.gold.name) && gameWinData.showEffects.gold.name.Length > 0)
             {
                 showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);
             }

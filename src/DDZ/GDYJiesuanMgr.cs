@@ -98,7 +98,7 @@ namespace DDZ
 
             // The gold effect pop-up is queued ahead of the normal result whenever an effect name
             // is present.
-            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && gameWinData.showEffects.gold.name != "" && gameWinData.showEffects.gold.name.Length > 0)
+            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && !string.IsNullOrEmpty(gameWinData.showEffects.gold.name) && gameWinData.showEffects.gold.name.Length > 0)
             {
                 showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);
             }

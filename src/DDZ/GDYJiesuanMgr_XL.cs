@@ -93,7 +93,7 @@ namespace DDZ
             }
 
             //结算界面需要加入效果界面
-            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && gameWinData.showEffects.gold.name != "" && gameWinData.showEffects.gold.name.Length > 0)
+            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && !string.IsNullOrEmpty(gameWinData.showEffects.gold.name) && gameWinData.showEffects.gold.name.Length > 0)
             {
                 // The gold effect popup is queued ahead of the normal result so it is shown first.
                 showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);

@@ -89,7 +89,7 @@ namespace DDZ
 
             // The gold effect is queued only when it has a non-empty name, and it goes ahead of
             // the result view so it plays first.
-            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && gameWinData.showEffects.gold.name != ""
+            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && !string.IsNullOrEmpty(gameWinData.showEffects.gold.name)
             && gameWinData.showEffects.gold.name.Length > 0)
             {
                 //金币动效底下可以带弹窗

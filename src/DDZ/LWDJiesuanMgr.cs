@@ -54,7 +54,7 @@ namespace DDZ
 			}
 
 			// The gold bonus popup is queued only when the effect carries a non-empty name.
-			if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && gameWinData.showEffects.gold.name != "" && gameWinData.showEffects.gold.name.Length > 0)
+			if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && !string.IsNullOrEmpty(gameWinData.showEffects.gold.name) && gameWinData.showEffects.gold.name.Length > 0)
 			{
 				showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);
 			}

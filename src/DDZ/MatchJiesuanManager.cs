@@ -209,7 +209,7 @@ namespace DDZ
             }
             
             // 判断比赛获胜翻倍
-            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && gameWinData.showEffects.gold.name != "" && gameWinData.showEffects.gold.name.Length > 0)
+            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && !string.IsNullOrEmpty(gameWinData.showEffects.gold.name) && gameWinData.showEffects.gold.name.Length > 0)
             {
                 showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);
             }

@@ -46,7 +46,7 @@ public class Normal4JiesuanMgr : MonoSingleton<Normal4JiesuanMgr>
             SendReqHallShare3ToGetBurialShare(gameWin.firstLoseBurialId);
         }
         //金币特效
-        if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && gameWinData.showEffects.gold.name != "" && gameWinData.showEffects.gold.name.Length > 0)
+        if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && !string.IsNullOrEmpty(gameWinData.showEffects.gold.name) && gameWinData.showEffects.gold.name.Length > 0)
         {
             // The gold effect is queued before the normal result, so it shows first.
             showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);

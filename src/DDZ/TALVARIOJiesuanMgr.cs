@@ -78,7 +78,7 @@ namespace DDZ
             }
             // The gold effect popup is queued first, so it shows before the normal settlement
             // popup.
-            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && gameWinData.showEffects.gold.name != "" && gameWinData.showEffects.gold.name.Length > 0)
+            if (gameWinData.showEffects != null && gameWinData.showEffects.gold != null && !string.IsNullOrEmpty(gameWinData.showEffects.gold.name) && gameWinData.showEffects.gold.name.Length > 0)
             {
                 showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);
             }

@@ -61,7 +61,7 @@ namespace DDZ
             // then the normal result, which is always last.
             if (gameWinData.showEffects != null
                 && gameWinData.showEffects.gold != null
-                && gameWinData.showEffects.gold.name != ""
+                && !string.IsNullOrEmpty(gameWinData.showEffects.gold.name)
                 && gameWinData.showEffects.gold.name.Length > 0)
             {
                 showList.Enqueue(JiesuanPopType.EFFECT_GOLD_POP);
