@@ -22,6 +22,8 @@ namespace Game.Tests
             Assert.Equal(9, key);
             Assert.True(DDZJDCardHelper.CanSend(trio9, trio8, 4, 4));
             Assert.False(DDZJDCardHelper.CanSend(trio8, trio9, 4, 4));
+            // A bomb does not beat the joker pair.
+            Assert.False(DDZJDCardHelper.CanSend(Bomb7, Cards(52, 53), DDZJDCardHelper.GetCardType(Bomb7, out _, out _), DDZJDCardHelper.GetCardType(Cards(52, 53), out _, out _)));
             Step(DDZJDCardHelperIE.Tips(Cards(C(3), C(9), C(9, 1), C(9, 2), C(11), C(13)), trio8, 4));
             Assert.Equal(Sorted(trio9), Sorted(DDZJDCardHelperIE.allTips.Single()));
         }
@@ -35,6 +37,8 @@ namespace Game.Tests
             Assert.Equal(6, key);
             Assert.True(Normal4CardHelper.CanSend(run6, run5, 6, 6));
             Assert.False(Normal4CardHelper.CanSend(run5, run6, 6, 6));
+            // A bomb does not beat the four jokers.
+            Assert.False(Normal4CardHelper.CanSend(Bomb7, Cards(52, 52, 53, 53), Normal4CardHelper.GetCardType(Bomb7, out _, out _), Normal4CardHelper.GetCardType(Cards(52, 52, 53, 53), out _, out _)));
             Step(DDZNormal4CardHelperIE.Tips(Cards(C(3), C(6), C(7), C(8), C(9), C(10), C(13)), run5, 6));
             Assert.Equal(Sorted(run6), Sorted(DDZNormal4CardHelperIE.allTips.Single()));
         }

@@ -56,6 +56,8 @@ namespace Game.Tests
             Assert.Equal(9, key);
             Assert.True(DDZBoomGoCardHelper.CanSend(bomb9, Bomb7, 13, 13));
             Assert.False(DDZBoomGoCardHelper.CanSend(Cards(C(6), C(6, 1), C(6, 2), C(6, 3)), Bomb7, 13, 13));
+            // Two decks: five of a rank is a bomb too.
+            Assert.Equal(13, DDZBoomGoCardHelper.GetCardType(Cards(C(9), C(9, 1), C(9, 2), C(9, 3), C(9)), out _, out _));
             Step(DDZJDCardHelperIE.Tips(Cards(C(3), C(9), C(9, 1), C(9, 2), C(9, 3), C(11), 52, 53), Bomb7, 13, true));
             Assert.Equal(new[] { Sorted(bomb9), Cards(52, 53) }, DDZJDCardHelperIE.allTips.Select(Sorted));
         }
