@@ -48,6 +48,10 @@ namespace DDZ
         public List<DecorationRedInfo> decorationRedInfo { get; protected set; }     // 装饰--有则代表有可领取的，无则代表无可领取的
         public DecorationRedInfo GetDecorationRedInfo(DecorationType type)
         {
+            if (decorationRedInfo == null)
+            {
+                return null;
+            }
             foreach (var item in decorationRedInfo)
             {
                 if (item.tabId == (int)type)
@@ -337,8 +341,8 @@ namespace DDZ
                            break;
                         case "decoration": //装饰
                             // decorationRedInfo is replaced with the server list as sent. If info
-                            // is null, the foreach below throws, and GetDecorationRedInfo throws
-                            // too until a non-null list comes in.
+                            // is null, the foreach below throws, and GetDecorationRedInfo returns
+                            // null until a non-null list comes in.
                             decorationRedInfo = queryRedPointStateResult.states[p].info;
                             // Reset before summing so the total comes from this reply alone.
                             // Example: two tabs with 3 and 1 kindIds give decorationCount 4.
