@@ -113,6 +113,11 @@ namespace DDZ
                 else
                 {
                     GameCommon.ColorDebug("fenrovia say download error:" + webRequest.error);
+                    webRequest.Dispose();
+                    if (System.IO.File.Exists(localUrl))
+                    {
+                        System.IO.File.Delete(localUrl);
+                    }
                 }
             }
 
