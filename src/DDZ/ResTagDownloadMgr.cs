@@ -400,7 +400,6 @@ namespace DDZ
                 {
                     downLoader.PauseDownload();
                 }
-                ChangeTaskMode(false);
             }
             
             public void AutoResume()
