@@ -90,7 +90,8 @@ namespace DDZ
             }
             path = prefixPath + path;
             // Falls back to the plain path when the package has no variant asset.
-            if (currentPackage.GetAssetInfo(path) == null)
+            var info = currentPackage.GetAssetInfo(path);
+            if (info == null || !string.IsNullOrEmpty(info.Error))
             {
                 path = prefixPath + oldPath;
             }
