@@ -16,7 +16,7 @@ namespace DDZ {
 
 		/// <summary>
 		/// Maps action keys such as "IdleA" to clip names from the first animator's controller. A
-		/// second clip matching the same key makes Add throw.
+		/// later clip matching the same key replaces the earlier one.
 		/// </summary>
 		private Dictionary<string, string> actionToMotion = new Dictionary<string, string>();
 
@@ -87,29 +87,29 @@ namespace DDZ {
 						// "idle", and "win_01" and "win01" before "win", or they would map to the
 						// shorter key.
 						if(clipName.Contains("idlea"))
-							actionToMotion.Add("IdleA", ragatorControllerClip.name);
+							actionToMotion["IdleA"] = ragatorControllerClip.name;
 						else if(clipName.Contains("idleb"))
-							actionToMotion.Add("IdleB", ragatorControllerClip.name);
+							actionToMotion["IdleB"] = ragatorControllerClip.name;
 						else if(clipName.Contains("idlec"))
-							actionToMotion.Add("IdleC", ragatorControllerClip.name);
+							actionToMotion["IdleC"] = ragatorControllerClip.name;
 						else if(clipName.Contains("idle"))
-							actionToMotion.Add("Idle", ragatorControllerClip.name);
+							actionToMotion["Idle"] = ragatorControllerClip.name;
 						else if(clipName.Contains("attack"))
-							actionToMotion.Add("Attack", ragatorControllerClip.name);
+							actionToMotion["Attack"] = ragatorControllerClip.name;
 						else if(clipName.Contains("dizzy"))
-							actionToMotion.Add("Dizzy", ragatorControllerClip.name);
+							actionToMotion["Dizzy"] = ragatorControllerClip.name;
 						else if(clipName.Contains("win_01"))
-							actionToMotion.Add("Win_01", ragatorControllerClip.name);
+							actionToMotion["Win_01"] = ragatorControllerClip.name;
 						else if(clipName.Contains("win01"))
-							actionToMotion.Add("Win_01", ragatorControllerClip.name);
+							actionToMotion["Win_01"] = ragatorControllerClip.name;
 						else if(clipName.Contains("win"))
-							actionToMotion.Add("Win", ragatorControllerClip.name);
+							actionToMotion["Win"] = ragatorControllerClip.name;
 						else if(clipName.Contains("lose"))
-							actionToMotion.Add("Lose", ragatorControllerClip.name);
+							actionToMotion["Lose"] = ragatorControllerClip.name;
 						else if(clipName.Contains("show"))
-							actionToMotion.Add("Show", ragatorControllerClip.name);
+							actionToMotion["Show"] = ragatorControllerClip.name;
 						else if(clipName.Contains("walk"))
-							actionToMotion.Add("Walk", ragatorControllerClip.name);
+							actionToMotion["Walk"] = ragatorControllerClip.name;
 					}
 				}
 			}
