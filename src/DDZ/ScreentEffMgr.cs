@@ -5,11 +5,12 @@ namespace DDZ
     public class ScreentEffMgr : MonoBehaviour
     {
         /// <summary>
-        /// Logs on every rendered frame and does not write destTexture.
+        /// Logs on every rendered frame and copies sourceTexture into destTexture.
         /// </summary>
         void OnRenderImage(RenderTexture sourceTexture, RenderTexture destTexture)
         {
             QDebug.LogError("OnRenderImage");
+            Graphics.Blit(sourceTexture, destTexture);
         }
     }
 }
