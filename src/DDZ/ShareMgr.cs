@@ -36,6 +36,7 @@ namespace DDZ
       public GetBurialSharePackage EndGameHeartResultConf;
       public GetBurialSharePackage ArenaShareResultConf;
       public GetBurialSharePackage FootballShareResultConf;
+      private List<string> _footballTexList;
 
       /// <summary>
       /// Config of the share now in progress; ShareHandle reads it to decide whether to claim a
@@ -89,9 +90,8 @@ namespace DDZ
             else
             {
                 _CurResultConf = _FTResultConf;
-                // Cached path shares with this fixed caption. The first-fetch path goes through
-                // ShareFTResult, which uses a different title.
-                ShareHappyFishFTResult("小丑鱼合成草莓鱼？快来和我一起玩！", _FTResultConf, _curScene);
+                // Cached path goes through ShareFTResult, the same as the first-fetch path.
+                ShareFTResult(_FTResultConf, _curScene);
             }
         }
 
@@ -186,9 +186,8 @@ namespace DDZ
                 return;
             }
             _curScene = scene;
-            // The reply handler has no "WorldCupShare" branch. The first call only fetches and
-            // stores nothing, so FootballShareResultConf stays null and this path never reaches a
-            // share.
+            _footballTexList = texList;
+            // The first call fetches the config and the share goes out from the reply handler.
             if (FootballShareResultConf == null)
             {
                 GlobalFunc.Instance.SendReqHallShare3ToGetBurialShare("WorldCupShare");
@@ -250,6 +249,12 @@ namespace DDZ
                     ArenaShareResultConf = getBurialShareResult;
                     _CurResultConf = getBurialShareResult;
                     ShareArenaResult(ArenaShareResultConf, _curScene);
+                }
+                else if (burialId == "WorldCupShare")
+                {
+                    FootballShareResultConf = getBurialShareResult;
+                    _CurResultConf = getBurialShareResult;
+                    ShareFootballResult(FootballShareResultConf, _curScene, _footballTexList);
                 }
             }
             else if (netpackage.ActionName == "get_share_reward")
