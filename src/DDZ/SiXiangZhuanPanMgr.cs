@@ -125,7 +125,11 @@ namespace DDZ
                     }
                     else if(drawResult.method == sendTypeStop)   //抽奖上限
                     {
-                        // Throws if no successful draw has set DrawData yet.
+                        // Falls back to this reply when no successful draw has set DrawData yet.
+                        if (DrawData == null)
+                        {
+                            DrawData = drawResult;
+                        }
                         DrawData.method = drawResult.method;
                         DrawData.reward = drawResult.reward;
                         EventCenter.Instance.SendEvent((int)EventID.EVENT_SISIANG_ZHUANPAN_RESET_DRAWNUM);
