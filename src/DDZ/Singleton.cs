@@ -27,7 +27,7 @@ namespace DDZ
                         // AddComponent runs Awake immediately, so Init and RegisterMsg have
                         // already run when this returns.
                         mInstance = gameObject.AddComponent<T>();
-                        if (BootRoot is null)
+                        if (BootRoot == null)
                         {
                             var go = GameObject.Find("Boot");
                             if (go is null)

@@ -92,10 +92,13 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Drops every object and queued call: a clean engine for the next start.</summary>
+        /// <summary>Drops every object and queued call: a clean engine for the next start. What the teardown itself
+        /// creates (a singleton asked for by an OnDisable) is destroyed as well.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) go.DestroyNow();
+            for (int pass = 0; pass < 3 && objects.Count > 0; pass++)
+                foreach (GameObject go in objects.ToArray())
+                    if (go.transform.parent == null || go.transform.parent.gameObject.destroyed) go.DestroyNow();
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             lock (nextFrameLock) nextFrame.Clear();
             Resources.Clear();
