@@ -221,7 +221,7 @@ namespace DDZ{
 			paymethodCount = productCount;
 			// The count, game id and app info are stored in fields first, so later steps can read
 			// which product was last sent to payment.
-			LORSANEXManager.Instance.Pay(paymethodProductId, paymethodProductPrice, paymethodProductName, paymethodCount, paymethodGameId, orderID, "", appInfo, SKProductType.XYNormal);
+			LORSANEXManager.Instance.Pay(paymethodProductId, paymethodProductPrice, paymethodProductName, paymethodCount, paymethodGameId, orderID, "", appInfo, skProductType);
         }
         
 		//-----------请求商城配置--------------
