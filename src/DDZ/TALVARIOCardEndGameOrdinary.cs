@@ -284,6 +284,7 @@ namespace DDZ
                 else {
                     _imgNormalColorS.gameObject.SetActiveEx(false);
                     _imgNormalColorL.gameObject.SetActiveEx(false);
+                    _panel.localScale = Vector3.one;
                 }
 
                 // Point badges are cleared first so a reused view does not keep a previous card's
