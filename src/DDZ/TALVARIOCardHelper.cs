@@ -202,13 +202,13 @@ namespace DDZ
                 int bombcardvalue = 0;//最小炸弹value
                 // The type check compares against CARDKEYk, which is 13. In GetCardType the value
                 // 13 marks any bomb, so the minimum bomb rank is only taken from the previous play
-                // when that play was itself a bomb. Otherwise any bomb of equal size qualifies.
+                // when that play was itself a bomb. Otherwise any bomb qualifies.
                 if (outedCardType == CARDKEYk)//上一手牌是炸弹，可以计算最小炸弹value
                     bombcardvalue = upcardvalue;
                 // Bombs are computed before the type dispatch. The single, pair and triple
                 // branches return early, so these bombs are appended only for the other types. The
                 // Find*BySort helpers add their own bombs.
-                List<int> zhadanList = FindZhadan(cardsStat, bombcardvalue, upcards.Count);
+                List<int> zhadanList = FindZhadan(cardsStat, bombcardvalue, outedCardType == CARDKEYk ? upcards.Count : 4);
 
                 if (outedCardType == 1)
                 {
@@ -385,10 +385,8 @@ namespace DDZ
                                 foreach (KeyValuePair<int, List<int>> cval in cardsDict)
                                 {
                                     // Pair kickers exclude every rank that starts some found
-                                    // plane. Ranks inside the current plane that are not a start
-                                    // are only rejected later, by the Count >= 2 check, if they
-                                    // lack cards.
-                                    if (feijilist.IndexOf(cval.Key) == -1)
+                                    // plane and every rank inside the current plane.
+                                    if (feijilist.IndexOf(cval.Key) == -1 && (cval.Key < feijilist[i] || cval.Key >= feijilist[i] + feijicount))
                                     {
                                         if (cval.Value.Count >= 2)
                                         {
@@ -809,7 +807,7 @@ namespace DDZ
                         }
                     }
                 }
-                else if (outedCardtype == CARDKEY10)//飞机带对子 需要牌数相等
+                else if (outedCardtype == CARDKEY9 || outedCardtype == CARDKEY10)//飞机带单、飞机带对子 需要牌数相等
                 {
                     if (outedCardtype == mycardtype && cardvalue > upcardvalue)
                     {
@@ -1166,7 +1164,7 @@ namespace DDZ
         private static List<List<int>> FindDanBySort(Dictionary<int, List<int>> cardsDict, Dictionary<int, int> cardsStat, List<int> cardkeys, int cardvalue)
         {
             List<List<int>> tips = new List<List<int>>();
-            bool hasTianZun = HasTianZun(cardkeys);
+            bool hasTianZun = HasTianZun(cardsDict.Values.SelectMany(v => v).ToList());
 
             List<int> buyaozi = new List<int>();
             List<int> cardDaizi = new List<int>();
@@ -1342,7 +1340,7 @@ namespace DDZ
         private static List<List<int>> FindDuiziBySort(Dictionary<int, List<int>> cardsDict, Dictionary<int, int> cardsStat, List<int> cardkeys, int cardvalue)
         {
             List<List<int>> tips = new List<List<int>>();
-            bool hasTianZun = HasTianZun(cardkeys);
+            bool hasTianZun = HasTianZun(cardsDict.Values.SelectMany(v => v).ToList());
             List<int> buyaozi = new List<int>();
             List<int> cardDaizi = new List<int>();
             for (int i = 0; i < cardkeys.Count; i++)
@@ -1480,7 +1478,7 @@ namespace DDZ
         private static List<List<int>> FindSanzhangBySort(Dictionary<int, List<int>> cardsDict, Dictionary<int, int> cardsStat, List<int> cardkeys, int cardvalue)
         {
             List<List<int>> tips = new List<List<int>>();
-            bool hasTianZun = HasTianZun(cardkeys);
+            bool hasTianZun = HasTianZun(cardsDict.Values.SelectMany(v => v).ToList());
             List<int> buyaozi = new List<int>();
             List<int> cardDaizi = new List<int>();
             List<int> cardDaiziTipsSort = new List<int>();
@@ -1725,15 +1723,14 @@ namespace DDZ
             }
             for (int i = 0; i < cardkeys.Count; i++)
             {
-                // The two is never a plane start. For a longer run the end check still admits it
-                // unless the span fails.
+                // The two is never a plane start, and a run may not pass A.
                 if (cardkeys[i] != CARDKEYE)
                 {
                     if (cardkeys[i] > cardvalue)
                     {
                         if ((i + count - 1) < cardkeys.Count)
                         {
-                            if (cardkeys[i + count - 1] == cardkeys[i] + count - 1)
+                            if (cardkeys[i + count - 1] == cardkeys[i] + count - 1 && (cardkeys[i] + count - 1) <= (int)CARDKEYA)
                             {
                                 bool notok = false;
                                 for (int j = i; j < i + count; j++)
@@ -2750,10 +2747,10 @@ namespace DDZ
                 }
                 else if (dict[daipaiList[c]].Count > 3)
                 {
-                    selectList.Add(dict[daipaiList[c]][0]);
-                    selectList.Add(dict[daipaiList[c]][1]);
-                    selectList.Add(dict[daipaiList[c]][2]);
-                    selectList.Add(dict[daipaiList[c]][3]);
+                    for (int i = 0; i < dict[daipaiList[c]].Count; i++)
+                    {
+                        selectList.Add(dict[daipaiList[c]][i]);
+                    }
                 }
                 else if (dict[daipaiList[c]].Count == 2)
                 {
