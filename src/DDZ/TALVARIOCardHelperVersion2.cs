@@ -1716,10 +1716,9 @@ namespace DDZ
                             tipAdd.Add(cardsDict[key][0]);
                             tipAdd.Add(cardsDict[key][1]);
                             tipAdd.Add(cardsDict[key][2]);
-                            // The same small joker id is added twice, so this tip holds one card
-                            // int twice.
+                            // The small and big jokers together become the kicker pair.
                             tipAdd.Add(TALVARIOCardHelperVersion2.CARDKEYXW);
-                            tipAdd.Add(TALVARIOCardHelperVersion2.CARDKEYXW);
+                            tipAdd.Add(TALVARIOCardHelperVersion2.CARDKEYDW);
                             tips.Add(tipAdd);
                         }
                     }
