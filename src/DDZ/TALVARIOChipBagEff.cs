@@ -105,7 +105,8 @@ namespace DDZ
         public void StopAll()
         {
             // Nothing to clear while idle, so repeated StopAll calls are cheap.
-            if (_status == BOMB_INIT)
+            if (_status == BOMB_INIT && (_chipBagGameObject == null || !_chipBagGameObject.activeSelf)
+                && _bombNum == 0 && string.IsNullOrEmpty(_totalChipText.text))
                 return;
             if (_chipBagGameObject != null)
             {
