@@ -213,6 +213,7 @@ namespace DDZ
             _userAvatarInfo.localScale = Vector3.zero;
             _scoreRoot.transform.localScale = Vector3.zero;
             _scoreTxt.text = "0";
+            curScore = 0;
             
             ClearPlayerJiaBeiInfo();
             ClearPlayerBaseInfo();
