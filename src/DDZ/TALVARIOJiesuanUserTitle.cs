@@ -724,7 +724,7 @@ namespace DDZ {
                             this.HuiZhangReduceAni(baseNum);
                             baseNum--;
                             reduceNum--;
-                            if (baseNum == 0) {
+                            if (baseNum == 0 || lastMedals == 1) {
                                 this.StartCoroutine(this.ReduceLess7(lastTotalMedals, lastMedals, nowTotalMedals, nowMedals));
                             }
                         }, 0.2f, reduceNum);
