@@ -352,7 +352,7 @@ namespace DDZ
         {
             // A tie number other than 1, 2 or 3 still shows the skeleton, but without setting a
             // new animation.
-            ske.GetComponent<RectTransform>().anchoredPosition = GetLastOutCardPosition();
+            ske.GetComponent<RectTransform>().position = GetLastOutCardPosition();
             ske.gameObject.SetActiveEx(true);
             if (tieNum == 1)
             {
@@ -381,7 +381,7 @@ namespace DDZ
         {
             for (var i = 0; i < outcardsTran.childCount; i++)
             {
-                outcardsTran.GetChild(outcardsTran.childCount - 1).GetComponent<UI.TALVARIOCardEndComponent>().ShowTie(true);
+                outcardsTran.GetChild(i).GetComponent<UI.TALVARIOCardEndComponent>().ShowTie(true);
             }
         }
 
