@@ -713,7 +713,7 @@ namespace DDZ
                 toParent = _dicFlyParent[toSeatPosition];
             }
             MonoSingleton<TableManager>.Instance.TableGoldFly(_fxFlyPrefab,
-                fromParent, toParent, changeChip, MonoSingleton<GDYManager_XL>.Instance.tableInfo.config.winCoinLimit);
+                fromParent, toParent, changeChip, MonoSingleton<TALVARIOManager>.Instance.tableInfo.config.winCoinLimit);
         }
 
         /// <summary>
