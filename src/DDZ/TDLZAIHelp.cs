@@ -87,8 +87,8 @@ namespace DDZ
             int cardTopNum = CardCommon.ConvertServerNumList2CardInfoList(topCards)[0].SortedNum, companyNumber = 2;
             List<List<int>> tempTips = new List<List<int>>();
             List<int> tempCompany = new List<int>();
-            bool isTestJoker = true;
-            bool isTestJoker54 = true;
+            bool isTestJoker = false;
+            bool isTestJoker54 = false;
             foreach (int nums in tempExceptWild.Keys)
             {
                 //先看自己手牌有没有炸弹
