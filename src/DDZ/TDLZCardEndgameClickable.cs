@@ -119,6 +119,7 @@ namespace DDZ
             // starts greyed. The handlers are registered and unregistered in matching pairs.
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
+            SetGray();
             EventCenter.Instance.Register(4204, OnClickPassBtn);
             EventCenter.Instance.Register(4205, OnCantAffordBtnShowChange);
         }
