@@ -218,10 +218,10 @@ namespace DDZ
         /// </summary>
         public IEnumerator XunZhangeChange()
         {
-            // The banner delay is skipped on a loss, and on a win with no streak bonus but at
-            // least one chuntian. Otherwise the medal change waits for the streak banner to
+            // The banner delay is skipped on a loss, and on a win with no streak bonus and
+            // chuntian at most 1. Otherwise the medal change waits for the streak banner to
             // finish.
-            if ((!MonoSingleton<TiandilaiziManager>.Instance.gameWinData.userTitleInfo.winStreakExtraMedals && MonoSingleton<TiandilaiziManager>.Instance.gameWinData.stat.chuntian >= 1) || !MonoSingleton<TDLZJiesuanMgr>.Instance.isWin)
+            if ((!MonoSingleton<TiandilaiziManager>.Instance.gameWinData.userTitleInfo.winStreakExtraMedals && MonoSingleton<TiandilaiziManager>.Instance.gameWinData.stat.chuntian <= 1) || !MonoSingleton<TDLZJiesuanMgr>.Instance.isWin)
             {
                 XunZhangShow();
             }
@@ -235,8 +235,11 @@ namespace DDZ
             }
         }
 
+        private int titleNameNumBeforeChange;
+
         private void XunZhangShow()
         {
+            titleNameNumBeforeChange = UserData.Instance.userTitleInfo.titleNameNum;
             XunZhangChangeShow();
             StartCoroutine(AfterXunZhangShow());
         }
@@ -246,10 +249,9 @@ namespace DDZ
             float waitTime = 0.5f;
             if (!toEnd)
             {
-                // The server title is 1-based and titleNameNum is 0-based, hence the -1. UserData
-                // is already updated by XunZhangChangeShow at this point, so this compares the new
-                // title with itself.
-                if (UserData.Instance.userTitleInfo.titleNameNum == MonoSingleton<TiandilaiziManager>.Instance.gameWinData.userTitleInfo.title - 1)
+                // The server title is 1-based and titleNameNum is 0-based, hence the -1. The title
+                // index saved before XunZhangChangeShow is compared with the new title.
+                if (titleNameNumBeforeChange == MonoSingleton<TiandilaiziManager>.Instance.gameWinData.userTitleInfo.title - 1)
                 {
                     // 1.5 s when the title index matches and 3.5 s otherwise, leaving time for the
                     // promotion or demotion effect.
@@ -842,7 +844,7 @@ namespace DDZ
                     if (lastMedals != 0)
                     {
                         // For example, lastMedals 3 gives reduceNum 3. Slots 2, 1 and 0 are
-                        // emptied, and ReduceLess7 starts on the tick where baseNum reaches 0.
+                        // emptied, and ReduceLess7 starts on the tick that empties slot 0.
                         int reduceNum = lastMedals;
                         int baseNum = lastMedals - 1;
                         EventCenter.Instance.RemoveTimerEvent(5203);
@@ -851,7 +853,7 @@ namespace DDZ
                             HuiZhangReduceAni(baseNum);
                             baseNum -= 1;
                             reduceNum -= 1;
-                            if (baseNum == 0)
+                            if (reduceNum == 0)
                             {
                                 StartCoroutine(ReduceLess7(lastTotalMedals, lastMedals, nowTotalMedals, nowMedals));
                             }
