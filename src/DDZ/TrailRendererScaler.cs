@@ -13,12 +13,17 @@ namespace DDZ
         void Start()
         {
             trailRenderer = GetComponent<TrailRenderer>();
-            // The scale is taken once at Start, so later changes are measured against it.
+            // The scale is taken at Start (or on the first non-zero frame), so later changes are measured against it.
             initialScale = this.transform.lossyScale;
         }
 
         void LateUpdate()
         {
+            if (initialScale.magnitude == 0f)
+            {
+                initialScale = this.transform.lossyScale;
+                return;
+            }
             // 获取父物体的当前缩放
             float currentParentScale = this.transform.lossyScale.magnitude / initialScale.magnitude;
             // 计算新的轨迹宽度
