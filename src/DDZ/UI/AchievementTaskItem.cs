@@ -131,12 +131,12 @@ namespace DDZ.UI
             btnGoing.gameObject.SetActive(taskInfo.state == 0 && taskCfg.taskJump == "nojump");
             
             // 如果已领取，显示领取时间
+            // img_received is shown only in state 2 and hidden otherwise, so a reused row that
+            // leaves state 2 stops showing it.
+            var transRec = UITools.GetChild("img_received", transform).gameObject;
+            transRec.SetActive(taskInfo.state == 2);
             if (taskInfo.state == 2)
             {
-                // img_received is only ever switched on here, never off, so a reused row that
-                // leaves state 2 keeps showing it.
-                var transRec = UITools.GetChild("img_received", transform).gameObject;
-                transRec.SetActive(true);
                 var textTime = transRec.transform.Find("text_comp_time").GetComponent<Text>();
                 var timeZone = TimeZone.CurrentTimeZone;
                 DateTime zeroTimestamp = new DateTime(1970, 1, 1);
