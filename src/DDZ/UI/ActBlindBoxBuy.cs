@@ -67,6 +67,7 @@ namespace DDZ.UI
         /// success response, a non-zero pay result or an HTTP failure.
         /// </summary>
         private bool isCharging = false;
+        private List<Action> rewardCountRefreshers = new List<Action>();
         #region 自定义类
         public override void initView()
         {
@@ -362,9 +363,11 @@ namespace DDZ.UI
             Component text_count = uiRTComponent.CurrentObject() as Text;
             Component text_desc = uiRTComponent.CurrentObject() as Text;
             GameObject sp = uiRTComponent.CurrentObject() as GameObject;
-            // Uses the count at creation time, so these labels do not change when the count
-            // changes later.
+            // Uses the count at creation time; the stored refresher updates these labels when the
+            // count changes later.
             text_count.GetComponent<Text>().text = GameCommon.ConvertLongNum2DisplayStrNew(item.count * curBuyCount);
+            Text countText = text_count.GetComponent<Text>();
+            rewardCountRefreshers.Add(() => countText.text = GameCommon.ConvertLongNum2DisplayStrNew(item.count * curBuyCount));
             sp.SetActiveEx(item.itemId == "item:18154" || item.itemId == "item:18155");
             GameCommon.LoadImageByItemId(icon.GetComponent<Image>(), "item", item.itemId, "imagePath");
             GameCommon.SetTextByItemId(text_desc.GetComponent<Text>(), "item", new[] { item.itemId, "name" });
@@ -417,6 +420,7 @@ namespace DDZ.UI
             m_img_add_gray_GameObject.SetActiveEx(curBuyCount >= maxBuyCount);
             m_img_reduce_gray_GameObject.SetActiveEx(curBuyCount <= minBuyCount);
             m_text_progress_Text.text = string.Format("数量:<color=#db6200>{0}</color>", curBuyCount);
+            foreach (Action refresh in rewardCountRefreshers) { refresh(); }
             // The layouts are rebuilt right away so each price group resizes to its new text in
             // the same frame.
             LayoutRebuilder.ForceRebuildLayoutImmediate(m_ori_price_GameObject.GetComponent<RectTransform>());
