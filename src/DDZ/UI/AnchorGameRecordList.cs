@@ -65,7 +65,10 @@ namespace DDZ.UI
 
         public void RefreshData()
         {
-            scroller.RefreshActiveCellViews();
+            if (scroller.Delegate == null) return;
+            var pos = scroller.ScrollPosition;
+            scroller.ReloadData();
+            scroller.ScrollPosition = pos;
         }
 
         public void SaveScrollPosition()
