@@ -259,9 +259,12 @@ namespace DDZ.UI
             {
                 filterScroll.gameObject.SetActive(false);
                 filterScroll.verticalNormalizedPosition = 1;
-                // selectPlaymode must be a valid index here; a -1 left from SetView or a previous
-                // refresh would throw.
-                filterItems[AnchorGameRecordMgr.Instance.selectPlaymode].IsOn = false;
+                // selectPlaymode is -1 after a previous refresh, when no item is selected and none
+                // needs turning off.
+                if (AnchorGameRecordMgr.Instance.selectPlaymode >= 0)
+                {
+                    filterItems[AnchorGameRecordMgr.Instance.selectPlaymode].IsOn = false;
+                }
                 AnchorGameRecordMgr.Instance.selectPlaymode = -1;
                 AnchorGameRecordMgr.Instance.SendAnchorReplayRoundListVo(AnchorGameRecordMgr.Instance.currAnchor.anchorUid);
 
