@@ -13,6 +13,7 @@ namespace DDZ.UI
     public class BagPropItem : MonoBehaviour
     {
         private Text txt_name, txt_touse, txt_desc, txt_time;
+        private Coroutine remainTimeCo;
 
         private URLRawImage headImage, pic, pic_www;
 
@@ -109,9 +110,14 @@ namespace DDZ.UI
             // A countdown starts only for items counted in days or minutes; other units leave
             // txt_time as it was, which on a recycled slot may still show the previous item's
             // text.
+            if (remainTimeCo != null)
+            {
+                StopCoroutine(remainTimeCo);
+                remainTimeCo = null;
+            }
             if (item.units == "天" || item.units == "分钟")
             {
-                StartCoroutine(getRemainTime(txt_time, item.expires));
+                remainTimeCo = StartCoroutine(getRemainTime(txt_time, item.expires));
             }
 
             //更改item描述为item个性化数量
