@@ -28,6 +28,7 @@ namespace DDZ.UI
                 gameObject.SetActive(false);
                 return;
             }
+            gameObject.SetActive(true);
             _data = data;
             bg.ImgUrl = _data.backGround;
             urlbtn.ImgUrl = _data.buttonUrl;
