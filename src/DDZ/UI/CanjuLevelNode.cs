@@ -209,9 +209,9 @@ namespace DDZ.UI
                     _headNode.SetActive(headIsSelected);
                 }, true);
             }
-            else
+            else if (_headNode != null)
             {
-                // This also runs while a load is still pending and _headNode is still null.
+                // While a load is still pending, the loaded node takes headIsSelected instead.
                 _headNode.SetActive(true);
             }
         }
