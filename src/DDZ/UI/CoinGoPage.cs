@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using DDZ.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -125,17 +126,20 @@ namespace DDZ.UI
             curSelectPage = selectPage;
             matchIndex = coinGoChallengeInfoResult.matchIndex;
             curMatch = coinGoChallengeInfoResult.challengeMatches[selectPage];
-            // If the play mode has no session, selectSession stays null and the room fallback
-            // below throws.
+            // If the play mode has no session, selectSession stays null and no room name is shown.
             HallInfo.Instance.sessionsDictionary.TryGetValue(curMatch.playMode, out selectSession);
-            recommendRoomInfo = QuickStartLogicCtrl.Instance.SelectSuitableRoomFormSessions(selectSession);
+            recommendRoomInfo = selectSession != null ? QuickStartLogicCtrl.Instance.SelectSuitableRoomFormSessions(selectSession) : null;
             if (recommendRoomInfo != null)
             {
                 m_roomDesc_Text.text = recommendRoomInfo.name;
             }
-            else
+            else if (selectSession != null && selectSession.rooms != null && selectSession.rooms.Any())
             {
                 m_roomDesc_Text.text = selectSession.rooms[0].name;
+            }
+            else
+            {
+                m_roomDesc_Text.text = "";
             }
 
             m_challengeName_Text.text = curMatch.name;
