@@ -114,6 +114,7 @@ namespace DDZ.UI
         {
             base.OnEnable();
             RegisterEventHandler();
+            page = 1;
             // This renders immediately from whatever rankResult the manager already holds, so that
             // data must be set before the window is enabled.
             SetView();   
