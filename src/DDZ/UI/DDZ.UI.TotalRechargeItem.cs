@@ -80,8 +80,7 @@ namespace DDZ.UI
 				URLRawImage icon = itemBox.Find("icon").GetComponent<URLRawImage>();
 				Text num = itemBox.Find("num").GetComponent<Text>();
 				// Every pass re-looks up all three buttons and replaces their listeners, so each
-				// button ends up with the handler from the last pass that had a reward, and that
-				// handler captures that pass's itemBox.
+				// button ends up with the handler from the last pass that had a reward.
 				Button item0Btn = rewards.Find("Item0/bgBtn").GetComponent<Button>();
 				Button item1Btn = rewards.Find("Item1/bgBtn").GetComponent<Button>();
 				Button item2Btn = rewards.Find("Item2/bgBtn").GetComponent<Button>();
@@ -97,8 +96,9 @@ namespace DDZ.UI
 					{
 						// Each tap creates a new tip, but only the newest is kept in tipNodeGo, so
 						// only that one is destroyed on 130005.
-						tipNodeGo = GameObject.Instantiate(tipNode,itemBox);
+						tipNodeGo = GameObject.Instantiate(tipNode,rewards.Find("Item2"));
 						tipNodeGo.transform.localPosition = new Vector3(-218, 120, 0);
+						tipNodeGo.transform.SetParent(rewards, true);
 						effectParent = tipNodeGo.transform.Find("effectShowNode");
 						// Item 18016 shows its looping effect in place of the plain background and
 						// picture.
@@ -119,8 +119,9 @@ namespace DDZ.UI
 					item1Btn.onClick.RemoveAllListeners();
 					item1Btn.onClick.AddListener(delegate ()
 					{
-						tipNodeGo = GameObject.Instantiate(tipNode,itemBox);
+						tipNodeGo = GameObject.Instantiate(tipNode,rewards.Find("Item2"));
 						tipNodeGo.transform.localPosition = new Vector3(-111, 120, 0);
+						tipNodeGo.transform.SetParent(rewards, true);
 						effectParent = tipNodeGo.transform.Find("effectShowNode");
 						if (awards[1].itemId == "item:18016")
 						{
@@ -139,8 +140,9 @@ namespace DDZ.UI
 					item2Btn.onClick.RemoveAllListeners();
 					item2Btn.onClick.AddListener(delegate ()
 					{
-						tipNodeGo = GameObject.Instantiate(tipNode,itemBox);
+						tipNodeGo = GameObject.Instantiate(tipNode,rewards.Find("Item2"));
 						tipNodeGo.transform.localPosition = new Vector3(0, 120, 0);
+						tipNodeGo.transform.SetParent(rewards, true);
 						effectParent = tipNodeGo.transform.Find("effectShowNode");
 						if (awards[2].itemId == "item:18016")
 						{	
