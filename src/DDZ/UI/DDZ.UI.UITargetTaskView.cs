@@ -52,8 +52,8 @@ namespace DDZ.UI
             if(Singleton<TargetTaskMgr>.Instance.targetTaskResult == null || Singleton<TargetTaskMgr>.Instance.targetTaskResult.rewards == null ||
                Singleton<TargetTaskMgr>.Instance.targetTaskResult.rewards.Count <1) return;
             playingModel.text = MonoSingleton<RoomMgr>.Instance.curRoomInfo.name;
-            // The claim button always starts hidden here; nothing in this method shows it again.
-            receiveBtn.gameObject.SetActiveEx(false);
+            // The claim button is shown whenever a task result with rewards is present.
+            receiveBtn.gameObject.SetActiveEx(true);
             
             var taskInfo = Singleton<TargetTaskMgr>.Instance.targetTaskResult;
         }
