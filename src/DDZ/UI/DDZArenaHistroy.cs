@@ -203,7 +203,7 @@ namespace DDZ.UI
                     break;
                 }
             }
-            return continueWin;
+            return Math.Max(continueWin, lastContinueWinCount);
         }
         
         private void CloseWindow()
