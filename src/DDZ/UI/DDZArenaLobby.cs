@@ -129,9 +129,8 @@ namespace DDZ.UI
             this.selectIndex = selectIndex;
             foreach (var item in _btnSelects)
             {
-                // Every unselected state is hidden, so a tab that is not selected shows neither
-                // state.
-                item.Value.transform.Find("unselected").gameObject.SetActive(false);
+                // A tab that is not selected shows its unselected state.
+                item.Value.transform.Find("unselected").gameObject.SetActive(item.Key != selectIndex);
                 item.Value.transform.Find("selected").gameObject.SetActive(item.Key == selectIndex);
             }
         }
@@ -160,7 +159,7 @@ namespace DDZ.UI
                 // a shorter container makes GetChild throw.
                 Transform node = _selectNode.GetChild(i);
                 node.gameObject.SetActiveEx(true);
-                node.Find("unselected").gameObject.SetActive(false);
+                node.Find("unselected").gameObject.SetActive(i != 0);
                 // The highlight is always put on tab 0, whatever selectIndex holds.
                 node.Find("selected").gameObject.SetActive(i == 0);
                 node.Find("unselected/Text").GetComponent<Text>().text = infoList[i].name;
