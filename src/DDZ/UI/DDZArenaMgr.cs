@@ -116,10 +116,9 @@ namespace DDZ.UI
                             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<DDZArenaLobby>();
                             return;
                         }
-                        else
+                        else if (ArenaRoomNum() == 1)
                         {
-                            // Reached also when the first group holds no rooms, and then indexing
-                            // room[0] throws.
+                            // Only reached when the first group holds exactly one room.
                             curRoomId = arenaLobbyInfo.roomList[0].room[0].roomId;
                             SendLobbyDetailMsg(curRoomId);
                         }
