@@ -94,8 +94,13 @@ namespace DDZ.UI
                 return;
             }
             matchList = ret.matchList;
-            // Existing cards are not removed here, so every call adds one new card per match in
-            // the received list.
+            // Existing cards are removed here, so every call shows one card per match in the
+            // received list.
+            for (int i = 0; i < _nodes.Count; i++)
+            {
+                UnityEngine.Object.Destroy(_nodes[i].gameObject);
+            }
+            _nodes.Clear();
             for (int i = 0; i < matchList.Count; i++)
             {
                 DDZArenaOBLobbyNode node = UnityEngine.Object.Instantiate(this._prefabNode, this._contentRect);
