@@ -173,12 +173,11 @@ namespace DDZ.UI
                 }
 
                 GeneralRewardUtil.LoadLocalImage(_pic, pic);
-                // These checks use different numbers from the branches above: uiType 2 sets the
-                // title on _jin1Node but turns on _jin2Node, 1 does the reverse, 0 turns on no
-                // node, and the silver node is never touched here.
-                _jin1Node.gameObject.SetActiveEx(arenaOBShowType == 1);
-                _jin2Node.gameObject.SetActiveEx(arenaOBShowType == 2);
-                _tongNode.gameObject.SetActiveEx(arenaOBShowType == 3);
+                // These checks use the same numbers as the branches above, and the silver node is
+                // never touched here.
+                _jin1Node.gameObject.SetActiveEx(arenaOBShowType == 2);
+                _jin2Node.gameObject.SetActiveEx(arenaOBShowType == 1);
+                _tongNode.gameObject.SetActiveEx(arenaOBShowType == 0);
                 // All three rank texts are written whatever the tier, because only the visible
                 // node is seen.
                 text_rank1.text = string.Format("{0}", rank);
