@@ -71,7 +71,9 @@ namespace DDZ.UI
         {
 
             float moveTime = 0.5f;
-            moveGo = Instantiate(movePref, transform);
+            GameObject moveGo = Instantiate(movePref, transform);
+            this.moveGo = moveGo;
+            int serverCard = this.serverCard;
             DDZBigBangCardEndgameClickable cardComponent = moveGo.gameObject.AddComponent<DDZBigBangCardEndgameClickable>();
             //先让他们渐现
             moveGo.SetActive(true);
