@@ -275,9 +275,9 @@ namespace DDZ.UI
                 Transform scrollLevels = UITools.GetChild("ScrollLevels", transform);
                 Transform content = UITools.GetChild("Content", scrollLevels);
                
-                // Eight levels to a page, with the first page counted separately. For 1078 levels,
-                // (1076 / 8) + 1 = 135 pages.
-                _maxPageCount = (levelCount - 2) / 8 + 1;
+                // Eight levels to a page, rounded up so a partial last page is counted. For 1078 levels,
+                // (1078 + 7) / 8 = 135 pages.
+                _maxPageCount = (levelCount + 7) / 8;
                 
                 enCellViewComponent1 = scrollItem1.GetComponent<EnhancedScrollerCellView>();
                 enCellViewComponent2 = scrollItem2.GetComponent<EnhancedScrollerCellView>();
