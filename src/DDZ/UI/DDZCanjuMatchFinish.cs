@@ -62,13 +62,18 @@ namespace DDZ.UI
             base.OnEnable();
             _aniIsPlaying = false;
             // Runs on every enable, so nodes show the current entries. Slots past the list length
-            // keep whatever state they had before.
+            // are hidden.
             RefreshUI();
             RegisterEventHandler();
         }
 
         public void RefreshUI()
         {
+            for (int i = scoreBoardInfo.Count; i < _nodes.Count; i++)
+            {
+                _nodes[i].gameObject.SetActive(false);
+            }
+
             for (int i = 0; i < scoreBoardInfo.Count; i++)
             {
                 // Entries beyond the available nodes are silently dropped.
