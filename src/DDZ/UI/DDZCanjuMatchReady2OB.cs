@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.UI;
 
 namespace DDZ.UI
@@ -39,11 +40,12 @@ namespace DDZ.UI
             var info = obj as DDZEgmWaitTableInfo;
             if (info != null)
             {
-                // This expects info.seats to have at least two entries. Fewer throws.
+                // Rows without a matching seat entry are shown with an empty name.
                 for (int i = 0; i < _obNodeList.Count; i++)
                 {
                     // The rows are display-only: userId 0 and not clickable.
-                    _obNodeList[i].RefreshUI(info.seats[i].name, 0, false);
+                    var seatName = i < info.seats.Count() ? info.seats[i].name : string.Empty;
+                    _obNodeList[i].RefreshUI(seatName, 0, false);
                 }
             }
         }
