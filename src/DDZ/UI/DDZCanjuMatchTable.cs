@@ -610,16 +610,15 @@ namespace DDZ.UI
                     MonoSingleton<DDZCanjuMatchMgr>.Instance.TableBaseInfo.playerPokerInfo = response.playerPokerInfo;
                     MonoSingleton<DDZCanjuMatchMgr>.Instance.playerPokerInfo               = response.playerPokerInfo;
                     // resetCdUntil is in seconds, while NowTimer is divided by 1000 to match. If
-                    // the cooldown has already passed, the method returns before Replay, so the
-                    // table is not rebuilt in that case.
+                    // the cooldown has already passed, the table is still rebuilt but no
+                    // countdown is shown.
                     long nowsec    = GameCommon.NowTimer() / 1000;
                     long closesec  = MonoSingleton<DDZCanjuMatchMgr>.Instance.playerPokerInfo.resetCdUntil - nowsec;
-                    if (closesec <= 0) return;
                     
                     Replay();
                     // The cooldown text counts down from closesec to 0, and the replay button is
                     // unlocked only after that.
-                    ShowReplayCountDown(((int)closesec));
+                    if (closesec > 0) ShowReplayCountDown(((int)closesec));
                     break;
                 }
                 
