@@ -75,11 +75,19 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// New nodes are instantiated on every enable and the old ones are never removed, so
-        /// reopening adds cells to those from earlier openings.
+        /// New nodes are instantiated on every enable; nodes from earlier openings are removed
+        /// first.
         /// </summary>
         private void ShowRewards()
         {
+            for (int i = _rewardParent.childCount - 1; i >= 0; i--)
+            {
+                Transform child = _rewardParent.GetChild(i);
+                if (child.GetComponent<DDZCanjuRewardNode>() != null)
+                {
+                    Destroy(child.gameObject);
+                }
+            }
             List<Reward> rewardList = MonoSingleton<DDZCanjuMgr>.Instance.LevelStartInfo.rewards;
             if (rewardList != null && rewardList.Count > 0)
             {
