@@ -1176,6 +1176,7 @@ namespace DDZ.UI
             // A random 0.5 to 1 second wait, so the robot's reply does not appear at the same
             // instant as the player's play.
             yield return new WaitForSeconds(UnityEngine.Random.Range(0.5f, 1f));
+            if (robotCards == null) robotCards = new List<int>();
             UpdateHandCards(CanjuMgr.PlayerPos.Up, robotCards, true);
             UpdateOutedCards(CanjuMgr.PlayerPos.Up, robotCards);
             // The robot's play becomes the play the player must beat. An empty list here means the
