@@ -91,6 +91,10 @@ namespace DDZ.UI
             _jokerTrans.SetTransActive(isJoker);
             // jiTag is cleared on every set, so a reused card never keeps a previous tag.
             _jiTag.SetActiveEx(false);
+            _imgNormalColorS.gameObject.SetActiveEx(true);
+            _imgNormalColorL.gameObject.SetActiveEx(true);
+            _peiColorBig.SetActiveEx(false);
+            _peiColorSmall.SetActiveEx(false);
             if (isJoker) // 大小王
             {
                 if (serverNum == 52)
@@ -259,7 +263,7 @@ namespace DDZ.UI
         //出牌牌型提示 配牌标志用
         public void ShowOutCardPeiPaiTag()
         {
-            // The suit images are swapped for the PeiB/PeiS markers. Nothing in this class turns
+            // The suit images are swapped for the PeiB/PeiS markers. SetCardInfoByServerNum turns
             // the suit images back on.
             _imgNormalColorS.gameObject.SetActiveEx(false);
             _imgNormalColorL.gameObject.SetActiveEx(false);
