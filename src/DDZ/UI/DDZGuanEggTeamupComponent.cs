@@ -148,11 +148,34 @@ namespace DDZ.UI
         private void OnEnable()
         {
             RegisterEvent();
+            if (objPanel.activeSelf)
+            {
+                RegisterPanelEvent();
+            }
         }
 
         private void OnDisable()
         {
             UnRegisterEvent();
+            UnRegisterPanelEvent();
+        }
+
+        private bool panelEventRegistered;
+
+        private void RegisterPanelEvent()
+        {
+            if (panelEventRegistered) return;
+            panelEventRegistered = true;
+            EventCenter.Instance.Register(400015, UpdateTeamInfo);
+            EventCenter.Instance.Register(400019, new EventCenter.EventObjectHandler(EmojiHandler));
+        }
+
+        private void UnRegisterPanelEvent()
+        {
+            if (!panelEventRegistered) return;
+            panelEventRegistered = false;
+            EventCenter.Instance.Unregister(400015, UpdateTeamInfo);
+            EventCenter.Instance.Unregister(400019, new EventCenter.EventObjectHandler(EmojiHandler));
         }
 
         private void RegisterButton()
@@ -469,11 +492,10 @@ namespace DDZ.UI
             // The refresh and emoji handlers are registered only when the panel actually turns on.
             // This keeps repeated Show calls from adding them twice, and Hide removes them as the
             // panel turns off.
-            if (!objPanel.activeInHierarchy)
+            if (!objPanel.activeSelf)
             {
                 objPanel.SetActiveEx(true);
-                EventCenter.Instance.Register(400015, UpdateTeamInfo);
-                EventCenter.Instance.Register(400019, new EventCenter.EventObjectHandler(EmojiHandler));
+                RegisterPanelEvent();
             }
             // This runs on every Show, so re-entering SINGLEMODE or JOINTEAM through SetState
             // always redraws from the current team info.
@@ -482,11 +504,10 @@ namespace DDZ.UI
 
         private void HideTeamInfoPanel()
         {
-            if (objPanel.activeInHierarchy)
+            if (objPanel.activeSelf)
             {
                 objPanel.SetActiveEx(false);
-                EventCenter.Instance.Unregister(400015, UpdateTeamInfo);
-                EventCenter.Instance.Unregister(400019, new EventCenter.EventObjectHandler(EmojiHandler));
+                UnRegisterPanelEvent();
             }
         }
 
