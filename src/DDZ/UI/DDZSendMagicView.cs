@@ -141,8 +141,13 @@ namespace DDZ.UI
         /// </summary>
         private void ShowMagicCells() 
         {
-            // Only the lookup is cleared; cells created on earlier opens stay under _magicPanel,
-            // so each open adds another full set of cells.
+            // Cells created on earlier opens are destroyed before the lookup is cleared and a new
+            // set is built.
+            foreach (Transform child in _magicPanel)
+            {
+                if (child.GetComponent<DDZMagicSmilesCell>() != null)
+                    Destroy(child.gameObject);
+            }
             _magicCellDic.Clear();
                 if(Singleton<DecorationMgr>.Instance.decorationList.ContainsKey((int)DecorationType.Prop))
                 {
@@ -473,6 +478,7 @@ namespace DDZ.UI
 
         private void RefreshCoin()
         {
+            objCoin.SetActiveEx(true);
 
             if (DDZUIMgr.Instance.GetWindowActive<UITableRun>() )
             {
@@ -654,8 +660,8 @@ namespace DDZ.UI
             }
             else if (DDZUIMgr.Instance.GetWindowActive<UITableGoFast>())
             {
-                // Fast modes never show a chip count, so the coin container is hidden; it is not
-                // turned back on here when a later table shows it.
+                // Fast modes never show a chip count, so the coin container is hidden; it is
+                // turned back on at the start of RefreshCoin for other tables.
                 ziliao.Find("coin").gameObject.SetActiveEx(false);
             }
             else if (DDZUIMgr.Instance.GetWindowActive<UITableGoFastChip>())
