@@ -165,6 +165,7 @@ namespace DDZ.UI
                     // cannot send it again.
                     btn.interactable = false;
                     UpdateAllBtnState();
+                    m_countdown_Text.Stop();
                     MonoSingleton<XLManager>.Instance.SendLingji(2); //发送信息给服务器
                     selectCardIndex = index; // 标记被用户翻中的那张牌的Index
                     UpdateCards(selectCardIndex);
@@ -213,6 +214,7 @@ namespace DDZ.UI
         /// </summary>
         void CountDownTimeFinish(object param)
         {
+            UpdateAllBtnState();
             // The integer overload excludes the upper bound, so the result is 0 to cardCount-1.
             selectCardIndex = UnityEngine.Random.Range(0, cardCount); //随机出存储被选中的牌的index
             UpdateCards(selectCardIndex);
