@@ -25,6 +25,7 @@ namespace DDZ.UI
         /// </summary>
         private bool _selecting = false;//双击滑牌时置为true, 表示滑动选中
         private bool _selected = false; //默认 false；当选中时，为 true
+        private int _faceVersion = 0;
 
         Image frontImage;
         Image _imgNormalColor1;
@@ -145,6 +146,7 @@ namespace DDZ.UI
 
                 //load image for res
                 string colorResPath = string.Format(PATH_NORMAL_CARD_RES_COLOR, cardColor.ToString());
+                int faceVersion = ++_faceVersion;
                 // For normal cards, the back is hidden and scale reset only when the suit sprite
                 // arrives, so the back stays up until the face is complete.
                 ResourceMgr.Instance.LoadAsync(colorResPath, typeof(Sprite), (obj) =>
@@ -159,12 +161,12 @@ namespace DDZ.UI
                         _imgNormalColor2.sprite = obj as Sprite;
                     }
 
-                    if (_panel != null)
+                    if (_panel != null && faceVersion == _faceVersion)
                     {
                         _panel.localScale = Vector3.one;
                     }
 
-                    if (_back != null)
+                    if (_back != null && faceVersion == _faceVersion)
                     {
                         _back.gameObject.SetActiveEx(false);
                     }
@@ -183,6 +185,8 @@ namespace DDZ.UI
             if (_panel == null)
                 Init();
             
+            _faceVersion++;
+
             if (!gameObject.activeSelf)
             {
                 gameObject.SetActiveEx(true);
