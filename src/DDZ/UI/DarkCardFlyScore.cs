@@ -239,8 +239,7 @@ namespace DDZ.UI {
             particleShape.radius = Mathf.Lerp(level == "S" ? 22 : 10, level == "S" ? 42 : 31, (txtNum - 4) / 10f);
 
             if (level == "S"){
-                // gold_bottom is switched on only here and is never switched off in this class, so
-                // it stays active after an S-level win.
+                // gold_bottom is switched on only here and is switched off for every other level.
                 var thisTr2 = transform.Find("gold_bottom");
                 thisTr2.gameObject.SetActive(true);
                 particle = thisTr2.GetComponent<ParticleSystem>();
@@ -248,6 +247,10 @@ namespace DDZ.UI {
                 particleRate.rateOverTime = new ParticleSystem.MinMaxCurve(Mathf.Lerp(40, 120, (txtNum - 4) / 10f));
                 particleShape = particle.shape;
                 particleShape.radius = Mathf.Lerp(20, 40, (txtNum - 4) / 10f);
+            }
+            else
+            {
+                transform.Find("gold_bottom")?.gameObject.SetActive(false);
             }
         }
     }
