@@ -141,7 +141,7 @@ namespace DDZ.UI
             }
 
             //设置显示
-            _honorImg.gameObject.SetActiveEx(MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
+            _honorImg.gameObject.SetActiveEx(IsHonorSwitcherOpen && isInApplyPeriod && honorType != 0);
         }
 
         public void UpdateMyPlayerDecoratin()
