@@ -444,6 +444,7 @@ namespace DDZ.UI
             if (totalMedals <= 7)
             {
                 huizhangParent2.gameObject.SetActive(false);
+                huizhangParent.gameObject.SetActive(true);
                 // After the result the slot count is the new title's total. Before the result it
                 // is the old title's total.
                 if (isResult)
@@ -458,6 +459,7 @@ namespace DDZ.UI
             else
             {
                 huizhangParent.gameObject.SetActive(false);
+                huizhangParent2.gameObject.SetActive(true);
                 // The counter text comes from UserData and not from the arguments, so UserData
                 // must already hold the result before this is called.
                 huizhang2Num.text = $"{UserData.Instance.userTitleInfo.medals}/{UserData.Instance.userTitleInfo.totalMedals}";
