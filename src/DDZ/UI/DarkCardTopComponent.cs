@@ -95,7 +95,7 @@ namespace DDZ.UI
 
             // BtnTask must be appended before UpdateBtnsStatus runs so that its RectTransform and
             // CanvasGroup go into the animation arrays and the menu height counts four buttons.
-            if (!MonoSingleton<FansMatchManager310>.Instance.isFansMatchMode)
+            if (!MonoSingleton<FansMatchManager310>.Instance.isFansMatchMode && TopRight.Find("BtnTask") != null)
             {
                 btnList.Add("BtnTask");
             }
