@@ -147,8 +147,12 @@ namespace DDZ.UI
                 EvmeTia.GAManager.Instance.track(EvmeTia.GAManager.EventType.game, "Battle", new string[]{"card1", "enterList", "card2", item.anchorId.ToString()});
             });
             // The countdown starts only when the start time is still in the future. Any earlier
-            // coroutine is not stopped here, so re-initialising a row while one is still running
-            // leaves both running.
+            // coroutine is stopped first, so a re-initialised row runs at most one.
+            if (timeCountDownC != null)
+            {
+                StopCoroutine(timeCountDownC);
+                timeCountDownC = null;
+            }
             if (item.startTime - GameUtils.GetUniversalTimeSec() > 0)
             {
                 timeCountDownC = StartCoroutine(TimeCountDown());
