@@ -215,6 +215,11 @@ namespace DDZ.UI
             });
             // The countdown starts only for a future start; see the first row type for the
             // one-second margin.
+            if (timeCountDownC != null)
+            {
+                StopCoroutine(timeCountDownC);
+                timeCountDownC = null;
+            }
             if (item.startTime - GameUtils.GetUniversalTimeSec() > 0)
             {
                 timeCountDownC = StartCoroutine(TimeCountDown());
