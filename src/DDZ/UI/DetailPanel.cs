@@ -30,8 +30,8 @@ namespace DDZ.UI
             usersScoreInfoTrans = transform.Find("MatchList/title/infos");
             detailInfosTrans = transform.Find("MatchList/ScrollView/Viewport/Content");
             shareBtn = transform.Find("btn_share").GetComponent<Button>();
-            // Share is first shown only when the WeChat app is installed, but SetUsersInfo later
-            // forces it on or off from the results alone, so this setting does not survive.
+            // Share is shown only when the WeChat app is installed; SetUsersInfo may later hide it
+            // when there are no results.
             shareBtn.gameObject.SetActive(MonoSingleton<EvmeTia.LORSANEXManager>.Instance.IsWXAppInstalled());
             shareBtn.onClick.AddListener(() => {
                 QDebug.LogError("分享");
@@ -76,7 +76,7 @@ namespace DDZ.UI
                 return;
             }
 
-            shareBtn.gameObject.SetActive(true);
+            shareBtn.gameObject.SetActive(MonoSingleton<EvmeTia.LORSANEXManager>.Instance.IsWXAppInstalled());
             usersInfoTrans.gameObject.SetActive(true);
             transform.Find("Text").gameObject.SetActive(true);
             // Assumes playersInfo has at least as many entries as there are avatar slots; child i
