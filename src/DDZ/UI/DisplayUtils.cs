@@ -60,9 +60,9 @@ namespace DDZ.UI
         #region 获得某个中心点，指定半径范围内的随机坐标
         public static UnityEngine.Vector3 getRingPos(UnityEngine.Vector3 center_, float inR_, float outR_)
         {
-            // The radius is inR_ plus a random extra, then multiplied by a point inside the unit
-            // circle, so results can land inside inR_. The z offset is always 0.
-            UnityEngine.Vector3 vPos_ = UnityEngine.Random.insideUnitCircle * (inR_ + UnityEngine.Random.Range(0, outR_ - inR_));
+            // The radius is inR_ plus a random extra, then multiplied by a unit direction, so
+            // results land between inR_ and outR_. The z offset is always 0.
+            UnityEngine.Vector3 vPos_ = UnityEngine.Random.insideUnitCircle.normalized * (inR_ + UnityEngine.Random.Range(0, outR_ - inR_));
             return new UnityEngine.Vector3(center_.x + vPos_.x, center_.y + vPos_.y, center_.z + vPos_.z);
         }
         #endregion
@@ -446,8 +446,8 @@ namespace DDZ.UI
             float _onTimes_ = 1 + times_ * 2;
             // Step times shrink linearly: step i lasts (n - i)*d, and the sum n(n+1)/2*d is set
             // equal to time_ minus a small margin. For example n=5 and time_ 1 gives d of about
-            // 0.13.
-            float _singleDeceleration_ = (time_ - time_ * 0.1f / (_onTimes_)) * 2 / (_onTimes_ * (_onTimes_ - 1));
+            // 0.065.
+            float _singleDeceleration_ = (time_ - time_ * 0.1f / (_onTimes_)) * 2 / (_onTimes_ * (_onTimes_ + 1));
             float[] _listTime_ = new float[(int)_onTimes_];
             for (int i = 0; i < _onTimes_; i++)
             {
