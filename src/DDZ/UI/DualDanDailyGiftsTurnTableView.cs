@@ -327,6 +327,7 @@ namespace DDZ.UI
                         rotationRatio = ratio * movingRotation + initial;
                         complete = false;
                         DOTween.Kill(pointerQuence);
+                        pointerQuence = DOTween.Sequence();
                         pointerQuence.Append(pointer.DORotate(new Vector3(0, 0, 150), duration / rotationRatio, RotateMode.Fast).SetEase(Ease.OutQuart));
                         pointerQuence.Append(pointer.DORotate(new Vector3(0, 0, 0), duration * backMulti / rotationRatio, RotateMode.Fast).SetEase(Ease.OutQuad));
                         pointerQuence.Play();
