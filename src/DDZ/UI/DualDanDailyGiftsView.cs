@@ -336,6 +336,7 @@ namespace DDZ.UI
             int num = 0;//收集总数
             // Loops over the view's pieces, not the data list, so info.pieces must hold at least
             // as many entries as there are puzzle children.
+            pieceSelected = -1;
             for (int i = 0; i < puzzleItems.Count; i++)
             {
                 puzzleItems[i].SetData(info.pieces[i]);
