@@ -110,6 +110,10 @@ namespace DDZ.UI
         /// </summary>
         private void OnbtnClicked()
         {
+	        if (task == null)
+	        {
+		        return;
+	        }
 	        if (task.state == 0)
 	        {
 		        JumpTo(task.todo);
