@@ -66,6 +66,8 @@ namespace DDZ.UI
 
         private Transform contentRoot;
 
+        private bool titleChangedThisRound;
+
         public void Init()
         {
             this.contentRoot = transform;
@@ -262,8 +264,9 @@ namespace DDZ.UI
             var seconds = 0.5f;
             if (!toEnd)
             {
-                // This runs after XunZhangChangeShow has already stored nowNameNum in UserData.
-                if (UserData.Instance.userTitleInfo.titleNameNum != MonoSingleton<ErDouManager>.Instance.gameWinData.userTitleInfo.title - 1)
+                // This runs after XunZhangChangeShow has already stored nowNameNum in UserData, so the
+                // title change is taken from the flag it set before that write.
+                if (titleChangedThisRound)
                 {
                     seconds = 3.5f;
                 }
@@ -306,6 +309,7 @@ namespace DDZ.UI
             var nowNameNum = MonoSingleton<ErDouManager>.Instance.gameWinData.userTitleInfo.title - 1;
             var nowTotalMedals = MonoSingleton<ErDouManager>.Instance.gameWinData.userTitleInfo.totalMedals;
             var nowMedals = MonoSingleton<ErDouManager>.Instance.gameWinData.userTitleInfo.medals;
+            titleChangedThisRound = lastNameNum != nowNameNum;
             if (MonoSingleton<ErDouJiesuanMgr>.Instance.isWin)
             {
                 SoundMgr.Instance.PlayVoice("effect_medal_upgrade");
@@ -806,8 +810,8 @@ namespace DDZ.UI
                     if (lastMedals != 0)
                     {
                         // Example: 3 filled before a title down. This starts at slot 2 and counts
-                        // down. ReduceLess7 is started on the tick where baseNum reaches 0, and
-                        // its own 1s wait follows.
+                        // down. ReduceLess7 is started on the tick where baseNum reaches 0 (or on
+                        // the only tick when one medal was held), and its own 1s wait follows.
                         int reduceNum = lastMedals;
                         int baseNum = lastMedals - 1;
                         EventCenter.Instance.RemoveTimerEvent(5203);
@@ -816,7 +820,7 @@ namespace DDZ.UI
                             HuiZhangReduceAni(baseNum);
                             baseNum--;
                             reduceNum--;
-                            if (baseNum == 0)
+                            if (baseNum == 0 || (lastMedals == 1 && baseNum == -1))
                             {
                                 StartCoroutine(ReduceLess7(lastTotalMedals, lastMedals, nowTotalMedals, nowMedals));
                             }
