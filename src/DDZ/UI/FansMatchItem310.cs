@@ -404,7 +404,7 @@ namespace DDZ.UI
             }
 
             // 主播
-            if (data.anchorId == anchorInfo.anchorId)
+            if (data.anchorId == anchorInfo.anchorId && data.errCode == 0)
             {
                 anchorInfo.playerState = 1;
                 SetSignBtnState(0, "入 场");
