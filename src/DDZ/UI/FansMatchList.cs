@@ -246,12 +246,13 @@ namespace DDZ.UI
 
         public void SetView()
         {
-            // Checked before anchorLsitResult is overwritten. The first reply does a full
-            // ReloadData, and later replies only rebind the cells already visible.
+            // Checked before anchorLsitResult is overwritten. The first reply, or one whose match
+            // count differs, does a full ReloadData; other replies only rebind the cells already visible.
             var isEmpty = (anchorLsitResult == null);
             anchorLsitResult = FansMatchManager.Instance.anchorLsitResult;
+            var countChanged = listCount != anchorLsitResult.matchList.Count;
             listCount = anchorLsitResult.matchList.Count;
-            if (isEmpty)
+            if (isEmpty || countChanged)
             {
                 m_list_EnhancedScroller.ReloadData();
             }
