@@ -47,6 +47,7 @@ namespace DDZ.UI
 		/// only appends rows for later pages.
 		/// </summary>
 		public int page = 1;
+		private int requestedAtCount = -1;
 		public int curListCount;
 		public int totalPage;
 		public override void initView()
@@ -253,6 +254,7 @@ namespace DDZ.UI
 			}
 			if (page == 1)
 			{
+				requestedAtCount = -1;
 				m_list_EnhancedScroller.ClearAll();
 				m_list_EnhancedScroller.ReloadData();
 			}
@@ -284,8 +286,9 @@ namespace DDZ.UI
 			// example, with 20 rows and 10 per page, building row 10 asks for page 2.
 			if (dataIndex == curListCount - rankResult.perPageCount)
 			{
-				if (page < totalPage)
+				if (page < totalPage && requestedAtCount != curListCount)
 				{
+					requestedAtCount = curListCount;
 					page++;
 					MonoSingleton<FansMatchManager>.Instance.SendMsgRank(rankResult.roomId, rankResult.anchorId, page);
 				}
