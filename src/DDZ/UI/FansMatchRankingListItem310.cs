@@ -118,8 +118,12 @@ namespace DDZ.UI
             // "2024/"; a format that does not will cut off different text.
             date.text = time.ToShortDateString().Substring(5) + " " + time.ToShortTimeString(); // 基于手机当前区域
             matchType.text = "限时赛";
-            // Throws KeyNotFoundException for any play mode that is not in playModeIcon.
-            GameCommon.LoadImage(playMode, $"UI/Atlas/personalInfo/personal_result/{playModeIcon[playModeStr]}.png");
+            // A play mode that is not in playModeIcon shows no icon.
+            string icon = null;
+            bool hasIcon = playModeStr != null && playModeIcon.TryGetValue(playModeStr, out icon);
+            playMode.enabled = hasIcon;
+            if (hasIcon)
+                GameCommon.LoadImage(playMode, $"UI/Atlas/personalInfo/personal_result/{icon}.png");
         }
 
         public override void RefreshCellView()
