@@ -189,10 +189,10 @@ namespace DDZ.UI
                     m_passwordTxt_Text.text = str;
                     break;
                 case MButtonEventID.btn_rank:
-                    // Find returns null if the list has no match for the current user, and this
-                    // chained access would then throw. A state of 0 means there is no history, so
-                    // no rank request is sent.
-                    if (MonoSingleton<FansMatchManager>.Instance.anchorLsitResult.matchList.Find(data => data.anchorId == UserData.Instance.userId).matchInfo.state == 0)
+                    // A missing entry for the current user or a state of 0 means there is no
+                    // history, so no rank request is sent.
+                    var anchorMatch = MonoSingleton<FansMatchManager>.Instance.anchorLsitResult.matchList.Find(data => data.anchorId == UserData.Instance.userId);
+                    if (anchorMatch == null || anchorMatch.matchInfo.state == 0)
                     {
                         GameCommon.ShowTips("当前无历史水友赛");
                         return;
@@ -223,9 +223,8 @@ namespace DDZ.UI
             GameObjectEx.SetActiveEx(m_txt_tip_GameObject, false);
             GameObjectEx.SetActiveEx(m_txt_leftTime_Text.gameObject, false);
             UpdateUI();
-            // The options in m_playType_Dropdown are indexed the same way as settings, which only
-            // holds if every playMode has an entry in PlayTypeDic. Otherwise this index points at
-            // the wrong settings entry.
+            // The options in m_playType_Dropdown list only the settings whose playMode has an
+            // entry in PlayTypeDic, so the index is mapped back to its settings entry.
             m_playType_Dropdown.onValueChanged.AddListener(index =>
             {
                 GameCommon.ColorDebug("rowan say m_playType_Dropdown:" + index.ToString());
@@ -235,7 +234,7 @@ namespace DDZ.UI
                 if (fansMatchSettingInfos == null) return;
                 // Switching play type rebuilds the mode, sign-up, length and pool lists from the
                 // chosen entry and resets each one to its first option.
-                FansMatchSettingInfo fansMatchSettingInfo = fansMatchSettingInfos[index];
+                FansMatchSettingInfo fansMatchSettingInfo = GetSettingByPlayTypeIndex(fansMatchSettingInfos, index);
                 List<string> dropdownPlaylist = new List<string>();
                 for (int i = 0; i < fansMatchSettingInfo.matchModes.Count; i++)
                 {
@@ -248,9 +247,8 @@ namespace DDZ.UI
                 // with matchModes only when every mode is known.
                 UpdateDropdownUI(m_playMode_Dropdown, dropdownPlaylist, false);
                 m_playMode_Dropdown.value = 0;
-                // Each of these refresh calls targets m_matchTime_Dropdown, so the mode, sign-up
-                // and pool captions may not redraw here.
-                m_matchTime_Dropdown.RefreshShownValue();
+                // Each list is refreshed after its value is reset, so its caption redraws here.
+                m_playMode_Dropdown.RefreshShownValue();
                 //报名时长
                 List<string> DropdownSigninTimelist = new List<string>();
                 for (int i = 0; i < fansMatchSettingInfo.signinMinutes.Count; i++)
@@ -259,7 +257,7 @@ namespace DDZ.UI
                 }
                 UpdateDropdownUI(m_signinTime_Dropdown, DropdownSigninTimelist, false);
                 m_signinTime_Dropdown.value = 0;
-                m_matchTime_Dropdown.RefreshShownValue();
+                m_signinTime_Dropdown.RefreshShownValue();
                 //比赛时长
                 List<string> DropdownMatchTimelist = new List<string>();
                 for (int i = 0; i < fansMatchSettingInfo.matchScores.Count; i++)
@@ -280,7 +278,7 @@ namespace DDZ.UI
                 }
                 UpdateDropdownUI(m_poolChips_Dropdown, DropdownMatchPoolChipslist, false);
                 m_poolChips_Dropdown.value = 0;
-                m_matchTime_Dropdown.RefreshShownValue();
+                m_poolChips_Dropdown.RefreshShownValue();
             });
             m_playMode_Dropdown.onValueChanged.AddListener(index =>
            {
@@ -291,7 +289,7 @@ namespace DDZ.UI
                if (fansMatchSettingInfos == null) return;
                // The play type comes from the current play-type dropdown value, since this
                // callback only receives the mode index.
-               FansMatchSettingInfo fansMatchSettingInfo = fansMatchSettingInfos[m_playType_Dropdown.value];
+               FansMatchSettingInfo fansMatchSettingInfo = GetSettingByPlayTypeIndex(fansMatchSettingInfos, m_playType_Dropdown.value);
                if (fansMatchSettingInfo == null) return;
                //报名时长
                List<string> Dropdownlist1 = new List<string>();
@@ -471,9 +469,9 @@ namespace DDZ.UI
                 }
                 UpdateDropdownUI(m_playType_Dropdown, dropdownPlaylist, false);
                 m_playType_Dropdown.value = 0;
-                // Without a saved setting, the first settings entry is used. This assumes settings
-                // is not empty.
-                FansMatchSettingInfo fansMatchSettingInfo = fansMatchSettingInfos[0];
+                // Without a saved setting, the entry of the first shown play type is used. This
+                // assumes there is one.
+                FansMatchSettingInfo fansMatchSettingInfo = GetSettingByPlayTypeIndex(fansMatchSettingInfos, 0);
                 List<string> dropdownPlaylist1 = new List<string>();
                 for (int i = 0; i < fansMatchSettingInfo.matchModes.Count; i++)
                 {
@@ -543,6 +541,18 @@ namespace DDZ.UI
                 dropdown.options.Add(opData);
             }
         }
+        private FansMatchSettingInfo GetSettingByPlayTypeIndex(List<FansMatchSettingInfo> infos, int index)
+        {
+            for (int i = 0; i < infos.Count; i++)
+            {
+                if (PlayTypeDic.ContainsKey(infos[i].playMode))
+                {
+                    if (index == 0) return infos[i];
+                    index--;
+                }
+            }
+            return null;
+        }
         public void CreateMatchGame()
         {
             // The title comes from m_matchTitle_Text, not from the input field, so the check
@@ -558,9 +568,10 @@ namespace DDZ.UI
             if (matchSettingResult == null) return;
             List<FansMatchSettingInfo> fansMatchSettingInfos = matchSettingResult.settings;
             if (fansMatchSettingInfos == null) return;
-            // Each dropdown value is used straight as an index into the raw settings lists. This
-            // stays consistent only while every option maps one to one with its list entry.
-            FansMatchSettingInfo fansMatchSettingInfo = fansMatchSettingInfos[m_playType_Dropdown.value];
+            // The play-type value is mapped back to its settings entry. The other dropdown values
+            // are used straight as indices into that entry's lists, which stays consistent only
+            // while each of those options maps one to one with its list entry.
+            FansMatchSettingInfo fansMatchSettingInfo = GetSettingByPlayTypeIndex(fansMatchSettingInfos, m_playType_Dropdown.value);
             if (fansMatchSettingInfo == null) return;
 
             string matchPlayMode = fansMatchSettingInfo.playMode;
