@@ -100,6 +100,8 @@ namespace DDZ.UI
                 // The manager's copy of the seconds left is seeded here and then counted down by
                 // one on each tick below.
                 MonoSingleton<FansMatchManager310>.Instance.leftSeconds = tableShowResult.leftSeconds;
+                timeBg.SetActiveEx(true);
+                timeEnd.SetActiveEx(false);
                 leftTime.Play(tableShowResult.leftSeconds, CountdownFormat.MMSS, -1, null, null,
                     delegate (object obj)
                     {
