@@ -88,6 +88,7 @@ namespace DDZ.UI
             // The old sequence and any running tweens are killed first. That way a new score cuts
             // off the previous one instead of racing its fade-out callback.
             seq.Kill();
+            lingjiIcon.gameObject.SetActiveEx(false);
             
             //kill all tween
             Content.DOKill(false);
@@ -143,6 +144,11 @@ namespace DDZ.UI
             loseText.transform.localScale = new Vector3(0.7f, 0.7f, 1f);
             winText.transform.localScale = Vector3.zero;
             seq.Kill();
+            lingjiIcon.gameObject.SetActiveEx(false);
+            if (effect != null)
+            {
+                effect.gameObject.SetActive(false);
+            }
             
             //kill all tween
             Content.DOKill(false);
@@ -165,8 +171,8 @@ namespace DDZ.UI
         public void FlyWinNumberLingji(long number, int mode)
         {
 
-            // Unlike FlyWinNumber, this does not zero the previous tier text before switching.
-            // That text stays at whatever scale it was left.
+            // As in FlyWinNumber, the previous tier text is zeroed before switching.
+            winText.transform.localScale = Vector3.zero;
             winText = winTextC;
             var level = MonoSingleton<RoomMgr>.Instance.GetRoomChipLevel(MonoSingleton<RoomMgr>.Instance.curRoomId, number);
 
@@ -279,7 +285,12 @@ namespace DDZ.UI
             }
             loseText.text = "-" + GameCommon.ConvertLongNum2DisplayStrNew(Math.Abs(number)) + tips;
             // This uses a short 0.5s hold with no scale or fade-in, unlike the shared rise
-            // animation. Content's scale and alpha are left as the last animation set them.
+            // animation. Content's scale and alpha are set straight to fully shown.
+            Content.localScale = Vector3.one;
+            if (ContentGroup != null)
+            {
+                ContentGroup.alpha = 1f;
+            }
             float intervalTime = 0.5f;
             Content.DOLocalMove(new Vector3(50, 0, 0), 0.5f).SetEase(Ease.OutQuint);
             seq = DOTween.Sequence();
