@@ -357,6 +357,7 @@ namespace DDZ.UI
             }
             else if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out string imagepath, key, "imagePath"))
             {
+                imageComp.GetComponent<Graphic>().color = new Color(1, 1, 1, 1);
                 GameCommon.LoadImage(imageComp, imagepath, ImageSizeType.NativeSize);
                 imageComp.gameObject.SetActive(true);
                 rewardPicGO.SetActive(false);
