@@ -145,6 +145,7 @@ namespace DDZ.UI
 			// Both gray flags reset on every enable so a pooled card does not reappear dimmed.
 			_isShowCommonGray = false;
 			_isShowCantAffordGray = false;
+			SetGray();
 			EventCenter.Instance.Register(4204, new EventCenter.EventNoneHandler(OnClickPassBtn));
 			EventCenter.Instance.Register(4205, new EventCenter.EventIntHandler(OnCantAffordBtnShowChange));
 		}
