@@ -170,6 +170,10 @@ namespace DDZ.UI
             winText.transform.localScale = Vector3.zero;
 
             seq.Kill();
+            if (effect != null)
+            {
+                effect.gameObject.SetActive(false);
+            }
             Content.DOKill();
             loseText.transform.DOKill();
             winText.transform.DOKill();
