@@ -34,8 +34,8 @@ namespace DDZ.UI {
             movePref = transform.Find("Fx/GDYCardPrefab").gameObject;
         }
         /// <summary>
-        /// The card value is stored in a field, so a second call before the first flight finishes
-        /// changes the face shown by the earlier chain too.
+        /// The card value is stored in a field and read once when each flight starts, so every
+        /// chain keeps the face it was started with.
         /// </summary>
         public void PlayDizhuCardFly(Transform _endPos,int _serverCard)
         {
@@ -72,7 +72,9 @@ namespace DDZ.UI {
         IEnumerator DizhuCardAniShow()
         {
             float moveTime = 0.5f;
-            moveGo = Instantiate(movePref, transform);
+            int cardNum = serverCard;
+            GameObject moveGo = Instantiate(movePref, transform);
+            this.moveGo = moveGo;
 
             GDYCardEndgameClickable cardComponent = moveGo.gameObject.AddComponent<GDYCardEndgameClickable>();
 
@@ -86,7 +88,7 @@ namespace DDZ.UI {
             {
                 // The face is set while the back image still covers it, so the value only shows
                 // once the back is hidden mid-flip.
-                cardComponent.SetCardInfoByNum(serverCard);
+                cardComponent.SetCardInfoByNum(cardNum);
 
                 moveGo.transform.DOLocalMoveY(moveGo.transform.localPosition.y + 20, 0.16f);
                 moveGo.transform.DOScaleX(0.1f, 0.16f).onComplete = () =>
