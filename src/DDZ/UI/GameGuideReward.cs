@@ -84,8 +84,8 @@ namespace DDZ.UI
         #region InitView
         public void InitView() 
         {
-            // These defaults only cover the tip text; the extra-reward block below still
-            // dereferences activityInfo and throws when it is null.
+            // These defaults only cover the tip text; the extra-reward block below is
+            // skipped when activityInfo is null.
             string playName = "";
             string task_info = "0次";            
             int roomId = -1;
@@ -109,12 +109,15 @@ namespace DDZ.UI
             // UpdateExtraRewards runs first so the claim button, progress bar and finished badge
             // are in the right state before the reward icon and text are filled in.
             UpdateExtraRewards();
-            var rewardText = m_extraRewardsIcon_RectTransform.GetChild(0).Find("Text").GetComponent<Text>();
-            rewardText.text = activityInfo.extraRewards.desc;
+            if (activityInfo != null)
+            {
+                var rewardText = m_extraRewardsIcon_RectTransform.GetChild(0).Find("Text").GetComponent<Text>();
+                rewardText.text = activityInfo.extraRewards.desc;
 
-            var textImage = m_extraRewardsIcon_RectTransform.GetComponent<URLRawImage>();
-            textImage.ImgUrl = activityInfo.extraRewards.pic;
-            textImage.GetComponent<UnityEngine.UI.RawImage>().enabled = true;
+                var textImage = m_extraRewardsIcon_RectTransform.GetComponent<URLRawImage>();
+                textImage.ImgUrl = activityInfo.extraRewards.pic;
+                textImage.GetComponent<UnityEngine.UI.RawImage>().enabled = true;
+            }
 
             // Listeners are cleared before adding because InitView can run again on the same
             // instance; without this, one click would send several claim requests.
