@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -136,9 +137,8 @@ namespace DDZ.UI
             {
                 return $"{minute:F0}分钟前";
             }
-            // Older rounds show the local short date and time with its first five characters cut
-            // off.
-            return dt.ToLocalTime().ToString("g").Substring(5);
+            // Older rounds show the local month/day and time.
+            return dt.ToLocalTime().ToString("M/d H:mm", CultureInfo.InvariantCulture);
         }
     }
 
