@@ -264,7 +264,7 @@ namespace DDZ.UI
             int targetAngle = GetTargetAngle();
             // Rotates four full turns back (-1440) ending at targetAngle; GetTargetAngle has
             // already set a random start angle, so each spin looks different.
-            m_carRoot_RectTransform.DORotate(new Vector3(0, 0, -1440 + targetAngle), 2f, RotateMode.Fast).SetEase(Ease.InOutQuint);
+            m_carRoot_RectTransform.DORotate(new Vector3(0, 0, -1440 + targetAngle), 2f, RotateMode.FastBeyond360).SetEase(Ease.InOutQuint);
             yield return new WaitForSeconds(2f);
             GameObjectEx.SetActiveEx(m_xuanzhong_xiaoguo_GameObject, true);
             // Highlight tracking stops when the 2 s rotation ends, leaving the slot under the
