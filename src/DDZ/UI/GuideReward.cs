@@ -84,11 +84,19 @@ namespace DDZ.UI
 		public void SetView()
 		{
 			this.finishResult = MonoSingleton<GuideMgr>.Instance.finishResult;
+			for (int i = m_rewardPanel_GameObject.transform.childCount - 1; i >= 0; i--)
+			{
+				Transform child = m_rewardPanel_GameObject.transform.GetChild(i);
+				if (child != m_itemPre_GameObject.transform)
+				{
+					GameObject.Destroy(child.gameObject);
+				}
+			}
 			for (int i = 0; i < this.finishResult.rewards.Count; i++)
 			{
 				CommonReward item = this.finishResult.rewards[i];
-				// Clones accumulate under the reward panel and are never removed here, so each
-				// re-enable adds another full set of rows; with zero rewards the panel stays
+				// Clones from a previous enable are removed above, so each enable shows one
+				// set of rows; with zero rewards the panel stays
 				// empty.
 				var rewardItem = GameObject.Instantiate(m_itemPre_GameObject.transform, m_rewardPanel_GameObject.transform);
 				rewardItem.Find("txt_count").GetComponent<Text>().text = "x"+GameCommon.ConvertLongNum2DisplayStrStore(item.count);
