@@ -338,7 +338,7 @@ namespace DDZ.UI
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableXL>())
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUITableXL>();
             else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableJD_DL>())
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUITableXL>();
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUITableJD_DL>();
             else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableGDY>())
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUITableGDY>();
             else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableWuWangZha>())
