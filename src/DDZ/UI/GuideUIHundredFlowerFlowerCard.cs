@@ -39,8 +39,8 @@ namespace DDZ.UI
         private void RegisterButton()
         {
             UIRuntimeComponents bindComponents = gameObject.GetComponent<UIRuntimeComponents>();
-            // Shares the component's ButtonList rather than copying it.
-            this.ButtonList = bindComponents.ButtonList;
+            // Copies the component's ButtonList so unbinding leaves the bound list intact.
+            this.ButtonList = new List<MButton>(bindComponents.ButtonList);
             // Iterates from the end because listener changes may alter the same list.
             for (int i = this.ButtonList.Count - 1; i >= 0; i--)
             {
