@@ -342,7 +342,7 @@ namespace DDZ.UI
                         if (videoRank.seatId == playerInfo.seatId && videoRank.ranks != 0)
                         {
                             systemCompetitionRank.gameObject.SetActiveEx(true);
-                            var rankText = systemCompetitionRank.Find("Root/text_rank").GetComponent<Text>();
+                            var rankText = systemCompetitionRank.Find("text_rank").GetComponent<Text>();
                             rankText.text = $"{videoRank.ranks}名";
                             break;
                         }
