@@ -269,8 +269,7 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// If the name is empty this still ends in info.name.Replace, because an int's ToString is
-        /// never empty. maxLength is not used.
+        /// If the name is empty the userId string is returned instead. maxLength is not used.
         /// </summary>
         private string GetUserName(XLPlayOverPlayerInfo info, int maxLength = 5)
         {
@@ -281,6 +280,7 @@ namespace DDZ.UI
                 {
                     return "轶名";
                 }
+                return openId;
             }
             return info.name.Replace("\n", "");
         }
@@ -344,7 +344,7 @@ namespace DDZ.UI
                         if (rank.seatId == ps.seatId && rank.ranks != 0)
                         {
                             GameObjectEx.SetActiveEx(txtRankTra.gameObject, true);
-                            txtRankTra.Find("Root/text_rank").GetComponent<Text>().text = $"{rank.ranks}名";
+                            txtRankTra.Find("text_rank").GetComponent<Text>().text = $"{rank.ranks}名";
                             break;
                         }
                     }
