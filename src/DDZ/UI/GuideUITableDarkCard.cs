@@ -598,9 +598,9 @@ namespace DDZ.UI
             if (roundStartCardsDic == null)
                 return;
             
-            // The indexer throws if my seat has no start-of-round data, so the null check below
-            // only catches an explicit null entry.
-            DarkCardSeatInfo myRoundStartCards = roundStartCardsDic[MonoSingleton<DarkCardManager>.Instance.mySeatId];
+            // If my seat has no start-of-round data, or an explicit null entry, no tips are built.
+            DarkCardSeatInfo myRoundStartCards;
+            roundStartCardsDic.TryGetValue(MonoSingleton<DarkCardManager>.Instance.mySeatId, out myRoundStartCards);
             if (myRoundStartCards == null)
                 return;
 
