@@ -195,15 +195,15 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// Loads the point sprite for a wild card. The index is (wildPoint % 13) - 1, so 14 gives
-        /// red_0 and 13 gives red_-1. The sprite is set only if the Image still exists when the
+        /// Loads the point sprite for a wild card. The index is (wildPoint - 1) % 13, so 14 gives
+        /// red_0 and 13 gives red_12. The sprite is set only if the Image still exists when the
         /// load ends.
         /// </summary>
         void SetLaiziCardInfo(int wildPoint, Image cardNum)
         {
             string path = "UI/Atlas/table_base/card/" + "red_{0}.png";
 
-            int num = (wildPoint % 13) - 1;
+            int num = (wildPoint - 1) % 13;
 
             string pathName = string.Format(path, num.ToString());
             MonoSingleton<ResourceMgr>.Instance.LoadAsync(pathName, typeof(Sprite), (obj) =>
