@@ -107,9 +107,13 @@ namespace DDZ.UI
 
                 if (isfanzhuan)
                 {
-                    // Scale is set only when the flag or the name matches and is never reset here,
-                    // so a pooled object keeps its last mirror or enlargement on later plays.
+                    // Scale is set only when the flag or the name matches. A mirror is undone when
+                    // the flag is off, but a pooled object keeps its last enlargement on later plays.
                     tran.localScale = new Vector3(-1, 1, 1);
+                }
+                else
+                {
+                    tran.localScale = new Vector3(Mathf.Abs(tran.localScale.x), tran.localScale.y, tran.localScale.z);
                 }
 
                 if (GuanMenPrefabNames.Contains(name))
@@ -235,9 +239,9 @@ namespace DDZ.UI
                 yield return new WaitForSeconds(time);
 
                 // 炸弹箭头 特殊播放 不让特效自动关闭
-                if (name != BOMB_ARROW_PREFAB)
+                if (name != BOMB_ARROW_PREFAB && obj.activeSelf)
                 {
-                    // Only non-arrow effects hide themselves once the time has elapsed.
+                    // Only non-arrow effects that are still showing hide themselves once the time has elapsed.
                     playingEffectCount--;
                     obj.SetActive(false);
                 }
