@@ -154,11 +154,11 @@ namespace DDZ.UI {
         }
 
         /// <summary>
-        /// Own-seat give-up is looked up through XLManager's seat id, while the other seats use
-        /// GDYManager's. The own chip count is set to 0 locally.
+        /// Own-seat give-up and the other seats are all looked up through GDYManager's seat ids.
+        /// The own chip count is set to 0 locally.
         /// </summary>
         void SetPlayerRenshu(int seatId) {
-            if (seatId == MonoSingleton<XLManager>.Instance.mySeatId)
+            if (seatId == MonoSingleton<GDYManager>.Instance.mySeatId)
             {
                 string[] ext = new string[]{ "card1", "give_up", "card11",  MonoSingleton<RoomMgr>.Instance.curRoomId.ToString() };
                 MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "gdyBankrupt", ext);
