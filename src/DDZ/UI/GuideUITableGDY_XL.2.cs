@@ -274,9 +274,9 @@ namespace DDZ.UI
         private void SetLaiziCardInfo(int wildPoint, Image cardNum)
         {
             string strBaseRed = "UI/Atlas/table_base/card/" + "red_{0}.png";
-            // Maps the point to a sprite index with point % 13 - 1. Example: 15 gives 15 % 13 - 1
-            // = 1, which loads red_1. A multiple of 13 gives -1.
-            int pointInt = wildPoint % 13 - 1;
+            // Maps the point to a sprite index with (point + 12) % 13. Example: 15 gives (15 + 12) % 13
+            // = 1, which loads red_1. A multiple of 13 gives 12.
+            int pointInt = (wildPoint + 12) % 13;
             string overPointStr = string.Format(strBaseRed, pointInt);
 
             MonoSingleton<ResourceMgr>.Instance.LoadAsync(overPointStr, typeof(Sprite), (obj) =>
