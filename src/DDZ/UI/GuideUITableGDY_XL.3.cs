@@ -9,17 +9,22 @@ namespace DDZ.UI
 
     public partial class GuideUITableGDY_XL : UITableBaseView
     {
+        private readonly Dictionary<GameObject, int> effectPlayIds = new Dictionary<GameObject, int>();
+
         public IEnumerator SetBombBoom(string fxNameUse, string fxNameBoom, Transform flyStartParent, Vector3 flyStartLocalPos, bool needFly, float flyTime, bool isMe, Transform boomParent, Vector3 boomLocalPos, float boomTime)
         {
             if (needFly && bbEffectDict.TryGetValue(fxNameUse, out var obj))
             {
                 Transform flyEffTran = obj.transform;
+                playingEffectCount++;
                 if (!obj.activeSelf)
                 {
-                    playingEffectCount++;
                     obj.SetActive(true);
                 }
 
+                flyEffTran.SetParent(flyStartParent);
+                flyEffTran.localPosition = flyStartLocalPos;
+                flyEffTran.SetParent(effectPoolTrans);
                 obj.GetComponent<Animator>().Play("use_end");
 
                 // The zhadan_04 effect is not tweened toward the target. It plays its use_end
@@ -34,8 +39,8 @@ namespace DDZ.UI
                 obj.SetActive(false);
                 // Assigning the position to itself leaves the transform where the tween moved it.
                 flyEffTran.position = flyEffTran.position;
-                // Every SetActive(true) here is paired with one decrement, so playingEffectCount
-                // only counts effects this coroutine started and then hid.
+                // Every increment here is paired with one decrement, so playingEffectCount
+                // stays balanced for each run of this coroutine.
                 playingEffectCount--;
 
                 // 飞到最后的炸弹动画结束的时候，让牌展开
@@ -78,11 +83,11 @@ namespace DDZ.UI
             if (bbEffectDict.ContainsKey(name))
             {
                 GameObject obj = bbEffectDict[name];
+                int playId = effectPlayIds.TryGetValue(obj, out int lastPlayId) ? lastPlayId + 1 : 1;
+                effectPlayIds[obj] = playId;
                 // 解决新的连炸连续播放时，炸弹预制体上的原管粒子切换到下一个特效上的时候会停在前面的特效的最后一帧的问题
                 Transform tran = obj.transform;
-                // A running effect is stopped and its count released. Only the arrow prefab goes
-                // on to replay. Every other name stops here, so asking for an effect that is
-                // already playing toggles it off.
+                // A running effect is stopped and its count released, and then it replays.
                 if (obj.activeSelf)
                 {
                     if (name == BOMB_ARROW_PREFAB)
@@ -94,7 +99,6 @@ namespace DDZ.UI
                     {
                         playingEffectCount--;
                         obj.SetActive(false);
-                        yield break;
                     }
                 }
                 // 炸弹动画/光效结束时间
@@ -272,7 +276,7 @@ namespace DDZ.UI
 
                 // The arrow keeps its count and stays active after the wait. Its decrement happens
                 // when it is replaced.
-                if (name != BOMB_ARROW_PREFAB)
+                if (name != BOMB_ARROW_PREFAB && effectPlayIds[obj] == playId)
                 {
                     playingEffectCount--;
                     obj.SetActive(false);
