@@ -394,7 +394,7 @@ namespace DDZ.UI
                 }
                 if (activeIndex >= index)
                 {
-                    return activeIndex;
+                    return i;
                 }
                 Debug.LogError($"childCount {myCardsTran.childCount} i {i} activeNum {activeIndex} index {index}");
             }
