@@ -301,6 +301,10 @@ namespace DDZ.UI
             {
                 Destroy(sendCardTrans.GetChild(i).gameObject);
             }
+            _flyObj = null;
+            _rightFlyObj = null;
+            _oppFlyObj = null;
+            _leftFlyObj = null;
 
             // 发牌表现
             // 开始发牌
