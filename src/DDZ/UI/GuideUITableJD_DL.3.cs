@@ -1143,7 +1143,7 @@ namespace DDZ.UI
                             }
                             else
                             {
-                                bool isDizhu = cardResult.stat.nowop == MonoSingleton<JingdianManager>.Instance.dizhuSeatId;
+                                bool isDizhu = cardResult.stat.nowop == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId;
                                 topCom.CardChangeGray(cardResult.outCards, isDizhu);
                             }
 
