@@ -195,15 +195,15 @@ namespace DDZ.UI
                                 }
                                 else
                                 {
-                                    if (MonoSingleton<JingdianManager>.Instance.mySeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                                    if (MonoSingleton<DLJingdianManager>.Instance.mySeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                                     {
                                         topCom.CardChangeGray(mySeat.outCards, true);
                                     }
-                                    else if (MonoSingleton<JingdianManager>.Instance.leftSeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                                    else if (MonoSingleton<DLJingdianManager>.Instance.leftSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                                     {
                                         topCom.CardChangeGray(leftSeat.outCards, true);
                                     }
-                                    else if (MonoSingleton<JingdianManager>.Instance.rightSeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                                    else if (MonoSingleton<DLJingdianManager>.Instance.rightSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                                     {
                                         topCom.CardChangeGray(rightSeat.outCards, true);
                                     }
@@ -252,15 +252,15 @@ namespace DDZ.UI
                             }
                             else
                             {
-                                if (MonoSingleton<JingdianManager>.Instance.mySeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                                if (MonoSingleton<DLJingdianManager>.Instance.mySeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                                 {
                                     topCom.CardChangeGray(mySeat.outCards, true);
                                 }
-                                else if (MonoSingleton<JingdianManager>.Instance.leftSeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                                else if (MonoSingleton<DLJingdianManager>.Instance.leftSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                                 {
                                     topCom.CardChangeGray(leftSeat.outCards, true);
                                 }
-                                else if (MonoSingleton<JingdianManager>.Instance.rightSeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                                else if (MonoSingleton<DLJingdianManager>.Instance.rightSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                                 {
                                     topCom.CardChangeGray(rightSeat.outCards, true);
                                 }
@@ -294,15 +294,15 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            if (MonoSingleton<JingdianManager>.Instance.mySeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                            if (MonoSingleton<DLJingdianManager>.Instance.mySeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                             {
                                 topCom.CardChangeGray(mySeat.outCards, true);
                             }
-                            else if (MonoSingleton<JingdianManager>.Instance.leftSeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                            else if (MonoSingleton<DLJingdianManager>.Instance.leftSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                             {
                                 topCom.CardChangeGray(leftSeat.outCards, true);
                             }
-                            else if (MonoSingleton<JingdianManager>.Instance.rightSeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                            else if (MonoSingleton<DLJingdianManager>.Instance.rightSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                             {
                                 topCom.CardChangeGray(rightSeat.outCards, true);
                             }
