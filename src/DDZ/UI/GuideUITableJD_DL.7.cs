@@ -590,6 +590,7 @@ namespace DDZ.UI
                     if (sortValue < maxSortOrder)
                     {
                         maxSortOrder = sortValue;
+                        item.gameObject.layer = LayerUI;
                         continue;
                     }
                 }
@@ -600,6 +601,7 @@ namespace DDZ.UI
                     if (sortValue < maxSortOrder)
                     {
                         maxSortOrder = sortValue;
+                        item.gameObject.layer = LayerUI;
                         continue;
                     }
                 }
@@ -610,6 +612,7 @@ namespace DDZ.UI
                     if (sortValue < maxSortOrder)
                     {
                         maxSortOrder = sortValue;
+                        item.gameObject.layer = LayerUI;
                         continue;
                     }
                 }
@@ -620,6 +623,7 @@ namespace DDZ.UI
                     if (sortValue < maxSortOrder)
                     {
                         maxSortOrder = sortValue;
+                        item.gameObject.layer = LayerUI;
                         continue;
                     }
                 }
