@@ -784,6 +784,10 @@ namespace DDZ.UI
                                     break;
                                 }
                             }
+                            if (isFinded)
+                            {
+                                break;
+                            }
                         }
                     }
                     //selectedNumList从左到右是升序的
@@ -1567,6 +1571,10 @@ namespace DDZ.UI
                             if (next.stat.state == 20)
                             {
                                 StartCoroutine(NextHandler(next));
+                            }
+                            else
+                            {
+                                canNext = true;
                             }
                             break;
 
@@ -3311,6 +3319,10 @@ namespace DDZ.UI
                                 {
                                     break;
                                 }
+                            }
+                            if (isFinded)
+                            {
+                                break;
                             }
                         }
                     }
