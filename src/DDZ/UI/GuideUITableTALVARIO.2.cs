@@ -653,7 +653,7 @@ namespace DDZ.UI
 							anim_spine.AnimationState.SetAnimation(0, acttion, false);
 						}
 					}
-					else if (name == GUAN_MEN_PREFAB_MY)
+					else if (GuanMenPrefabNames.Contains(name))
 					{
 						string act;
 						// cardNum selects the variant or direction: 1 bottom, 2 right, 3 top, and
