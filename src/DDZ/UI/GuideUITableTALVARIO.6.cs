@@ -33,6 +33,7 @@ namespace DDZ.UI
             card.SetBackShow(true);
             card.transform.Find("Panel").SetTransActive(true);
             Transform flyTrans = flyObj.transform;
+            flyObj.SetActiveEx(true);
 
             flyTrans.SetParent(sendCardTrans);
             flyTrans.localPosition = Vector3.zero;
@@ -129,6 +130,7 @@ namespace DDZ.UI
             {
                 return;
             }
+            flyObj.SetActiveEx(true);
             flyTrans.position = sendCardPosition;
             flyTrans.localRotation = Quaternion.identity;
             flyTrans.localScale = new Vector3(0.3f, 0.3f, 0.3f);
