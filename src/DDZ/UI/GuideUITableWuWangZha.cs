@@ -2027,6 +2027,7 @@ namespace DDZ.UI
             _cardPrefab = null;
             _cardPrefab_M = null;
             bbEffectDict = null;
+            isinitfinsh = false;
 
             // 手牌
             if (myCardsTran != null)
