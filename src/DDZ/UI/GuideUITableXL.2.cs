@@ -34,10 +34,11 @@ namespace DDZ.UI
                     card.gameObject.SetActiveEx(false);
                     continue;
                 }
+                card.gameObject.SetActiveEx(true);
                 Image numImg = card.Find("num").GetComponent<Image>();
                 Image typeImg = card.Find("type").GetComponent<Image>();
-                // Slots in range are filled but never reactivated here, so a slot hidden by an
-                // earlier call with fewer cards stays hidden.
+                // Slots in range are reactivated and filled, so a slot hidden by an earlier call
+                // with fewer cards shows again.
                 SetDuoBaoCardInfo(GuideXLManager.Instance.duobaoCards[i], numImg, typeImg);
             }
             topDuobao.gameObject.SetActiveEx(true);
@@ -68,7 +69,7 @@ namespace DDZ.UI
                     card.gameObject.SetActiveEx(false);
                     continue;
                 }
-                // Unlike the plain panel, each used slot is reactivated, so reuse after a shorter
+                // As in the plain panel, each used slot is reactivated, so reuse after a shorter
                 // list shows correctly.
                 card.gameObject.SetActiveEx(true);
                 // Image name uses card % 13. For example, card 27 loads lz_1.png, so cards with
