@@ -653,27 +653,28 @@ namespace DDZ.UI
 
             // The wait ends only once the load callback has added the key.
             yield return new WaitWhile(() => !effectHuDict.ContainsKey(heEffectPath));
-            huObj = effectHuDict[heEffectPath];
-            if (huObj == null)
+            var heObj = effectHuDict[heEffectPath];
+            huObj = heObj;
+            if (heObj == null)
                 yield break;
 
-            yield return StartCoroutine(UpdateFontTexture(huObj));
+            yield return StartCoroutine(UpdateFontTexture(heObj));
 
             // The instance is shared per path, so an effect that is still playing is not restarted
             // for another seat.
-            if (huObj.activeSelf)
+            if (heObj.activeSelf)
                 yield break;
             if (tran != null)
-                huObj.transform.position = tran.position;
-            huObj.SetActiveEx(true);
+                heObj.transform.position = tran.position;
+            heObj.SetActiveEx(true);
             // The counter goes up on show and down after the 1.2 s wait, so it tracks how many
             // effects are currently visible.
             playingEffectCount++;
 
             yield return new WaitForSeconds(1.2f);
 
-            if (huObj != null)
-                huObj.SetActiveEx(false);
+            if (heObj != null)
+                heObj.SetActiveEx(false);
             playingEffectCount--;
         }
 
