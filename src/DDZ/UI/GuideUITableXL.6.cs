@@ -435,9 +435,10 @@ namespace DDZ.UI
             zhuLuFlyCardObj.SetActiveEx(true);
             var seq = DOTween.Sequence();
             // GetFlyZhuLuDuoBaoEndTransform returns null when there are no duobao cards or when
-            // every slot under "cards" is active, so this call needs a free slot to exist before
-            // the fly starts.
-            seq.Append(zhuLuFlyCardObj.transform.DOMove(GetFlyZhuLuDuoBaoEndTransform().position, 0.5f));
+            // every slot under "cards" is active; the card then stays in place while it shrinks.
+            var flyEnd = GetFlyZhuLuDuoBaoEndTransform();
+            seq.Append(zhuLuFlyCardObj.transform.DOMove(
+                flyEnd != null ? flyEnd.position : zhuLuFlyCardObj.transform.position, 0.5f));
             seq.Join(zhuLuFlyCardObj.transform.DOScale(new Vector3(0.2f, 0.2f, 0.2f), 0.5f));
             seq.AppendCallback(() =>
             {
