@@ -1133,7 +1133,7 @@ namespace DDZ.UI
                                 break;
                             case "auto_lingji_setting":
                                 tableCallLingjiAutoInfo = ((TableCallLingjiAutoPackage)((object)tMsgBody.registerObj)).result;
-                                if (tableCallLingjiAutoInfo == null)
+                                if (tableCallLingjiAutoInfo == null || MonoSingleton<GuideXLManager>.Instance.lingjiInfo == null)
                                 {
                                     break;
                                 }
