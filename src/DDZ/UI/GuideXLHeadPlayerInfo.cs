@@ -186,6 +186,7 @@ namespace DDZ.UI
         {
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 _guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);
                 return;
             }
@@ -255,9 +256,10 @@ namespace DDZ.UI
                     });
             }
 
-            // Visibility depends only on reconnect state; on a fresh entry the badge is turned on
+            // Visibility follows reconnect state and the honour conditions above; on a fresh entry the badge is turned on
             // by the designation animation callback in SetPlayerNormalInfo.
-            _honorImg.gameObject.SetActiveEx(MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
+            _honorImg.gameObject.SetActiveEx(MonoSingleton<TableLogicCtrl>.Instance.IsReconnect() &&
+                                             isPokerUnionAnchor && canApplyHonorDesignation && userHonorType != 0);
         }
 
         public void UpdateMyPlayerDecoratin()
