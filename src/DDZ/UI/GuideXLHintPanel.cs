@@ -327,10 +327,8 @@ namespace DDZ.UI
             {
                 cardsCount += huInfo[i].remaining;
                 //若大于封顶则取封顶
-                long multiple =
-                    huInfo[i].multiple > MonoSingleton<RoomMgr>.Instance.curRoomInfo.multiplelimit
-                        ? MonoSingleton<RoomMgr>.Instance.curRoomInfo.multiplelimit
-                        : huInfo[i].multiple;
+                long cap = MonoSingleton<RoomMgr>.Instance.curRoomInfo.multiplelimit * GetBreakMutiple();
+                long multiple = huInfo[i].multiple > cap ? cap : huInfo[i].multiple;
                 overall += multiple * huInfo[i].remaining;
                 // The raw multiple is tracked here, so the maximum can exceed the limit until it
                 // is clamped below.
