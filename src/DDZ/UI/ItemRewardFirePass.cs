@@ -272,7 +272,7 @@ namespace DDZ.UI
             FireBattlePassGetSingleRewardPackageResult result = ob as FireBattlePassGetSingleRewardPackageResult;
             // Every live row gets this event, so only the row whose zero-based index matches its
             // own level reacts.
-            if (result != null && result.index + 1 == _level)
+            if (result != null && result.index + 1 == _level && rewardInfo != null)
             {
                 bool lessLevel = _level > MonoSingleton<FireBattlePassMgr>.Instance.GetCurrentLevel();
                 // Cells are refreshed from rewardInfo.recvStat. This assumes the manager has
@@ -308,7 +308,7 @@ namespace DDZ.UI
         private void GetAllReward()
         {
             bool lessLevel = _level > MonoSingleton<FireBattlePassMgr>.Instance.GetCurrentLevel();
-            if (!lessLevel)
+            if (!lessLevel && rewardInfo != null)
             {
                 m_itemPanelComment_MButton.interactable = false;
                 int len = rewardInfo.free.Count;
