@@ -119,13 +119,14 @@ namespace DDZ.UI
       m_icon_1_Image.transform.Find("Text").GetComponent<Text>().text = "x" + GameCommon.ConvertLongNum2DisplayStr(productInfo.items[0].count);
       if (productInfo.items.Count > 1)
 			{
+        GameObjectEx.SetActiveEx(m_icon_2_Image.gameObject, true);
         GameCommon.LoadImageByItemId(m_icon_2_Image, "item", productInfo.items[1].itemId, "imagePath");
         m_icon_2_Image.transform.Find("Text").GetComponent<Text>().text = "x" + GameCommon.ConvertLongNum2DisplayStr(productInfo.items[1].count);
 			}
 			else
 			{
-				// The second icon is hidden when there is one item. SetData never turns it back
-				// on, so a reused card keeps it hidden.
+				// The second icon is hidden when there is one item. SetData turns it back
+				// on when a later product has two items.
 				GameObjectEx.SetActiveEx(m_icon_2_Image.gameObject, false);
 			}
 			m_costNum_Text.text ="¥"+ productInfo.price;
