@@ -228,7 +228,7 @@ namespace DDZ.UI
         {
             // Only the row whose task was claimed changes, and it moves to the end of the list.
             // taskInfo itself is not updated here.
-            if (taskId == taskInfo.taskId)
+            if (taskInfo != null && taskId == taskInfo.taskId)
             {
                 m_goBtn_GameObject.SetActive(false);
                 m_getBtn_GameObject.SetActive(false);
