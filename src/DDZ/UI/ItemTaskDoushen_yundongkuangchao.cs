@@ -244,7 +244,7 @@ namespace DDZ.UI
         /// </summary>
         private void GetSingleReward(int taskId)
         {
-            if (taskId == taskInfo.taskId)
+            if (taskInfo != null && taskId == taskInfo.taskId)
             {
                 m_goBtn_GameObject.SetActive(false);
                 m_getBtn_GameObject.SetActive(false);
