@@ -21,7 +21,7 @@ namespace DDZ.UI
         public Image m_icon_Image; //m_icon_Image
 
         /// <summary>
-        /// The handlers below read this field. They throw if an event arrives before SetData has
+        /// The handlers below read this field. They ignore an event that arrives before SetData has
         /// run.
         /// </summary>
         private DragonPalaceSupplyTaskInfo taskInfo;
@@ -219,7 +219,7 @@ namespace DDZ.UI
         {
             // The row only redraws from its own taskInfo, so the state must already be updated
             // elsewhere before this event arrives.
-            if (taskId == taskInfo.taskId)
+            if (taskInfo != null && taskId == taskInfo.taskId)
             {
                 refreshState();
                 // Moving the row to the end sinks claimed tasks to the bottom of the list.
@@ -232,6 +232,10 @@ namespace DDZ.UI
         /// </summary>
         private void GetAllTaskRewardSuccess()
         {
+            if (taskInfo == null)
+            {
+                return;
+            }
             refreshState();
             // After a claim-all, only the rows that are now claimed move to the end.
             if(taskInfo.state == 2)
