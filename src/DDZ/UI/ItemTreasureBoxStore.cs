@@ -74,7 +74,7 @@ namespace DDZ.UI
         private void RegisterButton()
         {
             var uiRunTimeObject = gameObject.GetComponent<UIRuntimeComponents>();
-            ButtonList = uiRunTimeObject.ButtonList;
+            ButtonList = new List<MButton>(uiRunTimeObject.ButtonList);
             for (var i = ButtonList.Count - 1; i >= 0; i--)
             {
                 var mButton = ButtonList[i];
