@@ -155,6 +155,7 @@ namespace DDZ.UI
         {
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
+            SetGray();
             EventCenter.Instance.Unregister((int)ENUM.EventCenterMsg.情景模式结算页面弹出收牌弹底板, OnClickPassBtn);
             EventCenter.Instance.Unregister((int)ENUM.EventCenterMsg.变灰逻辑数据层决艇展示, OnCantAffordBtnShowChange);
             EventCenter.Instance.Unregister((int)ENUM.EventCenterMsg.情景模式结算页面更新牌背, UpdateCardBack);
