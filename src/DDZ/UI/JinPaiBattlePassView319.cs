@@ -593,7 +593,7 @@ namespace DDZ.UI
 
                         // The delayed callback can run after the view is destroyed; Unity's bool
                         // check on the slider skips the tween in that case.
-                        if (m_expSlider_Slider)
+                        else if (m_expSlider_Slider)
                         {
                             float v1 = ((curentLvl - 1) * 1f +
                                         (MonoSingleton<FireBattlePassMgr>.Instance.GetExp() *
