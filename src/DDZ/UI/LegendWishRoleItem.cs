@@ -281,6 +281,7 @@ namespace DDZ.UI
             if (!_roleItemId.Equals(selectRoleItemId))
             {
                 ChangeRoleSelected(false);
+                m_btn_use_MButton.selectShow.SetActiveEx(false);
             }
         }
 
