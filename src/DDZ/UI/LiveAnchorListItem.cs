@@ -14,8 +14,8 @@ namespace DDZ.UI {
         private int curDataIndex;
         
         /// <summary>
-        /// Calling this again adds another LiveAnchorItem to each child. SetDate calls it on every
-        /// refresh, so components pile up on reused cells.
+        /// Calling this again reuses the LiveAnchorItem already on each child. SetDate calls it on every
+        /// refresh, so reused cells keep one component per child.
         /// </summary>
         public void InitData()
         {
@@ -24,8 +24,13 @@ namespace DDZ.UI {
             for(int i=0;i<transform.childCount;i++)
             {
                 itemList.Add(transform.GetChild(i).gameObject);
-                this.liveAnchorViewList.Add(transform.GetChild(i).gameObject.AddComponent<LiveAnchorItem>());
-                this.liveAnchorViewList[i].Awake();
+                LiveAnchorItem view = transform.GetChild(i).gameObject.GetComponent<LiveAnchorItem>();
+                if (view == null)
+                {
+                    view = transform.GetChild(i).gameObject.AddComponent<LiveAnchorItem>();
+                    view.Awake();
+                }
+                this.liveAnchorViewList.Add(view);
             }
         }
 
