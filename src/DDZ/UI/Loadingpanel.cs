@@ -41,6 +41,8 @@ namespace DDZ.UI
             // Stops the tip timer registered under the same id in showRandomStr; without this the
             // callback keeps firing against a disabled panel.
             EventCenter.Instance.RemoveTimerEvent(11111);
+            // Stops the looping dots tween started in animationStr; OnEnable starts a new one.
+            text1.DOKill();
         }
 
         /// <summary>
