@@ -668,6 +668,7 @@ namespace DDZ.UI
             DDZSuperGuanEggManager.Instance.UNRegisterMsg();
             TALVARIOManager.Instance.UNRegisterMsg();
             DarkCardManager.Instance.UNRegisterMsg();
+            WuWangZhaManager.Instance.UNRegisterMsg();
 
         }
         /// <summary>
