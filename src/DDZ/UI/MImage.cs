@@ -52,9 +52,11 @@ namespace DDZ.UI
             load_coroutine = CoroutineMgr.Instance.StartCoroutine(toLoad(path, setNativeSize, callback, isResident));
         }
         private Coroutine load_coroutine;
+        private Sprite m_downloadedSprite;
         IEnumerator toLoad(string path, ImageSizeType setNativeSize = ImageSizeType.None, Action callback = null, bool isResident = false)
         {
             var tempPath = path;
+            var loaded = false;
             // Set before loading so a load finishing after a newer request sees a path mismatch
             // and drops its result.
             m_path = path;
@@ -68,12 +70,14 @@ namespace DDZ.UI
                     {
                         if (this != null && s != null)
                         {
-                            if (sprite != null)
+                            if (m_downloadedSprite != null)
                             {
                                 // Frees the previous downloaded sprite before it is replaced.
-                                UObject.DestroyImmediate(sprite);
+                                UObject.DestroyImmediate(m_downloadedSprite);
                             }
+                            m_downloadedSprite = (Sprite)s;
                             show((Sprite)s, setNativeSize);
+                            loaded = true;
                             callback?.Invoke();
                         }
                     }
@@ -90,11 +94,17 @@ namespace DDZ.UI
                 {
                     if (tempPath == m_path && this != null && ob != null)
                     {
+                        if (m_downloadedSprite != null)
+                            UObject.DestroyImmediate(m_downloadedSprite);
+                        m_downloadedSprite = null;
                         show(ob as Sprite, setNativeSize);
+                        loaded = true;
                         callback?.Invoke();
                     }
                 }, isResident);
             }
+            if (!loaded && tempPath == m_path)
+                m_path = null;
             load_coroutine = null;
         }
 
@@ -143,8 +153,9 @@ namespace DDZ.UI
             // Transparent until a new sprite is shown.
             color = Color.clear;
             // Only downloaded sprites are destroyed; sprites from local resources are left alone.
-            if (m_path != null && m_path.StartsWith("http") && sprite != null)
-                UObject.DestroyImmediate(sprite);
+            if (m_downloadedSprite != null)
+                UObject.DestroyImmediate(m_downloadedSprite);
+            m_downloadedSprite = null;
             m_path = null;
             sprite = null;
         }
