@@ -393,9 +393,9 @@ namespace DDZ.UI
                 if (rightAcceptTrans != null && leftBornTrans != null && rightBornTrans != null && leftAcceptTrans != null)
                 {
                     float halfSum = 2f;
-                    // X distance is measured from the left start, while the path starts from the
-                    // right seat, so the landing x follows the left start, not the right seat.
-                    float disRightX = rightAcceptTrans.position.x - leftBornTrans.position.x;
+                    // X distance is measured from the left accept point to the right start, so the
+                    // landing x is the left seat's accept point.
+                    float disRightX = rightBornTrans.position.x - leftAcceptTrans.position.x;
                     float disRightY = (rightBornTrans.position.y + halfSum) - leftAcceptTrans.position.y;
                     if (timer < 0.5f)
                     {
