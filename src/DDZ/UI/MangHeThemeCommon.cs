@@ -512,6 +512,7 @@ namespace DDZ.UI
             _tween_shake = GameCommon.DelayCallBack(num, () =>
             {
                 Sequence seq = DOTween.Sequence();
+                _tween_shake = seq;
                 seq.Append(m_node_role_tips_GameObject.transform.DOLocalRotateQuaternion(Quaternion.Euler(0, 0, 5),
                     0.1f));
                 seq.Append(m_node_role_tips_GameObject.transform.DOLocalRotateQuaternion(Quaternion.Euler(0, 0, -5),
