@@ -79,6 +79,7 @@ namespace DDZ.UI
 
                 // The click sends a sign-up detail request for this room and mixId; desGetType is
                 // set first so the reply can be routed to the sign-up view.
+                btn_sign.onClick.RemoveAllListeners();
                 btn_sign.onClick.AddListener(()=> {
                     SoundMgr.Instance.PlayVoice("effect_btn_click");
                     MonoSingleton<MatchMgr>.Instance.desGetType = MatchDesGetType.GoSignUpRoomView;
