@@ -11,7 +11,7 @@ namespace DDZ.UI
         public Action clickAct;
 
         /// <summary>
-        /// Cleared by every drag event and set only 0.1 s after release. Unity sends the click
+        /// Cleared by every drag event and set on Start and 0.1 s after release. Unity sends the click
         /// right after pointer-up, so a click that ends a drag finds it false and clickAct is
         /// skipped. It also gates dizziness decay.
         /// </summary>
@@ -36,6 +36,7 @@ namespace DDZ.UI
             EventTriggerListener.GetListener(gameObject).onPointerClick += onPointerClick;
             EventTriggerListener.GetListener(gameObject).onPointerUp += onPointerUp;
             _animator = GetComponent<Animator>();
+            isClick = true;
             FindXuanyunEffect();
         }
 
