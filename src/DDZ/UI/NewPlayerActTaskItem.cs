@@ -146,8 +146,7 @@ namespace DDZ.UI
             this.progressTxt.text = "(" + GameCommon.ConvertLongNum2DisplayStrStore(data.progress) + "/" + GameCommon.ConvertLongNum2DisplayStrStore(data.totalProgress) + ")";
             this.progress.value = (data.progress*1.0f / data.totalProgress);
 
-            // With null rewards both reward nodes keep whatever visibility the previous task left
-            // on this recycled cell.
+            // With null rewards both reward nodes are hidden.
             if (data.rewards != null)
             {
                 this.reward1.SetActiveEx(data.rewards.Count>0);
@@ -176,6 +175,11 @@ namespace DDZ.UI
                     GameCommon.LoadItemQualityBgByItemId(reward2.GetComponent<Image>(), data.rewards[1].itemId, data.rewards[1].count);
                     GameCommon.SetItemCountByItemId(this.num2, data.rewards[1].itemId, data.rewards[1].count);
                 }
+            }
+            else
+            {
+                this.reward1.SetActiveEx(false);
+                this.reward2.SetActiveEx(false);
             }
             
             //任务状态 0:进行中 1:可以领取 2:已领取   
