@@ -356,10 +356,9 @@ namespace DDZ.UI
         void UpdateTotalProgress()
         {
             var data = Singleton<NewcomerGuideActMgr>.Instance.actInfo;
-            var i = 0;
+            var i = -1;
             // Finds the first milestone whose target is at or above the current points. If points
-            // exceed every target, i stays 0 and the bar falls through to the first-segment
-            // formula.
+            // exceed every target, i stays -1 and the bar is shown full.
             for (var c = 0; c < data.rewards.Count; c++)
             {
                 // Because the test is ">=", landing exactly on a target selects that milestone as
@@ -396,12 +395,16 @@ namespace DDZ.UI
                 m_ui_Slider.value = sliderNode[i - 1] + (sliderNode[i] - sliderNode[i - 1]) *
                     (data.points - data.rewards[i - 1].target) / (data.rewards[i].target - data.rewards[i - 1].target);
             }
-            else
+            else if (i == 0)
             {
                 // Before the first milestone the bar runs from 0 to the first node. For example,
                 // 50 points against a first target of 100 gives 0.12 * 50 / 100 = 0.06. A first
                 // target of 0 would divide by zero.
                 m_ui_Slider.value = sliderNode[0] * data.points / data.rewards[0].target;
+            }
+            else
+            {
+                m_ui_Slider.value = m_ui_Slider.maxValue;
             }
         }
 
