@@ -295,6 +295,7 @@ namespace DDZ.UI
                             }
                             curSelectDay = day;
                             dayTabItems[curSelectDay - 1].Select(true);
+                            refreshTask = false;
                             NewcomerGuideActMgr.Instance.ReqAdvancedGuideActTaskInfo(curSelectDay);
                         }
                     }
@@ -389,9 +390,9 @@ namespace DDZ.UI
             else
             {
                 // Used below the first milestone and also when the points exceed every target; in
-                // the second case points/target is above 1 and the value goes past the first node.
+                // the second case the bar is shown full.
                 // A first target of zero divides by zero here.
-                m_ui_Slider.value = sliderNode[0]*actInfo.points/actInfo.rewards[0].target;
+                m_ui_Slider.value = actInfo.points > actInfo.rewards[actInfo.rewards.Count - 1].target ? m_ui_Slider.maxValue : sliderNode[0]*actInfo.points/actInfo.rewards[0].target;
             }
         }
 
@@ -464,7 +465,7 @@ namespace DDZ.UI
                 {
                     m_lisTask_EnhancedScroller.RefreshActiveCellViews();
                     // The refresh flag is one-shot: it is set by the score handlers and cleared
-                    // after the first task update that follows them.
+                    // after the first task update that follows them, or when another day is selected.
                     refreshTask = false;
                 }
             }
