@@ -337,10 +337,10 @@ namespace DDZ.UI
         private void UpdateTotalProgress()
         {
             var actInfo = Singleton<NewcomerGuideActMgr>.Instance.actInfo;
-            int index = 0;
+            int index = actInfo.rewards.Count - 1;
             // Finds the first reward whose target is at or above the current points. If points
-            // exceed every target, index stays 0 and the slider falls back to the first-segment
-            // formula below.
+            // exceed every target, index stays at the last reward and the interpolation below
+            // passes 1, which the Slider clamps.
             for (int i = 0; i < actInfo.rewards.Count; i++)
             {
                 if (actInfo.rewards[i].target >= actInfo.points)
@@ -379,9 +379,8 @@ namespace DDZ.UI
             else
             {
                 // Below the first target the bar fills proportionally up to the first anchor, for
-                // example 50 of 100 points gives 0.12 * 0.5 = 0.06. This branch also runs when
-                // points exceed every target, so the value can pass 1 and the Slider clamps it. A
-                // first target of zero would divide by zero.
+                // example 50 of 100 points gives 0.12 * 0.5 = 0.06. A first target of zero would
+                // divide by zero.
                 m_ui_Slider.value = sliderNode[0] * actInfo.points / actInfo.rewards[0].target;
             }
         }
@@ -595,7 +594,7 @@ namespace DDZ.UI
 
                 // 按品质加载框背景
                 GameCommon.LoadItemQualityBgByItemId(btnBg.GetComponent<Image>(), reward.reward.itemId, reward.reward.count);
-                GameCommon.SetItemCountByItemId(lightValueNum, reward.reward.itemId, reward.reward.count);
+                GameCommon.SetItemCountByItemId(lightRewardNum, reward.reward.itemId, reward.reward.count);
             }
 
             public void SetLight(bool light)
