@@ -95,8 +95,7 @@ namespace DDZ.UI
             // truncate to 0 until complete. Example: 3 of 4 gives 0.75. A totalProgress of 0
             // yields NaN or infinity rather than an exception.
             progress.value = task.progress * 1f / task.totalProgress;
-            // When rewards is null both reward objects keep whatever visibility and content a
-            // previously bound task left on this recycled cell.
+            // When rewards is null both reward objects are hidden so a recycled cell shows none.
             if (task.rewards != null)
             {
                 reward1.SetActiveEx(task.rewards.Count > 0);
@@ -113,6 +112,11 @@ namespace DDZ.UI
                     GameCommon.LoadImageByItemId(icon2, "item", task.rewards[1].itemId, "imagePath");
                     num2.text = GameCommon.ConvertLongNum2DisplayStrStore(task.rewards[1].count);
                 }
+            }
+            else
+            {
+                reward1.SetActiveEx(false);
+                reward2.SetActiveEx(false);
             }
             
             // State 0 shows the go-to button, 1 the claim button, 2 the collected mark; any other
