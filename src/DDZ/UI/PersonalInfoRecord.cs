@@ -796,6 +796,28 @@ namespace DDZ.UI
             ZhanJiTabControl(lwd, false);
             ZhanJiTabControl(darkcard, false);
         }
+
+        /// <summary>
+        /// Returns the typeId of the record shown by the given row. Ranked entries get no row, so
+        /// they are skipped when counting.
+        /// </summary>
+        private string GetRowRecordType(int row)
+        {
+            var list = Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList;
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (list[i].typeId == "appRank" || list[i].typeId == "segment")
+                {
+                    continue;
+                }
+                if (row == 0)
+                {
+                    return list[i].typeId;
+                }
+                row--;
+            }
+            return null;
+        }
         /// <summary>
         /// Called with select false for every tab and then with true for one tab. Only the true
         /// call changes which rows are shown. Each call still resets the scroll position and starts
@@ -830,11 +852,11 @@ namespace DDZ.UI
                 string recordType;
                 if (tab == quanbu)
                 {
-                    // Row visibility is matched to recordList by position, and the loop stops at
-                    // whichever of the two counts is smaller.
+                    // Row visibility is matched to the non-ranked records by position, and the
+                    // loop stops at whichever of the two counts is smaller.
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        recordType = Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId;
+                        recordType = GetRowRecordType(i);
                         if (recordType == "appRank" || recordType == "segment")
                         {
                             //战绩列表中不显示排位赛的结算战绩
@@ -849,7 +871,7 @@ namespace DDZ.UI
                 {
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        recordType = Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId;
+                        recordType = GetRowRecordType(i);
                         // The classic tab groups four type ids together, including the legacy
                         // "pdk".
                         if (recordType == "classic" || recordType == "normal4" || recordType == "erdou" || recordType == "pdk")
@@ -866,7 +888,7 @@ namespace DDZ.UI
                 {
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        recordType = Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId;
+                        recordType = GetRowRecordType(i);
                         if (recordType == "appRank" || recordType == "segment")
                         {
                             recordPoint.GetChild(i).gameObject.SetActiveEx(true);
@@ -881,7 +903,7 @@ namespace DDZ.UI
                 {
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        if (Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId == "xueliubabao")
+                        if (GetRowRecordType(i) == "xueliubabao")
                         {
                             recordPoint.GetChild(i).gameObject.SetActiveEx(true);
                         }
@@ -895,7 +917,7 @@ namespace DDZ.UI
                 {
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        recordType = Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId;
+                        recordType = GetRowRecordType(i);
                         if (recordType == "BigBang" || recordType == "combo_bomb" || recordType == "crazy_bomb" || recordType == "combo_bomb_joker")
                         {
                             recordPoint.GetChild(i).gameObject.SetActiveEx(true);
@@ -910,7 +932,7 @@ namespace DDZ.UI
                 {
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        recordType = Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId;
+                        recordType = GetRowRecordType(i);
                         if (recordType == "GDY")
                         {
                             recordPoint.GetChild(i).gameObject.SetActiveEx(true);
@@ -925,7 +947,7 @@ namespace DDZ.UI
                 {
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        recordType = Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId;
+                        recordType = GetRowRecordType(i);
                         if (recordType == "zhahongyan")
                         {
                             recordPoint.GetChild(i).gameObject.SetActiveEx(true);
@@ -940,7 +962,7 @@ namespace DDZ.UI
                 {
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        recordType = Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId;
+                        recordType = GetRowRecordType(i);
                         if (recordType == "qiwangwuersan")
                         {
                             recordPoint.GetChild(i).gameObject.SetActiveEx(true);
@@ -955,7 +977,7 @@ namespace DDZ.UI
                 {
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        recordType = Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId;
+                        recordType = GetRowRecordType(i);
                         if (recordType == "bdk")
                         {
                             recordPoint.GetChild(i).gameObject.SetActiveEx(true);
@@ -970,7 +992,7 @@ namespace DDZ.UI
                 {
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        recordType = Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId;
+                        recordType = GetRowRecordType(i);
                         // The friends tab also includes 2v2 team results.
                         if (recordType == "friend" || recordType == "team_2v2")
                         {
@@ -986,7 +1008,7 @@ namespace DDZ.UI
                 {
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        if (Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId == "pdk")
+                        if (GetRowRecordType(i) == "pdk")
                         {
                             recordPoint.GetChild(i).gameObject.SetActiveEx(true);
                         }
@@ -1000,7 +1022,7 @@ namespace DDZ.UI
                 {
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        if (Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId == "dragon_king")
+                        if (GetRowRecordType(i) == "dragon_king")
                         {
                             recordPoint.GetChild(i).gameObject.SetActiveEx(true);
                         }
@@ -1014,7 +1036,7 @@ namespace DDZ.UI
                 {
                     for (int i = 0; i < recordPoint.childCount && i < totalCount; i++)
                     {
-                        if (Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord.recordList[i].typeId == "dark_cards")
+                        if (GetRowRecordType(i) == "dark_cards")
                         {
                             recordPoint.GetChild(i).gameObject.SetActiveEx(true);
                         }
