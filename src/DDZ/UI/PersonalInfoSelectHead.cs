@@ -446,6 +446,15 @@ namespace DDZ.UI
                 }
             }
 
+            int usedCount = (headDecorationList.items != null ? headDecorationList.items.Count : 0) + (headDecorationList.products != null ? headDecorationList.products.Count : 0);
+            if (switchOn == 1)
+            {
+                usedCount += 1 + PersonalInfoMgr.Instance.customAvatarInfo.avatarUrlList.Length;
+            }
+            for (int i = usedCount; i < listContent.childCount; i++)
+            {
+                listContent.GetChild(i).gameObject.SetActive(false);
+            }
             // Raising EVENT_StoreIndexChange routes into RefreshSelect, so after every rebuild the
             // detail panel shows the worn picture and headIndex points at it.
             EventCenter.Instance.SendEvent(GameEvent.EVENT_StoreIndexChange, GetSelectHeadIndex());
@@ -631,9 +640,9 @@ namespace DDZ.UI
             UnRegisterEvent();
         }
         /// <summary>
-        /// Returns a cell index in the switchOn == 1 layout. A worn custom picture wins over a worn
-        /// item. For example, with 2 custom pictures and items[1] worn, it returns 4. Returning 0
-        /// means nothing is found worn, which in that layout selects the upload cell.
+        /// Returns a cell index in the current layout. A worn custom picture wins over a worn
+        /// item. For example, with switchOn 1, 2 custom pictures and items[1] worn, it returns 4.
+        /// Returning 0 means nothing is found worn, which with switchOn 1 selects the upload cell.
         /// </summary>
         public int GetSelectHeadIndex()
         {
@@ -652,7 +661,7 @@ namespace DDZ.UI
             {
                 if (headItems[i].isWore == 1)
                 {
-                    return i + 1 + customHeadLength;
+                    return PersonalInfoMgr.Instance.customAvatarInfo.switchOn == 1 ? i + 1 + customHeadLength : i;
                 }
             }
             return 0;
