@@ -295,9 +295,17 @@ namespace DDZ.UI
                 client.Headers.Add("Content-Type", "application/json");
                 // The token is sent both in the JSON body and as a request header.
                 client.Headers.Add("token", Singleton<PersonalInfoMgr>.Instance.canUploadInfo.token);//场景二增加的请求头
-                // UploadData throws a WebException on HTTP or network failure; nothing catches it
-                // here, and the response is ignored.
-                client.UploadData(avator_url, Encoding.UTF8.GetBytes(model));
+                // UploadData throws a WebException on HTTP or network failure; it is caught and
+                // reported here, and the response is ignored.
+                try
+                {
+                    client.UploadData(avator_url, Encoding.UTF8.GetBytes(model));
+                }
+                catch (WebException e)
+                {
+                    Debug.Log("上传失败:" + e.Message);
+                    GameCommon.ShowTips("头像上传失败");
+                }
             }
 
         }
