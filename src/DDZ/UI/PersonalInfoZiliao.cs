@@ -133,6 +133,14 @@ namespace DDZ.UI
             {
                 // Sub-toggles are built before the tabs, because switching on the tab toggle in
                 // SetTabsView rebuilds them again with selectIndex2 reset to 0.
+                if (selectIndex1 >= tabs.Count)
+                {
+                    selectIndex1 = 0;
+                }
+                if (selectIndex2 >= tabs[selectIndex1].playmodes.Count)
+                {
+                    selectIndex2 = 0;
+                }
                 SetSubToggleView(tabs[selectIndex1].playmodes);
 
                 SetTabsView(Singleton<PersonalInfoMgr>.Instance.userZhanJiInfo.tabs);
@@ -293,8 +301,9 @@ namespace DDZ.UI
             foreach (var item in toggleDict)
             {
                 item.Value.onValueChanged.RemoveAllListeners();
-                // Unlike SetTabsView, isOn is not reset here; if the selected toggle is already
-                // on, setting it again fires no change and the content is not refreshed.
+                // As in SetTabsView, each toggle is turned off before the new listener is added,
+                // so the isOn = true below always fires a change for the selected tab.
+                item.Value.isOn = false;
                 item.Value.onValueChanged.AddListener((isOn) =>
                 {
                     if (isOn)
@@ -308,6 +317,10 @@ namespace DDZ.UI
             if (toggleDict.Count < 1)
             {
                 return;
+            }
+            if (selectIndex1 >= toggleDict.Count)
+            {
+                selectIndex1 = 0;
             }
             toggleDict[selectIndex1].isOn = true;
             GameObjectEx.SetActiveEx(resultTrans.gameObject, true);
