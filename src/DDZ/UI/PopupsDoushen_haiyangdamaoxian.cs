@@ -98,6 +98,7 @@ namespace DDZ.UI
                 new string[] { doushenPopupsInfo.itemId, "name" });
             this.m_canGetImg_GameObject.SetActive(false);
             this.m_hasGetImg_GameObject.SetActive(false);
+            this.m_lock_GameObject.SetActive(false);
             m_circleBGImg1_GameObject.SetActiveEx(false);
             m_circleBGImg2_GameObject.SetActiveEx(false);
             m_circleBGImg3_GameObject.SetActiveEx(false);
