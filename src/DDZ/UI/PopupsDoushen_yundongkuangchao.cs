@@ -90,6 +90,7 @@ namespace DDZ.UI
 
             m_canGetImg_GameObject.SetActive(false);
             m_hasGetImg_GameObject.SetActive(false);
+            m_lock_GameObject.SetActive(false);
 
             m_circleBGImg1_GameObject.SetActiveEx(false);
             m_circleBGImg2_GameObject.SetActiveEx(false);
