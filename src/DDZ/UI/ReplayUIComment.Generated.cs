@@ -369,6 +369,7 @@ namespace DDZ.UI
 			m_nextBtn_UISoundButton.interactable = false;
 			yield return new WaitForSeconds(4f);
 			m_exitBtn_UISoundButton.interactable = true;
+			m_pauseBtn_UISoundButton.interactable = true;
 			// Next stays disabled unless there is more than one round to move to.
 			m_nextBtn_UISoundButton.interactable = (Singleton<AnchorGameRecordMgr>.Instance.FilteredAnchorReplayRoundList.Count > 1);
 		}
