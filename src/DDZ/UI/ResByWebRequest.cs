@@ -49,6 +49,7 @@ namespace DDZ.UI
                 yield return uwr.SendWebRequest();
                 if (uwr.error != null)
                 {
+                    webRequestDic.Remove(url);
                     throw new System.Exception("load error" + uwr.error);
                 }
                 if (!uwr.isDone)
@@ -86,6 +87,8 @@ namespace DDZ.UI
                 yield return uwr.SendWebRequest();
                 if (uwr.error != null)
                 {
+                    webRequestDic.Remove(url);
+                    File.Delete(path + url.GetHashCode().ToString() + ".assetbundle");
                     throw new System.Exception("load error" + uwr.error);
                 }
                 if (!uwr.isDone)
