@@ -45,7 +45,7 @@ namespace DDZ.UI
                 // Avoids showing the same sprite twice in a row by stepping to the next index.
                 if (lastNum == nowStreak)
                 {
-                    if (nowStreak == 5)
+                    if (nowStreak == 4)
                         nowStreak = UnityEngine.Random.Range(0, 4);
                     else
                         nowStreak++;
