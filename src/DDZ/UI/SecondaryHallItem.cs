@@ -513,8 +513,11 @@ namespace DDZ.UI
         private void HandleSessionType3(RoomLayoutRoomInfo info)
         {
             // This method uses the _roomInfo already held by the item; it sets no new room.
-            _roomInfo.entryTicketType = info.entryTicketType;
-            MonoSingleton<RuChangKaMgr>.Instance.TryAddTicketTip(transform, 1, _roomInfo);
+            if (_roomInfo != null)
+            {
+                _roomInfo.entryTicketType = info.entryTicketType;
+                MonoSingleton<RuChangKaMgr>.Instance.TryAddTicketTip(transform, 1, _roomInfo);
+            }
             // jumpTo compares ignoring case. Any other value keeps the current _clickType.
             if (string.Compare(info.jumpTo, "arena", StringComparison.OrdinalIgnoreCase) == 0)
             {
