@@ -351,9 +351,12 @@ namespace DDZ.UI
             var state = sevenChargeInfo.state;
 
             // Bar width runs from 0 on day 1 to 749 on the last day, e.g. 3 of 7 days gives
-            // 2*749/6 ≈ 249.7; payDaysNow 0 gives a negative width and payDaysTotal 1 divides by
-            // zero.
-            m_slider_percent_RectTransform.sizeDelta = new Vector2((payDaysNow - 1) * 749f / (payDaysTotal - 1), 24);
+            // 2*749/6 ≈ 249.7; payDaysNow 0 gives width 0 and a one-day total is full once
+            // reached.
+            var sliderWidth = payDaysTotal > 1
+                ? Mathf.Max(0f, payDaysNow - 1) * 749f / (payDaysTotal - 1)
+                : (payDaysNow > 0 && payDaysNow >= payDaysTotal ? 749f : 0f);
+            m_slider_percent_RectTransform.sizeDelta = new Vector2(sliderWidth, 24);
 
             m_txt_charge_count_Text.text = string.Format("累充天数:{0}/{1}", payDaysNow, payDaysTotal);
 
