@@ -77,9 +77,10 @@ namespace DDZ.UI
                     break;
                 case WINDOW_INFO:
                     QDebug.Log("[dyd charge]:receive window info msg");
-                    viewInfo = (netpackage.registerObj as SharkChargeViewInfoPackage)?.result;
-                    if (viewInfo != null)
+                    var newViewInfo = (netpackage.registerObj as SharkChargeViewInfoPackage)?.result;
+                    if (newViewInfo != null)
                     {
+                        viewInfo = newViewInfo;
                         ShowSharkChargeIcon = viewInfo.enable == 1 &&
                                               MonoSingleton<RedPointMgr>.Instance.PrivilegeLevel <= 6;
                         LeftSharkCount = viewInfo.count;
