@@ -149,9 +149,10 @@ namespace DDZ.UI
                     disGoBtn.gameObject.SetActive(true);
                 }
 
-                // The countdown coroutine reads this same item, so writing the flag here before
+                // The countdown coroutine reads this same item, so writing the status fields here before
                 // restarting it makes the new loop see the updated status.
                 anchorItem.snipingFlag = snipingFlag;
+                anchorItem.isOnline = isOnline1;
                 //倒计时
                 if (timeCountDownC != null)
                 {
