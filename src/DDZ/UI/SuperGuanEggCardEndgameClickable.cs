@@ -130,7 +130,7 @@ namespace DDZ.UI
         }
         protected override void OnDisable()
         {
-            base.OnDestroy();
+            base.OnDisable();
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
             EventCenter.Instance.Unregister(4204, OnClickPassBtn);
