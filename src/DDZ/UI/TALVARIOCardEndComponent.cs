@@ -121,6 +121,7 @@ namespace DDZ.UI
             SetLaiziShow(false);
             if (isJoker)
             {
+                _scoreRoot.SetActiveEx(false);
                 // 52 is the small joker and 53 the big one. Any other joker value leaves the panel
                 // at zero scale unless isLaizi sets it.
                 if (serverNum == 52)
@@ -235,7 +236,7 @@ namespace DDZ.UI
                     var path = string.Format(PATH_NORMAL_CARD_RES_COLOR, colorOffset.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(path, typeof(Sprite), (obj) =>
                     {
-                        if (_imgNormalColor != null && obj != null)
+                        if (_imgNormalColor != null && obj != null && row != 4 && row != 6 && row != 1)
                         {
                             _imgNormalColor.sprite = obj as Sprite;
                         }
@@ -258,9 +259,8 @@ namespace DDZ.UI
                     {
                         _scoreRoot.SetActiveEx(true);
                         _scoreTxt.text = "5";
-                        // Ranks 4, 6 and 1 also load the alternate suit sprite. Both loads are
-                        // async and both write _imgNormalColor, so which sprite ends up shown
-                        // depends on which load finishes last.
+                        // Ranks 4, 6 and 1 also load the alternate suit sprite, and the plain
+                        // suit load leaves _imgNormalColor to it.
                         SetQiwangCorlor(colorOffset, doRotate);
                     }
                     else if (row == 9)
