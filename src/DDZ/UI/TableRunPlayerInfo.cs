@@ -156,6 +156,7 @@ namespace DDZ.UI
         {
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(this._guajianImg.transform);
                 this._guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);
                 return;
             }
