@@ -123,7 +123,7 @@ public class ThemeMgr : Singleton<ThemeMgr>
 				string curTheme = UISettingMgr.Instance.curTableThemeXL;
 				if (IsInThemeConfig("Qixingpai", key, curTheme))
 				{
-					path = "ThemeNative/Qixingpai/xiyou/";
+					path = "ThemeNative/Qixingpai/" + curTheme + "/";
 				}
 
 			}
