@@ -54,7 +54,8 @@ namespace DDZ.UI
             
             if(MonoSingleton<UITaskMgr>.Instance.IsInTabelPlayed() && MonoSingleton<UITaskMgr>.Instance.IsInTabelShowGuide())
             {
-                MonoSingleton<UITaskMgr>.Instance.TaskInfoFindTypeIdRedPoint("achievementSystem");
+                int taskId = MonoSingleton<UITaskMgr>.Instance.TaskInfoFindTypeIdRedPoint("achievementSystem");
+                SwitchShowEff(taskId > 0);
             }
         }
 
