@@ -112,6 +112,7 @@ namespace DDZ.UI
 
             }
             // 为Dropdown控件添加选项（OptionData数据）
+            selectdate.ClearOptions();
             selectdate.AddOptions(itemDate);
             // Adds another click handler on every enable, so repeated openings play the sound
             // several times.
