@@ -701,9 +701,7 @@ namespace DDZ
         {
             for (int i = 0; i < myOutCardsTran.childCount; i++)
             {
-                // Every pass marks the last child, so only the most recently laid card gets the
-                // tie mark, however many cards were played.
-                myOutCardsTran.GetChild(myOutCardsTran.childCount - 1).GetComponent<TALVARIOCardEndComponent>().ShowTie(true);
+                myOutCardsTran.GetChild(i).GetComponent<TALVARIOCardEndComponent>().ShowTie(true);
             }
         }
 

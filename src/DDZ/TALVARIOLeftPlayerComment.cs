@@ -499,9 +499,7 @@ namespace DDZ
         {
             for (int i = 0; i < outcardsTran.childCount; i++)
             {
-                // Every pass marks the last child, so only the last card shows the tie, however
-                // many cards there are.
-                outcardsTran.GetChild(outcardsTran.childCount - 1).GetComponent<TALVARIOCardEndComponent>().ShowTie(true);
+                outcardsTran.GetChild(i).GetComponent<TALVARIOCardEndComponent>().ShowTie(true);
             }
         }
 

@@ -375,7 +375,7 @@ namespace DDZ
         public void OutCardShowTie()
         {
             for (int i = 0; i < myOutCardsTran.childCount; i++) {
-                myOutCardsTran.GetChild(myOutCardsTran.childCount-1).GetComponent<TALVARIOCardEndComponent>().ShowTie(true);
+                myOutCardsTran.GetChild(i).GetComponent<TALVARIOCardEndComponent>().ShowTie(true);
             }
         }
 

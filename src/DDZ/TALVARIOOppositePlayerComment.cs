@@ -187,7 +187,7 @@ namespace DDZ
         {
             for (int i = 0; i < outcardsTran.childCount; i++)
             {
-                outcardsTran.GetChild(outcardsTran.childCount - 1).GetComponent<TALVARIOCardEndComponent>().ShowTie(true);
+                outcardsTran.GetChild(i).GetComponent<TALVARIOCardEndComponent>().ShowTie(true);
             }
         }
 
