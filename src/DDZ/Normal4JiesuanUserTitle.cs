@@ -215,10 +215,10 @@ namespace DDZ
         /// <returns></returns>
         public IEnumerator XunZhangeChange()
         {
-            // Reads as (no extra medals AND chuntian >= 1) OR lost, because && binds before ||. In
-            // those cases medals show at once. Otherwise the code waits for the streak banner
-            // animation to almost finish first.
-            if (!MonoSingleton<Normal4Manager>.Instance.gameWinData.userTitleInfo.winStreakExtraMedals && MonoSingleton<Normal4Manager>.Instance.gameWinData.stat.chuntian >= 1 || !MonoSingleton<Normal4JiesuanMgr>.Instance.isWin)
+            // Reads as (no extra medals AND chuntian <= 1) OR lost, because && binds before ||. In
+            // those cases no streak banner shows and medals show at once. Otherwise the code waits
+            // for the streak banner animation to almost finish first.
+            if (!MonoSingleton<Normal4Manager>.Instance.gameWinData.userTitleInfo.winStreakExtraMedals && MonoSingleton<Normal4Manager>.Instance.gameWinData.stat.chuntian <= 1 || !MonoSingleton<Normal4JiesuanMgr>.Instance.isWin)
             {
                 XunZhangShow();
             }

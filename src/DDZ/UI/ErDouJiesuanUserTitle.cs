@@ -238,7 +238,7 @@ namespace DDZ.UI
         /// </summary>
         public IEnumerator XunZhangeChange()
         {
-            if ((!MonoSingleton<ErDouManager>.Instance.gameWinData.userTitleInfo.winStreakExtraMedals && MonoSingleton<ErDouManager>.Instance.gameWinData.stat.chuntian >= 1) || !MonoSingleton<ErDouJiesuanMgr>.Instance.isWin)
+            if ((!MonoSingleton<ErDouManager>.Instance.gameWinData.userTitleInfo.winStreakExtraMedals && MonoSingleton<ErDouManager>.Instance.gameWinData.stat.chuntian <= 1) || !MonoSingleton<ErDouJiesuanMgr>.Instance.isWin)
             {
                 XunZhangShow();
                 yield break;
