@@ -206,8 +206,13 @@ namespace DDZ
             }
         }
 
+        private bool titleChanged;
+
         private void XunZhangShow()
         {
+            // The title change is recorded before XunZhangChangeShow writes the new title into
+            // UserData.
+            titleChanged = UserData.Instance.userTitleInfo.titleNameNum != GDYManager.Instance.gameWinData.userTitleInfo.title - 1;
             XunZhangChangeShow();
             StartCoroutine(AfterXunZhangShow());
         }
@@ -221,9 +226,7 @@ namespace DDZ
             float time = 0.5f;
             if (!toEnd)
             {
-                // UserData was already set to the new title in XunZhangChangeShow, so this
-                // compares the stored index with the server title converted to 0-based.
-                if (UserData.Instance.userTitleInfo.titleNameNum != GDYManager.Instance.gameWinData.userTitleInfo.title - 1)
+                if (titleChanged)
                 {
                     time = 3.5f;
                 }

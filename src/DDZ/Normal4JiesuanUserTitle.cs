@@ -230,8 +230,12 @@ namespace DDZ
                 XunZhangShow();
             }
         }
+        bool titleChanged;
         void XunZhangShow()
         {
+            // The title change is recorded before XunZhangChangeShow writes the new title into
+            // UserData.
+            titleChanged = UserData.Instance.userTitleInfo.titleNameNum != MonoSingleton<Normal4Manager>.Instance.gameWinData.userTitleInfo.title - 1;
             // 头像勋章动效
             XunZhangChangeShow();
 
@@ -245,10 +249,7 @@ namespace DDZ
             float time = .5f;
             if (!toEnd)
             {
-                // This comparison runs after XunZhangChangeShow has already copied the new title
-                // into UserData, so the two values are normally equal here and the 1.5 s branch is
-                // taken.
-                time = UserData.Instance.userTitleInfo.titleNameNum != MonoSingleton<Normal4Manager>.Instance.gameWinData.userTitleInfo.title - 1 ? 3.5f : 1.5f;
+                time = titleChanged ? 3.5f : 1.5f;
             }
             // 如果荣誉勋章有奖励
             if (Singleton<DDZ.UserTitleMgr>.Instance.userTitleFirstReachRewardInfo != null)

@@ -241,10 +241,12 @@ namespace DDZ {
             }
         }
 
+        private bool titleChanged;
+
         private void XunZhangShow() {
-            // The change runs before the coroutine starts, and the coroutine runs up to its first
-            // yield immediately. So the comparison in AfterXunZhangShow reads titleNameNum after
-            // XunZhangChangeShow has written it.
+            // The title change is recorded before XunZhangChangeShow writes the new title into
+            // UserData.
+            this.titleChanged = UserData.Instance.userTitleInfo.titleNameNum != MonoSingleton<GDYManager>.Instance.gameWinData.userTitleInfo.title - 1;
             this.XunZhangChangeShow();
             this.StartCoroutine(this.AfterXunZhangShow());
         }
@@ -252,7 +254,7 @@ namespace DDZ {
         private IEnumerator AfterXunZhangShow(bool toEnd = false) {
             float b = 0.5f;
             if (!toEnd)
-                b = UserData.Instance.userTitleInfo.titleNameNum != MonoSingleton<GDYManager>.Instance.gameWinData.userTitleInfo.title - 1 ? 3.5f : 1.5f;
+                b = this.titleChanged ? 3.5f : 1.5f;
             // Only one follow-up runs, in this priority: the first-reach reward popup, then the
             // protect-level window, then the plain event. Every branch except the protect-level
             // window sends event 60102.

@@ -234,8 +234,13 @@ namespace DDZ.UI
             }
         }
 
+        private bool titleChanged;
+
         private void XunZhangShow()
         {
+            // The title change is recorded before XunZhangChangeShow writes the new title into
+            // UserData.
+            titleChanged = UserData.Instance.userTitleInfo.titleNameNum != MonoSingleton<JingdianManager>.Instance.gameWinData.userTitleInfo.title - 1;
             XunZhangChangeShow();
             StartCoroutine(AfterXunZhangShow());
         }
@@ -246,10 +251,8 @@ namespace DDZ.UI
             if (!toEnd)
             {
                 // When the title did not change, the next step follows after 1.5 s. A promotion or
-                // demotion runs longer animations, so it waits 3.5 s. This compares against
-                // UserData, which XunZhangChangeShow has already set to the new title, so it has
-                // to run after that method.
-                time = UserData.Instance.userTitleInfo.titleNameNum == MonoSingleton<JingdianManager>.Instance.gameWinData.userTitleInfo.title - 1 ? 1.5f : 3.5f;
+                // demotion runs longer animations, so it waits 3.5 s.
+                time = titleChanged ? 3.5f : 1.5f;
             }
             // When a first-reach reward is pending, event 20102 fires after an extra 0.1 s. When a
             // protect-level video is showing and there is no reward, 20102 is never sent from
