@@ -338,6 +338,7 @@ namespace DDZ
             if (totalMedals <= 7)
             {
                 huizhangParent2.gameObject.SetActive(false);
+                huizhangParent.gameObject.SetActive(true);
                 // With isResult, the row is laid out for the new total, while filled slots still
                 // follow the old count until the add or reduce animation changes them.
                 if(isResult)
@@ -353,6 +354,7 @@ namespace DDZ
             else if(totalMedals >= 8)
             {
                 huizhangParent.gameObject.SetActive(false);     
+                huizhangParent2.gameObject.SetActive(true);
                 // Reads UserData rather than the parameters, so it shows whatever
                 // XunZhangChangeShow already stored there.
                 huizhang2Num.text = string.Format("{0}/{1}", UserData.Instance.userTitleInfo.medals, UserData.Instance.userTitleInfo.totalMedals);

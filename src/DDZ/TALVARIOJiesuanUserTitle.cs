@@ -329,6 +329,7 @@ namespace DDZ {
                 return;
             if (totalMedals <= 7) {
                 this.huizhangParent2.gameObject.SetActive(false);
+                this.huizhangParent.gameObject.SetActive(true);
                 if (isResult) {
                     this.HuizhangShowBase(nowTotalMedals, lastMedals, isTitleChange);
                 } else {
@@ -336,6 +337,7 @@ namespace DDZ {
                 }
             } else {
                 this.huizhangParent.gameObject.SetActive(false);
+                this.huizhangParent2.gameObject.SetActive(true);
                 // The counter text comes from UserData, not from the arguments.
                 this.huizhang2Num.text = string.Format("{0}/{1}", UserData.Instance.userTitleInfo.medals, UserData.Instance.userTitleInfo.totalMedals);
                 // The arrow reflects the match outcome, not the direction of the medal change.

@@ -315,6 +315,7 @@ namespace DDZ.UI
             if (totalMedals <= 7)
             {
                 huizhangParent2.gameObject.SetActive(false);
+                huizhangParent.gameObject.SetActive(true);
                 if (isResult == true)
                 {
                     HuizhangShowBase(nowTotalMedals, lastMedals, isTitleChange);
@@ -327,6 +328,7 @@ namespace DDZ.UI
             else
             {
                 huizhangParent.gameObject.SetActive(false);
+                huizhangParent2.gameObject.SetActive(true);
                 // The counter reads from UserData, not from the arguments, so it shows whatever
                 // UserData holds when this is called.
                 huizhang2Num.text = $"{UserData.Instance.userTitleInfo.medals}/{UserData.Instance.userTitleInfo.totalMedals}";

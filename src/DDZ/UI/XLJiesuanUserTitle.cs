@@ -179,6 +179,7 @@ namespace DDZ.UI
 			if (totalMedals <= 7)
 			{
 				this.huizhangParent2.gameObject.SetActive(false);
+				this.huizhangParent.gameObject.SetActive(true);
 				if (isResult)
 				{
 					this.HuizhangShowBase(nowTotalMedals, lastMedals, isTitleChange);
@@ -191,6 +192,7 @@ namespace DDZ.UI
 			else
 			{
 				this.huizhangParent.gameObject.SetActive(false);
+				this.huizhangParent2.gameObject.SetActive(true);
 				// In count mode the text is read from UserData.Instance.userTitleInfo, not from
 				// the arguments. The caller has to update that data before calling, or an old
 				// count appears.
