@@ -146,6 +146,7 @@ namespace DDZ.UI
             // stale mask.
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
+            SetGray();
 
             EventCenter.Instance.Register((ushort)LocalEventID.EVENT_DDZ_HAND_CARD_CLICK_GO_TO_END, OnClickPassBtn);
 

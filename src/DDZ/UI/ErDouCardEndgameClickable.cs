@@ -122,6 +122,7 @@ namespace DDZ.UI
         {
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
+            SetGray();
 
             EventCenter.Instance.Register(4204, OnClickPassBtn);
             EventCenter.Instance.Register(4205, OnCantAffordBtnShowChange);

@@ -96,6 +96,7 @@ namespace DDZ.UI
 			base.OnEnable();
 			_isShowCommonGray = false;
 			_isShowCantAffordGray = false;
+			SetGray();
 			EventCenter.Instance.Register((int)CommonEvent.Calculate_Score, OnClickPassBtn);
 			EventCenter.Instance.Register((int)CommonEvent.GE_CantAffordBtn_Show_Change, OnCantAffordBtnShowChange);
 		}

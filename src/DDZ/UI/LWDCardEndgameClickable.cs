@@ -156,9 +156,10 @@ namespace DDZ.UI
         private void OnEnable()
         {
             // Both grey flags are reset on enable and disable, so a card taken from a pool starts
-            // with no grey state. The overlay object itself is not updated here.
+            // with no grey state, and the overlay follows them.
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
+            SetGray();
             EventCenter.Instance.Register(4204, OnClickPassBtn);
             EventCenter.Instance.Register(4205, OnCantAffordBtnShowChange);
             EventCenter.Instance.Register(15004, UpdateCardBack);
