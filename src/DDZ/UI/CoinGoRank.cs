@@ -58,6 +58,8 @@ namespace DDZ.UI
         /// </summary>
         public int page =1;
 
+        private int requestedAtCount = -1;
+
         public override void initView()
         {
             base.initView();
@@ -223,6 +225,7 @@ namespace DDZ.UI
                 // because the scroller's cell count comes from it.
                 if (page == 1)
                 {
+                    requestedAtCount = -1;
                     m_list_EnhancedScroller.ClearAll();
                     m_list_EnhancedScroller.ReloadData();
                 }
@@ -251,12 +254,12 @@ namespace DDZ.UI
 
             // A fetch is triggered once the row one page before the end becomes visible. For
             // example, with 40 loaded rows and 20 per page, showing row 20 requests the next page.
-            // The page is incremented before the response arrives, which keeps a second visit to
-            // that row from sending a duplicate request for the same page.
+            // A second visit to that row before the page arrives sends no further request.
             if (dataIndex == (curListCount - rankResult.perPageCount))
             {
-                if (page < totalPage)
+                if (page < totalPage && requestedAtCount != curListCount)
                 {
+                    requestedAtCount = curListCount;
                     page++;
                     MonoSingleton<CoinGoMgr>.Instance.SendMsgRank(rankResult.matchIndex,page);
                 }

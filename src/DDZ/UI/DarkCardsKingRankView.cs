@@ -399,7 +399,9 @@ namespace DDZ.UI
             item.SetData(MonoSingleton<DarkCardsKingMgr>.Instance.DarkCardKingRankInfo.ranklist[dataIndex]);
             item.gameObject.SetActiveEx(true);
             //提前5条获取下一页数据
-            if (page < totalPage && dataIndex == MonoSingleton<DarkCardsKingMgr>.Instance.DarkCardKingRankInfo.page * MonoSingleton<DarkCardsKingMgr>.Instance.DarkCardKingRankInfo.perPageCount - 5)
+            // Only once the last requested page has arrived, so a second visit to the row asks for
+            // no page beyond it.
+            if (page < totalPage && page == MonoSingleton<DarkCardsKingMgr>.Instance.DarkCardKingRankInfo.page && dataIndex == MonoSingleton<DarkCardsKingMgr>.Instance.DarkCardKingRankInfo.page * MonoSingleton<DarkCardsKingMgr>.Instance.DarkCardKingRankInfo.perPageCount - 5)
             {
                 page++;
                 MonoSingleton<DarkCardsKingMgr>.Instance.SendDarkCardsKingRankList(page);
