@@ -159,6 +159,10 @@ namespace DDZ.UI {
             loseText.transform.localScale = new Vector3(0.7f, 0.7f, 1);
             winText.transform.localScale = Vector3.zero;
             seq.Kill();
+            if (effect != null)
+            {
+                effect.gameObject.SetActive(false);
+            }
             Content.DOKill();
             loseText.DOKill();
             winText.DOKill();

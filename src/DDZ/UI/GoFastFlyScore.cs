@@ -150,6 +150,9 @@ public class GoFastFlyScore : MonoBehaviour {
 	    
 	    winText.transform.localScale = Vector3.zero;
 	    seq.Kill();
+	    if (effect != null) {
+		    effect.gameObject.SetActive(false);
+	    }
 	    Content.DOKill();
 	    loseText.DOKill();
 	    winText.DOKill();

@@ -175,6 +175,10 @@ namespace DDZ.UI
             winText.transform.localScale = Vector3.zero;
 
             seq.Kill(false);
+            if (effect != null)
+            {
+                effect.gameObject.SetActive(false);
+            }
             // 杀死动画
             Content.DOKill(false);
             loseText.DOKill(false);
