@@ -69,7 +69,9 @@ namespace DDZ.UI
             // Shared by the final scale and move tweens so the card shrinks and arrives in the
             // same 0.5 seconds.
             float moveTime = 0.5f;
-            moveGo = Instantiate(movePref, this.transform);
+            int cardNum = serverCard;
+            GameObject moveGo = Instantiate(movePref, this.transform);
+            this.moveGo = moveGo;
             TALVARIOCardEndgameClickable cardComponent = moveGo.gameObject.AddComponent<TALVARIOCardEndgameClickable>();
             moveGo.SetActive(true);
             GameObject img = moveGo.transform.Find("Panel/Front/Back").gameObject;
@@ -79,7 +81,7 @@ namespace DDZ.UI
             moveGo.transform.GetComponent<CanvasGroup>().alpha = 0;
             moveGo.transform.GetComponent<CanvasGroup>().DOFade(1, 0.5f).onComplete = () =>
             {
-                cardComponent.SetCardInfoByNum(serverCard, true);
+                cardComponent.SetCardInfoByNum(cardNum, true);
                 moveGo.transform.DOLocalMoveY(moveGo.transform.localPosition.y + 20, 0.16f);
                 // Squeezing X to 0.1 and back, with the back image hidden at the narrowest point,
                 // reads as a card flip.
