@@ -437,7 +437,7 @@ namespace DDZ.UI
                         if (videoRank.seatId == playerInfo.seatId && videoRank.ranks != 0)
                         {
                             competitionRankTransform.gameObject.SetActiveEx(true);
-                            Text systemCompetitionRank = competitionRankTransform.Find("Root/text_rank").GetComponent<Text>();
+                            Text systemCompetitionRank = competitionRankTransform.Find("text_rank").GetComponent<Text>();
                             systemCompetitionRank.text = string.Format("{0}名", videoRank.ranks);
                             break;
                         }

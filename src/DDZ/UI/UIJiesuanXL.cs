@@ -402,7 +402,7 @@ namespace DDZ.UI
                         if (rankInfo.seatId == playerInfo.seatId && rankInfo.ranks != 0)
                         {
                             systemCompetitionRank.gameObject.SetActiveEx(true);
-                            systemCompetitionRank.Find("Root/text_rank").GetComponent<Text>().text = string.Format("{0}名", rankInfo.ranks);
+                            systemCompetitionRank.Find("text_rank").GetComponent<Text>().text = string.Format("{0}名", rankInfo.ranks);
                             break;
                         }
                     }
