@@ -304,11 +304,10 @@ namespace DDZ.UI
 
         private string GetUserName(XLPlayOverPlayerInfo info, int maxLength = 5)
         {
-            // userId.ToString() is never empty, so the fallback name is never used; a null name
-            // would reach Replace.
-            if (string.IsNullOrEmpty(info.name) && string.IsNullOrEmpty(info.userId.ToString()))
+            // An empty or null name falls back to the user id text.
+            if (string.IsNullOrEmpty(info.name))
             {
-                return "轶名";
+                return string.IsNullOrEmpty(info.userId.ToString()) ? "轶名" : info.userId.ToString();
             }
             else
             {
