@@ -928,9 +928,9 @@ namespace DDZ.UI
 			Dictionary<int, DarkCardSeatInfo> roundStartCardsDic = DarkCardManager.Instance.roundStartCardsDic;
 			if (roundStartCardsDic != null)
 			{
-				// The indexer throws if my seat is missing from the dictionary, so the null check
-				// only catches a stored null.
-				DarkCardSeatInfo seatInfo = roundStartCardsDic[DarkCardManager.Instance.mySeatId];
+				// If my seat has no start-of-round data, or an explicit null entry, no tips are built.
+				DarkCardSeatInfo seatInfo;
+				roundStartCardsDic.TryGetValue(DarkCardManager.Instance.mySeatId, out seatInfo);
 				if (seatInfo == null)
 				{
 					return;
