@@ -507,7 +507,7 @@ namespace DDZ.UI
         private void SetLaiziCardInfo(int wildPoint, Image cardNum)
         {
             string baseUrl = "UI/Atlas/table_base/card/" + "red_{0}.png";
-            int point = wildPoint % 13 - 1;
+            int point = (wildPoint - 1) % 13;
             string path = string.Format(baseUrl, point.ToString());
             MonoSingleton<ResourceMgr>.Instance.LoadAsync(path, typeof(Sprite), delegate (Object obj)
             {

@@ -271,9 +271,9 @@ public partial class UITableGDY : UITableBaseView
     private void SetLaiziCardInfo(int wildPoint, Image cardNum)
     {
         var colormapPath = "UI/Atlas/table_base/card/" + "red_{0}.png";
-        // The sprite index is the value modulo 13, minus 1. For example, wildPoint 15 gives 15 %
-        // 13 = 2, so index 1 and "red_1.png".
-        int num = wildPoint % 13 - 1;
+        // The sprite index is (wildPoint - 1) % 13. For example, wildPoint 15 gives index 1 and
+        // "red_1.png", and 13 gives "red_12.png".
+        int num = (wildPoint - 1) % 13;
         string cardNumPath = string.Format(colormapPath, num.ToString());
         MonoSingleton<ResourceMgr>.Instance.LoadAsync(cardNumPath, typeof(Sprite), delegate(Object obj)
         {

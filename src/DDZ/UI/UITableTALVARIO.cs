@@ -545,7 +545,7 @@ namespace DDZ.UI
             string baseCardNumSpriteRes = "UI/Atlas/table_base/card/";
             string baseCardNumSpriteName = "red_{0}.png";
 
-            int nPoint = wildPoint % 13 - 1;
+            int nPoint = (wildPoint - 1) % 13;
             string spriteBasePath = baseCardNumSpriteRes + baseCardNumSpriteName;
             string spritePathName = string.Format(spriteBasePath, nPoint);
 
