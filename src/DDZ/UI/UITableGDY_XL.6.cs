@@ -199,12 +199,16 @@ namespace DDZ.UI
             mycardslist.Clear();
             myCardsTran.GetComponent<GridLayoutGroup>().spacing = new Vector2(-100, 0);
             // Destroying the children of sendCardTrans also removes the fly cards created under
-            // it. Destroyed objects compare equal to null in Unity, so the fly-object getters
-            // build them again on next use.
+            // it. Destroy only takes effect at the end of the frame, so the fields are cleared
+            // here and the fly-object getters build new ones on next use.
             for (int i = 0; i < sendCardTrans.childCount; i++)
             {
                 UnityEngine.Object.Destroy(sendCardTrans.GetChild(i).gameObject);
             }
+            _flyObj = null;
+            _rightFlyObj = null;
+            _oppFlyObj = null;
+            _leftFlyObj = null;
             List<CardInfo> cardInfoList = new List<CardInfo>();
             for (int i = 0; i < mycards.Count; i++)
             {
