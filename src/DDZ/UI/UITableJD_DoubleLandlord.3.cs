@@ -1071,9 +1071,7 @@ namespace DDZ.UI
                             }
                             else
                             {
-                                // This reads dizhuSeatId from JingdianManager, not
-                                // DLJingdianManager.
-                                var isDizhu = outCard.stat.nowop == MonoSingleton<JingdianManager>.Instance.dizhuSeatId;
+                                var isDizhu = outCard.stat.nowop == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId;
                                 topCom.CardChangeGray(outCard.outCards, isDizhu);
                             }
 

@@ -213,15 +213,15 @@ namespace DDZ.UI
                                 }
                                 else
                                 {
-                                    if (MonoSingleton<JingdianManager>.Instance.mySeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                                    if (MonoSingleton<DLJingdianManager>.Instance.mySeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                                     {
                                         topCom.CardChangeGray(myts.outCards, true);
                                     }
-                                    else if (MonoSingleton<JingdianManager>.Instance.leftSeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                                    else if (MonoSingleton<DLJingdianManager>.Instance.leftSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                                     {
                                         topCom.CardChangeGray(leftts.outCards, true);
                                     }
-                                    else if (MonoSingleton<JingdianManager>.Instance.rightSeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                                    else if (MonoSingleton<DLJingdianManager>.Instance.rightSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                                     {
                                         topCom.CardChangeGray(rightts.outCards, true);
                                     }
@@ -272,15 +272,15 @@ namespace DDZ.UI
                             }
                             else
                             {
-                                if (MonoSingleton<JingdianManager>.Instance.mySeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                                if (MonoSingleton<DLJingdianManager>.Instance.mySeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                                 {
                                     topCom.CardChangeGray(myts.outCards, true);
                                 }
-                                else if (MonoSingleton<JingdianManager>.Instance.leftSeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                                else if (MonoSingleton<DLJingdianManager>.Instance.leftSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                                 {
                                     topCom.CardChangeGray(leftts.outCards, true);
                                 }
-                                else if (MonoSingleton<JingdianManager>.Instance.rightSeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                                else if (MonoSingleton<DLJingdianManager>.Instance.rightSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                                 {
                                     topCom.CardChangeGray(rightts.outCards, true);
                                 }
@@ -319,15 +319,15 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            if (MonoSingleton<JingdianManager>.Instance.mySeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                            if (MonoSingleton<DLJingdianManager>.Instance.mySeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                             {
                                 topCom.CardChangeGray(myts.outCards, true);
                             }
-                            else if (MonoSingleton<JingdianManager>.Instance.leftSeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                            else if (MonoSingleton<DLJingdianManager>.Instance.leftSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                             {
                                 topCom.CardChangeGray(leftts.outCards, true);
                             }
-                            else if (MonoSingleton<JingdianManager>.Instance.rightSeatId == MonoSingleton<JingdianManager>.Instance.dizhuSeatId)
+                            else if (MonoSingleton<DLJingdianManager>.Instance.rightSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId)
                             {
                                 topCom.CardChangeGray(rightts.outCards, true);
                             }
