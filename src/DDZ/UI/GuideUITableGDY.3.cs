@@ -141,7 +141,7 @@ namespace DDZ.UI
                             skeletonGraphic.AnimationState.SetAnimation(0, aniName, false);
                         }
                     }
-                    else if (name == GUAN_MEN_PREFAB_MY)
+                    else if (GuanMenPrefabNames.Contains(name))
                     {
                         string aniName;
                         if (cardNum == 3)

@@ -188,7 +188,7 @@ namespace DDZ.UI
                             skeletonGraphic.AnimationState.SetAnimation(0, ani, false); // 播放名为"x_xing"的动画
                         }
                     }
-                    else if (name == GUAN_MEN_PREFAB_MY)
+                    else if (GuanMenPrefabNames.Contains(name))
                     {
                         string ani = cardNum == 3 ? "quanguan" : "guanmen";
                         skeletonGraphic.AnimationState.SetAnimation(0, ani, false);

@@ -236,7 +236,7 @@ namespace DDZ.UI
                             skeletonGraphic.AnimationState.SetAnimation(0, animateName, false);
                         }
                     }
-                    else if (name == GUAN_MEN_PREFAB_MY)
+                    else if (GuanMenPrefabNames.Contains(name))
                     {
                         // A cardNum of 3 means every opponent was shut out; any other value plays
                         // the single-seat animation.

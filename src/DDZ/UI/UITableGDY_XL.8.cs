@@ -600,7 +600,7 @@ namespace DDZ.UI
                             skele.AnimationState.SetAnimation(0, starName, false);
                         }
                     }
-                    else if (name == UITableGDY_XL.GUAN_MEN_PREFAB_MY)
+                    else if (GuanMenPrefabNames.Contains(name))
                     {
                         string animName;
                         // Here cardNum is a count, not a seat: 3 plays the full-close clip and any
