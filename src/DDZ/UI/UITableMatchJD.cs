@@ -1546,6 +1546,7 @@ namespace DDZ.UI
             _cardPrefab = null;
             _cardPrefab_M = null;
             bbEffectDict = null;
+            isinitfinsh = false;
 
             for (int i = 0; i < myCardsTran.childCount; i++)
             {

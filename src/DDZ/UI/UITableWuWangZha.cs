@@ -1798,6 +1798,7 @@ namespace DDZ.UI
             _cardPrefab = null;
             _cardPrefab_M = null;
             bbEffectDict = null;
+            this.isinitfinsh = false;
             if (this.myCardsTran != null)
             {
                 for (int j = 0; j < this.myCardsTran.childCount; j++)
