@@ -82,33 +82,34 @@ namespace DDZ.UI
                 return !effectHuDict.ContainsKey(path);
             });
 
-            huObj = effectHuDict[path];
-            if (huObj == null)
+            var heObj = effectHuDict[path];
+            huObj = heObj;
+            if (heObj == null)
             {
                 yield break;
             }
 
             // Swaps the text texture on the New Year variant before the effect is shown.
-            yield return StartCoroutine(UpdateFontTexture(huObj));
+            yield return StartCoroutine(UpdateFontTexture(heObj));
             // If the shared instance is already showing for another seat, this call shows nothing
             // rather than moving the running effect.
-            if (huObj.activeSelf)
+            if (heObj.activeSelf)
             {
                 yield break;
             }
 
             if (tran != null)
             {
-                huObj.transform.position = tran.position;
+                heObj.transform.position = tran.position;
             }
             // The effect shows for 1.2 s. playingEffectCount is raised and lowered as a pair
             // around that window.
-            huObj.SetActiveEx(true);
+            heObj.SetActiveEx(true);
             playingEffectCount++;
             yield return new WaitForSeconds(1.2f);
-            if (huObj != null)
+            if (heObj != null)
             {
-                huObj.SetActiveEx(false);
+                heObj.SetActiveEx(false);
             }
             playingEffectCount--;
 
