@@ -451,7 +451,10 @@ namespace DDZ.UI
             Sequence seq = DOTween.Sequence();
             // The move and the shrink to 0.2 scale run together for 0.5 seconds. The fade then
             // lasts 0.1 seconds and is followed by 0.4 seconds of holding.
-            seq.Append(zhuLuFlyCardObj.transform.DOMove(GetFlyZhuLuDuoBaoEndTransform().position, 0.5f));
+            // With no free slot the card stays in place while it shrinks.
+            var flyEnd = GetFlyZhuLuDuoBaoEndTransform();
+            seq.Append(zhuLuFlyCardObj.transform.DOMove(
+                flyEnd != null ? flyEnd.position : zhuLuFlyCardObj.transform.position, 0.5f));
             seq.Join(zhuLuFlyCardObj.transform.DOScale(new Vector3(0.2f, 0.2f, 0.2f), 0.5f));
             seq.AppendCallback(() =>
                 {
