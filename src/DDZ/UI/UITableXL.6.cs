@@ -1134,7 +1134,7 @@ namespace DDZ.UI
                             case "auto_lingji_setting":
                                 TableCallLingjiAutoPackage aPackage = (TableCallLingjiAutoPackage)netpackage.registerObj;
                                 XLLingjiAutoInfo auto = aPackage.result;
-                                if (auto == null)
+                                if (auto == null || MonoSingleton<XLManager>.Instance.lingjiInfo == null)
                                 {
                                     return;
                                 }
