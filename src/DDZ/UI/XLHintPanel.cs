@@ -320,24 +320,23 @@ namespace DDZ.UI
                 return;
             }
 
+            long breakMutiple = GetBreakMutiple();
             for (int i = 0; i < huInfo.Count; i++)
             {
                 allRemainingSum += huInfo[i].remaining;
-                // The sum caps each multiple at multiplelimit alone, without breakMutiple. The top
-                // value, however, is capped at multiplelimit times breakMutiple below.
+                // The sum caps each multiple at multiplelimit times breakMutiple, the same cap as
+                // the top value below.
                 long mul = huInfo[i].multiple;
-                if (mul > RoomMgr.Instance.curRoomInfo.multiplelimit)
+                if (mul > RoomMgr.Instance.curRoomInfo.multiplelimit * breakMutiple)
                 {
-                    mul = RoomMgr.Instance.curRoomInfo.multiplelimit;
+                    mul = RoomMgr.Instance.curRoomInfo.multiplelimit * breakMutiple;
                 }
 
-                // Example: multiples 50 and 200 with a limit of 100 and 3 and 2 cards remaining
+                // Example: multiples 50 and 200 with a cap of 100 and 3 and 2 cards remaining
                 // give 50*3 + 100*2 = 350.
                 allMulSum += mul * huInfo[i].remaining; //剩余总倍数
                 winmaxMultiple = huInfo[i].multiple > winmaxMultiple ? huInfo[i].multiple : winmaxMultiple; //最大倍数
             }
-
-            long breakMutiple = GetBreakMutiple();
 
             if (winmaxMultiple > RoomMgr.Instance.curRoomInfo.multiplelimit* breakMutiple)
             {
