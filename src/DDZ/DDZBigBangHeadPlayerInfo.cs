@@ -275,6 +275,7 @@ namespace DDZ
             // the same.
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 _guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0f);
 
                 return;

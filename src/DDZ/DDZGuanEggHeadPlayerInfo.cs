@@ -263,6 +263,7 @@ public class DDZGuanEggHeadPlayerInfo : DDZGuanEggHeadBase
         _guajianImg.GetComponent<Graphic>().color = Color.white;
         if (woreItemData == null)
         {
+            MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
             _guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);
             return;
 		}

@@ -266,6 +266,7 @@ namespace DDZ
             }
             if (null == woreItemData)
             {
+                DecorationEffectManager.Instance.ClearEffect(_guajianImg.transform);
                 _guajianImg.GetComponent<Graphic>().color = new Color(1f, 1f, 1f, 0f);
                 return;
             }

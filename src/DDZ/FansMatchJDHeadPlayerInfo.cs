@@ -234,6 +234,7 @@ namespace DDZ
 			}
 			if (woreItemData == null)
 			{
+				MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
 				// With no pendant the image stays active but fully transparent.
 				_guajianImg.GetComponent<Graphic>().color = new Color(1f, 1f, 1f, 0f);
 				return;

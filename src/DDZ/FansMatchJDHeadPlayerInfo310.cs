@@ -276,6 +276,7 @@ namespace DDZ
             //使用默认挂件
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 // A null item means the default pendant, which is hidden by making it fully
                 // transparent rather than disabled.
                 _guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);

@@ -130,6 +130,7 @@ namespace DDZ
         {
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 // No pendant: the image is made fully transparent instead of being hidden.
                 _guajianImg.GetComponent<Graphic>().color= new Color(1, 1,1,0);
                 return;

@@ -295,6 +295,7 @@ namespace DDZ
             // layout stays in place.
             if(woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 _guajianImg.GetComponent<Graphic>().color = new Color(1,1,1,0);
                 return;
             }

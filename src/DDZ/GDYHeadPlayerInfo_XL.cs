@@ -303,6 +303,7 @@ namespace DDZ
         {
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 _guajianImg.GetComponent<Graphic>().color = new Color(1f, 1f, 1f, 0f);
                 return;
             }

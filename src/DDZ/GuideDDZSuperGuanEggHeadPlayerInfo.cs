@@ -190,6 +190,7 @@ namespace DDZ
             // it.
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 _guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);
                 return;
             }

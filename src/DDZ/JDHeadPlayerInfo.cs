@@ -359,6 +359,7 @@ namespace DDZ
             }
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 // No pendant is shown as a fully transparent image rather than a deactivated one.
                 _guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);
                 return;

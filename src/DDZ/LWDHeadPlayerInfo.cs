@@ -349,6 +349,7 @@ namespace DDZ
             }
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 // When nothing is worn, the image is made transparent rather than deactivated.
                 // This keeps the slot's layout in place.
                 _guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);

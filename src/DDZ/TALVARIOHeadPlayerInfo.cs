@@ -278,6 +278,7 @@ namespace DDZ
         {
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 // An alpha of 0 hides the pendant image but leaves its object active.
                 _guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);
                 return;

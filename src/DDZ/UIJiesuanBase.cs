@@ -1460,6 +1460,7 @@ namespace DDZ
             var guajianItem = GetGuajianItemData(seatId);
             if (guajianItem == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(guajianImg.transform);
                 // With no pendant, the image is made fully transparent rather than deactivated.
                 guajianImg.GetComponent<Graphic>().color = new Color(1f, 1f, 1f, 0f);
                 return;

@@ -1002,6 +1002,7 @@ namespace DDZ
 			WoreItemData itemData = GetGuajianItemData(seatId);
 			if (itemData == null)
 			{
+				MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
 				_guajianImg.GetComponent<Graphic>().color = new Color(1f, 1f, 1f, 0f);
 				return;
 			}

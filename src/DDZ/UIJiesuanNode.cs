@@ -1241,6 +1241,7 @@ namespace DDZ
             var woreItemData = GetGuajianItemData(seatId);
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(guajianImg.transform);
                 // With no pendant data the image is made fully transparent rather than
                 // deactivated.
                 guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);

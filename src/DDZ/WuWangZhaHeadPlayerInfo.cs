@@ -271,6 +271,7 @@ namespace DDZ
             }
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(this._guajianImg.transform);
                 this._guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);
                 return;
             }

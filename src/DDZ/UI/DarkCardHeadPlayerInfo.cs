@@ -77,6 +77,7 @@ namespace DDZ.UI
 
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 // With no item, the pendant stays active but its alpha is set to 0. This keeps the
                 // slot's layout while showing nothing.
                 _guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);

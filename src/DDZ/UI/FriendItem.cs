@@ -415,6 +415,7 @@ namespace DDZ.UI
         {
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(guajianImg.transform);
                 guajianImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);
                 return;
             }

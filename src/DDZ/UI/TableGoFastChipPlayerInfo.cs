@@ -203,6 +203,7 @@ namespace DDZ.UI
         {
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 _guajianImg.GetComponent<Graphic>().color = new Color(1,1,1,0);
                 return;
             }

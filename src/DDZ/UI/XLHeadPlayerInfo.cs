@@ -206,6 +206,7 @@ namespace DDZ.UI
             _guajianImg.gameObject.SetActiveEx(true);
             if (woreItemData == null)
             {
+                MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(_guajianImg.transform);
                 // With no pendant data, the image stays active but gets alpha 0, so it takes up
                 // its place without drawing.
                 _guajianImg.GetComponent<UnityEngine.UI.Graphic>().color = new Color(1, 1, 1, 0f);
