@@ -70,9 +70,9 @@ namespace DDZ.UI
         private void RegisterButton()
         {
             UIRuntimeComponents bindComponents = gameObject.GetComponent<UIRuntimeComponents>();
-            // The list becomes the component's own ButtonList, not a copy, so Add and Remove below
-            // change the bound component's list as well.
-            this.ButtonList = bindComponents.ButtonList;
+            // The list is a copy of the component's ButtonList, so unbinding leaves the bound list
+            // intact.
+            this.ButtonList = new List<MButton>(bindComponents.ButtonList);
             // Walks backwards so a removal from the same list during the loop does not skip an
             // entry.
             for (int i = this.ButtonList.Count - 1; i >= 0; i--)

@@ -62,7 +62,7 @@ namespace DDZ.UI
 		private void RegisterButton()
 		{
 			UIRuntimeComponents component = gameObject.GetComponent<UIRuntimeComponents>();
-			ButtonList = component.ButtonList;
+			ButtonList = new List<MButton>(component.ButtonList);
 			// The loop walks backwards so entries can be removed from the list while it runs.
 			for (int i = ButtonList.Count - 1; i >= 0; i--)
 			{

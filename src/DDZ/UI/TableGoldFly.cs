@@ -33,7 +33,7 @@ namespace DDZ.UI
 		void RegisterButton()
 		{
 			UIRuntimeComponents uIRuntimeComponents = this.gameObject.GetComponent<UIRuntimeComponents>();
-			ButtonList = uIRuntimeComponents.ButtonList;
+			ButtonList = new List<MButton>(uIRuntimeComponents.ButtonList);
 			for (int i = ButtonList.Count - 1; i >= 0; i--)
 			{
 				MButton mButton = ButtonList[i];

@@ -39,7 +39,7 @@ namespace DDZ.UI
         private void RegisterButton()
         {
             UIRuntimeComponents ds = this.gameObject.GetComponent<UIRuntimeComponents>();
-            ButtonList = ds.ButtonList;
+            ButtonList = new List<MButton>(ds.ButtonList);
             for (int i = ButtonList.Count - 1; i >= 0; i--)
             {
                 var mbutton = ButtonList[i];               

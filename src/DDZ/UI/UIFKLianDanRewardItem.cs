@@ -61,9 +61,9 @@ namespace DDZ.UI
         private void RegisterButton()
         {
             UIRuntimeComponents component = gameObject.GetComponent<UIRuntimeComponents>();
-            // The list is the component's own list, so AddButtonListener's Contains check finds
-            // every button already there and adds none twice.
-            ButtonList = component.ButtonList;
+            // The list is a copy of the component's list, so AddButtonListener's Contains check
+            // finds every button already there and adds none twice.
+            ButtonList = new List<MButton>(component.ButtonList);
             for (int i = ButtonList.Count - 1; i >= 0; i--)
             {
                 MButton item = ButtonList[i];

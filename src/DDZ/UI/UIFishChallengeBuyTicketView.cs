@@ -89,9 +89,9 @@ namespace DDZ.UI
         {
 
             UIRuntimeComponents UIRuntimeComponents = this.gameObject.GetComponent<UIRuntimeComponents>();
-            // ButtonList now refers to the runtime component's own list, so Clear in
-            // UnRegisterButton empties that shared list as well.
-            this.ButtonList = UIRuntimeComponents.ButtonList;
+            // ButtonList is a copy of the runtime component's list, so Clear in UnRegisterButton
+            // leaves the component's list intact.
+            this.ButtonList = new List<MButton>(UIRuntimeComponents.ButtonList);
             // Listeners are bound for every button the runtime component list holds;
             // AddButtonListener replaces any earlier listeners on the button, so registering twice
             // does not stack clicks.

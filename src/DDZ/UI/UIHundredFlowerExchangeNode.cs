@@ -73,9 +73,9 @@ namespace DDZ.UI
         private void RegisterButton()
         {
             UIRuntimeComponents wRuntimeComponents = this.gameObject.GetComponent<UIRuntimeComponents>();
-            // ButtonList refers to the component's own list, not a copy, so the Contains check in
+            // ButtonList is a copy of the component's list, so the Contains check in
             // AddButtonListener finds each entry already present.
-            ButtonList = wRuntimeComponents.ButtonList;
+            ButtonList = new List<MButton>(wRuntimeComponents.ButtonList);
             for (var i = ButtonList.Count - 1; i >= 0; i--)
             {
                 MButton wMButton = ButtonList[i];

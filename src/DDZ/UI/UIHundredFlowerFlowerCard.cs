@@ -40,14 +40,14 @@ namespace DDZ.UI
         private List<MButton> ButtonList = new List<MButton>();
 
         /// <summary>
-        /// Replaces the list with the runtime component's own list, then rewires every button to
+        /// Replaces the list with a copy of the runtime component's list, then rewires every button to
         /// OnButtonClick. Iterating backwards is harmless here since AddButtonListener never
         /// removes entries.
         /// </summary>
         private void RegisterButton()
         {
             var runtimeComponents = this.gameObject.GetComponent<UIRuntimeComponents>();
-            this.ButtonList = runtimeComponents.ButtonList;
+            this.ButtonList = new List<MButton>(runtimeComponents.ButtonList);
 
             for (int i = ButtonList.Count - 1; i >= 0; i--)
             {

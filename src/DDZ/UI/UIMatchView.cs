@@ -111,7 +111,7 @@ namespace DDZ.UI
         private void RegisterButton()
         {
             UIRuntimeComponents comp = gameObject.GetComponent<UIRuntimeComponents>();
-            ButtonList = comp.ButtonList;
+            ButtonList = new List<MButton>(comp.ButtonList);
             // comp.ButtonList becomes ButtonList itself, so AddButtonListener finds every button
             // already present and adds none; it only rebinds the click listener.
             for(int i = ButtonList.Count - 1; i >= 0; i--)
@@ -129,8 +129,8 @@ namespace DDZ.UI
                 MButton btn = ButtonList[i];
                 RemoveButtonListener(btn);
             }
-            // ButtonList is the component's own list (see RegisterButton), so Clear empties it on
-            // the component too; the next enable rebinds only the buttons that are still in it.
+            // ButtonList is a copy of the component's list (see RegisterButton), so the next enable
+            // rebinds every button.
             this.ButtonList.Clear();
             this.ButtonList.TrimExcess();
         }

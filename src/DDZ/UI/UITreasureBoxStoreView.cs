@@ -57,9 +57,9 @@ namespace DDZ.UI
         private void RegisterButton()
         {
             var uiRunTimeObject = gameObject.GetComponent<UIRuntimeComponents>();
-            // Takes the button list held by the runtime components, so AddButtonListener's
+            // Copies the button list held by the runtime components, so AddButtonListener's
             // Contains check finds every button already in it and adds none.
-            ButtonList = uiRunTimeObject.ButtonList;
+            ButtonList = new List<MButton>(uiRunTimeObject.ButtonList);
             for (var  i= ButtonList.Count - 1; i >= 0; i--)
             {
                 var mButton = ButtonList[i];

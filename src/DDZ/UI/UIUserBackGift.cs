@@ -84,7 +84,7 @@ public void InitUi()
     void RegisterButton()
 {
 	UIRuntimeComponents uiRuntimeComponents = gameObject.GetComponent<UIRuntimeComponents>();
-	  ButtonList = uiRuntimeComponents.ButtonList;
+	  ButtonList = new List<MButton>(uiRuntimeComponents.ButtonList);
 
 	for (int iter = ButtonList.Count - 1; iter >= 0; --iter)
         {

@@ -43,7 +43,7 @@ namespace DDZ.UI
         private void RegisterButton()
         {
             var uiComponents = gameObject.GetComponent<UIRuntimeComponents>();
-            ButtonList = uiComponents.ButtonList;
+            ButtonList = new List<MButton>(uiComponents.ButtonList);
 
             // The loop runs backwards because AddButtonListener may add to the same list it walks.
             for (int i = ButtonList.Count - 1; i >= 0; --i)

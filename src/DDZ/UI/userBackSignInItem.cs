@@ -40,7 +40,7 @@ namespace DDZ.UI
         {
             UIRuntimeComponents uiRuntimeComponents = this.gameObject.GetComponent<UIRuntimeComponents>();
 
-            ButtonList = uiRuntimeComponents.ButtonList;
+            ButtonList = new List<MButton>(uiRuntimeComponents.ButtonList);
             for (int i = ButtonList.Count - 1; i >= 0; i--)
             {
                 MButton button = ButtonList[i];
