@@ -162,6 +162,10 @@ namespace DDZ.UI
                 {
                     tran.localScale = new Vector3(-1, 1, 1);
                 }
+                else
+                {
+                    tran.localScale = new Vector3(Mathf.Abs(tran.localScale.x), tran.localScale.y, tran.localScale.z);
+                }
 
                 // This runs after the mirror flip, so for these names the 1.6 scale replaces a -1
                 // x scale.

@@ -824,9 +824,12 @@ namespace DDZ.UI
                 }
                 if (isfanzhuan)
                 {
-                    // A mirrored flip sets the scale, and the scale is not reset later. A later
-                    // unmirrored play keeps the flip.
+                    // A mirrored flip sets the scale; a later unmirrored play undoes it.
                     tran.localScale = new Vector3(-1, 1, 1);
+                }
+                else
+                {
+                    tran.localScale = new Vector3(Mathf.Abs(tran.localScale.x), tran.localScale.y, tran.localScale.z);
                 }
                 // The counter is raised before activation and lowered after the wait. Interrupting
                 // the coroutine leaves it raised.

@@ -1295,6 +1295,10 @@ namespace DDZ.UI
                 {
                     tran.localScale = new Vector3(-1, 1, 1);
                 }
+                else
+                {
+                    tran.localScale = new Vector3(Mathf.Abs(tran.localScale.x), tran.localScale.y, tran.localScale.z);
+                }
                 playingEffectCount++;//计算用UI相机播放的特效
                 obj.SetActive(true);
                 var skeletonG = obj.GetComponent<SkeletonGraphic>();

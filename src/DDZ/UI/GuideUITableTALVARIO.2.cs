@@ -635,6 +635,8 @@ namespace DDZ.UI
 				}
 				if (isfanzhuan)
 					fxTran.localScale = new Vector3(-1, 1, 1);
+				else
+					fxTran.localScale = new Vector3(Mathf.Abs(fxTran.localScale.x), fxTran.localScale.y, fxTran.localScale.z);
 				if (GuanMenPrefabNames.Contains(name))
 				{
 					fxTran.localScale = new Vector3(1.6f, 1.6f, 1);

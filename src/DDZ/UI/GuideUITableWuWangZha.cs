@@ -3959,6 +3959,10 @@ if (snipeing && snipeStreamerId > 0)
                 {
                     tran.localScale = new Vector3(-1, 1, 1);
                 }
+                else
+                {
+                    tran.localScale = new Vector3(Mathf.Abs(tran.localScale.x), tran.localScale.y, tran.localScale.z);
+                }
 
                 // The counter is raised before showing and lowered after the play time. This keeps
                 // the effect camera on for exactly that time.

@@ -316,6 +316,8 @@ namespace DDZ.UI{
 
 				if(isfanzhuan){
 					tran.localScale = new Vector3(-1, 1, 1);
+				} else {
+					tran.localScale = new Vector3(Mathf.Abs(tran.localScale.x), tran.localScale.y, tran.localScale.z);
 				}
 
 				obj.SetActive(true);

@@ -575,6 +575,10 @@ namespace DDZ.UI
                 {
                     trans.localScale = new Vector3(-1, 1, 1);
                 }
+                else
+                {
+                    trans.localScale = new Vector3(Mathf.Abs(trans.localScale.x), trans.localScale.y, trans.localScale.z);
+                }
 
                 if (GuanMenPrefabNames.Contains(name))
                 {

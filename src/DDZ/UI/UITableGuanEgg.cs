@@ -1049,6 +1049,7 @@ namespace DDZ.UI
                 }
 
                 if (isfanzhuan) tran.localScale = new Vector3(-1, 1, 1);
+                else tran.localScale = new Vector3(Mathf.Abs(tran.localScale.x), tran.localScale.y, tran.localScale.z);
                 playingEffectCount++;
                 obj.SetActive(true);
                 SkeletonGraphic skeletonGraphic = obj.GetComponent<SkeletonGraphic>();

@@ -2933,6 +2933,10 @@ namespace DDZ.UI
                 {
                     tran.localScale = new Vector3(-1, 1, 1);
                 }
+                else
+                {
+                    tran.localScale = new Vector3(Mathf.Abs(tran.localScale.x), tran.localScale.y, tran.localScale.z);
+                }
                 playingEffectCount++;
 
                 obj.SetActive(true);

@@ -790,6 +790,10 @@ namespace DDZ.UI
             {
                 tran.localScale = new Vector3(-1, 1, 1);
             }
+            else
+            {
+                tran.localScale = new Vector3(Mathf.Abs(tran.localScale.x), tran.localScale.y, tran.localScale.z);
+            }
 
             // playingEffectCount goes up here and down after the wait. If the coroutine is stopped
             // during the wait, the count is never decremented.

@@ -1212,6 +1212,8 @@ namespace DDZ.UI {
 
                 if (isfanzhuan) {
                     tran.localScale = new Vector3(-1, 1, 1); //让特效的条状光效反转过来
+                } else {
+                    tran.localScale = new Vector3(Mathf.Abs(tran.localScale.x), tran.localScale.y, tran.localScale.z);
                 }
 
                 // Every increment here is matched by the decrement after the wait. Stopping the

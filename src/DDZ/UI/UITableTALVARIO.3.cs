@@ -77,11 +77,15 @@ namespace DDZ.UI
                         anotherbt.clip = anotherbt.GetClip("zhadanBlast");
                     }
                 }
-                // Mirroring on the x axis flips the effect horizontally. The scale is set only
-                // here and is not reset for later plays of the same object.
+                // Mirroring on the x axis flips the effect horizontally; an unmirrored play undoes
+                // an earlier flip of the same object.
                 if (isfanzhuan)
                 {
                     tran.localScale = new Vector3(-1, 1, 1);
+                }
+                else
+                {
+                    tran.localScale = new Vector3(Mathf.Abs(tran.localScale.x), tran.localScale.y, tran.localScale.z);
                 }
                 if (GuanMenPrefabNames.Contains(name))
                 {

@@ -3556,6 +3556,7 @@ namespace DDZ.UI
                     }
                     //翻转处理
                     if (isfanzhuan) { tran.localScale = new Vector3(-1, 1, 1); }
+                    else { tran.localScale = new Vector3(Mathf.Abs(tran.localScale.x), tran.localScale.y, tran.localScale.z); }
                     // The effect counter is raised for the visible time and then lowered, which
                     // switches the effect camera on and off when quality is below 2.
                     playingEffectCount += 1;
