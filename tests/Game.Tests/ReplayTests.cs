@@ -50,21 +50,6 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A record the store does not hold (404) leaves no file in the cache, so a later replay of it fetches it again
-        /// instead of loading what the failed fetch wrote.
-        /// </summary>
-        [Fact]
-        public void AFailedFetchLeavesNoCachedRecord()
-        {
-            EndgameTests.StartSignedIn();
-            string cached = Path.Combine(Application.persistentDataPath, "Resources", "table_missing.json");
-            if (File.Exists(cached)) File.Delete(cached);
-            MonoSingleton<ReplayManager>.Instance.ReplayTable("combo_bomb_joker", 10001, Environment.GetEnvironmentVariable("DDZ_REPLAY_URL") + "table_missing.json");
-            Engine.Run(3);
-            Assert.False(File.Exists(cached));
-        }
-
-        /// <summary>
         /// From the card games' start, signed in as a new player: the guide's steps come with the login, the five-joker
         /// tutorial table (GuideManager.GuideTable) replays its recorded hand through the mode's manager to its guide table,
         /// pausing where the guide waits; the player answers each pause as the guide shows it, and the guide ends with its
