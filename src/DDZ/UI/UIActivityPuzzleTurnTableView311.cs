@@ -288,7 +288,8 @@ namespace DDZ.UI
                         historyRotation = 0;
                         rotationRatio = ratio * piece + initial;
                         complete = false;
-                        DOTween.Kill(pointerQuence);
+                        pointerQuence.Kill();
+                        pointerQuence = DG.Tweening.DOTween.Sequence();
                         pointerQuence.Append(pointer.DORotate(new Vector3(0, 0, 150), duration / rotationRatio).SetEase(Ease.OutQuart));
                         pointerQuence.Append(pointer.DORotate(new Vector3(0, 0, 0), duration * backMulti / rotationRatio).SetEase(Ease.OutQuad));
                         pointerQuence.Play();
