@@ -128,9 +128,16 @@ namespace DDZ.UI
 		}
 
 		#region private func
+		private List<GameObject> m_rewardClones = new List<GameObject>();
+
 		void UpdateUnlockInfo()
 		{
 			AcSignInUnlockInfo info = ActivityPuzzleMgr.Instance.puzzleUnlockInfo;
+			foreach (GameObject clone in m_rewardClones)
+			{
+				Destroy(clone);
+			}
+			m_rewardClones.Clear();
 			
 			// set cost
 			m_num_Text.text = info.price.count.ToString();
@@ -138,10 +145,10 @@ namespace DDZ.UI
 			// set reward item
 			for (int i = 0; i < info.rewards.Count; i++)
 			{
-				// Items are cloned from the template node, and every enable adds new clones
-				// without removing earlier ones, so reopening the window shows the reward list
-				// again after the old one.
+				// Items are cloned from the template node; clones from an earlier enable are
+				// removed first, so reopening the window shows the reward list once.
 				GameObject obj = Instantiate(m_itemNode_GameObject, m_rewards_GameObject.transform);
+				m_rewardClones.Add(obj);
 				obj.SetActiveEx(true);
 				UnlockRewardItem rewardItem = new UnlockRewardItem(obj);
 				// Every reward except the first shows the gift marker.
@@ -152,6 +159,7 @@ namespace DDZ.UI
 			for (int i = 0; i < info.otherRewards.Count; i++)
 			{
 				GameObject rewardObj2 = Instantiate(m_itemNode2_GameObject, m_rewards2_GameObject.transform);
+				m_rewardClones.Add(rewardObj2);
 				rewardObj2.SetActiveEx(true);
 				UnlockRewardItem rewardItem2 = new UnlockRewardItem(rewardObj2);
 				rewardItem2.SetData(info.otherRewards[i].itemId, info.otherRewards[i].count, false);
