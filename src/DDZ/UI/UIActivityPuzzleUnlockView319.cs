@@ -23,6 +23,7 @@ namespace DDZ.UI
 
         //====================================== 变量定义 ======================================
         List<MButton> ButtonList = new List<MButton>();
+        List<GameObject> rewardObjs = new List<GameObject>();
 
         #endregion
 
@@ -206,10 +207,17 @@ namespace DDZ.UI
             //解锁价格数量
             m_num_Text.text = unlockInfo.price.count.ToString();
 
+            foreach (GameObject oldObj in rewardObjs)
+            {
+                if (oldObj != null) GameObject.Destroy(oldObj);
+            }
+            rewardObjs.Clear();
+
             //解锁奖励
             for(int i = 0; i < unlockInfo.rewards.Count; i++)
             {
                 GameObject rewardObj = GameObject.Instantiate(m_itemNode_GameObject, m_rewards_GameObject.transform);
+                rewardObjs.Add(rewardObj);
                 GameObjectEx.SetActiveEx(rewardObj, true);
                 var item = new UnlockRewardItem(rewardObj);
                 // Only the first unlock reward shows without the gift mark; every later one, from
@@ -221,6 +229,7 @@ namespace DDZ.UI
             for(int i = 0; i < unlockInfo.otherRewards.Count; i++)
             {
                 GameObject rewardObj = GameObject.Instantiate(m_itemNode2_GameObject, m_rewards2_GameObject.transform);
+                rewardObjs.Add(rewardObj);
                 GameObjectEx.SetActiveEx(rewardObj, true);
                 var item = new UnlockRewardItem(rewardObj);
                 // Bonus gifts never show the gift mark but do get a quality background by item and
