@@ -280,6 +280,8 @@ namespace DDZ.UI
         protected override void OnDisable()
         {
             base.OnDisable();
+            // Disabling stops this view's coroutines, so the next enable must start the countdown again.
+            corNextClaimTime = null;
         }
 
         protected override void OnDestroy()
@@ -456,8 +458,8 @@ namespace DDZ.UI
                     objNextClaimTime.SetActiveEx(true);
                     txtNextClaimTime.gameObject.SetActiveEx(true);
 
-                    // The countdown starts only once. corNextClaimTime is never cleared, so a
-                    // later refresh does not restart it even after the first countdown ends.
+                    // Only one countdown runs at a time. corNextClaimTime is cleared when the
+                    // countdown ends or the view is disabled, so a later refresh restarts it.
                     if (corNextClaimTime == null)
                     {
                         corNextClaimTime = StartCoroutine(IENextClaimTimeCountdown());
@@ -832,6 +834,7 @@ namespace DDZ.UI
                 
                 leftTime -= 60;
             }
+            corNextClaimTime = null;
         }
         #endregion
 
