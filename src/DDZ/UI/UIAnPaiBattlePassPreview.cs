@@ -173,7 +173,7 @@ namespace DDZ.UI
         private void SetItemInfo(string advancedBgName)
         {
             var rewardItem = new RewardItem();
-            // A fixed sample item; its id is what the name lookups below read.
+            // A fixed sample item for style display.
             rewardItem.itemId = "item:1311"; // 箱子奖励-样式展示用
             rewardItem.count = 1000;
 
@@ -206,7 +206,7 @@ namespace DDZ.UI
                     //物品数量
                     m_txt_item_num_Text.text = GameCommon.ConvertLongNum2DisplayStrNew((long)i.count);
                     //物品名称
-                    if (Singleton<ConfigFormMgr>.Instance.TryGetConfigItem("item", out BaseConfigItem item, rewardItem.itemId) && item.TryGetString(out string itemName, "name"))
+                    if (Singleton<ConfigFormMgr>.Instance.TryGetConfigItem("item", out BaseConfigItem item, i.itemId) && item.TryGetString(out string itemName, "name"))
                     {
                         m_txt_item_desc_Text.text = itemName;
                     }
@@ -237,7 +237,7 @@ namespace DDZ.UI
                     //物品数量
                     m_txt_item_num_Text.text = GameCommon.ConvertLongNum2DisplayStrNew((long)i.count);
                     //物品名称
-                    if (Singleton<ConfigFormMgr>.Instance.TryGetConfigItem("item", out BaseConfigItem item, rewardItem.itemId) && item.TryGetString(out string itemName, "name"))
+                    if (Singleton<ConfigFormMgr>.Instance.TryGetConfigItem("item", out BaseConfigItem item, i.itemId) && item.TryGetString(out string itemName, "name"))
                     {
                         m_txt_item_desc_Text.text = itemName;
                     }
