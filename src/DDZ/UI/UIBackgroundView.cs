@@ -261,7 +261,7 @@ namespace DDZ.UI
                 else
                 {
                     // Otherwise the item's pic is treated as a web address. The downloaded texture
-                    // is cached in table_bg_01, so later default fallbacks show this picture.
+                    // is shown at full colour once it arrives.
                     if (!string.IsNullOrEmpty(DecorationMgr.Instance.BackgroundPicIngame.pic))
                     {
                         string url = DecorationMgr.Instance.BackgroundPicIngame.pic;
@@ -270,7 +270,7 @@ namespace DDZ.UI
                         lastKindId = DecorationMgr.Instance.BackgroundPicIngame.kindId;
                         tmpurlimg.fishCallBack = () =>
                         {
-                            table_bg_01 = tmpurlimg.baseImg.texture;
+                            imageBg.GetComponent<RawImage>().color = Color.white;
                         };
                     }else
                         this.ShowDefaultBg();
