@@ -527,6 +527,7 @@ namespace DDZ.UI
                     }
                     decorationDataView.scroller.ClearAll();
                     decorationDataView.scroller.ReloadData(); //第0个
+                    selectItemData = null;
                     MonoSingleton<BagMgr>.Instance.isChangeTab = false;
 
                 }
