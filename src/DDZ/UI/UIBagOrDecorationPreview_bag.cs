@@ -586,6 +586,7 @@ namespace DDZ.UI
         public void SetEffectCamera()
         {
             RenderTexture temporary = RenderTexture.GetTemporary(330, 330, 24);
+            renderTexture = temporary;
             effectCamera.targetTexture = temporary;
             effectCamera.Render();
             m_effectShow_GameObject.GetComponent<RawImage>().texture = temporary;
