@@ -771,6 +771,8 @@ namespace DDZ.UI
                             QDebug.Log("动画结束");
                             _isAnimationPlaying = false;
                             _shouldContinue = true;
+                            MonoSingleton<BajieTurnTableMgr>.Instance.ShowRewardBajieTurnTable(MonoSingleton<BajieTurnTableMgr>.Instance.BajieTurnTableGachaGetPackageResult.reward);
+                            MonoSingleton<BajieTurnTableMgr>.Instance.SendBaseReq();
                             break;
                     }
                 }
