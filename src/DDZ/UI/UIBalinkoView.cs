@@ -524,12 +524,13 @@ namespace DDZ.UI
                     //播放炮筒闪电、砰的动画
                     PlayXuanCai(lisRewardIndex[i] - 1);
                     SoundMgr.Instance.PlayVoice("balinko_ok");
+                    // Decided now, at landing. Only the flash of the last ball of the draw opens
+                    // the reward window.
+                    bool isLast = lisRewardIndex.Count == 1;
                     PlayBallEnterAni(lisRewardIndex[i] - 1, () =>
                     {
                         PlayLight("height");
-                        // Evaluated when the 0.8 s flash ends, not now. Only the flash of the last
-                        // ball to finish sees an empty list and opens the reward window.
-                        if (lisBall.Count == 0)
+                        if (isLast)
                         {
                             PlayEndAni(() =>
                             {
@@ -580,16 +581,16 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// Runs on the draw response. With an empty reward list, isRunning is still set but no
+        /// Runs on the draw response. With an empty reward list, isRunning is not set and no
         /// balls are launched.
         /// </summary>
         private void PlayStart()
         {
-            isRunning = true;
             MarblesDrawResult marblesDraw = Singleton<ActivityBalinkoMgr>.Instance.marblesDraw;
             ui_turn_table_count.gameObject.SetActiveEx(false);
             if (marblesDraw.rewards.Count > 0)
             {
+                isRunning = true;
                 for (int i = 0; i < fireItems.Count; i++)
                 {
                     fireItems[i].Interactable = false;
@@ -990,7 +991,10 @@ namespace DDZ.UI
                     {
                         // Reset only after the animation ends. A hit arriving meanwhile compares
                         // against the new stored progress.
-                        marblesInfo.pay.left.process = 0;
+                        if (finish)
+                        {
+                            marblesInfo.pay.left.process = 0;
+                        }
                         isFishLeft = false;
                     });
                     SoundMgr.Instance.PlayVoice("balinko_reward");
@@ -1021,7 +1025,10 @@ namespace DDZ.UI
                         }
                     }, () =>
                     {
-                        marblesInfo.pay.mid.process = 0;
+                        if (finish)
+                        {
+                            marblesInfo.pay.mid.process = 0;
+                        }
                         isFishMid = false;
                     });
                     SoundMgr.Instance.PlayVoice("balinko_reward");
@@ -1044,7 +1051,10 @@ namespace DDZ.UI
                         }
                     }, () =>
                     {
-                        marblesInfo.pay.right.process = 0;
+                        if (finish)
+                        {
+                            marblesInfo.pay.right.process = 0;
+                        }
                         isFishRight = false;
                     });
                     SoundMgr.Instance.PlayVoice("balinko_reward");
