@@ -156,6 +156,11 @@ namespace DDZ.UI
                 _addObj.SetActive(false);
                 _duosongObj.SetActive(false);
             }
+            else
+            {
+                _addObj.SetActive(true);
+                _duosongObj.SetActive(true);
+            }
              // Layout is rebuilt a frame later, after the text changes and hidden objects have
              // taken effect.
              StartCoroutine(RebuildRect(_bgShadowRect,_bgRect,_leftShowRect));
