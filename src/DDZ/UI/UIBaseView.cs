@@ -124,6 +124,7 @@ namespace DDZ.UI
             // again.
             if (_CustomData != null)
             {
+                OnRemoveListenerByViewData(_CustomData);
                 _CustomData.ClearData();
                 _CustomData = null;
             }
@@ -182,6 +183,7 @@ namespace DDZ.UI
             rectTransform = null;
             if (_CustomData != null)
             {
+                OnRemoveListenerByViewData(_CustomData);
                 _CustomData.ClearData();
                 _CustomData = null;
             }
