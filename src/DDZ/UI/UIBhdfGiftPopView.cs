@@ -231,7 +231,7 @@ namespace DDZ.UI
         /// </summary>
         protected virtual IUIJiesuanPopDfGift GetJiesuanPage()
         {
-            var jiesuanView = MonoSingleton<DDZUIMgr>.Instance.GetWindowView<UIJiesuanDarkCard>();
+            var jiesuanView = MonoSingleton<DDZUIMgr>.Instance.GetWindowView<UIJiesuanXL>();
             if (jiesuanView != null)
                 return jiesuanView;
             return null;
