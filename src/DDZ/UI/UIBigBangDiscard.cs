@@ -144,9 +144,13 @@ namespace DDZ.UI
                 }
 
 
-                // A new card component is added on each call, so reused card objects collect more
-                // than one.
-                var tmp = card.gameObject.AddComponent<DDZBigBangCardEndComponent>();
+                // The card component already on a reused card object is kept; one is added only
+                // when none exists.
+                var tmp = card.gameObject.GetComponent<DDZBigBangCardEndComponent>();
+                if (tmp == null)
+                {
+                    tmp = card.gameObject.AddComponent<DDZBigBangCardEndComponent>();
+                }
                 tmp.SetCardInfoByServerNum(cards[i],false);
                 tmp.SetDizhuShow(false);
                 tmp.SetAnDizhuShow(false);
