@@ -140,9 +140,8 @@ namespace DDZ.UI
                     else
                     {
                         GameCommon.ShowTips("钻石不足，请及时补充~");
-                        // Too few diamonds counts as giving up, yet this path leaves the window
-                        // open.
-                        PDKBombChargeMgr.Instance.SendBombChargeResult(0);
+                        // Too few diamonds counts as giving up and closes the window.
+                        RenshuFunc();
                     }
                 }
                 
