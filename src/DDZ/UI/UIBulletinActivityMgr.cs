@@ -1137,9 +1137,9 @@ namespace DDZ.UI
             List<Act> dataList = new List<Act>();
 
             // Looks up the list from the last reply first, then the benefit list. The first
-            // matching actId wins, and an empty string means neither list has it. This needs
-            // activityList to be non-null whenever actWxResult is set.
-            if (this.actWxResult != null) dataList = this.actWxResult.activityList.act;
+            // matching actId wins, and an empty string means neither list has it. A reply with no
+            // activity list or no act entries is skipped.
+            if (this.actWxResult != null && this.actWxResult.activityList != null && this.actWxResult.activityList.act != null) dataList = this.actWxResult.activityList.act;
 
             foreach (var item in dataList)
             {
