@@ -367,14 +367,17 @@ namespace DDZ.UI
         /// <summary>
         /// Adds one entry per registered activity type. A type without a shared generic prefab gets
         /// a null value, which SetSelectedActivityTab reads as "load this type's own prefab on
-        /// demand". Dictionary.Add throws if a key is already present.
+        /// demand". A type added on an earlier show keeps its object.
         /// </summary>
         private void RegisterActivityContentPrefab()
         {
             Dictionary<string, string> activityPrefabName = Singleton<UIBulletinActivityMgr>.Instance.registeredActivity;
             foreach (var item in activityPrefabName.Keys)
             {
-                activityContentGoDic.Add(item, GetGoByPrefabName(item, activityPrefabName[item]));
+                if (!activityContentGoDic.ContainsKey(item))
+                {
+                    activityContentGoDic.Add(item, GetGoByPrefabName(item, activityPrefabName[item]));
+                }
             }
         }
 
@@ -487,6 +490,7 @@ namespace DDZ.UI
             EventCenter.Instance.Unregister(5332, SetDailyGameStarCoinPackageContent);
             EventCenter.Instance.Unregister(5321, DailyGameRewardsReceiveHandler);
             EventCenter.Instance.Unregister(5322, UpdateDailyGameRedPointState);
+            EventCenter.Instance.Unregister(42023, ShowArenaOB);
             EventCenter.Instance.Unregister(5327, SetCDKPackageContent);
             EventCenter.Instance.Unregister(40107, OnUpdateScoreboardRedPoint);
 
@@ -669,7 +673,7 @@ namespace DDZ.UI
         /// </summary>
         private void SetVideoRewardRedPoint(bool status)
         {
-            string actId = Singleton<UIBulletinActivityMgr>.Instance.TypeIdToActId["videoReward_info"];
+            string actId = Singleton<UIBulletinActivityMgr>.Instance.TypeIdToActId["ddz.act.wx.videoReward"];
             if (status)
             {
                 SetActivityTabRedPoint(actId, true);
@@ -1863,8 +1867,8 @@ namespace DDZ.UI
                 if(Singleton<UIBulletinActivityMgr>.Instance.ActIdToTypeId[actId] == "ddz.act.wx.publicize")
                 {
                     // Publicize activities store their picture URL here for the tab click.
-                    // Dictionary.Add throws on a repeated actId.
-                    ActidForPic.Add(actId,activityList[i].pic);
+                    // A repeated actId overwrites its stored URL.
+                    ActidForPic[actId] = activityList[i].pic;
                 }
             }
         }
