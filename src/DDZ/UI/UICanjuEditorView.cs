@@ -52,6 +52,8 @@ namespace DDZ.UI
         private AIPreData curPreData;
         private AIResult curAIResult;
         private Task<AIPreData> curTask;
+        private List<int> curTaskPlayerCards;   //当前计算任务使用的玩家牌
+        private List<int> curTaskAICards;   //当前计算任务使用的机器人牌
         private Stopwatch curWatch;
         private bool inCalculate = false;   //正在异步计算PreData
         private bool inCheckSave = false;   //当前是否在异步保存中
@@ -564,10 +566,12 @@ namespace DDZ.UI
         private void DoGenerate()
         {
             int levelid = Singleton<CanjuLiveMgr>.Instance.CurEditorLevel;
-            // These are references to the live lists, not copies. The background task reads the
-            // same lists the UI keeps editing.
-            List<int> playerCards = _playerCardList;
-            List<int> aiCards = _robotCardList;
+            // These are copies of the live lists, so the background task is not affected by
+            // edits the UI makes while it runs.
+            List<int> playerCards = new List<int>(_playerCardList);
+            List<int> aiCards = new List<int>(_robotCardList);
+            curTaskPlayerCards = playerCards;
+            curTaskAICards = aiCards;
 
             string path = $"/EndGame/predata_live_{levelid}.bin";
             curWatch = Stopwatch.StartNew();
@@ -582,6 +586,7 @@ namespace DDZ.UI
             {
                 return GenerateLevelPreData(levelid, playerCards, aiCards, path);
             });
+            curTask = task;
             // On a fault only the flag is reset. curPreData stays null, so inCalculate remains
             // true until the run is cancelled.
             task.ContinueWith((t) =>
@@ -597,8 +602,11 @@ namespace DDZ.UI
             {
                 curWatch.Stop();
                 UnityEngine.Debug.Log($"异步计算耗时:{(curWatch.ElapsedMilliseconds * 1.0f / 1000)}");
-                curPreData = task.Result;
-                MinMaxEngine.forceStop = false;
+                if (curTask == task)
+                {
+                    curPreData = task.Result;
+                    MinMaxEngine.forceStop = false;
+                }
             });
             UnityEngine.Debug.Log("已开始异步计算,等待结果中...");
             curTask = task;
@@ -726,7 +734,7 @@ namespace DDZ.UI
             }
             if (value > 0)
             {
-                Singleton<CanjuLiveMgr>.Instance.SaveToJson(_robotCardList, _playerCardList);
+                Singleton<CanjuLiveMgr>.Instance.SaveToJson(curTaskAICards, curTaskPlayerCards);
                 s += "\n关卡已保存";
             }
             else
