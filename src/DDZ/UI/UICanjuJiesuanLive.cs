@@ -14,6 +14,7 @@ namespace DDZ.UI
     public class UICanjuJiesuanLive : UIBaseView
     {
         Text textLevel;
+        Vector3? textLevelOriPos;
         Text textPlaytime;
         Text textPlayCount;
         //胜利按钮
@@ -108,6 +109,8 @@ namespace DDZ.UI
         {
             winAnimObj.SetActive(CanjuLiveTableTools.IsWin);
             failAnimObj.SetActive(!CanjuLiveTableTools.IsWin);
+            if (textLevelOriPos == null) textLevelOriPos = textLevel.transform.localPosition;
+            textLevel.transform.localPosition = textLevelOriPos.Value;
             //关卡时长
             string timeInfo = CanjuLiveTableTools.PlayTime.ToString() + "秒";
             // Times up to and including 60 seconds stay as seconds. For example, 75 seconds shows
@@ -133,8 +136,7 @@ namespace DDZ.UI
                 //输
                 textLevel.text = $"第 <color=#4978BE>{Singleton<CanjuLiveMgr>.Instance.CurPlayLevel}</color> 关";
                 var pos = textLevel.transform.localPosition;
-                // The title moves down 15 units relative to where it is now, so repeated enables
-                // on a loss keep moving it down.
+                // The title moves down 15 units relative to its original position.
                 textLevel.transform.localPosition = new Vector3(pos.x,pos.y - 15f);
                 textPlaytime.text = $"<color=#000000>挑战用时：</color><color=#2D78E6>{timeInfo}</color>";
                 textPlayCount.text = $"<color=#000000>挑战次数：</color><color=#2D78E6>{CanjuLiveTableTools.PlayCount} 次</color>";
