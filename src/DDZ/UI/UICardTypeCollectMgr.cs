@@ -218,10 +218,12 @@ namespace DDZ.UI
                             goldNeedCount = info.goldNeedCount;
                             tips = info.tips;
                             playMode = info.playMode;
-                            // Throws if the server returns an empty theme list. The theme is
-                            // always reset to the first one on every response, so a theme picked
-                            // earlier is lost.
-                            currentTheme = fanInfos[0].theme;
+                            // When the theme list is not empty, the theme is reset to the first
+                            // one on every response, so a theme picked earlier is lost.
+                            if (fanInfos != null && fanInfos.Count > 0)
+                            {
+                                currentTheme = fanInfos[0].theme;
+                            }
                             // Must run after currentTheme is set, because it reads the list for
                             // that theme.
                             UpdateCollectedAndWillOpenInfo();
