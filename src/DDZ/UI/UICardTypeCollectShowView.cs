@@ -75,7 +75,7 @@ namespace DDZ.UI
         private void SetEffectCamera()
         {
             MonoSingleton<ResourceMgr>.Instance.LoadAsync(effectPath, typeof(GameObject), (UnityEngine.Object obj) => {
-                if (obj == null) { return; }
+                if (obj == null || this == null) { return; }
                 GameObject ddzUIMgr = GameObject.Find("DDZUIManager");
                 // The rig is parented under "DDZUIManager", outside this view, which is why
                 // OnDestroy destroys it explicitly.
@@ -182,7 +182,7 @@ namespace DDZ.UI
                 return;
             }
             MonoSingleton<ResourceMgr>.Instance.LoadEffCardCollect<GameObject>(path, (GameObject go) => {
-                if (effectCanvas != null && go != null)
+                if (effectCanvas != null && go != null && effectDict != null && !effectDict.ContainsKey(path))
                 {
                     var clone = GameObject.Instantiate(go, effectCanvas);
                     Set3DeffectLayer(clone.transform);
@@ -193,12 +193,17 @@ namespace DDZ.UI
                     {
                         if (clone != null)
                         {
-                            // Dictionary.Add throws on a duplicate key, so two loads of the same
-                            // path finishing before either is cached would fail on the second.
+                            // A second load of the same path is skipped above, so the key is
+                            // new here.
                             effectDict.Add(path, clone);
                         }
                     }
-                    StartCoroutine(PlayEffectFromPool(path));
+                    string curPath;
+                    FxName.CardTypeCollectEffect.TryGetValue(MonoSingleton<UICardTypeCollectMgr>.Instance.curShowItemInfo.fan, out curPath);
+                    if (curPath == path)
+                    {
+                        StartCoroutine(PlayEffectFromPool(path));
+                    }
                 }
             }, false);
         }
@@ -468,6 +473,7 @@ namespace DDZ.UI
                     if (ui_Content == null)
                     {
                         DestroyImmediate(obj);
+                        return;
                     }
                     GameObject targetObj = GameObject.Instantiate(obj as GameObject,ui_Content,true);
                     targetObj.TryAddComponent<UICardTypeCollectShowCell>().InitCellData(MonoSingleton<UICardTypeCollectMgr>.Instance.collectedInfos[index]);
