@@ -120,12 +120,12 @@ namespace DDZ.UI
             UnRegisterEventHandler();
             OnRemoveListener();
 
-            if (clickType == 1 && (oneAniStart && !oneAniFinish))
+            if (clickType == 1 && (oneAniStart && !oneAniFinish) && rewardIndexes != null)
             {
                 MonoSingleton<CarnivalMgr>.Instance.ShowReward(MonoSingleton<CarnivalMgr>.Instance.dailyBoxOpenResult
                     .rewards);
             }
-            else if (clickType == 2 && (tenAniStart && !tenAniFinish))
+            else if (clickType == 2 && (tenAniStart && !tenAniFinish) && rewardIndexes != null)
             {
                 MonoSingleton<CarnivalMgr>.Instance.ShowReward(MonoSingleton<CarnivalMgr>.Instance.dailyBoxOpenResult
                     .rewards);
@@ -176,6 +176,7 @@ namespace DDZ.UI
                     clickType = 1;
 
                     oneAniStart = true;
+                    rewardIndexes = null;
                     oneAniFinish = false;
                     tenAniFinish = false;
                     MonoSingleton<CarnivalMgr>.Instance.SendDailyBoxOpenReq(1);
@@ -202,6 +203,7 @@ namespace DDZ.UI
                     clickType = 2;
 
                     tenAniStart = true;
+                    rewardIndexes = null;
                     oneAniFinish = false;
                     tenAniFinish = false;
                     MonoSingleton<CarnivalMgr>.Instance.SendDailyBoxOpenReq(10);
@@ -257,6 +259,7 @@ namespace DDZ.UI
             {
                 Transform rewardItem;
                 Transform content = m_rewardsContent.GetChild(i);
+                content.gameObject.SetActiveEx(true);
                 CarnivalReward data = dailyBoxResult.rewards[i];
 
                 // Each slot is filled once from the template, and later refreshes reuse its first
