@@ -287,7 +287,7 @@ namespace DDZ.UI
                                 // While the bundle can still be bought, a single purchase first
                                 // asks for confirmation, because buying one pack forfeits the
                                 // bundle discount.
-                                if (MonoSingleton<ChargeCharacterGiftMgr>.Instance.infoResult.discountProduct.remain > 0)
+                                if (MonoSingleton<ChargeCharacterGiftMgr>.Instance.infoResult.discountProduct?.remain > 0)
                                 {
                                     MonoSingleton<UINoticeTip>.Instance.ShowTwoButtonTip("提示", $"一次性购买所有礼包，仅需{MonoSingleton<ChargeCharacterGiftMgr>.Instance.infoResult?.discountProduct?.price}元，购买单个礼包之后无法享受此优惠", "购买此礼包", "购买所有礼包", () =>
                                     {
