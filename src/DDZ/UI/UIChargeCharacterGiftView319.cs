@@ -280,7 +280,7 @@ namespace DDZ.UI
                                 // While the all-in-one discount is still available, buying a
                                 // single pack prompts first, because the confirmation text says
                                 // single purchases forfeit the discount.
-                                if (MonoSingleton<ChargeCharacterGiftMgr>.Instance.infoResult.discountProduct.remain > 0)
+                                if (MonoSingleton<ChargeCharacterGiftMgr>.Instance.infoResult.discountProduct?.remain > 0)
                                 {
                                     MonoSingleton<UINoticeTip>.Instance.ShowTwoButtonTip("提示",
                                         $"一次性购买所有礼包，仅需{MonoSingleton<ChargeCharacterGiftMgr>.Instance.infoResult?.discountProduct?.price}元，购买单个礼包之后无法享受此优惠", 
