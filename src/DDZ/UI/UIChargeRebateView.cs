@@ -35,6 +35,7 @@ public class UIChargeRebateView : UIBaseView{
     //加载外部预制体, 限时返利
     private string taskObjPath = "UI/Prefabs/View/chargerebate/task.prefab";
     private Object taskObj;
+    private Coroutine detailRebuildCo;
 
     public override void initView()
     {
@@ -524,14 +525,16 @@ public class UIChargeRebateView : UIBaseView{
     protected void OpenDetailWindowFormParamountWindow() {
         // The rebuild runs as a coroutine while the panel shows right away, so rows fill in over
         // the next frames.
-        StartCoroutine(UpdateUIChargeRebateDetailView());
+        if (detailRebuildCo != null) StopCoroutine(detailRebuildCo);
+        detailRebuildCo = StartCoroutine(UpdateUIChargeRebateDetailView());
 
         ShowDetailWindow();
     }
 
     protected void UpdateDetailWindowData() {
         //需要再次加载view子预制体
-        StartCoroutine(UpdateUIChargeRebateDetailView());
+        if (detailRebuildCo != null) StopCoroutine(detailRebuildCo);
+        detailRebuildCo = StartCoroutine(UpdateUIChargeRebateDetailView());
     }
 
     protected void UpdateParamountLeftTime() {
