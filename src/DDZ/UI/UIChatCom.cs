@@ -127,6 +127,7 @@ namespace DDZ.UI
             // This relies on the toggle prefab load started in Awake having finished. Until then
             // _tog_closeVoice is unset.
             _tog_closeVoice.isOn = false;
+            _tog_closeVoice.interactable = true;
             GameObjectEx.SetActiveEx(_tog_closeVoice.gameObject, false);
 
             // The block toggle appears only when the count equals the limit exactly, so later
