@@ -222,16 +222,16 @@ namespace DDZ.UI
             m_panelLight_Animator = mUIRuntimeComponents.CurrentObject() as Animator;
             m_closeTurntableBtn_MButton.onClick.RemoveAllListeners();
 
-            // Closing the wheel while it spins still finishes the draw. Kill(true) completes the
-            // sequence before killing it, then the panel is forced to endRotation and the rewards
-            // are shown at once.
+            // Closing the wheel while it spins still finishes the draw. The sequence is killed
+            // without running its completion callback, then the panel is forced to endRotation and
+            // the rewards are shown at once.
             m_closeTurntableBtn_MButton.onClick.AddListener(() => {
                 m_jumpAniBtn_MButton.gameObject.SetActiveEx(false);
                 m_uITurntable_GameObject.SetActiveEx(false);
                 if (rotationQuence != null && rotationQuence.IsPlaying()) {
                     SoundMgr.Instance.StopVoice("turnplate");
                     m_panelLight_Animator.speed = 1;
-                    rotationQuence.Kill(true);
+                    rotationQuence.Kill();
                     rotationQuence = null;
                     m_rewardPanel_RectTransform.DOKill();
                     m_rewardPanel_RectTransform.localEulerAngles = new Vector3(0, 0, endRotation);
