@@ -42,6 +42,8 @@ public class UICoinEffView : UIBaseView
         base.OnEnable();
         // Each enable sets the hold time to 2 seconds, replacing the field's initial 5.
         animatorTime = 2;
+        isPlaying = false;
+        m_comtent.gameObject.SetActive(false);
 
 
     }
