@@ -756,6 +756,7 @@ namespace DDZ.UI
                             // claimable earlier. The wobble is killed and the rotation is reset
                             // before the state is decided again.
                             progress_MButton.transform.DOKill();
+                            progress_MButton.RemoveAllListeners();
                             progress_MButton.transform.localRotation = Quaternion.identity;
                             progress_MButton.paramObject = subTarget;
                             //未达成
@@ -1140,6 +1141,7 @@ namespace DDZ.UI
                         if (subTarget.received < 1)
                         {
                             progress_MButton.transform.DOKill();
+                            progress_MButton.RemoveAllListeners();
                             progress_MButton.transform.localRotation = Quaternion.identity;
                             progress_MButton.paramObject = subTarget;
                             //未达成
