@@ -240,7 +240,7 @@ namespace DDZ.UI
 						// action can open another popup without this one's state.
 						MonoSingleton<CommonPatFaceMgr>.Instance.commonPatFaceData = null;
 						DDZUIMgr.Instance.CloseWindow<UICommonPatFace>();
-						_btnAction1();
+						_btnAction1?.Invoke();
 					}
 					break;
 				case (int)MButtonEventID._funcBtn2:
@@ -248,7 +248,7 @@ namespace DDZ.UI
 					{
 						MonoSingleton<CommonPatFaceMgr>.Instance.commonPatFaceData = null;
 						DDZUIMgr.Instance.CloseWindow<UICommonPatFace>();
-						_btnAction2();
+						_btnAction2?.Invoke();
 					}
 					break;
 			}
