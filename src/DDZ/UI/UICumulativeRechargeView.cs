@@ -1033,10 +1033,15 @@ namespace DDZ.UI
                 ButtonList[(int)MButtonEventID.ShopBtn].gameObject.SetActiveEx(false);
                 m_cvNameTxt_Text.text = cumulativeRechargeBoxInfoResult.bigReward.desc;
                 GameCommon.SetTextByItemId(m_partnerNameTxt_Text, "item", cumulativeRechargeBoxInfoResult.bigReward.itemId, "noUnitName");
-                // The role is loaded only once. Later refreshes reuse the child already under the
-                // mount point.
-                if(m_ui_node_role_RectTransform.childCount == 0)
+                // The role is loaded again only when the grand-prize role changes. Later refreshes
+                // for the same role reuse the child already under the mount point.
+                if(m_ui_node_role_RectTransform.childCount == 0 || loadedRoleId != cumulativeRechargeBoxInfoResult.bigReward.itemId)
                 {
+                    for (int i = m_ui_node_role_RectTransform.childCount - 1; i > -1; i--)
+                    {
+                        Destroy(m_ui_node_role_RectTransform.GetChild(i).gameObject);
+                    }
+                    loadedRoleId = cumulativeRechargeBoxInfoResult.bigReward.itemId;
                     StartCoroutine(LoadRole(cumulativeRechargeBoxInfoResult.bigReward.itemId));
                 }
             }
@@ -1870,12 +1875,19 @@ namespace DDZ.UI
         {
             // Waits 0.1 s before loading the role model.
             yield return new WaitForSeconds(0.1f);
+            if (roleId != loadedRoleId)
+            {
+                yield break;
+            }
             GameCommon.LoadRole2D(m_ui_node_role_RectTransform, roleId, (go) =>
             {
                 // Canvas sort orders are recomputed after the role spawns, so it layers correctly
                 // with the UI.
                 gameObject.GetComponent<UICanvas>().ResetOrderArrayAfterInitView();
-                m_RoleArea_GameObject.AddComponent<ParentEventDispatcher>();
+                if (m_RoleArea_GameObject.GetComponent<ParentEventDispatcher>() == null)
+                {
+                    m_RoleArea_GameObject.AddComponent<ParentEventDispatcher>();
+                }
             });
         }
         #endregion
@@ -1889,6 +1901,8 @@ namespace DDZ.UI
         }
 
         private GameObject m_hupai_GameObject = null;
+        /// <summary> 当前已加载的大奖角色 </summary>
+        private string loadedRoleId = null;
         private Coroutine ShowHupai_Coroutine = null;
         /// <summary>
         /// Each cycle shows the prefab for `wait` seconds, hides it, and immediately starts a new
