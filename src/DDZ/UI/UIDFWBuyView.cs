@@ -292,6 +292,8 @@ namespace DDZ.UI
         private int curBuyCount = 1;
         private int minBuyCount = 1;
         private int maxBuyCount = 10;
+        private List<Text> rewardCountTexts = new List<Text>();
+        private List<RewardItem> rewardCountItems = new List<RewardItem>();
         private void InitUI()
         {
             curBuyCount = 1;
@@ -398,9 +400,11 @@ namespace DDZ.UI
             Text desc_txt = rc.CurrentObject() as Text;
             GameObject fuli2 = rc.CurrentObject() as GameObject;
 
-            // Counts reflect the quantity at the moment the cell is built; for example 5 per pack
-            // at quantity 3 shows 15. Later slider changes do not update these cells.
+            // Counts reflect the current quantity; for example 5 per pack at quantity 3 shows 15.
+            // Later slider changes update these cells in RefreshBuyInfo.
             count_txt.text = GameCommon.ConvertLongNum2DisplayStrNew(item.count * curBuyCount) ?? "";
+            rewardCountTexts.Add(count_txt);
+            rewardCountItems.Add(item);
             fuli2.SetActiveEx(item.itemId == "item:19416" || item.itemId == "item:19417");
             GameCommon.LoadImageByItemId(reward_icon, "item", item.itemId, "imagePath");
             GameCommon.SetTextByItemId(desc_txt, "item", new string[] { item.itemId, "name" });
@@ -466,6 +470,10 @@ namespace DDZ.UI
             // originPrice arrives as a string; int.Parse throws if it is empty or not numeric.
             m_text_ori_price_Text.text = GameCommon.ConvertLongNum2DisplayStrNew(int.Parse(productInfo.clientParams.originPrice) * curBuyCount) ?? "";
             m_text_price_Text.text = GameCommon.ConvertLongNum2DisplayStrNew(productInfo.cost.count * curBuyCount) ?? "";
+            for (int i = 0; i < rewardCountTexts.Count; i++)
+            {
+                rewardCountTexts[i].text = GameCommon.ConvertLongNum2DisplayStrNew(rewardCountItems[i].count * curBuyCount) ?? "";
+            }
             // The grey overlays cover the plus or minus button when a bound is reached, so they
             // look disabled at 10 and at 1.
             m_img_add_gray_GameObject.SetActiveEx(curBuyCount >= maxBuyCount);
