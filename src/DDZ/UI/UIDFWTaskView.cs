@@ -273,10 +273,10 @@ namespace DDZ.UI
 				GameObjectEx.SetActiveEx(item.gameObject, true);
 				UpdateOneTaskReward(item, reward);
 			}
-			for(int i = maxRewardShowCount; i < rewards.Count; i++)
+			for(int i = maxRewardShowCount; i < m_total_items_RectTransform.childCount; i++)
 			{
 				var item = m_total_items_RectTransform.GetChild(i);
-				GameObjectEx.SetActiveEx(item.gameObject, true);
+				GameObjectEx.SetActiveEx(item.gameObject, false);
 			}
 			// The button shows only at state 0 and the got image only at state 2, so at state 1
 			// neither is shown.
