@@ -882,7 +882,7 @@ namespace DDZ.UI
             }
 
             // SimulatedClick needs an index from 0 to 6; any other value leaves tab null.
-            if (defaultStage == -1) defaultStage = currentStage;
+            if (defaultStage == -1) defaultStage = Mathf.Min(currentStage, taskTabShowCount - 1);
             SimulatedClick(defaultStage);
             RefreshChallengeTaskRedPointAndButton();
         }
