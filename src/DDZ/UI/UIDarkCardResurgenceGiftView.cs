@@ -457,7 +457,7 @@ namespace DDZ.UI
         {
             // Buying is refused while a charge is in progress or once the countdown has reached
             // zero.
-            if (this._isCharging || _clockCountdown.GetCurrentNum() < 1)
+            if (this._isCharging || (_clockCountdown != null && _clockCountdown.GetCurrentNum() < 1))
             {
                 return;
             }
@@ -538,7 +538,7 @@ namespace DDZ.UI
         /// </summary>
         void ConfirmChargeing()
         {
-            if (!_hasReCountDown)
+            if (!_hasReCountDown && _clockCountdown != null)
             {
                 _clockCountdown.Stop();
                 _clockCountdown.Play(DarkCardManager.Instance.bankruptInfo.chargingTimeout, CountdownFormat.SS, -1, CountDownTimeFinish, null, null, null, true);
@@ -671,6 +671,7 @@ namespace DDZ.UI
                 }),
                 (() =>
                 {
+                    _isCharging = false;
                     Destroy(go); go = null;
                 }));
             });
