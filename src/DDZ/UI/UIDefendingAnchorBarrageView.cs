@@ -62,6 +62,8 @@ namespace DDZ.UI
             base.OnDisable();
 
             EventCenter.Instance.Unregister(104101, BarrageRefresh);
+
+            CancelInvoke("Play");
         }
         
         public void Init()
