@@ -130,6 +130,11 @@ namespace DDZ.UI
         /// </summary>
         private void OpenDefendingAnchorMain()
         {
+            var info = DefendingAnchorMgr.Instance._defendingAnchorInfo;
+            if (info == null || info.isOk == 0)
+            {
+                return;
+            }
             if (DefendingAnchorMgr.Instance._defendingAnchorInfo.matchState.state == MatchStateEnum.RESULT)
             {
                 DDZUIMgr.Instance.OpenWindow<UIDefendingAnchorResultView>();
