@@ -226,6 +226,7 @@ namespace DDZ.UI
                 float x = 0 - 1100 * NowPage;
 
                 content.localPosition = new Vector3(x, content.localPosition.y, content.localPosition.z);
+                SetSelectedShow(NowPage);
             }
         }
 
