@@ -132,6 +132,11 @@ namespace DDZ.UI
                 Singleton<DefendingAnchorMgr>.Instance.SendAnchorList2();
                 return;
             }
+
+            if (Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo == null)
+            {
+                return;
+            }
             
             if (Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo.matchState.state == MatchStateEnum.RESULT)
             {
