@@ -295,14 +295,14 @@ namespace DDZ.UI
             {
                 LoadEnd callback = delegate (Texture2D tex2d, string url)
                 {
-                    // On a failed load the texture is null and this returns early. ContentRoot,
-                    // which initView hid, then stays hidden.
+                    // On a failed load the texture is null and this returns early, after
+                    // ContentRoot, which initView hid, has been shown.
+                    bgImage.gameObject.SetActive(true);
+                    contentRoot.gameObject.SetActive(true);
                     if (tex2d == null)
                     {
                         return;
                     }
-                    bgImage.gameObject.SetActive(true);
-                    contentRoot.gameObject.SetActive(true);
                     var splite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0.5f, 0.5f));
                     transform.Find("bg1").GetComponent<Image>().sprite = splite;
                     transform.Find("bg1").GetComponent<Image>().SetNativeSize();
@@ -957,8 +957,12 @@ namespace DDZ.UI
 
                             InitDefendListInfo();
                             // Here the same countDown field is passed as a number of seconds to
-                            // count down. Init runs every poll, so each poll in this state starts
-                            // another countdown coroutine and overwrites the stored handle.
+                            // count down. Init runs every poll, so each poll in this state stops
+                            // the previous countdown coroutine and starts a fresh one.
+                            if (reviveoRoutime != null)
+                            {
+                                StopCoroutine(reviveoRoutime);
+                            }
                             reviveoRoutime = StartCoroutine(TimeCountDown(mainInfo.matchState.countDown));
 
                         }
