@@ -259,11 +259,12 @@ namespace DDZ.UI
             if (!string.IsNullOrEmpty(bgUrl))
             {
                 StartCoroutine(LoadTexture(bgUrl,delegate (Texture2D tex2d, string url) {
-                    // A failed download leaves contentRoot hidden, because initView deactivated
-                    // it. The main content stays hidden until the view is enabled again with a
-                    // working image.
+                    // A failed download still shows contentRoot, which initView deactivated,
+                    // but keeps the default background sprite.
                     if (tex2d == null)
                     {
+                        bgImage.gameObject.SetActive(true);
+                        contentRoot.gameObject.SetActive(true);
                         return;
                     }
                     bgImage.gameObject.SetActive(true);
