@@ -16,6 +16,8 @@ namespace DDZ.UI
         int max = 0;
         GameObject cellItem;
         Button btn_x;
+        Coroutine requestRoutine;
+        Coroutine viewRoutine;
 
         public override void initView()
         {
@@ -84,8 +86,8 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// Init runs on enable and again on each info event. Every call starts another pair of
-        /// polling and spawning coroutines, and these only stop when the object is disabled.
+        /// Init runs on enable and again on each info event. Every call restarts the pair of
+        /// polling and spawning coroutines, and these also stop when the object is disabled.
         /// </summary>
         public void Init()
         {
@@ -127,9 +129,11 @@ namespace DDZ.UI
                     }
                 }
             }
-            StartCoroutine(RequestMatchingRadar());
+            if (requestRoutine != null) StopCoroutine(requestRoutine);
+            if (viewRoutine != null) StopCoroutine(viewRoutine);
+            requestRoutine = StartCoroutine(RequestMatchingRadar());
 
-            StartCoroutine(MatchingRadarView());
+            viewRoutine = StartCoroutine(MatchingRadarView());
         }
 
         /// <summary>
@@ -152,9 +156,9 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// Every 0.6 s it tries to spawn one item. max is never decreased, so after 11 spawns this
-        /// loop stops spawning, and only the chain started by each faded-out item keeps creating
-        /// more.
+        /// Every 0.6 s it tries to spawn one item. max counts live items, so while 11 or more are
+        /// alive this loop stops spawning, and only the chain started by each faded-out item keeps
+        /// creating more.
         /// </summary>
         private IEnumerator MatchingRadarView()
         {
@@ -224,6 +228,7 @@ namespace DDZ.UI
                             // Each finished item spawns the next one, so the queue keeps draining
                             // even after max has reached 11.
                             Destroy(item.gameObject);
+                            max--;
                             Create();
                         });
                     });
