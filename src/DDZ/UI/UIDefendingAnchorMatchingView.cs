@@ -73,14 +73,17 @@ namespace DDZ.UI
 
             DefendingAnchorMatchResult vo = Singleton<DefendingAnchorMgr>.Instance._matchResult;
             // When defenderList is present, entry 0 is the streamer and entry 1 a defender. A list
-            // with one entry would throw on index 1.
+            // with one entry shows only the streamer.
             if (vo.defenderList != null && vo.defenderList.Count > 0)
             {
                 tips.text = "恭喜匹配到主播和保卫团";
-                defendItem.gameObject.SetActive(true);
+                defendItem.gameObject.SetActive(vo.defenderList.Count > 1);
                 //第一个是主播,第二个保卫团
                 anchorIcon.ImgUrl = vo.defenderList[0].avatar;
-                defendIcon.ImgUrl = vo.defenderList[1].avatar;
+                if (vo.defenderList.Count > 1)
+                {
+                    defendIcon.ImgUrl = vo.defenderList[1].avatar;
+                }
             }
             else
             {
