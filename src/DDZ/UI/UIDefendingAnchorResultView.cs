@@ -456,9 +456,9 @@ namespace DDZ.UI
         private void RefreshMainSponsor()
         {
             // The dictionary is indexed directly, so the CurSponsorship entry must already exist.
-            // The Count is read before the null check.
+            // A null list hides the sponsor box.
             List<DefendingAnchorRankInfo> viewList = Singleton<DefendingAnchorMgr>.Instance._defendingAnchorRankDict[DefendingAnchorRankType.CurSponsorship];
-            sponsorRankBox.gameObject.SetActive((viewList.Count > 0));//根据是否有数据判断是否显示赞助榜
+            sponsorRankBox.gameObject.SetActive(viewList != null && viewList.Count > 0);//根据是否有数据判断是否显示赞助榜
             if(viewList == null)
                 return;
             List<DefendingAnchorRankInfo> sponsorList = new List<DefendingAnchorRankInfo>();
