@@ -29,7 +29,7 @@ namespace DDZ.UI
             // automatic close through Over sends no event.
             btn_x.onClick.AddListener(() =>
             {
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDefendingAnchorMatchFailView>();
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDefendingAnchorRoundPlayView>();
                 if (coroutime != null)
                 {
                     StopCoroutine(coroutime);
