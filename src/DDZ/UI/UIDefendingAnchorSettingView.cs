@@ -432,7 +432,11 @@ namespace DDZ.UI
                 }
 
                 // Uses playModeSelectedIndex directly. If no mode has been chosen it is -1, and
-                // the list lookup throws.
+                // nothing is sent.
+                if (playModeSelectedIndex < 0)
+                {
+                    return;
+                }
                 var anchorSetting = Singleton<DefendingAnchorMgr>.Instance._defendAnchorListData2.anchorSetting[playModeSelectedIndex];
                 Singleton<DefendingAnchorMgr>.Instance.SendReqSetTime(selectedTimeStamp, anchorSetting.playmodeId, anchorSetting.uniqueId);
             });
