@@ -90,7 +90,7 @@ namespace DDZ.UI
                     // parameters.
                     string signStr = CommonTools.GetMd5Upper(cededStr);
 
-                    string httpUrl = (url + afterurl + encodeParamStr + "&sign=" + signStr);
+                    string httpUrl = (url + afterurl + paramStr + "&sign=" + signStr);
 
                     QDebug.Log(" nicai =" + cededStr);
                     GamePlugin.NativeInterface.Instance.OpenUrl(httpUrl);
