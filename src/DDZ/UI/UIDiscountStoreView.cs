@@ -140,6 +140,7 @@ namespace DDZ.UI
                         else
                         {
                             var productInfo = refundInfo.productInfo;
+                            itemCell.SetActive(true);
                             ShowItemInfo(itemCell, refundInfo.pic, productInfo, refundInfo.tip);
 
                         }
