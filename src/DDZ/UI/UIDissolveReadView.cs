@@ -130,17 +130,20 @@ namespace DDZ.UI
                 //获取头像框
                 WoreItemData woreItemData = Singleton<DecorationMgr>.Instance.GetWoreItemData(MonoSingleton<FriendJingdianManager>.Instance.SeatIdToIntSeatPosition(item.Key), DecorationType.HeadFrame);
                 DecorationRewardData decoration = new DecorationRewardData();
-                // When woreItemData is null, that seat is skipped entirely: no avatar, no frame
-                // and no vote state are drawn for it.
+                // When woreItemData is null, no frame is loaded for that seat; the avatar, vote
+                // state and name are still drawn.
                 if (woreItemData != null)
                 {
                     decoration.kindId = woreItemData.kindId.ToString();
                     decoration.picUrl = woreItemData.webPic;
                     decoration.pic_dynamic_v2 = woreItemData.pic_dynamic_v2;
+                }
+                {
                     if (item.Key == MonoSingleton<FriendJingdianManager>.Instance.mySeatId)
                     {
                         showinfo(userinfo0, item.Value);
-                        LoadItemPicFromLocalOrWebForLobby(userinfo0, decoration);
+                        if (woreItemData != null)
+                            LoadItemPicFromLocalOrWebForLobby(userinfo0, decoration);
 
                         // disbinds is indexed by seat id minus 1, so seat ids are 1-based. Seat 1
                         // reads disbinds[0].
@@ -149,7 +152,8 @@ namespace DDZ.UI
                     else if (item.Key == MonoSingleton<FriendJingdianManager>.Instance.rightSeatId)
                     {
                         showinfo(userinfo1, item.Value);
-                        LoadItemPicFromLocalOrWebForLobby(userinfo1, decoration);
+                        if (woreItemData != null)
+                            LoadItemPicFromLocalOrWebForLobby(userinfo1, decoration);
 
                         userState(1, Singleton<FriendTableManager>.Instance.ftReqDisbindResult.disbinds[item.Key - 1]);
 
@@ -157,7 +161,8 @@ namespace DDZ.UI
                     else if (item.Key == MonoSingleton<FriendJingdianManager>.Instance.leftSeatId)
                     {
                         showinfo(userinfo2, item.Value);
-                        LoadItemPicFromLocalOrWebForLobby(userinfo2, decoration);
+                        if (woreItemData != null)
+                            LoadItemPicFromLocalOrWebForLobby(userinfo2, decoration);
 
                         userState(2, Singleton<FriendTableManager>.Instance.ftReqDisbindResult.disbinds[item.Key - 1]);
                     }
@@ -292,12 +297,12 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// Redraws every seat from the latest answer data. It also sums the votes (-1 waiting, 0
-        /// refuse, 1 agree) across the seats in tableseatDict.
+        /// Redraws every seat from the latest answer data. It also counts the seats in
+        /// tableseatDict still waiting (-1) for an answer.
         /// </summary>
         private void UpdateUserState()
         {
-            int total = 0;
+            int waiting = 0;
             foreach (var item in MonoSingleton<FriendJingdianManager>.Instance.tableseatDict)
             {
                 if (item.Key == MonoSingleton<FriendJingdianManager>.Instance.mySeatId)
@@ -315,12 +320,14 @@ namespace DDZ.UI
                 {
                     userState(2, Singleton<FriendTableManager>.Instance.ftReqDisbindAnswerResult.disbinds[item.Key - 1]);
                 }
-                total += Singleton<FriendTableManager>.Instance.ftReqDisbindAnswerResult.disbinds[item.Key - 1];
+                if (Singleton<FriendTableManager>.Instance.ftReqDisbindAnswerResult.disbinds[item.Key - 1] == -1)
+                {
+                    waiting++;
+                }
             }
 
-            // The window closes only when the sum is exactly 1. For three seats, that happens with
-            // 1 + 1 + (-1) or with 1 + 0 + 0.
-            if (total == 1)
+            // The window closes once every seat has answered.
+            if (waiting == 0)
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDissolveReadView>();
             }
