@@ -90,8 +90,8 @@ namespace DDZ.UI
             // 29.
             totalTime = Singleton<FriendTableManager>.Instance.ftReqDisbindResult.optime - 1;
             txt_tip.text = string.Format("超过{0}秒未处理，默认同意", totalTime);
-            // Seats with no worn head frame (decItem null) are skipped entirely, so their avatar,
-            // frame and vote state are not drawn.
+            // Seats with no worn head frame (decItem null) still have their avatar and vote state
+            // drawn; only the frame is not loaded.
             foreach (var item in MonoSingleton<FriendJingdianManager>.Instance.tableseatDict)
             {
                 var decItem =
@@ -104,10 +104,11 @@ namespace DDZ.UI
                     rewardData.kindId = decItem.kindId.ToString();
                     rewardData.picUrl = decItem.webPic;
                     rewardData.pic_dynamic_v2 = decItem.pic_dynamic_v2;
+                }
                     if (item.Key == MonoSingleton<FriendJingdianManager>.Instance.mySeatId)
                     {
                         showinfo(userinfo0, item.Value);
-                        LoadItemPicFromLocalOrWebForLobby(userinfo0, rewardData);
+                        if (decItem != null) LoadItemPicFromLocalOrWebForLobby(userinfo0, rewardData);
                         // The disbinds array is indexed from zero while seat ids start at 1, so
                         // seat 1 reads disbinds[0]. A seat id above the array length throws.
                         userState(0, Singleton<FriendTableManager>.Instance.ftReqDisbindResult.disbinds[item.Key - 1]);
@@ -115,13 +116,13 @@ namespace DDZ.UI
                     else if (item.Key == MonoSingleton<FriendJingdianManager>.Instance.rightSeatId)
                     {
                         showinfo(userinfo1, item.Value);
-                        LoadItemPicFromLocalOrWebForLobby(userinfo1, rewardData);
+                        if (decItem != null) LoadItemPicFromLocalOrWebForLobby(userinfo1, rewardData);
                         userState(1, Singleton<FriendTableManager>.Instance.ftReqDisbindResult.disbinds[item.Key - 1]);
                     }
                     else if (item.Key == MonoSingleton<FriendJingdianManager>.Instance.leftSeatId)
                     {
                         showinfo(userinfo2, item.Value);
-                        LoadItemPicFromLocalOrWebForLobby(userinfo2, rewardData);
+                        if (decItem != null) LoadItemPicFromLocalOrWebForLobby(userinfo2, rewardData);
                         userState(2, Singleton<FriendTableManager>.Instance.ftReqDisbindResult.disbinds[item.Key - 1]);
                     }
 
@@ -131,7 +132,6 @@ namespace DDZ.UI
                     {
                         txt_username.text = GameCommon.LongNameToShort(item.Value.name, 10);
                     }
-                }
             }
         }
 
@@ -265,12 +265,12 @@ namespace DDZ.UI
                     userState(2, Singleton<FriendTableManager>.Instance.ftReqDisbindAnswerResult.disbinds[item.Key - 1]);
                 }
 
-                // The answers of all seats are summed. With three seats, a total of exactly 1 (for
-                // example 1, 1 and -1, or 1, 0 and 0) closes the popup. Other totals keep it open.
-                i += Singleton<FriendTableManager>.Instance.ftReqDisbindAnswerResult.disbinds[item.Key - 1];
+                // Seats still waiting (-1) are counted. The popup closes once no seat is waiting;
+                // otherwise it stays open.
+                if (Singleton<FriendTableManager>.Instance.ftReqDisbindAnswerResult.disbinds[item.Key - 1] == -1) i++;
             }
 
-            if (i == 1)
+            if (i == 0)
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDissolveSendView>();
             }
