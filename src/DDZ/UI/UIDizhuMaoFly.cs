@@ -177,13 +177,12 @@ namespace DDZ.UI
         public void PlayDizhumaoFly(Transform _endPos, string playMode = null, int seatId = 0, bool isBig = false)
         {
             endPos = _endPos;
-            // With a template still missing, this calls Init and then itself again. If the load
-            // has not finished, the two calls repeat with no limit, and isBig is passed as false
-            // on the retry.
+            // With a template still missing, this calls Init once; the coroutine then waits until
+            // both templates have loaded.
             if (movePref == null || endPref == null)
             {
                 Init();
-                PlayDizhumaoFly(_endPos,playMode,seatId,false);
+                StartCoroutine(DizhumaoAniShow(playMode, seatId, isBig));
                 return;
             }
             StartCoroutine(DizhumaoAniShow(playMode, seatId,isBig));
@@ -196,7 +195,7 @@ namespace DDZ.UI
             if (movePref == null || endPref == null)
             {
                 Init();
-                PlayDizhumaoFly2(_endPos1,_endPos2);
+                StartCoroutine(DizhumaoAniShow2());
                 return;
             }
             StartCoroutine(DizhumaoAniShow2());
@@ -219,6 +218,10 @@ namespace DDZ.UI
         }
         IEnumerator DizhumaoAniShow(string playMode = null, int seatId = 0,bool isBig=false)
         {
+            while (movePref == null || endPref == null)
+            {
+                yield return null;
+            }
             moveGo = GameObject.Instantiate(movePref,transform);
             if (isBig)
             {
@@ -268,6 +271,10 @@ namespace DDZ.UI
         /// </summary>
         IEnumerator DizhumaoAniShow2()
         {
+            while (movePref == null || endPref == null)
+            {
+                yield return null;
+            }
             moveGo1 = GameObject.Instantiate(movePref, transform);
             moveGo1.SetActive(true);
             yield return new WaitForSeconds(DIZHUMAO_DELAY_TIME);
