@@ -200,7 +200,7 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// If a template is still missing, Init is run and this call is repeated.
+        /// If a template is still missing, Init is run and the flight waits until the templates exist.
         /// </summary>
         public void PlayDizhumaoFly(Transform _endPos, string playMode = null, int seatId = 0)
         {
@@ -209,7 +209,7 @@ namespace DDZ.UI
             if (movePref == null || endPref == null)
             {
                 Init();
-                PlayDizhumaoFly(_endPos, playMode, seatId);
+                StartCoroutine(WaitDizhumaoLoaded(DizhumaoAniShow(playMode, seatId)));
                 return;
             }
             StartCoroutine(DizhumaoAniShow(playMode, seatId));
@@ -226,10 +226,16 @@ namespace DDZ.UI
             if (movePref == null || endPref == null)
             {
                 Init();
-                PlayDizhumaoFly2(_endPos1, _endPos2);
+                StartCoroutine(WaitDizhumaoLoaded(DizhumaoAniShow2()));
                 return;
             }
             StartCoroutine(DizhumaoAniShow2());
+        }
+
+        private IEnumerator WaitDizhumaoLoaded(IEnumerator next)
+        {
+            yield return new WaitUntil(() => movePref != null && endPref != null);
+            yield return StartCoroutine(next);
         }
 
         /// <summary>
