@@ -209,11 +209,11 @@ namespace DDZ.UI
         public void PlayDizhumaoFly(Transform _endPos, string playMode = null, int seatId = 0)
         {
             endPos = _endPos;
-            // If the templates are not ready, loading is started and the call is made again.
+            // If the templates are not ready, loading is started and the show waits for them.
             if (movePref == null || endPref == null)
             {
                 Init();
-                PlayDizhumaoFly(_endPos, playMode, seatId);
+                StartCoroutine(DizhumaoAniShow(playMode, seatId));
                 return;
             }
             StartCoroutine(DizhumaoAniShow(playMode, seatId));
@@ -226,7 +226,7 @@ namespace DDZ.UI
             if (movePref == null || endPref == null)
             {
                 Init();
-                PlayDizhumaoFly2(_endPos1, _endPos2);
+                StartCoroutine(DizhumaoAniShow2());
                 return;
             }
 
@@ -248,6 +248,10 @@ namespace DDZ.UI
 
         IEnumerator DizhumaoAniShow(string playMode = null, int seatId = 0)
         {
+            while (movePref == null || endPref == null)
+            {
+                yield return null;
+            }
             // The moving copy spawns under this object, not under the seat anchor.
             moveGo = GameObject.Instantiate(movePref, transform);
             moveGo.SetActive(true);
@@ -289,6 +293,10 @@ namespace DDZ.UI
 
         IEnumerator DizhumaoAniShow2()
         {
+            while (movePref == null || endPref == null)
+            {
+                yield return null;
+            }
             // The second hat spawns only after the first hat's delay, so the two flights start
             // 0.73 s apart.
             moveGo1 = GameObject.Instantiate(movePref, transform);
