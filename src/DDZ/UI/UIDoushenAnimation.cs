@@ -225,6 +225,7 @@ namespace DDZ.UI
             });
             m_BG2_GameObject.transform.localScale = Vector3.zero;
             m_videoPlayer_VideoPlayer.enabled = false;
+            GameObjectEx.SetActiveEx(m_closeBtn_GameObject, false);
             GameObjectEx.SetActiveEx(m_videoPlayer_VideoPlayer.gameObject,false);
             GameObjectEx.SetActiveEx(m_yun_GameObject, true);
             // Timed chain: 0.5 s to show the scroll effect, 2 s more to open the scroll, 0.5 s
@@ -258,6 +259,7 @@ namespace DDZ.UI
             {
                 case MButtonEventID._closeBtn:
                     {
+                        if (!m_videoPlayer_VideoPlayer.enabled) { return; }
                         // Skipping gives the same result as letting the video end: audio is
                         // restored and, unless only the video was wanted, the pass window opens.
                         if (!isMuteBgAudio)
