@@ -464,6 +464,7 @@ namespace DDZ.UI
             // 展示一个奖励
             ShowBigRewardInfo(showRewards[showRewardIndex]);
             // 切换奖励
+            CancelInvoke("ChangeShowReward");
             InvokeRepeating("ChangeShowReward", 5f, 5f);
         }
         
@@ -632,6 +633,7 @@ namespace DDZ.UI
             if (!string.IsNullOrEmpty(itemId))
             {
                 m_showReward_MImage.transform.localScale = Vector3.one;
+                CancelInvoke("LoopPlayEffect");
                 if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out var name, itemId, "name"))
                 {
                     m_showRewardName_Text.text = name;
