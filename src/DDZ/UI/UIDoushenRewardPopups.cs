@@ -191,9 +191,8 @@ namespace DDZ.UI
                 item.transform.localPosition = Vector3.zero;
                 showItemInfo(item.transform, list[i],1);
                 item.SetActive(true);
-                // Overwritten on every pass, so only the last item decides whether the wear button
-                // is hidden.
-                isSkinFashion = Singleton<DecorationMgr>.Instance.IsRoleItem(list[i].itemId);
+                // Set once any item is a role item, which hides the wear button.
+                isSkinFashion |= Singleton<DecorationMgr>.Instance.IsRoleItem(list[i].itemId);
                 Singleton<DecorationMgr>.Instance.AddOneClickWearList(oneClickWearInfoList,list[i].itemId);
             }
             if (isSkinFashion)
