@@ -1030,11 +1030,18 @@ namespace DDZ.UI
 
         /// <summary>
         /// Fills the chest contents list. This is called only from DoushenDataInfo, and each call
-        /// adds another header and another set of rows, without removing the previous ones.
+        /// removes the previous header and rows before adding a new set.
         /// </summary>
         void initBoxInfo()
         {
             showBoxInfo();
+            foreach (Transform child in m_boxRewardList_RectTransform)
+            {
+                if (child.gameObject != m_boxRewardList_Item_GameObject)
+                {
+                    Destroy(child.gameObject);
+                }
+            }
             GameObject item = null;
             item = UnityEngine.GameObject.Instantiate(m_boxRewardList_Item_GameObject);
             item.transform.SetParent(m_boxRewardList_RectTransform);
@@ -1329,6 +1336,13 @@ namespace DDZ.UI
                 if (info.tabId == (int)DoushenJptTabType.character)
                 {
                     m_showReward_paizhuo_GameObject.SetActiveEx(true);
+                    GameCommon.DestroyAllChild(m_showReward_MImage.transform);
+                    if (showEffect_Coroutine != null)
+                    {
+                        StopCoroutine(showEffect_Coroutine);
+                        showEffect_Coroutine = null;
+                    }
+                    m_showReward_MImage.gameObject.SetActiveEx(true);
                     m_showReward_MImage.Clear();
                 }
                 else
