@@ -36,10 +36,15 @@ namespace DDZ.UI
             base.OnEnable();
             data = MonoSingleton<ExchangeAddrInfoMgr>.Instance.exData;
             productNameTxt.text = data.displayName;
-            // With no shipping address only the product name is filled in; the other fields keep
-            // their previous text.
+            // With no shipping address only the product name is filled in; the other fields are
+            // cleared.
             if (data.shippingAddress == null)
+            {
+                userNameTxt.text = string.Empty;
+                phoneNumTxt.text = string.Empty;
+                addressTxt.text = string.Empty;
                 return;
+            }
             userNameTxt.text = data.shippingAddress.uName;
             phoneNumTxt.text = data.shippingAddress.phoneNumber;
             // Province, city, district and street are joined with no separator.
