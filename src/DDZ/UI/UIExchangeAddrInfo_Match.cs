@@ -66,7 +66,7 @@ namespace DDZ.UI
             mask.GetComponent<Button>().onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice(SoundName.effect_btn_close);
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIExchangeInfoView>();
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIExchangeAddrInfo_Match>();
             });
 
             //真实物品兑换
@@ -75,7 +75,7 @@ namespace DDZ.UI
             realBtnClose.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice(SoundName.effect_btn_close);
-                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIExchangeInfoView>();
+                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIExchangeAddrInfo_Match>();
             });
             realBtnConfirm = exchangeRealWindow.transform.Find("btn_confirm").GetComponent<Button>();
             realNameTxtInput = exchangeRealWindow.transform.Find("name").GetComponent<InputField>();
