@@ -10,9 +10,8 @@ namespace DDZ.UI
     {
         private int curSelectCount = 0;
         /// <summary>
-        /// Read once from UserData when the window object is created; reopening the window does not
-        /// refresh this balance, so the caps on the add button, slider and typed amount use that
-        /// snapshot.
+        /// Read from UserData when the window object is created and again each time the window is
+        /// shown, so the caps on the add button, slider and typed amount use that snapshot.
         /// </summary>
         private int zuanshiCount = UserData.Instance.diamond;
         private int baseDiamond2CoinCount = 1;
@@ -222,6 +221,7 @@ namespace DDZ.UI
         protected void UpdateUIDetailInfoView()
         {
             
+            this.zuanshiCount = UserData.Instance.diamond;
             selectBuyProduct = MonoSingleton<CountBuyProductsMgr>.Instance.buyProductItem;
             subStoreName = MonoSingleton<CountBuyProductsMgr>.Instance.subStoreName;
             try
