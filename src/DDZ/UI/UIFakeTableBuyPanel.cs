@@ -16,12 +16,12 @@ namespace DDZ.UI
         private TableBuyItemsInfo tableBuyItemsInfo;
         private List<fakeTableProduct> _productList;
 
-        void OnDisable()
+        void OnDestroy()
         {
             UnregisterEvent();
         }
 
-        void OnEnable()
+        void Awake()
         {
             RegisterEvent();
         }
@@ -132,14 +132,13 @@ namespace DDZ.UI
                 return;
             }
 
-            // The product info is read before the anonymity check, so a null cardMarker fails here
-            // even when that item would be hidden.
-            fakeTableProduct info = cardMarker.productInfo;
-            if (AnonyMityManager.Instance.isShowAnonyMity(AnonyMityType.JiPaiQi))
+            // A missing cardMarker hides the item, as does the anonymity check.
+            if (cardMarker == null || AnonyMityManager.Instance.isShowAnonyMity(AnonyMityType.JiPaiQi))
             {
                 trans.gameObject.SetActive(false);
                 return;
             }
+            fakeTableProduct info = cardMarker.productInfo;
 
             URLRawImage urlRawImage_icon = trans.Find("Icon").GetComponent<URLRawImage>();
             if (cardMarker.countType == 3)
@@ -209,7 +208,7 @@ namespace DDZ.UI
                 return;
             }
 
-            fakeTableProduct info = showBaseCard.productInfo;
+            fakeTableProduct info = showBaseCard?.productInfo;
             if (info == null || AnonyMityManager.Instance.isShowAnonyMity(AnonyMityType.KanDiPai))
             {
                 trans.gameObject.SetActive(false);
