@@ -209,9 +209,10 @@ namespace DDZ.UI
         {
             if (MonoSingleton<FansMatchManager310>.Instance.anchorLsitResult == null) return;
 
-            // Find runs on matchList without a null check, although UpdateMatchList allows
-            // matchList to be null.
-            FansMatchInfo310 match = MonoSingleton<FansMatchManager310>.Instance.anchorLsitResult.matchList.Find((FansMatchInfo310 i) =>
+            // UpdateMatchList allows matchList to be null; a null list means the player has no
+            // match.
+            List<FansMatchInfo310> matchList = MonoSingleton<FansMatchManager310>.Instance.anchorLsitResult.matchList;
+            FansMatchInfo310 match = matchList == null ? null : matchList.Find((FansMatchInfo310 i) =>
             {
                 return i.anchorId == UserData.Instance.userId;
             });
