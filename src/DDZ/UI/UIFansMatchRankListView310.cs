@@ -169,7 +169,8 @@ namespace DDZ.UI
         private void UpdateUserHistory(object obj)
         {
             FansMatchUserHistoryResult310 result = obj as FansMatchUserHistoryResult310;
-            this.UpdateAnchorList(result.anchors);
+            if (result.page == 1)
+                this.UpdateAnchorList(result.anchors);
             this.UpdateHistoryList(result.history, result.page, result.totalPage);
         }
 
