@@ -154,8 +154,11 @@ namespace DDZ.UI
                 return;
             }
             this.nullNode.gameObject.SetActiveEx(false);
-            // Entries are added to rankList on every page, page 1 included, and rankList is never
-            // cleared; opening the view again with new data appends to the old rows.
+            // Entries are added to rankList on every page; page 1 starts the list afresh.
+            if (result.page == 1)
+            {
+                this.rankList.Clear();
+            }
             this.rankList.AddRange(result.ranklist);
             if (result.page == 1)
             {
@@ -224,6 +227,10 @@ namespace DDZ.UI
             FansMatchRankItem310 itemView = scroller.GetCellView(this.rankPre) as FansMatchRankItem310;
             itemView.gameObject.SetActiveEx(true);
             itemView.SetData(this.rankList[dataIndex]);
+            if (dataIndex == this.rankList.Count - 1)
+            {
+                this.RankListNextPage();
+            }
             return itemView;
         }
     }
