@@ -193,6 +193,7 @@ namespace DDZ.UI
                     matchModeOptions.Add(MonoSingleton<FansMatchManager310>.Instance.matchModeDic[result.settings[index].matchModes[i]]);
                 }
                 UpdateDropdownUI(matchMode, matchModeOptions);
+                matchMode.value = 0;
                 matchMode.RefreshShownValue();
             }
             
@@ -207,6 +208,7 @@ namespace DDZ.UI
                         poolChipsOptions.Add("无");
                 }
                 UpdateDropdownUI(poolChips, poolChipsOptions);
+                poolChips.value = 0;
                 poolChips.RefreshShownValue();
             }
 
@@ -218,6 +220,7 @@ namespace DDZ.UI
                     matchMinutesOptions.Add(string.Format("{0}分钟", result.settings[index].matchMinutes[i]));
                 }
                 UpdateDropdownUI(matchTime, matchMinutesOptions);
+                matchTime.value = 0;
                 matchTime.RefreshShownValue();
             }
 
@@ -229,6 +232,7 @@ namespace DDZ.UI
                     startMinutesOptions.Add(string.Format("{0}分钟", result.settings[index].startMinutes[i]));
                 }
                 UpdateDropdownUI(signinTime, startMinutesOptions);
+                signinTime.value = 0;
                 signinTime.RefreshShownValue();
             }
         }
