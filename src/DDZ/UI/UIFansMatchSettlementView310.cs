@@ -262,7 +262,7 @@ namespace DDZ.UI
                 LobbyMgr.Instance.needChangeLayerOrder = false;
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchCeremonyView310>(true);
                 objCeremony.SetActiveEx(false);
-                var endResult = MonoSingleton<FansMatchManager310>.Instance.endResult;
+                var endResult = result;
                 if (endResult.rank <= 3)
                 {
                     roleController.PlayWin(0);
