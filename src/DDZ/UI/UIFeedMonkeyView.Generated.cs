@@ -1125,10 +1125,11 @@ namespace DDZ.UI
                     item.DOScale(Vector3.one, scaleDuration);
                 }
                 SoundMgr.Instance.PlayVoice("zgbc_trail");
-                // The target slot is the current ginsengCount. GetChild runs before the range
-                // check below, so a count at or above the child count throws here.
+                // The target slot is the current ginsengCount. A count at or above the child
+                // count flies to the reward bar itself.
                 int index = MonoSingleton<FeedMonkeyMgr>.Instance.FeedMonkeyBasePackageResult.ginsengCount;
-                tail.transform.DOMove(m_Reward_RectTransform.GetChild(index).position, duration).OnComplete(() =>
+                Transform target = index < m_Reward_RectTransform.childCount ? m_Reward_RectTransform.GetChild(index) : m_Reward_RectTransform;
+                tail.transform.DOMove(target.position, duration).OnComplete(() =>
                 {
                     tail.SetActiveEx(false);
                     if (index < m_Reward_RectTransform.childCount)
