@@ -142,6 +142,11 @@ namespace DDZ.UI
 				// Shows bought over limit; buyLimit 10 with remain 7 reads 3/10.
 				m_ui_limit_Text.text = $"每日限购{BuyData.product.buyLimit - BuyData.product.remain}/{BuyData.product.buyLimit}个";
 				m_ui_slider_Slider.maxValue = BuyData.maxVal;
+				if (m_ui_btn_buy_UISoundButton.TryGetComponent(out Image img))
+				{
+					img.SetGray(false);
+					img.raycastTarget = true;
+				}
 			}
 
 			productInfo = BuyData.product;
@@ -159,7 +164,7 @@ namespace DDZ.UI
             {
                 m_ui_reward2_name_Text.text = name2;
             }
-            m_ui_price_Text.text = GameCommon.ConvertLongNum2DisplayStrStore(productInfo.price);
+            m_ui_price_Text.text = GameCommon.ConvertLongNum2DisplayStrStore(curValue * productInfo.price);
 			m_ui_count_Text.text = $"数量：{curValue}";
 			m_tips_Text.text = BuyData.title;
 			// Setting the slider value last fires OnValueChanged, which refreshes price, count and
