@@ -188,8 +188,8 @@ namespace DDZ.UI
         private void OnButtonClick(MButton mButton)
         {
             if (mButton == null) return;
-            // Clicks are ignored once the intro scroll has started; isShowingAnimation is never
-            // set back to false in the shown code.
+            // Clicks are ignored while the intro scroll runs; isShowingAnimation is set back to
+            // false once it ends.
             if (isShowingAnimation) return;
             if (mButton.HasBeenClicked()) return;
 
@@ -266,7 +266,7 @@ namespace DDZ.UI
                 {
                     // Slider value = (level - 1 + fraction of the current level) / (maxLevel - 1).
                     // For example, level 3 of 11 with 40 of 100 exp gives (2 + 0.4) / 10 = 0.24.
-                    var value =( (maxLevel-1) * 1.0f + (MonoSingleton<FireBattlePassMgr>.Instance.GetExp() - MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[maxLevel-1].exp) * 1.0f / 
+                    var value =( (maxLevel-1) * 1.0f + (MonoSingleton<FireBattlePassMgr>.Instance.GetExp() - (maxLevel==0?0:MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[maxLevel-1].exp)) * 1.0f / 
                                  MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[maxLevel].deltaExp)
                                 / (MonoSingleton<FireBattlePassMgr>.Instance.GetMaxLevel() - 1);
                     m_expSlider_Slider.value = value;
@@ -366,6 +366,10 @@ namespace DDZ.UI
                 {
                     isShowingAnimation = true;
                     m_MScrollView.ScrollToForLoop(0, 1);
+                    Timer.DelayCallBack(1f, o =>
+                    {
+                        isShowingAnimation = false;
+                    });
                     
                 });
                 MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.firstOpen = false;
