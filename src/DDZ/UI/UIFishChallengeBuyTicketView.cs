@@ -219,9 +219,9 @@ namespace DDZ.UI
                         GameCommon.ColorDebug("jdoe say btn_add");
                         int curCount = (int)m_buySlider_Slider.value;
                         CommonBuyProductInfo info = GetProductInfo();
-                        // Add stops at today's remaining count, not at the slider maximum, so it
-                        // can go past the slider range; the slider then clamps the value it holds.
-                        if (curCount >= info.remain)
+                        // Add stops at today's remaining count or at the slider maximum, whichever
+                        // comes first, so it stays within the slider range.
+                        if (curCount >= info.remain || curCount >= m_buySlider_Slider.maxValue)
                         {
                             return;
                         }
@@ -444,8 +444,8 @@ namespace DDZ.UI
                 ImageEx.SetGray(sub, false);
             }
             Image addBtn = m_addBtn_MButton.gameObject.GetComponent<Image>();
-            // Add is greyed at today's remaining count, the same bound the add handler checks.
-            if (count >= product.remain)
+            // Add is greyed at today's remaining count or the slider maximum, the same bounds the add handler checks.
+            if (count >= product.remain || count >= m_buySlider_Slider.maxValue)
             {
                 ImageEx.SetGray(addBtn, true);
             }
