@@ -147,7 +147,7 @@ namespace DDZ.UI
                 case FISH_CHALLENGE_FISHERROR:
                     FishChallengeErrorResult stateErrorInfo = (netPackage.registerObj as FishChallengeErrorPackage)?.result;
                     // An empty or missing error text shows no tip.
-                    if (!string.IsNullOrEmpty(stateErrorInfo.errMsg))
+                    if (stateErrorInfo != null && !string.IsNullOrEmpty(stateErrorInfo.errMsg))
                     {
                         GameCommon.ShowTips(stateErrorInfo.errMsg);
                     }
@@ -279,6 +279,7 @@ namespace DDZ.UI
         /// </summary>
         private void HandleView(FishChallengeResultBase data)
         {
+            if (enterInfo == null) return;
             if (enterInfo.leftSeconds < 2)
             {
                 GameCommon.ShowTips("已结束！");
