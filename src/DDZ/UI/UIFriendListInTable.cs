@@ -83,8 +83,8 @@ namespace DDZ.UI
 
         /// <summary>
         /// The first update after the view opens only picks which of the empty hint or the list to
-        /// show. Later updates reload the list, but only when it has entries and is already
-        /// visible.
+        /// show. Later updates refresh which of the two is shown and reload the list when it has
+        /// entries.
         /// </summary>
         void updateFriendList()
         {
@@ -98,6 +98,8 @@ namespace DDZ.UI
                 friendviewstate = true;
                 return;
             }
+            nofriend.SetActive(Singleton<FriendTableManager>.Instance.ftFriendListResult.friendList.Count == 0 ? true : false);
+            getfriend.SetActive(Singleton<FriendTableManager>.Instance.ftFriendListResult.friendList.Count == 0 ? false : true);
             if (Singleton<FriendTableManager>.Instance.ftFriendListResult.friendList.Count > 0 && getfriend.activeSelf)
                 FriendDatas.scroller.ReloadData(0f);
         }
