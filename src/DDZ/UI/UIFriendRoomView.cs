@@ -299,6 +299,21 @@ namespace DDZ.UI
             // Any stored value above 0 turns poker mode on.
             tog_pokermode.isOn = (PlayerPrefs.GetInt("pokermode_state") > 0) ? true : false;
 
+            // The manager values follow the restored toggles, using the same index-to-value mapping
+            // as the click handlers.
+            int savedCount = PlayerPrefs.GetInt("count_for_friendgame");
+            if (savedCount == 0) Singleton<UIFriendRoomMgr>.Instance.matchcount = 3;
+            else if (savedCount == 1) Singleton<UIFriendRoomMgr>.Instance.matchcount = 9;
+            else if (savedCount == 2) Singleton<UIFriendRoomMgr>.Instance.matchcount = 18;
+            int savedGoodcard = PlayerPrefs.GetInt("goodcard_state");
+            if (savedGoodcard == 0) Singleton<UIFriendRoomMgr>.Instance.goodcard = 0;
+            else if (savedGoodcard == 1) Singleton<UIFriendRoomMgr>.Instance.goodcard = 1;
+            else if (savedGoodcard == 2) Singleton<UIFriendRoomMgr>.Instance.goodcard = 4;
+            int savedJiaozhuang = PlayerPrefs.GetInt("jiaozhuangfangshi");
+            if (savedJiaozhuang == 0) Singleton<UIFriendRoomMgr>.Instance.jiaozhuang = 0;
+            else if (savedJiaozhuang == 1) Singleton<UIFriendRoomMgr>.Instance.jiaozhuang = 1;
+            Singleton<UIFriendRoomMgr>.Instance.pokermode = tog_pokermode.isOn ? 1 : 0;
+
             pokermodetips.SetActive(false);
 
             stateview.SetActive(false);
@@ -380,8 +395,7 @@ namespace DDZ.UI
             {
                 SoundMgr.Instance.PlayVoice("btn_click_positive");
                 // The room is created from the manager's values, not from PlayerPrefs.
-                // RightViewShow restores only the toggles, so the two can differ until an option
-                // is clicked.
+                // RightViewShow restores both the toggles and these values from the saved options.
                 Singleton<FriendTableManager>.Instance.SendMsg_CreateFriendRoom(Singleton<UIFriendRoomMgr>.Instance.matchcount, Singleton<UIFriendRoomMgr>.Instance.goodcard, Singleton<UIFriendRoomMgr>.Instance.jiaozhuang, Singleton<UIFriendRoomMgr>.Instance.pokermode);
 
                 // Analytics labels report the stored indices plus one, so round index 2 is sent as
