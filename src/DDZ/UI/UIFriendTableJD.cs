@@ -513,8 +513,8 @@ namespace DDZ.UI
                     this.tipCom.ShowRoomDesc();
                     this.myPlayerHead.SetMySeatInfo();
                     // TableinfoHandler is not waited on, and it sets canNext true when done.
-                    // canNext is not cleared here, so the next message can be handled before the
-                    // hand is laid out.
+                    // canNext is cleared here, so the next message waits until the hand is laid out.
+                    this.canNext = false;
                     StartCoroutine(TableinfoHandler(obj_table_info));
                     MonoSingleton<FriendJingdianManager>.Instance.ccrc = obj_table_info.stat.ccrc;
                 }
@@ -990,6 +990,7 @@ namespace DDZ.UI
             MonoSingleton<FriendJingdianManager>.Instance.UNRegisterMsg();        //! 消息解绑
             EventCenter.Instance.SendEvent((int)NoticeType.Table_Union_Close_HideLayer);    //! 发送消息 隐藏大厅左侧的mask遮罩层
 
+            this.isinitfinsh = false;
             _cardPrefab = null;
             _cardPrefab_M = null;
             if (this.myCardsTran != null)
