@@ -163,9 +163,9 @@ namespace DDZ.UI
                 int currExp = feedMonkeyGourdInfo.count;
                 int currRewardNum = 0;
                 int allRewardNum = feedMonkeyGourdInfo.gourdRewards.Count;
-                // Counts tiers reached, bounded by the number of reward child objects; a null tier
-                // entry counts as reached.
-                for(int i = 0; i < m_seaShellReward_RectTransform.childCount; ++i)
+                // Counts tiers reached, bounded by the number of reward child objects and of tiers;
+                // a null tier entry counts as reached.
+                for(int i = 0; i < m_seaShellReward_RectTransform.childCount && i < allRewardNum; ++i)
                 {
                     // Stops at the first tier whose threshold exceeds the current count.
                     bool flag = feedMonkeyGourdInfo.gourdRewards[i] == null ? false : currExp < feedMonkeyGourdInfo.gourdRewards[i].exp;
