@@ -864,7 +864,7 @@ namespace DDZ.UI
                         m_FishPondRoot_RectTransform.GetChild(index).GetChild(0).GetChild(1).GetChild(0).transform.localScale = Vector3.zero;
                         // Types below 3 (fish 0–2 and other items) use the small reward sound.
                         // Higher types use the big one.
-                        SoundMgr.Instance.PlayVoice(soundTypeList[index] < 3
+                        SoundMgr.Instance.PlayVoice(index >= soundTypeList.Count || soundTypeList[index] < 3
                             ? "zgbc_getRewardSmall"
                             : "zgbc_getRewardBig");
                     }));
@@ -964,7 +964,7 @@ namespace DDZ.UI
                                 // ginsengCount is raised locally on arrival so the marker stays
                                 // lit until the base data is refreshed.
                                 var index = MonoSingleton<FeedMonkeyMgr>.Instance.FeedMonkeyBasePackageResult.ginsengCount;
-                                m_Tail1_GameObject.transform.DOMove(m_Reward_RectTransform.GetChild(index).position, duration)
+                                m_Tail1_GameObject.transform.DOMove(m_Reward_RectTransform.GetChild(Mathf.Min(index, m_Reward_RectTransform.childCount - 1)).position, duration)
                                     .OnComplete(() =>
                                     {
                                         m_Tail1_GameObject.SetActiveEx(false);
@@ -995,7 +995,7 @@ namespace DDZ.UI
                     {
                         m_FishPondRoot_RectTransform.GetChild(i).GetChild(0).gameObject.SetActiveEx(true);
                         m_FishPondRoot_RectTransform.GetChild(i).GetChild(0).GetChild(1).GetChild(0).transform.localScale = Vector3.zero;
-                        if (!moreStar && soundTypeList[i] > 2)
+                        if (!moreStar && i < soundTypeList.Count && soundTypeList[i] > 2)
                         {
                             moreStar = true;
                         }
@@ -1065,7 +1065,7 @@ namespace DDZ.UI
                                 SoundMgr.Instance.PlayVoice("zgbc_trail");
                                 var index = MonoSingleton<FeedMonkeyMgr>.Instance.FeedMonkeyBasePackageResult
                                     .ginsengCount;
-                                m_Tail2_GameObject.transform.DOMove(m_Reward_RectTransform.GetChild(index).position,
+                                m_Tail2_GameObject.transform.DOMove(m_Reward_RectTransform.GetChild(Mathf.Min(index, m_Reward_RectTransform.childCount - 1)).position,
                                         duration)
                                     .OnComplete(() =>
                                     {
