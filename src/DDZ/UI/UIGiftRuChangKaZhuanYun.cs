@@ -362,10 +362,9 @@ namespace DDZ.UI
                             m_diamondGObjR_GameObject.SetActiveEx(true);
                             m_TextRMBCountR_Text.gameObject.SetActiveEx(false);
                             m_TextCountR_Text.text = GameCommon.ConvertLongNum2DisplayStr(int.Parse(bundle.price));
-                            // Unlike the left slot, the right slot shows the original price
-                            // without checking for empty. For an exchange bundle an empty
-                            // originPrice makes int.Parse throw.
-                            m_TextYuanJia_Text.text = GameCommon.ConvertLongNum2DisplayStr(int.Parse(bundle.clientParams.originPrice));
+                            // Unlike the left slot, the right slot has no original-price node to
+                            // hide, so an empty originPrice leaves the text blank.
+                            m_TextYuanJia_Text.text = string.IsNullOrEmpty(bundle.clientParams.originPrice) ? "" : GameCommon.ConvertLongNum2DisplayStr(int.Parse(bundle.clientParams.originPrice));
                         }
                         else if (bundle.buy_type.Equals("direct"))
                         {
@@ -455,7 +454,7 @@ namespace DDZ.UI
                                 m_diamondGObjR_GameObject.SetActiveEx(true);
                                 m_TextRMBCountR_Text.gameObject.SetActiveEx(false);
                                 m_TextCountR_Text.text = GameCommon.ConvertLongNum2DisplayStr(int.Parse(gift.price));
-                                m_TextYuanJia_Text.text = GameCommon.ConvertLongNum2DisplayStr(int.Parse(gift.clientParams.originPrice));
+                                m_TextYuanJia_Text.text = string.IsNullOrEmpty(gift.clientParams.originPrice) ? "" : GameCommon.ConvertLongNum2DisplayStr(int.Parse(gift.clientParams.originPrice));
                             }
                             else if (gift.buy_type.Equals("direct"))
                             {
