@@ -16,12 +16,15 @@ public class UIGloryRoadMainView : UIAniBaseView {
     private GloryRoadRuleView _gloryRoadRule;
     public bool isRuleDataInitOver = false;
     private GloryRoadRankView _gloryRoadRank;
+    private bool _ruleLoading = false;
+    private int _selectedTab = 0;
 
     protected override void OnEnable() {
         base.OnEnable();
     }
     protected override void OnDisable() { 
         base.OnDisable();
+        _ruleLoading = false;
     }
     protected override void AniFinsh()
     {
@@ -72,6 +75,7 @@ public class UIGloryRoadMainView : UIAniBaseView {
 
     private void SelectLeftTab(int index) {
         Transform selectedItem, unselectedItem;
+        _selectedTab = index;
         if (index == 0) {
             selectedItem = _leftItemRule;
             unselectedItem = _leftItemRank;
@@ -89,6 +93,7 @@ public class UIGloryRoadMainView : UIAniBaseView {
         yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("UI/Prefabs/View/gloryRoad/GloryRuleContent.prefab", typeof(GameObject), (pref) => {
             // The window may be destroyed before the load finishes; the callback then does nothing
             // rather than parenting to a missing transform.
+            _ruleLoading = false;
             if (pref == null || _rightContent == null) 
                 return;
             var go = Instantiate(pref as GameObject, _rightContent);
@@ -104,20 +109,26 @@ public class UIGloryRoadMainView : UIAniBaseView {
             var go = Instantiate(pref as GameObject, _rightContent);
             _gloryRoadRank = GameObjectEx.TryAddComponent<GloryRoadRankView>(go);
             _gloryRoadRank.Init();
+            if (_selectedTab != 1) {
+                _gloryRoadRank.SetThisVisible(false);
+            }
         });
     }
 
     private void ShowRuleContent() {
         SelectLeftTab(0);
-        // A second click before the load finishes starts a second load, because the field is only
-        // set inside the callback.
+        // A second click before the load finishes does not start a second load, because the
+        // loading flag is set until the callback runs.
         if (_gloryRoadRule == null) {
-            StartCoroutine(LoadResRule());
+            if (!_ruleLoading) {
+                _ruleLoading = true;
+                StartCoroutine(LoadResRule());
+            }
         } else {
             _gloryRoadRule.SetThisVisible(true);
         }
-        // The other tab's content is hidden only if it has already been loaded; one that is still
-        // loading appears when it finishes.
+        // The other tab's content is hidden here if it has already been loaded; one that is still
+        // loading is hidden when it finishes.
         if (_gloryRoadRank != null) {
             _gloryRoadRank.SetThisVisible(false);
         }
