@@ -452,7 +452,9 @@ namespace DDZ.UI
 		public void RefrashData()
 		{
 			// Two passes are made over modeList: the first starts every button animation, the
-			// second fills the texts. If goFastMainResult is still null, this throws.
+			// second fills the texts. If goFastMainResult is still null, nothing is done.
+			if(Singleton<GoFastContrlMgr>.Instance.goFastMainResult == null)
+				return;
 			for(int i=0; i < Singleton<GoFastContrlMgr>.Instance.goFastMainResult.modeList.Count; i++)
 			{
 				ShowBtn(Singleton<GoFastContrlMgr>.Instance.goFastMainResult.modeList[i].roomType, i);
