@@ -694,14 +694,14 @@ namespace DDZ.UI
                                 if (towerWipe.herbCount > 0)
                                 {
                                     Transform from = null;
-                                    // This assumes the floor reward list holds at least two
-                                    // entries whenever the first is not the herb. The herb flies
+                                    // The second entry is checked only when the floor reward
+                                    // list holds one. The herb flies
                                     // from whichever floor-reward icon shows it.
                                     if (items[0] == "icon:herb")
                                     {
                                         from = imgFloorRewardIcon1.transform;
                                     }
-                                    else if (items[1] == "icon:herb")
+                                    else if (items.Count > 1 && items[1] == "icon:herb")
                                     {
                                         from = imgFloorRewardIcon2.transform;
                                     }
