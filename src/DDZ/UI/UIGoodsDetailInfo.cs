@@ -98,8 +98,12 @@ namespace DDZ.UI {
                 });
             }
 
-            // Items are appended on every enable and never removed, so each reopen adds another
-            // itemCount entries.
+            // Items from a previous enable are removed first, so each reopen lists itemCount
+            // entries.
+            foreach (Transform child in _scrollview_content.transform)
+            {
+                Destroy(child.gameObject);
+            }
             for (int i = 0; i < itemCount; i++)
             {
                 GameObject itemGood = Instantiate(itemGoodObj, _scrollview_content.transform) as GameObject;
