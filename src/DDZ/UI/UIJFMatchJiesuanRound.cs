@@ -207,9 +207,9 @@ namespace DDZ.UI
                 Text txtPoint = playerInfos[n].Find("txt_point").GetComponent<Text>();
                 Text txtChip = playerInfos[n].Find("txt_chip").GetComponent<Text>();
                 GameObject imgDizhuLabel = playerInfos[n].Find("dizhu_label").gameObject;
-                // Row 0 gets the highlight colour and the other rows a neutral colour. The win and
+                // The local player's row gets the highlight colour and the other rows a neutral colour. The win and
                 // loss palettes differ only in the highlight.
-                Color32 color = n == 0 ? colorPlayer : colorOtherPlayer;
+                Color32 color = n + 1 == MonoSingleton<MatchTableManager>.Instance.mySeatId ? colorPlayer : colorOtherPlayer;
                 txtName.color = color;
                 txtPoint.color = color;
                 txtChip.color = color;
