@@ -286,7 +286,7 @@ namespace DDZ.UI
                     // value = (level - 1 + fraction into the next level) / (max - 1). With max 30,
                     // level 5, exp 250, rewards[4].exp 200 and rewards[5].deltaExp 100: (4 + 0.5)
                     // / 29 ≈ 0.155.
-                    float value = ((lastLevel-1) * 1.0f + ((MonoSingleton<FireBattlePassMgr>.Instance.GetExp() - MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[lastLevel-1].exp) * 1.0f / MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[lastLevel].deltaExp)) / (MonoSingleton<FireBattlePassMgr>.Instance.GetMaxLevel() - 1);
+                    float value = ((lastLevel-1) * 1.0f + ((MonoSingleton<FireBattlePassMgr>.Instance.GetExp() - (lastLevel == 0 ? 0 : MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[lastLevel-1].exp)) * 1.0f / MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[lastLevel].deltaExp)) / (MonoSingleton<FireBattlePassMgr>.Instance.GetMaxLevel() - 1);
                     m_expSlider_Slider.value = value;
                 }
             }
@@ -299,14 +299,14 @@ namespace DDZ.UI
                 GameCommon.DelayExecute(0.5f, _ =>
                 {
                     // Reaching the max level fills the bar completely.
-                    if (lastLevel == MonoSingleton<FireBattlePassMgr>.Instance.GetMaxLevel())
+                    if (m_expSlider_Slider && lastLevel == MonoSingleton<FireBattlePassMgr>.Instance.GetMaxLevel())
                     {
                         m_expSlider_Slider.DOValue(1f, 0.5f);
                     }
 
                     // The delayed callback can run after the view is destroyed. The Unity null
                     // check skips the tween in that case.
-                    if (m_expSlider_Slider)
+                    else if (m_expSlider_Slider && lastLevel != MonoSingleton<FireBattlePassMgr>.Instance.GetMaxLevel())
                     {
                         float value = ((lastLevel-1) * 1.0f + ((MonoSingleton<FireBattlePassMgr>.Instance.GetExp() - (lastLevel == 0 ? 0 : MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[lastLevel-1].exp) ) * 1.0f / MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[lastLevel].deltaExp)) / (MonoSingleton<FireBattlePassMgr>.Instance.GetMaxLevel() - 1);
                         m_expSlider_Slider.DOValue(value, 0.5f);
