@@ -13,7 +13,7 @@ namespace DDZ.UI
             base.initView();
             // A baihuaBundle of 1 or more requests the gift info when the view opens.
             // RequestSmallTargetInfo holds back the small-target request under the same condition
-            // until AfterPopDFGiftView calls it again.
+            // until AfterPopDFGiftView sends it.
             if (MonoSingleton<GDYManager_XL>.Instance.gameWinData.baihuaBundle >= 1)
             {
                 DoRequestDFGift();
@@ -242,9 +242,8 @@ namespace DDZ.UI
 
         public void AfterPopDFGiftView(bool showEffect = true)
         {
-            // Once baihuaBundle is 1 or more, the base request is still skipped, so calling this
-            // again does not re-request small targets.
-            RequestSmallTargetInfo();
+            // The small-target request held back at open is sent here through the base request.
+            base.RequestSmallTargetInfo();
             if (showEffect)
             {
                 Transform trans = upRightNode.Find("zhydfGift/eff_bhdf_gift_collect");
@@ -451,7 +450,7 @@ namespace DDZ.UI
         {
             // A null tag array or an empty tag for this seat hides the tag object. A tag that is
             // present is loaded asynchronously and shown only once the sprite arrives.
-            if (gameWin.resultTag == null || gameWin.resultTag[seatIndex].Length == 0)
+            if (gameWin.resultTag == null || (gameWin.resultTag[seatIndex] != null && gameWin.resultTag[seatIndex].Length == 0))
             {
                 resultTagObj.SetActive(false);
                 return;
