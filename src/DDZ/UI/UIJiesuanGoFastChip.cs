@@ -45,7 +45,7 @@ namespace DDZ.UI
         
         protected void ContinueFunc()
         {
-            if (MonoSingleton<GoFastManager>.Instance.inGame)
+            if (MonoSingleton<GoFastChipManager>.Instance.inGame)
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGoFastChip>(true, null);
             }
