@@ -161,6 +161,8 @@ namespace DDZ.UI
         {
             // Called on event 400062: once current exp reaches the top tier, the count selector is
             // hidden and the hidden text is shown instead.
+            myExp = MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.exp;
+            SetBtnState();
             m_selectCount_GameObject.SetActiveEx(MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.exp < _selectBuyNumLimit);
             m_hiddenTxt_GameObject.SetActiveEx(MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.exp >= _selectBuyNumLimit);
         } 
@@ -238,9 +240,8 @@ namespace DDZ.UI
                         _selectBuyNum += _buyCountOnce;
                         SetBtnState();
                         m_countTxt_Text.text = _selectBuyNum.ToString();
-                        // Here the price multiplies before dividing, so it can differ from other
-                        // lines when buyExpPrice is not a multiple of 50.
-                        m_Price_Text.text = GameCommon.ConvertLongNum2DisplayStrNew((_selectBuyProductPrice * _selectBuyNum) / _buyCountOnce);
+                        // The price divides before multiplying, matching the other lines.
+                        m_Price_Text.text = GameCommon.ConvertLongNum2DisplayStrNew(_selectBuyProductPrice / _buyCountOnce * _selectBuyNum);
                     }
                     break;
                 case MButtonEventID.BuyProducts://兑换商品
