@@ -206,6 +206,7 @@ namespace DDZ.UI
             MButtonEventID eventId = (MButtonEventID)mButton.eventID;
             switch (eventId)
             {
+                case MButtonEventID._closeBtn1:
                 case MButtonEventID.btn_close://关闭界面
                     CloseView();
                     break;
