@@ -18,7 +18,7 @@ namespace DDZ.UI
 		    // 01-03 it shows 01月18日.
 		    SoundMgr.Instance.PlayVoice("common_reward_interface", null);
 		    // rewards arrive by mail 15 days from now
-		    var date = DateTimeOffset.FromUnixTimeSeconds(GameCommon.NowTimerSeconds() + 1296000L).DateTime;
+		    var date = DateTimeOffset.FromUnixTimeSeconds(GameCommon.NowTimerSeconds() + 1296000L).LocalDateTime;
 		    m_TextDate_Text.text = date.ToString("MM") + "月" + date.ToString("dd") + "日通过邮件";
 		    SetData(UIRewardPopupsMgr.Instance.rewardList);
 	    }
