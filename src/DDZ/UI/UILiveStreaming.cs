@@ -290,9 +290,8 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// Reacts to fresh server data without changing the tab. The live list is reloaded, but the
-        /// streamer list only refreshes visible cells, so a change in page count is not reflected
-        /// until SetView runs.
+        /// Reacts to fresh server data without changing the tab. The active list is reloaded, so a
+        /// change in entry or page count is shown at once.
         /// </summary>
         public void RefreshView()
         {
@@ -316,7 +315,7 @@ namespace DDZ.UI
             else
             {
                 listCount = MonoSingleton<LiveStreamingMgr>.Instance.liveAnchor_ShowInfo.Count;
-                this.m_anchorList_EnhancedScroller.RefreshActiveCellViews();
+                this.m_anchorList_EnhancedScroller.ReloadData();
             }
         }
 
