@@ -122,6 +122,7 @@ namespace DDZ.UI
 			countdownGo.SetActive(false);
 			topTipGo.SetActive(false);
 			loadingwintips.gameObject.SetActive(false);
+			StopAllCoroutines ();
 			if(showCircle)
 				openWinIeCoroutine = StartCoroutine (OpemWinIE ());
 			else
@@ -145,6 +146,7 @@ namespace DDZ.UI
 					// past the ninth would start at zero or negative scale.
 					loadingwintips.GetChild(i).transform.localScale = new Vector3(1- (i + 1) * 0.1f,1- (i + 1) * 0.1f,1- (i + 1) * 0.1f);
 					loadingwintips.GetChild(i).DOKill (false);
+					loadingwintips.GetChild(i).GetComponent<Image> ().DOKill (false);
 				    CircleAni(loadingwintips.GetChild(i),i);
 				}
 				yield return WaitForTimeMgr.Instance.GetWaitForSeconds(waitingTime);
@@ -224,6 +226,7 @@ namespace DDZ.UI
 			countdownGo.SetActive(false);
 			topTipGo.SetActive(false);
 			loadingwintips.gameObject.SetActive(false);
+			StopAllCoroutines ();
 			openIeCoroutine = StartCoroutine (OpemIE());
 			loadingTips.text = tips;
 		}
@@ -265,6 +268,7 @@ namespace DDZ.UI
 			countdownGo.SetActive(false);
 			topTipGo.SetActive(false);
 			loadingwintips.gameObject.SetActive(false);
+			StopAllCoroutines ();
 			openTopCoroutine = StartCoroutine (OpemTopIE(callBack));
 		}
 
@@ -306,6 +310,7 @@ namespace DDZ.UI
 			// to true and the loop would exit at once.
 			willCloseCountdown = false;
 			loadingwintips.gameObject.SetActive(false);
+			StopAllCoroutines ();
 			OpenCountDownCoroutine = StartCoroutine(OpenCountDown(callBack));
 		}
 
@@ -354,6 +359,7 @@ namespace DDZ.UI
 			// finished yet.
 			StopAllCoroutines ();
 			willCloseCountdown = true;
+			IsOpen = false;
 			go.SetActive(false);
 			loadingImg.DOKill (false);
 			loadingImg.gameObject.SetActive(false);
@@ -371,6 +377,7 @@ namespace DDZ.UI
 			// Setting this flag stops any running countdown loop and keeps its callback from
 			// firing.
 			willCloseCountdown = true;
+			IsOpen = false;
 			go.SetActive(false);
 			loadingImg.DOKill (false);
 			loadingImg.gameObject.SetActive(false);
@@ -380,8 +387,7 @@ namespace DDZ.UI
 
 		public bool IsLoadingOpen()
 		{
-			// IsOpen is set by every Show but is not cleared by either close method, so it stays
-			// true after the first show.
+			// IsOpen is set by every Show and cleared by either close method.
 			return IsOpen;
 		}
 	}
