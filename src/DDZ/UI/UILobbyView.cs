@@ -251,6 +251,8 @@ namespace DDZ.UI
             EventCenter.Instance.Unregister((int)NotifyUInumber.RefreshLobbyLeftTopActBtn, new EventCenter.EventNoneHandler(InitLeftBtn));
             EventCenter.Instance.Unregister((int)NotifyUInumber.HallDrawerRefreshRedPoint, new EventCenter.EventNoneHandler(RefreshDrawerRedPoint));
             EventCenter.Instance.Unregister((int)NotifyUInumber.ResetHallSizeUpdate, new EventCenter.EventNoneHandler(ResetLobbySizeUpdate));
+            EventCenter.Instance.Unregister((int)NotifyUInumber.FirstChargeStateUpdate, new EventCenter.EventNoneHandler(UpdateFirstChargeIcon));
+            EventCenter.Instance.Unregister((int)NotifyUInumber.UpdateLobbyFanstoLocation, new EventCenter.EventNoneHandler(EnterSubHallView));
             EventCenter.Instance.Unregister((int)NotifyUInumber.LobbyButtonLockChange, new EventCenter.EventNoneHandler(CheckLobbyIconLockCallBack));
 
             EventCenter.Instance.Unregister((int)NotifyUInumber.UpdateCollectRedPoint, new EventCenter.EventNoneHandler(UpdateCollectRedPoint));
@@ -686,8 +688,8 @@ namespace DDZ.UI
                             if (!String.IsNullOrEmpty(oldPM) && (oldPM != oldBtn.PlayMode || oldSpineType != oldBtn.SpineType))
                             {
                                 Destroy(oldBtn.gameObject);
-                                LoadLobbyEnterBtn(parent, i, isRefreshPlayModeLock);
-                                continue;
+                                LoadLobbyEnterBtn(parent, i, 0, isRefreshPlayModeLock);
+                                break;
                             }
                             if (isRefreshPlayModeLock == 1)
                             {
