@@ -507,6 +507,11 @@ namespace DDZ.UI
               MonoSingleton<LuckyEggManager>.Instance.OpenLuckyEggOnLogin = false;
               Singleton<PushWindowMgr>.Instance.RequestPopWndList(PushOnSpecilWinows.PSW_LOGIN_TO_HALL, "");
             }
+            if (MonoSingleton<LuckyEggManager>.Instance.OpenLuckyEggOnPopWindow)
+            {
+              MonoSingleton<LuckyEggManager>.Instance.OpenLuckyEggOnPopWindow = false;
+              EventCenter.Instance.SendEvent(5510);
+            }
           }
           else
           {
