@@ -434,7 +434,7 @@ namespace DDZ.UI
         {
             // A resize only redraws when a circle highlight or the finger is visible; otherwise
             // the current layout is left as it is.
-            if(circleUI.gameObject.activeSelf||circleUI2.gameObject.activeSelf||fingerNode.gameObject.activeSelf)
+            if(curIndex < guideActions.Count && (circleUI.gameObject.activeSelf||circleUI2.gameObject.activeSelf||fingerNode.gameObject.activeSelf))
             {
                 // Replays the step shown most recently so masks and the finger are placed again
                 // after a resize. This assumes curIndex is at least 1, which holds only after
