@@ -611,6 +611,10 @@ namespace DDZ.UI
             GameObjectEx.SetActiveEx(m_Dizhuz_Hecha_GameObject, false);
             GameObjectEx.SetActiveEx(m_Dizhuz_Ku_GameObject, false);
             GameObjectEx.SetActiveEx(m_dizhuBtn_MButton.gameObject, false);
+            if (UILuckyHuntMgr.Instance.luckyHuntInfo == null)
+            {
+                return;
+            }
             // When opening is not yet allowed the landlord is always shown at his table; once
             // allowed he appears crying only for a tier already rewarded, and is hidden otherwise.
             if (UILuckyHuntMgr.Instance.luckyHuntInfo.canOpen == 1)
