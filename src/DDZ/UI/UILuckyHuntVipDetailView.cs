@@ -192,11 +192,10 @@ namespace DDZ.UI
             
             vipKey.Sort();
             
-            // The sorted keys are only counted. Rows look up "1".."N" directly, so the keys must
-            // run from 1 to N without gaps, or the lookup throws KeyNotFoundException.
+            // Rows follow the sorted keys, so each row shows the level stored under its own key.
             for (int i = 0; i < vipKey.Count; i++)
             {
-                int pro = _vipDic[(i + 1).ToString()];
+                int pro = _vipDic[vipKey[i].ToString()];
                 
                 GameObject _obj = GameObject.Instantiate(m_levelItem_GameObject, m_content_RectTransform);
                 _obj.SetActiveEx(true);
@@ -205,9 +204,9 @@ namespace DDZ.UI
                 Image _vipIcon_Image = _c.CurrentObject() as Image;
                 Text _text_Text = _c.CurrentObject() as Text;
                 
-                // The icon index is the same 1-based level used for the lookup, e.g. row 0 shows
-                // vip_icon_1 and the value stored under "1".
-                GameCommon.LoadImage(_vipIcon_Image, string.Format("UI/Atlas/privilege/vip_icon_{0}.png", i + 1));
+                // The icon index is the same level used for the lookup, e.g. the row for key "1"
+                // shows vip_icon_1 and the value stored under "1".
+                GameCommon.LoadImage(_vipIcon_Image, string.Format("UI/Atlas/privilege/vip_icon_{0}.png", vipKey[i]));
                 _text_Text.text = string.Format("{0}%", pro);
             }
         }
