@@ -176,7 +176,11 @@ namespace DDZ.UI
         private void RefreshStoreList()
         {
             // Assumes the free pack is the first child, which holds only while it is unclaimed;
-            // with no children GetChild(0) throws.
+            // with no children there is nothing to refresh.
+            if (m_Content_RectTransform.childCount == 0)
+            {
+                return;
+            }
             ItemUILuckyIceFishStore dailyFreeItem = m_Content_RectTransform.GetChild(0).GetComponent<ItemUILuckyIceFishStore>();
             if (dailyFreeItem != null && dailyFreeItem.isFreeGiftPack)
             {
