@@ -155,12 +155,14 @@ namespace DDZ.UI
       Transform frameTransform = userPicKuangImg.transform;
       // Removes the effect left by a previous recycled row before a new one is attached.
       MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(frameTransform);
+      userPicKuangImg.GetComponent<Graphic>().color = Color.white;
       
       string baseConfigKey = "item:" + rewardData.kindId;
       if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out var prefabPath, baseConfigKey, "prefabPath"))
       {
         GameObjectEx.SetActiveEx(userPicKuangImg.gameObject, true);
         GameObjectEx.SetActiveEx(userPicKuang.gameObject, false);
+        rewardKuang.SetActive(true);
         // The image is made transparent but left active because the prefab effect is attached to
         // its transform.
         userPicKuangImg.GetComponent<Graphic>().color = new Color(1, 1, 1, 0);
@@ -175,6 +177,7 @@ namespace DDZ.UI
       if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out var imagePath, baseConfigKey, "imagePath"))
       {
         GameCommon.LoadImage(userPicKuangImg.GetComponent<Image>(), imagePath, ImageSizeType.NativeSize);
+        rewardKuang.SetActive(true);
         userPicKuangImg.gameObject.SetActive(true);
         userPicKuang.gameObject.SetActive(false);
         return;
