@@ -140,6 +140,7 @@ namespace DDZ.UI
             {
                 GameObjectEx.SetActiveEx(userPicKuangImg.gameObject, true);
                 GameObjectEx.SetActiveEx(userPicKuang.gameObject, false);
+                rewardKuang.SetActive(true);
                 // The image is made fully transparent so only the spawned effect is visible while
                 // the component stays active as the effect's anchor.
                 userPicKuangImg.GetComponent<Graphic>().color = new Color(1f, 1f, 1f, 0f);
@@ -153,7 +154,9 @@ namespace DDZ.UI
             // 再考虑静态大图物品
             else if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out string itemImagePath, itemKey, "imagePath"))
             {
+                userPicKuangImg.GetComponent<Graphic>().color = Color.white;
                 GameCommon.LoadImage(userPicKuangImg.GetComponent<Image>(), itemImagePath, ImageSizeType.NativeSize);
+                rewardKuang.SetActive(true);
                 userPicKuangImg.gameObject.SetActive(true);
                 userPicKuang.gameObject.SetActive(false);
             }
@@ -171,6 +174,7 @@ namespace DDZ.UI
                         if (imgSp != null)
                         {
                             userPicKuangImg.GetComponent<Image>().sprite = (Sprite)imgSp;
+                            userPicKuangImg.GetComponent<Graphic>().color = Color.white;
                             userPicKuangImg.gameObject.SetActive(true);
                             userPicKuang.gameObject.SetActive(false);
                         }
