@@ -447,6 +447,13 @@ namespace DDZ.UI
 
         public void CreateDateView()
         {
+            if (_dateBtnList != null)
+            {
+                for (int i = 0; i < _dateBtnList.Count; i++)
+                {
+                    Destroy(_dateBtnList[i]);
+                }
+            }
             _dateBtnList = new List<GameObject>();
             GameObject tempGO = transform.Find("ContentRoot/Right/DateView/Viewport/Content/date").gameObject;
             // This scrolls the date strip so the selected date sits at the left edge. For example,
@@ -460,8 +467,8 @@ namespace DDZ.UI
                 var issue = issues[i];
                 // This copies the loop variable so each button's handler keeps its own date index.
                 int index = i;
-                // The template "date" is cloned once per issue. Each call appends to content and
-                // makes a new list, so earlier clones stay under content on every re-enable.
+                // The template "date" is cloned once per issue. Clones from an earlier call are
+                // destroyed at the start of each call.
                 GameObject btnGo = UnityEngine.Object.Instantiate(tempGO, content);
                 GameCommon.RegisterButtonClickEvent(btnGo.transform.GetComponent<Button>(), btn =>
                 {
@@ -879,6 +886,7 @@ namespace DDZ.UI
                 // Any tweens still running from an earlier ShowLoading are killed before new
                 // chains start, so one dot never runs two loops at once.
                 loadingwintips.transform.GetChild(i).DOKill();
+                loadingwintips.transform.GetChild(i).GetComponent<Image>().DOKill();
                 CircleAni(loadingwintips.transform.GetChild(i),i);
             }
             loadingwintips.SetActive(true);
