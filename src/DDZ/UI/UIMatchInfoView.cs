@@ -70,19 +70,21 @@ namespace DDZ.UI
                 userTrans.Find("userAvatar/uesrname").GetComponent<Text>().text = ftGameWinFtGameWinStatics.seats[i].nickname;
                 WoreItemData woreItemData = Singleton<DecorationMgr>.Instance.GetWoreItemData(MonoSingleton<FriendJingdianManager>.Instance.SeatIdToIntSeatPosition(i + 1), DecorationType.HeadFrame);
                 DecorationRewardData rewardData = new DecorationRewardData();
-                // A seat with no worn head frame hides its whole header slot, including avatar,
-                // name and host tag set above.
+                // A seat with no worn head frame hides only its frame; avatar, name and host tag
+                // still show.
+                userTrans.gameObject.SetActive(true);
                 if (woreItemData == null)
                 {
-                    userTrans.gameObject.SetActive(false);
-                    continue;
+                    userTrans.Find("userAvatar/reward_kuang").gameObject.SetActive(false);
                 }
-
-                userTrans.gameObject.SetActive(true);
-                rewardData.kindId = woreItemData.kindId.ToString();
-                rewardData.picUrl = woreItemData.webPic;
-                rewardData.pic_dynamic_v2 = woreItemData.pic_dynamic_v2;
-                LoadItemPicFromLocalOrWebForLobby(rewardData, userTrans.Find("userAvatar/reward_kuang"));
+                else
+                {
+                    userTrans.Find("userAvatar/reward_kuang").gameObject.SetActive(true);
+                    rewardData.kindId = woreItemData.kindId.ToString();
+                    rewardData.picUrl = woreItemData.webPic;
+                    rewardData.pic_dynamic_v2 = woreItemData.pic_dynamic_v2;
+                    LoadItemPicFromLocalOrWebForLobby(rewardData, userTrans.Find("userAvatar/reward_kuang"));
+                }
                 // The host tag shows only on the seat whose userId equals the table creator.
                 userTrans.Find("userAvatar/img_tag").gameObject.SetActive(MonoSingleton<FriendJingdianManager>.Instance.tableInfo.ftInfo
                     .creator == ftGameWinFtGameWinStatics.seats[i].userId);
