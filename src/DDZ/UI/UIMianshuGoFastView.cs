@@ -131,6 +131,7 @@ namespace DDZ.UI
         {
             timeCountDown = 0;
             _timeDownSeq?.Kill();
+            _timeDownSeq = null;
         }
 
         private IEnumerator RebuildRect(RectTransform shadowRect, RectTransform bgRect, RectTransform leftRect)
