@@ -105,9 +105,10 @@ namespace DDZ.UI
             // ReStartTimeCountDown only resumes while this is above zero, so zero means "nothing
             // to resume".
             timeCountDown = 0;
-            // Kill leaves the field non-null, so DoTimeDownAni will keep calling Restart on this
-            // killed sequence instead of building a new one.
+            // Kill leaves the field non-null, so it is cleared here to let DoTimeDownAni build a
+            // new sequence.
             _timeDownSeq?.Kill();
+            _timeDownSeq = null;
         }
         
         /// <summary>
@@ -185,6 +186,11 @@ namespace DDZ.UI
                  _addObj.SetActive(false);
                  _duosongObj.SetActive(false);
              }
+             else
+             {
+                 _addObj.SetActive(true);
+                 _duosongObj.SetActive(true);
+             }
 
              if (data.mianshuIsBaochang == 1)
              {
@@ -261,13 +267,17 @@ namespace DDZ.UI
         }
         
         /// <summary>
-        /// Called on foreground and on failed payment. It starts a new coroutine from the stored
-        /// seconds. If the old loop was never paused, two loops now run at once.
+        /// Called on foreground and on failed payment. It stops any running loop and starts a new
+        /// coroutine from the stored seconds.
         /// </summary>
         private void ReStartTimeCountDown()
         {
             if (timeCountDown > 0)
             {
+                if (timeCountDownC != null)
+                {
+                    StopCoroutine(timeCountDownC);
+                }
                 pauseCountDown = false;
                 timeCountDownC = StartCoroutine(StartTimeCountDown(timeCountDown));
             }
