@@ -174,9 +174,9 @@ namespace DDZ.UI
              if (data.mianshuVipExtraCoinNum == 0)
              {
                  totalCount.text = totalCount.text.Replace("共", "");
-                 _addObj.SetActive(false);
-                 _duosongObj.SetActive(false);
              }
+             _addObj.SetActive(data.mianshuVipExtraCoinNum != 0);
+             _duosongObj.SetActive(data.mianshuVipExtraCoinNum != 0);
 
              if (data.mianshuIsBaochang == 1)
              {
