@@ -198,6 +198,8 @@ namespace DDZ.UI
                 // lower indices unchanged.
                 for (int i = Singleton<NewYearCompetitionMgr>.Instance.newYearCompInfoList.cupMatchInfos.Count - 1; i >= 0; i--)
                 {
+                    // Entries whose cell has not been created yet are handled on a later tick.
+                    if (i >= systemCupList.Count) continue;
                     PreSystemCompetitionInfo preCompetitionInfo = Singleton<NewYearCompetitionMgr>.Instance.newYearCompInfoList.cupMatchInfos[i];
                     // Matches the player has joined are timed by match start and end. Others are
                     // timed by sign-up start and end, so an unjoined match vanishes once sign-up
