@@ -247,10 +247,11 @@ namespace DDZ.UI
             PreCompetitionDetails preCompetitionDetails = Singleton<NewYearCompetitionMgr>.Instance.preNewYearCompetitionDetails.matchDetails;
             if (preCompetitionDetails.rewardsList == null) return;
             int i = 0;
-            // Writes rewards in order into the three slots. A list with more than three entries
-            // will go past the slot lists.
+            // Writes rewards in order into the three slots. Entries beyond the slot count are not
+            // shown.
             foreach (RewardDetails rewardDetails in preCompetitionDetails.rewardsList)
             {
+                if (i >= rewardIconList.Count || i >= rewardDesList.Count) break;
                 rewardIconList[i].ImgUrl = rewardDetails.pic;
                 rewardDesList[i].text = rewardDetails.name;
                 i++;
