@@ -491,6 +491,10 @@ namespace DDZ.UI
         public void UpdateVip()
         {
             GameCommon.LoadImage(m_vipImg_Image, string.Format("UI/Atlas/privilege/vip_{0}.png",MonoSingleton<RedPointMgr>.Instance.PrivilegeLevel), ImageSizeType.None, null, false);
+            if (Singleton<FKLianDanMgr>.Instance.MainData?.vipK == null)
+            {
+                return;
+            }
             m_detailTxt_Text.text = string.Format("特权加赠<color=#FAEC5D>{0}%</color>", Singleton<FKLianDanMgr>.Instance.MainData.vipK[MonoSingleton<RedPointMgr>.Instance.PrivilegeLevel]);
         }
 
