@@ -116,8 +116,10 @@ namespace DDZ.UI
         protected override void OnEnable()
         {
             base.OnEnable();
-            // Requests curPage; it is not reset here, so reopening a pooled view asks for the last
-            // page reached.
+            // Requests curPage; both paging fields are reset here, so reopening a pooled view
+            // reloads the board from the first page.
+            curPage = 1;
+            totalPage = -1;
             PeakRaceMgr.Instance.SendPeakMatchFanRankList(curPage);
         }
 
