@@ -26,10 +26,16 @@ namespace DDZ.UI
         Button maskBtn;
 
         bool aniEnd = false;
+        bool eventsRegistered = false;
 
         public void RegisterEvent()
         {
             // Paired with UnRegisterEvent, which OnDisable calls.
+            if (eventsRegistered)
+            {
+                return;
+            }
+            eventsRegistered = true;
             EventCenter.Instance.Register((int)GlobalEvent.PersonalInfoViewRefreshEvent, RefreshView);
             EventCenter.Instance.Register((int)GlobalEvent.UserInfoGetted, InitViewShow);
             // The designation requested in initView comes back through this "decoration" message.
@@ -38,6 +44,7 @@ namespace DDZ.UI
 
         public void UnRegisterEvent()
         {
+            eventsRegistered = false;
             EventCenter.Instance.Unregister((int)GlobalEvent.PersonalInfoViewRefreshEvent, RefreshView);
             EventCenter.Instance.Unregister((int)GlobalEvent.UserInfoGetted, InitViewShow);
             QMsgService.Instance.UnregisterMsg("decoration",ShowPersonalInfoPanelDesignation);
@@ -134,6 +141,12 @@ namespace DDZ.UI
         {
             base.OnEnable();
             MonoSingleton<GAManager>.Instance.track("UIPersonalInfoViewOpen");
+            RegisterEvent();
+            if (ziliaoBtn != null)
+            {
+                creOtherDesignationData = null;
+                Singleton<PersonalInfoMgr>.Instance.SendReqDesignation(Singleton<PersonalInfoMgr>.Instance.CheckPersonalId);
+            }
             InitViewShow();
         }
 
