@@ -120,9 +120,9 @@ namespace DDZ.UI
         {
             if (Singleton<PersonalInfoMgr>.Instance.personalInfoInitTag == 0)
             {
-                // At the table the player's data is handled locally; elsewhere the profile of
-                // CheckPersonalId is requested from the server.
-                if (MonoSingleton<TableManager>.Instance.IsInTableGame()) //牌桌上查看玩家信息
+                // At the table (seats other than 1001) the player's data is handled locally;
+                // elsewhere the profile of CheckPersonalId is requested from the server.
+                if (MonoSingleton<TableManager>.Instance.IsInTableGame() && Singleton<PersonalInfoMgr>.Instance.tableCheckPlayerSeatPosition != 1001) //牌桌上查看玩家信息
                 {
                     DealWithTablePersonalInfo();
                     if (Singleton<DecorationMgr>.Instance.decorationList == null)
@@ -383,10 +383,10 @@ namespace DDZ.UI
                 {
                     if (MonoSingleton<TableManager>.Instance.IsInTableGame())
                     {
-                        if (Singleton<PersonalInfoMgr>.Instance.tableCheckPlayerSeatPosition != 1001)
+                        if (Singleton<PersonalInfoMgr>.Instance.tableCheckPlayerSeatPosition != 1001 && personalGloryScr)
                         {
-                            // This branch expects personalGloryScr to already exist; if it has not
-                            // been created it is null here.
+                            // This branch is only taken once personalGloryScr already exists;
+                            // otherwise the panel is loaded below.
                             rongyuPanel.SetActiveEx(true);
                             personalGloryScr.InitView();
                         }
@@ -394,9 +394,12 @@ namespace DDZ.UI
                         {
                             MonoSingleton<ResourceMgr>.Instance.LoadAsync(RONGYU_PATH, typeof(GameObject), (rongyu) =>
                             {
-                                if (rongyu == null || rightRoot == null || rongyuPanel != null) return;
-                                rongyuPanel = Instantiate(rongyu as GameObject, rightRoot);
-                                personalGloryScr = rongyuPanel.AddComponent<PersonalInfoGlory>();
+                                if (rongyu == null || rightRoot == null) return;
+                                if (rongyuPanel == null)
+                                {
+                                    rongyuPanel = Instantiate(rongyu as GameObject, rightRoot);
+                                    personalGloryScr = rongyuPanel.AddComponent<PersonalInfoGlory>();
+                                }
                                 // Tells listeners the panel with this tab id now exists so they
                                 // can deliver its data; the data then arrives through RefreshView.
                                 EventCenter.Instance.SendEvent((int)EventEnum.PersonalInfoPanelLoaded, 1);
@@ -408,9 +411,12 @@ namespace DDZ.UI
                     {
                         MonoSingleton<ResourceMgr>.Instance.LoadAsync(RONGYU_PATH, typeof(GameObject), (rongyu) =>
                         {
-                            if (rongyu == null || rightRoot == null || rongyuPanel != null) return;
-                            rongyuPanel = Instantiate(rongyu as GameObject, rightRoot);
-                            personalGloryScr = rongyuPanel.AddComponent<PersonalInfoGlory>();
+                            if (rongyu == null || rightRoot == null) return;
+                            if (rongyuPanel == null)
+                            {
+                                rongyuPanel = Instantiate(rongyu as GameObject, rightRoot);
+                                personalGloryScr = rongyuPanel.AddComponent<PersonalInfoGlory>();
+                            }
                             EventCenter.Instance.SendEvent((int)EventEnum.PersonalInfoPanelLoaded, 1);
                             rongyuPanel.SetActiveEx(true);
                         });
@@ -445,13 +451,16 @@ namespace DDZ.UI
                 {
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(ZHANJI_PATH, typeof(GameObject), (zhanji) =>
                     {
-                        if (zhanji == null || rightRoot == null || zhanjiPanel != null) return;
-                        zhanjiPanel = Instantiate(zhanji as GameObject, rightRoot);
-                        personalRecordScr = zhanjiPanel.AddComponent<PersonalInfoRecord>();
-                        // InitRoot runs before InitView so the panel's child references exist;
-                        // InitView is run only when records are already cached, otherwise
-                        // RefreshView(2) fills it later.
-                        personalRecordScr.InitRoot();
+                        if (zhanji == null || rightRoot == null) return;
+                        if (zhanjiPanel == null)
+                        {
+                            zhanjiPanel = Instantiate(zhanji as GameObject, rightRoot);
+                            personalRecordScr = zhanjiPanel.AddComponent<PersonalInfoRecord>();
+                            // InitRoot runs before InitView so the panel's child references exist;
+                            // InitView is run only when records are already cached, otherwise
+                            // RefreshView(2) fills it later.
+                            personalRecordScr.InitRoot();
+                        }
                         if (Singleton<PersonalInfoMgr>.Instance.userProfileGameRecord != null)
                         {
                             personalRecordScr.InitView();
@@ -489,10 +498,13 @@ namespace DDZ.UI
                 {
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(CHENGHAO_PATH, typeof(GameObject), (chenghao) =>
                     {
-                        if (chenghao == null || rightRoot == null || designationPanel != null) return;
-                        designationPanel = Instantiate(chenghao as GameObject, rightRoot);
-                        _personalInfoDesignation = designationPanel.AddComponent<PersonalInfoDesignation>();
-                        _personalInfoDesignation.InitRoot();
+                        if (chenghao == null || rightRoot == null) return;
+                        if (designationPanel == null)
+                        {
+                            designationPanel = Instantiate(chenghao as GameObject, rightRoot);
+                            _personalInfoDesignation = designationPanel.AddComponent<PersonalInfoDesignation>();
+                            _personalInfoDesignation.InitRoot();
+                        }
                         EventCenter.Instance.SendEvent((int)EventEnum.PersonalInfoPanelLoaded, 4);
                         designationPanel.SetActiveEx(true);
                     });
