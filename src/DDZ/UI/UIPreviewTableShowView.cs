@@ -101,6 +101,8 @@ namespace DDZ.UI
         protected override void OnDestroy()
         {
             base.OnDestroy();
+            m_delayCloseTween?.Kill();
+            m_delayCloseTween = null;
             UnRegisterButton();
         }
 
@@ -195,12 +197,15 @@ namespace DDZ.UI
            m_tableShowImage_Image.gameObject.SetActive(false);
         }
 
+        private Tween m_delayCloseTween;
+
         public void SetDelayClose(float seconds)
         {
-            // The delayed call is not tied to this window; if it closes earlier, CloseWindow runs
-            // again and ON_PREVIEW_TABLE_CLOSE is sent a second time.
-            DOVirtual.DelayedCall(seconds, () =>
+            // The delayed call is tied to this window and is killed when the window is destroyed.
+            m_delayCloseTween?.Kill();
+            m_delayCloseTween = DOVirtual.DelayedCall(seconds, () =>
             {
+                m_delayCloseTween = null;
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIPreviewTableShowView>();
                 EventCenter.Instance.SendEvent(EventID.ON_PREVIEW_TABLE_CLOSE);
             });
