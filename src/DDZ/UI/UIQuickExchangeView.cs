@@ -69,7 +69,7 @@ namespace DDZ.UI
                 addressRecord.uProvinceName,
                 addressRecord.uCityName,
                 addressRecord.uDistrictName,
-                addressRecord.uDistrictName,
+                addressRecord.uTownName,
                 addressRecord.uAddres,
                 1);
         }
