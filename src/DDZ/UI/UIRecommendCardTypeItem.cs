@@ -131,27 +131,34 @@ namespace DDZ.UI
                 return;
             }
             disCardPrefab = cardPrefab;
-            // Existing card children are reused; extras beyond the pattern are hidden. Children
-            // are never added here, so a pattern longer than the current children shows only the
-            // first ones.
+            // Existing card children are reused; extras beyond the pattern are hidden. Missing
+            // children are instantiated so that a longer pattern shows all of its cards.
             if (m_cards.childCount > 0)
             {
                 for (int i = 0; i < m_cards.childCount; i++)
                 {
                     Transform childTra = m_cards.GetChild(i);
-                    // Hidden children are never reactivated here, so a shorter pattern followed by
-                    // a longer one leaves cards hidden.
+                    // Children within the pattern are reactivated in case an earlier shorter
+                    // pattern hid them.
                     if (i > cardInfo.pattern.Count - 1)
                     {
                         GameObjectEx.SetActiveEx(childTra.gameObject, false);
                     }
                     else
                     {
+                        GameObjectEx.SetActiveEx(childTra.gameObject, true);
                         XLDisCardComponent cardCom = m_cards.GetChild(i).GetComponent<XLDisCardComponent>();
                         cardCom.SetCardInfoByServerNum(cardInfo.pattern[i], true);
                         cardCom.HideHeIcon();
                         cardCom.HideBaoPaiIcon();
                     }
+                }
+                for (int i = m_cards.childCount; i < cardInfo.pattern.Count; i++)
+                {
+                    XLDisCardComponent cardCom = GameObject.Instantiate(disCardPrefab, m_cards).TryAddComponent<XLDisCardComponent>();
+                    cardCom.SetCardInfoByServerNum(cardInfo.pattern[i], true);
+                    cardCom.HideHeIcon();
+                    cardCom.HideBaoPaiIcon();
                 }
             }
             else
