@@ -154,7 +154,7 @@ namespace DDZ.UI
 
         protected override void OnDisable()
         {
-            base.OnEnable();
+            base.OnDisable();
             EventCenter.Instance.Unregister(72000, Refresh);
         }
 
