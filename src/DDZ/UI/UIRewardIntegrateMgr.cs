@@ -488,6 +488,7 @@ public class UIRewardIntegrateMgr : Singleton<UIRewardIntegrateMgr> {
         initSelectedTab = setTab;
         // Unlock state is read on every open so the close behaviour matches the current progress.
         UpdateMatchFuncCloseInfo();//设置玩法功能是否关闭
+        UpdateSignInForFresh();
         MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIRewardIntegrateView>();
     }
 
