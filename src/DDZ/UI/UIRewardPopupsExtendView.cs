@@ -385,10 +385,10 @@ namespace DDZ.UI
                     }
                     else//服务器上的图片
                     {
-                        // In this last branch the Image is shown and the RawImage hidden, yet the
+                        // In this last branch the RawImage is shown and the Image hidden, and the
                         // picture is loaded into the RawImage.
-                        itemImg.gameObject.SetActive(true);
-                        rawImg.gameObject.SetActive(false);
+                        itemImg.gameObject.SetActive(false);
+                        rawImg.gameObject.SetActive(true);
                         GameCommon.LoadRawImage(rawImg, itemData.pic, ImageSizeType.NativeSizeScale);
                     }
                 }
