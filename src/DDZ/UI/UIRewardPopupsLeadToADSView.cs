@@ -258,7 +258,8 @@ public class UIRewardPopupsLeadToADSView : UIAniBaseView
         else
         {
             //广告失败直接关闭
-             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRewardPopupsLeadToADSView>();
+            if (AD_TYPE_VIDEO_OBTAIN == paramArr[1])
+                CloseSelf();
         }
         
     }
