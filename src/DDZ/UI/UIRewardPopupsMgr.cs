@@ -201,9 +201,10 @@ namespace DDZ.UI
         private void PlayShowEff()
         {
             var ui = MonoSingleton<DDZUIMgr>.Instance;
-            // UIRewardPopupsLuckyHuntView and UILingZuanGouReward are not in this check, so while
-            // either is open the next queued popup can open on top of it.
-            if (ui.GetWindowActive<UIRewardPopupsView>() || ui.GetWindowActive<UIRewardPopupsADSView>() || ui.GetWindowActive<UIRewardPopupsView2>() || ui.GetWindowActive<UIRewardPopupsExtendView>() || ui.GetWindowActive<UIRewardPopupsYearMonsterView>() || ui.GetWindowActive<UIRewardPopupsSiXiangView>())
+            // UIRewardPopupsLuckyHuntView is in this check too. UILingZuanGouReward is not: it
+            // closes itself without running this again, so while it is open the next queued popup
+            // can open on top of it.
+            if (ui.GetWindowActive<UIRewardPopupsView>() || ui.GetWindowActive<UIRewardPopupsADSView>() || ui.GetWindowActive<UIRewardPopupsView2>() || ui.GetWindowActive<UIRewardPopupsExtendView>() || ui.GetWindowActive<UIRewardPopupsYearMonsterView>() || ui.GetWindowActive<UIRewardPopupsSiXiangView>() || ui.GetWindowActive<UIRewardPopupsLuckyHuntView>())
             {
                 return;
             }
@@ -248,10 +249,11 @@ namespace DDZ.UI
                         OpenWindowLuckyHunt(data);
                         break;
                     case RewardPopupsType.TITLE:
+                        OpenWindowTitlePlay(data);
+                        break;
                     case RewardPopupsType.MATCH:
                     case RewardPopupsType.SEGMENT:
-                    // These kinds are dequeued and discarded here, so a popup enqueued by
-                    // OpenWindowTitle is never shown through the queue.
+                    // These kinds are dequeued and discarded here.
                     case RewardPopupsType.LEADTOADS:
                         break;
                 }
@@ -775,7 +777,7 @@ namespace DDZ.UI
             okBtnCallback = playdata.okBtnCallback;
             bgBtnCallback = playdata.okBtnCallback;
             SilentBtnLabel();
-            // Only reachable by calling it directly, since PlayShowEff drops TITLE entries.
+            // Reached from PlayShowEff for queued TITLE entries.
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIRewardPopupsView2>();
         }
 
@@ -793,13 +795,12 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRewardPopupsYearMonsterView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRewardPopupsLuckyHuntView>();
             EventCenter.Instance.SendEvent((int)MarketActiveEvenType.CardHide);
+            // Clearing happens before the next popup may open, so only the closed popup's list is
+            // cleared. Callers' lists are not copied.
+            tomorrowGiftList?.Clear();
             // Shows the next queued popup only after the windows are closed, since PlayShowEff
             // refuses while any of them is active.
             PlayShowEff();
-            // Clearing happens after the next popup may have opened, which sets tomorrowGiftList
-            // to the new entry's list; that new list then gets cleared. Callers' lists are not
-            // copied.
-            tomorrowGiftList?.Clear();
         }
 
         /// <summary>
