@@ -608,6 +608,7 @@ namespace DDZ.UI
             else
             {
                 img_label.gameObject.SetActive(false);
+                button.transform.Find("txt_desc").gameObject.SetActive(true);
                 btn_bg.enabled = true;
             }
         }
