@@ -318,10 +318,10 @@ namespace DDZ.UI
                 return;
             }
 
-            // On this last path the raw image object is deactivated while the Image is shown, so
-            // the loaded raw picture is not visible.
-            itemImg.gameObject.SetActiveEx(true);
-            itemRawImg.gameObject.SetActiveEx(false);
+            // On this last path the Image is hidden and the raw image object is shown, so the
+            // loaded raw picture is visible.
+            itemImg.gameObject.SetActiveEx(false);
+            itemRawImg.gameObject.SetActiveEx(true);
             GameCommon.LoadRawImage(itemRawImg, itemData.pic, ImageSizeType.NativeSizeScale);
         }
 
