@@ -437,6 +437,7 @@ namespace DDZ.UI
             else
             {
                 imgTxtAn.gameObject.SetActive(false);
+                button.transform.Find("txt_desc").gameObject.SetActive(true);
                 this.btn_bg.enabled = true;
             }
         }
