@@ -331,14 +331,15 @@ namespace DDZ.UI
         {
             // The level-up panel's slots are walked in the same order as in initLevelUpView. The
             // discarded calls skip the close button, item content, quality image, item name and
-            // quality background, so that the MText lands on the third slot.
+            // quality background, so that the MText lands on the sixth slot.
             var com = m_levelUp_GameObject.GetComponent<UIRuntimeComponents>();
             com.Reset();
             com.CurrentObject();
             com.CurrentObject();
+            com.CurrentObject();
+            com.CurrentObject();
+            com.CurrentObject();
             MText level_MText = com.CurrentObject() as MText;
-            com.CurrentObject();
-            com.CurrentObject();
             level_MText.text = newLevel.ToString();
             m_levelUp_GameObject.SetActiveEx(true);
         }
