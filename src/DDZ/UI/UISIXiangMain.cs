@@ -213,7 +213,7 @@ namespace DDZ.UI
         {
             // After a reconnect during a continuous run, the next spin is requested again so the
             // chain does not hang. A single spin just unlocks the buttons.
-            if (this.isPlayingTurnAni && this.DrawData.method.Equals(SiXiangZhuanPanMgr.sendTypeContinuous))
+            if (this.isPlayingTurnAni && this.DrawData != null && this.DrawData.method.Equals(SiXiangZhuanPanMgr.sendTypeContinuous))
             {
                 Singleton<SiXiangZhuanPanMgr>.Instance.SendSiXiangZhuanPanActiveMsg(SiXiangZhuanPanMgr.sendTypeContinuous);
             }
@@ -378,6 +378,7 @@ namespace DDZ.UI
                     }
                 case (int)MButtonEventID.ui_btn_continue:
                     {
+                        this.isPlayingTurnAni = true;
                         string[] arrKV =
                         {
                             "card1",
