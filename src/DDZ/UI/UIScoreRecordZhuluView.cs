@@ -208,7 +208,7 @@ namespace DDZ.UI
             else
             {
                 // 对方胜
-                if (detail.defence != null && detail.defence.Count > 0)
+                if (detail.defence != null && detail.defence.Count > 1)
                 {
                     string wujiang = GetWuJiangString(detail.defence);
                     wujiangDesc.text = string.Format("摸到{0},总减伤{1}%",wujiang,detail.defence[detail.defence.Count -1]);
