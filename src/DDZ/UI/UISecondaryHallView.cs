@@ -598,7 +598,7 @@ namespace DDZ.UI
                 GameObjectEx.SetActiveEx(m_SecondaryHallItemFold_GameObject, hasSmallRoomFold);
 
                 // 取当前已经正常显示的子节点数量，是否可以复用，可以的话就继续复用
-                int activeCount = m_SecondaryHallItemFold_GameObject.activeSelf ? m_centerContent_RectTransform.childCount + 1 : m_centerContent_RectTransform.childCount - 1;
+                int activeCount = m_SecondaryHallItemFold_GameObject.activeSelf ? m_centerContent_RectTransform.childCount + foldCount - 1 : m_centerContent_RectTransform.childCount - 1;
                 RoomLayoutTableInfo tableInfo = null;
                 // Covers both new rooms and leftover items, so surplus items from a longer
                 // previous list get hidden in the else branch.
@@ -690,8 +690,7 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        // Uses the same child mapping as above, and is bounds-checked because
-                        // activeCount can exceed childCount by one.
+                        // Uses the same child mapping as above, and is bounds-checked.
                         int index = hasSmallRoomFold ? i - foldCount + 1 : i + 1;
                         // 隐藏
                         if (index < m_centerContent_RectTransform.childCount)
