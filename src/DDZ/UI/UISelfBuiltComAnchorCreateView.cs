@@ -169,13 +169,14 @@ namespace DDZ.UI
         void RefrashReward()
         {
             icon.ImgUrl = AnchorCompetitionMgr.Instance.AhchorCompetitionInfo.matchBaseInfo.icon;
-            // A fresh cell is cloned from the template under the scroll content on every call.
-            var cell = GameObject.Instantiate(objReward, scrollReward);
+            // A cell is cloned from the template under the scroll content on the first call and reused after.
+            var cell = scrollReward.childCount > 0 ? scrollReward.GetChild(0).gameObject : GameObject.Instantiate(objReward, scrollReward);
             cell.SetActive(true);
             var btn = cell.transform.Find("addButton").GetComponent<Button>();
             var image = cell.transform.Find("rewardImg").GetComponent<URLRawImage>();
             // The add button is wired and shown only while the match state is below 4.
             if (AnchorCompetitionMgr.Instance.AhchorCompetitionInfo.matchBaseInfo.state < 4) {
+                btn.onClick.RemoveAllListeners();
                 GameCommon.RegisterButtonClickEvent(btn, AddMoney);
                 btn.gameObject.SetActive(true);
             }
