@@ -94,9 +94,10 @@ namespace DDZ.UI
             // per refrashTime seconds, even if the swap is blocked.
             if (isCanRefrash)
             {
-                // The new year match is preferred while it has not ended; the anchor match is only
-                // asked once the new year one is over.
-                if(Singleton<NewYearCompetitionMgr>.Instance.newYearCompetitionState != (int)AnchorCompetitionMgr.CompetitionState.typeEnd)
+                // The new year match is preferred while it exists and has not ended; the anchor match
+                // is only asked once the new year one is absent or over.
+                if(Singleton<NewYearCompetitionMgr>.Instance.newYearCompetitionState != (int)AnchorCompetitionMgr.CompetitionState.typeNull &&
+                Singleton<NewYearCompetitionMgr>.Instance.newYearCompetitionState != (int)AnchorCompetitionMgr.CompetitionState.typeEnd)
                 {
                     Singleton<NewYearCompetitionMgr>.Instance.SendReqRefrashNewYearTableInfo();
                 }else if(Singleton<AnchorCompetitionMgr>.Instance.anchorInfoInTable.state != (int)AnchorCompetitionMgr.CompetitionState.typeEnd)
