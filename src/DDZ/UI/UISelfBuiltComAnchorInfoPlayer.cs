@@ -437,8 +437,7 @@ namespace DDZ.UI
         void UpdateState()
         {
             // When the match ends in phase 4 or 5, the window moves to phase 6 locally. Any other
-            // expiry clears the rule rows and requests the match info again, since the new data
-            // will refill them.
+            // expiry rebuilds the rule rows and requests the match info again.
             if (playCompetitionState == 4 || playCompetitionState == 5)
             {
                 playCompetitionState = 6;
@@ -447,6 +446,7 @@ namespace DDZ.UI
             else
             {
                 Clearn();
+                RefrashRule();
                 Singleton<AnchorCompetitionMgr>.Instance.SendReqSendPassWord(Singleton<AnchorCompetitionMgr>.Instance.ahchorCompetitionGetCodeInfo.anchorCupMatchInfo.code, 2);
             }
         }
