@@ -49,6 +49,8 @@ namespace DDZ.UI
 
         private List<UISelfBuiltComSystemCupCell> systemCupList = new List<UISelfBuiltComSystemCupCell>();
 
+        private Coroutine refrashCupCoroutine;
+
         #endregion
 
         /// <summary>
@@ -67,9 +69,19 @@ namespace DDZ.UI
 
         private void RefrashData()
         {
+            if (refrashCupCoroutine != null)
+            {
+                StopCoroutine(refrashCupCoroutine);
+            }
+            foreach (var oldCup in systemCupList)
+            {
+                oldCup.transform.SetParent(null, false);
+                UnityEngine.Object.Destroy(oldCup.gameObject);
+            }
+            systemCupList.Clear();
             // Cells are built one per frame, so for a few frames systemCupList can be shorter than
             // cupMatchInfos.
-            StartCoroutine(RefrashAllCup());
+            refrashCupCoroutine = StartCoroutine(RefrashAllCup());
             RefrashOther();
         }
 
