@@ -1153,12 +1153,12 @@ namespace DDZ.UI
         }
         /// <summary>
         /// Pushes both share settings to UISettingMgr before the close sound plays. The fallback
-        /// read here is 0 when a key is unset, while InitShareSetting falls back to 1.
+        /// read here is 1 when a key is unset, matching InitShareSetting.
         /// </summary>
         void closeView()
         {
-            int tableSG = PlayerPrefs.GetInt("ShareTableSetting", 0);
-            int receiceSG = PlayerPrefs.GetInt("ReceiceShareTableSetting", 0);
+            int tableSG = PlayerPrefs.GetInt("ShareTableSetting", 1);
+            int receiceSG = PlayerPrefs.GetInt("ReceiceShareTableSetting", 1);
             MonoSingleton<UISettingMgr>.Instance.SetShareTableSettingVo(tableSG, receiceSG);
 
             // The tab reset and window close run only in the sound callback, so the window stays
