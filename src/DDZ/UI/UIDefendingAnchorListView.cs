@@ -242,13 +242,16 @@ namespace DDZ.UI
         /// </summary>
         private void OpenDefendingAnchorMain()
         {
-            // When _defendingAnchorInfo is null, this check is skipped and the matchState access
-            // below dereferences it.
             if (Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo != null && Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo.isOk == 0)
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDefendingAnchorListView>();
                 GameCommon.ShowTips(Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo.tip);
                 Singleton<DefendingAnchorMgr>.Instance.SendAnchorList();
+                return;
+            }
+
+            if (Singleton<DefendingAnchorMgr>.Instance._defendingAnchorInfo == null)
+            {
                 return;
             }
             
