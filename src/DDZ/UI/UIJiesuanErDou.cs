@@ -529,9 +529,8 @@ namespace DDZ.UI
             //显示4个玩家的信息  
             Text name, point, chip, multi;
             GameObject dizhu;
-            // Row i shows seat i+1, so the seat lists must come in seat order. Row 0 is styled as
-            // this player's own row (colorPlayer, the fee and scoreboard bubbles), even though
-            // mySeatId is checked separately below.
+            // Row i shows seat i+1, so the seat lists must come in seat order. The row of
+            // mySeatId gets colorPlayer and the scoreboard bubble.
             for (int i = 0; i < listSeat.Count; i++)
             {
                 name = playerInfos[i].Find("txt_name").GetComponent<Text>();
@@ -540,7 +539,7 @@ namespace DDZ.UI
                 multi = playerInfos[i].Find("txt_multiple").GetComponent<Text>();
                 dizhu = playerInfos[i].Find("dizhu_label").gameObject;
                 Text refundText = playerInfos[i].Find("refund/Text").GetComponent<Text>();
-                Color32 interColor = (i == 0 ? colorPlayer : colorOtherPlayer);
+                Color32 interColor = (i + 1 == MonoSingleton<ErDouManager>.Instance.mySeatId ? colorPlayer : colorOtherPlayer);
                 name.color = interColor;
                 point.color = interColor;
                 chip.color = interColor;

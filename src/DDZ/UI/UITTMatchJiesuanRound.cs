@@ -202,9 +202,9 @@ namespace DDZ.UI
                 Text txtName = playerInfos[n].Find("txt_name").GetComponent<Text>();
                 Text txtInfo = playerInfos[n].Find("txt_info").GetComponent<Text>();
                 GameObject imgDizhuLabel = playerInfos[n].Find("dizhu_label").gameObject;
-                // Row 0 is highlighted, with the colour set by win or loss, and the other rows use
-                // a neutral colour.
-                Color32 color = n == 0 ? colorPlayer : colorOtherPlayer;
+                // The local player's row is highlighted, with the colour set by win or loss, and
+                // the other rows use a neutral colour.
+                Color32 color = seatId == MonoSingleton<MatchTableManager>.Instance.mySeatId ? colorPlayer : colorOtherPlayer;
                 txtName.color = color;
                 txtInfo.color = color;
 
