@@ -291,7 +291,7 @@ namespace DDZ.UI
 
                     // This checks whether the slider still exists, since the screen may be gone by
                     // the time the delay runs.
-                    if (m_expSlider_Slider)
+                    else if (m_expSlider_Slider)
                     {
                         var _value = ((maxLevel - 1) * 1.0f + (MonoSingleton<FireBattlePassMgr>.Instance.GetExp() - 
                                                                (maxLevel==0?0:MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[maxLevel-1].exp)) * 1.0f / 

@@ -345,7 +345,7 @@ namespace DDZ.UI
                         m_expSlider_Slider.DOValue(1, 0.5f);
                     }
 
-                    if (m_expSlider_Slider)
+                    else if (m_expSlider_Slider)
                     {
                         float targetValue = ((tempLevel - 1) * 1f + (MonoSingleton<FireBattlePassMgr>.Instance.GetExp() - (tempLevel == 0 ? 0 : MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[tempLevel - 1].exp)) * 1f /
                             MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[tempLevel].deltaExp) / (MonoSingleton<FireBattlePassMgr>.Instance.GetMaxLevel() - 1);

@@ -500,14 +500,13 @@ namespace DDZ.UI
 				// on the slider guards against the view being destroyed during the delay.
 				GameCommon.DelayExecute(0.5f, (para) =>
 				{
-					// At max level the bar is tweened to 1. The formula below still runs in that
-					// case and reads rewards[currentLevel].
+					// At max level the bar is tweened to 1, and the formula below is skipped.
 					if (currentLevel == MonoSingleton<FireBattlePassMgr>.Instance.GetMaxLevel())
 					{
 						m_expSlider_Slider.DOValue(1, 0.5f);
 					}
 
-					if (m_expSlider_Slider)
+					else if (m_expSlider_Slider)
 					{
 						float x2 = ((currentLevel - 1) * 1f + (MonoSingleton<FireBattlePassMgr>.Instance.GetExp() - ((currentLevel == 0) ? 0 : MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[currentLevel - 1].exp)) * 1f / (MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[currentLevel].deltaExp)) / (MonoSingleton<FireBattlePassMgr>.Instance.GetMaxLevel() - 1);
 						m_expSlider_Slider.DOValue(x2, 0.5f);
