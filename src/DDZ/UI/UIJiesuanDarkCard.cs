@@ -233,9 +233,9 @@ namespace DDZ.UI
                 Singleton<SniperAnchorMgr>.Instance.matchResult = null;
                 return;
             }
-            // The rematch button is shown only when the matched streamer is someone other than the
-            // local user. A null matchResult while sniping is still active throws here.
-            if (UserData.Instance.userId != Singleton<SniperAnchorMgr>.Instance.matchResult.streamerId)
+            // The rematch button is shown only when a match result exists and the matched streamer
+            // is someone other than the local user.
+            if (Singleton<SniperAnchorMgr>.Instance.matchResult != null && UserData.Instance.userId != Singleton<SniperAnchorMgr>.Instance.matchResult.streamerId)
             {
                 if (buttonSniperAgainGobj)
                     ShowBtnWithScale(buttonSniperAgainGobj);
