@@ -104,6 +104,7 @@ namespace DDZ.UI
                 // Earlier tweens on the child are killed first, so reopening the window does not
                 // stack a second pulse loop on the same dot.
                 loadingwintips.transform.GetChild(i).DOKill();
+                loadingwintips.transform.GetChild(i).GetComponent<Image>().DOKill();
                 CircleAni(loadingwintips.transform.GetChild(i), i);
             }
             // The spinner is hidden after 60 seconds even if the list never loads; UpdateData

@@ -481,6 +481,7 @@ namespace DDZ.UI
                 // loop on the same dot.
                 loadingwintips.transform.GetChild(i).transform.localScale = new Vector3(1 - (i + 1) * 0.1f, 1 - (i + 1) * 0.1f, 1 - (i + 1) * 0.1f);
                 loadingwintips.transform.GetChild(i).DOKill();
+                loadingwintips.transform.GetChild(i).GetComponent<Image>().DOKill();
                 CircleAni(loadingwintips.transform.GetChild(i), i);
             }
             loadingwintips.SetActive(true);
