@@ -188,7 +188,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The lobby's settings button opens the settings; the music slider is moved, and after a new start of the card
-        /// games the settings show it where it was left and the music plays at that volume.
+        /// games the settings show it where it was left and the music plays at that volume. Closed, the settings send the
+        /// table sharing they show, on where the player never chose.
         /// </summary>
         [Fact]
         public void AMusicVolumeSetIsKeptOverANewStart()
@@ -206,6 +207,13 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<UISettingView>(), 5, paced: true));
             Assert.Equal(volume, Window<UISettingView>().Find("ContentRoot/RightView/view1/soundSlider").GetComponent<Slider>().value);
             Assert.Contains(volume, SoundMgr.Instance.GetComponentsInChildren<AudioSource>(true).Select(a => a.volume));
+
+            Window<UISettingView>().Find("ContentRoot/bgWindow/UIWindowBigBg/bg/btn_close").GetComponent<Button>().onClick.Invoke();
+            string set = null;
+            var requests = Host.CardGameStandIns.Server.Requests;
+            Assert.True(Engine.RunUntil(() => { lock (requests) set = requests.LastOrDefault(r => r.Contains("\"tableShare\"") && r.Contains("\"set\"")); return set != null; }, 5, paced: true));
+            Assert.Contains("\"share\":1", set);
+            Assert.Contains("\"accept\":1", set);
         }
 
         /// <summary>
