@@ -103,8 +103,8 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// Listeners are added on every enable and never removed, so each reopen of a pooled window
-        /// adds one more handler per button.
+        /// Listeners are registered on every enable after the previous ones are cleared, so each
+        /// reopen of a pooled window keeps one handler per button.
         /// </summary>
         protected override void OnEnable()
         {
@@ -115,6 +115,7 @@ namespace DDZ.UI
             // Init, so the Init after it fills the same tab a second time.
             ChangeSelect("rank");
             Init();
+            ReloadScrollerData();
         }
 
         /// <summary>
@@ -364,6 +365,10 @@ namespace DDZ.UI
 
         private void RegisterBtnClickEvent()
         {
+            btn_close.onClick.RemoveAllListeners();
+            rankBtn.onClick.RemoveAllListeners();
+            weekBtn.onClick.RemoveAllListeners();
+            recordBtn.onClick.RemoveAllListeners();
             // The window closes only after the close sound finishes, inside the sound's callback.
             btn_close.onClick.AddListener(delegate()
             {
