@@ -221,10 +221,13 @@ namespace DDZ.UI
                     {
                         express = "+";
                     }
-                    // item is used here even though the null branch above only hid the box.
-                    num.text = "x" + GameCommon.ConvertLongNum2DisplayStr(item.count);
-                    name.text = item.name;
-                    content = content + item.desc + express;
+                    // item is read only when present; a null entry leaves its slot hidden.
+                    if (item != null)
+                    {
+                        num.text = "x" + GameCommon.ConvertLongNum2DisplayStr(item.count);
+                        name.text = item.name;
+                        content = content + item.desc + express;
+                    }
                     // Assigned on every pass; the text ends as the full joined string.
                     rewardContent.text = content;
                 }
