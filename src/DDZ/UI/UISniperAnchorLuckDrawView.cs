@@ -127,8 +127,7 @@ namespace DDZ.UI
                 item = transform.Find("ContentRoot/Layout/award" + (i + 1)).gameObject;
                 
                 HotAwardItem award = bundleInfo[i];
-                // A null entry hides its slot, but award is still read below, so this branch does
-                // not stop the accesses to its fields.
+                // A null entry hides its slot and skips the rest of this iteration.
                 if (award!=null)
                 {
                     item.SetActive(true);
@@ -136,6 +135,7 @@ namespace DDZ.UI
                 else
                 {
                     item.SetActive(false);
+                    continue;
                 }
                 
                 
@@ -147,16 +147,17 @@ namespace DDZ.UI
                 {
                     if(!string.IsNullOrEmpty(url))
                     {
-                        // The sprite is applied in an asynchronous callback that captures reward
-                        // and urlReward, and these variables are declared outside the loop. If
-                        // several loads are pending, the callbacks may all write to the slot
-                        // assigned last.
+                        // The sprite is applied in an asynchronous callback that captures
+                        // per-iteration copies of reward and urlReward, so each load writes to
+                        // its own slot.
+                        Image slotReward = reward;
+                        URLRawImage slotUrlReward = urlReward;
                         ResourceMgr.Instance.LoadAsync(url, typeof(Sprite), (obj) =>
                         {
                             Sprite texture = obj as Sprite;
-                            reward.sprite = texture;
-                            reward.gameObject.SetActiveEx(true);
-                            urlReward.gameObject.SetActiveEx(false);
+                            slotReward.sprite = texture;
+                            slotReward.gameObject.SetActiveEx(true);
+                            slotUrlReward.gameObject.SetActiveEx(false);
                         }, true);
                     }
                 }
@@ -175,8 +176,12 @@ namespace DDZ.UI
             GameObject historyItemPrefab = contentRoot.Find("prefabs/SniperAnchorHistoryItem").gameObject;
             Transform list_itemPanel = contentRoot.Find("histroyList/itemPanel");
             
-            // New rows are added without clearing the panel first, so if Init runs again the old
-            // history rows stay in place.
+            // Old rows are removed before new ones are added, so running Init again does not
+            // duplicate the history.
+            for (int i = 0; i < list_itemPanel.childCount; i++)
+            {
+                Destroy(list_itemPanel.GetChild(i).gameObject);
+            }
             for ( int index = 0; index < info.lotteryHistory.Count; index++)
             {
                 Transform tran = GameObject.Instantiate(historyItemPrefab, list_itemPanel).transform;
