@@ -83,9 +83,8 @@ namespace DDZ.UI
             while (true)
             {
                 yield return new WaitForSeconds(0.6f);
-                // Caps spawning at about eleven started items; max is only cleared when the object
-                // is rebuilt, so later items come only from the chained Create in the fade-out
-                // callback.
+                // Caps spawning at about eleven live items; max drops as each item fades out, so
+                // the loop spawns again once the count falls back under the cap.
                 if (max <= 10)
                 {
                     Create();
@@ -146,6 +145,7 @@ namespace DDZ.UI
                         item.GetComponent<CanvasGroup>().DOFade(0f, 1f).OnComplete(delegate ()
                         {
                             GameObject.Destroy(item.gameObject);
+                            max--;
                             // Each item that fades out tries to spawn its successor, keeping the
                             // flow going even after the max cap is reached; with an empty queue
                             // the chain ends.
