@@ -106,8 +106,8 @@ namespace DDZ.UI
                 for (int i = 0; i < SpecialJiesuanMgr.Instance.cards.Count; i++)
                 {
                     // Existing children are reused and new ones are created only past the current
-                    // child count. Extra children left from a longer earlier hand are not hidden
-                    // here.
+                    // child count. Extra children left from a longer earlier hand are hidden
+                    // after the loops.
                     if (i > trans_pokerani.childCount - 1)
                     {
                         GameObject go = GameObject.Instantiate(go_cardpre, trans_pokerani);
@@ -157,10 +157,19 @@ namespace DDZ.UI
                 }
             }
 
+            for (int i = SpecialJiesuanMgr.Instance.cards.Count; i < trans_pokerani.childCount; i++)
+            {
+                trans_pokerani.GetChild(i).gameObject.SetActive(false);
+            }
+
             trans_pokerani.gameObject.SetActive(true);
 
-            // AddListener runs on every enable and nothing here removes these listeners, so each
-            // reopening adds one more handler to every button.
+            // AddListener runs on every enable, so the previous listeners are removed first and
+            // each button keeps a single handler.
+            btn_xiangqing.onClick.RemoveAllListeners();
+            btn_back.onClick.RemoveAllListeners();
+            btn_background.onClick.RemoveAllListeners();
+            btn_shuangbei.onClick.RemoveAllListeners();
             btn_xiangqing.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("btn_click_positive");
