@@ -68,8 +68,8 @@ namespace DDZ.UI
             Init();
             _subStoreName = subStoreName;
             _productData = productData;
-            // When clientParams is null the previous value of _isDiamond2Coin is kept, so a reused
-            // cell can carry the flag over from the product it showed before.
+            // When clientParams is null _isDiamond2Coin stays false for this product.
+            _isDiamond2Coin = false;
             if (productData.clientParams != null){
                 _isDiamond2Coin = productData.clientParams.diamondChange == 1;
             }
