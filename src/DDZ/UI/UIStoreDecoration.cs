@@ -222,9 +222,9 @@ namespace DDZ.UI
         {
 
             decorationTypeList = Singleton<DecorationMgr>.Instance.decorationTypeList;
-            // Without tab data this returns before creating the preview and scrollers. Later calls
-            // that use m_decorationPreview or mHaveRoleEnhancedScroller depend on data having been
-            // present here.
+            // Without tab data this returns before creating the preview and scrollers. UpdateTabInfo
+            // calls this again once the data arrives, before m_decorationPreview or
+            // mHaveRoleEnhancedScroller are used.
             if (decorationTypeList == null || decorationTypeList.Count == 0) { return; }
 
             m_decorationPreview = m_UIBagOrDecorationPreview_store_GameObject.TryAddComponent<UIBagOrDecorationPreview_store>();
@@ -300,6 +300,10 @@ namespace DDZ.UI
         private void UpdateTabInfo()
         {
             decorationTypeList = Singleton<DecorationMgr>.Instance.decorationTypeList;
+            if (m_decorationPreview == null)
+            {
+                InitView();
+            }
             bool changeWillShowTabId = true;
             for (int i = 0; i < decorationTypeList.Count; i++)
             {
