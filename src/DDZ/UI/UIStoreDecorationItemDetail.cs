@@ -571,7 +571,14 @@ namespace DDZ.UI
                                         bbEffectDict.Add(id, itemEffect);
                                     }
                                 }
-                                _coroutine = StartCoroutine(LoopPlayEffect(itemEffect));
+                                if (loopPlayEffect && itemData != null && itemData.kindId == id)
+                                {
+                                    _coroutine = StartCoroutine(LoopPlayEffect(itemEffect));
+                                }
+                                else
+                                {
+                                    itemEffect.SetActiveEx(false);
+                                }
                             }
                         }
                     }, false);
