@@ -126,7 +126,10 @@ namespace DDZ.UI {
                 string prefabPath = null;
                 if (configItem.TryGetString(out prefabPath, "prefabPath")) {
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(prefabPath, typeof(GameObject), (goObj) => {
-                        if (goObj == null) return;
+                        if (goObj == null) {
+                            GameCommon.DelayCallBack(2.2f, CloseSelf);
+                            return;
+                        }
                         m_Image_RectTransform.gameObject.SetActiveEx(curViewData.isShowBg == 1);
                         var go = GameObject.Instantiate(goObj as GameObject, m_ContentRoot_RectTransform);
                         // Called after instantiating so the new animation prefab takes part in the
