@@ -16,8 +16,8 @@ namespace DDZ.UI
     {
         private bool _isInit = false;
         /// <summary>
-        /// Kept from the last SetShow that had clientParams; when clientParams is null the previous
-        /// value stays, so a reused tile can keep an earlier product's exchange mode.
+        /// Set by each SetShow from clientParams; when clientParams is null it is false, so a reused
+        /// tile does not keep an earlier product's exchange mode.
         /// </summary>
         private bool _isDiamond2Coin = false;
 
@@ -110,6 +110,7 @@ namespace DDZ.UI
             _subStoreName = subStoreName;
             _productData = productData;
             bool is_direct_buy = productData.buy_type.Equals("direct");
+            _isDiamond2Coin = false;
 
             if(productData.clientParams != null){
                 _isDiamond2Coin = productData.clientParams.diamondChange == 1;
