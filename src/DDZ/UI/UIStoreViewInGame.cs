@@ -304,8 +304,8 @@ namespace DDZ.UI
         void UpdateTabContent()
         {
             QDebug.Log("更新页面内容");
-            // Cells are reused by index. If a tab now has more items than when it was built,
-            // GetChild throws; if it has fewer, the extra cells keep their old data.
+            // Cells are reused by index. If a coin or diamond tab now has more items than when it
+            // was built, new cells are added; if it has fewer, the extra cells keep their old data.
             string tabName = "coin";
             if (dicHasCreate.ContainsKey(tabName) && dicHasCreate[tabName])
             {
@@ -315,7 +315,8 @@ namespace DDZ.UI
                     var parent = dicCellParent[tabName];
                     for (int i = 0; i < tab.items.Count; i++)
                     {
-                        var item = parent.GetChild(i).GetComponent<UIStoreCell>();
+                        var item = i < parent.childCount ? parent.GetChild(i).GetComponent<UIStoreCell>() : GameObject.Instantiate(_prefab, parent);
+                        item.gameObject.SetActiveEx(true);
                         item.SetShow(tab.items[i], tabName,0.8f);
                     }
                 }
@@ -330,7 +331,8 @@ namespace DDZ.UI
                     var parent = dicCellParent[tabName];
                     for (int i = 0; i < tab.items.Count; i++)
                     {
-                        var item = parent.GetChild(i).GetComponent<UIStoreCell>();
+                        var item = i < parent.childCount ? parent.GetChild(i).GetComponent<UIStoreCell>() : GameObject.Instantiate(_prefab, parent);
+                        item.gameObject.SetActiveEx(true);
                         item.SetShow(tab.items[i], tabName, 0.8f);
                     }
                 }
