@@ -470,17 +470,23 @@ namespace DDZ.UI
         }
         
         /// <summary>
-        /// Both prefabs load in parallel; only the second callback builds the rows, which assumes
-        /// the first has finished by then. Otherwise Instantiate gets a null subscribeItem1.
+        /// Both prefabs load in parallel; whichever callback finishes last builds the rows.
         /// </summary>
         private void LoadItem()
         {
             var load = ResourceMgr.Instance.CoLoadAsync(itemPrefab1, typeof(GameObject), (z) => {
                 subscribeItem1 = z as GameObject;
+                if (subscribeItem2 != null)
+                {
+                    AddRewardItems();
+                }
             }, true);
             var load2 = ResourceMgr.Instance.CoLoadAsync(itemPrefab2, typeof(GameObject), (z) => {
                 subscribeItem2 = z as GameObject;
-                AddRewardItems();
+                if (subscribeItem1 != null)
+                {
+                    AddRewardItems();
+                }
             }, true);
             StartCoroutine(load);
             StartCoroutine(load2);
