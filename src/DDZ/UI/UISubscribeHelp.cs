@@ -46,7 +46,7 @@ namespace DDZ.UI
         private void RegisterButton()
         {
             UIRuntimeComponents UIRC = this.gameObject.GetComponent<UIRuntimeComponents>();
-            ButtonList = UIRC.ButtonList;
+            ButtonList = new List<MButton>(UIRC.ButtonList);
             for (int index = ButtonList.Count - 1; index >= 0; --index)
             {
                 MButton MBtn = ButtonList[index];
