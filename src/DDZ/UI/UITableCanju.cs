@@ -34,6 +34,10 @@ namespace DDZ.UI
         private Button btnCantAfford;
         private Button btnRule;
         private bool isSwitching = false;
+        // 资源加载状态
+        private bool isResLoading = false;
+        private bool isResReady = false;
+        private bool isResLoadInterrupted = false;
 
         // 关卡信息
         private Text textLvInfo;
@@ -191,6 +195,7 @@ namespace DDZ.UI
 
         IEnumerator LoadRes()
         {
+            isResLoading = true;
             yield return ResourceMgr.Instance.CoLoadAsync(CARD_PREFAB, typeof(GameObject), pref =>
             {
                 cardPrefab = pref as GameObject;
@@ -205,6 +210,7 @@ namespace DDZ.UI
 
             yield return null;
 
+            isResLoading = false;
             ReadyComplete();
         }
 
@@ -214,6 +220,7 @@ namespace DDZ.UI
         /// </summary>
         private void ReadyComplete()
         {
+            isResReady = true;
             RegsiterButtonsEvent();
             RegisterMsgHandler();
 
@@ -412,7 +419,7 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// Registered in ReadyComplete, after resources load, but removed in OnDisable.
+        /// Registered in ReadyComplete, after resources load, and again in OnEnable; removed in OnDisable.
         /// </summary>
         private void RegisterMsgHandler()
         {
@@ -1118,6 +1125,15 @@ namespace DDZ.UI
         {
             base.OnEnable();
             RegisterEventHandler();
+            if (isResReady)
+            {
+                RegisterMsgHandler();
+            }
+            else if (isResLoadInterrupted)
+            {
+                isResLoadInterrupted = false;
+                StartCoroutine(LoadRes());
+            }
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>(true);
         }
 
@@ -1127,6 +1143,7 @@ namespace DDZ.UI
             // Stopping all coroutines here means no delayed send or robot reply runs after the
             // view is hidden.
             this.StopAllCoroutines();
+            isResLoadInterrupted = isResLoading;
 
             UnRegisterEventHandler();
             UnRegisterMsgHandler();
