@@ -108,6 +108,7 @@ namespace DDZ.UI
 
         private EndGameAI.AIResult airesult;
         private MinMaxNode minmaxnode;
+        private int calcSerial;
 
         /// <summary>
         /// Builds the table once per open. Buttons get their listeners only in ReadyComplete, after
@@ -360,10 +361,11 @@ namespace DDZ.UI
             // fresh search from the current hands.
             btnAI.onClick.AddListener(delegate()
             {
+                bool wasAIOpen = isAIOpen;
                 isAIOpen = true;
 
                 // 如果是机器人回合，调用机器人的面板
-                if (IsRobotTurn)
+                if (IsRobotTurn && !wasAIOpen)
                 {
                     robotOperatePanel.gameObject.SetActive(!isAIOpen);
                     Calculate();
@@ -1267,6 +1269,8 @@ namespace DDZ.UI
             // Stops every coroutine on this view: pending passes, robot moves, prefab loading and
             // the avatar timer.
             StopAllCoroutines();
+            calcSerial++;
+            airesult = null;
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISettingView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UICanjuJiesuan>();
             // 重置出牌
@@ -1415,10 +1419,11 @@ namespace DDZ.UI
             }
 
             Debug.Log("开始计算出牌...");
+            int serial = calcSerial;
             EndGameAI.CalCulateCanJu(cardnums, robotNums, tableTools.playerLastOutCards, delegate(EndGameAI.AIResult result)
             {
                 // A result that arrives after the player switched to manual is dropped.
-                if (isAIOpen)
+                if (isAIOpen && serial == calcSerial)
                 {
                     //如果关掉了托管，则不产生结果
                     airesult = result;
