@@ -570,7 +570,7 @@ namespace DDZ.UI
                             ErDouManager.Instance.topcards = tableCallNext.stat.topcard;
                             // While calling the branch finishes at once and clears canNext itself.
                             // During play NextHandler clears it after its delays. Any other state
-                            // leaves canNext false.
+                            // sets canNext back at once.
                             if (tableCallNext.stat.state == (int)CallState.CALLING)
                             {
                                 int optime = tableCallNext.opTime;
@@ -590,6 +590,10 @@ namespace DDZ.UI
                             else if (tableCallNext.stat.state == (int)CallState.PLAYING)
                             {
                                 StartCoroutine(NextHandler(tableCallNext));
+                            }
+                            else
+                            {
+                                canNext = true;
                             }
                             break;
 
@@ -914,6 +918,7 @@ namespace DDZ.UI
 
             _cardPrefab = null;
             _cardPrefab_M = null;
+            isinitfinsh = false;
 
             // Card objects are destroyed on disable, so SetCardList creates them again, with their
             // pointer handlers, the next time a hand is dealt.
