@@ -691,7 +691,11 @@ namespace DDZ.UI
                     res.transform.localPosition = pos;
                 }
                 playingEffectCount++;
-                GameObject.Find("Directional Light").SetActive(false);
+                GameObject directionalLight = GameObject.Find("Directional Light");
+                if (directionalLight != null)
+                {
+                    directionalLight.SetActive(false);
+                }
                 //这里时间为0说明一直显示 自己手动关
                 if (time > 0)
                 {
