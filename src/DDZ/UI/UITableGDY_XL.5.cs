@@ -313,9 +313,8 @@ namespace DDZ.UI {
                         _chipBagCom.StopAll();
                     }
 
-                    // state still holds the last robot check made above, which is the opposite
-                    // seat, not this player's own robot flag.
-                    if (state)
+                    // Checks this player's own robot flag, not the last seat checked above.
+                    if (MonoSingleton<GDYManager_XL>.Instance.tableseatDict[MonoSingleton<GDYManager_XL>.Instance.mySeatId].robot == 1)
                     {
                         //如果是系统托管，显示出牌数据
                         myoperaCom.ShowOp(null);
