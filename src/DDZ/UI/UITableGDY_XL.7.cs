@@ -299,7 +299,7 @@ namespace DDZ.UI
                     // The last group of cards is shown at full width, so the frame is measured
                     // between the two card positions. Other groups are sized by step width times
                     // card count.
-                    if (ti != cardsTran.childCount - 1)
+                    if (ti + 1 < cardsTran.childCount && cardsTran.GetChild(ti + 1).gameObject.activeSelf)
                     {
                         boradWide = space * mycardZhaDict[cardKey].Count;
                     }
