@@ -69,8 +69,15 @@ namespace Host
             Engine.Prefabs["UIJiesuanTALVARIO"] = Engine.Prefabs["UIJiesuanGDY"];
             Engine.Prefabs["UIJiesuanGoFastChip"] = Engine.Prefabs["UIJiesuanGDY"];
             Engine.Prefabs["targettask"] = root => root.AddComponent<RectTransform>();
-            // The mode guide's next button is a push button of no group: it is pressed once a page.
-            Engine.Prefabs["UITableGameGuidelView"] = root => root.transform.Find("NextButton").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
+            // The mode guide's next button is a push button of no group: it is pressed once a page. The image template
+            // lies hidden in the content, and the image clones follow it there.
+            Engine.Prefabs["UITableGameGuidelView"] = root =>
+            {
+                root.transform.Find("NextButton").gameObject.AddComponent<DDZ.UI.MButton>().mButtonGroup = null;
+                Transform template = root.transform.Find("m_ImageClone_Image");
+                template.SetParent(root.transform.Find("m_Content_RectTransform"), false);
+                template.gameObject.SetActive(false);
+            };
         }
 
         /// <summary>The player's operation bars, hidden until a turn shows one (the table's room queue shows none).</summary>

@@ -473,10 +473,11 @@ namespace DDZ.UI
         }
         protected virtual void SetSelectedShow(int pageIndex)
         {
-            // The last content child decides the end state. Here "next" is hidden by zero scale,
-            // "end" is shown, and the button switches from paging to closing/entering a table via
-            // _toNext.
-            if (pageIndex == (m_Content_RectTransform.childCount - 1))
+            // The last image clone decides the end state (the content also holds the inactive
+            // template child); with no images the first page is the end. Here "next" is hidden by
+            // zero scale, "end" is shown, and the button switches from paging to closing/entering a
+            // table via _toNext.
+            if (pageIndex >= (m_Content_RectTransform.childCount - 2))
             {
                 m_next_RectTransform.localScale = Vector3.zero;
                 m_end_RectTransform.localScale = Vector3.one;
