@@ -3167,8 +3167,7 @@ namespace DDZ.UI
             _sequence.AppendInterval(waitTime);
             _sequence.AppendCallback(() =>
             {
-                effTip.transform.DOScale(0, lastAniTime);
-                effTip.transform.DOMove(trans._hpTxt.transform.position, lastAniTime).onComplete = () =>
+                TweenCallback onDone = () =>
                 {
                     Destroy(effTip);
                     if (selectChip.gameObject.activeSelf)
@@ -3197,6 +3196,13 @@ namespace DDZ.UI
                         }
                     }
                 };
+                if (effTip == null)
+                {
+                    onDone();
+                    return;
+                }
+                effTip.transform.DOScale(0, lastAniTime);
+                effTip.transform.DOMove(trans._hpTxt.transform.position, lastAniTime).onComplete = onDone;
             });
         }
 
