@@ -319,22 +319,28 @@ namespace DDZ.UI{
             });
 
             var cameraTrans = transform.Find("Camera");
-            yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("UI/Prefabs/Common/XueLiu/EffectCamera.prefab", typeof(GameObject), pref =>
+            if (_effectCameraObj == null)
             {
-                _effectCameraObj = Instantiate(pref as GameObject, cameraTrans);
-                _effectCamera = _effectCameraObj.GetComponent<Camera>();
-                playingEffectCount = 0;
-                _effectCamera.transform.position = MonoSingleton<DDZUIMgr>.Instance.uicamera.transform.position;
-            });
-            yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("EffPref/common/XLPostProcess.prefab", typeof(GameObject), pref =>
+                yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("UI/Prefabs/Common/XueLiu/EffectCamera.prefab", typeof(GameObject), pref =>
+                {
+                    _effectCameraObj = Instantiate(pref as GameObject, cameraTrans);
+                    _effectCamera = _effectCameraObj.GetComponent<Camera>();
+                    playingEffectCount = 0;
+                    _effectCamera.transform.position = MonoSingleton<DDZUIMgr>.Instance.uicamera.transform.position;
+                });
+                yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("EffPref/common/XLPostProcess.prefab", typeof(GameObject), pref =>
+                {
+                    Instantiate(pref as GameObject, cameraTrans);
+                });
+            }
+            if (paocheEff == null)
             {
-                Instantiate(pref as GameObject, cameraTrans);
-            });
-            yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("EffPref/DDZ_Biaodekuai_paoche/DDZ_Biaodekuai_paoche.prefab", typeof(GameObject), pref =>
-            {
-                paocheEff = Instantiate(pref as GameObject, transform);
-                paocheEff.SetActiveEx(false);
-            });
+                yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("EffPref/DDZ_Biaodekuai_paoche/DDZ_Biaodekuai_paoche.prefab", typeof(GameObject), pref =>
+                {
+                    paocheEff = Instantiate(pref as GameObject, transform);
+                    paocheEff.SetActiveEx(false);
+                });
+            }
             yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync(HEART_BREAK_PREFAB, typeof(GameObject), pref =>
             {
                 _heartBreak = pref as GameObject;
