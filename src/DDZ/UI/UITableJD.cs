@@ -996,8 +996,8 @@ namespace DDZ.UI
                         res.config == null || res.config.warningCount < 1 ? 2 : res.config.warningCount;
                     MonoSingleton<JingdianManager>.Instance.tableInfo = res;
                     // 是否开启牌桌防作弊功能
-                    MonoSingleton<JingdianManager>.Instance.isAntiCheating = res.config.isAntiCheating == 1;
-                    comboBombAdvancedEffect = res.config.comboBombAdvancedEffect == 1;
+                    MonoSingleton<JingdianManager>.Instance.isAntiCheating = res.config != null && res.config.isAntiCheating == 1;
+                    comboBombAdvancedEffect = res.config != null && res.config.comboBombAdvancedEffect == 1;
                     if (res.defenceInfo != null)
                     {
                         Singleton<DefendingAnchorMgr>.Instance.roomId = res.defenceInfo.roomId;
@@ -1011,7 +1011,7 @@ namespace DDZ.UI
                     Singleton<NewYearCompetitionMgr>.Instance.curRoomId = res.roomId;
                     MonoSingleton<JingdianManager>.Instance.videoRankData = null;
 
-                    MonoSingleton<JingdianManager>.Instance.callModeGrab = res.config.grab == 1;
+                    MonoSingleton<JingdianManager>.Instance.callModeGrab = res.config != null && res.config.grab == 1;
                     for (int i = 0; i < res.jiabeiInfo.Count; i++)
                     {
                         if (res.jiabeiInfo[i].userId == GetRealMyUserId())
