@@ -685,7 +685,7 @@ namespace DDZ.UI
                 MonoSingleton<UISettingMgr>.Instance.RefreshTableBg(tableInfo.defenceInfo != null);
                 Singleton<AnchorCompetitionMgr>.Instance.curRoomId = tableInfo.roomId;
                 Singleton<NewYearCompetitionMgr>.Instance.curRoomId = tableInfo.roomId;
-                manager.callModeGrab = tableInfo.config.grab == 1;
+                manager.callModeGrab = tableInfo.config != null && tableInfo.config.grab == 1;
                 for (int i = 0; i < tableInfo.jiabeiInfo.Count; i++)
                 {
                     if (tableInfo.jiabeiInfo[i].userId == UserData.Instance.userId)
