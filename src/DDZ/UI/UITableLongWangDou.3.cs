@@ -38,8 +38,8 @@ namespace DDZ.UI
                     MonoSingleton<LWDManager>.Instance.showSpecialBgMusicThreshold =  result.config == null || result.config.warningCount < 1? 2 : result.config.warningCount;
 
                     MonoSingleton<LWDManager>.Instance.tableInfo = result;
-                    MonoSingleton<LWDManager>.Instance.isAntiCheating = result.config.isAntiCheating == 1;
-                    this.comboBombAdvancedEffect = result.config.comboBombAdvancedEffect == 1;
+                    MonoSingleton<LWDManager>.Instance.isAntiCheating = result.config?.isAntiCheating == 1;
+                    this.comboBombAdvancedEffect = result.config?.comboBombAdvancedEffect == 1;
                     if (result.defenceInfo != null)
                     {
                         Singleton<DefendingAnchorMgr>.Instance.roomId   = result.defenceInfo.roomId;
@@ -58,7 +58,7 @@ namespace DDZ.UI
                     // Old video rank data is dropped on each new table.
                     MonoSingleton<LWDManager>.Instance.videoRankData = null;
 
-                    MonoSingleton<LWDManager>.Instance.callModeGrab = (result.config.grab == 1);
+                    MonoSingleton<LWDManager>.Instance.callModeGrab = (result.config?.grab == 1);
                     // Only this user's doubling entry is kept. If no entry matches, the previous
                     // value stays.
                     for (int i = 0; i < result.jiabeiInfo.Count; i++)
