@@ -134,6 +134,8 @@ namespace DDZ.UI
             {
                 // 刷新倍数数据
                 MonoSingleton<ErDouManager>.Instance.multi = baseMulti * callMulti * (int) Math.Pow(2, stat.bomb) * stat.bcmulti * MonoSingleton<ErDouManager>.Instance.jiabeiMulti * stat.chuntian;
+
+                ChangeMultiNum(MonoSingleton<ErDouManager>.Instance.multi);
             }
             else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableNormal4>())
             {
