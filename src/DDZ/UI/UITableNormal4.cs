@@ -570,7 +570,7 @@ namespace DDZ.UI
                             MonoSingleton<Normal4Manager>.Instance.topcards = callNext.stat.topcard;
                             // At state 15 the bidding prompt is shown inline and the queue resumes
                             // at once. At state 20, NextHandler runs and sets canNext itself. For
-                            // any other state canNext stays false, as set above.
+                            // any other state the queue resumes at once.
                             if (callNext.stat.state == 15)
                             {
                                 int opTime = callNext.opTime;
@@ -596,6 +596,10 @@ namespace DDZ.UI
                             else if (callNext.stat.state == 20)
                             {
                                 StartCoroutine(NextHandler(callNext));
+                            }
+                            else
+                            {
+                                canNext = true;
                             }
 
                             break;
