@@ -2114,6 +2114,10 @@ public class UITableRun : UITableBaseView
             }
 
             Button btn = ((GameObject)prefab).GetComponent<Button>();
+            if (_sharkChargeBtn != null)
+            {
+                Destroy(_sharkChargeBtn.gameObject);
+            }
             _sharkChargeBtn = Instantiate(btn, sharkParent);
             _sharkChargeBtn.transform.SetAsFirstSibling();
 
