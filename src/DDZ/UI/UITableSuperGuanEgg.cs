@@ -1500,9 +1500,12 @@ namespace DDZ.UI {
                             MonoSingleton<DDZSuperGuanEggManager>.Instance.topcards = callNext.stat.topcard;
 
                             // The turn handler runs only in play state 20. In any other state
-                            // canNext stays false after this message.
+                            // the queue is released at once.
                             if (callNext.stat.state == 20) {
                                 StartCoroutine(NextHandler(callNext));
+                            }
+                            else {
+                                canNext = true;
                             }
 
                             break;
