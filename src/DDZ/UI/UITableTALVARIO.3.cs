@@ -228,11 +228,10 @@ namespace DDZ.UI
                     }
                 }
                 
-                // Once time has passed, everything except the looping bomb arrow is hidden. If
-                // this object was restarted in the meantime by the bomb arrow path, that restart
-                // has already done the decrement.
+                // Once time has passed, everything except the looping bomb arrow is hidden. If a
+                // repeat request already hid it, that request has already done the decrement.
                 yield return new WaitForSeconds(time);
-                if(name != BOMB_ARROW_PREFAB)
+                if(name != BOMB_ARROW_PREFAB && obj.activeSelf)
                 {
                     playingEffectCount--;
                     obj.SetActive(false);
