@@ -1054,7 +1054,7 @@ namespace DDZ.UI
 
                 MonoSingleton<WuWangZhaManager>.Instance.videoRankData = null;
 
-                MonoSingleton<WuWangZhaManager>.Instance.callModeGrab = tableInfo.config.grab == 1;
+                MonoSingleton<WuWangZhaManager>.Instance.callModeGrab = tableInfo.config != null && tableInfo.config.grab == 1;
                 for (int i = 0; i < tableInfo.jiabeiInfo.Count; i++)
                 {
                     if (tableInfo.jiabeiInfo[i].userId == UserData.Instance.userId)
@@ -1941,6 +1941,7 @@ namespace DDZ.UI
                         this.bottomCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
                     }
 
+                    MonoSingleton<WuWangZhaManager>.Instance.dizhuSeatId = MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.dizhu;
                     this.mycards = MonoSingleton<WuWangZhaManager>.Instance.tableseatDict[MonoSingleton<WuWangZhaManager>.Instance.mySeatId].card;
                     this.mycardZhaList = DDZWuWangZhaCardHelper.FindZhadanList(this.mycards);
                     List<CardInfoGo> mycardsn = new List<CardInfoGo>();
