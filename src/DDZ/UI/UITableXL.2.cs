@@ -205,8 +205,8 @@ namespace DDZ.UI
                     card.gameObject.SetActiveEx(false);
                     continue;
                 }
-                // Only the surplus cards are hidden here and the used cards are not re-activated.
-                // They are assumed to be active already in the topDuobao prefab.
+                // The surplus cards are hidden above and the used cards are re-activated here.
+                card.gameObject.SetActiveEx(true);
                 Image CardNum = card.Find("num").GetComponent<Image>();
                 Image ColorS = card.Find("type").GetComponent<Image>();
                 SetDuoBaoCardInfo(MonoSingleton<XLManager>.Instance.duobaoCards[i], CardNum, ColorS);
