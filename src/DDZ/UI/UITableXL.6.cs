@@ -1139,7 +1139,10 @@ namespace DDZ.UI
                                     return;
                                 }
                                 // Only the auto flag is changed on the current skill info.
-                                MonoSingleton<XLManager>.Instance.lingjiInfo.auto = auto.auto;
+                                if (MonoSingleton<XLManager>.Instance.lingjiInfo != null)
+                                {
+                                    MonoSingleton<XLManager>.Instance.lingjiInfo.auto = auto.auto;
+                                }
                                 break;
                             case "trustee":
                                 TableCallTuoGuanPackage tuoPackage = (TableCallTuoGuanPackage)netpackage.registerObj;
