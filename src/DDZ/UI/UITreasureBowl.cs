@@ -141,8 +141,12 @@ namespace DDZ.UI
                 //聚宝盆规则
                 case (int)MButtonEventID.helpBtn:
                     {
-                        // This dereferences treasureBowlInfo, so pressing help before the first
-                        // response throws.
+                        // This reads treasureBowlInfo, so help does nothing until the first
+                        // response has arrived.
+                        if (Singleton<TreasureBowlMgr>.Instance.treasureBowlInfo == null)
+                        {
+                            break;
+                        }
                         if (Singleton<ConfigFormMgr>.Instance.TryGetConfigItem("rule", out var item, Singleton<TreasureBowlMgr>.Instance.treasureBowlInfo.info.ruleId))
                         {
                             var runtimeData = new CommonRuleViewData();
