@@ -149,10 +149,13 @@ namespace DDZ.UI
             timesLeft--;
             multiple = result.multiple;
             cdTime = result.cdTime;
-            // With no reward in the reply, the picked prize is kept and the red point is not
-            // refreshed.
+            // With no reward in the reply, the spin is finished without a popup: the picked prize
+            // is cleared and the red point is refreshed.
             if (result.reward == null)
             {
+                CloseMultipleReward();
+                MonoSingleton<RedPointMgr>.Instance.UpdateTurnplateRedPointData(timesLeft, timesTotal);
+                resultReward = null;
                 return;
             }
 
