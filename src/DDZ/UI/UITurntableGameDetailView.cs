@@ -211,8 +211,8 @@ namespace DDZ.UI
                     // it the normalized position applies to the old size.
                     LayoutRebuilder.ForceRebuildLayoutImmediate(m_content_RectTransform);
                     // Position is level divided by count minus 5, e.g. level 3 with 10 entries
-                    // gives 3 / 5 = 0.6; a count of exactly 5 divides by zero and yields infinity.
-                    m_ScrollView_ScrollRect.horizontalNormalizedPosition = (float)MonoSingleton<RedPointMgr>.Instance.PrivilegeLevel / (float)(vipBonusList.Count - 5);
+                    // gives 3 / 5 = 0.6; the divisor is at least 1 and the result is kept within 0 to 1.
+                    m_ScrollView_ScrollRect.horizontalNormalizedPosition = Mathf.Clamp01((float)MonoSingleton<RedPointMgr>.Instance.PrivilegeLevel / (float)Mathf.Max(1, vipBonusList.Count - 5));
                 }
             }
         }
