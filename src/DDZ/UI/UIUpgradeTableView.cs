@@ -126,9 +126,9 @@ namespace DDZ.UI
             string str = string.Format("现在进入<color=#ff3030>{0}</color>，首局胜了赢取金币加倍，输了包赔！", promt.roomName);
             tips.text = str;
 
-            // AddListener runs on every enable without removing earlier listeners, so each
-            // reopening adds one more handler to this button.
+            // Listeners from earlier enables are removed before this enable's handler is added.
             btnContinue = upgradeWindow.transform.Find("btn_continue").GetComponent<Button>();
+            btnContinue.onClick.RemoveAllListeners();
             btnContinue.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("btn_click_negative");
@@ -180,6 +180,7 @@ namespace DDZ.UI
             });
 
             btnUpgrade = upgradeWindow.transform.Find("btn_upgrade").GetComponent<Button>();
+            btnUpgrade.onClick.RemoveAllListeners();
             // The lambda captures this enable's prompt, so the target room and mixId come from the
             // win that opened the popup.
             btnUpgrade.onClick.AddListener(() =>
