@@ -233,9 +233,9 @@ public class UIUserBackActivityView: UIAniBaseView
             {
                 loginRewardText.color = grey;
 
-                // This assumes the panel has finished loading; it is null while its async load is
-                // still pending.
-                loginPanel.gameObject.SetActiveEx(false);
+                // The panel is null while its async load is still pending.
+                if (loginPanel != null)
+                    loginPanel.gameObject.SetActiveEx(false);
                 img_text1.SetActiveEx(false);
             }
         }
@@ -275,7 +275,8 @@ public class UIUserBackActivityView: UIAniBaseView
                 quanlichongciText.color = grey;
 
                 // taskPanel is null until its async load finishes, the same as loginPanel.
-                taskPanel.gameObject.SetActiveEx(false);
+                if (taskPanel != null)
+                    taskPanel.gameObject.SetActiveEx(false);
                 img_text2.SetActiveEx(false);
             }
         }
@@ -317,7 +318,8 @@ public class UIUserBackActivityView: UIAniBaseView
                 changwankaText.color = grey;
 
                 // changwankaPanel is null until its async load finishes.
-                changwankaPanel.gameObject.SetActiveEx(false);
+                if (changwankaPanel != null)
+                    changwankaPanel.gameObject.SetActiveEx(false);
                 img_text3.SetActiveEx(false);
             }
         }
