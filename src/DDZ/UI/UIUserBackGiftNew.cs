@@ -27,7 +27,7 @@ namespace DDZ.UI {
         } 
         private void RegisterButton() {
             UIRuntimeComponents UIRuntimeComponents = gameObject.GetComponent<UIRuntimeComponents>();
-            ButtonList = UIRuntimeComponents.ButtonList;
+            ButtonList = new List<MButton>(UIRuntimeComponents.ButtonList);
             for (int i = ButtonList.Count - 1; i >= 0; i--)
             {
                 MButton temp = ButtonList[i];
