@@ -18,6 +18,7 @@ namespace DDZ.UI
         Dictionary<int, GameObject> SigninItemDic = new Dictionary<int, GameObject>(8);
 
         private int curFinishCount = 0;
+        private List<GameObject> singinClones = new List<GameObject>(6);
         protected void OnEnable()
         {
             RegisterEventHandler();
@@ -95,10 +96,17 @@ namespace DDZ.UI
 
             curFinishCount = 0;
             // Clones singinOne for days 0 to 5 and uses singinLast for day 6, giving seven slots.
-            // Every refresh instantiates again without clearing singinLayout.
+            // Every refresh destroys the clones from the previous refresh before instantiating again.
+            foreach (GameObject clone in singinClones)
+            {
+                if (clone != null)
+                    GameObject.Destroy(clone);
+            }
+            singinClones.Clear();
             for (int idx = 0; idx < 6; ++idx)
             {
                 GameObject obj = GameObject.Instantiate(singinOne.gameObject, singinLayout);
+                singinClones.Add(obj);
                 InitOneSingInItem(idx, obj);
             }
 
