@@ -13,6 +13,7 @@ namespace DDZ.UI {
 
         private Transform singinOne; private Transform singinLayout; private Transform singinLast;
         private Dictionary<int, GameObject> SigninItemDic = new Dictionary<int, GameObject>(8); 
+        private List<GameObject> singinClones = new List<GameObject>(6);
 
         private int curFinishCount;
 
@@ -93,17 +94,24 @@ namespace DDZ.UI {
         }
 
         /// <summary>
-        /// Six template clones plus the fixed last slot give seven days. Each call instantiates six
-        /// new clones without removing earlier ones.
+        /// Six template clones plus the fixed last slot give seven days. Each call destroys the
+        /// earlier clones and instantiates six new ones.
         /// </summary>
         private void RefreshView()
         {
             result = MonoSingleton<UIUserBackNewActivityMgr>.Instance.homepageResult;
             curFinishCount = 0;
 
+            foreach (GameObject clone in singinClones)
+            {
+                if (clone != null) Destroy(clone);
+            }
+            singinClones.Clear();
+
             for (int idx = 0; idx < 6; idx++)
             {
                 GameObject one = Instantiate(singinOne.gameObject, singinLayout);
+                singinClones.Add(one);
                 InitOneSingInItem(idx, one);
             }
             // The last day uses its own object instead of a clone, index 6.
