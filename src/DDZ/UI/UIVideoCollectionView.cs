@@ -59,6 +59,8 @@ namespace DDZ.UI
 
         private List<VideoDataList> videoDataList;
 
+        private Coroutine initRightCoroutine;
+
         public override void initView()
         {
             base.initView();
@@ -153,7 +155,11 @@ namespace DDZ.UI
                 upCellTem.SetSelect(index==i);
             }
 
-            StartCoroutine(InitRight(index));
+            if (initRightCoroutine != null)
+            {
+                StopCoroutine(initRightCoroutine);
+            }
+            initRightCoroutine = StartCoroutine(InitRight(index));
         }
 
         /// <summary>
@@ -178,9 +184,11 @@ namespace DDZ.UI
                 rightIndex++;
                 yield return null;
             }
-            // Picks the first video once the list is built; with an empty category the select loop
-            // does nothing, but OnClickCell would still index element 0.
-            OnClickRightCell(0);
+            // Picks the first video once the list is built; an empty category selects nothing.
+            if (rightIndex > 0)
+            {
+                OnClickRightCell(0);
+            }
         }
 
 
