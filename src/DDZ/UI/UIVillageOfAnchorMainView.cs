@@ -834,6 +834,7 @@ namespace DDZ.UI
 					if (index < newsScrContent.childCount) //复用
 					{
 						temp = newsScrContent.GetChild(index);
+						temp.gameObject.SetActiveEx(true);
 					}
 					else //新建
 					{
