@@ -369,7 +369,7 @@ namespace DDZ.UI
             {
                 MonoSingleton<XLManager>.Instance.SendStartGame();
             }
-            else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UILobbyView>() || MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIStoreView>() || UIWXJBGiftMgr.Instance.wxjbTipType == 0 || UIWXJBGiftMgr.Instance.wxjbTipType == 2)
+            else if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableLongWangDou>() && (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UILobbyView>() || MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIStoreView>() || UIWXJBGiftMgr.Instance.wxjbTipType == 0 || UIWXJBGiftMgr.Instance.wxjbTipType == 2))
             {
                 QuickStartLogicCtrl.Instance.QuickStartBtnFunction("");
             }
@@ -419,8 +419,8 @@ namespace DDZ.UI
             SoundMgr.Instance.PlayVoice("wxjb_coin");
             // Waits 5.6 s so the cat animation and sound can finish before the follow-up runs.
             yield return new WaitForSeconds(5.6f);
-            // On the first top-up the full panel is shown. Later top-ups show only a toast.
-            // GameStart(false) runs in either case.
+            // On the first top-up the full panel is shown. Later top-ups show only a toast and
+            // then call GameStart(false).
             if (UIWXJBGiftMgr.Instance.wxjbUse.isFirstAddCoin == 1)
             {
                 AniCat.SetActive(false);
@@ -444,9 +444,9 @@ namespace DDZ.UI
                 {
                     GameCommon.ShowTips($"已成功将您的金币补足至{countNum(UIWXJBGiftMgr.Instance.wxjbUse.coinCount)}");
                 }
-            }
 
-            GameStart(false);
+                GameStart(false);
+            }
         }
         IEnumerator contdown(Text txt, int totaltime)
         {
