@@ -783,8 +783,7 @@ namespace DDZ.UI
                     {
                         case -1:
                             QDebug.Log("动画结束");
-                            _isAnimationPlaying = false;
-                            _shouldContinue = true;
+                            StopGacha();
                             break;
                         case 0:
                             m_ui_hecheng_eff1_GameObject.SetActiveEx(false);
