@@ -328,6 +328,10 @@ namespace DDZ.UI
         private void OpenBattlePass()
         {
             m_txtPeach_Text.text = GameCommon.ConvertLongNum2DisplayStr(MonoSingleton<FireBattlePassMgr>.Instance.GetExp());
+            if (tCoroutine != null)
+            {
+                StopCoroutine(tCoroutine);
+            }
             tCoroutine = StartCoroutine(GameCommon.IELeftTimeCountdown(m_txtDate_Text, MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.leftTime, "剩余时间：", ""));
             GameObjectEx.SetActiveEx(m_tab1RedPoint_GameObject, MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.tabRedPointState.battlePass == 1);
             GameObjectEx.SetActiveEx(m_tab2RedPoint_GameObject, MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.tabRedPointState.tasks == 1);
