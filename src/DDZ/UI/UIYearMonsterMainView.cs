@@ -318,6 +318,7 @@ namespace DDZ.UI
                 var go = Instantiate(pref as GameObject, _rightRoot);
                 _attackView = go.TryAddComponent<UIYearMonsterAttackView>();
                 _attackView.Init();
+                _attackView.SetVisibile(_selectTabIndex == 0);
                 // Canvas sorting order is reset after the attack view is added under RightContent;
                 // the server info request is sent only once that view exists.
                 ResetOrder();
