@@ -65,7 +65,7 @@ namespace DDZ.UI
             itemPic.ClearImgUrl();
             itemPic.ImgUrl = rewards[0].pic;
             //-1未开放，0已激活，1已完成待领取，2已完成
-            if (itemData.state == 0)
+            if (itemData.state == -1 || itemData.state == 0)
             {
                 txt_state.gameObject.SetActiveEx(false);
                 btn_no.gameObject.SetActiveEx(true);
@@ -79,8 +79,6 @@ namespace DDZ.UI
             }
             else if (itemData.state == 2)
             {
-                // The state -1 matches no branch, so its controls keep whatever state they had
-                // before, which matters when cells are recycled.
                 txt_state.gameObject.SetActiveEx(true);
                 btn_no.gameObject.SetActiveEx(false);
                 btn_ok.gameObject.SetActiveEx(false);
