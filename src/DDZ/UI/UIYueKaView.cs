@@ -358,11 +358,11 @@ namespace DDZ.UI
 
                 m_UIYueKaView_btnLeft_Animator.Play("UIYueKaView_btnLeft_01_normal");
                 m_UIYueKaView_chaoZhiGObj_effect_Animator.Play("UIYueKaView_chaoZhiGObj_effect_01_normal");
-                // When originTips is set the original-price state is shown first and then animated
-                // to the discounted price: the button switch plays at 1s, the new price appears at
-                // 1.4s, the effect plays at 1.7s, and the normal tips and close button return at
-                // 1.9s.
-                if (!string.IsNullOrEmpty(infos.originTips))
+                // When originTips is set on an inactive card the original-price state is shown first
+                // and then animated to the discounted price: the button switch plays at 1s, the new
+                // price appears at 1.4s, the effect plays at 1.7s, and the normal tips and close
+                // button return at 1.9s.
+                if (!string.IsNullOrEmpty(infos.originTips) && infos.active == 0)
                 {
                     originalPrice.gameObject.SetActiveEx(false);
                     price.transform.localPosition = new Vector3(0, 3, 0);
