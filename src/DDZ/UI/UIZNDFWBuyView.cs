@@ -233,7 +233,7 @@ namespace DDZ.UI
 					ZNDFWDiceProductInfo diceProductInfo = ZhouNianDaFuWengMgr.Instance.zndfwDiceProductInfoResult.product;
 					// The count can never go above the day's remaining quota. At the cap, a tap
 					// does nothing.
-					if (addValue >= diceProductInfo.remain)
+					if (addValue >= diceProductInfo.remain || addValue >= (int)m_buySlider_Slider.maxValue)
 					{
 						return;
 					}
