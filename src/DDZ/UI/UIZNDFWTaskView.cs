@@ -251,9 +251,9 @@ namespace DDZ.UI
                 GameObjectEx.SetActiveEx(tempItem.gameObject, true);
                 UpdateOneTaskReward(tempItem, info);
             }
-            for (int i = showCount; i < rewards.Count; i++)
+            for (int i = showCount; i < m_total_items_RectTransform.childCount; i++)
             {
-                GameObjectEx.SetActiveEx(m_total_items_RectTransform.GetChild(i).gameObject, true);
+                GameObjectEx.SetActiveEx(m_total_items_RectTransform.GetChild(i).gameObject, false);
             }
             GameObjectEx.SetActiveEx(m_btn_total_reward_GameObject, state == 0);
             GameObjectEx.SetActiveEx(m_img_total_got_GameObject, state == 2);
