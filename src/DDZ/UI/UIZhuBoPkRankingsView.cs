@@ -45,14 +45,15 @@ namespace DDZ.UI
                 m_CountDownCoroutine = StartCoroutine(GameCommon.CountDown(m_LeftTime_Text, anchorRankingInfo.leftTime, "本期剩余时间：", () => { GameCommon.ShowTips("活动已结束"); }));
                 // Placeholders and filled slots are exact complements: with 2 entries, slots 1 and
                 // 2 show players and slot 3 shows its placeholder. These reads run before the null
-                // check below, so a null rankList throws here.
-                GameObjectEx.SetActiveEx(m_NoData_1_GameObject, anchorRankingInfo.rankList.Count < 1);
-                GameObjectEx.SetActiveEx(m_NoData_2_GameObject, anchorRankingInfo.rankList.Count < 2);
-                GameObjectEx.SetActiveEx(m_NoData_3_GameObject, anchorRankingInfo.rankList.Count < 3);
+                // check below, so a null rankList counts as empty here.
+                int rankCount = anchorRankingInfo.rankList?.Count ?? 0;
+                GameObjectEx.SetActiveEx(m_NoData_1_GameObject, rankCount < 1);
+                GameObjectEx.SetActiveEx(m_NoData_2_GameObject, rankCount < 2);
+                GameObjectEx.SetActiveEx(m_NoData_3_GameObject, rankCount < 3);
 
-                GameObjectEx.SetActiveEx(m_Rank_1_GameObject, anchorRankingInfo.rankList.Count > 0);
-                GameObjectEx.SetActiveEx(m_Rank_2_GameObject, anchorRankingInfo.rankList.Count > 1);
-                GameObjectEx.SetActiveEx(m_Rank_3_GameObject, anchorRankingInfo.rankList.Count > 2);
+                GameObjectEx.SetActiveEx(m_Rank_1_GameObject, rankCount > 0);
+                GameObjectEx.SetActiveEx(m_Rank_2_GameObject, rankCount > 1);
+                GameObjectEx.SetActiveEx(m_Rank_3_GameObject, rankCount > 2);
 
                 if (anchorRankingInfo.rankList != null && anchorRankingInfo.rankList.Count > 0)
                 {
