@@ -64,6 +64,9 @@ namespace DDZ.UI
                         case "dark_cards":
                             playTypeList.Add("暗牌");
                             break;
+                        default:
+                            playTypeList.Add(playMode);
+                            break;
                     }
                 }
 
@@ -74,8 +77,8 @@ namespace DDZ.UI
                 m_playType_Dropdown.onValueChanged.AddListener((index) =>
                 {
                     GameCommon.ColorDebug($"tester say m_playType_Dropdown:{index}");
-                    // The dropdown index matches playMode only when every entry has a label. An
-                    // unknown mode adds no option, which shifts every later index.
+                    // The dropdown index matches playMode because every entry adds one option; an
+                    // unknown mode is shown by its raw name.
                     _mPkChallengeSettingInfoOptVo.playMode = info.opt.playMode[index];
                 });
                 m_targetCoin_Dropdown.onValueChanged.AddListener((index) =>
@@ -115,10 +118,9 @@ namespace DDZ.UI
                     // settings.
                     OnButtonClick(ButtonList[3 + info.defaultOpt[3]]);
 
-                    // Forces the timed-mode layout after the simulated click, whatever mode
-                    // defaultOpt selected.
-                    m_targetCoin_Dropdown.interactable = false;
-                    m_targetTime_Dropdown.interactable = true;
+                    // Matches the dropdown layout to the mode defaultOpt selected.
+                    m_targetCoin_Dropdown.interactable = info.defaultOpt[3] == 1;
+                    m_targetTime_Dropdown.interactable = info.defaultOpt[3] == 0;
                 }
             }
         }
@@ -136,6 +138,7 @@ namespace DDZ.UI
                 };
                 dropdown.options.Add(optionData);
             }
+            dropdown.RefreshShownValue();
         }
 
         /// <summary>
@@ -253,19 +256,19 @@ namespace DDZ.UI
                 case MButtonEventID.TimeBtn1:
                     // Each time button applies only if that slot exists, so a short list leaves
                     // the previous choice unchanged.
-                    if (MonoSingleton<ZhuBoPkMgr>.Instance.ChallengeSettingInfo?.opt.prepareTime.Count > 0)
+                    if (MonoSingleton<ZhuBoPkMgr>.Instance.ChallengeSettingInfo?.opt.prepareTime?.Count > 0)
                     {
                         _mPkChallengeSettingInfoOptVo.prepareTime = MonoSingleton<ZhuBoPkMgr>.Instance.ChallengeSettingInfo.opt.prepareTime[0];
                     }
                     break;
                 case MButtonEventID.TimeBtn2:
-                    if (MonoSingleton<ZhuBoPkMgr>.Instance.ChallengeSettingInfo?.opt.prepareTime.Count > 1)
+                    if (MonoSingleton<ZhuBoPkMgr>.Instance.ChallengeSettingInfo?.opt.prepareTime?.Count > 1)
                     {
                         _mPkChallengeSettingInfoOptVo.prepareTime = MonoSingleton<ZhuBoPkMgr>.Instance.ChallengeSettingInfo.opt.prepareTime[1];
                     }
                     break;
                 case MButtonEventID.TimeBtn3:
-                    if (MonoSingleton<ZhuBoPkMgr>.Instance.ChallengeSettingInfo?.opt.prepareTime.Count > 2)
+                    if (MonoSingleton<ZhuBoPkMgr>.Instance.ChallengeSettingInfo?.opt.prepareTime?.Count > 2)
                     {
                         _mPkChallengeSettingInfoOptVo.prepareTime = MonoSingleton<ZhuBoPkMgr>.Instance.ChallengeSettingInfo.opt.prepareTime[2];
                     }
