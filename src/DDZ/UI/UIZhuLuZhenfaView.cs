@@ -207,13 +207,13 @@ namespace DDZ.UI
 				else
 				{
 					// An attack multiplier of 0 is treated as 1 to keep the divisor non-zero. The
-					// division of maxXmuti by cardValue is integer; e.g. limit 1000, max 200,
-					// multiplier 4 gives 1000 / 50 = 20. If maxXmuti is below cardValue that
-					// quotient is 0 and the float division gives infinity.
+					// division of maxXmuti by cardValue is done in floating point; e.g. limit 1000,
+					// max 200, multiplier 4 gives 1000 / 50 = 20. If maxXmuti is below cardValue that
+					// quotient is a fraction below 1.
 					int cardValue = m_zhuluFormation.atkMulti;
 					if (cardValue == 0)
 						cardValue = 1;
-					float mti = Mathf.Ceil((float)RoomMgr.Instance.curRoomInfo.multiplelimit / (float)(maxXmuti / cardValue));
+					float mti = Mathf.Ceil((float)RoomMgr.Instance.curRoomInfo.multiplelimit / ((float)maxXmuti / cardValue));
 					// The tip shows only when the needed multiplier is above the current one and
 					// below zhuluMaxFormMulti; otherwise both tips keep their earlier state.
 					if(mti - XLManager.Instance.zhuluMaxFormMulti < 0 && cardValue - mti < 0)
