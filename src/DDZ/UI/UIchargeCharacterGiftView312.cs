@@ -321,7 +321,7 @@ namespace DDZ.UI
                         // While the bundle is still available, the player is offered a choice
                         // first. The first action buys only this pack, the second calls
                         // BuyAllGift, and the third just closes the prompt.
-                        if (MonoSingleton<ChargeCharacterGiftMgr>.Instance.infoResult.discountProduct.remain > 0)
+                        if (MonoSingleton<ChargeCharacterGiftMgr>.Instance.infoResult.discountProduct?.remain > 0)
                         {
                             MonoSingleton<UINoticeTip>.Instance.ShowTwoButtonTip("提示", $"一次性购买所有礼包，仅需{MonoSingleton<ChargeCharacterGiftMgr>.Instance.infoResult?.discountProduct?.price}元，购买单个礼包之后无法享受此优惠", "购买此礼包", "购买所有礼包", delegate
                             {
