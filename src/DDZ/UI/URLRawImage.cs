@@ -60,6 +60,7 @@ namespace DDZ.UI
             if (www != null)
             {
                 www.Dispose();
+                www = null;
                 EventCenter.Instance.SendEvent(5346);
             }
         }
@@ -80,6 +81,7 @@ namespace DDZ.UI
             if (www != null)
             {
                 www.Dispose();
+                www = null;
                 EventCenter.Instance.SendEvent(5346);
             }
         }
@@ -207,6 +209,7 @@ namespace DDZ.UI
                 if (www != null)
                 {
                     www.Dispose();
+                    www = null;
                     EventCenter.Instance.SendEvent(5346);
                 }
                 StartCoroutine(LoadLocalImageFile(fileName));
@@ -220,6 +223,8 @@ namespace DDZ.UI
             if (www != null)
             {
                 www.Dispose();
+                www = null;
+                EventCenter.Instance.SendEvent(5346);
             }
             EventCenter.Instance.SendEvent(5345);
             www = new WWW(url);
@@ -288,6 +293,8 @@ namespace DDZ.UI
             }
             // Sent whether or not the download succeeded.
             EventCenter.Instance.SendEvent(5346);
+            www.Dispose();
+            www = null;
             URLRawImageMgr.UnLoadRes();
 
             if (this.needOpaque)
