@@ -118,16 +118,13 @@ namespace DDZ.UI
                 VillageOfAnchorMgr.Instance.bagListData.luckyBagList.Find(x => x.bagId == bagOpenResult.bagId);
             m_tip.text = bagOpenResult.fromName + "的" + currLuckBag?.title;
 
-            // listCount keeps its previous value when details is null or empty, and no reload
-            // happens then.
+            // listCount is zero when details is null, and the list is reloaded every time.
+            listCount = 0;
             if (bagOpenResult.details != null)
             {
                 listCount = bagOpenResult.details.Count;
-                if (listCount > 0)
-                {
-                    m_list.ReloadData();
-                }
             }
+            m_list.ReloadData();
         }
 
         #region  IEnhancedScrollerDelegate  接口实现
