@@ -243,7 +243,7 @@ namespace DDZ.UI
         public long GetTime()
         {
             DateTime now = DateTime.Now; // 获取当前时间
-            DateTime targetTime = new DateTime(now.Year, now.Month, now.Day, 16, 0, 0); // 创建目标时间
+            DateTime targetTime = new DateTime(now.Year, now.Month, now.Day, 16, 0, 0, DateTimeKind.Local).ToUniversalTime(); // 创建目标时间
             DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0); // Unix纪元开始时间
             TimeSpan timeSpan = targetTime - unixEpoch; // 计算时间差
             long totalMilliseconds = (long)timeSpan.TotalSeconds; // 将时间差转换为总秒数
