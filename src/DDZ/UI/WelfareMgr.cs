@@ -105,11 +105,18 @@ namespace DDZ.UI
                     break;
                 case "active_tasks_all_reward":
                     WelfareTaskRewardResult rewardResult1 = (netpackage.registerObj as WelfareTaskRewardPackage).result;
-                    // Unlike the single claim, the claim-all reply is shown and refreshed without
-                    // checking isOk.
-                    ShowTaskRewards(rewardResult1);
-                    SendMsgTaskList();
-                    SendMsgList();
+                    // Like the single claim, the claim-all reply is shown and refreshed only when
+                    // isOk is 1.
+                    if (rewardResult1.isOk == 1)
+                    {
+                        ShowTaskRewards(rewardResult1);
+                        SendMsgTaskList();
+                        SendMsgList();
+                    }
+                    else
+                    {
+                        GameCommon.ShowTips(rewardResult1.errMsg);
+                    }
                     break;
             }
 
