@@ -141,8 +141,9 @@ namespace DDZ.UI
             m_notGetObj.SetActiveEx(!m_getAllBtn.gameObject.activeSelf);
             m_getAllBtn.gameObject.SetActiveEx(true);
             
+            int previousCount = listCount;
             listCount = welfareTaskResult.taskList.Count;
-            if (isFirstRefresh)
+            if (isFirstRefresh || previousCount != listCount)
             {
                 m_list.ReloadData();
             }
