@@ -134,6 +134,11 @@ namespace DDZ.UI
             closeBtn.gameObject.SetActive(false);
             timeObj.SetActive(false);
             m_tipObj.gameObject.SetActive(false);
+            if (selectData == null)
+            {
+                closeBtn.gameObject.SetActive(true);
+                return;
+            }
             StarPlayVideo();
         }
 		public ActivityBuyuAdPool CalculateWeightSelectData()
