@@ -397,9 +397,8 @@ namespace DDZ.UI
             for (int j = 0; j < tiles.huPiles.Length; j++) {
                 list.Add(tiles.huPiles[j].tile);
             }
-            // A nowTile of -1 is still appended to handPile, which makes the hand count one
-            // larger.
-            if (tiles.nowTile == -1) {
+            // A real nowTile is appended to handPile; -1 means there is no current tile.
+            if (tiles.nowTile != -1) {
                 tiles.handPile.Add(tiles.nowTile);
             }
             RefreshWinCards(list);
