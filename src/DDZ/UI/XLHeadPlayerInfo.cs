@@ -224,6 +224,7 @@ namespace DDZ.UI
             // Give the pendant its own canvas, 4 orders above the enclosing UI layer canvas, so it
             // draws over the head and frame. For example, a layer order of 100 gives 104.
             canvas.sortingOrder = sortLayer + 4;
+            _guajianImg.GetComponent<UnityEngine.UI.Graphic>().color = Color.white;
             //如果自配置获取不到，就用后台给的数据
             if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out string path, string.Format("item:{0}", woreItemData?.kindId), "prefabPath"))
             {
@@ -264,9 +265,9 @@ namespace DDZ.UI
                     }
                 }, true);
             }
-            // Visibility follows the reconnect state. On a fresh entry the badge is shown instead
-            // by the callback of the honor designation animation.
-            _honorImg.gameObject.SetActiveEx(MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
+            // On reconnect the badge is shown when the honor conditions hold. On a fresh entry the
+            // badge is shown instead by the callback of the honor designation animation.
+            _honorImg.gameObject.SetActiveEx(isUnionAna && isOpen && honorType != 0 && MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
         }
 
         #region //自己和其他玩家的装饰取法不一样，自己直接从数据模型取（动态通过事件拿出来），其他玩家通过json的字段拿到
