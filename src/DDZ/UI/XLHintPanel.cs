@@ -30,6 +30,7 @@ namespace DDZ.UI
         private Text coinText;
         private Text winText;
         private Text maxTimesText;
+        private Coroutine instantiateRoutine;
 
         /// <summary>
         /// Unregisters in OnDisable and registers in OnEnable, so handlers only run while the panel
@@ -263,11 +264,17 @@ namespace DDZ.UI
         /// </summary>
         private void LoadRes(int oldnum)
         {
+            if (instantiateRoutine != null)
+            {
+                StopCoroutine(instantiateRoutine);
+                instantiateRoutine = null;
+            }
+
             if (XLManager.Instance.xlHintCardPrefab != null)
             {
                 // Passes the live huInfo, so the coroutine regroups the current data rather than
                 // the list counted earlier in Init.
-                StartCoroutine(InstantiateRes(oldnum, XLManager.Instance.huInfo));
+                instantiateRoutine = StartCoroutine(InstantiateRes(oldnum, XLManager.Instance.huInfo));
                 return;
             }
 
@@ -277,7 +284,11 @@ namespace DDZ.UI
                 {
                     Debug.LogError("资源bug");
                     XLManager.Instance.xlHintCardPrefab = pref as GameObject;
-                    StartCoroutine(InstantiateRes(oldnum, XLManager.Instance.huInfo));
+                    if (instantiateRoutine != null)
+                    {
+                        StopCoroutine(instantiateRoutine);
+                    }
+                    instantiateRoutine = StartCoroutine(InstantiateRes(oldnum, XLManager.Instance.huInfo));
                 }, true, false);
         }
 
