@@ -289,8 +289,7 @@ namespace DDZ.UI
                 seq.Append(DOTween.To(() => { return canvasArray[4].alpha; }, v => { canvasArray[4].alpha = v; }, 0, moveTime));
                 seq.Join(DOTween.To(() => { return transArray[4].localScale; }, v => { transArray[4].localScale = v; }, Vector3.zero, moveTime));
                 // btnCount can reach 7 (five regular buttons, skin and task), but index 6 is never
-                // animated here or in PullDownMenu. Its alpha and scale are set only by the loops
-                // above and by InitSetting.
+                // animated here. Here its alpha and scale are set only by the loop above.
                 if (btnCount == 6)
                 {
                     seq.Append(DOTween.To(() => { return canvasArray[5].alpha; }, v => { canvasArray[5].alpha = v; }, 0, moveTime));
@@ -363,10 +362,15 @@ namespace DDZ.UI
             {
                 seq.Append(DOTween.To(() => { return canvasArray[4].alpha; }, v => { canvasArray[4].alpha = v; }, 1, moveTime));
                 seq.Join(DOTween.To(() => { return transArray[4].localScale; }, v => { transArray[4].localScale = v; }, Vector3.one, moveTime));
-                if (btnCount == 6)
+                if (btnCount >= 6)
                 {
                     seq.Append(DOTween.To(() => { return canvasArray[5].alpha; }, v => { canvasArray[5].alpha = v; }, 1, moveTime));
                     seq.Join(DOTween.To(() => { return transArray[5].localScale; }, v => { transArray[5].localScale = v; }, Vector3.one, moveTime));
+                }
+                if (btnCount >= 7)
+                {
+                    seq.Append(DOTween.To(() => { return canvasArray[6].alpha; }, v => { canvasArray[6].alpha = v; }, 1, moveTime));
+                    seq.Join(DOTween.To(() => { return transArray[6].localScale; }, v => { transArray[6].localScale = v; }, Vector3.one, moveTime));
                 }
             }
             seq.AppendCallback(() =>
