@@ -392,7 +392,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    result = task1.subTaskId > task2.subTaskId ? 1 : -1;
+                    result = task1.subTaskId.CompareTo(task2.subTaskId);
                 }
             }
 
