@@ -217,7 +217,7 @@ namespace DDZ.UI
                 // rather than decremented.
                 zndfwMapInfoResult.ctrlDiceCount = 0;
             }
-            else if (result.diceType == "dice")
+            else if (result.diceType == "dice" && curUserDiceCount != 0)
             {
                 // Passing count 0 with a negative add subtracts the dice sent. For example, 5 dice
                 // with useCount 3 leaves 2, and the result is clamped at 0.
