@@ -79,10 +79,11 @@ namespace DDZ.UI
         public void SetItem(int itemIdx, int selectIdx)
         {
             URLRawImage item = itemList[itemIdx].transform.Find("icon").gameObject.TryAddComponent<URLRawImage>();
-            // A value of -1 hides the icon and returns early, so selectIdx_arr keeps its old
-            // value. SetPriceAndLimit resets the array before refilling it.
+            // A value of -1 hides the icon, marks the slot as not chosen and returns early.
+            // SetPriceAndLimit resets the array before refilling it.
             if (selectIdx == -1) {
                 item.gameObject.SetActiveEx(false);
+                selectIdx_arr[itemIdx] = -1;
                 return;
             }
             Text num = item.transform.Find("num").gameObject.TryAddComponent<Text>();
