@@ -120,6 +120,11 @@ namespace DDZ.UI
                     if (winTextShiny != null)
                         winTextShiny.Play(true);
                 }
+                else
+                {
+                    winText.transform.parent.localScale = Vector3.one;
+                    level = "";
+                }
             }
             else
             {
