@@ -277,7 +277,9 @@ namespace DDZ.UI {
 	        // The page rows come from the event argument, while the header fields come from the
 	        // manager's cached result.
 	        var rankListData = obj as PeakRaceTodayRankListData;
-	        this.UpdateRankList(rankListData);
+	        if (rankListData != null) {
+	            this.UpdateRankList(rankListData);
+	        }
 
 	        //刷新 提示区 空白
 	        if (rankListData == null || rankListData.rankList == null || rankListData.rankList.Count == 0) {
