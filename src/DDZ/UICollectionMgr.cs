@@ -137,7 +137,7 @@ namespace DDZ
                                 {
                                     string queryShelfId = result.queryShelfId;
                                     int queryRewardId = result.queryRewardId;
-                                    if (CurrCollectionInfoPackage != null)
+                                    if ((CurrCollectionInfoPackage as DoushenRewardCollectionPackage)?.result != null)
                                     {
                                         //删除，然后计算红点，更新Tab红点数据，发送更新Tab数据消息
                                         DoushenRewardCollectionResult currResult = (CurrCollectionInfoPackage as DoushenRewardCollectionPackage)?.result;
@@ -247,7 +247,7 @@ namespace DDZ
                                 {
                                     string queryShelfId = result.queryShelfId;
                                     int queryRewardId = result.queryRewardId;
-                                    if (CurrCollectionInfoPackage != null)
+                                    if ((CurrCollectionInfoPackage as RoleCollectionPackage)?.result != null)
                                     {
                                         //删除，然后计算红点，更新Tab红点数据，发送更新Tab数据消息
                                         RoleCollectionResult currResult = (CurrCollectionInfoPackage as RoleCollectionPackage)?.result;
