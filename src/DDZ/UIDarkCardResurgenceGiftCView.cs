@@ -373,6 +373,7 @@ namespace DDZ
                       go = null;
                   }, () =>
                   {
+                      _isCharging = false;
                       UnityEngine.Object.Destroy(go);
                       go = null;
                   });
