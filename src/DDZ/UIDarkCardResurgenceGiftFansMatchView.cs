@@ -287,7 +287,7 @@ namespace DDZ
         {
             // Clicks are ignored while a charge is pending or once the countdown shows under 1
             // second, so no revive request is sent as the timer runs out.
-            if (_isCharging || _clockCountdown.GetCurrentNum() < 1)
+            if (_isCharging || (_clockCountdown != null && _clockCountdown.GetCurrentNum() < 1))
             {
                 return;
             }
@@ -317,7 +317,7 @@ namespace DDZ
         {
             // The first confirmation gives the player a fresh chargingTimeout window to finish
             // paying. Later confirmations only notify the server again.
-            if (!_hasReCountDown)
+            if (!_hasReCountDown && _clockCountdown != null)
             {
                 _clockCountdown.Stop();
                 _clockCountdown.Play(DarkCardManager.Instance.bankruptInfo.chargingTimeout, CountdownFormat.SS, -1,
