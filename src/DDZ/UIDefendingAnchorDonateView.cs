@@ -86,6 +86,7 @@ namespace DDZ
         protected override void OnDisable()
         {
             base.OnDisable();
+            Over();
             // Closing the panel clears the sponsorship rank cooldown and requests a fresh rank, so
             // the rank list updates right away.
             Singleton<DefendingAnchorMgr>.Instance.DefendingAnchorBaseDataDict[Singleton<DefendingAnchorMgr>.Instance.anchorId].SendCdTime[DefendingAnchorRankType.CurSponsorship] = 0;
@@ -153,6 +154,7 @@ namespace DDZ
             if (coroutime != null)
             {
                 StopCoroutine(coroutime);
+                Over();
             }
 
             if (Singleton<DefendingAnchorMgr>.Instance.donateTimeLimit)
@@ -165,6 +167,10 @@ namespace DDZ
         private void InitSelectBtnsState()
         {
             DefendingAnchorDonateInfoResult donateInfo = Singleton<DefendingAnchorMgr>.Instance._donateInfo;
+            if (donateInfo == null)
+            {
+                return;
+            }
             for (int i = 0; i < selectBtns.Length; i++)
             {
                 // The selected button is disabled and drawn in the highlight colour; the other two
