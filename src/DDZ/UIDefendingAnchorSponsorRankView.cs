@@ -128,9 +128,9 @@ namespace DDZ
 			}
 			else
 			{
-				// This empties the stored list without reloading, so rows already shown remain
-				// until the next reload.
+				// This empties the stored list and reloads it, so rows already shown are removed.
 				_rankScroller.ClearData();
+				_rankScroller.ResetData(new List<DefendingAnchorRankIemViewData>());
 			}
 		}
 
