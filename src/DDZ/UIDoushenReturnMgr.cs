@@ -141,10 +141,11 @@ namespace DDZ
                     // 主界面信息
                     case "doushenCollectInfo":
                         {
-                            // The stored info is replaced before the failure check in the
-                            // callback, so a packet that is not ok still overwrites the previous
-                            // data.
-                            doushenReturnInfo = (netpackage.registerObj as DoushenReturnPackage).result;
+                            // The stored info is replaced only by a packet that is ok, so a
+                            // failed or empty packet keeps the previous data.
+                            var info = (netpackage.registerObj as DoushenReturnPackage).result;
+                            if (info == null || info.isOk == false) break;
+                            doushenReturnInfo = info;
                             doushenInfoServerCallback();
                             break;
                         }
