@@ -376,11 +376,12 @@ namespace DDZ {
 						SoundMgr.Instance.PlayVoice("btn_click_positive");
 						MonoSingleton<GAHelper>.Instance.GAGiftChargeClick("bankruptcy", data.productId, data.price.ToString());
 						MonoSingleton<StoreMgr>.Instance.BuyProductDirect(data.productId,data.price.ToString(), "revive", "1", "", SKProductType.XYNormal);
-						// Either choice destroys the tip. Cancelling does not clear _isCharging.
+						// Either choice destroys the tip. Cancelling also clears _isCharging.
 						Destroy(go);
 						go = null;
 					}, ()=>
 					{
+						_isCharging = false;
 						Destroy(go);
 						go = null;
 					});
