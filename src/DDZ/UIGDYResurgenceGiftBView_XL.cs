@@ -404,12 +404,13 @@ namespace DDZ
                     SoundMgr.Instance.PlayVoice("btn_click_positive");
                     MonoSingleton<GAHelper>.Instance.GAGiftChargeClick("bankruptcy", data.productId, data.price.ToString(), null);
                     MonoSingleton<StoreMgr>.Instance.BuyProductDirect(data.productId, data.price.ToString(), "revive", "1");
-                    // The tip is destroyed in both callbacks. Cancelling does not clear
-                    // _isCharging here; that relies on the cancel event or a failed result.
+                    // The tip is destroyed in both callbacks. Cancelling also clears
+                    // _isCharging here.
                     GameObject.Destroy(go);
                     go = null;
                 }, () =>
                 {
+                    _isCharging = false;
                     GameObject.Destroy(go);
                     go = null;
                 });
