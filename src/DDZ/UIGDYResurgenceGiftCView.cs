@@ -407,12 +407,13 @@ namespace DDZ
                             SoundMgr.Instance.PlayVoice("btn_click_positive");
                             MonoSingleton<GAHelper>.Instance.GAGiftChargeClick("bankruptcy", data.productId, data.price.ToString(), null);
                             MonoSingleton<StoreMgr>.Instance.BuyProductDirect(data.productId, data.price.ToString(), "revive", "1", "", SKProductType.XYNormal);
-                            // Both confirm and cancel destroy the tip; cancel does not clear
-                            // _isCharging, so buying stays locked until a pay event arrives.
+                            // Both confirm and cancel destroy the tip; cancel also clears
+                            // _isCharging, so buying is unlocked again.
                             Destroy(go);
                             go = null;
                         }, () =>
                         {
+                            _isCharging = false;
                             Destroy(go);
                             go = null;
                         });
