@@ -180,7 +180,7 @@ namespace DDZ
             {
                 reviveHp_Text.text = string.Format("+{0}", giftData.reviveHp);
                 reviveChip_Text.text = string.Format("+{0}", GameCommon.ConvertLongNum2DisplayStrStore(giftData.bonusChip));
-                price_diamond_Text.text = GameCommon.ConvertLongNum2DisplayStrStore(giftData.count);
+                price_diamond_Text.text = GameCommon.ConvertLongNum2DisplayStrStore(giftData.price * giftData.count);
                 Transform countDownTrans = contentRoot.Find("CountDownTime");
                 countDownTrans.gameObject.SetActive(true);
                 // TryAddComponent reuses an existing countdown on the object instead of stacking
