@@ -302,6 +302,7 @@ namespace DDZ
         {
             base.OnEnable();
             gameWin = MonoSingleton<UIJiesuanFourMgr>.Instance.gameWinData;
+            listSeat.Clear();
             if (gameWin.seat1 != null)
             {
                 listSeat.Add(gameWin.seat1);
@@ -951,7 +952,7 @@ namespace DDZ
             else if (MonoSingleton<PlayerConfigDataMgr>.Instance.GetLocalPicPath(woreItemData.kindId.ToString(), 1) !=
                      "")
             {
-                GameCommon.LoadImage(localImg.GetComponent<Image>(), localPath, ImageSizeType.NativeSize);
+                GameCommon.LoadImage(localImg.GetComponent<Image>(), MonoSingleton<PlayerConfigDataMgr>.Instance.GetLocalPicPath(woreItemData.kindId.ToString(), 1), ImageSizeType.NativeSize);
                 localImg.gameObject.SetActiveEx(true);
                 urlImg.gameObject.SetActiveEx(false);
             }
@@ -986,6 +987,8 @@ namespace DDZ
             guajianImg.ImgUrl = woreGuajianItemData.webPic;
         }
 
+        private readonly Dictionary<Text, string> _refundFormats = new Dictionary<Text, string>();
+
         protected bool SetRefund(Text refundText, int seatId, long deltaChipCount)
         {
             bool refund = false;
@@ -997,8 +1000,14 @@ namespace DDZ
                 if (refund)
                 {
                     // The sign is stripped so that a refunded loss reads as a positive amount.
+                    string refundFormat;
+                    if (!_refundFormats.TryGetValue(refundText, out refundFormat))
+                    {
+                        refundFormat = refundText.text;
+                        _refundFormats[refundText] = refundFormat;
+                    }
                     refundText.text =
-                        string.Format(refundText.text,
+                        string.Format(refundFormat,
                             GameCommon.ConvertLongNum2DisplayStrNew(deltaChipCount).Replace("-", ""));
                 }
             }
