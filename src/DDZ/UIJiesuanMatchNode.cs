@@ -246,14 +246,16 @@ namespace DDZ
 		}
 
 		/// <summary>
-		/// listSeat is appended to and never cleared here, so indexes 0 to 3 line up with the seats
-		/// only on the first enable; order is seat1..seat4 with null seats skipped.
+		/// listSeat is cleared and refilled here, so indexes 0 to 3 line up with the seats on
+		/// every enable; order is seat1..seat4 with null seats skipped.
 		/// </summary>
 		protected override void OnEnable()
 		{
 			base.OnEnable();
 
 			gameWin = MonoSingleton<UIJiesuanMgr>.Instance.gameWinData;
+			showScoreboard = _scoreboardDetailsParent != null && gameWin.scoreRankingScoreUpDetail != null;
+			listSeat.Clear();
 
 			// Each seat list holds the chip change at index 0 and the remaining chips at index 1,
 			// which SetPlayersInfo reads.
@@ -548,9 +550,9 @@ namespace DDZ
 					if (urlPic != null)
 					{
 						urlPic.ImgUrl = MonoSingleton<UIJiesuanMgr>.Instance.tableseatDict[seatId].purl;
-						SetFrame(urlFrame, localReward, seatId);
+						SetFrame(urlReward, localReward, seatId);
+						SetGuajian(urlFrame, seatId);
 					}
-					SetGuajian(urlReward, seatId);
 				}
 				if (seatId == MonoSingleton<UIJiesuanMgr>.Instance.dizhuSeatId)//地主
 				{
