@@ -207,6 +207,10 @@ namespace DDZ
             {
                 return WuWangZhaJiesuanMgr.Instance.isWin;
             }
+            else if (DDZUIMgr.Instance.GetWindowActive<UITableJD_DoubleLandlord>())
+            {
+                return DLJingdianManager.Instance.selfIsWin;
+            }
             else if (DDZUIMgr.Instance.GetWindowActive<UITableMatchJD>())
             {
                 return MatchJiesuanManager.Instance.isWin;
