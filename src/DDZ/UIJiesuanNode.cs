@@ -407,7 +407,7 @@ namespace DDZ
             ShowBtnWithScale(buttonContinueGameGobj);
 
 
-            if (Singleton<SniperAnchorMgr>.Instance.matchResult != null)
+            if (buttonSniperAgainGobj && Singleton<SniperAnchorMgr>.Instance.matchResult != null)
             {
                 if (UserData.Instance.userId != Singleton<SniperAnchorMgr>.Instance.matchResult.streamerId)
                 {
@@ -460,8 +460,9 @@ namespace DDZ
             gameWin = MonoSingleton<UIJiesuanMgr>.Instance.gameWinData;
             
             // Seats are appended in seat order and null seats are skipped, so listSeat index i is
-            // seat id i+1 only while no earlier seat is null. listSeat is never cleared here, so
-            // enabling the view again appends the seats a second time.
+            // seat id i+1 only while no earlier seat is null. listSeat is cleared first, so
+            // enabling the view again does not append the seats a second time.
+            listSeat.Clear();
             if (gameWin.seat1 != null) listSeat.Add(gameWin.seat1);
             if (gameWin.seat2 != null) listSeat.Add(gameWin.seat2);
             if (gameWin.seat3 != null) listSeat.Add(gameWin.seat3);
@@ -794,7 +795,7 @@ namespace DDZ
                     userPictBgFail.SetActive((deltaChipCount < 0));//失败背景版
 
                     //挂件
-                    SetGuajian(guajianImg, listSeatItemPosition);
+                    if (guajianImg != null) SetGuajian(guajianImg, listSeatItemPosition);
                 }
 
                 //显示倍数
