@@ -160,8 +160,8 @@ namespace DDZ
                 {
                     vipNode.gameObject.SetActive(false);
                     // The discount value is shown divided by 100, so 75 shows as 0.75. The integer
-                    // division by 10 drops the last digit first, so 75 becomes 7 and then 0.7.
-                    discountText.text = $"{data.discount / 10 /10f}";
+                    // division is done in float, so no digit is lost.
+                    discountText.text = $"{data.discount / 100f}";
                     giftContent.text = data.des;
                     curPriceText.text = $"{data.price}元";
                     originalPriceText.text = $"原价：{data.originalPrice}元";
