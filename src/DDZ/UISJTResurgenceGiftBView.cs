@@ -374,9 +374,8 @@ namespace DDZ
             {
                 GameObject objParent = GameObject.Find("TopLayer");
                 GameObject go = GameObject.Instantiate(pref as GameObject, objParent.transform);
-                // Confirming buys directly without asking again. Cancelling only destroys the
-                // prompt and leaves _isCharging set, so the window stays locked until a pay result
-                // or a cancel event arrives.
+                // Confirming buys directly without asking again. Cancelling destroys the prompt
+                // and clears _isCharging, so the window can be closed or a gift bought again.
                 go.TryAddComponent<UIRechargeTip>().ShowTip(content, () =>
                 {
                     SoundMgr.Instance.PlayVoice("btn_click_positive");
@@ -386,6 +385,7 @@ namespace DDZ
                     go = null;
                 }, () =>
                 {
+                    _isCharging = false;
                     Destroy(go);
                     go = null;
                 });
