@@ -375,6 +375,7 @@ namespace DDZ
                     go = null;
                 }), (() =>
                 {
+                    _isCharging = false;
                     Destroy(go);
                     go = null;
                 }));
