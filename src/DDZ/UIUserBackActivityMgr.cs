@@ -285,9 +285,15 @@ namespace DDZ
                     EventCenter.Instance.SendEvent(5801, LoginReward);
                     break;
                 case ModuleConst.ZjMethod.go_back_bundle_v2_login_reward_get:
-                    // The single-claim and claim-all replies are handled the same way, without an
-                    // isOk check: treasure-box red dot, popup, icon info, then fresh sign-in data.
+                    // The single-claim and claim-all replies are handled the same way: a failed
+                    // reply shows its tip; otherwise treasure-box red dot, popup, icon info, then
+                    // fresh sign-in data.
                     var loginGetReward = (netpackage.registerObj as UserBackSignInGetRewardPackage).result;
+                    if (loginGetReward.isOk == 0)
+                    {
+                        GameCommon.ShowTips(loginGetReward.tip);
+                        break;
+                    }
                     MonoSingleton<RedPointMgr>.Instance.SendOneRedPoint(RedConst.TreasureBox);
                     ShowReward(loginGetReward.rewards);
                     SendMsgUserBackIconInfo();
@@ -295,6 +301,11 @@ namespace DDZ
                     break;
                 case ModuleConst.ZjMethod.go_back_bundle_v2_login_reward_get_all:
                     var loginGetRewardAll = (netpackage.registerObj as UserBackSignInGetRewardPackage).result;
+                    if (loginGetRewardAll.isOk == 0)
+                    {
+                        GameCommon.ShowTips(loginGetRewardAll.tip);
+                        break;
+                    }
                     MonoSingleton<RedPointMgr>.Instance.SendOneRedPoint(RedConst.TreasureBox);
                     ShowReward(loginGetRewardAll.rewards);
                     SendMsgUserBackIconInfo();
