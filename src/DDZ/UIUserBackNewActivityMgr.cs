@@ -241,8 +241,8 @@ namespace DDZ
                         GameCommon.ShowTips(resSign.tip);
                         return;
                     }
-                    // A single sign-in claim and claim-all are handled the same way. Claim-all has
-                    // no isOk check, so its rewards are shown whatever the server reports.
+                    // A single sign-in claim and claim-all are handled the same way. Claim-all also
+                    // checks isOk before its rewards are shown.
                     MonoSingleton<RedPointMgr>.Instance.SendOneRedPoint(ActivityBtnType.treasureBox.ToString());
                     ShowReward(resSign.rewards);
                     SendMsgUserBackIconInfo();
@@ -250,6 +250,11 @@ namespace DDZ
                     break;
                 case DDZMessageActionName.go_back_bundle_v3_login_reward_get_all:
                     UserBackSignInGetRewardResult resSignAll = (netpackage.registerObj as UserBackSignInGetRewardPackage).result;
+                    if (resSignAll.isOk == 0)
+                    {
+                        GameCommon.ShowTips(resSignAll.tip);
+                        return;
+                    }
                     MonoSingleton<RedPointMgr>.Instance.SendOneRedPoint(ActivityBtnType.treasureBox.ToString());
                     ShowReward(resSignAll.rewards);
                     SendMsgUserBackIconInfo();
