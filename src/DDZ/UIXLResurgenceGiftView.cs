@@ -344,7 +344,7 @@ namespace DDZ {
         /// </summary>
         void OnClickBuyBtn(int index)
         {
-            if (_isCharging || _clockCountdown.GetCurrentNum() < 1) {
+            if (_isCharging || (_clockCountdown != null && _clockCountdown.GetCurrentNum() < 1)) {
                 return;
             }
 
@@ -384,7 +384,7 @@ namespace DDZ {
         /// keep the running timer. Reads bankruptInfo without a null check.
         /// </summary>
         void ConfirmChargeing() {
-            if (!_hasReCountDown) {
+            if (!_hasReCountDown && _clockCountdown != null) {
                 _clockCountdown.Stop();
                 _clockCountdown.Play(XLManager.Instance.bankruptInfo.reviveTimeOut, CountdownFormat.SS, -1, CountDownTimeFinish, null, null, null, true);
                 _hasReCountDown = true;
