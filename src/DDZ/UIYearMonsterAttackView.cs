@@ -58,6 +58,8 @@ namespace DDZ
         private Transform _damageBorn;
         #endregion
 
+        private Coroutine _setDataCoroutine;
+
         private int _damageIndex;
 
         private enum MonsterAniType
@@ -287,6 +289,11 @@ namespace DDZ
         {
             var rewards = MonoSingleton<YearMonsterMgr>.Instance.GetNormalRewards();
 
+            for (var c = _normalRewardPanel.childCount - 1; c >= 0; c--)
+            {
+                Destroy(_normalRewardPanel.GetChild(c).gameObject);
+            }
+
             if (rewards == null || rewards.Count == 0)
             {
                 yield break;
@@ -294,8 +301,8 @@ namespace DDZ
             
             for (var i = 0; i < rewards.Count; i++)
             {
-                // New items are added each time this runs, and existing children of the panel are
-                // never removed here.
+                // Existing children of the panel are removed above, and new items are added each
+                // time this runs.
                 var item = Instantiate(_normalRewardGo, _normalRewardPanel);
                 item.name = string.Format("item{0}", i);
                 // A one-frame wait per instantiated item, to spread the creation cost across
@@ -400,7 +407,11 @@ namespace DDZ
             // Refreshes only while the event is enabled and not yet expired.
             if (MonoSingleton<YearMonsterMgr>.Instance.IsEnable() && !MonoSingleton<YearMonsterMgr>.Instance.IsExpire())
             {
-                StartCoroutine(SetData());
+                if (_setDataCoroutine != null)
+                {
+                    StopCoroutine(_setDataCoroutine);
+                }
+                _setDataCoroutine = StartCoroutine(SetData());
             }
         }
 
