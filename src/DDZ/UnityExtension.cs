@@ -49,9 +49,9 @@ namespace DDZ
 
         public static void SetAnchoredPositionZ(this RectTransform thisObj, float pos)
         {
-            Vector3 position = thisObj.anchoredPosition;
+            Vector3 position = thisObj.anchoredPosition3D;
             position.z = pos;
-            thisObj.anchoredPosition = position;
+            thisObj.anchoredPosition3D = position;
         }
 
         // <summary>
