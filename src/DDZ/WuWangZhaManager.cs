@@ -130,9 +130,10 @@ namespace DDZ
             // In guide mode the guide table window opens instead of the normal one, and
             // openCallback is never invoked on that path or when the normal window is already
             // active.
-            if (MonoSingleton<GuideManager>.Instance.isGuide && !MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableWuWangZha>())
+            if (MonoSingleton<GuideManager>.Instance.isGuide)
             {
-                MonoSingleton<DDZUIMgr>.Instance.OpenWindow<GuideUITableWuWangZha>();
+                if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableWuWangZha>())
+                    MonoSingleton<DDZUIMgr>.Instance.OpenWindow<GuideUITableWuWangZha>();
             }
             else
             {
