@@ -235,6 +235,7 @@ namespace DDZ
                     //抽奖结束后,显示奖励弹窗
                     SendBaseReq();
                     ShowRewardXianHeTurnTable(CaishenZengliGetPackageResult.reward);
+                    CaishenZengliGetPackageResult = null;
                 }
                 else
                 {
