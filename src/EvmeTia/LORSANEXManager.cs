@@ -316,7 +316,7 @@ namespace EvmeTia
         public void LoginResult(string result)
         {
             QDebug.Log("LoginResult ==================== " + result);
-            string[] paras = result.Split('#');
+            string[] paras = result.Split(new char[] { '#' }, 2);
             int code = int.Parse(paras[0]);
 
             if (logincallback != null)
@@ -443,6 +443,13 @@ namespace EvmeTia
             headTailbody = request.downloadHandler.text;
             //请求体
             headTailResult = JsonMapper.ToObject(headTailbody);
+            if (!headTailResult.IsObject || !((IDictionary)headTailResult).Contains("result") || headTailResult["result"] == null
+                || !headTailResult["result"].IsObject || !((IDictionary)headTailResult["result"]).Contains("token")
+                || headTailResult["result"]["token"] == null)
+            {
+                logincallback(2, "登录异常");
+                yield break;
+            }
 
             string token = headTailResult["result"]["token"].ToString();
 
