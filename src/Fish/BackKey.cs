@@ -45,7 +45,7 @@ namespace Fish
                     Callback cb = inst._callbacks.Peek();
                     // Skips the call when the delegate's target object reports as "null", which is
                     // how a destroyed Unity object prints itself.
-                    if (cb.Target.ToString()!="null") 
+                    if (cb.Target == null || cb.Target.ToString()!="null") 
                         cb();
                 }
             }
