@@ -37,8 +37,8 @@ namespace Fish
           	}
 
 			/// <summary>
-			/// Unlike the CfgPersonalDec version, this throws on an empty string and keeps zeros,
-			/// so a blank method cell aborts the load.
+			/// Unlike the CfgPersonalDec version, this keeps zeros; empty pieces are skipped,
+			/// so a blank method cell yields an empty list.
 			/// </summary>
 			public static List<int> StringToIntList(string str, char separator)
 			{
@@ -46,6 +46,8 @@ namespace Fish
 				var strArray = str.Split(separator);
 				foreach (var item in strArray)
 				{
+					if (string.IsNullOrEmpty(item))
+						continue;
 					int value = int.Parse(item);
 					list.Add(value);
 				}
@@ -79,10 +81,11 @@ namespace Fish
 			//load bytes data
 			public static void LoadData()
 			{
-				// This list is never cleared, so reloading appends duplicates; lookups return the
-				// first match.
+				// This list is cleared before loading, so reloading replaces the old entries; lookups
+				// return the first match.
 				if (null == _decorationTables)
 					_decorationTables = new List<DecorationTable>(512);
+				_decorationTables.Clear();
 
 				var table = LoadRawTable("ct_personal_info", "Config");
 				foreach (var item in table)
