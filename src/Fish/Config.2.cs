@@ -573,7 +573,7 @@ namespace Fish
             {
                 return 2025;
             }
-            else if (name.StartsWith("item:"))
+            else if (name.StartsWith("item:") && name != "item:all_privilege")
             {
                 int result;
                 if (int.TryParse(name.Substring("item:".Length), out result))
