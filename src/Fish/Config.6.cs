@@ -557,7 +557,7 @@ public partial class Config {
 		}
 
 		/// <summary>
-		/// Each part goes through float.Parse with the current culture. An empty part or an empty
+		/// Each part goes through float.Parse with the invariant culture. An empty part or an empty
 		/// string throws.
 		/// </summary>
 		public static List<float> StringToFloatList(string str, char separator)
@@ -566,7 +566,7 @@ public partial class Config {
 			string[] parts = str.Split(separator);
 			foreach (string part in parts)
 			{
-				result.Add(float.Parse(part));
+				result.Add(float.Parse(part, System.Globalization.CultureInfo.InvariantCulture));
 			}
 			return result;
 		}
