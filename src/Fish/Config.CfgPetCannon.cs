@@ -1,6 +1,7 @@
 using QFramework;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Fish
@@ -46,7 +47,7 @@ namespace Fish
                     }
                     conFig.AttackEuler = StringToVector3(row["AttackEuler"]);
                     conFig.IdlePos = StringToVector3(row["IdlePos"]);
-                    conFig.AttackScale = float.Parse(row["AttackScale"]);
+                    conFig.AttackScale = float.Parse(row["AttackScale"], CultureInfo.InvariantCulture);
                     conFig.SymmetryType = int.Parse(row["SymmetryType"]);
                     // Expects a range written as "low-high", for example "3-8" gives 3 and 8; any
                     // other shape leaves both bounds at 0 and logs nothing. A negative bound
@@ -56,8 +57,8 @@ namespace Fish
                     {
                         try
                         {
-                            float low = float.Parse(parts[0]);
-                            float high = float.Parse(parts[1]);
+                            float low = float.Parse(parts[0], CultureInfo.InvariantCulture);
+                            float high = float.Parse(parts[1], CultureInfo.InvariantCulture);
                             conFig.idleShowTimeLow = low;
                             conFig.idleShowTimeHigh = high;
                         }
@@ -94,9 +95,9 @@ namespace Fish
                     return Vector3.zero;
                 }
 
-                float x = float.Parse(parts[0].Trim()); // 使用Trim()来去除可能的空格
-                float y = float.Parse(parts[1].Trim());
-                float z = float.Parse(parts[2].Trim());
+                float x = float.Parse(parts[0].Trim(), CultureInfo.InvariantCulture); // 使用Trim()来去除可能的空格
+                float y = float.Parse(parts[1].Trim(), CultureInfo.InvariantCulture);
+                float z = float.Parse(parts[2].Trim(), CultureInfo.InvariantCulture);
 
                 return new Vector3(x, y, z);
             }
