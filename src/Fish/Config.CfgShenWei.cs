@@ -1,6 +1,7 @@
 using QFramework;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UniFramework.Utility;
 using UniFramework.Event;
@@ -66,10 +67,10 @@ namespace Fish
                     table.PetMaxLevel = int.Parse(row["PetMaxLevel"]);
                     table.IsSkipShowAnim = int.Parse(row["IsSkipShowAnim"]) == 1;
                     table.PetPiectItemId = int.Parse(row["PetPieceItemId"]);
-                    // float.Parse uses the current culture here, unlike the invariant parse in the
-                    // gift table, so the decimal separator depends on the device.
-                    table.ShowTime = float.Parse(row["ShowTime"]);
-                    table.ShowUiTime = float.Parse(row["ShowUiTime"]);
+                    // float.Parse uses the invariant culture here, like the gift table, so the
+                    // decimal separator does not depend on the device.
+                    table.ShowTime = float.Parse(row["ShowTime"], CultureInfo.InvariantCulture);
+                    table.ShowUiTime = float.Parse(row["ShowUiTime"], CultureInfo.InvariantCulture);
                     table.IsRotation = int.Parse(row["IsRotation"]) == 1;
                     // "1;2;3" gives [1, 2, 3]; an empty cell or a trailing ';' throws from
                     // int.Parse.
