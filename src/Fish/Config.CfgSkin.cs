@@ -122,13 +122,14 @@ namespace Fish
                 }
             }
             /// <summary>
-            /// Expects "x,y,z" with no checks; fewer than three parts throws, and parsing follows
-            /// the current culture.
+            /// Expects "x,y,z" with no checks; fewer than three parts throws, and parsing uses
+            /// the invariant culture.
             /// </summary>
             public static Vector3 ParseStrToVec3(string str)
             {
                 string[] parts = str.Split(',');
-                return new Vector3(float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]));
+                var culture = System.Globalization.CultureInfo.InvariantCulture;
+                return new Vector3(float.Parse(parts[0], culture), float.Parse(parts[1], culture), float.Parse(parts[2], culture));
             }
 
             /// <summary>
