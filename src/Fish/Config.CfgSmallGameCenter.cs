@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UniFramework.Utility;
 using UnityEngine;
 
@@ -52,12 +53,12 @@ namespace Fish
 					dataGameCenter.name = data["name"];
 					dataGameCenter.isOpen = int.Parse(data["isOpen"]);
 					dataGameCenter.videoName = data["videoName"];
-					// Parsed with the current culture, unlike the other tables that pass
-					// InvariantCulture; a comma-decimal locale can misread values such as "1.5".
-					dataGameCenter.delayTime = float.Parse(data["delayTime"]);
-					dataGameCenter.posX = float.Parse(data["posX"]);
-					dataGameCenter.posY = float.Parse(data["posY"]);
-					dataGameCenter.posZ = float.Parse(data["posZ"]);
+					// Parsed with InvariantCulture, like the other tables, so dot-decimal values
+					// such as "1.5" read the same on every locale.
+					dataGameCenter.delayTime = float.Parse(data["delayTime"], CultureInfo.InvariantCulture);
+					dataGameCenter.posX = float.Parse(data["posX"], CultureInfo.InvariantCulture);
+					dataGameCenter.posY = float.Parse(data["posY"], CultureInfo.InvariantCulture);
+					dataGameCenter.posZ = float.Parse(data["posZ"], CultureInfo.InvariantCulture);
 					dataGameCenter.star = int.Parse(data["star"]);
 					dataGameCenter.score = long.Parse(data["score"]);
 					dataGameCenter.scoreFlag = int.Parse(data["scoreFlag"]);
