@@ -380,6 +380,7 @@ namespace Fish
             // The boss id map is a JSON array. Each object maps every id in its oriId array to a
             // single dstId. A missing dstId falls back to 0.
             var table = JArray.Parse(Asset.LoadText("cj_boss_idmap", "Config"));
+            bossIdMap.Clear();
             for (int i = 0; i < table.Count; i++)
             {
                 var row = table[i] as JObject;
