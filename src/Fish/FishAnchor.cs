@@ -66,6 +66,8 @@ namespace Fish
                     float scaleFactorZ = 1 / cachedTrans.lossyScale.z;
                     lockMark.localScale = new Vector3(scaleFactorX, scaleFactorY, scaleFactorZ);
                 }
+                if (lockMark == null)
+                    return;
                 // The prefab needs at least one child, which is the rotating part.
                 var mark = lockMark.GetChild(0).gameObject;
                 if (isPerspective)
