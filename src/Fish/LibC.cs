@@ -169,7 +169,7 @@ namespace Fish
             }
 
             var queue = new ConcurrentQueue<MergeTask>();
-            // Data offset in tarFile, summed from the tarsize of earlier queued entries. For
+            // Data offset in tarFile, summed from the tarsize of all earlier entries. For
             // example, sizes 100 and 250 give offsets 0 and 100.
             long tarpos = 0;
             var oldfiles = new List<string>();
@@ -183,6 +183,7 @@ namespace Fish
                 if (!IsInsideDir(newDir, newfile))
                 {
                     Debug.LogWarningFormat("merge - invalid new file: {0}", newfile);
+                    tarpos += tarsize;
                     continue;
                 }
 
@@ -191,12 +192,12 @@ namespace Fish
                     var op = (int)datai[j];
                     // The whole ref string, including its '=' part, is passed on. The collected
                     // refs are joined with commas for the native call.
-                    oldfiles.Add((string)refs[op]);
                     if (op >= refList.Count || !refCheck[op])
                     {
                         allOldExist = false;
                         break;
                     }
+                    oldfiles.Add((string)refs[op]);
                 }
 
                 if (allOldExist)
@@ -207,8 +208,9 @@ namespace Fish
                     task.tarsize = tarsize;
                     task.newfile = $"{newDir}/{newfile}";
                     queue.Enqueue(task);
-                    tarpos += tarsize;
                 }
+
+                tarpos += tarsize;
             }
 
             return queue;
