@@ -457,7 +457,7 @@ namespace Fish
 			{
 				try
 				{
-					sendThread.Abort();
+					if (sendThread != Thread.CurrentThread) sendThread.Abort();
 				}
 				catch (ThreadStateException e)
 				{
@@ -470,7 +470,7 @@ namespace Fish
 			{
 				try
 				{
-					recvThread.Abort();
+					if (recvThread != Thread.CurrentThread) recvThread.Abort();
 				}
 				catch (ThreadStateException e)
 				{
