@@ -281,6 +281,8 @@ namespace Fish
             waittingPanelPosUI[1] = new Vector2(0f, seatPosUI[1].y - 40f);
 
             //屏幕尺寸属性
+            screenWidth = Screen.width;
+            screenHeight = Screen.height;
             halfScreenWidth = Screen.width * 0.5f;
             halfScreenHeight = Screen.height * 0.5f;
 
@@ -562,6 +564,16 @@ namespace Fish
         //获取实际座位 左下为1X 往上递增
         public static int GetSeatIdByRelativeSeat(int relativeSeat)
         {
+            //竖版对撞机
+            if (View.IsPortrait)
+            {
+                if (Game.seatId == 1)//机台上方
+                {
+                    return relativeSeat;
+                }
+                // As in GetRelativeSeat, the portrait seat swap is its own inverse.
+                return 3 - relativeSeat;
+            }
             //设置过滑杆
             if (Game.seatId <= 2)
             {
@@ -573,8 +585,6 @@ namespace Fish
             {
                 return 4;
             }
-            // Unlike GetRelativeSeat there is no portrait branch here, so portrait relative seats
-            // pass through unchanged when Game.seatId is 2.
             return (relativeSeat + 2) % 4;
         }
 
