@@ -47,9 +47,9 @@ namespace Fish
             }
             
             TagGroup.OnTagChange = OnTagValueChanged;
-            // Indexed with the unconverted Global.lang, so a lowercase or unlisted code throws
-            // KeyNotFoundException, unlike the switch above.
-            TagGroup.SetStartToggle(langDic[Global.lang]);
+            // Indexed with the uppercased code; unknown codes fall back to EN,
+            // like the switch above.
+            TagGroup.SetStartToggle(langDic.ContainsKey(lang) ? langDic[lang] : 2);
 
             curLang = PlayerPrefs.GetString("lang", Global.lang);
             // Starts from the saved choice, so pressing OK without touching a tag keeps it.
