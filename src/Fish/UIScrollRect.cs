@@ -97,12 +97,10 @@ namespace Fish
                     // spacing.
                     var spaceStart = itemSize.x * i;                // 每个itemSize的起点
                     var spaceEnd = spaceStart + itemSize.x;         // 每个itemSize的终点
-                    // An item is shown when its start or end edge lies strictly inside the
-                    // viewport; an item larger than the viewport that covers it fully, or one
-                    // touching it exactly at an edge, is hidden.
+                    // An item is shown when its span overlaps the viewport.
                     child.gameObject.SetActive(
-                        (spaceStart > posx && spaceStart < posxend)    // 起点在范围内
-                        || (spaceEnd > posx && spaceEnd < posxend));   // 终点在范围内
+                        spaceStart < posxend       // 起点在终点之前
+                        && spaceEnd > posx);       // 终点在起点之后
                 }
 
                 // If both axes scroll, the vertical check overrides the horizontal result.
@@ -111,8 +109,8 @@ namespace Fish
                     var spaceStart = itemSize.y * i;
                     var spaceEnd = spaceStart + itemSize.y;
                     child.gameObject.SetActive(
-                        (spaceStart > posy && spaceStart < posyend)
-                        || (spaceEnd > posy && spaceEnd < posyend));
+                        spaceStart < posyend
+                        && spaceEnd > posy);
                 }
             }
         }
