@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace Fish
 {
     [RequireComponent(typeof(CanvasRenderer))]
-    public class UISimpleGuideMask : Graphic
+    public class UISimpleGuideMask : Graphic, ICanvasRaycastFilter
     {
         public RectTransform HoleRect;
 
