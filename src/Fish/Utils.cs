@@ -1683,7 +1683,9 @@ namespace Fish
 
                 for (int i = 0; i < graph.transform.childCount; i++)
                 {
-                    SetGray(graph.transform.GetChild(i).GetComponent<Graphic>(), isRecursion);
+                    var child = graph.transform.GetChild(i).GetComponent<Graphic>();
+                    if (child != null)
+                        SetGray(child, isRecursion);
                 }
             }
             else
@@ -1701,9 +1703,11 @@ namespace Fish
         {
             graph.material = null;
 
-            for (int i = 0; i < graph.transform.childCount; i++)
+            for (int i = 0; isRecursion && i < graph.transform.childCount; i++)
             {
-                SetNormal(graph.transform.GetChild(i).GetComponent<Graphic>(), isRecursion);
+                var child = graph.transform.GetChild(i).GetComponent<Graphic>();
+                if (child != null)
+                    SetNormal(child, isRecursion);
             }
         }
 
