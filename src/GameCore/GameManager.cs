@@ -67,11 +67,13 @@ namespace GameCore
         private void Update()
         {
             // update with priority
-            for (int i = _priorityList.Count - 1; i >= 0; i--)
+            var priorities = _priorityList.ToArray();
+            for (int i = priorities.Length - 1; i >= 0; i--)
             {
-                // Adding or removing an action at this priority from inside a callback breaks this
-                // foreach.
-                foreach (var action in _managedUpdate[_priorityList[i]])
+                // Copies are walked, so a callback may add or remove actions at any priority.
+                var actions = _managedUpdate[priorities[i]];
+                if (actions == null) continue;
+                foreach (var action in actions.ToArray())
                 {
                     action?.Invoke();
                 }
