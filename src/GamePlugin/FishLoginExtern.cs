@@ -142,9 +142,17 @@ namespace GamePlugin
             {
                 
                 Debug.Log("StartLoginBuyu response:" + response);
-                JObject jsonObj = JObject.Parse(response);
-                JToken snsTokenValue;
-                jsonObj.TryGetValue("result", out snsTokenValue);
+                JObject jsonObj = null;
+                try
+                {
+                    jsonObj = JObject.Parse(response);
+                }
+                catch (Exception e)
+                {
+                    Debug.Log("StartLoginBuyu parse error:" + e.Message + " code:" + code);
+                }
+                JToken snsTokenValue = null;
+                jsonObj?.TryGetValue("result", out snsTokenValue);
                 if (snsTokenValue != null)
                 {
                     JObject data = (JObject) jsonObj["result"];
@@ -161,7 +169,7 @@ namespace GamePlugin
                         
                         BootMessageBox.ShowMessageBox("登录失败", $"登录验证失败请重新尝试\n错误码:{errorCode}", Manage.Instance.transform, () =>
                         {
-                            LoginBuyu();
+                            LoginBuyu(_sdkLoginCallback);
                         }, () =>
                         {
                             Manage.Instance.ExitPluginGame();
@@ -173,7 +181,7 @@ namespace GamePlugin
                     Debug.Log("StartLoginBuyu error:弹窗");
                     BootMessageBox.ShowMessageBox("登录失败", "登录验证失败请重新尝试", Manage.Instance.transform, () =>
                     {
-                        LoginBuyu();
+                        LoginBuyu(_sdkLoginCallback);
                     }, () =>
                     {
                         Manage.Instance.ExitPluginGame();
