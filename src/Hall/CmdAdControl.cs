@@ -56,8 +56,9 @@ namespace Hall
         public string action = "";
         public string typeId = "";
         /// <summary>
-        /// The JSON name "params" is not mapped onto params_, so that field stays at its default.
+        /// The JSON name "params" is mapped onto params_.
         /// </summary>
+        [JsonProperty("params")]
         public AdLinkParams params_ = new AdLinkParams();
     }
 
