@@ -29,14 +29,14 @@ namespace Hall
             base.ParseResult(json);
             if (JsonResult["open"] != null)
             {
-                // Only the exact text "true" is read as set, so a Json.NET boolean (which prints
-                // "True") stays false.
-                open = JsonResult["open"].ToString() == "true";
+                // The text "true" in any letter case is read as set, so a Json.NET boolean (which
+                // prints "True") counts as well.
+                open = string.Equals(JsonResult["open"].ToString(), "true", StringComparison.OrdinalIgnoreCase);
             }
 
             if (JsonResult["payOpen"] != null)
             {
-                payOpen = JsonResult["payOpen"].ToString() == "true";
+                payOpen = string.Equals(JsonResult["payOpen"].ToString(), "true", StringComparison.OrdinalIgnoreCase);
             }
 
             if (JsonResult["MaxShowViewCount"] != null)
@@ -46,7 +46,7 @@ namespace Hall
 
             if (JsonResult["changeThirdView"] != null)
             {
-                changeThirdView = JsonResult["changeThirdView"].ToString() == "true";
+                changeThirdView = string.Equals(JsonResult["changeThirdView"].ToString(), "true", StringComparison.OrdinalIgnoreCase);
             }
         }
     }
