@@ -98,7 +98,7 @@ namespace ILRuntime.Runtime.Generated
         {
             // Static is included although MethodDesc is read and written through an instance; the
             // accessors below always cast o and use its field.
-            BindingFlags flag = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
+            BindingFlags flag = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
             FieldInfo field;
             field = typeof(global::Fish.Config.CfgPersonalMethod.DecMethodTable).GetField("MethodDesc", flag);
 
