@@ -19,8 +19,8 @@ namespace ILRuntime.Runtime.Generated
         public static void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {
             // Static is included only because the flag set is shared; these are instance fields,
-            // and Instance is not in the set, so GetField would only find them if they are static.
-            BindingFlags flag = BindingFlags.Public | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            // and Instance in the set lets GetField find them.
+            BindingFlags flag = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             FieldInfo field;
             // Every accessor casts the incoming object to LongKaTable, so passing any other
             // instance throws an InvalidCastException.
