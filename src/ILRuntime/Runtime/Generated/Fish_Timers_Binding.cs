@@ -109,8 +109,8 @@ namespace ILRuntime.Runtime.Generated
             __intp.Free(ptr_of_this_method);
 
             ptr_of_this_method = ILIntepreter.Minus(__esp, 2);
-            // This conversion passes no IsDelegate flag, unlike the one in Remove_1.
-            global::Fish.TimerCallback @callback = (global::Fish.TimerCallback)typeof(global::Fish.TimerCallback).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
+            // This conversion passes the IsDelegate flag, like the one in Remove_1.
+            global::Fish.TimerCallback @callback = (global::Fish.TimerCallback)typeof(global::Fish.TimerCallback).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack), ILRuntime.CLR.Utils.Extensions.TypeFlags.IsDelegate);
             __intp.Free(ptr_of_this_method);
 
             ptr_of_this_method = ILIntepreter.Minus(__esp, 3);
@@ -140,7 +140,7 @@ namespace ILRuntime.Runtime.Generated
             StackObject* __ret = ILIntepreter.Minus(__esp, 3);
 
             ptr_of_this_method = ILIntepreter.Minus(__esp, 1);
-            global::Fish.TimerCallback @callback = (global::Fish.TimerCallback)typeof(global::Fish.TimerCallback).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
+            global::Fish.TimerCallback @callback = (global::Fish.TimerCallback)typeof(global::Fish.TimerCallback).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack), ILRuntime.CLR.Utils.Extensions.TypeFlags.IsDelegate);
             __intp.Free(ptr_of_this_method);
 
             ptr_of_this_method = ILIntepreter.Minus(__esp, 2);
