@@ -197,9 +197,9 @@ namespace ILRuntime.Runtime.Generated
                     break;
                 case ILRuntime.Runtime.Stack.ObjectTypes.FieldReference:
                     {
-                        // The reference is resolved to the field's owner. Value indexes the owner
+                        // The out slot itself names the field's owner. Value indexes the owner
                         // and ValueLow is the field index.
-                        var ___dst = ILIntepreter.ResolveReference(ptr_of_this_method);
+                        var ___dst = ptr_of_this_method;
                         object obj_dst = __mStack[___dst->Value];
                         object target = (global::System.Collections.Generic.HashSet<System.String>)@value;
 
