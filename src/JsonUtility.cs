@@ -54,7 +54,7 @@ public static class JsonUtility
     /// </summary>
     public static long ToLong(JObject jsonObj, string key, long defaultValue = 0)
     {
-        if (jsonObj[key] == null)
+        if (jsonObj[key] == null || jsonObj[key].Type == JTokenType.Null)
             return defaultValue;
         return (long)jsonObj.GetValue(key);
     }
@@ -64,7 +64,7 @@ public static class JsonUtility
     /// </summary>
     public static float ToFloat(JObject jsonObj, string key, float defaultValue = 0)
     {
-        if (jsonObj[key] == null)
+        if (jsonObj[key] == null || jsonObj[key].Type == JTokenType.Null)
             return defaultValue;
         return (float)jsonObj.GetValue(key);
     }
@@ -74,7 +74,7 @@ public static class JsonUtility
     /// </summary>
     public static double ToDouble(JObject jsonObj, string key, float defaultValue = 0)
     {
-        if (jsonObj[key] == null)
+        if (jsonObj[key] == null || jsonObj[key].Type == JTokenType.Null)
             return defaultValue;
         return (double)jsonObj.GetValue(key);
     }
