@@ -95,7 +95,7 @@ namespace MotionFramework.Resource
         {
             // Progress goes out as a bare JSON number, unlike the quoted values in the other
             // events.
-            PluginMonoSingleton<NativeInterface>.Instance.SendJSEvent("{\"event\":\"OnUpdate\",\"progress\":" + progress.ToString() + "}");
+            PluginMonoSingleton<NativeInterface>.Instance.SendJSEvent("{\"event\":\"OnUpdate\",\"progress\":" + progress.ToString(System.Globalization.CultureInfo.InvariantCulture) + "}");
         }
 
     }
