@@ -26,11 +26,22 @@ public class PrivacyView : MonoBehaviour
         {
             if (code == 0)
             {
-                JObject json = JObject.Parse(response);
-                string version = (string)json["version"];
-                Global.protocolUrl = (string)json["service_url"];
-                Global.privacyUrl = (string)json["policy_url"];
-                Global.childPrivacyUrl = (string)json["child_policy_url"];
+                JObject json;
+                string version;
+                try
+                {
+                    json = JObject.Parse(response);
+                    version = (string)json["version"];
+                    Global.protocolUrl = (string)json["service_url"];
+                    Global.privacyUrl = (string)json["policy_url"];
+                    Global.childPrivacyUrl = (string)json["child_policy_url"];
+                }
+                catch (Exception)
+                {
+                    this.gameObject.SetActive(true);
+                    ShowFirstPrivacyTips();
+                    return;
+                }
 
                 // With no stored version, the first-time dialog is shown. A different server
                 // version shows the update dialog. A matching version skips straight to launch.
