@@ -9,14 +9,15 @@ public class ShowSpeedControl: MonoBehaviour
     private void OnEnable()
     {
         Time.timeScale = 1;
-        time = Time.time;
+        time = Time.unscaledTime;
     }
 
     // Update is called once per frame
     void Update()
     {
-        // Time.time is scaled, so a curve value of 0 stops the clock and the scale stays 0.
-        Time.timeScale = scaleCurve.Evaluate(Time.time - time);
+        // Time.unscaledTime keeps advancing, so a curve value of 0 only pauses until the curve
+        // rises again.
+        Time.timeScale = scaleCurve.Evaluate(Time.unscaledTime - time);
     }
 
     private void OnDisable()
