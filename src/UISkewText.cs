@@ -101,7 +101,7 @@ public class UISkewText : Text
         {
             UIVertex vertex = new UIVertex();
             toFill.PopulateUIVertex(ref vertex, i);
-            vertex.position += GetOffsetVector(i);
+            vertex.position += GetOffsetVector(i % 4);
             toFill.SetUIVertex(vertex, i);
         }
     }
