@@ -31,6 +31,11 @@ namespace UnityEngine.UI
         /// </summary>
         private bool _lock = false;
 
+        /// <summary>
+        /// Whether the button was locked when the current press began
+        /// </summary>
+        private bool _pressLocked = false;
+
         protected override void Awake()
         {
             // Turns off the Selectable colour transition so that only the scale animation shows.
@@ -68,6 +73,7 @@ namespace UnityEngine.UI
             {
                 return;
             }
+            _pressLocked = _lock;
             _init_scale = _selfTrans.localScale;
             // A press during a running tween records the partly scaled size as its start.
             DOTween.Kill(_selfTrans, false);
@@ -79,6 +85,15 @@ namespace UnityEngine.UI
                 return;
             }
             base.OnPointerDown(eventData);
+        }
+
+        public override void OnPointerClick(PointerEventData eventData)
+        {
+            if (_pressLocked)
+            {
+                return;
+            }
+            base.OnPointerClick(eventData);
         }
 
         public void Unlock()
