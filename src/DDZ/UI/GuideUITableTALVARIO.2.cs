@@ -780,7 +780,7 @@ namespace DDZ.UI
 					}
 				}
 				yield return new WaitForSeconds(time);
-				if (name != BOMB_ARROW_PREFAB)
+				if (name != BOMB_ARROW_PREFAB && obj.activeSelf)
 				{
 					playingEffectCount--;
 					obj.SetActive(false);
