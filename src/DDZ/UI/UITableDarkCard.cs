@@ -1999,12 +1999,12 @@ namespace DDZ.UI
 					DarkCardManager.Instance.tableseatDict.Add(3, DarkCardManager.Instance.tableInfo.seat3);
 					DarkCardManager.Instance.tableseatDict.Add(4, DarkCardManager.Instance.tableInfo.seat4);
 					DarkCardManager.Instance.tableUserIdDict = new Dictionary<int, int>();
-					// Dictionary.Add throws if two seats report the same uid, for example two
-					// empty seats that both carry uid 0.
-					DarkCardManager.Instance.tableUserIdDict.Add(DarkCardManager.Instance.tableInfo.seat1.uid, 1);
-					DarkCardManager.Instance.tableUserIdDict.Add(DarkCardManager.Instance.tableInfo.seat2.uid, 2);
-					DarkCardManager.Instance.tableUserIdDict.Add(DarkCardManager.Instance.tableInfo.seat3.uid, 3);
-					DarkCardManager.Instance.tableUserIdDict.Add(DarkCardManager.Instance.tableInfo.seat4.uid, 4);
+					// Two seats may report the same uid, for example two empty seats that both
+					// carry uid 0; the later seat then holds that key.
+					DarkCardManager.Instance.tableUserIdDict[DarkCardManager.Instance.tableInfo.seat1.uid] = 1;
+					DarkCardManager.Instance.tableUserIdDict[DarkCardManager.Instance.tableInfo.seat2.uid] = 2;
+					DarkCardManager.Instance.tableUserIdDict[DarkCardManager.Instance.tableInfo.seat3.uid] = 3;
+					DarkCardManager.Instance.tableUserIdDict[DarkCardManager.Instance.tableInfo.seat4.uid] = 4;
 					// The seats run counter-clockwise from the local player: right is my seat + 1,
 					// opposite is + 2 and left is + 3, each wrapping from 4 back to 1. For
 					// example, my seat 3 gives right 4, opposite 1 and left 2.
