@@ -292,11 +292,20 @@ namespace DDZ.UI
         public void NextRound()
         {
             // A tableId of -1 marks that no table is active. The coroutines stopped here include
-            // pending effect and target-task waits, so effects stopped mid-wait stay visible and
-            // stay counted as playing.
+            // pending effect and target-task waits, so effects still showing are hidden here and
+            // no longer counted as playing.
             MonoSingleton<GDYManager_XL>.Instance.tableInfo.tableId = -1;
 
             StopAllCoroutines();
+
+            foreach (var effect in bbEffectDict.Values)
+            {
+                if (effect != null && effect.activeSelf)
+                {
+                    playingEffectCount--;
+                    effect.SetActive(false);
+                }
+            }
         }
 
         #region 换皮
