@@ -805,6 +805,8 @@ namespace DDZ.UI
             obj.SetActive(false);
         }
 
+        private Dictionary<string, Vector3> themeEffBasePos = new Dictionary<string, Vector3>();
+
         public void PlayAnimatorTheme(string name, string aniName, Transform tran, bool isfanzhuan = false, Vector3 offset = default)
         {
             if (string.IsNullOrEmpty(name) || tran == null)
@@ -832,7 +834,13 @@ namespace DDZ.UI
             RectTransform rt = eff.GetComponent<RectTransform>();
             if (rt)
             {
-                rt.localPosition += offset;
+                Vector3 basePos;
+                if (!themeEffBasePos.TryGetValue(name, out basePos))
+                {
+                    basePos = rt.localPosition;
+                    themeEffBasePos[name] = basePos;
+                }
+                rt.localPosition = basePos + offset;
             }
             if (isfanzhuan)
             {
@@ -874,7 +882,7 @@ namespace DDZ.UI
             // A skeleton with a single animation plays it whatever the screen type. Otherwise only
             // the first two animations are checked, and one whose name contains "pad" counts as
             // the pad version.
-            if (animations.Length == 1)
+            if (skeleton.SkeletonData.Animations.Count == 1)
             {
                 skeleton.AnimationState.SetAnimation(0, animations[0], false);
                 return;
