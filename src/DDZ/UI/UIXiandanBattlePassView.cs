@@ -317,7 +317,7 @@ namespace DDZ.UI
                     // is why the divisor is maxLevel - 1.
                     float tempValue = ((tempLevel - 1) * 1f +
                                                  (MonoSingleton<FireBattlePassMgr>.Instance.GetExp() -
-                                                  MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[tempLevel - 1].exp) * 1f /
+                                                  (tempLevel == 0 ? 0 : MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[tempLevel - 1].exp)) * 1f /
                                                  MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.rewards[tempLevel].deltaExp) /
                                                  (MonoSingleton<FireBattlePassMgr>.Instance.GetMaxLevel() - 1);
                     m_expSlider_Slider.value = tempValue;
