@@ -634,8 +634,16 @@ namespace DDZ.UI
 			{
 				this.HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, false);
 				// Same title: remove from slot lastMedals - 1 downward, until nowMedals slots are
-				// left.
-				if (lastMedals > nowMedals)
+				// left. Above seven medals the count mode shows the drop instead.
+				if (nowTotalMedals > 7)
+				{
+					if (lastMedals > nowMedals)
+					{
+						this.HuiZhangReduceAniOnce();
+					}
+					base.StartCoroutine(this.ReduceChangeLevelMore7(nowTotalMedals, nowMedals));
+				}
+				else if (lastMedals > nowMedals)
 				{
 					int reduceNum = lastMedals - nowMedals;
 					int baseNum = lastMedals - 1;
