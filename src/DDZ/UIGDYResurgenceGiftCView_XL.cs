@@ -442,6 +442,7 @@ namespace DDZ
                        go = null;
                    }, ()=>
                    {
+                       _isCharging = false;
                        Destroy(go);
                        go = null;
                    });
