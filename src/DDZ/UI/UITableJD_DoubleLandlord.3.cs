@@ -66,9 +66,8 @@ namespace DDZ.UI
                     MonoSingleton<DLJingdianManager>.Instance.videoRankData = null;// 清空该桌子的录像信息
                     // grab == 1 selects grab-the-landlord bidding, and any other value selects
                     // point calling. The "call" branch picks its voice lines and panels from this
-                    // flag. Unlike the warningCount check above, this line reads config without a
-                    // null guard.
-                    MonoSingleton<DLJingdianManager>.Instance.callModeGrab = result.config.grab == 1;
+                    // flag. A missing config selects point calling.
+                    MonoSingleton<DLJingdianManager>.Instance.callModeGrab = result.config != null && result.config.grab == 1;
                     // Keeps the first jiabei entry whose userId matches the local user. If nothing
                     // matches, myJiabeiInfo keeps its earlier value.
                     for (int i = 0; i < result.jiabeiInfo.Count; i++)
