@@ -1210,6 +1210,10 @@ namespace DDZ.UI
                         {
                             StartCoroutine(NextHandler(next));
                         }
+                        else
+                        {
+                            canNext = true;
+                        }
                     }
                     else if (item.ActionName == "call")
                     {

@@ -380,6 +380,10 @@ namespace DDZ.UI
                             {
                                 StartCoroutine(NextHandler(nextCall));
                             }
+                            else
+                            {
+                                canNext = true;
+                            }
                             
                             break;
                         case "call":

@@ -276,7 +276,7 @@ namespace DDZ.UI
                             MonoSingleton<LWDManager>.Instance.topSeatId = next.stat.topseat;
                             // During the grab-lord view, the queue reopens as soon as the
                             // operations are shown. During the play view, the coroutine takes over
-                            // and canNext stays false.
+                            // and canNext stays false. In any other view the queue reopens at once.
                             if (next.stat.state == (int)CardState.GrabLordView)
                             {
                                 // Defended-anchor tables show no call operations, and the "call"
@@ -299,6 +299,10 @@ namespace DDZ.UI
                             else if (next.stat.state == (int)CardState.PlayCardView)
                             {
                                 StartCoroutine(NextHandler(next));
+                            }
+                            else
+                            {
+                                canNext = true;
                             }
                             return;
                         case "call":

@@ -919,6 +919,10 @@ namespace DDZ.UI
 								    {
 									    StartCoroutine(NextHandler(next));
 								    }
+								    else
+								    {
+									    canNext = true;
+								    }
 							    }
 							    break;
 							    #endregion

@@ -623,6 +623,10 @@ namespace DDZ.UI
                             {
                                 StartCoroutine(NextHandler(callNext));
                             }
+                            else
+                            {
+                                canNext = true;
+                            }
                             break;
                         #endregion
                         #region 接收叫抢地主的广播

@@ -1235,6 +1235,10 @@ namespace DDZ.UI
                         {
                             StartCoroutine(this.NextHandler(callNext));
                         }
+                        else
+                        {
+                            this.canNext = true;
+                        }
                         break;
                     // This case returns rather than breaks. canNext is not touched here, so the
                     // queue keeps flowing on the next frame.
