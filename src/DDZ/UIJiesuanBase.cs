@@ -1567,6 +1567,8 @@ namespace DDZ
             }
         }
 
+        private readonly Dictionary<Text, string> _refundFormats = new Dictionary<Text, string>();
+
         protected bool SetRefund(Text refundText, int seatId, long deltaChipCount)
         {
             bool refund = false;
@@ -1577,7 +1579,13 @@ namespace DDZ
                 refund = gameWin.refundCardInfo[seatId];
                 if (refund)
                 {
-                    refundText.text = string.Format(refundText.text, GameCommon.ConvertLongNum2DisplayStrNew(deltaChipCount).Replace("-", ""));
+                    string refundFormat;
+                    if (!_refundFormats.TryGetValue(refundText, out refundFormat))
+                    {
+                        refundFormat = refundText.text;
+                        _refundFormats[refundText] = refundFormat;
+                    }
+                    refundText.text = string.Format(refundFormat, GameCommon.ConvertLongNum2DisplayStrNew(deltaChipCount).Replace("-", ""));
                 }
             }
             return refund;

@@ -1043,11 +1043,12 @@ namespace DDZ
 			}
 		}
 
+		private readonly Dictionary<Text, string> _refundFormats = new Dictionary<Text, string>();
+
 		/// <summary>
 		/// Returns whether this seat's card was refunded. refundCardInfo is indexed from zero by
-		/// seat, and a short or null list means no refund. The text object acts as its own format
-		/// template, so it is filled in place and a second call on the same text has no placeholder
-		/// left.
+		/// seat, and a short or null list means no refund. The text object's first text is kept as
+		/// its format template, so a second call on the same text fills it again.
 		/// </summary>
 		protected bool SetRefund(Text refundText, int seatId, long deltaChipCount)
 		{
@@ -1059,7 +1060,13 @@ namespace DDZ
 				{
 					// The amount is shown without its minus sign because a refund is stated as a
 					// positive value.
-					refundText.text = string.Format(refundText.text, GameCommon.ConvertLongNum2DisplayStrNew(deltaChipCount).Replace("-", ""));
+					string refundFormat;
+					if (!_refundFormats.TryGetValue(refundText, out refundFormat))
+					{
+						refundFormat = refundText.text;
+						_refundFormats[refundText] = refundFormat;
+					}
+					refundText.text = string.Format(refundFormat, GameCommon.ConvertLongNum2DisplayStrNew(deltaChipCount).Replace("-", ""));
 				}
 			}
 			return isRefund;

@@ -1280,10 +1280,12 @@ namespace DDZ
             }
         }
 
+        private readonly Dictionary<Text, string> _refundFormats = new Dictionary<Text, string>();
+
         /// <summary>
         /// seatId here is the zero-based listSeat index. A list that is too short or null means no
-        /// refund. The refund text is a format string; its {0} takes the absolute delta, with the
-        /// "-" removed.
+        /// refund. The refund text's first text is kept as the format string; its {0} takes the
+        /// absolute delta, with the "-" removed.
         /// </summary>
         protected bool SetRefund(Text refundText, int seatId, long deltaChipCount)
         {
@@ -1293,7 +1295,13 @@ namespace DDZ
                 isRefund = gameWin.refundCardInfo[seatId];
                 if (isRefund)
                 {
-                    refundText.text = string.Format(refundText.text, GameCommon.ConvertLongNum2DisplayStrNew(deltaChipCount).Replace("-", ""));
+                    string refundFormat;
+                    if (!_refundFormats.TryGetValue(refundText, out refundFormat))
+                    {
+                        refundFormat = refundText.text;
+                        _refundFormats[refundText] = refundFormat;
+                    }
+                    refundText.text = string.Format(refundFormat, GameCommon.ConvertLongNum2DisplayStrNew(deltaChipCount).Replace("-", ""));
                 }
             }
 

@@ -910,6 +910,8 @@ namespace DDZ
             }
         }
 
+        private readonly Dictionary<Text, string> _refundFormats = new Dictionary<Text, string>();
+
         private bool SetRefund(Text refundText, int seatId, long deltaChipCount)
         {
             bool isReturn = false;
@@ -921,10 +923,16 @@ namespace DDZ
                 // 返还筹码
                 if (isReturn)
                 {
-                    // The label's own text acts as the format template. After the first call the
-                    // placeholder is gone, so a later call leaves the text unchanged. The minus
-                    // sign is stripped, so a loss shows as a positive refunded amount.
-                    refundText.text = string.Format(refundText.text, GameCommon.ConvertLongNum2DisplayStrNew(deltaChipCount).Replace("-", ""));
+                    // The label's first text is kept as the format template, so a later call fills
+                    // it again. The minus sign is stripped, so a loss shows as a positive refunded
+                    // amount.
+                    string refundFormat;
+                    if (!_refundFormats.TryGetValue(refundText, out refundFormat))
+                    {
+                        refundFormat = refundText.text;
+                        _refundFormats[refundText] = refundFormat;
+                    }
+                    refundText.text = string.Format(refundFormat, GameCommon.ConvertLongNum2DisplayStrNew(deltaChipCount).Replace("-", ""));
                 }
             }
 

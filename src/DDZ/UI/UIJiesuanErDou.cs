@@ -933,12 +933,14 @@ namespace DDZ.UI
             }
 		}
 
+        private readonly Dictionary<Text, string> _refundFormats = new Dictionary<Text, string>();
+
         private bool SetRefund(Text refundText, int seatId, long deltaChipCount)
         {
             bool isRefund = false;
             // This method's seatId is actually the zero-based row index that refundCardInfo is
-            // read with. The refund label text is used as a format template and its {0} is filled
-            // only once. A second fill on the same Text would find no placeholder left.
+            // read with. The refund label's first text is kept as the format template, so its {0}
+            // is filled again on each call.
             if (gameWin.refundCardInfo != null && gameWin.refundCardInfo.Count > seatId)
             {
                 isRefund = gameWin.refundCardInfo[seatId];
@@ -946,7 +948,13 @@ namespace DDZ.UI
                 {
                     // The amount is shown without a minus sign, so -1200 displays as the same
                     // value as 1200.
-                    refundText.text = string.Format(refundText.text, GameCommon.ConvertLongNum2DisplayStrNew(deltaChipCount).Replace("-", ""));
+                    string refundFormat;
+                    if (!_refundFormats.TryGetValue(refundText, out refundFormat))
+                    {
+                        refundFormat = refundText.text;
+                        _refundFormats[refundText] = refundFormat;
+                    }
+                    refundText.text = string.Format(refundFormat, GameCommon.ConvertLongNum2DisplayStrNew(deltaChipCount).Replace("-", ""));
                 }
             }
             
