@@ -235,6 +235,7 @@ namespace DDZ.UI
             {
                 return;
             }
+            listSeat.Clear();
             if (gameWin.seat1 != null)
             {
                 listSeat.Add(gameWin.seat1);
