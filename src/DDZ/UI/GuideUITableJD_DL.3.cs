@@ -64,7 +64,7 @@ namespace DDZ.UI
 
                     // Grab mode (grab == 1) later decides whether a "call" message is shown as
                     // grabbing the landlord or as bidding points.
-                    MonoSingleton<DLJingdianManager>.Instance.callModeGrab = tableInfo.config.grab == 1;
+                    MonoSingleton<DLJingdianManager>.Instance.callModeGrab = tableInfo.config != null && tableInfo.config.grab == 1;
 
                     // The loop stops at the first doubling entry for the viewed player. If that
                     // player has no entry, myJiabeiInfo keeps whatever value it held before.

@@ -1124,7 +1124,7 @@ namespace DDZ.UI
 
                     MonoSingleton<WuWangZhaManager>.Instance.videoRankData = null;
 
-                    MonoSingleton<WuWangZhaManager>.Instance.callModeGrab = (tableInfo.config.grab == 1);// 0-叫分1-叫地主
+                    MonoSingleton<WuWangZhaManager>.Instance.callModeGrab = (tableInfo.config != null && tableInfo.config.grab == 1);// 0-叫分1-叫地主
 
                     for (int i = 0; i < tableInfo.jiabeiInfo.Count; i++)
                     {

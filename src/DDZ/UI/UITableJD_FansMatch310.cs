@@ -647,7 +647,7 @@ namespace DDZ.UI
                     MonoSingleton<UISettingMgr>.Instance.RefreshTableBg(tableInfo.defenceInfo != null);
                     Singleton<AnchorCompetitionMgr>.Instance.curRoomId = tableInfo.roomId;
                     Singleton<NewYearCompetitionMgr>.Instance.curRoomId = tableInfo.roomId;
-                    MonoSingleton<FansMatchJDManager310>.Instance.callModeGrab = tableInfo.config.grab == 1;
+                    MonoSingleton<FansMatchJDManager310>.Instance.callModeGrab = tableInfo.config != null && tableInfo.config.grab == 1;
                     if (tableInfo.jiabeiInfo != null)
                     {
                         for (int i = 0; i < tableInfo.jiabeiInfo.Count; i++)
