@@ -87,31 +87,31 @@ namespace DDZ
             // a null that only fails later, when a panel is shown or a button is wired.
             ops                   =  transform.Find("OpParent");
             callScoreOp           =  this.ops.Find("CallScoreOp");
-            this.call0Btn         = ((Component) this.callScoreOp.Find("BtnScore_0")).GetComponent<Button>();
-            this.call1Btn         = ((Component) this.callScoreOp.Find("BtnScore_1")).GetComponent<Button>();
-            this.call2Btn         = ((Component) this.callScoreOp.Find("BtnScore_2")).GetComponent<Button>();
-            this.call3Btn         = ((Component) this.callScoreOp.Find("BtnScore_3")).GetComponent<Button>();
-            this.call1GrayGo      = ((Component) this.callScoreOp.Find("BtnScore_1_gray")).gameObject;
-            this.call2GrayGo      = ((Component) this.callScoreOp.Find("BtnScore_2_gray")).gameObject;
+            this.call0Btn         = this.callScoreOp.Find("BtnScore_0").GetComponent<Button>();
+            this.call1Btn         = this.callScoreOp.Find("BtnScore_1").GetComponent<Button>();
+            this.call2Btn         = this.callScoreOp.Find("BtnScore_2").GetComponent<Button>();
+            this.call3Btn         = this.callScoreOp.Find("BtnScore_3").GetComponent<Button>();
+            this.call1GrayGo      = this.callScoreOp.Find("BtnScore_1_gray").gameObject;
+            this.call2GrayGo      = this.callScoreOp.Find("BtnScore_2_gray").gameObject;
             this.callScoreOpClockTrans = this.callScoreOp.Find("Clock");
             grabDizhuOp           =  this.ops.Find("GrabDizhuOp");
-            this.grabBtn          = ((Component) this.grabDizhuOp.Find("BtnGrabDizhu")).GetComponent<Button>();
-            this.notGrabBtn       = ((Component) this.grabDizhuOp.Find("BtnNotGrab")).GetComponent<Button>();
+            this.grabBtn          = this.grabDizhuOp.Find("BtnGrabDizhu").GetComponent<Button>();
+            this.notGrabBtn       = this.grabDizhuOp.Find("BtnNotGrab").GetComponent<Button>();
             this.grabDizhuOpClockTrans = this.grabDizhuOp.Find("Clock");
             multiplyOp            =  this.ops.Find("MultiplyOp");
-            this.jiabei1Btn       = ((Component) this.multiplyOp.Find("BtnBuJiaBei")).GetComponent<Button>();
-            this.jiabei2Btn       = ((Component) this.multiplyOp.Find("BtnJiaBei")).GetComponent<Button>();
-            this.jiabei4Btn       = ((Component) this.multiplyOp.Find("BtnSuperJiaBei")).GetComponent<Button>();
-            this.sjiabeiGrayBtn   = ((Component) this.multiplyOp.Find("BtnSuperJiaBeiGray")).GetComponent<Button>();
+            this.jiabei1Btn       = this.multiplyOp.Find("BtnBuJiaBei").GetComponent<Button>();
+            this.jiabei2Btn       = this.multiplyOp.Find("BtnJiaBei").GetComponent<Button>();
+            this.jiabei4Btn       = this.multiplyOp.Find("BtnSuperJiaBei").GetComponent<Button>();
+            this.sjiabeiGrayBtn   = this.multiplyOp.Find("BtnSuperJiaBeiGray").GetComponent<Button>();
             this.multiplyOpClockTrans = multiplyOp.Find("Clock");
             activeOp              =  ops.Find("PlayCardCanNotPassOp");
-            this.activeHintBtn    = ((Component) activeOp.Find("BtnHint")).GetComponent<Button>();
-            this.activeOutCardBtn = ((Component) activeOp.Find("BtnPlayCard")).GetComponent<Button>();
+            this.activeHintBtn    = activeOp.Find("BtnHint").GetComponent<Button>();
+            this.activeOutCardBtn = activeOp.Find("BtnPlayCard").GetComponent<Button>();
             activeOpClockTrans    =  activeOp.Find("Clock");
             this.unactiveOp       =  this.ops.Find("PlayCardCanPassOp");
-            this.unactivePassBtn  = ((Component) this.unactiveOp.Find("BtnPass")).GetComponent<Button>();
-            this.unactiveHintBtn  = ((Component) this.unactiveOp.Find("BtnHint")).GetComponent<Button>();
-            this.unactiveOutCardBtn = ((Component) this.unactiveOp.Find("BtnPlayCard")).GetComponent<Button>();
+            this.unactivePassBtn  = this.unactiveOp.Find("BtnPass").GetComponent<Button>();
+            this.unactiveHintBtn  = this.unactiveOp.Find("BtnHint").GetComponent<Button>();
+            this.unactiveOutCardBtn = this.unactiveOp.Find("BtnPlayCard").GetComponent<Button>();
             this.unactiveOpClockTrans = this.unactiveOp.Find("Clock");
             // With _isShowHint initialised to true this branch does not run. If it is turned off,
             // the hint button is hidden and the pass button and clock move right by 150 while the
@@ -129,7 +129,7 @@ namespace DDZ
                 this.unactiveOutCardBtn.gameObject.transform.localPosition = new Vector3(centerPos.x - 70, centerPos.y, centerPos.z);
             }
             this.cantAffordOp                         = this.ops.Find("CantAffordOp");
-            this.cantAffordBtn                        = ((Component) this.cantAffordOp.Find("BtnPass")).GetComponent<Button>();
+            this.cantAffordBtn                        = this.cantAffordOp.Find("BtnPass").GetComponent<Button>();
             this.cantAffordOpClockTrans               = this.cantAffordOp.Find("Clock");
             // The single clock object is reparented under whichever panel is active (see
             // SetClockParent), so one TableClock serves every panel.
@@ -174,31 +174,31 @@ namespace DDZ
         /// </summary>
         private void UpdateOperateBtn()
         {
-            var activeHintBtn1 = ((Component) this.activeOp.Find("BtnHint")).GetComponent<Image>();
-            var activeOutCardBtn1 = ((Component) this.activeOp.Find("BtnPlayCard"))
+            var activeHintBtn1 = this.activeOp.Find("BtnHint").GetComponent<Image>();
+            var activeOutCardBtn1 = this.activeOp.Find("BtnPlayCard")
                                     .GetComponent<Image>();
             TableManager.Instance.ChangeOperateBtn(activeHintBtn1, "blue");
             TableManager.Instance.ChangeOperateBtn(activeOutCardBtn1, "yellow");
 
-            var unactivePassBtn1 = ((Component) this.unactiveOp.Find("BtnPass")).GetComponent<Image>();
-            var unactiveHintBtn1 = ((Component) this.unactiveOp.Find("BtnHint")).GetComponent<Image>();
-            var unactiveOutCardBtn1 = ((Component) this.unactiveOp.Find("BtnPlayCard"))
+            var unactivePassBtn1 = this.unactiveOp.Find("BtnPass").GetComponent<Image>();
+            var unactiveHintBtn1 = this.unactiveOp.Find("BtnHint").GetComponent<Image>();
+            var unactiveOutCardBtn1 = this.unactiveOp.Find("BtnPlayCard")
                                       .GetComponent<Image>();
             TableManager.Instance.ChangeOperateBtn(unactivePassBtn1, "blue");
             TableManager.Instance.ChangeOperateBtn(unactiveHintBtn1, "blue");
             TableManager.Instance.ChangeOperateBtn(unactiveOutCardBtn1, "yellow");
 
-            var grabBtn1 = ((Component) this.grabDizhuOp.Find("BtnGrabDizhu")).GetComponent<Image>();
-            var notGrabBtn1 = ((Component) this.grabDizhuOp.Find("BtnNotGrab")).GetComponent<Image>();
+            var grabBtn1 = this.grabDizhuOp.Find("BtnGrabDizhu").GetComponent<Image>();
+            var notGrabBtn1 = this.grabDizhuOp.Find("BtnNotGrab").GetComponent<Image>();
             TableManager.Instance.ChangeOperateBtn(notGrabBtn1, "blue");
             TableManager.Instance.ChangeOperateBtn(grabBtn1, "yellow");
 
-            var call0Bn    = ((Component) this.callScoreOp.Find("BtnScore_0")).GetComponent<Image>();
-            var call1Btn1  = ((Component) this.callScoreOp.Find("BtnScore_1")).GetComponent<Image>();
-            var call2Btn1  = ((Component) this.callScoreOp.Find("BtnScore_2")).GetComponent<Image>();
-            var call3Btn1  = ((Component) this.callScoreOp.Find("BtnScore_3")).GetComponent<Image>();
-            var call1Gray1 = ((Component) this.callScoreOp.Find("BtnScore_1_gray")).GetComponent<Image>();
-            var call2Gray1 = ((Component) this.callScoreOp.Find("BtnScore_2_gray")).GetComponent<Image>();
+            var call0Bn    = this.callScoreOp.Find("BtnScore_0").GetComponent<Image>();
+            var call1Btn1  = this.callScoreOp.Find("BtnScore_1").GetComponent<Image>();
+            var call2Btn1  = this.callScoreOp.Find("BtnScore_2").GetComponent<Image>();
+            var call3Btn1  = this.callScoreOp.Find("BtnScore_3").GetComponent<Image>();
+            var call1Gray1 = this.callScoreOp.Find("BtnScore_1_gray").GetComponent<Image>();
+            var call2Gray1 = this.callScoreOp.Find("BtnScore_2_gray").GetComponent<Image>();
             TableManager.Instance.ChangeOperateBtn(call0Bn, "blue");
             TableManager.Instance.ChangeOperateBtn(call1Btn1, "yellow");
             TableManager.Instance.ChangeOperateBtn(call2Btn1, "yellow");
@@ -206,13 +206,13 @@ namespace DDZ
             TableManager.Instance.ChangeOperateBtn(call1Gray1, "gray");
             TableManager.Instance.ChangeOperateBtn(call2Gray1, "gray");
 
-            var cantAffordBtn1 = ((Component) cantAffordOp.Find("BtnPass")).GetComponent<Image>();
+            var cantAffordBtn1 = cantAffordOp.Find("BtnPass").GetComponent<Image>();
             TableManager.Instance.ChangeOperateBtn(cantAffordBtn1, "blue");
 
-            var jiabei1Btn1  = ((Component) this.multiplyOp.Find("BtnBuJiaBei")).GetComponent<Image>();
-            var jiabei2Btn1  = ((Component) this.multiplyOp.Find("BtnJiaBei")).GetComponent<Image>();
-            var jiabei4Btn1  = ((Component) this.multiplyOp.Find("BtnSuperJiaBei")).GetComponent<Image>();
-            var jiabei4Gray1 = ((Component) this.multiplyOp.Find("BtnSuperJiaBeiGray")).GetComponent<Image>();
+            var jiabei1Btn1  = this.multiplyOp.Find("BtnBuJiaBei").GetComponent<Image>();
+            var jiabei2Btn1  = this.multiplyOp.Find("BtnJiaBei").GetComponent<Image>();
+            var jiabei4Btn1  = this.multiplyOp.Find("BtnSuperJiaBei").GetComponent<Image>();
+            var jiabei4Gray1 = this.multiplyOp.Find("BtnSuperJiaBeiGray").GetComponent<Image>();
             TableManager.Instance.ChangeOperateBtn(jiabei1Btn1, "blue");
             TableManager.Instance.ChangeOperateBtn(jiabei2Btn1, "yellow");
             TableManager.Instance.ChangeOperateBtn(jiabei4Btn1, "yellow");

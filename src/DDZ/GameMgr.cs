@@ -24,7 +24,7 @@ namespace DDZ
 
     private void Awake()
     {
-      Object.DontDestroyOnLoad((Object) this.gameObject);
+      Object.DontDestroyOnLoad(this.gameObject);
       this.lastwidth = Screen.width;
       this.lastheight = Screen.height;
     }

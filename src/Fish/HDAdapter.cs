@@ -66,7 +66,7 @@ namespace Fish
                 // Stretched elements are turned into centred ones. The size is enlarged by
                 // 1080/640 so that it still covers the canvas after the 640/1080 scale; for
                 // example, a 1136x640 canvas becomes 1917x1080, then scaled by 0.593.
-                Vector2 size = ((Component)scaler).GetComponent<RectTransform>().sizeDelta;
+                Vector2 size = scaler.GetComponent<RectTransform>().sizeDelta;
                 trans.anchorMin = new Vector2(0.5f, 0.5f);
                 trans.anchorMax = new Vector2(0.5f, 0.5f);
                 trans.sizeDelta = new Vector2(1080.0f / 640 * size.x, 1080.0f / 640 * size.y);

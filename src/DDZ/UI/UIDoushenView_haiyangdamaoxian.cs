@@ -781,7 +781,7 @@ namespace DDZ.UI
 			if (string.IsNullOrEmpty(info.itemId))
 			{
 				rewardImg.Clear();
-				((Component)m_rewardPreView_UIRuntimeComponents).gameObject.SetActiveEx(false);
+				m_rewardPreView_UIRuntimeComponents.gameObject.SetActiveEx(false);
 				return;
 			}
 			roomReward.SetActiveEx(false);
@@ -802,8 +802,8 @@ namespace DDZ.UI
 			GameCommon.LoadImageByItemId(rewardImg, "item", info.itemId, "imagePath", null, ImageSizeType.NativeSizeScale, false);
 			txtNum.text = "x" + GameCommon.ConvertLongNum2DisplayStr(info.count);
 			GameCommon.SetTextByItemId(itemName, "item", info.itemId, "name");
-			((Component)m_rewardPreView_UIRuntimeComponents).transform.position = info.pos;
-			((Component)m_rewardPreView_UIRuntimeComponents).gameObject.SetActiveEx(true);
+			m_rewardPreView_UIRuntimeComponents.transform.position = info.pos;
+			m_rewardPreView_UIRuntimeComponents.gameObject.SetActiveEx(true);
 		}
 
 		private void initBoxInfo()
