@@ -67,45 +67,45 @@ namespace EvmeTia
 		/// </summary>
 		public static void Hall37CallFunc2(JObject resp)
 		{
-			string text = resp["action"].ToString();
-			if (text.Equals(Actions.LOGIN.ToString(), StringComparison.InvariantCultureIgnoreCase))
+			string action = resp["action"].ToString();
+			if (action.Equals(Actions.LOGIN.ToString(), StringComparison.InvariantCultureIgnoreCase))
 			{
-				string text2 = resp["code"].ToString();
-				string text3 = resp["response"].ToString();
+				string loginCode = resp["code"].ToString();
+				string loginResponse = resp["response"].ToString();
 				// Joined as code + "#" + response, so the receiver splits on '#'.
-				string resp2 = text2 + "#" + text3;
+				string resp2 = loginCode + "#" + loginResponse;
 				MonoSingleton<LORSANEXManager>.Instance.LoginResult(resp2);
 			}
-			else if (text.Equals(Actions.PAY.ToString(), StringComparison.InvariantCultureIgnoreCase))
+			else if (action.Equals(Actions.PAY.ToString(), StringComparison.InvariantCultureIgnoreCase))
 			{
-				string text4 = resp["code"].ToString();
-				string text5 = resp["response"].ToString();
-				string resp3 = text4 + "#" + text5;
+				string payCode = resp["code"].ToString();
+				string payResponse = resp["response"].ToString();
+				string resp3 = payCode + "#" + payResponse;
 				// Pay codes 1 and -1 replace the native text with fixed failure and cancel
 				// messages. Any other code passes its text through.
-				if (text4 == "1")
+				if (payCode == "1")
 				{
 					resp3 = "1#支付失败";
 				}
-				else if (text4 == "-1")
+				else if (payCode == "-1")
 				{
 					resp3 = "-1#支付取消";
 				}
 				MonoSingleton<LORSANEXManager>.Instance.PayResult(resp3);
 			}
-			else if (text.Equals(Actions.SHARE.ToString(), StringComparison.InvariantCultureIgnoreCase))
+			else if (action.Equals(Actions.SHARE.ToString(), StringComparison.InvariantCultureIgnoreCase))
 			{
-				string text6 = resp["code"].ToString();
-				string text7 = resp["response"].ToString();
-				string resp4 = text6 + "#" + text7;
+				string shareCode = resp["code"].ToString();
+				string shareResponse = resp["response"].ToString();
+				string resp4 = shareCode + "#" + shareResponse;
 				// Any share code other than "0" counts as failure and its native text is replaced.
-				if (text6 != "0")
+				if (shareCode != "0")
 				{
-					resp4 = text6 + "#分享失败";
+					resp4 = shareCode + "#分享失败";
 				}
 				MonoSingleton<LORSANEXManager>.Instance.ShareResult(resp4);
 			}
-			else if (text.Equals(Actions.LOGOUT.ToString(), StringComparison.InvariantCultureIgnoreCase))
+			else if (action.Equals(Actions.LOGOUT.ToString(), StringComparison.InvariantCultureIgnoreCase))
 			{
 				// Logout is only acted on when the code is "0". Other codes are ignored.
 				if (resp["code"].ToString() == "0")
@@ -113,24 +113,24 @@ namespace EvmeTia
 					MonoSingleton<LORSANEXManager>.Instance.LoginOutFun("Hall37CallFunc");
 				}
 			}
-			else if (text.Equals(Actions.CHARGETYPE.ToString(), StringComparison.InvariantCultureIgnoreCase))
+			else if (action.Equals(Actions.CHARGETYPE.ToString(), StringComparison.InvariantCultureIgnoreCase))
 			{
-				string text8 = resp["code"].ToString();
-				string text9 = resp["response"].ToString();
+				string chargeCode = resp["code"].ToString();
+				string chargeResponse = resp["response"].ToString();
 				// Charge info is updated only on code "0".
-				if (text8 == "0")
+				if (chargeCode == "0")
 				{
-					GameCommon.ColorDebug("dev say response:" + text9);
-					MonoSingleton<UIChargeViewMgr>.Instance.UpdateChargeInfo(text9);
+					GameCommon.ColorDebug("dev say response:" + chargeResponse);
+					MonoSingleton<UIChargeViewMgr>.Instance.UpdateChargeInfo(chargeResponse);
 				}
 			}
-			else if ("LeBianAfterUpdate".Equals(text, StringComparison.InvariantCultureIgnoreCase))
+			else if ("LeBianAfterUpdate".Equals(action, StringComparison.InvariantCultureIgnoreCase))
 			{
 				string isUp = resp["isUp"].ToString();
 				// Reported as an analytics event with the single pair card1=isUp.
 				MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "versionUp", "card1", isUp);
 			}
-			else if ("NotificationState".Equals(text, StringComparison.InvariantCultureIgnoreCase))
+			else if ("NotificationState".Equals(action, StringComparison.InvariantCultureIgnoreCase))
 			{
 				// Lowercased so "True" and "true" reach the handler the same way.
 				string resp5 = resp["isOpened"].ToString().ToLower();

@@ -449,27 +449,27 @@ namespace DDZ.UI
                                 while (j < winLoseChips.Count)
                                 {
                                     KeyValuePair<string, List<long>> keyValuePair2 = winLoseChips.ElementAt(j);
-                                    int num9 = int.Parse(keyValuePair2.Key);
-                                    long num10 = keyValuePair2.Value[0];
-                                    if (num9 == MonoSingleton<GDYManager_XL>.Instance.mySeatId)
+                                    int chipSeatId = int.Parse(keyValuePair2.Key);
+                                    long winLoseChip = keyValuePair2.Value[0];
+                                    if (chipSeatId == MonoSingleton<GDYManager_XL>.Instance.mySeatId)
                                     {
-                                        dictionary[1001] = (num10 > 0L);
-                                        dictionary2[1001] = num10;
+                                        dictionary[1001] = (winLoseChip > 0L);
+                                        dictionary2[1001] = winLoseChip;
                                     }
-                                    else if (num9 == MonoSingleton<GDYManager_XL>.Instance.leftSeatId)
+                                    else if (chipSeatId == MonoSingleton<GDYManager_XL>.Instance.leftSeatId)
                                     {
-                                        dictionary[1002] = (num10 > 0L);
-                                        dictionary2[1002] = num10;
+                                        dictionary[1002] = (winLoseChip > 0L);
+                                        dictionary2[1002] = winLoseChip;
                                     }
-                                    else if (num9 == MonoSingleton<GDYManager_XL>.Instance.rightSeatId)
+                                    else if (chipSeatId == MonoSingleton<GDYManager_XL>.Instance.rightSeatId)
                                     {
-                                        dictionary[1003] = (num10 > 0L);
-                                        dictionary2[1003] = num10;
+                                        dictionary[1003] = (winLoseChip > 0L);
+                                        dictionary2[1003] = winLoseChip;
                                     }
-                                    else if (num9 == MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId)
+                                    else if (chipSeatId == MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId)
                                     {
-                                        dictionary[1004] = (num10 > 0L);
-                                        dictionary2[1004] = num10;
+                                        dictionary[1004] = (winLoseChip > 0L);
+                                        dictionary2[1004] = winLoseChip;
                                     }
                                     j++;
                                 }
@@ -583,7 +583,7 @@ namespace DDZ.UI
                                 int playBombTypeId = result13.playBombTypeId;
                                 int bombNumber2 = result13.bombNumber;
                                 // Play types 13 and 14 are treated as bombs throughout this case.
-                                bool flag5 = playCardTypeId == 14 || playCardTypeId == 13;
+                                bool isBomb = playCardTypeId == 14 || playCardTypeId == 13;
                                 MonoSingleton<GDYManager_XL>.Instance.isNewRound = result13.stat.isNewTrick;
                                 MonoSingleton<GDYManager_XL>.Instance.multi = result13.tableMultiTotal;
                                 MonoSingleton<GDYManager_XL>.Instance.upStairsMulti = result13.upStairsMulti;
@@ -591,7 +591,7 @@ namespace DDZ.UI
                                 // lastCardTrans and dengyanSeatIndex start cleared, so a non-bomb
                                 // play never keeps a previous target.
                                 this.dengyanSeatIndex = 0;
-                                if (flag5)
+                                if (isBomb)
                                 {
                                     // Maps topseat to a position code: 1 me, 2 right, 3 opposite,
                                     // 4 left. These codes are not the 1001–1004 slots.
@@ -618,13 +618,13 @@ namespace DDZ.UI
                                 }
                                 // The position code is kept only for a bomb with bombNumber of at
                                 // least 2. Otherwise it goes back to 0.
-                                if (!flag5 || bombNumber2 < 2)
+                                if (!isBomb || bombNumber2 < 2)
                                 {
                                     this.dengyanSeatIndex = 0;
                                 }
                                 // The standby effect is reset only for other seats' bombs. My own
                                 // play hides it directly below.
-                                if (flag5 && result13.seatId != MonoSingleton<GDYManager_XL>.Instance.mySeatId)
+                                if (isBomb && result13.seatId != MonoSingleton<GDYManager_XL>.Instance.mySeatId)
                                 {
                                     this._chipBagCom.BombNum = bombNumber2;
                                     base.StartCoroutine(this.ResetBombStandbyFx());
@@ -690,9 +690,9 @@ namespace DDZ.UI
                                     this.tipCom.rightSeatCard = result13.handCards.Count;
                                     this.rightoperaCom.UpdateCardsNum(this.tipCom.rightSeatCard);
                                     Singleton<CardPlayerMgr>.Instance.outCardsNextPerson.Clear();
-                                    for (int num14 = 0; num14 < result13.outCards.Count; num14++)
+                                    for (int outCardsIndex = 0; outCardsIndex < result13.outCards.Count; outCardsIndex++)
                                     {
-                                        List<CardInfo> item4 = CardCommon.ConvertServerNumList2CardInfoList(result13.outCards[num14]);
+                                        List<CardInfo> item4 = CardCommon.ConvertServerNumList2CardInfoList(result13.outCards[outCardsIndex]);
                                         Singleton<CardPlayerMgr>.Instance.outCardsNextPerson.Add(item4);
                                     }
                                 }
@@ -704,9 +704,9 @@ namespace DDZ.UI
                                     this.tipCom.oppositeSeatCard = result13.handCards.Count;
                                     this.oppositeoperaCom.UpdateCardsNum(this.tipCom.oppositeSeatCard);
                                     Singleton<CardPlayerMgr>.Instance.outCardsOppositePerson.Clear();
-                                    for (int num15 = 0; num15 < result13.outCards.Count; num15++)
+                                    for (int outCardsIndex = 0; outCardsIndex < result13.outCards.Count; outCardsIndex++)
                                     {
-                                        List<CardInfo> item5 = CardCommon.ConvertServerNumList2CardInfoList(result13.outCards[num15]);
+                                        List<CardInfo> item5 = CardCommon.ConvertServerNumList2CardInfoList(result13.outCards[outCardsIndex]);
                                         Singleton<CardPlayerMgr>.Instance.outCardsOppositePerson.Add(item5);
                                     }
                                 }
@@ -743,8 +743,8 @@ namespace DDZ.UI
                                 // 小局流水埋点
                                 if (MonoSingleton<GDYManager_XL>.Instance.scoreString.Count > 0)
                                 {
-                                    int num19 = MonoSingleton<GDYManager_XL>.Instance.scoreString.Count - 1;
-                                    string[] array = MonoSingleton<GDYManager_XL>.Instance.scoreString[num19];
+                                    int lastFlowIndex = MonoSingleton<GDYManager_XL>.Instance.scoreString.Count - 1;
+                                    string[] array = MonoSingleton<GDYManager_XL>.Instance.scoreString[lastFlowIndex];
                                     if (array.Length == 4)
                                     {
                                         string text = array[0];
@@ -821,9 +821,9 @@ namespace DDZ.UI
                                     list5.Add(this.gameWin_player.seat2);
                                     list5.Add(this.gameWin_player.seat3);
                                     list5.Add(this.gameWin_player.seat4);
-                                    for (int num20 = 0; num20 < list5.Count; num20++)
+                                    for (int rowIndex = 0; rowIndex < list5.Count; rowIndex++)
                                     {
-                                        MonoSingleton<GDYManager_XL>.Instance.finalWinLoseChip.Add(Convert.ToInt64(list5[num20][3]));
+                                        MonoSingleton<GDYManager_XL>.Instance.finalWinLoseChip.Add(Convert.ToInt64(list5[rowIndex][3]));
                                     }
                                     this.myPlayerHead.JiesuanUpdateTitle(this.gameWin_player.userTitleInfo.title, UserData.Instance.userName);
                                     this.myPlayerHead.ChangeAiHeadShow(false);
@@ -907,14 +907,14 @@ namespace DDZ.UI
                                     this.oppositePlayerHead.ResetPlayerTCoin(list8[1], false);
                                     List<long> list9;
                                     this.gameWin_player.winLoseChips.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.mySeatId.ToString(), out list9);
-                                    long num39 = list8[0];
-                                    long num40 = list6[0];
-                                    long num41 = list7[0];
-                                    long num42 = list9[0];
-                                    base.StartCoroutine(this.myoperaCom.ShowFinalWinLose(num42));
-                                    base.StartCoroutine(this.rightoperaCom.ShowFinalWinLose(num41));
-                                    base.StartCoroutine(this.oppositeoperaCom.ShowFinalWinLose(num39));
-                                    base.StartCoroutine(this.leftoperaCom.ShowFinalWinLose(num40));
+                                    long oppositeWinLose = list8[0];
+                                    long leftWinLose = list6[0];
+                                    long rightWinLose = list7[0];
+                                    long myWinLose = list9[0];
+                                    base.StartCoroutine(this.myoperaCom.ShowFinalWinLose(myWinLose));
+                                    base.StartCoroutine(this.rightoperaCom.ShowFinalWinLose(rightWinLose));
+                                    base.StartCoroutine(this.oppositeoperaCom.ShowFinalWinLose(oppositeWinLose));
+                                    base.StartCoroutine(this.leftoperaCom.ShowFinalWinLose(leftWinLose));
                                     // Only the winner's auto-play head is cleared. The others keep
                                     // their state.
                                     if (this.gameWin_player.winSeatId == MonoSingleton<GDYManager_XL>.Instance.leftSeatId)
@@ -936,30 +936,30 @@ namespace DDZ.UI
                                 {
                                     // winSeqDict gives the finishing order for the win animation.
                                     // A missing key leaves 0.
-                                    int num43 = 0;
-                                    this.gameWin_player.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.mySeatId.ToString(), out num43);
-                                    this.myoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, num43, false);
+                                    int myWinSeq = 0;
+                                    this.gameWin_player.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.mySeatId.ToString(), out myWinSeq);
+                                    this.myoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, myWinSeq, false);
                                     return;
                                 }
                                 if (this.gameWin_player.winSeatId == MonoSingleton<GDYManager_XL>.Instance.leftSeatId)
                                 {
-                                    int num44 = 0;
-                                    this.gameWin_player.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.leftSeatId.ToString(), out num44);
-                                    this.leftoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, num44, false);
+                                    int leftWinSeq = 0;
+                                    this.gameWin_player.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.leftSeatId.ToString(), out leftWinSeq);
+                                    this.leftoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, leftWinSeq, false);
                                     return;
                                 }
                                 if (this.gameWin_player.winSeatId == MonoSingleton<GDYManager_XL>.Instance.rightSeatId)
                                 {
-                                    int num45 = 0;
-                                    this.gameWin_player.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.rightSeatId.ToString(), out num45);
-                                    this.rightoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, num45, false);
+                                    int rightWinSeq = 0;
+                                    this.gameWin_player.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.rightSeatId.ToString(), out rightWinSeq);
+                                    this.rightoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, rightWinSeq, false);
                                     return;
                                 }
                                 if (this.gameWin_player.winSeatId == MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId)
                                 {
-                                    int num46 = 0;
-                                    this.gameWin_player.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId.ToString(), out num46);
-                                    this.oppositeoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, num46, false);
+                                    int oppositeWinSeq = 0;
+                                    this.gameWin_player.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId.ToString(), out oppositeWinSeq);
+                                    this.oppositeoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, oppositeWinSeq, false);
                                     return;
                                 }
                                 return;
@@ -993,9 +993,9 @@ namespace DDZ.UI
                                 list10.Add(tableCallGameWin.seat2);
                                 list10.Add(tableCallGameWin.seat3);
                                 list10.Add(tableCallGameWin.seat4);
-                                for (int num21 = 0; num21 < list10.Count; num21++)
+                                for (int rowIndex = 0; rowIndex < list10.Count; rowIndex++)
                                 {
-                                    MonoSingleton<GDYManager_XL>.Instance.finalWinLoseChip.Add(Convert.ToInt64(list10[num21][3]));
+                                    MonoSingleton<GDYManager_XL>.Instance.finalWinLoseChip.Add(Convert.ToInt64(list10[rowIndex][3]));
                                 }
                                 // userTitleInfo must be present, because its title is read
                                 // directly.
@@ -1070,32 +1070,32 @@ namespace DDZ.UI
                                 if (tableCallGameWin.winSeatId == MonoSingleton<GDYManager_XL>.Instance.mySeatId &&
                                     tableCallGameWin.winSeqDict.ContainsKey(MonoSingleton<GDYManager_XL>.Instance.mySeatId.ToString()))
                                 {
-                                    int num22 = 0;
-                                    tableCallGameWin.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.mySeatId.ToString(), out num22);
+                                    int myWinSeq = 0;
+                                    tableCallGameWin.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.mySeatId.ToString(), out myWinSeq);
                                     // The last argument enables the win dance, only when the table
                                     // config's winDance is 1.
-                                    this.myoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, num22, MonoSingleton<GDYManager_XL>.Instance.tableInfo.winDance == 1);
+                                    this.myoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, myWinSeq, MonoSingleton<GDYManager_XL>.Instance.tableInfo.winDance == 1);
                                 }
                                 else if (tableCallGameWin.winSeatId == MonoSingleton<GDYManager_XL>.Instance.leftSeatId &&
                                          tableCallGameWin.winSeqDict.ContainsKey(MonoSingleton<GDYManager_XL>.Instance.leftSeatId.ToString()))
                                 {
-                                    int num23 = 0;
-                                    tableCallGameWin.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.leftSeatId.ToString(), out num23);
-                                    this.leftoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, num23, MonoSingleton<GDYManager_XL>.Instance.tableInfo.winDance == 1);
+                                    int leftWinSeq = 0;
+                                    tableCallGameWin.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.leftSeatId.ToString(), out leftWinSeq);
+                                    this.leftoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, leftWinSeq, MonoSingleton<GDYManager_XL>.Instance.tableInfo.winDance == 1);
                                 }
                                 else if (tableCallGameWin.winSeatId == MonoSingleton<GDYManager_XL>.Instance.rightSeatId &&
                                          tableCallGameWin.winSeqDict.ContainsKey(MonoSingleton<GDYManager_XL>.Instance.rightSeatId.ToString()))
                                 {
-                                    int num24 = 0;
-                                    tableCallGameWin.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.rightSeatId.ToString(), out num24);
-                                    this.rightoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, num24, MonoSingleton<GDYManager_XL>.Instance.tableInfo.winDance == 1);
+                                    int rightWinSeq = 0;
+                                    tableCallGameWin.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.rightSeatId.ToString(), out rightWinSeq);
+                                    this.rightoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, rightWinSeq, MonoSingleton<GDYManager_XL>.Instance.tableInfo.winDance == 1);
                                 }
                                 else if (tableCallGameWin.winSeatId == MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId &&
                                          tableCallGameWin.winSeqDict.ContainsKey(MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId.ToString()))
                                 {
-                                    int num25 = 0;
-                                    tableCallGameWin.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId.ToString(), out num25);
-                                    this.oppositeoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, num25, MonoSingleton<GDYManager_XL>.Instance.tableInfo.winDance == 1);
+                                    int oppositeWinSeq = 0;
+                                    tableCallGameWin.winSeqDict.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId.ToString(), out oppositeWinSeq);
+                                    this.oppositeoperaCom.ShowTouYouAni(this._touyouEffectPrefab, this._touyouDabaichuiEffectPrefab, this._touYouAniNode, oppositeWinSeq, MonoSingleton<GDYManager_XL>.Instance.tableInfo.winDance == 1);
                                 }
                                 MonoSingleton<GDYManager_XL>.Instance.jiabeiMulti = 1;
                                 MonoSingleton<GDYManager_XL>.Instance.mySeatJiabei = 1;

@@ -224,7 +224,7 @@ namespace DDZ.UI {
                         int card = result2.card;
                         bool isPeekCard = result2.isPeekCard;
                         bool noPlayTip = result2.noPlayTip;
-                        bool flag = false;
+                        bool hasMarkedDraw = false;
                         int index = 0;
                         bool peekSuccess = result2.peekSuccess;
                         List<int> drawSequence = result2.drawSequence;
@@ -236,44 +236,44 @@ namespace DDZ.UI {
                         this.ShowCardNum(result2.tileRemainingCount);
                         // Each draw in the sequence starts 0.2 s after the previous one, so the
                         // nth entry is delayed by (n - 1) * 0.2 s.
-                        float num2 = 0.2f;
-                        int num3 = 1;
-                        while (num3 <= drawSequence.Count) {
-                            int num4 = drawSequence[num3 - 1];
+                        float drawInterval = 0.2f;
+                        int drawNumber = 1;
+                        while (drawNumber <= drawSequence.Count) {
+                            int drawSeatId = drawSequence[drawNumber - 1];
                             // A seat entry above 10 marks a special draw: 10 is subtracted to get
                             // the seat, and its 1-based position is remembered for timing. For
                             // example, 13 means seat 3. If several entries are marked, the last
                             // one wins.
-                            if (num4 > 10) {
-                                num4 -= 10;
-                                flag = true;
-                                index = num3;
+                            if (drawSeatId > 10) {
+                                drawSeatId -= 10;
+                                hasMarkedDraw = true;
+                                index = drawNumber;
                             }
 
-                            if (num4 == MonoSingleton<GDYManager>.Instance.mySeatId) {
+                            if (drawSeatId == MonoSingleton<GDYManager>.Instance.mySeatId) {
                                 // A peek draw plays the card-rubbing reveal for the local user,
                                 // and a normal draw deals straight into the hand.
                                 if (isPeekCard)
-                                    base.StartCoroutine(ShowCuoPai(card, peekSuccess, (num3 - 1) * num2));
+                                    base.StartCoroutine(ShowCuoPai(card, peekSuccess, (drawNumber - 1) * drawInterval));
                                 else {
-                                    base.StartCoroutine(DealCentralCard(handCards, card, (num3 - 1) * num2));
+                                    base.StartCoroutine(DealCentralCard(handCards, card, (drawNumber - 1) * drawInterval));
                                 }
                             }
-                            else if (num4 == MonoSingleton<GDYManager>.Instance.leftSeatId) {
+                            else if (drawSeatId == MonoSingleton<GDYManager>.Instance.leftSeatId) {
                                 // The other seats' card counts are raised before the fly-in, so
                                 // the animation shows the new total.
                                 this.tipCom.leftSeatCard++;
-                                base.StartCoroutine(SendOtherCard(this.leftFlyObj, this.leftoperaCom.displayTrans, this.leftoperaCom.cardCountTrans, (num3 - 1) * num2, this.tipCom.leftSeatCard, 3));
+                                base.StartCoroutine(SendOtherCard(this.leftFlyObj, this.leftoperaCom.displayTrans, this.leftoperaCom.cardCountTrans, (drawNumber - 1) * drawInterval, this.tipCom.leftSeatCard, 3));
                             }
-                            else if (num4 == MonoSingleton<GDYManager>.Instance.rightSeatId) {
+                            else if (drawSeatId == MonoSingleton<GDYManager>.Instance.rightSeatId) {
                                 this.tipCom.rightSeatCard++;
-                                base.StartCoroutine(SendOtherCard(this.rightFlyObj, this.rightoperaCom.displayTrans, this.rightoperaCom.cardCountTrans, (num3 - 1) * num2, this.tipCom.rightSeatCard, 1));
+                                base.StartCoroutine(SendOtherCard(this.rightFlyObj, this.rightoperaCom.displayTrans, this.rightoperaCom.cardCountTrans, (drawNumber - 1) * drawInterval, this.tipCom.rightSeatCard, 1));
                             }
-                            else if (num4 == MonoSingleton<GDYManager>.Instance.oppositeSeatId) {
+                            else if (drawSeatId == MonoSingleton<GDYManager>.Instance.oppositeSeatId) {
                                 this.tipCom.oppositeSeatCard++;
-                                base.StartCoroutine(SendOtherCard(this.oppFlyObj, this.oppositeoperaCom.displayTrans, this.oppositeoperaCom.cardCountTrans, (num3 - 1) * num2, this.tipCom.oppositeSeatCard, 2));
+                                base.StartCoroutine(SendOtherCard(this.oppFlyObj, this.oppositeoperaCom.displayTrans, this.oppositeoperaCom.cardCountTrans, (drawNumber - 1) * drawInterval, this.tipCom.oppositeSeatCard, 2));
                             }
-                            num3++;
+                            drawNumber++;
                         }
 
                         if (result2.tileRemainingCount <= 0) {
@@ -284,8 +284,8 @@ namespace DDZ.UI {
                         // s plus that draw's stagger, so the longer effect finishes first. For
                         // example, a marked draw at position 3 gives 2.5 + 2 * 0.2 = 2.9 s.
                         float delayTime = 0.9f;
-                        if (flag) {
-                            delayTime = 2.5f + (float)(index - 1) * num2;
+                        if (hasMarkedDraw) {
+                            delayTime = 2.5f + (float)(index - 1) * drawInterval;
                         }
 
                         GameCommon.DelayExecute(delayTime, delegate {
@@ -312,17 +312,17 @@ namespace DDZ.UI {
                         Vector3 chipBagPosition = GetChipBagPosition(winSeatId);
                         List<long> list = new List<long>();
                         List<int> list3 = new List<int>();
-                        int num5 = 0;
+                        int loseIndex = 0;
                         // Each loser's first chip amount and its seat id, taken from the string
                         // key, are collected in matching order for the chip heap. int.Parse throws
                         // if a key is not numeric.
-                        while (num5 < loseChips.Count) {
-                            KeyValuePair<string, List<long>> keyValuePair = loseChips.ElementAt(num5);
+                        while (loseIndex < loseChips.Count) {
+                            KeyValuePair<string, List<long>> keyValuePair = loseChips.ElementAt(loseIndex);
                             long item2 = keyValuePair.Value[0];
                             list.Add(item2);
                             int item3 = int.Parse(keyValuePair.Key);
                             list3.Add(item3);
-                            num5++;
+                            loseIndex++;
                         }
 
                         base.StartCoroutine(this._chipBagCom.StartChipHeap(bombNumber, tatalEachBoomChip, winSeatId, list, chipBagPosition, list3, loseChips));
@@ -382,10 +382,10 @@ namespace DDZ.UI {
                         int upStairsMulti = result15.upStairsMulti;
                         int bombNumber2 = result15.bombNumber;
                         bool isTrickEnd = result15.isTrickEnd;
-                        bool num7 = result15.handCards.Count == 0;
+                        bool handPlayedOut = result15.handCards.Count == 0;
                         // Card type ids 13 and 14 are treated as bombs for the standby effect, the
                         // last-card position and the jue sha timing.
-                        bool flag2 = playCardTypeId == 14 || playCardTypeId == 13;
+                        bool isBomb = playCardTypeId == 14 || playCardTypeId == 13;
                         MonoSingleton<GDYManager>.Instance.isNewRound = result15.stat.isNewTrick;
                         MonoSingleton<GDYManager>.Instance.multi = result15.tableMultiTotal;
                         MonoSingleton<GDYManager>.Instance.upStairsTip = result15.upStairsTip;
@@ -393,7 +393,7 @@ namespace DDZ.UI {
                         this.dengyanSeatIndex = 0;
                         // dengyanSeatIndex uses 1 for self, 2 for right, 3 for opposite and 4 for
                         // left, which differs from the 1001 to 1004 order used for seat data.
-                        if (flag2) {
+                        if (isBomb) {
                             if (result15.stat.topseat == MonoSingleton<GDYManager>.Instance.mySeatId) {
                                 this.lastCardTrans = this.myoperaCom.transform;
                                 this.dengyanSeatIndex = 1;
@@ -414,61 +414,61 @@ namespace DDZ.UI {
 
                         // The index stays set only for a bomb play with a bomb count of at least
                         // 2.
-                        if (!flag2 || bombNumber2 < 2) {
+                        if (!isBomb || bombNumber2 < 2) {
                             this.dengyanSeatIndex = 0;
                         }
 
                         // The bomb standby effect is armed only when another seat plays a bomb;
                         // when the local user plays, it is hidden below instead.
-                        if (flag2 && result15.seatId != MonoSingleton<GDYManager>.Instance.mySeatId) {
+                        if (isBomb && result15.seatId != MonoSingleton<GDYManager>.Instance.mySeatId) {
                             this._chipBagCom.BombNum = bombNumber2;
                             base.StartCoroutine(this.ResetBombStandbyFx());
                         }
 
                         // The bomb count is capped at three sound tiers: 1, 2, or 3 for three or
                         // more. A count of 0 or below gives tier 0.
-                        int num8 = 0;
+                        int bombLun = 0;
                         if (bombNumber2 == 1) {
-                            num8 = 1;
+                            bombLun = 1;
                         }
                         else if (bombNumber2 == 2) {
-                            num8 = 2;
+                            bombLun = 2;
                         }
                         else if (bombNumber2 >= 3) {
-                            num8 = 3;
+                            bombLun = 3;
                         }
 
                         if (result15.seatId == MonoSingleton<GDYManager>.Instance.mySeatId) {
                             this.mycards = result15.handCards;
-                            string bombSound = GetBombSound(isMine: true, num8, playBombTypeId);
+                            string bombSound = GetBombSound(isMine: true, bombLun, playBombTypeId);
                             MonoSingleton<DDZTableCardEff>.Instance.HideFireEff();
                             GDYTableFxCtrl.Instance.PlayGDYBombStandbyFx(isShow: false);
-                            this.myoperaCom.OutCardsHandler(result15.cards, this.mycards, this.mycardslist, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound, num8, bombNumber2, islast: false, 1, result15.sortCards);
+                            this.myoperaCom.OutCardsHandler(result15.cards, this.mycards, this.mycardslist, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound, bombLun, bombNumber2, islast: false, 1, result15.sortCards);
                             this.UpdateMyHandCards(result15.handCards);
                             this.selectDiverseOutCard.gameObject.SetActive(false);
                             this.bottomCom.SetImgCantAffordState(false);
                             EventCenter.Instance.SendEvent(4204);
                         }
                         else if (result15.seatId == MonoSingleton<GDYManager>.Instance.leftSeatId) {
-                            string bombSound2 = GetBombSound(isMine: false, num8, playBombTypeId);
+                            string bombSound2 = GetBombSound(isMine: false, bombLun, playBombTypeId);
                             this.leftoperaCom.ClearOutCards();
-                            this.leftoperaCom.OutCardsHandler(result15.cards, this.mycards, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound2, num8, bombNumber2, islast: false, result15.sortCards);
+                            this.leftoperaCom.OutCardsHandler(result15.cards, this.mycards, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound2, bombLun, bombNumber2, islast: false, result15.sortCards);
                             this.tipCom.leftSeatCard = result15.handCards.Count;
                             this.leftoperaCom.UpdateCardsNum(this.tipCom.leftSeatCard);
                             // Each opponent's own list of played cards is replaced, not appended
                             // to, with the server's outCards converted to card info.
                             Singleton<CardPlayerMgr>.Instance.outCardsLastPerson.Clear();
-                            int num10 = 0;
-                            while (num10 < result15.outCards.Count) {
-                                List<CardInfo> item4 = CardCommon.ConvertServerNumList2CardInfoList(result15.outCards[num10]);
+                            int outCardsIndex = 0;
+                            while (outCardsIndex < result15.outCards.Count) {
+                                List<CardInfo> item4 = CardCommon.ConvertServerNumList2CardInfoList(result15.outCards[outCardsIndex]);
                                 Singleton<CardPlayerMgr>.Instance.outCardsLastPerson.Add(item4);
-                                num10++;
+                                outCardsIndex++;
                             }
                         }
                         else if (result15.seatId == MonoSingleton<GDYManager>.Instance.rightSeatId) {
-                            string bombSound3 = GetBombSound(isMine: false, num8, playBombTypeId);
+                            string bombSound3 = GetBombSound(isMine: false, bombLun, playBombTypeId);
                             this.rightoperaCom.ClearOutCards();
-                            this.rightoperaCom.OutCardsHandler(result15.cards, this.mycards, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound3, num8, bombNumber2, islast: false, result15.sortCards);
+                            this.rightoperaCom.OutCardsHandler(result15.cards, this.mycards, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound3, bombLun, bombNumber2, islast: false, result15.sortCards);
                             this.tipCom.rightSeatCard = result15.handCards.Count;
                             this.rightoperaCom.UpdateCardsNum(this.tipCom.rightSeatCard);
                             Singleton<CardPlayerMgr>.Instance.outCardsNextPerson.Clear();
@@ -478,9 +478,9 @@ namespace DDZ.UI {
                             }
                         }
                         else if (result15.seatId == MonoSingleton<GDYManager>.Instance.oppositeSeatId) {
-                            string bombSound4 = GetBombSound(isMine: false, num8, playBombTypeId);
+                            string bombSound4 = GetBombSound(isMine: false, bombLun, playBombTypeId);
                             this.oppositeoperaCom.ClearOutCards();
-                            this.oppositeoperaCom.OutCardsHandler(result15.cards, this.mycards, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound4, num8, bombNumber2, islast: false, result15.sortCards);
+                            this.oppositeoperaCom.OutCardsHandler(result15.cards, this.mycards, this._cardPrefab_M, playCardTypeId, playBombTypeId, bombSound4, bombLun, bombNumber2, islast: false, result15.sortCards);
                             this.tipCom.oppositeSeatCard = result15.handCards.Count;
                             this.oppositeoperaCom.UpdateCardsNum(this.tipCom.oppositeSeatCard);
                             Singleton<CardPlayerMgr>.Instance.outCardsOppositePerson.Clear();
@@ -501,8 +501,8 @@ namespace DDZ.UI {
 
                         // An empty hand after the play means the player has gone out. The effect
                         // waits longer after a bomb (0.8 s) than after a normal play (0.1 s).
-                        if (num7) {
-                            GDYTableFxCtrl.Instance.PlayFx_PlayJueSha(this.transform.Find("BottomParent/FxPai"), flag2 ? 0.8f : 0.1f);
+                        if (handPlayedOut) {
+                            GDYTableFxCtrl.Instance.PlayFx_PlayJueSha(this.transform.Find("BottomParent/FxPai"), isBomb ? 0.8f : 0.1f);
                         }
 
                         Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = result15.myCardNote;
@@ -516,7 +516,7 @@ namespace DDZ.UI {
                             delayTime2 += 1f;
                         }
 
-                        if (num7 && bombNumber2 < 1) {
+                        if (handPlayedOut && bombNumber2 < 1) {
                             delayTime2 += 1.02f;
                         }
 
@@ -539,28 +539,28 @@ namespace DDZ.UI {
                             if (array2.Length == 4) {
                                 string val = array2[0];
                                 string text = array2[1];
-                                string val2 = "data_is_null";
-                                string text2 = "data_is_null";
-                                this.GetFlowReasonAndType(val, out val2, out text2);
+                                string flowReason = "data_is_null";
+                                string flowType = "data_is_null";
+                                this.GetFlowReasonAndType(val, out flowReason, out flowType);
                                 if (string.IsNullOrEmpty(text)) {
                                     text = string.Join(",", array2);
                                 }
 
-                                if (string.IsNullOrEmpty(val2)) {
-                                    val2 = string.Join(",", array2);
+                                if (string.IsNullOrEmpty(flowReason)) {
+                                    flowReason = string.Join(",", array2);
                                 }
 
-                                if (string.IsNullOrEmpty(text2)) {
-                                    text2 = string.Join(",", array2);
+                                if (string.IsNullOrEmpty(flowType)) {
+                                    flowType = string.Join(",", array2);
                                 }
 
                                 string[] args = new string[8] {
                                     "card1",
                                     text,
                                     "card2",
-                                    val2,
+                                    flowReason,
                                     "card3",
-                                    text2,
+                                    flowType,
                                     "card11", MonoSingleton<RoomMgr>.Instance.curRoomId.ToString()
                                 };
                                 MonoSingleton<EvmeTia.GAManager>.Instance.track(EvmeTia.GAManager.EventType.game, "GDYMatchCoin", args);
