@@ -69,35 +69,35 @@ namespace DDZ
 			Dictionary<int, List<int>> cardsDict = new Dictionary<int, List<int>>();
 			Dictionary<int, int> cardsStat = new Dictionary<int, int>();
 			List<int> cardkeys = new List<int>();
-			int num = 0;
-			int num2 = 0;
+			int cardKey = 0;
+			int card = 0;
 			for (int i = 0; i < allcards.Count; i++)
 			{
-				num2 = allcards[i];
+				card = allcards[i];
 				// Card numbers 0..51 become a rank by num2 % 13 + 1, giving 1..13. The jokers (52,
 				// 53) keep their numbers so they never join a run. Server card 12 gives rank 13.
-				if (num2 > 51)
+				if (card > 51)
 				{
-					num = num2;
+					cardKey = card;
 				}
 				else
 				{
-					num = num2 % 13 + 1;
+					cardKey = card % 13 + 1;
 				}
 
                 //让334455算更大牌型
-                if (num < 3)
+                if (cardKey < 3)
 				{
-					num += 13;
+					cardKey += 13;
 				}
-				if (!cardsDict.ContainsKey(num))
+				if (!cardsDict.ContainsKey(cardKey))
 				{
-					cardsDict.Add(num, new List<int>());
-					cardsStat.Add(num, 0);
-					cardkeys.Add(num);
+					cardsDict.Add(cardKey, new List<int>());
+					cardsStat.Add(cardKey, 0);
+					cardkeys.Add(cardKey);
 				}
-				cardsDict[num].Add(num2);
-				cardsStat[num] += 1;
+				cardsDict[cardKey].Add(card);
+				cardsStat[cardKey] += 1;
 			}
 			// FindShunzi and the run loops below depend on cardkeys being in ascending order.
 			cardkeys.Sort();
@@ -154,32 +154,32 @@ namespace DDZ
             Dictionary<int, List<int>> cardsDict = new Dictionary<int, List<int>>();
             Dictionary<int, int> cardsStat = new Dictionary<int, int>();
             List<int> cardkeys = new List<int>();
-            int num = 0;
-            foreach (int _num3 in allcards)
+            int cardKey = 0;
+            foreach (int card in allcards)
             {
-                num = _num3 % 13 + 1;
-                if (_num3 > 51)
+                cardKey = card % 13 + 1;
+                if (card > 51)
                 {
-                    num = _num3;
+                    cardKey = card;
                 }
                 else
                 {
-                    num = _num3 % 13 + 1;
+                    cardKey = card % 13 + 1;
                 }
 
                 //让334455算更大牌型
-                if (num < 3)
+                if (cardKey < 3)
                 {
-                    num += 13;
+                    cardKey += 13;
                 }
-                if (!cardsDict.ContainsKey(num))
+                if (!cardsDict.ContainsKey(cardKey))
                 {
-                    cardsDict.Add(num, new List<int>());
-                    cardsStat.Add(num, 0);
-                    cardkeys.Add(num);
+                    cardsDict.Add(cardKey, new List<int>());
+                    cardsStat.Add(cardKey, 0);
+                    cardkeys.Add(cardKey);
                 }
-                cardsDict[num].Add(_num3);
-                cardsStat[num] += 1;
+                cardsDict[cardKey].Add(card);
+                cardsStat[cardKey] += 1;
             }
             cardkeys.Sort();
 
@@ -662,33 +662,33 @@ namespace DDZ
 			Dictionary<int, List<int>> cardsDict = new Dictionary<int, List<int>>();
 			Dictionary<int, int> cardsStat = new Dictionary<int, int>();
 			List<int> cardkeys = new List<int>();
-			int num = 0;
-			int num2 = 0;
+			int cardKey = 0;
+			int card = 0;
 			int value;
 			for (int i = 0; i < allcards.Count; i++)
 			{
-				num2 = allcards[i];
-				if (num2 > 51)
+				card = allcards[i];
+				if (card > 51)
 				{
-					num = num2;
+					cardKey = card;
 				}
 				else
 				{
-					num = num2 % 13 + 1;
+					cardKey = card % 13 + 1;
 				}
 				//让334455算更大牌型
-				if (num < 3)
+				if (cardKey < 3)
 				{
-					num += 13;
+					cardKey += 13;
 				}
-				if (!cardsDict.ContainsKey(num))
+				if (!cardsDict.ContainsKey(cardKey))
 				{
-					cardsDict.Add(num, new List<int>());
-					cardsStat.Add(num, 0);
-					cardkeys.Add(num);
+					cardsDict.Add(cardKey, new List<int>());
+					cardsStat.Add(cardKey, 0);
+					cardkeys.Add(cardKey);
 				}
-				cardsDict[num].Add(num2);
-				cardsStat[num] += 1;
+				cardsDict[cardKey].Add(card);
+				cardsStat[cardKey] += 1;
 			}
 			cardkeys.Sort();
 
@@ -717,32 +717,32 @@ namespace DDZ
             Dictionary<int, List<int>> cardsDict = new Dictionary<int, List<int>>();
             Dictionary<int, int> cardsStat = new Dictionary<int, int>();
             List<int> cardkeys = new List<int>();
-            int num = 0;
-            int num2 = 0;
+            int cardKey = 0;
+            int card = 0;
             for (int i = 0; i < alloutcards.Count; i++)
             {
-                num2 = alloutcards[i];
-                if (num2 > 51)
+                card = alloutcards[i];
+                if (card > 51)
                 {
-                    num = num2;
+                    cardKey = card;
                 }
                 else
                 {
-                    num = num2 % 13 + 1;
+                    cardKey = card % 13 + 1;
                 }
                 //让334455算更大牌型
-                if (num < 3)
+                if (cardKey < 3)
                 {
-                    num += 13;
+                    cardKey += 13;
                 }
-                if (!cardsDict.ContainsKey(num))
+                if (!cardsDict.ContainsKey(cardKey))
                 {
-                    cardsDict.Add(num, new List<int>());
-                    cardsStat.Add(num, 0);
-                    cardkeys.Add(num);
+                    cardsDict.Add(cardKey, new List<int>());
+                    cardsStat.Add(cardKey, 0);
+                    cardkeys.Add(cardKey);
                 }
-                cardsDict[num].Add(num2);
-                cardsStat[num] += 1;
+                cardsDict[cardKey].Add(card);
+                cardsStat[cardKey] += 1;
             }
             cardkeys.Sort();
 
@@ -1097,33 +1097,33 @@ namespace DDZ
             Dictionary<int, List<int>> cardsDict = new Dictionary<int, List<int>>();
             Dictionary<int, int> cardsStat = new Dictionary<int, int>();
             List<int> cardkeys = new List<int>();
-            int num = 0;
-            int num2 = 0;
+            int cardKey = 0;
+            int card = 0;
             for (int i = 0; i < allcards.Count; i++)
             {
-                num2 = allcards[i];
-                if (num2 > 51)
+                card = allcards[i];
+                if (card > 51)
                 {
-                    num = num2;
+                    cardKey = card;
                 }
                 else
                 {
-                    num = num2 % 13 + 1;
+                    cardKey = card % 13 + 1;
                 }
 
                 //让334455算更大牌型
-                if (num < 3)
+                if (cardKey < 3)
                 {
-                    num += 13;
+                    cardKey += 13;
                 }
-                if (!cardsDict.ContainsKey(num))
+                if (!cardsDict.ContainsKey(cardKey))
                 {
-                    cardsDict.Add(num, new List<int>());
-                    cardsStat.Add(num, 0);
-                    cardkeys.Add(num);
+                    cardsDict.Add(cardKey, new List<int>());
+                    cardsStat.Add(cardKey, 0);
+                    cardkeys.Add(cardKey);
                 }
-                cardsDict[num].Add(num2);
-                cardsStat[num] += 1;
+                cardsDict[cardKey].Add(card);
+                cardsStat[cardKey] += 1;
             }
             cardkeys.Sort();
 
@@ -1733,21 +1733,21 @@ namespace DDZ
             {
                 return myResult;
             }
-            bool flag;
+            bool isRun;
             for (int i = 0; i < cardkeys.Count; i++)
             {
                 if ((cardkeys[i]) > cardvalue && (i + count - 1) < cardkeys.Count && (cardkeys[i + count - 1] == (cardkeys[i] + count - 1)) && (cardkeys[i] + count - 1) != CARDKEYE)
                 {
-                    flag = true;
+                    isRun = true;
                     for (int j = i; j < i + count; j++)
                     {
                         if (cardsStat[cardkeys[j]] < 2)
                         {
-                            flag = false;
+                            isRun = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isRun)
                     {
                         myResult.Add(cardkeys[i]);
                     }
@@ -1787,29 +1787,29 @@ namespace DDZ
             {
                 return myResult;
             }
-            bool flag;
+            bool isRun;
             for (int i = 0; i < cardkeys.Count; i++)
             {
                 if (cardkeys[i] != CARDKEYE && (cardkeys[i]) > cardvalue && (i + count - 1) < cardkeys.Count && (cardkeys[i + count - 1] == (cardkeys[i] + count - 1)) && (cardkeys[i + count - 1] != CARDKEYE))
                 {
-                    flag = true;
+                    isRun = true;
                     for (int j = i; j < i + count; j++)
                     {
                         if (withPair)
                         {
                             if (cardsStat[cardkeys[j]] != 3)
                             {
-                                flag = false;
+                                isRun = false;
                                 break;
                             }
                         }
                         else if (cardsStat[cardkeys[j]] < 3)
                         {
-                            flag = false;
+                            isRun = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isRun)
                     {
                         myResult.Add(cardkeys[i]);
                     }
@@ -2421,36 +2421,36 @@ namespace DDZ
             Dictionary<int, List<int>> cardsDict = new Dictionary<int, List<int>>();
             Dictionary<int, int> cardsStat = new Dictionary<int, int>();
             List<int> cardkeys = new List<int>();
-            int num = 0;
+            int cardKey = 0;
             bool hasXW = false;
             bool hasDW = false;
-            foreach (int _num3 in allcards)
+            foreach (int card in allcards)
             {
-                if (_num3 == CARDKEYXW)
+                if (card == CARDKEYXW)
                 {
                     hasXW = true;
                 }
-                else if (_num3 == CARDKEYDW)
+                else if (card == CARDKEYDW)
                 {
                     hasDW = true;
                 }
                 else
                 {
-                    num = _num3 % 13 + 1;
+                    cardKey = card % 13 + 1;
                    
                     //让334455算更大牌型
-                    if (num < 3)
+                    if (cardKey < 3)
                     {
-                        num += 13;
+                        cardKey += 13;
                     }
-                    if (!cardsDict.ContainsKey(num))
+                    if (!cardsDict.ContainsKey(cardKey))
                     {
-                        cardsDict.Add(num, new List<int>());
-                        cardsStat.Add(num, 0);
-                        cardkeys.Add(num);
+                        cardsDict.Add(cardKey, new List<int>());
+                        cardsStat.Add(cardKey, 0);
+                        cardkeys.Add(cardKey);
                     }
-                    cardsDict[num].Add(_num3);
-                    cardsStat[num] += 1;
+                    cardsDict[cardKey].Add(card);
+                    cardsStat[cardKey] += 1;
                 }
             }
             cardkeys.Sort();
@@ -2480,29 +2480,29 @@ namespace DDZ
             List<int> tmpList = new List<int>();
             Dictionary<int, List<int>> cards_dict = new Dictionary<int, List<int>>();
             Dictionary<int, int> cardsStat = new Dictionary<int, int>();
-            int tempNum2 = 0;
-            foreach (int _num3 in alloutcards)
+            int cardKey = 0;
+            foreach (int card in alloutcards)
             {
-                if (_num3 > 51)
+                if (card > 51)
                 {
-                    tempNum2 = _num3;
+                    cardKey = card;
                 }
                 else
                 {
-                    tempNum2 = _num3 % 13 + 1;
+                    cardKey = card % 13 + 1;
                 }
                 //让334455算更大牌型
-                if (tempNum2 < 3)
+                if (cardKey < 3)
                 {
-                    tempNum2 += 13;
+                    cardKey += 13;
                 }
-                if (!cards_dict.ContainsKey(tempNum2))
+                if (!cards_dict.ContainsKey(cardKey))
                 {
-                    cards_dict.Add(tempNum2, new List<int>());
-                    cardsStat.Add(tempNum2, 0);
+                    cards_dict.Add(cardKey, new List<int>());
+                    cardsStat.Add(cardKey, 0);
                 }
-                cards_dict[tempNum2].Add(_num3);
-                cardsStat[tempNum2] += 1;
+                cards_dict[cardKey].Add(card);
+                cardsStat[cardKey] += 1;
             }
             List<int> sanList = FindSandai(cardsStat, 0);
             for (int i = sanList.Count - 1; i >= 0; i--)
@@ -2570,22 +2570,22 @@ namespace DDZ
             List<int> tmpList = new List<int>();
             Dictionary<int, List<int>> cards_dict = new Dictionary<int, List<int>>();
             Dictionary<int, int> cardsStat = new Dictionary<int, int>();
-            int tempNum2 = 0;
-            foreach (int _num3 in alloutcards)
+            int cardKey = 0;
+            foreach (int card in alloutcards)
             {
-                tempNum2 = _num3 % 13 + 1;
+                cardKey = card % 13 + 1;
                 //让334455算更大牌型
-                if (tempNum2 < 3)
+                if (cardKey < 3)
                 {
-                    tempNum2 += 13;
+                    cardKey += 13;
                 }
-                if (!cards_dict.ContainsKey(tempNum2))
+                if (!cards_dict.ContainsKey(cardKey))
                 {
-                    cards_dict.Add(tempNum2, new List<int>());
-                    cardsStat.Add(tempNum2, 0);
+                    cards_dict.Add(cardKey, new List<int>());
+                    cardsStat.Add(cardKey, 0);
                 }
-                cards_dict[tempNum2].Add(_num3);
-                cardsStat[tempNum2] += 1;
+                cards_dict[cardKey].Add(card);
+                cardsStat[cardKey] += 1;
             }
             List<int> sanList = FindNumSan(cardsStat, 0);
             for (int i = sanList.Count - 1; i >= 0; i--)
@@ -2651,33 +2651,33 @@ namespace DDZ
             List<int> tmpList = new List<int>();
             Dictionary<int, List<int>> cards_dict = new Dictionary<int, List<int>>();
             Dictionary<int, int> cardsStat = new Dictionary<int, int>();
-            int tempNum2 = 0;
-            foreach (int _num3 in alloutcards)
+            int cardKey = 0;
+            foreach (int card in alloutcards)
             {
-                if (_num3 == CARDKEYXW)
+                if (card == CARDKEYXW)
                 {
-                    tempNum2 = 16;
+                    cardKey = 16;
                 }
-                else if (_num3 == CARDKEYDW)
+                else if (card == CARDKEYDW)
                 {
-                    tempNum2 = 17;
+                    cardKey = 17;
                 }
                 else
                 {
-                    tempNum2 = _num3 % 13 + 1;
-                    if (tempNum2 < 3)
+                    cardKey = card % 13 + 1;
+                    if (cardKey < 3)
                     {
-                        tempNum2 += 13;
+                        cardKey += 13;
                     }
                 }
 
-                if (!cards_dict.ContainsKey(tempNum2))
+                if (!cards_dict.ContainsKey(cardKey))
                 {
-                    cards_dict.Add(tempNum2, new List<int>());
-                    cardsStat.Add(tempNum2, 0);
+                    cards_dict.Add(cardKey, new List<int>());
+                    cardsStat.Add(cardKey, 0);
                 }
-                cards_dict[tempNum2].Add(_num3);
-                cardsStat[tempNum2] += 1;
+                cards_dict[cardKey].Add(card);
+                cardsStat[cardKey] += 1;
             }
 
             List<int> sanList = FindSi(cardsStat, 0);

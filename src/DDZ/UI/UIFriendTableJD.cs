@@ -277,19 +277,19 @@ namespace DDZ.UI
             {
                 list2 = MonoSingleton<FriendJingdianManager>.Instance.topcards;
             }
-            int num2;
+            int topCardTypeId;
             if (list2.Count == 0)
             {
-                num2 = 0;
+                topCardTypeId = 0;
             }
             else
             {
-                num2 = MonoSingleton<FriendJingdianManager>.Instance.topCardTypeId;
+                topCardTypeId = MonoSingleton<FriendJingdianManager>.Instance.topCardTypeId;
             }
-            int num3 = 0;
+            int cardTypeId = 0;
             int key = 0;
-            int num4 = 0;
-            num3 = DDZJDCardHelper.GetCardType(list, out key, out num4, 0);
+            int feijiCount = 0;
+            cardTypeId = DDZJDCardHelper.GetCardType(list, out key, out feijiCount, 0);
             if (!MonoSingleton<FriendJingdianManager>.Instance.isNewRound)
             {
                 if (DDZJDCardHelper.IsNotClearCardType(list))
@@ -297,20 +297,20 @@ namespace DDZ.UI
                     // Hands that GetCardType cannot resolve to one type are forced to take the top
                     // type when it is 9 or 12, so they are checked against what they must beat
                     // instead of being rejected outright.
-                    if (num2 == 9 || num2 == 12)
+                    if (topCardTypeId == 9 || topCardTypeId == 12)
                     {
-                        num3 = num2;
+                        cardTypeId = topCardTypeId;
                     }
                 }
             }
             // A hand read as type 8 counts as type 9 when the top is type 9 and both hands have
             // the same number of cards. Example: top type 9 with 6 cards, selected 6 cards read as
             // 8, so they are sent as 9.
-            if (num2 == 9 && num3 == 8 && list.Count == list2.Count)
+            if (topCardTypeId == 9 && cardTypeId == 8 && list.Count == list2.Count)
             {
-                num3 = 9;
+                cardTypeId = 9;
             }
-            if (DDZJDCardHelper.CanSend(list, list2, num3, num2))
+            if (DDZJDCardHelper.CanSend(list, list2, cardTypeId, topCardTypeId))
             {
                 // A hand that can be read several ways, played to open a round, is not sent
                 // straight away. The player picks a grouping in the selection panel, and
@@ -326,7 +326,7 @@ namespace DDZ.UI
                 TableMsgSender.Instance.SendMsg_PlayCard(list, MonoSingleton<RoomMgr>.Instance.curRoomId,
                     MonoSingleton<FriendJingdianManager>.Instance.tableInfo.tableId,
                     MonoSingleton<FriendJingdianManager>.Instance.mySeatId,
-                    MonoSingleton<FriendJingdianManager>.Instance.ccrc, num3, null);
+                    MonoSingleton<FriendJingdianManager>.Instance.ccrc, cardTypeId, null);
                 return;
             }
             else
@@ -1829,13 +1829,13 @@ namespace DDZ.UI
             List<int> list = new List<int>();
             // The range runs from the pressed card to the last one entered, in either direction.
             // Example: press at 7, end at 3, toggles cards 3 to 7.
-            int num = this.mycardslist.IndexOf(this.idnexCards);
-            int num2 = this.mycardslist.IndexOf(this.endindexCards);
-            if (num > num2)
+            int startIndex = this.mycardslist.IndexOf(this.idnexCards);
+            int endIndex = this.mycardslist.IndexOf(this.endindexCards);
+            if (startIndex > endIndex)
             {
                 for (int i = 0; i < this.mycardslist.Count; i++)
                 {
-                    if (i <= num && i >= num2 && this.mycardslist[i].gameObject.activeSelf)
+                    if (i <= startIndex && i >= endIndex && this.mycardslist[i].gameObject.activeSelf)
                     {
                         if (!this.mycardslist[i].IsSelected())
                         {
@@ -1854,7 +1854,7 @@ namespace DDZ.UI
             {
                 for (int i = 0; i < this.mycardslist.Count; i++)
                 {
-                    if (i >= num && i <= num2 && this.mycardslist[i].gameObject.activeSelf)
+                    if (i >= startIndex && i <= endIndex && this.mycardslist[i].gameObject.activeSelf)
                     {
                         if (!this.mycardslist[i].IsSelected())
                         {
@@ -1895,13 +1895,13 @@ namespace DDZ.UI
             {
                 return;
             }
-            int num = this.mycardslist.IndexOf(this.idnexCards);
-            int num2 = this.mycardslist.IndexOf(this.endindexCards);
-            if (num > num2)
+            int startIndex = this.mycardslist.IndexOf(this.idnexCards);
+            int endIndex = this.mycardslist.IndexOf(this.endindexCards);
+            if (startIndex > endIndex)
             {
                 for (int i = 0; i < this.mycardslist.Count; i++)
                 {
-                    if (i <= num && i >= num2)
+                    if (i <= startIndex && i >= endIndex)
                     {
                         this.mycardslist[i].SetSelecting(true);
                     }
@@ -1914,7 +1914,7 @@ namespace DDZ.UI
             }
             for (int i = 0; i < this.mycardslist.Count; i++)
             {
-                if (i >= num && i <= num2)
+                if (i >= startIndex && i <= endIndex)
                 {
                     this.mycardslist[i].SetSelecting(true);
                 }
