@@ -334,16 +334,16 @@ namespace DDZ
 						list.Add(cardListSorted[i].ServerNum);
 					}
 					Queue<int> queue = GoFastCardHelper.SortSandai(list);
-					int num = 0;
+					int cardIndex = 0;
 					int count = queue.Count;
 					// The count is captured before the loop because Dequeue shrinks the queue on
 					// every pass.
 					for (int j = 0; j < count; j++)
 					{
-						int num2 = queue.Dequeue();
+						int serverNum = queue.Dequeue();
 						GameObject tmpcopy = UnityEngine.Object.Instantiate(_cardPrefab_M, outcardsTran);
 						tmpcopy.transform.LocalNormalize();
-						tmpcopy.AddComponent<DDZ.UI.CardEndComponent>().SetCardInfoByServerNum(num2);
+						tmpcopy.AddComponent<DDZ.UI.CardEndComponent>().SetCardInfoByServerNum(serverNum);
 						if (!islast)
 						{
 							// Earlier tweens are killed before the scale and fade are restarted,
@@ -370,9 +370,9 @@ namespace DDZ
 						}
 						else
 						{
-							OneCardShowLastAni(num, tmpcopy.transform.Find("Panel"), list.Count);
+							OneCardShowLastAni(cardIndex, tmpcopy.transform.Find("Panel"), list.Count);
 						}
-						num++;
+						cardIndex++;
 					}
 				}
 			}
@@ -386,7 +386,7 @@ namespace DDZ
 						list2.Add(cardListSorted[k].ServerNum);
 					}
 					Queue<int> queue2 = GoFastCardHelper.SortShunzi(list2);
-					int num3 = 0;
+					int cardIndex = 0;
 					foreach (int item in queue2)
 					{
 						GameObject tmpcopy2 = UnityEngine.Object.Instantiate(_cardPrefab_M, outcardsTran);
@@ -414,15 +414,15 @@ namespace DDZ
 						}
 						else
 						{
-							OneCardShowLastAni(num3, tmpcopy2.transform.Find("Panel"), list2.Count);
+							OneCardShowLastAni(cardIndex, tmpcopy2.transform.Find("Panel"), list2.Count);
 						}
-						num3++;
+						cardIndex++;
 					}
 				}
 			}
 			else
 			{
-				int num4 = 0;
+				int cardIndex = 0;
 				foreach (CardInfo item2 in cardListSorted)
 				{
 					GameObject tmpcopy3 = UnityEngine.Object.Instantiate(_cardPrefab_M, outcardsTran);
@@ -450,9 +450,9 @@ namespace DDZ
 					}
 					else
 					{
-						OneCardShowLastAni(num4, tmpcopy3.transform.Find("Panel"), cardListSorted.Count);
+						OneCardShowLastAni(cardIndex, tmpcopy3.transform.Find("Panel"), cardListSorted.Count);
 					}
-					num4++;
+					cardIndex++;
 				}
 			}
 			// After a last-hand reveal only the surrender marker is cleared. Combo effects and
@@ -665,30 +665,30 @@ namespace DDZ
 		{
 			float _panelPosX = _panel.localPosition.x;
 			float _panelPosY = _panel.localPosition.y;
-			int num = 9;
+			int cardsPerRow = 9;
 			// Cards are laid out nine per row: the column shifts each card 43.8 left and the row
 			// shifts it 46.5 up. For index 11 the column is 2 and the row is 1, giving offsets
 			// (-87.6, +46.5).
-			float num2 = (float)(index % num) * -43.8f;
-			float num3 = (float)(index / num) * 46.5f;
+			float offsetX = (float)(index % cardsPerRow) * -43.8f;
+			float offsetY = (float)(index / cardsPerRow) * 46.5f;
 			float _closeTime = 0.016f;
 			// Each card in a row waits 0.016 longer before it springs back, so a row settles left
 			// to right. Index 0 takes 0.144, and index 11 (column 2) takes 0.16 + 0.032 - 0.016 =
 			// 0.176.
-			float duration = 0.16f + (float)(index % num) * _closeTime - _closeTime;
-			_panel.localPosition = new Vector3(_panelPosX + num2, _panelPosY + num3, _panel.localPosition.z);
+			float duration = 0.16f + (float)(index % cardsPerRow) * _closeTime - _closeTime;
+			_panel.localPosition = new Vector3(_panelPosX + offsetX, _panelPosY + offsetY, _panel.localPosition.z);
 			// Cards from the second row onward stay hidden until their row's delay has passed
 			// (0.33 per row). The short Y tween exists to switch them back on when it completes.
-			if (index >= num)
+			if (index >= cardsPerRow)
 			{
 				_panel.gameObject.SetActive(value: false);
 				_panel.DOKill();
-				_panel.DOLocalMoveX(_panelPosX + 10f, duration).SetEase(Ease.Linear).SetDelay((float)(index / num) * 0.33f)
+				_panel.DOLocalMoveX(_panelPosX + 10f, duration).SetEase(Ease.Linear).SetDelay((float)(index / cardsPerRow) * 0.33f)
 					.onComplete = delegate
 				{
 					_panel.DOLocalMoveX(_panelPosX, _closeTime).SetEase(Ease.Linear);
 				};
-				_panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay((float)(index / num) * 0.33f)
+				_panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay((float)(index / cardsPerRow) * 0.33f)
 					.onComplete = delegate
 				{
 					_panel.gameObject.SetActive(value: true);
@@ -757,20 +757,20 @@ namespace DDZ
 			{
 				return;
 			}
-			string text = "guan_egg_head_mo_you.png";
+			string iconName = "guan_egg_head_mo_you.png";
 			if (order == 1)
 			{
-				text = "guan_egg_head_tou_you.png";
+				iconName = "guan_egg_head_tou_you.png";
 			}
 			else if (order == 2)
 			{
-				text = "guan_egg_head_er_you.png";
+				iconName = "guan_egg_head_er_you.png";
 			}
 			else if (order == 3)
 			{
-				text = "guan_egg_head_san_you.png";
+				iconName = "guan_egg_head_san_you.png";
 			}
-			string path = "UI/Atlas/guanegg/" + text;
+			string path = "UI/Atlas/guanegg/" + iconName;
 			MonoSingleton<ResourceMgr>.Instance.LoadAsync(path, typeof(Sprite), delegate(UnityEngine.Object obj)
 			{
 				// The sprite loads asynchronously, so the badge object may already be gone when

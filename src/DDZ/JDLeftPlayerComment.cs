@@ -282,9 +282,9 @@ namespace DDZ
 					MonoSingleton<JingdianManager>.Instance.gameFinishGaInfo.AddPassNum(1002);
 					// Both flags are true when the named seat is not the landlord, whatever the
 					// isdizhu name suggests. They are passed to the voice helper as they stand.
-					bool flag = MonoSingleton<JingdianManager>.Instance.rightSeatId != MonoSingleton<JingdianManager>.Instance.dizhuSeatId;
+					bool prePlayerIsFarmer = MonoSingleton<JingdianManager>.Instance.rightSeatId != MonoSingleton<JingdianManager>.Instance.dizhuSeatId;
 					bool isdizhu = MonoSingleton<JingdianManager>.Instance.leftSeatId != MonoSingleton<JingdianManager>.Instance.dizhuSeatId;
-					text = TableVoiceHelper.YaoBuQi(MonoSingleton<JingdianManager>.Instance.leftGender, flag, MonoSingleton<JingdianManager>.Instance.topcards, isdizhu);
+					text = TableVoiceHelper.YaoBuQi(MonoSingleton<JingdianManager>.Instance.leftGender, prePlayerIsFarmer, MonoSingleton<JingdianManager>.Instance.topcards, isdizhu);
 					if (text != null)
 					{
 						SoundMgr.Instance.PlayVoice(text);
@@ -346,7 +346,7 @@ namespace DDZ
 				{
 					list = outcards;
 				}
-				int num = 0;
+				int cardIndex = 0;
 				foreach (int item in list)
 				{
 					GameObject obj = Instantiate(_cardPrefab_M, outcardsTran);
@@ -357,9 +357,9 @@ namespace DDZ
 					jDCardEndComponent.SetGrayShow(islast);
 					if (islast)
 					{
-						OneCardShowLastAni(num, obj.transform.Find("Panel"), list.Count);
+						OneCardShowLastAni(cardIndex, obj.transform.Find("Panel"), list.Count);
 					}
-					num++;
+					cardIndex++;
 				}
 				// This marks only the last card laid out. It assumes at least one card was
 				// instantiated, and outcards is non-empty on this path.
@@ -382,9 +382,9 @@ namespace DDZ
 					}
 					else
 					{
-						bool flag2 = MonoSingleton<JingdianManager>.Instance.rightSeatId != MonoSingleton<JingdianManager>.Instance.dizhuSeatId;
+						bool prePlayerIsFarmer = MonoSingleton<JingdianManager>.Instance.rightSeatId != MonoSingleton<JingdianManager>.Instance.dizhuSeatId;
 						bool isdizhu2 = MonoSingleton<JingdianManager>.Instance.leftSeatId != MonoSingleton<JingdianManager>.Instance.dizhuSeatId;
-						text = TableVoiceHelper.GuanPai(MonoSingleton<JingdianManager>.Instance.leftGender, flag2, MonoSingleton<JingdianManager>.Instance.topcards, isdizhu2, list, outCardType);
+						text = TableVoiceHelper.GuanPai(MonoSingleton<JingdianManager>.Instance.leftGender, prePlayerIsFarmer, MonoSingleton<JingdianManager>.Instance.topcards, isdizhu2, list, outCardType);
 						if (text != null)
 						{
 							SoundMgr.Instance.PlayVoice(text);
@@ -396,32 +396,32 @@ namespace DDZ
 
 		private void OneCardShowLastAni(int index, Transform _panel, int allNum)
 		{
-			float num = _panel.localPosition.x;
-			float num2 = _panel.localPosition.y;
-			int num3 = 9;
+			float panelPosX = _panel.localPosition.x;
+			float panelPosY = _panel.localPosition.y;
+			int cardsPerRow = 9;
 			// Played cards are laid out in rows of nine. For example, index 11 sits at column 2
 			// and row 1, which gives an offset of -87.6 on x and 46.5 on y.
-			float num4 = (float)(index % num3) * -43.8f;
-			float num5 = (float)(index / num3) * 46.5f;
+			float offsetX = (float)(index % cardsPerRow) * -43.8f;
+			float offsetY = (float)(index / cardsPerRow) * 46.5f;
 			float _closeTime = 0.016f;
 			// The slide time grows by 0.016 for each column, starting at 0.16 for column 1. Column
 			// 0 gets 0.144, so cards further along each row settle slightly later.
-			float num6 = 0.16f + (float)(index % num3) * _closeTime - _closeTime;
-			_panel.localPosition = new Vector3(num + num4, num2 + num5, _panel.localPosition.z);
+			float duration = 0.16f + (float)(index % cardsPerRow) * _closeTime - _closeTime;
+			_panel.localPosition = new Vector3(panelPosX + offsetX, panelPosY + offsetY, _panel.localPosition.z);
 			// Cards after the first row stay hidden until their row's delay has passed (0.33
 			// seconds per row). The short Y tween's completion callback is what shows them again.
-			if (index >= num3)
+			if (index >= cardsPerRow)
 			{
 				_panel.gameObject.SetActive(false);
 				// Tweens still running on this panel are killed first, so a replayed animation
 				// does not fight an older one over the same position.
 				_panel.DOKill();
-				_panel.DOLocalMoveX(num + 10f, num6).SetEase(Ease.Linear).SetDelay((float)(index / num3) * 0.33f)
+				_panel.DOLocalMoveX(panelPosX + 10f, duration).SetEase(Ease.Linear).SetDelay((float)(index / cardsPerRow) * 0.33f)
 					.onComplete = (TweenCallback)delegate
 				{
-					_panel.DOLocalMoveX(num, _closeTime).SetEase(Ease.Linear);
+					_panel.DOLocalMoveX(panelPosX, _closeTime).SetEase(Ease.Linear);
 				};
-				_panel.DOLocalMoveY(num2, 0.01f).SetEase(Ease.Linear).SetDelay((float)(index / num3) * 0.33f)
+				_panel.DOLocalMoveY(panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay((float)(index / cardsPerRow) * 0.33f)
 					.onComplete = (TweenCallback)delegate
 				{
 					_panel.gameObject.SetActive(true);
@@ -430,9 +430,9 @@ namespace DDZ
 			else
 			{
 				_panel.DOKill();
-				_panel.DOLocalMoveX(num + 10f, num6).SetEase(Ease.Linear).onComplete = (TweenCallback)delegate
+				_panel.DOLocalMoveX(panelPosX + 10f, duration).SetEase(Ease.Linear).onComplete = (TweenCallback)delegate
 				{
-					_panel.DOLocalMoveX(num, _closeTime).SetEase(Ease.Linear);
+					_panel.DOLocalMoveX(panelPosX, _closeTime).SetEase(Ease.Linear);
 				};
 			}
 		}

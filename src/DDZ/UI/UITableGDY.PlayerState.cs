@@ -92,11 +92,11 @@ namespace DDZ.UI
         private void GetFlowReasonAndType(string str, out string reason, out string type)
         {
             int index = str.IndexOf("（");
-            int num2 = str.IndexOf("）");
-            if ((index > -1) && (num2 > index))
+            int closeIndex = str.IndexOf("）");
+            if ((index > -1) && (closeIndex > index))
             {
                 reason = str.Substring(0, index);
-                type = str.Substring(index + 1, (num2 - index) - 1);
+                type = str.Substring(index + 1, (closeIndex - index) - 1);
             }
             else
             {
@@ -240,32 +240,32 @@ namespace DDZ.UI
                 // ElementAt walks the dictionary from the start on every pass, so the seats are
                 // visited in the dictionary's enumeration order.
                 KeyValuePair<string, List<long>> pair = loseChips.ElementAt<KeyValuePair<string, List<long>>>(index);
-                int num2 = int.Parse(pair.Key);
-                long num3 = pair.Value[0];
+                int chipSeatId = int.Parse(pair.Key);
+                long loseChip = pair.Value[0];
                 long chip = pair.Value[1];
-                if (num2 == MonoSingleton<GDYManager>.Instance.mySeatId)
+                if (chipSeatId == MonoSingleton<GDYManager>.Instance.mySeatId)
                 {
                     // The loss is negated so the fly text shows a deduction. Each coin reset runs
                     // as its own coroutine, so all seats animate together.
-                    this.myoperaCom.FlyScore(-num3, 0, 0);
+                    this.myoperaCom.FlyScore(-loseChip, 0, 0);
                     base.StartCoroutine(this.myPlayerHead.ResetPlayerTCoinCoroutine(chip, true));
                     continue;
                 }
-                if (num2 == MonoSingleton<GDYManager>.Instance.leftSeatId)
+                if (chipSeatId == MonoSingleton<GDYManager>.Instance.leftSeatId)
                 {
-                    this.leftoperaCom.FlyScore(-num3, 0, 0);
+                    this.leftoperaCom.FlyScore(-loseChip, 0, 0);
                     base.StartCoroutine(this.leftPlayerHead.ResetPlayerTCoinCoroutine(chip, false));
                     continue;
                 }
-                if (num2 == MonoSingleton<GDYManager>.Instance.rightSeatId)
+                if (chipSeatId == MonoSingleton<GDYManager>.Instance.rightSeatId)
                 {
-                    this.rightoperaCom.FlyScore(-num3, 0, 0);
+                    this.rightoperaCom.FlyScore(-loseChip, 0, 0);
                     base.StartCoroutine(this.rightPlayerHead.ResetPlayerTCoinCoroutine(chip, false));
                     continue;
                 }
-                if (num2 == MonoSingleton<GDYManager>.Instance.oppositeSeatId)
+                if (chipSeatId == MonoSingleton<GDYManager>.Instance.oppositeSeatId)
                 {
-                    this.oppositeoperaCom.FlyScore(-num3, 0, 0);
+                    this.oppositeoperaCom.FlyScore(-loseChip, 0, 0);
                     base.StartCoroutine(this.oppositePlayerHead.ResetPlayerTCoinCoroutine(chip, false));
                 }
             }
@@ -385,9 +385,9 @@ namespace DDZ.UI
 
         private void SetPlayerBankrupt(List<int> bankruptSeatIds)
         {
-            foreach (int num in bankruptSeatIds)
+            foreach (int bankruptSeatId in bankruptSeatIds)
             {
-                if (MonoSingleton<GDYManager>.Instance.mySeatId == num)
+                if (MonoSingleton<GDYManager>.Instance.mySeatId == bankruptSeatId)
                 {
                     // Popups are closed and auto-play is switched off before the local bankrupt
                     // state is applied, so no open window covers the bankrupt UI.
@@ -398,15 +398,15 @@ namespace DDZ.UI
                     bottomCom.UpdateState(198);
                     topCom.UpdateState(10);
                 }
-                else if (MonoSingleton<GDYManager>.Instance.leftSeatId == num)
+                else if (MonoSingleton<GDYManager>.Instance.leftSeatId == bankruptSeatId)
                 {
                     leftoperaCom.UpdateState(21);
                 }
-                else if (MonoSingleton<GDYManager>.Instance.rightSeatId == num)
+                else if (MonoSingleton<GDYManager>.Instance.rightSeatId == bankruptSeatId)
                 {
                     rightoperaCom.UpdateState(21);
                 }
-                else if (MonoSingleton<GDYManager>.Instance.oppositeSeatId == num)
+                else if (MonoSingleton<GDYManager>.Instance.oppositeSeatId == bankruptSeatId)
                 {
                     oppositeoperaCom.UpdateState(21);
                 }

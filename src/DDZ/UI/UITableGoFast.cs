@@ -1330,24 +1330,24 @@ namespace DDZ.UI
                                     break;
                                 TableCallRbPackage rbPackage = (TableCallRbPackage)netpackage.registerObj;
                                 TableCallRobot robots = rbPackage.result;
-                                bool flag0 = robots.robots[MonoSingleton<GoFastManager>.Instance.mySeatId - 1].ToString().ToLower() == "true";
-                                myoperaCom.TuoguanHandler(flag0);
-                                myoperaCom.playerinfo.ChangeAiHeadShow(flag0);
-                                tuoguan = flag0;
+                                bool myIsRobot = robots.robots[MonoSingleton<GoFastManager>.Instance.mySeatId - 1].ToString().ToLower() == "true";
+                                myoperaCom.TuoguanHandler(myIsRobot);
+                                myoperaCom.playerinfo.ChangeAiHeadShow(myIsRobot);
+                                tuoguan = myIsRobot;
                                 if (robots.seatId == MonoSingleton<GoFastManager>.Instance.mySeatId)
                                 {
                                     foreach (var cards in mycardslist)
                                     {
                                         cards.SetSelected(false, true);
-                                        cards.SetCardGray(flag0);
+                                        cards.SetCardGray(myIsRobot);
                                     }
                                 }
-                                bool flag1 = robots.robots[MonoSingleton<GoFastManager>.Instance.leftSeatId - 1].ToString().ToLower() == "true";
-                                leftoperaCom.playerinfo.ChangeAiHeadShow(flag1);
-                                bool flag2 = robots.robots[MonoSingleton<GoFastManager>.Instance.rightSeatId - 1].ToString().ToLower() == "true";
-                                rightoperaCom.playerinfo.ChangeAiHeadShow(flag2);
-                                bool flag3 = robots.robots[MonoSingleton<GoFastManager>.Instance.oppositeSeatId - 1].ToString().ToLower() == "true";
-                                oppositeoperaCom.playerinfo.ChangeAiHeadShow(flag3);
+                                bool leftIsRobot = robots.robots[MonoSingleton<GoFastManager>.Instance.leftSeatId - 1].ToString().ToLower() == "true";
+                                leftoperaCom.playerinfo.ChangeAiHeadShow(leftIsRobot);
+                                bool rightIsRobot = robots.robots[MonoSingleton<GoFastManager>.Instance.rightSeatId - 1].ToString().ToLower() == "true";
+                                rightoperaCom.playerinfo.ChangeAiHeadShow(rightIsRobot);
+                                bool oppositeIsRobot = robots.robots[MonoSingleton<GoFastManager>.Instance.oppositeSeatId - 1].ToString().ToLower() == "true";
+                                oppositeoperaCom.playerinfo.ChangeAiHeadShow(oppositeIsRobot);
                                 canNext = true;
                                 break;
 
@@ -2502,14 +2502,14 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        int num = cardInfoList[i].ServerNum % 13 + 1;
-                        if (num < 3) num += 13;
-                        if (cardDictionary[num] >= 4)
+                        int cardKey = cardInfoList[i].ServerNum % 13 + 1;
+                        if (cardKey < 3) cardKey += 13;
+                        if (cardDictionary[cardKey] >= 4)
                         {
                             ccc.SetZhaShow(true);
-                            ccc.SetZhaText(cardDictionary[num]);
+                            ccc.SetZhaText(cardDictionary[cardKey]);
                         }
-                        cardDictionary[num] = 0;
+                        cardDictionary[cardKey] = 0;
                     }
 
                     ccc.SetSelected(false, true);
