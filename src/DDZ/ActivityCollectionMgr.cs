@@ -81,7 +81,7 @@ namespace DDZ
                 if (DDZUIMgr.Instance.GetWindowActive<UIActivityCollectionView>())
                 {
                     //发送刷新事件
-                    EventCenter.Instance.SendEvent(400045);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANHALL_UPDATEINFO);
                 }
                 else
                 {

@@ -139,7 +139,7 @@ namespace DDZ
             }
             else  //已经打开了界面
             {
-                EventCenter.Instance.SendEvent(400030);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_UPDATEINFO);
             }
         }
         
@@ -151,7 +151,7 @@ namespace DDZ
             }
             else  //已经打开了界面
             {
-                EventCenter.Instance.SendEvent(400030);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_UPDATEINFO);
             }
         }
         
@@ -163,7 +163,7 @@ namespace DDZ
             }
             else  //已经打开了界面
             {
-                EventCenter.Instance.SendEvent(400030);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_UPDATEINFO);
             }
         }
         
@@ -175,7 +175,7 @@ namespace DDZ
             }
             else  //已经打开了界面
             {
-                EventCenter.Instance.SendEvent(400030);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_UPDATEINFO);
             }
         }
         
@@ -187,7 +187,7 @@ namespace DDZ
             }
             else  //已经打开了界面
             {
-                EventCenter.Instance.SendEvent(400030);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_UPDATEINFO);
             }
         }
 
@@ -247,7 +247,7 @@ namespace DDZ
                 // reply arrives.
                 puzzleInfo.todayCanReceive = false;    //今日不能获取拼图碎片
 
-                EventCenter.Instance.SendEvent(400030);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_UPDATEINFO);
 
                 // With rewards, the turntable or unlock popup waits until the reward popup is
                 // closed. Without rewards it opens right away.
@@ -267,7 +267,7 @@ namespace DDZ
 
                         // Sent every time the reward popup closes, whichever follow-up popup was
                         // chosen.
-                        EventCenter.Instance.SendEvent(400033);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_GUIDEPROGRESS);
                     }, 3);
                 }
                 else if (meta.isTurnTable)   //是否获得转盘碎片
@@ -374,7 +374,7 @@ namespace DDZ
                 }
                 // Passes the whole reply, so the listener can read both its rewards and the
                 // unlocked pieces.
-                EventCenter.Instance.SendEvent(400031, meta);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_UNLOCKALL, meta);
             }
             else
             {
@@ -409,7 +409,7 @@ namespace DDZ
             if (result.isOk)
             {
                 turntableReward = result;
-                EventCenter.Instance.SendEvent(400032, result.rewardId);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_TURNTABLEPLAY, result.rewardId);
             }
         }
 
@@ -423,7 +423,7 @@ namespace DDZ
             if (meta.isOk)
             {
                 puzzleInfo.bigRewardState = 2;
-                EventCenter.Instance.SendEvent(400030);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_UPDATEINFO);
                 Singleton<ActivityCollectionMgr>.Instance.OpenRewardPopup(meta.rewards, null, 3);
             }
             else
@@ -441,7 +441,7 @@ namespace DDZ
             if (meta.isOk)
             {
                 puzzleInfo.smallRewardState = 2;
-                EventCenter.Instance.SendEvent(400030);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_UPDATEINFO);
                 Singleton<ActivityCollectionMgr>.Instance.OpenRewardPopup(meta.rewards, null, 3);
             }
             else

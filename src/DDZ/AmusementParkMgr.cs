@@ -57,7 +57,7 @@ namespace DDZ
             if (result.isOk)
             {
                 entranceInfo = result;
-                EventCenter.Instance.SendEvent(400426);
+                EventCenter.Instance.SendEvent(UIEventType.UI_AMUSEMENTPARK_ONUPDATE);
             }
             else
             {
@@ -76,7 +76,7 @@ namespace DDZ
             if (result.isOk)
             {
                 entranceReward = result;
-                EventCenter.Instance.SendEvent(400425);
+                EventCenter.Instance.SendEvent(UIEventType.UI_AMUSEMENTPARK_ONREWARD);
             }
             else
             {

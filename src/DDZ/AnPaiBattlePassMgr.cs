@@ -103,7 +103,7 @@ namespace DDZ
 
                         if (jiesuanIcon?.isOk == 1)
                         {
-                            EventCenter.Instance.SendEvent(409001);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_ANPAI_BATTLEPASS_JIESUANCIN);
                         }
 
                         break;
@@ -156,7 +156,7 @@ namespace DDZ
                     else
                     {
                         //刷新
-                        EventCenter.Instance.SendEvent(409003);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_ANPAI_REFRESHBATTLEPASS);
                     }
              
                     break;
@@ -353,7 +353,7 @@ namespace DDZ
                 anPaiBattlePassPackageResult.battlePassList[(int)currentTab].rewards[result.index].recvStat[1] = 1;
             }
 
-            EventCenter.Instance.SendEvent(409000, result);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ANPAI_BATTLEPASS_GETSINGLEREWARD, result);
             ShowRewardAnPaiBattlePass(result.rewards);
             //成功后，直接请求获取数据，刷新界面
             SendReqAnPaiBattlePassInfo();

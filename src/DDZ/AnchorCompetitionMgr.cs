@@ -100,7 +100,7 @@ namespace DDZ
                             // a server figure; curRewardCoin must be current when this reply
                             // arrives.
                             AhchorCompetitionInfo.userChips = AhchorCompetitionInfo.userChips - curRewardCoin;
-                            EventCenter.Instance.SendEvent(71002, result.errCode);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_CREATE_STATE, result.errCode);
                         }
                         break;
                     }
@@ -118,7 +118,7 @@ namespace DDZ
                             curRewardCoin = result.matchCost;
                             AhchorCompetitionInfo.matchBaseInfo.matchCost = result.matchCost;
                             AhchorCompetitionInfo.userChips = result.userChips;
-                            EventCenter.Instance.SendEvent(71010);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_ADD_SUCCESS);
                         }
                         break;
                     }
@@ -152,7 +152,7 @@ namespace DDZ
                                 if (DDZUIMgr.Instance.GetWindowActive<UISelfBuiltComAnchorInfoPlayer>())
                                 {
                                     competitionState = 6;
-                                    EventCenter.Instance.SendEvent(71001);
+                                    EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_INFOS);
                                 }
                                 else
                                 {
@@ -168,7 +168,7 @@ namespace DDZ
                                 // code view is closed and the info view opened.
                                 if (DDZUIMgr.Instance.GetWindowActive<UISelfBuiltComAnchorInfoPlayer>())
                                 {
-                                    EventCenter.Instance.SendEvent(71001);
+                                    EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_INFOS);
                                 }
                                 DDZUIMgr.Instance.CloseWindow<UISelfBuiltComAnchorCode>(true);
                                 DDZUIMgr.Instance.OpenWindow<UISelfBuiltComAnchorInfoPlayer>();
@@ -205,7 +205,7 @@ namespace DDZ
                                 if (result.actionType == 2)
                                 {
                                     ClearnTableData();
-                                    EventCenter.Instance.SendEvent(71000);
+                                    EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS);
                                 }
                             }
                         }
@@ -222,7 +222,7 @@ namespace DDZ
                         {
                             ClearnData();
                         }
-                        EventCenter.Instance.SendEvent(71000);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS);
                         break;
                     }
                 case "cupMatchResult":

@@ -168,13 +168,13 @@ namespace DDZ
 
         public void SaveAnchorReplayListScrollPos()
         {
-            EventCenter.Instance.SendEvent(400012);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ANCHORGAMERECORD_SAVESCROLLPOS);
         }
 
 
         public void SaveAnchorReplayRoundListScrollPos()
         {
-            EventCenter.Instance.SendEvent(400011);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ANCHORHOMEPAGE_SAVESCROLLPOS);
         }
 
         public void FilterAnchorRoundByPlaymode(int playmode)

@@ -105,7 +105,7 @@ namespace DDZ
             else if (result.code == 1)
             {
                 //弹出飘字提示
-                EventCenter.Instance.SendEvent(42001, result.msg);
+                EventCenter.Instance.SendEvent(UIEventType.UI_BIND_PHONE_ERROR, result.msg);
             }
 
             // Reported for every bind result, including codes other than 0 and 1 that show no
@@ -159,7 +159,7 @@ namespace DDZ
             _bindBgUrl = rs.bind_bg_url;
             // Listeners are notified before the status report so the UI refreshes with the new
             // fields.
-            EventCenter.Instance.SendEvent(42000);
+            EventCenter.Instance.SendEvent(UIEventType.UI_BIND_PHONE_RED);
             SendGaLogin();
         }
 

@@ -72,7 +72,7 @@ namespace DDZ
         private void RegisterEvent()
         {
             EventCenter.Instance.Register(2109, ClearData);
-            EventCenter.Instance.Register(4011, UpdateCardMaker);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_ITEM_COUNT, UpdateCardMaker);
         }
 
         public void UnregisterMsg()
@@ -118,7 +118,7 @@ namespace DDZ
             cardMarkerRight = result.showInfo.cardMarkerRight; //记牌器道具信息
             leftGood = cardMarkerLeft != null ? GetCardPlayerGoods(cardMarkerLeft) : new TableCardPlayerGoods(); //记牌器道具信息
             rightGood = cardMarkerRight != null ? GetCardPlayerGoods(cardMarkerRight) : new TableCardPlayerGoods(); //记牌器道具信息 
-            EventCenter.Instance.SendEvent(3053); //记牌器刷新
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW_BUY_ITEM_PANEL); //记牌器刷新
         }
 
         private TableCardPlayerGoods GetCardPlayerGoods(CardMarkerInfo cardMarker)
@@ -158,7 +158,7 @@ namespace DDZ
             if (result.errmsg != null)
             {
                 GameCommon.ShowTips(result.errmsg);
-                EventCenter.Instance.SendEvent(3054); //隐藏记牌器道具信息
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_HIDE_BUY_ITEM_PANEL); //隐藏记牌器道具信息
                 return;
             }
 
@@ -166,7 +166,7 @@ namespace DDZ
             {
                 MyDayCardRecorderCount = result.cardNote; //记牌器次数
                 MyTimeCardRecorderCount = result.cardNoteByTimes; //记牌器次数
-                EventCenter.Instance.SendEvent(3055); //记牌器确认购买
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BUY_CARD_RECORDER_SUCCESS); //记牌器确认购买
             }
         }
 
@@ -175,7 +175,7 @@ namespace DDZ
             if (result.code == -1)
             {
                 GameCommon.ShowTips(result.info);
-                EventCenter.Instance.SendEvent(3054); //隐藏记牌器道具信息
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_HIDE_BUY_ITEM_PANEL); //隐藏记牌器道具信息
                 return;
             }
 
@@ -185,7 +185,7 @@ namespace DDZ
 
                 MyDayCardRecorderCount = result.cardNote; //记牌器次数
                 MyTimeCardRecorderCount = result.cardNoteByTimes; //记牌器次数
-                EventCenter.Instance.SendEvent(3055); //记牌器确认购买
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BUY_CARD_RECORDER_SUCCESS); //记牌器确认购买
             }
         }
 
@@ -193,7 +193,7 @@ namespace DDZ
         {
             MyDayCardRecorderCount = getCardMarkerCountVo.cardNote; //记牌器次数
             MyTimeCardRecorderCount = getCardMarkerCountVo.cardNoteByTimes;
-            EventCenter.Instance.SendEvent(3056); //获取剩余记牌器次数
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER_COUNT); //获取剩余记牌器次数
         }
 
         public bool IsCardRecorderAvailable()
@@ -248,7 +248,7 @@ namespace DDZ
                     // 若开启了抢地主的孤注一掷，财主在此轮的所有出牌阶段都先不弹出记牌器
                     return;
                 }
-                EventCenter.Instance.SendEvent(3043); //记牌器自动弹出
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_AUTO_SHOW_CARD_RECORDER); //记牌器自动弹出
             }
         }
 
@@ -395,7 +395,7 @@ namespace DDZ
         //隐藏购买道具界面
         public void HideBuyItemPanel()
         {
-            EventCenter.Instance.SendEvent(3054);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_HIDE_BUY_ITEM_PANEL);
         }
 
         private void ClearData()
@@ -470,7 +470,7 @@ namespace DDZ
                 }
             }
 
-            EventCenter.Instance.SendEvent(3060);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDADTE_CARD_MAEKER_SHOW);
         }
 
         public TableCardPlayerGoods GetOneGoods()

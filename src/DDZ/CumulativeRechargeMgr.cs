@@ -72,12 +72,12 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
 
     private void RegisterEvent()
     {
-        EventCenter.Instance.Register(300510, RefreshState);
+        EventCenter.Instance.Register(UIEventType.UI_CUMULAITIVERECHARGE_RECHARGESUCCESS, RefreshState);
     }
 
     private void UnRegisterEvent()
     {
-        EventCenter.Instance.Unregister(300510, RefreshState);
+        EventCenter.Instance.Unregister(UIEventType.UI_CUMULAITIVERECHARGE_RECHARGESUCCESS, RefreshState);
     }
 
     /// <summary>
@@ -155,7 +155,7 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
             // is kept; the showGiftBox choice applies only when the view is about to open.
             if (DDZUIMgr.Instance.GetWindowActive<UICumulativeRechargeView>())
             {
-                EventCenter.Instance.SendEvent(300507);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CUMULAITIVERECHARGE_REFRESHREDPOINT);
             }
             else
             {
@@ -397,7 +397,7 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
                     rewards.Add(new RewardItem(item.itemId, item.count));
                 }
                 UIRewardPopupsMgr.Instance.OpenWindowNormal(rewards);
-                EventCenter.Instance.SendEvent(300501);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CUMULAITIVERECHARGE_GETFREEGIFT);
 
                 // The red point is cleared locally at once, and then the base list and box data
                 // are requested again so the server state replaces it.
@@ -449,7 +449,7 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
                         canRefreshBoxInfoLow = true;
                         return;
                     }
-                    EventCenter.Instance.SendEvent(300502, cumulativeRechargeBoxInfo.giftBoxId);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CUMULAITIVERECHARGE_GETBOXINFO, cumulativeRechargeBoxInfo.giftBoxId);
                     break;
 
                 case "high":
@@ -459,7 +459,7 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
                         canRefreshBoxInfoHigh = true;
                         return;
                     }
-                    EventCenter.Instance.SendEvent(300502, cumulativeRechargeBoxInfo.giftBoxId);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CUMULAITIVERECHARGE_GETBOXINFO, cumulativeRechargeBoxInfo.giftBoxId);
                     break;
 
                 case "very_high":
@@ -469,7 +469,7 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
                         canRefreshBoxInfoUltra = true;
                         return;
                     }
-                    EventCenter.Instance.SendEvent(300502, cumulativeRechargeBoxInfo.giftBoxId);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CUMULAITIVERECHARGE_GETBOXINFO, cumulativeRechargeBoxInfo.giftBoxId);
                     break;
 
                 default:
@@ -520,7 +520,7 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
             }            
             // Event 300509 starts the draw animation; the reward popup and the server refresh
             // follow in GetGachaServerCallbackAfterAnimation.
-            EventCenter.Instance.SendEvent(300509);
+            EventCenter.Instance.SendEvent(UIEventType.UI_CUMULAITIVERECHARGE_GACHAANIMATION);
         }
         else 
         {
@@ -553,7 +553,7 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
             {
                 UIRewardPopupsMgr.Instance.OpenWindowNormal(rewards, null, "确定", () =>
                 {
-                    EventCenter.Instance.SendEvent(300508);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CUMULAITIVERECHARGE_OPENSHOP);
                     UIRewardPopupsMgr.Instance.CloseWindowNormal();
                 }, anBtnDesc: "去兑换");
             }
@@ -606,7 +606,7 @@ public class CumulativeRechargeMgr : MonoSingleton<CumulativeRechargeMgr>
             }
             // Event 300506 is sent even when giftBoxId matches no known box, so listeners may
             // refresh while no cached shop result has changed.
-            EventCenter.Instance.SendEvent(300506);
+            EventCenter.Instance.SendEvent(UIEventType.UI_CUMULAITIVERECHARGE_REFRESHSHOP);
         }
         else 
         {

@@ -75,12 +75,12 @@ namespace DDZ
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register(41920, RefreshTaskBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_TASK_REFRESH, RefreshTaskBtn);
         }
 
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(41920, RefreshTaskBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_TASK_REFRESH, RefreshTaskBtn);
         }
 
         public void SetImgCantAffordState(bool _state)
@@ -151,7 +151,7 @@ namespace DDZ
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(true);
 
-                    EventCenter.Instance.SendEvent(3092);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CHAT_BTN_SHOW);
 
                     SetBtnActive(_btnTaskTrans.gameObject, false);
                     ShowSharkChargeIcon();

@@ -259,7 +259,7 @@ namespace DDZ
                 // When a first-reach reward is pending, an extra 0.1s is added before event 60102.
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(waitTime);
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-                EventCenter.Instance.SendEvent(60102);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS);
             }
             else  //save权限不走通用
             { 
@@ -267,7 +267,7 @@ namespace DDZ
                 if(!Singleton<UserTitleMgr>.Instance.protectLevelVideoShow)
                 {
                     yield return WaitForTimeMgr.Instance.GetWaitForSeconds(waitTime);
-                    EventCenter.Instance.SendEvent(60102);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS);
                 }
             }
         }
@@ -627,7 +627,7 @@ namespace DDZ
             // Only a short delay, so the follow-up event fires while the medal return is still
             // animating.
             yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-            EventCenter.Instance.SendEvent(60102);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS);
         }
 
         void ChangeTitleAddWin(int lastNameNum, int lastTotalMedals, int lastMedals, int nowNameNum, int nowTotalMedals, int nowMedals)

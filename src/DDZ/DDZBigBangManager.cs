@@ -246,7 +246,7 @@ namespace DDZ
                     this.actionList.Enqueue(netpackage);
                     this.inQuene = true;
                     Singleton<DefendingAnchorMgr>.Instance._supeiResult = result;
-                    EventCenter.Instance.SendEvent(20100, result.enableBaseCardItem);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_IN_SUPEI, result.enableBaseCardItem);
                 }
             }
         }
@@ -295,14 +295,14 @@ namespace DDZ
                 else
                 {
                     this.tableGetScoreboardTablePluginInfo = (netpackage.registerObj as TableGetScoreboardTablePluginInfoPackage).result;
-                    EventCenter.Instance.SendEvent(20301);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO);
 
                     return;
                 }
                 // Reaching this line means the action was table_pay_notify, so the package is read
                 // as a TableGetScorePackage.
                 this.tableBuyCoinInfo = (netpackage.registerObj as TableGetScorePackage).result;
-                EventCenter.Instance.SendEvent(20302);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY);
             }
         }
         public void StartGame(bool mingpai = false)

@@ -280,7 +280,7 @@ namespace DDZ
             // the bomb animation instead of overlapping it.
             if (Singleton<BFGetBulletMgr>.Instance.showBulletRewardGetEff)
             {
-                EventCenter.Instance.SendEvent(40600);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW_BF_REWARDS);
             }
         }
 

@@ -138,14 +138,14 @@ namespace DDZ
         private void OnEnable()
         {
             // Registered on enable and removed on disable so a hidden panel receives no events.
-            EventCenter.Instance.Register(180052, UpdateSupeiAndBtn);
-            EventCenter.Instance.Register(3003, UpdateRuchangka);
+            EventCenter.Instance.Register(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(180052, UpdateSupeiAndBtn);
-            EventCenter.Instance.Unregister(3003, UpdateRuchangka);
+            EventCenter.Instance.Unregister(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
 
         }
 

@@ -167,7 +167,7 @@ namespace DDZ
                         actionList.Enqueue(netpackage);
                         inQuene = true;
                         Singleton<DefendingAnchorMgr>.Instance._supeiResult = enter_room_queue_result;
-                        EventCenter.Instance.SendEvent(20100, enter_room_queue_result.enableBaseCardItem);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_IN_SUPEI, enter_room_queue_result.enableBaseCardItem);
                     }
                     break;
             }
@@ -205,11 +205,11 @@ namespace DDZ
             {
                 case "getScoreboardTablePluginInfo":
                     tableGetScoreboardTablePluginInfo = (netpackage.registerObj as TableGetScoreboardTablePluginInfoPackage).result;
-                    EventCenter.Instance.SendEvent(20301);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO);
                     break;
                 case "table_pay_notify":
                     tableBuyCoinInfo = (netpackage.registerObj as TableGetScorePackage).result;
-                    EventCenter.Instance.SendEvent(20302);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY);
                     break;
                 default:
                     break;

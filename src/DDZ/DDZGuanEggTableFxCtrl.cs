@@ -270,7 +270,7 @@ namespace DDZ {
         IEnumerator GetBombShowEnd(float effEndTime) {
             yield return new WaitForSeconds(effEndTime);
             if (BFGetBulletMgr.Instance.showBulletRewardGetEff) {
-                EventCenter.Instance.SendEvent(40600);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW_BF_REWARDS);
             }
         }
 

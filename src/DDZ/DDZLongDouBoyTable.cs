@@ -98,13 +98,13 @@ namespace DDZ
         /// </summary>
         void OnEnable()
         {
-            EventCenter.Instance.Register(15004, UpdateCardBack);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
             EventCenter.Instance.Register(4206, UpdateMyDecoration);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(15004, UpdateCardBack);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
             EventCenter.Instance.Unregister(4206, UpdateMyDecoration);
         }
 
@@ -878,7 +878,7 @@ namespace DDZ
         {
             transform.gameObject.SetActive(false);
             var index = int.Parse(btn.name);
-            EventCenter.Instance.SendEvent(20203, index);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, index);
         }
     }
 

@@ -146,7 +146,7 @@ namespace DDZ
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(true);
 
-                    EventCenter.Instance.SendEvent(3092);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CHAT_BTN_SHOW);
                     break;
                 // The top-up button may not exist yet because it is loaded asynchronously, so it
                 // is only hidden if already created.

@@ -148,7 +148,7 @@ namespace DDZ
                 actionList.Enqueue(netpackage);
                 inQuene = true;
                 Singleton<DefendingAnchorMgr>.Instance._supeiResult = result;
-                EventCenter.Instance.SendEvent(20100, result.enableBaseCardItem);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_IN_SUPEI, result.enableBaseCardItem);
             }
         }
         
@@ -183,11 +183,11 @@ namespace DDZ
 
                 case "getScoreboardTablePluginInfo":
                     tableGetScoreboardTablePluginInfo = (netpackage.registerObj as TableGetScoreboardTablePluginInfoPackage).result;
-                    EventCenter.Instance.SendEvent(20301);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO);
                     break;
                 case "table_pay_notify":
                     tableBuyCoinInfo = (netpackage.registerObj as TableGetScorePackage).result;
-                    EventCenter.Instance.SendEvent(20302);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY);
                     break;
         
             }

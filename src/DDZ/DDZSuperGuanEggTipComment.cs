@@ -176,13 +176,13 @@ namespace DDZ
         {
             // Registered on enable and removed on disable, so the handlers fire only while the
             // panel is active and are not added twice.
-            EventCenter.Instance.Register(3003, UpdateRuchangka);
+            EventCenter.Instance.Register(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
             EventCenter.Instance.Register((int)TableEvent.OnRefreshWaitingTeamState, UpdateSupeiAndBtn);
         }
 
         void OnDisable()
         {
-            EventCenter.Instance.Unregister(3003, UpdateRuchangka);
+            EventCenter.Instance.Unregister(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
             EventCenter.Instance.Unregister((int)TableEvent.OnRefreshWaitingTeamState, UpdateSupeiAndBtn);
         }
 

@@ -519,7 +519,7 @@ namespace DDZ
                                     s.AppendInterval(1.8f);
                                     s.AppendCallback(() =>
                                     {
-                                        EventCenter.Instance.SendEvent(71300,-1);
+                                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM,-1);
                                     });
                                 });
                                 break;
@@ -810,7 +810,7 @@ namespace DDZ
                     // offered and event 4201 is raised.
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
                 }
                 else
                 {
@@ -835,7 +835,7 @@ namespace DDZ
                 {
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
                 }
                 else
                 {
@@ -900,7 +900,7 @@ namespace DDZ
             }
 
             int showcantafford = ( curOp == cantAffordOp) ? 1 : 0;
-            EventCenter.Instance.SendEvent(4205,showcantafford);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE,showcantafford);
         }
 
         /// <summary>

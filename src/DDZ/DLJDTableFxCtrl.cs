@@ -563,7 +563,7 @@ namespace DDZ
             yield return new WaitForSeconds(effEndTime);
             if (Singleton<BFGetBulletMgr>.Instance.showBulletRewardGetEff)
             {
-                EventCenter.Instance.SendEvent(40600);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW_BF_REWARDS);
             }
         }
 

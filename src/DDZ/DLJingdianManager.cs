@@ -220,7 +220,7 @@ namespace DDZ
                 inQuene = true;
                 SniperAnchorMgr.Instance.supeiResult = result;
                 DefendingAnchorMgr.Instance._supeiResult = result;
-                EventCenter.Instance.SendEvent(20100, result.enableBaseCardItem);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_IN_SUPEI, result.enableBaseCardItem);
             }
         }
 
@@ -256,7 +256,7 @@ namespace DDZ
                         ShowBaseCardParam param = new ShowBaseCardParam();
                         param.bcdesc = result.bcdesc;
                         param.bcmulti = result.bcmulti;
-                        EventCenter.Instance.SendEvent(20131, (object)param);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, (object)param);
                     }
                     else
                     {
@@ -280,15 +280,15 @@ namespace DDZ
             {
                 case "getScoreboardTablePluginInfo":
                     tableGetScoreboardTablePluginInfo = (netpackage.registerObj as TableGetScoreboardTablePluginInfoPackage).result;
-                    EventCenter.Instance.SendEvent(20301);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO);
                     break;
                 case "table_pay_notify":
                     tableBuyCoinInfo = (netpackage.registerObj as TableGetScorePackage).result;
-                    EventCenter.Instance.SendEvent(20302); //打开降落伞按钮
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY); //打开降落伞按钮
                     break;
                 case "bonusMatchRanks":
                     videoRankData = (netpackage.registerObj as VideoRankInfoPackage).result;
-                    EventCenter.Instance.SendEvent(71103);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SYSTEM_REFRASH_TABLERANK);
                     break;
                 // The cup ranking only fills videoRankData when no bonus-match ranking has
                 // arrived; it never replaces one.
@@ -296,7 +296,7 @@ namespace DDZ
                     if (videoRankData == null)
                     {
                         videoRankData = (netpackage.registerObj as VideoRankInfoPackage).result;
-                        EventCenter.Instance.SendEvent(71103);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SYSTEM_REFRASH_TABLERANK);
                     }
                     break;
             }

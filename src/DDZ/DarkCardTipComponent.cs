@@ -68,7 +68,7 @@ namespace DDZ
                 // The lock is set before event 101001 is sent and cleared only by the sequence
                 // callback, so no click can start a second change in between.
                 btnLockStatus = true;
-                EventCenter.Instance.SendEvent(101001);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTH);
 
                 Sequence mySequence = DOTween.Sequence();
                 // The start button drops to alpha 0 at once, waits 1 second, then fades back over
@@ -80,7 +80,7 @@ namespace DDZ
                 // matching event 101002.
                 mySequence.AppendCallback(() => {
                     btnLockStatus = false;
-                    EventCenter.Instance.SendEvent(101002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTHOVER);
                 });
 
                 // Analytics parameters are passed as a flat key/value array, here card4 =

@@ -428,7 +428,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
                 DecorationTypeList tlr = tlp.result;
                 decorationTypeList = tlr.tabInfo;
                 GameCommon.ColorDebug("devtester say tab 收到协议：" + decorationTypeList?.ToString());
-                EventCenter.Instance.SendEvent(5142);
+                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_DECORATION_UPDATE_LEFTTAB);
                 break;
             //装饰球请求装饰球页面夺宝信息
             case "treasure":
@@ -436,7 +436,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
                 var result1 = treasure.result;
 
                 treasureProduct = result1.info;
-                EventCenter.Instance.SendEvent(5134);
+                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_TREASURE_DATAPUSH);
 				break;
             //装饰球请求装饰球商品列表
             case "oneKindProductInfo":
@@ -466,7 +466,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
                 }
                 DealGetDecorationListReqActionFunc();
                 CheckOpenViewShow();
-                EventCenter.Instance.SendEvent(5151, tempDecorationInfo.tabId);
+                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_DECORATION_UPDATEDATA, tempDecorationInfo.tabId);
                 break;
             //装饰球请求装饰球外观列表
             case "oneKindItemInfo":
@@ -496,7 +496,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
                     GetMagicExpressionForUser();
                 }
                 DealGetDecorationListReqActionFunc();
-                EventCenter.Instance.SendEvent(5135, tempDecorationInfo.tabId);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DECORATION_DATAPUSH, tempDecorationInfo.tabId);
                 if (isRefreshing)
                 {
                     isRefreshing = false;
@@ -616,16 +616,16 @@ public class DecorationMgr : Singleton<DecorationMgr>
                     withAction = DecorationGetListWithAction.WithNull;
                     // Reads decorationBuyItem, which DealBuyReqFunc set before choosing this
                     // action. This branch relies on a buy reply having arrived first.
-                    EventCenter.Instance.SendEvent(12005, decorationBuyItem.itemInfo.kindId);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_DECORATION_REFRESH_CURRENT_TAB_BUY_END, decorationBuyItem.itemInfo.kindId);
                     if (DDZUIMgr.Instance.GetWindowActive<UISenceProductShowView>())
                     {
-                        EventCenter.Instance.SendEvent(40202);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SCENCE_ITEM_BUY);
                     }
                 }
                 break;
             case DecorationGetListWithAction.WithTabRefreshWear:
                 withAction = DecorationGetListWithAction.WithNull;
-                EventCenter.Instance.SendEvent(12006);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DECORATION_REFRESH_CURRENT_TAB_WEAR_END);
 
                 break;
             case DecorationGetListWithAction.WithOpenPersonalInfoWin:
@@ -644,7 +644,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
                 break;
             case DecorationGetListWithAction.WithTabRefreshScene:
                 withAction = DecorationGetListWithAction.WithNull;
-                EventCenter.Instance.SendEvent(12007);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DECORATION_REFRESH_SCENE_TAB);
                 break;
             default:
                 break;
@@ -840,7 +840,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
                 pre_all_wear = decorationAllWear.all_wear;
             }
         }
-        EventCenter.Instance.SendEvent(12008);
+        EventCenter.Instance.SendEvent(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH);
 
     }
 
@@ -849,7 +849,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
         if (decorationList != null)
         {
             withAction = DecorationGetListWithAction.WithNull;
-            EventCenter.Instance.SendEvent(16501);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DATA_GET_DECORATION_SCENE);
         }
         else
         {
@@ -873,7 +873,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
                 if (item.isWore == 1)
                 {
                     UserData.Instance.purl = item.pic;
-                    EventCenter.Instance.SendEvent(12012);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_DECORATION_REFRESH_CHANGE_HEAD);
                     return;
                 }
             }
@@ -892,7 +892,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
             magicExpressionProducts[kindId] = count;
         }
 
-        EventCenter.Instance.SendEvent(12011);
+        EventCenter.Instance.SendEvent(UIEventType.UI_DECORATION_REFRESH_TABLE_MAGIC);
     }
     //收集魔法表情的个人拥有数据
     private void GetMagicExpressionForUser()
@@ -909,7 +909,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
             int count = (int)decorationList[5].items[i].count;
             magicExpressionForUser[kindId] = count;
         }
-        EventCenter.Instance.SendEvent(12011);
+        EventCenter.Instance.SendEvent(UIEventType.UI_DECORATION_REFRESH_TABLE_MAGIC);
     }
 
     //magicExpressionForUser里更新数据（同时更新表情和缓存里的数据）

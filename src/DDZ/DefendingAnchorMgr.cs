@@ -576,13 +576,13 @@ namespace DDZ
                 // object the result holds, not a copy.
                 _defendAnchorListData = (netpackage.registerObj as DefendingAnchorListPackage).result;
                 _defendAnchorList = (netpackage.registerObj as DefendingAnchorListPackage).result.anchorList;
-                EventCenter.Instance.SendEvent(104001);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_LISTUPDATE);
                 return;
             }
             else if(action.Equals("defending_anchor_list_v2", StringComparison.Ordinal))
             {
                 _defendAnchorListData2 = (netpackage.registerObj as DefendingAnchorListPackage2).result;
-                EventCenter.Instance.SendEvent(104018);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_LISTUPDATE2);
                 return;
             }
             else if (action.Equals("defending_anchor_time_set", StringComparison.Ordinal))
@@ -591,7 +591,7 @@ namespace DDZ
                 // A successful time set also raises the red point for this feature. This happens
                 // before event 104003 is sent.
                 MonoSingleton<RedPointMgr>.Instance.SendOneRedPoint("defendingAnchor");
-                EventCenter.Instance.SendEvent(104003);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_SETTIMERESULT_UPDATE);
                 return;
             }
         }
@@ -620,10 +620,10 @@ namespace DDZ
                     // The OB flag is set before the table window opens so the table comes up in
                     // spectator mode.
                     UI.XLManager.Instance.isOBTable = true;
-                    EventCenter.Instance.SendEvent(3046);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ENTER_SCENE);
 
                     MonoSingleton<UI.DDZUIMgr>.Instance.OpenWindow<UI.UITableXL>();
-                    EventCenter.Instance.SendEvent(40924);
+                    EventCenter.Instance.SendEvent(UIEventType.XL_EnterObClearTable);
                     // The main view is closed after the table opens. Only the second variant of
                     // the main view is closed here.
                     if (MonoSingleton<UI.DDZUIMgr>.Instance.GetWindowActive<UI.UIDefendingAnchorMainView2>())
@@ -658,7 +658,7 @@ namespace DDZ
             obTableId = 0;
             obUserIsAnchor = false;
             MonoSingleton<UI.XLManager>.Instance.isOBTable = false;
-            EventCenter.Instance.SendEvent(40923);
+            EventCenter.Instance.SendEvent(UIEventType.XL_UpdateOBInfo);
         }
 
         private void RecvMsg_TableCall_Handler(TMsgBody netpackage)
@@ -676,7 +676,7 @@ namespace DDZ
                 if (info != null)
                 {
                     MonoSingleton<UI.XLManager>.Instance.obInfo = info;
-                    EventCenter.Instance.SendEvent(40923);
+                    EventCenter.Instance.SendEvent(UIEventType.XL_UpdateOBInfo);
                 }
 
                 return;
@@ -713,7 +713,7 @@ namespace DDZ
                         DefendingAnchorBaseDataDict[_anchorId]._DefendingAnchorSelectOrNotResult = null;
                     }
                 }
-                EventCenter.Instance.SendEvent(104002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE);
                 return;
             }
 
@@ -726,7 +726,7 @@ namespace DDZ
                     data = DefendingAnchorBaseDataDict[_anchorId] = new DefendingAnchorBaseData();
                 }
                 data._defendingAnchorSignInInfo = _result;
-                EventCenter.Instance.SendEvent(104005);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_SIGNINRESULT);
                 return;
             }
             else if (action.Equals("defending_anchor_signout", StringComparison.Ordinal))
@@ -738,7 +738,7 @@ namespace DDZ
                     data = DefendingAnchorBaseDataDict[_anchorId] = new DefendingAnchorBaseData();
                 }
                 data._defendingAnchorSignOutInfo = _result;
-                EventCenter.Instance.SendEvent(104006);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_SIGNOUTRESULT);
                 return;
             }
             else if (action.Equals("defending_anchor_attack", StringComparison.Ordinal))
@@ -750,7 +750,7 @@ namespace DDZ
                     data = DefendingAnchorBaseDataDict[_anchorId] = new DefendingAnchorBaseData();
                 }
                 data._defendingAnchorChallengeInfo = _result;
-                EventCenter.Instance.SendEvent(104007);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_CHALLENGETRESULT);
                 return;
             }
             else if (action.Equals("defending_anchor_revive", StringComparison.Ordinal))
@@ -762,7 +762,7 @@ namespace DDZ
                     data = DefendingAnchorBaseDataDict[_anchorId] = new DefendingAnchorBaseData();
                 }
                 data._defendingAnchorReviveInfo = _result;
-                EventCenter.Instance.SendEvent(10408);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_REVIVERESULT);
                 // A successful revive zeroes the sponsorship tab's cooldown and asks for the
                 // sponsorship rank again. That request goes to the currently selected room and
                 // streamer, not to _anchorId.
@@ -784,7 +784,7 @@ namespace DDZ
                     data = DefendingAnchorBaseDataDict[_anchorId] = new DefendingAnchorBaseData();
                 }
                 data._defendingAnchorSevenStarReviveInfo = _result;
-                EventCenter.Instance.SendEvent(104019);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_SEVENSTAR_REVIVERESULT);
                 // This is the same refresh as a normal revive. The cooldown reset and rank request
                 // use the selected streamer.
                 if (_result.isOk == 1)
@@ -819,7 +819,7 @@ namespace DDZ
                     data = DefendingAnchorBaseDataDict[_anchorId] = new DefendingAnchorBaseData();
                 }
                 data._defendingAnchorRoundStartInfo = _result;
-                EventCenter.Instance.SendEvent(10409);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_ROUNDSTARTRESULT);
                 return;
             }
             else if (action.Equals("defending_anchor_donate_info", StringComparison.Ordinal))
@@ -831,7 +831,7 @@ namespace DDZ
                     data = DefendingAnchorBaseDataDict[_anchorId] = new DefendingAnchorBaseData();
                 }
                 data._donateInfo = _result;
-                EventCenter.Instance.SendEvent(104102, "");
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_DONATE_DONATEINFO, "");
                 return;
             }
             else if (action.Equals("defending_anchor_donate", StringComparison.Ordinal))
@@ -859,7 +859,7 @@ namespace DDZ
                 // string.
                 string tipMsg = _result.tip != null ? _result.tip : "";
 
-                EventCenter.Instance.SendEvent(104103, tipMsg);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_DONATE_DONATE, tipMsg);
                 return;
             }
 
@@ -1044,7 +1044,7 @@ namespace DDZ
                 }
 
 
-                EventCenter.Instance.SendEvent(104101);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_DONATE_SHOW);
                 return;
             }
             else if (action.Equals("defending_anchor_rank", StringComparison.Ordinal))
@@ -1106,7 +1106,7 @@ namespace DDZ
                     cacheViewData.RemoveRange(_result.rankList.Count, cacheViewData.Count - _result.rankList.Count);
                 }
                 // The tab id is passed with the event so listeners refresh only that tab.
-                EventCenter.Instance.SendEvent(104100, (int)_result.tabId);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_RANKUPDATE, (int)_result.tabId);
 
                 return;
             }
@@ -1149,7 +1149,7 @@ namespace DDZ
 
                 // -1 tells 104100 listeners that this refresh is for round results, not a rank
                 // tab.
-                EventCenter.Instance.SendEvent(104100, -1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_RANKUPDATE, -1);
 
                 return;
             }
@@ -1168,7 +1168,7 @@ namespace DDZ
                 data._DefendingAnchorSearchResult = _result;
                 if (_result.isOk == 1)//搜索成功
                 {
-                    EventCenter.Instance.SendEvent(104200);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_UPDATE_SEARCH_DEFENDER);
                 }
                 return;
             }
@@ -1203,7 +1203,7 @@ namespace DDZ
                 // shown. The analytics event records the result either way.
                 if (_result.isOk == 1)
                 {
-                    EventCenter.Instance.SendEvent(104201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_UPDATE_SELECT_DEFENDER);
                     //加入成功后需要刷新一波信息
                     SendInfo(roomId, _anchorId);
                     GameCommon.ShowDefendingAnchorTips(_DefendingAnchorSelectOrNotResult.tip);
@@ -1229,7 +1229,7 @@ namespace DDZ
                     data = DefendingAnchorBaseDataDict[_anchorId] = new DefendingAnchorBaseData();
                 }
                 data._matchResult = _result;
-                EventCenter.Instance.SendEvent(10412);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_MATCHRESULT_UPDATE);
                 // The analytics record uses the selected anchorId, not the reply's streamer id.
                 string[] strs = { "card1", "fire", "card2", Instance.anchorId.ToString(),
                     "card3", _result.queueResult.ToString() };
@@ -1243,7 +1243,7 @@ namespace DDZ
             else if (action.Equals("defending_anchor_get_attacker", StringComparison.Ordinal))
             {
                 _defendingAnchorMatchingRadarItemsInfo = (netpackage.registerObj as DefendingAnchorMatchingRadarItemsPackage).result;
-                EventCenter.Instance.SendEvent(10410);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_MATCHRADARUPDATE);
                 return;
             }
             else if (action.Equals("defending_anchor_attack_result", StringComparison.Ordinal))
@@ -1255,7 +1255,7 @@ namespace DDZ
                     data = DefendingAnchorBaseDataDict[_anchorId] = new DefendingAnchorBaseData();
                 }
                 data._attackResult = _result;
-                EventCenter.Instance.SendEvent(10414);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_ATTACKRESULT_UPDATE);
                 // gameResult codes are 0 win, 1 loss and 2 eliminated. For these, the side is
                 // streamer when the reply's streamer matches the selected one, and defender
                 // otherwise. Codes 3 and 4 are win and loss for the challenger. Any other code is
@@ -1354,7 +1354,7 @@ namespace DDZ
             {
                 DefendingAnchorSheniuResult _result = (netpackage.registerObj as DefendingAnchorSheniuPackage).result;
                 SelfSheNiu = _result.sheniu;
-                EventCenter.Instance.SendEvent(104104);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_SELF_SHENIU);
                 return;
             }
             else if (action.Equals("defending_anchor_match_destroyed", StringComparison.Ordinal))
@@ -1417,13 +1417,13 @@ namespace DDZ
                 // The lobby's copy of the event info is cleared last, just before 10416 tells
                 // listeners the match is gone.
                 MonoSingleton<UI.LobbyMgr>.Instance.defendingAnchorInfo = null;
-                EventCenter.Instance.SendEvent(10416);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_MATCHDESTROY);
                      return;
             }
             else if (action.Equals("defending_anchor_random_select", StringComparison.Ordinal))
             {
                 _randomSelectResult = (netpackage.registerObj as DefendingAnchorRandomSelectPackage).result;
-                EventCenter.Instance.SendEvent(104105);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_RANDOM_SELECT);
             }
         }
 

@@ -140,18 +140,18 @@ namespace DDZ
         }
         private void OnAddListener()
         {
-            EventCenter.Instance.Register(4011, this.UpdateWatchHideTips);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_ITEM_COUNT, this.UpdateWatchHideTips);
             QMsgService.Instance.RegisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.RegisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
-            EventCenter.Instance.Register(46000, UpdateMianshuIcon);
+            EventCenter.Instance.Register(UIEventType.UI_MIANSHU_UPDATE, UpdateMianshuIcon);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(4011, this.UpdateWatchHideTips);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_ITEM_COUNT, this.UpdateWatchHideTips);
             QMsgService.Instance.UnregisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.UnregisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
-            EventCenter.Instance.Unregister(46000, UpdateMianshuIcon);
+            EventCenter.Instance.Unregister(UIEventType.UI_MIANSHU_UPDATE, UpdateMianshuIcon);
         }
 
         void RegisterBtnsEventFunc()

@@ -193,8 +193,8 @@ namespace DDZ
             UINoticeTip.Instance.ShowOneButtonTip("提示", "兑换成功", "确定");
                 
             // Event 5902 refreshes redemption progress and must be sent after every success.
-            EventCenter.Instance.SendEvent(5902);   // 这里会更新兑换进度,必须要刷新
-            EventCenter.Instance.SendEvent(8019);
+            EventCenter.Instance.SendEvent(UIEventType.UI_BAG_SERVER_DATA_UPDATE);   // 这里会更新兑换进度,必须要刷新
+            EventCenter.Instance.SendEvent(UIEventType.UI_AVATAR_INFO_GOODS_IN_REFRESH);
             MatchMgr.Instance.SendReqRoomHfsInfoMsg();
             
         }
@@ -230,7 +230,7 @@ namespace DDZ
                     addressData.id = result.address[key];
                     cityList.Add(addressData);
                 }
-                EventCenter.Instance.SendEvent(7001);
+                EventCenter.Instance.SendEvent(UIEventType.UI_EXCHANGE_INFO_UPDATE_CITY);
                 return;
             }
             // A cityId in the reply means the dictionary holds counties.
@@ -244,7 +244,7 @@ namespace DDZ
                     addressData.id = result.address[key];
                     countyList.Add(addressData);
                 }
-                EventCenter.Instance.SendEvent(7002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_EXCHANGE_INFO_UPDATE_COUNTY);
                 return;
             }
             // A townId in the reply means the dictionary holds towns. An empty dictionary is
@@ -267,7 +267,7 @@ namespace DDZ
                     QDebug.LogError("townList--->Count" + townList.Count);
                 }
                
-                EventCenter.Instance.SendEvent(7003);
+                EventCenter.Instance.SendEvent(UIEventType.UI_EXCHANGE_INFO_UPDATE_TOWN);
                 return;
             }
             

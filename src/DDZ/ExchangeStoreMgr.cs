@@ -131,12 +131,12 @@ namespace DDZ
                         case "cards":
                             productDataDict["cards"] = getProductResult.list;
                             updateExchangeStoreDataOverFlag["cards"] = true;
-                            EventCenter.Instance.SendEvent(5112);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_EXCHANGE_STORE_TAB_DATA_READY);
                             break;
                         case "tools":
                             productDataDict["tools"] = getProductResult.list;
                             updateExchangeStoreDataOverFlag["tools"] = true;
-                            EventCenter.Instance.SendEvent(5112);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_EXCHANGE_STORE_TAB_DATA_READY);
                             break;
                     }
                     getProductReceiveCount++;
@@ -153,7 +153,7 @@ namespace DDZ
                     StoreMgr.Instance.SetUpdateExchangeDataOver(true);
                     toUpdateExchangeStore = false;
                     RedPointMgr.Instance.SendRedPointHallQueryRedPointStateReqMsg();
-                    EventCenter.Instance.SendEvent(5133);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_STORE_DECORATION_DATAPUSH);
                     break;
                 case "exchange":
                     ExchangeStoreExchangeResult exChangeResult = (netpackage.registerObj as ExchangeStoreExchangePackage).result;
@@ -172,7 +172,7 @@ namespace DDZ
                         GameCommon.ShowTips("兑换成功");
                         SendReqToGetExshopRecord();
                         toUpdateExchangeStore = true;
-                        EventCenter.Instance.SendEvent(5115,"exchange");
+                        EventCenter.Instance.SendEvent(UIEventType.UI_STORE_TAB_REFRESH_EXCHANGE,"exchange");
                         DDZUIMgr.Instance.CloseWindow<UIExchangeInfoView>(true);
                         DDZUIMgr.Instance.CloseWindow<UIQuickExchangeView>(true);
                         DDZUIMgr.Instance.CloseWindow<UIExshopProductInfoView>(true);
@@ -185,8 +185,8 @@ namespace DDZ
                         // The shelves are reloaded after every success so that stock and limit
                         // counts update.
                         SendReqStoreExchangeGetAllProduct();
-                        EventCenter.Instance.SendEvent(5902);   // 这里会更新兑换进度,必须要刷新 
-                        EventCenter.Instance.SendEvent(8019);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_BAG_SERVER_DATA_UPDATE);   // 这里会更新兑换进度,必须要刷新 
+                        EventCenter.Instance.SendEvent(UIEventType.UI_AVATAR_INFO_GOODS_IN_REFRESH);
                         GAHelper.Instance.TrackExchangeSuccess();
                     break;
                 case "exshop_record":

@@ -125,7 +125,7 @@ namespace DDZ
                 case 20:
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(true);
-                    EventCenter.Instance.SendEvent(3092);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CHAT_BTN_SHOW);
                     // While expressions are anonymous, the chat button stays active but is made
                     // invisible and unclickable through a CanvasGroup. Setting alpha, interactable
                     // and blocksRaycasts to off leaves the layout unchanged.

@@ -122,7 +122,7 @@ namespace DDZ
 			if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableJD_FansMatch>())
 			{
 				MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIJiesuanJD_FansMatch>();
-				EventCenter.Instance.SendEvent(30018);
+				EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
 			}
 		}
 

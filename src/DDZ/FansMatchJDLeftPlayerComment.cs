@@ -86,14 +86,14 @@ namespace DDZ
         {
             // Registration is paired with OnDisable, so a disabled seat receives no card-back or
             // decoration events.
-            EventCenter.Instance.Register(15004, UpdateCardBack);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
 
             EventCenter.Instance.Register(4206, UpdateMyDecoration);
         }
 
         void OnDisable()
         {
-            EventCenter.Instance.Unregister(15004, UpdateCardBack);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
 
             EventCenter.Instance.Unregister(4206, UpdateMyDecoration);
         }

@@ -89,13 +89,13 @@ namespace DDZ
             // Each handler is registered in OnEnable and removed in OnDisable, so a disabled seat
             // gets no card-back or decoration events. Removing it depends on EventCenter matching
             // a new delegate to the same method.
-            EventCenter.Instance.Register(15004, new EventCenter.EventNoneHandler(UpdateCardBack));
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, new EventCenter.EventNoneHandler(UpdateCardBack));
             EventCenter.Instance.Register(4206, new EventCenter.EventNoneHandler(UpdateMyDecoration));
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(15004, new EventCenter.EventNoneHandler(UpdateCardBack));
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, new EventCenter.EventNoneHandler(UpdateCardBack));
             EventCenter.Instance.Unregister(4206, new EventCenter.EventNoneHandler(UpdateMyDecoration));
         }
 

@@ -184,7 +184,7 @@ namespace DDZ
                 actionList.Enqueue(netpackage);
                 inQuene = true;
                 // Event 20100 carries whether the base-card item is enabled for this room.
-                EventCenter.Instance.SendEvent(20100, roominfo.enableBaseCardItem);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_IN_SUPEI, roominfo.enableBaseCardItem);
             }
         }
         /// <summary>
@@ -223,7 +223,7 @@ namespace DDZ
                         param.bcmulti = res.bcmulti;
                         // The base-card description and multiplier go to the table UI only when
                         // the purchase succeeded.
-                        EventCenter.Instance.SendEvent(20131, param);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, param);
                     }
                     else
                     {
@@ -246,7 +246,7 @@ namespace DDZ
                         netpackage.registerObj as TableGetScoreboardTablePluginInfoPackage;
                     tableGetScoreboardTablePluginInfo = infoPackage.result;
 
-                    EventCenter.Instance.SendEvent(20301);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO);
                     break;
 
                 case "table_pay_notify":
@@ -254,13 +254,13 @@ namespace DDZ
                     TableGetScorePackage package = netpackage.registerObj as TableGetScorePackage;
                     this.tableBuyCoinInfo = package.result;
 
-                    EventCenter.Instance.SendEvent(20302);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY);
                     break;
                 case "bonusMatchRanks":
 
                     VideoRankInfoPackage rankPackage = netpackage.registerObj as VideoRankInfoPackage;
                     videoRankData = rankPackage.result;
-                    EventCenter.Instance.SendEvent(71103);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SYSTEM_REFRASH_TABLERANK);
                     break;
                 case "systemCupMatchRanks":
 
@@ -270,7 +270,7 @@ namespace DDZ
                     {
                         VideoRankInfoPackage rankPackage1 = netpackage.registerObj as VideoRankInfoPackage;
                         videoRankData = rankPackage1.result;
-                        EventCenter.Instance.SendEvent(71103);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SYSTEM_REFRASH_TABLERANK);
                     }
                     break;
             }

@@ -512,7 +512,7 @@ public class FansMatchJDMyPlayerComment : MonoBehaviour
 							Sequence _tSeq = DOTween.Sequence();
 							_tSeq.AppendInterval(1.8f);
 							_tSeq.AppendCallback(() =>{
-								EventCenter.Instance.SendEvent(71300, -1);
+								EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
 							});
 						});
 						break;
@@ -708,7 +708,7 @@ public class FansMatchJDMyPlayerComment : MonoBehaviour
 		}
 
 		var isWuFaDaGuo = curOp == cantAffordOp ? 1 : 0;
-		EventCenter.Instance.SendEvent(4205, isWuFaDaGuo);
+		EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, isWuFaDaGuo);
 	}
 
 	//状态显示互斥
@@ -928,7 +928,7 @@ public class FansMatchJDMyPlayerComment : MonoBehaviour
 				ShowOp(cantAffordOp);
 				SetClockParent(cantAffordOpClockTrans);
 
-				EventCenter.Instance.SendEvent(4201);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
 			}
 			else
 			{
@@ -957,7 +957,7 @@ public class FansMatchJDMyPlayerComment : MonoBehaviour
 				ShowOp(cantAffordOp);
 				SetClockParent(cantAffordOpClockTrans);
 				
-				EventCenter.Instance.SendEvent(4201);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
 			}
 			else
 			{

@@ -79,13 +79,13 @@ namespace DDZ
         void OnEnable()
         {
             // Handlers are paired with OnDisable so a disabled seat does not get repaint events.
-            EventCenter.Instance.Register(15004, UpdateCardBack);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
             EventCenter.Instance.Register(4206, UpdateMyDecoration);
         }
 
         void OnDisable()
         {
-            EventCenter.Instance.Unregister(15004, UpdateCardBack);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
             EventCenter.Instance.Unregister(4206, UpdateMyDecoration);
         }
 

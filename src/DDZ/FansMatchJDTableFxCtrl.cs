@@ -82,7 +82,7 @@ namespace DDZ
                     Transform bom = go.transform;
                     // Raised with 1 here and with -1 when the sequence ends 3.467 s later. Every
                     // path that sends the +1 must also send the -1.
-                    EventCenter.Instance.SendEvent(71300, 1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                     go.SetActive(true);
                     if (Singleton<ThemeMgr>.Instance.IsThemeTypeRes())
                     {
@@ -123,7 +123,7 @@ namespace DDZ
                     // PlayFx for each flying card.
                     seq.AppendInterval(3).AppendCallback(() =>
                     {
-                        EventCenter.Instance.SendEvent(71300, -1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                     });
                 },false, false,false);
                 // This second load runs alongside the flight. With a themed resource it waits 0.18
@@ -169,13 +169,13 @@ namespace DDZ
                     {
                         bomPath = "BombFlyOff_R";
                     }
-                    EventCenter.Instance.SendEvent(71300, 1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                     _uiTableFansMatchJD.PlayAnimatorTheme(Singleton<ThemeMgr>.Instance.GetPathByName("bombBlast"), bomPath, pos);
                     // Themed path: the counter is held for 0.5 s only, and the flying-card burst
                     // is not played.
                     DOTween.Sequence().AppendInterval(0.5F).AppendCallback(() =>
                     {
-                        EventCenter.Instance.SendEvent(71300, -1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                     });
                 }
                 else
@@ -275,7 +275,7 @@ namespace DDZ
             SoundMgr.Instance.PlayVoice(Singleton<ThemeMgr>.Instance.GetPathByName("voiceWangzha2"), null);
             if (isMyself)
             {
-                EventCenter.Instance.SendEvent(71300, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 // The take-off effect is offset 100 units right in local space and is played only
                 // for one's own rocket. The blast follows 0.4 s later to give it time to travel.
                 PlayFx(Singleton<ThemeMgr>.Instance.GetPathByName("rocketTakeOff"), pathPos, 3f, false, new Vector3(100, 0, 0));   //火箭
@@ -289,13 +289,13 @@ namespace DDZ
                 // side and 1.9 s for other seats.
                 seq.AppendInterval(1.9F).AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent(71300, -1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 });
                 ShakeForCardRocket(); //画面晃动
             }
             else
             {
-                EventCenter.Instance.SendEvent(71300, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 Sequence seq = DOTween.Sequence();
                 // Other seats skip the take-off, and the blast is queued as the first step with no
                 // delay.
@@ -305,7 +305,7 @@ namespace DDZ
                 });
                 seq.AppendInterval(1.9F).AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent(71300, -1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 });
                 ShakeForWangZha();
             }
@@ -318,7 +318,7 @@ namespace DDZ
             if (isMyself)
             {
                 SoundMgr.Instance.PlayVoice(Singleton<ThemeMgr>.Instance.GetPathByName("voiceWangzha2"), null);
-                EventCenter.Instance.SendEvent(71300, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 PlayFx(Singleton<ThemeMgr>.Instance.GetPathByName("rocketTakeOff"), pathPos, 3f, false, new Vector3(100, 0, 0));   //火箭
                 Sequence seq = DOTween.Sequence();
                 seq.AppendInterval(0.4F);
@@ -329,14 +329,14 @@ namespace DDZ
                 });
                 seq.AppendInterval(1.9F).AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent(71300, -1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 });
                 ShakeForCardRocket(); //画面晃动
             }
             else
             {
                 SoundMgr.Instance.PlayVoice(Singleton<ThemeMgr>.Instance.GetPathByName("voiceWangzha3"), null);
-                EventCenter.Instance.SendEvent(71300, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 Sequence seq = DOTween.Sequence();
                 seq.AppendCallback(() =>
                 {
@@ -344,7 +344,7 @@ namespace DDZ
                 });
                 seq.AppendInterval(1.9F).AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent(71300, -1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 });
                 ShakeForWangZha();
             }
@@ -411,7 +411,7 @@ namespace DDZ
             // time does not matter.
             if (Singleton<BFGetBulletMgr>.Instance.showBulletRewardGetEff)
             {
-                EventCenter.Instance.SendEvent(40600);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW_BF_REWARDS);
             }
         }
 

@@ -71,7 +71,7 @@ namespace DDZ
                 if (btnLockStatus == true)
                     return;
                 SoundMgr.Instance.PlayVoice("btn_huanpaizhuo");
-                EventCenter.Instance.SendEvent(101001);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTH);
                 btnLockStatus = true;
 
                 // The start button's CanvasGroup is set to alpha 0 at once, held for 1s, then
@@ -84,7 +84,7 @@ namespace DDZ
                 sequence.AppendCallback(() =>
                 {
                     btnLockStatus = false;
-                    EventCenter.Instance.SendEvent(101002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTHOVER);
 
                 });
                 GAManager.Instance.track(GAManager.EventType.game, "matchClick", "card4", "changeTable");

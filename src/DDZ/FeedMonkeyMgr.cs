@@ -96,7 +96,7 @@ namespace DDZ
             }
             else
             {
-                EventCenter.Instance.SendEvent(403000);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FEEDMONKEY_INFO);
             }
         }
 
@@ -120,7 +120,7 @@ namespace DDZ
                     GameCommon.ShowTips(FeedMonkeyGachaGetPackageResult.errMsg);
                 }
 
-                EventCenter.Instance.SendEvent(403001);
+                EventCenter.Instance.SendEvent(UIEventType.UI_MONKEY_GACHA_FAIL_INFO);
                 return;
             }
             
@@ -133,7 +133,7 @@ namespace DDZ
                 FeedMonkeyBasePackageResult.gourdInfo = FeedMonkeyGachaGetPackageResult.gourdInfo;
             }
             
-            EventCenter.Instance.SendEvent(403002);
+            EventCenter.Instance.SendEvent(UIEventType.UI_MONKEY_GACHA_SUCCESS_INFO);
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace DDZ
             // Shell state is copied into the cached info reply before raising 403000, so the
             // refreshed view reads the new gourd state.
             FeedMonkeyBasePackageResult.gourdInfo = recvShellPackageResult.gourdInfo;
-            EventCenter.Instance.SendEvent(403000);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FEEDMONKEY_INFO);
 
             if (recvShellPackageResult.rewards != null && recvShellPackageResult.rewards.Count > 0)
             {
@@ -240,7 +240,7 @@ namespace DDZ
                 // no popup opens and 403003 is never sent.
                 UIRewardPopupsMgr.Instance.OpenWindowNormal(showItemList, () =>
                 {
-                    EventCenter.Instance.SendEvent(403003);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_MONKEY_SHELL_RECV);
                     UIRewardPopupsMgr.Instance.CloseWindowNormal();
                 });
             }

@@ -381,7 +381,7 @@ namespace DDZ
                     //在显示
                     if (DDZUIMgr.Instance.GetWindowActive<UIXiandanBattlePassView312>())//仙蛋
                     {
-                        EventCenter.Instance.SendEvent(400060);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS);
                     }
                     //没显示
                     else
@@ -395,7 +395,7 @@ namespace DDZ
                 case "20240515":
                     if (DDZUIMgr.Instance.GetWindowActive<UIJiaShaBattlePassView315>())//加沙
                     {
-                        EventCenter.Instance.SendEvent(400060);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS);
                     }
                     else
                     {
@@ -408,7 +408,7 @@ namespace DDZ
                 case "20240615":
                     if (DDZUIMgr.Instance.GetWindowActive<ZhouNianBattlePassView316>())//周年周蛋 
                     {
-                        EventCenter.Instance.SendEvent(400060);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS);
                     }
                     else
                     {
@@ -421,7 +421,7 @@ namespace DDZ
                 case "20240715":
                     if (DDZUIMgr.Instance.GetWindowActive<JinPaiBattlePassView319>())//金牌 
                     {
-                        EventCenter.Instance.SendEvent(400060);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS);
                     }
                     else
                     {
@@ -459,7 +459,7 @@ namespace DDZ
                 fireBattlePassRewardPackageResult.rewards[result.index].recvStat[1] = 1;
             }
 
-            EventCenter.Instance.SendEvent(303001, result);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FIREPASS_GETSINGLEREWARD, result);
             ShowRewardFireBattlePass(result.rewards);
             SendReqFireBattlePassInfo();
         }
@@ -491,7 +491,7 @@ namespace DDZ
                 }
             }
 
-            EventCenter.Instance.SendEvent(303002);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FIREPASS_GETALLREWARD);
             //===============ga统计一键领取行为==============
             var array = new[] { "card1", "battle_pass", "card2", "all_prize" };
             MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "activity_collection", array);
@@ -612,8 +612,8 @@ namespace DDZ
                 fireBattlePassRewardPackageResult.exp = result.totalExp;
                 UserData.Instance.diamond = result.diamond;
                 UserData.Instance.chip = result.chip;
-                EventCenter.Instance.SendEvent(400062, result);
-                EventCenter.Instance.SendEvent(400060);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPEACH_BUYEXP, result);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS);
                 SendReqFireBattlePassInfo();
                 Singleton<DualDanTaskMgr>.Instance.SendDualDanTaskInfoVo();
                 

@@ -111,7 +111,7 @@ namespace DDZ
                         QDebug.Log("观影券数量更新： Query " + _guanYingQuanCount);
                         // Event 30308 fires only when the voucher entry is found; listeners get no
                         // notice when the count drops to 0 by absence.
-                        EventCenter.Instance.SendEvent(30308);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_VIP_GUAN_YING_QUAN_UPDATE);
                         break;
                     }
                 }
@@ -134,7 +134,7 @@ namespace DDZ
                     {
                         _guanYingQuanCount = queryInfo[i].count;
                         QDebug.Log("观影券数量更新： Query " + _guanYingQuanCount);
-                        EventCenter.Instance.SendEvent(30308);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_VIP_GUAN_YING_QUAN_UPDATE);
                         break;
                     }
                 }
@@ -155,7 +155,7 @@ namespace DDZ
                 // value, so a repeated reply cannot double-deduct.
                 _guanYingQuanCount = count;
                 QDebug.Log("观影券数量更新： Consume " + _guanYingQuanCount);
-                EventCenter.Instance.SendEvent(30308);
+                EventCenter.Instance.SendEvent(UIEventType.UI_VIP_GUAN_YING_QUAN_UPDATE);
             }
         }
 

@@ -52,7 +52,7 @@ namespace DDZ
                     chatBtn.gameObject.SetActive(true);
                     // Event 3092 is sent only when the button is shown, so each of those stages
                     // raises it again.
-                    EventCenter.Instance.SendEvent(3092);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CHAT_BTN_SHOW);
                     break;
                 }
                 

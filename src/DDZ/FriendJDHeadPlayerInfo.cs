@@ -40,12 +40,12 @@ namespace DDZ
         #region 前置注册事件
         private void OnAddListener()
         {
-            EventCenter.Instance.Register(3090, PlayerChat_Handler);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(3090, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
         }
 
         private void PlayerChat_Handler(object data)

@@ -733,7 +733,7 @@ namespace DDZ
             // Event 4205 carries 1 only while the cannot-afford panel is showing and 0 for every
             // other panel or none, so every call here also clears that flag.
             int n = curOp == cantAffordOp ? 1 : 0;
-            EventCenter.Instance.SendEvent(4205, n);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, n);
         }
 
         private void ShowOutOp(Transform curOp)

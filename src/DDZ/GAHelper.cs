@@ -102,9 +102,9 @@ namespace DDZ
             QMsgService.Instance.RegisterMsg("hall", HallInfoMsgRspHandler);
             // 40902 is the same event id that ChangePayScene2CurView and ChangePayScene2Hall send,
             // so those methods set the charge-log scene through this handler.
-            EventCenter.Instance.Register(40902, SetSceneForPayLog);
+            EventCenter.Instance.Register(UIEventType.SCENE_NAME_CHANGE, SetSceneForPayLog);
             // On event 3047 the charge-log scene goes back to "hall".
-            EventCenter.Instance.Register(3047, OnLevelTable);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_LEAVE_SCENE, OnLevelTable);
         }
 
         /// <summary>
@@ -114,8 +114,8 @@ namespace DDZ
         private void UnRegisterMsg()
         {
             QMsgService.Instance.UnregisterMsg("hall", HallInfoMsgRspHandler);
-            EventCenter.Instance.Unregister(40902, SetSceneForPayLog);
-            EventCenter.Instance.Unregister(3047, OnLevelTable);
+            EventCenter.Instance.Unregister(UIEventType.SCENE_NAME_CHANGE, SetSceneForPayLog);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_LEAVE_SCENE, OnLevelTable);
         }
 
         /// <summary>

@@ -117,14 +117,14 @@ namespace DDZ
         {
             // Registered on enable and removed on disable with the same ids, so a disabled panel
             // gets no events.
-            EventCenter.Instance.Register(41920, new EventCenter.EventIntHandler(RefreshTaskBtn));
-            EventCenter.Instance.Register(3003, new EventCenter.EventNoneHandler(UpdateRuchangka));
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_TASK_REFRESH, new EventCenter.EventIntHandler(RefreshTaskBtn));
+            EventCenter.Instance.Register(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, new EventCenter.EventNoneHandler(UpdateRuchangka));
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(41920, new EventCenter.EventIntHandler(RefreshTaskBtn));
-            EventCenter.Instance.Unregister(3003, new EventCenter.EventNoneHandler(UpdateRuchangka));
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_TASK_REFRESH, new EventCenter.EventIntHandler(RefreshTaskBtn));
+            EventCenter.Instance.Unregister(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, new EventCenter.EventNoneHandler(UpdateRuchangka));
         }
 
 
@@ -234,7 +234,7 @@ namespace DDZ
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(true);
                     newRoundBtn.gameObject.SetActive(false);
-                    EventCenter.Instance.SendEvent(3092);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CHAT_BTN_SHOW);
                     this.SetBtnActive(_btnTaskTrans.gameObject, false);
                     ShowSharkChargeIcon();
                     break;

@@ -129,8 +129,8 @@ namespace DDZ
         /// </summary>
         void OnAddListener()
         {
-            EventCenter.Instance.Register(41920, RefreshTaskBtn);
-            EventCenter.Instance.Register(3003, UpdateRuchangka);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_TASK_REFRESH, RefreshTaskBtn);
+            EventCenter.Instance.Register(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
         }
 
         /// <summary>
@@ -138,8 +138,8 @@ namespace DDZ
         /// </summary>
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(41920, RefreshTaskBtn);
-            EventCenter.Instance.Unregister(3003, UpdateRuchangka);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_TASK_REFRESH, RefreshTaskBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace DDZ
             // order matters so the switch uses the new mode.
             HallInfo.Instance.roomList.selectModeInit = 13;
             //欢乐斗地主请求跳转金币场
-            EventCenter.Instance.SendEvent(61011);
+            EventCenter.Instance.SendEvent(UIEventType.GDY_XL_TABLE_LEAVE);
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace DDZ
                     chatBtn.gameObject.SetActive(true);
 
                     newRoundBtn.gameObject.SetActive(false);
-                    EventCenter.Instance.SendEvent(3092);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CHAT_BTN_SHOW);
                     SetBtnActive(_btnTaskTrans.gameObject, false);
                     ShowSharkChargeIcon();
                     break;

@@ -243,7 +243,7 @@ namespace DDZ
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(time);
                 ShowUserFirstReachRewardInfo();
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-                EventCenter.Instance.SendEvent(60102);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS);
             }
             else if (Singleton<UserTitleMgr>.Instance.protectLevelVideoShow)
             {
@@ -255,7 +255,7 @@ namespace DDZ
             else
             {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(time);
-                EventCenter.Instance.SendEvent(60102);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS);
             }
         }
 
@@ -617,7 +617,7 @@ namespace DDZ
         private IEnumerator WaitForShowJiesuanBtn()
         {
             yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-            EventCenter.Instance.SendEvent(60102);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS);
         }
 
         #region Title动画 增加需求

@@ -306,7 +306,7 @@ namespace DDZ
         {
             scoreString = new List<string[]>();
             currentCoin = "0";
-            EventCenter.Instance.SendEvent(61010);
+            EventCenter.Instance.SendEvent(UIEventType.GDY_UPDATE_RECORD);
         }
 
         public void ClearSniperResult(){
@@ -401,7 +401,7 @@ namespace DDZ
                 inQuene = true;
                 DefendingAnchorMgr.Instance._supeiResult = res;
                 SniperAnchorMgr.Instance.supeiResult     = res;
-                EventCenter.Instance.SendEvent(20100, res.enableBaseCardItem);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_IN_SUPEI, res.enableBaseCardItem);
             }
         }
 
@@ -441,11 +441,11 @@ namespace DDZ
             {
                 case "getScoreboardTablePluginInfo":
                     tableGetScoreboardTablePluginInfo = (netpackage.registerObj as TableGetScoreboardTablePluginInfoPackage).result;
-                    EventCenter.Instance.SendEvent(20301);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO);
                     break;
                 case "table_pay_notify":
                     tableBuyCoinInfo = (netpackage.registerObj as TableGetScorePackage).result;
-                    EventCenter.Instance.SendEvent(20302);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY);
                     break;
                 default:
                     break;

@@ -745,7 +745,7 @@ namespace DDZ
                     SetClockParent(cantAffordOpClockTrans);
                     // When nothing can beat the top play, event 4201 is sent along with the
                     // pass-only panel.
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
                 }
                 else //能到下家
                 {
@@ -853,7 +853,7 @@ namespace DDZ
             // Every panel change sends event 4205 with 1 only when the pass-only panel is shown,
             // and 0 otherwise, including when everything is hidden.
             int cantCover = curOp == cantAffordOp ? 1 : 0;
-            EventCenter.Instance.SendEvent(4205,cantCover);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE,cantCover);
 
             //当前有选择打出的牌时
             if (GDYTableFxCtrl.Instance._uiTableGDY.GetSelectCards().Count > 0)

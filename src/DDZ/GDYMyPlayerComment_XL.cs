@@ -807,7 +807,7 @@ namespace DDZ
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
                     // Event 4201 is raised only when the player cannot beat the top cards.
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
 
                 }
                 else
@@ -927,7 +927,7 @@ namespace DDZ
 
             // Event 4205 gets 1 while the pass-only bar is shown, else 0.
             int forceState = curOp == cantAffordOp ? 1 : 0;
-            EventCenter.Instance.SendEvent(4205, forceState);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, forceState);
 
             // With cards selected, the badge previews what playing them as a bomb would do. It
             // only appears if the bomb beats the current top cards.

@@ -722,7 +722,7 @@ namespace DDZ
             //发送事件 按钮闪烁
             if (Singleton<BFGetBulletMgr>.Instance.showBulletRewardGetEff)
             {
-                EventCenter.Instance.SendEvent(40600);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW_BF_REWARDS);
             }
         }
 

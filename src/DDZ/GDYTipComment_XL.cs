@@ -115,7 +115,7 @@ namespace DDZ
                 if (btnLockStatus) return;
                 SoundMgr.Instance.PlayVoice("btn_huanpaizhuo");
 
-                EventCenter.Instance.SendEvent(101001);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTH);
                 // Lock is taken before the fade starts, so repeated clicks cannot stack sequences;
                 // 101001 and 101002 bracket the lock period.
                 btnLockStatus = true;
@@ -127,7 +127,7 @@ namespace DDZ
                 sequence.Append(startBtn.GetComponent<CanvasGroup>().DOFade(1, 1.2f));
                 sequence.AppendCallback(() => {
                     btnLockStatus = false;
-                    EventCenter.Instance.SendEvent(101002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTHOVER);
                 });
             });
             //洗牌
@@ -151,7 +151,7 @@ namespace DDZ
             TableMsgSender.Instance.SendMsg_RoomLeave();
             // Mode 13 is stored for the room list before event 61011 is sent.
             HallInfo.Instance.roomList.selectModeInit = 13;
-            EventCenter.Instance.SendEvent(61011);
+            EventCenter.Instance.SendEvent(UIEventType.GDY_XL_TABLE_LEAVE);
         }
         public void UpdateState(int stat)
         {
@@ -234,14 +234,14 @@ namespace DDZ
         /// </summary>
         void OnEnable()
         {
-            EventCenter.Instance.Register(180052, UpdateSupeiAndBtn);
-            EventCenter.Instance.Register(3003, UpdateRuchangka);
+            EventCenter.Instance.Register(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(180052, UpdateSupeiAndBtn);
-            EventCenter.Instance.Unregister(3003, UpdateRuchangka);
+            EventCenter.Instance.Unregister(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
         }
 
         private void UpdateRuchangka()

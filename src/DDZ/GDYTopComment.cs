@@ -252,7 +252,7 @@ namespace DDZ
                 DDZUIMgr.Instance.OpenWindow<UIStoreViewInGame>((UIBaseView view) =>
                 {
                     EventCenter.Instance.SendEvent(1100);//发1100
-                    EventCenter.Instance.SendEvent(5120, "item"); //发5120
+                    EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "item"); //发5120
                 });
                 return;
             }

@@ -59,7 +59,7 @@ namespace DDZ
 				bankruptGiftResult = result;
 				// Event 400300 is sent only after bankruptGiftResult has been replaced, so
 				// listeners read the new value.
-				EventCenter.Instance.SendEvent(400300);
+				EventCenter.Instance.SendEvent(UIEventType.UI_BANKRUPT_WINDOW);
 			}
 		}
 

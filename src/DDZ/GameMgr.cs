@@ -125,7 +125,7 @@ namespace DDZ
       QDebug.Log("开始登录处理：" + Time.realtimeSinceStartup.ToString());
       // Event 3000 leads to JumpToGame, which loads the login scene once the decoration data has
       // returned.
-      EventCenter.Instance.Register(3000, new EventCenter.EventNoneHandler(this.JumpToGame));
+      EventCenter.Instance.Register(UIEventType.UI_LOGIN_WINDOW_JUMPTOGAME, new EventCenter.EventNoneHandler(this.JumpToGame));
       this.RegisterMsg();
       DDZGAManagerBridge.Instance.track(INEventType.game, InEventStr.Funnel, new string[4]{ "card1", "GameMgr", "card2", "Login_Start" });
       PluginMonoSingleton<DDZLoginExtern>.Instance.Login();
@@ -230,7 +230,7 @@ namespace DDZ
       this.lastwidth = Screen.width;
       this.lastheight = Screen.height;
       QDebug.Log((object) "=======屏幕变化", (object) null);
-      EventCenter.Instance.SendEvent(190000);
+      EventCenter.Instance.SendEvent(UIEventType.UI_VIEWRESIZE_UPDATE);
     }
 
     /// <summary>

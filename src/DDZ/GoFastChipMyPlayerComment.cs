@@ -909,7 +909,7 @@ namespace DDZ
                     SetClockParent(cantAffordOpClockTrans);
 
                     //在客户端弹出提示 + 通知前端禁用牌
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
                 }
                 else
                 {

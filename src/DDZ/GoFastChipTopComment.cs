@@ -129,16 +129,16 @@ namespace DDZ
     {
       // Each event registered here must be unregistered in UnregisterEvent with the same id and
       // method, or the handler outlives this object.
-      EventCenter.Instance.Register(42000, new EventCenter.EventNoneHandler(this.RefreshBindPhoneRed));
-      EventCenter.Instance.Register(400301, new EventCenter.EventNoneHandler(this.BankruptToLobby));
+      EventCenter.Instance.Register(UIEventType.UI_BIND_PHONE_RED, new EventCenter.EventNoneHandler(this.RefreshBindPhoneRed));
+      EventCenter.Instance.Register(UIEventType.UI_BANKRUPT_TO_LOBBY, new EventCenter.EventNoneHandler(this.BankruptToLobby));
     }
 
     private void UnregisterEvent()
     {
       // A new delegate over the same method and target compares equal to the one registered, so
       // these calls match the registrations.
-      EventCenter.Instance.Unregister(42000, new EventCenter.EventNoneHandler(this.RefreshBindPhoneRed));
-      EventCenter.Instance.Unregister(400301, new EventCenter.EventNoneHandler(this.BankruptToLobby));
+      EventCenter.Instance.Unregister(UIEventType.UI_BIND_PHONE_RED, new EventCenter.EventNoneHandler(this.RefreshBindPhoneRed));
+      EventCenter.Instance.Unregister(UIEventType.UI_BANKRUPT_TO_LOBBY, new EventCenter.EventNoneHandler(this.BankruptToLobby));
     }
 
     private void OnDestroy()

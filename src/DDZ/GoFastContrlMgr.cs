@@ -283,7 +283,7 @@ namespace DDZ
 
                 // The event is sent before chipModeMinChip is refreshed, so listeners of 401102
                 // still read the previous minimum.
-                EventCenter.Instance.SendEvent(401102);
+                EventCenter.Instance.SendEvent(UIEventType.UI_GOFAST_UPDATE_MAINDATA);
                 //获取筹码场最小筹码
                 if (goFastMainResult != null && goFastMainResult.modeList != null)
                 {
@@ -316,7 +316,7 @@ namespace DDZ
                     viewData.picArr = result.imgGuidePic;
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UITableXLGuide2View>((view) =>
                     {
-                        EventCenter.Instance.SendEvent(42033, viewData);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_XL_GUIDE_VIEW_REFRESH, viewData);
                     }, null);
                 }
             }
@@ -399,13 +399,13 @@ namespace DDZ
                         // is set first, so room routing works, and then the table opens.
                         if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableGoFastChip>() == true)
                         {
-                            EventCenter.Instance.SendEvent(401100);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_GOFAST_UPDATE_SELECT_COIN);
                             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGoFastChip>(true);
                         }
                         else
                         {
                             MonoSingleton<RoomMgr>.Instance.SetCurRoomInfo(goFastEnterRoomResult.roomId, "");
-                            EventCenter.Instance.SendEvent(3046);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ENTER_SCENE);
                             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UITableGoFastChip>();
                         }
                     }
@@ -413,13 +413,13 @@ namespace DDZ
                     {
                         if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableGoFast>() == true)
                         {
-                            EventCenter.Instance.SendEvent(401100);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_GOFAST_UPDATE_SELECT_COIN);
                             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGoFast>(true);
                         }
                         else
                         {
                             MonoSingleton<RoomMgr>.Instance.SetCurRoomInfo(goFastEnterRoomResult.roomId, "");
-                            EventCenter.Instance.SendEvent(3046);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ENTER_SCENE);
                             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UITableGoFast>();
                         }
                     }
@@ -440,8 +440,8 @@ namespace DDZ
                 // GRRoomId is what the chip continue, revive and give-up requests send, so it must
                 // be set before any of them.
                 GRRoomId = result.roomId;
-                EventCenter.Instance.SendEvent(3500, result.maxSeatN);
-                EventCenter.Instance.SendEvent(401106);
+                EventCenter.Instance.SendEvent(UIEventType.START_MATCH, result.maxSeatN);
+                EventCenter.Instance.SendEvent(UIEventType.UI_GOFAST_IN_MATCH_QUEUE);
             }
         }
 

@@ -897,7 +897,7 @@ namespace DDZ
                 //管不起
                 ShowOp(cantAffordOp);
                 SetClockParent(cantAffordOpClockTrans);
-                EventCenter.Instance.SendEvent(4201);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
             }
             else
             {

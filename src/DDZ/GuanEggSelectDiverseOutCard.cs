@@ -183,7 +183,7 @@ namespace DDZ
             // Throws if the button name is not an integer, which only holds for rows made by
             // CreateOneGroup.
             int chosenIndex = int.Parse(btn.name);
-            EventCenter.Instance.SendEvent(20203, chosenIndex);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, chosenIndex);
         }
 
     }

@@ -41,11 +41,11 @@ namespace DDZ
 
         private void OnAddListener()
         {
-            EventCenter.Instance.Register(3090, PlayerChat_Handler);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
         }
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(3090, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
         }
 
         //玩家聊天事件

@@ -831,7 +831,7 @@ namespace DDZ
                 {
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
                 }
                 else
                 {
@@ -864,7 +864,7 @@ namespace DDZ
 
             int mode = curOp == cantAffordOp ? 1 : 0;
 
-            EventCenter.Instance.SendEvent(4205, mode);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, mode);
         }
 
         /// <summary>

@@ -172,7 +172,7 @@ namespace DDZ
             // click sound.
             jiabei4Btn.onClick.AddListener(() => {
                 SoundMgr.Instance.PlayVoice("effect_btn_click");
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
             });
             unactivePassBtn.onClick.AddListener(() => { SoundMgr.Instance.PlayVoice("effect_btn_click"); });
             unactivePassNotHintBtn.onClick.AddListener(() => { SoundMgr.Instance.PlayVoice("effect_btn_click"); });
@@ -181,13 +181,13 @@ namespace DDZ
             callBtn.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("effect_btn_click");
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
             });
             notCallBtn.onClick.AddListener(() => { SoundMgr.Instance.PlayVoice("effect_btn_click"); });
             grabBtn.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("effect_btn_click");
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
             });
             notGrabBtn.onClick.AddListener(() =>
                 {
@@ -432,7 +432,7 @@ namespace DDZ
                                     DLJDTableFxCtrl.Instance.PlayFx(Singleton<DDZ.UI.ThemeMgr>.Instance.GetPathByName("feiji", false), transform.parent.parent.transform.Find("BottomParent/FxPai"), 3f, false, default(Vector3));
                                     DG.Tweening.TweenSettingsExtensions.AppendCallback(DG.Tweening.TweenSettingsExtensions.AppendInterval(DOTween.Sequence(), 1.8f), delegate
                                     {
-                                        EventCenter.Instance.SendEvent(71300, -1);
+                                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                                     });
                                 });
 
@@ -766,7 +766,7 @@ namespace DDZ
                 ShowOp(cantAffordOp);
                 SetClockParent(cantAffordOpClockTrans);
                 //播放罚时
-                EventCenter.Instance.SendEvent(4201);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
             }
             else
             {
@@ -788,7 +788,7 @@ namespace DDZ
                 ShowOp(cantAffordOp);
                 SetClockParent(cantAffordOpClockTrans);
                 //播放罚时
-                EventCenter.Instance.SendEvent(4201);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
             }
             else
             {
@@ -851,7 +851,7 @@ namespace DDZ
             // Every ShowOp call reports 1 only for the forced-pass panel and 0 otherwise,
             // including when all panels are hidden with null.
             var isb = curOp == cantAffordOp ? 1 : 0;
-            EventCenter.Instance.SendEvent(4205, isb);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, isb);
         }
         private void ShowOutOp(Transform curOp)
         {

@@ -550,7 +550,7 @@ namespace DDZ
                 { //显示“没牌大过”按钮
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
                 }
                 else
                 {
@@ -651,7 +651,7 @@ namespace DDZ
             }
             //控制其他玩家显示遮罩
             int isCantAfford = curOp == cantAffordOp ? 1 : 0; //如果进入要不起状态，则通知隐藏
-            EventCenter.Instance.SendEvent(4205, isCantAfford);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, isCantAfford);
         }
         /// <summary>
         /// 显示Outop

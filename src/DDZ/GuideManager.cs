@@ -101,7 +101,7 @@ namespace DDZ
             }
             // The room id is cleared before the recording sets its own id in LoadConfig.
             DDZ.UI.RoomMgr.Instance.curRoomId = 0;
-            EventCenter.Instance.SendEvent(3046);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ENTER_SCENE);
             StartCoroutine(LoadConfig(path));
         }
         public IEnumerator LoadConfig(string path)
@@ -204,7 +204,7 @@ namespace DDZ
                 var action =  (string)result["action"];
                 QDebug.LogError($"{i} {action}");
                 DistributeMsg(msg);
-                EventCenter.Instance.SendEvent(150003);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_DISTRIBUTEMSG);
                 yield return new WaitForSeconds(0.1f);
 
                 // i now names the message about to be sent next, so the pause lists and the time
@@ -262,7 +262,7 @@ namespace DDZ
                     // the just-dispatched message time to show before the explanation event fires.
                     UI.Timer.DelayCallBack(delayTime, (obj) =>
                     {
-                        EventCenter.Instance.SendEvent(150001);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_NEXT);
                     });
                     // The coroutine stays blocked until something sets isPause back to false. The
                     // timer above only raises event 150001, so whatever handles that event or the

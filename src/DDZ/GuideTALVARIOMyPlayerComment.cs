@@ -757,7 +757,7 @@ namespace DDZ
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
 
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
                 }
                 else
                 {
@@ -820,7 +820,7 @@ namespace DDZ
             // Event 4205 reports whether the pass-only set is showing (1) or not (0), and is sent
             // on every call, including hiding.
             int state = curOp == cantAffordOp ? 1 : 0;
-            EventCenter.Instance.SendEvent(4205, state);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, state);
         }
 
         void ShowOutOp(Transform curOp)

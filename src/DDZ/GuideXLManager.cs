@@ -49,7 +49,7 @@ namespace DDZ.UI
 
         private void ContinueGuide()
         {
-            EventCenter.Instance.SendEvent(150002);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
         }
 
         public void SendChuPai(int tile)

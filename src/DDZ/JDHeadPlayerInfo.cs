@@ -54,12 +54,12 @@ namespace DDZ
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register(3090, PlayerChat_Handler);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
         }
 
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(3090, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
         }
 
         void PlayerChat_Handler(object data)

@@ -118,7 +118,7 @@ namespace DDZ {
                 } else {
                     DDZUIMgr.Instance.OpenWindow<UIJiesuanJD>();
                 }
-                EventCenter.Instance.SendEvent(30018);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             }
         }
         private bool UpdateResultType() {

@@ -529,7 +529,7 @@ namespace DDZ
 							JDTableFxCtrl.Instance.PlayFx(Singleton<ThemeMgr>.Instance.GetPathByName("feiji", false), base.transform.parent.parent.Find("BottomParent/FxPai"), 3f, false, default(Vector3));
 							DOTween.Sequence().AppendInterval(1.8f).AppendCallback(delegate
 							{
-								EventCenter.Instance.SendEvent(71300, -1);
+								EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
 							});
 						}, null);
 						break;
@@ -826,7 +826,7 @@ namespace DDZ
 			{
 				this.ShowOp(this.cantAffordOp);
 				this.SetClockParent(this.cantAffordOpClockTrans);
-				EventCenter.Instance.SendEvent(4201);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
 			}
 			else
 			{
@@ -848,7 +848,7 @@ namespace DDZ
 			{
 				this.ShowOp(this.cantAffordOp);
 				this.SetClockParent(this.cantAffordOpClockTrans);
-				EventCenter.Instance.SendEvent(4201);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
 			}
 			else
 			{
@@ -959,7 +959,7 @@ namespace DDZ
 				}
 			}
 			cantAfford = ((curOp == this.cantAffordOp) ? 1 : 0);
-			EventCenter.Instance.SendEvent(4205, cantAfford);
+			EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, cantAfford);
 		}
 		private void ShowOutOp(Transform curOp)
 		{

@@ -90,13 +90,13 @@ namespace DDZ
         /// </summary>
         private void OnEnable()
         {
-            EventCenter.Instance.Register(15004, UpdateCardBack);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
             EventCenter.Instance.Register(4206, UpdateMyDecoration);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(15004, UpdateCardBack);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
             EventCenter.Instance.Unregister(4206, UpdateMyDecoration);
         }
 

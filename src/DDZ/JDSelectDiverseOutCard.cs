@@ -170,7 +170,7 @@ namespace DDZ
         {
             transform.gameObject.SetActive(false);
             int index = int.Parse(btn.name);
-            EventCenter.Instance.SendEvent(20203, index);// 根据牌型选择出牌
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, index);// 根据牌型选择出牌
         }
     }
 }

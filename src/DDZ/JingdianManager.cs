@@ -148,7 +148,7 @@ namespace DDZ
                         inQuene = true;
                         Singleton<SniperAnchorMgr>.Instance.supeiResult = res;
                         Singleton<DefendingAnchorMgr>.Instance._supeiResult = res;
-                        EventCenter.Instance.SendEvent(20100, res.enableBaseCardItem);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_IN_SUPEI, res.enableBaseCardItem);
                     }
                 }
             }
@@ -179,7 +179,7 @@ namespace DDZ
                     ShowBaseCardParam showBaseCardParam = new ShowBaseCardParam();
                     showBaseCardParam.bcdesc = res.bcdesc;
                     showBaseCardParam.bcmulti = res.bcmulti;
-                    EventCenter.Instance.SendEvent(20131, showBaseCardParam);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, showBaseCardParam);
                 }
                 else {
                     strErr = res.errMsg;
@@ -197,23 +197,23 @@ namespace DDZ
                 // 0.8.2 新增返回俱乐部实时战绩玩家得分
                 case "getScoreboardTablePluginInfo":
                     this.tableGetScoreboardTablePluginInfo = (netpackage.registerObj as TableGetScoreboardTablePluginInfoPackage).result;
-                    EventCenter.Instance.SendEvent(20301);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO);
                     break;
                 case "table_pay_notify":
                     this.tableBuyCoinInfo = (netpackage.registerObj as TableGetScorePackage).result;
-                    EventCenter.Instance.SendEvent(20302); 
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY); 
                     break;
                 // 冒险赛排名信息
                 case "bonusMatchRanks":
                     this.videoRankData = (netpackage.registerObj as VideoRankInfoPackage).result;
-                    EventCenter.Instance.SendEvent(71103);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SYSTEM_REFRASH_TABLERANK);
                     break;
                 case "systemCupMatchRanks":
                     // Cup ranks fill the data only when no rank data exists yet, so earlier bonus
                     // ranks are not overwritten.
                     if(videoRankData == null) {
                         this.videoRankData = (netpackage.registerObj as VideoRankInfoPackage).result;
-                        EventCenter.Instance.SendEvent(71103);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SYSTEM_REFRASH_TABLERANK);
                     }
                     break; 
             }

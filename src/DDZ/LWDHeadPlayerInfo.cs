@@ -63,11 +63,11 @@ namespace DDZ
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register(3090, PlayerChat_Handler);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
         }
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(3090, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
         }
         /// <summary>
         /// Event 3090 goes to every seated panel at the same time. Each panel filters on its own

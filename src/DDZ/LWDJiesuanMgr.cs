@@ -142,7 +142,7 @@ namespace DDZ
 				{
 					MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIJiesuanLWD>();
 				}
-				EventCenter.Instance.SendEvent(30018);
+				EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
 			}
 		}
 		/// <summary>

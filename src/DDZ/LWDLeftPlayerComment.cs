@@ -90,13 +90,13 @@ namespace DDZ
         {
             // Registering in OnEnable and unregistering in OnDisable keeps exactly one handler per
             // event while the object is active.
-            EventCenter.Instance.Register(15004, UpdateCardBack);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
             EventCenter.Instance.Register(4206, UpdateMyDecoration);
         }
 
         void OnDisable()
         {
-            EventCenter.Instance.Unregister(15004, UpdateCardBack);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
             EventCenter.Instance.Unregister(4206, UpdateMyDecoration);
         }
 

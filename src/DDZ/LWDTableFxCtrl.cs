@@ -96,7 +96,7 @@ namespace DDZ
                     // Event 71300 is sent with +1 here and with -1 once the sequence ends, about
                     // 3.47 s later (0.367 move + 0.1 + 3). Every path that sends +1 must also send
                     // the matching -1.
-                    EventCenter.Instance.SendEvent(71300, 1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
 
                     bombFlyOffGo.SetActive(true);
                     if (ThemeMgr.Instance.IsThemeTypeRes())
@@ -140,7 +140,7 @@ namespace DDZ
                     });
                     sequence.AppendInterval(3).AppendCallback( () =>
                     {
-                        EventCenter.Instance.SendEvent(71300, -1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                     });
                 });
                 // This is a second load, separate from the fly-off above. The blast waits 0.18 s
@@ -184,7 +184,7 @@ namespace DDZ
                     {
                         animationNameFlyOff = "BombFlyOff_R";
                     }
-                    EventCenter.Instance.SendEvent(71300, 1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                     // Under a theme, one themed animator replaces the separate fly-off and blast
                     // prefabs. The clip name picks the seat direction, and bottom is the default.
                     _uiTableLWD.PlayAnimatorTheme(ThemeMgr.Instance.GetPathByName("bombBlast"), animationNameFlyOff, pos);
@@ -195,7 +195,7 @@ namespace DDZ
                     sequence.AppendInterval(0.5f);
                     sequence.AppendCallback( () =>
                     {
-                        EventCenter.Instance.SendEvent(71300, -1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                     });
                 }else if (GameCommon.IsMySeatPosition(seatPosition))
                 {
@@ -542,7 +542,7 @@ namespace DDZ
             SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceWangzha2"));
             if (isMyself)
             {
-                EventCenter.Instance.SendEvent(71300, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 // The take-off effect lives for 3 s and is shifted 100 units along local x when
                 // its root has a RectTransform.
                 PlayFx(ThemeMgr.Instance.GetPathByName("rocketTakeOff"), pathPos, 3, false, new Vector3(100, 0, 0));
@@ -558,13 +558,13 @@ namespace DDZ
                 // 1.9 s after for an opponent's.
                 sequence.AppendInterval(1.9f).AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent(71300, -1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 });
                 ShakeForCardRocket();
             }
             else
             {
-                EventCenter.Instance.SendEvent(71300, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 Sequence sequence = DOTween.Sequence();
                 sequence.AppendCallback(() =>
                 {
@@ -572,7 +572,7 @@ namespace DDZ
                 });
                 sequence.AppendInterval(1.9f).AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent(71300, -1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 });
                 ShakeForWangZha();
             }
@@ -592,7 +592,7 @@ namespace DDZ
             if (isMyself)
             {
                 SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceWangzha2"));
-                EventCenter.Instance.SendEvent(71300, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 PlayFx(ThemeMgr.Instance.GetPathByName("rocketTakeOff"), pathPos, 3, false, new Vector3(100, 0, 0));
                 Sequence sequence = DOTween.Sequence();
                 sequence.AppendInterval(0.4f);
@@ -603,14 +603,14 @@ namespace DDZ
                 });
                 sequence.AppendInterval(1.9f).AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent(71300, -1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 });
                 ShakeForCardRocket();
             }
             else
             {
                 SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceWangzha3"));
-                EventCenter.Instance.SendEvent(71300, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 Sequence sequence = DOTween.Sequence();
                 sequence.AppendCallback(() =>
                 {
@@ -618,7 +618,7 @@ namespace DDZ
                 });
                 sequence.AppendInterval(1.9f).AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent(71300, -1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 });
                 ShakeForWangZha();
             }
@@ -742,7 +742,7 @@ namespace DDZ
             // does not appear before the blast ends.
             if (BFGetBulletMgr.Instance.showBulletRewardGetEff)
             {
-                EventCenter.Instance.SendEvent(40600);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW_BF_REWARDS);
             }
         }
 

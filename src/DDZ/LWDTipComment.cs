@@ -75,7 +75,7 @@ namespace DDZ
                 }
 
                 SoundMgr.Instance.PlayVoice("btn_huanpaizhuo");
-                EventCenter.Instance.SendEvent(101001);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTH);
                 // The lock is released only by the sequence callback below. If the tween is killed
                 // before it finishes, start, tablecloth and shuffle clicks stay ignored.
                 btnLockStatus = true;
@@ -91,7 +91,7 @@ namespace DDZ
                     // 101002 is sent only after the fade-in completes, pairing with the 101001
                     // sent when the change began.
                     btnLockStatus = false;
-                    EventCenter.Instance.SendEvent(101002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTHOVER);
                 });
                 
                 MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "matchClick", "card4", "changeTable");
@@ -187,13 +187,13 @@ namespace DDZ
         private void OnEnable() {
             // Handlers are registered only while enabled, so events sent while the object is
             // inactive are not received.
-            EventCenter.Instance.Register(180052, UpdateSupeiAndBtn);
-            EventCenter.Instance.Register(3003, UpdateRuchangka);
+            EventCenter.Instance.Register(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
         }
 
         private void OnDisable() {
-            EventCenter.Instance.Unregister(180052, UpdateSupeiAndBtn);
-            EventCenter.Instance.Unregister(3003, UpdateRuchangka);
+            EventCenter.Instance.Unregister(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
         }
 
         private void UpdateRuchangka() {

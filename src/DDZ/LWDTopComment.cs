@@ -205,13 +205,13 @@ namespace DDZ
         {
             // Every handler registered here is removed in OnRemoveListener; the two lists must
             // stay paired so a disabled view receives no events.
-            EventCenter.Instance.Register(40004, SwitchNewbieBtnShow);
-            EventCenter.Instance.Register(40003, SwitchNewbieFly);
-            EventCenter.Instance.Register(40001, RefreshNewbiePhoneIconShow);
-            EventCenter.Instance.Register(4011, UpdateWatchHideTips);
-            EventCenter.Instance.Register(46000, UpdateMianshuIcon);
-            EventCenter.Instance.Register(15004, UpdateCardBack); 
-            EventCenter.Instance.Register(400301, BankruptToLobby);
+            EventCenter.Instance.Register(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, SwitchNewbieBtnShow);
+            EventCenter.Instance.Register(UIEventType.UI_NEWBIE_PHONE_SWITCH_FLY, SwitchNewbieFly);
+            EventCenter.Instance.Register(UIEventType.UI_NEWBIE_PHONE_BILL_INFO_REFRESH, RefreshNewbiePhoneIconShow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_ITEM_COUNT, UpdateWatchHideTips);
+            EventCenter.Instance.Register(UIEventType.UI_MIANSHU_UPDATE, UpdateMianshuIcon);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack); 
+            EventCenter.Instance.Register(UIEventType.UI_BANKRUPT_TO_LOBBY, BankruptToLobby);
             EventCenter.Instance.Register(4206, UpdateMyDecoration);
             QMsgService.Instance.RegisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.RegisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
@@ -221,13 +221,13 @@ namespace DDZ
         /// </summary>
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(40004, SwitchNewbieBtnShow);
-            EventCenter.Instance.Unregister(40003, SwitchNewbieFly);
-            EventCenter.Instance.Unregister(40001, RefreshNewbiePhoneIconShow);
-            EventCenter.Instance.Unregister(4011, UpdateWatchHideTips);
-            EventCenter.Instance.Unregister(46000, UpdateMianshuIcon);
-            EventCenter.Instance.Unregister(15004, UpdateCardBack);
-            EventCenter.Instance.Unregister(400301, BankruptToLobby);
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, SwitchNewbieBtnShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWBIE_PHONE_SWITCH_FLY, SwitchNewbieFly);
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWBIE_PHONE_BILL_INFO_REFRESH, RefreshNewbiePhoneIconShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_ITEM_COUNT, UpdateWatchHideTips);
+            EventCenter.Instance.Unregister(UIEventType.UI_MIANSHU_UPDATE, UpdateMianshuIcon);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
+            EventCenter.Instance.Unregister(UIEventType.UI_BANKRUPT_TO_LOBBY, BankruptToLobby);
             EventCenter.Instance.Unregister(4206, UpdateMyDecoration);
             QMsgService.Instance.UnregisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.UnregisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
@@ -254,7 +254,7 @@ namespace DDZ
             
             GameCommon.RegisterButtonClickEvent(_boxMenuBtn, (btn) =>
             {
-                EventCenter.Instance.SendEvent(47000, 3);
+                EventCenter.Instance.SendEvent(UIEventType.UI_AIHelpRedPoint, 3);
                 SwitchMenuPart(true);
             });
             GameCommon.RegisterButtonClickEvent(_boxMenuCloseBtn, (btn) =>
@@ -325,7 +325,7 @@ namespace DDZ
                 DDZUIMgr.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                 {
                     EventCenter.Instance.SendEvent(1100);
-                    EventCenter.Instance.SendEvent(5120, "item");
+                    EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "item");
                 });
             }
             else 

@@ -72,14 +72,14 @@ namespace DDZ
                 
             // Registration and removal must pass the same method group, or EnterRoom keeps firing
             // after the button is removed.
-            EventCenter.Instance.Register(20011203, EnterRoom);
+            EventCenter.Instance.Register(UIEventType.UI_DDZ_ENTER, EnterRoom);
         }
 
         protected override void RemoveListener()
         {
             base.RemoveListener();
                 
-            EventCenter.Instance.Unregister(20011203, EnterRoom);
+            EventCenter.Instance.Unregister(UIEventType.UI_DDZ_ENTER, EnterRoom);
         }
     }
 }

@@ -744,7 +744,7 @@ namespace DDZ
                 {
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
                 }
                 else
                 {
@@ -803,7 +803,7 @@ namespace DDZ
             }
 
             var colorType = (curOp == cantAffordOp) ? 1 : 0;
-            EventCenter.Instance.SendEvent(4205, colorType);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, colorType);
         }
 
         /// <summary>

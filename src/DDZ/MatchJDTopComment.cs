@@ -160,18 +160,18 @@ namespace DDZ
 
         private void OnAddListener()
         {
-			EventCenter.Instance.Register(4011, new EventCenter.EventNoneHandler(UpdateWatchHideTips));
+			EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_ITEM_COUNT, new EventCenter.EventNoneHandler(UpdateWatchHideTips));
 			QMsgService.Instance.RegisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
 			QMsgService.Instance.RegisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
-			EventCenter.Instance.Register(46000, new EventCenter.EventNoneHandler(UpdateMianshuIcon));
+			EventCenter.Instance.Register(UIEventType.UI_MIANSHU_UPDATE, new EventCenter.EventNoneHandler(UpdateMianshuIcon));
 		}
         
         private void OnRemoveListener()
 		{
-			EventCenter.Instance.Unregister(4011, new EventCenter.EventNoneHandler(UpdateWatchHideTips));
+			EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_ITEM_COUNT, new EventCenter.EventNoneHandler(UpdateWatchHideTips));
 			QMsgService.Instance.UnregisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
 			QMsgService.Instance.UnregisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
-			EventCenter.Instance.Unregister(46000, new EventCenter.EventNoneHandler(UpdateMianshuIcon));
+			EventCenter.Instance.Unregister(UIEventType.UI_MIANSHU_UPDATE, new EventCenter.EventNoneHandler(UpdateMianshuIcon));
         }
 
 		private void RegisterBtnsEventFunc()
@@ -184,7 +184,7 @@ namespace DDZ
 
 			GameCommon.RegisterButtonClickEvent(this._boxMenuBtn, delegate (Button btn)
 			{
-				EventCenter.Instance.SendEvent(47000, 3);
+				EventCenter.Instance.SendEvent(UIEventType.UI_AIHelpRedPoint, 3);
 				this.SwitchMenuPart(true);
 			}, true, true);
 
@@ -254,7 +254,7 @@ namespace DDZ
 				MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>(delegate (UIBaseView view)
 				{
 					EventCenter.Instance.SendEvent(1100);
-					EventCenter.Instance.SendEvent(5120, "item");
+					EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "item");
 				}, null);
 				return;
 			}

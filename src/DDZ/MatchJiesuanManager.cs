@@ -87,7 +87,7 @@ namespace DDZ
             myRankInfo = $"{matchOverRes.rank}/{matchOverRes.mucount}";
             MonoSingleton<MatchTableManager>.Instance.myChip = matchOverRes.score;
             MonoSingleton<MatchTableManager>.Instance.myRank = $"<color=#FFE63C>{matchOverRes.rank}</color>/{matchOverRes.mucount}";
-            EventCenter.Instance.SendEvent(30113);
+            EventCenter.Instance.SendEvent(UIEventType.UI_MATCH_RANK_REFRESH);
             
             DealWithDatas();
         }
@@ -127,7 +127,7 @@ namespace DDZ
             if (matchOverRes?.reviveBundle!=null)
             {
                 int rid = MonoSingleton<RoomMgr>.Instance.curRoomId;
-                EventCenter.Instance.SendEvent(40902, $"arena_result_{rid}");
+                EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, $"arena_result_{rid}");
                 MonoSingleton<GameFinishGiftMgr>.Instance._gameWinData = MonoSingleton<MatchTableManager>.Instance.gameWinData;
                 MonoSingleton<GameFinishGiftMgr>.Instance._gameWinData.reviveBundle = matchOverRes.reviveBundle;
                 MonoSingleton<GameFinishGiftMgr>.Instance.CheckPoChanGift_Match(matchOverRes.reviveBundle, 5);
@@ -282,7 +282,7 @@ namespace DDZ
             if (MonoSingleton<DDZ.UI.DDZUIMgr>.Instance.GetWindowActive<DDZ.UI.UITableMatchJD>())
             {
                 JiesuanShowView();
-                EventCenter.Instance.SendEvent(30018);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             }
         }
     }

@@ -101,7 +101,7 @@ namespace DDZ
             isSignUp = matchSignUpRes.signState > 0;
             if (isSignUp)
             {
-                EventCenter.Instance.SendEvent(30110);
+                EventCenter.Instance.SendEvent(UIEventType.UI_MATCH_SIGN_UP);
                 SendReqEnterMsg(matchSignUpRes.roomId);
                 // signState 2 means an earlier entry was restored, not a new sign-up.
                 if (matchSignUpRes.signState == 2)
@@ -111,7 +111,7 @@ namespace DDZ
             }
             else
             {
-                EventCenter.Instance.SendEvent(30121);
+                EventCenter.Instance.SendEvent(UIEventType.UI_MATCH_SIGN_UP_FAIL);
             }
         }
         public void GetDesSuccessToGetUpdateInfo()
@@ -147,11 +147,11 @@ namespace DDZ
                     MonoSingleton<DDZ.UI.UIQuickStartGiftMgr>.Instance.OpenWindow(delegate (DDZ.UI.UIBaseView view)
                     {
                         EventCenter.Instance.SendEvent((int)SOLLARELNoticeEvent.GameEnterShowQSG);
-                        EventCenter.Instance.SendEvent(5120, "coin");
+                        EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "coin");
                     });
 
                 }
-                EventCenter.Instance.SendEvent(30121);
+                EventCenter.Instance.SendEvent(UIEventType.UI_MATCH_SIGN_UP_FAIL);
                 return;
 
             }
@@ -170,7 +170,7 @@ namespace DDZ
             switch (signOutType)
             {
                 case SignOutType.Default:
-                    EventCenter.Instance.SendEvent(30111);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_MATCH_SIGN_OUT);
                     break;
                 case SignOutType.BackMatchRoom:
                     ToShowMatchRoomView();
@@ -200,7 +200,7 @@ namespace DDZ
             if (matchUpdateRes.curPlayerList != null)
             {
                 matchWaitingInfos = matchUpdateRes.curPlayerList;
-                EventCenter.Instance.SendEvent(30112);
+                EventCenter.Instance.SendEvent(UIEventType.UI_MATCH_SIGNWAIT_REFRESH);
             }
             if (matchUpdateRes.waitInfo != null)
             {
@@ -209,7 +209,7 @@ namespace DDZ
                 var temp = matchUpdateRes.waitInfo.runk.Split('/');
                 MonoSingleton<MatchTableManager>.Instance.myRank = $"<color=#FFE63C>{temp[0]}</color>/{temp[1]}";
                 MonoSingleton<MatchTableManager>.Instance.myChip = matchUpdateRes.waitInfo.chip;
-                EventCenter.Instance.SendEvent(30113);
+                EventCenter.Instance.SendEvent(UIEventType.UI_MATCH_RANK_REFRESH);
             }
         }
         
@@ -241,7 +241,7 @@ namespace DDZ
             }
             MonoSingleton<MatchJiesuanManager>.Instance.myRankInfo = $"{rank}/{matchRankRes.totalCount}";
             MonoSingleton<MatchTableManager>.Instance.myRank = $"<color=#FFE63C>{rank}</color>/{matchRankRes.totalCount}";
-            EventCenter.Instance.SendEvent(30113);
+            EventCenter.Instance.SendEvent(UIEventType.UI_MATCH_RANK_REFRESH);
         }
         protected void HFHandler(TMsgBody netpackage)
         {
@@ -251,7 +251,7 @@ namespace DDZ
             {
                 case "hfInfo":
                     matchHFsesInfoRes = (netpackage.registerObj as MatchHFsInfoPackage).result;
-                    EventCenter.Instance.SendEvent(30100);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_MATCH_ROOM_HFEXCHANGES_REFRESH);
                     break;
             }
         }

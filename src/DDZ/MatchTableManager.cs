@@ -225,7 +225,7 @@ namespace DDZ
                         ShowBaseCardParam param = new ShowBaseCardParam();
                         param.bcdesc = pkg.bcdesc;
                         param.bcmulti = pkg.bcmulti;
-                        EventCenter.Instance.SendEvent(20131, param);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, param);
                     }
                     else
                     {
@@ -253,11 +253,11 @@ namespace DDZ
             {
                 case "getScoreboardTablePluginInfo":
                     tableGetScoreboardTablePluginInfo = (netpackage.registerObj as TableGetScoreboardTablePluginInfoPackage).result;
-                    EventCenter.Instance.SendEvent(20301);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO);
                     break;
                 case "table_pay_notify":
                     tableBuyCoinInfo = (netpackage.registerObj as TableGetScorePackage).result;
-                    EventCenter.Instance.SendEvent(20302);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY);
                     break;
             }
 

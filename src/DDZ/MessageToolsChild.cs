@@ -118,7 +118,7 @@ public class PlayModeChallengeMgr : MonoSingleton<PlayModeChallengeMgr>
             }
             else
             {
-                EventCenter.Instance.SendEvent(403500, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PLAYMODECHALLENGE_MAIN_INFO, 1);
             }
         }
     }
@@ -142,7 +142,7 @@ public class PlayModeChallengeMgr : MonoSingleton<PlayModeChallengeMgr>
         // throws.
         PlayModeChallengeBasePackageResult.dailyRewards = 1;
         ShowRewards(playModeChallengeDailyRewardsPackageResult.rewards);
-        EventCenter.Instance.SendEvent(403503);
+        EventCenter.Instance.SendEvent(UIEventType.UI_PLAYMODECHALLENGE_GETFREEGIFT_INFO);
     }
     // 日常进度奖励
     private void GetDailyPlayRewardsServerCallback(PlayModeChallengeGetDailyPlayPackageResult result)
@@ -162,7 +162,7 @@ public class PlayModeChallengeMgr : MonoSingleton<PlayModeChallengeMgr>
         // nodeIndex comes from the server and indexes the cached list directly. An index outside
         // dailyPlayNode throws, and then the event is never sent.
         PlayModeChallengeBasePackageResult.dailyPlayNode[result.nodeIndex].status = 1;
-        EventCenter.Instance.SendEvent(403504, result.nodeIndex);
+        EventCenter.Instance.SendEvent(UIEventType.UI_PLAYMODECHALLENGE_DAILYPLAYGET_INFO, result.nodeIndex);
     }
 
     private void QuizInfoServerCallback()
@@ -179,7 +179,7 @@ public class PlayModeChallengeMgr : MonoSingleton<PlayModeChallengeMgr>
             return;
         }
         
-        EventCenter.Instance.SendEvent(403501, 0);
+        EventCenter.Instance.SendEvent(UIEventType.UI_PLAYMODECHALLENGE_QUESTION_INFO, 0);
     }
 
     private void QuizChoiceInfoServerCallback(PlayModeChallengeQuizChoicePackageResult result)
@@ -216,7 +216,7 @@ public class PlayModeChallengeMgr : MonoSingleton<PlayModeChallengeMgr>
                 ShowRewards(result.rewards);
             });
         }
-        EventCenter.Instance.SendEvent(403506, index + 1);
+        EventCenter.Instance.SendEvent(UIEventType.UI_PLAYMODECHALLENGE_QUESTION_CHOICE_INFO, index + 1);
     }
 
     private void GetQuizProgressServerCallback(PlayModeChallengeGetQuizPackageResult result)
@@ -236,7 +236,7 @@ public class PlayModeChallengeMgr : MonoSingleton<PlayModeChallengeMgr>
         // Same rule as the daily play nodes: nodeIndex must be a valid position in the cached
         // quizNode list.
         PlayModeChallengeDailyQuizResult.quizNode[result.nodeIndex].status = 1;
-        EventCenter.Instance.SendEvent(403505, result.nodeIndex);
+        EventCenter.Instance.SendEvent(UIEventType.UI_PLAYMODECHALLENGE_QUIZTASKGET_INFO, result.nodeIndex);
     }
     
     private void GetTasksServerCallback()
@@ -251,7 +251,7 @@ public class PlayModeChallengeMgr : MonoSingleton<PlayModeChallengeMgr>
             GameCommon.ShowTips(PlayModeChallengeTaskResult.tips);
             return;
         }
-        EventCenter.Instance.SendEvent(403502);
+        EventCenter.Instance.SendEvent(UIEventType.UI_PLAYMODECHALLENGE_TASK_INFO);
     }
 
     private void GetTasksGetServerCallback(PlayModeChallengeTaskGetPackageResult result1)
@@ -281,7 +281,7 @@ public class PlayModeChallengeMgr : MonoSingleton<PlayModeChallengeMgr>
 
         SendBaseReq();
         ShowRewards(result1.rewards);
-        EventCenter.Instance.SendEvent(403507);
+        EventCenter.Instance.SendEvent(UIEventType.UI_PLAYMODECHALLENGE_TASK_GET_INFO);
     }
     
 

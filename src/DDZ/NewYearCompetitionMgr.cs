@@ -74,7 +74,7 @@ namespace DDZ
             {
                 case "getBonusMatchInfos"://拉取异步赛事信息列表                 
                     newYearCompInfoList = (netpackage.registerObj as SystemCompetitionListReadVoPKG).result;
-                    EventCenter.Instance.SendEvent(71001);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_INFOS);
                     break;
                 case "getBonusMatchDetails"://拉取异步赛事详细信息                 
                     preNewYearCompetitionDetails = (netpackage.registerObj as PreSystemCompetitionDetailsReadVoPKG).result;
@@ -85,7 +85,7 @@ namespace DDZ
                     {
                         if (singleComIsShow)
                         {
-                            EventCenter.Instance.SendEvent(71102);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_SINGLE_SYSTEMCOM);
                         }
                         else
                         {
@@ -110,7 +110,7 @@ namespace DDZ
                     if (AhchorInfo.actionType == 2)//下架
                     {
                         ClearnTableData();
-                        EventCenter.Instance.SendEvent(71000);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS);
                     }
                     break;
                 case "tableBonusMatchInfo"://牌桌异步赛事信息              
@@ -123,7 +123,7 @@ namespace DDZ
                     {
                         ClearnData();
                     }
-                    EventCenter.Instance.SendEvent(71000);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS);
                     break;
                 case "cupMatchResult"://异步赛事结果     
                     // Table info is dropped whenever a result arrives. The result itself is cached

@@ -153,7 +153,7 @@ namespace DDZ
 
                 // The claimed reward is marked as state 1 locally before the event is raised, so
                 // listeners that re-read actInfo see it as claimed without another info request.
-                EventCenter.Instance.SendEvent(400411, info.rewardId);
+                EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_ONPOINTREWARD, info.rewardId);
                 UIRewardPopupsMgr.Instance.OpenWindowNormal(info.rewards, null, "确定", null, "", null, null);
             }
             else
@@ -173,7 +173,7 @@ namespace DDZ
                 // which is the shared field the advanced info response last filled.
                 actInfo.rewards[info.rewardId].state = 1;
 
-                EventCenter.Instance.SendEvent(400411, info.rewardId);
+                EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_ONPOINTREWARD, info.rewardId);
                 UIRewardPopupsMgr.Instance.OpenWindowNormal(info.rewards, null, "确定", null, "", null, null);
             }
             else
@@ -193,7 +193,7 @@ namespace DDZ
                 // which is the shared field the excellent info response last filled.
                 actInfo.rewards[info.rewardId].state = 1;
 
-                EventCenter.Instance.SendEvent(400411, info.rewardId);
+                EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_ONPOINTREWARD, info.rewardId);
                 UIRewardPopupsMgr.Instance.OpenWindowNormal(info.rewards, null, "确定", null, "", null, null);
             }
             else
@@ -213,7 +213,7 @@ namespace DDZ
                 // handlers later search this object, so it must be set before any task claim
                 // response arrives.
                 taskInfo = info;
-                EventCenter.Instance.SendEvent(400410);
+                EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_UPDATETASK);
             }
             else
             {
@@ -229,7 +229,7 @@ namespace DDZ
             if (info.isOk)
             {
                 taskInfo = info;
-                EventCenter.Instance.SendEvent(400410);
+                EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_UPDATETASK);
             }
             else
             {
@@ -245,7 +245,7 @@ namespace DDZ
             if (info.isOk)
             {
                 taskInfo = info;
-                EventCenter.Instance.SendEvent(400410);
+                EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_UPDATETASK);
             }
             else
             {
@@ -289,7 +289,7 @@ namespace DDZ
                 actInfo.points += addExp;
                 // The whole response is passed along, so listeners can show the reward items as
                 // well as the task ids.
-                EventCenter.Instance.SendEvent(400412, result);
+                EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_ONTASKREWARD, result);
             }
             else
             {
@@ -325,7 +325,7 @@ namespace DDZ
                 // The exp sum is added to the shared actInfo. This assumes the advanced info
                 // response is the one currently loaded.
                 actInfo.points += addExp;
-                EventCenter.Instance.SendEvent(400412, result);
+                EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_ONTASKREWARD, result);
             }
             else
             {
@@ -361,7 +361,7 @@ namespace DDZ
                 // The exp sum is added to the shared actInfo. This assumes the excellent info
                 // response is the one currently loaded.
                 actInfo.points += addExp;
-                EventCenter.Instance.SendEvent(400412, result);
+                EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_ONTASKREWARD, result);
             }
             else
             {

@@ -51,14 +51,14 @@ namespace DDZ
                 // 103002 is sent only when isNianpaiMax is 1; 103003 always follows 0.3s later.
                 if (XLManager.Instance.isNianpaiMax == 1)
                 {
-                    EventCenter.Instance.SendEvent(103002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_NIANPAI_SHOW_MAX);
                 }
 
                 var sequence = DOTween.Sequence();
                 sequence.AppendInterval(0.3f);
                 sequence.AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent(103003);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_NIANPAI_PLAY_END);
                     gameObject.GetComponent<Image>().DOFade(0f, 0.2f);
                     if (_playEndCallBack != null)
                         _playEndCallBack();                   

@@ -33,15 +33,15 @@ namespace DDZ
         }
         void OnAddListener()
         {
-            EventCenter.Instance.Register(3090, new EventCenter.EventObjectHandler(PlayerChat_Handler));
-            EventCenter.Instance.Register(3091, new EventCenter.EventIntHandler(ChangeDiZhuTagState));
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_PLAYER_CHAT, new EventCenter.EventObjectHandler(PlayerChat_Handler));
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SHOW_PLAYER_DIZHU_TAG, new EventCenter.EventIntHandler(ChangeDiZhuTagState));
         }
         void OnRemoveListener()
         {
             // Unregistering uses a new delegate instance, which depends on the event center
             // matching handlers by target and method.
-            EventCenter.Instance.Unregister(3090, new EventCenter.EventObjectHandler(PlayerChat_Handler));
-            EventCenter.Instance.Unregister(3091, new EventCenter.EventIntHandler(ChangeDiZhuTagState));
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_PLAYER_CHAT, new EventCenter.EventObjectHandler(PlayerChat_Handler));
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SHOW_PLAYER_DIZHU_TAG, new EventCenter.EventIntHandler(ChangeDiZhuTagState));
         }
         void PlayerChat_Handler(object data)
         {

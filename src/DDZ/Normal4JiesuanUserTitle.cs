@@ -257,7 +257,7 @@ namespace DDZ
                 // A first-reach reward adds 0.1 s to the wait before event 20102 is sent.
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(time);
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-                EventCenter.Instance.SendEvent(20102);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS);
             }
             // 判断有没有播放动画
             else if (!Singleton<UserTitleMgr>.Instance.protectLevelVideoShow)
@@ -265,7 +265,7 @@ namespace DDZ
                 // When the protect-level video is showing, no event is sent here.
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(time);
                 // 展示保护连胜按钮
-                EventCenter.Instance.SendEvent(20102);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS);
             }
         }
 
@@ -596,7 +596,7 @@ namespace DDZ
         {
             yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
             // 展示按钮
-            EventCenter.Instance.SendEvent(20102);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS);
         }
 
         /// <summary>

@@ -630,7 +630,7 @@ namespace DDZ
                 {
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
                 }
                 else
                 {
@@ -685,7 +685,7 @@ namespace DDZ
                     ops.GetChild(i).gameObject.SetActive(false);
             }
             int grayout = curOp == cantAffordOp ? 1 : 0;
-            EventCenter.Instance.SendEvent(4205, grayout);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, grayout);
         }
 
         void ShowOutOp(Transform curOp)

@@ -173,7 +173,7 @@ namespace DDZ
 
             if (Singleton<BFGetBulletMgr>.Instance.showBulletRewardGetEff)
             {
-                EventCenter.Instance.SendEvent(40600); //BF-通知表现子弹的获取动效
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW_BF_REWARDS); //BF-通知表现子弹的获取动效
             }
         }
 

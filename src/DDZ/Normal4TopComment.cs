@@ -165,7 +165,7 @@ public class Normal4TopComment : BaseTableTopComment
     private void OnAddListener()
     {
         EventCenter.Instance.Register((int)EventEnum.E_UpdateWatchHideTipsNumber, UpdateWatchHideTips);
-        EventCenter.Instance.Register(6023, Updateredpoint);
+        EventCenter.Instance.Register(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, Updateredpoint);
         QMsgService.Instance.RegisterMsg("prod_delivery", this.ProdDeliveryMsgRspHandler);
         QMsgService.Instance.RegisterMsg("prod_delivery5", this.ProdDeliveryMsgRspHandler);
         EventCenter.Instance.Register((int)EventEnum.E_UpdateMianshuIcon, UpdateMianshuIcon);
@@ -175,7 +175,7 @@ public class Normal4TopComment : BaseTableTopComment
     private void OnRemoveListener()
     {
         EventCenter.Instance.Unregister((int)EventEnum.E_UpdateWatchHideTipsNumber, UpdateWatchHideTips);
-        EventCenter.Instance.Unregister(6023, Updateredpoint);
+        EventCenter.Instance.Unregister(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, Updateredpoint);
         QMsgService.Instance.UnregisterMsg("prod_delivery", this.ProdDeliveryMsgRspHandler);
         QMsgService.Instance.UnregisterMsg("prod_delivery5", this.ProdDeliveryMsgRspHandler);
         EventCenter.Instance.Unregister((int)EventEnum.E_UpdateMianshuIcon, UpdateMianshuIcon);

@@ -115,7 +115,7 @@ namespace DDZ
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(true);
                     // Raised every time the state is 18 or 20, including repeats.
-                    EventCenter.Instance.SendEvent(3092);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CHAT_BTN_SHOW);
                     break;
             }
         }

@@ -118,7 +118,7 @@ namespace DDZ
                 // normal popup is dropped silently.
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIJiesuanPDK>();
 
-                EventCenter.Instance.SendEvent(30018);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             }
         }
 

@@ -102,7 +102,7 @@ namespace DDZ
             {
                 case "table_pay_notify":
                     tableBuyCoinInfo = (netpackage.registerObj as TableGetScorePackage).result;
-                    EventCenter.Instance.SendEvent(20302);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY);
                     break;
                 default:
                     break;
@@ -141,7 +141,7 @@ namespace DDZ
                 actionList.Enqueue(netpackage);
                 this.inQuene = true;
                 Singleton<DefendingAnchorMgr>.Instance._supeiResult = roomCmdResult;
-                EventCenter.Instance.SendEvent(20004, 0);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_RUN_IN_SUPEI, 0);
             }
         }
 

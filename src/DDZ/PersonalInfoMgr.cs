@@ -293,16 +293,16 @@ namespace DDZ
 
         public void RegisterEvent()
         {
-            EventCenter.Instance.Register(14001, RefreshData);
-            EventCenter.Instance.Register(3006, TimeDown);
+            EventCenter.Instance.Register(UIEventType.UI_PERSONAL_INFO_REFRESH_SEND, RefreshData);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_WINDOW_MAGIC_SMILE_RECORD, TimeDown);
             EventCenter.Instance.Register(2109, OnGameFinish);
             EventCenter.Instance.Register(3901, OnUserExchangeDesignation);
         }
 
         public void UnRegisterEvent()
         {
-            EventCenter.Instance.Unregister(14001, RefreshData);
-            EventCenter.Instance.Unregister(3006, TimeDown);
+            EventCenter.Instance.Unregister(UIEventType.UI_PERSONAL_INFO_REFRESH_SEND, RefreshData);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_WINDOW_MAGIC_SMILE_RECORD, TimeDown);
             EventCenter.Instance.Unregister(2109, OnGameFinish);
             EventCenter.Instance.Unregister(3901, OnUserExchangeDesignation);
         }
@@ -358,7 +358,7 @@ namespace DDZ
                         if (RefreshLinkToView)
                         {
                             //发送刷新装扮数据
-                            EventCenter.Instance.SendEvent(14002, 4);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_PERSONAL_INFO_REFRESH_REQ, 4);
                         }
 
                         // This also writes into the cached user profile, so a userProfile_userInfo
@@ -411,7 +411,7 @@ namespace DDZ
             // This throws if no user profile has been received yet.
             userProfileUserInfoUser.user_info.designation = wearDesignation;
 
-            EventCenter.Instance.SendEvent(3902);
+            EventCenter.Instance.SendEvent(UIEventType.UI_REFRESHDESIGNATION);
         }
 
         /// <summary>
@@ -462,7 +462,7 @@ namespace DDZ
                     if (RefreshLinkToView)
                     {
                         //发送刷新数据事件
-                        EventCenter.Instance.SendEvent(14002, 1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_PERSONAL_INFO_REFRESH_REQ, 1);
                     }
 
                     break;
@@ -476,11 +476,11 @@ namespace DDZ
                     if (RefreshLinkToView)
                     {
                         //个人信息发送事件
-                        EventCenter.Instance.SendEvent(14002, 2);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_PERSONAL_INFO_REFRESH_REQ, 2);
                     }
                     else
                     {
-                        EventCenter.Instance.SendEvent(403201);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_GUIDE_RECORD_UPDATE);
                     }
 
                     break;
@@ -491,7 +491,7 @@ namespace DDZ
                     if (sexPackage != null)
                     {
                         UserData.Instance.sex = sexPackage.sex;
-                        EventCenter.Instance.SendEvent(14003);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_PERSONAL_INFO_REFRESH_SEX);
                     }
 
                     break;
@@ -502,20 +502,20 @@ namespace DDZ
                     // The result is not read here. Listeners only learn through event 14004 that
                     // the server replied.
                     UseCustomAvatarInfo avatarResult = ((UseAvatarPackage) (netpackage.registerObj)).result;
-                    EventCenter.Instance.SendEvent(14004);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PERSONAL_INFO_USEAVATAR);
                     break;
                 case "can_upload_avatar":
                     canUploadInfo = ((UseAvatarCanUploadPackage) (netpackage.registerObj)).result;
-                    EventCenter.Instance.SendEvent(14006);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PERSONAL_INFO_CANUPLOAD);
                     break;
                 case "game_history_tabs":
                     userZhanJiInfo = ((UserZhanJiPackage) (netpackage.registerObj)).result;
-                    EventCenter.Instance.SendEvent(14007);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PERSONAL_INFO_ZHANJI_UPDATE);
 
                     break;
                 case "game_history_playmode":
                     otherUserZhanJiInfo = ((UserZhanJiSinglePackage) (netpackage.registerObj)).result;
-                    EventCenter.Instance.SendEvent(14008);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PERSONAL_INFO_ZHANJI_UPDATE_OTHER);
                     break;
             }
         }
@@ -529,7 +529,7 @@ namespace DDZ
             getUserDecoration = true;
 
             //个人信息发送事件
-            EventCenter.Instance.SendEvent(14002, 3);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PERSONAL_INFO_REFRESH_REQ, 3);
         }
 
         /// <summary>
@@ -598,7 +598,7 @@ namespace DDZ
                 return;
             }
 
-            EventCenter.Instance.SendEvent(16000);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DATA_GET_PERSONAL);
         }
 
         //打开用户信息界面

@@ -122,7 +122,7 @@ namespace DDZ
                 var action =  (string)result["action"];
                 QDebug.LogError($"{i} {action}");
                 DistributeMsg(msg);
-                EventCenter.Instance.SendEvent(150003);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_DISTRIBUTEMSG);
                 yield return new WaitForSeconds(0.1f);
 
                 float gapTime;

@@ -107,7 +107,7 @@ namespace DDZ
 			QuickStartQueryResp result = quickStartQueryPackage.result;
 			// The guide room is always broadcast, but a room is entered only when the request
 			// asked to jump. The flag is then cleared so later replies only broadcast.
-			EventCenter.Instance.SendEvent(40700, result.guideRoom);
+			EventCenter.Instance.SendEvent(UIEventType.UI_QUICK_START_QUERY, result.guideRoom);
 			if (this.isJump)
 			{
 				this.QuickStartHandle(result.guideRoom);
@@ -250,7 +250,7 @@ namespace DDZ
 			this.quickStartPlayMode = playMode;
 			this.quickStartShowStr = str;
 			this.quickStartSessionStr = sessinName;
-			EventCenter.Instance.SendEvent(5603, null);
+			EventCenter.Instance.SendEvent(UIEventType.LOBBY_QUICK_START_UPDATE, null);
 		}
 		
 		public RoomInfo SelectSuitableRoomFormSessions(Sessions sessionInfo)

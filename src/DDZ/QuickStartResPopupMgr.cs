@@ -47,7 +47,7 @@ namespace DDZ
 							XLManager.Instance.bankruptInfo = new XLBankruptInfo();
 						}
 						XLManager.Instance.bankruptInfo.reviveBundle = uiquickStartResPopupsData.reviveBundle;
-						EventCenter.Instance.SendEvent(60003, null);
+						EventCenter.Instance.SendEvent(UIEventType.UI_JINBIBUZU_CLOSE, null);
 						DDZUIMgr.Instance.OpenWindow<UIXLResurgenceGiftView>(null, null);
 						return;
 					}
@@ -237,43 +237,43 @@ namespace DDZ
 					// first active table found is handled.
 					if (DDZUIMgr.Instance.GetWindowActive<UITableJD>() && JingdianManager.Instance.innerTable == 1)
 					{
-						EventCenter.Instance.SendEvent(20101, null);
+						EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, null);
 						return;
 					}
 					if (DDZUIMgr.Instance.GetWindowActive<UITableWuWangZha>() && WuWangZhaManager.Instance.innerTable == 1)
 					{
-						EventCenter.Instance.SendEvent(20101, null);
+						EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, null);
 						return;
 					}
 					if (DDZUIMgr.Instance.GetWindowActive<UITableMatchJD>() && MatchTableManager.Instance.innerTable == 1)
 					{
-						EventCenter.Instance.SendEvent(30120, null);
+						EventCenter.Instance.SendEvent(UIEventType.UI_MATCH_JIESUAN_RETURN_TABLE, null);
 						return;
 					}
 					if (DDZUIMgr.Instance.GetWindowActive<UITableTDLZ>() && TiandilaiziManager.Instance.innerTable == 1)
 					{
-						EventCenter.Instance.SendEvent(20201, null);
+						EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TDLZ_JIESUAN_RETURN_TABLE, null);
 						return;
 					}
 					if (DDZUIMgr.Instance.GetWindowActive<UITableErdou>() && ErDouManager.Instance.innerTable == 1)
 					{
-						EventCenter.Instance.SendEvent(20401, null);
+						EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ERDOU_JIESUAN_RETURN_TABLE, null);
 						return;
 					}
 					if (DDZUIMgr.Instance.GetWindowActive<UITableNormal4>() && Normal4Manager.Instance.innerTable == 1)
 					{
-						EventCenter.Instance.SendEvent(30030, null);
+						EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_NORMAL4_JIESUAN_RETURN_TABLE, null);
 						return;
 					}
 					if (DDZUIMgr.Instance.GetWindowActive<UITableRun>() && PaodekuaiManager.Instance.innerTable == 1)
 					{
-						EventCenter.Instance.SendEvent(20003, null);
+						EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_RUN_JIESUAN_RETURN_TABLE, null);
 						return;
 					}
 					if (DDZUIMgr.Instance.GetWindowActive<UITableXL>())
 					{
 						GameCommon.ShowTips(guideRoom.tip);
-						EventCenter.Instance.SendEvent(60003, null);
+						EventCenter.Instance.SendEvent(UIEventType.UI_JINBIBUZU_CLOSE, null);
 						return;
 					}
 				}
@@ -295,93 +295,93 @@ namespace DDZ
 			{
 				if (JingdianManager.Instance.innerTable == 1)
 				{
-					EventCenter.Instance.SendEvent(20101, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, null);
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(60004, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
 				}
 			}
 			if (DDZUIMgr.Instance.GetWindowActive<UITableWuWangZha>())
 			{
 				if (WuWangZhaManager.Instance.innerTable == 1)
 				{
-					EventCenter.Instance.SendEvent(20101, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, null);
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(60004, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
 				}
 			}
 			if (DDZUIMgr.Instance.GetWindowActive<UITableJD_DoubleLandlord>())
 			{
 				if (DLJingdianManager.Instance.innerTable == 1)
 				{
-					EventCenter.Instance.SendEvent(20101, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, null);
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(60004, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
 				}
 			}
 			else if (DDZUIMgr.Instance.GetWindowActive<UITableMatchJD>())
 			{
 				if (MatchTableManager.Instance.innerTable == 1)
 				{
-					EventCenter.Instance.SendEvent(30120, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_MATCH_JIESUAN_RETURN_TABLE, null);
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(60004, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
 				}
 			}
 			else if (DDZUIMgr.Instance.GetWindowActive<UITableTDLZ>())
 			{
 				if (TiandilaiziManager.Instance.innerTable == 1)
 				{
-					EventCenter.Instance.SendEvent(20201, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TDLZ_JIESUAN_RETURN_TABLE, null);
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(60004, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
 				}
 			}
 			else if (DDZUIMgr.Instance.GetWindowActive<UITableErdou>())
 			{
 				if (ErDouManager.Instance.innerTable == 1)
 				{
-					EventCenter.Instance.SendEvent(20401, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ERDOU_JIESUAN_RETURN_TABLE, null);
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(60004, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
 				}
 			}
 			else if (DDZUIMgr.Instance.GetWindowActive<UITableNormal4>())
 			{
 				if (Normal4Manager.Instance.innerTable == 1)
 				{
-					EventCenter.Instance.SendEvent(30030, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_NORMAL4_JIESUAN_RETURN_TABLE, null);
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(60004, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
 				}
 			}
 			else if (DDZUIMgr.Instance.GetWindowActive<UITableRun>())
 			{
 				if (PaodekuaiManager.Instance.innerTable == 1)
 				{
-					EventCenter.Instance.SendEvent(20003, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_RUN_JIESUAN_RETURN_TABLE, null);
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(60004, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
 				}
 			}
 			else if (DDZUIMgr.Instance.GetWindowActive<UITableXL>())
 			{
-				EventCenter.Instance.SendEvent(60003, null);
+				EventCenter.Instance.SendEvent(UIEventType.UI_JINBIBUZU_CLOSE, null);
 			}
 		}
 		

@@ -187,7 +187,7 @@ namespace DDZ
                     CoroutineMgr.Instance.StartSomeCoroutine(GuideMgr.Instance.LoadGuideWindow());
                 }
             }
-            EventCenter.Instance.SendEvent(3000);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LOGIN_WINDOW_JUMPTOGAME);
         }
 
         public void sendRealNameVerified(string name, string numcode, System.Action<bool> callBack)

@@ -430,7 +430,7 @@ namespace DDZ
                             newSignRedCount = queryRedPointStateResult.states[p].count;
                             // A raw event id is used here instead of an EventConst name, so a
                             // search by constant name will not find this listener.
-                            EventCenter.Instance.SendEvent(70004);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_SIGNIN_IN_RedPoint_Refresh);
                             break;
                         case "sniping":
                             sniperAnchorRedCount = queryRedPointStateResult.states[p].count;

@@ -463,8 +463,8 @@ namespace DDZ
                     long MB = p2 / (1024 * 1024);
                     // These event ids must match the ids set in
                     // ResourceMgr.DownloadResByTagFrontWithWindow.
-                    EventCenter.Instance.SendEvent(20011204, p1);
-                    EventCenter.Instance.SendEvent(20011205, MB.ToString());
+                    EventCenter.Instance.SendEvent(UIEventType.UI_DDZ_TAGRDOWNLOAD_PROSS, p1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_DDZ_TAGRDOWNLOAD_PROSSEX, MB.ToString());
                 }
             }
             //下载结果回调
@@ -472,8 +472,8 @@ namespace DDZ
             {
                 // Sends full progress and the tag whether or not the download succeeded, for front
                 // and background tasks alike.
-                EventCenter.Instance.SendEvent(20011204, 1);
-                EventCenter.Instance.SendEvent(20011206, this.tag);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DDZ_TAGRDOWNLOAD_PROSS, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DDZ_TAGDOWNLOAD_FINISH, this.tag);
             }  
         }
     }

@@ -72,7 +72,7 @@ namespace DDZ
             QMsgService.Instance.RegisterMsg("dizhu", DIZHUMsgRspHandler);
 
             // 事件注册
-            EventCenter.Instance.Register(3002, ResetTicketTip);
+            EventCenter.Instance.Register(UIEventType.UI_RESET_RU_CHANG_KA_TIP, ResetTicketTip);
             // A user data change is re-announced as 3003 so badge holders refresh, because the
             // coin check below depends on the player's chip count.
             EventCenter.Instance.Register(1100, OnUserDataUpdate);
@@ -106,7 +106,7 @@ namespace DDZ
                 }
 
                 // 发送更新入场卡数据成功事件
-                EventCenter.Instance.SendEvent(3003);
+                EventCenter.Instance.SendEvent(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP);
             }
             else if (netpackage.ActionName == "entryTicketBundleRewards")
             {
@@ -281,7 +281,7 @@ namespace DDZ
 
         private void OnUserDataUpdate()
         {
-            EventCenter.Instance.SendEvent(3003);
+            EventCenter.Instance.SendEvent(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP);
         }
 
         /// <summary>

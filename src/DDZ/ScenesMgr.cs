@@ -60,7 +60,7 @@ namespace DDZ
         {
             if (id == 103)
             {
-                EventCenter.Instance.SendEvent(5608);
+                EventCenter.Instance.SendEvent(UIEventType.LOBBY_ENTER_MATCH);
             }
             if (finshBack != null)
             {
@@ -113,12 +113,12 @@ namespace DDZ
 
         public void openBlur()
         {
-            EventCenter.Instance.SendEvent(18001);
+            EventCenter.Instance.SendEvent(UIEventType.UI_BLUR_ON);
         }
 
         public void closeBlur(bool isHideEnvironment = false)
         {
-            EventCenter.Instance.SendEvent(18002);
+            EventCenter.Instance.SendEvent(UIEventType.UI_BLUR_OFF);
         }
 
 
@@ -363,7 +363,7 @@ namespace DDZ
             {
                 float progress = 0.001f;
                 long size = DDZLoadExten.GetSize( out progress);
-                EventCenter.Instance.SendEvent(20011200, progress);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DDZ_PROSS, progress);
                 // Sizes below 1 MB are raised to 1 MB so the dialog never shows 0; the integer
                 // division then shows whole megabytes, for example 5.5 MB shows as 5.
                 size = size > 1024 * 1024 ? size : 1024 * 1024;    //给1M 的默认值
@@ -391,7 +391,7 @@ namespace DDZ
         private IEnumerator StartEnterDDZ(string gameName)
         {
             GameCommon.ColorDebug("nightowl say 主题下载完成， 进入地主", null);
-            EventCenter.Instance.SendEvent(20011203, gameName);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DDZ_ENTER, gameName);
             yield return null;
         }
 
@@ -404,7 +404,7 @@ namespace DDZ
             UI.DDZUIMgr.Instance.CloseWindow<UI.DDZUILoadTipsView>(true);
             UI.UINoticeTip.Instance.ShowOneButtonTip("提示", "全新主题下载完成，立即前往!", "确认", () =>
             {
-                EventCenter.Instance.SendEvent(20011203, DDZLoadExten.gameName);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DDZ_ENTER, DDZLoadExten.gameName);
             }, null, true);
         }
         //暂停地主下载

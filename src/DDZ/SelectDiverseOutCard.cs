@@ -155,7 +155,7 @@ namespace DDZ
             // The row's name is its index as set in CreateOneGroup; renaming rows would break this
             // parse.
             int arg = int.Parse(btn.name);
-            EventCenter.Instance.SendEvent(20203, arg);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, arg);
         }
     }
 }

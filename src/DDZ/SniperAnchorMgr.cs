@@ -93,7 +93,7 @@ namespace DDZ
                     // reading .result would then throw. Each case relies on the server pairing
                     // this action name with this package type.
                     entranceInfo = (netpackage.registerObj as SniperAnchorEntranceInfoPackage).result;
-                    EventCenter.Instance.SendEvent(49000);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_ENTRANCE_UPDATE);
                     break;
                 case "sniping_info":
                     anchorListData = (netpackage.registerObj as SniperAnchorListInfoPackage).result;
@@ -106,13 +106,13 @@ namespace DDZ
                     dailyInfo = (netpackage.registerObj as SniperAnchorDailyListPackage).result;
                     dailyList = (netpackage.registerObj as SniperAnchorDailyListPackage).result.rankList;
                     myDailyData = (netpackage.registerObj as SniperAnchorDailyListPackage).result.playerData;
-                    EventCenter.Instance.SendEvent(49002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_DAILYLIST_UPDATE);
                     break;
                 case "sniping_weekly_rank":
                     weekRankInfo = (netpackage.registerObj as SniperAnchorWeekRankListPackage).result;
                     weekRankList = (netpackage.registerObj as SniperAnchorWeekRankListPackage).result.rankList;
                     myWeekRankData = (netpackage.registerObj as SniperAnchorWeekRankListPackage).result.playerData;
-                    EventCenter.Instance.SendEvent(49016);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_WEEKRANKLIST_UPDATE);
                     break;
                 case "sniping_record":
                     List<RecordItem> tempList = new List<RecordItem>();
@@ -125,11 +125,11 @@ namespace DDZ
                     {
                         this.recordList.Add(tempList[i]);
                     }
-                    EventCenter.Instance.SendEvent(49007);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_RECORDLIST_UPDATE);
                     break;
                 case "sniping_queue_result"://匹配结果
                     matchResult = (netpackage.registerObj as SniperAnchorMatchResultPackage).result;
-                    EventCenter.Instance.SendEvent(49003);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE);
                     // Analytics parameters come as key/value pairs: card1 is the match result and
                     // card2 is the streamer id.
                     string[] parameters = { "card1", matchResult.result.ToString(), "card2", matchResult.streamerId.ToString() };
@@ -137,7 +137,7 @@ namespace DDZ
                     break;
                 case "sniping_game_result"://枪王狙击结果
                     sniperResult = (netpackage.registerObj as SniperAnchorSniperResultPackage).result;
-                    EventCenter.Instance.SendEvent(49004);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE);
                     break;
                 case "sniping_table"://狙雷狮牌桌状态
                     // The table state is stored without sending an event. Readers have to poll
@@ -185,36 +185,36 @@ namespace DDZ
                     break;
                 case "sniping_heat_ui":
                     hotInfo = (netpackage.registerObj as SniperAnchorHotInfoPackage).result;
-                    EventCenter.Instance.SendEvent(49012);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_HOTINFO_UPDATE);
                     break;
                 case "sniping_heat_rank":
                     hotListInfo = (netpackage.registerObj as SniperAnchorHotListPackage).result;
                     hotList = (netpackage.registerObj as SniperAnchorHotListPackage).result.rankList;
-                    EventCenter.Instance.SendEvent(49010);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_HOTLIST_UPDATE);
                     break;
                 case "sniping_lottery_info":
                     luckDrawInfo = (netpackage.registerObj as SniperAnchorLuckDrawInfoPackage).result;
-                    EventCenter.Instance.SendEvent(49013);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_LUCKDRAWINFO_UPDATE);
                     break;
                 case "sniping_lottery_result":
                     luckDrawResult = (netpackage.registerObj as SniperAnchorLuckDrawResultPackage).result;
-                    EventCenter.Instance.SendEvent(49014);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_LUCKDRAWRESULT_UPDATE);
                     break;
                 case "sniping_time_set":
                     setTimeResult = (netpackage.registerObj as SniperAnchorSetTimeResultPackage).result;
-                    EventCenter.Instance.SendEvent(49015);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_SETTIMERESULT_UPDATE);
                     break;
                 case "sniping_streamer_status":
                     sniperStatusData = (netpackage.registerObj as SniperAnchorSniperStatusPackage).result;
-                    EventCenter.Instance.SendEvent(49017);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_SNIPERSTATUS_UPDATE);
                     break;
                 case "sniping_get_sniper":
                     matchingRadarItems = (netpackage.registerObj as SniperAnchorMatchingRadarItemsPackage).result;
-                    EventCenter.Instance.SendEvent(49018);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MATCHRADARUPDATE);
                     break;
                 case "sniping_miss":
                     matchRadarMissInfo = (netpackage.registerObj as SniperAnchorMatchingRadarMissInfoPackage).result;
-                    EventCenter.Instance.SendEvent(49020);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE);
                     break;
             }
         }

@@ -69,11 +69,11 @@ namespace DDZ
                         {
                             // The chip count is passed as a decimal string, e.g. 1500 becomes
                             // "1500".
-                            EventCenter.Instance.SendEvent(20500, getRewardVo.chipCount.ToString());
+                            EventCenter.Instance.SendEvent(UIEventType.UI_SPECIAL_JIESUAN_GET_SETTLEMENT_REWARD_SUCCESS, getRewardVo.chipCount.ToString());
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent(20502);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_SPECIAL_JIESUAN_GET_SETTLEMENT_REWARD_FAILED);
                         }
                     }
                     break;

@@ -60,7 +60,7 @@ namespace DDZ
                             // instead of opened again.
                             if(singleComIsShow)
                             {
-                                EventCenter.Instance.SendEvent(71102);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_SINGLE_SYSTEMCOM);
                             }
                             else
                             {

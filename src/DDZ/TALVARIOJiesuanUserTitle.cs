@@ -262,7 +262,7 @@ namespace DDZ {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(b);
                 this.ShowUserFirstReachRewardInfo();
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-                EventCenter.Instance.SendEvent(60102);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS);
             } else if (Singleton<UserTitleMgr>.Instance.protectLevelVideoShow == true) {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(b);
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UITitleProtectLevelView>();
@@ -270,7 +270,7 @@ namespace DDZ {
                 Singleton<UserTitleMgr>.Instance.protectLevelVideoShow = false;
             } else {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(b);
-                EventCenter.Instance.SendEvent(60102);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS);
             }
         }
 
@@ -561,7 +561,7 @@ namespace DDZ {
 
         private IEnumerator WaitForShowJiesuanBtn() {
             yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-            EventCenter.Instance.SendEvent(60102);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS);
         }
 
         // 判断称号变化增加，称号变化入口

@@ -115,7 +115,7 @@ namespace DDZ
             // so parsing the name recovers which combination was clicked; renaming the group
             // breaks this.
             int index = int.Parse(btn.name);
-            EventCenter.Instance.SendEvent(20203, index);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, index);
         }
     }
 }

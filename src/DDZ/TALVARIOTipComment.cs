@@ -86,7 +86,7 @@ namespace DDZ
                 SoundMgr.Instance.PlayVoice("btn_huanpaizhuo");
                 // Event 101001 marks the start of the tablecloth change and 101002 marks its end.
                 // Both are always sent as a pair unless the sequence is interrupted.
-                EventCenter.Instance.SendEvent(101001);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTH);
                 // The lock is set before the sequence is built, so repeat clicks during the 2.2
                 // seconds return early instead of stacking fades and sending 101001 again.
                 btnLockStatus = true;
@@ -103,7 +103,7 @@ namespace DDZ
                 changeTabelclothSequence.AppendCallback(() =>
                 {
                     btnLockStatus = false;
-                    EventCenter.Instance.SendEvent(101002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTHOVER);
                 });
             });
 
@@ -197,14 +197,14 @@ namespace DDZ
         {
             // The handlers are registered in OnEnable and removed in OnDisable, so a disabled
             // panel ignores these events.
-            EventCenter.Instance.Register(180052, UpdateSupeiAndBtn);
-            EventCenter.Instance.Register(3003, UpdateRuchangka);
+            EventCenter.Instance.Register(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(180052, UpdateSupeiAndBtn);
-            EventCenter.Instance.Unregister(3003, UpdateRuchangka);
+            EventCenter.Instance.Unregister(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
         }
 
         private void UpdateRuchangka()

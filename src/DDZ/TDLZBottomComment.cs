@@ -81,7 +81,7 @@ namespace DDZ
 				tiaofuObj.gameObject.SetActive(value: false);
 				chatBtn.gameObject.SetActive(value: true);
 				// Event 3092 is sent every time one of these states arrives.
-				EventCenter.Instance.SendEvent(3092);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CHAT_BTN_SHOW);
 				break;
 			case 199:
 				tiaofuObj.gameObject.SetActive(value: false);

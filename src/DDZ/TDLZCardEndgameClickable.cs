@@ -120,16 +120,16 @@ namespace DDZ
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
             SetGray();
-            EventCenter.Instance.Register(4204, OnClickPassBtn);
-            EventCenter.Instance.Register(4205, OnCantAffordBtnShowChange);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CLICK_PASS_BTN, OnClickPassBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, OnCantAffordBtnShowChange);
         }
 
         private void OnDisable()
         {
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
-            EventCenter.Instance.Unregister(4204, OnClickPassBtn);
-            EventCenter.Instance.Unregister(4205, OnCantAffordBtnShowChange);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CLICK_PASS_BTN, OnClickPassBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, OnCantAffordBtnShowChange);
         }
 
         private void OnClickPassBtn()

@@ -269,12 +269,12 @@ namespace DDZ
             {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(waitTime);
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-                EventCenter.Instance.SendEvent(20202);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TDLZ_JIESUAN_SHOW_BTNS);
             }
             else if (!Singleton<UserTitleMgr>.Instance.protectLevelVideoShow)
             {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(waitTime);
-                EventCenter.Instance.SendEvent(20202);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TDLZ_JIESUAN_SHOW_BTNS);
             }
         }
 
@@ -621,7 +621,7 @@ namespace DDZ
         IEnumerator WaitForShowJiesuanBtn()
         {
             yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-            EventCenter.Instance.SendEvent(20202);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TDLZ_JIESUAN_SHOW_BTNS);
         }
 
         /// <summary>

@@ -791,7 +791,7 @@ namespace DDZ
                     SetClockParent(cantAffordOpClockTrans);
                     // 4201 is raised every time the pass-only panel opens. ShowOp above has
                     // already sent 4205 with 1 for this panel.
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
                 }
                 else
                 {
@@ -844,7 +844,7 @@ namespace DDZ
 
             // Listeners get 1 only while the pass-only panel is shown, and 0 for any other panel
             // or for none. This includes the ShowOp(null) calls made on every reset.
-            EventCenter.Instance.SendEvent(4205, curOp == cantAffordOp ? 1 : 0);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, curOp == cantAffordOp ? 1 : 0);
 
         }
 

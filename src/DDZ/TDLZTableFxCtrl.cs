@@ -222,7 +222,7 @@ namespace DDZ
             // bomb rather than overlapping it.
             if (BFGetBulletMgr.Instance.showBulletRewardGetEff)
             {
-                EventCenter.Instance.SendEvent(40600);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW_BF_REWARDS);
             }
             yield break;
 

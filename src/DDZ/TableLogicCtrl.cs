@@ -126,8 +126,8 @@ namespace DDZ
 			if (MonoSingleton<GuideManager>.Instance.IsInGuideTable())
 			{
 				MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall("");
-				EventCenter.Instance.SendEvent(3023, false);
-				EventCenter.Instance.SendEvent(3022, false);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, false);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, false);
 			}
 
 			// Codes not listed here, including 30003 to 30005, fall to default. Their resMsg is
@@ -250,7 +250,7 @@ namespace DDZ
 						if (!MonoSingleton<TableManager>.Instance.IsInTableGame())
 						{
 							// Event 3000 is sent only when no table game is running.
-							EventCenter.Instance.SendEvent(3000);
+							EventCenter.Instance.SendEvent(UIEventType.UI_LOGIN_WINDOW_JUMPTOGAME);
 						}
 						// The flag is cleared before QuickStartBtnFunction, so the redirect
 						// happens at most once per login even if the retry is refused again.
@@ -274,7 +274,7 @@ namespace DDZ
 						RealNameVerifiedMgr.Instance.newerQuickResTimeLimited = true;
 						if (!MonoSingleton<TableManager>.Instance.IsInTableGame())
 						{
-							EventCenter.Instance.SendEvent(3000);
+							EventCenter.Instance.SendEvent(UIEventType.UI_LOGIN_WINDOW_JUMPTOGAME);
 						}
 						Login.Instance.NewPlayerGotoTableDirectly = false;
 
@@ -293,7 +293,7 @@ namespace DDZ
 						RealNameVerifiedMgr.Instance.newerQuickResTimeLimited = true;
 						if (!MonoSingleton<TableManager>.Instance.IsInTableGame())
 						{
-							EventCenter.Instance.SendEvent(3000);
+							EventCenter.Instance.SendEvent(UIEventType.UI_LOGIN_WINDOW_JUMPTOGAME);
 						}
 						Login.Instance.NewPlayerGotoTableDirectly = false;
 
@@ -311,7 +311,7 @@ namespace DDZ
 				{
 					if (!MonoSingleton<TableManager>.Instance.IsInTableGame())
 					{
-						EventCenter.Instance.SendEvent(3000);
+						EventCenter.Instance.SendEvent(UIEventType.UI_LOGIN_WINDOW_JUMPTOGAME);
 					}
 					Login.Instance.NewPlayerGotoTableDirectly = false;
 					QuickStartLogicCtrl.Instance.QuickStartBtnFunction("");

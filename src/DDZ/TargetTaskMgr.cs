@@ -64,14 +64,14 @@ namespace DDZ
                         TargetTaskReceive result = (netpackage.registerObj as TargetTaskReceivePackage).result;
                         targetTaskResult = result.smallTarget;
                         ShowReceiveRewards(result.rewards);
-                        EventCenter.Instance.SendEvent(71401);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TARGET_TASK_UPDATE_BTNSTATE);
                         break;
                     }
                 case "small_target_rewards":
                     {
                         targetTaskResult = (netpackage.registerObj as SmallTargetRewardPackage).result;
                         UpdateTargetTaskCount(targetTaskResult);
-                        EventCenter.Instance.SendEvent(71400);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TARGET_TASK_RECEIVE);
                         break;
                     }
                 case "smallTargetInfo":
@@ -177,7 +177,7 @@ namespace DDZ
         private void HandleSmallTargetInfo(TMsgBody netpackage)
         {
             smallTargetInfo = (netpackage.registerObj as SmallTargetInfoPackage).result;
-            EventCenter.Instance.SendEvent(71402);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SMALL_TARGET_RECEIVE);
         }
 
         private void HandleSmallTargetRewards(TMsgBody netpackage)

@@ -57,12 +57,12 @@ namespace DDZ
 
         public void OnAddListener()
         {
-            EventCenter.Instance.Register(71400, HideSelf);
+            EventCenter.Instance.Register(UIEventType.UI_TARGET_TASK_RECEIVE, HideSelf);
         }
 
         public void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(71400, HideSelf);
+            EventCenter.Instance.Unregister(UIEventType.UI_TARGET_TASK_RECEIVE, HideSelf);
         }
 
         private void OnDisable()

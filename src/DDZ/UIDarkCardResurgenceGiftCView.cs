@@ -135,10 +135,10 @@ namespace DDZ
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(30210, new EventCenter.EventStringHandler(this.BuySuccess));
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, new EventCenter.EventStringHandler(this.BuySuccess));
             EventCenter.Instance.Register(1303, new EventCenter.EventStringHandler(this.HandBuyResult));
-            EventCenter.Instance.Register(5121, new EventCenter.EventNoneHandler(this.CancleChargeing));
-            EventCenter.Instance.Register(5122, new EventCenter.EventNoneHandler(this.ConfirmChargeing));
+            EventCenter.Instance.Register(UIEventType.UI_PAY_CANCEL_BY_USER, new EventCenter.EventNoneHandler(this.CancleChargeing));
+            EventCenter.Instance.Register(UIEventType.UI_PAY_CONFIRM_BY_USER, new EventCenter.EventNoneHandler(this.ConfirmChargeing));
             EventCenter.Instance.Register(1100, new EventCenter.EventNoneHandler(this.UpdateUserDataInfo));
         }
 
@@ -148,10 +148,10 @@ namespace DDZ
             // Unregistering creates new delegates. This relies on delegate equality, where the
             // same target and method compare equal, so the handlers registered in OnAddListener
             // are removed.
-            EventCenter.Instance.Unregister(30210, new EventCenter.EventStringHandler(this.BuySuccess));
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, new EventCenter.EventStringHandler(this.BuySuccess));
             EventCenter.Instance.Unregister(1303, new EventCenter.EventStringHandler(this.HandBuyResult));
-            EventCenter.Instance.Unregister(5121, new EventCenter.EventNoneHandler(this.CancleChargeing));
-            EventCenter.Instance.Unregister(5122, new EventCenter.EventNoneHandler(this.ConfirmChargeing));
+            EventCenter.Instance.Unregister(UIEventType.UI_PAY_CANCEL_BY_USER, new EventCenter.EventNoneHandler(this.CancleChargeing));
+            EventCenter.Instance.Unregister(UIEventType.UI_PAY_CONFIRM_BY_USER, new EventCenter.EventNoneHandler(this.ConfirmChargeing));
             EventCenter.Instance.Unregister(1100, new EventCenter.EventNoneHandler(this.UpdateUserDataInfo));
             //切换明星筹码换了新值，第二天才会更新，临时处理
             DDZ.UI.UIBulletinActivityMgr.Instance.tomorrowGiftTip_MaxChip = 0;

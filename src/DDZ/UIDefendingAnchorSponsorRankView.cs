@@ -57,13 +57,13 @@ namespace DDZ
 			base.OnAddListener();
 			// Unregistered in OnRemoveListener with the same id and handler so a closed window
 			// stops refreshing.
-			EventCenter.Instance.Register(104100, RefresRank);
+			EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_RANKUPDATE, RefresRank);
 		}
 
 		public override void OnRemoveListener()
 		{
 			base.OnRemoveListener();
-			EventCenter.Instance.Unregister(104100, RefresRank);
+			EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_RANKUPDATE, RefresRank);
 		}
 
 		public void RefresRank(int type)

@@ -94,7 +94,7 @@ namespace DDZ
             EventCenter.Instance.Register(EventDefine.UI_PAY_CONFIRM_BY_USER, ConfirmChargeing);//5122钻石余额不足，确认购买（破产礼包）
             // 401108 is the server's answer to the charging request sent in ConfirmChargeing. The
             // countdown is extended only after the server has responded.
-            EventCenter.Instance.Register(401108, ChargeingRefreshCountDown);//1倍免费续行通知
+            EventCenter.Instance.Register(UIEventType.UI_GOFAST_REFRESH_CHARGE_COUNT_DOWN, ChargeingRefreshCountDown);//1倍免费续行通知
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
         }
 
@@ -105,7 +105,7 @@ namespace DDZ
             EventCenter.Instance.Unregister(1303, HandBuyResult);
             EventCenter.Instance.Unregister(EventDefine.UI_PAY_CANCEL_BY_USER, CancleChargeing);//5121取消充值
             EventCenter.Instance.Unregister(EventDefine.UI_PAY_CONFIRM_BY_USER, ConfirmChargeing);//5122钻石余额不足，确认购买（破产礼包）
-            EventCenter.Instance.Unregister(401108, ChargeingRefreshCountDown);//1倍免费续行通知
+            EventCenter.Instance.Unregister(UIEventType.UI_GOFAST_REFRESH_CHARGE_COUNT_DOWN, ChargeingRefreshCountDown);//1倍免费续行通知
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
             Singleton<UIBulletinActivityMgr>.Instance.tomorrowGiftTip_MaxChip = 0;
             Singleton<UIBulletinActivityMgr>.Instance.tomorrowGiftTip_MaxDiamond = 0;

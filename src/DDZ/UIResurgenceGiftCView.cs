@@ -87,7 +87,7 @@ namespace DDZ
         {
             base.OnAddListener();
 
-            EventCenter.Instance.Register(30210, new EventCenter.EventStringHandler(BuySuccess));
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, new EventCenter.EventStringHandler(BuySuccess));
             EventCenter.Instance.Register(1100, new EventCenter.EventNoneHandler(UpdateUserDataInfo));
         }
 
@@ -95,7 +95,7 @@ namespace DDZ
         {
             base.OnRemoveListener();
 
-            EventCenter.Instance.Unregister(30210, new EventCenter.EventStringHandler(BuySuccess));
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, new EventCenter.EventStringHandler(BuySuccess));
             EventCenter.Instance.Unregister(1100, new EventCenter.EventNoneHandler(UpdateUserDataInfo));
 
             // The teaser values are reset on close so a later opening does not show stale

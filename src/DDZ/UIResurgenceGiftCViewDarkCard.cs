@@ -63,7 +63,7 @@ namespace DDZ
         {
             base.OnAddListener();
 
-            EventCenter.Instance.Register(30210, new EventCenter.EventStringHandler(BuySuccess));
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, new EventCenter.EventStringHandler(BuySuccess));
             EventCenter.Instance.Register(1100, new EventCenter.EventNoneHandler(UpdateUserDataInfo));
         }
 
@@ -71,7 +71,7 @@ namespace DDZ
         {
             base.OnRemoveListener();
 
-            EventCenter.Instance.Unregister(30210, new EventCenter.EventStringHandler(BuySuccess));
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, new EventCenter.EventStringHandler(BuySuccess));
             EventCenter.Instance.Unregister(1100, new EventCenter.EventNoneHandler(UpdateUserDataInfo));
 
             // The teaser values are cleared on close so the next pop-up starts without them.

@@ -117,11 +117,11 @@ namespace DDZ
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(30210, BuySuccess);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySuccess);
             EventCenter.Instance.Register(1303, HandBuyResult);
             
-            EventCenter.Instance.Register(5121, CancleChargeing); // 玩家取消支付
-            EventCenter.Instance.Register(5122, ConfirmChargeing); // 玩家继续支付
+            EventCenter.Instance.Register(UIEventType.UI_PAY_CANCEL_BY_USER, CancleChargeing); // 玩家取消支付
+            EventCenter.Instance.Register(UIEventType.UI_PAY_CONFIRM_BY_USER, ConfirmChargeing); // 玩家继续支付
             
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
         }
@@ -129,11 +129,11 @@ namespace DDZ
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(30210, BuySuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySuccess);
             EventCenter.Instance.Unregister(1303, HandBuyResult);
             
-            EventCenter.Instance.Unregister(5121, CancleChargeing); // 玩家取消支付
-            EventCenter.Instance.Unregister(5122, ConfirmChargeing); // 玩家继续支付
+            EventCenter.Instance.Unregister(UIEventType.UI_PAY_CANCEL_BY_USER, CancleChargeing); // 玩家取消支付
+            EventCenter.Instance.Unregister(UIEventType.UI_PAY_CONFIRM_BY_USER, ConfirmChargeing); // 玩家继续支付
             
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
             UIBulletinActivityMgr.Instance.tomorrowGiftTip_MaxChip = 0;

@@ -207,7 +207,7 @@ namespace DDZ
                         // a successful claim opens the main window whenever it is closed.
                         if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIUserBackMain>())
                         {
-                            EventCenter.Instance.SendEvent(5802);
+                            EventCenter.Instance.SendEvent(UIEventType.USER_BACK_UPDATE_REDPOINT);
                         }
                         else
                         {
@@ -225,7 +225,7 @@ namespace DDZ
                     {
                         // Event 5801 carries the section name, so each listener can refresh only
                         // the tab it shows.
-                        EventCenter.Instance.SendEvent(5801, Homepage);
+                        EventCenter.Instance.SendEvent(UIEventType.USER_BACK_SINGIN_DATA, Homepage);
                     }
                     break;
                 case ModuleConst.ZjMethod.go_back_bundle_v2_homepage_reward_get:
@@ -282,7 +282,7 @@ namespace DDZ
                 case ModuleConst.ZjMethod.go_back_bundle_v2_login_reward:
                     // isOk is not checked here; the result is stored and broadcast as it comes.
                     signInResult = (netpackage.registerObj as UserBackSignInPackage).result;
-                    EventCenter.Instance.SendEvent(5801, LoginReward);
+                    EventCenter.Instance.SendEvent(UIEventType.USER_BACK_SINGIN_DATA, LoginReward);
                     break;
                 case ModuleConst.ZjMethod.go_back_bundle_v2_login_reward_get:
                     // The single-claim and claim-all replies are handled the same way: a failed
@@ -320,11 +320,11 @@ namespace DDZ
                     break;
                 case ModuleConst.ZjMethod.go_back_bundle_v2_task_info:
                     taskResult = (netpackage.registerObj as UserBackTaskInfoPackage).result;
-                    EventCenter.Instance.SendEvent(5801, DailyTask);
+                    EventCenter.Instance.SendEvent(UIEventType.USER_BACK_SINGIN_DATA, DailyTask);
                     break;
                 case ModuleConst.ZjMethod.go_back_bundle_v2_privilege_info:
                     privilegeResult = (netpackage.registerObj as UserBackPrivilegePackage).result;
-                    EventCenter.Instance.SendEvent(5801, Privilege);
+                    EventCenter.Instance.SendEvent(UIEventType.USER_BACK_SINGIN_DATA, Privilege);
                     break;
                 case ModuleConst.ZjMethod.go_back_bundle_v2_privilege_get_cumulative:
                     var getCumulativeReuslt =
@@ -408,7 +408,7 @@ namespace DDZ
                 MonoSingleton<RedPointMgr>.Instance.SendOneRedPoint(RedConst.GoBackBundle);
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIUserBackMain>(
                     true, null);
-                EventCenter.Instance.SendEvent(180051);
+                EventCenter.Instance.SendEvent(UIEventType.UI_GAMEGUIDEREWARD_UPDATE_ACTIVITY);
             });
         }
 

@@ -51,13 +51,13 @@ namespace DDZ
 		private void RegisterMsgHandler()
 		{
 			QMsgService.Instance.RegisterMsg(MsgKeyWord.DIZHU, this.MsgBallonPartyHandlre);
-			EventCenter.Instance.Register(6027, BuySucess);
+			EventCenter.Instance.Register(UIEventType.UI_REWARD_POP_VIEW_CLOSED, BuySucess);
 		}
 
 		private void UnRegisterMsgHandler()
 		{
 			QMsgService.Instance.UnregisterMsg(MsgKeyWord.DIZHU, this.MsgBallonPartyHandlre);
-			EventCenter.Instance.Unregister(6027, BuySucess);
+			EventCenter.Instance.Unregister(UIEventType.UI_REWARD_POP_VIEW_CLOSED, BuySucess);
 		}
 
 

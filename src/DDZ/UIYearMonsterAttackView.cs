@@ -153,7 +153,7 @@ namespace DDZ
         private void OnClickBuyBtn()
         {
             SoundMgr.Instance.PlayVoice("btn_click_positive", null);
-            EventCenter.Instance.SendEvent(140004, 2);
+            EventCenter.Instance.SendEvent(UIEventType.UI_YEAR_MONSTER_MAIN_CHANGETAB, 2);
         }
 
         private IEnumerator SetData()
@@ -382,10 +382,10 @@ namespace DDZ
         {
             // The handlers registered here are removed again in OnDisable. Enabling the view also
             // resets the attack gate and the damage index.
-            EventCenter.Instance.Register(140005, new EventCenter.EventStringHandler(HandleAttackFail));
-            EventCenter.Instance.Register(140006, new EventCenter.EventNoneHandler(HandleAttackSuccess));
+            EventCenter.Instance.Register(UIEventType.UI_YEAR_MONSTER_ATTACK_FAIL, new EventCenter.EventStringHandler(HandleAttackFail));
+            EventCenter.Instance.Register(UIEventType.UI_YEAR_MONSTER_ATTACK_SUCCESS, new EventCenter.EventNoneHandler(HandleAttackSuccess));
             
-            EventCenter.Instance.Register(140009, new EventCenter.EventNoneHandler(UpdateInfo));
+            EventCenter.Instance.Register(UIEventType.UI_YEAR_MONSTER_UPDATE_INFO, new EventCenter.EventNoneHandler(UpdateInfo));
             
             SetBaozhuCount();
             _isAttackBtnCanClick = true;
@@ -395,9 +395,9 @@ namespace DDZ
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(140005, new EventCenter.EventStringHandler(HandleAttackFail));
-            EventCenter.Instance.Unregister(140006, new EventCenter.EventNoneHandler(HandleAttackSuccess));
-            EventCenter.Instance.Unregister(140009, new EventCenter.EventNoneHandler(UpdateInfo));
+            EventCenter.Instance.Unregister(UIEventType.UI_YEAR_MONSTER_ATTACK_FAIL, new EventCenter.EventStringHandler(HandleAttackFail));
+            EventCenter.Instance.Unregister(UIEventType.UI_YEAR_MONSTER_ATTACK_SUCCESS, new EventCenter.EventNoneHandler(HandleAttackSuccess));
+            EventCenter.Instance.Unregister(UIEventType.UI_YEAR_MONSTER_UPDATE_INFO, new EventCenter.EventNoneHandler(UpdateInfo));
 
             _isAttackBtnCanClick = false;
         }

@@ -66,12 +66,12 @@ namespace DDZ
         {
             // Event 3090 carries PlayChatData; every head panel receives it and filters by seat id
             // in the handler.
-            EventCenter.Instance.Register(3090, PlayerChat_Handler);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(3090, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
         }
 
         /// <summary>

@@ -145,14 +145,14 @@ namespace DDZ
                 }
 
                 // 发送结算界面打开的事件
-                EventCenter.Instance.SendEvent(30018);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             }
             else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableWuWangZha>())
             {
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<GuideUIJiesuanWuWangZha>(null, null);
                 
                 // 发送结算界面打开的事件
-                EventCenter.Instance.SendEvent(30018);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             }
         }
 

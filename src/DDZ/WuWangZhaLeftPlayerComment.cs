@@ -72,13 +72,13 @@ namespace DDZ
 		{
 			// Unregister in OnDisable matches these handlers by delegate equality. A fresh
 			// delegate on the same method and instance compares equal.
-			EventCenter.Instance.Register(15004, new EventCenter.EventNoneHandler(this.UpdateCardBack));
+			EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, new EventCenter.EventNoneHandler(this.UpdateCardBack));
 			EventCenter.Instance.Register(4206, new EventCenter.EventNoneHandler(this.UpdateMyDecoration));
 		}
 
 		private void OnDisable()
 		{
-			EventCenter.Instance.Unregister(15004, new EventCenter.EventNoneHandler(this.UpdateCardBack));
+			EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, new EventCenter.EventNoneHandler(this.UpdateCardBack));
 			EventCenter.Instance.Unregister(4206, new EventCenter.EventNoneHandler(this.UpdateMyDecoration));
 		}
 

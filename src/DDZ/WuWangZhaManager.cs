@@ -214,7 +214,7 @@ namespace DDZ
                     Singleton<SniperAnchorMgr>.Instance.supeiResult = result;
                     Singleton<DefendingAnchorMgr>.Instance._supeiResult = result;
                     // Event 20100 carries whether the base-card item may be bought in this queue.
-                    EventCenter.Instance.SendEvent(20100, result.enableBaseCardItem);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_IN_SUPEI, result.enableBaseCardItem);
                 }
             }
         }
@@ -257,7 +257,7 @@ namespace DDZ
                         p.bcmulti = result.bcmulti;
                         // Event 20131 is sent only after a successful purchase, carrying the
                         // base-card description and multiplier.
-                        EventCenter.Instance.SendEvent(20131, p);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, p);
                     }
                     else //出错
                     {
@@ -281,15 +281,15 @@ namespace DDZ
             {
                 case "getScoreboardTablePluginInfo":
                     tableGetScoreboardTablePluginInfo = (netpackage.registerObj as TableGetScoreboardTablePluginInfoPackage).result;
-                    EventCenter.Instance.SendEvent(20301);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO);
                     break;
                 case "table_pay_notify":
                     tableBuyCoinInfo = (netpackage.registerObj as TableGetScorePackage).result;
-                    EventCenter.Instance.SendEvent(20302);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY);
                     break;
                 case "bonusMatchRanks":
                     videoRankData = (netpackage.registerObj as VideoRankInfoPackage).result;
-                    EventCenter.Instance.SendEvent(71103);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SYSTEM_REFRASH_TABLERANK);
                     break;
                 case "systemCupMatchRanks":
                     // Cup-match ranks are taken only when no rank data exists yet, so bonus-match
@@ -297,7 +297,7 @@ namespace DDZ
                     if (videoRankData == null)
                     {
                         videoRankData = (netpackage.registerObj as VideoRankInfoPackage).result;
-                        EventCenter.Instance.SendEvent(71103);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SYSTEM_REFRASH_TABLERANK);
                     }
                     break;
             }

@@ -545,7 +545,7 @@ namespace DDZ
                                 s.AppendInterval(1.8f);
                                 s.AppendCallback(() =>
                                 {
-                                    EventCenter.Instance.SendEvent(71300);
+                                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM);
                                 });
                             });
                             break;
@@ -844,7 +844,7 @@ namespace DDZ
                 {
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
                 }
                 else
                 {
@@ -868,7 +868,7 @@ namespace DDZ
                 {
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
-                    EventCenter.Instance.SendEvent(4201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CANT_AFFORD);
                 }
                 else
                 {
@@ -935,7 +935,7 @@ namespace DDZ
             // Every panel switch, including hiding all with null, sends event 4205. It carries 1
             // only while the cant-afford panel is shown.
             int _state = curOp == cantAffordOp ? 1 : 0;
-            EventCenter.Instance.SendEvent(4205, _state);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, _state);
         }
 
         /// <summary>

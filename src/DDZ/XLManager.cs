@@ -273,15 +273,15 @@ namespace DDZ.UI
                     cuopaiSetting = setting.cuopaiSetting;
                     cuopaiSwitch = setting.cuopaiSwitch;
                     cuopaiItemCount = setting.cuopaiItemCount;
-                    EventCenter.Instance.SendEvent(103001);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_NIANPAI_SETTING_UPDATE);
                     break;
                 case "qixing_cuopai_switch":
                     cuopaiSwitch = (netpackage.registerObj as NianPaiSettingSwitchPackage).result.cuopaiSwitch;
-                    EventCenter.Instance.SendEvent(103001);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_NIANPAI_SETTING_UPDATE);
                     break;
                 case "cuopai_item_update":
                     cuopaiItemCount += (netpackage.registerObj as NianPaiProductBuyPackage).result.cuopaiItemAddCount;
-                    EventCenter.Instance.SendEvent(103001);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_NIANPAI_SETTING_UPDATE);
                     break;
             }
         }
@@ -309,7 +309,7 @@ namespace DDZ.UI
             scoreString = new List<string[]>();
             currentCoin = "0";
             cardsInTable.Clear();
-            EventCenter.Instance.SendEvent(61010);
+            EventCenter.Instance.SendEvent(UIEventType.GDY_UPDATE_RECORD);
         }
     }
 
@@ -420,7 +420,7 @@ namespace DDZ.UI
                 inQuene = true;
                 Singleton<SniperAnchorMgr>.Instance.supeiResult = res;
                 Singleton<DefendingAnchorMgr>.Instance._supeiResult = res;
-                EventCenter.Instance.SendEvent(20100, res.enableBaseCardItem);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_IN_SUPEI, res.enableBaseCardItem);
             }
         }
 

@@ -57,14 +57,14 @@ namespace DDZ
                     // Events 49030 tell listening views to refresh from this field; nothing
                     // refreshes on a null result.
                     AnchorPkInfo = (netPackage.registerObj as PkListInfoPackage)?.result;
-                    if (AnchorPkInfo != null) EventCenter.Instance.SendEvent(49030);
+                    if (AnchorPkInfo != null) EventCenter.Instance.SendEvent(UIEventType.UI_ZHUBOPKLIST_UPDATE);
                     else GameCommon.ShowTips("网络异常，请稍候~");
                     break;
                 case "fansAssistMain":
                     AnchorPkInfoFans = (netPackage.registerObj as PkListInfoFansPackage)?.result;
                     if (AnchorPkInfoFans != null)
                     {
-                        if (AnchorPkInfoFans.code == 0) EventCenter.Instance.SendEvent(49030);
+                        if (AnchorPkInfoFans.code == 0) EventCenter.Instance.SendEvent(UIEventType.UI_ZHUBOPKLIST_UPDATE);
                         else GameCommon.ShowTips(AnchorPkInfoFans.errMsg);
                     }
                     else GameCommon.ShowTips("网络异常，请稍候~");
@@ -212,10 +212,10 @@ namespace DDZ
                         {
                             DDZUIMgr.Instance.OpenWindow<UIZhuBoPkControlView>(_ =>
                             {
-                                EventCenter.Instance.SendEvent(49031);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_ZHUBOPKCONTROL_UPDATE);
                             });
                         }
-                        else EventCenter.Instance.SendEvent(49031);
+                        else EventCenter.Instance.SendEvent(UIEventType.UI_ZHUBOPKCONTROL_UPDATE);
                     }
                     else GameCommon.ShowTips("网络异常，请稍候~");
                     break;
@@ -235,7 +235,7 @@ namespace DDZ
                                 AnchorInPkInfoResult.anchorInfos[i].bubbleChips = info.anchorInfos[i].bubbleChips;
                                 AnchorInPkInfoResult.anchorInfos[i].userId = info.anchorInfos[i].userId;
                             }
-                            EventCenter.Instance.SendEvent(49034);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_ZHUBOPKCONTROL_UPDATE_PARTIAL);
                         }
                     }
                     else GameCommon.ShowTips("网络异常，请稍候~");
@@ -377,7 +377,7 @@ namespace DDZ
                             {
                                 AnchorProfileInfoResult.assistRank = info6.assistRank;
                             }
-                            EventCenter.Instance.SendEvent(49035);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_ZHUBOPK_UPDATE_HELPRECORD);
                         }
                         else GameCommon.ShowTips(info6.errMsg);
                     }

@@ -98,17 +98,17 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(401202, OnRespOpenBox);
-            EventCenter.Instance.Register(401205, OnCloseBuyView);
+            EventCenter.Instance.Register(UIEventType.UI_BLINDBOX_OPEN_BOX, OnRespOpenBox);
+            EventCenter.Instance.Register(UIEventType.UI_BLINDBOX_CLOSE_BUY, OnCloseBuyView);
             // 奖励弹窗关闭回调，客户端模拟的.
-            EventCenter.Instance.Register(401300, CloseShowRewardCall);
+            EventCenter.Instance.Register(UIEventType.UI_ROLESHOW_CLOSE, CloseShowRewardCall);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(401202, OnRespOpenBox);
-            EventCenter.Instance.Unregister(401205, OnCloseBuyView);
-            EventCenter.Instance.Unregister(401300, CloseShowRewardCall);
+            EventCenter.Instance.Unregister(UIEventType.UI_BLINDBOX_OPEN_BOX, OnRespOpenBox);
+            EventCenter.Instance.Unregister(UIEventType.UI_BLINDBOX_CLOSE_BUY, OnCloseBuyView);
+            EventCenter.Instance.Unregister(UIEventType.UI_ROLESHOW_CLOSE, CloseShowRewardCall);
         }
 
         protected void OnEnable()
@@ -267,7 +267,7 @@ namespace DDZ.UI
         {
             MonoSingleton<ActBlindBoxMgr>.Instance.SetLightAngle(50, 180, 83.178f);
             MonoSingleton<ActBlindBoxMgr>.Instance.ResetMangheCameraDepth();
-            EventCenter.Instance.SendEvent(401200, 0);
+            EventCenter.Instance.SendEvent(UIEventType.UI_BLINDBOX_SELECT_VIEW, 0);
             UIRewardPopupsMgr.Instance.CloseWindowNormal();
         }
 

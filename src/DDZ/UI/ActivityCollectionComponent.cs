@@ -71,7 +71,7 @@ namespace DDZ.UI
         {
             initView();
             InitLayout();
-            EventCenter.Instance.SendEvent(5511);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_OVER);
             MonoSingleton<DaFuWengMgr>.Instance.SendRedPointInfo();
             SoundMgr.Instance.StopAllVoice();
 

@@ -199,12 +199,12 @@ namespace DDZ.UI
 
         private void OnEnable()
         {
-            EventCenter.Instance.Register(401602, GuideProgress);
+            EventCenter.Instance.Register(UIEventType.UI_CAISHEN_GUIDEPROGRESS, GuideProgress);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(401602, GuideProgress);
+            EventCenter.Instance.Unregister(UIEventType.UI_CAISHEN_GUIDEPROGRESS, GuideProgress);
         }
 
         protected void OnDestroy()

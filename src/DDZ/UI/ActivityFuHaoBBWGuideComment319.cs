@@ -162,12 +162,12 @@ namespace DDZ.UI
         {
             // Registration follows enable state, so event 401602 only advances the guide while the
             // overlay is active.
-            EventCenter.Instance.Register(401602, GuideProgress);        
+            EventCenter.Instance.Register(UIEventType.UI_CAISHEN_GUIDEPROGRESS, GuideProgress);        
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(401602, GuideProgress);                
+            EventCenter.Instance.Unregister(UIEventType.UI_CAISHEN_GUIDEPROGRESS, GuideProgress);                
         }
 
         protected void OnDestroy()

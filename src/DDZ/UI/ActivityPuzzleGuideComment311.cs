@@ -106,12 +106,12 @@ namespace DDZ.UI
         /// </summary>
         private void OnEnable()
         {
-            EventCenter.Instance.Register(400033, GuideProgress);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_GUIDEPROGRESS, GuideProgress);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(400033, GuideProgress);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_GUIDEPROGRESS, GuideProgress);
         }
 
         private void Start()
@@ -205,7 +205,7 @@ namespace DDZ.UI
                 // and clicks still advance the guide.
                 maskImg.color = Color.clear;
                 puzzleItem.SetActiveEx(false);
-                EventCenter.Instance.SendEvent(400034);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_GUIDEACTION2);
 
                 tipText.text = "点击按钮收集拼图，并领取该拼图块上的奖励！";
                 tipContentUI.sizeDelta = new Vector2(420f, 120f);
@@ -230,7 +230,7 @@ namespace DDZ.UI
             
             timeEvent = Timer.DelayCallBack(0.3f, (o) =>
             {
-                EventCenter.Instance.SendEvent(400035);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_GUIDEACTION3);
                 PlayerPrefs.SetInt("puzzleguide", 3);
             });
         }
@@ -290,7 +290,7 @@ namespace DDZ.UI
         /// </summary>
         private void GuideAction5()
         {
-            EventCenter.Instance.SendEvent(400036);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_GUIDEEND);
         }
         
         /// <summary>
@@ -300,7 +300,7 @@ namespace DDZ.UI
         private void SkipFunc()
         {
             PlayerPrefs.SetInt("puzzleguide", -1);
-            EventCenter.Instance.SendEvent(400036);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_GUIDEEND);
             
             string[] eventType = new string[] { "card1", "skip" };
             MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "puzzle", eventType);

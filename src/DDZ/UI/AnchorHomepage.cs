@@ -253,7 +253,7 @@ namespace DDZ.UI
                 AnchorGameRecordMgr.Instance.anchorReplayRoundListScrollPos = 0f;
                 AnchorGameRecordMgr.Instance.selectPlaymode = -1;
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<AnchorHomepage>(true, null);
-                EventCenter.Instance.SendEvent(400010);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ANCHORGAMERECORD_REFRESH);
             }
             else if(mButton.eventID == (int)MButtonEventID.btnRefresh)
             {

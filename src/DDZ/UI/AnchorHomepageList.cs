@@ -21,12 +21,12 @@ namespace DDZ.UI
 
         void OnEnable()
         {
-            EventCenter.Instance.Register(400011, SaveScrollPosition);
+            EventCenter.Instance.Register(UIEventType.UI_ANCHORHOMEPAGE_SAVESCROLLPOS, SaveScrollPosition);
         }
 
         void OnDisable()
         {
-            EventCenter.Instance.Unregister(400011, SaveScrollPosition);
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHORHOMEPAGE_SAVESCROLLPOS, SaveScrollPosition);
         }
 
         public void ReloadData()

@@ -57,7 +57,7 @@ namespace DDZ.UI
                 CellData cellData = new CellData();
                 cellData.pos = resGo.transform.position;
                 cellData.itemId = itemId;
-                EventCenter.Instance.SendEvent(400439, cellData);
+                EventCenter.Instance.SendEvent(UIEventType.UI_BALINKO_ONCLICKRANKCELL, cellData);
             }
         }
 

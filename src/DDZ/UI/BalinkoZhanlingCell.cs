@@ -92,7 +92,7 @@ namespace DDZ.UI
                 CellData cellData = new CellData();
                 cellData.pos = resGo.transform.position;
                 cellData.itemId = itemId;
-                EventCenter.Instance.SendEvent(400435, cellData);
+                EventCenter.Instance.SendEvent(UIEventType.UI_BALINKO_ONCLICKZHANLINGCELL, cellData);
             }
         }
 

@@ -17,11 +17,11 @@ namespace DDZ.UI
 		{
 			// Event 15002 re-runs SetHDR; Unregister is given a new delegate of the same method,
 			// which matches because delegates of the same target and method compare equal.
-			EventCenter.Instance.Register(15002, new EventCenter.EventNoneHandler(SetHDR));
+			EventCenter.Instance.Register(UIEventType.UI_SETTING_QUALITY, new EventCenter.EventNoneHandler(SetHDR));
 		}
 		protected virtual void OnDisable()
 		{
-			EventCenter.Instance.Unregister(15002, new EventCenter.EventNoneHandler(SetHDR));
+			EventCenter.Instance.Unregister(UIEventType.UI_SETTING_QUALITY, new EventCenter.EventNoneHandler(SetHDR));
 		}
 		
 		public void SetHDR()

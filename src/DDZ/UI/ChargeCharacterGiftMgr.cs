@@ -40,7 +40,7 @@ namespace DDZ.UI {
                                     } else {
                                         // If the view is already open, event 400401 asks it to
                                         // refresh from infoResult rather than opening it again.
-                                        EventCenter.Instance.SendEvent(400401);
+                                        EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANCHARGECHARACYER_REFRESH);
                                     }
 
                                     break;
@@ -49,7 +49,7 @@ namespace DDZ.UI {
                                     if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIChargeCharacterGiftView315>()) {
                                         MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIChargeCharacterGiftView315>();
                                     } else {
-                                        EventCenter.Instance.SendEvent(400401);
+                                        EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANCHARGECHARACYER_REFRESH);
                                     }
 
                                     break;
@@ -58,7 +58,7 @@ namespace DDZ.UI {
                                     if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIChargeCharacterGiftView316>()) {
                                         MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIChargeCharacterGiftView316>();
                                     } else {
-                                        EventCenter.Instance.SendEvent(400401);
+                                        EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANCHARGECHARACYER_REFRESH);
                                     }
 
                                     break;
@@ -67,7 +67,7 @@ namespace DDZ.UI {
                                     if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIChargeCharacterGiftView319>()) {
                                         MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIChargeCharacterGiftView319>();
                                     } else {
-                                        EventCenter.Instance.SendEvent(400401);
+                                        EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANCHARGECHARACYER_REFRESH);
                                     }
 
                                     break;

@@ -59,7 +59,7 @@ namespace DDZ.UI
 			m_btn_x_UISoundButton.RemoveAllListeners();
 			m_btn_x_UISoundButton.AddListener(()=>{
 				MonoSingleton<DDZUIMgr>.Instance.CloseWindow<CoinGoActivity>();
-				EventCenter.Instance.SendEvent(5510);
+				EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
 			});
 			m_okBtn_UISoundButton.RemoveAllListeners();
 			m_okBtn_UISoundButton.AddListener(()=>{

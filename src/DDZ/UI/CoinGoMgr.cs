@@ -101,7 +101,7 @@ namespace DDZ.UI {
                             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<CoinGoReady>();
                         }
                         else {
-                            EventCenter.Instance.SendEvent(210201);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_COINGO_READY_REFRESH);
                         }
                     }
                     break;
@@ -112,7 +112,7 @@ namespace DDZ.UI {
                             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<CoinGoStore>();
                         }
                         else {
-                            EventCenter.Instance.SendEvent(210202);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_COINGO_STORE_REFRESH);
                         }
                     }
 
@@ -134,7 +134,7 @@ namespace DDZ.UI {
                         MonoSingleton<DDZUIMgr>.Instance.OpenWindow<CoinGoRank>();
                     }
                     else {
-                        EventCenter.Instance.SendEvent(210203);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_COINGO_RANK_UPDATE);
                     }
                     break;
                 case "chip_challenge_signup":
@@ -142,7 +142,7 @@ namespace DDZ.UI {
                     // On success the info is re-requested with isOpen true so the ready view opens
                     // or refreshes with the new sign state.
                     if (result.errCode == 0) {
-                        EventCenter.Instance.SendEvent(210205);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_COINGO_SIGNIN_SUCCEED);
                         this.SendMsgChallengeInfo(true);
                     }
                     else {

@@ -104,12 +104,12 @@ namespace DDZ.UI
             // Event 210203 re-renders from the manager's rank data after a page arrives. The same
             // id and handler must be passed to Unregister so that repeated enables do not stack
             // handlers.
-            EventCenter.Instance.Register(210203, new EventCenter.EventNoneHandler(SetView));
+            EventCenter.Instance.Register(UIEventType.UI_COINGO_RANK_UPDATE, new EventCenter.EventNoneHandler(SetView));
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(210203, new EventCenter.EventNoneHandler(SetView));
+            EventCenter.Instance.Unregister(UIEventType.UI_COINGO_RANK_UPDATE, new EventCenter.EventNoneHandler(SetView));
         }
 
         protected override void OnEnable()

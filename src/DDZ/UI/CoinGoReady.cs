@@ -106,15 +106,15 @@ namespace DDZ.UI
 		{
 			// These handlers are registered in OnEnable and removed in OnDisable, so events reach
 			// this screen only while it is active.
-			EventCenter.Instance.Register(210201,SetView);
-			EventCenter.Instance.Register(210205,SigninSucceed);
+			EventCenter.Instance.Register(UIEventType.UI_COINGO_READY_REFRESH,SetView);
+			EventCenter.Instance.Register(UIEventType.UI_COINGO_SIGNIN_SUCCEED,SigninSucceed);
 			EventCenter.Instance.Register(1100,UpdateUserTopAssets);
 		}
 		
 		public void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister(210201,SetView);
-			EventCenter.Instance.Unregister(210205,SigninSucceed);
+			EventCenter.Instance.Unregister(UIEventType.UI_COINGO_READY_REFRESH,SetView);
+			EventCenter.Instance.Unregister(UIEventType.UI_COINGO_SIGNIN_SUCCEED,SigninSucceed);
 			EventCenter.Instance.Unregister(1100,UpdateUserTopAssets);
 		}
 		

@@ -48,12 +48,12 @@ namespace DDZ.UI
 		public void RegisterEventHandler()
 		{
 			// The store refreshes only while the window is enabled.
-			EventCenter.Instance.Register(210202,SetView);
+			EventCenter.Instance.Register(UIEventType.UI_COINGO_STORE_REFRESH,SetView);
 		}
 		
 		public void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister(210202,SetView);
+			EventCenter.Instance.Unregister(UIEventType.UI_COINGO_STORE_REFRESH,SetView);
 		}
 		
 		public override void OnAddListener()

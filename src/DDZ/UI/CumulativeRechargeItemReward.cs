@@ -112,7 +112,7 @@ namespace DDZ.UI
             switch (buttonCallBackID)
             {
                 case (int)MButtonEventID.TopPolygon:
-                    EventCenter.Instance.SendEvent(300504, index);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CUMULAITIVERECHARGE_SHOWREWARDTIPS, index);
                     break;
             }
         }

@@ -294,7 +294,7 @@ namespace DDZ.UI
                     if(productInfo != null)
                     {
                         GameCommon.PreviewRole(productInfo.itemId);
-                        EventCenter.Instance.SendEvent(300511);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CUMULAITIVERECHARGE_CLOSEBIGREWARD);
                     }
                     break;
                 case 3:

@@ -12,11 +12,11 @@ namespace DDZ.UI
 		{
 			// Event 10007 redraws the season labels when title info arrives after this cell is
 			// shown.
-			EventCenter.Instance.Register(10007, SetSeasonData);
+			EventCenter.Instance.Register(UIEventType.UI_TITLE_REFRESH_SEASON_TITLE, SetSeasonData);
 		}
 		private void OnRemoveListener()
 		{
-			EventCenter.Instance.Unregister(10007, SetSeasonData);
+			EventCenter.Instance.Unregister(UIEventType.UI_TITLE_REFRESH_SEASON_TITLE, SetSeasonData);
 		}
 		
 		private void OnEnable()

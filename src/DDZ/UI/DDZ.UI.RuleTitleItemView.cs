@@ -10,11 +10,11 @@ namespace DDZ.UI
 		URLRawImage info_season_bg;
 		private void OnAddListener()
 		{
-			EventCenter.Instance.Register(10007, SetSeasonData);
+			EventCenter.Instance.Register(UIEventType.UI_TITLE_REFRESH_SEASON_TITLE, SetSeasonData);
 		}
 		private void OnRemoveListener()
 		{
-			EventCenter.Instance.Unregister(10007, SetSeasonData);
+			EventCenter.Instance.Unregister(UIEventType.UI_TITLE_REFRESH_SEASON_TITLE, SetSeasonData);
 		}
 		
 		/// <summary>

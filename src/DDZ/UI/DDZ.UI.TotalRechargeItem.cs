@@ -57,7 +57,7 @@ namespace DDZ.UI
 
 			// Event 130005 destroys the open tip; it is unregistered in OnDestroy, not OnDisable,
 			// so a disabled cell still responds.
-			EventCenter.Instance.Register(130005,OnDestroyed);
+			EventCenter.Instance.Register(UIEventType.UI_TOTALRECHARGE_HIDEMASK,OnDestroyed);
 		}
 	
 	
@@ -114,7 +114,7 @@ namespace DDZ.UI
 							tipNodeGo.transform.Find("tipPic").GetComponent<URLRawImage>().ImgUrl = awards[0].pic;
 						}
 						tipNodeGo.transform.Find("tipName").GetComponent<Text>().text = awards[0].name  + "x" + GameCommon.ConvertLongNum2DisplayStr(awards[0].count) + awards[0].unit;
-						EventCenter.Instance.SendEvent(130004);
+						EventCenter.Instance.SendEvent(UIEventType.UI_TOTALRECHARGE_SHOWMASK);
 					});
 					item1Btn.onClick.RemoveAllListeners();
 					item1Btn.onClick.AddListener(delegate ()
@@ -135,7 +135,7 @@ namespace DDZ.UI
 							tipNodeGo.transform.Find("tipPic").GetComponent<URLRawImage>().ImgUrl = awards[1].pic;
 						}
 						tipNodeGo.transform.Find("tipName").GetComponent<Text>().text = awards[1].name  + "x" + GameCommon.ConvertLongNum2DisplayStr(awards[1].count) + awards[1].unit;
-						EventCenter.Instance.SendEvent(130004);
+						EventCenter.Instance.SendEvent(UIEventType.UI_TOTALRECHARGE_SHOWMASK);
 					});
 					item2Btn.onClick.RemoveAllListeners();
 					item2Btn.onClick.AddListener(delegate ()
@@ -156,7 +156,7 @@ namespace DDZ.UI
 							tipNodeGo.transform.Find("tipPic").GetComponent<URLRawImage>().ImgUrl = awards[2].pic;
 						}
 						tipNodeGo.transform.Find("tipName").GetComponent<Text>().text = awards[2].name + "x" + GameCommon.ConvertLongNum2DisplayStr(awards[2].count) + awards[2].unit;
-						EventCenter.Instance.SendEvent(130004);
+						EventCenter.Instance.SendEvent(UIEventType.UI_TOTALRECHARGE_SHOWMASK);
 					});
 				}
 				else
@@ -209,7 +209,7 @@ namespace DDZ.UI
 
 		private void OnDestroy()
 		{
-			EventCenter.Instance.Unregister(130005,OnDestroyed);
+			EventCenter.Instance.Unregister(UIEventType.UI_TOTALRECHARGE_HIDEMASK,OnDestroyed);
 		}
 
 

@@ -85,7 +85,7 @@ namespace DDZ.UI
             // RefrashUI in this session returns early instead of drawing a result that has already
             // been claimed.
             Singleton<TargetTaskMgr>.Instance.targetTaskResult = null;
-            EventCenter.Instance.SendEvent(71400);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TARGET_TASK_RECEIVE);
             Singleton<TargetTaskMgr>.Instance.SendReceive();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UITargetTaskView>();
         }

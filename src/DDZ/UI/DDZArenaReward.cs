@@ -114,12 +114,12 @@ namespace DDZ.UI
             // Event 81003 carries the share package that starts the screenshot share; it is
             // registered only while the view is enabled, so a share answer that arrives while the
             // view is hidden is dropped.
-            EventCenter.Instance.Register(81003, ShareScreenshot);
+            EventCenter.Instance.Register(UIEventType.UI_ARENA_SHARE, ShareScreenshot);
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(81003, ShareScreenshot);
+            EventCenter.Instance.Unregister(UIEventType.UI_ARENA_SHARE, ShareScreenshot);
         }
 
         private void RegisterButtonsEvent()

@@ -101,7 +101,7 @@ namespace DDZ.UI
                             moveGo.transform.DOScale(0.3f, moveTime);
                             moveGo.transform.DOMove(endPos.transform.position, moveTime).SetEase(Ease.InQuad).onComplete += () =>
                             {
-                                EventCenter.Instance.SendEvent(60201);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_BRIGHT_IDENTITY_SHOW);
 
                                 Destroy(moveGo);
                             };

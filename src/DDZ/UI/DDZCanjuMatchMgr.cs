@@ -110,7 +110,7 @@ namespace DDZ.UI
                 HandleMsg(msg);
                 // Event 40319 is raised only after HandleMsg, so its listeners see the fields this
                 // message has just updated.
-                EventCenter.Instance.SendEvent(40319, msg);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CANJU_MATCH_UPDATE_HANDLE, msg);
             }
         }
 
@@ -343,7 +343,7 @@ namespace DDZ.UI
                     // countdown.
                     delayWaitInfo = (netpackage.registerObj as DDZEgmDelayWaitTableInfoPackage).result;
                     if (delayWaitInfo == null) break;
-                    EventCenter.Instance.SendEvent(40316, delayWaitInfo.delayToTs);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CANJU_MATCH_START_DELAY, delayWaitInfo.delayToTs);
                     break;
                 //桌子初始化信息
                 case "stage_start":
@@ -371,7 +371,7 @@ namespace DDZ.UI
                     //DDZ对局界面已打开
                     if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<DDZCanjuMatchTable>())
                     {
-                        EventCenter.Instance.SendEvent(40318);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CANJU_MATCH_ENTER_NEXT);
                     }
                     else
                     {
@@ -393,7 +393,7 @@ namespace DDZ.UI
                     {
                         MonoSingleton<DDZUIMgr>.Instance.OpenWindow<DDZCanjuMatchFinishOrder>();
                     }
-                    EventCenter.Instance.SendEvent(40317);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CANJU_MATCH_START_JIESUAN);
                     break;
                 //奖励公告返回
                 case "egm_reward":
@@ -452,14 +452,14 @@ namespace DDZ.UI
                         {
                             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<DDZCanjuMatchFinishOrder>();
                         }
-                        EventCenter.Instance.SendEvent(40317);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CANJU_MATCH_START_JIESUAN);
                     }
                     else
                     {
                         MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DDZCanjuMatchFinishOrder>();
                         if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<DDZCanjuMatchTable>())
                         {
-                            EventCenter.Instance.SendEvent(40318);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_CANJU_MATCH_ENTER_NEXT);
                         }
                         else
                         {
@@ -478,7 +478,7 @@ namespace DDZ.UI
                     // 40320, and the flag is then cleared.
                     if (pauseRefreshTime)
                     {
-                        EventCenter.Instance.SendEvent(40320);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CANJU_MATCH_PAUSE_REFRESH_TIME);
                         pauseRefreshTime = false;
                     }
                     break;
@@ -486,7 +486,7 @@ namespace DDZ.UI
                 case "egm_info":
                     detailInfo = (netpackage.registerObj as DDZEgmRoomListDetailInfoPackage).result;
                     if (detailInfo == null) break;
-                    EventCenter.Instance.SendEvent(40321, detailInfo);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CANJU_MATCH_Detail, detailInfo);
                     break;
                 case "egm_rule":
                     ruleInfo = (netpackage.registerObj as DDZEgmRuleInfoPackage).result;
@@ -505,7 +505,7 @@ namespace DDZ.UI
             roomListInfo = (netpackage.registerObj as DDZEgmRoomListInfoPackage).result;
             if (roomListInfo != null)
             {
-                EventCenter.Instance.SendEvent(40305, roomListInfo);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CANJU_MATCH_ROOM_INFO_BACK, roomListInfo);
             }
         }
         
@@ -575,7 +575,7 @@ namespace DDZ.UI
 
                 // Event 40307 is raised after the ready screen is opened, so the new view is
                 // registered in time to draw the seats.
-                EventCenter.Instance.SendEvent(40307, waitTableInfo);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CANJU_MATCH_ENTER_INFO_BACK, waitTableInfo);
             }
         }
 
@@ -605,7 +605,7 @@ namespace DDZ.UI
             {
                 // Event 3046 is raised only when the table is actually being opened, not when it
                 // is already showing.
-                EventCenter.Instance.SendEvent(3046);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ENTER_SCENE);
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<DDZCanjuMatchTable>(view =>
                 {
                     callBack?.Invoke();

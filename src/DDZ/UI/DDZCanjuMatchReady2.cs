@@ -71,16 +71,16 @@ namespace DDZ.UI
 
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(40307, RefreshUI);
-            EventCenter.Instance.Register(40308, UpdateUserStatus);
-            EventCenter.Instance.Register(40310, OnMatchStart);
+            EventCenter.Instance.Register(UIEventType.UI_CANJU_MATCH_ENTER_INFO_BACK, RefreshUI);
+            EventCenter.Instance.Register(UIEventType.UI_CANJU_MATCH_STATUS_INFO_BACK, UpdateUserStatus);
+            EventCenter.Instance.Register(UIEventType.UI_CANJU_MATCH_START, OnMatchStart);
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(40307, RefreshUI);
-            EventCenter.Instance.Unregister(40308, UpdateUserStatus);
-            EventCenter.Instance.Unregister(40310, OnMatchStart);
+            EventCenter.Instance.Unregister(UIEventType.UI_CANJU_MATCH_ENTER_INFO_BACK, RefreshUI);
+            EventCenter.Instance.Unregister(UIEventType.UI_CANJU_MATCH_STATUS_INFO_BACK, UpdateUserStatus);
+            EventCenter.Instance.Unregister(UIEventType.UI_CANJU_MATCH_START, OnMatchStart);
         }
 
         public virtual void RefreshUI(object obj)

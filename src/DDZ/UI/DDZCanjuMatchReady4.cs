@@ -140,15 +140,15 @@ namespace DDZ.UI
         // 广播事件注册
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(40307, this.RefreshUI);
-            EventCenter.Instance.Register(40316, DelayStart);
+            EventCenter.Instance.Register(UIEventType.UI_CANJU_MATCH_ENTER_INFO_BACK, this.RefreshUI);
+            EventCenter.Instance.Register(UIEventType.UI_CANJU_MATCH_START_DELAY, DelayStart);
             QMsgService.Instance.RegisterMsg("room", HandleMsg);
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(40307, this.RefreshUI);
-            EventCenter.Instance.Unregister(40316, DelayStart);
+            EventCenter.Instance.Unregister(UIEventType.UI_CANJU_MATCH_ENTER_INFO_BACK, this.RefreshUI);
+            EventCenter.Instance.Unregister(UIEventType.UI_CANJU_MATCH_START_DELAY, DelayStart);
             QMsgService.Instance.UnregisterMsg("room", HandleMsg);
         }
 

@@ -110,7 +110,7 @@ namespace DDZ.UI
 
         public override void initView()
         {
-            EventCenter.Instance.SendEvent(3022, true);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, true);
             tableTools = GetComponent<DDZCanjuTableTools>();
             // An existing tools component is replaced, so each initView starts with fresh hands
             // and state. The static canjuTable reference then points to this view.
@@ -241,20 +241,20 @@ namespace DDZ.UI
 
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(40301, ResetTable);
-            EventCenter.Instance.Register(12008, RefreshUserHeadFrame);
-            EventCenter.Instance.Register(40300, OnGameStart);
-            EventCenter.Instance.Register(40303, UpdateHeartUI);
-            EventCenter.Instance.Register(6023, Updateredpoint);
+            EventCenter.Instance.Register(UIEventType.UI_CANJU_BACK_TABLE, ResetTable);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, RefreshUserHeadFrame);
+            EventCenter.Instance.Register(UIEventType.UI_CANJU_ENTER_TABLE, OnGameStart);
+            EventCenter.Instance.Register(UIEventType.UI_CANJU_LEVEL_INFO_BACK, UpdateHeartUI);
+            EventCenter.Instance.Register(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, Updateredpoint);
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(40301, ResetTable);
-            EventCenter.Instance.Unregister(12008, RefreshUserHeadFrame);
-            EventCenter.Instance.Unregister(40300, OnGameStart);
-            EventCenter.Instance.Unregister(40303, UpdateHeartUI);
-            EventCenter.Instance.Unregister(6023, Updateredpoint);
+            EventCenter.Instance.Unregister(UIEventType.UI_CANJU_BACK_TABLE, ResetTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, RefreshUserHeadFrame);
+            EventCenter.Instance.Unregister(UIEventType.UI_CANJU_ENTER_TABLE, OnGameStart);
+            EventCenter.Instance.Unregister(UIEventType.UI_CANJU_LEVEL_INFO_BACK, UpdateHeartUI);
+            EventCenter.Instance.Unregister(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, Updateredpoint);
         }
 
         private void RegisterMsgHandler()
@@ -377,7 +377,7 @@ namespace DDZ.UI
                     CalculateAI(new List<int>());
                 }
                 playerBuchuTip.SetTransActive(true);
-                EventCenter.Instance.SendEvent(4204);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                 SendMsgForTableCard(new List<int>());
             });
 
@@ -440,7 +440,7 @@ namespace DDZ.UI
             btnCantAfford.onClick.AddListener(() =>
             {
                 StartCoroutine(ExecutePass(0));
-                EventCenter.Instance.SendEvent(4204);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
             });
 
             _getHeartBtn.onClick.AddListener(() =>
@@ -742,7 +742,7 @@ namespace DDZ.UI
                 CalculateAI(new List<int>());
             }
             SendMsgForTableCard(new List<int>());
-            EventCenter.Instance.SendEvent(4204);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
             operatePanel.gameObject.SetActive(false);
         }
 

@@ -166,16 +166,16 @@ namespace DDZ.UI
         {
             if (panelEventRegistered) return;
             panelEventRegistered = true;
-            EventCenter.Instance.Register(400015, UpdateTeamInfo);
-            EventCenter.Instance.Register(400019, new EventCenter.EventObjectHandler(EmojiHandler));
+            EventCenter.Instance.Register(UIEventType.UI_GUANEGGTEAMUP_UPDATETEAMINFO, UpdateTeamInfo);
+            EventCenter.Instance.Register(UIEventType.UI_GUANEGGTEAMUP_TEAMCHAT, new EventCenter.EventObjectHandler(EmojiHandler));
         }
 
         private void UnRegisterPanelEvent()
         {
             if (!panelEventRegistered) return;
             panelEventRegistered = false;
-            EventCenter.Instance.Unregister(400015, UpdateTeamInfo);
-            EventCenter.Instance.Unregister(400019, new EventCenter.EventObjectHandler(EmojiHandler));
+            EventCenter.Instance.Unregister(UIEventType.UI_GUANEGGTEAMUP_UPDATETEAMINFO, UpdateTeamInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_GUANEGGTEAMUP_TEAMCHAT, new EventCenter.EventObjectHandler(EmojiHandler));
         }
 
         private void RegisterButton()
@@ -201,20 +201,20 @@ namespace DDZ.UI
 
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register(400016, TeamLeave);
-            EventCenter.Instance.Register(400017, TeamSingleMatch);
-            EventCenter.Instance.Register(400018, TeamJoin);
-            EventCenter.Instance.Register(30210, new EventCenter.EventStringHandler(BuySuccess));
+            EventCenter.Instance.Register(UIEventType.UI_GUANEGGTEAMUP_TEAMLEAVE, TeamLeave);
+            EventCenter.Instance.Register(UIEventType.UI_GUANEGGTEAMUP_TEAMSINGLEMATCH, TeamSingleMatch);
+            EventCenter.Instance.Register(UIEventType.UI_GUANEGGTEAMUP_TEAMJOIN, TeamJoin);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, new EventCenter.EventStringHandler(BuySuccess));
         }
 
         private void UnRegisterEvent()
         {
-            EventCenter.Instance.Unregister(400016, TeamLeave);
-            EventCenter.Instance.Unregister(400017, TeamSingleMatch);
-            EventCenter.Instance.Unregister(400018, TeamJoin);
+            EventCenter.Instance.Unregister(UIEventType.UI_GUANEGGTEAMUP_TEAMLEAVE, TeamLeave);
+            EventCenter.Instance.Unregister(UIEventType.UI_GUANEGGTEAMUP_TEAMSINGLEMATCH, TeamSingleMatch);
+            EventCenter.Instance.Unregister(UIEventType.UI_GUANEGGTEAMUP_TEAMJOIN, TeamJoin);
             // A new delegate for the same method and target compares equal in C#, so this removes
             // the handler registered in RegisterEvent.
-            EventCenter.Instance.Unregister(30210, new EventCenter.EventStringHandler(BuySuccess));
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, new EventCenter.EventStringHandler(BuySuccess));
         }
 
         /// <summary>

@@ -167,12 +167,12 @@ namespace DDZ.UI{
 	        // Both events refresh the diamond and draw-coin labels; every Register here needs a
 	        // matching Unregister in OnRemoveListener or the handler outlives the window.
 	        EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-			EventCenter.Instance.Register(405008, UpdateUserDataInfo);
+			EventCenter.Instance.Register(UIEventType.UI_JIJIACHOUJIANG_HUODONGBI_UPDATE, UpdateUserDataInfo);
 		}
         public override void OnRemoveListener()
         {
 	        EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-			EventCenter.Instance.Unregister(405008, UpdateUserDataInfo);
+			EventCenter.Instance.Unregister(UIEventType.UI_JIJIACHOUJIANG_HUODONGBI_UPDATE, UpdateUserDataInfo);
 		}
 		
         // 更新钻石、抽奖币

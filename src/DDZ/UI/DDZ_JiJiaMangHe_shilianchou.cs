@@ -183,12 +183,12 @@ namespace DDZ.UI{
 	        // Events 1100 and 405008 both refresh the currency labels; keep these paired with the
 	        // unregistrations below.
 	        EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-			EventCenter.Instance.Register(405008, UpdateUserDataInfo);
+			EventCenter.Instance.Register(UIEventType.UI_JIJIACHOUJIANG_HUODONGBI_UPDATE, UpdateUserDataInfo);
 		}
         public override void OnRemoveListener()
         {
 	        EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-			EventCenter.Instance.Unregister(405008, UpdateUserDataInfo);
+			EventCenter.Instance.Unregister(UIEventType.UI_JIJIACHOUJIANG_HUODONGBI_UPDATE, UpdateUserDataInfo);
 		}
 		
 		public void UpdateUserDataInfo()//更新界面数据

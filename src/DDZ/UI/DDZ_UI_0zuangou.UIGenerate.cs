@@ -122,7 +122,7 @@ namespace DDZ.UI
         /// </summary>
         protected override void Awake()
         {
-			EventCenter.Instance.SendEvent(40902, "hall_lingzuan");
+			EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall_lingzuan");
 			base.Awake();
             this.InitView();
             this.RegisterButton();
@@ -133,7 +133,7 @@ namespace DDZ.UI
         /// </summary>
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
 			base.OnDestroy();
             this.UnRegisterButton();
         }

@@ -42,7 +42,7 @@ namespace DDZ.UI
                 case (int)MButtonEventID.close:
                     // Closes first, then sends 5510 so listeners react after the window is gone.
                     CloseSelf();
-                    EventCenter.Instance.SendEvent(5510);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
                     break;
                 case (int)MButtonEventID.wenhao:
 	                if (Singleton<ConfigFormMgr>.Instance.TryGetConfigItem("rule", out var configItem,"lingZuanGou"))

@@ -860,7 +860,7 @@ namespace DDZ.UI
         public void ClearOutCardsEff()
         {
             if (_outCardsEffTrans.childCount > 0)
-                EventCenter.Instance.SendEvent(71300, -1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
             for (int i = _outCardsEffTrans.childCount - 1; i >= 0; i--)
             {
                 Transform _outCardsEffTransChildT = _outCardsEffTrans.GetChild(i);
@@ -902,7 +902,7 @@ namespace DDZ.UI
             _outCardsEffTrans.anchoredPosition = _outCardsTrans.anchoredPosition;
             GameCommon.LoadPrefab(_outCardsEffTrans, "EffPref/DDZ_anpai_ui_zhanshipai/DDZ_anpai_ui_zhanshipai_bing.prefab", delegate (GameObject obj)
             {
-                EventCenter.Instance.SendEvent(71300, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 obj.transform.localPosition = effTransPos;
                 RectTransform bgT = obj.transform.Find("kuang").GetComponent<RectTransform>();
                 ParticleSystem yanWuT = obj.transform.Find("bing/yanwu").GetComponent<ParticleSystem>();
@@ -1050,7 +1050,7 @@ namespace DDZ.UI
             _outCardsEffTrans.anchoredPosition = _outCardsTrans.anchoredPosition;
             GameCommon.LoadPrefab(_outCardsEffTrans, "EffPref/DDZ_anpai_ui_zhanshipai/DDZ_anpai_ui_zhanshipai_shikuai.prefab", delegate (GameObject obj)
             {
-                EventCenter.Instance.SendEvent(71300, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 obj.transform.localPosition = effTransPos;
                 RectTransform bgT = obj.transform.Find("kuang").GetComponent<RectTransform>();
                 ParticleSystem yanWuT = obj.transform.Find("shikuai/yanwu").GetComponent<ParticleSystem>();
@@ -1181,7 +1181,7 @@ namespace DDZ.UI
             _outCardsEffTrans.anchoredPosition = _outCardsTrans.anchoredPosition;
             GameCommon.LoadPrefab(_outCardsEffTrans, "EffPref/DDZ_anpai_ui_zhanshipai/DDZ_anpai_ui_zhanshipai_shandian.prefab", delegate (GameObject obj)
             {
-                EventCenter.Instance.SendEvent(71300, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 obj.transform.localPosition = effTransPos;
                 RectTransform bgT = obj.transform.Find("kuang").GetComponent<RectTransform>();
                 ParticleSystem yanWuT = obj.transform.Find("dian/yanwu").GetComponent<ParticleSystem>();
@@ -1311,7 +1311,7 @@ namespace DDZ.UI
             _outCardsEffTrans.anchoredPosition = _outCardsTrans.anchoredPosition;
             GameCommon.LoadPrefab(_outCardsEffTrans, "EffPref/DDZ_anpai_ui_zhanshipai/DDZ_anpai_ui_zhanshipai_huo.prefab", delegate (GameObject obj)
             {
-                EventCenter.Instance.SendEvent(71300, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 obj.transform.localPosition = effTransPos;
                 RectTransform bgT = obj.transform.Find("kuang").GetComponent<RectTransform>();
                 Transform topFireTrans = obj.transform.Find("huo/top_fire");

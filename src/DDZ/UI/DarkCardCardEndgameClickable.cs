@@ -65,14 +65,14 @@ namespace DDZ.UI
                         }
                         // Event 60001 is sent only once the raise finishes, but at the start of a
                         // lower.
-                        EventCenter.Instance.SendEvent(60001);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SELECT_CARD_TYPE_EFF);
                     };
                 }
                 else
                 {
                     _rectTrans.localPosition = SELECTED_POS;
                     _rectTrans.DOLocalMove(Vector3.zero, 0.15f);
-                    EventCenter.Instance.SendEvent(60001);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SELECT_CARD_TYPE_EFF);
                 }
             }
             else
@@ -144,7 +144,7 @@ namespace DDZ.UI
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
             
-            EventCenter.Instance.Register(4204, OnClickPassBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CLICK_PASS_BTN, OnClickPassBtn);
         }
 
         protected override void OnDisable()
@@ -152,7 +152,7 @@ namespace DDZ.UI
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
             
-            EventCenter.Instance.Unregister(4204, OnClickPassBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CLICK_PASS_BTN, OnClickPassBtn);
             
             base.OnDisable();
         }

@@ -48,12 +48,12 @@ namespace DDZ.UI
 
         private void OnAddListener()
         {
-            EventCenter.Instance.Register(3090, PlayerChat_Handler);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(3090, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
         }
 
         private void Reset()
@@ -330,13 +330,13 @@ namespace DDZ.UI
             // Tells an open profile about the new chip only when that profile is for this seat.
             if (MonoSingleton<DarkCardManager>.Instance.currentSeatID == thisSeatId)
             {
-                EventCenter.Instance.SendEvent(43004, num);
+                EventCenter.Instance.SendEvent(UIEventType.UI_REFRESH_COIN, num);
             }
 
             // Extra event for the local player's own balance.
             if (isSelf)
             {
-                EventCenter.Instance.SendEvent(43005, num);
+                EventCenter.Instance.SendEvent(UIEventType.UI_REFRESH_SELF_COIN, num);
             }
         }
 

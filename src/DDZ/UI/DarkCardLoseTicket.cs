@@ -209,7 +209,7 @@ namespace DDZ.UI
                 // sniper, task and in-game state and leaves the current room.
                 if (roomID > 0)  //发协议
                 {
-                    EventCenter.Instance.SendEvent(403704); // 弹窗关闭埋点
+                    EventCenter.Instance.SendEvent(UIEventType.DarkCard_AnotherGame); // 弹窗关闭埋点
                     // Closes the settlement window before requesting the new game so it does not
                     // stay behind the new table.
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanDarkCard>(true, null);

@@ -186,7 +186,7 @@ namespace DDZ.UI
                 inQuene = true;
                 Singleton<SniperAnchorMgr>.Instance.supeiResult = result;
                 Singleton<DefendingAnchorMgr>.Instance._supeiResult = result;
-                EventCenter.Instance.SendEvent(403707);
+                EventCenter.Instance.SendEvent(UIEventType.DarkCard_Enter_Quene);
             }
         }
         public bool isDarkCardStarRoom//判断是否是暗牌傲视探星房间

@@ -55,12 +55,12 @@ namespace DDZ.UI
         {
             // Registered in OnEnable and removed in OnDisable so a disabled operator never
             // receives guide card lists and the handler is not added twice.
-            EventCenter.Instance.Register(150005, SetGuideSelectCards);
+            EventCenter.Instance.Register(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, SetGuideSelectCards);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(150005, SetGuideSelectCards);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, SetGuideSelectCards);
         }
 
         public override void Init()
@@ -400,7 +400,7 @@ namespace DDZ.UI
             SetButtonState(false);
             AddCardsToOutCards(selectCards, MonoSingleton<DarkCardManager>.Instance.mySeatId);
             SoundMgr.Instance.PlayVoice("play_cards");
-            EventCenter.Instance.SendEvent(150002);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
         }
         
         //发送牌
@@ -775,7 +775,7 @@ namespace DDZ.UI
             }
 
             // Sends the total of active selected cards, not just those in this drag.
-            EventCenter.Instance.SendEvent(150006, selectCout);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD_END, selectCout);
         }
 
 

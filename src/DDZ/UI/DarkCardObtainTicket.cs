@@ -199,7 +199,7 @@ namespace DDZ.UI
                 // just closes this window.
                 if (roomID > 0)  //发协议
                 {
-                    EventCenter.Instance.SendEvent(403704); // 弹窗关闭埋点
+                    EventCenter.Instance.SendEvent(UIEventType.DarkCard_AnotherGame); // 弹窗关闭埋点
                     // The settlement window is closed before the start request is sent, matching
                     // the lose-ticket flow.
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanDarkCard>(true, null);

@@ -51,7 +51,7 @@ namespace DDZ.UI
             {
                 //音效后在做的操作dd
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DarkCardRateDetail>(true);
-            }); EventCenter.Instance.SendEvent(150002);});
+            }); EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);});
         }
     }
 }

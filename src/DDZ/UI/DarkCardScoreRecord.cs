@@ -79,13 +79,13 @@ namespace DDZ.UI
             // registerNum keeps OnEnable and AniFinsh, which both call this, from adding
             // RefreshList twice.
             if (registerNum > 0) return;
-            EventCenter.Instance.Register(403700, RefreshList);
+            EventCenter.Instance.Register(UIEventType.DarkCard_UPDATE_RECORD, RefreshList);
             registerNum++;
         }
 
         void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(403700, RefreshList);
+            EventCenter.Instance.Unregister(UIEventType.DarkCard_UPDATE_RECORD, RefreshList);
             registerNum = 0;
         }
 

@@ -129,16 +129,16 @@ namespace DDZ.UI
         /// </summary>
         public void OnEnable()
         {
-            EventCenter.Instance.Register(46000, UpdateMianshuIcon);
-            EventCenter.Instance.Register(6023, Updateredpoint);
-            EventCenter.Instance.Register(403708, UpdateBackState);
+            EventCenter.Instance.Register(UIEventType.UI_MIANSHU_UPDATE, UpdateMianshuIcon);
+            EventCenter.Instance.Register(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, Updateredpoint);
+            EventCenter.Instance.Register(UIEventType.DarkCard_UpdateBackState, UpdateBackState);
             EventCenter.Instance.Register((int)GameEventID.Bankrup, BankruptToLobby);
         }
         public void OnDisable()
         {
-            EventCenter.Instance.Unregister(46000, UpdateMianshuIcon);
-            EventCenter.Instance.Unregister(6023, Updateredpoint);
-            EventCenter.Instance.Unregister(403708, UpdateBackState);
+            EventCenter.Instance.Unregister(UIEventType.UI_MIANSHU_UPDATE, UpdateMianshuIcon);
+            EventCenter.Instance.Unregister(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, Updateredpoint);
+            EventCenter.Instance.Unregister(UIEventType.DarkCard_UpdateBackState, UpdateBackState);
             EventCenter.Instance.Unregister((int)GameEventID.Bankrup, BankruptToLobby);
         }
 
@@ -157,8 +157,8 @@ namespace DDZ.UI
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableDarkCard>())
                 {
                   MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall("dark_cards");
-                  EventCenter.Instance.SendEvent(3023, false);
-                  EventCenter.Instance.SendEvent(3022, false);
+                  EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, false);
+                  EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, false);
                 }
                 else
                 {
@@ -382,7 +382,7 @@ namespace DDZ.UI
         {
             if(DarkCardManager.Instance.canTuoGuan)
             {
-                EventCenter.Instance.SendEvent(40904, !DarkCardManager.Instance.isTuoGuan);
+                EventCenter.Instance.SendEvent(UIEventType.XL_UPDATE_TUOGUAN, !DarkCardManager.Instance.isTuoGuan);
             }
 
         }

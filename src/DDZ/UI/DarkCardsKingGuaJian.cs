@@ -132,8 +132,8 @@ namespace DDZ.UI
         {
             // Both events redraw the widget; OnDestroy unregisters them so the handler does not
             // outlive the object.
-            EventCenter.Instance.Register(5852, UpdateShow);//事件名称 回调方法
-            EventCenter.Instance.Register(5851, UpdateShow);//事件名称 回调方法
+            EventCenter.Instance.Register(UIEventType.DARK_CARDS_KING_DATA_UPDATE, UpdateShow);//事件名称 回调方法
+            EventCenter.Instance.Register(UIEventType.DARK_CARDS_KING_REFRESH, UpdateShow);//事件名称 回调方法
         }
 
         /// <summary>
@@ -141,8 +141,8 @@ namespace DDZ.UI
         /// </summary>
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(5852, UpdateShow);
-            EventCenter.Instance.Unregister(5851, UpdateShow);
+            EventCenter.Instance.Unregister(UIEventType.DARK_CARDS_KING_DATA_UPDATE, UpdateShow);
+            EventCenter.Instance.Unregister(UIEventType.DARK_CARDS_KING_REFRESH, UpdateShow);
         }
 
         protected void OnEnable()

@@ -45,7 +45,7 @@ namespace DDZ.UI
                 Singleton<FriendTableManager>.Instance.SendMsg_TableCallReady(MonoSingleton<FriendJingdianManager>.Instance.tableInfo.roomId,
                     MonoSingleton<FriendJingdianManager>.Instance.tableInfo.tableId,
                     MonoSingleton<FriendJingdianManager>.Instance.mySeatId);
-                EventCenter.Instance.SendEvent(30202);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FRIEND_TABLE_JIESUAN_RETURN_TABLE);
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFriendJiesuanRoundView>();
                 SoundMgr.Instance.PlayVoice("btn_click_positive");
             });

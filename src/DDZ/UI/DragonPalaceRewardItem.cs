@@ -87,7 +87,7 @@ namespace DDZ.UI
                     // 180007 instead of opening the buy popup.
                     if (level == Singleton<DragonPalaceMgr>.Instance.tigerInfoResult.freeRewards.Count)
                     {
-                        EventCenter.Instance.SendEvent(180007); 
+                        EventCenter.Instance.SendEvent(UIEventType.UI_DRAGONPALACE_LASTREWARDS_SHOW); 
                     }
                     else
                     {

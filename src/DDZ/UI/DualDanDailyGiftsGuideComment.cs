@@ -120,12 +120,12 @@ namespace DDZ.UI
         {
             // Registered only while enabled, so a progress event sent while the overlay is hidden
             // does not advance the step.
-            EventCenter.Instance.Register(400033, GuideProgress);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_GUIDEPROGRESS, GuideProgress);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(400033, GuideProgress);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_GUIDEPROGRESS, GuideProgress);
         }
 
         private void Start()
@@ -215,7 +215,7 @@ namespace DDZ.UI
                 maskImg.color = Color.clear;
                 puzzleItem.SetActiveEx(false);
 
-                EventCenter.Instance.SendEvent(400034);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_GUIDEACTION2);
 
                 tipText.text = "点击按钮收集拼图，并领取该拼图块上的奖励！";
                 tipContentUI.sizeDelta = new Vector2(420, 120);
@@ -243,7 +243,7 @@ namespace DDZ.UI
             CloseAllGuide();
             timeEvent = Timer.DelayCallBack(0.3f, (objs) =>
             {
-                EventCenter.Instance.SendEvent(400035);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_GUIDEACTION3);
                 PlayerPrefs.SetInt("puzzleguide", 3);
             });
         }
@@ -307,7 +307,7 @@ namespace DDZ.UI
         {
             // No CloseAllGuide and no delay here: the overlay is closed immediately through event
             // 400036.
-            EventCenter.Instance.SendEvent(400036);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_GUIDEEND);
         }
 
         /// <summary>
@@ -317,7 +317,7 @@ namespace DDZ.UI
         {
             // Skipping saves the same finished state as completing step 4.
             PlayerPrefs.SetInt("puzzleguide", -1);
-            EventCenter.Instance.SendEvent(400036);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_GUIDEEND);
 
             string[] labels = { "card1", "skip" };
             MonoSingleton<EvmeTia.GAManager>.Instance.track(EvmeTia.GAManager.EventType.game, "puzzle", labels);

@@ -134,13 +134,13 @@ namespace DDZ.UI
             UpdateTurntableInfo();
 
             // Events 400037 and 400038 announce that the wheel window is opened and closed.
-            EventCenter.Instance.SendEvent(400037);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_TURNTABLESHOW);
         }
 
         protected override void OnDisable()
         {
             base.OnDisable();
-            EventCenter.Instance.SendEvent(400038);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_TURNTABLEHIDE);
         }
 
         protected override void OnDestroy()
@@ -151,12 +151,12 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400032, Play);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_TURNTABLEPLAY, Play);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400032, Play);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_TURNTABLEPLAY, Play);
         }
 
 

@@ -94,11 +94,11 @@ namespace DDZ.UI
         }
 
         public override void OnAddListener(){
-            EventCenter.Instance.Register(400045,UpdateInfo);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANHALL_UPDATEINFO,UpdateInfo);
         }
 
         public override void OnRemoveListener(){
-            EventCenter.Instance.Unregister(400045,UpdateInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANHALL_UPDATEINFO,UpdateInfo);
         }
 
         /// <summary>

@@ -104,14 +104,14 @@ namespace DDZ.UI
         // 注意避免添加静态EventListener 静态监听EventListener过多易导致可能出现的OOM
 	    public void OnAddListener()
 	    {
-		    EventCenter.Instance.Register(400040, UpdateTaskInfo);
-		    EventCenter.Instance.Register(30210, OnBuySuccess);
+		    EventCenter.Instance.Register(UIEventType.UI_DUALDANTASK_UPDATEINFO, UpdateTaskInfo);
+		    EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, OnBuySuccess);
 	    }
 		
 	    public void OnRemoveListener()
 	    {
-		    EventCenter.Instance.Unregister(400040, UpdateTaskInfo);
-		    EventCenter.Instance.Unregister(30210, OnBuySuccess);
+		    EventCenter.Instance.Unregister(UIEventType.UI_DUALDANTASK_UPDATEINFO, UpdateTaskInfo);
+		    EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, OnBuySuccess);
 	    }
 		
 	    private void UpdateTaskInfo()

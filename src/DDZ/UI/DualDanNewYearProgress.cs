@@ -286,7 +286,7 @@ namespace DDZ.UI
         /// </summary>
         protected override void Awake()
         {
-            EventCenter.Instance.SendEvent(40902, "huodong_zhouzhouzuanshili");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_zhouzhouzuanshili");
             base.Awake();
             // InitView needs the widget fields, which initView fills through base.Awake; it must
             // run before SetView is first called from OnEnable.
@@ -297,16 +297,16 @@ namespace DDZ.UI
         #region 事件与方法
 		public void RegisterEventHandler()
 		{
-            EventCenter.Instance.Register(400400, SetView);
-            EventCenter.Instance.Register(30210, BuySucceed);
-            EventCenter.Instance.Register(400048, OnSprintEnd);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANSPRINT_REFRESH, SetView);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucceed);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDAN_SPRINTEND, OnSprintEnd);
         }
 
 		public void UnRegisterEventHandler()
 		{
-            EventCenter.Instance.Unregister(400400, SetView);
-            EventCenter.Instance.Unregister(30210, BuySucceed);
-            EventCenter.Instance.Unregister(400048, OnSprintEnd);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANSPRINT_REFRESH, SetView);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucceed);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDAN_SPRINTEND, OnSprintEnd);
         }
 
         /// <summary>
@@ -332,7 +332,7 @@ namespace DDZ.UI
         }
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
             UnRegisterButton();
         }

@@ -35,7 +35,7 @@ namespace DDZ.UI
         void OnbtnCloseClicked()
         {
             // Event 5510 is sent only on close; the Go path does not send it.
-            EventCenter.Instance.SendEvent(5510);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DualDanSprintActivityView>(true, null);
         }
     }

@@ -116,7 +116,7 @@ namespace DDZ.UI
         {
             // Get-more sends event 5318 with the source tag "activity_baoxiang" through the shared
             // event center.
-            EventCenter.Instance.SendEvent(5318, "activity_baoxiang");
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTID_UPDATE, "activity_baoxiang");
         }
     }
 }

@@ -168,7 +168,7 @@ namespace DDZ.UI
         {
             Singleton<UIEmailMgr>.Instance.readEmail(emailItem.id);
             SetReadState(emailItem);
-            EventCenter.Instance.SendEvent(6003);
+            EventCenter.Instance.SendEvent(UIEventType.UI_EMAIL_UNREAD_UPDATE);
             Singleton<UIEmailMgr>.Instance.SetEmailListDisplayOrder();
             UIEmailDetailMgr.Instance.OpenWindow(emailItem, gameObject);
         }

@@ -124,8 +124,8 @@ namespace DDZ.UI
             _isShowCantAffordGray = false;
             SetGray();
 
-            EventCenter.Instance.Register(4204, OnClickPassBtn);
-            EventCenter.Instance.Register(4205, OnCantAffordBtnShowChange);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CLICK_PASS_BTN, OnClickPassBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, OnCantAffordBtnShowChange);
         }
 
         private void OnDisable()
@@ -133,8 +133,8 @@ namespace DDZ.UI
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
 
-            EventCenter.Instance.Unregister(4204, OnClickPassBtn);
-            EventCenter.Instance.Unregister(4205, OnCantAffordBtnShowChange);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CLICK_PASS_BTN, OnClickPassBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, OnCantAffordBtnShowChange);
         }
 
         //点击“不出”按钮

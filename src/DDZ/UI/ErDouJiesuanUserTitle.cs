@@ -280,14 +280,14 @@ namespace DDZ.UI
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(seconds);
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
 
-                EventCenter.Instance.SendEvent(20402);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ERDOU_JIESUAN_SHOW_BTNS);
             }
             else
             {
                 if (!Singleton<UserTitleMgr>.Instance.protectLevelVideoShow)
                 {
                     yield return WaitForTimeMgr.Instance.GetWaitForSeconds(seconds);
-                    EventCenter.Instance.SendEvent(20402);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ERDOU_JIESUAN_SHOW_BTNS);
                 }
             }
 
@@ -608,7 +608,7 @@ namespace DDZ.UI
         IEnumerator WaitForShowJiesuanBtn()
         {
             yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-            EventCenter.Instance.SendEvent(20402);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ERDOU_JIESUAN_SHOW_BTNS);
         }
 
         /// <summary>

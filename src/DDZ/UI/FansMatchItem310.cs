@@ -95,12 +95,12 @@ namespace DDZ.UI
         {
             // The sign-in result listener is only active while the cell is enabled. This keeps
             // disabled or pooled cells from reacting.
-            EventCenter.Instance.Register(400221, OnSignin);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_SIGNIN, OnSignin);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(400221, OnSignin);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_SIGNIN, OnSignin);
         }
 
         #endregion

@@ -129,14 +129,14 @@ namespace DDZ.UI
         // 各种事件的注册和反注册
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(400200, SetView);
-            EventCenter.Instance.Register(400210, CancleSignRefresh);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_ANCHORLIST_REFRESH, SetView);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_SIGNCANCEL, CancleSignRefresh);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(400200, SetView);
-            EventCenter.Instance.Unregister(400210, CancleSignRefresh);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_ANCHORLIST_REFRESH, SetView);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_SIGNCANCEL, CancleSignRefresh);
         }
         #endregion
 

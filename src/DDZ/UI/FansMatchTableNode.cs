@@ -128,12 +128,12 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(400209, ShowNormalTips);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_TABLESHOW_TIPS, ShowNormalTips);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(400209, ShowNormalTips);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_TABLESHOW_TIPS, ShowNormalTips);
         }
         protected void OnEnable()
         {

@@ -105,13 +105,13 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(400204, SetView);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_WATI_REFRESH, SetView);
            
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(400204, SetView);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_WATI_REFRESH, SetView);
         }
 
         protected override void OnEnable()

@@ -77,7 +77,7 @@ namespace DDZ.UI
 						}
 						// Event 60001 fires after the lift finishes when selecting, but right away
 						// when deselecting.
-						EventCenter.Instance.SendEvent(60001);
+						EventCenter.Instance.SendEvent(UIEventType.UI_SELECT_CARD_TYPE_EFF);
 					};
 				}
 				// 取消选择
@@ -85,7 +85,7 @@ namespace DDZ.UI
 				{
 					_rectTrans.localPosition = SELECTED_POS;
 					_rectTrans.DOLocalMove(Vector3.zero, 0.15f);
-					EventCenter.Instance.SendEvent(60001);
+					EventCenter.Instance.SendEvent(UIEventType.UI_SELECT_CARD_TYPE_EFF);
 				}
 			}
 			else
@@ -146,8 +146,8 @@ namespace DDZ.UI
 			_isShowCommonGray = false;
 			_isShowCantAffordGray = false;
 			SetGray();
-			EventCenter.Instance.Register(4204, new EventCenter.EventNoneHandler(OnClickPassBtn));
-			EventCenter.Instance.Register(4205, new EventCenter.EventIntHandler(OnCantAffordBtnShowChange));
+			EventCenter.Instance.Register(UIEventType.UI_TABLE_CLICK_PASS_BTN, new EventCenter.EventNoneHandler(OnClickPassBtn));
+			EventCenter.Instance.Register(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, new EventCenter.EventIntHandler(OnCantAffordBtnShowChange));
 		}
 		protected override void OnDisable()
 		{
@@ -155,8 +155,8 @@ namespace DDZ.UI
 			_isShowCantAffordGray = false;
 			// Unregisters with new delegates built from the same methods; delegate equality
 			// compares method and target, so the earlier registrations match.
-			EventCenter.Instance.Unregister(4204, new EventCenter.EventNoneHandler(OnClickPassBtn));
-			EventCenter.Instance.Unregister(4205, new EventCenter.EventIntHandler(OnCantAffordBtnShowChange));
+			EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CLICK_PASS_BTN, new EventCenter.EventNoneHandler(OnClickPassBtn));
+			EventCenter.Instance.Unregister(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, new EventCenter.EventIntHandler(OnCantAffordBtnShowChange));
 			base.OnDisable();
 		}
 

@@ -48,14 +48,14 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(180051, new EventCenter.EventNoneHandler(InitItems));
-            EventCenter.Instance.Register(180053, new EventCenter.EventNoneHandler(UpdateExtraRewards));
+            EventCenter.Instance.Register(UIEventType.UI_GAMEGUIDEREWARD_UPDATE_ACTIVITY, new EventCenter.EventNoneHandler(InitItems));
+            EventCenter.Instance.Register(UIEventType.UI_EXTRA_GAMEGUIDEREWARD_UPDATE_ACTIVITY, new EventCenter.EventNoneHandler(UpdateExtraRewards));
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(180051, new EventCenter.EventNoneHandler(InitItems));
-            EventCenter.Instance.Unregister(180053, new EventCenter.EventNoneHandler(UpdateExtraRewards));
+            EventCenter.Instance.Unregister(UIEventType.UI_GAMEGUIDEREWARD_UPDATE_ACTIVITY, new EventCenter.EventNoneHandler(InitItems));
+            EventCenter.Instance.Unregister(UIEventType.UI_EXTRA_GAMEGUIDEREWARD_UPDATE_ACTIVITY, new EventCenter.EventNoneHandler(UpdateExtraRewards));
         }
 
         protected override void OnEnable()
@@ -197,7 +197,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent(3021);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TO_TABLE);
                             TableMsgSender.Instance.SendMsg_QuickStart(roomId, mixId, playMode, false); //通知服务器快速匹配玩法
                         }
                     }
@@ -213,7 +213,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent(3021);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TO_TABLE);
                             TableMsgSender.Instance.SendMsg_QuickStart(roomId, mixId, playMode, false); //通知服务器快速匹配玩法
                         }
                     }
@@ -229,7 +229,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent(3021);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TO_TABLE);
                             TableMsgSender.Instance.SendMsg_QuickStart(roomId, mixId, playMode, false); //通知服务器快速匹配玩法
                         }
                     }
@@ -245,7 +245,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent(3021);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TO_TABLE);
                             TableMsgSender.Instance.SendMsg_QuickStart(roomId, mixId, playMode, false); //通知服务器快速匹配玩法
                         }
                     }
@@ -279,7 +279,7 @@ namespace DDZ.UI
                                 }
                                 else
                                 {
-                                    EventCenter.Instance.SendEvent(3021);
+                                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TO_TABLE);
                                 }
                                 TableMsgSender.Instance.SendMsg_QuickStart(roomId, mixId, playMode, false);
                             }
@@ -299,7 +299,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent(3021);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TO_TABLE);
                             TableMsgSender.Instance.SendMsg_QuickStart(roomId, mixId, playMode, false);
                         }
                     }
@@ -316,7 +316,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent(3021);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TO_TABLE);
                             TableMsgSender.Instance.SendMsg_QuickStart(roomId, mixId, playMode, false);
                         }
                     }
@@ -333,7 +333,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent(3021);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TO_TABLE);
                             TableMsgSender.Instance.SendMsg_QuickStart(roomId, mixId, playMode, false);
                         }
                     }
@@ -361,7 +361,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent(3021);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TO_TABLE);
                             TableMsgSender.Instance.SendMsg_QuickStart(roomId, mixId, playMode, false);
                         }
                     }
@@ -379,7 +379,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent(3021);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TO_TABLE);
                             TableMsgSender.Instance.SendMsg_QuickStart(roomId, mixId, playMode, false); //通知服务器快速匹配玩法
                         }
                     }
@@ -621,7 +621,7 @@ namespace DDZ.UI
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GameGuideReward>())
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GameGuideReward>(true);
-                EventCenter.Instance.SendEvent(5510);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             }
         }
         #endregion

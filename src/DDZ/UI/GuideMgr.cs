@@ -109,7 +109,7 @@ namespace DDZ.UI
                             RoomMgr.Instance.SendReqChooseRoom(finishResult.playMode, 1);
                         }
                         
-                        EventCenter.Instance.SendEvent(150004);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_FINISH);
                     }
                     else if (finishResult.type == 2)
                     {

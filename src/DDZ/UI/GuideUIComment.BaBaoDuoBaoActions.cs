@@ -34,7 +34,7 @@ namespace DDZ.UI
 				// the table while the card is being played.
 				ShowLockNoe(true);
 				//手动出一张牌
-				EventCenter.Instance.SendEvent(150001);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_NEXT);
 			});	
         }
 
@@ -360,7 +360,7 @@ namespace DDZ.UI
 					ShowLockNoe(true);
 					// Event 150002 is sent only after the player's click, not straight after the
 					// delay.
-					EventCenter.Instance.SendEvent(150002);
+					EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
 				});	
             });
         }
@@ -462,7 +462,7 @@ namespace DDZ.UI
             // 150001 plays the card.
             ShowLockNoe(true);
 			_timeEvent = Timer.DelayCallBack(3, (obj) => {
-				EventCenter.Instance.SendEvent(150001);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_NEXT);
 			});
 		}
 
@@ -544,7 +544,7 @@ namespace DDZ.UI
 			});
             // The step advances by itself after 3 seconds; the player does not have to click.
             _timeEvent = Timer.DelayCallBack(3, (obj) => {
-				EventCenter.Instance.SendEvent(150001);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_NEXT);
 			});
 		}
 
@@ -605,7 +605,7 @@ namespace DDZ.UI
 			// 3 seconds.
 			ShowLockNoe(true);
 			_timeEvent = Timer.DelayCallBack(3, (obj) => {
-				EventCenter.Instance.SendEvent(150001);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_NEXT);
 			});
 		}
 
@@ -932,7 +932,7 @@ namespace DDZ.UI
 					// Clears the guide before sending 150002, so the tip does not stay on top of
 					// the result.
 					CloseAllGuide();
-					EventCenter.Instance.SendEvent(150002);
+					EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
 				});
 			});
 		}

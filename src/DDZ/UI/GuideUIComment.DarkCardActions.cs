@@ -62,7 +62,7 @@ namespace DDZ.UI
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(4).gameObject);
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(5).gameObject);
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(6).gameObject);
-            EventCenter.Instance.SendEvent(150005, selectCards);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
 
             ShowBubbleTip(true);
             SetBubbleTip(new Vector3(-278, 77, 0), "出【3张Q】", "选中“3张Q”继续");
@@ -135,7 +135,7 @@ namespace DDZ.UI
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(1).gameObject);
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(2).gameObject);
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(3).gameObject);
-            EventCenter.Instance.SendEvent(150005, selectCards);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
 
 
             ShowBubbleTip(true);
@@ -189,7 +189,7 @@ namespace DDZ.UI
                 _timeEvent = Timer.DelayCallBack(5f, (a) =>
                 {
                     CloseAllGuide();
-                    EventCenter.Instance.SendEvent(150002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                 });
                 
             });
@@ -228,7 +228,7 @@ namespace DDZ.UI
                         return;
                     canClick = false;
                     GameCommon.DelayExecute(0.2f, (_) => {
-                        EventCenter.Instance.SendEvent(150001);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_NEXT);
                         // The listener removes itself after firing, so later taps on the
                         // full-screen button do nothing until the next step adds a listener again.
                         guideEventBtn.onClick.RemoveAllListeners();
@@ -261,7 +261,7 @@ namespace DDZ.UI
                     selectCards.Add(playerCards.GetChild(i).gameObject);
                 }
                 guideEvent.SetRectMaskAndClick(clickTargets, 3000, 3000);
-                EventCenter.Instance.SendEvent(150005, selectCards);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
 
                 Vector2 pos1 = guideEvent.GetRectTransPos(tableRoot.Find("Player0/HandCards").GetChild(0).Find("Panel/Front"));
                 Vector2 pos2 = guideEvent.GetRectTransPos(tableRoot.Find("Player0/HandCards").GetChild(1).Find("Panel/Front"));
@@ -314,7 +314,7 @@ namespace DDZ.UI
                         return;
                     canClick = false;
                     GameCommon.DelayExecute(0.2f, (_) => {
-                        EventCenter.Instance.SendEvent(150002);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                     });
                 });
             });
@@ -337,7 +337,7 @@ namespace DDZ.UI
                         return;
                     canClick = false;
                     GameCommon.DelayExecute(0.2f, (_) => {
-                        EventCenter.Instance.SendEvent(150002);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                     });
                 });
             });
@@ -357,7 +357,7 @@ namespace DDZ.UI
                         return;
                     canClick = false;
                     GameCommon.DelayExecute(0.2f, (_) => {
-                        EventCenter.Instance.SendEvent(150002);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                     });
                 });
             });
@@ -387,7 +387,7 @@ namespace DDZ.UI
                         return;
                     canClick = false;
                     GameCommon.DelayExecute(0.2f, (_) => {
-                        EventCenter.Instance.SendEvent(150002);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                     });
                 });
             });
@@ -404,7 +404,7 @@ namespace DDZ.UI
             // There is no UI in this step; after 3 s it moves on by itself.
             _timeEvent = Timer.DelayCallBack(3f, (obj) =>
             {
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
             });
         }
 
@@ -425,7 +425,7 @@ namespace DDZ.UI
                     selectCards.Add(playerCards.GetChild(i).gameObject);
                 }
                 guideEvent.SetRectMaskAndClick(clickTargets, 3000, 3000);
-                EventCenter.Instance.SendEvent(150005, selectCards);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
 
                 Vector2 pos1 = guideEvent.GetRectTransPos(tableRoot.Find("Player0/HandCards").GetChild(0).Find("Panel/Front"));
                 // The finger and mask span from child 0 to child 7, so the hand must hold at least
@@ -477,7 +477,7 @@ namespace DDZ.UI
                         return;
                     canClick = false;
                     GameCommon.DelayExecute(0.2f, (_) => {
-                        EventCenter.Instance.SendEvent(150002);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                     });
                 });
             });
@@ -497,7 +497,7 @@ namespace DDZ.UI
                 guideEventBtn.onClick.AddListener(() =>
                 {
                     ShowLockNoe(true);
-                    EventCenter.Instance.SendEvent(150002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                 });
             });
         }
@@ -514,7 +514,7 @@ namespace DDZ.UI
                 guideEventBtn.onClick.AddListener(() =>
                 {
                     ShowLockNoe(true);
-                    EventCenter.Instance.SendEvent(150002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                 });
             });
         }
@@ -621,7 +621,7 @@ namespace DDZ.UI
             guideEvent.SetMaskShow(true);
             selectCardCount = 1;
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(4).gameObject);
-            EventCenter.Instance.SendEvent(150005, selectCards);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
 
             // The finger is placed 54 above the card centre.
             fingerNode.localPosition = new Vector3(center.x, center.y + 54, 0);
@@ -648,7 +648,7 @@ namespace DDZ.UI
             guideEvent.SetMaskShow(true);
             selectCardCount = 1;
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(4).gameObject);
-            EventCenter.Instance.SendEvent(150005, selectCards);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
 
             fingerNode.localPosition = new Vector3(center.x, center.y + 54, 0);
             ShowFingerNoe(true);

@@ -33,7 +33,7 @@ public void GDYAction_9(){
     // the table to raise it as selected.
     selectCardCount = 1;
     selectCards.Add(tableRoot.Find("MyHandCard").GetChild(1).gameObject);
-    EventCenter.Instance.SendEvent(150005, selectCards);
+    EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
     // Finger sits 50 units above the card centre so it points down at the card without covering
     // it.
     fingerNode.localPosition = new Vector3(pos.x , pos.y + 50 , 0);
@@ -75,7 +75,7 @@ public void GDYAction_11(){
     guideEvent.SetMaskShow(true);
     selectCardCount = 1;
     selectCards.Add(tableRoot.Find("MyHandCard").GetChild(0).gameObject);
-    EventCenter.Instance.SendEvent(150005, selectCards);
+    EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
     fingerNode.localPosition = new Vector3(pos.x , pos.y + 50 , 0);
     ShowFingerNoe(true);
     ShowBubbleTip(true);
@@ -110,7 +110,7 @@ public void GDYAction_13(){
     guideEventBtn.onClick.RemoveAllListeners();
     guideEventBtn.onClick.AddListener(()=>{
         ShowLockNoe(true);
-        EventCenter.Instance.SendEvent(150002);
+        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
     });
 }
 
@@ -254,7 +254,7 @@ public void GDYAction_14(){
         guideEvent.SetRectMaskAndClick(list, 3000, 3000);
 
         //选中动画
-        EventCenter.Instance.SendEvent(150005, selectCards);
+        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
 
         // 划牌引导
         // 提示区域
@@ -335,7 +335,7 @@ public void GDYAction_14(){
         guideEvent.SetRectMaskAndClick(list, 3000, 3000);
 
         //选中动画
-        EventCenter.Instance.SendEvent(150005, selectCards);
+        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
 
         // 划牌引导
         // 提示区域
@@ -416,7 +416,7 @@ public void GDYAction_14(){
         guideEvent.SetRectMaskAndClick(list, 3000, 3000);
 
         //选中动画
-        EventCenter.Instance.SendEvent(150005, selectCards);
+        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
 
         // 划牌引导
         // 提示区域
@@ -523,7 +523,7 @@ public void SuperGuanEggAction_1(){
     guideEventBtn.onClick.RemoveAllListeners();
     guideEventBtn.onClick.AddListener(()=>{
         ShowLockNoe(true);
-        EventCenter.Instance.SendEvent(150002);
+        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
     });
 }
 
@@ -543,7 +543,7 @@ public void SuperGuanEggAction_2(){
     guideEvent.SetRectMaskAndClick(list, 3000, 3000);
 
     //选中动画
-    EventCenter.Instance.SendEvent(150005, selectCards);
+    EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
 
     // 划牌引导
     // 提示区域
@@ -603,7 +603,7 @@ public void SuperGuanEggAction_4(){
     guideEvent.SetRectMaskAndClick(list, 3000, 3000);
 
     //选中动画
-    EventCenter.Instance.SendEvent(150005, selectCards);
+    EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
 
     // 划牌引导
     // 提示区域
@@ -658,7 +658,7 @@ public void SuperGuanEggAction_6(){
     guideEvent.SetRectMaskAndClick(list, 3000, 3000);
 
     //选中动画
-    EventCenter.Instance.SendEvent(150005, selectCards);
+    EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, selectCards);
 
     // 划牌引导
     // 提示区域

@@ -97,14 +97,14 @@ namespace DDZ.UI
             speedDropdown.onValueChanged.RemoveAllListeners();
             speedDropdown.onValueChanged.AddListener(index => DropdownItemChanged(index));
 
-            EventCenter.Instance.Register(150001, GuideProgress);
-            EventCenter.Instance.Register(150002, MsgContinue);
-            EventCenter.Instance.Register(150003, MsgDistribute);
-            EventCenter.Instance.Register(150004, GuideFinish);
+            EventCenter.Instance.Register(UIEventType.UI_TABLEXL_GUIDE_NEXT, GuideProgress);
+            EventCenter.Instance.Register(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE, MsgContinue);
+            EventCenter.Instance.Register(UIEventType.UI_TABLEXL_GUIDE_DISTRIBUTEMSG, MsgDistribute);
+            EventCenter.Instance.Register(UIEventType.UI_TABLEXL_GUIDE_FINISH, GuideFinish);
             // Event 150006 carries an int, which is why it goes through EventIntHandler rather
             // than a plain handler.
-            EventCenter.Instance.Register(150006, new EventCenter.EventIntHandler(SelectCardEnd));
-            EventCenter.Instance.Register(190000, ViewResizeAdapter);
+            EventCenter.Instance.Register(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD_END, new EventCenter.EventIntHandler(SelectCardEnd));
+            EventCenter.Instance.Register(UIEventType.UI_VIEWRESIZE_UPDATE, ViewResizeAdapter);
         }
 
         private void Start()
@@ -126,12 +126,12 @@ namespace DDZ.UI
             MonoSingleton<GuideManager>.Instance.curModeStr = null;
             MonoSingleton<GuideManager>.Instance.curGuideStep = null;
 
-            EventCenter.Instance.Unregister(150001, GuideProgress);
-            EventCenter.Instance.Unregister(150002, MsgContinue);
-            EventCenter.Instance.Unregister(150003, MsgDistribute);
-            EventCenter.Instance.Unregister(150004, GuideFinish);
-            EventCenter.Instance.Unregister(150006, new EventCenter.EventIntHandler(SelectCardEnd));
-            EventCenter.Instance.Unregister(190000, ViewResizeAdapter);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLEXL_GUIDE_NEXT, GuideProgress);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE, MsgContinue);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLEXL_GUIDE_DISTRIBUTEMSG, MsgDistribute);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLEXL_GUIDE_FINISH, GuideFinish);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD_END, new EventCenter.EventIntHandler(SelectCardEnd));
+            EventCenter.Instance.Unregister(UIEventType.UI_VIEWRESIZE_UPDATE, ViewResizeAdapter);
         }
         #endregion
 
@@ -366,8 +366,8 @@ namespace DDZ.UI
             else
             {
                 MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall(MonoSingleton<GuideManager>.Instance.curModeStr);
-                EventCenter.Instance.SendEvent(3023, false);
-                EventCenter.Instance.SendEvent(3022, false);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, false);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, false);
             }
 
             // The analytics params are built before curModeStr is cleared on the next line;
@@ -726,9 +726,9 @@ namespace DDZ.UI
             // set in selectCardCount.
             if (selectCardCount == selectedCount)
             {
-                EventCenter.Instance.SendEvent(150001);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_NEXT);
                 // An empty list is sent along with the advance.
-                EventCenter.Instance.SendEvent(150005, new List<GameObject>());
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, new List<GameObject>());
                 // The guide button's state is cleared once the required selection is made.
                 guideEvent.ClearState();
             }
@@ -745,7 +745,7 @@ namespace DDZ.UI
         public void BaBaoAction_1()
         {
             CloseAllGuide();
-            EventCenter.Instance.SendEvent(150007);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_HINTCONTENT);
             // Node lookup and mask placement wait 0.3 s after event 150007, so the target panel
             // must exist by then.
             _timeEvent = Timer.DelayCallBack(0.3f, (obj) =>
@@ -807,7 +807,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.AddListener(() =>
             {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
             });
         }
         #endregion

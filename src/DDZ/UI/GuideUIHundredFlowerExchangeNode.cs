@@ -153,11 +153,11 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             // Event 230001 is the signal that sends the current choice and closes the window.
-            EventCenter.Instance.Register(230001, SendSelectResult);
+            EventCenter.Instance.Register(UIEventType.UI_HUNDRED_FLOWER_NOTIFY_COLLECT, SendSelectResult);
         }
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(230001, SendSelectResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_HUNDRED_FLOWER_NOTIFY_COLLECT, SendSelectResult);
         }
         public override void OnButtonClick(MButton mButton)
         {
@@ -180,7 +180,7 @@ namespace DDZ.UI
                     ShowState(1);
                     GameCommon.DelayExecute(1f, time =>
                     {
-                        EventCenter.Instance.SendEvent(150002);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                     }, null);
                     break;
                 case (int)MButtonEventID.btn_select_2:

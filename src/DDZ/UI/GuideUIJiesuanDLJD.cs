@@ -52,10 +52,10 @@ namespace DDZ.UI
 
         void returnFunc()
         {
-            EventCenter.Instance.SendEvent(20101);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanDLJD>(true, null);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>(true, null);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
         }
         protected override void OnClickBtnContinue(Button btn)
         {
@@ -66,8 +66,8 @@ namespace DDZ.UI
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanDLJD>(true, null);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>(true, null);
-            EventCenter.Instance.SendEvent(20101);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             // The pending streamer match is dropped first, so the room chosen below is a normal
             // match rather than a rejoin of the streamer's table.
             Singleton<SniperAnchorMgr>.Instance.matchResult = null;
@@ -89,8 +89,8 @@ namespace DDZ.UI
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>(true, null);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanDLJD>(true, null);
-            EventCenter.Instance.SendEvent(20101);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             // The match result is kept in a local before it is cleared at the end. The rejoin
             // request still uses that streamer id, and any later path that reads the manager sees
             // null.

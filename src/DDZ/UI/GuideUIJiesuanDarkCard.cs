@@ -30,7 +30,7 @@ namespace DDZ.UI
             {
                 GuideFinish();
 
-                EventCenter.Instance.SendEvent(150004);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_FINISH);
             }
 
             _btnReport.gameObject.SetActive(false);
@@ -47,7 +47,7 @@ namespace DDZ.UI
 
         private void returnFunc()
         {
-            EventCenter.Instance.SendEvent(403706);
+            EventCenter.Instance.SendEvent(UIEventType.DarkCard_CloseJieSuan);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanDarkCard>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
         }
@@ -72,7 +72,7 @@ namespace DDZ.UI
 
         protected void ContinueFunc()
         {
-            EventCenter.Instance.SendEvent(403704);
+            EventCenter.Instance.SendEvent(UIEventType.DarkCard_AnotherGame);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanDarkCard>();
 
 
@@ -103,7 +103,7 @@ namespace DDZ.UI
             // matchResult is cleared and the window closes even when there was no result and no
             // request was sent.
             Singleton<SniperAnchorMgr>.Instance.matchResult = null;
-            EventCenter.Instance.SendEvent(403704);
+            EventCenter.Instance.SendEvent(UIEventType.DarkCard_AnotherGame);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanDarkCard>();
 
             SoundMgr.Instance.PlayVoice("effect_btn_click");

@@ -45,9 +45,9 @@ namespace DDZ.UI
 
         private void returnFunc()
         {
-            EventCenter.Instance.SendEvent(61001);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanGDY>();
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
         }
 
         protected override void OnClickBtnContinue(Button btn)
@@ -60,8 +60,8 @@ namespace DDZ.UI
             // reuse it.
             MonoSingleton<GDYManager>.Instance.ClearSniperResult();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanGDY>();
-            EventCenter.Instance.SendEvent(61001);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             // The quick-start flag is set before the room request so that the request runs as a
             // quick start.
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
@@ -78,8 +78,8 @@ namespace DDZ.UI
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanGDY>();
-            EventCenter.Instance.SendEvent(61001);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             MatchResult matchResult = Singleton<SniperAnchorMgr>.Instance.matchResult;
             // The analytics event and the quick-start request need a streamer id, so both are
             // skipped when there is no match result; the result is still cleared afterwards.
@@ -99,12 +99,12 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(61002, ShowJiesuanBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_GDY_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
         }
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(61002, ShowJiesuanBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_GDY_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
         }
 
         protected override void OnClickReportBtn(Button btn)

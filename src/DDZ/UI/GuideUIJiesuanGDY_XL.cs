@@ -54,9 +54,9 @@ namespace DDZ.UI
 
         private void returnFunc()
         {
-            EventCenter.Instance.SendEvent(61001); 
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE); 
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanGDY_XL>(true);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
         }
 
         protected override void OnClickBtnContinue(Button btn)
@@ -70,8 +70,8 @@ namespace DDZ.UI
               MonoSingleton<GDYManager_XL>.Instance.actionList.Clear();
             MonoSingleton<GDYManager_XL>.Instance.ClearSniperResult();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanGDY_XL>(true);
-            EventCenter.Instance.SendEvent(61001);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             // The quick-start flag is set before the room is requested so the request is handled
             // as a quick start in the mode the guide used.
             LobbyMgr.Instance.isQuickStart = true;
@@ -86,7 +86,7 @@ namespace DDZ.UI
             MonoSingleton<GDYManager_XL>.Instance.ClearSniperResult();
             TableMsgSender.Instance.SendMsg_RoomLeave();
             HallInfo.Instance.roomList.selectModeInit = 13;
-            EventCenter.Instance.SendEvent(61011);
+            EventCenter.Instance.SendEvent(UIEventType.GDY_XL_TABLE_LEAVE);
         }
         protected override void OnClickBtnSniperAgain(Button btn)
         {
@@ -101,8 +101,8 @@ namespace DDZ.UI
 
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>(true);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanGDY_XL>(true);
-            EventCenter.Instance.SendEvent(61001);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             var mr = Singleton<SniperAnchorMgr>.Instance.matchResult;
             // The analytics event and the quick-start request both need the streamer id, so they
             // only happen when a match result exists.
@@ -130,13 +130,13 @@ namespace DDZ.UI
             base.OnAddListener();
             // The handler is registered here and removed in OnRemoveListener, so it only receives
             // events while the listeners are attached.
-            EventCenter.Instance.Register(61002, ShowJiesuanBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_GDY_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(61002, ShowJiesuanBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_GDY_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
         }
         #endregion
 

@@ -79,7 +79,7 @@ namespace DDZ.UI
         {
             // Fires a global event before closing, so listeners still see this window open when
             // they react. The streamer popup is closed together with it.
-            EventCenter.Instance.SendEvent(40915);
+            EventCenter.Instance.SendEvent(UIEventType.XL_CloseJieSuan);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanXL>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
         }
@@ -129,7 +129,7 @@ namespace DDZ.UI
             // matchResult is cleared even when it was null, so a later OnEnable does not request
             // the streamer status again.
             Singleton<SniperAnchorMgr>.Instance.matchResult = null;
-            EventCenter.Instance.SendEvent(40912);
+            EventCenter.Instance.SendEvent(UIEventType.XL_AnotherGame);
             
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideXLHintPanel>())
             {

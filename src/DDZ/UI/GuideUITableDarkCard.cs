@@ -102,13 +102,13 @@ namespace DDZ.UI
 
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register(403701, SetTuoGuanObj);
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
-            EventCenter.Instance.Register(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Register(71400, ShowTargetTask);
-            EventCenter.Instance.Register(403707, OnEnterQuene);
-            EventCenter.Instance.Register(2999, OnClickTableBg);
-            EventCenter.Instance.Register(403704, OnStartAnotherGame);
+            EventCenter.Instance.Register(UIEventType.DarkCard_UPDATE_TUOGUAN, SetTuoGuanObj);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Register(UIEventType.UI_TARGET_TASK_RECEIVE, ShowTargetTask);
+            EventCenter.Instance.Register(UIEventType.DarkCard_Enter_Quene, OnEnterQuene);
+            EventCenter.Instance.Register(UIEventType.UI_CLICK_TABLE_BG, OnClickTableBg);
+            EventCenter.Instance.Register(UIEventType.DarkCard_AnotherGame, OnStartAnotherGame);
         }
 
         public override void OnRemoveListener()
@@ -119,13 +119,13 @@ namespace DDZ.UI
             
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister(403701, SetTuoGuanObj);
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-            EventCenter.Instance.Unregister(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Unregister(71400, ShowTargetTask);
-            EventCenter.Instance.Unregister(403707, OnEnterQuene);
-            EventCenter.Instance.Unregister(2999, OnClickTableBg);
-            EventCenter.Instance.Unregister(403704, OnStartAnotherGame);
+            EventCenter.Instance.Unregister(UIEventType.DarkCard_UPDATE_TUOGUAN, SetTuoGuanObj);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Unregister(UIEventType.UI_TARGET_TASK_RECEIVE, ShowTargetTask);
+            EventCenter.Instance.Unregister(UIEventType.DarkCard_Enter_Quene, OnEnterQuene);
+            EventCenter.Instance.Unregister(UIEventType.UI_CLICK_TABLE_BG, OnClickTableBg);
+            EventCenter.Instance.Unregister(UIEventType.DarkCard_AnotherGame, OnStartAnotherGame);
         }
 
         public void AddPlayingEffectCount(int count)
@@ -586,7 +586,7 @@ namespace DDZ.UI
             _renderingCoroutineUp = StartCoroutine(oppositeOperator.StartDealCardsOnStart(0.3f));
             _renderingCoroutineLeft = StartCoroutine(leftOperator.StartDealCardsOnStart(0.35f));
             
-            EventCenter.Instance.SendEvent(3092);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CHAT_BTN_SHOW);
         }
 
         /// <summary>
@@ -940,7 +940,7 @@ namespace DDZ.UI
             RevertCameraSize();
             SoundMgr.Instance.PlayBGAudio("bgm_hall", false, true);
             MonoSingleton<DarkCardManager>.Instance.UNRegisterMsg();
-            EventCenter.Instance.SendEvent(3046);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ENTER_SCENE);
             QSequenceMgr.Instance.OnDestroy();
             MonoSingleton<DarkCardManager>.Instance.inTable = false;
             NewYearCompetitionMgr.Instance.DistoryTableClearnData();
@@ -1268,8 +1268,8 @@ namespace DDZ.UI
                     MonoSingleton<RoomMgr>.Instance.curRoomId = tableInfo.roomId;
                     darkCardTopComponent.InitRoundInfo(tableInfo.totalRound); 
                     darkCardBottomComponent.SetChatButton(true);
-                    EventCenter.Instance.SendEvent(3024, tableInfo.tableKindId);
-                    EventCenter.Instance.SendEvent(403708, 0);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGE_TABLE_BG_TEMP, tableInfo.tableKindId);
+                    EventCenter.Instance.SendEvent(UIEventType.DarkCard_UpdateBackState, 0);
                     
                     // Both lookup tables are rebuilt from scratch on every table_info, so old seat
                     // data never carries over.
@@ -1508,7 +1508,7 @@ namespace DDZ.UI
                                 MonoSingleton<DarkCardManager>.Instance.scoreString.Add(tempStr);
                             }
                         }
-                        EventCenter.Instance.SendEvent(403700);
+                        EventCenter.Instance.SendEvent(UIEventType.DarkCard_UPDATE_RECORD);
                     }
                     else if (responseName.Equals("dc_game_over_hand_cards"))
                     {
@@ -2629,7 +2629,7 @@ namespace DDZ.UI
                 MonoSingleton<DarkCardManager>.Instance.showBankruptWindow = false;
                 string[] config = new string[] { "card1", "give_up", "card11", RoomMgr.Instance.curRoomId.ToString()};
                 GAManager.Instance.track(GAManager.EventType.game, "darkCardBroken", config);
-                EventCenter.Instance.SendEvent(403708,1);
+                EventCenter.Instance.SendEvent(UIEventType.DarkCard_UpdateBackState,1);
                 // My surrender stops auto play, zeroes my chips outside replay, ends my part of
                 // the game and closes any open popups.
                 MonoSingleton<DarkCardManager>.Instance.canTuoGuan = false;

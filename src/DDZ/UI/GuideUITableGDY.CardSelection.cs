@@ -144,7 +144,7 @@ namespace DDZ.UI
             // and the drag is not committed.
             setSelectEndStat();
 
-            EventCenter.Instance.SendEvent(4202);//出牌引导
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_CARDS);//出牌引导
 
             SoundMgr.Instance.PlayVoice("click_cards");
         }
@@ -270,7 +270,7 @@ namespace DDZ.UI
                 }
             }
             
-            EventCenter.Instance.SendEvent(150006, sendCardsCount);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD_END, sendCardsCount);
         }
 
         private void setSelectStat()
@@ -361,7 +361,7 @@ namespace DDZ.UI
         private void SelectedPlayCard(int startPoint)
         {
             // 发送出牌指令
-            EventCenter.Instance.SendEvent(150002);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
         }
 
 

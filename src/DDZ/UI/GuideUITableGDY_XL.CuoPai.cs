@@ -379,7 +379,7 @@ namespace DDZ.UI
             // 设置其他玩家手牌数量
             SetCardsNum(gameReady);
             CardPlayerMgr.Instance.cardPlayRecordList = gameReady.myCardNote;
-            EventCenter.Instance.SendEvent(3042);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
             // canNext is set at the end of each handler, which lets the next queued server message
             // be processed.
             canNext = true;

@@ -146,7 +146,7 @@ namespace DDZ.UI
                             // the other seats' played cards.
                             case "game_ready":
                             {
-                                EventCenter.Instance.SendEvent(3004);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                                 MonoSingleton<GDYManager_XL>.Instance.innerTable = 1;
                                 MonoSingleton<GDYManager_XL>.Instance.inGame = true;
                                 
@@ -276,7 +276,7 @@ namespace DDZ.UI
                                 // Event 61015 is sent only when this turn opens a new trick.
                                 if (result9.stat.isNewTrick)
                                 {
-                                    EventCenter.Instance.SendEvent(61015);
+                                    EventCenter.Instance.SendEvent(UIEventType.GDY_XL_TABLE_NEW_ROUND);
                                 }
                                 // NextHandler has to set canNext again.
                                 base.StartCoroutine(this.NextHandler(result9));
@@ -411,7 +411,7 @@ namespace DDZ.UI
                                 // Event 61013 is sent only when bombInfo came with the message.
                                 if (result10.bombInfo != null)
                                 {
-                                    EventCenter.Instance.SendEvent(61013);
+                                    EventCenter.Instance.SendEvent(UIEventType.GDY_XL_TABLE_BOMB_SETTLE);
                                 }
 
                                 // The 2.2 s hold is fixed. It does not wait on the chipHeap
@@ -438,7 +438,7 @@ namespace DDZ.UI
                                 // only for a named pattern.
                                 if (result11.patternName != null && !string.IsNullOrEmpty(result11.patternName))
                                 {
-                                    EventCenter.Instance.SendEvent(61012);
+                                    EventCenter.Instance.SendEvent(UIEventType.GDY_XL_TABLE_TRICK_SETTLE);
                                 }
                                 Dictionary<int, bool> dictionary = new Dictionary<int, bool>();
                                 Dictionary<int, long> dictionary2 = new Dictionary<int, long>();
@@ -663,7 +663,7 @@ namespace DDZ.UI
                                     this.UpdateMyHandCards(result13.handCards);
                                     this.selectDiverseOutCard.gameObject.SetActive(false);
                                     this.bottomCom.SetImgCantAffordState(false);
-                                    EventCenter.Instance.SendEvent(4204);
+                                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                                 }
                                 else if (result13.seatId == MonoSingleton<GDYManager_XL>.Instance.leftSeatId)
                                 {
@@ -713,7 +713,7 @@ namespace DDZ.UI
                                 // The card-note list is replaced by reference every play, then
                                 // event 3042 is sent.
                                 Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = result13.myCardNote;
-                                EventCenter.Instance.SendEvent(3042);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                                 float t = 0f;
                                 // With null mycards the lifted comparison is false, so auto-play
                                 // is turned off only when my hand is known and empty.
@@ -738,7 +738,7 @@ namespace DDZ.UI
                                 Table.XLRoundFlowInfo result14 = ((TableCallRoundFlowPackage)tmsgBody.registerObj).result;
                                 MonoSingleton<GDYManager_XL>.Instance.scoreString = result14.roundFlow;
                                 MonoSingleton<GDYManager_XL>.Instance.currentCoin = GameCommon.ConvertLongNum2DisplayStrStore(result14.totalDeltaChip);
-                                EventCenter.Instance.SendEvent(61010);
+                                EventCenter.Instance.SendEvent(UIEventType.GDY_UPDATE_RECORD);
 
                                 // 小局流水埋点
                                 if (MonoSingleton<GDYManager_XL>.Instance.scoreString.Count > 0)
@@ -931,7 +931,7 @@ namespace DDZ.UI
                                     }
                                 }
                                 // Event 150001 is sent for every player_game_win, whoever won.
-                                EventCenter.Instance.SendEvent(150001);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_NEXT);
                                 if (this.gameWin_player.winSeatId == MonoSingleton<GDYManager_XL>.Instance.mySeatId)
                                 {
                                     // winSeqDict gives the finishing order for the win animation.

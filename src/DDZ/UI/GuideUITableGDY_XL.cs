@@ -230,37 +230,37 @@ namespace DDZ.UI
         {
             base.OnAddListener();
 
-            EventCenter.Instance.Register(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Register(20100, StartSupei);
+            EventCenter.Instance.Register(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
             EventCenter.Instance.Register(1311, StartNewGame);
             EventCenter.Instance.Register(1312, QuickStartError);
-            EventCenter.Instance.Register(61001, ReturnFakeTable);
-            EventCenter.Instance.Register(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Register(20203, SelectedPlayCard);
-            EventCenter.Instance.Register(4201, GuideCantAfford);
-            EventCenter.Instance.Register(4202, GuideReSelectCards);
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
-            EventCenter.Instance.Register(40600, ShowBFReward);
-            EventCenter.Instance.Register(40601, BFChatGetForever);
-            EventCenter.Instance.Register(40602, BFChatGetTryOut);
-            EventCenter.Instance.Register(60003, JinbibuzuClose);
-            EventCenter.Instance.Register(20302, RefrashBuyCoin);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
+            EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
 
             //狙击地主
-            EventCenter.Instance.Register(49003, SniperAnchorMatchResult);
-            EventCenter.Instance.Register(49004, SniperAnchorGameResult);
-            EventCenter.Instance.Register(49005, SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Register(49020, ShowRadarEmpty);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
 
-            EventCenter.Instance.Register(61011, StopChipHeap);
+            EventCenter.Instance.Register(UIEventType.GDY_XL_TABLE_LEAVE, StopChipHeap);
 
             //显示目标任务
-            EventCenter.Instance.Register(71400, ShowTargetTask);
+            EventCenter.Instance.Register(UIEventType.UI_TARGET_TASK_RECEIVE, ShowTargetTask);
 
             // Event 150005 feeds the tutorial's preset card selection.
-            EventCenter.Instance.Register(150005, SetGuideSelectCards);
+            EventCenter.Instance.Register(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, SetGuideSelectCards);
 
         }
 
@@ -278,36 +278,36 @@ namespace DDZ.UI
             // The effect dictionary is cleared when listeners are removed.
             bbEffectDict = null;
 
-            EventCenter.Instance.Unregister(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister(20100, StartSupei);
+            EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
             EventCenter.Instance.Unregister(1311, StartNewGame);
             EventCenter.Instance.Unregister(1312, QuickStartError);
-            EventCenter.Instance.Unregister(61001, ReturnFakeTable);
-            EventCenter.Instance.Unregister(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister(20203, SelectedPlayCard);
-            EventCenter.Instance.Unregister(4201, GuideCantAfford);
-            EventCenter.Instance.Unregister(4202, GuideReSelectCards);
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-            EventCenter.Instance.Unregister(40600, ShowBFReward);
-            EventCenter.Instance.Unregister(40601, BFChatGetForever);
-            EventCenter.Instance.Unregister(40602, BFChatGetTryOut);
-            EventCenter.Instance.Unregister(60003, JinbibuzuClose);
-            EventCenter.Instance.Unregister(20302, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
 
             //狙击地主
-            EventCenter.Instance.Unregister(49003, SniperAnchorMatchResult);
-            EventCenter.Instance.Unregister(49004, SniperAnchorGameResult);
-            EventCenter.Instance.Unregister(49005, SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Unregister(49020, ShowRadarEmpty);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
 
-            EventCenter.Instance.Unregister(61011, StopChipHeap);
+            EventCenter.Instance.Unregister(UIEventType.GDY_XL_TABLE_LEAVE, StopChipHeap);
 
             //显示目标任务
-            EventCenter.Instance.Unregister(71400, ShowTargetTask);
+            EventCenter.Instance.Unregister(UIEventType.UI_TARGET_TASK_RECEIVE, ShowTargetTask);
 
-            EventCenter.Instance.Unregister(150005, SetGuideSelectCards);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, SetGuideSelectCards);
         }
         void RefrashBuyCoin()
         {
@@ -472,7 +472,7 @@ namespace DDZ.UI
             GameCommon.RegisterButtonClickEvent(btnMaskBg, (btn) =>
             {
                 tableGuide.ToStopGuide();
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
 
                 // 隐藏选级界面
                 selectDiverseOutCard.gameObject.SetActive(false);
@@ -708,7 +708,7 @@ namespace DDZ.UI
             // 150002.
             if (GDYCardAnalyser.IsGreater(pattern, currSendCards, mycardslist.Count, topcards, topCardPoint, MonoSingleton<GDYManager_XL>.Instance.allWildSet))
             {
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                 return;
             }
             else

@@ -81,7 +81,7 @@ namespace DDZ.UI
             leftoperaCom.UpdateCardsNum(tipCom.leftSeatCard);
             rightoperaCom.UpdateCardsNum(tipCom.rightSeatCard);
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-            EventCenter.Instance.SendEvent(3042);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
             // When someone else opens, the next step waits 1s longer. Both branches end by setting
             // canNext.
             if (gameReady.firstSeat != MonoSingleton<DLJingdianManager>.Instance.mySeatId)
@@ -875,7 +875,7 @@ namespace DDZ.UI
             
 
             // 刷新提示信息，以及要起的信息
-            EventCenter.Instance.SendEvent(4202);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_CARDS);
 
             // 播放点击选牌声音
             SoundMgr.Instance.PlayVoice("click_cards");

@@ -127,7 +127,7 @@ namespace DDZ.UI
                     selectCards++;
                 }
             }
-            EventCenter.Instance.SendEvent(150006, selectCards);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD_END, selectCards);
         }
         /// <summary>
         /// Live drag preview: cards between the two anchors get the selecting highlight and all
@@ -288,7 +288,7 @@ namespace DDZ.UI
         }
         private void SelectedPlayCard(int selectedIndex)
         {
-            EventCenter.Instance.SendEvent(150002);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
         }
         private void SetBaseCardShow(object param)
         {
@@ -706,7 +706,7 @@ namespace DDZ.UI
                     rocketReadyObj.SetActive(isShow);
                     if (isShow)
                     {
-                        EventCenter.Instance.SendEvent(71300, 1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                         if (Singleton<ThemeMgr>.Instance.IsThemeTypeRes())
                         {
                             // 解决ui常态下的动画状态机问题，非播first帧动画
@@ -727,7 +727,7 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        EventCenter.Instance.SendEvent(71300, -1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                     }
                 }
             }

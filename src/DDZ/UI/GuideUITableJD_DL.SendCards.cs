@@ -106,7 +106,7 @@ namespace DDZ.UI
         {
             tipCom.UpdateState(199);
             topCom.UpdateState(199);
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
             rightPlayerHead.ResetRefund();
@@ -161,7 +161,7 @@ namespace DDZ.UI
             tipCom.UpdateState(99);
             bottomCom.UpdateState(99);
             topCom.UpdateState(99);
-            EventCenter.Instance.SendEvent(30019);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
             topCom.fakeTableBuyPanel.ShowPanel(false);
             // A value of exactly 1 hides the down cards. Any other value shows them.
             topCom.SwitchDownCardShow(enableBaseCardItem != 1);
@@ -270,7 +270,7 @@ namespace DDZ.UI
                     return;
                 }
                 // Only a play that passes the check raises the send event.
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                 return;
             }
             GameCommon.ShowTips("出牌的牌型不符合规则");
@@ -318,12 +318,12 @@ namespace DDZ.UI
             // GetMaxCardGroupGo returns a group.
             if (_selectableAllCardGroup.Count == 1)
             {
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                 return;
             }
             if (GetMaxCardGroupGo() != null)
             {
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
             }
         }
 

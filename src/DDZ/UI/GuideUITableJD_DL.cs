@@ -124,41 +124,41 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Register(20100, StartSupei);
+            EventCenter.Instance.Register(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register(20101, ReturnFakeTable);
-            EventCenter.Instance.Register(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Register(20203, SelectedPlayCard);
-            EventCenter.Instance.Register(20131, SetBaseCardShow);
-            EventCenter.Instance.Register(20301, ShowScoreboardBtn);
-            EventCenter.Instance.Register(4201, GuideCantAfford);
-            EventCenter.Instance.Register(4202, GuideReSelectCards);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, SetBaseCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO, ShowScoreboardBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
 
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
-            EventCenter.Instance.Register(40600, ShowBFReward);
-            EventCenter.Instance.Register(40601, BFChatGetForever);
-            EventCenter.Instance.Register(40602, BFChatGetTryOut);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
 
             // Both 60003 and 60004 show the start button again.
-            EventCenter.Instance.Register(60003, JinbibuzuClose);
-            EventCenter.Instance.Register(60004, JinbibuzuClose);
-            EventCenter.Instance.Register(49003, SniperAnchorMatchResult);
-            EventCenter.Instance.Register(49004, SniperAnchorGameResult);
-            EventCenter.Instance.Register(49005, SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Register(49020, ShowRadarEmpty);
-            EventCenter.Instance.Register(20302, RefrashBuyCoin);
-            EventCenter.Instance.Register(71000, RefrashCompetitionInfo);
-            EventCenter.Instance.Register(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Register(71103, UpdateSystemComRank);
-            EventCenter.Instance.Register(71104, SendSystemComInfo);
-            EventCenter.Instance.Register(10412, DefendingAnchorMatchResultHandler);
-            EventCenter.Instance.Register(10413,DefendingAnchorPlayEffect);
-            EventCenter.Instance.Register(10414, DefendingAnchorGameResult);
+            EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Register(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+            EventCenter.Instance.Register(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Register(UIEventType.UI_SYSTEM_REFRASH_TABLERANK, UpdateSystemComRank);
+            EventCenter.Instance.Register(UIEventType.UI_SYSTEM_COMPETITION_CLICK, SendSystemComInfo);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_MATCHRESULT_UPDATE, DefendingAnchorMatchResultHandler);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_MATCHVIEWCLOSED,DefendingAnchorPlayEffect);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_ATTACKRESULT_UPDATE, DefendingAnchorGameResult);
 
-            EventCenter.Instance.Register(15004, ReLoadAllEffect);
-            EventCenter.Instance.Register(150005, SetGuideSelectCards);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
+            EventCenter.Instance.Register(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, SetGuideSelectCards);
 
 
         }
@@ -172,39 +172,39 @@ namespace DDZ.UI
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(60003, JinbibuzuClose);
-            EventCenter.Instance.Unregister(60004, JinbibuzuClose);
-            EventCenter.Instance.Unregister(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister(20100, StartSupei);
+            EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);//协议服务器回复断线重连
-            EventCenter.Instance.Unregister(20101, ReturnFakeTable);
-            EventCenter.Instance.Unregister(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister(20203, SelectedPlayCard);
-            EventCenter.Instance.Unregister(20131, SetBaseCardShow);
-            EventCenter.Instance.Unregister(20301, ShowScoreboardBtn);
-            EventCenter.Instance.Unregister(4201, GuideCantAfford);
-            EventCenter.Instance.Unregister(4202, GuideReSelectCards);
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-            EventCenter.Instance.Unregister(40600, ShowBFReward);
-            EventCenter.Instance.Unregister(40601, BFChatGetForever);
-            EventCenter.Instance.Unregister(40602, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, SetBaseCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO, ShowScoreboardBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
 
-            EventCenter.Instance.Unregister(49003, SniperAnchorMatchResult);
-            EventCenter.Instance.Unregister(49004, SniperAnchorGameResult);
-            EventCenter.Instance.Unregister(49005, SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Unregister(20302, RefrashBuyCoin);
-            EventCenter.Instance.Unregister(71000, RefrashCompetitionInfo);
-            EventCenter.Instance.Unregister(49020, ShowRadarEmpty);
-            EventCenter.Instance.Unregister(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Unregister(71103, UpdateSystemComRank);
-            EventCenter.Instance.Unregister(71104, SendSystemComInfo);
-            EventCenter.Instance.Unregister(10412, DefendingAnchorMatchResultHandler);
-            EventCenter.Instance.Unregister(10413,DefendingAnchorPlayEffect);
-            EventCenter.Instance.Unregister(10414, DefendingAnchorGameResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Unregister(UIEventType.UI_SYSTEM_REFRASH_TABLERANK, UpdateSystemComRank);
+            EventCenter.Instance.Unregister(UIEventType.UI_SYSTEM_COMPETITION_CLICK, SendSystemComInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_MATCHRESULT_UPDATE, DefendingAnchorMatchResultHandler);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_MATCHVIEWCLOSED,DefendingAnchorPlayEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_ATTACKRESULT_UPDATE, DefendingAnchorGameResult);
             
-            EventCenter.Instance.Unregister(15004, ReLoadAllEffect);
-            EventCenter.Instance.Unregister(150005, SetGuideSelectCards);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, SetGuideSelectCards);
         }
         #endregion
 
@@ -351,7 +351,7 @@ namespace DDZ.UI
             bottomCom.tiaofuObj = transform.Find("TiaoFu").gameObject;
             bottomCom.Init();
             bottomCom.UpdateState(10);
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             myoperaCom = transform.Find("Operatings/MyPlayer").gameObject.AddComponent<GuideDLJDMyPlayerComment>();
             rightoperaCom = transform.Find("Operatings/RightPlayer").gameObject.AddComponent<DLJDRightPlayerComment>();
             leftoperaCom = transform.Find("Operatings/LeftPlayer").gameObject.AddComponent<DLJDLeftPlayerComment>();
@@ -387,7 +387,7 @@ namespace DDZ.UI
                 tableGuide.ToStopGuide();
                 if (MonoSingleton<DLJingdianManager>.Instance.isMyOutTurn && !MonoSingleton<DLJingdianManager>.Instance.isNewRound && MonoSingleton<DLJingdianManager>.Instance.canCatchCardsServer == 0)
                 {
-                    EventCenter.Instance.SendEvent(150002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                 }
                 // An empty hand has nothing to deselect. A tap on the mask stops the guide first
                 // and, on a follow-up turn where the server reports that no cards can beat the
@@ -432,12 +432,12 @@ namespace DDZ.UI
                 topCom.SwitchDownCardShow(false);
                 topCom.fakeTableBuyPanel.ShowPanel(true);
 
-                EventCenter.Instance.SendEvent(30018);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             }
             else
             {
                 tipCom.UpdateState(99);
-                EventCenter.Instance.SendEvent(30019);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
             }
             MonoSingleton<DLJingdianManager>.Instance.innerTable = 0;
             magicFaceCom = transform.Find("MagicExpressionCom").gameObject.AddComponent<UIMagicFaceCom>();
@@ -459,7 +459,7 @@ namespace DDZ.UI
             btnGuideClick = transform.Find("GuideClick").GetComponent<Button>();
             GameCommon.RegisterButtonClickEvent(btnGuideClick, btn =>
             {
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
             });
         }
 

@@ -528,7 +528,7 @@ namespace DDZ.UI
         {
             StartCoroutine(RefreshTipsDataForLipai(true));
             EventCenter.Instance.SendEvent(EventEnum.CLOSE_BIAOJI);
-            EventCenter.Instance.SendEvent(150002);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
         }
 
         /// <summary>
@@ -686,7 +686,7 @@ namespace DDZ.UI
                         selectedCardTypeId = 15;//伪服务器类型---炸弹顶牌
                     }
                     EventCenter.Instance.SendEvent(EventEnum.CLOSE_BIAOJI);
-                    EventCenter.Instance.SendEvent(150002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                 }
             }
             else
@@ -2995,7 +2995,7 @@ namespace DDZ.UI
                     }
                 }
                 EventCenter.Instance.SendEvent(EventEnum.DISPLAY_LPBUTTONS, selectCount);//出牌按钮
-                EventCenter.Instance.SendEvent(150006, selectCount);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD_END, selectCount);
                 _isVerticalSelectingCardsStart = false;
                 return;
             }

@@ -273,7 +273,7 @@ namespace DDZ.UI
                 return;
             setSelectEndStat();
 
-            EventCenter.Instance.SendEvent(4202);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_CARDS);
             SoundMgr.Instance.PlayVoice("click_cards");
         }
         /// <summary>
@@ -388,7 +388,7 @@ namespace DDZ.UI
                     selectCount++;
             }
             // Event 150006 carries the number of selected cards that are active and enabled.
-            EventCenter.Instance.SendEvent(150006, selectCount);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD_END, selectCount);
         }
 
         /// <summary>

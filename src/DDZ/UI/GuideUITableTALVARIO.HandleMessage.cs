@@ -305,7 +305,7 @@ namespace DDZ.UI
               }
               StartCoroutine(QiwangOutCard(callCard));
               CardPlayerMgr.Instance.cardPlayRecordList = callCard.myCardNote;
-              EventCenter.Instance.SendEvent(3042);
+              EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
               // The queue waits 1.2 s after a normal play and 2.2 s when the play ends a trick,
               // which allows time for the settle display.
               float delay = 0.2f;
@@ -326,7 +326,7 @@ namespace DDZ.UI
               DDZ.Table.XLRoundFlowInfo roundFlow = (netpackage.registerObj as TableCallRoundFlowPackage).result;
               MonoSingleton<TALVARIOManager>.Instance.scoreString = roundFlow.roundFlow;
               MonoSingleton<TALVARIOManager>.Instance.currentCoin = GameCommon.ConvertLongNum2DisplayStrStore(roundFlow.totalDeltaChip);
-              EventCenter.Instance.SendEvent(62010);
+              EventCenter.Instance.SendEvent(UIEventType.TALVARIO_UPDATE_RECORD);
               // Tracking is skipped when there is no flow entry or when the last entry does not
               // have exactly four fields. The display event above has already been sent in both
               // cases.

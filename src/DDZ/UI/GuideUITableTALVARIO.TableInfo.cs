@@ -53,7 +53,7 @@ namespace DDZ.UI
             SoundMgr.Instance.PlayBGAudio("bgm_hall", false, true);
             if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable)
             {
-                EventCenter.Instance.SendEvent(3047);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
             }
             _cardPrefab = null;
             _cardPrefab_M = null;
@@ -265,7 +265,7 @@ namespace DDZ.UI
                     ShowSniperHunters(hunterStreamerId);
                 }
             }
-            EventCenter.Instance.SendEvent(49019);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MATCHRADAROVER);
             // 狙击状态
             var isSniping = Singleton<SniperAnchorMgr>.Instance.sniperTableResult?.isSniping ?? false;
             var sniperStreamerId = Singleton<SniperAnchorMgr>.Instance.sniperTableResult?.streamerId ?? 0;

@@ -143,109 +143,109 @@ namespace DDZ.UI
         {
             base.OnAddListener();
 
-            EventCenter.Instance.Register(60001, showSelectCardsTypeAni);
+            EventCenter.Instance.Register(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
 
             // 开始新局
-            EventCenter.Instance.Register(20100, StartSupei);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             // 断线重连show lobby
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
             // 断线重连返回空桌子
-            EventCenter.Instance.Register(20101, ReturnFakeTable);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, ReturnFakeTable);
 
             // 结算界面结束
-            EventCenter.Instance.Register(60004, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
 
             // 改变是否显示底牌
-            EventCenter.Instance.Register(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
 
             // 刷新游戏币数量
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);
 
             // 选择出牌
-            EventCenter.Instance.Register(20203, SelectedPlayCard);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
 
-            EventCenter.Instance.Register(20131, SetBaseCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, SetBaseCardShow);
 
-            EventCenter.Instance.Register(20301, ShowScoreboardBtn);
-            EventCenter.Instance.Register(4201, GuideCantAfford);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO, ShowScoreboardBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
             
-            EventCenter.Instance.Register(4202, GuideReSelectCards);
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
 
 
-            EventCenter.Instance.Register(40600, ShowBFReward);
-            EventCenter.Instance.Register(40601, BFChatGetForever);
-            EventCenter.Instance.Register(40602, BFChatGetTryOut);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
             
-            EventCenter.Instance.Register(60003, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
 
-            EventCenter.Instance.Register(49003, SniperAnchorMatchResult);
-            EventCenter.Instance.Register(49004, SniperAnchorGameResult);
-            EventCenter.Instance.Register(49005, SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Register(49020, ShowRadarEmpty);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
 
-            EventCenter.Instance.Register(20302, RefrashBuyCoin);
-            EventCenter.Instance.Register(71000, RefrashCompetitionInfo);
-            EventCenter.Instance.Register(71300, AddPlayingEffectCount);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Register(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+            EventCenter.Instance.Register(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
 
 
-            EventCenter.Instance.Register(71103,UpdateSystemComRank);
-            EventCenter.Instance.Register(71104,SendSystemComInfo);
+            EventCenter.Instance.Register(UIEventType.UI_SYSTEM_REFRASH_TABLERANK,UpdateSystemComRank);
+            EventCenter.Instance.Register(UIEventType.UI_SYSTEM_COMPETITION_CLICK,SendSystemComInfo);
 
-            EventCenter.Instance.Register(10412, DefendingAnchorMatchResultHandler);
-            EventCenter.Instance.Register(10413, DefendingAnchorPlayEffect);
-            EventCenter.Instance.Register(10414, DefendingAnchorGameResult);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_MATCHRESULT_UPDATE, DefendingAnchorMatchResultHandler);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_MATCHVIEWCLOSED, DefendingAnchorPlayEffect);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_ATTACKRESULT_UPDATE, DefendingAnchorGameResult);
 
-            EventCenter.Instance.Register(15004, ReLoadAllEffect);
-            EventCenter.Instance.Register(150005, SetGuideSelectCards);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
+            EventCenter.Instance.Register(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, SetGuideSelectCards);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
 
-            EventCenter.Instance.Unregister(60003, JinbibuzuClose);
-            EventCenter.Instance.Unregister(60004, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
 
-            EventCenter.Instance.Unregister(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister(20100, StartSupei);
+            EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister(20101, ReturnFakeTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, ReturnFakeTable);
 
-            EventCenter.Instance.Unregister(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister(20203, SelectedPlayCard);
-            EventCenter.Instance.Unregister(20131, SetBaseCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, SetBaseCardShow);
 
-            EventCenter.Instance.Unregister(20301, ShowScoreboardBtn);
-            EventCenter.Instance.Unregister(4201, GuideCantAfford);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO, ShowScoreboardBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
             
-            EventCenter.Instance.Unregister(4202, GuideReSelectCards);
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
 
-            EventCenter.Instance.Unregister(40600, ShowBFReward);
-            EventCenter.Instance.Unregister(40601, BFChatGetForever);
-            EventCenter.Instance.Unregister(40602, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
             
-            EventCenter.Instance.Unregister(49003, SniperAnchorMatchResult);
-            EventCenter.Instance.Unregister(49004, SniperAnchorGameResult);
-            EventCenter.Instance.Unregister(49005, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
 
-            EventCenter.Instance.Unregister(20302, RefrashBuyCoin);
-            EventCenter.Instance.Unregister(71000, RefrashCompetitionInfo);
-            EventCenter.Instance.Unregister(49020, ShowRadarEmpty);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
 
-            EventCenter.Instance.Unregister(71300, AddPlayingEffectCount);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
 
-            EventCenter.Instance.Unregister(71103,UpdateSystemComRank);
-            EventCenter.Instance.Unregister(71104,SendSystemComInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_SYSTEM_REFRASH_TABLERANK,UpdateSystemComRank);
+            EventCenter.Instance.Unregister(UIEventType.UI_SYSTEM_COMPETITION_CLICK,SendSystemComInfo);
 
-            EventCenter.Instance.Unregister(10412, DefendingAnchorMatchResultHandler);
-            EventCenter.Instance.Unregister(10413, DefendingAnchorPlayEffect);
-            EventCenter.Instance.Unregister(10414, DefendingAnchorGameResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_MATCHRESULT_UPDATE, DefendingAnchorMatchResultHandler);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_MATCHVIEWCLOSED, DefendingAnchorPlayEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_ATTACKRESULT_UPDATE, DefendingAnchorGameResult);
 
-            EventCenter.Instance.Unregister(15004, ReLoadAllEffect);
-            EventCenter.Instance.Unregister(150005, SetGuideSelectCards);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD, SetGuideSelectCards);
         }
         
         public void AddPlayingEffectCount(int count)
@@ -387,7 +387,7 @@ namespace DDZ.UI
             bottomCom.Init();
             bottomCom.UpdateState(10);
             
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
 
             // 出牌操作控制器
             myoperaCom =
@@ -431,7 +431,7 @@ namespace DDZ.UI
                 tableGuide.ToStopGuide();
                 if (MonoSingleton<WuWangZhaManager>.Instance.isMyOutTurn && !MonoSingleton<WuWangZhaManager>.Instance.isNewRound && MonoSingleton<WuWangZhaManager>.Instance.canCatchCardsServer == 0 )
                 {
-                    EventCenter.Instance.SendEvent(150002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                 }
                 if (mycardslist.Count <= 0) return;
                 foreach (var item in mycardslist)
@@ -467,12 +467,12 @@ namespace DDZ.UI
                 tipCom.UpdateState(10);
                 topCom.SwitchDownCardShow(false);
                 topCom.fakeTableBuyPanel.ShowPanel(true);
-                EventCenter.Instance.SendEvent(30018);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             }
             else
             {
                 tipCom.UpdateState(99);
-                EventCenter.Instance.SendEvent(30019);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
             }
 
 
@@ -752,7 +752,7 @@ namespace DDZ.UI
 
             topCom.UpdateState(199);
 
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
 
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
@@ -814,7 +814,7 @@ namespace DDZ.UI
             topCom.UpdateState(99);
 
 
-            EventCenter.Instance.SendEvent(30019);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
 
             topCom.fakeTableBuyPanel.ShowPanel(false);
             topCom.SwitchDownCardShow(enableBaseCardItem != 1);
@@ -896,7 +896,7 @@ namespace DDZ.UI
             // 判断是否符合规则
             if (DDZWuWangZhaCardHelper.CanSend(selectCards, topcards, selectcardtype, topcardtype))
             {
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
             }
             else
             {
@@ -946,7 +946,7 @@ namespace DDZ.UI
 
             if (_selectableAllCardGroup.Count == 1)
             {
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
             }
             else
             {
@@ -1235,14 +1235,14 @@ namespace DDZ.UI
                             MonoSingleton<WuWangZhaManager>.Instance.innerTable = 1;
                             GameStartClearWinds();
                             MonoSingleton<WuWangZhaManager>.Instance.inGame = true;
-                            EventCenter.Instance.SendEvent(49019);
-                            EventCenter.Instance.SendEvent(10411);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MATCHRADAROVER);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_MATCHRADAROVER);
 
                             lastbombTrans = null;
                             topCom.UpdateState(20);
                             bottomCom.UpdateState(20);
                             tipCom.UpdateState(20);
-                            EventCenter.Instance.SendEvent(30019);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
 
                             myoperaCom.UpdateState(20);
                             leftoperaCom.UpdateState(20);
@@ -1627,7 +1627,7 @@ namespace DDZ.UI
 
                             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameStart.myCardNote;
 
-                            EventCenter.Instance.SendEvent(3042);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
 
                             break;
@@ -1756,7 +1756,7 @@ namespace DDZ.UI
                                 selectDiverseOutCard.gameObject.SetActive(false);
 
                                 myoperaCom.ShowLastCardsVoice(mycards.Count);
-                                EventCenter.Instance.SendEvent(4204);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                                 int cardtype = GetCardTypeByMode(callCard.cards, out int mycardvalue,
                                     out int feijicount);
 
@@ -1864,7 +1864,7 @@ namespace DDZ.UI
                             #endregion
 
                             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = callCard.myCardNote;
-                            EventCenter.Instance.SendEvent(3042);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
                             canNext = true;
                             break;
@@ -1971,7 +1971,7 @@ namespace DDZ.UI
                             MonoSingleton<WuWangZhaManager>.Instance.leftSeatJiabei = 1;
                             MonoSingleton<WuWangZhaManager>.Instance.rightSeatJiabei = 1;
                             
-                            EventCenter.Instance.SendEvent(150004);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_FINISH);
                             break;
                         case "rb":
                             var robPkg = ((TableCallRbPackage)body.registerObj);
@@ -2020,7 +2020,7 @@ namespace DDZ.UI
             SoundMgr.Instance.PlayBGAudio("bgm_hall");
             if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable)
             {
-                EventCenter.Instance.SendEvent(3047);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
             }
             
 
@@ -2135,19 +2135,19 @@ namespace DDZ.UI
             switch (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state)
             {
                 case 10: // only have ready
-                    EventCenter.Instance.SendEvent(30018);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
                     break;
                 case 99: // gap
                     topCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
                     tipCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     break;
                 case 15: // grab
                 case 18: // jiabei
                 case 20: // card
                     MonoSingleton<WuWangZhaManager>.Instance.inGame = true;
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
 
                     // 记牌器断线重连
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList =
@@ -2156,7 +2156,7 @@ namespace DDZ.UI
                         MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.topCardTypeId;
                     MonoSingleton<WuWangZhaManager>.Instance.topBombTypeId =
                         MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.topBombTypeId;
-                    EventCenter.Instance.SendEvent(3042);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
                     // 刷新状态栏和倍率和计时器（只有牌桌断线重连时执行）
                     myoperaCom.UpdateState(30);
@@ -2519,7 +2519,7 @@ if (snipeing && snipeStreamerId > 0)
 
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList =
                 gameReady.myCardNote;
-            EventCenter.Instance.SendEvent(3042);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
             if (gameReady.firstSeat != MonoSingleton<WuWangZhaManager>.Instance.mySeatId)
             {
@@ -3188,7 +3188,7 @@ if (snipeing && snipeStreamerId > 0)
             if (lockCards || tuoguan) return;
 
             setSelectEndStat();
-            EventCenter.Instance.SendEvent(4202);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_CARDS);
             SoundMgr.Instance.PlayVoice("click_cards");
         }
 
@@ -3305,7 +3305,7 @@ if (snipeing && snipeStreamerId > 0)
                 }
             }
 
-            EventCenter.Instance.SendEvent(150006, selectedCount);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_SELECTCARD_END, selectedCount);
         }
 
         private void setSelectStat()
@@ -3457,7 +3457,7 @@ if (snipeing && snipeStreamerId > 0)
         //选择出牌
         void SelectedPlayCard(int selectedIndex)
         {
-            EventCenter.Instance.SendEvent(150002);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
         }
 
 
@@ -3844,7 +3844,7 @@ if (snipeing && snipeStreamerId > 0)
                     obj.SetActive(isShow);
                     if (isShow)
                     {
-                        EventCenter.Instance.SendEvent(71300, 1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                         if (Singleton<ThemeMgr>.Instance.IsThemeTypeRes())
                         {
                             var ani = obj.GetComponent<Animator>();
@@ -3863,7 +3863,7 @@ if (snipeing && snipeStreamerId > 0)
                     }
                     else
                     {
-                        EventCenter.Instance.SendEvent(71300, -1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                     }    
                 }
             }

@@ -161,7 +161,7 @@ namespace DDZ.UI
                     });
                     // This event is sent only on the first, asynchronous load path, not when the
                     // root already exists.
-                    EventCenter.Instance.SendEvent(150001);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_NEXT);
                 });
             }
             else
@@ -306,7 +306,7 @@ namespace DDZ.UI
                 SoundMgr.Instance.PlayVoice("btn_huanpaizhuo");
                 SoundMgr.Instance.PlayVoice("btn_click_positive");
                 btnLockStatus = true;
-                EventCenter.Instance.SendEvent(101001);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTH);
                 Sequence sequence = DOTween.Sequence();
                 // The start button is hidden at once, held for 1s, then faded back over 1.2s. The
                 // lock is released only when the whole sequence ends, about 2.2s later. Events
@@ -317,7 +317,7 @@ namespace DDZ.UI
                 sequence.AppendCallback(() =>
                 {
                     btnLockStatus = false;
-                    EventCenter.Instance.SendEvent(101002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTHOVER);
                 });
                 var rules = new[] { "card4", "changeTable" };
                 GAManager.Instance.track(GAManager.EventType.game, "matchClick", rules);
@@ -340,7 +340,7 @@ namespace DDZ.UI
             GameCommon.RegisterButtonClickEvent(infoButton, (btn) =>
             {
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIXLInfo>();
-                EventCenter.Instance.SendEvent(150001);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_NEXT);
             }, true, true);
             GameCommon.RegisterButtonClickEvent(transform.Find("Guide/duobao/duobaoNextBtn").GetComponent<Button>(), (btn) =>
             {
@@ -379,7 +379,7 @@ namespace DDZ.UI
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideXLHintPanel>();
             }
-            EventCenter.Instance.SendEvent(40917);
+            EventCenter.Instance.SendEvent(UIEventType.XL_CloseCardHint);
             var rules = new[] { "card1", "table", "card2", "kaishi" };
             GAManager.Instance.track(GAManager.EventType.game, "matchClick", rules);
             // If the game-start image is showing, this acts as a table change through quick start
@@ -446,7 +446,7 @@ namespace DDZ.UI
         // "xueliubabao_zhulu" mode.
         if(GuideXLManager.Instance.isDuoBaoLingjiPlayMode)
             {
-                EventCenter.Instance.SendEvent(50000,1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_LINGJI_SHOW_LINGQI,1);
               if (GuideManager.Instance.curModeStr == "xueliubabao_zhulu")
             {
                 myPlayerHead.ShowZhulu(true);
@@ -463,7 +463,7 @@ namespace DDZ.UI
             _renderingCoroutineUp = StartCoroutine(upOperator.StartDealCardsOnStart(0.3f,false));
             _renderingCoroutineLeft = StartCoroutine(leftOperator.StartDealCardsOnStart(0.35f,false));
             xLClock.FaPai();
-            EventCenter.Instance.SendEvent(3092);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CHAT_BTN_SHOW);
           
 
             // Only when the match result is 1 or 2. Every seat whose user is not the streamer gets

@@ -634,7 +634,7 @@ namespace DDZ.UI
             xLBottomComponent.SetRecommendButton(false);
             SetTuoGuan(false);
             HideClock();
-            EventCenter.Instance.SendEvent(40907, false);
+            EventCenter.Instance.SendEvent(UIEventType.XL_ShowHePaiHint, false);
             // The seat-to-user map is replaced with an empty one rather than set to null, so
             // lookups after the game still have a dictionary to use.
             MonoSingleton<GuideXLManager>.Instance.seatIdUserIdDict = new Dictionary<int, int>();
@@ -726,12 +726,12 @@ namespace DDZ.UI
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIStoreViewInGame>();
             }
-            EventCenter.Instance.SendEvent(40917);
+            EventCenter.Instance.SendEvent(UIEventType.XL_CloseCardHint);
             // The zhulu markers on the heads are hidden only in this play mode and only for the
             // xueliubabao_zhulu mode string.
             if (MonoSingleton<GuideXLManager>.Instance.isDuoBaoLingjiPlayMode)
             {
-                EventCenter.Instance.SendEvent(50000, 0);
+                EventCenter.Instance.SendEvent(UIEventType.UI_LINGJI_SHOW_LINGQI, 0);
                 if (MonoSingleton<GuideManager>.Instance.curModeStr == "xueliubabao_zhulu")
                 {
                     myPlayerHead.ShowZhulu(false);

@@ -68,7 +68,7 @@ namespace DDZ.UI
                     MonoSingleton<GuideXLManager>.Instance.SendTuoGuan(false);
                 }
                 );
-            EventCenter.Instance.Register(40904, SetTuoGuanObj);
+            EventCenter.Instance.Register(UIEventType.XL_UPDATE_TUOGUAN, SetTuoGuanObj);
         }
         
 
@@ -479,11 +479,11 @@ namespace DDZ.UI
 
             // These four events are registered on every enable. OnDisable unregisters exactly the
             // same pairs, so any change must be made in both places.
-            EventCenter.Instance.Register(40922, ClearTable);
-            EventCenter.Instance.Register(40912, AnotherGame);
+            EventCenter.Instance.Register(UIEventType.XL_ClearTable, ClearTable);
+            EventCenter.Instance.Register(UIEventType.XL_AnotherGame, AnotherGame);
 
-            EventCenter.Instance.Register(40915, CloseJieSuan);
-            EventCenter.Instance.Register(40913, ShowLockHint);
+            EventCenter.Instance.Register(UIEventType.XL_CloseJieSuan, CloseJieSuan);
+            EventCenter.Instance.Register(UIEventType.XL_ShowLockHint, ShowLockHint);
 
             // The play mode is set to the base mode name here, whatever the guide mode string is.
             MonoSingleton<TableManager>.Instance.CurPlayMode = "xueliubabao";
@@ -551,31 +551,31 @@ namespace DDZ.UI
             if ((!Singleton<SniperAnchorMgr>.Instance.isTableToTable) && (!MonoSingleton<GuideXLManager>.Instance.isSwitchTable)) //直接退出
             {
                 MonoSingleton<GuideXLManager>.Instance.isDuoBaoPlayMode = false;
-                EventCenter.Instance.SendEvent(3047);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
             }
             else
             {
                 if (MonoSingleton<GuideManager>.Instance.curModeStr == "xueliubabao_mirror")
                 {
-                    EventCenter.Instance.SendEvent(3047);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
                 }
                 else if (MonoSingleton<GuideManager>.Instance.curModeStr == "xueliubabao_zhulu")
                 {
-                    EventCenter.Instance.SendEvent(3047);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
                 }
                 else
                 {
-                    EventCenter.Instance.SendEvent(3046);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ENTER_SCENE);
                 }
             }
 
 
             // These must match the registrations in OnEnable.
-            EventCenter.Instance.Unregister(40922, ClearTable);
-            EventCenter.Instance.Unregister(40912, AnotherGame);
+            EventCenter.Instance.Unregister(UIEventType.XL_ClearTable, ClearTable);
+            EventCenter.Instance.Unregister(UIEventType.XL_AnotherGame, AnotherGame);
 
-            EventCenter.Instance.Unregister(40915, CloseJieSuan);
-            EventCenter.Instance.Unregister(40913, ShowLockHint);
+            EventCenter.Instance.Unregister(UIEventType.XL_CloseJieSuan, CloseJieSuan);
+            EventCenter.Instance.Unregister(UIEventType.XL_ShowLockHint, ShowLockHint);
             QSequenceMgr.Instance.OnDestroy();
             if (NianPaiRoot)
             {

@@ -145,7 +145,7 @@ namespace DDZ.UI
             yield return null;
             yield return null;
             // 进入/离开 进攻防守活动  上报 (发送事件逻辑处理)
-            EventCenter.Instance.SendEvent(40925);
+            EventCenter.Instance.SendEvent(UIEventType.XL_LeaveObResetTable);
         }
 
         /// <summary>
@@ -368,7 +368,7 @@ namespace DDZ.UI
                 MonoSingleton<GuideXLManager>.Instance.inGame = false;
                 myOperator.renshuTextGo.SetActive(true);
 
-                EventCenter.Instance.SendEvent(40926, 1);
+                EventCenter.Instance.SendEvent(UIEventType.XL_UpdateBackState, 1);
 
                 //用户中途破产前端直接清空以补兼容服务器其他逻辑
                 UserData.Instance.chip = 0;                

@@ -23,7 +23,7 @@ namespace DDZ.UI
             // Event 40911 is sent only once the player has won; otherwise nothing is unlocked.
             if (MonoSingleton<GuideXLManager>.Instance.hasWinned)
             {
-                EventCenter.Instance.SendEvent(40911);
+                EventCenter.Instance.SendEvent(UIEventType.XL_FirstWin);
             }
         }
 

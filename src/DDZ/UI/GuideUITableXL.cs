@@ -108,37 +108,37 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(42032, RefreshRoomInfoText);
+            EventCenter.Instance.Register(UIEventType.UI_XL_TABLE_INFO_REFRESH, RefreshRoomInfoText);
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Register(60002, RefreshMyChip);
-            EventCenter.Instance.Register(60003, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_REFRESH_TABLE_COIN, RefreshMyChip);
+            EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register(49003, SniperAnchorMatchResult);  
-            EventCenter.Instance.Register(49004, SniperAnchorGameResult);
-            EventCenter.Instance.Register(49005, SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Register(49020, ShowRadarEmpty);
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
-            EventCenter.Instance.Register(71000, RefrashCompetitionInfo);
-            EventCenter.Instance.Register(20100, StartSupei);
-            EventCenter.Instance.Register(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Register(71103, UpdateSystemComRank);
-            EventCenter.Instance.Register(71104, SendSystemComInfo);
-            EventCenter.Instance.Register(103001, UpdateNianpaiSetting);
-            EventCenter.Instance.Register(71501, RefrashCardsAfterMirror);
-            EventCenter.Instance.Register(103002, ShowNianPaiMax);
-            EventCenter.Instance.Register(103003, OnNianPaiPlayEnd);
-            EventCenter.Instance.Register(10412, DefendingAnchorMatchResultHandler);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);  
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
+            EventCenter.Instance.Register(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Register(UIEventType.UI_SYSTEM_REFRASH_TABLERANK, UpdateSystemComRank);
+            EventCenter.Instance.Register(UIEventType.UI_SYSTEM_COMPETITION_CLICK, SendSystemComInfo);
+            EventCenter.Instance.Register(UIEventType.UI_NIANPAI_SETTING_UPDATE, UpdateNianpaiSetting);
+            EventCenter.Instance.Register(UIEventType.UI_MIRROR_DOWN_UPDATE_HAND_CARDS, RefrashCardsAfterMirror);
+            EventCenter.Instance.Register(UIEventType.UI_NIANPAI_SHOW_MAX, ShowNianPaiMax);
+            EventCenter.Instance.Register(UIEventType.UI_NIANPAI_PLAY_END, OnNianPaiPlayEnd);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_MATCHRESULT_UPDATE, DefendingAnchorMatchResultHandler);
 
-            EventCenter.Instance.Register(10414, DefendingAnchorGameResult);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_ATTACKRESULT_UPDATE, DefendingAnchorGameResult);
 
-            EventCenter.Instance.Register(40923, UpdateObInfo);
-            EventCenter.Instance.Register(40924, EnterObClearTable);
-            EventCenter.Instance.Register(40925, LeaveObResetTable);
+            EventCenter.Instance.Register(UIEventType.XL_UpdateOBInfo, UpdateObInfo);
+            EventCenter.Instance.Register(UIEventType.XL_EnterObClearTable, EnterObClearTable);
+            EventCenter.Instance.Register(UIEventType.XL_LeaveObResetTable, LeaveObResetTable);
 
-            EventCenter.Instance.Register(104002, OpenDefendingAnchorMain);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, OpenDefendingAnchorMain);
 
-            EventCenter.Instance.Register(180052, UpdateSupeiAndBtn);
-            EventCenter.Instance.Register(71400, ShowTargetTask);
+            EventCenter.Instance.Register(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TARGET_TASK_RECEIVE, ShowTargetTask);
 
 
         }
@@ -152,36 +152,36 @@ namespace DDZ.UI
 
 
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister(40904, SetTuoGuanObj);
-            EventCenter.Instance.Unregister(60002, RefreshMyChip);
-            EventCenter.Instance.Unregister(60003, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.XL_UPDATE_TUOGUAN, SetTuoGuanObj);
+            EventCenter.Instance.Unregister(UIEventType.UI_REFRESH_TABLE_COIN, RefreshMyChip);
+            EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister(42032, RefreshRoomInfoText);
-            EventCenter.Instance.Unregister(49003, SniperAnchorMatchResult);
-            EventCenter.Instance.Unregister(49004, SniperAnchorGameResult);
-            EventCenter.Instance.Unregister(49005, SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-            EventCenter.Instance.Unregister(71000, RefrashCompetitionInfo);
-            EventCenter.Instance.Unregister(20100, StartSupei);
-            EventCenter.Instance.Unregister(49020, ShowRadarEmpty);
-            EventCenter.Instance.Unregister(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Unregister(71103, UpdateSystemComRank);
-            EventCenter.Instance.Unregister(71104, SendSystemComInfo);
-            EventCenter.Instance.Unregister(103001, UpdateNianpaiSetting);
-            EventCenter.Instance.Unregister(71501, RefrashCardsAfterMirror);
-            EventCenter.Instance.Unregister(103002, ShowNianPaiMax);
-            EventCenter.Instance.Unregister(103003, OnNianPaiPlayEnd);
-            EventCenter.Instance.Unregister(10412, DefendingAnchorMatchResultHandler);
+            EventCenter.Instance.Unregister(UIEventType.UI_XL_TABLE_INFO_REFRESH, RefreshRoomInfoText);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Unregister(UIEventType.UI_SYSTEM_REFRASH_TABLERANK, UpdateSystemComRank);
+            EventCenter.Instance.Unregister(UIEventType.UI_SYSTEM_COMPETITION_CLICK, SendSystemComInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_NIANPAI_SETTING_UPDATE, UpdateNianpaiSetting);
+            EventCenter.Instance.Unregister(UIEventType.UI_MIRROR_DOWN_UPDATE_HAND_CARDS, RefrashCardsAfterMirror);
+            EventCenter.Instance.Unregister(UIEventType.UI_NIANPAI_SHOW_MAX, ShowNianPaiMax);
+            EventCenter.Instance.Unregister(UIEventType.UI_NIANPAI_PLAY_END, OnNianPaiPlayEnd);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_MATCHRESULT_UPDATE, DefendingAnchorMatchResultHandler);
 
-            EventCenter.Instance.Unregister(10414, DefendingAnchorGameResult);
-            EventCenter.Instance.Unregister(40923, UpdateObInfo);
-            EventCenter.Instance.Unregister(40924, EnterObClearTable);
-            EventCenter.Instance.Unregister(40925, LeaveObResetTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_ATTACKRESULT_UPDATE, DefendingAnchorGameResult);
+            EventCenter.Instance.Unregister(UIEventType.XL_UpdateOBInfo, UpdateObInfo);
+            EventCenter.Instance.Unregister(UIEventType.XL_EnterObClearTable, EnterObClearTable);
+            EventCenter.Instance.Unregister(UIEventType.XL_LeaveObResetTable, LeaveObResetTable);
 
-            EventCenter.Instance.Unregister(104002, OpenDefendingAnchorMain);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, OpenDefendingAnchorMain);
 
-            EventCenter.Instance.Unregister(180052, UpdateSupeiAndBtn);
-            EventCenter.Instance.Unregister(71400, ShowTargetTask);
+            EventCenter.Instance.Unregister(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TARGET_TASK_RECEIVE, ShowTargetTask);
         }
 
         private void ShowNianPaiMax()
@@ -664,7 +664,7 @@ namespace DDZ.UI
             });
             // This event is sent right away, not at the end of the sequence, so its listeners run
             // before the animation has finished.
-            EventCenter.Instance.SendEvent(150001);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_NEXT);
         }
 
         /// <summary>

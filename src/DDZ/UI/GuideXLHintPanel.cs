@@ -42,15 +42,15 @@ namespace DDZ.UI
             base.OnDisable();
             // A new delegate is built for unregistering, so removal depends on EventCenter
             // matching handlers by target and method.
-            EventCenter.Instance.Unregister(40909, new EventCenter.EventNoneHandler(Refresh));
-            EventCenter.Instance.Unregister(40910, new EventCenter.EventNoneHandler(CloseView));
+            EventCenter.Instance.Unregister(UIEventType.XL_RefreshHint, new EventCenter.EventNoneHandler(Refresh));
+            EventCenter.Instance.Unregister(UIEventType.XL_OnClickBack, new EventCenter.EventNoneHandler(CloseView));
         }
 
         protected override void OnEnable()
         {
             base.OnEnable();
-            EventCenter.Instance.Register(40909, new EventCenter.EventNoneHandler(Refresh));
-            EventCenter.Instance.Register(40910, new EventCenter.EventNoneHandler(CloseView));
+            EventCenter.Instance.Register(UIEventType.XL_RefreshHint, new EventCenter.EventNoneHandler(Refresh));
+            EventCenter.Instance.Register(UIEventType.XL_OnClickBack, new EventCenter.EventNoneHandler(CloseView));
         }
 
         private void Refresh()
@@ -353,7 +353,7 @@ namespace DDZ.UI
         private void CloseView()
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideXLHintPanel>();
-            EventCenter.Instance.SendEvent(150002);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
         }
 
         private long GetBreakMutiple()

@@ -143,16 +143,16 @@ namespace DDZ.UI
         {
             // These event IDs must match the IDs that DoushenMgr sends for single claim, claim all
             // and purchase; each handler simply redraws this row.
-            EventCenter.Instance.Register(160002, GetSingleReward);
-            EventCenter.Instance.Register(160003, GetAllReward);
-            EventCenter.Instance.Register(160005, BuyProduct);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_GETSINGLEREWARD, GetSingleReward);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_GETALLREWARD, GetAllReward);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_BUYPRODUCT, BuyProduct);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(160002, GetSingleReward);
-            EventCenter.Instance.Unregister(160003, GetAllReward);
-            EventCenter.Instance.Unregister(160005, BuyProduct);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_GETSINGLEREWARD, GetSingleReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_GETALLREWARD, GetAllReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_BUYPRODUCT, BuyProduct);
         }
 
         #endregion

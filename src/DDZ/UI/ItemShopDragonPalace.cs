@@ -126,12 +126,12 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(180004, new EventCenter.EventNoneHandler(GetFreeTicketSuccess));
+            EventCenter.Instance.Register(UIEventType.UI_DRAGONPALACE_GET_FREE_TICKET, new EventCenter.EventNoneHandler(GetFreeTicketSuccess));
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(180004, new EventCenter.EventNoneHandler(GetFreeTicketSuccess));
+            EventCenter.Instance.Unregister(UIEventType.UI_DRAGONPALACE_GET_FREE_TICKET, new EventCenter.EventNoneHandler(GetFreeTicketSuccess));
         }
 
         /// <summary>

@@ -138,14 +138,14 @@ namespace DDZ.UI
         public void RegisterEventHandler()
         {
             // These IDs must match the single and all task-reward events from DoushenMgr.
-            EventCenter.Instance.Register(160022, GetSingleReward);
-            EventCenter.Instance.Register(160023, GetAllReward);            
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_TASK_GETSINGLEREWARD, GetSingleReward);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_TASK_GETALLREWARD, GetAllReward);            
         }
 
         public void UnRegisterEventHandler()
         {           
-            EventCenter.Instance.Unregister(160022, GetSingleReward);
-            EventCenter.Instance.Unregister(160023, GetAllReward);           
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_TASK_GETSINGLEREWARD, GetSingleReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_TASK_GETALLREWARD, GetAllReward);           
         }
 
         #endregion

@@ -120,14 +120,14 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(180031, new EventCenter.EventIntHandler(GetSingleTaskRewardSuccess));
-            EventCenter.Instance.Register(180032, new EventCenter.EventNoneHandler(GetAllTaskRewardSuccess));
+            EventCenter.Instance.Register(UIEventType.UI_DRAGONPALACE_TASK_GETSINGLEREWARD, new EventCenter.EventIntHandler(GetSingleTaskRewardSuccess));
+            EventCenter.Instance.Register(UIEventType.UI_DRAGONPALACE_TASK_GETALLREWARD, new EventCenter.EventNoneHandler(GetAllTaskRewardSuccess));
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(180031, new EventCenter.EventIntHandler(GetSingleTaskRewardSuccess));
-            EventCenter.Instance.Unregister(180032, new EventCenter.EventNoneHandler(GetAllTaskRewardSuccess));
+            EventCenter.Instance.Unregister(UIEventType.UI_DRAGONPALACE_TASK_GETSINGLEREWARD, new EventCenter.EventIntHandler(GetSingleTaskRewardSuccess));
+            EventCenter.Instance.Unregister(UIEventType.UI_DRAGONPALACE_TASK_GETALLREWARD, new EventCenter.EventNoneHandler(GetAllTaskRewardSuccess));
         }
 
 

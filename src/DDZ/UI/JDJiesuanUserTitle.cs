@@ -261,12 +261,12 @@ namespace DDZ.UI
             {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(time);
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-                EventCenter.Instance.SendEvent(20102);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS);
             }
             else if (!Singleton<UserTitleMgr>.Instance.protectLevelVideoShow)
             {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(time);
-                EventCenter.Instance.SendEvent(20102);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS);
             }
         }
 
@@ -570,7 +570,7 @@ namespace DDZ.UI
         IEnumerator WaitForShowJiesuanBtn()
         {
             yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-            EventCenter.Instance.SendEvent(20102);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS);
         }
 
         private void ChangeTitleAddWin(int lastNameNum, int lastTotalMedals, int lastMedals, int nowNameNum, int nowTotalMedals, int nowMedals)

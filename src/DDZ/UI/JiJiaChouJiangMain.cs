@@ -182,8 +182,8 @@ namespace DDZ.UI
         #region 事件监听
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(405002, new EventCenter.EventNoneHandler(UpdateView));
-            EventCenter.Instance.Register(30210, new EventCenter.EventStringHandler(BuySuccess));
+            EventCenter.Instance.Register(UIEventType.UI_JIJIACHOUJIANG_MAIN_UPDATE, new EventCenter.EventNoneHandler(UpdateView));
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, new EventCenter.EventStringHandler(BuySuccess));
         }
 
 
@@ -192,9 +192,9 @@ namespace DDZ.UI
         {
             // Unregistering builds new delegates; this relies on delegate equality by target and
             // method to remove the ones added in OnAddListener.
-            EventCenter.Instance.Unregister(405002, new EventCenter.EventNoneHandler(UpdateView));
+            EventCenter.Instance.Unregister(UIEventType.UI_JIJIACHOUJIANG_MAIN_UPDATE, new EventCenter.EventNoneHandler(UpdateView));
 
-            EventCenter.Instance.Unregister(30210, new EventCenter.EventStringHandler(BuySuccess));
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, new EventCenter.EventStringHandler(BuySuccess));
 
         }
         #endregion

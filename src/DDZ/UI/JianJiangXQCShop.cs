@@ -134,11 +134,11 @@ namespace DDZ.UI
         }
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(30210, paySuccess);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, paySuccess);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(30210, paySuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, paySuccess);
         }
 
         protected override void OnEnable()
@@ -382,7 +382,7 @@ namespace DDZ.UI
                         MonoSingleton<DDZUIMgr>.Instance.CloseWindow<JianJiangXQCShop>();
                         // Cancels any pending showIdeTip invoke on this object before it closes.
                         this.CancelInvoke("showIdeTip");
-                        EventCenter.Instance.SendEvent(40902, "hall");
+                        EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
                     }
                     break;
                 case (int)MButtonEventID.closeShopBtn: {

@@ -77,7 +77,7 @@ namespace DDZ.UI
                             // event 402000 instead of being opened a second time.
                             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<JianJiangXQCMain>())
                             {
-                                EventCenter.Instance.SendEvent(402000);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_MonsterBaseInfo);
                             }
                             else
                             {
@@ -134,7 +134,7 @@ namespace DDZ.UI
                             // the base info again.
                             JianJiangBaseInfo.itemCount = info.itemCount;
                             JianJiangBaseInfo.task = info.task;
-                            EventCenter.Instance.SendEvent(402002);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_MonsterGetCurrTaskInfo);
                             break;
                         }
                     case "acStlAttack":
@@ -179,7 +179,7 @@ namespace DDZ.UI
                                     }
                                 }
                             }
-                            EventCenter.Instance.SendEvent(402003);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_MonsterAttackResult);
                             break;
                         }
                     case "acStlItemSource":

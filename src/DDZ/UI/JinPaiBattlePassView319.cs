@@ -223,7 +223,7 @@ namespace DDZ.UI
             // Runs after the tab setup so the pass data is already filled in when the view may
             // shrink away behind the buy window.
             CheckPopMode();
-            EventCenter.Instance.SendEvent(40902, "huodong_tongxingzhen");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_tongxingzhen");
         }
 
         /// <summary>
@@ -232,7 +232,7 @@ namespace DDZ.UI
         /// </summary>
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
             UnRegisterButton();
             if (tCoroutine != null)
@@ -249,15 +249,15 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400061, OpenTaskPanel);
-            EventCenter.Instance.Register(400060, OpenBattlePass);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_OPENTASK, OpenTaskPanel);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS, OpenBattlePass);
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Register(400062, UpdateInfoAfterBuyExp);
-            EventCenter.Instance.Register(303001, GetSingleReward);
-            EventCenter.Instance.Register(303002, GetAllReward);
-            EventCenter.Instance.Register(5103, RechargeSuccess);
-            EventCenter.Instance.Register(400500, RechargeVipState);
-            EventCenter.Instance.Register(303003, ResetBubble);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_BUYEXP, UpdateInfoAfterBuyExp);
+            EventCenter.Instance.Register(UIEventType.UI_FIREPASS_GETSINGLEREWARD, GetSingleReward);
+            EventCenter.Instance.Register(UIEventType.UI_FIREPASS_GETALLREWARD, GetAllReward);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_PAY_SUCCESS, RechargeSuccess);
+            EventCenter.Instance.Register(UIEventType.UI_VIPSTATE_REFRESH, RechargeVipState);
+            EventCenter.Instance.Register(UIEventType.UI_FIREPASS_CLICKITEM, ResetBubble);
         }
 
         /// <summary>
@@ -266,15 +266,15 @@ namespace DDZ.UI
         /// </summary>
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400061, OpenTaskPanel);
-            EventCenter.Instance.Unregister(400060, OpenBattlePass);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_OPENTASK, OpenTaskPanel);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS, OpenBattlePass);
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister(400062, UpdateInfoAfterBuyExp);
-            EventCenter.Instance.Unregister(303001, GetSingleReward);
-            EventCenter.Instance.Unregister(303002, GetAllReward);
-            EventCenter.Instance.Unregister(5103, RechargeSuccess);
-            EventCenter.Instance.Unregister(400500, RechargeVipState);
-            EventCenter.Instance.Unregister(303003, ResetBubble);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_BUYEXP, UpdateInfoAfterBuyExp);
+            EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_GETSINGLEREWARD, GetSingleReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_GETALLREWARD, GetAllReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_PAY_SUCCESS, RechargeSuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_VIPSTATE_REFRESH, RechargeVipState);
+            EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_CLICKITEM, ResetBubble);
         }
 
 
@@ -312,7 +312,7 @@ namespace DDZ.UI
                 return;
             // Any button press first sends event 303003 with 0, which ResetBubble treats as its
             // default case and hides the item tip bubble.
-            EventCenter.Instance.SendEvent(303003, 0);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FIREPASS_CLICKITEM, 0);
             switch (mButton.eventID)
             {
                 case (int)MButtonEventID.btnClose:
@@ -410,7 +410,7 @@ namespace DDZ.UI
         private void OpenTaskPanel()
         {
             // Event 400040 goes out before the countdown restarts.
-            EventCenter.Instance.SendEvent(400040);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANTASK_UPDATEINFO);
             m_txtPeach_Text.text =
                 GameCommon.ConvertLongNum2DisplayStr(MonoSingleton<FireBattlePassMgr>.Instance.GetExp());
             // Stops the running countdown first so two coroutines never write the date text at
@@ -497,7 +497,7 @@ namespace DDZ.UI
                 if (MonoSingleton<FireBattlePassMgr>.Instance.IsPopMode())
                 {
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<JinPaiBattlePassView319>();
-                    EventCenter.Instance.SendEvent(5510);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
                 }
                 else
                 {

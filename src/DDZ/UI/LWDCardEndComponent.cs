@@ -89,12 +89,12 @@ namespace DDZ.UI
         {
             // Event 15004 reloads the joker art. The handler is removed in OnDisable so a disabled
             // card is not updated.
-            EventCenter.Instance.Register(15004, UpdateCardBack);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(15004, UpdateCardBack);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
         }
 
         /// <summary>

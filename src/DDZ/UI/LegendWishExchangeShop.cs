@@ -103,11 +103,11 @@ namespace DDZ.UI
         {
             // Event 406007 triggers a full list refresh. It is unregistered in OnDestroy so a
             // destroyed view is not called.
-            EventCenter.Instance.Register(406007, RefreshUI);
+            EventCenter.Instance.Register(UIEventType.UI_LEGENDWISH_UPDATE_EXCHANGE_SHOP, RefreshUI);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(406007, RefreshUI);
+            EventCenter.Instance.Unregister(UIEventType.UI_LEGENDWISH_UPDATE_EXCHANGE_SHOP, RefreshUI);
         }
         protected override void OnEnable()
         {

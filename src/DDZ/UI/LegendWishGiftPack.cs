@@ -107,13 +107,13 @@ namespace DDZ.UI
         public void RegisterEventHandler()
         {
             // Event 406008 redraws the packs. Event 30210 reports a store purchase by product id.
-            EventCenter.Instance.Register(406008, RefreshUI);
-            EventCenter.Instance.Register(30210, BuySuccess);
+            EventCenter.Instance.Register(UIEventType.UI_LEGENDWISH_UPDATE_GIFT_PACK, RefreshUI);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySuccess);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(406008, RefreshUI);
-            EventCenter.Instance.Unregister(30210, BuySuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_LEGENDWISH_UPDATE_GIFT_PACK, RefreshUI);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySuccess);
         }
         protected override void OnEnable()
         {

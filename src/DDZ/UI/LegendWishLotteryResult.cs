@@ -169,13 +169,13 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Register(405008, UpdateUserDataInfo);
+            EventCenter.Instance.Register(UIEventType.UI_JIJIACHOUJIANG_HUODONGBI_UPDATE, UpdateUserDataInfo);
         }
 
         public override void OnRemoveListener()
         {
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister(405008, UpdateUserDataInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_JIJIACHOUJIANG_HUODONGBI_UPDATE, UpdateUserDataInfo);
         }
 
         public void SetView()
@@ -211,7 +211,7 @@ namespace DDZ.UI
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                     {
                         EventCenter.Instance.SendEvent(1100);                     
-                        EventCenter.Instance.SendEvent(5120, "diamond");
+                        EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "diamond");
                     });
                     break;
                 case (int)MButtonEventID.btn_legendWish:
@@ -579,13 +579,13 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Register(405008, UpdateUserDataInfo);
+            EventCenter.Instance.Register(UIEventType.UI_JIJIACHOUJIANG_HUODONGBI_UPDATE, UpdateUserDataInfo);
         }
 
         public override void OnRemoveListener()
         {
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister(405008, UpdateUserDataInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_JIJIACHOUJIANG_HUODONGBI_UPDATE, UpdateUserDataInfo);
         }
 
         public void SetView()
@@ -615,7 +615,7 @@ namespace DDZ.UI
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                     {
                         EventCenter.Instance.SendEvent(1100);
-                        EventCenter.Instance.SendEvent(5120, "diamond");
+                        EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "diamond");
                     });
                     break;
                 case (int)MButtonEventID.btn_legendWish:

@@ -121,11 +121,11 @@ namespace DDZ.UI
 
             // Every view that reads legendWishInfoResult is notified after it is replaced, so no
             // view keeps showing stale status.
-            EventCenter.Instance.SendEvent(406001);//更新传奇鸿愿界面
-            EventCenter.Instance.SendEvent(406011);//刷新宝箱进度宝箱按钮
-            EventCenter.Instance.SendEvent(406006);//刷新选择角色按钮
-            EventCenter.Instance.SendEvent(406003);//刷新兑换商店按钮
-            EventCenter.Instance.SendEvent(406009);//刷新右下活动按钮
+            EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_REFRESH_TICKET);//更新传奇鸿愿界面
+            EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_UPDATE_MAIN_LUCKY);//刷新宝箱进度宝箱按钮
+            EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_UPDATE_WISH_LIST);//刷新选择角色按钮
+            EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_UPDATE_MAIN);//刷新兑换商店按钮
+            EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_UPDATE_FIRST_REWARD);//刷新右下活动按钮
 
         }
 
@@ -143,7 +143,7 @@ namespace DDZ.UI
             if (!string.IsNullOrEmpty(result.msg))
             {
                 GameCommon.ShowTips(result.msg);
-                EventCenter.Instance.SendEvent(406014, 1); //关闭锁定
+                EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_UPDATE_WISH_BTN_STATE, 1); //关闭锁定
                 return;
             }
 
@@ -151,7 +151,7 @@ namespace DDZ.UI
             // Merges before 406013 fires, so listeners to that event already see the merged totals
             // in allLotteryRewards.
             ZhengHeJiangLi(result.rewards);
-            EventCenter.Instance.SendEvent(406013); //关闭锁定,抽奖动画播放完成
+            EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_SHOW_REWARD_ANI); //关闭锁定,抽奖动画播放完成
             // Asks for the status again after a draw, because the counts it depends on change on
             // the server.
             SendReqLegendWishInfo();
@@ -173,7 +173,7 @@ namespace DDZ.UI
             }
 
             legendWishRoleResult = result;
-            EventCenter.Instance.SendEvent(406004);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_UPDATE_ROLE);
         }
 
 
@@ -199,7 +199,7 @@ namespace DDZ.UI
             legendWishInfoResult.wishRole = result.roleItemId;
             legendWishInfoResult.wishRedPoint = false;
 
-            EventCenter.Instance.SendEvent(406006);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_UPDATE_WISH_LIST);
         }
 
         private void LegendWishGiftPackHandler(TMsgBody netpackage)
@@ -218,7 +218,7 @@ namespace DDZ.UI
             }
 
             legendWishGiftPackResult = result;
-            EventCenter.Instance.SendEvent(406008);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_UPDATE_GIFT_PACK);
         }
 
         private void LegendWishExchangeShopHandler(TMsgBody netpackage)
@@ -236,7 +236,7 @@ namespace DDZ.UI
             }
 
             legendWishExchangeShopResult = result;
-            EventCenter.Instance.SendEvent(406007);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_UPDATE_EXCHANGE_SHOP);
         }
 
         private void LegendWishExchangeOneHandler(TMsgBody netpackage)
@@ -291,7 +291,7 @@ namespace DDZ.UI
             // Sets the first reward state to 3 locally so the button changes at once. It reads the
             // cached info, which needs an earlier info reply.
             legendWishInfoResult.firstRewardState = 3;
-            EventCenter.Instance.SendEvent(406009);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_UPDATE_FIRST_REWARD);
 
             //开宝箱
             List<LegendWishRewardInfo> rewards = result.rewards;

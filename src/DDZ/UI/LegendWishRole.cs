@@ -100,12 +100,12 @@ namespace DDZ.UI
         {
             // Registered in Awake and removed in OnDestroy, so the list refreshes whenever a role
             // reply arrives, even while the window is hidden.
-            EventCenter.Instance.Register(406004, RefreshUI);
+            EventCenter.Instance.Register(UIEventType.UI_LEGENDWISH_UPDATE_ROLE, RefreshUI);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(406004, RefreshUI);
+            EventCenter.Instance.Unregister(UIEventType.UI_LEGENDWISH_UPDATE_ROLE, RefreshUI);
         }
 
         protected override void OnEnable()
@@ -128,14 +128,14 @@ namespace DDZ.UI
         {
             // These listeners live only between OnAddListener and OnRemoveListener. 406006 is the
             // select-role success event, so a successful choice closes the window.
-            EventCenter.Instance.Register(406005, RefreshSelectedRole);
-            EventCenter.Instance.Register(406006, CloseView);
+            EventCenter.Instance.Register(UIEventType.UI_LEGENDWISH_SELECT_ROLE_ITEMID, RefreshSelectedRole);
+            EventCenter.Instance.Register(UIEventType.UI_LEGENDWISH_UPDATE_WISH_LIST, CloseView);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(406005, RefreshSelectedRole);
-            EventCenter.Instance.Unregister(406006, CloseView);
+            EventCenter.Instance.Unregister(UIEventType.UI_LEGENDWISH_SELECT_ROLE_ITEMID, RefreshSelectedRole);
+            EventCenter.Instance.Unregister(UIEventType.UI_LEGENDWISH_UPDATE_WISH_LIST, CloseView);
         }
 
         enum MButtonEventID

@@ -119,7 +119,7 @@ namespace DDZ.UI
                     m_btn_use_MButton.selectShow.SetActiveEx(true);
                     // Every card and the parent window listen to 406005: other cards deselect
                     // themselves and the window shows this role's painting.
-                    EventCenter.Instance.SendEvent(406005, _roleItemId);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_LEGENDWISH_SELECT_ROLE_ITEMID, _roleItemId);
                     break;
             }
         }
@@ -136,12 +136,12 @@ namespace DDZ.UI
         {
             // Each card keeps its own 406005 listener until it is destroyed, so cards that
             // DestroyAllChild removes stop listening.
-            EventCenter.Instance.Register(406005, RefreshSelectRole);
+            EventCenter.Instance.Register(UIEventType.UI_LEGENDWISH_SELECT_ROLE_ITEMID, RefreshSelectRole);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(406005, RefreshSelectRole);
+            EventCenter.Instance.Unregister(UIEventType.UI_LEGENDWISH_SELECT_ROLE_ITEMID, RefreshSelectRole);
         }
 
         protected void OnEnable()

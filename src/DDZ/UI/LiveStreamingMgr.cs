@@ -92,7 +92,7 @@ namespace DDZ.UI
                         if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UILiveStreaming>())
                             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UILiveStreaming>();
                         else
-                            EventCenter.Instance.SendEvent(210101);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_LIVESTREAMING_REFRESH);
                     }
                     break;
             }

@@ -320,8 +320,8 @@ namespace DDZ.UI
                     // These events are sent on every go-fast return, whichever window was opened
                     // above.
                     EventCenter.Instance.SendEvent(4200); // UIDialogBoxMgr中显示破产对话框
-                    EventCenter.Instance.SendEvent(3023, false);
-                    EventCenter.Instance.SendEvent(3022, false);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, false);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, false);
                 }
                 else if (recData.reason == 10)
                 {
@@ -379,7 +379,7 @@ namespace DDZ.UI
                         SecondaryHallMgr.Instance.OpenSecondaryHall(SecondaryHallMgr.Instance.JumpPlayMode);
                         SecondaryHallMgr.Instance.JumpPlayMode = "";
                     }
-                    EventCenter.Instance.SendEvent(30018); // 重拉好友牌桌列表
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0); // 重拉好友牌桌列表
                     // This marks that the lobby was reached from a table. Other code can read it
                     // to handle the return.
                     _isBackFromTable = true;
@@ -393,8 +393,8 @@ namespace DDZ.UI
                         TALVARIOManager.Instance.actionList.Clear();
 
                     EventCenter.Instance.SendEvent(4200); // UIDialogBoxMgr中显示破产对话框
-                    EventCenter.Instance.SendEvent(3023, false);
-                    EventCenter.Instance.SendEvent(3022, false);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, false);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, false);
 
                     // The 3D table is hidden and its data cleared only on a normal return to the
                     // hall, not on the in-mode restarts above.
@@ -404,7 +404,7 @@ namespace DDZ.UI
                 else if (recData.reason == -1)
                 {
                     GameCommon.ShowTips("当前正在对局，无法退出牌桌");
-                    EventCenter.Instance.SendEvent(3004);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                 }
             }
             else if(DDZUIMgr.Instance.GetWindowActive<UIFriendTableJD>())
@@ -414,13 +414,13 @@ namespace DDZ.UI
                     FriendTableManager.Instance.UNDYRegisterMsg();
                     FriendTableManager.Instance.SendMsg_GetFtConfig();
                     EventCenter.Instance.SendEvent(4200);
-                    EventCenter.Instance.SendEvent(3023, false); // 关闭金币场破产对话框
-                    EventCenter.Instance.SendEvent(3022, false); // 关闭今日宝箱图片
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, false); // 关闭金币场破产对话框
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, false); // 关闭今日宝箱图片
                 }
                 else if (recData.reason == -1)
                 {
                     GameCommon.ShowTips("当前正在对局，无法退出牌桌");
-                    EventCenter.Instance.SendEvent(3004);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                 }
             }
             else if (!String.IsNullOrEmpty(SecondaryHallMgr.Instance.JumpPlayMode))//从二级大厅跳转到其他玩法
@@ -469,7 +469,7 @@ namespace DDZ.UI
             // Mode checks use the big room id, while the current room info keeps the raw id.
             int bigRoomId = GlobalFunc.Instance.ToBigRoomId(recData.roomId);
             RoomMgr.Instance.SetCurRoomInfo(recData.roomId, recData.mixId);
-            EventCenter.Instance.SendEvent(3046);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ENTER_SCENE);
 
             // The first matching check wins, so more specific room types must stay ahead of
             // broader ones. Each branch clears every table manager's handlers before registering
@@ -712,13 +712,13 @@ namespace DDZ.UI
                 if (info.topRight != null)
                 {
                     topRight = info.topRight;
-                    EventCenter.Instance.SendEvent(71601);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_LOBBY_REFRESH_TOP_RIGHT_ICON);
                 }
                 if (info.left != null)
                 {
                     leftIcon = info.left;
                 }
-                EventCenter.Instance.SendEvent(71602);
+                EventCenter.Instance.SendEvent(UIEventType.UI_LOBBY_REFRESH_LEFT_ICON);
             }
             else if(netpackage.ActionName == "refresh_area_icon_push")
             {
@@ -726,13 +726,13 @@ namespace DDZ.UI
                 if (info.topRight != null)
                 {
                     topRight = info.topRight;
-                    EventCenter.Instance.SendEvent(71601);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_LOBBY_REFRESH_TOP_RIGHT_ICON);
                 }
                 if (info.left != null)
                 {
                     leftIcon = info.left;
                 }
-                EventCenter.Instance.SendEvent(71602);
+                EventCenter.Instance.SendEvent(UIEventType.UI_LOBBY_REFRESH_LEFT_ICON);
             }
             else if(netpackage.ActionName == "partnerInteraction")
             {
@@ -775,7 +775,7 @@ namespace DDZ.UI
                 else
                 {
                     curCheckLockIconName = info.icon;
-                    EventCenter.Instance.SendEvent(71603);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_LOBBY_ICON_CHECK_LOCK);
                 }
 
             }
@@ -804,7 +804,7 @@ namespace DDZ.UI
             }
 
             // The 0 argument signals a count-only refresh, not a hall entry.
-            EventCenter.Instance.SendEvent(5601, 0);
+            EventCenter.Instance.SendEvent(UIEventType.LOBBY_MODE_UI_UPDATE, 0);
         }
 
         public HallInfoVo _hallInfo = null;
@@ -958,11 +958,11 @@ namespace DDZ.UI
             
             // These refresh events fire only after all state above is updated, so listeners see
             // consistent values.
-            EventCenter.Instance.SendEvent(5601, _hallInfo.isEnterHall);
-            EventCenter.Instance.SendEvent(71011);
-            EventCenter.Instance.SendEvent(5704);
-            EventCenter.Instance.SendEvent(71601);
-            EventCenter.Instance.SendEvent(71602);
+            EventCenter.Instance.SendEvent(UIEventType.LOBBY_MODE_UI_UPDATE, _hallInfo.isEnterHall);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_REFRASH_HALL);
+            EventCenter.Instance.SendEvent(UIEventType.ROOM_UPDATE_HALL_INFO);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LOBBY_REFRESH_TOP_RIGHT_ICON);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LOBBY_REFRESH_LEFT_ICON);
                                                   
         }
 

@@ -153,11 +153,11 @@ namespace DDZ.UI
     {
       // Event 300411 toggles whether box buttons respond; it stays registered for the whole
       // lifetime of the item, not just while visible.
-      EventCenter.Instance.Register(300411, ChangeClickBtnState);
+      EventCenter.Instance.Register(UIEventType.UI_LUCKY_HUNT_CHANGE_BTN_CLICK_STATE, ChangeClickBtnState);
     }
     public void UnRegisterEventHandler()
     {
-      EventCenter.Instance.Unregister(300411, ChangeClickBtnState);
+      EventCenter.Instance.Unregister(UIEventType.UI_LUCKY_HUNT_CHANGE_BTN_CLICK_STATE, ChangeClickBtnState);
     }
     protected void OnDestroy()
     {
@@ -226,7 +226,7 @@ namespace DDZ.UI
               // Both events are sent only once the store window has opened, so its listeners exist
               // when they arrive.
               EventCenter.Instance.SendEvent(1100);
-              EventCenter.Instance.SendEvent(5120, "diamond");
+              EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "diamond");
             }
             );
 
@@ -249,7 +249,7 @@ namespace DDZ.UI
           MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "lucky_hunt_main", aaaArr);
           // The tip button does not open anything here; it only broadcasts 300401 with the box
           // type.
-          EventCenter.Instance.SendEvent(300401, boxType);
+          EventCenter.Instance.SendEvent(UIEventType.UI_LUCKY_HUNT_CLICK_BOX_TIP, boxType);
           break;
       }
     }

@@ -88,7 +88,7 @@ namespace DDZ.UI
             base.OnPointerClick(eventData);
             // Event 4000 carries voiceName, so the click sound plays even while the cooldown
             // blocks the click callback.
-            EventCenter.Instance.SendEvent(4000, voiceName);
+            EventCenter.Instance.SendEvent(UIEventType.UI_OnButtonClick, voiceName);
         }
         public override void OnPointerDown(PointerEventData eventData)
         {

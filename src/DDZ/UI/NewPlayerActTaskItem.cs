@@ -101,14 +101,14 @@ namespace DDZ.UI
         {
             // Registered per enabled cell, so every visible row gets each claim result and filters
             // by taskId and subTaskId itself.
-            EventCenter.Instance.Register(400412,OnTaskReward);
+            EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONTASKREWARD,OnTaskReward);
         }
         
         private void OnDisable()
         {
             // Must mirror OnEnable, otherwise recycled or hidden cells keep reacting to claim
             // results.
-            EventCenter.Instance.Unregister(400412,OnTaskReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONTASKREWARD,OnTaskReward);
         }
 
         private void OnDestroy()
@@ -213,7 +213,7 @@ namespace DDZ.UI
             // Shows the task's full reward list in a popup, then raises 400414 so other listeners
             // can react to the claim.
             UIRewardPopupsMgr.Instance.OpenWindowNormal(TaskData.rewards, delegate() { UIRewardPopupsMgr.Instance.CloseWindowNormal(); }, "确定", null, "", null, null);
-            EventCenter.Instance.SendEvent(400414);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_ONFLYSCOREEND);
         }
 
 
@@ -245,7 +245,7 @@ namespace DDZ.UI
             data.pos = pos;
             data.itemPic = pic;
             data.count = count;
-            EventCenter.Instance.SendEvent(400415, data);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_ONREWARDCLICKED, data);
         }
 
         //前往对应玩法

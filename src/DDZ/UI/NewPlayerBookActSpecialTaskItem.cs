@@ -91,13 +91,13 @@ namespace DDZ.UI
         private void OnEnable()
         {
             // Every enabled row receives claim results and matches them against its own task ids.
-            EventCenter.Instance.Register(400412,OnTaskReward);
+            EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONTASKREWARD,OnTaskReward);
         }
 
         private void OnDisable()
         {
             // Must mirror OnEnable so disabled rows stop handling claim results.
-            EventCenter.Instance.Unregister(400412,OnTaskReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONTASKREWARD,OnTaskReward);
         }
 
         private void OnDestroy()
@@ -187,7 +187,7 @@ namespace DDZ.UI
         {
             NewcomerGuideActTask TaskData = Singleton<NewcomerGuideActMgr>.Instance.taskInfo.tasks[taskIndex];
             UIRewardPopupsMgr.Instance.OpenWindowNormal(TaskData.rewards, delegate() { UIRewardPopupsMgr.Instance.CloseWindowNormal(); }, "确定", null, "", null, null);
-            EventCenter.Instance.SendEvent(400414);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_ONFLYSCOREEND);
         }
 
         //领取
@@ -219,7 +219,7 @@ namespace DDZ.UI
             data.itemId = itemId;
             data.pos = pos;
             data.count = count;
-            EventCenter.Instance.SendEvent(400415, data);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWCOMERGUIDEACT_ONREWARDCLICKED, data);
         }
 
         /// <summary>

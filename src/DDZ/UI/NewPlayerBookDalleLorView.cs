@@ -193,20 +193,20 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400410, UpdateTask);
-            EventCenter.Instance.Register(400411, OnPointReward);
-            EventCenter.Instance.Register(400414, OnFlyScoreEnd);
-            EventCenter.Instance.Register(400412, UpdateCurScore);
-            EventCenter.Instance.Register(400415, OnRewardClicked);
+            EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_UPDATETASK, UpdateTask);
+            EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONPOINTREWARD, OnPointReward);
+            EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONFLYSCOREEND, OnFlyScoreEnd);
+            EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONTASKREWARD, UpdateCurScore);
+            EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONREWARDCLICKED, OnRewardClicked);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400410, UpdateTask);
-            EventCenter.Instance.Unregister(400411, OnPointReward);
-            EventCenter.Instance.Unregister(400414, OnFlyScoreEnd);
-            EventCenter.Instance.Unregister(400412, UpdateCurScore);
-            EventCenter.Instance.Unregister(400415, OnRewardClicked);
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_UPDATETASK, UpdateTask);
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONPOINTREWARD, OnPointReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONFLYSCOREEND, OnFlyScoreEnd);
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONTASKREWARD, UpdateCurScore);
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONREWARDCLICKED, OnRewardClicked);
         }
         
         protected override void OnEnable()
@@ -525,7 +525,7 @@ namespace DDZ.UI
         private void OnbtnCloseClicked()
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<NewPlayerBookDalleLorView>();
-            EventCenter.Instance.SendEvent(5510);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             MonoSingleton<RedPointMgr>.Instance.SendRedPointHallQueryRedPointStateReqMsg();
         }
         public int GetNumberOfCells(EnhancedScroller scroller)

@@ -190,20 +190,20 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400410, new EventCenter.EventNoneHandler(UpdateTask));
-            EventCenter.Instance.Register(400411, new EventCenter.EventIntHandler(OnPointReward));
-            EventCenter.Instance.Register(400414, new EventCenter.EventNoneHandler(OnFlyScoreEnd));
-            EventCenter.Instance.Register(400412, new EventCenter.EventObjectHandler(UpdateCurScore));
-            EventCenter.Instance.Register(400415, new EventCenter.EventObjectHandler(OnRewardClicked));
+            EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_UPDATETASK, new EventCenter.EventNoneHandler(UpdateTask));
+            EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONPOINTREWARD, new EventCenter.EventIntHandler(OnPointReward));
+            EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONFLYSCOREEND, new EventCenter.EventNoneHandler(OnFlyScoreEnd));
+            EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONTASKREWARD, new EventCenter.EventObjectHandler(UpdateCurScore));
+            EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONREWARDCLICKED, new EventCenter.EventObjectHandler(OnRewardClicked));
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400410, new EventCenter.EventNoneHandler(UpdateTask));
-            EventCenter.Instance.Unregister(400411, new EventCenter.EventIntHandler(OnPointReward));
-            EventCenter.Instance.Unregister(400414, new EventCenter.EventNoneHandler(OnFlyScoreEnd));
-            EventCenter.Instance.Unregister(400412, new EventCenter.EventObjectHandler(UpdateCurScore));
-            EventCenter.Instance.Unregister(400415, new EventCenter.EventObjectHandler(OnRewardClicked));
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_UPDATETASK, new EventCenter.EventNoneHandler(UpdateTask));
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONPOINTREWARD, new EventCenter.EventIntHandler(OnPointReward));
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONFLYSCOREEND, new EventCenter.EventNoneHandler(OnFlyScoreEnd));
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONTASKREWARD, new EventCenter.EventObjectHandler(UpdateCurScore));
+            EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONREWARDCLICKED, new EventCenter.EventObjectHandler(OnRewardClicked));
         }
         #endregion
 
@@ -514,7 +514,7 @@ namespace DDZ.UI
         private void OnbtnCloseClicked()
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<NewPlayerBookFuXingView>();
-            EventCenter.Instance.SendEvent(5510);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             MonoSingleton<RedPointMgr>.Instance.SendRedPointHallQueryRedPointStateReqMsg();
         }
 

@@ -9,7 +9,7 @@ namespace DDZ.UI
         /// </summary>
         public void WildCardConfirmAniDone()
         {
-            EventCenter.Instance.SendEvent(3061, MonoSingleton<TiandilaiziManager>.Instance.LZAniType);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_WILDCARD_CONFIRM_ANI_DONE, MonoSingleton<TiandilaiziManager>.Instance.LZAniType);
         }
     }
 }

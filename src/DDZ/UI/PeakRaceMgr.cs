@@ -161,7 +161,7 @@ namespace DDZ.UI
             if (peakMatchInfo.isOk)
             {
                 this.peakMatchInfo = peakMatchInfo;
-                EventCenter.Instance.SendEvent(401162);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_UPDATE_MAIN);
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIPeakRaceMain>())
                 {
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIPeakRaceMain>();
@@ -191,7 +191,7 @@ namespace DDZ.UI
                 vo.perPageCount = peakMatchRankList.perPageCount;
                 vo.totalPage = peakMatchRankList.totalPage;
                 vo.page = peakMatchRankList.page;
-                EventCenter.Instance.SendEvent(401150, vo);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAKRACE_UPDATERANKLIST, vo);
             }
             else
             {
@@ -212,7 +212,7 @@ namespace DDZ.UI
                 vo.perPageCount = peakMatchRankList.perPageCount;
                 vo.totalPage = peakMatchRankList.totalPage;
                 vo.page = peakMatchRankList.page;
-                EventCenter.Instance.SendEvent(401150, vo);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAKRACE_UPDATERANKLIST, vo);
             }
             else
             {
@@ -235,7 +235,7 @@ namespace DDZ.UI
                 vo.page = peakMatchRankList.page;
                 vo.rank = peakMatchRankList.rank;
                 vo.score = peakMatchRankList.score;
-                EventCenter.Instance.SendEvent(401150, vo);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAKRACE_UPDATERANKLIST, vo);
             }
             else
             {
@@ -258,7 +258,7 @@ namespace DDZ.UI
                 vo.page = peakMatchFanOfAnchorRankListHandler.page;
                 vo.rank = peakMatchFanOfAnchorRankListHandler.rank;
                 vo.score = peakMatchFanOfAnchorRankListHandler.score;
-                EventCenter.Instance.SendEvent(401150, vo);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAKRACE_UPDATERANKLIST, vo);
             }
             else
             {
@@ -283,7 +283,7 @@ namespace DDZ.UI
                 vo.rankList = peakMatchAnchorTodayRankList.rankList;
                 vo.prePageCount = peakMatchAnchorTodayRankList.page * peakMatchAnchorTodayRankList.perPageCount;
                 vo.totalPage = peakMatchAnchorTodayRankList.totalPage;
-                EventCenter.Instance.SendEvent(401152, vo);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_UPDATE_SIUATION, vo);
             }
             else
             {
@@ -307,7 +307,7 @@ namespace DDZ.UI
                 vo.anchorList = peakMatchAnchorTodayRankList.anchorList;
                 vo.prePageCount = peakMatchAnchorTodayRankList.page * peakMatchAnchorTodayRankList.perPageCount;
                 vo.totalPage = peakMatchAnchorTodayRankList.totalPage;
-                EventCenter.Instance.SendEvent(401154, vo);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_UPDATE_ANCHOR, vo);
             }
             else
             {
@@ -327,7 +327,7 @@ namespace DDZ.UI
                 vo.anchorList = peakMatchAnchorTodayRankList.anchorList;
                 vo.prePageCount = peakMatchAnchorTodayRankList.page * peakMatchAnchorTodayRankList.perPageCount;
                 vo.totalPage = peakMatchAnchorTodayRankList.totalPage;
-                EventCenter.Instance.SendEvent(401154, vo);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_UPDATE_ANCHOR, vo);
             }
             else
             {
@@ -368,7 +368,7 @@ namespace DDZ.UI
 
             if (peakMatchSendGift.isOk)
             {
-                EventCenter.Instance.SendEvent(401158, peakMatchSendGift);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAKRACE_UPDATEANCHORINFO, peakMatchSendGift);
 
             }
             else
@@ -393,7 +393,7 @@ namespace DDZ.UI
                 PeakRaceTaskInfoData vo = new PeakRaceTaskInfoData();
                 vo.taskList = DealTaskByType(peakRaceTaskInfoResult.dailyTasks);
                 vo.signInInfo = peakRaceTaskInfoResult.signInInfo;
-                EventCenter.Instance.SendEvent(401156, vo);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_UPDATE_TASK, vo);
             }
             else
             {
@@ -412,7 +412,7 @@ namespace DDZ.UI
                 this.peakRaceChargeInfoResult = peakRaceChargeInfoResult;
                 PeakRaceChargeInfoData vo = new PeakRaceChargeInfoData();
                 vo.chargeList = DealChargeTaskByType(peakRaceChargeInfoResult.dailyChargeTasks);
-                EventCenter.Instance.SendEvent(401157, vo);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_UPDATE_SHOP, vo);
             }
             else
             {
@@ -458,7 +458,7 @@ namespace DDZ.UI
                         PeakRaceTaskInfoData vo = new PeakRaceTaskInfoData();
                         vo.taskList = DealTaskByType(peakRaceTaskInfoResult.dailyTasks);
                         vo.signInInfo = peakRaceTaskInfoResult.signInInfo;
-                        EventCenter.Instance.SendEvent(401156, vo);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_UPDATE_TASK, vo);
                     }
                 }
 
@@ -479,7 +479,7 @@ namespace DDZ.UI
                     {
                         PeakRaceChargeInfoData vo = new PeakRaceChargeInfoData();
                         vo.chargeList = DealChargeTaskByType(peakRaceChargeInfoResult.dailyChargeTasks);
-                        EventCenter.Instance.SendEvent(401157, vo);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_UPDATE_SHOP, vo);
                     }
                 }
 
@@ -578,7 +578,7 @@ namespace DDZ.UI
                     PeakRaceTaskInfoData vo = new PeakRaceTaskInfoData();
                     vo.taskList = DealTaskByType(peakRaceTaskInfoResult.dailyTasks);
                     vo.signInInfo = peakRaceTaskInfoResult.signInInfo;
-                    EventCenter.Instance.SendEvent(401156, vo);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_UPDATE_TASK, vo);
                 }
 
                 List<RewardItem> _rewardItems = new List<RewardItem>();
@@ -648,7 +648,7 @@ namespace DDZ.UI
                     viewData.openType = 1;
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIPeakRaceTips>(null, viewData);
                 }
-                EventCenter.Instance.SendEvent(401161);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAKRACE_JIESUAN);
             }
 
         }

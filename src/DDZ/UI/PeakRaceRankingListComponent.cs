@@ -85,7 +85,7 @@ namespace DDZ.UI
             // With perPageCount at -1 the index is never reached, so no request is sent.
             if(dataIndex == (rankList.Count - perPageCount))
             {
-                EventCenter.Instance.SendEvent(401151);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAKRACE_RANKLISTNEXTPAGE);
             }
             return listItem;
         }

@@ -120,12 +120,12 @@ namespace DDZ.UI
         {
             // Event 16000 refreshes the panel. It is unregistered in OnDestroy, so the handler
             // lives as long as the object, not just while it is enabled.
-            EventCenter.Instance.Register(16000, UpdateInfo);
+            EventCenter.Instance.Register(UIEventType.UI_DATA_GET_PERSONAL, UpdateInfo);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(16000, UpdateInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_DATA_GET_PERSONAL, UpdateInfo);
         }
         #endregion
         protected void OnEnable()

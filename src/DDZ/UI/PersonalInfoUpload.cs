@@ -140,12 +140,12 @@ namespace DDZ.UI
 
         public void RegisterEvent()
         {
-            EventCenter.Instance.Register(14006, CanUpload);
+            EventCenter.Instance.Register(UIEventType.UI_PERSONAL_INFO_CANUPLOAD, CanUpload);
         }
 
         public void UnRegisterEvent()
         {
-            EventCenter.Instance.Unregister(14006, CanUpload);
+            EventCenter.Instance.Unregister(UIEventType.UI_PERSONAL_INFO_CANUPLOAD, CanUpload);
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace DDZ.UI
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<PersonalInfoUpload>();
             Singleton<PersonalInfoMgr>.Instance.customAvatarInfo.verifyState = 1;
-            EventCenter.Instance.SendEvent(14005);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PERSONAL_INFO_UPLOADCUSTOMAVATAR);
             GameCommon.ShowTips("头像选择成功，等待验证通过");
             // Upload is synchronous and blocks the main thread until the request finishes; it
             // needs uploadImage to be set by a successful crop.

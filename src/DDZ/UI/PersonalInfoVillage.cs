@@ -30,12 +30,12 @@ namespace DDZ.UI
         {
             // Registered in Awake and removed in OnDestroy, so the list refreshes on event 120001
             // even while the panel is inactive.
-            EventCenter.Instance.Register(120001, RefreshAttentionView);
+            EventCenter.Instance.Register(UIEventType.UI_VILLAGEOFANCHOR_UPDATE_ATTENTION, RefreshAttentionView);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(120001, RefreshAttentionView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VILLAGEOFANCHOR_UPDATE_ATTENTION, RefreshAttentionView);
         }
 
         private void OnEnable()

@@ -80,14 +80,14 @@ namespace DDZ.UI
         {
             // Event 14007 brings your own stats and 14008 a tablemate's. Both arrive while the
             // panel is inactive, because these are removed only in OnDestroy.
-            EventCenter.Instance.Register(14007, RefreshUserZhanJi);
-            EventCenter.Instance.Register(14008, RefreshUserZhanJi_Other);
+            EventCenter.Instance.Register(UIEventType.UI_PERSONAL_INFO_ZHANJI_UPDATE, RefreshUserZhanJi);
+            EventCenter.Instance.Register(UIEventType.UI_PERSONAL_INFO_ZHANJI_UPDATE_OTHER, RefreshUserZhanJi_Other);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(14007, RefreshUserZhanJi);
-            EventCenter.Instance.Unregister(14008, RefreshUserZhanJi_Other);
+            EventCenter.Instance.Unregister(UIEventType.UI_PERSONAL_INFO_ZHANJI_UPDATE, RefreshUserZhanJi);
+            EventCenter.Instance.Unregister(UIEventType.UI_PERSONAL_INFO_ZHANJI_UPDATE_OTHER, RefreshUserZhanJi_Other);
         }
 
         public void InitView()

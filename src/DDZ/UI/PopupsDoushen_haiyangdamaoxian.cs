@@ -167,7 +167,7 @@ namespace DDZ.UI
                 m_clickBtn_MButton.AddLongPressListener((MButton mButton) =>
                 {
                     doushenPopupsInfo.pos = this.transform.position;
-                    EventCenter.Instance.SendEvent(160007, (object)doushenPopupsInfo);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_DOUSHEN_ONCLICKREWAED, (object)doushenPopupsInfo);
 
                 }, 0.2f);
                 // On release, the same event is sent with an empty itemId, which listeners on
@@ -177,7 +177,7 @@ namespace DDZ.UI
                 {
                     string itemIdKeep = doushenPopupsInfo.itemId;
                     doushenPopupsInfo.itemId = "";
-                    EventCenter.Instance.SendEvent(160007, (object)doushenPopupsInfo);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_DOUSHEN_ONCLICKREWAED, (object)doushenPopupsInfo);
                     doushenPopupsInfo.itemId = itemIdKeep;
                 });
             }

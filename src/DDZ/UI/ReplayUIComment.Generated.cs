@@ -125,12 +125,12 @@ namespace DDZ.UI
 
 		public void RegisterEventHandler()
 		{
-			EventCenter.Instance.Register(400000, UpdateProgress);
+			EventCenter.Instance.Register(UIEventType.UI_REPLAY_TABLEPROGRESS_UPDATE, UpdateProgress);
 		}
 
 		public void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister(400000, UpdateProgress);
+			EventCenter.Instance.Unregister(UIEventType.UI_REPLAY_TABLEPROGRESS_UPDATE, UpdateProgress);
 		}
 
 		protected override void OnEnable()

@@ -141,7 +141,7 @@ namespace DDZ.UI
         {
             // Event 20301 is only listened to while the panel is shown, and OnDisable removes the
             // same delegate.
-            EventCenter.Instance.Register(20301, UpdateItemInfo);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO, UpdateItemInfo);
             // The highlight is reset on every show, so it comes only from an item flagged active.
             selectIndex = -1;//积分加成选中的项
             UpdateItemInfo();
@@ -149,7 +149,7 @@ namespace DDZ.UI
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(20301, UpdateItemInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO, UpdateItemInfo);
         }
         /// <summary>
         /// 更新积分道具

@@ -104,7 +104,7 @@ namespace DDZ.UI
                         // A reply that is not a RoomNewPackage clears the cached layout to null,
                         // and event 210501 is still raised so listeners refresh.
                         RoomLayoutResult = pak?.result;
-                        EventCenter.Instance.SendEvent(210501);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_ROOMLAYOUT_REFRESH);
                         break;
                     }
             }
@@ -189,7 +189,7 @@ namespace DDZ.UI
             // second window.
             if (DDZUIMgr.Instance.GetWindowActive<UILobbyView>())
             {
-                EventCenter.Instance.SendEvent(5610);
+                EventCenter.Instance.SendEvent(UIEventType.UI_LOBBY_ENTER_SUBHALL);
             }
             else
             {

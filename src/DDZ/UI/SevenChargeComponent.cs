@@ -169,7 +169,7 @@ namespace DDZ.UI
                         {
                             EventCenter.Instance.SendEvent(1100);
 
-                            EventCenter.Instance.SendEvent(5120, "diamond");
+                            EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "diamond");
                         });
 
 
@@ -266,7 +266,7 @@ namespace DDZ.UI
         {
             QMsgService.Instance.RegisterMsg("act_wx", ReceiveMsg);
 
-            EventCenter.Instance.Register(5103, OnPaySuccess);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_PAY_SUCCESS, OnPaySuccess);
 
         }
 
@@ -276,7 +276,7 @@ namespace DDZ.UI
         private void OnRemoveListener()
         {
             QMsgService.Instance.UnregisterMsg("act_wx", ReceiveMsg);
-            EventCenter.Instance.Unregister(5103, OnPaySuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_PAY_SUCCESS, OnPaySuccess);
         }
 
 

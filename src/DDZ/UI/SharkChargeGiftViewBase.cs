@@ -172,18 +172,18 @@ namespace DDZ.UI
 
         private void RegisterListener()
         {
-            EventCenter.Instance.Register(5104, ReStartTimeCountDown);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_PAY_FAIL, ReStartTimeCountDown);
             EventCenter.Instance.Register(1303, DiscountStoreSdkPayResultHandler);
-            EventCenter.Instance.Register(30210,BuySucess);
-            EventCenter.Instance.Register(30212,BuyGift);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS,BuySucess);
+            EventCenter.Instance.Register(UIEventType.UI_SHARK_CHARGE_TIP_BUY,BuyGift);
         }
 
         private void UnregisterListener()
         {
-            EventCenter.Instance.Unregister(5104, ReStartTimeCountDown);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_PAY_FAIL, ReStartTimeCountDown);
             EventCenter.Instance.Unregister(1303, DiscountStoreSdkPayResultHandler);
-            EventCenter.Instance.Unregister(30210, BuySucess);
-            EventCenter.Instance.Unregister(30212, BuyGift);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucess);
+            EventCenter.Instance.Unregister(UIEventType.UI_SHARK_CHARGE_TIP_BUY, BuyGift);
         }
         
         private void SetBtnState(bool isGray)
@@ -256,7 +256,7 @@ namespace DDZ.UI
             }
             else
             {
-                EventCenter.Instance.SendEvent(30214);
+                EventCenter.Instance.SendEvent(UIEventType.UI_SHARK_CHARGE_SHOW_CIRCLE);
                 if (AppInfoManager.Instance.isNeededChannel(new string[] { "DOUYINZB" }))
                 {
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<SharkChargeGiftViewDy>();
@@ -357,7 +357,7 @@ namespace DDZ.UI
             MonoSingleton<GAHelper>.Instance.GAGiftChargeSuccess("shake_gift", product.productId, product.price, new List<string>() { "param01", product.discount });
             //GA:充值转化统计GA为瞬时
             MonoSingleton<GAHelper>.Instance.GAShakeCharge(MonoSingleton<SharkChargeMgr>.Instance.GetCurSceneStrForGA(), product.discount, product.price);
-            EventCenter.Instance.SendEvent(30214);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SHARK_CHARGE_SHOW_CIRCLE);
             if (AppInfoManager.Instance.isNeededChannel(new string[] { "DOUYINZB" }))
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<SharkChargeGiftViewDy>();

@@ -87,8 +87,8 @@ namespace DDZ.UI
                         EmptyTip = viewInfo.bannerTip;
                         // Both events are sent only after viewInfo and the count are updated, so
                         // listeners read the new data.
-                        EventCenter.Instance.SendEvent(40803);
-                        EventCenter.Instance.SendEvent(40804);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SHARKICON_UPDATE);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SHARK_UI_MSG_BACK);
                     }
                     break;
                 case REWARD_INFO:
@@ -224,7 +224,7 @@ namespace DDZ.UI
             {
                 return;
             }
-            EventCenter.Instance.SendEvent(30213);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SHARK_CHARGE_HIDE_CIRCLE);
             if (AppInfoManager.Instance.isNeededChannel(new string[] { "DOUYINZB" }))
             {
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<SharkChargeGiftViewDy>();
@@ -266,7 +266,7 @@ namespace DDZ.UI
             {
                 UIRewardPopupsMgr.Instance.CloseWindowNormal();
                 // Event 30214 is sent when the popup is confirmed, as when the gift window closes.
-                EventCenter.Instance.SendEvent(30214);
+                EventCenter.Instance.SendEvent(UIEventType.UI_SHARK_CHARGE_SHOW_CIRCLE);
             }, "确定");
             
             var product = viewInfo.product;

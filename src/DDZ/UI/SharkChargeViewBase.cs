@@ -34,7 +34,7 @@ namespace DDZ.UI {
         /// Both sides must change together.
         /// </summary>
         public override void initView() {
-            EventCenter.Instance.SendEvent(40902, "hall_yaoyiyao");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall_yaoyiyao");
             base.initView();
             _btnClose = transform.Find("ContentRoot/btn_x").GetComponent<Button>();
             _ske = transform.Find("ContentRoot/spine").GetComponent<SkeletonGraphic>();
@@ -64,21 +64,21 @@ namespace DDZ.UI {
         /// the accelerometer.
         /// </summary>
         private void OnDisable() {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             UnregisterListener();
             _needCheckShark = false;
         }
 
         private void RegisterListener() {
-            EventCenter.Instance.Register(40804, OnSharkUIMsgBack);//摇一摇礼包 后台返回更新UI数据
-            EventCenter.Instance.Register(30213, OnHideCirCle);
-            EventCenter.Instance.Register(30214, OnShowCirCle);
+            EventCenter.Instance.Register(UIEventType.UI_SHARK_UI_MSG_BACK, OnSharkUIMsgBack);//摇一摇礼包 后台返回更新UI数据
+            EventCenter.Instance.Register(UIEventType.UI_SHARK_CHARGE_HIDE_CIRCLE, OnHideCirCle);
+            EventCenter.Instance.Register(UIEventType.UI_SHARK_CHARGE_SHOW_CIRCLE, OnShowCirCle);
         }
 
         private void UnregisterListener() {
-            EventCenter.Instance.Unregister(40804, OnSharkUIMsgBack);//摇一摇礼包 后台返回更新UI数据
-            EventCenter.Instance.Unregister(30213, OnHideCirCle);
-            EventCenter.Instance.Unregister(30214, OnShowCirCle);
+            EventCenter.Instance.Unregister(UIEventType.UI_SHARK_UI_MSG_BACK, OnSharkUIMsgBack);//摇一摇礼包 后台返回更新UI数据
+            EventCenter.Instance.Unregister(UIEventType.UI_SHARK_CHARGE_HIDE_CIRCLE, OnHideCirCle);
+            EventCenter.Instance.Unregister(UIEventType.UI_SHARK_CHARGE_SHOW_CIRCLE, OnShowCirCle);
         }
 
         /// <summary>

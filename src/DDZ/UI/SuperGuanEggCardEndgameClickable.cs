@@ -52,7 +52,7 @@ namespace DDZ.UI
                     _rectTrans.localPosition = Vector3.zero;
                     _rectTrans.DOLocalMove(SELECTED_POS, 0.15f).onComplete = () =>
                     {
-                        EventCenter.Instance.SendEvent(60001);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SELECT_CARD_TYPE_EFF);
                     };
                 }
                 else
@@ -60,7 +60,7 @@ namespace DDZ.UI
                     _rectTrans.localPosition = SELECTED_POS;
                     _rectTrans.DOLocalMove(Vector3.zero, 0.15f);
 
-                    EventCenter.Instance.SendEvent(60001);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SELECT_CARD_TYPE_EFF);
                 }
             }
             else
@@ -126,16 +126,16 @@ namespace DDZ.UI
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
             SetGray();
-            EventCenter.Instance.Register(4204, OnClickPassBtn);
-            EventCenter.Instance.Register(4205, OnCantAffordBtnShowChange);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CLICK_PASS_BTN, OnClickPassBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, OnCantAffordBtnShowChange);
         }
         protected override void OnDisable()
         {
             base.OnDisable();
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
-            EventCenter.Instance.Unregister(4204, OnClickPassBtn);
-            EventCenter.Instance.Unregister(4205, OnCantAffordBtnShowChange);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CLICK_PASS_BTN, OnClickPassBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, OnCantAffordBtnShowChange);
         }
 
         private void OnClickPassBtn()

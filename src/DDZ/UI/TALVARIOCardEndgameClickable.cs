@@ -77,7 +77,7 @@ namespace DDZ.UI
                             EffPos = _rectTrans.Find("EffPos").transform;
                         }
 
-                        EventCenter.Instance.SendEvent(60001);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SELECT_CARD_TYPE_EFF);
                     };
                 }
                 else
@@ -85,7 +85,7 @@ namespace DDZ.UI
                     _rectTrans.localPosition = SELECTED_POS;
                     _rectTrans.DOLocalMove(Vector3.zero, 0.15f);
 
-                    EventCenter.Instance.SendEvent(60001);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_SELECT_CARD_TYPE_EFF);
                 }
             }
             else
@@ -161,16 +161,16 @@ namespace DDZ.UI
             // survive the card being hidden.
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
-            EventCenter.Instance.Register(4204, OnClickPassBtn);
-            EventCenter.Instance.Register(4205, OnCantAffordBtnShowChange);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CLICK_PASS_BTN, OnClickPassBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, OnCantAffordBtnShowChange);
         }
 
         protected override void OnDisable()
         {
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
-            EventCenter.Instance.Unregister(4204, OnClickPassBtn);
-            EventCenter.Instance.Unregister(4205, OnCantAffordBtnShowChange);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CLICK_PASS_BTN, OnClickPassBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, OnCantAffordBtnShowChange);
 
             base.OnDisable();
         }
@@ -179,8 +179,8 @@ namespace DDZ.UI
         {
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
-            EventCenter.Instance.Unregister(4204, OnClickPassBtn);
-            EventCenter.Instance.Unregister(4205, OnCantAffordBtnShowChange);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CLICK_PASS_BTN, OnClickPassBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_YBQ_BTN_SHOW_CHANGE, OnCantAffordBtnShowChange);
 
             base.OnDestroy();
         }

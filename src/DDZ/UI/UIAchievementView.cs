@@ -75,7 +75,7 @@ namespace DDZ.UI
                 SoundMgr.Instance.PlayVoice("btn_click_negative");
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIAchievementView>();
                 Singleton<UIFriendRoomMgr>.Instance.achieveredpointnum = 0;
-                EventCenter.Instance.SendEvent(30203);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FRIEND_ACHIEVEMENT_REDPOINT_UPDATE);
                 Singleton<FriendTableManager>.Instance.SendMsg_GameReCordClose();
             });
         }

@@ -58,12 +58,12 @@ namespace DDZ.UI
         #region Listeners
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400045, RefreshView);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANHALL_UPDATEINFO, RefreshView);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400045, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANHALL_UPDATEINFO, RefreshView);
         }
 
         /// <summary>

@@ -140,13 +140,13 @@ namespace DDZ.UI
         {
             base.OnEnable();
             UpdateTurntableInfo();
-            EventCenter.Instance.SendEvent(400037);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_TURNTABLESHOW);
         }
 
         protected override void OnDisable()
         {
             base.OnDisable();
-            EventCenter.Instance.SendEvent(400038);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPUZZLE_TURNTABLEHIDE);
         }
 
         protected override void OnDestroy()
@@ -158,12 +158,12 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             // The spin result arrives as event 400032 carrying the winning sector index.
-            EventCenter.Instance.Register(400032, Play);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_TURNTABLEPLAY, Play);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400032, Play);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_TURNTABLEPLAY, Play);
         }
 
         public override void OnButtonClick(MButton mButton)

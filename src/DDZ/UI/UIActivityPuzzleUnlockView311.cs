@@ -114,12 +114,12 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Register(5103, OnPaySuccess);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_PAY_SUCCESS, OnPaySuccess);
         }
         public override void OnRemoveListener()
         {
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister(5103, OnPaySuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_PAY_SUCCESS, OnPaySuccess);
         }
         private void UpdateUnlockInfo()
         {

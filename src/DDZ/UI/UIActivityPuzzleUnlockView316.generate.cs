@@ -118,13 +118,13 @@ namespace DDZ.UI
 		{
 			// The 1100 event refreshes the diamond balance, and 5103 reports a completed payment.
 			EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-			EventCenter.Instance.Register(5103, OnPaySuccess);
+			EventCenter.Instance.Register(UIEventType.UI_STORE_PAY_SUCCESS, OnPaySuccess);
 		}
 		
 		public override void OnRemoveListener()
 		{
 			EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-			EventCenter.Instance.Unregister(5103, OnPaySuccess);
+			EventCenter.Instance.Unregister(UIEventType.UI_STORE_PAY_SUCCESS, OnPaySuccess);
 		}
 
 		#region private func

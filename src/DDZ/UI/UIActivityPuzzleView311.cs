@@ -197,7 +197,7 @@ namespace DDZ.UI
         /// </summary>
         protected override void Awake()
         {
-            EventCenter.Instance.SendEvent(40902, "huodong_qiandao");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_qiandao");
             base.Awake();
             InitView();
             RegisterButton();
@@ -216,31 +216,31 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
             UnRegisterButton();
         }
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400030, UpdatePuzzleInfo);
-            EventCenter.Instance.Register(400031, UnlockAllPieces);
-            EventCenter.Instance.Register(400034, GuideAction2);
-            EventCenter.Instance.Register(400035, GuideAction3);
-            EventCenter.Instance.Register(400036, GuideEnd);
-            EventCenter.Instance.Register(400037, OnTurntableShow);
-            EventCenter.Instance.Register(400038, OnTurntableHide);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_UPDATEINFO, UpdatePuzzleInfo);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_UNLOCKALL, UnlockAllPieces);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_GUIDEACTION2, GuideAction2);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_GUIDEACTION3, GuideAction3);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_GUIDEEND, GuideEnd);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_TURNTABLESHOW, OnTurntableShow);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_TURNTABLEHIDE, OnTurntableHide);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400030, UpdatePuzzleInfo);
-            EventCenter.Instance.Unregister(400031, UnlockAllPieces);
-            EventCenter.Instance.Unregister(400034, GuideAction2);
-            EventCenter.Instance.Unregister(400035, GuideAction3);
-            EventCenter.Instance.Unregister(400036, GuideEnd);
-            EventCenter.Instance.Unregister(400037, OnTurntableShow);
-            EventCenter.Instance.Unregister(400038, OnTurntableHide);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_UPDATEINFO, UpdatePuzzleInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_UNLOCKALL, UnlockAllPieces);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_GUIDEACTION2, GuideAction2);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_GUIDEACTION3, GuideAction3);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_GUIDEEND, GuideEnd);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_TURNTABLESHOW, OnTurntableShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_TURNTABLEHIDE, OnTurntableHide);
         }
 
         /// <summary>

@@ -262,7 +262,7 @@ namespace DDZ.UI
         /// </summary>
         protected override void Awake()
         {
-            EventCenter.Instance.SendEvent(40902, "huodong_qiandao");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_qiandao");
             base.Awake();
             // InitView builds puzzleItems and binds its handlers only once, here. OnEnable's
             // SetView then uses puzzleItems and bubbleTip, so this must run before the view is
@@ -287,7 +287,7 @@ namespace DDZ.UI
         protected override void OnDestroy()
         {
             // This sends the matching "hall" value for the entry event sent in Awake.
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
             UnRegisterButton();
         }
@@ -297,24 +297,24 @@ namespace DDZ.UI
             // Each Register call has a matching Unregister in OnRemoveListener. Both build a new
             // delegate from the same method, so removal relies on delegate equality by target and
             // method. Add or remove pairs together.
-            EventCenter.Instance.Register(400030, new EventCenter.EventNoneHandler(UpdatePuzzleInfo));
-            EventCenter.Instance.Register(400031, new EventCenter.EventObjectHandler(UnlockAllPieces));
-            EventCenter.Instance.Register(400034, new EventCenter.EventNoneHandler(GuideAction2));
-            EventCenter.Instance.Register(400035, new EventCenter.EventNoneHandler(GuideAction3));
-            EventCenter.Instance.Register(400036, new EventCenter.EventNoneHandler(GuideEnd));
-            EventCenter.Instance.Register(400037, new EventCenter.EventNoneHandler(OnTurntableShow));
-            EventCenter.Instance.Register(400038, new EventCenter.EventNoneHandler(OnTurntableHide));
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_UPDATEINFO, new EventCenter.EventNoneHandler(UpdatePuzzleInfo));
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_UNLOCKALL, new EventCenter.EventObjectHandler(UnlockAllPieces));
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_GUIDEACTION2, new EventCenter.EventNoneHandler(GuideAction2));
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_GUIDEACTION3, new EventCenter.EventNoneHandler(GuideAction3));
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_GUIDEEND, new EventCenter.EventNoneHandler(GuideEnd));
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_TURNTABLESHOW, new EventCenter.EventNoneHandler(OnTurntableShow));
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPUZZLE_TURNTABLEHIDE, new EventCenter.EventNoneHandler(OnTurntableHide));
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400030, new EventCenter.EventNoneHandler(UpdatePuzzleInfo));
-            EventCenter.Instance.Unregister(400031, new EventCenter.EventObjectHandler(UnlockAllPieces));
-            EventCenter.Instance.Unregister(400034, new EventCenter.EventNoneHandler(GuideAction2));
-            EventCenter.Instance.Unregister(400035, new EventCenter.EventNoneHandler(GuideAction3));
-            EventCenter.Instance.Unregister(400036, new EventCenter.EventNoneHandler(GuideEnd));
-            EventCenter.Instance.Unregister(400037, new EventCenter.EventNoneHandler(OnTurntableShow));
-            EventCenter.Instance.Unregister(400038, new EventCenter.EventNoneHandler(OnTurntableHide));
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_UPDATEINFO, new EventCenter.EventNoneHandler(UpdatePuzzleInfo));
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_UNLOCKALL, new EventCenter.EventObjectHandler(UnlockAllPieces));
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_GUIDEACTION2, new EventCenter.EventNoneHandler(GuideAction2));
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_GUIDEACTION3, new EventCenter.EventNoneHandler(GuideAction3));
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_GUIDEEND, new EventCenter.EventNoneHandler(GuideEnd));
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_TURNTABLESHOW, new EventCenter.EventNoneHandler(OnTurntableShow));
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPUZZLE_TURNTABLEHIDE, new EventCenter.EventNoneHandler(OnTurntableHide));
         }
         #endregion
         #region 初始化

@@ -585,17 +585,17 @@ namespace DDZ.UI
             base.OnAddListener();
             // Each registration is removed in OnRemoveListener with the same id and handler; keep
             // the two lists in step.
-            EventCenter.Instance.Register(400425, OnReward);
-            EventCenter.Instance.Register(400426, OnUpdate);
-            EventCenter.Instance.Register(190000, this.ScreenAdjust);
+            EventCenter.Instance.Register(UIEventType.UI_AMUSEMENTPARK_ONREWARD, OnReward);
+            EventCenter.Instance.Register(UIEventType.UI_AMUSEMENTPARK_ONUPDATE, OnUpdate);
+            EventCenter.Instance.Register(UIEventType.UI_VIEWRESIZE_UPDATE, this.ScreenAdjust);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(400425, OnReward);
-            EventCenter.Instance.Unregister(400426, OnUpdate);
-            EventCenter.Instance.Unregister(190000, this.ScreenAdjust);
+            EventCenter.Instance.Unregister(UIEventType.UI_AMUSEMENTPARK_ONREWARD, OnReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_AMUSEMENTPARK_ONUPDATE, OnUpdate);
+            EventCenter.Instance.Unregister(UIEventType.UI_VIEWRESIZE_UPDATE, this.ScreenAdjust);
         }
         #endregion
         /// <summary>

@@ -58,13 +58,13 @@ namespace DDZ.UI
         {
             // Event 49006 refreshes the sniping badge and 10415 refreshes the defending badge.
             // OnRemoveListener must unregister the same id and handler pairs.
-            EventCenter.Instance.Register(49006, RefreshSniperAnchorRedPoint);
-            EventCenter.Instance.Register(10415, RefreshDefendingAnchorRedPoint);
+            EventCenter.Instance.Register(UIEventType.UI_SniperAnchor_RedPoint_Refresh, RefreshSniperAnchorRedPoint);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_REDPOINT_REFRESH, RefreshDefendingAnchorRedPoint);
         }
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(49006, RefreshSniperAnchorRedPoint);
-            EventCenter.Instance.Unregister(10415, RefreshDefendingAnchorRedPoint);
+            EventCenter.Instance.Unregister(UIEventType.UI_SniperAnchor_RedPoint_Refresh, RefreshSniperAnchorRedPoint);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_REDPOINT_REFRESH, RefreshDefendingAnchorRedPoint);
         }
 
         protected override void OnEnable()

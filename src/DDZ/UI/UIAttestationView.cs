@@ -133,7 +133,7 @@ namespace DDZ.UI
             }
 
             // Event 3000 is sent whether or not a guide window was shown.
-            EventCenter.Instance.SendEvent(3000);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LOGIN_WINDOW_JUMPTOGAME);
         }
         void SubmitrealNameVerified()
         {

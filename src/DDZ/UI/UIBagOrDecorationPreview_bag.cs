@@ -146,7 +146,7 @@ namespace DDZ.UI
 
             if (item.tabId == 13)
             {
-                EventCenter.Instance.SendEvent(405004, item.kindId);
+                EventCenter.Instance.SendEvent(UIEventType.UI_JIJIACHOUJIANG_BAG_BTN_UPDATE, item.kindId);
             }
 
 
@@ -353,20 +353,20 @@ namespace DDZ.UI
         //注册消息
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(5130, ShowView);
-            EventCenter.Instance.Register(5131, HideView);
-            EventCenter.Instance.Register(190002, SetCommonObjRolePos);
-            EventCenter.Instance.Register(405007, HideCommonGObj);
-            EventCenter.Instance.Register(404002, ChangeCurRoleData);//当前角色发生变化
+            EventCenter.Instance.Register(UIEventType.UI_STORE_DECORATION_DETAIL_SHOW, ShowView);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_DECORATION_DETAIL_HIDE, HideView);
+            EventCenter.Instance.Register(UIEventType.LOBBY_ROLE_POS_UPDATE, SetCommonObjRolePos);
+            EventCenter.Instance.Register(UIEventType.UI_JIJIACHOUJIANG_HIDE_COMMONGOBJ, HideCommonGObj);
+            EventCenter.Instance.Register(UIEventType.UI_ROLEDETAIL_CLOSEVIEW, ChangeCurRoleData);//当前角色发生变化
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(5130, ShowView);
-            EventCenter.Instance.Unregister(5131, HideView);
-            EventCenter.Instance.Unregister(190002, SetCommonObjRolePos);
-            EventCenter.Instance.Unregister(405007, HideCommonGObj);
-            EventCenter.Instance.Unregister(404002, ChangeCurRoleData);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_DECORATION_DETAIL_SHOW, ShowView);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_DECORATION_DETAIL_HIDE, HideView);
+            EventCenter.Instance.Unregister(UIEventType.LOBBY_ROLE_POS_UPDATE, SetCommonObjRolePos);
+            EventCenter.Instance.Unregister(UIEventType.UI_JIJIACHOUJIANG_HIDE_COMMONGOBJ, HideCommonGObj);
+            EventCenter.Instance.Unregister(UIEventType.UI_ROLEDETAIL_CLOSEVIEW, ChangeCurRoleData);
         }
 
         //设置数据

@@ -371,7 +371,7 @@ namespace DDZ.UI
                             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                             {
                                 EventCenter.Instance.SendEvent(1100);
-                                EventCenter.Instance.SendEvent(5120, "item");
+                                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "item");
                             });
                             return;
                         }
@@ -383,7 +383,7 @@ namespace DDZ.UI
                             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                             {
                                 EventCenter.Instance.SendEvent(1100);
-                                EventCenter.Instance.SendEvent(5120, "diamond");
+                                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "diamond");
                             });
                             return;
                         }
@@ -505,14 +505,14 @@ namespace DDZ.UI
                 // 5153 and 5151 with it, so that listeners reading bagOrStoreCurType already see
                 // the new tab.
                 MonoSingleton<BagMgr>.Instance.bagOrStoreCurType = (int) DecorationType.Medal;
-                EventCenter.Instance.SendEvent(5153, (int) DecorationType.Medal);
-                EventCenter.Instance.SendEvent(5151, (int) DecorationType.Medal);
+                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_DECORATION_GOTO, (int) DecorationType.Medal);
+                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_DECORATION_UPDATEDATA, (int) DecorationType.Medal);
             }
             else if (action.Equals("hall.goto.zhizunManghe"))
             {
                 MonoSingleton<BagMgr>.Instance.bagOrStoreCurType = (int) DecorationType.HonourMedal;
-                EventCenter.Instance.SendEvent(5153, (int) DecorationType.HonourMedal);
-                EventCenter.Instance.SendEvent(5151, (int) DecorationType.HonourMedal);
+                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_DECORATION_GOTO, (int) DecorationType.HonourMedal);
+                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_DECORATION_UPDATEDATA, (int) DecorationType.HonourMedal);
             }
             else if (action.Equals("hall.goto.leichong"))
             {
@@ -550,8 +550,8 @@ namespace DDZ.UI
             else if (action.Equals("hall.goto.rolePieceInfo"))
             {
                 MonoSingleton<BagMgr>.Instance.bagOrStoreCurType = (int) DecorationType.WeiChip;
-                EventCenter.Instance.SendEvent(5153, (int) DecorationType.WeiChip);
-                EventCenter.Instance.SendEvent(5151, (int) DecorationType.WeiChip);
+                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_DECORATION_GOTO, (int) DecorationType.WeiChip);
+                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_DECORATION_UPDATEDATA, (int) DecorationType.WeiChip);
             }
         }
 
@@ -582,18 +582,18 @@ namespace DDZ.UI
         {
             // These four registrations are undone in OnDestroy, and only there. Disabling the
             // panel leaves them active, so ShowView can reactivate a hidden panel.
-            EventCenter.Instance.Register(5130, ShowView);
-            EventCenter.Instance.Register(5131, HideView);
-            EventCenter.Instance.Register(190002, SetCommonObjPos);
-            EventCenter.Instance.Register(405007, HideCommonGObj);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_DECORATION_DETAIL_SHOW, ShowView);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_DECORATION_DETAIL_HIDE, HideView);
+            EventCenter.Instance.Register(UIEventType.LOBBY_ROLE_POS_UPDATE, SetCommonObjPos);
+            EventCenter.Instance.Register(UIEventType.UI_JIJIACHOUJIANG_HIDE_COMMONGOBJ, HideCommonGObj);
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(5130, ShowView);
-            EventCenter.Instance.Unregister(5131, HideView);
-            EventCenter.Instance.Unregister(190002, SetCommonObjPos);
-            EventCenter.Instance.Unregister(405007, HideCommonGObj);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_DECORATION_DETAIL_SHOW, ShowView);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_DECORATION_DETAIL_HIDE, HideView);
+            EventCenter.Instance.Unregister(UIEventType.LOBBY_ROLE_POS_UPDATE, SetCommonObjPos);
+            EventCenter.Instance.Unregister(UIEventType.UI_JIJIACHOUJIANG_HIDE_COMMONGOBJ, HideCommonGObj);
         }
 
         public bool loopPlayEffect; //预设特效

@@ -168,7 +168,7 @@ namespace DDZ.UI
 
         protected override void Awake()
         {
-            EventCenter.Instance.SendEvent(40902, "huodong_bajiezhuanpan");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_bajiezhuanpan");
             base.Awake();
             InitView();
             RegisterButton();
@@ -177,7 +177,7 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
             UnRegisterButton();
             // _tCoroutine is stopped without a null check, unlike the other coroutines.
@@ -192,24 +192,24 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(401600, RefreshView);
-            EventCenter.Instance.Register(400500, RefreshVipState);
-            EventCenter.Instance.Register(401601, HuntSuccess);
+            EventCenter.Instance.Register(UIEventType.UI_BAJIETURNTABLE_INFO, RefreshView);
+            EventCenter.Instance.Register(UIEventType.UI_VIPSTATE_REFRESH, RefreshVipState);
+            EventCenter.Instance.Register(UIEventType.UI_BAJIE_GACHA_SUCCESS_INFO, HuntSuccess);
             EventCenter.Instance.Register(1100, RefreshCoin);
-            EventCenter.Instance.Register(303003, ResetBubble);
-            EventCenter.Instance.Register(401604, ResetButton);
-            EventCenter.Instance.Register(401605, GachaFail);
+            EventCenter.Instance.Register(UIEventType.UI_FIREPASS_CLICKITEM, ResetBubble);
+            EventCenter.Instance.Register(UIEventType.UI_CAISHEN_OPEN, ResetButton);
+            EventCenter.Instance.Register(UIEventType.UI_BAJIE_GACHA_FAIL_INFO, GachaFail);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(401600, RefreshView);
-            EventCenter.Instance.Unregister(400500, RefreshVipState);
-            EventCenter.Instance.Unregister(401601, HuntSuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_BAJIETURNTABLE_INFO, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VIPSTATE_REFRESH, RefreshVipState);
+            EventCenter.Instance.Unregister(UIEventType.UI_BAJIE_GACHA_SUCCESS_INFO, HuntSuccess);
             EventCenter.Instance.Unregister(1100, RefreshCoin);
-            EventCenter.Instance.Unregister(303003, ResetBubble);
-            EventCenter.Instance.Unregister(401604, ResetButton);
-            EventCenter.Instance.Unregister(401605, GachaFail);
+            EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_CLICKITEM, ResetBubble);
+            EventCenter.Instance.Unregister(UIEventType.UI_CAISHEN_OPEN, ResetButton);
+            EventCenter.Instance.Unregister(UIEventType.UI_BAJIE_GACHA_FAIL_INFO, GachaFail);
         }
 
         private void InitView()

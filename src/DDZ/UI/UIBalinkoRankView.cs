@@ -56,13 +56,13 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(400439, OnClickRankCell);
+            EventCenter.Instance.Register(UIEventType.UI_BALINKO_ONCLICKRANKCELL, OnClickRankCell);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(400439, OnClickRankCell);
+            EventCenter.Instance.Unregister(UIEventType.UI_BALINKO_ONCLICKRANKCELL, OnClickRankCell);
         }
 
         void UpdateUI()

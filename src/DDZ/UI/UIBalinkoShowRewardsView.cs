@@ -187,7 +187,7 @@ namespace DDZ.UI
         {
             SoundMgr.Instance.PlayVoice("btn_click_positive");
             // Event 400431 tells listeners that the reward popup was closed.
-            EventCenter.Instance.SendEvent(400431);
+            EventCenter.Instance.SendEvent(UIEventType.UI_BALINKO_BACKFROMSHOWREWARDS);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIBalinkoShowRewardsView>();
         }
     }

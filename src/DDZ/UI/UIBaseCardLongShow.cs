@@ -214,12 +214,12 @@ namespace DDZ.UI
 
         void RegisterEvent()
         {
-            EventCenter.Instance.Register(15004, UpdateCardBack);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
             EventCenter.Instance.Register(4206, UpdateMyDecoration);
         }
         void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister(15004, UpdateCardBack);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
             EventCenter.Instance.Unregister(4206, UpdateMyDecoration);
         }
 
@@ -231,7 +231,7 @@ namespace DDZ.UI
         {
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableWuWangZha>())
             {
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
             }
             else
             {

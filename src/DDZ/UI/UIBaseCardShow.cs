@@ -198,14 +198,14 @@ namespace DDZ.UI
         #region 事件
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register(15004, UpdateCardBack);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
 
             EventCenter.Instance.Register(4206, UpdateMyDecoration);
         }
 
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister(15004, UpdateCardBack);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, UpdateCardBack);
 
             EventCenter.Instance.Unregister(4206, UpdateMyDecoration);
         }
@@ -220,7 +220,7 @@ namespace DDZ.UI
             // request.
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableWuWangZha>())
             {
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                 return;
             }
             TableInfo tableInfo = MonoSingleton<JingdianManager>.Instance.tableInfo;

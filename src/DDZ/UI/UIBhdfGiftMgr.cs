@@ -79,7 +79,7 @@ namespace DDZ.UI
                         MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIBdkdfGiftView>() ||
                         MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIZhydfGiftView>())
                     {
-                        EventCenter.Instance.SendEvent(403800);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_BHDF_GIFT_UPDATE);
                         return;
                     }
                     else
@@ -116,7 +116,7 @@ namespace DDZ.UI
                     }
                     
                     // Event 403801 tells open views that the claim succeeded.
-                    EventCenter.Instance.SendEvent(403801);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_BHDF_GIFT_RECVRD);
 
                     break;
                     

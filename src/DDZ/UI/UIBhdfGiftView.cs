@@ -131,7 +131,7 @@ namespace DDZ.UI
         {
             string[] eventV2 = new string[] { "card1", "baihua11_main", "card3", "baihua" };
             MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "baihua11_win", eventV2);
-            EventCenter.Instance.SendEvent(40902, "hall_baihua11");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall_baihua11");
         }
         /// <summary>
         /// 403800 redraws from fresh gift info, 403801 shows a claimed reward, and 100 signals a
@@ -142,16 +142,16 @@ namespace DDZ.UI
         {
             //注册监听事件
             EventCenter.Instance.Register(1100, UpdateTopUserData);
-            EventCenter.Instance.Register(403800, RefreshUI);
-            EventCenter.Instance.Register(403801, ShowRecvReward);
+            EventCenter.Instance.Register(UIEventType.UI_BHDF_GIFT_UPDATE, RefreshUI);
+            EventCenter.Instance.Register(UIEventType.UI_BHDF_GIFT_RECVRD, ShowRecvReward);
             EventCenter.Instance.Register(100, HandleConnected);
         }
         public void UnRegisterEventHandler()
         {
             //注销监听事件
             EventCenter.Instance.Unregister(1100, UpdateTopUserData);
-            EventCenter.Instance.Unregister(403800, RefreshUI);
-            EventCenter.Instance.Unregister(403801, ShowRecvReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_BHDF_GIFT_UPDATE, RefreshUI);
+            EventCenter.Instance.Unregister(UIEventType.UI_BHDF_GIFT_RECVRD, ShowRecvReward);
             EventCenter.Instance.Unregister(100, HandleConnected);
         }
         protected override void OnEnable()
@@ -187,7 +187,7 @@ namespace DDZ.UI
             UnRegisterEventHandler();
             // Tells the hall that this gift page is no longer shown, mirroring the "hall_..." tag
             // sent on open.
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
         }
 
         public override void OnAddListener()
@@ -235,7 +235,7 @@ namespace DDZ.UI
                                 // After the store window opens, the top bar refreshes and the
                                 // store is pointed at the diamond page.
                                 EventCenter.Instance.SendEvent(1100);
-                                EventCenter.Instance.SendEvent(5120, "diamond");
+                                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "diamond");
                             });
                         break;
                     }
@@ -273,7 +273,7 @@ namespace DDZ.UI
                 case MButtonEventID.btn_close:
                     {
                         CloseView();
-                        EventCenter.Instance.SendEvent(5510);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
                         break;
                     }
                 case MButtonEventID.icon_detail:

@@ -64,16 +64,16 @@ namespace DDZ.UI
         /// </summary>
         protected override void OnEnable()
         {
-            EventCenter.Instance.Register(18001, Capture);
-            EventCenter.Instance.Register(18002, ReleaseCapture);
+            EventCenter.Instance.Register(UIEventType.UI_BLUR_ON, Capture);
+            EventCenter.Instance.Register(UIEventType.UI_BLUR_OFF, ReleaseCapture);
         }
         /// <summary>
         /// 关闭时注销截图事件
         /// </summary>
         protected override void OnDisable()
         {
-            EventCenter.Instance.Unregister(18001, Capture);
-            EventCenter.Instance.Unregister(18002, ReleaseCapture);
+            EventCenter.Instance.Unregister(UIEventType.UI_BLUR_ON, Capture);
+            EventCenter.Instance.Unregister(UIEventType.UI_BLUR_OFF, ReleaseCapture);
         }
         /// <summary>
         /// 截取当前画面并进行模糊处理

@@ -459,7 +459,7 @@ namespace DDZ.UI
                     // The badge is recomputed before event 6026 goes out, so listeners see the new
                     // count.
                     UpdateActivityRedPointInfo();
-                    EventCenter.Instance.SendEvent(6026);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_RED_REFRESH);
                     // forceClose is set by UpdateHasRewardInfo, which refreshes the list and badge
                     // without opening the window. OpenWindow clears it again.
                     if (!forceClose)
@@ -480,7 +480,7 @@ namespace DDZ.UI
                     // have changed.
                     tomorrowGiftTip_MaxChip = tipResult.maxChip;
                     tomorrowGiftTip_MaxDiamond = tipResult.maxDiamond;
-                    EventCenter.Instance.SendEvent(5341);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_TOMORROW_GIFT_TIP);
                     break;
             }
         }
@@ -519,12 +519,12 @@ namespace DDZ.UI
 
         void CDKEYgeterrmsg(ACTCDKEYExchangeRewardGetResult actCDKEYResult)
         {
-            EventCenter.Instance.SendEvent(5312);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_CDKEY_REWARD_ITEM);
         }
 
         void FunsWelfareShowReward(FunsWelfareRewardGetResult actIOSCDKEYResult)
         {
-            EventCenter.Instance.SendEvent(5330);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_FUNSWELFARE_REWARD_ITEM);
         }
 
         void MsgActWxHandler (TMsgBody netpackage)
@@ -586,7 +586,7 @@ namespace DDZ.UI
                     break;
                 case AN_GET_ACTIVITY_DAILYGAME_REWARD_GET:
                     ActDailyGameRewardReceiveResp resp = (netpackage.registerObj as ActDailyGameRewardPackage).result;
-                    EventCenter.Instance.SendEvent(5321, resp);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACT_DAILYGAME_REWARD_GET, resp);
                     break;
                 case "scoreboardActivity_preview":
                     this.ParseMsgScoreboardPreview(netpackage);
@@ -639,21 +639,21 @@ namespace DDZ.UI
                     ActivitySigninBoxRewardResp signinBoxRewardResult = (netpackage.registerObj as ActSigninBoxRewardsPackage).result;
                     if (signinBoxRewardResult.errcode == 0)
                     {
-                        EventCenter.Instance.SendEvent(5334,signinBoxRewardResult.result);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_SIGNINBOX_GETREWARD,signinBoxRewardResult.result);
                     }
                     break;
                 case AN_DEFENDING_ANCHOR_DESC:
                     Defending_Anchor_DescResp desc = (netpackage.registerObj as ActDefending_Anchor_DescPackage).result;
                     if (desc != null && desc.errcode == 0)
                     {
-                        EventCenter.Instance.SendEvent(5335,desc.result);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_DEFENDING_ANCHOR_DESC,desc.result);
                     }
                     break;
                 case AN_DEFENDING_ANCHOR_RANKLIST:
                     Defending_Anchor_RankResp rank = (netpackage.registerObj as ActDefending_Anchor_RankPackage).result;
                     if (rank != null && rank.errcode == 0)
                     {
-                        EventCenter.Instance.SendEvent(5336,rank.result);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_DEFENDING_ANCHOR_RANKLIST,rank.result);
                     }
                     break;
             
@@ -669,7 +669,7 @@ namespace DDZ.UI
                     votingResultData = votingResult.result;
                     if (votingResult.errcode == 0)
                     {
-                        EventCenter.Instance.SendEvent(5342,votingResult.result);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_VOTING,votingResult.result);
                     }
                     else
                     {
@@ -687,7 +687,7 @@ namespace DDZ.UI
                     votingResultData = votingResult2.result;
                     if (votingResult2.errcode == 0)
                     {
-                        EventCenter.Instance.SendEvent(5342,votingResult2.result);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_VOTING,votingResult2.result);
                     }
                     else
                     {
@@ -700,7 +700,7 @@ namespace DDZ.UI
                     {
                         break;
                     }
-                    EventCenter.Instance.SendEvent(300300, chunjieResult);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_CHUNJIEZHUTI, chunjieResult);
                     break;   
                 case AN_GET_PEAKRACE_INFO:
                     ActivityPeakRaceResult peakRaceResult = (netpackage.registerObj as ActivityPeakRacePackage).result;
@@ -708,7 +708,7 @@ namespace DDZ.UI
                     {
                         break;
                     }
-                    EventCenter.Instance.SendEvent(401160, peakRaceResult);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_PEAK_RACE, peakRaceResult);
                     break;   
                 case AN_GET_DUALDAN_INFO:
                     var dualDanResult = (netpackage.registerObj as BulletinCarnivalPackage).result;
@@ -716,7 +716,7 @@ namespace DDZ.UI
                     {
                         break;
                     }
-                    EventCenter.Instance.SendEvent(400043, dualDanResult);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_DUALDAN, dualDanResult);
                     break;
                 case AN_GET_MYSTERYSTORE:
                     ActivityMysteryStoreResult mysteryStoreResult = (netpackage.registerObj as ActivityMysteryStorePackage).result;
@@ -724,7 +724,7 @@ namespace DDZ.UI
                     {
                         break;
                     }
-                    EventCenter.Instance.SendEvent(41008, mysteryStoreResult);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_MYSTERYSTORE_ACTIVITY, mysteryStoreResult);
                     break;
                 case AN_GET_WISHCHENZE:
                     var wishDaldalinResult = (netpackage.registerObj as ActivityWishDaldalinPackage).result;
@@ -732,7 +732,7 @@ namespace DDZ.UI
                     {
                         break;
                     }
-                    EventCenter.Instance.SendEvent(303202, wishDaldalinResult);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_WISHCHENZE_ACTIVITY, wishDaldalinResult);
                     break;
                 case AN_BONUSMATCHRULES:
                 case AN_3DFISH:
@@ -747,7 +747,7 @@ namespace DDZ.UI
                     {
                         break;
                     }
-                    EventCenter.Instance.SendEvent(5337, carnivalResult);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_BONUSMATCHRULES, carnivalResult);
                     break;
                 case AN_GET_PUSH_MESSAGE_REWAED:
                     var getRewardResult = (netpackage.registerObj as ActivityPushMessageRewardPackage).result;
@@ -755,7 +755,7 @@ namespace DDZ.UI
                     {
                         break;
                     }
-                    EventCenter.Instance.SendEvent(42026, getRewardResult.result);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACT_PUSH_MESSAGE_REWARDS, getRewardResult.result);
                     break;
                 case AN_GET_LUCKY_HUNT_INFO:
                     var luckyHuntInfoResult = (netpackage.registerObj as ActivityLuckyHuntInfoPackage).result;
@@ -763,7 +763,7 @@ namespace DDZ.UI
                     {
                         break;
                     }
-                    EventCenter.Instance.SendEvent(5343, luckyHuntInfoResult.result);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_LUCKY_HUNT, luckyHuntInfoResult.result);
                     break;
                  case AN_GET_JINBIPENGZHANG_INFO:
                     var jinbipengzhangResult = (netpackage.registerObj as BulletinCarnivalPackage).result;
@@ -771,7 +771,7 @@ namespace DDZ.UI
                     {
                         break;
                     }
-                    EventCenter.Instance.SendEvent(5344, jinbipengzhangResult);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_JINBIPENGZHANG, jinbipengzhangResult);
                     break;
                 case AN_GET_SEVEN_CHARGE_INFO:
                     var sevenChargeInfoResult = (netpackage.registerObj as ActivitySevenChargeInfoPackage).result;
@@ -779,7 +779,7 @@ namespace DDZ.UI
                     {
                         break;
                     }
-                    EventCenter.Instance.SendEvent(5347, sevenChargeInfoResult.result);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_SEVEN_CHARGE, sevenChargeInfoResult.result);
                     break;
                 default:
                     break;
@@ -797,7 +797,7 @@ namespace DDZ.UI
             if(result.errcode == 0)
             {
                 DailyGameResp dailyResult = result.result;
-                EventCenter.Instance.SendEvent(5319, dailyResult);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ACT_DAILYGAME_UPDATE, dailyResult);
             }
         }
 
@@ -807,7 +807,7 @@ namespace DDZ.UI
             if(result.errcode == 0)
             {
                 DailyGameStarCoinResp dailyResult = result.result;
-                EventCenter.Instance.SendEvent(5332, dailyResult);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ACT_DAILYGAME_STARCOIN_UPDATE, dailyResult);
             }
         }
 
@@ -817,7 +817,7 @@ namespace DDZ.UI
             if(result.errcode == 0)
             {
                 ArenaOBResp _arenaOBResult = result.result;
-                EventCenter.Instance.SendEvent(42023, _arenaOBResult);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_ArenaOB, _arenaOBResult);
             }
         }
 
@@ -830,7 +830,7 @@ namespace DDZ.UI
                     ActivityCDKResp result = (netpackage.registerObj as ActCDKPackage).result;
                     if(result.errcode == 0)
                     {
-                        EventCenter.Instance.SendEvent(5327, result);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_CDK_UPDATE, result);
                     }
                     break;
 
@@ -838,7 +838,7 @@ namespace DDZ.UI
                 case FUNSWELFARE_INFO:
                     ActivityFunsWelfareInfoResult funsWelfareInfoResult = (netpackage.registerObj as ActFunsWelfareInfoPackage).result;
                     funsWelfareRuleDesc = funsWelfareInfoResult.ruleText;
-                    EventCenter.Instance.SendEvent(5331, funsWelfareInfoResult);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_FUNSWELFARE_UPDATE, funsWelfareInfoResult);
                     break;
                 case AN_GET_ACTIVITY_FUNSWELFARE_REWARD_GET:
                     funsWelfareRewardResult = (netpackage.registerObj as BulletinActFunsWelfareRewardPackage).result;
@@ -866,7 +866,7 @@ namespace DDZ.UI
                 GameCommon.ShowTips(this.baoxiangRewardsGetResult.errmsg);
                 return;
             }
-            EventCenter.Instance.SendEvent(5316);
+            EventCenter.Instance.SendEvent(UIEventType.UI_BAOXIANG_UPDATE);
         }
 
         private void ParseMsgDuiJiangGet(TMsgBody netpackage)
@@ -874,7 +874,7 @@ namespace DDZ.UI
             this.duihuanGetResult = (netpackage.registerObj as BulletinDuiHuanPackage).result;
             if (duihuanGetResult.errcode == 0)
             {
-                EventCenter.Instance.SendEvent(5317);
+                EventCenter.Instance.SendEvent(UIEventType.UI_DUIHUAN_UPDATE);
             }
             else
             {
@@ -888,7 +888,7 @@ namespace DDZ.UI
             if (result.errcode == 0)
             {
                 scoreboardActivityPreview = result.result;
-                EventCenter.Instance.SendEvent(40102);
+                EventCenter.Instance.SendEvent(UIEventType.UI_SCOREBOARD_SHOW_LED);
             }
         }
 
@@ -901,7 +901,7 @@ namespace DDZ.UI
                 // The applied flag mirrors the server on every successful preview and apply, so
                 // the button state follows the latest reply.
                 this.recruitmentApplied = this.recruitmentActivityPreview.hasApplied;
-                EventCenter.Instance.SendEvent(40108);
+                EventCenter.Instance.SendEvent(UIEventType.UI_RECRUITMENT_ACTIVITY);
             }
         }
 
@@ -913,7 +913,7 @@ namespace DDZ.UI
                 this.recruitmentActivityApply = result.result;
                 this.recruitmentApplied = this.recruitmentActivityApply.hasApplied;
                 GameCommon.ShowTips(this.recruitmentActivityApply.tip);
-                EventCenter.Instance.SendEvent(40109);
+                EventCenter.Instance.SendEvent(UIEventType.UI_RECRUITMENT_ACTIVITY_APPLY);
             }
         }
 
@@ -925,7 +925,7 @@ namespace DDZ.UI
             {
                 this.proclaimResulDict.Add(proclaimResult.actId, proclaimResult);
             }
-            EventCenter.Instance.SendEvent(5304, proclaimResult.actId);
+            EventCenter.Instance.SendEvent(UIEventType.UI_BULLETIN_RECEIVED, proclaimResult.actId);
         }
 
         /// <summary>
@@ -961,7 +961,7 @@ namespace DDZ.UI
                 GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
-            EventCenter.Instance.SendEvent(5309, result.result);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_VIDEO_REWARD_INFO_RECEIVED, result.result);
         }
 
         private void ParseMsgVideoRewardSelect(TMsgBody netpackage)
@@ -973,7 +973,7 @@ namespace DDZ.UI
                 GameCommon.ShowTips(this.videoRewardSelectResult.errmsg?.ToString());
                 return;
             }
-            EventCenter.Instance.SendEvent(5310);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_VIDEO_REWARD_SELECT_RECEIVED);
         }
 
         private void ParseMsgVideoRewardGet(TMsgBody netpackage)
@@ -985,7 +985,7 @@ namespace DDZ.UI
                 GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
-            EventCenter.Instance.SendEvent(5311, result.result);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_VIDEO_REWARD_GET_RECEIVED, result.result);
         }
 
         private void ParseMsgBuyuRewardInfo(TMsgBody netpackage)
@@ -996,7 +996,7 @@ namespace DDZ.UI
                 GameCommon.ShowTips(this.buyuRewardsInfoResult.errmsg?.ToString());
                 return;
             }
-            EventCenter.Instance.SendEvent(5313, this.buyuRewardsInfoResult .result);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_BUYU_REWARDS_INFO_RECEIVED, this.buyuRewardsInfoResult .result);
         }
 
         private void ParseMsgBuyuRewardGet(TMsgBody netpackage)
@@ -1008,7 +1008,7 @@ namespace DDZ.UI
                 return;
             }
 
-            EventCenter.Instance.SendEvent(5314, result.result);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_BUYU_REWARDS_GET_RECEIVED, result.result);
             // After a successful claim the welfare list is re-requested so its state matches the
             // server.
             MonoSingleton<WelfareMgr>.Instance.SendMsgList();
@@ -1022,7 +1022,7 @@ namespace DDZ.UI
                 GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
-            EventCenter.Instance.SendEvent(5338, result.result);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_TOMORROW_GIFT_INFO, result.result);
         }
 
         private void ParseMsgTomorrowGiftRule(TMsgBody netpackage)
@@ -1033,7 +1033,7 @@ namespace DDZ.UI
                 GameCommon.ShowTips(tomorrowGiftRuleResult.errmsg?.ToString());
                 return;
             }
-            EventCenter.Instance.SendEvent(5339, tomorrowGiftRuleResult.result);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_TOMORROW_GIFT_RULE, tomorrowGiftRuleResult.result);
         }
 
         private void ParseMsgTomorrowGiftReward(TMsgBody netpackage)
@@ -1044,7 +1044,7 @@ namespace DDZ.UI
                 GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
-            EventCenter.Instance.SendEvent(5340, result.result);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_TOMORROW_GIFT_REWARD, result.result);
             // After a successful claim the welfare list is re-requested so its state matches the
             // server.
             MonoSingleton<WelfareMgr>.Instance.SendMsgList();
@@ -1059,7 +1059,7 @@ namespace DDZ.UI
                 GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
-            EventCenter.Instance.SendEvent(5324, result.result);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_MAJIANG_REWARDS_INFO_RECEIVED, result.result);
         }
 
         private void ParseMsgMajiangRewardGet(TMsgBody netpackage)
@@ -1071,7 +1071,7 @@ namespace DDZ.UI
                 GameCommon.ShowTips(result.errmsg?.ToString());
                 return;
             }
-            EventCenter.Instance.SendEvent(5325, result.result);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_MAJIANG_REWARDS_GET_RECEIVED, result.result);
         }
 
         private void ParseMsgSeasonChargeBoxInfo(TMsgBody netpackage)
@@ -1084,7 +1084,7 @@ namespace DDZ.UI
                 return;
             }
             ActivitySeasonInfoSubResult subResult = result.result;
-            EventCenter.Instance.SendEvent(5308, subResult);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_SEASON_CHARGE_BOX_INFO_RECEIVED, subResult);
         }
 
         public void ChargeReturnProdDeliveryMsgRspHandler(TMsgBody netpackage)
@@ -1448,7 +1448,7 @@ namespace DDZ.UI
 
             if (result != null && result.errcode == 0)
             {
-                EventCenter.Instance.SendEvent(42020, result);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_END_GAME_MATCH, result);
             }
         }
 
@@ -1457,7 +1457,7 @@ namespace DDZ.UI
             ActivityCarnivalResult result = (netpackage.registerObj as BulletinCarnivalPackage).result;
             if (result != null && result.errcode == 0)
             {
-                EventCenter.Instance.SendEvent(42021, result);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_CARVINAL, result);
             }
         }
 
@@ -1469,7 +1469,7 @@ namespace DDZ.UI
                 // A dailyState of 0 turns the subscribe red point on. Any other value turns it
                 // off.
                 this.showIosSubscribeRedPoint = result.result.dailyState == 0;
-                EventCenter.Instance.SendEvent(42024,result);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_IOS_SUBSCRIBE,result);
             }
         }
 
@@ -1483,7 +1483,7 @@ namespace DDZ.UI
                 //更新订阅活动显示并显示订阅领取的的额外奖励
                 UpdateActivityRedPointInfo();
                 this.ShowRewards(result.result.rewards);
-                EventCenter.Instance.SendEvent(42025);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_IOS_SUBSCRIBE_RERWARD);
             }
         }
 
@@ -1517,7 +1517,7 @@ namespace DDZ.UI
             ActivityCarnivalDyResult result = (netpackage.registerObj as BulletinCarnivalDyPackage).result;
             if (result != null && result.errcode == 0)
             {
-                EventCenter.Instance.SendEvent(42022, result);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_CARVINAL_DY, result);
             }
         }
 
@@ -1538,7 +1538,7 @@ namespace DDZ.UI
             ActivitySigninBoxResp resp = (netpackage.registerObj as ActSigninBoxPackage).result;
             if(resp.errcode == 0)
             {
-                EventCenter.Instance.SendEvent(5333, resp.result);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_SIGNINBOX_UPDATE, resp.result);
             }
         }
 

@@ -166,7 +166,7 @@ namespace DDZ.UI
 
             RegisterBtnClickHandler();
 
-            EventCenter.Instance.SendEvent(40902, "hall_act");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall_act");
 
         }
 
@@ -417,110 +417,110 @@ namespace DDZ.UI
         /// </summary>
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(5304, SetBulletinContent);
-            EventCenter.Instance.Register(5309, SetVideoRewardPackageContent);
-            EventCenter.Instance.Register(5310, PlayAdsForVideoReward);
-            EventCenter.Instance.Register(5311, GetRewardRefreshData);
-            EventCenter.Instance.Register(5313, GetBuyuRewardRefreshData);
-            EventCenter.Instance.Register(5315, GetBuyuInfoRefresh);
-            EventCenter.Instance.Register(5314, GetBuyuRewards);
-            EventCenter.Instance.Register(5327, SetCDKPackageContent);
-            EventCenter.Instance.Register(6016, UpdateTopTabRedpoint);
-            EventCenter.Instance.Register(6026, UpdateActivityRedPointData);
+            EventCenter.Instance.Register(UIEventType.UI_BULLETIN_RECEIVED, SetBulletinContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_VIDEO_REWARD_INFO_RECEIVED, SetVideoRewardPackageContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_VIDEO_REWARD_SELECT_RECEIVED, PlayAdsForVideoReward);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_VIDEO_REWARD_GET_RECEIVED, GetRewardRefreshData);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_BUYU_REWARDS_INFO_RECEIVED, GetBuyuRewardRefreshData);
+            EventCenter.Instance.Register(UIEventType.UI_BUYU_LOGIN_SUCCESS, GetBuyuInfoRefresh);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_BUYU_REWARDS_GET_RECEIVED, GetBuyuRewards);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_CDK_UPDATE, SetCDKPackageContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_HAS_REWARD_UPDATE, UpdateTopTabRedpoint);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_RED_REFRESH, UpdateActivityRedPointData);
             EventCenter.Instance.Register(1307, WatchVedioHandler);
-            EventCenter.Instance.Register(5318, UpdateTag);
-            EventCenter.Instance.Register(30308, UpdateGuanYingQuanCount);
+            EventCenter.Instance.Register(UIEventType.UI_ACTID_UPDATE, UpdateTag);
+            EventCenter.Instance.Register(UIEventType.UI_VIP_GUAN_YING_QUAN_UPDATE, UpdateGuanYingQuanCount);
             // Event 40102 restarts the scoreboard ticker when fresh preview data arrives.
-            EventCenter.Instance.Register(40102, ScoreboardLed);
-            EventCenter.Instance.Register(5319, SetDailyGamePackageContent);
-            EventCenter.Instance.Register(5332, SetDailyGameStarCoinPackageContent);
-            EventCenter.Instance.Register(5321, DailyGameRewardsReceiveHandler);
-            EventCenter.Instance.Register(5322, UpdateDailyGameRedPointState);
-            EventCenter.Instance.Register(42023, ShowArenaOB);
-            EventCenter.Instance.Register(40107, OnUpdateScoreboardRedPoint);
+            EventCenter.Instance.Register(UIEventType.UI_SCOREBOARD_SHOW_LED, ScoreboardLed);
+            EventCenter.Instance.Register(UIEventType.UI_ACT_DAILYGAME_UPDATE, SetDailyGamePackageContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACT_DAILYGAME_STARCOIN_UPDATE, SetDailyGameStarCoinPackageContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACT_DAILYGAME_REWARD_GET, DailyGameRewardsReceiveHandler);
+            EventCenter.Instance.Register(UIEventType.UI_ACT_DAILYGAME_REDPOINT_REFRESH, UpdateDailyGameRedPointState);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_ArenaOB, ShowArenaOB);
+            EventCenter.Instance.Register(UIEventType.UI_SCOREBOARD_ACTIVITY_REWARD_REDPOINT, OnUpdateScoreboardRedPoint);
 
-            EventCenter.Instance.Register(5320, ShowPicUpdate);
-            EventCenter.Instance.Register(42021, SetCarnivalContent);
-            EventCenter.Instance.Register(42022, SetCarnivalContentDy);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_PUBLICIZE, ShowPicUpdate);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_CARVINAL, SetCarnivalContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_CARVINAL_DY, SetCarnivalContentDy);
 
             //福利签到
-            EventCenter.Instance.Register(5333, SetSigninBoxPackageContent);
-            EventCenter.Instance.Register(5335, SetDeffending_AnchorContent);
-            EventCenter.Instance.Register(5336, SetDeffending_AnchorRankContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_SIGNINBOX_UPDATE, SetSigninBoxPackageContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_DEFENDING_ANCHOR_DESC, SetDeffending_AnchorContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_DEFENDING_ANCHOR_RANKLIST, SetDeffending_AnchorRankContent);
 
-            EventCenter.Instance.Register(5342, SetVotingPackageContent);
-            EventCenter.Instance.Register(300300, SetChunJieZhuTiPackageContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_VOTING, SetVotingPackageContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_CHUNJIEZHUTI, SetChunJieZhuTiPackageContent);
             //神秘商店
-            EventCenter.Instance.Register(41008, SetMysteryStorePackageContent);
-            EventCenter.Instance.Register(303202, SetWishDaldalinPackageContent);
-            EventCenter.Instance.Register(5337, SetBounchMatchContent);
-            EventCenter.Instance.Register(40108, OnUpdateRecruitment);
-            EventCenter.Instance.Register(40109, OnUpdateRecruitmentApply);
-            EventCenter.Instance.Register(42025, HideIOSSubscribeRedPoint);
-            EventCenter.Instance.Register(42026, PushMessageRewardsReceiveHandler);
-            EventCenter.Instance.Register(5343, SetLuckyHuntContent);
-            EventCenter.Instance.Register(401160, SetPeakRacePackageContent);
-            EventCenter.Instance.Register(5344, SetJinBiPengZhangContent);
-            EventCenter.Instance.Register(400043, SetDualDanContent);
-            EventCenter.Instance.Register(5347, SetSevenChargeContent);
+            EventCenter.Instance.Register(UIEventType.UI_MYSTERYSTORE_ACTIVITY, SetMysteryStorePackageContent);
+            EventCenter.Instance.Register(UIEventType.UI_WISHCHENZE_ACTIVITY, SetWishDaldalinPackageContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_BONUSMATCHRULES, SetBounchMatchContent);
+            EventCenter.Instance.Register(UIEventType.UI_RECRUITMENT_ACTIVITY, OnUpdateRecruitment);
+            EventCenter.Instance.Register(UIEventType.UI_RECRUITMENT_ACTIVITY_APPLY, OnUpdateRecruitmentApply);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_IOS_SUBSCRIBE_RERWARD, HideIOSSubscribeRedPoint);
+            EventCenter.Instance.Register(UIEventType.UI_ACT_PUSH_MESSAGE_REWARDS, PushMessageRewardsReceiveHandler);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_LUCKY_HUNT, SetLuckyHuntContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_PEAK_RACE, SetPeakRacePackageContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_JINBIPENGZHANG, SetJinBiPengZhangContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_DUALDAN, SetDualDanContent);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_SEVEN_CHARGE, SetSevenChargeContent);
 
             // Show and hide of the loading spinner are driven by events, so activity panels can
             // toggle it without a reference to this view.
-            EventCenter.Instance.Register(5345, ShowLoading);
-            EventCenter.Instance.Register(5346, HideLoading);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_STARTURLIMG, ShowLoading);
+            EventCenter.Instance.Register(UIEventType.UI_ACTIVITY_ENDURLIMG, HideLoading);
             
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(5304, SetBulletinContent);
-            EventCenter.Instance.Unregister(5309, SetVideoRewardPackageContent);
-            EventCenter.Instance.Unregister(5310, PlayAdsForVideoReward);
-            EventCenter.Instance.Unregister(5311, GetRewardRefreshData);
-            EventCenter.Instance.Unregister(6016, UpdateTopTabRedpoint);
-            EventCenter.Instance.Unregister(5313, GetBuyuRewardRefreshData);
-            EventCenter.Instance.Unregister(5314, GetBuyuRewards);
-            EventCenter.Instance.Unregister(5315, GetBuyuInfoRefresh);
+            EventCenter.Instance.Unregister(UIEventType.UI_BULLETIN_RECEIVED, SetBulletinContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_VIDEO_REWARD_INFO_RECEIVED, SetVideoRewardPackageContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_VIDEO_REWARD_SELECT_RECEIVED, PlayAdsForVideoReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_VIDEO_REWARD_GET_RECEIVED, GetRewardRefreshData);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_HAS_REWARD_UPDATE, UpdateTopTabRedpoint);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_BUYU_REWARDS_INFO_RECEIVED, GetBuyuRewardRefreshData);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_BUYU_REWARDS_GET_RECEIVED, GetBuyuRewards);
+            EventCenter.Instance.Unregister(UIEventType.UI_BUYU_LOGIN_SUCCESS, GetBuyuInfoRefresh);
             EventCenter.Instance.Unregister(1307, WatchVedioHandler);
-            EventCenter.Instance.Unregister(6026, UpdateActivityRedPointData);
-            EventCenter.Instance.Unregister(5318, UpdateTag);
-            EventCenter.Instance.Unregister(30308, UpdateGuanYingQuanCount);
-            EventCenter.Instance.Unregister(40102, ScoreboardLed);
-            EventCenter.Instance.Unregister(5319, SetDailyGamePackageContent);
-            EventCenter.Instance.Unregister(5332, SetDailyGameStarCoinPackageContent);
-            EventCenter.Instance.Unregister(5321, DailyGameRewardsReceiveHandler);
-            EventCenter.Instance.Unregister(5322, UpdateDailyGameRedPointState);
-            EventCenter.Instance.Unregister(42023, ShowArenaOB);
-            EventCenter.Instance.Unregister(5327, SetCDKPackageContent);
-            EventCenter.Instance.Unregister(40107, OnUpdateScoreboardRedPoint);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_RED_REFRESH, UpdateActivityRedPointData);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTID_UPDATE, UpdateTag);
+            EventCenter.Instance.Unregister(UIEventType.UI_VIP_GUAN_YING_QUAN_UPDATE, UpdateGuanYingQuanCount);
+            EventCenter.Instance.Unregister(UIEventType.UI_SCOREBOARD_SHOW_LED, ScoreboardLed);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACT_DAILYGAME_UPDATE, SetDailyGamePackageContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACT_DAILYGAME_STARCOIN_UPDATE, SetDailyGameStarCoinPackageContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACT_DAILYGAME_REWARD_GET, DailyGameRewardsReceiveHandler);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACT_DAILYGAME_REDPOINT_REFRESH, UpdateDailyGameRedPointState);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_ArenaOB, ShowArenaOB);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_CDK_UPDATE, SetCDKPackageContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_SCOREBOARD_ACTIVITY_REWARD_REDPOINT, OnUpdateScoreboardRedPoint);
 
-            EventCenter.Instance.Unregister(5320, ShowPicUpdate);
-            EventCenter.Instance.Unregister(42021, SetCarnivalContent);
-            EventCenter.Instance.Unregister(42022, SetCarnivalContentDy);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_PUBLICIZE, ShowPicUpdate);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_CARVINAL, SetCarnivalContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_CARVINAL_DY, SetCarnivalContentDy);
 
             //福利签到
-            EventCenter.Instance.Unregister(5333, SetSigninBoxPackageContent);
-            EventCenter.Instance.Unregister(5335, SetDeffending_AnchorContent);
-            EventCenter.Instance.Unregister(5336, SetDeffending_AnchorRankContent);
-            EventCenter.Instance.Unregister(5342, SetVotingPackageContent);
-            EventCenter.Instance.Unregister(300300, SetChunJieZhuTiPackageContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_SIGNINBOX_UPDATE, SetSigninBoxPackageContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_DEFENDING_ANCHOR_DESC, SetDeffending_AnchorContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_DEFENDING_ANCHOR_RANKLIST, SetDeffending_AnchorRankContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_VOTING, SetVotingPackageContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_CHUNJIEZHUTI, SetChunJieZhuTiPackageContent);
             //神秘商店
-            EventCenter.Instance.Unregister(41008, SetMysteryStorePackageContent);
-            EventCenter.Instance.Unregister(303202, SetWishDaldalinPackageContent);
-            EventCenter.Instance.Unregister(5337, SetBounchMatchContent);
-            EventCenter.Instance.Unregister(40108, OnUpdateRecruitment);
-            EventCenter.Instance.Unregister(40109, OnUpdateRecruitmentApply);
-            EventCenter.Instance.Unregister(42025, HideIOSSubscribeRedPoint);
-            EventCenter.Instance.Unregister(42026, PushMessageRewardsReceiveHandler);
+            EventCenter.Instance.Unregister(UIEventType.UI_MYSTERYSTORE_ACTIVITY, SetMysteryStorePackageContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_WISHCHENZE_ACTIVITY, SetWishDaldalinPackageContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_BONUSMATCHRULES, SetBounchMatchContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_RECRUITMENT_ACTIVITY, OnUpdateRecruitment);
+            EventCenter.Instance.Unregister(UIEventType.UI_RECRUITMENT_ACTIVITY_APPLY, OnUpdateRecruitmentApply);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_IOS_SUBSCRIBE_RERWARD, HideIOSSubscribeRedPoint);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACT_PUSH_MESSAGE_REWARDS, PushMessageRewardsReceiveHandler);
 
-            EventCenter.Instance.Unregister(5343, SetLuckyHuntContent);
-            EventCenter.Instance.Unregister(401160, SetPeakRacePackageContent);
-            EventCenter.Instance.Unregister(5344, SetJinBiPengZhangContent);
-            EventCenter.Instance.Unregister(400043, SetDualDanContent);
-            EventCenter.Instance.Unregister(5347, SetSevenChargeContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_LUCKY_HUNT, SetLuckyHuntContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_PEAK_RACE, SetPeakRacePackageContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_JINBIPENGZHANG, SetJinBiPengZhangContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_DUALDAN, SetDualDanContent);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_SEVEN_CHARGE, SetSevenChargeContent);
 
-            EventCenter.Instance.Unregister(5345, ShowLoading);
-            EventCenter.Instance.Unregister(5346, HideLoading);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_STARTURLIMG, ShowLoading);
+            EventCenter.Instance.Unregister(UIEventType.UI_ACTIVITY_ENDURLIMG, HideLoading);
         }
 
         /// <summary>
@@ -1398,7 +1398,7 @@ namespace DDZ.UI
             GetButtonByName("btn_x").onClick.AddListener(() =>
             {
                 Singleton<UIBulletinActivityMgr>.Instance.CloseWindow();
-                EventCenter.Instance.SendEvent(5510);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             });
 
             goActivity.GetComponent<Button>().onClick.AddListener(() =>
@@ -1713,7 +1713,7 @@ namespace DDZ.UI
                         case "ddz.act.wx.publicize":
                             // The publicize picture URL is sent through event 5320 rather than set
                             // directly. ShowPicUpdate is the one place that writes it.
-                            EventCenter.Instance.SendEvent(5320, ActidForPic[actId]);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_PUBLICIZE, ActidForPic[actId]);
                             SetActivityTabRedPoint(actId, false);
                             MonoSingleton<RedPointMgr>.Instance.UpdateActivityLocalData(actId, 1);
                             Singleton<UIBulletinActivityMgr>.Instance.UpdateActivityRedPointInfo();

@@ -251,7 +251,7 @@ namespace DDZ.UI
 		public void CloseView(){
 			MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIBuyProductIndirection>(true, null);
 			// Event 302000 is sent after every close from this view.
-			EventCenter.Instance.SendEvent(302000);
+			EventCenter.Instance.SendEvent(UIEventType.UI_BUYPRODUCT_CLOSE);
 		}
 
 		private enum MButtonEventID

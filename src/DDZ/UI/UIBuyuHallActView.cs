@@ -64,7 +64,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIBuyuHallActView>(true, null);
             if (Singleton<PushWindowMgr>.Instance.WindowInPushList("popwnd.backHall.fishActivity"))
             {
-                EventCenter.Instance.SendEvent(5510);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             }
         }
 
@@ -75,7 +75,7 @@ namespace DDZ.UI
         void GoBuyuBtnFunc(Button btn)
         {
             CloseBuyuActWin();
-            EventCenter.Instance.SendEvent(5511);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_OVER);
             MonoSingleton<ScenesMgr>.Instance.EnterBuyu("push_window", false, true);
             //捕鱼打点
             MonoSingleton<EvmeTia.GAManager>.Instance.track("ClickPopupFishWindow");

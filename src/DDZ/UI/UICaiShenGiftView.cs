@@ -305,11 +305,11 @@ namespace DDZ.UI {
         public override void OnAddListener() {
             // Event 401603 marks the end of the tutorial and opens the first box automatically
             // through GuideEnd.
-            EventCenter.Instance.Register(401603,GuideEnd);
+            EventCenter.Instance.Register(UIEventType.UI_CAISHEN_GUIDEEND,GuideEnd);
         }
 
         public override void OnRemoveListener() {
-            EventCenter.Instance.Unregister(401603,GuideEnd);
+            EventCenter.Instance.Unregister(UIEventType.UI_CAISHEN_GUIDEEND,GuideEnd);
         }
 
         List<MButton> ButtonList = new List<MButton>();
@@ -326,7 +326,7 @@ namespace DDZ.UI {
                                                             ?.guide ?? 0;
             }
             //通知引导走新手引导，原则是新手引导添加确认，通知隐藏
-            EventCenter.Instance.SendEvent(401604);
+            EventCenter.Instance.SendEvent(UIEventType.UI_CAISHEN_OPEN);
             if (guide == 1) {
                 m_GuideUIComment_GameObject.AddComponent<ActivityCaishenGuideComment311>();
                 m_GuideUIComment_GameObject.SetActiveEx(true);

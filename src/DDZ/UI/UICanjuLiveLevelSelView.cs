@@ -74,12 +74,12 @@ namespace DDZ.UI
 
 		private void RegisterEventHandler()
 		{
-			EventCenter.Instance.Register(40300, EnterTable);
+			EventCenter.Instance.Register(UIEventType.UI_CANJU_ENTER_TABLE, EnterTable);
 		}
 
 		private void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister(40300, EnterTable);
+			EventCenter.Instance.Unregister(UIEventType.UI_CANJU_ENTER_TABLE, EnterTable);
 		}
 
 		private IEnumerator LoadPrefabs()
@@ -138,7 +138,7 @@ namespace DDZ.UI
 			MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UICanjuLiveLevelSelView>(true);
 			if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableCanjuLive>())
 			{
-				EventCenter.Instance.SendEvent(3046);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ENTER_SCENE);
 				MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UITableCanjuLive>(null);
 			}
 		}

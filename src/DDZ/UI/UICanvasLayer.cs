@@ -125,7 +125,7 @@ namespace DDZ.UI
             }
 
             // Sent only after every window has its order.
-            EventCenter.Instance.SendEvent(15001);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LAYER_REORDER);
 
         }
 

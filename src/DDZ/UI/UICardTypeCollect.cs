@@ -122,14 +122,14 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(111101, this.RefreshUI);
-            EventCenter.Instance.Register(111102, this.PlayZhenDong);
+            EventCenter.Instance.Register(UIEventType.UI_CARDTYPECOLLECT_UPDATE_UI, this.RefreshUI);
+            EventCenter.Instance.Register(UIEventType.UI_CARDTYPECOLLECT_ZHENDONG, this.PlayZhenDong);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(111101, this.RefreshUI);
-            EventCenter.Instance.Unregister(111102, this.PlayZhenDong);
+            EventCenter.Instance.Unregister(UIEventType.UI_CARDTYPECOLLECT_UPDATE_UI, this.RefreshUI);
+            EventCenter.Instance.Unregister(UIEventType.UI_CARDTYPECOLLECT_ZHENDONG, this.PlayZhenDong);
         }
 
         /// <summary>
@@ -446,7 +446,7 @@ namespace DDZ.UI
             {
                 seq.AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent(111105, itemInfo.fan);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CARDTYPECOLLECT_DIANLIANG_SUIPIAN, itemInfo.fan);
                 });
                 seq.AppendInterval(0.5f);
                 fanInfo.vi = 2;
@@ -455,7 +455,7 @@ namespace DDZ.UI
             {
                 seq.AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent(111104, itemInfo.fan);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CARDTYPECOLLECT_DIANLIANG, itemInfo.fan);
                 });
                 seq.AppendInterval(2.5f);
                 fanInfo.lu = 2;
@@ -466,7 +466,7 @@ namespace DDZ.UI
                 isShowTips = false;
                 seq.AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent(111103, itemInfo.fan);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CARDTYPECOLLECT_BIANJIN, itemInfo.fan);
                 });
                 seq.AppendInterval(2.1f);
                 fanInfo.lug = 2;

@@ -149,16 +149,16 @@ namespace DDZ.UI
 
         public void OnAddListener()
         {
-            EventCenter.Instance.Register(111103, this.OnBianJin);
-            EventCenter.Instance.Register(111104, this.OnDianLiang);
-            EventCenter.Instance.Register(111105, this.OnDianLiangSuiPian);
+            EventCenter.Instance.Register(UIEventType.UI_CARDTYPECOLLECT_BIANJIN, this.OnBianJin);
+            EventCenter.Instance.Register(UIEventType.UI_CARDTYPECOLLECT_DIANLIANG, this.OnDianLiang);
+            EventCenter.Instance.Register(UIEventType.UI_CARDTYPECOLLECT_DIANLIANG_SUIPIAN, this.OnDianLiangSuiPian);
         }
 
         public void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(111103, this.OnBianJin);
-            EventCenter.Instance.Unregister(111104, this.OnDianLiang);
-            EventCenter.Instance.Unregister(111105, this.OnDianLiangSuiPian);
+            EventCenter.Instance.Unregister(UIEventType.UI_CARDTYPECOLLECT_BIANJIN, this.OnBianJin);
+            EventCenter.Instance.Unregister(UIEventType.UI_CARDTYPECOLLECT_DIANLIANG, this.OnDianLiang);
+            EventCenter.Instance.Unregister(UIEventType.UI_CARDTYPECOLLECT_DIANLIANG_SUIPIAN, this.OnDianLiangSuiPian);
         }
 
         /// <summary>

@@ -82,7 +82,7 @@ namespace DDZ.UI
             sequence.AppendInterval(0.91f);
             sequence.AppendCallback(() => //番型高亮
             {
-                EventCenter.Instance.SendEvent(111102);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CARDTYPECOLLECT_ZHENDONG);
             });
             sequence.AppendInterval(0.79f);
             sequence.Append(ui_huode.transform.DOMove(MonoSingleton<UICardTypeCollectMgr>.Instance.showHuoDePos, 0.1f));

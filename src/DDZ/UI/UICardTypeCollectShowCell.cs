@@ -130,12 +130,12 @@ namespace DDZ.UI
 
         public void OnAddListener()
         {
-            EventCenter.Instance.Register(111106, OnUpdateSelected);
+            EventCenter.Instance.Register(UIEventType.UI_CARDTYPECOLLECT_SHOW_SELECT, OnUpdateSelected);
         }
 
         public void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(111106, OnUpdateSelected);
+            EventCenter.Instance.Unregister(UIEventType.UI_CARDTYPECOLLECT_SHOW_SELECT, OnUpdateSelected);
         }
 
         private void OnSelected()
@@ -148,7 +148,7 @@ namespace DDZ.UI
             MonoSingleton<UICardTypeCollectMgr>.Instance.curShowItemInfo = _itemInfo;
             // Every enabled cell redraws its selection state in response, including the one that
             // was just clicked.
-            EventCenter.Instance.SendEvent(111106);
+            EventCenter.Instance.SendEvent(UIEventType.UI_CARDTYPECOLLECT_SHOW_SELECT);
         }
         
         private void OnUpdateSelected()

@@ -82,14 +82,14 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(44100, SetView);
-            EventCenter.Instance.Register(44101, PlayAni);
+            EventCenter.Instance.Register(UIEventType.UI_CARNIVAL_DAILYBOX_REFRESH, SetView);
+            EventCenter.Instance.Register(UIEventType.UI_CARNIVAL_DAILYBOX_OPEN, PlayAni);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(44100, SetView);
-            EventCenter.Instance.Unregister(44101, PlayAni);
+            EventCenter.Instance.Unregister(UIEventType.UI_CARNIVAL_DAILYBOX_REFRESH, SetView);
+            EventCenter.Instance.Unregister(UIEventType.UI_CARNIVAL_DAILYBOX_OPEN, PlayAni);
         }
 
         /// <summary>

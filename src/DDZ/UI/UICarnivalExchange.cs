@@ -59,12 +59,12 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(44102, SetView);
+            EventCenter.Instance.Register(UIEventType.UI_CARNIVAL_EXCHANGE_REFRESH, SetView);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(44102, SetView);
+            EventCenter.Instance.Unregister(UIEventType.UI_CARNIVAL_EXCHANGE_REFRESH, SetView);
         }
 
         public void OnEnable()

@@ -135,7 +135,7 @@ namespace DDZ.UI
         {
             // Sends the scene tag for this window. OnDestroy sends "hall" on the same event id to
             // switch back.
-            EventCenter.Instance.SendEvent(40902, "huodong_chongzhisongjuese");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_chongzhisongjuese");
             base.Awake();
             // InitView has to run before the fades and button registration, because it reads
             // infoResult and starts the countdown coroutine.
@@ -150,7 +150,7 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
             UnRegisterButton();
             // Stops the countdown that InitView started. InitView may run again on event 400401,
@@ -161,18 +161,18 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400401, InitView);
-            EventCenter.Instance.Register(5103, RefreshView);
-            EventCenter.Instance.Register(400500, RechargeVipState);
-            EventCenter.Instance.Register(303003, ResetBubble);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANCHARGECHARACYER_REFRESH, InitView);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_PAY_SUCCESS, RefreshView);
+            EventCenter.Instance.Register(UIEventType.UI_VIPSTATE_REFRESH, RechargeVipState);
+            EventCenter.Instance.Register(UIEventType.UI_FIREPASS_CLICKITEM, ResetBubble);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400401, InitView);
-            EventCenter.Instance.Unregister(5103, RefreshView);
-            EventCenter.Instance.Unregister(400500, RechargeVipState);
-            EventCenter.Instance.Unregister(303003, ResetBubble);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANCHARGECHARACYER_REFRESH, InitView);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_PAY_SUCCESS, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VIPSTATE_REFRESH, RechargeVipState);
+            EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_CLICKITEM, ResetBubble);
         }
 
         /// <summary>
@@ -375,7 +375,7 @@ namespace DDZ.UI
                     break;
                 case (int)MButtonEventID._closeBtn:
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIChargeCharacterGiftView316>(true);
-                    EventCenter.Instance.SendEvent(5510);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
                     break;
             }
         }

@@ -124,7 +124,7 @@ namespace DDZ.UI
         {
             // The 40902 event is sent with this activity's key on open and with the hall key on
             // destroy.
-            EventCenter.Instance.SendEvent(40902,"huodong_chongzhisongjuese");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE,"huodong_chongzhisongjuese");
             base.Awake();
             
             InitView();
@@ -141,7 +141,7 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902,"hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE,"hall");
             base.OnDestroy();
             UnRegisterButton();
             // Only the most recent countdown coroutine is stopped here; if InitView never ran,
@@ -152,18 +152,18 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400401, InitView);
-            EventCenter.Instance.Register(5103, RefreshView);
-            EventCenter.Instance.Register(400500, RechargeVipState);
-            EventCenter.Instance.Register(303003, ResetBubble);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANCHARGECHARACYER_REFRESH, InitView);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_PAY_SUCCESS, RefreshView);
+            EventCenter.Instance.Register(UIEventType.UI_VIPSTATE_REFRESH, RechargeVipState);
+            EventCenter.Instance.Register(UIEventType.UI_FIREPASS_CLICKITEM, ResetBubble);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400401, InitView);
-            EventCenter.Instance.Unregister(5103, RefreshView);
-            EventCenter.Instance.Unregister(400500, RechargeVipState);
-            EventCenter.Instance.Unregister(303003, ResetBubble);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANCHARGECHARACYER_REFRESH, InitView);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_PAY_SUCCESS, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VIPSTATE_REFRESH, RechargeVipState);
+            EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_CLICKITEM, ResetBubble);
         }
 
         public void InitView()
@@ -369,7 +369,7 @@ namespace DDZ.UI
                     // The close button closes this window directly and sends 5510, while the back
                     // button also requests the activity collection info first.
                     DDZUIMgr.Instance.CloseWindow<UIChargeCharacterGiftView319>();
-                    EventCenter.Instance.SendEvent(5510);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
 
                     break;
                 case (int)MButtonEventID._infoBtn:

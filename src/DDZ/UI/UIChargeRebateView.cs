@@ -75,7 +75,7 @@ public class UIChargeRebateView : UIBaseView{
             // Event 5510 is sent only when this popup is still in the push list after closing.
             if(Singleton<PushWindowMgr>.Instance.WindowInPushList("popwnd.chargeRebateTask"))
             {
-                EventCenter.Instance.SendEvent(5510);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             }
         });
 
@@ -165,16 +165,16 @@ public class UIChargeRebateView : UIBaseView{
 
     public override void OnAddListener()
     {
-        EventCenter.Instance.Register(5303, OpenDetailWindowFormParamountWindow);
-        EventCenter.Instance.Register(5302, UpdateDetailWindowData);
-        EventCenter.Instance.Register(5305, UpdateParamountLeftTime);
+        EventCenter.Instance.Register(UIEventType.UI_CHARGE_REBATE_DETAIL_OPEN, OpenDetailWindowFormParamountWindow);
+        EventCenter.Instance.Register(UIEventType.UI_CHARGE_REBATE_DETAIL_UPDATE, UpdateDetailWindowData);
+        EventCenter.Instance.Register(UIEventType.UI_CHARGE_REBATE_WINDOW_LEFT_TIME_SHOW, UpdateParamountLeftTime);
     }
 
     public override void OnRemoveListener()
     {
-        EventCenter.Instance.Unregister(5303, OpenDetailWindowFormParamountWindow);
-        EventCenter.Instance.Unregister(5302, UpdateDetailWindowData);
-        EventCenter.Instance.Unregister(5305, UpdateParamountLeftTime);
+        EventCenter.Instance.Unregister(UIEventType.UI_CHARGE_REBATE_DETAIL_OPEN, OpenDetailWindowFormParamountWindow);
+        EventCenter.Instance.Unregister(UIEventType.UI_CHARGE_REBATE_DETAIL_UPDATE, UpdateDetailWindowData);
+        EventCenter.Instance.Unregister(UIEventType.UI_CHARGE_REBATE_WINDOW_LEFT_TIME_SHOW, UpdateParamountLeftTime);
     }
 
     public void ClearDetailViewData() {

@@ -138,7 +138,7 @@ namespace DDZ.UI
         protected override void Awake()
         {
 
-            EventCenter.Instance.SendEvent(40902, "huodong_qiandao");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_qiandao");
             base.Awake();
             InitView();
             RegisterButton();
@@ -146,7 +146,7 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             UnRegisterEventHandler();
             UnRegisterButton();
             base.OnDestroy();
@@ -158,14 +158,14 @@ namespace DDZ.UI
         /// method and target compare equal.
         /// </summary>
         public void RegisterEventHandler() {
-            EventCenter.Instance.Register(70000, new EventCenter.EventNoneHandler(RefreshView));
-            EventCenter.Instance.Register(70002, new EventCenter.EventNoneHandler(GetRewardsBack));
+            EventCenter.Instance.Register(UIEventType.UI_SIGNIN_IN_SHOW_INFOS, new EventCenter.EventNoneHandler(RefreshView));
+            EventCenter.Instance.Register(UIEventType.UI_SIGNIN_IN_GET_REWARDS, new EventCenter.EventNoneHandler(GetRewardsBack));
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(70000, new EventCenter.EventNoneHandler(RefreshView));
-            EventCenter.Instance.Unregister(70002, new EventCenter.EventNoneHandler(GetRewardsBack));
+            EventCenter.Instance.Unregister(UIEventType.UI_SIGNIN_IN_SHOW_INFOS, new EventCenter.EventNoneHandler(RefreshView));
+            EventCenter.Instance.Unregister(UIEventType.UI_SIGNIN_IN_GET_REWARDS, new EventCenter.EventNoneHandler(GetRewardsBack));
 
         }
 
@@ -793,7 +793,7 @@ namespace DDZ.UI
             MonoSingleton<RedPointMgr>.Instance.SendRedPointHallQueryRedPointStateReqMsg();
             StopAllCoroutines();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UICheckInView>();
-            EventCenter.Instance.SendEvent(5510);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
 			if(MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<WelfareLobby>())
 			{
 				MonoSingleton<WelfareMgr>.Instance.SendMsgList();

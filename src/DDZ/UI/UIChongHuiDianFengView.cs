@@ -100,7 +100,7 @@ namespace DDZ.UI
 		protected override void Awake()
         {
             // Tells listeners the current scene tag on open and restores "hall" on destroy.
-            EventCenter.Instance.SendEvent(40902, "huodong_dianfeng");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_dianfeng");
             base.Awake();
             InitView();
             RegisterButton();
@@ -108,19 +108,19 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-			EventCenter.Instance.SendEvent(40902, "hall");
+			EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
             UnRegisterButton();
         }
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(30210, BuySucceed);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucceed);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(30210, BuySucceed);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucceed);
         }
 
         public void InitView()

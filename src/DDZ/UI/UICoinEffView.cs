@@ -27,14 +27,14 @@ public class UICoinEffView : UIBaseView
     #region 绑定事件监听
     public override void OnAddListener()
     {
-        EventCenter.Instance.Register(5506, ShowEffect);
-        EventCenter.Instance.Register(5507, ClearEffect);
+        EventCenter.Instance.Register(UIEventType.UI_COINEFFECT_SHOW, ShowEffect);
+        EventCenter.Instance.Register(UIEventType.UI_COINEFFECT_CLEAR, ClearEffect);
 
     }
     public override void OnRemoveListener()
     {
-        EventCenter.Instance.Unregister(5506, ShowEffect);
-        EventCenter.Instance.Unregister(5507, ClearEffect);
+        EventCenter.Instance.Unregister(UIEventType.UI_COINEFFECT_SHOW, ShowEffect);
+        EventCenter.Instance.Unregister(UIEventType.UI_COINEFFECT_CLEAR, ClearEffect);
     }
     #endregion
     protected override void OnEnable()

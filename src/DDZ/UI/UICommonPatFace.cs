@@ -262,7 +262,7 @@ namespace DDZ.UI
 			DDZUIMgr.Instance.CloseWindow<UICommonPatFace>();
 			// Only the close button sends event 5510. The function buttons run their action
 			// instead.
-			EventCenter.Instance.SendEvent(5510);
+			EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
 		}
 
 		private System.Action _btnAction1;

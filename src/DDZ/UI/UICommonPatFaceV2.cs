@@ -203,7 +203,7 @@ namespace DDZ.UI
             MonoSingleton<CommonPatFaceMgr>.Instance.commonPatFaceData = null;
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UICommonPatFaceV2>(true);
             // Event 5510 is sent on close-without-action only; BtnFunction does not send it.
-            EventCenter.Instance.SendEvent(5510);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
         }
 
     }

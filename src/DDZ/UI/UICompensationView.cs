@@ -94,7 +94,7 @@ namespace DDZ.UI
             base.OnDestroy();
             UnRegisterButton();
             // Event 5510 is sent whenever this view is destroyed, whichever button closed it.
-            EventCenter.Instance.SendEvent(5510);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
         }
 
         public override void OnAddListener()

@@ -419,7 +419,7 @@ namespace DDZ.UI
         {
             // Sends the hall event with this view's name when the view wakes. OnDestroy sends
             // "hall" on the same event ID.
-            EventCenter.Instance.SendEvent(40902, "hall_huikuilihe");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall_huikuilihe");
             base.Awake();
             // InitView must run before RegisterButton because it starts the asynchronous load of
             // the shop cell prefab.
@@ -435,40 +435,40 @@ namespace DDZ.UI
         public void RegisterEventHandler()
         {
             //关闭免费宝箱
-            EventCenter.Instance.Register(300501, new EventCenter.EventNoneHandler(CloseFreeGift));
+            EventCenter.Instance.Register(UIEventType.UI_CUMULAITIVERECHARGE_GETFREEGIFT, new EventCenter.EventNoneHandler(CloseFreeGift));
             //刷新界面
-            EventCenter.Instance.Register(300502, new EventCenter.EventStringHandler(RefreshBoxView));
+            EventCenter.Instance.Register(UIEventType.UI_CUMULAITIVERECHARGE_GETBOXINFO, new EventCenter.EventStringHandler(RefreshBoxView));
             //刷新气泡
-            EventCenter.Instance.Register(300504, new EventCenter.EventIntHandler(ResetBubble));
+            EventCenter.Instance.Register(UIEventType.UI_CUMULAITIVERECHARGE_SHOWREWARDTIPS, new EventCenter.EventIntHandler(ResetBubble));
             //刷新商店
-            EventCenter.Instance.Register(300506, new EventCenter.EventNoneHandler(RefreshShop));
+            EventCenter.Instance.Register(UIEventType.UI_CUMULAITIVERECHARGE_REFRESHSHOP, new EventCenter.EventNoneHandler(RefreshShop));
             //刷新二级页红点
-            EventCenter.Instance.Register(300507, new EventCenter.EventNoneHandler(RefreshTabRedPoint));
+            EventCenter.Instance.Register(UIEventType.UI_CUMULAITIVERECHARGE_REFRESHREDPOINT, new EventCenter.EventNoneHandler(RefreshTabRedPoint));
             //打开兑换
-            EventCenter.Instance.Register(300508, new EventCenter.EventNoneHandler(OpenShop));
+            EventCenter.Instance.Register(UIEventType.UI_CUMULAITIVERECHARGE_OPENSHOP, new EventCenter.EventNoneHandler(OpenShop));
             //转动
-            EventCenter.Instance.Register(300509, new EventCenter.EventNoneHandler(PlayDrawAnimation));
+            EventCenter.Instance.Register(UIEventType.UI_CUMULAITIVERECHARGE_GACHAANIMATION, new EventCenter.EventNoneHandler(PlayDrawAnimation));
             //卷轴特效
-            EventCenter.Instance.Register(303100, new EventCenter.EventNoneHandler(CloseJuanzhou));
+            EventCenter.Instance.Register(UIEventType.UI_PREVIEW_CLOSE_INFO, new EventCenter.EventNoneHandler(CloseJuanzhou));
             //大奖展示
-            EventCenter.Instance.Register(401300, new EventCenter.EventNoneHandler(OpenBigReward));
+            EventCenter.Instance.Register(UIEventType.UI_ROLESHOW_CLOSE, new EventCenter.EventNoneHandler(OpenBigReward));
             // Event 300511 closes the grand-prize images. It pairs with 401300, which opens them
             // again.
-            EventCenter.Instance.Register(300511, new EventCenter.EventNoneHandler(CloseBigReward));
+            EventCenter.Instance.Register(UIEventType.UI_CUMULAITIVERECHARGE_CLOSEBIGREWARD, new EventCenter.EventNoneHandler(CloseBigReward));
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(300501, new EventCenter.EventNoneHandler(CloseFreeGift));
-            EventCenter.Instance.Unregister(300502, new EventCenter.EventStringHandler(RefreshBoxView));
-            EventCenter.Instance.Unregister(300504, new EventCenter.EventIntHandler(ResetBubble));
-            EventCenter.Instance.Unregister(300506, new EventCenter.EventNoneHandler(RefreshShop));
-            EventCenter.Instance.Unregister(300507, new EventCenter.EventNoneHandler(RefreshTabRedPoint));
-            EventCenter.Instance.Unregister(300508, new EventCenter.EventNoneHandler(OpenShop));
-            EventCenter.Instance.Unregister(300509, new EventCenter.EventNoneHandler(PlayDrawAnimation));
-            EventCenter.Instance.Unregister(303100, new EventCenter.EventNoneHandler(CloseJuanzhou));
-            EventCenter.Instance.Unregister(401300, new EventCenter.EventNoneHandler(OpenBigReward));
-            EventCenter.Instance.Unregister(300511, new EventCenter.EventNoneHandler(CloseBigReward));
+            EventCenter.Instance.Unregister(UIEventType.UI_CUMULAITIVERECHARGE_GETFREEGIFT, new EventCenter.EventNoneHandler(CloseFreeGift));
+            EventCenter.Instance.Unregister(UIEventType.UI_CUMULAITIVERECHARGE_GETBOXINFO, new EventCenter.EventStringHandler(RefreshBoxView));
+            EventCenter.Instance.Unregister(UIEventType.UI_CUMULAITIVERECHARGE_SHOWREWARDTIPS, new EventCenter.EventIntHandler(ResetBubble));
+            EventCenter.Instance.Unregister(UIEventType.UI_CUMULAITIVERECHARGE_REFRESHSHOP, new EventCenter.EventNoneHandler(RefreshShop));
+            EventCenter.Instance.Unregister(UIEventType.UI_CUMULAITIVERECHARGE_REFRESHREDPOINT, new EventCenter.EventNoneHandler(RefreshTabRedPoint));
+            EventCenter.Instance.Unregister(UIEventType.UI_CUMULAITIVERECHARGE_OPENSHOP, new EventCenter.EventNoneHandler(OpenShop));
+            EventCenter.Instance.Unregister(UIEventType.UI_CUMULAITIVERECHARGE_GACHAANIMATION, new EventCenter.EventNoneHandler(PlayDrawAnimation));
+            EventCenter.Instance.Unregister(UIEventType.UI_PREVIEW_CLOSE_INFO, new EventCenter.EventNoneHandler(CloseJuanzhou));
+            EventCenter.Instance.Unregister(UIEventType.UI_ROLESHOW_CLOSE, new EventCenter.EventNoneHandler(OpenBigReward));
+            EventCenter.Instance.Unregister(UIEventType.UI_CUMULAITIVERECHARGE_CLOSEBIGREWARD, new EventCenter.EventNoneHandler(CloseBigReward));
         }
 
         protected override void OnEnable()
@@ -487,7 +487,7 @@ namespace DDZ.UI
         protected override void OnDestroy()
         {
             // Sends "hall" back, undoing the event sent in Awake.
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
             UnRegisterButton();
             

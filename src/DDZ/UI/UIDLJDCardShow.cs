@@ -140,7 +140,7 @@ namespace DDZ.UI
         {
             if (MonoSingleton<GuideManager>.Instance.isGuide)
             {
-                EventCenter.Instance.SendEvent(150002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
                 return;
             }
 

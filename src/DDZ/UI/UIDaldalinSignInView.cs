@@ -118,7 +118,7 @@ namespace DDZ.UI
 			m_ui_daily_info1_MButton.AddListener(ReqTask);
 			m_ui_daily_info2_MButton.AddListener(ReqTask);
 			m_ui_daily_info3_MButton.AddListener(ReqTask);
-			EventCenter.Instance.Register(303201, RefreshView);
+			EventCenter.Instance.Register(UIEventType.UI_CHENZESIGNIN_GET, RefreshView);
 		}
 
 		private void ReqTask(MButton obj)
@@ -135,7 +135,7 @@ namespace DDZ.UI
 			m_ui_daily_info1_MButton.RemoveAllListeners();
 			m_ui_daily_info2_MButton.RemoveAllListeners();
 			m_ui_daily_info3_MButton.RemoveAllListeners();
-			EventCenter.Instance.Unregister(303201, RefreshView);
+			EventCenter.Instance.Unregister(UIEventType.UI_CHENZESIGNIN_GET, RefreshView);
 		}
 
 		WaitForSeconds _forSeconds;
@@ -262,7 +262,7 @@ namespace DDZ.UI
 			// fresh data.
 			MonoSingleton<RedPointMgr>.Instance.SendRedPointHallQueryRedPointStateReqMsg();
 			MonoSingleton<DaldalinSignInMgr>.Instance.ClearData();
-			EventCenter.Instance.SendEvent(5510);
+			EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
 			if (_tCoroutine != null)
 			{
 				StopCoroutine(_tCoroutine);

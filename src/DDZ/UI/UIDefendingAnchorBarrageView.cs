@@ -54,14 +54,14 @@ namespace DDZ.UI
 
             Play();
 
-            EventCenter.Instance.Register(104101, BarrageRefresh);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_DONATE_SHOW, BarrageRefresh);
         }
 
         protected override void OnDisable()
         {
             base.OnDisable();
 
-            EventCenter.Instance.Unregister(104101, BarrageRefresh);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_DONATE_SHOW, BarrageRefresh);
 
             CancelInvoke("Play");
         }

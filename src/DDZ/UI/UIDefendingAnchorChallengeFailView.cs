@@ -85,7 +85,7 @@ namespace DDZ.UI
         {
             // Event 104002 opens the next event screen; registered only while this view is enabled
             // so a hidden view does not react.
-            EventCenter.Instance.Register(104002, OpenDefendingAnchorMain);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, OpenDefendingAnchorMain);
         }
 
         protected override void OnDisable()
@@ -96,7 +96,7 @@ namespace DDZ.UI
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(104002, OpenDefendingAnchorMain);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, OpenDefendingAnchorMain);
         }
 
         private void OpenDefendingAnchorMain()
@@ -234,7 +234,7 @@ namespace DDZ.UI
         {
             if (Singleton<DefendingAnchorMgr>.Instance.IsSevenStarDefendingAnchor())
             {
-                EventCenter.Instance.SendEvent(40922);
+                EventCenter.Instance.SendEvent(UIEventType.XL_ClearTable);
             }
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanJD>())
             {

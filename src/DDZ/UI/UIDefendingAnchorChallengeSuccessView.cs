@@ -87,7 +87,7 @@ namespace DDZ.UI
         private void RegisterEventHandler()
         {
             // Listens for 104002 only while this view is enabled.
-            EventCenter.Instance.Register(104002, OpenDefendingAnchorMain);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, OpenDefendingAnchorMain);
         }
 
         protected override void OnDisable()
@@ -98,7 +98,7 @@ namespace DDZ.UI
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(104002, OpenDefendingAnchorMain);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, OpenDefendingAnchorMain);
         }
 
         private void OpenDefendingAnchorMain()
@@ -235,7 +235,7 @@ namespace DDZ.UI
             if (Singleton<DefendingAnchorMgr>.Instance.IsSevenStarDefendingAnchor())
             {
 
-                EventCenter.Instance.SendEvent(40922);
+                EventCenter.Instance.SendEvent(UIEventType.XL_ClearTable);
             }
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanJD>())
             {

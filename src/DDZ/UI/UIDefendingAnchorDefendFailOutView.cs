@@ -109,7 +109,7 @@ namespace DDZ.UI
         {
             // Unregister builds a new delegate for the same method on this instance. C# delegate
             // equality matches on target and method, so it still removes this handler.
-            EventCenter.Instance.Register(104002, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
         }
 
         protected override void OnDisable()
@@ -120,7 +120,7 @@ namespace DDZ.UI
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(104002, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
         }
 
         /// <summary>
@@ -290,7 +290,7 @@ namespace DDZ.UI
         /// </summary>
         private void LeaveTable()
         {
-            EventCenter.Instance.SendEvent(40922);
+            EventCenter.Instance.SendEvent(UIEventType.XL_ClearTable);
 
             if (DDZUIMgr.Instance.GetWindowActive<UIJiesuanJD>())
             {

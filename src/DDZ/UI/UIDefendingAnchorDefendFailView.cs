@@ -105,7 +105,7 @@ namespace DDZ.UI
 
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(104002, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
         }
 
         protected override void OnDisable()
@@ -118,7 +118,7 @@ namespace DDZ.UI
         {
             // A fresh delegate for the same method on this instance compares equal in C#, so this
             // removes the handler added in RegisterEventHandler.
-            EventCenter.Instance.Unregister(104002, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
         }
 
         /// <summary>
@@ -276,7 +276,7 @@ namespace DDZ.UI
         /// </summary>
         private void LeaveTable()
         {
-            EventCenter.Instance.SendEvent(40922);
+            EventCenter.Instance.SendEvent(UIEventType.XL_ClearTable);
 
             if (DDZUIMgr.Instance.GetWindowActive<UIJiesuanJD>())
             {

@@ -104,7 +104,7 @@ namespace DDZ.UI
 
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(104002, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
         }
 
         protected override void OnDisable()
@@ -117,7 +117,7 @@ namespace DDZ.UI
         {
             // Delegate equality matches on target and method, so this new delegate removes the
             // handler registered in OnEnable.
-            EventCenter.Instance.Unregister(104002, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
         }
 
         /// <summary>
@@ -272,7 +272,7 @@ namespace DDZ.UI
         /// </summary>
         private void LeaveTable()
         {
-            EventCenter.Instance.SendEvent(40922);
+            EventCenter.Instance.SendEvent(UIEventType.XL_ClearTable);
             if (DDZUIMgr.Instance.GetWindowActive<UIJiesuanJD>())
             {
                 DDZUIMgr.Instance.CloseWindow<UIJiesuanJD>();

@@ -152,12 +152,12 @@ namespace DDZ.UI
 
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(104200, UpdateSearchDefender);
-            EventCenter.Instance.Register(104201, UpdateSelectDefender);
-            EventCenter.Instance.Register(104100, RankRefresh);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_UPDATE_SEARCH_DEFENDER, UpdateSearchDefender);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_UPDATE_SELECT_DEFENDER, UpdateSelectDefender);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_RANKUPDATE, RankRefresh);
             EventCenter.Instance.Register(1100, UpdateCoin);
             //接收新增的随机选择协议
-            EventCenter.Instance.Register(104105, UpdateRandomSelect);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_RANDOM_SELECT, UpdateRandomSelect);
 
             // Registering also fires an immediate search, so each enable refreshes the list
             // without waiting for the 3-second poll.
@@ -175,11 +175,11 @@ namespace DDZ.UI
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(104200, UpdateSearchDefender);
-            EventCenter.Instance.Unregister(104201, UpdateSelectDefender);
-            EventCenter.Instance.Unregister(104100, RankRefresh);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_UPDATE_SEARCH_DEFENDER, UpdateSearchDefender);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_UPDATE_SELECT_DEFENDER, UpdateSelectDefender);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_RANKUPDATE, RankRefresh);
             EventCenter.Instance.Unregister(1100, UpdateCoin);
-            EventCenter.Instance.Unregister(104105, UpdateRandomSelect);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_RANDOM_SELECT, UpdateRandomSelect);
         }
 
         #region 更新数据
@@ -345,7 +345,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((UIBaseView view) =>
             {
                 EventCenter.Instance.SendEvent(1100);
-                EventCenter.Instance.SendEvent(5120, "coin");
+                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "coin");
             }, null);
         }
 

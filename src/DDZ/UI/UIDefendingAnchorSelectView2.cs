@@ -145,15 +145,15 @@ namespace DDZ.UI
         {
             // Every Register here is paired with an Unregister in UnRegisterEventHandler. A
             // handler added without its pair stays registered after the view closes.
-            EventCenter.Instance.Register(104200, UpdateSearchDefender);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_UPDATE_SEARCH_DEFENDER, UpdateSearchDefender);
 
-            EventCenter.Instance.Register(104201, UpdateSelectDefender);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_UPDATE_SELECT_DEFENDER, UpdateSelectDefender);
 
-            EventCenter.Instance.Register(104100, RankRefresh);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_RANKUPDATE, RankRefresh);
 
             EventCenter.Instance.Register(1100, UpdateCoin);
 
-            EventCenter.Instance.Register(104105, UpdateRandomSelect);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_RANDOM_SELECT, UpdateRandomSelect);
 
             // The first search always uses type 2 (coins), which matches the initial
             // curSelectType.
@@ -173,11 +173,11 @@ namespace DDZ.UI
         //注销事件
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(104200, UpdateSearchDefender);
-            EventCenter.Instance.Unregister(104201, UpdateSelectDefender);
-            EventCenter.Instance.Unregister(104100, RankRefresh);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_UPDATE_SEARCH_DEFENDER, UpdateSearchDefender);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_UPDATE_SELECT_DEFENDER, UpdateSelectDefender);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_RANKUPDATE, RankRefresh);
             EventCenter.Instance.Unregister(1100, UpdateCoin);
-            EventCenter.Instance.Unregister(104105, UpdateRandomSelect);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_RANDOM_SELECT, UpdateRandomSelect);
         }
 
         private void StartUpdateDate()
@@ -396,7 +396,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>(view =>
             {
                 EventCenter.Instance.SendEvent(1100);
-                EventCenter.Instance.SendEvent(5120, "coin");
+                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "coin");
             }, null);
         }
 

@@ -113,16 +113,16 @@ namespace DDZ.UI
             // Event ids pair with UnregisterEvent and must stay identical there. 104004 and 104017
             // carry the index of a tapped time or mode cell, and 104003 carries the set-time
             // result.
-            EventCenter.Instance.Register(104004, new EventCenter.EventIntHandler(OnHandler));
-            EventCenter.Instance.Register(104017, new EventCenter.EventIntHandler(OnHandler2));
-            EventCenter.Instance.Register(104003, new EventCenter.EventNoneHandler(Refresh));
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_TIMESETTING, new EventCenter.EventIntHandler(OnHandler));
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_PLAYMODESELECT, new EventCenter.EventIntHandler(OnHandler2));
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_SETTIMERESULT_UPDATE, new EventCenter.EventNoneHandler(Refresh));
         }
 
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister(104004, new EventCenter.EventIntHandler(OnHandler));
-            EventCenter.Instance.Unregister(104017, new EventCenter.EventIntHandler(OnHandler2));
-            EventCenter.Instance.Unregister(104003, new EventCenter.EventNoneHandler(Refresh));
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_TIMESETTING, new EventCenter.EventIntHandler(OnHandler));
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_PLAYMODESELECT, new EventCenter.EventIntHandler(OnHandler2));
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_SETTIMERESULT_UPDATE, new EventCenter.EventNoneHandler(Refresh));
         }
 
         private void Init()
@@ -271,7 +271,7 @@ namespace DDZ.UI
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                     {
                         EventCenter.Instance.SendEvent(1100);
-                        EventCenter.Instance.SendEvent(5120, "coin");
+                        EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "coin");
                     });
                 }
             }

@@ -72,11 +72,11 @@ namespace DDZ.UI
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register(15004, ReLoadAllEffect);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
         }
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(15004, ReLoadAllEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
         }
         #endregion
 
@@ -278,7 +278,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    EventCenter.Instance.SendEvent(3091, seatId);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW_PLAYER_DIZHU_TAG, seatId);
                 }
                 Destroy(moveGo);
             };

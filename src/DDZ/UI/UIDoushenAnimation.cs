@@ -207,7 +207,7 @@ namespace DDZ.UI
                 {
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow(type, (v) =>
                     {
-                        EventCenter.Instance.SendEvent(160001);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_DOUSHEN_INFO);
                     });
                 }
             }
@@ -272,7 +272,7 @@ namespace DDZ.UI
                             if(type!=null)
                             {
                                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow(type, (v) => {
-                                    EventCenter.Instance.SendEvent(160001);
+                                    EventCenter.Instance.SendEvent(UIEventType.UI_DOUSHEN_INFO);
                                 });
                             }
                         }
@@ -289,7 +289,7 @@ namespace DDZ.UI
                 RenderTexture.ReleaseTemporary(renderTexture);
                 renderTexture = null;
             }
-            EventCenter.Instance.SendEvent(401900);
+            EventCenter.Instance.SendEvent(UIEventType.UI_CLOSE_UIDoushenAnimation);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDoushenAnimation>();
         }
     }

@@ -163,12 +163,12 @@ namespace DDZ.UI
         {
             // Event 160011 closes the window once a paid purchase succeeds; it is unregistered in
             // OnDestroy so a destroyed window receives no call.
-            EventCenter.Instance.Register(160011, BuyLevelChargeSuccess);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_BUYLEVELCHARGESUCCESS, BuyLevelChargeSuccess);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(160011, BuyLevelChargeSuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_BUYLEVELCHARGESUCCESS, BuyLevelChargeSuccess);
         }
 
         private void BuyLevelChargeSuccess()

@@ -160,11 +160,11 @@ namespace DDZ.UI
         {
             // Event 160011 closes this window; it is unregistered in OnDestroy so a destroyed
             // window is not called.
-            EventCenter.Instance.Register(160011, BuyLevelChargeSuccess);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_BUYLEVELCHARGESUCCESS, BuyLevelChargeSuccess);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(160011, BuyLevelChargeSuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_BUYLEVELCHARGESUCCESS, BuyLevelChargeSuccess);
         }
 
         private void BuyLevelChargeSuccess()

@@ -121,11 +121,11 @@ namespace DDZ.UI
         {
             // Event 160011 closes this screen after a level purchase paid through the store
             // succeeds.
-            EventCenter.Instance.Register(160011, BuyLevelChargeSuccess);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_BUYLEVELCHARGESUCCESS, BuyLevelChargeSuccess);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(160011, BuyLevelChargeSuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_BUYLEVELCHARGESUCCESS, BuyLevelChargeSuccess);
         }
         private void BuyLevelChargeSuccess()
         {

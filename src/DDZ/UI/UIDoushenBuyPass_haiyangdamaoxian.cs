@@ -353,13 +353,13 @@ namespace DDZ.UI
         {
             // Event 160006 delivers product info, and event 160005 signals that a purchase went
             // through.
-            EventCenter.Instance.Register(160006, GetProductInfo);
-            EventCenter.Instance.Register(160005, BuyProduct);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_GETPRODUCTINFO, GetProductInfo);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_BUYPRODUCT, BuyProduct);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(160006, GetProductInfo);
-            EventCenter.Instance.Unregister(160005, BuyProduct);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_GETPRODUCTINFO, GetProductInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_BUYPRODUCT, BuyProduct);
         }
 
         #endregion
@@ -454,7 +454,7 @@ namespace DDZ.UI
             this.m_payBtn2_Image.transform.DOKill();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDoushenBuyPass_haiyangdamaoxian>();
             // Event 5510 is sent after closing so that listeners learn the pop-up is gone.
-            EventCenter.Instance.SendEvent(5510);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
         }
 
         public override void ShowViewByData(object data)

@@ -377,8 +377,8 @@ namespace DDZ.UI
         {
             // 160006 delivers product info requested through SendReqProductInfo; 160005 follows a
             // purchase. Both are unregistered with the same delegates in OnDestroy.
-            EventCenter.Instance.Register(160006, GetProductInfo);
-            EventCenter.Instance.Register(160005, BuyProduct);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_GETPRODUCTINFO, GetProductInfo);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_BUYPRODUCT, BuyProduct);
 
         }
         /// <summary>
@@ -386,8 +386,8 @@ namespace DDZ.UI
         /// </summary>
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(160006, GetProductInfo);
-            EventCenter.Instance.Unregister(160005, BuyProduct);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_GETPRODUCTINFO, GetProductInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_BUYPRODUCT, BuyProduct);
 
         }
 
@@ -475,7 +475,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDoushenBuyPass_yundongkuangchao>();
              // Event 5510 is sent every time this window closes, through either close button or
              // after the last purchase.
-             EventCenter.Instance.SendEvent(5510);
+             EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
 
         }
 

@@ -165,7 +165,7 @@ namespace DDZ.UI
                 case (int)MButtonEventID._toGetbtn:
                     {
                         // Event 160010 is sent before closing, for the collect action.
-                        EventCenter.Instance.SendEvent(160010);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_DOUSHEN_GOGETREWARD);
                         CloseView();
                     }
                     break;

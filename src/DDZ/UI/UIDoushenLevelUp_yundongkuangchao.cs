@@ -192,7 +192,7 @@ namespace DDZ.UI
                 case (int)MButtonEventID._toGetbtn:
                     // Event 160010 is sent before closing so its handlers run while this window is
                     // still open.
-                    EventCenter.Instance.SendEvent(160010);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_DOUSHEN_GOGETREWARD);
                     CloseView();
                     break;
                 case (int)MButtonEventID._toUnLock:

@@ -552,7 +552,7 @@ namespace DDZ.UI
         {
             StopAllCoroutines();
             gameObject.SetActiveEx(false);
-            EventCenter.Instance.SendEvent(160012);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DOUSHEN_CLOSEPREVIEW);
         }
     }
 }

@@ -500,7 +500,7 @@ namespace DDZ.UI
             gameObject.SetActiveEx(false);
 
             // Listeners use this event to learn that the preview panel was closed.
-            EventCenter.Instance.SendEvent(160012);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DOUSHEN_CLOSEPREVIEW);
 
         }
     }

@@ -615,7 +615,7 @@ namespace DDZ.UI
             CancelInvoke("clockTimeShow");
             CancelInvoke("ShowHupai");
             // Event 160012 tells listeners that the preview was closed.
-            EventCenter.Instance.SendEvent(160012);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DOUSHEN_CLOSEPREVIEW);
         }
     }
 }

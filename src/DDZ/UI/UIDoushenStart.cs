@@ -147,7 +147,7 @@ namespace DDZ.UI
                         CloseView();
                         // Event 5510 is sent after closing so that listeners see the splash
                         // already gone.
-                        EventCenter.Instance.SendEvent(5510);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
                     }
                     break;
                 case (int)MButtonEventID._showDoushenBtn:

@@ -249,7 +249,7 @@ namespace DDZ.UI
 			UnRegisterEventHandler();
 			UnRegisterButton();
 
-            EventCenter.Instance.SendEvent(5507);
+            EventCenter.Instance.SendEvent(UIEventType.UI_COINEFFECT_CLEAR);
 		}
 
 		/// <summary>
@@ -277,7 +277,7 @@ namespace DDZ.UI
             
             Singleton<DoushenMgr>.Instance.SendReqDoushenCollectSwitch();
 
-            EventCenter.Instance.SendEvent(403404);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DOUSHEN_VIEW_OPEN);
             SoundMgr.Instance.PlayBGAudio("zhounianqing_bgm", false, true);
 
 			initScrollview();
@@ -293,7 +293,7 @@ namespace DDZ.UI
 			m_left_GameObject.SetActive(false);
 			m_right_GameObject.SetActive(false);
 
-			EventCenter.Instance.SendEvent(40902, "hall_doushen");
+			EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall_doushen");
 
             // The effect camera loads first and the post-process prefab is then placed under it,
             // so the second load must stay nested in the first callback.
@@ -328,47 +328,47 @@ namespace DDZ.UI
 		public void RegisterEventHandler()
 		{
 			EventCenter.Instance.Register(1100, UpdateUserTopAssets);
-			EventCenter.Instance.Register(160001, DoushenDataInfo);
-			EventCenter.Instance.Register(160021, TaskDataInfo);
-			EventCenter.Instance.Register(160004, LevelUpdate);
-			EventCenter.Instance.Register(160002, GetSingleReward);
-			EventCenter.Instance.Register(160003, GetAllReward);
-			EventCenter.Instance.Register(160022, GetTaskSingleReward);
-			EventCenter.Instance.Register(160023, GetTaskAllReward);
-			EventCenter.Instance.Register(160005, BuyProduct);
-			EventCenter.Instance.Register(160007, ShowRewardTip);
-			EventCenter.Instance.Register(160008, GetBoxReward);
-			EventCenter.Instance.Register(160009, BoxExpUpdate);
-			EventCenter.Instance.Register(160010, ToShowRewardPanel);
-			EventCenter.Instance.Register(160024, RefreshTask);
-			EventCenter.Instance.Register(160012, ClosePreView);
-			EventCenter.Instance.Register(403403, CloseView);
-            EventCenter.Instance.Register(401900, playVideoOver);
-            EventCenter.Instance.Register(160013, refreshDoushenCollectBtn);
-            EventCenter.Instance.Register(403303, doushenReturnClose);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_INFO, DoushenDataInfo);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_TASK_INFO, TaskDataInfo);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_LEVELUPDATE, LevelUpdate);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_GETSINGLEREWARD, GetSingleReward);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_GETALLREWARD, GetAllReward);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_TASK_GETSINGLEREWARD, GetTaskSingleReward);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_TASK_GETALLREWARD, GetTaskAllReward);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_BUYPRODUCT, BuyProduct);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_ONCLICKREWAED, ShowRewardTip);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_GETBOXREWARD, GetBoxReward);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_BOXEXPUPDATE, BoxExpUpdate);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_GOGETREWARD, ToShowRewardPanel);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_TASK_REFRESH, RefreshTask);
+			EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_CLOSEPREVIEW, ClosePreView);
+			EventCenter.Instance.Register(UIEventType.UI_COLLECTION_VIEW_OPEN, CloseView);
+            EventCenter.Instance.Register(UIEventType.UI_CLOSE_UIDoushenAnimation, playVideoOver);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHEN_DOUSHENRETURNSWITCH, refreshDoushenCollectBtn);
+            EventCenter.Instance.Register(UIEventType.UI_DOUSHENRETURN_CLOSE, doushenReturnClose);
 		}
 
 		public void UnRegisterEventHandler()
 		{
 			EventCenter.Instance.Unregister(1100, UpdateUserTopAssets);
-			EventCenter.Instance.Unregister(160001, DoushenDataInfo);
-			EventCenter.Instance.Unregister(160021, TaskDataInfo);
-			EventCenter.Instance.Unregister(160004, LevelUpdate);
-			EventCenter.Instance.Unregister(160002, GetSingleReward);
-			EventCenter.Instance.Unregister(160003, GetAllReward);
-			EventCenter.Instance.Unregister(160022, GetTaskSingleReward);
-			EventCenter.Instance.Unregister(160023, GetTaskAllReward);
-			EventCenter.Instance.Unregister(160005, BuyProduct);
-			EventCenter.Instance.Unregister(160007, ShowRewardTip);
-			EventCenter.Instance.Unregister(160008, GetBoxReward);
-			EventCenter.Instance.Unregister(160009, BoxExpUpdate);
-			EventCenter.Instance.Unregister(160010, ToShowRewardPanel);
-			EventCenter.Instance.Unregister(160024, RefreshTask);
-			EventCenter.Instance.Unregister(160012, ClosePreView);
-			EventCenter.Instance.Unregister(403403, CloseView);
-            EventCenter.Instance.Unregister(401900, playVideoOver);
-            EventCenter.Instance.Unregister(160013, refreshDoushenCollectBtn);
-            EventCenter.Instance.Unregister(403303, doushenReturnClose);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_INFO, DoushenDataInfo);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_TASK_INFO, TaskDataInfo);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_LEVELUPDATE, LevelUpdate);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_GETSINGLEREWARD, GetSingleReward);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_GETALLREWARD, GetAllReward);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_TASK_GETSINGLEREWARD, GetTaskSingleReward);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_TASK_GETALLREWARD, GetTaskAllReward);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_BUYPRODUCT, BuyProduct);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_ONCLICKREWAED, ShowRewardTip);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_GETBOXREWARD, GetBoxReward);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_BOXEXPUPDATE, BoxExpUpdate);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_GOGETREWARD, ToShowRewardPanel);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_TASK_REFRESH, RefreshTask);
+			EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_CLOSEPREVIEW, ClosePreView);
+			EventCenter.Instance.Unregister(UIEventType.UI_COLLECTION_VIEW_OPEN, CloseView);
+            EventCenter.Instance.Unregister(UIEventType.UI_CLOSE_UIDoushenAnimation, playVideoOver);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHEN_DOUSHENRETURNSWITCH, refreshDoushenCollectBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_DOUSHENRETURN_CLOSE, doushenReturnClose);
 		}
 
         private void doushenReturnClose()
@@ -437,7 +437,7 @@ namespace DDZ.UI
 			{
 				case (int)MButtonEventID._closeBtn:
 					CloseView();
-					EventCenter.Instance.SendEvent(40902, "hall");
+					EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
 					break;
 				case (int)MButtonEventID._ruleBtn:
 					string[] keylist = new string[] { "card1", "rule_btn" };
@@ -600,7 +600,7 @@ namespace DDZ.UI
 			{
 				GameCommon.ShowTips("本期斗神令已结束!");
 				CloseView();
-				EventCenter.Instance.SendEvent(40902, "hall");
+				EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
 				return;
 			}
 			// Fewer than 6 days left and not at max level brings up the left-days tip, as long as

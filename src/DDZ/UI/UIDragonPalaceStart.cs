@@ -131,7 +131,7 @@ namespace DDZ.UI
             {
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIDragonPalaceView>();
                 // The event goes out after the event view is opened and before this window closes.
-                EventCenter.Instance.SendEvent(5511);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_OVER);
                 CloseView();
             }
             if (eventId == (int)MButtonEventID._goBtn)

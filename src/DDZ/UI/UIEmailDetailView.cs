@@ -154,7 +154,7 @@ namespace DDZ.UI
                     UIEmailMgr.Instance.AddRewardItemToDeletedList(UIEmailDetailMgr.Instance.emailItemObj);
 
                     DeleteEmail(emailItem.id);
-                    EventCenter.Instance.SendEvent(6004);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_EMAIL_DELETED);
 
                 }
             });

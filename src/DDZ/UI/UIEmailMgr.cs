@@ -151,7 +151,7 @@ namespace DDZ.UI
             deletedEmailItemList = new List<GameObject>();
             emailReadList = SaveLocalDataMgr.getEmailReadList();
 
-            EventCenter.Instance.Register(6002, UpdateEmailList);
+            EventCenter.Instance.Register(UIEventType.UI_EMAIL_NEW_UPDATE, UpdateEmailList);
             QMsgService.Instance.RegisterMsg("message", handlerEmailList);
             QMsgService.Instance.RegisterMsg("module_tip", EmailUpdateHandler);
             QMsgService.Instance.RegisterMsg("dizhu", LogisticHandler);
@@ -254,7 +254,7 @@ namespace DDZ.UI
                         {
                             // Only a "message" module tip triggers a refresh; event 6002 leads to
                             // UpdateEmailList asking the server for the list again.
-                            EventCenter.Instance.SendEvent(6002);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_EMAIL_NEW_UPDATE);
                         }
 
                     }
@@ -269,7 +269,7 @@ namespace DDZ.UI
                 case "list":
                     GenEmailDataList(netpackage);
                     SetEmailListDisplayOrder();
-                    EventCenter.Instance.SendEvent(6005);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_EMAIL_GETALL);
                     break;
                 case "receive":/*领取单封邮件*/
                     {
@@ -307,7 +307,7 @@ namespace DDZ.UI
                                 UIRewardPopupsMgr.Instance.OpenWindowNormal(gotItemList, CloseRewardOpenWelcomeNewWin);
                             }
                             SetEmailListDisplayOrder();
-                            EventCenter.Instance.SendEvent(6006);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_EMAIL_GETONE);
                         }
                         else
                         {
@@ -373,7 +373,7 @@ namespace DDZ.UI
                                 UIRewardPopupsMgr.Instance.OpenWindowNormal(gotItemList, CloseRewardOpenWelcomeNewWin);
 
                                 SetEmailListDisplayOrder();
-                                EventCenter.Instance.SendEvent(6005);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_EMAIL_GETALL);
                             }
 
                             // After claiming everything, the locally saved read list is emptied;
@@ -393,8 +393,8 @@ namespace DDZ.UI
 
             // These events are sent after every "message" action, including unknown ones, so
             // listeners refresh anyway.
-            EventCenter.Instance.SendEvent(6001);
-            EventCenter.Instance.SendEvent(6003);
+            EventCenter.Instance.SendEvent(UIEventType.UI_EMAIL_LIST_UPDATE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_EMAIL_UNREAD_UPDATE);
 
         }
 
@@ -447,7 +447,7 @@ namespace DDZ.UI
         private void OnDestroy()
         {
             QMsgService.Instance.UnregisterMsg("message", handlerEmailList);
-            EventCenter.Instance.Unregister(6002, UpdateEmailList);
+            EventCenter.Instance.Unregister(UIEventType.UI_EMAIL_NEW_UPDATE, UpdateEmailList);
         }
 
         //获得未读邮件的数量

@@ -162,16 +162,16 @@ namespace DDZ.UI
         {
             // Events 7001 to 7003 rebuild the city, county and town dropdowns once the list for
             // the chosen parent level has been stored in ExchangeInfoMgr.
-            EventCenter.Instance.Register(7001, UpdateCityDropdownData);
-            EventCenter.Instance.Register(7002, UpdateCountyDropdownData);
-            EventCenter.Instance.Register(7003, UpdateTownDropdownData);
+            EventCenter.Instance.Register(UIEventType.UI_EXCHANGE_INFO_UPDATE_CITY, UpdateCityDropdownData);
+            EventCenter.Instance.Register(UIEventType.UI_EXCHANGE_INFO_UPDATE_COUNTY, UpdateCountyDropdownData);
+            EventCenter.Instance.Register(UIEventType.UI_EXCHANGE_INFO_UPDATE_TOWN, UpdateTownDropdownData);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(7001, UpdateCityDropdownData);
-            EventCenter.Instance.Unregister(7002, UpdateCountyDropdownData);
-            EventCenter.Instance.Unregister(7003, UpdateTownDropdownData);
+            EventCenter.Instance.Unregister(UIEventType.UI_EXCHANGE_INFO_UPDATE_CITY, UpdateCityDropdownData);
+            EventCenter.Instance.Unregister(UIEventType.UI_EXCHANGE_INFO_UPDATE_COUNTY, UpdateCountyDropdownData);
+            EventCenter.Instance.Unregister(UIEventType.UI_EXCHANGE_INFO_UPDATE_TOWN, UpdateTownDropdownData);
         }
 
         private void ClearView()

@@ -245,7 +245,7 @@ namespace DDZ.UI
             // event's listeners can read them.
             Singleton<FKLianDanMgr>.Instance.PopPosition = index == 0 ? m_RdIcon1_RawImage.transform.position : m_RdIcon2_RawImage.transform.position;
             Singleton<FKLianDanMgr>.Instance.PopItemId = index == 0 ? m_info.rewards[0].itemId : m_info.rewards[1].itemId;
-            EventCenter.Instance.SendEvent(401752);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FKLD_MAIN_ITEMDETAIL);
         }
         
     }

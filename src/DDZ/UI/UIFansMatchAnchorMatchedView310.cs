@@ -88,7 +88,7 @@ namespace DDZ.UI
 		private void OnbtnCloseClicked()
 		{
 			MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIFansMatchAnchorMatchedView310>();
-            EventCenter.Instance.SendEvent(400234);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FANSMATCH310_ONANCHORMATCHEDCLOSE);
 		}
 		#endregion
 	}

@@ -57,19 +57,19 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(400205, RefreshMatchInfo);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, RefreshMatchInfo);
 
-            EventCenter.Instance.Register(400235, OnMatchRevive);
-            EventCenter.Instance.Register(400240, OnReviveStart);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_ONREVIVE, OnMatchRevive);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_REVIVESTART, OnReviveStart);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(400205, RefreshMatchInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, RefreshMatchInfo);
 
-            EventCenter.Instance.Unregister(400235, OnMatchRevive);
-            EventCenter.Instance.Unregister(400240, OnReviveStart);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_ONREVIVE, OnMatchRevive);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_REVIVESTART, OnReviveStart);
         }
 
         /// <summary>

@@ -140,17 +140,17 @@ namespace DDZ.UI
         //绑定事件监听
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400222, UpdateMatchInfo);
-            EventCenter.Instance.Register(400229, OnMatchEnd);
-            EventCenter.Instance.Register(400233, UpdateSimpleRules);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_UPDATE, UpdateMatchInfo);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_MATCHEND, OnMatchEnd);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_SIMPLERULES, UpdateSimpleRules);
             EventCenter.Instance.Register(2033, UpdateStateFromBackground);
         }
         //移除事件监听
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400222, UpdateMatchInfo);
-            EventCenter.Instance.Unregister(400229, OnMatchEnd);
-            EventCenter.Instance.Unregister(400233, UpdateSimpleRules);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_UPDATE, UpdateMatchInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_MATCHEND, OnMatchEnd);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_SIMPLERULES, UpdateSimpleRules);
             EventCenter.Instance.Unregister(2033, UpdateStateFromBackground);
         }
 

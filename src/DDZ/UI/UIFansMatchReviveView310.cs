@@ -66,12 +66,12 @@ namespace DDZ.UI
         //绑定事件监听
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(5103, OnPaySuccess);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_PAY_SUCCESS, OnPaySuccess);
         }
         //移除事件监听
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(5103, OnPaySuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_PAY_SUCCESS, OnPaySuccess);
         }
 
 

@@ -94,12 +94,12 @@ namespace DDZ.UI
         #region event
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400220, OnNameCheckSuccess);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_NAMECHECKSUCCESS, OnNameCheckSuccess);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400220, OnNameCheckSuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_NAMECHECKSUCCESS, OnNameCheckSuccess);
         }
         #endregion
 

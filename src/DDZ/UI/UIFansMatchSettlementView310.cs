@@ -112,18 +112,18 @@ namespace DDZ.UI
         #region event
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400229, OnMatchEnd);
-            EventCenter.Instance.Register(400230, OnReceiveReward);
-            EventCenter.Instance.Register(400241, OnRewardHasReceived);
-            EventCenter.Instance.Register(400205, RefreshWaitingData);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_MATCHEND, OnMatchEnd);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_RECEIVEREWARD, OnReceiveReward);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_REWARDHASRECEIVED, OnRewardHasReceived);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, RefreshWaitingData);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400229, OnMatchEnd);
-            EventCenter.Instance.Unregister(400230, OnReceiveReward);
-            EventCenter.Instance.Unregister(400241, OnRewardHasReceived);
-            EventCenter.Instance.Unregister(400205, RefreshWaitingData);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_MATCHEND, OnMatchEnd);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_RECEIVEREWARD, OnReceiveReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_REWARDHASRECEIVED, OnRewardHasReceived);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, RefreshWaitingData);
         }
         #endregion
         private void SetView(int type)

@@ -71,12 +71,12 @@ namespace DDZ.UI
         #region event
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400221, OnSignin);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_SIGNIN, OnSignin);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400221, OnSignin);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_SIGNIN, OnSignin);
         }
         #endregion
         private void SetView()

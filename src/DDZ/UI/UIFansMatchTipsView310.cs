@@ -48,7 +48,7 @@ namespace DDZ.UI
             // Tip text and the 400236 event both come from prepareResult, which must already be
             // set before the window is enabled.
             this.tip.text = MonoSingleton<FansMatchManager310>.Instance.prepareResult.tips;
-            EventCenter.Instance.SendEvent(400236, MonoSingleton<FansMatchManager310>.Instance.prepareResult);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FANSMATCH310_ONMATCHPREPARE, MonoSingleton<FansMatchManager310>.Instance.prepareResult);
         }
         protected override void OnDisable()
         {

@@ -99,12 +99,12 @@ namespace DDZ.UI
         {
             // Registered on enable and removed on disable, so 400204 refreshes the view only while
             // it is visible.
-            EventCenter.Instance.Register(400204, SetView);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_WATI_REFRESH, SetView);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(400204, SetView);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_WATI_REFRESH, SetView);
         }
         protected override void OnEnable()
         {

@@ -106,13 +106,13 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-	        EventCenter.Instance.Register(30210, OnBuySuccess);
+	        EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, OnBuySuccess);
 	        EventCenter.Instance.Register(1100, UpdateUserDataInfo);
         }
 
         public override void OnRemoveListener()
 		{
-			EventCenter.Instance.Unregister(30210, OnBuySuccess);
+			EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, OnBuySuccess);
 			EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
         }
         

@@ -92,13 +92,13 @@ namespace DDZ.UI
 			DDZUIMgr.Instance.CloseWindow<UIFestivalZPShowRewardsView>();
 			// The same event is sent whether the player taps OK or the timer runs out, so
 			// listeners carry on either way.
-			EventCenter.Instance.SendEvent(400051);
+			EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANTURNTABLE_BACKTOTURNTABLE);
 		}
 		private void OnbtnOkClicked()
 		{
 			// Closing stops the coroutine along with the window, so the event is not sent twice.
 			DDZUIMgr.Instance.CloseWindow<UIFestivalZPShowRewardsView>();
-			EventCenter.Instance.SendEvent(400051);
+			EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANTURNTABLE_BACKTOTURNTABLE);
 		}
 	}
 }

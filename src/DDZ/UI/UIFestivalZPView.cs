@@ -114,7 +114,7 @@ namespace DDZ.UI
 
         protected override void Awake()
         {
-            EventCenter.Instance.SendEvent(40902, "huodong_fuxingzhuanpan");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_fuxingzhuanpan");
             base.Awake();
             m_ui_back_UISoundButton.AddListener(OnbtnBackClicked, true, false);
             m_ui_help_UISoundButton.AddListener(OnbtnHelpClicked, true, true);
@@ -157,26 +157,26 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
         }
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400050, OnReceiveReward);
-            EventCenter.Instance.Register(400051, OnRewardViewBack);
-            EventCenter.Instance.Register(400053, UpdateView);
-            EventCenter.Instance.Register(401300, OnRewardViewBack);
-            EventCenter.Instance.Register(30210, OnBuySuccess);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANTURNTABLE_RECEIVEREWARD, OnReceiveReward);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANTURNTABLE_BACKTOTURNTABLE, OnRewardViewBack);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANTURNTABLE_UPDATEINFO, UpdateView);
+            EventCenter.Instance.Register(UIEventType.UI_ROLESHOW_CLOSE, OnRewardViewBack);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, OnBuySuccess);
         }
         
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400050, OnReceiveReward);
-            EventCenter.Instance.Unregister(400051, OnRewardViewBack);
-            EventCenter.Instance.Unregister(400053, UpdateView);
-            EventCenter.Instance.Unregister(401300, OnRewardViewBack);
-            EventCenter.Instance.Unregister(30210, OnBuySuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANTURNTABLE_RECEIVEREWARD, OnReceiveReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANTURNTABLE_BACKTOTURNTABLE, OnRewardViewBack);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANTURNTABLE_UPDATEINFO, UpdateView);
+            EventCenter.Instance.Unregister(UIEventType.UI_ROLESHOW_CLOSE, OnRewardViewBack);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, OnBuySuccess);
         }
 
         /// <summary>

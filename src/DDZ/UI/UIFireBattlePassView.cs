@@ -127,23 +127,23 @@ namespace DDZ.UI
         }
 
         public void RegisterEventHandler(){
-            EventCenter.Instance.Register(400060, new EventCenter.EventNoneHandler(RefreshDataInfo));
-            EventCenter.Instance.Register(303001, new EventCenter.EventObjectHandler(GetSingleReward));
-            EventCenter.Instance.Register(303002, new EventCenter.EventNoneHandler(GetAllReward));
-            EventCenter.Instance.Register(5103, new EventCenter.EventNoneHandler(RechargeSuccess));
-            EventCenter.Instance.Register(400500, new EventCenter.EventNoneHandler(RechargeVipState));
-            EventCenter.Instance.Register(303003, new EventCenter.EventIntHandler(ResetBubble));
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS, new EventCenter.EventNoneHandler(RefreshDataInfo));
+            EventCenter.Instance.Register(UIEventType.UI_FIREPASS_GETSINGLEREWARD, new EventCenter.EventObjectHandler(GetSingleReward));
+            EventCenter.Instance.Register(UIEventType.UI_FIREPASS_GETALLREWARD, new EventCenter.EventNoneHandler(GetAllReward));
+            EventCenter.Instance.Register(UIEventType.UI_STORE_PAY_SUCCESS, new EventCenter.EventNoneHandler(RechargeSuccess));
+            EventCenter.Instance.Register(UIEventType.UI_VIPSTATE_REFRESH, new EventCenter.EventNoneHandler(RechargeVipState));
+            EventCenter.Instance.Register(UIEventType.UI_FIREPASS_CLICKITEM, new EventCenter.EventIntHandler(ResetBubble));
         }
 
         public void UnRegisterEventHandler(){
             // Unregister gets new delegate instances; this relies on delegate equality by target
             // and method, so each handler must keep the same method as in RegisterEventHandler.
-            EventCenter.Instance.Unregister(400060, new EventCenter.EventNoneHandler(RefreshDataInfo));
-            EventCenter.Instance.Unregister(303001, new EventCenter.EventObjectHandler(GetSingleReward));
-            EventCenter.Instance.Unregister(303002, new EventCenter.EventNoneHandler(GetAllReward));
-            EventCenter.Instance.Unregister(5103, new EventCenter.EventNoneHandler(RechargeSuccess));
-            EventCenter.Instance.Unregister(400500, new EventCenter.EventNoneHandler(RechargeVipState));
-            EventCenter.Instance.Unregister(303003, new EventCenter.EventIntHandler(ResetBubble));
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS, new EventCenter.EventNoneHandler(RefreshDataInfo));
+            EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_GETSINGLEREWARD, new EventCenter.EventObjectHandler(GetSingleReward));
+            EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_GETALLREWARD, new EventCenter.EventNoneHandler(GetAllReward));
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_PAY_SUCCESS, new EventCenter.EventNoneHandler(RechargeSuccess));
+            EventCenter.Instance.Unregister(UIEventType.UI_VIPSTATE_REFRESH, new EventCenter.EventNoneHandler(RechargeVipState));
+            EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_CLICKITEM, new EventCenter.EventIntHandler(ResetBubble));
         }
         
         protected void OnDestroy()
@@ -168,7 +168,7 @@ namespace DDZ.UI
                 if (MonoSingleton<FireBattlePassMgr>.Instance.IsPopMode())
                 {
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<ZhouNianBattlePassView316>();
-                    EventCenter.Instance.SendEvent(5510);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
                     return;
                 }
                 MonoSingleton<FireBattlePassMgr>.Instance.SendReqFireBattlePassInfo();

@@ -164,10 +164,10 @@ namespace DDZ.UI
             // Each registration here must have a matching Unregister in UnRegisterEventHandler,
             // which runs from OnDestroy, or the handlers would keep references to a destroyed
             // view.
-            EventCenter.Instance.Register(30210, BuySuccess);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySuccess);
             EventCenter.Instance.Register(1303, HandBuyResult);
-            EventCenter.Instance.Register(5121, CancleChargeing);
-            EventCenter.Instance.Register(17004, CloseView);
+            EventCenter.Instance.Register(UIEventType.UI_PAY_CANCEL_BY_USER, CancleChargeing);
+            EventCenter.Instance.Register(UIEventType.UI_NET_DISCONNET, CloseView);
         }
 
         /// <summary>
@@ -175,10 +175,10 @@ namespace DDZ.UI
         /// </summary>
         public virtual void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(30210, BuySuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySuccess);
             EventCenter.Instance.Unregister(1303, HandBuyResult);
-            EventCenter.Instance.Unregister(5121, CancleChargeing);
-            EventCenter.Instance.Unregister(17004, CloseView);
+            EventCenter.Instance.Unregister(UIEventType.UI_PAY_CANCEL_BY_USER, CancleChargeing);
+            EventCenter.Instance.Unregister(UIEventType.UI_NET_DISCONNET, CloseView);
 
         }
 
@@ -261,7 +261,7 @@ namespace DDZ.UI
                         CloseView();
                         DDZUIMgr.Instance.CloseWindow<UIActivityCollectionView>();              //关掉活动集合界面
                         CancelInvoke("showIdeTip");
-                        EventCenter.Instance.SendEvent(40902, "hall");
+                        EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
                     }
                     break;
 

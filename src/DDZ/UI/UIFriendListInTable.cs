@@ -67,8 +67,8 @@ namespace DDZ.UI
         }
         void RegisterEvent()
         {
-            EventCenter.Instance.Register(30207, updateFriendList);
-            EventCenter.Instance.Register(30208, updateFriend);
+            EventCenter.Instance.Register(UIEventType.UI_FRIENDLIST, updateFriendList);
+            EventCenter.Instance.Register(UIEventType.UI_FRIENDUPDATE, updateFriend);
         }
 
         void OnDestroy()
@@ -77,8 +77,8 @@ namespace DDZ.UI
         }
         void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister(30207, updateFriendList);
-            EventCenter.Instance.Unregister(30208, updateFriend);
+            EventCenter.Instance.Unregister(UIEventType.UI_FRIENDLIST, updateFriendList);
+            EventCenter.Instance.Unregister(UIEventType.UI_FRIENDUPDATE, updateFriend);
         }
 
         /// <summary>

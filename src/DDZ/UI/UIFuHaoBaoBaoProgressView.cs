@@ -109,14 +109,14 @@ namespace DDZ.UI
         {
             // Event 403000 refreshes the panel from the latest data; 403003 shows the upgrade
             // banner.
-            EventCenter.Instance.Register(403000, InitView);
-            EventCenter.Instance.Register(403003, ShowUpgradeWindow);
+            EventCenter.Instance.Register(UIEventType.UI_FEEDMONKEY_INFO, InitView);
+            EventCenter.Instance.Register(UIEventType.UI_MONKEY_SHELL_RECV, ShowUpgradeWindow);
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(403000, InitView);
-            EventCenter.Instance.Unregister(403003, ShowUpgradeWindow);
+            EventCenter.Instance.Unregister(UIEventType.UI_FEEDMONKEY_INFO, InitView);
+            EventCenter.Instance.Unregister(UIEventType.UI_MONKEY_SHELL_RECV, ShowUpgradeWindow);
         }
         
         protected override void OnDestroy()

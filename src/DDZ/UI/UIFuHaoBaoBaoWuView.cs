@@ -189,7 +189,7 @@ namespace DDZ.UI
             SoundMgr.Instance.StopAllVoice();
             // Notifies the rest of the game that this activity screen is open. OnDestroy sends
             // "hall" to revert this.
-            EventCenter.Instance.SendEvent(40902, "huodong_baojirenshenguo");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_baojirenshenguo");
         }
 
         protected override void OnDestroy()
@@ -199,7 +199,7 @@ namespace DDZ.UI
             // Clears the manager's cached activity data when the screen closes, so reopening it
             // works from fresh data.
             MonoSingleton<FeedMonkeyMgr>.Instance.ClearData();
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             if (_tCoroutine != null)
             {
                 StopCoroutine(_tCoroutine);
@@ -209,19 +209,19 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Register(403000, RefreshView);
-            EventCenter.Instance.Register(403002, HuntSuccess);
-            EventCenter.Instance.Register(403001, GachaFail);
-            EventCenter.Instance.Register(30210, new EventCenter.EventStringHandler(RefreshProductInfo));
+            EventCenter.Instance.Register(UIEventType.UI_FEEDMONKEY_INFO, RefreshView);
+            EventCenter.Instance.Register(UIEventType.UI_MONKEY_GACHA_SUCCESS_INFO, HuntSuccess);
+            EventCenter.Instance.Register(UIEventType.UI_MONKEY_GACHA_FAIL_INFO, GachaFail);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, new EventCenter.EventStringHandler(RefreshProductInfo));
         }
 
         public override void OnRemoveListener()
         {
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister(403000, RefreshView);
-            EventCenter.Instance.Unregister(403002, HuntSuccess);
-            EventCenter.Instance.Unregister(403001, GachaFail);
-            EventCenter.Instance.Unregister(30210, new EventCenter.EventStringHandler(RefreshProductInfo));
+            EventCenter.Instance.Unregister(UIEventType.UI_FEEDMONKEY_INFO, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.UI_MONKEY_GACHA_SUCCESS_INFO, HuntSuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_MONKEY_GACHA_FAIL_INFO, GachaFail);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, new EventCenter.EventStringHandler(RefreshProductInfo));
         }
         
         private void InitView()

@@ -315,15 +315,15 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Register(400420, OnWipe);
-            EventCenter.Instance.Register(30210, BuySucceed);
+            EventCenter.Instance.Register(UIEventType.UI_GOLDENTOWER_WIPE, OnWipe);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucceed);
         }
 
         public override void OnRemoveListener()
         {
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister(400420, OnWipe);
-            EventCenter.Instance.Unregister(30210, BuySucceed);
+            EventCenter.Instance.Unregister(UIEventType.UI_GOLDENTOWER_WIPE, OnWipe);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucceed);
         }
         #region 数据
         void SetView()

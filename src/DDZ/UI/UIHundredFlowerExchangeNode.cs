@@ -157,12 +157,12 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(230001, new EventCenter.EventNoneHandler(SendSelectResult));
+            EventCenter.Instance.Register(UIEventType.UI_HUNDRED_FLOWER_NOTIFY_COLLECT, new EventCenter.EventNoneHandler(SendSelectResult));
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(230001, new EventCenter.EventNoneHandler(SendSelectResult));
+            EventCenter.Instance.Unregister(UIEventType.UI_HUNDRED_FLOWER_NOTIFY_COLLECT, new EventCenter.EventNoneHandler(SendSelectResult));
         }
 
         #endregion

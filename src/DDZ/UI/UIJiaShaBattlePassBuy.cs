@@ -255,7 +255,7 @@ namespace DDZ.UI
             if (MonoSingleton<FireBattlePassMgr>.Instance.IsPopMode())
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiaShaBattlePassView315>();
-                EventCenter.Instance.SendEvent(5510);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             }
         }
 

@@ -133,7 +133,7 @@ namespace DDZ.UI
         {
             // Paired with the "hall" value sent in OnDestroy, so opening and closing this window
             // switch the reported scene.
-            EventCenter.Instance.SendEvent(40902, "huodong_tongxingzhen");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_tongxingzhen");
             base.Awake();
             RegisterButton();
             UpdateUserDataInfo();
@@ -177,7 +177,7 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
             UnRegisterButton();
             StopCoroutine(tCoroutine);
@@ -188,18 +188,18 @@ namespace DDZ.UI
         {
             // These registrations must mirror OnRemoveListener one to one so that no handler
             // outlives the window.
-            EventCenter.Instance.Register(400061, OpenTaskPanel);
-            EventCenter.Instance.Register(400060, OpenBattlePass);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_OPENTASK, OpenTaskPanel);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS, OpenBattlePass);
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Register(400062, UpdateInfoAfterBuyExp);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_BUYEXP, UpdateInfoAfterBuyExp);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400061, OpenTaskPanel);
-            EventCenter.Instance.Unregister(400060, OpenBattlePass);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_OPENTASK, OpenTaskPanel);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS, OpenBattlePass);
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister(400062, UpdateInfoAfterBuyExp);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_BUYEXP, UpdateInfoAfterBuyExp);
         }
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace DDZ.UI
             {
                 return;
             }
-            EventCenter.Instance.SendEvent(303003, 0);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FIREPASS_CLICKITEM, 0);
 
             var enumBtn = ((MButtonEventID)mButton.eventID);
             switch (enumBtn)
@@ -301,7 +301,7 @@ namespace DDZ.UI
             m_tab2_txt_Text.color = colorTab2;
             // Asks the listeners for 400060 to refresh the reward track. In this view that is
             // OpenBattlePass, which restarts the countdown and red points.
-            EventCenter.Instance.SendEvent(400060);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS);
             string[] pathParam = {"card1", "battle_pass", "card2", "prize"};
             MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "activity_collection",
                 pathParam);
@@ -321,7 +321,7 @@ namespace DDZ.UI
         
         private void OpenTaskPanel()
         {
-            EventCenter.Instance.SendEvent(400040);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANTASK_UPDATEINFO);
             // The event-currency label shows the pass experience from FireBattlePassMgr here.
             // UpdateInfo uses the firework count from DualDanTaskMgr instead.
             m_txtPeach_Text.text =

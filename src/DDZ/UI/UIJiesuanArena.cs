@@ -33,19 +33,19 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(20102, ShowJiesuanBtn);
-            EventCenter.Instance.Register(30113, RefreshPlayersInfo);
-            EventCenter.Instance.Register(81004, SaveStage);
-            EventCenter.Instance.Register(81005, HideSaveStage);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
+            EventCenter.Instance.Register(UIEventType.UI_MATCH_RANK_REFRESH, RefreshPlayersInfo);
+            EventCenter.Instance.Register(UIEventType.UI_ARENA_SAVE_SUCCEED, SaveStage);
+            EventCenter.Instance.Register(UIEventType.UI_ARENA_SAVE_HIDE, HideSaveStage);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(20102, ShowJiesuanBtn);
-            EventCenter.Instance.Unregister(30113, RefreshPlayersInfo);
-            EventCenter.Instance.Unregister(81004, SaveStage);
-            EventCenter.Instance.Unregister(81005, HideSaveStage);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_MATCH_RANK_REFRESH, RefreshPlayersInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_ARENA_SAVE_SUCCEED, SaveStage);
+            EventCenter.Instance.Unregister(UIEventType.UI_ARENA_SAVE_HIDE, HideSaveStage);
         }
 
         void RefreshPlayersInfo()

@@ -30,13 +30,13 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(20102, ShowJiesuanBtn); //显示结算倒计时
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS, ShowJiesuanBtn); //显示结算倒计时
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(20102, ShowJiesuanBtn); //取消监听 显示结算倒计时
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS, ShowJiesuanBtn); //取消监听 显示结算倒计时
         }
 
         protected override void InitListSeat()

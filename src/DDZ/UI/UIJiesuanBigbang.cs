@@ -25,11 +25,11 @@ namespace DDZ.UI
 		private void returnFunc()
 		{
 			//清空界面逻辑
-			EventCenter.Instance.SendEvent(60101);
+			EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_RETURN_TABLE);
 			// Event 60101 goes out before the window closes. ContinueFunc sends the same events,
 			// but after closing.
 			MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanBigbang>(true);
-			EventCenter.Instance.SendEvent(40004, 1);
+			EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
 		}
 
 		protected override void BankruptToLobby()
@@ -46,8 +46,8 @@ namespace DDZ.UI
 		{
 			//清空界面逻辑
 			MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanBigbang>(true);
-			EventCenter.Instance.SendEvent(60101);
-			EventCenter.Instance.SendEvent(40004, 1);
+			EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_RETURN_TABLE);
+			EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
 			// false starts the next game with cards hidden. The face-up start is the mingpai
 			// button.
 			DDZBigBangManager.Instance.StartGame(false);
@@ -68,7 +68,7 @@ namespace DDZ.UI
 		public override void OnAddListener()
 		{
 			base.OnAddListener();
-			EventCenter.Instance.Register(60102, ShowJiesuanBtn);
+			EventCenter.Instance.Register(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
 		}
 
 		/// <summary>
@@ -77,7 +77,7 @@ namespace DDZ.UI
 		public override void OnRemoveListener()
 		{
 			base.OnRemoveListener();
-			EventCenter.Instance.Unregister(60102, ShowJiesuanBtn);
+			EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
 		}
 
 //--------------------------------特殊场次通用功能的开关-------------------------------//

@@ -27,10 +27,10 @@ namespace DDZ.UI
 
         private void returnFunc()
         {
-            EventCenter.Instance.SendEvent(61001);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGDY_XL>();
 
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
         }
 
         protected override void BankruptToLobby()
@@ -61,9 +61,9 @@ namespace DDZ.UI
             // previous match.
             MonoSingleton<GDYManager_XL>.Instance.ClearSniperResult();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGDY_XL>();
-            EventCenter.Instance.SendEvent(61001);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE);
 
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
 
             MonoSingleton<GDYManager_XL>.Instance.StartGame(false);
         }
@@ -79,7 +79,7 @@ namespace DDZ.UI
             // After that the lobby selection is set to mode 13 and event 61011 is raised.
             TableMsgSender.Instance.SendMsg_RoomLeave();
             HallInfo.Instance.roomList.selectModeInit = 13;
-            EventCenter.Instance.SendEvent(61011);
+            EventCenter.Instance.SendEvent(UIEventType.GDY_XL_TABLE_LEAVE);
         }
 
         protected override void OnClickBtnSniperAgain(Button btn)
@@ -95,8 +95,8 @@ namespace DDZ.UI
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGDY_XL>();
-            EventCenter.Instance.SendEvent(61001);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             MatchResult matchResult = Singleton<SniperAnchorMgr>.Instance.matchResult;
             // A quick-start request and its tracking event are sent only when a match result
             // exists. The window closes either way.
@@ -122,7 +122,7 @@ namespace DDZ.UI
         {
             base.OnAddListener();
 
-            EventCenter.Instance.Register(61002, ShowJiesuanBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_GDY_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
         }
 
 
@@ -131,7 +131,7 @@ namespace DDZ.UI
         {
             base.OnRemoveListener();
 
-            EventCenter.Instance.Unregister(61002, ShowJiesuanBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_GDY_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
         }
 
         protected override void OnClickReportBtn(Button btn)

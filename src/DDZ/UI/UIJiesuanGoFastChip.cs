@@ -82,7 +82,7 @@ namespace DDZ.UI
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>(true, null);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGoFastChip>(true, null);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             MatchResult matchResult = Singleton<SniperAnchorMgr>.Instance.matchResult;
             // Without a stored match result no tracking or quick-start request is sent, but the
             // sniper result is still cleared below.
@@ -101,13 +101,13 @@ namespace DDZ.UI
             base.OnAddListener();
             // Subscription must be paired with the Unregister in OnRemoveListener, or the handler
             // outlives the window.
-            EventCenter.Instance.Register(3003, this.UpdateRuchangka);
+            EventCenter.Instance.Register(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, this.UpdateRuchangka);
         }
         
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(3003, this.UpdateRuchangka);
+            EventCenter.Instance.Unregister(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, this.UpdateRuchangka);
         }
         
         protected override void OnClickReportBtn(Button btn)

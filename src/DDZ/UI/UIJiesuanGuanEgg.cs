@@ -16,9 +16,9 @@ namespace DDZ.UI
 
         private void returnFunc()
         {
-            EventCenter.Instance.SendEvent(60101);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_RETURN_TABLE);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGuanEgg>();
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
         }
         protected override void BankruptToLobby()
         {
@@ -38,8 +38,8 @@ namespace DDZ.UI
         protected void ContinueFunc()
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGuanEgg>();
-            EventCenter.Instance.SendEvent(60101);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             // In team mode no new game is started from here.
             if (!MonoSingleton<DDZGuanEggManager>.Instance.IsTeamMode())
             {
@@ -70,15 +70,15 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(10005, ShowJiesuanBtn);
-            EventCenter.Instance.Register(60102, ShowJiesuanBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TITLE_RETURN_LOSE_MEDALS_FAIL, ShowJiesuanBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(10005, ShowJiesuanBtn);
-            EventCenter.Instance.Unregister(60102, ShowJiesuanBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TITLE_RETURN_LOSE_MEDALS_FAIL, ShowJiesuanBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
         }
 
         override protected void GaFinishGame()

@@ -188,7 +188,7 @@ namespace DDZ.UI
 		private void CloseView(){
 			if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanGuide>()) {
 				MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGuide>(true,null);
-				EventCenter.Instance.SendEvent(5510);
+				EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
 			}
 		}
         

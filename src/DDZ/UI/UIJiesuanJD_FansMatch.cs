@@ -85,10 +85,10 @@ namespace DDZ.UI
 
         private void returnFunc()
         {
-            EventCenter.Instance.SendEvent(20101);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanJD_FansMatch>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
-            EventCenter.Instance.SendEvent(40004, 1);//是否显示大厅按钮
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);//是否显示大厅按钮
         }
 
         protected override void OnClickBtnContinue(Button btn)
@@ -100,8 +100,8 @@ namespace DDZ.UI
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanJD_FansMatch>();
            
-            EventCenter.Instance.SendEvent(20101);//返回大厅
-            EventCenter.Instance.SendEvent(40004, 1);//出现
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);//返回大厅
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);//出现
             MonoSingleton<FansMatchJDManager>.Instance.StartGame(false);
         }
 
@@ -118,8 +118,8 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanJD_FansMatch>();
 
-            EventCenter.Instance.SendEvent(20101);//返回大厅
-            EventCenter.Instance.SendEvent(40004, 1);//出现
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);//返回大厅
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);//出现
             // matchResult is cleared whether or not a request was sent, so a second click sends
             // nothing.
             MatchResult result = Singleton<SniperAnchorMgr>.Instance.matchResult;

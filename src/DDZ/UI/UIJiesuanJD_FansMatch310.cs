@@ -168,10 +168,10 @@ namespace DDZ.UI
 
         private void returnFunc()
         {
-            EventCenter.Instance.SendEvent(20101);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
             DDZUIMgr.Instance.CloseWindow<UIJiesuanJD_FansMatch310>();
             DDZUIMgr.Instance.CloseWindow<UISniperAnchorPopView>();
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
         }
 
         protected override void OnClickBtnContinue(Button btn)
@@ -182,8 +182,8 @@ namespace DDZ.UI
         protected void ContinueFunc()
         {
             DDZUIMgr.Instance.CloseWindow<UIJiesuanJD_FansMatch310>();
-            EventCenter.Instance.SendEvent(20101);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             // Windows close and events fire before the next hand starts; StartGame(true) in the
             // show-cards path differs only by that flag.
             FansMatchJDManager310.Instance.StartGame(false);
@@ -200,8 +200,8 @@ namespace DDZ.UI
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
             DDZUIMgr.Instance.CloseWindow<UISniperAnchorPopView>();
             DDZUIMgr.Instance.CloseWindow<UIJiesuanJD_FansMatch310>();
-            EventCenter.Instance.SendEvent(20101);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             // The quick-start request and tracking need a stored match result, which is cleared
             // afterward either way so it is not reused.
             var result = Singleton<SniperAnchorMgr>.Instance.matchResult;
@@ -231,17 +231,17 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(400231, OnMatchTimeEnd);
-            EventCenter.Instance.Register(400205, this.SetMatchInfo);
-            EventCenter.Instance.Register(400235, OnMatchRevive);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_TIMEEND, OnMatchTimeEnd);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, this.SetMatchInfo);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_ONREVIVE, OnMatchRevive);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(400231, OnMatchTimeEnd);
-            EventCenter.Instance.Unregister(400205, this.SetMatchInfo);
-            EventCenter.Instance.Unregister(400235, OnMatchRevive);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_TIMEEND, OnMatchTimeEnd);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, this.SetMatchInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_ONREVIVE, OnMatchRevive);
         }
         #endregion
 

@@ -25,13 +25,13 @@ namespace DDZ.UI
         /// </summary>
         void returnFunc()
         {
-            EventCenter.Instance.SendEvent(20101);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
 
             //界面跳转
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanLWD>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
 
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
         }
 
         protected override void BankruptToLobby()
@@ -59,8 +59,8 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanLWD>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
 
-            EventCenter.Instance.SendEvent(20101);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             MonoSingleton<LWDManager>.Instance.StartGame(false);
             Singleton<SniperAnchorMgr>.Instance.matchResult = null;
         }
@@ -80,8 +80,8 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanLWD>();
 
-            EventCenter.Instance.SendEvent(20101);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
 
             var data = Singleton<SniperAnchorMgr>.Instance.matchResult;
             if (data != null)

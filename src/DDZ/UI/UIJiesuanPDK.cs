@@ -22,7 +22,7 @@ namespace DDZ.UI
         private void returnFunc()
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanPDK>(true, null);
-            EventCenter.Instance.SendEvent(20003);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_RUN_JIESUAN_RETURN_TABLE);
         }
 
         protected override void BankruptToLobby()
@@ -39,7 +39,7 @@ namespace DDZ.UI
         {
             MonoSingleton<PaodekuaiManager>.Instance.StartGame();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanPDK>(true, null);
-            EventCenter.Instance.SendEvent(20002);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_RUN_RESTART_GAME);
         }
 
         protected override void OnClickBtnSniperAgain(Button btn)

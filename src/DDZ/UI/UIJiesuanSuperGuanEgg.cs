@@ -16,9 +16,9 @@ public class UIJiesuanSuperGuanEgg : UIJiesuanBase {
   /// two events but after closing, then restarts the match.
   /// </summary>
   private void returnFunc() {
-    EventCenter.Instance.SendEvent(60101);
+    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_RETURN_TABLE);
     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanSuperGuanEgg>();
-    EventCenter.Instance.SendEvent(40004, 1);
+    EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
   }
 
   protected override void BankruptToLobby() {
@@ -31,8 +31,8 @@ public class UIJiesuanSuperGuanEgg : UIJiesuanBase {
 
   protected void ContinueFunc() {
     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanSuperGuanEgg>();
-    EventCenter.Instance.SendEvent(60101);
-    EventCenter.Instance.SendEvent(40004, 1);
+    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_RETURN_TABLE);
+    EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
     // false starts without showing cards; OnClickBtnMingPaiStart passes true.
     MonoSingleton<DDZSuperGuanEggManager>.Instance.StartGame(false);
   }
@@ -55,14 +55,14 @@ public class UIJiesuanSuperGuanEgg : UIJiesuanBase {
   /// </summary>
   public override void OnAddListener() {
     base.OnAddListener();
-    EventCenter.Instance.Register(10005, ShowJiesuanBtn);
-    EventCenter.Instance.Register(60102, ShowJiesuanBtn);
+    EventCenter.Instance.Register(UIEventType.UI_TITLE_RETURN_LOSE_MEDALS_FAIL, ShowJiesuanBtn);
+    EventCenter.Instance.Register(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
   }
 
   public override void OnRemoveListener() {
     base.OnRemoveListener();
-    EventCenter.Instance.Unregister(10005, ShowJiesuanBtn);
-    EventCenter.Instance.Unregister(60102, ShowJiesuanBtn);
+    EventCenter.Instance.Unregister(UIEventType.UI_TITLE_RETURN_LOSE_MEDALS_FAIL, ShowJiesuanBtn);
+    EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BIGBANG_JIESUAN_SHOW_BTNS, ShowJiesuanBtn);
   }
 
 

@@ -22,11 +22,11 @@ namespace DDZ.UI
         {
             // Return and continue both send 20101 and then 40004 with 1. Continue closes the
             // windows before the events and then starts a new game.
-            EventCenter.Instance.SendEvent(20101);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
 
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanWuWangZha>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
         }
 
         protected override void BankruptToLobby()
@@ -46,8 +46,8 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanWuWangZha>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
 
-            EventCenter.Instance.SendEvent(20101);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
 
             MonoSingleton<WuWangZhaManager>.Instance.StartGame(false);
             // The stored match result is cleared after continue, so a later rematch finds nothing
@@ -69,8 +69,8 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanWuWangZha>();
 
-            EventCenter.Instance.SendEvent(20101);
-            EventCenter.Instance.SendEvent(40004, 1);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
+            EventCenter.Instance.SendEvent(UIEventType.UI_NEWBIE_PHONE_SWITCH_SHOW, 1);
             // The match result is read after the windows close; a quick start is requested only if
             // one exists, and it is cleared either way.
             MatchResult result = Singleton<SniperAnchorMgr>.Instance.matchResult;

@@ -135,7 +135,7 @@ namespace DDZ.UI
         
         void returnFunc()
         {
-            EventCenter.Instance.SendEvent(40915);
+            EventCenter.Instance.SendEvent(UIEventType.XL_CloseJieSuan);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanXL>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
         }
@@ -164,11 +164,11 @@ namespace DDZ.UI
         /// </summary>
         protected void ContinueFunc()
         {
-            EventCenter.Instance.SendEvent(40912);
+            EventCenter.Instance.SendEvent(UIEventType.XL_AnotherGame);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanXL>();
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<XLHintPanel>())
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<XLHintPanel>();
-            EventCenter.Instance.SendEvent(40917);
+            EventCenter.Instance.SendEvent(UIEventType.XL_CloseCardHint);
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
             MonoSingleton<XLManager>.Instance.ChangeTable();
             MonoSingleton<XLManager>.Instance.SendStartGame();
@@ -195,7 +195,7 @@ namespace DDZ.UI
             }
             Singleton<SniperAnchorMgr>.Instance.matchResult = null;
 
-            EventCenter.Instance.SendEvent(40912);
+            EventCenter.Instance.SendEvent(UIEventType.XL_AnotherGame);
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<XLHintPanel>())
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<XLHintPanel>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanXL>();

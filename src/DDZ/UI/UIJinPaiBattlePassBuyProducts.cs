@@ -148,12 +148,12 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(400062, Refresh);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_BUYEXP, Refresh);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400062, Refresh);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_BUYEXP, Refresh);
 
         }
 

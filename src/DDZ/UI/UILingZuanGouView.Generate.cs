@@ -116,7 +116,7 @@ namespace DDZ.UI
         /// stay paired.
         /// </summary>
         protected override void Awake() {
-            EventCenter.Instance.SendEvent(40902, "hall_lingzuan");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall_lingzuan");
             base.Awake();
             // InitView runs here, after base.Awake; it reads the UI fields, so initView must
             // already have bound them by this point.
@@ -135,7 +135,7 @@ namespace DDZ.UI
         /// Sends event 40902 with "hall" to undo the value sent in Awake.
         /// </summary>
         protected override void OnDestroy() {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
 			base.OnDestroy();
             UnRegisterButton();
         }
@@ -219,7 +219,7 @@ namespace DDZ.UI
                     break;
                 case (int)MButtonEventID.btn_x:
                     CloseSelf();
-                    EventCenter.Instance.SendEvent(5510);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
                     break;
                 case (int)MButtonEventID.btnBuy:
                     // The push-window list is cleared before starting the purchase.

@@ -82,7 +82,7 @@ namespace DDZ.UI
         {
             // Registered in OnEnable and removed in OnDisable, so a hidden window never handles
             // refresh event 210101 and repeated opening never doubles the handler.
-            EventCenter.Instance.Register(210101, RefreshView);
+            EventCenter.Instance.Register(UIEventType.UI_LIVESTREAMING_REFRESH, RefreshView);
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace DDZ.UI
         /// </summary>
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(210101, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.UI_LIVESTREAMING_REFRESH, RefreshView);
         }
 
         protected override void OnEnable()

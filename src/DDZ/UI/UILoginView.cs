@@ -49,11 +49,11 @@ namespace DDZ.UI
             // Before the login screen is set up, the match window is closed, the 3D match is ended
             // and pending push windows are cleared, so nothing from an earlier session stays on
             // screen.
-            EventCenter.Instance.SendEvent(401800);
+            EventCenter.Instance.SendEvent(UIEventType.UI_OPEN_LOGINVIEW);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIMatchView>();
             Singleton<DDZ3DMgr>.Instance.EndMatch();
-            EventCenter.Instance.SendEvent(3023, false);
-            EventCenter.Instance.SendEvent(3022, false);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, false);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, false);
             if (Singleton<PushWindowMgr>.Instance != null)
             {
                 Singleton<PushWindowMgr>.Instance.ClearPushList();
@@ -212,12 +212,12 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(30007, SetCheckMarkActive);
+            EventCenter.Instance.Register(UIEventType.EVENT_CLICK_AGREEMENT, SetCheckMarkActive);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(30007, SetCheckMarkActive);
+            EventCenter.Instance.Unregister(UIEventType.EVENT_CLICK_AGREEMENT, SetCheckMarkActive);
         }
 
         /// <summary>

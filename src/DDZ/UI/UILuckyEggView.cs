@@ -141,22 +141,22 @@ namespace DDZ.UI
     #region Event Listener
     public override void OnAddListener()
     {
-      EventCenter.Instance.Register(400700, OnBreakEgg);
-      EventCenter.Instance.Register(400701, OnChangeToBreakEgg);
-      EventCenter.Instance.Register(400702, OnRefreshLuckyEgg);
+      EventCenter.Instance.Register(UIEventType.UI_LUCKY_EGG_BREAK_RESULT, OnBreakEgg);
+      EventCenter.Instance.Register(UIEventType.UI_LUCKY_EGG_CHANGE_TO_BREAK, OnChangeToBreakEgg);
+      EventCenter.Instance.Register(UIEventType.UI_LUCKY_EGG_REFRESH_INFO, OnRefreshLuckyEgg);
       EventCenter.Instance.Register(1303, HandBuyResult);
-      EventCenter.Instance.Register(5121, CancleChargeing);
-      EventCenter.Instance.Register(30210, BuySuccess);
+      EventCenter.Instance.Register(UIEventType.UI_PAY_CANCEL_BY_USER, CancleChargeing);
+      EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySuccess);
     }
 
     public override void OnRemoveListener()
     {
-      EventCenter.Instance.Unregister(400700, OnBreakEgg);
-      EventCenter.Instance.Unregister(400701, OnChangeToBreakEgg);
-      EventCenter.Instance.Unregister(400702, OnRefreshLuckyEgg);
+      EventCenter.Instance.Unregister(UIEventType.UI_LUCKY_EGG_BREAK_RESULT, OnBreakEgg);
+      EventCenter.Instance.Unregister(UIEventType.UI_LUCKY_EGG_CHANGE_TO_BREAK, OnChangeToBreakEgg);
+      EventCenter.Instance.Unregister(UIEventType.UI_LUCKY_EGG_REFRESH_INFO, OnRefreshLuckyEgg);
       EventCenter.Instance.Unregister(1303, HandBuyResult);
-      EventCenter.Instance.Unregister(5121, CancleChargeing);
-      EventCenter.Instance.Unregister(30210, BuySuccess);
+      EventCenter.Instance.Unregister(UIEventType.UI_PAY_CANCEL_BY_USER, CancleChargeing);
+      EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySuccess);
     }
 
     #endregion
@@ -489,7 +489,7 @@ namespace DDZ.UI
           if (MonoSingleton<LuckyEggManager>.Instance.OpenLuckyEggOnPopWindow)
           {
             MonoSingleton<LuckyEggManager>.Instance.OpenLuckyEggOnPopWindow = false;
-            EventCenter.Instance.SendEvent(5510);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
           }
           break;
         case 9:
@@ -510,7 +510,7 @@ namespace DDZ.UI
             if (MonoSingleton<LuckyEggManager>.Instance.OpenLuckyEggOnPopWindow)
             {
               MonoSingleton<LuckyEggManager>.Instance.OpenLuckyEggOnPopWindow = false;
-              EventCenter.Instance.SendEvent(5510);
+              EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             }
           }
           else

@@ -172,7 +172,7 @@ namespace DDZ.UI
 				// Only _closeBtn2 has a handler; _closeBtn1 clicks fall through the switch and do
 				// nothing.
 				case (int)MButtonEventID._closeBtn2:
-					EventCenter.Instance.SendEvent(5510);
+					EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
 					CloseView();
 					break;
 			}

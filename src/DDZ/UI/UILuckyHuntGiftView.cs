@@ -91,17 +91,17 @@ namespace DDZ.UI
 		}
 		public void RegisterEventHandler()
 		{
-			EventCenter.Instance.Register(30210, BuySuccess);
+			EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySuccess);
 			EventCenter.Instance.Register(1303, HandBuyResult);
-			EventCenter.Instance.Register(5121, CancleChargeing);
-			EventCenter.Instance.Register(5122, ConfirmChargeing);
+			EventCenter.Instance.Register(UIEventType.UI_PAY_CANCEL_BY_USER, CancleChargeing);
+			EventCenter.Instance.Register(UIEventType.UI_PAY_CONFIRM_BY_USER, ConfirmChargeing);
 		}
 		public void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister(30210, BuySuccess);
+			EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySuccess);
 			EventCenter.Instance.Unregister(1303, HandBuyResult);
-			EventCenter.Instance.Unregister(5121, CancleChargeing);
-			EventCenter.Instance.Unregister(5122, ConfirmChargeing);
+			EventCenter.Instance.Unregister(UIEventType.UI_PAY_CANCEL_BY_USER, CancleChargeing);
+			EventCenter.Instance.Unregister(UIEventType.UI_PAY_CONFIRM_BY_USER, ConfirmChargeing);
 		}
 		protected override void OnEnable()
 		{

@@ -109,8 +109,8 @@ namespace DDZ.UI
             
             // Event 300406 moves the guide one step forward, so each step waits for it from
             // outside. Both handlers are removed again in OnDestroy.
-            EventCenter.Instance.Register(300406, GuideProgress);
-            EventCenter.Instance.Register(190000, ViewResizeAdapter);
+            EventCenter.Instance.Register(UIEventType.UI_LUCKY_HUNT_GUIDE_PROCESS, GuideProgress);
+            EventCenter.Instance.Register(UIEventType.UI_VIEWRESIZE_UPDATE, ViewResizeAdapter);
         }
 
         void Start()
@@ -127,8 +127,8 @@ namespace DDZ.UI
         {
             ClearView();
 
-            EventCenter.Instance.Unregister(300406, GuideProgress);
-            EventCenter.Instance.Unregister(190000, ViewResizeAdapter);
+            EventCenter.Instance.Unregister(UIEventType.UI_LUCKY_HUNT_GUIDE_PROCESS, GuideProgress);
+            EventCenter.Instance.Unregister(UIEventType.UI_VIEWRESIZE_UPDATE, ViewResizeAdapter);
         }
 
         public void Init()
@@ -451,7 +451,7 @@ namespace DDZ.UI
             // Skip hides the view and sends 300413, the same event the new-user sequence sends
             // when it ends in LuckyHuntAction_3.
             ClearView();
-            EventCenter.Instance.SendEvent(300413);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LUCKY_HUNT_FIRST_GUIDE_END);
         }
         /// <summary>
         /// 展示金、银、木三种宝箱
@@ -541,7 +541,7 @@ namespace DDZ.UI
             // Last action of the new-user sequence; it hides the view and sends 300413 at once,
             // with no tip.
             ClearView();
-            EventCenter.Instance.SendEvent(300413);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LUCKY_HUNT_FIRST_GUIDE_END);
         }
         
         //获得钥匙
@@ -621,7 +621,7 @@ namespace DDZ.UI
         {
             ClearView();
             // Ends the reward sequence and sends 300412.
-            EventCenter.Instance.SendEvent(300412);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LUCKY_HUNT_GUIDE_TO_REWARD_BOX);
         }
         
         public void LuckyHuntOpenBoxAction_1()
@@ -695,7 +695,7 @@ namespace DDZ.UI
         {
             ClearView();
             // Ends the open-box sequence and sends 300410.
-            EventCenter.Instance.SendEvent(300410);
+            EventCenter.Instance.SendEvent(UIEventType.UI_LUCKY_HUNT_REWARD_TIP_GUIDE_END);
         }
 
     }

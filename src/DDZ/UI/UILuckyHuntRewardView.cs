@@ -220,16 +220,16 @@ namespace DDZ.UI
         //UI各种监听收发的消息在这个方法进行添加和移除
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(300402, OpenBoxResult);
-            EventCenter.Instance.Register(300400, UpdateUIByUseKey);
-            EventCenter.Instance.Register(300410, EndGuide);
+            EventCenter.Instance.Register(UIEventType.UI_LUCKY_HUNT_OPEN_BOX_RESULE, OpenBoxResult);
+            EventCenter.Instance.Register(UIEventType.UI_LUCKY_HUNT_UPDATE_MAIN, UpdateUIByUseKey);
+            EventCenter.Instance.Register(UIEventType.UI_LUCKY_HUNT_REWARD_TIP_GUIDE_END, EndGuide);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(300402, OpenBoxResult);
-            EventCenter.Instance.Unregister(300400, UpdateUIByUseKey);
-            EventCenter.Instance.Unregister(300410, EndGuide);
+            EventCenter.Instance.Unregister(UIEventType.UI_LUCKY_HUNT_OPEN_BOX_RESULE, OpenBoxResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_LUCKY_HUNT_UPDATE_MAIN, UpdateUIByUseKey);
+            EventCenter.Instance.Unregister(UIEventType.UI_LUCKY_HUNT_REWARD_TIP_GUIDE_END, EndGuide);
         }
 
         
@@ -330,7 +330,7 @@ namespace DDZ.UI
             // still reaches the guide while every other button is blocked.
             if (buttonID == MButtonEventID.guideMask)
             {
-                EventCenter.Instance.SendEvent(300406);
+                EventCenter.Instance.SendEvent(UIEventType.UI_LUCKY_HUNT_GUIDE_PROCESS);
             }
             // During the second guide every other button is ignored until EndGuide clears the
             // flag.

@@ -274,7 +274,7 @@ namespace DDZ.UI
       tipsObj.localPosition = tips.localPosition;
       tipsMode.tips = tipsObj;
 
-      EventCenter.Instance.SendEvent(40101, tipsMode);
+      EventCenter.Instance.SendEvent(UIEventType.UI_SCOREBOARD_ACTIVITY_SHOW_RANK_REWARD_TIPS, tipsMode);
     }
     #endregion
   }

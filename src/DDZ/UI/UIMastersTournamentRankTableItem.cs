@@ -272,7 +272,7 @@ namespace DDZ.UI
             Transform showTips = GameObject.Instantiate(tips, this.transform);
             showTips.localPosition = tips.localPosition;
             rankTips.tips = showTips;
-            EventCenter.Instance.SendEvent(40101, rankTips);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SCOREBOARD_ACTIVITY_SHOW_RANK_REWARD_TIPS, rankTips);
         }
     }
 }

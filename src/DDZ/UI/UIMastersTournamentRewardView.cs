@@ -165,7 +165,7 @@ namespace DDZ.UI
             // An orange label means something is claimable and grey means nothing is; event 40107
             // passes 1 or 0 for outside red dots.
             btn_txt.color = hasReward ? new Color(172f / 255f, 74f / 255f, 22f / 255f, 255f / 255f) : new Color(128f / 255f, 128f / 255f, 128f / 255f, 255f / 255f);
-            EventCenter.Instance.SendEvent(40107, hasReward ? 1 : 0);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SCOREBOARD_ACTIVITY_REWARD_REDPOINT, hasReward ? 1 : 0);
         }
 
         private IEnumerator UpdateRewardListView()
@@ -213,8 +213,8 @@ namespace DDZ.UI
         /// </summary>
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(40104, OnUpdateRewardInfo);
-            EventCenter.Instance.Register(40105, OnUpdateSingleRewardInfo);
+            EventCenter.Instance.Register(UIEventType.UI_SCOREBOARD_ACTIVITY_UPDATE_REWARD_INFO, OnUpdateRewardInfo);
+            EventCenter.Instance.Register(UIEventType.UI_SCOREBOARD_ACTIVITY_UPDATE_SINGLE_REWARD_INFO, OnUpdateSingleRewardInfo);
         }
 
         /// <summary>
@@ -222,8 +222,8 @@ namespace DDZ.UI
         /// </summary>
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(40104, OnUpdateRewardInfo);
-            EventCenter.Instance.Unregister(40105, OnUpdateSingleRewardInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_SCOREBOARD_ACTIVITY_UPDATE_REWARD_INFO, OnUpdateRewardInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_SCOREBOARD_ACTIVITY_UPDATE_SINGLE_REWARD_INFO, OnUpdateSingleRewardInfo);
         }
 
         /// <summary>
@@ -339,7 +339,7 @@ namespace DDZ.UI
             // Visible rows refresh through RefreshCellView, which rereads the manager data just
             // changed.
             rewardScroller.RefreshActiveCellViews();
-            EventCenter.Instance.SendEvent(40107, hasReward ? 1 : 0);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SCOREBOARD_ACTIVITY_REWARD_REDPOINT, hasReward ? 1 : 0);
         }
     }
 }

@@ -112,7 +112,7 @@ namespace DDZ.UI
         /// </summary>
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(40106, RefreshItems);
+            EventCenter.Instance.Register(UIEventType.UI_SCOREBOARD_ACTIVITY_UPDATE_SCORE_UP_STORE, RefreshItems);
             EventCenter.Instance.Register(1303, SdkPayResultHandler);
 
             QMsgService.Instance.RegisterMsg("prod_delivery", this.ProdDeliveryMsgRspHandler);
@@ -121,7 +121,7 @@ namespace DDZ.UI
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(40106, RefreshItems);
+            EventCenter.Instance.Unregister(UIEventType.UI_SCOREBOARD_ACTIVITY_UPDATE_SCORE_UP_STORE, RefreshItems);
             EventCenter.Instance.Unregister(1303, SdkPayResultHandler);
 
             QMsgService.Instance.UnregisterMsg("prod_delivery", this.ProdDeliveryMsgRspHandler);

@@ -152,14 +152,14 @@ namespace DDZ.UI
 
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register(40100, OnScoreboardActivityRankInfo);
-            EventCenter.Instance.Register(40101, ShowRankRewardTips);
+            EventCenter.Instance.Register(UIEventType.UI_SCOREBOARD_ACTIVITY_RANK_INFO, OnScoreboardActivityRankInfo);
+            EventCenter.Instance.Register(UIEventType.UI_SCOREBOARD_ACTIVITY_SHOW_RANK_REWARD_TIPS, ShowRankRewardTips);
         }
 
         public void UnRegisterEvent()
         {
-            EventCenter.Instance.Unregister(40100, OnScoreboardActivityRankInfo);
-            EventCenter.Instance.Unregister(40101, ShowRankRewardTips);
+            EventCenter.Instance.Unregister(UIEventType.UI_SCOREBOARD_ACTIVITY_RANK_INFO, OnScoreboardActivityRankInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_SCOREBOARD_ACTIVITY_SHOW_RANK_REWARD_TIPS, ShowRankRewardTips);
         }
 
         //获取到排行数据时

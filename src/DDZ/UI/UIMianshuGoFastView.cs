@@ -110,8 +110,8 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             EventCenter.Instance.Register(1303, MianshuSdkPayResultHandler);
-            EventCenter.Instance.Register(31000, ReStartTimeCountDown);
-            EventCenter.Instance.Register(30210, BuySuccess);
+            EventCenter.Instance.Register(UIEventType.PAY_WIN_CLOSE, ReStartTimeCountDown);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySuccess);
             QMsgService.Instance.RegisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.RegisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
@@ -120,8 +120,8 @@ namespace DDZ.UI
         public override void OnRemoveListener()
         {
             EventCenter.Instance.Unregister(1303, MianshuSdkPayResultHandler);
-            EventCenter.Instance.Unregister(31000, ReStartTimeCountDown);
-            EventCenter.Instance.Unregister(30210, BuySuccess);
+            EventCenter.Instance.Unregister(UIEventType.PAY_WIN_CLOSE, ReStartTimeCountDown);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySuccess);
             QMsgService.Instance.UnregisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.UnregisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);

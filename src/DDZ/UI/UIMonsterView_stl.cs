@@ -263,13 +263,13 @@ namespace DDZ.UI
             // ID and handler. A handler added here needs its pair there, or the destroyed view
             // would still receive events.
             EventCenter.Instance.Register(1100, UpdateUserTopAssets);
-            EventCenter.Instance.Register(402000, RefreshBaseInfo);
-            EventCenter.Instance.Register(402002, RefreshCurrTaskInfo);
-            EventCenter.Instance.Register(402003, AttackBossResult);
-            EventCenter.Instance.Register(402004, RefreshItemInfo);
-            EventCenter.Instance.Register(402001, RefreshTaskInfo);
-            EventCenter.Instance.Register(402005, RefreshRankInfo);
-            EventCenter.Instance.Register(30210, paySuccess);
+            EventCenter.Instance.Register(UIEventType.UI_MonsterBaseInfo, RefreshBaseInfo);
+            EventCenter.Instance.Register(UIEventType.UI_MonsterGetCurrTaskInfo, RefreshCurrTaskInfo);
+            EventCenter.Instance.Register(UIEventType.UI_MonsterAttackResult, AttackBossResult);
+            EventCenter.Instance.Register(UIEventType.UI_MonsterItemInfo, RefreshItemInfo);
+            EventCenter.Instance.Register(UIEventType.UI_MonsterTaskInfo, RefreshTaskInfo);
+            EventCenter.Instance.Register(UIEventType.UI_MonsterRankInfo, RefreshRankInfo);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, paySuccess);
         }
         /// <summary>
         /// 移除消息注册
@@ -277,13 +277,13 @@ namespace DDZ.UI
         public void UnRegisterEventHandler()
         {
             EventCenter.Instance.Unregister(1100, UpdateUserTopAssets);
-            EventCenter.Instance.Unregister(402000, RefreshBaseInfo);
-            EventCenter.Instance.Unregister(402002, RefreshCurrTaskInfo);
-            EventCenter.Instance.Unregister(402003, AttackBossResult);
-            EventCenter.Instance.Unregister(402004, RefreshItemInfo);
-            EventCenter.Instance.Unregister(402001, RefreshTaskInfo);
-            EventCenter.Instance.Unregister(402005, RefreshRankInfo);
-            EventCenter.Instance.Unregister(30210, paySuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_MonsterBaseInfo, RefreshBaseInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_MonsterGetCurrTaskInfo, RefreshCurrTaskInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_MonsterAttackResult, AttackBossResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_MonsterItemInfo, RefreshItemInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_MonsterTaskInfo, RefreshTaskInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_MonsterRankInfo, RefreshRankInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, paySuccess);
         }
         protected override void OnDestroy()
         {
@@ -295,7 +295,7 @@ namespace DDZ.UI
         {
            // Sends the activity key on opening. CloseView and the jump button send "hall" on
            // leaving.
-           EventCenter.Instance.SendEvent(40902, "huodong_nianshou");
+           EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_nianshou");
 
             boxList.Add(m_box1_GameObject);
             boxList.Add(m_box2_GameObject);
@@ -1120,7 +1120,7 @@ namespace DDZ.UI
                     StopCoroutine(tCoroutine);
                 }
                 CancelInvoke("showIdeTip");
-                EventCenter.Instance.SendEvent(40902, "hall");
+                EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
                 return;
             }
             if (name == "closeShopBtn")
@@ -1389,7 +1389,7 @@ namespace DDZ.UI
                 StopCoroutine(tCoroutine);
             }
             CancelInvoke("showIdeTip");
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIMonsterView_stl>();
             Singleton<ActivityCollectionMgr>.Instance.ReqActivityCollectionInfo();
         }

@@ -201,18 +201,18 @@ namespace DDZ.UI
     {
         // UpdateTask answers the task info requested by a tab click or by OnFlyScoreEnd. These
         // registrations must stay paired with the ones in OnRemoveListener.
-        EventCenter.Instance.Register(400410, UpdateTask);
-        EventCenter.Instance.Register(400411, OnPointReward);
-        EventCenter.Instance.Register(400414, OnFlyScoreEnd);
-        EventCenter.Instance.Register(400415, OnRewardClicked);
+        EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_UPDATETASK, UpdateTask);
+        EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONPOINTREWARD, OnPointReward);
+        EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONFLYSCOREEND, OnFlyScoreEnd);
+        EventCenter.Instance.Register(UIEventType.UI_NEWCOMERGUIDEACT_ONREWARDCLICKED, OnRewardClicked);
     }
 
     public override void OnRemoveListener()
     {
-        EventCenter.Instance.Unregister(400410, UpdateTask);
-        EventCenter.Instance.Unregister(400411, OnPointReward);
-        EventCenter.Instance.Unregister(400414, OnFlyScoreEnd);
-        EventCenter.Instance.Unregister(400415, OnRewardClicked);
+        EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_UPDATETASK, UpdateTask);
+        EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONPOINTREWARD, OnPointReward);
+        EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONFLYSCOREEND, OnFlyScoreEnd);
+        EventCenter.Instance.Unregister(UIEventType.UI_NEWCOMERGUIDEACT_ONREWARDCLICKED, OnRewardClicked);
     }
 
     void SetView()
@@ -373,7 +373,7 @@ namespace DDZ.UI
     void OnbtnCloseClicked()
     {
         MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UINewcomerGuideActView>();
-        EventCenter.Instance.SendEvent(5510);
+        EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
         MonoSingleton<RedPointMgr>.Instance.SendRedPointHallQueryRedPointStateReqMsg();
     }
 

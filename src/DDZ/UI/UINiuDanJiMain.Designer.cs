@@ -311,7 +311,7 @@ namespace DDZ.UI
         protected override void Awake()
         {
             base.Awake();
-            EventCenter.Instance.SendEvent( 40902, "huodong_liandan" );
+            EventCenter.Instance.SendEvent( UIEventType.SCENE_NAME_CHANGE, "huodong_liandan" );
             RegisterButton();
             RegisterEventHandler();
             InitView();
@@ -319,22 +319,22 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(400500, OnRecUpdateVip);
+            EventCenter.Instance.Register(UIEventType.UI_VIPSTATE_REFRESH, OnRecUpdateVip);
             EventCenter.Instance.Register(1100, UpdateTopUserData);
-            EventCenter.Instance.Register(401750, ShowLDResult);
-            EventCenter.Instance.Register(401751, UpdateMainData);
-            EventCenter.Instance.Register(401752, ResetBubble);
-            EventCenter.Instance.Register(30210, OnBuyRaffleCoinSuccess);
+            EventCenter.Instance.Register(UIEventType.UI_FKLD_RESULT, ShowLDResult);
+            EventCenter.Instance.Register(UIEventType.UI_FKLD_MAIN_UPDATE, UpdateMainData);
+            EventCenter.Instance.Register(UIEventType.UI_FKLD_MAIN_ITEMDETAIL, ResetBubble);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, OnBuyRaffleCoinSuccess);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(400500, OnRecUpdateVip);
+            EventCenter.Instance.Unregister(UIEventType.UI_VIPSTATE_REFRESH, OnRecUpdateVip);
             EventCenter.Instance.Unregister(1100, UpdateTopUserData);
-            EventCenter.Instance.Unregister(401750, ShowLDResult);
-            EventCenter.Instance.Unregister(401751, UpdateMainData);
-            EventCenter.Instance.Unregister(401752, ResetBubble);
-            EventCenter.Instance.Unregister(30210, OnBuyRaffleCoinSuccess);
+            EventCenter.Instance.Unregister(UIEventType.UI_FKLD_RESULT, ShowLDResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_FKLD_MAIN_UPDATE, UpdateMainData);
+            EventCenter.Instance.Unregister(UIEventType.UI_FKLD_MAIN_ITEMDETAIL, ResetBubble);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, OnBuyRaffleCoinSuccess);
         }
 
         protected override void OnDestroy()
@@ -342,7 +342,7 @@ namespace DDZ.UI
             base.OnDestroy();
             UnRegisterButton();
             UnRegisterEventHandler();
-            EventCenter.Instance.SendEvent( 40902, "hall" );
+            EventCenter.Instance.SendEvent( UIEventType.SCENE_NAME_CHANGE, "hall" );
         }
 
         public override void OnAddListener()
@@ -430,7 +430,7 @@ namespace DDZ.UI
                         MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>( ( DDZ.UI.UIBaseView view ) =>
                         {
                             EventCenter.Instance.SendEvent( 1100 );
-                            EventCenter.Instance.SendEvent( 5120, "coin" );
+                            EventCenter.Instance.SendEvent( UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "coin" );
                         } );
                     }
                     break;
@@ -439,7 +439,7 @@ namespace DDZ.UI
                         MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>( ( DDZ.UI.UIBaseView view ) =>
                         {
                             EventCenter.Instance.SendEvent( 1100 );
-                            EventCenter.Instance.SendEvent( 5120, "diamond" );
+                            EventCenter.Instance.SendEvent( UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "diamond" );
                         } );
                     }
                     break;

@@ -147,14 +147,14 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(401154, UpdateAnchorList);
-            EventCenter.Instance.Register(401155, AnchorListNextPage);
+            EventCenter.Instance.Register(UIEventType.UI_PEAK_RACE_UPDATE_ANCHOR, UpdateAnchorList);
+            EventCenter.Instance.Register(UIEventType.UI_PEAK_RACE_UPDATE_ANCHOR_NEXTPAGE, AnchorListNextPage);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(401154, UpdateAnchorList);
-            EventCenter.Instance.Unregister(401155, AnchorListNextPage);
+            EventCenter.Instance.Unregister(UIEventType.UI_PEAK_RACE_UPDATE_ANCHOR, UpdateAnchorList);
+            EventCenter.Instance.Unregister(UIEventType.UI_PEAK_RACE_UPDATE_ANCHOR_NEXTPAGE, AnchorListNextPage);
         }
 
         protected void OnEnable()

@@ -204,14 +204,14 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(5204, OnJiesuanLongPress);
-            EventCenter.Instance.Register(5205, OnJiesuanLongPressEnd);
+            EventCenter.Instance.Register(UIEventType.UI_JIESUAN_ONLONGPRESS, OnJiesuanLongPress);
+            EventCenter.Instance.Register(UIEventType.UI_JIESUAN_LONGPRESSEND, OnJiesuanLongPressEnd);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(5204, OnJiesuanLongPress);
-            EventCenter.Instance.Unregister(5205, OnJiesuanLongPressEnd);
+            EventCenter.Instance.Unregister(UIEventType.UI_JIESUAN_ONLONGPRESS, OnJiesuanLongPress);
+            EventCenter.Instance.Unregister(UIEventType.UI_JIESUAN_LONGPRESSEND, OnJiesuanLongPressEnd);
         }
 
         private void PlayTips()

@@ -195,12 +195,12 @@ namespace DDZ.UI
         {
             // Event 49035 triggers RefreshHelpList, which re-reads assistRank from the manager, so
             // the supporter list is rebuilt whenever this event is raised.
-            EventCenter.Instance.Register(49035, RefreshHelpList);
+            EventCenter.Instance.Register(UIEventType.UI_ZHUBOPK_UPDATE_HELPRECORD, RefreshHelpList);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(49035, RefreshHelpList);
+            EventCenter.Instance.Unregister(UIEventType.UI_ZHUBOPK_UPDATE_HELPRECORD, RefreshHelpList);
         }
         #endregion
 

@@ -260,14 +260,14 @@ private void RegisterButton()
             // 403502 and 403507 both lead to RefreshTasksView. Every Register here has a matching
             // Unregister in UnRegisterEventHandler; keep the two lists the same, or a destroyed
             // view will still get callbacks.
-            EventCenter.Instance.Register(403500, RefreshMainView);
-            EventCenter.Instance.Register(403503, GetFreeGift);
-            EventCenter.Instance.Register(403504, GetDailyPlay);
-            EventCenter.Instance.Register(403506, GetQuizChoice);
-            EventCenter.Instance.Register(403505, GetQuizProgress);
-            EventCenter.Instance.Register(403501, RefreshQuizView);
-            EventCenter.Instance.Register(403502, RefreshTasksView);
-            EventCenter.Instance.Register(403507, RefreshTasksView);
+            EventCenter.Instance.Register(UIEventType.UI_PLAYMODECHALLENGE_MAIN_INFO, RefreshMainView);
+            EventCenter.Instance.Register(UIEventType.UI_PLAYMODECHALLENGE_GETFREEGIFT_INFO, GetFreeGift);
+            EventCenter.Instance.Register(UIEventType.UI_PLAYMODECHALLENGE_DAILYPLAYGET_INFO, GetDailyPlay);
+            EventCenter.Instance.Register(UIEventType.UI_PLAYMODECHALLENGE_QUESTION_CHOICE_INFO, GetQuizChoice);
+            EventCenter.Instance.Register(UIEventType.UI_PLAYMODECHALLENGE_QUIZTASKGET_INFO, GetQuizProgress);
+            EventCenter.Instance.Register(UIEventType.UI_PLAYMODECHALLENGE_QUESTION_INFO, RefreshQuizView);
+            EventCenter.Instance.Register(UIEventType.UI_PLAYMODECHALLENGE_TASK_INFO, RefreshTasksView);
+            EventCenter.Instance.Register(UIEventType.UI_PLAYMODECHALLENGE_TASK_GET_INFO, RefreshTasksView);
         }
 
         /// <summary>
@@ -275,14 +275,14 @@ private void RegisterButton()
         /// </summary>
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(403500, RefreshMainView);
-            EventCenter.Instance.Unregister(403503, GetFreeGift);
-            EventCenter.Instance.Unregister(403504, GetDailyPlay);
-            EventCenter.Instance.Unregister(403506, GetQuizChoice);
-            EventCenter.Instance.Unregister(403505, GetQuizProgress);
-            EventCenter.Instance.Unregister(403501, RefreshQuizView);
-            EventCenter.Instance.Unregister(403502, RefreshTasksView);
-            EventCenter.Instance.Unregister(403507, RefreshTasksView);
+            EventCenter.Instance.Unregister(UIEventType.UI_PLAYMODECHALLENGE_MAIN_INFO, RefreshMainView);
+            EventCenter.Instance.Unregister(UIEventType.UI_PLAYMODECHALLENGE_GETFREEGIFT_INFO, GetFreeGift);
+            EventCenter.Instance.Unregister(UIEventType.UI_PLAYMODECHALLENGE_DAILYPLAYGET_INFO, GetDailyPlay);
+            EventCenter.Instance.Unregister(UIEventType.UI_PLAYMODECHALLENGE_QUESTION_CHOICE_INFO, GetQuizChoice);
+            EventCenter.Instance.Unregister(UIEventType.UI_PLAYMODECHALLENGE_QUIZTASKGET_INFO, GetQuizProgress);
+            EventCenter.Instance.Unregister(UIEventType.UI_PLAYMODECHALLENGE_QUESTION_INFO, RefreshQuizView);
+            EventCenter.Instance.Unregister(UIEventType.UI_PLAYMODECHALLENGE_TASK_INFO, RefreshTasksView);
+            EventCenter.Instance.Unregister(UIEventType.UI_PLAYMODECHALLENGE_TASK_GET_INFO, RefreshTasksView);
         }
 
         protected override void OnDestroy()
@@ -962,7 +962,7 @@ private void RegisterButton()
                     MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall(PlayModeChallengeMgr.Instance.PlayModeChallengeBasePackageResult?.currentPlayMode);
                     // 5511 is sent before the close. CloseView then sends 5510 and clears the
                     // manager data, so currentPlayMode has to be read before that.
-                    EventCenter.Instance.SendEvent(5511);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_OVER);
                     CloseView();
                     GAManager.Instance.track(GAManager.EventType.game, "game_challenge_click", new string[] { "card1", "hall_darkcards" });
                     break;
@@ -1042,7 +1042,7 @@ private void RegisterButton()
                             // Any other mode joins a room directly.
                             MonoSingleton<RoomMgr>.Instance.SendReqChooseRoom(PlayModeChallengeMgr.Instance.PlayModeChallengeBasePackageResult.currentPlayMode, 0);
                         }
-                        EventCenter.Instance.SendEvent(5511);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_OVER);
                         CloseView();
                     }
 
@@ -1142,7 +1142,7 @@ private void RegisterButton()
                StopCoroutine(_tCoroutine);
             }
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIPlayModeChallengeView>();
-            EventCenter.Instance.SendEvent(5510);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             // Data is cleared after 5510 is sent. The red point query that follows refreshes the
             // hall's marks once the window is closed.
             PlayModeChallengeMgr.Instance.ClearData();

@@ -27,7 +27,7 @@ namespace DDZ.UI
                 // refer to the same entry; initView assumes the list is not empty.
                 Singleton<PushWindowMgr>.Instance.popwndonepicList.RemoveAt(0);
                 // Event 5510 is sent after removal so the next entry, if any, can be shown.
-                EventCenter.Instance.SendEvent(5510);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             });
             SetData(Singleton<PushWindowMgr>.Instance.popwndonepicList[0].publicizePic);
         }

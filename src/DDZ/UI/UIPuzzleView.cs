@@ -142,16 +142,16 @@ namespace DDZ.UI
                 UpdateUserTopAssets);
             // The cast picks the no-argument handler overload; Unregister must use the same cast
             // so the same delegate is found and removed.
-            EventCenter.Instance.Register(403900, (EventCenter.EventNoneHandler)this.refreshPuzzleView);
-            EventCenter.Instance.Register(403901, (EventCenter.EventNoneHandler)this.refreshProgress);
+            EventCenter.Instance.Register(UIEventType.UI_PUZZLE_INFO, (EventCenter.EventNoneHandler)this.refreshPuzzleView);
+            EventCenter.Instance.Register(UIEventType.UI_PUZZLE_GETPROGRESSREWARD, (EventCenter.EventNoneHandler)this.refreshProgress);
         }
 
         public void UnRegisterEventHandler()
         {
             EventCenter.Instance.Unregister(1100,
                 UpdateUserTopAssets);
-            EventCenter.Instance.Unregister(403900, (EventCenter.EventNoneHandler)this.refreshPuzzleView);
-            EventCenter.Instance.Unregister(403901, (EventCenter.EventNoneHandler)this.refreshProgress);
+            EventCenter.Instance.Unregister(UIEventType.UI_PUZZLE_INFO, (EventCenter.EventNoneHandler)this.refreshPuzzleView);
+            EventCenter.Instance.Unregister(UIEventType.UI_PUZZLE_GETPROGRESSREWARD, (EventCenter.EventNoneHandler)this.refreshProgress);
         }
 
         protected override void OnDestroy()

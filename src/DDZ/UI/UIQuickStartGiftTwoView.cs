@@ -61,13 +61,13 @@ namespace DDZ.UI
         {
             // Both handlers must be removed in OnRemoveListener, or a closed view would still
             // react to purchase events.
-            EventCenter.Instance.Register(30210, BuySucess);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucess);
             EventCenter.Instance.Register(1303, HandBuyResult);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(30210, BuySucess);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucess);
             EventCenter.Instance.Unregister(1303, HandBuyResult);
             // Clearing the drop tips on teardown means the bonus-drop display only shows once per
             // value set; a later open without new values hides nothing but also shows nothing.

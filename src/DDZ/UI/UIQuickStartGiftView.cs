@@ -69,13 +69,13 @@ namespace DDZ.UI
         {
             // Paired with OnRemoveListener; leaving one registered would keep a closed view
             // handling purchase events.
-            EventCenter.Instance.Register(30210, BuySucess);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucess);
             EventCenter.Instance.Register(1303, HandBuyResult);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(30210, BuySucess);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucess);
             EventCenter.Instance.Unregister(1303, HandBuyResult);
             // Drop tips are cleared on teardown, so each set of values shows at most once.
             Singleton<UIBulletinActivityMgr>.Instance.tomorrowGiftTip_MaxChip = 0;

@@ -80,7 +80,7 @@ namespace DDZ.UI
             base.OnEnable();
             // The report result arrives as event 72001. OnDisable unregisters it so a closed
             // dialog no longer reacts.
-            EventCenter.Instance.Register(72001, Refresh);
+            EventCenter.Instance.Register(UIEventType.UI_REPORT_TABLEROVEREPORTINFO, Refresh);
 
             // tableType picks which game's managers supply the table info, the seat ids and the
             // seat dictionary. All three must be set before Init runs at the end.
@@ -213,7 +213,7 @@ namespace DDZ.UI
         protected override void OnDisable()
         {
             base.OnDisable();
-            EventCenter.Instance.Unregister(72001, Refresh);
+            EventCenter.Instance.Unregister(UIEventType.UI_REPORT_TABLEROVEREPORTINFO, Refresh);
         }
 
         private void Init()

@@ -135,7 +135,7 @@ namespace DDZ.UI
             base.OnEnable();            
             // Refresh runs when event 72000 fires, which is assumed to carry the report reply. It
             // is registered on enable and removed on disable, so a hidden dialog does not react.
-            EventCenter.Instance.Register(72000, Refresh);
+            EventCenter.Instance.Register(UIEventType.UI_REPORT_TABLEREPORTINFO, Refresh);
             // 上报举报界面展示事件
             string[] events =
             {
@@ -155,7 +155,7 @@ namespace DDZ.UI
         protected override void OnDisable()
         {
             base.OnDisable();
-            EventCenter.Instance.Unregister(72000, Refresh);
+            EventCenter.Instance.Unregister(UIEventType.UI_REPORT_TABLEREPORTINFO, Refresh);
         }
 
         private void Init()

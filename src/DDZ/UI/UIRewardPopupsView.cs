@@ -93,7 +93,7 @@ namespace DDZ.UI
             rewardList = null;
             tomorrowGiftList = null;
             GameObjectEx.SetActiveEx(transform.Find("ContentRoot/rewardTips").gameObject, false);
-            EventCenter.Instance.SendEvent(303210);
+            EventCenter.Instance.SendEvent(UIEventType.UI_REWARDPOPUPS_CLOSE);
         }
 
 

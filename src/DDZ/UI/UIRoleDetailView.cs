@@ -177,16 +177,16 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(404000, refreshInfo);
-            EventCenter.Instance.Register(404001, levelUp);
-            EventCenter.Instance.Register(190000, ScreenAdjust);
+            EventCenter.Instance.Register(UIEventType.UI_ROLEDETAIL_INFO, refreshInfo);
+            EventCenter.Instance.Register(UIEventType.UI_ROLEDETAIL_LEVELUP, levelUp);
+            EventCenter.Instance.Register(UIEventType.UI_VIEWRESIZE_UPDATE, ScreenAdjust);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(404000, refreshInfo);
-            EventCenter.Instance.Unregister(404001, levelUp);
-            EventCenter.Instance.Unregister(190000, ScreenAdjust);
+            EventCenter.Instance.Unregister(UIEventType.UI_ROLEDETAIL_INFO, refreshInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_ROLEDETAIL_LEVELUP, levelUp);
+            EventCenter.Instance.Unregister(UIEventType.UI_VIEWRESIZE_UPDATE, ScreenAdjust);
         }
         /// <summary>
         /// RevertShowView runs first so the hidden views come back even though this view is being
@@ -676,7 +676,7 @@ namespace DDZ.UI
             switch (mButton.eventID)
             {
                 case (int)MButtonEventID._closeBtn:
-                    EventCenter.Instance.SendEvent(405007);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_JIJIACHOUJIANG_HIDE_COMMONGOBJ);
                     closeView();
                     break;
                 case (int)MButtonEventID._ruleBtn:
@@ -711,7 +711,7 @@ namespace DDZ.UI
                     GAManager.Instance.track(GAManager.EventType.game, "jijia_xiangqing", p);
                     break;
                 case (int)MButtonEventID._closeEffectPreViewBtn:
-                    EventCenter.Instance.SendEvent(3505);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_STOPALL_ROLE_EFFECT);
                     // This resets the clicked state so the same effect can be previewed again next
                     // time.
                     currPreviewButton?.CancelClicked();
@@ -760,7 +760,7 @@ namespace DDZ.UI
                 DDZ3DMgr.Instance.HideRole();
             }
 
-            EventCenter.Instance.SendEvent(3504);
+            EventCenter.Instance.SendEvent(UIEventType.UI_CLEAR_ROLE_EFFECT);
             DDZUIMgr.Instance.CloseWindow<UIRoleDetailView>();
         }
         #endregion

@@ -178,7 +178,7 @@ namespace DDZ.UI
             // registered before InitView reads the manager data.
             SoundMgr.Instance.StopAllVoice();
             SoundMgr.Instance.PlayBGAudio("sixiangzhuanpan_bgm", false, false);
-            EventCenter.Instance.SendEvent(40902, "huodong_sixiangzhuangpan");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_sixiangzhuangpan");
             base.Awake();
             RegisterButton();
             RegisterEventHandler();
@@ -187,26 +187,26 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(400500, OnRecUpdateVip);
+            EventCenter.Instance.Register(UIEventType.UI_VIPSTATE_REFRESH, OnRecUpdateVip);
             EventCenter.Instance.Register(1100, UpdateCoinDiamond);
-            EventCenter.Instance.Register(401501, UpdateMainData);
-            EventCenter.Instance.Register(401502, DealDrawResult);
-            EventCenter.Instance.Register(401504, OnRecCloseReward);
+            EventCenter.Instance.Register(UIEventType.UI_SIXIANG_MAIN_UPDATE, UpdateMainData);
+            EventCenter.Instance.Register(UIEventType.UI_SIXIANG_DRAW_RESULT, DealDrawResult);
+            EventCenter.Instance.Register(UIEventType.UI_SIXIANG_CLOSE_REWARDWIND, OnRecCloseReward);
             EventCenter.Instance.Register(1005, ServerReConnectHandler);
-            EventCenter.Instance.Register(401505, this.ResetTableBtn);
-            EventCenter.Instance.Register(401506, this.ShowReward);
+            EventCenter.Instance.Register(UIEventType.UI_SIXIANG_RESET_BTNSTATE, this.ResetTableBtn);
+            EventCenter.Instance.Register(UIEventType.UI_SIXIANG_ACTIVE_OVER_REWARD, this.ShowReward);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(400500, OnRecUpdateVip);
+            EventCenter.Instance.Unregister(UIEventType.UI_VIPSTATE_REFRESH, OnRecUpdateVip);
             EventCenter.Instance.Unregister(1100, UpdateCoinDiamond);
-            EventCenter.Instance.Unregister(401501, UpdateMainData);
-            EventCenter.Instance.Unregister(401502, DealDrawResult);
-            EventCenter.Instance.Unregister(401504, OnRecCloseReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_SIXIANG_MAIN_UPDATE, UpdateMainData);
+            EventCenter.Instance.Unregister(UIEventType.UI_SIXIANG_DRAW_RESULT, DealDrawResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SIXIANG_CLOSE_REWARDWIND, OnRecCloseReward);
             EventCenter.Instance.Unregister(1005, ServerReConnectHandler);
-            EventCenter.Instance.Unregister(401505, this.ResetTableBtn);
-            EventCenter.Instance.Unregister(401506, this.ShowReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_SIXIANG_RESET_BTNSTATE, this.ResetTableBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_SIXIANG_ACTIVE_OVER_REWARD, this.ShowReward);
         }
 
         private void ServerReConnectHandler(int param)
@@ -228,7 +228,7 @@ namespace DDZ.UI
             // Leaving the screen switches back to the collection music and sends the hall event,
             // the reverse of what Awake does.
             SoundMgr.Instance.PlayBGAudio(Singleton<ActivityCollectionMgr>.Instance.bgmPath, false, true);
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             UnRegisterEventHandler();
             base.OnDestroy();
             // Buttons are unregistered after base.OnDestroy, while handlers are unregistered
@@ -318,7 +318,7 @@ namespace DDZ.UI
                         MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                         {
                             EventCenter.Instance.SendEvent(1100);
-                            EventCenter.Instance.SendEvent(5120, "coin");
+                            EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "coin");
                         });
                         break;
                     }
@@ -327,7 +327,7 @@ namespace DDZ.UI
                         MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                         {
                             EventCenter.Instance.SendEvent(1100);
-                            EventCenter.Instance.SendEvent(5120, "diamond");
+                            EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "diamond");
                         });
                         break;
                     }
@@ -970,7 +970,7 @@ namespace DDZ.UI
             this.MainData.formulaInfo.formulaReward = new List<long>() { 500000000, 200000000, 200000000, 100000000, 100000000 };
             this.MainData.formulaInfo.rewardState = new List<int>() { 1, 1, 1, 1, 1 };
             this.MainData.formulaInfo.collectState = new List<int>() { 6, 6, 5, 4, 15 };
-            EventCenter.Instance.SendEvent(401501);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SIXIANG_MAIN_UPDATE);
         }
 
         private void testDrawData()
@@ -1000,7 +1000,7 @@ namespace DDZ.UI
             this.DrawData.formulaInfo = new SiXiangZhuanPanCollect();
             this.DrawData.formulaInfo.rewardState = new List<int>() { 1, 1, 1, 1, 0 };
             this.DrawData.formulaInfo.collectState = new List<int>() { 5, 5, 4, 4, 15 };
-            EventCenter.Instance.SendEvent(401502);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SIXIANG_DRAW_RESULT);
         }
 
         private void testDrawContinuousData()
@@ -1030,7 +1030,7 @@ namespace DDZ.UI
             this.DrawData.formulaInfo = new SiXiangZhuanPanCollect();
             this.DrawData.formulaInfo.rewardState = new List<int>() { 1, 1, 1, 1, 1 };
             this.DrawData.formulaInfo.collectState = new List<int>() { 5, 5, 4, 4, 15 };
-            EventCenter.Instance.SendEvent(401502);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SIXIANG_DRAW_RESULT);
         }
 
         private void testDrawStopData()
@@ -1044,7 +1044,7 @@ namespace DDZ.UI
             ri.count = 9999999;
             this.DrawData.reward.Add(ri);
             this.DrawData.method = "stop";
-            EventCenter.Instance.SendEvent(401502);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SIXIANG_DRAW_RESULT);
         }
     }
 }

@@ -101,14 +101,14 @@ namespace DDZ.UI
             {
                 return;
             }
-            EventCenter.Instance.Register(40903, RefreshList);
+            EventCenter.Instance.Register(UIEventType.XL_UPDATE_RECORD, RefreshList);
             registerNum++;
         }
 
         private void UnRegisterEventHandler()
         {
             // Setting the count back to 0 lets the next OnEnable or AniFinsh register again.
-            EventCenter.Instance.Unregister(40903, RefreshList);
+            EventCenter.Instance.Unregister(UIEventType.XL_UPDATE_RECORD, RefreshList);
             registerNum = 0;
         }
 

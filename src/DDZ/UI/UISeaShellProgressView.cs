@@ -126,14 +126,14 @@ namespace DDZ.UI
         {
             // Both handlers are removed in OnDestroy; any id added here needs a matching
             // Unregister or the event center keeps calling a destroyed view.
-            EventCenter.Instance.Register(403000, InitView);
-            EventCenter.Instance.Register(403003, ShowUpgradeWindow);
+            EventCenter.Instance.Register(UIEventType.UI_FEEDMONKEY_INFO, InitView);
+            EventCenter.Instance.Register(UIEventType.UI_MONKEY_SHELL_RECV, ShowUpgradeWindow);
 		}
 
 		private void UnRegisterEventHandler()
 		{
-            EventCenter.Instance.Unregister(403000, InitView);
-            EventCenter.Instance.Unregister(403003, ShowUpgradeWindow);
+            EventCenter.Instance.Unregister(UIEventType.UI_FEEDMONKEY_INFO, InitView);
+            EventCenter.Instance.Unregister(UIEventType.UI_MONKEY_SHELL_RECV, ShowUpgradeWindow);
         }
 
 		protected override void OnDestroy()

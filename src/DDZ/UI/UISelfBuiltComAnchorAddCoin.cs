@@ -133,7 +133,7 @@ namespace DDZ.UI
                 }
                 Singleton<AnchorCompetitionMgr>.Instance.curRewardCoin = Singleton<AnchorCompetitionMgr>.Instance.AhchorCompetitionInfo.matchBaseInfo.matchCost + addCoin;
                 // 因为UIRuleCreateScrollView。OnEnable()调用的比较晚，所以这里先把金币设置的UIAnchorCreate UIRuleCreateScrollView.OnEnable可以拿到数据创建
-                EventCenter.Instance.SendEvent(71010);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_ADD_SUCCESS);
                 CancelBtnFunc(null);
                 return;
             }

@@ -506,16 +506,16 @@ namespace DDZ.UI
         /// </summary>
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(71001, RefrashData);
-            EventCenter.Instance.Register(71002, RefrashCreateSuccessState);
-            EventCenter.Instance.Register(71010, RefrashAddCoin);
+            EventCenter.Instance.Register(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_INFOS, RefrashData);
+            EventCenter.Instance.Register(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_CREATE_STATE, RefrashCreateSuccessState);
+            EventCenter.Instance.Register(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_ADD_SUCCESS, RefrashAddCoin);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(71001, RefrashData);
-            EventCenter.Instance.Unregister(71002, RefrashCreateSuccessState);
-            EventCenter.Instance.Unregister(71010, RefrashAddCoin);
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_INFOS, RefrashData);
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_CREATE_STATE, RefrashCreateSuccessState);
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_ADD_SUCCESS, RefrashAddCoin);
         }
     }
 }

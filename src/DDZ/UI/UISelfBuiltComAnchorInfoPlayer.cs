@@ -518,13 +518,13 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(71001, new EventCenter.EventNoneHandler(RefrashStateData));
+            EventCenter.Instance.Register(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_INFOS, new EventCenter.EventNoneHandler(RefrashStateData));
         }
         public override void OnRemoveListener()
         {
             // A new delegate is passed here. This works if Unregister compares delegates by
             // equality, which is the usual rule for C# delegates.
-            EventCenter.Instance.Unregister(71001, new EventCenter.EventNoneHandler(RefrashStateData));
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHOR_REFRASH_COMPETITIOM_INFOS, new EventCenter.EventNoneHandler(RefrashStateData));
         }
 
 

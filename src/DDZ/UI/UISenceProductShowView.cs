@@ -197,7 +197,7 @@ namespace DDZ.UI
         private void RegisterEvent()
         {
             EventCenter.Instance.Register(1100, UpdateuserDiamondcount);
-            EventCenter.Instance.Register(12006, UpdateInfo);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_CURRENT_TAB_WEAR_END, UpdateInfo);
             EventCenter.Instance.Register((int)CommEventId.HEG_DECORATION_SUCCESS, UpdateInfo);
             EventCenter.Instance.Register((int)CommEventId.ON_CLICK_MIDDLE_BTN_CHANGE, ChangeShow);
         }
@@ -205,7 +205,7 @@ namespace DDZ.UI
         private void UnregisterEvent()
         {
             EventCenter.Instance.Unregister(1100, UpdateuserDiamondcount);
-            EventCenter.Instance.Unregister(12006, UpdateInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_CURRENT_TAB_WEAR_END, UpdateInfo);
             EventCenter.Instance.Unregister((int)CommEventId.HEG_DECORATION_SUCCESS, UpdateInfo);
             EventCenter.Instance.Unregister((int)CommEventId.ON_CLICK_MIDDLE_BTN_CHANGE, ChangeShow);
 

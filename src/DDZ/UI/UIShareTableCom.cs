@@ -124,7 +124,7 @@ namespace DDZ.UI
                 if (MonoSingleton<TableManager>.Instance.tableShareWndResult != null &&
                     MonoSingleton<TableManager>.Instance.tableShareWndResult.tableKindId != -1)
                 {
-                    EventCenter.Instance.SendEvent(3024,MonoSingleton<TableManager>.Instance.tableShareWndResult.tableKindId);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGE_TABLE_BG_TEMP,MonoSingleton<TableManager>.Instance.tableShareWndResult.tableKindId);
                 }
             }
         }
@@ -145,12 +145,12 @@ namespace DDZ.UI
         {
             // Event 2999 hides the offer. It must be unregistered in OnDestroy to avoid calling
             // into a destroyed object.
-            EventCenter.Instance.Register(2999, HideTipCom);
+            EventCenter.Instance.Register(UIEventType.UI_CLICK_TABLE_BG, HideTipCom);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(2999, HideTipCom);
+            EventCenter.Instance.Unregister(UIEventType.UI_CLICK_TABLE_BG, HideTipCom);
         }
 
         protected void OnEnable()

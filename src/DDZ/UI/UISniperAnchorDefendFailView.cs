@@ -68,7 +68,7 @@ namespace DDZ.UI
         {
             // Registered while the window is enabled and removed in OnDisable. A closed result
             // window therefore never opens the ranking.
-            EventCenter.Instance.Register(49002, OpenDailyListView);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_DAILYLIST_UPDATE, OpenDailyListView);
         }
 
         protected override void OnDisable()
@@ -79,7 +79,7 @@ namespace DDZ.UI
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(49002, OpenDailyListView);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_DAILYLIST_UPDATE, OpenDailyListView);
         }
 
         private void OpenDailyListView()

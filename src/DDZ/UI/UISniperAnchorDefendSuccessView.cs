@@ -73,7 +73,7 @@ namespace DDZ.UI
         {
             // Paired with Unregister in OnDisable, so the handler is attached only while the
             // window is visible.
-            EventCenter.Instance.Register(49002, OpenDailyListView);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_DAILYLIST_UPDATE, OpenDailyListView);
         }
 
         protected override void OnDisable()
@@ -84,7 +84,7 @@ namespace DDZ.UI
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(49002, OpenDailyListView);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_DAILYLIST_UPDATE, OpenDailyListView);
         }
 
         private void OpenDailyListView()

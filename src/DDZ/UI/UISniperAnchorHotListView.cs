@@ -139,16 +139,16 @@ namespace DDZ.UI
 
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register(49012, Init);
-            EventCenter.Instance.Register(49010, InitList);
-            EventCenter.Instance.Register(49014, Refresh);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_HOTINFO_UPDATE, Init);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_HOTLIST_UPDATE, InitList);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_LUCKDRAWRESULT_UPDATE, Refresh);
         }
 
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister(49012, Init);
-            EventCenter.Instance.Unregister(49010, InitList);
-            EventCenter.Instance.Unregister(49014, Refresh);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_HOTINFO_UPDATE, Init);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_HOTLIST_UPDATE, InitList);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_LUCKDRAWRESULT_UPDATE, Refresh);
         }
 
         /// <summary>

@@ -183,16 +183,16 @@ namespace DDZ.UI
         {
             // Event ids 49002, 1100 and 49030 must match the ones OnRemoveListener unregisters, or
             // a handler stays attached after removal.
-            EventCenter.Instance.Register(49002, OpenDailyListView);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_DAILYLIST_UPDATE, OpenDailyListView);
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Register(49030, UpdatePkListInfo);
+            EventCenter.Instance.Register(UIEventType.UI_ZHUBOPKLIST_UPDATE, UpdatePkListInfo);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(49002, OpenDailyListView);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_DAILYLIST_UPDATE, OpenDailyListView);
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister(49030, UpdatePkListInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_ZHUBOPKLIST_UPDATE, UpdatePkListInfo);
         }
 
         private Color offLineBtnColor = new Color(0f, 0f, 0, .627451f);     //灰

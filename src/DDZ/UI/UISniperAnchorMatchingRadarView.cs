@@ -40,16 +40,16 @@ namespace DDZ.UI
             base.OnEnable();
             // Both handlers are registered on enable and removed on disable, so a hidden radar
             // neither fills the queue nor closes itself.
-            EventCenter.Instance.Register(49018, OnRefresh);
-            EventCenter.Instance.Register(49019, OnOver);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRADARUPDATE, OnRefresh);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRADAROVER, OnOver);
             Init();
         }
 
         protected override void OnDisable()
         {
             base.OnDisable();
-            EventCenter.Instance.Unregister(49018, OnRefresh);
-            EventCenter.Instance.Unregister(49019, OnOver);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRADARUPDATE, OnRefresh);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRADAROVER, OnOver);
         }
 
         public void Init()

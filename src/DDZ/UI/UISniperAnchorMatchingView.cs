@@ -51,7 +51,7 @@ namespace DDZ.UI
                 {
                     StopCoroutine(coroutime);
                 }
-                EventCenter.Instance.SendEvent(49005);
+                EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MatchViewClosed);
 
             });
         }
@@ -96,7 +96,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorMatchingView>();
             // Both the timeout and the close button send 49005, so listeners see one signal
             // whichever way the notice ends.
-            EventCenter.Instance.SendEvent(49005);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MatchViewClosed);
         }
     }
 }

@@ -85,14 +85,14 @@ namespace DDZ.UI
 
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register(49011, OnHandler);
-            EventCenter.Instance.Register(49015, Refresh);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_TIMESETTING, OnHandler);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_SETTIMERESULT_UPDATE, Refresh);
         }
 
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister(49011, OnHandler);
-            EventCenter.Instance.Unregister(49015, Refresh);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_TIMESETTING, OnHandler);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_SETTIMERESULT_UPDATE, Refresh);
         }
 
         private void Init()

@@ -59,7 +59,7 @@ namespace DDZ.UI
         {
             // Registered only while shown, so a 49002 arriving after close does not open the daily
             // list.
-            EventCenter.Instance.Register(49002, OpenDailyListView);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_DAILYLIST_UPDATE, OpenDailyListView);
         }
 
         protected override void OnDisable() 
@@ -70,7 +70,7 @@ namespace DDZ.UI
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(49002, OpenDailyListView);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_DAILYLIST_UPDATE, OpenDailyListView);
         }
 
         private void OpenDailyListView()

@@ -292,9 +292,9 @@ namespace DDZ.UI
             {
                 // Event 5130 carries the newly selected item; 5132 is sent after it, with no
                 // payload, whenever the selection changed.
-                EventCenter.Instance.SendEvent(5130, curItemData);
+                EventCenter.Instance.SendEvent(UIEventType.UI_STORE_DECORATION_DETAIL_SHOW, curItemData);
             }
-            EventCenter.Instance.SendEvent(5132);
+            EventCenter.Instance.SendEvent(UIEventType.UI_STORE_DECORATION_REFRESH);
         }
         #endregion
     }

@@ -269,14 +269,14 @@ namespace DDZ.UI
 
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(5130, ShowView);
-            EventCenter.Instance.Register(5131, HideView);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_DECORATION_DETAIL_SHOW, ShowView);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_DECORATION_DETAIL_HIDE, HideView);
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(5130, ShowView);
-            EventCenter.Instance.Unregister(5131, HideView);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_DECORATION_DETAIL_SHOW, ShowView);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_DECORATION_DETAIL_HIDE, HideView);
 
         }
 

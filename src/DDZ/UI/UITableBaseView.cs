@@ -31,13 +31,13 @@ namespace DDZ.UI
                 || MonoSingleton<FansMatchManager310>.Instance.isFansMatchMode)
             {
                 this.transform.localScale = Vector3.one;
-                EventCenter.Instance.SendEvent(3023, true);
-                EventCenter.Instance.SendEvent(3022, true);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, true);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, true);
             }
             else if (MonoSingleton<TableManager>.Instance.ReconnectFlagByLoc_inTable)
             {
                 this.transform.localScale = Vector3.one;
-                EventCenter.Instance.SendEvent(405101);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BG_SET_TABLESTATE);
                 // The reconnect flag is consumed here so that the next table view does not take
                 // the reconnect path again.
                 MonoSingleton<TableManager>.Instance.ReconnectFlagByLoc_inTable = false;
@@ -45,46 +45,46 @@ namespace DDZ.UI
             else if (MonoSingleton<RoomMgr>.Instance.isGoFastRoom(MonoSingleton<RoomMgr>.Instance.curRoomId))
             {
                 this.transform.localScale = Vector3.one;
-                EventCenter.Instance.SendEvent(3023, true);
-                EventCenter.Instance.SendEvent(3022, true);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, true);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, true);
             }
             else if(MonoSingleton<RoomMgr>.Instance.isGoFastChipRoom(MonoSingleton<RoomMgr>.Instance.curRoomId))
             {
                 this.transform.localScale = Vector3.one;
-                EventCenter.Instance.SendEvent(3023, true);
-                EventCenter.Instance.SendEvent(3022, true);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, true);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, true);
             }
             else if(Singleton<FriendTableManager>.Instance.isFriendTable)
             {
                 this.transform.localScale = Vector3.one;
-                EventCenter.Instance.SendEvent(3023, true);
-                EventCenter.Instance.SendEvent(3022, true);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, true);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, true);
             }
 
 
         }
         public override void OnAddListenerTable()
         {
-            EventCenter.Instance.Register(3500, new EventCenter.EventIntHandler(this.StartMatch));
-            EventCenter.Instance.Register(3502, new EventCenter.EventNoneHandler(this.EndMatch));
+            EventCenter.Instance.Register(UIEventType.START_MATCH, new EventCenter.EventIntHandler(this.StartMatch));
+            EventCenter.Instance.Register(UIEventType.END_MATCH, new EventCenter.EventNoneHandler(this.EndMatch));
             // Both handlers are registered under the same "dizhu" key, so each receives every such
             // message and keeps only its own action string.
             QMsgService.Instance.RegisterMsg("dizhu", new QMsgService.MsgHandler(this.RecvEnterTableEffect));
             QMsgService.Instance.RegisterMsg("dizhu", new QMsgService.MsgHandler(this.RecvShowShareWindow));
             QMsgService.Instance.RegisterMsg("table_call", new QMsgService.MsgHandler(this.RecvChangeTableBg));
-            EventCenter.Instance.Register(3004, new EventCenter.EventNoneHandler(this.TableStart));
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CLOSEMACTHVIEW, new EventCenter.EventNoneHandler(this.TableStart));
         }
 
         public override void OnRemoveListenerTable()
         {
             // Each entry here must pair one for one with a registration in OnAddListenerTable,
             // using the same key and handler method.
-            EventCenter.Instance.Unregister(3500, new EventCenter.EventIntHandler(this.StartMatch));
-            EventCenter.Instance.Unregister(3502, new EventCenter.EventNoneHandler(this.EndMatch));
+            EventCenter.Instance.Unregister(UIEventType.START_MATCH, new EventCenter.EventIntHandler(this.StartMatch));
+            EventCenter.Instance.Unregister(UIEventType.END_MATCH, new EventCenter.EventNoneHandler(this.EndMatch));
             QMsgService.Instance.UnregisterMsg("dizhu", new QMsgService.MsgHandler(this.RecvEnterTableEffect));
             QMsgService.Instance.UnregisterMsg("dizhu", new QMsgService.MsgHandler(this.RecvShowShareWindow));
             QMsgService.Instance.UnregisterMsg("table_call", new QMsgService.MsgHandler(this.RecvChangeTableBg));
-            EventCenter.Instance.Unregister(3004, new EventCenter.EventNoneHandler(this.TableStart));
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CLOSEMACTHVIEW, new EventCenter.EventNoneHandler(this.TableStart));
         }
         public void TableStart()
         {
@@ -97,8 +97,8 @@ namespace DDZ.UI
         private void StartMatch(int maxSeatN)
         {
 
-            EventCenter.Instance.SendEvent(3023, false);
-            EventCenter.Instance.SendEvent(3022, false);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, false);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, false);
             this.transform.localScale = Vector3.zero;
             
 
@@ -113,7 +113,7 @@ namespace DDZ.UI
         {
 
             this.transform.localScale = Vector3.one;
-            EventCenter.Instance.SendEvent(405101);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BG_SET_TABLESTATE);
             Singleton<DDZ3DMgr>.Instance.HideLobby();
 
         }
@@ -162,7 +162,7 @@ namespace DDZ.UI
                 {
                     MonoSingleton<TableManager>.Instance.tableShareWndResult = result;
                     //展示分享弹窗
-                    EventCenter.Instance.SendEvent(3093, 0);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHARE_BG_TIP, 0);
                 }
             }
         }
@@ -183,7 +183,7 @@ namespace DDZ.UI
                 MonoSingleton<TableManager>.Instance.useOtherShareBgResult = result;
                 // Argument 1 on event 3093 marks the shared-background case; RecvShowShareWindow
                 // sends 0.
-                EventCenter.Instance.SendEvent(3093, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHARE_BG_TIP, 1);
             }
         }
         /// <summary>
@@ -227,7 +227,7 @@ namespace DDZ.UI
             // Clears the reconnect flag so that a later table view does not take the reconnect
             // branch in judge.
             MonoSingleton<TableManager>.Instance.ReconnectFlagByLoc_inTable = false;
-            EventCenter.Instance.SendEvent(3504);
+            EventCenter.Instance.SendEvent(UIEventType.UI_CLEAR_ROLE_EFFECT);
         }
     }
 }

@@ -228,22 +228,22 @@ namespace DDZ.UI
 			EventCenter.Instance.Register(1100, UpdateMyChipInfo);
 			EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
 			EventCenter.Instance.Register(1312, QuickStartError);
-			EventCenter.Instance.Register(403701, SetTuoGuanObj);
-			EventCenter.Instance.Register(12008, UpdateDecoratin);
-			EventCenter.Instance.Register(71300, AddPlayingEffectCount);
-			EventCenter.Instance.Register(71400, ShowTargetTask);
-			EventCenter.Instance.Register(403707, OnEnterQuene);
-			EventCenter.Instance.Register(2999, OnClickTableBg);
-			EventCenter.Instance.Register(403704, OnStartAnotherGame);
-			EventCenter.Instance.Register(49003, SniperAnchorMatchResult);
-			EventCenter.Instance.Register(49004, SniperAnchorGameResult);
-			EventCenter.Instance.Register(49005, SniperAnchorPlaySniperEffect);
-			EventCenter.Instance.Register(49020, ShowRadarEmpty);
-			EventCenter.Instance.Register(400205, RefreshFansMatchTableShow);
-			EventCenter.Instance.Register(400234, ShowSniperEffects);
-			EventCenter.Instance.Register(400237, ReconnectOnMatching);
-			EventCenter.Instance.Register(400235, OnFansMatchRevive);
-			EventCenter.Instance.Register(400239, FansMatchReconnect2Lobby);
+			EventCenter.Instance.Register(UIEventType.DarkCard_UPDATE_TUOGUAN, SetTuoGuanObj);
+			EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+			EventCenter.Instance.Register(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+			EventCenter.Instance.Register(UIEventType.UI_TARGET_TASK_RECEIVE, ShowTargetTask);
+			EventCenter.Instance.Register(UIEventType.DarkCard_Enter_Quene, OnEnterQuene);
+			EventCenter.Instance.Register(UIEventType.UI_CLICK_TABLE_BG, OnClickTableBg);
+			EventCenter.Instance.Register(UIEventType.DarkCard_AnotherGame, OnStartAnotherGame);
+			EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+			EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+			EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+			EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
+			EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, RefreshFansMatchTableShow);
+			EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_ONANCHORMATCHEDCLOSE, ShowSniperEffects);
+			EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_ONRECONNECT, ReconnectOnMatching);
+			EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_ONREVIVE, OnFansMatchRevive);
+			EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_RECONNECT_TO_LOBBY, FansMatchReconnect2Lobby);
 		}
 
 		public override void OnRemoveListener()
@@ -254,22 +254,22 @@ namespace DDZ.UI
 			EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
 			EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
 			EventCenter.Instance.Unregister(1312, QuickStartError);
-			EventCenter.Instance.Unregister(403701, SetTuoGuanObj);
-			EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-			EventCenter.Instance.Unregister(71300, AddPlayingEffectCount);
-			EventCenter.Instance.Unregister(71400, ShowTargetTask);
-			EventCenter.Instance.Unregister(403707, OnEnterQuene);
-			EventCenter.Instance.Unregister(2999, OnClickTableBg);
-			EventCenter.Instance.Unregister(403704, OnStartAnotherGame);
-			EventCenter.Instance.Unregister(49003, SniperAnchorMatchResult);
-			EventCenter.Instance.Unregister(49004, SniperAnchorGameResult);
-			EventCenter.Instance.Unregister(49005, SniperAnchorPlaySniperEffect);
-			EventCenter.Instance.Unregister(49020, ShowRadarEmpty);
-			EventCenter.Instance.Unregister(400205, RefreshFansMatchTableShow);
-			EventCenter.Instance.Unregister(400234, ShowSniperEffects);
-			EventCenter.Instance.Unregister(400237, ReconnectOnMatching);
-			EventCenter.Instance.Unregister(400235, OnFansMatchRevive);
-			EventCenter.Instance.Unregister(400239, FansMatchReconnect2Lobby);
+			EventCenter.Instance.Unregister(UIEventType.DarkCard_UPDATE_TUOGUAN, SetTuoGuanObj);
+			EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+			EventCenter.Instance.Unregister(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+			EventCenter.Instance.Unregister(UIEventType.UI_TARGET_TASK_RECEIVE, ShowTargetTask);
+			EventCenter.Instance.Unregister(UIEventType.DarkCard_Enter_Quene, OnEnterQuene);
+			EventCenter.Instance.Unregister(UIEventType.UI_CLICK_TABLE_BG, OnClickTableBg);
+			EventCenter.Instance.Unregister(UIEventType.DarkCard_AnotherGame, OnStartAnotherGame);
+			EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+			EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+			EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+			EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
+			EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, RefreshFansMatchTableShow);
+			EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_ONANCHORMATCHEDCLOSE, ShowSniperEffects);
+			EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_ONRECONNECT, ReconnectOnMatching);
+			EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_ONREVIVE, OnFansMatchRevive);
+			EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_RECONNECT_TO_LOBBY, FansMatchReconnect2Lobby);
 		}
 
 		public void AddPlayingEffectCount(int count)
@@ -882,8 +882,8 @@ namespace DDZ.UI
 			_renderingCoroutineRight = StartCoroutine(rightOperator.StartDealCardsOnStart(0.25f));
 			_renderingCoroutineUp = StartCoroutine(oppositeOperator.StartDealCardsOnStart(0.3f));
 			_renderingCoroutineLeft = StartCoroutine(leftOperator.StartDealCardsOnStart(0.35f));
-			EventCenter.Instance.SendEvent(3092);
-			EventCenter.Instance.SendEvent(49019);
+			EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CHAT_BTN_SHOW);
+			EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MATCHRADAROVER);
 			if (Singleton<SniperAnchorMgr>.Instance.matchResult != null)
 			{
 				// Result 1 or 2 means a streamer was matched. Every head except the streamer's
@@ -1124,7 +1124,7 @@ namespace DDZ.UI
 			// fake table it is shown right away. The reconnect flag is cleared after one use.
 			if (FansMatchManager310.Instance.isFansMatchMode)
 			{
-				EventCenter.Instance.SendEvent(3046);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ENTER_SCENE);
 				if (!FansMatchManager310.Instance.isReconnectToFaketable)
 				{
 					DDZUIMgr.Instance.OpenWindow<UIFansMatchStartView310>(delegate(UIBaseView view)
@@ -1256,7 +1256,7 @@ namespace DDZ.UI
 			RevertCameraSize();
 			SoundMgr.Instance.PlayBGAudio("bgm_hall");
 			DarkCardManager.Instance.UNRegisterMsg();
-			EventCenter.Instance.SendEvent(3046);
+			EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ENTER_SCENE);
 			QSequenceMgr.Instance.OnDestroy();
 			DarkCardManager.Instance.inTable = false;
 			Singleton<NewYearCompetitionMgr>.Instance.DistoryTableClearnData();
@@ -1988,8 +1988,8 @@ namespace DDZ.UI
 					RoomMgr.Instance.curRoomId = tableInfo.roomId;
 					darkCardTopComponent.InitRoundInfo(tableInfo.totalRound);
 					darkCardBottomComponent.SetChatButton(active: true);
-					EventCenter.Instance.SendEvent(3024, tableInfo.tableKindId);
-					EventCenter.Instance.SendEvent(403708, 0);
+					EventCenter.Instance.SendEvent(UIEventType.UI_CHANGE_TABLE_BG_TEMP, tableInfo.tableKindId);
+					EventCenter.Instance.SendEvent(UIEventType.DarkCard_UpdateBackState, 0);
 					// Seat ids run 1 to 4. tableseatDict maps a seat id to its seat, and
 					// tableUserIdDict maps a user id back to its seat id. Each table_info rebuilds
 					// both dictionaries from scratch.
@@ -2104,7 +2104,7 @@ namespace DDZ.UI
 						{
 							if (roundStartResult.round == 1)
 							{
-								EventCenter.Instance.SendEvent(3004);
+								EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
 							}
 							canShowBattleAni = true;
 							ClearCardTypeEffect();
@@ -2212,7 +2212,7 @@ namespace DDZ.UI
 									DarkCardManager.Instance.scoreString.Add(row);
 								}
 							}
-							EventCenter.Instance.SendEvent(403700);
+							EventCenter.Instance.SendEvent(UIEventType.DarkCard_UPDATE_RECORD);
 						}
 						break;
 					}
@@ -3296,7 +3296,7 @@ namespace DDZ.UI
 				DarkCardManager.Instance.showBankruptWindow = false;
 				string[] extras = new string[4] { "card1", "give_up", "card11", RoomMgr.Instance.curRoomId.ToString() };
 				GAManager.Instance.track(GAManager.EventType.game, "darkCardBroken", extras);
-				EventCenter.Instance.SendEvent(403708, 1);
+				EventCenter.Instance.SendEvent(UIEventType.DarkCard_UpdateBackState, 1);
 				DarkCardManager.Instance.canTuoGuan = false;
 				myOperator.renshuTextGo.SetActive(value: true);
 				// Local chips are zeroed only in live, non-fan-match games.

@@ -257,7 +257,7 @@ namespace DDZ.UI
 				return;
 			}
 			setSelectEndStat();
-			EventCenter.Instance.SendEvent(4202);
+			EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_CARDS);
 			SoundMgr.Instance.PlayVoice("click_cards", null);
 		}
 		private void OnPointerEnter_Handler(GameObject go , PointerEventData eventData) {

@@ -37,7 +37,7 @@ namespace DDZ.UI {
                 MonoSingleton<GDYManager>.Instance.inQuene = false;
                 shouldShowTargetTask = true;
                 TableInfo result = (tMsgBody.registerObj as TableInfoPackage).result;
-                EventCenter.Instance.SendEvent(3024, result.tableKindId);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHANGE_TABLE_BG_TEMP, result.tableKindId);
                 MonoSingleton<GDYManager>.Instance.tableInfo = result;
                 MonoSingleton<GDYManager>.Instance.callModeGrab = result.config.grab == 1;
                 MonoSingleton<GDYManager>.Instance.multi = MonoSingleton<GDYManager>.Instance.tableInfo.stat.tableMultiTotal;
@@ -114,7 +114,7 @@ namespace DDZ.UI {
             else if (tMsgBody.Name.Equals("table_call")) {
                 switch (tMsgBody.ActionName) {
                     case "game_ready":
-                        EventCenter.Instance.SendEvent(3004);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                         MonoSingleton<GDYManager>.Instance.innerTable = 1;
                         MonoSingleton<GDYManager>.Instance.inGame = true;
                         this.topCom.UpdateState(12);
@@ -213,7 +213,7 @@ namespace DDZ.UI {
                             else {
                                 MonoSingleton<GDYManager>.Instance.tableBombSettle = new TableCallBombSettle();
                             }
-                            EventCenter.Instance.SendEvent(61015);
+                            EventCenter.Instance.SendEvent(UIEventType.GDY_XL_TABLE_NEW_ROUND);
                         }
 
                         base.StartCoroutine(NextHandler(result6));
@@ -295,7 +295,7 @@ namespace DDZ.UI {
 
                             this.canNext = true;
                             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = result2.myCardNote;
-                            EventCenter.Instance.SendEvent(3042);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                         });
                         break;
                     case "bomb_settle":
@@ -333,7 +333,7 @@ namespace DDZ.UI {
                                 MonoSingleton<RoleEffectManager>.Instance.ShowRoleEffect(result7.roleEffects.roleId, "killAct", 0);
                         }
                         if (result7.bombInfo != null)
-                            EventCenter.Instance.SendEvent(61013);
+                            EventCenter.Instance.SendEvent(UIEventType.GDY_XL_TABLE_BOMB_SETTLE);
                         GameCommon.DelayExecute(2.2f, delegate {
                             this.canNext = true;
                             playingEffectCount--;
@@ -447,7 +447,7 @@ namespace DDZ.UI {
                             this.UpdateMyHandCards(result15.handCards);
                             this.selectDiverseOutCard.gameObject.SetActive(false);
                             this.bottomCom.SetImgCantAffordState(false);
-                            EventCenter.Instance.SendEvent(4204);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                         }
                         else if (result15.seatId == MonoSingleton<GDYManager>.Instance.leftSeatId) {
                             string bombSound2 = GetBombSound(isMine: false, bombLun, playBombTypeId);
@@ -506,7 +506,7 @@ namespace DDZ.UI {
                         }
 
                         Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = result15.myCardNote;
-                        EventCenter.Instance.SendEvent(3042);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                         // The base release delay is 0.2 s. A trick end without a bomb adds 1 s and
                         // going out without a bomb adds 1.02 s, so both together give 2.22 s. Bomb
                         // plays add neither, because their timing comes from the bomb settle
@@ -529,7 +529,7 @@ namespace DDZ.UI {
                         XLRoundFlowInfo en2 = (tMsgBody.registerObj as TableCallRoundFlowPackage).result;
                         MonoSingleton<GDYManager>.Instance.scoreString = en2.roundFlow;
                         MonoSingleton<GDYManager>.Instance.currentCoin = GameCommon.ConvertLongNum2DisplayStrStore(en2.totalDeltaChip);
-                        EventCenter.Instance.SendEvent(61010);
+                        EventCenter.Instance.SendEvent(UIEventType.GDY_UPDATE_RECORD);
                         // Only the latest flow entry is tracked, and only when it has exactly four
                         // fields. Any empty field falls back to the whole entry joined with
                         // commas, so the analytics event never gets an empty value.

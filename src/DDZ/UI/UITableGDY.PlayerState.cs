@@ -470,7 +470,7 @@ namespace DDZ.UI
             // The lobby event is sent only when not moving directly from one table to another.
             if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable)
             {
-                EventCenter.Instance.SendEvent(3047);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
             }
             _cardPrefab = null;
             _cardPrefab_M = null;
@@ -529,7 +529,7 @@ namespace DDZ.UI
 
         private void StartNewGame()
         {
-            EventCenter.Instance.SendEvent(61015);
+            EventCenter.Instance.SendEvent(UIEventType.GDY_XL_TABLE_NEW_ROUND);
             StartCoroutine(StartNewGameCoroutine());
         }
 

@@ -275,7 +275,7 @@ namespace DDZ.UI
             ShowCardNum(gameReady.tileRemainingCount);
             SetCardsNum(gameReady);
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-            EventCenter.Instance.SendEvent(3042);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
             canNext = true;
         }
         

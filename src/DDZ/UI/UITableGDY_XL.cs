@@ -323,30 +323,30 @@ namespace DDZ.UI
         {
             base.OnAddListener();
             
-            EventCenter.Instance.Register(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Register(20100, StartSupei);
+            EventCenter.Instance.Register(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
             EventCenter.Instance.Register(1311, StartNewGame);
             EventCenter.Instance.Register(1312, QuickStartError);
-            EventCenter.Instance.Register(61001, ReturnFakeTable);
-            EventCenter.Instance.Register(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Register(20203, SelectedPlayCard);
-            EventCenter.Instance.Register(4201, GuideCantAfford);
-            EventCenter.Instance.Register(4202, GuideReSelectCards);
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
-            EventCenter.Instance.Register(40600, ShowBFReward);
-            EventCenter.Instance.Register(40601, BFChatGetForever);
-            EventCenter.Instance.Register(40602, BFChatGetTryOut);
-            EventCenter.Instance.Register(60003, JinbibuzuClose);
-            EventCenter.Instance.Register(20302, RefrashBuyCoin);
-            EventCenter.Instance.Register(49003, SniperAnchorMatchResult);
-            EventCenter.Instance.Register(49004, SniperAnchorGameResult);
-            EventCenter.Instance.Register(49005, SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Register(49020, ShowRadarEmpty);
-            EventCenter.Instance.Register(61011, NextRound);
-            EventCenter.Instance.Register(71400, ShowTargetTask);
-            EventCenter.Instance.Register(400300, ShowBankruptWindow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
+            EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
+            EventCenter.Instance.Register(UIEventType.GDY_XL_TABLE_LEAVE, NextRound);
+            EventCenter.Instance.Register(UIEventType.UI_TARGET_TASK_RECEIVE, ShowTargetTask);
+            EventCenter.Instance.Register(UIEventType.UI_BANKRUPT_WINDOW, ShowBankruptWindow);
             EventCenter.Instance.Register(4206, UpdateMyDecoration);
         }
 
@@ -356,30 +356,30 @@ namespace DDZ.UI
             // bbEffectDict is set to null before the listeners are removed, so anything that still
             // uses it afterwards meets null.
             bbEffectDict = null;
-            EventCenter.Instance.Unregister(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister(20100, StartSupei);
+            EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
             EventCenter.Instance.Unregister(1311, StartNewGame);
             EventCenter.Instance.Unregister(1312, QuickStartError);
-            EventCenter.Instance.Unregister(61001, ReturnFakeTable);
-            EventCenter.Instance.Unregister(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_GDY_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister(20203, SelectedPlayCard);
-            EventCenter.Instance.Unregister(4201, GuideCantAfford);
-            EventCenter.Instance.Unregister(4202, GuideReSelectCards);
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-            EventCenter.Instance.Unregister(40600, ShowBFReward);
-            EventCenter.Instance.Unregister(40601, BFChatGetForever);
-            EventCenter.Instance.Unregister(40602, BFChatGetTryOut);
-            EventCenter.Instance.Unregister(60003, JinbibuzuClose);
-            EventCenter.Instance.Unregister(20302, RefrashBuyCoin);
-            EventCenter.Instance.Unregister(49003, SniperAnchorMatchResult);
-            EventCenter.Instance.Unregister(49004, SniperAnchorGameResult);
-            EventCenter.Instance.Unregister(49005, SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Unregister(49020, ShowRadarEmpty);
-            EventCenter.Instance.Unregister(61011, NextRound);
-            EventCenter.Instance.Unregister(71400, ShowTargetTask);
-            EventCenter.Instance.Unregister(400300, ShowBankruptWindow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
+            EventCenter.Instance.Unregister(UIEventType.GDY_XL_TABLE_LEAVE, NextRound);
+            EventCenter.Instance.Unregister(UIEventType.UI_TARGET_TASK_RECEIVE, ShowTargetTask);
+            EventCenter.Instance.Unregister(UIEventType.UI_BANKRUPT_WINDOW, ShowBankruptWindow);
             EventCenter.Instance.Unregister(4206, UpdateMyDecoration);
         }
         
@@ -567,7 +567,7 @@ namespace DDZ.UI
             // also sends an empty play, which counts as a pass.
             GameCommon.RegisterButtonClickEvent(btnMaskBg, (Button btn) =>
             {
-                EventCenter.Instance.SendEvent(2999);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CLICK_TABLE_BG);
                 tableGuide.ToStopGuide();
                 if(MonoSingleton<GDYManager_XL>.Instance.isMyOutTurn && !MonoSingleton<GDYManager_XL>.Instance.isNewRound)
                 {

@@ -275,7 +275,7 @@ namespace DDZ.UI
                     if (string.Compare(_playMode, "bdk", StringComparison.Ordinal) == 0 ||
                         string.Compare(_playMode, "chip_bdk", StringComparison.Ordinal) == 0)
                     {
-                        EventCenter.Instance.SendEvent(71200);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_LiMIT_ROOM_GOCLICK);
                     }
                     else if (MonoSingleton<RoomMgr>.Instance.spcData.number == MonoSingleton<RoomMgr>.Instance.GetListIndex(_playMode))
                     {

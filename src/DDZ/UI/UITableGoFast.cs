@@ -17,45 +17,45 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(60001, showSelectCardsTypeAni); //动态展示选中牌的卡牌类型
-            EventCenter.Instance.Register(20002, RestartGame);
-            EventCenter.Instance.Register(20004, StartSupei);
+            EventCenter.Instance.Register(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni); //动态展示选中牌的卡牌类型
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_RUN_RESTART_GAME, RestartGame);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_RUN_IN_SUPEI, StartSupei);
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
-            EventCenter.Instance.Register(6023, UpdateDecoratinRedPoint);
-            EventCenter.Instance.Register(20003, ReturnTable);
-            EventCenter.Instance.Register(60004, JinbibuzuClose);
-            EventCenter.Instance.Register(60003, JinbibuzuClose);
-            EventCenter.Instance.Register(401100, UpdateSelectCoin);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, UpdateDecoratinRedPoint);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_RUN_JIESUAN_RETURN_TABLE, ReturnTable);
+            EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_GOFAST_UPDATE_SELECT_COIN, UpdateSelectCoin);
             
-            EventCenter.Instance.Register(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Register(401101, OnGoFastMatchStart);
-            EventCenter.Instance.Register(401103, OnGoFastRoundEnd);
-            EventCenter.Instance.Register(401104, MatchRoundStartHandler);
-            EventCenter.Instance.Register(401105, MatchEndHandler);
-            EventCenter.Instance.Register(401106, OnInMatchQueue);
+            EventCenter.Instance.Register(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Register(UIEventType.UI_GOFAST_MATCH_START, OnGoFastMatchStart);
+            EventCenter.Instance.Register(UIEventType.UI_GOFAST_ROUND_END, OnGoFastRoundEnd);
+            EventCenter.Instance.Register(UIEventType.UI_GOFAST_ROUND_START, MatchRoundStartHandler);
+            EventCenter.Instance.Register(UIEventType.UI_GOFAST_MATCH_END, MatchEndHandler);
+            EventCenter.Instance.Register(UIEventType.UI_GOFAST_IN_MATCH_QUEUE, OnInMatchQueue);
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);
         }
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
             bbEffectDict = null;
-            EventCenter.Instance.Unregister(60001, showSelectCardsTypeAni); //动态展示选中牌的卡牌类型
-            EventCenter.Instance.Unregister(60004, JinbibuzuClose);
-            EventCenter.Instance.Unregister(20002, RestartGame);
-            EventCenter.Instance.Unregister(20004, StartSupei);
+            EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni); //动态展示选中牌的卡牌类型
+            EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_RUN_RESTART_GAME, RestartGame);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_RUN_IN_SUPEI, StartSupei);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-            EventCenter.Instance.Unregister(6023, UpdateDecoratinRedPoint);
-            EventCenter.Instance.Unregister(20003, ReturnTable);
-            EventCenter.Instance.Unregister(60003, JinbibuzuClose);
-            EventCenter.Instance.Unregister(401100, UpdateSelectCoin);
-            EventCenter.Instance.Unregister(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Unregister(401101, OnGoFastMatchStart);
-            EventCenter.Instance.Unregister(401103, OnGoFastRoundEnd);
-            EventCenter.Instance.Unregister(401104, MatchRoundStartHandler);
-            EventCenter.Instance.Unregister(401105, MatchEndHandler);
-            EventCenter.Instance.Unregister(401106, OnInMatchQueue);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, UpdateDecoratinRedPoint);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_RUN_JIESUAN_RETURN_TABLE, ReturnTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_GOFAST_UPDATE_SELECT_COIN, UpdateSelectCoin);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Unregister(UIEventType.UI_GOFAST_MATCH_START, OnGoFastMatchStart);
+            EventCenter.Instance.Unregister(UIEventType.UI_GOFAST_ROUND_END, OnGoFastRoundEnd);
+            EventCenter.Instance.Unregister(UIEventType.UI_GOFAST_ROUND_START, MatchRoundStartHandler);
+            EventCenter.Instance.Unregister(UIEventType.UI_GOFAST_MATCH_END, MatchEndHandler);
+            EventCenter.Instance.Unregister(UIEventType.UI_GOFAST_IN_MATCH_QUEUE, OnInMatchQueue);
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
         }
 
@@ -665,7 +665,7 @@ namespace DDZ.UI
             btnMaskBg = transform.Find("BtnMaskBg").GetComponent<Button>();
             GameCommon.RegisterButtonClickEvent(btnMaskBg, (btn) =>
             {
-                EventCenter.Instance.SendEvent(2999);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CLICK_TABLE_BG);
 
                 if (callNext != null)
                 {
@@ -765,7 +765,7 @@ namespace DDZ.UI
             topCom.updateState(40);
             bottomCom.UpdateStat(40);
             tipCom.UpdateStat(40);
-            EventCenter.Instance.SendEvent(30019);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
         }
 
         void ClearDatas()
@@ -1023,7 +1023,7 @@ namespace DDZ.UI
                     canNext = false;
                     MonoSingleton<GoFastManager>.Instance.inQuene = false;
                     TableInfo _tableinfo = ((TableInfoPackage)netpackage.registerObj).result;
-                    EventCenter.Instance.SendEvent(3024, _tableinfo.tableKindId);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGE_TABLE_BG_TEMP, _tableinfo.tableKindId);
 
                     MonoSingleton<RoomMgr>.Instance.curRoomId = _tableinfo.roomId;
                     MonoSingleton<GoFastManager>.Instance.tableseatDict = new Dictionary<int, TableSeat>();
@@ -1095,7 +1095,7 @@ namespace DDZ.UI
                     {
                         case "game_ready":
                             {
-                                EventCenter.Instance.SendEvent(3004);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                                 GameStartClearWinds();
                                 MonoSingleton<TableLogicCtrl>.Instance.SetReconnectFlag(false);
                                 MonoSingleton<GoFastManager>.Instance.inGame = true;
@@ -1104,7 +1104,7 @@ namespace DDZ.UI
                                 bottomCom.UpdateStat(20);
                                 tipCom.UpdateStat(20);
                                 selectChip.UpdateSelectChipState(0);
-                                EventCenter.Instance.SendEvent(30019);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                                 myoperaCom.UpdateState(20);
                                 leftoperaCom.UpdateState(20);
                                 rightoperaCom.UpdateState(20);
@@ -1122,7 +1122,7 @@ namespace DDZ.UI
                             }
                         case "game_start":
                             {
-                                EventCenter.Instance.SendEvent(3004);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                                 TableCallGameStart _gamestart = ((TableCallGameStartPackage)netpackage.registerObj).result;
                                 MonoSingleton<GoFastManager>.Instance.ccrc = _gamestart.stat.ccrc;
                                 MonoSingleton<GoFastManager>.Instance.canJiabei = _gamestart.canJiabei;
@@ -1191,7 +1191,7 @@ namespace DDZ.UI
                                     tipCom.ShowNormalTip(false);
                                     myoperaCom.ShowLastCardsVoice(myCards.Count);
                                     _GoFastTableFxCtrl.PlayGoFastBombStandbyFx(false, 0);
-                                    EventCenter.Instance.SendEvent(4204);
+                                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                                     if (_card.handCards.Count == 0)
                                     {
                                         int bombCount = 0;
@@ -1418,7 +1418,7 @@ namespace DDZ.UI
 
                             MonoSingleton<GoFastManager>.Instance.BombChargeEndCoin[chargeResultRec.chargeSeatId] =
                                 chargeResultRec.currScore;
-                            EventCenter.Instance.SendEvent(20001, chargeResultRec.chargeSeatId);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_RUN_BOMB_CHONG_ZHI, chargeResultRec.chargeSeatId);
                             break;
                         default:
                             canNext = true;
@@ -1850,7 +1850,7 @@ namespace DDZ.UI
             switch (MonoSingleton<GoFastManager>.Instance.tableInfo.stat.state)
             {
                 case 10:
-                    EventCenter.Instance.SendEvent(30018);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
                     myoperaCom.playerinfo.ResetRefund();
                     leftoperaCom.playerinfo.ResetRefund();
                     rightoperaCom.playerinfo.ResetRefund();
@@ -1861,7 +1861,7 @@ namespace DDZ.UI
                     topCom.updateState(MonoSingleton<GoFastManager>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateStat(MonoSingleton<GoFastManager>.Instance.tableInfo.stat.state);
                     tipCom.UpdateStat(MonoSingleton<GoFastManager>.Instance.tableInfo.stat.state);
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     break;
                 case 18:
                 case 20:
@@ -1874,7 +1874,7 @@ namespace DDZ.UI
                     topCom.updateState(MonoSingleton<GoFastManager>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateStat(MonoSingleton<GoFastManager>.Instance.tableInfo.stat.state);
                     tipCom.UpdateStat(MonoSingleton<GoFastManager>.Instance.tableInfo.stat.state);
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     if (MonoSingleton<TableLogicCtrl>.Instance.IsReconnect())
                     {
                         bottomCom.UpdateStat(20);
@@ -2541,7 +2541,7 @@ namespace DDZ.UI
             MonoSingleton<GoFastManager>.Instance.UNRegisterMsg();
             if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable)
             {
-                EventCenter.Instance.SendEvent(3047);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
             }
             SoundMgr.Instance.PlayBGAudio("bgm_hall");
             _cardPrefab = null;
@@ -3233,7 +3233,7 @@ namespace DDZ.UI
             {
                 //复活成功时候会把自己复活中关闭, 但收到支付返回实际补满时候需要重新回到支付中
                 Singleton<GoFastContrlMgr>.Instance.GoFastResurgenceGiftEndTime = time + Time.realtimeSinceStartup;
-                EventCenter.Instance.SendEvent(401108);
+                EventCenter.Instance.SendEvent(UIEventType.UI_GOFAST_REFRESH_CHARGE_COUNT_DOWN);
             }
         }
 

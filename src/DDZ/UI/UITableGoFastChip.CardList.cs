@@ -108,7 +108,7 @@ namespace DDZ.UI
                 default:
                     break;
                 case 10:
-                    EventCenter.Instance.SendEvent(30018);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
                     myoperaCom.playerinfo.ResetRefund();
                     leftoperaCom.playerinfo.ResetRefund();
                     rightoperaCom.playerinfo.ResetRefund();
@@ -119,7 +119,7 @@ namespace DDZ.UI
                     bottomCom.UpdateStat(GoFastChipManager.Instance.tableInfo.stat.state);
 
                     tipCom.UpdateStat(GoFastChipManager.Instance.tableInfo.stat.state);
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     break;
                 case 18:
                 case 20:
@@ -134,7 +134,7 @@ namespace DDZ.UI
                     topCom.updateState(GoFastChipManager.Instance.tableInfo.stat.state);
                     bottomCom.UpdateStat(GoFastChipManager.Instance.tableInfo.stat.state);
                     tipCom.UpdateStat(GoFastChipManager.Instance.tableInfo.stat.state);
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     // A reconnect forces the bottom bar into state 20 even when the table is in
                     // state 18.
                     if (MonoSingleton<TableLogicCtrl>.Instance.IsReconnect())

@@ -324,7 +324,7 @@ namespace DDZ.UI
             btnMaskBg = transform.Find("BtnMaskBg").GetComponent<Button>();
             GameCommon.RegisterButtonClickEvent(btnMaskBg, (btn) =>
             {
-                EventCenter.Instance.SendEvent(2999);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CLICK_TABLE_BG);
                 if (callNext != null)
                 {
                     bool bWinClear =
@@ -441,7 +441,7 @@ namespace DDZ.UI
             bottomCom.UpdateStat(40);
             tipCom.UpdateStat(40);
 
-            EventCenter.Instance.SendEvent(30019);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
         }
         
         private void OnClickRecordButton()

@@ -208,7 +208,7 @@ namespace DDZ.UI
                 // Absolute end time; time 20 at realtimeSinceStartup 50.5 gives 70.5.
                 Singleton<GoFastContrlMgr>.Instance.GoFastResurgenceGiftEndTime = time+Time.realtimeSinceStartup;
                 Singleton<GoFastContrlMgr>.Instance.MyReviveCountDown = time;
-                EventCenter.Instance.SendEvent(401108);
+                EventCenter.Instance.SendEvent(UIEventType.UI_GOFAST_REFRESH_CHARGE_COUNT_DOWN);
             }
         }
     }

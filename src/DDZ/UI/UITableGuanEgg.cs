@@ -226,42 +226,42 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Register(20100, StartSupei);
+            EventCenter.Instance.Register(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
             /// 换桌
-            EventCenter.Instance.Register(60101, ReturnFakeTable);
-            EventCenter.Instance.Register(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BIGBANG_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Register(20203, SelectedPlayCard);
-            EventCenter.Instance.Register(4201, GuideCantAfford);
-            EventCenter.Instance.Register(4202, GuideReSelectCards);
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
-            EventCenter.Instance.Register(40600, ShowBFReward);
-            EventCenter.Instance.Register(60003, JinbibuzuClose);
-            EventCenter.Instance.Register(20302, RefrashBuyCoin);
-            EventCenter.Instance.Register(400014, StopSupei);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Register(UIEventType.UI_GUANEGGTEAMUP_BACKTOTEAM, StopSupei);
 
         }
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
             bbEffectDict = null;
-            EventCenter.Instance.Unregister(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister(20100, StartSupei);
+            EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
             /// 换桌
-            EventCenter.Instance.Unregister(60101, ReturnFakeTable);
-            EventCenter.Instance.Unregister(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BIGBANG_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister(20203, SelectedPlayCard);
-            EventCenter.Instance.Unregister(4201, GuideCantAfford);
-            EventCenter.Instance.Unregister(4202, GuideReSelectCards);
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-            EventCenter.Instance.Unregister(40600, ShowBFReward);
-            EventCenter.Instance.Unregister(60003, JinbibuzuClose);
-            EventCenter.Instance.Unregister(20302, RefrashBuyCoin);
-            EventCenter.Instance.Unregister(400014, StopSupei);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(UIEventType.UI_GUANEGGTEAMUP_BACKTOTEAM, StopSupei);
 
         }
 
@@ -414,7 +414,7 @@ namespace DDZ.UI
             // and the server says they cannot beat the top play. It also clears the selection.
             GameCommon.RegisterButtonClickEvent(btnMaskBg, (Button btn) =>
             {
-                EventCenter.Instance.SendEvent(2999);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CLICK_TABLE_BG);
                 tableGuide.ToStopGuide();
                 if(MonoSingleton<DDZGuanEggManager>.Instance.isMyOutTurn && !MonoSingleton<DDZGuanEggManager>.Instance.isNewRound && MonoSingleton<DDZGuanEggManager>.Instance.canCatchCardsServer == 0)
                 {
@@ -1167,7 +1167,7 @@ namespace DDZ.UI
                     canNext = false;
                     MonoSingleton<DDZGuanEggManager>.Instance.inQuene = false;
                     TableInfo result = ((TableInfoPackage)msg.registerObj).result;
-                    EventCenter.Instance.SendEvent(3024,result.tableKindId);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGE_TABLE_BG_TEMP,result.tableKindId);
                     MonoSingleton<DDZGuanEggManager>.Instance._isTuoGuan = false;
                     MonoSingleton<DDZGuanEggManager>.Instance.tableInfo = result;
                     MonoSingleton<DDZGuanEggManager>.Instance.fengRenPeiNum = result.jipai;
@@ -1403,7 +1403,7 @@ namespace DDZ.UI
 
                             break;
                         case "game_start":
-                            EventCenter.Instance.SendEvent(3004);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                             MonoSingleton<DDZGuanEggManager>.Instance.inGame = true;
                             MonoSingleton<DDZGuanEggManager>.Instance.innerTable = 1;
                             _isCanClickTongHua = true;
@@ -1437,7 +1437,7 @@ namespace DDZ.UI
                             StartCoroutine(DelaySetCardsList(mycardslist, false));
 
                             CardPlayerMgr.Instance.cardPlayRecordList = start.myCardNote;
-                            EventCenter.Instance.SendEvent(3042);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                             break;
                         case "start_jiabei":
                             canNext = false;
@@ -1472,7 +1472,7 @@ namespace DDZ.UI
                                 selectDiverseOutCard.gameObject.SetActiveEx(false);
                                 myoperaCom.ShowLastCardsVoice(mycards.Count);
                                 bottomCom.SetImgCantAffordState(false);
-                                EventCenter.Instance.SendEvent(4204);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                                 this.showSelectCardsTypeAni();
                                 if (cardInfo.completeRank == 1)
                                 {
@@ -1600,7 +1600,7 @@ namespace DDZ.UI
                                 }
                             }
                             CardPlayerMgr.Instance.cardPlayRecordList = cardInfo.myCardNote;
-                            EventCenter.Instance.SendEvent(3042);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                             canNext = true;
 
                             break;
@@ -1761,7 +1761,7 @@ namespace DDZ.UI
             MonoSingleton<DDZGuanEggManager>.Instance.UNRegisterMsg();
             if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable)
             {
-                EventCenter.Instance.SendEvent(3047);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
             }
 
             _cardPrefab = null;
@@ -1907,7 +1907,7 @@ namespace DDZ.UI
                     MonoSingleton<DDZGuanEggManager>.Instance.isNewRound = MonoSingleton<DDZGuanEggManager>.Instance.tableInfo.stat.topseat == 0 ||
                         MonoSingleton<DDZGuanEggManager>.Instance.tableInfo.stat.topseat == MonoSingleton<DDZGuanEggManager>.Instance.tableInfo.stat.nowop;
 
-                    EventCenter.Instance.SendEvent(3042);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                     myoperaCom.UpdateState(30);
                     leftoperaCom.UpdateState(30);
                     rightoperaCom.UpdateState(30);

@@ -87,72 +87,72 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(60001, showSelectCardsTypeAni); //显示选择牌型动画
-            EventCenter.Instance.Register(20100, StartSupei);
+            EventCenter.Instance.Register(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni); //显示选择牌型动画
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register(20101, ReturnFakeTable);
-            EventCenter.Instance.Register(60004, JinbibuzuClose);
-            EventCenter.Instance.Register(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);
             
-            EventCenter.Instance.Register(20203, SelectedPlayCard);
-            EventCenter.Instance.Register(20131, SetBaseCardShow);
-            EventCenter.Instance.Register(20301, ShowScoreboardBtn);
-            EventCenter.Instance.Register(4201, GuideCantAfford);
-            EventCenter.Instance.Register(4202, GuideReSelectCards);
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
-            EventCenter.Instance.Register(40600, ShowBFReward);
-            EventCenter.Instance.Register(40601, BFChatGetForever);
-            EventCenter.Instance.Register(40602, BFChatGetTryOut);
-            EventCenter.Instance.Register(60003, JinbibuzuClose);
-            EventCenter.Instance.Register(49003, SniperAnchorMatchResult);
-            EventCenter.Instance.Register(49004, SniperAnchorGameResult);
-            EventCenter.Instance.Register(49005, SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Register(49020, ShowRadarEmpty);
-            EventCenter.Instance.Register(20302, RefrashBuyCoin);
-            EventCenter.Instance.Register(71000, RefrashCompetitionInfo);
-            EventCenter.Instance.Register(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Register(71103, UpdateSystemComRank);
-            EventCenter.Instance.Register(71104, SendSystemComInfo);
-            EventCenter.Instance.Register(10412, DefendingAnchorMatchResultHandler);
-            EventCenter.Instance.Register(10413, DefendingAnchorPlayEffect);
-            EventCenter.Instance.Register(10414, DefendingAnchorGameResult);
-            EventCenter.Instance.Register(15004, ReLoadAllEffect);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, SetBaseCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO, ShowScoreboardBtn);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
+            EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Register(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+            EventCenter.Instance.Register(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Register(UIEventType.UI_SYSTEM_REFRASH_TABLERANK, UpdateSystemComRank);
+            EventCenter.Instance.Register(UIEventType.UI_SYSTEM_COMPETITION_CLICK, SendSystemComInfo);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_MATCHRESULT_UPDATE, DefendingAnchorMatchResultHandler);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_MATCHVIEWCLOSED, DefendingAnchorPlayEffect);
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_ATTACKRESULT_UPDATE, DefendingAnchorGameResult);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
             }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(60003, JinbibuzuClose);
-            EventCenter.Instance.Unregister(60004, JinbibuzuClose); 
-            EventCenter.Instance.Unregister(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister(20100, StartSupei);
+            EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose); 
+            EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister(20101, ReturnFakeTable);
-            EventCenter.Instance.Unregister(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister(20203, SelectedPlayCard);
-            EventCenter.Instance.Unregister(20131, SetBaseCardShow);
-            EventCenter.Instance.Unregister(20301, ShowScoreboardBtn);
-            EventCenter.Instance.Unregister(4201, GuideCantAfford);
-            EventCenter.Instance.Unregister(4202, GuideReSelectCards);
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-            EventCenter.Instance.Unregister(40600, ShowBFReward);
-            EventCenter.Instance.Unregister(40601, BFChatGetForever);
-            EventCenter.Instance.Unregister(40602, BFChatGetTryOut);
-            EventCenter.Instance.Unregister(49003, SniperAnchorMatchResult);
-            EventCenter.Instance.Unregister(49004, SniperAnchorGameResult);
-            EventCenter.Instance.Unregister(49005, SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Unregister(20302, RefrashBuyCoin);
-            EventCenter.Instance.Unregister(71000, RefrashCompetitionInfo);
-            EventCenter.Instance.Unregister(49020, ShowRadarEmpty);
-            EventCenter.Instance.Unregister(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Unregister(71103, UpdateSystemComRank);
-            EventCenter.Instance.Unregister(71104, SendSystemComInfo);
-            EventCenter.Instance.Unregister(10412, DefendingAnchorMatchResultHandler);
-            EventCenter.Instance.Unregister(10413, DefendingAnchorPlayEffect);
-            EventCenter.Instance.Unregister(10414, DefendingAnchorGameResult);
-            EventCenter.Instance.Unregister(15004, ReLoadAllEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, SetBaseCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCOREBOARD_PLUGIN_INFO, ShowScoreboardBtn);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, ShowRadarEmpty);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Unregister(UIEventType.UI_SYSTEM_REFRASH_TABLERANK, UpdateSystemComRank);
+            EventCenter.Instance.Unregister(UIEventType.UI_SYSTEM_COMPETITION_CLICK, SendSystemComInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_MATCHRESULT_UPDATE, DefendingAnchorMatchResultHandler);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_MATCHVIEWCLOSED, DefendingAnchorPlayEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_ATTACKRESULT_UPDATE, DefendingAnchorGameResult);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
             }
 
         public void AddPlayingEffectCount(int count)
@@ -293,7 +293,7 @@ namespace DDZ.UI
             bottomCom.Init();
             bottomCom.UpdateState(10);
 
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
 
             myoperaCom = transform.Find("Operatings/MyPlayer").gameObject.AddComponent<JDMyPlayerComment>();
             rightoperaCom = transform.Find("Operatings/RightPlayer").gameObject.AddComponent<JDRightPlayerComment>();
@@ -322,7 +322,7 @@ namespace DDZ.UI
             GameCommon.RegisterButtonClickEvent(btnMaskBg, (Button btn) =>
             {
                 //解决新手引导遮罩出牌的漏洞
-                EventCenter.Instance.SendEvent(2999);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CLICK_TABLE_BG);
                 tableGuide.ToStopGuide();
                 if (MonoSingleton<JingdianManager>.Instance.isMyOutTurn && !MonoSingleton<JingdianManager>.Instance.isNewRound
                     && MonoSingleton<JingdianManager>.Instance.canCatchCardsServer == 0)
@@ -370,12 +370,12 @@ namespace DDZ.UI
                 tipCom.UpdateState(10);
                 topCom.SwitchDownCardShow(false);
                 topCom.fakeTableBuyPanel.ShowPanel(true);
-                EventCenter.Instance.SendEvent(30018);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             }
             else
             {
                 tipCom.UpdateState(99);
-                EventCenter.Instance.SendEvent(30019);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
             }
             MonoSingleton<JingdianManager>.Instance.innerTable = 0;
             magicFaceCom = transform.Find("MagicExpressionCom").gameObject.AddComponent<UIMagicFaceCom>();
@@ -603,7 +603,7 @@ namespace DDZ.UI
         {
             tipCom.UpdateState(199);
             topCom.UpdateState(199);
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
 
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
@@ -657,7 +657,7 @@ namespace DDZ.UI
             bottomCom.UpdateState(99);
             topCom.UpdateState(99);
             
-            EventCenter.Instance.SendEvent(30019);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
 
             topCom.fakeTableBuyPanel.ShowPanel(false);
             topCom.SwitchDownCardShow(enableBaseCardItem != 1);
@@ -1006,7 +1006,7 @@ namespace DDZ.UI
                     }
                     MonoSingleton<UISettingMgr>.Instance.RefreshTableBg(res.defenceInfo != null);
                     
-                    EventCenter.Instance.SendEvent(3024, res.tableKindId);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGE_TABLE_BG_TEMP, res.tableKindId);
                     Singleton<AnchorCompetitionMgr>.Instance.curRoomId = res.roomId;
                     Singleton<NewYearCompetitionMgr>.Instance.curRoomId = res.roomId;
                     MonoSingleton<JingdianManager>.Instance.videoRankData = null;
@@ -1107,20 +1107,20 @@ namespace DDZ.UI
 
                     if (item.ActionName == "game_ready")
                     {
-                        EventCenter.Instance.SendEvent(3004);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                         
                         MonoSingleton<TableLogicCtrl>.Instance.SetReconnectFlag(false);
                         topCom.StopAction();
                         MonoSingleton<JingdianManager>.Instance.innerTable = 1;
                         GameStartClearWinds();
                         MonoSingleton<JingdianManager>.Instance.inGame = true;
-                        EventCenter.Instance.SendEvent(49019);
-                        EventCenter.Instance.SendEvent(10411);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MATCHRADAROVER);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_MATCHRADAROVER);
                         lastbombTrans = null;
                         topCom.UpdateState(20);
                         bottomCom.UpdateState(20);
                         tipCom.UpdateState(20);
-                        EventCenter.Instance.SendEvent(30019);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                         
                         myoperaCom.UpdateState(20);
                         leftoperaCom.UpdateState(20);
@@ -1276,7 +1276,7 @@ namespace DDZ.UI
                     }
                     else if (item.ActionName == "game_start")
                     {
-                        EventCenter.Instance.SendEvent(3004);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                         var realItem = (TableCallGameStartPackage)item.registerObj;
                         TableCallGameStart res = realItem.result;
 
@@ -1509,7 +1509,7 @@ namespace DDZ.UI
                         myoperaCom.HideBawangCallBtn();
                         bottomCom.multiCom.RefreshMultiWithStat(res.stat, baseMulti, MonoSingleton<JingdianManager>.Instance.tableInfo.playMode);
                         Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = res.myCardNote;
-                        EventCenter.Instance.SendEvent(3042);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                     }
                     else if (item.ActionName == "start_jiabei")
                     {
@@ -1611,7 +1611,7 @@ namespace DDZ.UI
                             selectDiverseOutCard.gameObject.SetActive(false);
                             //剩余牌的音效
                             myoperaCom.ShowLastCardsVoice(mycards.Count);
-                            EventCenter.Instance.SendEvent(4204);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                             
                             //播放飞机动画
                             int curtype = GetCardTypeByMode(res.cards, out var cardValue, out var cardCount);
@@ -1722,7 +1722,7 @@ namespace DDZ.UI
                         }
 
                         Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = res.myCardNote;
-                        EventCenter.Instance.SendEvent(3042);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                         canNext = true;
                     }
                     else if (item.ActionName == "game_win")
@@ -1883,7 +1883,7 @@ namespace DDZ.UI
             
             if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable)
             {
-                EventCenter.Instance.SendEvent(3047);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
             }
             _cardPrefab = null;
             _cardPrefab_M = null;
@@ -2002,23 +2002,23 @@ namespace DDZ.UI
             switch (MonoSingleton<JingdianManager>.Instance.tableInfo.stat.state)
             {
                 case 10:
-                    EventCenter.Instance.SendEvent(30018);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
                     break;
                 case 99:
                     topCom.UpdateState(MonoSingleton<JingdianManager>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(MonoSingleton<JingdianManager>.Instance.tableInfo.stat.state);
                     tipCom.UpdateState(MonoSingleton<JingdianManager>.Instance.tableInfo.stat.state);
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     break;
                 case 15:
                 case 18:
                 case 20:
                     MonoSingleton<JingdianManager>.Instance.inGame = true;
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = MonoSingleton<JingdianManager>.Instance.tableInfo.myCardNote;
                     MonoSingleton<JingdianManager>.Instance.topCardTypeId = MonoSingleton<JingdianManager>.Instance.tableInfo.stat.topCardTypeId;
                     MonoSingleton<JingdianManager>.Instance.topBombTypeId = MonoSingleton<JingdianManager>.Instance.tableInfo.stat.topBombTypeId;
-                    EventCenter.Instance.SendEvent(3042);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                     myoperaCom.UpdateState(30);
                     leftoperaCom.UpdateState(30);
                     rightoperaCom.UpdateState(30);
@@ -2355,7 +2355,7 @@ namespace DDZ.UI
             leftoperaCom.UpdateCardsNum(tipCom.leftSeatCard);
             rightoperaCom.UpdateCardsNum(tipCom.rightSeatCard);
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-            EventCenter.Instance.SendEvent(3042);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
             if (gameReady.firstSeat != MonoSingleton<JingdianManager>.Instance.mySeatId)
             {
                 yield return new WaitForSeconds(1f);
@@ -2923,7 +2923,7 @@ namespace DDZ.UI
             }
 
             setSelectEndStat();
-            EventCenter.Instance.SendEvent(4202);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_CARDS);
             SoundMgr.Instance.PlayVoice("click_cards");
         }
 
@@ -3602,7 +3602,7 @@ namespace DDZ.UI
                     go.SetActive(isShow);
                     if (isShow)
                     {
-                        EventCenter.Instance.SendEvent(71300, 1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                         
                         if(Singleton<ThemeMgr>.Instance.IsThemeTypeRes())
                         {
@@ -3621,7 +3621,7 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        EventCenter.Instance.SendEvent(71300, -1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                     }
                 }
             }

@@ -183,7 +183,7 @@ namespace DDZ.UI
                     switch (msg.ActionName)
                     {
                         case "game_ready":
-                            EventCenter.Instance.SendEvent(3004);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                             
                             // A new round has begun, so this is no longer treated as a reconnect.
                             MonoSingleton<TableLogicCtrl>.Instance.SetReconnectFlag(false);
@@ -200,8 +200,8 @@ namespace DDZ.UI
                             rightPlayerHead.ChangeAiHeadShow(false);
                             GameStartClearWinds();
                             MonoSingleton<DLJingdianManager>.Instance.inGame = true;
-                            EventCenter.Instance.SendEvent(49019);
-                            EventCenter.Instance.SendEvent(10411);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MATCHRADAROVER);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_MATCHRADAROVER);
                             // Clears the stored bomb origin so the first play of the round does
                             // not reference the last round's bomb.
                             lastbombTrans = null;
@@ -211,7 +211,7 @@ namespace DDZ.UI
                             topCom.UpdateState(20);
                             bottomCom.UpdateState(20);
                             tipCom.UpdateState(20);
-                            EventCenter.Instance.SendEvent(30019);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                             myoperaCom.UpdateState(20);
                             leftoperaCom.UpdateState(20);
                             rightoperaCom.UpdateState(20);
@@ -447,7 +447,7 @@ namespace DDZ.UI
                             SoundMgr.Instance.PlayVoice(voic);
                             break;
                         case "game_start":
-                             EventCenter.Instance.SendEvent(3004);
+                             EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                             var start = ((TableCallGameStartPackage)msg.registerObj).result;
                             AnchorCompetitionMgr.Instance.DealGameStart();
                             NewYearCompetitionMgr.Instance.DealGameStart();
@@ -990,7 +990,7 @@ namespace DDZ.UI
                             // isDoubleDizhu value.
                             bottomCom.multiCom.RefreshMultiWithStat(start.stat, baseMulti, MonoSingleton<DLJingdianManager>.Instance.tableInfo.playMode);
                             CardPlayerMgr.Instance.cardPlayRecordList = start.myCardNote;
-                            EventCenter.Instance.SendEvent(3042);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                             break;
                         case "first_out":
                             // first_out reuses the "next" payload type and reads only
@@ -1142,7 +1142,7 @@ namespace DDZ.UI
                                 ResetLianZhaCards(myCardsTran);
                                 selectDiverseOutCard.gameObject.SetActive(false);
                                 myoperaCom.ShowLastCardsVoice(mycards.Count);
-                                EventCenter.Instance.SendEvent(4204);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                                 int cardtype = GetCardTypeByMode(outCard.cards, out _, out _);
                                 MonoSingleton<DDZTableCardEff>.Instance.HideFireEff();
                                 // Card types 8 to 10 trigger the aircraft animation.
@@ -1230,7 +1230,7 @@ namespace DDZ.UI
                             }
 
                             CardPlayerMgr.Instance.cardPlayRecordList = outCard.myCardNote;
-                            EventCenter.Instance.SendEvent(3042);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                             canNext = true;
                             break;
                         case "game_win_single_dizhu":

@@ -115,7 +115,7 @@ namespace DDZ.UI
         {
             tipCom.UpdateState(199);
             topCom.UpdateState(199);
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
             rightPlayerHead.ResetRefund();
@@ -173,7 +173,7 @@ namespace DDZ.UI
             tipCom.UpdateState(99);
             bottomCom.UpdateState(99);
             topCom.UpdateState(99);
-            EventCenter.Instance.SendEvent(30019);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
             topCom.fakeTableBuyPanel.ShowPanel(false);
             // Base cards are shown for any value other than 1, so 1 is the only value that hides
             // them.

@@ -764,7 +764,7 @@ namespace DDZ.UI
                     obj.SetActive(isShow);
                     if (isShow)
                     {
-                        EventCenter.Instance.SendEvent(71300, 1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                         if (ThemeMgr.Instance.IsThemeTypeRes())
                         {
                             Animator ani = obj.GetComponent<Animator>();
@@ -783,7 +783,7 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        EventCenter.Instance.SendEvent(71300, -1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                     }
                 }
             }

@@ -76,13 +76,13 @@ namespace DDZ.UI
             switch (MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state)
             {
                 case 10:
-                    EventCenter.Instance.SendEvent(30018);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
                     break;
                 case 99:
                     topCom.UpdateState(MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state);
                     tipCom.UpdateState(MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state);
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     break;
                 // States 15, 18 and 20 share one full restore path. Later checks tell state 15
                 // apart where the bottom cards differ.
@@ -93,11 +93,11 @@ namespace DDZ.UI
                     // shared managers before any component is updated, so those components see the
                     // restored values.
                     MonoSingleton<DLJingdianManager>.Instance.inGame = true;
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = MonoSingleton<DLJingdianManager>.Instance.tableInfo.myCardNote;
                     MonoSingleton<DLJingdianManager>.Instance.topCardTypeId = MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.topCardTypeId;
                     MonoSingleton<DLJingdianManager>.Instance.topBombTypeId = MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.topBombTypeId;
-                    EventCenter.Instance.SendEvent(3042);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                     myoperaCom.UpdateState(30);
                     leftoperaCom.UpdateState(30);
                     rightoperaCom.UpdateState(30);

@@ -101,53 +101,53 @@ namespace DDZ.UI
         {
             base.OnAddListener();
 
-            EventCenter.Instance.Register(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Register(20100, StartSupei);
+            EventCenter.Instance.Register(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register(20101, ReturnFakeTable);
-            EventCenter.Instance.Register(60004, JinbibuzuClose);
-            EventCenter.Instance.Register(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Register(20203, SelectedPlayCard);
-            EventCenter.Instance.Register(20131, SetBaseCardShow);
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
-            EventCenter.Instance.Register(40600, ShowBFReward);
-            EventCenter.Instance.Register(40601, BFChatGetForever);
-            EventCenter.Instance.Register(40602, BFChatGetTryOut);
-            EventCenter.Instance.Register(60003, JinbibuzuClose);
-            EventCenter.Instance.Register(20302, RefrashBuyCoin);
-            EventCenter.Instance.Register(71000, RefrashCompetitionInfo);
-            EventCenter.Instance.Register(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Register(15004, ReLoadAllEffect);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, SetBaseCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
+            EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Register(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+            EventCenter.Instance.Register(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
 
-            EventCenter.Instance.Register(400205, ShowFansMatchView);
-            EventCenter.Instance.Register(400207, MatchNewGame);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, ShowFansMatchView);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_TABLE_NEWGAME, MatchNewGame);
 
         }
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(60004, JinbibuzuClose);
-            EventCenter.Instance.Unregister(60003, JinbibuzuClose);
-            EventCenter.Instance.Unregister(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister(20100, StartSupei);
+            EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister(20101, ReturnFakeTable);
-            EventCenter.Instance.Unregister(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister(20203, SelectedPlayCard);
-            EventCenter.Instance.Unregister(20131, SetBaseCardShow);
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-            EventCenter.Instance.Unregister(40600, ShowBFReward);
-            EventCenter.Instance.Unregister(40601, BFChatGetForever);
-            EventCenter.Instance.Unregister(40602, BFChatGetTryOut);
-            EventCenter.Instance.Unregister(20302, RefrashBuyCoin);
-            EventCenter.Instance.Unregister(71000, RefrashCompetitionInfo);
-            EventCenter.Instance.Unregister(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Unregister(15004, ReLoadAllEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, SetBaseCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
 
-            EventCenter.Instance.Unregister(400205, ShowFansMatchView);
-            EventCenter.Instance.Unregister(400207, MatchNewGame);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, ShowFansMatchView);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_TABLE_NEWGAME, MatchNewGame);
 
         }
         public void AddPlayingEffectCount(int count)
@@ -260,7 +260,7 @@ namespace DDZ.UI
             bottomCom.tiaofuObj = transform.Find("TiaoFu").gameObject;
             bottomCom.Init();
             bottomCom.UpdateState(10);
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
 
             myoperaCom = transform.Find("Operatings/MyPlayer").gameObject.AddComponent<FansMatchJDMyPlayerComment>();
             rightoperaCom = transform.Find("Operatings/RightPlayer").gameObject.AddComponent<FansMatchJDRightPlayerComment>();
@@ -318,7 +318,7 @@ namespace DDZ.UI
             topCom.SwitchDownCardShow(false);
             topCom.fakeTableBuyPanel.ShowPanel(true);
 
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             MonoSingleton<FansMatchJDManager>.Instance.innerTable = 0;
             magicFaceCom = transform.Find("MagicExpressionCom").gameObject.AddComponent<UIMagicFaceCom>();
             magicFaceCom.Init(myPlayerHead.magicSendPos, leftPlayerHead.magicSendPos, rightPlayerHead.magicSendPos, null, myPlayerHead.magicGetPos, leftPlayerHead.magicGetPos, rightPlayerHead.magicGetPos);
@@ -366,7 +366,7 @@ namespace DDZ.UI
         {
             tipCom.UpdateState(199);
             topCom.UpdateState(199);
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
 
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
@@ -386,7 +386,7 @@ namespace DDZ.UI
             tipCom.UpdateState(99);
             bottomCom.UpdateState(99);
             topCom.UpdateState(99);
-            EventCenter.Instance.SendEvent(30019);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
             topCom.fakeTableBuyPanel.ShowPanel(false);
             topCom.SwitchDownCardShow(!(enableBaseCardItem == 1));
             tipCom.ShowRoomDesc();
@@ -775,7 +775,7 @@ namespace DDZ.UI
             {
                 case "game_ready":
                     {
-                        EventCenter.Instance.SendEvent(3004);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                         MonoSingleton<TableLogicCtrl>.Instance.SetReconnectFlag(false);
                         topCom.StopAction();
                         manager.innerTable = 1;
@@ -785,7 +785,7 @@ namespace DDZ.UI
                         topCom.UpdateState(20);
                         bottomCom.UpdateState(20);
                         tipCom.UpdateState(20);
-                        EventCenter.Instance.SendEvent(30019);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                         myoperaCom.UpdateState(20);
                         leftoperaCom.UpdateState(20);
                         rightoperaCom.UpdateState(20);
@@ -912,7 +912,7 @@ namespace DDZ.UI
                     }
                 case "game_start":
                     {
-                        EventCenter.Instance.SendEvent(3004);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                         DDZ.Table.TableCallGameStart gameStart = (msg.registerObj as TableCallGameStartPackage).result;
                         Singleton<AnchorCompetitionMgr>.Instance.DealGameStart();
                         Singleton<NewYearCompetitionMgr>.Instance.DealGameStart();
@@ -994,7 +994,7 @@ namespace DDZ.UI
 
                         bottomCom.multiCom.RefreshMultiWithStat(gameStart.stat, baseMulti, manager.tableInfo.playMode);
                         Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameStart.myCardNote;
-                        EventCenter.Instance.SendEvent(3042);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                         return;
                     }
                 case "start_jiabei":
@@ -1089,7 +1089,7 @@ namespace DDZ.UI
                             ResetLianZhaCards(myCardsTran);
                             selectDiverseOutCard.gameObject.SetActive(false);
                             myoperaCom.ShowLastCardsVoice(mycards.Count);
-                            EventCenter.Instance.SendEvent(4204);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
 
                             int cardValue;
                             int feijiCount;
@@ -1170,7 +1170,7 @@ namespace DDZ.UI
                             bottomCom.multiCom.ChangeMultiNum(manager.multi);
                         }
                         Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = callCard.myCardNote;
-                        EventCenter.Instance.SendEvent(3042);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                         canNext = true;
                         return;
                     }
@@ -1327,26 +1327,26 @@ namespace DDZ.UI
             switch (MonoSingleton<FansMatchJDManager>.Instance.tableInfo.stat.state)
             {
                 case 10:
-                    EventCenter.Instance.SendEvent(30018);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
                     break;
                 case 99:
                     topCom.UpdateState(MonoSingleton<FansMatchJDManager>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(MonoSingleton<FansMatchJDManager>.Instance.tableInfo.stat.state);
                     tipCom.UpdateState(MonoSingleton<FansMatchJDManager>.Instance.tableInfo.stat.state);
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     break;
                 case 15:
                 case 18:
                 case 20:
                     MonoSingleton<FansMatchJDManager>.Instance.inGame = true;
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
 
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList
                                               = MonoSingleton<FansMatchJDManager>.Instance.tableInfo.myCardNote;
                     MonoSingleton<FansMatchJDManager>.Instance.topCardTypeId = MonoSingleton<FansMatchJDManager>.Instance.tableInfo.stat.topCardTypeId;
                     MonoSingleton<FansMatchJDManager>.Instance.topBombTypeId = MonoSingleton<FansMatchJDManager>.Instance.tableInfo.stat.topBombTypeId;
 
-                    EventCenter.Instance.SendEvent(3042);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
                     myoperaCom.UpdateState(30);
                     leftoperaCom.UpdateState(30);
@@ -1572,7 +1572,7 @@ namespace DDZ.UI
             rightoperaCom.UpdateCardsNum(tipCom.rightSeatCard);
 
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-            EventCenter.Instance.SendEvent(3042);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
             if (gameReady.firstSeat != MonoSingleton<FansMatchJDManager>.Instance.mySeatId)
             {
                 yield return new WaitForSeconds(1);
@@ -2142,7 +2142,7 @@ namespace DDZ.UI
             if (lockCards || tuoguan)
                 return;
             setSelectEndStat();
-            EventCenter.Instance.SendEvent(4202);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_CARDS);
             SoundMgr.Instance.PlayVoice("click_cards");
         }
 
@@ -2424,7 +2424,7 @@ namespace DDZ.UI
         }
         private void OnMaskBgBtnClick(Button btn)
         {
-            EventCenter.Instance.SendEvent(2999);
+            EventCenter.Instance.SendEvent(UIEventType.UI_CLICK_TABLE_BG);
             if (MonoSingleton<FansMatchJDManager>.Instance.isMyOutTurn && !MonoSingleton<FansMatchJDManager>.Instance.isNewRound
                      && MonoSingleton<FansMatchJDManager>.Instance.canCatchCardsServer == 0)
             {
@@ -2830,7 +2830,7 @@ namespace DDZ.UI
                         go.SetActive(isShow);
                         if (isShow)
                         {
-                            EventCenter.Instance.SendEvent(71300, 1);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                             if (Singleton<ThemeMgr>.Instance.IsThemeTypeRes())
                             {
                                 go.GetComponent<Animator>().Play("DDZ_RocketEffect_start", 0, 0);
@@ -2849,7 +2849,7 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent(71300, -1);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                         }
                     }
                 }
@@ -3307,7 +3307,7 @@ namespace DDZ.UI
             Singleton<CardPlayerMgr>.Instance.outCardsLastPerson.Clear();
             Singleton<CardPlayerMgr>.Instance.outCardsNextPerson.Clear();
             Singleton<CardPlayerMgr>.Instance.outCardsOppositePerson.Clear();
-            EventCenter.Instance.SendEvent(3042);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
             MonoSingleton<TableLogicCtrl>.Instance.SetReconnectFlag(false);
             HideTargetTask();
             ClearWinds();

@@ -73,56 +73,56 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(60001, showSelectCardsTypeAni);    //选牌过程中刷新当前预计牌型动画
-            EventCenter.Instance.Register(20100, StartSupei);
-            EventCenter.Instance.Register(400239, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register(20101, ReturnFakeTable);
-            EventCenter.Instance.Register(60004, JinbibuzuClose);
-            EventCenter.Instance.Register(20130, ChangeBaseHideCardShow);//底牌隐藏
+            EventCenter.Instance.Register(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);    //选牌过程中刷新当前预计牌型动画
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_RECONNECT_TO_LOBBY, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);//底牌隐藏
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);//金币更新响应
-            EventCenter.Instance.Register(20203, SelectedPlayCard);
-            EventCenter.Instance.Register(20131, SetBaseCardShow);
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
-            EventCenter.Instance.Register(40600, ShowBFReward);
-            EventCenter.Instance.Register(40601, BFChatGetForever);
-            EventCenter.Instance.Register(40602, BFChatGetTryOut);
-            EventCenter.Instance.Register(60003, JinbibuzuClose);
-            EventCenter.Instance.Register(20302, RefrashBuyCoin);
-            EventCenter.Instance.Register(71000, RefrashCompetitionInfo);
-            EventCenter.Instance.Register(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Register(15004, ReLoadAllEffect);
-            EventCenter.Instance.Register(400205, ShowFansMatchView);
-            EventCenter.Instance.Register(400207, MatchNewGame);
-            EventCenter.Instance.Register(400234, ShowSniperEffects);
-            EventCenter.Instance.Register(400237, ReconnectOnMatching);
-            EventCenter.Instance.Register(400238, OnLeaveTable);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, SetBaseCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
+            EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Register(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+            EventCenter.Instance.Register(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, ShowFansMatchView);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH_TABLE_NEWGAME, MatchNewGame);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_ONANCHORMATCHEDCLOSE, ShowSniperEffects);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_ONRECONNECT, ReconnectOnMatching);
+            EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_ONLEAVETABLE, OnLeaveTable);
         }
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(60001, showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister(20100, StartSupei);
-            EventCenter.Instance.Unregister(400239, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister(20101, ReturnFakeTable);
-            EventCenter.Instance.Unregister(40602, BFChatGetTryOut);
-            EventCenter.Instance.Unregister(40601, BFChatGetForever);
-            EventCenter.Instance.Unregister(40600, ShowBFReward);
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-            EventCenter.Instance.Unregister(20131, SetBaseCardShow);
-            EventCenter.Instance.Unregister(20203, SelectedPlayCard);
+            EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_RECONNECT_TO_LOBBY, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, ReturnFakeTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, SetBaseCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister(20130, ChangeBaseHideCardShow);
-            EventCenter.Instance.Unregister(20302, RefrashBuyCoin);
-            EventCenter.Instance.Unregister(71000, RefrashCompetitionInfo);
-            EventCenter.Instance.Unregister(71300, AddPlayingEffectCount);
-            EventCenter.Instance.Unregister(15004, ReLoadAllEffect);
-            EventCenter.Instance.Unregister(400205, ShowFansMatchView);
-            EventCenter.Instance.Unregister(400207, MatchNewGame);
-            EventCenter.Instance.Unregister(60003, JinbibuzuClose);
-            EventCenter.Instance.Unregister(60004, JinbibuzuClose);
-            EventCenter.Instance.Unregister(400234, ShowSniperEffects);
-            EventCenter.Instance.Unregister(400237, ReconnectOnMatching);
-            EventCenter.Instance.Unregister(400238, OnLeaveTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHENGHAO_ADD_BLOOM, AddPlayingEffectCount);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, ShowFansMatchView);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_TABLE_NEWGAME, MatchNewGame);
+            EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_ONANCHORMATCHEDCLOSE, ShowSniperEffects);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_ONRECONNECT, ReconnectOnMatching);
+            EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_ONLEAVETABLE, OnLeaveTable);
         }
 
         private int _playingEffectCount;
@@ -260,7 +260,7 @@ namespace DDZ.UI
             bottomCom.Init();
    
             bottomCom.UpdateState(10);
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             myoperaCom = transform.Find("Operatings/MyPlayer").gameObject.AddComponent<FansMatchJDMyPlayerComment310>();
             rightoperaCom = transform.Find("Operatings/RightPlayer").gameObject.AddComponent<FansMatchJDRightPlayerComment310>();
             leftoperaCom = transform.Find("Operatings/LeftPlayer").gameObject.AddComponent<FansMatchJDLeftPlayerComment310>();
@@ -323,7 +323,7 @@ namespace DDZ.UI
             tipCom.UpdateState(10);
             topCom.SwitchDownCardShow(false);
 
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             MonoSingleton<FansMatchJDManager310>.Instance.innerTable = 0;
             magicFaceCom = this.transform.Find("MagicExpressionCom").gameObject.AddComponent<UIMagicFaceCom>();
             magicFaceCom.Init(myPlayerHead.magicSendPos, leftPlayerHead.magicSendPos, rightPlayerHead.magicSendPos, null, myPlayerHead.magicGetPos, leftPlayerHead.magicGetPos, rightPlayerHead.magicGetPos);
@@ -341,10 +341,10 @@ namespace DDZ.UI
             mySelectFrameTran = transform.Find("MySelectFrame");
 
             fansMatchTableNode = bottomCom.transform.Find("MatchNode").GetComponent<FansMatchTableNode310>();
-            EventCenter.Instance.SendEvent(3023, true);
-            EventCenter.Instance.SendEvent(3022, true);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, true);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, true);
             
-            EventCenter.Instance.SendEvent(3046);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ENTER_SCENE);
             FXBox = transform.Find("Fx");
             fansMatchStartFx = FXBox.Find("DDZ_ShuiYouSai_BiSaiKaiShi").gameObject;
             fansMatchStartTipsFx = FXBox.Find("DDZ_ShuiYouSai_BiSaiKaiShi_DiFen_tips").gameObject;
@@ -391,7 +391,7 @@ namespace DDZ.UI
         {
             tipCom.UpdateState(199);
             topCom.UpdateState(199);
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
             rightPlayerHead.ResetRefund();
@@ -411,7 +411,7 @@ namespace DDZ.UI
             tipCom.UpdateState(99);
             bottomCom.UpdateState(99);
             topCom.UpdateState(99);
-            EventCenter.Instance.SendEvent(30019);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
             topCom.fakeTableBuyPanel.ShowPanel(false);
             topCom.SwitchDownCardShow(enableBaseCardItem != 1);
             tipCom.ShowRoomDesc();
@@ -737,7 +737,7 @@ namespace DDZ.UI
                     }
                     else if (msg.ActionName.Equals("game_ready"))
                     {
-                        EventCenter.Instance.SendEvent(3004);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
 
                         MonoSingleton<TableLogicCtrl>.Instance.SetReconnectFlag(false);
                         topCom.StopAction();
@@ -748,7 +748,7 @@ namespace DDZ.UI
                         topCom.UpdateState(20);
                         bottomCom.UpdateState(20);
                         tipCom.UpdateState(20);
-                        EventCenter.Instance.SendEvent(30019);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                         myoperaCom.UpdateState(20);
                         leftoperaCom.UpdateState(20);
                         rightoperaCom.UpdateState(20);
@@ -873,7 +873,7 @@ namespace DDZ.UI
                     }
                     else if (msg.ActionName.Equals("game_start"))
                     {
-                        EventCenter.Instance.SendEvent(3004);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
 
                         DDZ.Table.TableCallGameStart gameStart = (msg.registerObj as TableCallGameStartPackage).result;
 
@@ -962,7 +962,7 @@ namespace DDZ.UI
                         bottomCom.multiCom.RefreshMultiWithStat(gameStart.stat, baseMulti, MonoSingleton<FansMatchJDManager310>.Instance.tableInfo.playMode);
                         
                         Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameStart.myCardNote;
-                        EventCenter.Instance.SendEvent(3042);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                         ShowSniperHunters();
                     }
                     else if (msg.ActionName.Equals("start_jiabei"))
@@ -1057,7 +1057,7 @@ namespace DDZ.UI
                             ResetLianZhaCards(myCardsTran);
                             ((UnityEngine.Component)selectDiverseOutCard).gameObject.SetActive(false);
                             myoperaCom.ShowLastCardsVoice(mycards.Count);                               
-                            EventCenter.Instance.SendEvent(4204);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                             
 
                             int resultcardType = GetCardTypeByMode(callCard.cards, out int mycardvalue, out int myfeijicount);
@@ -1140,7 +1140,7 @@ namespace DDZ.UI
                         }
                         
                         Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = callCard.myCardNote;
-                        EventCenter.Instance.SendEvent(3042);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                         canNext = true;
                     }
                     else if (msg.ActionName.Equals("game_win"))
@@ -1380,23 +1380,23 @@ namespace DDZ.UI
             switch (MonoSingleton<FansMatchJDManager310>.Instance.tableInfo.stat.state)
             {
                 case 10:
-                    EventCenter.Instance.SendEvent(30018);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
                     break;
                 case 99:
                     topCom.UpdateState(MonoSingleton<FansMatchJDManager310>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(MonoSingleton<FansMatchJDManager310>.Instance.tableInfo.stat.state);
                     tipCom.UpdateState(MonoSingleton<FansMatchJDManager310>.Instance.tableInfo.stat.state);
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     break;
                 case 15:
                 case 18:
                 case 20:
                     MonoSingleton<FansMatchJDManager310>.Instance.inGame = true;
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = MonoSingleton<FansMatchJDManager310>.Instance.tableInfo.myCardNote;
                     MonoSingleton<FansMatchJDManager310>.Instance.topCardTypeId = MonoSingleton<FansMatchJDManager310>.Instance.tableInfo.stat.topCardTypeId;
                     MonoSingleton<FansMatchJDManager310>.Instance.topBombTypeId = MonoSingleton<FansMatchJDManager310>.Instance.tableInfo.stat.topBombTypeId;
-                    EventCenter.Instance.SendEvent(3042);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                     myoperaCom.UpdateState(30);
                     leftoperaCom.UpdateState(30);
                     rightoperaCom.UpdateState(30);
@@ -1610,7 +1610,7 @@ namespace DDZ.UI
             leftoperaCom.UpdateCardsNum(tipCom.leftSeatCard);
             rightoperaCom.UpdateCardsNum(tipCom.rightSeatCard);
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-            EventCenter.Instance.SendEvent(3042);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
             if (gameReady.firstSeat != MonoSingleton<FansMatchJDManager310>.Instance.mySeatId)
             {
                 yield return new WaitForSeconds(1.0f);
@@ -2169,7 +2169,7 @@ namespace DDZ.UI
             
             if (tuoguan) return;
             setSelectEndStat();
-            EventCenter.Instance.SendEvent(4202);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_CARDS);
             SoundMgr.Instance.PlayVoice("click_cards");
         }
         void OnPointerEnter_Handler(GameObject go, UnityEngine.EventSystems.PointerEventData eventData)
@@ -2782,7 +2782,7 @@ namespace DDZ.UI
                     obj.SetActive(isShow);
                     if (isShow)
                     {
-                        EventCenter.Instance.SendEvent(71300, 1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                         if (ThemeMgr.Instance.IsThemeTypeRes())
                         {
                             obj.GetComponent<Animator>().Play("DDZ_RocketEffect_start", 0, 0);
@@ -2799,7 +2799,7 @@ namespace DDZ.UI
                         }
                     }else
                     {
-                        EventCenter.Instance.SendEvent(71300, -1);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                     }
                 }
             }
@@ -3232,7 +3232,7 @@ namespace DDZ.UI
             Singleton<CardPlayerMgr>.Instance.outCardsLastPerson.Clear();
             Singleton<CardPlayerMgr>.Instance.outCardsNextPerson.Clear();
             Singleton<CardPlayerMgr>.Instance.outCardsOppositePerson.Clear();
-            EventCenter.Instance.SendEvent(3042);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
             // 重置本地数据
             MonoSingleton<TableLogicCtrl>.Instance.SetReconnectFlag(false);

@@ -617,7 +617,7 @@ namespace DDZ.UI
                 if (RocketGObj != null)
                 {
                     RocketGObj.SetActiveEx(true);
-                    EventCenter.Instance.SendEvent(71300, 1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                     if (Singleton<ThemeMgr>.Instance.IsThemeTypeRes())
                     {
                         RocketGObj.GetComponent<Animator>().Play("DDZ_RocketEffect_start", 0, 0f);
@@ -649,7 +649,7 @@ namespace DDZ.UI
                                 RocketGObj.SetActive(RocketStandByState);
 
 
-                                EventCenter.Instance.SendEvent(71300, 1);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
 
                                 if (Singleton<ThemeMgr>.Instance.IsThemeTypeRes())
                                 {
@@ -680,7 +680,7 @@ namespace DDZ.UI
                 }
                 // Event 71300 is sent with -1 on every hide, even when no rocket object exists. On
                 // show it is sent with +1 only once the object is there.
-                EventCenter.Instance.SendEvent(71300, -1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 return;
             }
         }

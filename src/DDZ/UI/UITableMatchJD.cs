@@ -108,83 +108,83 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(60001, showSelectCardsTypeAni);
+            EventCenter.Instance.Register(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
 
 
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler); //断线重连回大厅
 
-            EventCenter.Instance.Register(30120, ReturnFakeTable); //退出返回模拟牌桌
-            EventCenter.Instance.Register(60004, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_MATCH_JIESUAN_RETURN_TABLE, ReturnFakeTable); //退出返回模拟牌桌
+            EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
 
 
 
-            EventCenter.Instance.Register(20130,
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW,
                 ChangeBaseHideCardShow); //页面加载 基础牌 根据回溯状态  切换底牌显示
 
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Register(20203, SelectedPlayCard);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
 
-            EventCenter.Instance.Register(20131, SetBaseCardShow); //发基础牌
-
-
-            EventCenter.Instance.Register(4201, GuideCantAfford);
-            EventCenter.Instance.Register(4202, GuideReSelectCards);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, SetBaseCardShow); //发基础牌
 
 
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
-
-            EventCenter.Instance.Register(30113, RefreshPlayersInfo);
-
-
-            EventCenter.Instance.Register(20302, RefrashBuyCoin);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
 
 
-            EventCenter.Instance.Register(71000, RefrashCompetitionInfo);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+
+            EventCenter.Instance.Register(UIEventType.UI_MATCH_RANK_REFRESH, RefreshPlayersInfo);
+
+
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+
+
+            EventCenter.Instance.Register(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
 
 
             //重新匹配入手牌的友好提示
-            EventCenter.Instance.Register(81001, RefrashPrompMessage);
+            EventCenter.Instance.Register(UIEventType.UI_ARENA_REVIVAL_SUCCEED, RefrashPrompMessage);
             
             
-            EventCenter.Instance.Register(15004, ReLoadAllEffect);
+            EventCenter.Instance.Register(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(60004, JinbibuzuClose);
-            EventCenter.Instance.Unregister(60001, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
 
 
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister(30120, ReturnFakeTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_MATCH_JIESUAN_RETURN_TABLE, ReturnFakeTable);
 
-            EventCenter.Instance.Unregister(20130,
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW,
                 ChangeBaseHideCardShow); //页面加载 基础牌 根据回溯状态  切换底牌显示
 
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
 
-            EventCenter.Instance.Unregister(20131, SetBaseCardShow); //发基础牌
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_BASE_CARD_SHOW, SetBaseCardShow); //发基础牌
 
-            EventCenter.Instance.Unregister(20203, SelectedPlayCard);
-
-
-            EventCenter.Instance.Unregister(4201, GuideCantAfford);
-            EventCenter.Instance.Unregister(4202, GuideReSelectCards);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
 
 
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-
-            EventCenter.Instance.Unregister(30113, RefreshPlayersInfo);
-
-            EventCenter.Instance.Unregister(20302, RefrashBuyCoin);
-
-            EventCenter.Instance.Unregister(71000, RefrashCompetitionInfo);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
 
 
-            EventCenter.Instance.Unregister(81001, RefrashPrompMessage);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+
+            EventCenter.Instance.Unregister(UIEventType.UI_MATCH_RANK_REFRESH, RefreshPlayersInfo);
+
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, RefrashCompetitionInfo);
+
+
+            EventCenter.Instance.Unregister(UIEventType.UI_ARENA_REVIVAL_SUCCEED, RefrashPrompMessage);
             
-            EventCenter.Instance.Unregister(15004, ReLoadAllEffect);
+            EventCenter.Instance.Unregister(UIEventType.UI_CHANGE_TABLE_THEME, ReLoadAllEffect);
         }
 
 
@@ -312,7 +312,7 @@ namespace DDZ.UI
             bottomCom.tiaofuObj.SetActive(false);
 
 
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
 
 			myoperaCom = transform.Find("Operatings/MyPlayer").gameObject.AddComponent<MatchJDMyPlayerComment>();
 			rightoperaCom = transform.Find("Operatings/RightPlayer").gameObject.AddComponent<MatchJDRightPlayerComment>();
@@ -349,7 +349,7 @@ namespace DDZ.UI
 			btnMaskBg = transform.Find("BtnMaskBg").GetComponent<Button>();
 			GameCommon.RegisterButtonClickEvent(btnMaskBg, (btn) =>
 			{
-				EventCenter.Instance.SendEvent(2999);
+				EventCenter.Instance.SendEvent(UIEventType.UI_CLICK_TABLE_BG);
 				tableGuide.ToStopGuide();
 				if (MonoSingleton<MatchTableManager>.Instance.isMyOutTurn
 				    && !MonoSingleton<MatchTableManager>.Instance.isNewRound &&
@@ -394,9 +394,9 @@ namespace DDZ.UI
             tipCom.UpdateState(10);
 			topCom.SwitchDownCardShow(false);
 			topCom.fakeTableBuyPanel.ShowPanel(false);
-			EventCenter.Instance.SendEvent(4010);
+			EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_QUICK_BUY_PRODUCT);
 
-			EventCenter.Instance.SendEvent(30018);
+			EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
 
 			MonoSingleton<MatchTableManager>.Instance.innerTable = 0;
 			magicFaceCom = transform.Find("MagicExpressionCom").gameObject.AddComponent<UIMagicFaceCom>();
@@ -435,7 +435,7 @@ namespace DDZ.UI
 			
 			tipCom.UpdateState(199);
 			topCom.UpdateState(199);
-			EventCenter.Instance.SendEvent(30018);
+			EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
 			myPlayerHead.ResetRefund();
 			leftPlayerHead.ResetRefund();
 			rightPlayerHead.ResetRefund();
@@ -829,13 +829,13 @@ namespace DDZ.UI
 								    MonoSingleton<MatchTableManager>.Instance.innerTable = 1;
 								    GameStartClearWinds();
 								    MonoSingleton<MatchTableManager>.Instance.inGame = true;
-								    EventCenter.Instance.SendEvent(49019);
-								    EventCenter.Instance.SendEvent(10411);
+								    EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MATCHRADAROVER);
+								    EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_MATCHRADAROVER);
 								    lastbombTrans = null;
 								    topCom.UpdateState(20);
 								    bottomCom.UpdateState(20);
 								    tipCom.UpdateState(20);
-								    EventCenter.Instance.SendEvent(30019);
+								    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
 								    myoperaCom.UpdateState(20);
 								    leftoperaCom.UpdateState(20);
 								    rightoperaCom.UpdateState(20);
@@ -1088,7 +1088,7 @@ namespace DDZ.UI
 								    bottomCom.multiCom.RefreshMultiWithStat(gamestart.stat, topLimitNum);
 								    //record
 								    Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gamestart.myCardNote;
-								    EventCenter.Instance.SendEvent(3042);
+								    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 							    }
 							    break;
 							    #endregion
@@ -1207,7 +1207,7 @@ namespace DDZ.UI
 									    ResetLianZhaCards(myCardsTran);
 									    selectDiverseOutCard.gameObject.SetActive(false);
 									    myoperaCom.ShowLastCardsVoice(mycards.Count);
-									    EventCenter.Instance.SendEvent(4204);
+									    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
 
 									    int relativecardType = GetCardTypeByMode(call.cards, out int outCardValue,
 										    out int outFeijiCount);
@@ -1315,7 +1315,7 @@ namespace DDZ.UI
 								    }
 
 								    Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = call.myCardNote;
-								    EventCenter.Instance.SendEvent(3042);
+								    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
 								    canNext = true;
 							    }
@@ -1544,7 +1544,7 @@ namespace DDZ.UI
 
             MonoSingleton<MatchTableManager>.Instance.UNRegisterMsg();
 
-            EventCenter.Instance.SendEvent(3047);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
 
 
             _cardPrefab = null;
@@ -1625,7 +1625,7 @@ namespace DDZ.UI
 
         private IEnumerator TableinfoHandler(TableInfo _tableInfo)
         {
-            EventCenter.Instance.SendEvent(40902, string.Format("arena_table_{0}", MonoSingleton<RoomMgr>.Instance.curRoomId));
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, string.Format("arena_table_{0}", MonoSingleton<RoomMgr>.Instance.curRoomId));
             myPlayerHead.SetPlayerNormalInfo(MonoSingleton<MatchTableManager>.Instance.tableseatDict[MonoSingleton<MatchTableManager>.Instance.mySeatId], myPlayerHead.transform.parent,
                 myPlayerHead.transform.localPosition);
             if (MonoSingleton<MatchTableManager>.Instance.tableseatDict[MonoSingleton<MatchTableManager>.Instance.rightSeatId].uid > 0)
@@ -1660,13 +1660,13 @@ namespace DDZ.UI
             switch (MonoSingleton<MatchTableManager>.Instance.tableInfo.stat.state)
             {
                 case 10:
-                    EventCenter.Instance.SendEvent(30018);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
                     break;
                 case 99:
                     topCom.UpdateState(MonoSingleton<MatchTableManager>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(MonoSingleton<MatchTableManager>.Instance.tableInfo.stat.state);
                     tipCom.UpdateState(MonoSingleton<MatchTableManager>.Instance.tableInfo.stat.state);
-                    EventCenter.Instance.SendEvent(30019);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                     break;
                 case 15:
                 case 18:
@@ -1679,7 +1679,7 @@ namespace DDZ.UI
                     
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList =
                         MonoSingleton<MatchTableManager>.Instance.tableInfo.myCardNote;
-                    EventCenter.Instance.SendEvent(3042);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
                     MonoSingleton<MatchTableManager>.Instance.topCardTypeId =
                         MonoSingleton<MatchTableManager>.Instance.tableInfo.stat.topCardTypeId;
@@ -1893,7 +1893,7 @@ namespace DDZ.UI
 		    rightoperaCom.UpdateCardsNum(tipCom.rightSeatCard);
 
 		    Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-		    EventCenter.Instance.SendEvent(3042);
+		    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
 			if (gameReady.firstSeat != MonoSingleton<MatchTableManager>.Instance.mySeatId)
 			{
@@ -2484,7 +2484,7 @@ namespace DDZ.UI
 			}
 
 			setSelectEndStat();
-			EventCenter.Instance.SendEvent(4202);
+			EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_CARDS);
 			SoundMgr.Instance.PlayVoice("click_cards");
 		}
 
@@ -3058,7 +3058,7 @@ namespace DDZ.UI
 					bj.SetActive(isShow);
 					if (isShow)
 					{
-						EventCenter.Instance.SendEvent(71300, 1);
+						EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
 						if (Singleton<ThemeMgr>.Instance.IsThemeTypeRes())
 						{
 							//0为base layer index
@@ -3077,7 +3077,7 @@ namespace DDZ.UI
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent(71300, -1);
+						EventCenter.Instance.SendEvent(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
 					}
 				}
 			}

@@ -57,12 +57,12 @@ namespace DDZ.UI
         {
             // Registered in Awake and removed in OnDestroy, so the handler lives exactly as long
             // as the object.
-            EventCenter.Instance.Register(3052, UpdateMultiDetails_Handler);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_MULTI_DETAILS, UpdateMultiDetails_Handler);
         }
 
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister(3052, UpdateMultiDetails_Handler);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_MULTI_DETAILS, UpdateMultiDetails_Handler);
         }
 
         /// <summary>

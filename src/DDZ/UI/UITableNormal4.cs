@@ -73,40 +73,40 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register(20100, StartSupei);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register(30030, this.ReturnFakeTable); 
-            EventCenter.Instance.Register(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_NORMAL4_JIESUAN_RETURN_TABLE, this.ReturnFakeTable); 
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Register(20203, SelectedPlayCard);
-            EventCenter.Instance.Register(4201, GuideCantAfford);
-            EventCenter.Instance.Register(4202, GuideReSelectCards);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
 
-            EventCenter.Instance.Register(12008, UpdateDecoratin);
-            EventCenter.Instance.Register(40600, ShowBFReward);
-            EventCenter.Instance.Register(40601, BFChatGetForever);
-            EventCenter.Instance.Register(40602, BFChatGetTryOut);
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
 
-            EventCenter.Instance.Register(60003, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
         }
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(20100, StartSupei);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister(30030, this.ReturnFakeTable);
-            EventCenter.Instance.Unregister(20130, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_NORMAL4_JIESUAN_RETURN_TABLE, this.ReturnFakeTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
             EventCenter.Instance.Unregister(1100, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister(20203, SelectedPlayCard);
-            EventCenter.Instance.Unregister(4201, GuideCantAfford);
-            EventCenter.Instance.Unregister(4202, GuideReSelectCards);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SELECT_CARDS, GuideReSelectCards);
 
-            EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-            EventCenter.Instance.Unregister(40600, ShowBFReward);
-            EventCenter.Instance.Unregister(40601, BFChatGetForever);
-            EventCenter.Instance.Unregister(40602, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
 
-            EventCenter.Instance.Unregister(60003, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
         } 
         #endregion
         public void JinbibuzuClose()
@@ -533,7 +533,7 @@ namespace DDZ.UI
                     switch (action.ActionName)
                     {
                         case "game_ready":// game ready
-                            EventCenter.Instance.SendEvent(3004);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                             MonoSingleton<Normal4Manager>.Instance.innerTable = 1;
                             MonoSingleton<Normal4Manager>.Instance.inGame = true;
                             topCom.UpdateState(20);
@@ -668,7 +668,7 @@ namespace DDZ.UI
                         case "game_start":// game start
 
 
-                            EventCenter.Instance.SendEvent(3004);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                             TableCallGameStart gameStart = ((TableCallGameStartPackage)action.registerObj).result;
                             MonoSingleton<Normal4Manager>.Instance.ccrc = gameStart.stat.ccrc;
 
@@ -749,7 +749,7 @@ namespace DDZ.UI
                             bottomCom.multiCom.RefreshMultiWithStat(gameStart.stat, basemulti, "");
 
                             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameStart.myCardNote;
-                            EventCenter.Instance.SendEvent(3042);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
                             break;
                         case "start_jiabei":// start_jiabei
@@ -825,7 +825,7 @@ namespace DDZ.UI
                                 selectDiverseOutCard.gameObject.SetActive(false);
 
                                 myoperaCom.ShowLastCardsVoice(mycards.Count);
-                                EventCenter.Instance.SendEvent(4204);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                             }
                             else if (tableCallCard.seatId == MonoSingleton<Normal4Manager>.Instance.leftSeatId)
                             {
@@ -888,7 +888,7 @@ namespace DDZ.UI
                             bottomCom.multiCom.RefreshMultiWithStat(tableCallCard.stat, basemulti, "");
 
                             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = tableCallCard.myCardNote;
-                            EventCenter.Instance.SendEvent(3042);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
                             canNext = true;
                             break;
@@ -1045,7 +1045,7 @@ namespace DDZ.UI
             // Event 3047 is skipped when moving straight from one table to another.
             if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable)
             {
-                EventCenter.Instance.SendEvent(3047);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
             }
             _cardPrefab = null;
             _cardPrefab_M = null;
@@ -1164,7 +1164,7 @@ namespace DDZ.UI
                 case 20:
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = MonoSingleton<Normal4Manager>.Instance.tableInfo.myCardNote;
                     MonoSingleton<Normal4Manager>.Instance.topCardTypeId = MonoSingleton<Normal4Manager>.Instance.tableInfo.stat.topCardTypeId;
-                    EventCenter.Instance.SendEvent(3042);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
                     myoperaCom.UpdateState(30);
                     leftoperaCom.UpdateState(30);
@@ -1339,7 +1339,7 @@ namespace DDZ.UI
             oppositeoperaCom.UpdateCardsNum(tipCom.oppositeSeatCard);
 
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-            EventCenter.Instance.SendEvent(3042);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
             // When someone else acts first, the queue stays paused for one more second so the deal
             // sound and spread can finish before their turn is shown.
@@ -1891,7 +1891,7 @@ namespace DDZ.UI
             setSelectEndStat();
             // Event 4202 is sent on every release. It reaches GuideReSelectCards through the
             // listener registered above.
-            EventCenter.Instance.SendEvent(4202);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SELECT_CARDS);
             SoundMgr.Instance.PlayVoice("click_cards");
         }
 

@@ -75,36 +75,36 @@ public class UITableRun : UITableBaseView
     public override void OnAddListener()
     {
         base.OnAddListener();
-        EventCenter.Instance.Register(20002, RestartGame);
-        EventCenter.Instance.Register(20004, StartSupei);
+        EventCenter.Instance.Register(UIEventType.UI_TABLE_RUN_RESTART_GAME, RestartGame);
+        EventCenter.Instance.Register(UIEventType.UI_TABLE_RUN_IN_SUPEI, StartSupei);
         EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler);
-        EventCenter.Instance.Register(12008, UpdateDecoratin);
-        EventCenter.Instance.Register(40600, ShowBFReward);
-        EventCenter.Instance.Register(40601, BFChatGetForever);
-        EventCenter.Instance.Register(40602, BFChatGetTryOut);
-        EventCenter.Instance.Register(20003, ReturnTable);
-        EventCenter.Instance.Register(60004, JinbibuzuClose);
-        EventCenter.Instance.Register(60003, JinbibuzuClose);
-        EventCenter.Instance.Register(20302, RefrashBuyCoin);
-        EventCenter.Instance.Register(400300, ShowBankruptWindow);
+        EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+        EventCenter.Instance.Register(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+        EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+        EventCenter.Instance.Register(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
+        EventCenter.Instance.Register(UIEventType.UI_TABLE_RUN_JIESUAN_RETURN_TABLE, ReturnTable);
+        EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+        EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+        EventCenter.Instance.Register(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+        EventCenter.Instance.Register(UIEventType.UI_BANKRUPT_WINDOW, ShowBankruptWindow);
         EventCenter.Instance.Register(1312, QuickStartError);
     }
 
     public override void OnRemoveListener()
     {
         base.OnRemoveListener();
-        EventCenter.Instance.Unregister(60004, JinbibuzuClose);
-        EventCenter.Instance.Unregister(20002, RestartGame);
-        EventCenter.Instance.Unregister(20004, StartSupei);
+        EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+        EventCenter.Instance.Unregister(UIEventType.UI_TABLE_RUN_RESTART_GAME, RestartGame);
+        EventCenter.Instance.Unregister(UIEventType.UI_TABLE_RUN_IN_SUPEI, StartSupei);
         EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);
-        EventCenter.Instance.Unregister(12008, UpdateDecoratin);
-        EventCenter.Instance.Unregister(40600, ShowBFReward);
-        EventCenter.Instance.Unregister(40601, BFChatGetForever);
-        EventCenter.Instance.Unregister(40602, BFChatGetTryOut);
-        EventCenter.Instance.Unregister(20003, ReturnTable);
-        EventCenter.Instance.Unregister(60003, JinbibuzuClose);
-        EventCenter.Instance.Unregister(20302, RefrashBuyCoin);
-        EventCenter.Instance.Unregister(400300, ShowBankruptWindow);
+        EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
+        EventCenter.Instance.Unregister(UIEventType.UI_TABLE_SHOW_BF_REWARDS, ShowBFReward);
+        EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_FOREVER, BFChatGetForever);
+        EventCenter.Instance.Unregister(UIEventType.UI_TABLE_BF_GET_TRY_OUT, BFChatGetTryOut);
+        EventCenter.Instance.Unregister(UIEventType.UI_TABLE_RUN_JIESUAN_RETURN_TABLE, ReturnTable);
+        EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
+        EventCenter.Instance.Unregister(UIEventType.UI_TABLE_UPDATE_SCORE_COIN_BUY, RefrashBuyCoin);
+        EventCenter.Instance.Unregister(UIEventType.UI_BANKRUPT_WINDOW, ShowBankruptWindow);
         EventCenter.Instance.Unregister(1312, QuickStartError);
     }
 
@@ -239,7 +239,7 @@ public class UITableRun : UITableBaseView
         // hint or empty.
         GameCommon.RegisterButtonClickEvent(btnMaskBg, (btn) =>
         {
-            EventCenter.Instance.SendEvent(2999);
+            EventCenter.Instance.SendEvent(UIEventType.UI_CLICK_TABLE_BG);
             if (mycardslist.Count <= 0 || lockCards)
                 return;
             foreach (var child in mycardslist)
@@ -292,8 +292,8 @@ public class UITableRun : UITableBaseView
             tipCom.UpdateStat(10);            
             ShowTableQuickBuyItempanel(true);
 
-            EventCenter.Instance.SendEvent(4010);
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_QUICK_BUY_PRODUCT);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
         }
     }
 
@@ -336,7 +336,7 @@ public class UITableRun : UITableBaseView
         tipCom.UpdateStat(40);
         ShowTableQuickBuyItempanel(false);
         tipCom.ShowRoomDesc();
-        EventCenter.Instance.SendEvent(30019);
+        EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
         ClearDatas();
     }
 
@@ -505,7 +505,7 @@ public class UITableRun : UITableBaseView
                 canNext = false;
                 MonoSingleton<PaodekuaiManager>.Instance.inQuene = false;
                 TableInfo tableInfo = (action.registerObj as TableInfoPackage).result;
-                EventCenter.Instance.SendEvent(3024, tableInfo.tableKindId);//提前发更新消息
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHANGE_TABLE_BG_TEMP, tableInfo.tableKindId);//提前发更新消息
                 MonoSingleton<PaodekuaiManager>.Instance.tableseatDict = new Dictionary<int, TableSeat>();
                 MonoSingleton<PaodekuaiManager>.Instance.tableInfo = tableInfo;
                 MonoSingleton<PaodekuaiManager>.Instance.tableseatDict.Add(1, MonoSingleton<PaodekuaiManager>.Instance.tableInfo.seat1);
@@ -562,7 +562,7 @@ public class UITableRun : UITableBaseView
                 if (tableInfo.stat.state == 30)
                 {//如果是断线游戏中
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = MonoSingleton<PaodekuaiManager>.Instance.tableInfo.myCardNote;
-                    EventCenter.Instance.SendEvent(3042);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                 }
 
                 // refundCardInfo is indexed by seat minus one, so seat 1 reads element 0. Only the
@@ -583,14 +583,14 @@ public class UITableRun : UITableBaseView
                 switch (action.ActionName)
                 {
                     case "game_ready":
-                        EventCenter.Instance.SendEvent(3004);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                         GameStartClearWinds();
                         MonoSingleton<PaodekuaiManager>.Instance.inGame = true;
                         MonoSingleton<PaodekuaiManager>.Instance.innerTable = 1;
                         topCom.updateState(20);
                         bottomCom.UpdateStat(20);
                         tipCom.UpdateStat(20);
-                        EventCenter.Instance.SendEvent(30019);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                         myoperaCom.UpdateState(20);
                         leftoperaCom.UpdateState(20);
                         rightoperaCom.UpdateState(20);
@@ -609,7 +609,7 @@ public class UITableRun : UITableBaseView
                         Singleton<SniperAnchorMgr>.Instance.isTableToTable = false;
                         break;
                     case "game_start":
-                        EventCenter.Instance.SendEvent(3004);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                         TableCallGameStart gameStart = (action.registerObj as TableCallGameStartPackage).result;
                         MonoSingleton<PaodekuaiManager>.Instance.ccrc = gameStart.stat.ccrc;
                         MonoSingleton<PaodekuaiManager>.Instance.canJiabei = gameStart.canJiabei;
@@ -667,7 +667,7 @@ public class UITableRun : UITableBaseView
                             cardList = CardCommon.GetCardListSorted(cardList);
                             ResetMyCards(cardList, myCardsTran);
                             myoperaCom.ShowLastCardsVoice(servercards.Count);
-                            EventCenter.Instance.SendEvent(4204);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                         }
                         else if (callCard.seatId == MonoSingleton<PaodekuaiManager>.Instance.leftSeatId)
                         {
@@ -711,7 +711,7 @@ public class UITableRun : UITableBaseView
                         }
                         //更新出牌记牌器
                         Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = callCard.myCardNote;
-                        EventCenter.Instance.SendEvent(3042);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                         // A card play needs no animation wait, so the queue is released at once.
                         canNext = true;
                         break;
@@ -791,7 +791,7 @@ public class UITableRun : UITableBaseView
                             }
                         }
                         _pdkTableFxCtrl.PlayFx_ResultGoldFly(tempDic);
-                        EventCenter.Instance.SendEvent(20000);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_RUN_BOMB_JIESUAN);
 
                         // When the payout ends the game the handler returns without setting
                         // canNext, so the queue stays held until a later handler releases it.
@@ -871,7 +871,7 @@ public class UITableRun : UITableBaseView
                         // BombChargeEndCoin is keyed by server seat number, not by the 1001-style
                         // position keys.
                         MonoSingleton<PaodekuaiManager>.Instance.BombChargeEndCoin[bombChargeResult.chargeSeatId] = bombChargeResult.currScore;
-                        EventCenter.Instance.SendEvent(20001, bombChargeResult.chargeSeatId);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_RUN_BOMB_CHONG_ZHI, bombChargeResult.chargeSeatId);
                         break;
                     // Unknown call names are dropped and the queue moves on, so a new message type
                     // cannot stall the table.
@@ -1074,7 +1074,7 @@ public class UITableRun : UITableBaseView
         {
             case 10:
                 tipCom.UpdateRoomDesc(bottomCom.tableMulti);
-                EventCenter.Instance.SendEvent(30018);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
                 myoperaCom.playerinfo.ResetRefund();
                 leftoperaCom.playerinfo.ResetRefund();
                 rightoperaCom.playerinfo.ResetRefund();
@@ -1084,7 +1084,7 @@ public class UITableRun : UITableBaseView
                 bottomCom.UpdateStat(MonoSingleton<PaodekuaiManager>.Instance.tableInfo.stat.state);
                 tipCom.UpdateStat(MonoSingleton<PaodekuaiManager>.Instance.tableInfo.stat.state);
                 tipCom.UpdateRoomDesc(bottomCom.tableMulti);
-                EventCenter.Instance.SendEvent(30019);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                 break;
             // States 18 and 20 both rebuild the hand from the seat data. Only state 20 also turns
             // off the card recorder's auto-show.
@@ -1100,7 +1100,7 @@ public class UITableRun : UITableBaseView
                 bottomCom.UpdateStat(MonoSingleton<PaodekuaiManager>.Instance.tableInfo.stat.state);
                 tipCom.UpdateStat(MonoSingleton<PaodekuaiManager>.Instance.tableInfo.stat.state);
 
-                EventCenter.Instance.SendEvent(30019);
+                EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_1);
                 // On a reconnect the bottom bar is forced into state 20, even though the table
                 // state may be 18.
                 if (MonoSingleton<TableLogicCtrl>.Instance.IsReconnect())
@@ -1268,7 +1268,7 @@ public class UITableRun : UITableBaseView
         leftoperaCom.updateCardsNum(tipCom.leftSeatCard);
         rightoperaCom.updateCardsNum(tipCom.rightSeatCard);
         Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-        EventCenter.Instance.SendEvent(3042);
+        EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
         PlayFirstCardAni(gameReady.firstSeat);
         // When another seat leads, the queue waits one second so the first-card animation can
         // finish before the next turn is shown.
@@ -1759,7 +1759,7 @@ public class UITableRun : UITableBaseView
 
         // Event 3047 is skipped when moving straight to another table.
         if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable)
-            EventCenter.Instance.SendEvent(3047);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
 
         SoundMgr.Instance.PlayBGAudio("bgm_hall", false, true);
         _cardPrefab = null;
@@ -2018,7 +2018,7 @@ public class UITableRun : UITableBaseView
         EventCenter.Instance.SendEvent(2109);
         bottomCom.UpdateStat(10);
         topCom.updateState(10);
-        EventCenter.Instance.SendEvent(30018);
+        EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
         myoperaCom.UpdateState(0);
         leftoperaCom.UpdateState(0);
         rightoperaCom.UpdateState(0);

@@ -2142,7 +2142,7 @@ namespace DDZ.UI {
             SoundMgr.Instance.PlayBGAudio("bgm_hall");
             MonoSingleton<DDZSuperGuanEggManager>.Instance.UNRegisterMsg();
             if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable) {
-                EventCenter.Instance.SendEvent(3047);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
             }
 
             _cardPrefab = null;

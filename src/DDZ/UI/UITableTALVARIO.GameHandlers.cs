@@ -280,7 +280,7 @@ namespace DDZ.UI
             Singleton<CardPlayerMgr>.Instance.outCardsNextPerson.Clear();
             Singleton<CardPlayerMgr>.Instance.outCardsOppositePerson.Clear();
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-            EventCenter.Instance.SendEvent(3042);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
         }
 
         /// <summary>

@@ -281,7 +281,7 @@ namespace DDZ.UI
                     MonoSingleton<TALVARIOManager>.Instance.inQuene = false;
                     shouldShowTargetTask = true;
                     TableInfo info = (message.registerObj as TableInfoPackage).result;
-                    EventCenter.Instance.SendEvent(3024, info.tableKindId);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGE_TABLE_BG_TEMP, info.tableKindId);
                     // The player's chips are the table chips plus the carried chips.
                     curSelfChip = UserData.Instance.tableChip + UserData.Instance.chip;
                     MonoSingleton<TALVARIOManager>.Instance.tableInfo = info;
@@ -368,15 +368,15 @@ namespace DDZ.UI
                 }
                 else if (message.Name.Equals("table_call"))
                 {
-                    EventCenter.Instance.SendEvent(3023, true);//打开时隐藏开始按钮
-                    EventCenter.Instance.SendEvent(3022, true);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LOCAL_BG_SHOW, true);//打开时隐藏开始按钮
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_SHOW, true);
                     // The table may have been scaled elsewhere. Every table_call restores it to
                     // full size.
                     transform.localScale = Vector3.one;
                     switch (message.ActionName)
                     {
                         case "game_ready"://整局游戏开始前，发牌之前的广播
-                            EventCenter.Instance.SendEvent(3004);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                             MonoSingleton<TALVARIOManager>.Instance.innerTable = 1;
                             MonoSingleton<TALVARIOManager>.Instance.inGame = true;
                             topCom.UpdateState(12);
@@ -557,7 +557,7 @@ namespace DDZ.UI
                             StartCoroutine(QiwangOutCard(outCard));
 
                             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = outCard.myCardNote;
-                            EventCenter.Instance.SendEvent(3042);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
 
 
                             // Worked example: an ordinary play releases the queue after 0.2 + 1.0
@@ -579,7 +579,7 @@ namespace DDZ.UI
                             XLRoundFlowInfo flowInfo = (message.registerObj as TableCallRoundFlowPackage).result;
                             MonoSingleton<TALVARIOManager>.Instance.scoreString = flowInfo.roundFlow; // 连续赢
                             MonoSingleton<TALVARIOManager>.Instance.currentCoin = GameCommon.ConvertLongNum2DisplayStrStore(flowInfo.totalDeltaChip);
-                            EventCenter.Instance.SendEvent(62010);
+                            EventCenter.Instance.SendEvent(UIEventType.TALVARIO_UPDATE_RECORD);
                             // Only the newest flow entry is tracked, and only if it has exactly
                             // four fields. Fields that come back empty are replaced by the whole
                             // row joined with commas, so the event is never sent with a blank
@@ -800,7 +800,7 @@ namespace DDZ.UI
                             }
 
                             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = centralCardInfo.myCardNote;
-                            EventCenter.Instance.SendEvent(3042);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_UPDATE_CARD_RECORDER);
                             // Worked example: the release waits 0.9 seconds plus 0.2 seconds per
                             // draw after the first. Four draws give 0.9 + 3 × 0.2 = 1.5 seconds,
                             // and an empty drawSequence gives 0.7 seconds.

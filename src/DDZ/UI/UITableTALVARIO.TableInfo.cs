@@ -28,7 +28,7 @@ namespace DDZ.UI
             // The lobby event is skipped when moving straight from one table to another.
             if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable)
             {
-                EventCenter.Instance.SendEvent(3047);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_LEAVE_SCENE);
             }
 
             _cardPrefab = null;
@@ -270,7 +270,7 @@ namespace DDZ.UI
                 }
             }
 
-            EventCenter.Instance.SendEvent(49019);
+            EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MATCHRADAROVER);
             bool flag = (Singleton<SniperAnchorMgr>.Instance.sniperTableResult != null)
                 ? Singleton<SniperAnchorMgr>.Instance.sniperTableResult.isSniping
                 : false;

@@ -98,7 +98,7 @@ namespace DDZ.UI
                 spineParent = myoperaCom.GetSpineParent();
                 spineParent_konglong = myoperaCom.GetKonglongSpineParent();
                 bottomCom.SetImgCantAffordState(false);
-                EventCenter.Instance.SendEvent(4204);
+                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                 gender = MonoSingleton<TALVARIOManager>.Instance.myGender;
                 // An empty hand after this play means the player has gone out, so the "done"
                 // effect is played on their avatar.

@@ -489,7 +489,7 @@ namespace DDZ.UI
                 SoundMgr.Instance.PlayVoice("btn_click_positive");
                 btnLockStatus = true;
                 //换牌桌显示反欺诈弹窗界面
-                EventCenter.Instance.SendEvent(101001);
+                EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTH);
                 Sequence fadeSeq = DOTween.Sequence();
                 fadeSeq.Append(startBtn.GetComponent<CanvasGroup>().DOFade(0, 0));
                 fadeSeq.AppendInterval(1);
@@ -497,7 +497,7 @@ namespace DDZ.UI
                 // The unlock and event 101002 happen together at the end of the fade, paired with
                 // the 101001 sent at the start.
                 fadeSeq.AppendCallback(() => { btnLockStatus = false;
-                    EventCenter.Instance.SendEvent(101002);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_CHANGETABLECLOTHOVER);
                 });
                 MonoSingleton<EvmeTia.GAManager>.Instance.track(EvmeTia.GAManager.EventType.game, "matchClick",
                     new string[] { "card4", "changeTable" });
@@ -521,7 +521,7 @@ namespace DDZ.UI
             if (btnLockStatus) return;
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<XLHintPanel>())
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<XLHintPanel>();
-            EventCenter.Instance.SendEvent(40917);
+            EventCenter.Instance.SendEvent(UIEventType.XL_CloseCardHint);
             MonoSingleton<EvmeTia.GAManager>.Instance.track(EvmeTia.GAManager.EventType.game, "matchClick",
                 new string[] { "card1", "table", "card2", "kaishi" });
             // When this flag is set, the table changes before the start request is sent, so the
@@ -580,7 +580,7 @@ namespace DDZ.UI
             DealSupeiForNormal(false);
             if (MonoSingleton<XLManager>.Instance.isDuoBaoLingjiPlayMode)
             {
-                EventCenter.Instance.SendEvent(50000, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_LINGJI_SHOW_LINGQI, 1);
                 if (MonoSingleton<RoomMgr>.Instance.isZhuLuPlayMode(MonoSingleton<RoomMgr>.Instance.curRoomId))
                 {
                     myPlayerHead.ShowZhulu(true);
@@ -598,7 +598,7 @@ namespace DDZ.UI
             xLClock.FaPai();
 
             // 刷新超级玩家
-            EventCenter.Instance.SendEvent(3092);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CHAT_BTN_SHOW);
 
 
             if (Singleton<SniperAnchorMgr>.Instance.matchResult != null)

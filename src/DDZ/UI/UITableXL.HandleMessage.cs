@@ -100,7 +100,7 @@ namespace DDZ.UI
                                 Singleton<NewYearCompetitionMgr>.Instance.curRoomId = tableInfo.roomId;
                                 // 玩家可以聊天 且聊天按钮点亮
                                 xLBottomComponent.SetChatButton(true);
-                                EventCenter.Instance.SendEvent(3024, tableInfo.tableKindId);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_CHANGE_TABLE_BG_TEMP, tableInfo.tableKindId);
                                 if (tableInfo.defenceInfo != null)
                                 {
                                     RefreshRoomInfoNameText(tableInfo.defenceInfo);
@@ -195,7 +195,7 @@ namespace DDZ.UI
                                     _decisiveBattleControler = new UIDecisiveBattleControler();
                                 }
 
-                                EventCenter.Instance.SendEvent(40926, 0);
+                                EventCenter.Instance.SendEvent(UIEventType.XL_UpdateBackState, 0);
 
                                 AdapterBao(1);
                                 //如果是重连 就需要重连动画
@@ -382,18 +382,18 @@ namespace DDZ.UI
                                 }
                                 break;
                             case "play_start":
-                                EventCenter.Instance.SendEvent(3004);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLOSEMACTHVIEW);
                                 // A new round clears table-to-table state and marks the game as
                                 // running.
                                 MonoSingleton<XLManager>.Instance.innerTable = 1;
                                 Singleton<SniperAnchorMgr>.Instance.isTableToTable = false;
                                 MonoSingleton<XLManager>.Instance.inGame = true;//游戏开始
                                 startBtn.gameObject.SetActive(false);
-                                EventCenter.Instance.SendEvent(40926, 0);
+                                EventCenter.Instance.SendEvent(UIEventType.XL_UpdateBackState, 0);
                                 Singleton<AnchorCompetitionMgr>.Instance.DealGameStart();
                                 Singleton<NewYearCompetitionMgr>.Instance.DealGameStart();
-                                EventCenter.Instance.SendEvent(49019);
-                                EventCenter.Instance.SendEvent(10411);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MATCHRADAROVER);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_DEFENDINGANCHOR_MATCHRADAROVER);
                                 break;
                         }
                         break;
@@ -407,7 +407,7 @@ namespace DDZ.UI
                                 // below.
                                 MonoSingleton<XLManager>.Instance.scoreString = roundFlowInfo.roundFlow;
                                 MonoSingleton<XLManager>.Instance.currentCoin = GameCommon.ConvertLongNum2DisplayStrStore(roundFlowInfo.totalDeltaChip);
-                                EventCenter.Instance.SendEvent(40903);
+                                EventCenter.Instance.SendEvent(UIEventType.XL_UPDATE_RECORD);
                                 // An empty flow list sends no analytics.
                                 if (MonoSingleton<XLManager>.Instance.scoreString.Count > 0)
                                 {
@@ -458,7 +458,7 @@ namespace DDZ.UI
                                 // index 1 as card4.
                                 MonoSingleton<XLManager>.Instance.scoreString = roundFlowInfoZhuLu.roundFlow;
                                 MonoSingleton<XLManager>.Instance.currentCoin = GameCommon.ConvertLongNum2DisplayStrStore(roundFlowInfoZhuLu.totalDeltaChip);
-                                EventCenter.Instance.SendEvent(40903);
+                                EventCenter.Instance.SendEvent(UIEventType.XL_UPDATE_RECORD);
                                 if (MonoSingleton<XLManager>.Instance.scoreString.Count > 0)
                                 {
                                     int count = MonoSingleton<XLManager>.Instance.scoreString.Count - 1;
@@ -538,7 +538,7 @@ namespace DDZ.UI
                                 if (info.huInfo != null && info.huInfo.Count > 0)
                                 {
                                     MonoSingleton<XLManager>.Instance.huInfo = info.huInfo;
-                                    EventCenter.Instance.SendEvent(40907, true);
+                                    EventCenter.Instance.SendEvent(UIEventType.XL_ShowHePaiHint, true);
                                 }
                                 xLBottomComponent.SaveCardsType(info.recommendation);
                                 MonoSingleton<XLManager>.Instance.mirrorInfo = info;
@@ -567,7 +567,7 @@ namespace DDZ.UI
                                 HundresFlowerChooseNotifyPackage hundredFlowerChoosePackage = netpackage.registerObj as HundresFlowerChooseNotifyPackage;
                                 HundresFlowerChooseNotifyInfo chooseData = hundredFlowerChoosePackage.result; 
                                 if (chooseData == null) return;
-                                EventCenter.Instance.SendEvent(230001);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_HUNDRED_FLOWER_NOTIFY_COLLECT);
                                 break;
                             case "mirror_res_notify":
                                 HundresFlowerResultNotifyPackage resultPakage = (HundresFlowerResultNotifyPackage)netpackage.registerObj;
@@ -592,7 +592,7 @@ namespace DDZ.UI
                                 if (burst.seatId == MonoSingleton<XLManager>.Instance.mySeatId && burst.huInfo != null && burst.huInfo.Count > 0)
                                 {
                                     MonoSingleton<XLManager>.Instance.huInfo = burst.huInfo;
-                                    EventCenter.Instance.SendEvent(40907, true);
+                                    EventCenter.Instance.SendEvent(UIEventType.XL_ShowHePaiHint, true);
                                 }
                                 // For another seat the bursting tile is first shown leaving that
                                 // player, then BurstCards runs.
@@ -677,7 +677,7 @@ namespace DDZ.UI
                                         if (kaiPaiInfo.huInfo != null && kaiPaiInfo.huInfo.Count > 0)
                                         {
                                             MonoSingleton<XLManager>.Instance.huInfo = kaiPaiInfo.huInfo;
-                                            EventCenter.Instance.SendEvent(40907, true);
+                                            EventCenter.Instance.SendEvent(UIEventType.XL_ShowHePaiHint, true);
                                         }
                                     }
                                 }
@@ -792,8 +792,8 @@ namespace DDZ.UI
                                     NianpaiPanel.GetComponent<NianPai>().OnCancel();
                                     if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<XLHintPanel>())
                                         MonoSingleton<DDZUIMgr>.Instance.CloseWindow<XLHintPanel>();
-                                    EventCenter.Instance.SendEvent(40917);//出牌的时候清除红色圈圈灯效
-                                    EventCenter.Instance.SendEvent(40914);//发送取消分牌消息
+                                    EventCenter.Instance.SendEvent(UIEventType.XL_CloseCardHint);//出牌的时候清除红色圈圈灯效
+                                    EventCenter.Instance.SendEvent(UIEventType.XL_CancelCardSelect);//发送取消分牌消息
                                     // Win info follows the discarded tile's entry in tingInfo only
                                     // before the local player has won. tingInfo is cleared further
                                     // down in this case.
@@ -808,11 +808,11 @@ namespace DDZ.UI
                                             if (tingInfo.ContainsKey(key))
                                             {
                                                 MonoSingleton<XLManager>.Instance.huInfo = tingInfo[key];
-                                                EventCenter.Instance.SendEvent(40907, true);
+                                                EventCenter.Instance.SendEvent(UIEventType.XL_ShowHePaiHint, true);
                                             }
                                             else
                                             {
-                                                EventCenter.Instance.SendEvent(40907, false);
+                                                EventCenter.Instance.SendEvent(UIEventType.XL_ShowHePaiHint, false);
                                             }
                                             
                                         }
@@ -965,7 +965,7 @@ namespace DDZ.UI
                                             if (tingInfo.ContainsKey(key))
                                             {
                                                 MonoSingleton<XLManager>.Instance.huInfo = tingInfo[key];
-                                                EventCenter.Instance.SendEvent(40907, true);
+                                                EventCenter.Instance.SendEvent(UIEventType.XL_ShowHePaiHint, true);
                                                 Debug.LogError("我的第一张自摸，根据tinginfo更新");
                                             }
                                             else
@@ -984,7 +984,7 @@ namespace DDZ.UI
                                     RestAllCardLock();
                                     MonoSingleton<XLManager>.Instance.tingInfo = null;//收到胡牌消息就清空听牌信息
                                     myOperator.CloseAllButton();
-                                    EventCenter.Instance.SendEvent(40917);
+                                    EventCenter.Instance.SendEvent(UIEventType.XL_CloseCardHint);
                                     xLBottomComponent.SetAutoPassStatus(true,false);
                                 }
                                 else
@@ -1063,7 +1063,7 @@ namespace DDZ.UI
                                                 if (tingInfo.ContainsKey(key))
                                                 {
                                                     MonoSingleton<XLManager>.Instance.huInfo = tingInfo[key];
-                                                    EventCenter.Instance.SendEvent(40907, true);
+                                                    EventCenter.Instance.SendEvent(UIEventType.XL_ShowHePaiHint, true);
                                                     Debug.LogError("我的第一张自摸，根据tinginfo更新");
                                                 }
                                                 else
@@ -1129,7 +1129,7 @@ namespace DDZ.UI
                                     return;
                                 }
                                 MonoSingleton<XLManager>.Instance.lingjiManaList = manaInfo.manaList;
-                                EventCenter.Instance.SendEvent(50001);
+                                EventCenter.Instance.SendEvent(UIEventType.UI_LINGJI_UPDATE_LINGQI);
                                 break;
                             case "auto_lingji_setting":
                                 TableCallLingjiAutoPackage aPackage = (TableCallLingjiAutoPackage)netpackage.registerObj;

@@ -360,7 +360,7 @@ namespace DDZ.UI
                 myOperator.renshuTextGo.SetActive(true);
 
                 // Broadcasts event 40926 with argument 1; the listeners are elsewhere.
-                EventCenter.Instance.SendEvent(40926, 1);
+                EventCenter.Instance.SendEvent(UIEventType.XL_UpdateBackState, 1);
                 AdapterBao(0);
                 if (!MonoSingleton<ReplayManager>.Instance.isReplay)
                 {

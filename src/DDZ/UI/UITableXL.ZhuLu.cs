@@ -26,7 +26,7 @@ namespace DDZ.UI
             // The event is sent only when the round has been won.
             if(MonoSingleton<XLManager>.Instance.hasWinned)
             {
-                EventCenter.Instance.SendEvent(40911);
+                EventCenter.Instance.SendEvent(UIEventType.XL_FirstWin);
             }
         }
 

@@ -139,47 +139,47 @@ namespace DDZ.UI
 			base.OnAddListener();
 
             // Shows the room name, base score and multiplier cap.
-            EventCenter.Instance.Register(42032, new EventCenter.EventNoneHandler(this.RefreshRoomInfoText));
+            EventCenter.Instance.Register(UIEventType.UI_XL_TABLE_INFO_REFRESH, new EventCenter.EventNoneHandler(this.RefreshRoomInfoText));
             EventCenter.Instance.Register(1100, new EventCenter.EventNoneHandler(this.UpdateMyChipInfo));
-            EventCenter.Instance.Register(60002, new EventCenter.EventObjectHandler(this.RefreshMyChip));
-            EventCenter.Instance.Register(60003, new EventCenter.EventNoneHandler(this.JinbibuzuClose));
+            EventCenter.Instance.Register(UIEventType.UI_REFRESH_TABLE_COIN, new EventCenter.EventObjectHandler(this.RefreshMyChip));
+            EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, new EventCenter.EventNoneHandler(this.JinbibuzuClose));
             EventCenter.Instance.Register(1310, new EventCenter.EventNoneHandler(this.Reconnect2Lobby_Handler));
-            EventCenter.Instance.Register(49003, new EventCenter.EventNoneHandler(SniperAnchorMatchResult));
-            EventCenter.Instance.Register(49004, new EventCenter.EventNoneHandler(SniperAnchorGameResult));
-            EventCenter.Instance.Register(49005, new EventCenter.EventNoneHandler(SniperAnchorPlaySniperEffect));
-            EventCenter.Instance.Register(49020, new EventCenter.EventNoneHandler(ShowRadarEmpty));
-            EventCenter.Instance.Register(12008, new EventCenter.EventNoneHandler(this.UpdateDecoratin));
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, new EventCenter.EventNoneHandler(SniperAnchorMatchResult));
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, new EventCenter.EventNoneHandler(SniperAnchorGameResult));
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, new EventCenter.EventNoneHandler(SniperAnchorPlaySniperEffect));
+            EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, new EventCenter.EventNoneHandler(ShowRadarEmpty));
+            EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, new EventCenter.EventNoneHandler(this.UpdateDecoratin));
             //新年赛制
-            EventCenter.Instance.Register(71000, new EventCenter.EventNoneHandler(this.RefrashCompetitionInfo));
-            EventCenter.Instance.Register(20100, new EventCenter.EventIntHandler(StartSupei));
+            EventCenter.Instance.Register(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, new EventCenter.EventNoneHandler(this.RefrashCompetitionInfo));
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_IN_SUPEI, new EventCenter.EventIntHandler(StartSupei));
 			// Keeps playingEffectCount in step with effects started and finished elsewhere.
-			EventCenter.Instance.Register(71300, new EventCenter.EventIntHandler(this.AddPlayingEffectCount));
-            EventCenter.Instance.Register(71103, new EventCenter.EventNoneHandler(this.UpdateSystemComRank));
-            EventCenter.Instance.Register(71104, new EventCenter.EventNoneHandler(this.SendSystemComInfo));
+			EventCenter.Instance.Register(UIEventType.UI_CHENGHAO_ADD_BLOOM, new EventCenter.EventIntHandler(this.AddPlayingEffectCount));
+            EventCenter.Instance.Register(UIEventType.UI_SYSTEM_REFRASH_TABLERANK, new EventCenter.EventNoneHandler(this.UpdateSystemComRank));
+            EventCenter.Instance.Register(UIEventType.UI_SYSTEM_COMPETITION_CLICK, new EventCenter.EventNoneHandler(this.SendSystemComInfo));
 
             //年牌
-            EventCenter.Instance.Register(103001, new EventCenter.EventNoneHandler(this.UpdateNianpaiSetting));
+            EventCenter.Instance.Register(UIEventType.UI_NIANPAI_SETTING_UPDATE, new EventCenter.EventNoneHandler(this.UpdateNianpaiSetting));
             //镜像玩法相关
-            EventCenter.Instance.Register(71501, new EventCenter.EventNoneHandler(this.RefrashCardsAfterMirror));
+            EventCenter.Instance.Register(UIEventType.UI_MIRROR_DOWN_UPDATE_HAND_CARDS, new EventCenter.EventNoneHandler(this.RefrashCardsAfterMirror));
 
 			//新增一个年牌旋转完成回调
-            EventCenter.Instance.Register(103002, new EventCenter.EventNoneHandler(this.ShowNianPaiMax));
+            EventCenter.Instance.Register(UIEventType.UI_NIANPAI_SHOW_MAX, new EventCenter.EventNoneHandler(this.ShowNianPaiMax));
 
-            EventCenter.Instance.Register(103003, new EventCenter.EventNoneHandler(this.OnNianPaiPlayEnd));
-            EventCenter.Instance.Register(10412, new EventCenter.EventNoneHandler(this.DefendingAnchorMatchResultHandler));
-            EventCenter.Instance.Register(10414, new EventCenter.EventNoneHandler(this.DefendingAnchorGameResult));
-            EventCenter.Instance.Register(40923, new EventCenter.EventNoneHandler(this.UpdateObInfo));
-            EventCenter.Instance.Register(40924, new EventCenter.EventNoneHandler(this.EnterObClearTable));
-            EventCenter.Instance.Register(40925, new EventCenter.EventNoneHandler(this.LeaveObResetTable));
+            EventCenter.Instance.Register(UIEventType.UI_NIANPAI_PLAY_END, new EventCenter.EventNoneHandler(this.OnNianPaiPlayEnd));
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_MATCHRESULT_UPDATE, new EventCenter.EventNoneHandler(this.DefendingAnchorMatchResultHandler));
+            EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_ATTACKRESULT_UPDATE, new EventCenter.EventNoneHandler(this.DefendingAnchorGameResult));
+            EventCenter.Instance.Register(UIEventType.XL_UpdateOBInfo, new EventCenter.EventNoneHandler(this.UpdateObInfo));
+            EventCenter.Instance.Register(UIEventType.XL_EnterObClearTable, new EventCenter.EventNoneHandler(this.EnterObClearTable));
+            EventCenter.Instance.Register(UIEventType.XL_LeaveObResetTable, new EventCenter.EventNoneHandler(this.LeaveObResetTable));
 
-			EventCenter.Instance.Register(104002, new EventCenter.EventNoneHandler(this.OpenDefendingAnchorMain));
-            EventCenter.Instance.Register(180052, new EventCenter.EventNoneHandler(this.UpdateSupeiAndBtn));
+			EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, new EventCenter.EventNoneHandler(this.OpenDefendingAnchorMain));
+            EventCenter.Instance.Register(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI, new EventCenter.EventNoneHandler(this.UpdateSupeiAndBtn));
 
             //财神面板任务
-            EventCenter.Instance.Register(71400, new EventCenter.EventNoneHandler(this.ShowTargetTask));
-            EventCenter.Instance.Register(400300, new EventCenter.EventNoneHandler(this.ShowBankruptWindow));
+            EventCenter.Instance.Register(UIEventType.UI_TARGET_TASK_RECEIVE, new EventCenter.EventNoneHandler(this.ShowTargetTask));
+            EventCenter.Instance.Register(UIEventType.UI_BANKRUPT_WINDOW, new EventCenter.EventNoneHandler(this.ShowBankruptWindow));
 
-            EventCenter.Instance.Register(210703, new EventCenter.EventNoneHandler(this.CloseSupei));
+            EventCenter.Instance.Register(UIEventType.UI_TYZB_CLOSESUPEI, new EventCenter.EventNoneHandler(this.CloseSupei));
             EventCenter.Instance.Register(4206, new EventCenter.EventNoneHandler(this.UpdateMyDecoration));
 
         }
@@ -197,48 +197,48 @@ namespace DDZ.UI
             // and target) matching the one registered in OnAddListener.
             EventCenter.Instance.Unregister(1100, new EventCenter.EventNoneHandler(this.UpdateMyChipInfo));
             // Event 40904 is unregistered here but never registered in OnAddListener.
-            EventCenter.Instance.Unregister(40904, new EventCenter.EventObjectHandler(this.SetTuoGuanObj));
-            EventCenter.Instance.Unregister(60002, new EventCenter.EventObjectHandler(this.RefreshMyChip));
-            EventCenter.Instance.Unregister(60003, new EventCenter.EventNoneHandler(this.JinbibuzuClose));
+            EventCenter.Instance.Unregister(UIEventType.XL_UPDATE_TUOGUAN, new EventCenter.EventObjectHandler(this.SetTuoGuanObj));
+            EventCenter.Instance.Unregister(UIEventType.UI_REFRESH_TABLE_COIN, new EventCenter.EventObjectHandler(this.RefreshMyChip));
+            EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, new EventCenter.EventNoneHandler(this.JinbibuzuClose));
             EventCenter.Instance.Unregister(1310, new EventCenter.EventNoneHandler(this.Reconnect2Lobby_Handler));
-            EventCenter.Instance.Unregister(42032, new EventCenter.EventNoneHandler(this.RefreshRoomInfoText));
-            EventCenter.Instance.Unregister(49003, new EventCenter.EventNoneHandler(SniperAnchorMatchResult));
-            EventCenter.Instance.Unregister(49004, new EventCenter.EventNoneHandler(SniperAnchorGameResult));
-            EventCenter.Instance.Unregister(49005, new EventCenter.EventNoneHandler(SniperAnchorPlaySniperEffect));
-            EventCenter.Instance.Unregister(12008, new EventCenter.EventNoneHandler(this.UpdateDecoratin));
-            EventCenter.Instance.Unregister(71000, new EventCenter.EventNoneHandler(this.RefrashCompetitionInfo));
-            EventCenter.Instance.Unregister(20100, new EventCenter.EventIntHandler(StartSupei));
-            EventCenter.Instance.Unregister(49020, new EventCenter.EventNoneHandler(ShowRadarEmpty));
+            EventCenter.Instance.Unregister(UIEventType.UI_XL_TABLE_INFO_REFRESH, new EventCenter.EventNoneHandler(this.RefreshRoomInfoText));
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, new EventCenter.EventNoneHandler(SniperAnchorMatchResult));
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, new EventCenter.EventNoneHandler(SniperAnchorGameResult));
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, new EventCenter.EventNoneHandler(SniperAnchorPlaySniperEffect));
+            EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, new EventCenter.EventNoneHandler(this.UpdateDecoratin));
+            EventCenter.Instance.Unregister(UIEventType.UI_ANCHOR_REFRASH_TABLE_INFOS, new EventCenter.EventNoneHandler(this.RefrashCompetitionInfo));
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, new EventCenter.EventIntHandler(StartSupei));
+            EventCenter.Instance.Unregister(UIEventType.UI_SNIPERANCHOR_MATCHRADARMISS_UPDATE, new EventCenter.EventNoneHandler(ShowRadarEmpty));
 			
-			EventCenter.Instance.Unregister(71300, new EventCenter.EventIntHandler(this.AddPlayingEffectCount));
-            EventCenter.Instance.Unregister(71103, new EventCenter.EventNoneHandler(this.UpdateSystemComRank));
-            EventCenter.Instance.Unregister(71104, new EventCenter.EventNoneHandler(this.SendSystemComInfo));
+			EventCenter.Instance.Unregister(UIEventType.UI_CHENGHAO_ADD_BLOOM, new EventCenter.EventIntHandler(this.AddPlayingEffectCount));
+            EventCenter.Instance.Unregister(UIEventType.UI_SYSTEM_REFRASH_TABLERANK, new EventCenter.EventNoneHandler(this.UpdateSystemComRank));
+            EventCenter.Instance.Unregister(UIEventType.UI_SYSTEM_COMPETITION_CLICK, new EventCenter.EventNoneHandler(this.SendSystemComInfo));
             //年牌
-            EventCenter.Instance.Unregister(103001, new EventCenter.EventNoneHandler(this.UpdateNianpaiSetting));
+            EventCenter.Instance.Unregister(UIEventType.UI_NIANPAI_SETTING_UPDATE, new EventCenter.EventNoneHandler(this.UpdateNianpaiSetting));
 
             //镜像玩法相关
-            EventCenter.Instance.Unregister(71501, new EventCenter.EventNoneHandler(this.RefrashCardsAfterMirror));
+            EventCenter.Instance.Unregister(UIEventType.UI_MIRROR_DOWN_UPDATE_HAND_CARDS, new EventCenter.EventNoneHandler(this.RefrashCardsAfterMirror));
 
-            EventCenter.Instance.Unregister(103002, new EventCenter.EventNoneHandler(this.ShowNianPaiMax));
+            EventCenter.Instance.Unregister(UIEventType.UI_NIANPAI_SHOW_MAX, new EventCenter.EventNoneHandler(this.ShowNianPaiMax));
 
-            EventCenter.Instance.Unregister(103003, new EventCenter.EventNoneHandler(this.OnNianPaiPlayEnd));
+            EventCenter.Instance.Unregister(UIEventType.UI_NIANPAI_PLAY_END, new EventCenter.EventNoneHandler(this.OnNianPaiPlayEnd));
 
-            EventCenter.Instance.Unregister(10412, new EventCenter.EventNoneHandler(this.DefendingAnchorMatchResultHandler));
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_MATCHRESULT_UPDATE, new EventCenter.EventNoneHandler(this.DefendingAnchorMatchResultHandler));
 
-            EventCenter.Instance.Unregister(10414, new EventCenter.EventNoneHandler(this.DefendingAnchorGameResult));
+            EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_ATTACKRESULT_UPDATE, new EventCenter.EventNoneHandler(this.DefendingAnchorGameResult));
 
-            EventCenter.Instance.Unregister(40923, new EventCenter.EventNoneHandler(this.UpdateObInfo));
-            EventCenter.Instance.Unregister(40924, new EventCenter.EventNoneHandler(this.EnterObClearTable));
-            EventCenter.Instance.Unregister(40925, new EventCenter.EventNoneHandler(this.LeaveObResetTable));
+            EventCenter.Instance.Unregister(UIEventType.XL_UpdateOBInfo, new EventCenter.EventNoneHandler(this.UpdateObInfo));
+            EventCenter.Instance.Unregister(UIEventType.XL_EnterObClearTable, new EventCenter.EventNoneHandler(this.EnterObClearTable));
+            EventCenter.Instance.Unregister(UIEventType.XL_LeaveObResetTable, new EventCenter.EventNoneHandler(this.LeaveObResetTable));
 
-			EventCenter.Instance.Unregister(104002, new EventCenter.EventNoneHandler(this.OpenDefendingAnchorMain));
-            EventCenter.Instance.Unregister(180052, new EventCenter.EventNoneHandler(this.UpdateSupeiAndBtn));
+			EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_INFOUPDATE, new EventCenter.EventNoneHandler(this.OpenDefendingAnchorMain));
+            EventCenter.Instance.Unregister(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI, new EventCenter.EventNoneHandler(this.UpdateSupeiAndBtn));
  			
 			//财神面板任务
-			EventCenter.Instance.Unregister(71400, new EventCenter.EventNoneHandler(this.ShowTargetTask));
-            EventCenter.Instance.Unregister(400300, new EventCenter.EventNoneHandler(this.ShowBankruptWindow));
+			EventCenter.Instance.Unregister(UIEventType.UI_TARGET_TASK_RECEIVE, new EventCenter.EventNoneHandler(this.ShowTargetTask));
+            EventCenter.Instance.Unregister(UIEventType.UI_BANKRUPT_WINDOW, new EventCenter.EventNoneHandler(this.ShowBankruptWindow));
 			
-            EventCenter.Instance.Unregister(210703, new EventCenter.EventNoneHandler(this.CloseSupei));
+            EventCenter.Instance.Unregister(UIEventType.UI_TYZB_CLOSESUPEI, new EventCenter.EventNoneHandler(this.CloseSupei));
             EventCenter.Instance.Unregister(4206, new EventCenter.EventNoneHandler(this.UpdateMyDecoration));
         }
 

@@ -154,16 +154,16 @@ namespace DDZ.UI
         {
             // Event ids must match the ones used in UnRegisterEventHandler, or handlers stay
             // attached after destruction.
-            EventCenter.Instance.Register(210701, RefreshInfoPanel);
-            EventCenter.Instance.Register(210702, ResetInfoPanel);
-            EventCenter.Instance.Register(40302, RefreshCDK);
+            EventCenter.Instance.Register(UIEventType.UI_TYZB_INFO, RefreshInfoPanel);
+            EventCenter.Instance.Register(UIEventType.UI_TYZB_RESETINFO, ResetInfoPanel);
+            EventCenter.Instance.Register(UIEventType.UI_CANJU_LIVE_CDK_UPDATE, RefreshCDK);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(210701, RefreshInfoPanel);
-            EventCenter.Instance.Unregister(210702, ResetInfoPanel);
-            EventCenter.Instance.Unregister(40302, RefreshCDK);
+            EventCenter.Instance.Unregister(UIEventType.UI_TYZB_INFO, RefreshInfoPanel);
+            EventCenter.Instance.Unregister(UIEventType.UI_TYZB_RESETINFO, ResetInfoPanel);
+            EventCenter.Instance.Unregister(UIEventType.UI_CANJU_LIVE_CDK_UPDATE, RefreshCDK);
         }
 
         protected override void OnEnable()

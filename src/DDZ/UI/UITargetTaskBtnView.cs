@@ -80,14 +80,14 @@ namespace DDZ.UI
         /// </summary>
         protected void OnEnable()
         {
-            EventCenter.Instance.Register(71401, new EventCenter.EventNoneHandler(CheckRefrashState));
+            EventCenter.Instance.Register(UIEventType.UI_TARGET_TASK_UPDATE_BTNSTATE, new EventCenter.EventNoneHandler(CheckRefrashState));
         }
 
         protected void OnDisable()
         {
             // Unregistering with a new delegate works because delegates to the same method on the
             // same target compare equal.
-            EventCenter.Instance.Unregister(71401, new EventCenter.EventNoneHandler(CheckRefrashState));
+            EventCenter.Instance.Unregister(UIEventType.UI_TARGET_TASK_UPDATE_BTNSTATE, new EventCenter.EventNoneHandler(CheckRefrashState));
         }
 
         void CheckRefrashState()

@@ -73,7 +73,7 @@ namespace DDZ.UI
         void OnClickCloseBtn()
         {
             SoundMgr.Instance.PlayVoice("btn_click_negative");
-            EventCenter.Instance.SendEvent(180052);
+            EventCenter.Instance.SendEvent(UIEventType.UI_CLOSE_ACTIVITY_UPDATE_SUIPEI);
         }
 
         //点击直接离开
@@ -82,7 +82,7 @@ namespace DDZ.UI
             HallInfo.Instance.isPlayNotice = false;
             MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall();
             PushWindowMgr.Instance.RequestPopWndList(PushOnSpecilWinows.PSW_DESK_BACK_SUB_HALL);
-            EventCenter.Instance.SendEvent(30018);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FUHAODUOBAO_STATE_0);
             MonoSingleton<LobbyMgr>.Instance._isBackFromTable = true;
             MonoSingleton<XLManager>.Instance.isDuoBaoPlayMode = false;
         }
@@ -90,7 +90,7 @@ namespace DDZ.UI
         //点击继续游戏
         void OnClickPlayBtn()
         {
-            EventCenter.Instance.SendEvent(40912);
+            EventCenter.Instance.SendEvent(UIEventType.XL_AnotherGame);
             TableMsgSender.Instance.SendMsg_QuickStart(MonoSingleton<RoomMgr>.Instance.curRoomId, MonoSingleton<RoomMgr>.Instance.curMixId);
         }
     }

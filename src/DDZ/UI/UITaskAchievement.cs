@@ -95,7 +95,7 @@ namespace DDZ.UI
 
             QMsgService.Instance.RegisterMsg("dizhu", OnMsgHandler);
             QMsgService.Instance.RegisterMsg("hall_share3", OnMsgHandler);
-            EventCenter.Instance.Register(40700, QuickStartHandle);
+            EventCenter.Instance.Register(UIEventType.UI_QUICK_START_QUERY, QuickStartHandle);
             EventCenter.Instance.Register(1307, this.WatchVedioHandler);
             EventCenter.Instance.Register(1303, PayHandler);
         }
@@ -104,7 +104,7 @@ namespace DDZ.UI
         {
             QMsgService.Instance.UnregisterMsg("dizhu", OnMsgHandler);
             QMsgService.Instance.UnregisterMsg("hall_share3", OnMsgHandler);
-            EventCenter.Instance.Unregister(40700, QuickStartHandle);
+            EventCenter.Instance.Unregister(UIEventType.UI_QUICK_START_QUERY, QuickStartHandle);
             EventCenter.Instance.Unregister(1307, WatchVedioHandler);
             EventCenter.Instance.Unregister(1303, PayHandler);
         }

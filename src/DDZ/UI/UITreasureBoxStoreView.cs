@@ -123,13 +123,13 @@ namespace DDZ.UI
         #region RegisterEventHandler
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(220101, InitStoreList);
-            EventCenter.Instance.Register(220102, RefreshStoreList);
+            EventCenter.Instance.Register(UIEventType.UI_TREASUREBOXSTORE_INFO, InitStoreList);
+            EventCenter.Instance.Register(UIEventType.UI_REFRESH_TREASUREBOXSTORE_INFO, RefreshStoreList);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(220101,InitStoreList);
-            EventCenter.Instance.Unregister(220102, RefreshStoreList);
+            EventCenter.Instance.Unregister(UIEventType.UI_TREASUREBOXSTORE_INFO,InitStoreList);
+            EventCenter.Instance.Unregister(UIEventType.UI_REFRESH_TREASUREBOXSTORE_INFO, RefreshStoreList);
         }
         #endregion
         

@@ -477,19 +477,19 @@ namespace DDZ.UI
         /// </summary>
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(300600, ShowRewardsDetail);
-            EventCenter.Instance.Register(300601, ShowRewards);
-            EventCenter.Instance.Register(300602, RefreshItem);
-            EventCenter.Instance.Register(302000, CloseShop);
-            EventCenter.Instance.Register(300604, OpenShop);
+            EventCenter.Instance.Register(UIEventType.UI_TURNTABLE_GAME_GET, ShowRewardsDetail);
+            EventCenter.Instance.Register(UIEventType.UI_TURNTABLE_GAME_GETREWARD, ShowRewards);
+            EventCenter.Instance.Register(UIEventType.UI_TURNTABLE_GAME_GETITEM, RefreshItem);
+            EventCenter.Instance.Register(UIEventType.UI_BUYPRODUCT_CLOSE, CloseShop);
+            EventCenter.Instance.Register(UIEventType.UI_TURNTABLE_GAME_GET_FAIL, OpenShop);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(300600, ShowRewardsDetail);
-            EventCenter.Instance.Unregister(300601, ShowRewards);
-            EventCenter.Instance.Unregister(300602, RefreshItem);
-            EventCenter.Instance.Unregister(302000, CloseShop);
-            EventCenter.Instance.Unregister(300604, OpenShop);
+            EventCenter.Instance.Unregister(UIEventType.UI_TURNTABLE_GAME_GET, ShowRewardsDetail);
+            EventCenter.Instance.Unregister(UIEventType.UI_TURNTABLE_GAME_GETREWARD, ShowRewards);
+            EventCenter.Instance.Unregister(UIEventType.UI_TURNTABLE_GAME_GETITEM, RefreshItem);
+            EventCenter.Instance.Unregister(UIEventType.UI_BUYPRODUCT_CLOSE, CloseShop);
+            EventCenter.Instance.Unregister(UIEventType.UI_TURNTABLE_GAME_GET_FAIL, OpenShop);
         }
         /// <summary>
         /// On destroy, the manager is put back to the low wheel and its data cleared, so the next
@@ -502,7 +502,7 @@ namespace DDZ.UI
             UnRegisterEventHandler();
             MonoSingleton<TurntableGameMgr>.Instance.turntableGameType = TurntableGameType.Low;
             MonoSingleton<TurntableGameMgr>.Instance.ClearData();
-            EventCenter.Instance.SendEvent(300603);
+            EventCenter.Instance.SendEvent(UIEventType.UI_TURNTABLE_GAME_EXIT);
         }
         public override void OnAddListener()
         {

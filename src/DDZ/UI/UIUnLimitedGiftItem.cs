@@ -365,7 +365,7 @@ namespace DDZ.UI
             MonoSingleton<UIUnLimitedGiftMgr>.Instance.PopItemId = ptId;
             // The popup reads PopPosition and PopItemId from the manager, so both must be set
             // before this event is sent.
-            EventCenter.Instance.SendEvent(403814);
+            EventCenter.Instance.SendEvent(UIEventType.UI_UNLIMITEE_GIFT_RDDETAIL);
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace DDZ.UI
                             return;
                         }
                         
-                        EventCenter.Instance.SendEvent(403810);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_UNLIMITEE_GIFT_UPDATE);
                     }
                     break;
                 case UNLIMITED_GIFT_REWARD:
@@ -75,10 +75,10 @@ namespace DDZ.UI
                             GameCommon.ShowTips(rewardResult.errMsg);
                             // The failure event lets the view re-enable claiming after the error
                             // tip is shown.
-                            EventCenter.Instance.SendEvent(403812);
+                            EventCenter.Instance.SendEvent(UIEventType.UI_UNLIMITEE_GIFT_RECVRD_ERROR);
                             return;
                         }
-                        EventCenter.Instance.SendEvent(403811);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_UNLIMITEE_GIFT_RECVRD);
                     }
                     break;
             }

@@ -227,7 +227,7 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        EventCenter.Instance.SendEvent(5801,
+                        EventCenter.Instance.SendEvent(UIEventType.USER_BACK_SINGIN_DATA,
                             MonoSingleton<UIUserBackActivityMgr>.Instance.DailyTask);
                     }
 
@@ -242,7 +242,7 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        EventCenter.Instance.SendEvent(5801,
+                        EventCenter.Instance.SendEvent(UIEventType.USER_BACK_SINGIN_DATA,
                             MonoSingleton<UIUserBackActivityMgr>.Instance.Privilege);
                     }
 

@@ -56,8 +56,8 @@ namespace DDZ.UI
             // registerFlag stops a double registration when both InitView and OnEnable run.
             if(registerFlag)
                 return;
-            EventCenter.Instance.Register(5801, RefreshView);
-            EventCenter.Instance.Register(5806, RefreshSinginItem);
+            EventCenter.Instance.Register(UIEventType.USER_BACK_SINGIN_DATA, RefreshView);
+            EventCenter.Instance.Register(UIEventType.USER_BACK_SINGIN_REWARD, RefreshSinginItem);
 
             registerFlag = true;
         }
@@ -66,8 +66,8 @@ namespace DDZ.UI
         private void UnRegisterEventHandler()
         {
             registerFlag = false;
-            EventCenter.Instance.Unregister(5801, RefreshView);
-            EventCenter.Instance.Unregister(5806, RefreshSinginItem);
+            EventCenter.Instance.Unregister(UIEventType.USER_BACK_SINGIN_DATA, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.USER_BACK_SINGIN_REWARD, RefreshSinginItem);
         }
 
         /// <summary>

@@ -181,8 +181,8 @@ namespace DDZ.UI
                 MonoSingleton<RedPointMgr>.Instance.SendOneRedPoint("goBackBundle");
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIUserBackMain>();
 
-                EventCenter.Instance.SendEvent(5510);
-                EventCenter.Instance.SendEvent(180051);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
+                EventCenter.Instance.SendEvent(UIEventType.UI_GAMEGUIDEREWARD_UPDATE_ACTIVITY);
             }
             else if (value == 2)
             {
@@ -248,7 +248,7 @@ namespace DDZ.UI
         protected override void Awake()
         {
             // Tracking tag that marks the entry point.
-            EventCenter.Instance.SendEvent(40902, "hall_huiguihaoli");//埋点区别 入口
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall_huiguihaoli");//埋点区别 入口
             base.Awake();
             InitView();
             RegisterButton();
@@ -261,22 +261,22 @@ namespace DDZ.UI
         {
             // Event 5801 carries a tab type string, event 5809 carries a preview index, and event
             // 5802 refreshes the red dots.
-            EventCenter.Instance.Register(5801, new EventCenter.EventStringHandler(RefreshType));
+            EventCenter.Instance.Register(UIEventType.USER_BACK_SINGIN_DATA, new EventCenter.EventStringHandler(RefreshType));
 
-            EventCenter.Instance.Register(5809, new EventCenter.EventIntHandler(ShowTips));
+            EventCenter.Instance.Register(UIEventType.USER_BACK_SHOW_REWARDTIPS, new EventCenter.EventIntHandler(ShowTips));
 
-            EventCenter.Instance.Register(5802, new EventCenter.EventNoneHandler(UpdateRedPoint));
+            EventCenter.Instance.Register(UIEventType.USER_BACK_UPDATE_REDPOINT, new EventCenter.EventNoneHandler(UpdateRedPoint));
         }
 
         public void UnRegisterEventHandler()
         {
             // Unregistering builds new delegate instances. This works only if EventCenter compares
             // handlers by target and method, as delegate equality does.
-            EventCenter.Instance.Unregister(5801, new EventCenter.EventStringHandler(RefreshType));
+            EventCenter.Instance.Unregister(UIEventType.USER_BACK_SINGIN_DATA, new EventCenter.EventStringHandler(RefreshType));
 
-            EventCenter.Instance.Unregister(5809, new EventCenter.EventIntHandler(ShowTips));
+            EventCenter.Instance.Unregister(UIEventType.USER_BACK_SHOW_REWARDTIPS, new EventCenter.EventIntHandler(ShowTips));
 
-            EventCenter.Instance.Unregister(5802, new EventCenter.EventNoneHandler(UpdateRedPoint));
+            EventCenter.Instance.Unregister(UIEventType.USER_BACK_UPDATE_REDPOINT, new EventCenter.EventNoneHandler(UpdateRedPoint));
         }
 
         #endregion
@@ -464,7 +464,7 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
             MonoSingleton<UIUserBackActivityMgr>.Instance.ClearData();
             UnRegisterButton();

@@ -209,7 +209,7 @@ namespace DDZ.UI
         {
             // Sent before base.Awake so the listener sees the event-window scene key before any
             // setup; OnDestroy sends "hall" to restore it.
-            EventCenter.Instance.SendEvent(40902, "hall_huiguihaoli");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall_huiguihaoli");
             base.Awake();
             // InitView and UpdateRedPoint read iconResult, so the activity manager must already
             // hold it when the window is created.
@@ -409,7 +409,7 @@ namespace DDZ.UI
         }
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
             // Clears the manager's cached results when the window is destroyed, so every tab
             // requests again next time.

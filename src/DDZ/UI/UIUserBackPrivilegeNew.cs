@@ -251,16 +251,16 @@ namespace  DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(5801, RefreshBtn);
+            EventCenter.Instance.Register(UIEventType.USER_BACK_SINGIN_DATA, RefreshBtn);
             EventCenter.Instance.Register(2032, BackGroundUpdate);
-            EventCenter.Instance.Register(17002, BackGroundUpdateByReconnect);
+            EventCenter.Instance.Register(UIEventType.UI_NET_RECONNECT, BackGroundUpdateByReconnect);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(5801, RefreshBtn);
+            EventCenter.Instance.Unregister(UIEventType.USER_BACK_SINGIN_DATA, RefreshBtn);
             EventCenter.Instance.Unregister(2032, BackGroundUpdate);
-            EventCenter.Instance.Unregister(17002, BackGroundUpdateByReconnect);
+            EventCenter.Instance.Unregister(UIEventType.UI_NET_RECONNECT, BackGroundUpdateByReconnect);
         }
 
         /// <summary>

@@ -115,12 +115,12 @@ namespace DDZ.UI
 		
 		public void RegisterEventHandler()
 		{
-			EventCenter.Instance.Register(5801, RefreshSignInItem);
+			EventCenter.Instance.Register(UIEventType.USER_BACK_SINGIN_DATA, RefreshSignInItem);
 		}
 		
 		public void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister(5801, RefreshSignInItem);
+			EventCenter.Instance.Unregister(UIEventType.USER_BACK_SINGIN_DATA, RefreshSignInItem);
 		}
 		
 		/// <summary>

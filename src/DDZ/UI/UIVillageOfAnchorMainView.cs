@@ -135,7 +135,7 @@ namespace DDZ.UI
 			
 			// This event is registered by its raw number instead of an EventCenterDefine name. The
 			// unregister call must use the same number.
-			EventCenter.Instance.Register(104018, OpenDefendingAnchorList);
+			EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_LISTUPDATE2, OpenDefendingAnchorList);
 
 			EventCenter.Instance.Register((int)EventCenterDefine.UpDateBuyCoin, UpDataDiamond);
 			//刷新粉丝福袋小红点
@@ -159,7 +159,7 @@ namespace DDZ.UI
 			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_Introduction,UpdateIntroduction);
 			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_News,UpdateNews);
 			
-			EventCenter.Instance.Unregister(104018, OpenDefendingAnchorList);
+			EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_LISTUPDATE2, OpenDefendingAnchorList);
 
 			EventCenter.Instance.Unregister((int)EventCenterDefine.UpDateBuyCoin, UpDataDiamond);
 			EventCenter.Instance.Unregister((int)EventCenterDefine.UpdateFuDaiRedPoint, UpdateFuDaiRedPoint);

@@ -144,7 +144,7 @@ namespace DDZ.UI
 
             // Event 40902 is sent with this name on show and with "hall" on hide, so the two calls
             // stay paired.
-            EventCenter.Instance.SendEvent(40902, "hall_wuyouchangwan");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall_wuyouchangwan");
 
 
             base.OnEnable();
@@ -188,14 +188,14 @@ namespace DDZ.UI
         /// </summary>
         protected override void OnDisable()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
 
             base.OnDisable();
             UnregisterEvent();
             // Event 5510 fires on close only when the popup was opened with gift type 0.
             if (Singleton<UIWXJBGiftMgr>.Instance.wxjbGiftType == 0)
             {
-                EventCenter.Instance.SendEvent(5510);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             }
             // The gift type and turntable count are reset after every close, so the next opening
             // starts from -1 and 0.
@@ -205,12 +205,12 @@ namespace DDZ.UI
 
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register(30210, BuySucess);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucess);
         }
 
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister(30210, BuySucess);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucess);
         }
 
 

@@ -82,7 +82,7 @@ namespace DDZ.UI
             base.OnDisable();
             if (UIWXJBGiftMgr.Instance.wxjbTipType == 0)
             {
-                EventCenter.Instance.SendEvent(5510);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             }
             UIWXJBGiftMgr.Instance.wxjbTipType = -1;
             UIWXJBGiftMgr.Instance.isRestartGame = true;

@@ -228,7 +228,7 @@ namespace DDZ.UI
         {
             // The handler is registered before the request is sent, so a quick reply is still
             // caught; OnDisable removes it.
-            EventCenter.Instance.Register(43000, RefreshUI);
+            EventCenter.Instance.Register(UIEventType.UI_WENJUAN_INFO_REFRESH, RefreshUI);
             MonoSingleton<UIWenjuanMgr>.Instance.SendMsgForWenjuan();
             string[] param =
             {
@@ -249,7 +249,7 @@ namespace DDZ.UI
                 wenjuan.SetActive(false);
                 wenjuanSuccess.SetActive(true);
                 MonoSingleton<UIWenjuanMgr>.Instance.SendWenjuanResult();
-                EventCenter.Instance.SendEvent(43002);
+                EventCenter.Instance.SendEvent(UIEventType.UI_WENJUAN_BUTTON_DEACTIVE);
                 // The success panel closes itself by a countdown after submit.
                 StartCoroutine(StartTimeCountDown(3));
                 string result = AnswerToString(wenjuanResult);
@@ -304,7 +304,7 @@ namespace DDZ.UI
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(43000, RefreshUI);
+            EventCenter.Instance.Unregister(UIEventType.UI_WENJUAN_INFO_REFRESH, RefreshUI);
         }
 
         /// <summary>

@@ -62,7 +62,7 @@ namespace DDZ.UI
             {
                 SoundMgr.Instance.PlayVoice("btn_click_positive");
                 DDZUIMgr.Instance.CloseWindow<UIXLPoChanGiftView>();
-                EventCenter.Instance.SendEvent(40906);
+                EventCenter.Instance.SendEvent(UIEventType.XL_ONCLICKLOSE);
             });
 
             // Starts from zero scale, overshoots to 1.05 with OutBack, then settles to 1 so the

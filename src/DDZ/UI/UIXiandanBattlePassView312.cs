@@ -189,7 +189,7 @@ namespace DDZ.UI
             // This runs after the tab is chosen, so in pop mode the window is still set up but
             // hidden at zero scale behind the buy window.
             CheckPopMode();
-            EventCenter.Instance.SendEvent(40902,"huodong_tongxingzhen");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE,"huodong_tongxingzhen");
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace DDZ.UI
         /// </summary>
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902,"hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE,"hall");
             base.OnDestroy();
             this.UnRegisterButton();
             // The countdown coroutine writes to m_txtDate_Text, so it is stopped when the window
@@ -213,18 +213,18 @@ namespace DDZ.UI
         {
             // OpenTaskPanel and OpenBattlePass refresh the same parts of the header. OpenTaskPanel
             // also raises 400040.
-            EventCenter.Instance.Register(400061, OpenTaskPanel);
-            EventCenter.Instance.Register(400060, OpenBattlePass);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_OPENTASK, OpenTaskPanel);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS, OpenBattlePass);
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Register(400062, UpdateInfoAfterBuyExp);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_BUYEXP, UpdateInfoAfterBuyExp);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400061, OpenTaskPanel);
-            EventCenter.Instance.Unregister(400060, OpenBattlePass);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_OPENTASK, OpenTaskPanel);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS, OpenBattlePass);
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister(400062, UpdateInfoAfterBuyExp);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_BUYEXP, UpdateInfoAfterBuyExp);
         }
 
         private void UpdateInfo()
@@ -259,7 +259,7 @@ namespace DDZ.UI
             // The HasBeenClicked check drops repeated clicks. Awake sends m_tab2_MButton through
             // this same path, so the first click can be swallowed as well.
             if (mButton == null || mButton.HasBeenClicked()) return;
-            EventCenter.Instance.SendEvent(303003, 0);
+            EventCenter.Instance.SendEvent(UIEventType.UI_FIREPASS_CLICKITEM, 0);
             switch ((MButtonEventID)mButton.eventID)
             {
                 case MButtonEventID.btnClose:
@@ -299,7 +299,7 @@ namespace DDZ.UI
             GameObjectEx.SetActiveEx(m_DualDanNewYearChallenge_GameObject, false);
             m_tab1_txt_Text.color = colorTab1;
             m_tab2_txt_Text.color = colorTab2;
-            EventCenter.Instance.SendEvent(400060);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS);
             string[] tabStrs = new string[] { "card1", "battle_pass", "card2", "prize" };
             MonoSingleton<EvmeTia.GAManager>.Instance.track(EvmeTia.GAManager.EventType.game, "activity_collection", tabStrs);
         }
@@ -316,7 +316,7 @@ namespace DDZ.UI
 
         private void OpenTaskPanel()
         {
-            EventCenter.Instance.SendEvent(400040);
+            EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANTASK_UPDATEINFO);
             m_txtPeach_Text.text = GameCommon.ConvertLongNum2DisplayStr(MonoSingleton<FireBattlePassMgr>.Instance.GetExp());
             // Each call starts a new countdown, and only the latest one is kept in tCoroutine. An
             // earlier one that is still running is not stopped and keeps writing to the same text.

@@ -160,7 +160,7 @@ namespace DDZ.UI
             RegisterEventHandler();
 
             // Paired with the "hall" event sent in OnDestroy, so the two must stay balanced.
-            EventCenter.Instance.SendEvent(40902, "hall_yueka");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall_yueka");
 
             GAHelper.Instance.GAGiftShow("month_card", YueKaMgr.Instance.MainData.normal.productId, YueKaMgr.Instance.MainData.normal.price);
         }
@@ -171,22 +171,22 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(403102, InitView);
-            EventCenter.Instance.Register(30210, BuySucess);
-            EventCenter.Instance.Register(303210, CheckFiveStar);
+            EventCenter.Instance.Register(UIEventType.UI_YUEKA_DATA_UPDATE, InitView);
+            EventCenter.Instance.Register(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucess);
+            EventCenter.Instance.Register(UIEventType.UI_REWARDPOPUPS_CLOSE, CheckFiveStar);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(403102, InitView);
-            EventCenter.Instance.Unregister(30210, BuySucess);
-            EventCenter.Instance.Unregister(303210, CheckFiveStar);
+            EventCenter.Instance.Unregister(UIEventType.UI_YUEKA_DATA_UPDATE, InitView);
+            EventCenter.Instance.Unregister(UIEventType.UI_GIFT_PAY_SUCCESS, BuySucess);
+            EventCenter.Instance.Unregister(UIEventType.UI_REWARDPOPUPS_CLOSE, CheckFiveStar);
         }
         protected override void OnDestroy()
         {
             base.OnDestroy();
             // Sent before unregistering handlers, while this view still listens to its own events.
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             UnRegisterEventHandler();
             UnRegisterButton();
         }
@@ -251,7 +251,7 @@ namespace DDZ.UI
                     DDZUIMgr.Instance.CloseWindow<UIYueKaView>();
                     if (!DDZUIMgr.Instance.GetWindowActive<UIBagMain>())
                     {
-                        EventCenter.Instance.SendEvent(5510);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
                     }
                     break;
             }

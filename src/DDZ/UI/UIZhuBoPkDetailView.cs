@@ -209,16 +209,16 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(49031, RefreshView);
-            EventCenter.Instance.Register(49034, RefreshView);
-            EventCenter.Instance.Register(401800, Close);
+            EventCenter.Instance.Register(UIEventType.UI_ZHUBOPKCONTROL_UPDATE, RefreshView);
+            EventCenter.Instance.Register(UIEventType.UI_ZHUBOPKCONTROL_UPDATE_PARTIAL, RefreshView);
+            EventCenter.Instance.Register(UIEventType.UI_OPEN_LOGINVIEW, Close);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(49031, RefreshView);
-            EventCenter.Instance.Unregister(49034, RefreshView);
-            EventCenter.Instance.Unregister(401800, Close);
+            EventCenter.Instance.Unregister(UIEventType.UI_ZHUBOPKCONTROL_UPDATE, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.UI_ZHUBOPKCONTROL_UPDATE_PARTIAL, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.UI_OPEN_LOGINVIEW, Close);
         }
 
         private void Close()
@@ -394,7 +394,7 @@ namespace DDZ.UI
                         MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIZhuBoPkDetailView>();
                         // Event 49033 is sent after this window closes, so that other listeners
                         // can react to the panel being dismissed.
-                        EventCenter.Instance.SendEvent(49033);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_ZHUBOPKCONTROL_SHOWTIP);
                     }
                     break;
                 case MButtonEventID.btn_renshu:

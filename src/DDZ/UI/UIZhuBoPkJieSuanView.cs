@@ -193,7 +193,7 @@ namespace DDZ.UI
             m_UIZhuBoPkControlTip_EventTriggerListener.onDrag += OnDrag;
             m_UIZhuBoPkControlTip_EventTriggerListener.onEndDrag += OnEndDrag;
             // Another part of the app can close this view by raising event 401800.
-            EventCenter.Instance.Register(401800, Close);
+            EventCenter.Instance.Register(UIEventType.UI_OPEN_LOGINVIEW, Close);
         }
 
         public override void OnRemoveListener()
@@ -201,7 +201,7 @@ namespace DDZ.UI
             m_UIZhuBoPkControlTip_EventTriggerListener.onBeginDrag -= OnBeginDrag;
             m_UIZhuBoPkControlTip_EventTriggerListener.onDrag -= OnDrag;
             m_UIZhuBoPkControlTip_EventTriggerListener.onEndDrag -= OnEndDrag;
-            EventCenter.Instance.Unregister(401800, Close);
+            EventCenter.Instance.Unregister(UIEventType.UI_OPEN_LOGINVIEW, Close);
         }
 
         private void Close()

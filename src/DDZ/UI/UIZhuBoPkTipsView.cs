@@ -50,12 +50,12 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(401800, Close);
+            EventCenter.Instance.Register(UIEventType.UI_OPEN_LOGINVIEW, Close);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(401800, Close);
+            EventCenter.Instance.Unregister(UIEventType.UI_OPEN_LOGINVIEW, Close);
         }
 
         private void Close()

@@ -126,7 +126,7 @@ namespace DDZ.UI
             GameCommon.DelayExecute(2.5f, (_) =>
             {
                 UIMgr.Instance.CloseWindow<UIZhuBoStartPkView>();
-                EventCenter.Instance.SendEvent(49032);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ZHUBOPKCONTROL_SARTPK);
             });
         }
     }

@@ -142,39 +142,39 @@ namespace DDZ.UI
                 if (!DDZUIMgr.Instance.GetWindowActive<UIJiesuanJD>() && JingdianManager.Instance.innerTable == 1)
                 {
                     //当用户打完一场经典斗地主赢钱，显示结算界面后，然后点击充值，支付完成后继续打全部显示与我有关遮罩；
-                    EventCenter.Instance.SendEvent(20101);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
                 }
                 if (!DDZUIMgr.Instance.GetWindowActive<UIJiesuanTDLZ>() && TiandilaiziManager.Instance.innerTable == 1)
                 {
                     //当用户打完一场天地癞子赢钱，显示结算界面后，然后点击充值，支付完成后继续打全部显示与我有关遮罩；
-                    EventCenter.Instance.SendEvent(20201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TDLZ_JIESUAN_RETURN_TABLE);
                 }
                 if (!DDZUIMgr.Instance.GetWindowActive<UIJiesuanErDou>() && ErDouManager.Instance.innerTable == 1)
                 {
                     //当用户打完一场二斗地主赢钱，显示结算界面后，然后点击充值，支付完成后继续打全部显示与我有关遮罩；
-                    EventCenter.Instance.SendEvent(20401);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ERDOU_JIESUAN_RETURN_TABLE);
                 }
                 if (!DDZUIMgr.Instance.GetWindowActive<UIJiesuanNormal4>() && Normal4Manager.Instance.innerTable == 1)
                 {
                     //当用户打完一场斗地主（三混）赢钱，显示结算界面后，然后点击充值，支付完成后继续打全部显示与我有关遮罩；
-                    EventCenter.Instance.SendEvent(30030);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_NORMAL4_JIESUAN_RETURN_TABLE);
                 }
                 // Bigbang reuses the event id of the three-mix mode, and both GuanEgg modes share
                 // one id.
                 if (!DDZUIMgr.Instance.GetWindowActive<UIJiesuanBigbang>() && DDZBigBangManager.Instance.innerTable == 1)
                 {
                     //当用户打完一场斗地主（三混）赢钱，显示结算界面后，然后点击充值，支付完成后继续打全部显示与我有关遮罩；
-                    EventCenter.Instance.SendEvent(30030);// 大作战与斗地主三混使用相同的事件ID
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_NORMAL4_JIESUAN_RETURN_TABLE);// 大作战与斗地主三混使用相同的事件ID
                 }
                 if (!DDZUIMgr.Instance.GetWindowActive<UIJiesuanGuanEgg>() && DDZGuanEggManager.Instance.innerTable == 1)
                 {
                     //当用户打完一场斗地主（三混）赢钱，显示结算界面后，然后点击充值，支付完成后继续打全部显示与我有关遮罩；
-                    EventCenter.Instance.SendEvent(60101);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_RETURN_TABLE);
                 }
                 if (!DDZUIMgr.Instance.GetWindowActive<UIJiesuanSuperGuanEgg>() && DDZSuperGuanEggManager.Instance.innerTable == 1)
                 {
                     //当用户打完一场斗地主（三混）赢钱，显示结算界面后，然后点击充值，支付完成后继续打全部显示与我有关遮罩；
-                    EventCenter.Instance.SendEvent(60101);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_RETURN_TABLE);
                 }
 
                 GAHelper.Instance.GAGiftChargeSuccess("field_protection", ZhuanyunMgr.Instance.productId, ZhuanyunMgr.Instance.productPrice);

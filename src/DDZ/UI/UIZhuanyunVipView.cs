@@ -161,45 +161,45 @@ namespace DDZ.UI
                     // Each block below asks a mode to settle when its table is flagged with
                     // innerTable == 1 and its settlement window is not already open, so the order
                     // is not lost after payment.
-                    EventCenter.Instance.SendEvent(20101);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE);
                 }
 
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanTDLZ>() && 
                     MonoSingleton<TiandilaiziManager>.Instance.innerTable == 1)
                 {
-                    EventCenter.Instance.SendEvent(20201);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_TDLZ_JIESUAN_RETURN_TABLE);
                 }
 
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanErDou>() && 
                     MonoSingleton<ErDouManager>.Instance.innerTable == 1)
                 {
-                    EventCenter.Instance.SendEvent(20401);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_ERDOU_JIESUAN_RETURN_TABLE);
                 }
 
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanNormal4>() && 
                     MonoSingleton<Normal4Manager>.Instance.innerTable == 1)
                 {
-                    EventCenter.Instance.SendEvent(30030);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_NORMAL4_JIESUAN_RETURN_TABLE);
                 }
 
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanBigbang>() && 
                     MonoSingleton<DDZBigBangManager>.Instance.innerTable == 1)
                 {
                     // Bigbang sends the same event as Normal4.
-                    EventCenter.Instance.SendEvent(30030);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_NORMAL4_JIESUAN_RETURN_TABLE);
                 }
                 //捉鹅蛋 
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanGuanEgg>() && 
                     MonoSingleton<DDZGuanEggManager>.Instance.innerTable == 1)
                 {
-                    EventCenter.Instance.SendEvent(60101);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_RETURN_TABLE);
                 }
                 //超级鹅蛋
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanSuperGuanEgg>() && 
                     MonoSingleton<DDZSuperGuanEggManager>.Instance.innerTable == 1)
                 {
                     // Super egg sends the same event as the egg mode.
-                    EventCenter.Instance.SendEvent(60101);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_BIGBANG_JIESUAN_RETURN_TABLE);
                 }
                 
                 //派点：调起支付成功--京钻转运

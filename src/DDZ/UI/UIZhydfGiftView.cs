@@ -14,7 +14,7 @@ namespace DDZ.UI
         {
             string[] eventV2 = new string[] { "card1", "baihua11_main", "card3", "zhy" };
             MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "baihua11_win", eventV2);
-            EventCenter.Instance.SendEvent(40902, "hall_zhahongyan11");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall_zhahongyan11");
         }
 
         /// <summary>

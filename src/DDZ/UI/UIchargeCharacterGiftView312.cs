@@ -155,7 +155,7 @@ namespace DDZ.UI
         protected override void Awake()
         {
             // Sends the event name before base.Awake; OnDestroy sends "hall" to switch it back.
-            EventCenter.Instance.SendEvent(40902, "huodong_chongzhisongjuese");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_chongzhisongjuese");
             base.Awake();
             InitView();
             RegisterButton();
@@ -171,7 +171,7 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
             base.OnDestroy();
             UnRegisterButton();
             // Stops the countdown started in InitView; the role voice is stopped separately from
@@ -183,18 +183,18 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             // InitView is re-run on 400401, so everything in it must tolerate repeated calls.
-            EventCenter.Instance.Register(400401, InitView);
-            EventCenter.Instance.Register(5103, RefreshView);
-            EventCenter.Instance.Register(400500, RechargeVipState);
-            EventCenter.Instance.Register(303003, ResetBubble);
+            EventCenter.Instance.Register(UIEventType.UI_DUALDANCHARGECHARACYER_REFRESH, InitView);
+            EventCenter.Instance.Register(UIEventType.UI_STORE_PAY_SUCCESS, RefreshView);
+            EventCenter.Instance.Register(UIEventType.UI_VIPSTATE_REFRESH, RechargeVipState);
+            EventCenter.Instance.Register(UIEventType.UI_FIREPASS_CLICKITEM, ResetBubble);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(400401, InitView);
-            EventCenter.Instance.Unregister(5103, RefreshView);
-            EventCenter.Instance.Unregister(400500, RechargeVipState);
-            EventCenter.Instance.Unregister(303003, ResetBubble);
+            EventCenter.Instance.Unregister(UIEventType.UI_DUALDANCHARGECHARACYER_REFRESH, InitView);
+            EventCenter.Instance.Unregister(UIEventType.UI_STORE_PAY_SUCCESS, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VIPSTATE_REFRESH, RechargeVipState);
+            EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_CLICKITEM, ResetBubble);
         }
 
         /// <summary>
@@ -394,7 +394,7 @@ namespace DDZ.UI
                     break;
                 case MButtonEventID._closeBtn:
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIChargeCharacterGiftView312>();
-                    EventCenter.Instance.SendEvent(5510);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
                     break;
                 case MButtonEventID._infoBtn:
                     {

@@ -61,7 +61,7 @@ namespace DDZ.UI
             {
                 www.Dispose();
                 www = null;
-                EventCenter.Instance.SendEvent(5346);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_ENDURLIMG);
             }
         }
 
@@ -82,7 +82,7 @@ namespace DDZ.UI
             {
                 www.Dispose();
                 www = null;
-                EventCenter.Instance.SendEvent(5346);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_ENDURLIMG);
             }
         }
 
@@ -210,7 +210,7 @@ namespace DDZ.UI
                 {
                     www.Dispose();
                     www = null;
-                    EventCenter.Instance.SendEvent(5346);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_ENDURLIMG);
                 }
                 StartCoroutine(LoadLocalImageFile(fileName));
 
@@ -224,9 +224,9 @@ namespace DDZ.UI
             {
                 www.Dispose();
                 www = null;
-                EventCenter.Instance.SendEvent(5346);
+                EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_ENDURLIMG);
             }
-            EventCenter.Instance.SendEvent(5345);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_STARTURLIMG);
             www = new WWW(url);
             yield return www;
 
@@ -292,7 +292,7 @@ namespace DDZ.UI
 
             }
             // Sent whether or not the download succeeded.
-            EventCenter.Instance.SendEvent(5346);
+            EventCenter.Instance.SendEvent(UIEventType.UI_ACTIVITY_ENDURLIMG);
             www.Dispose();
             www = null;
             URLRawImageMgr.UnLoadRes();

@@ -232,7 +232,7 @@ namespace DDZ.UI
             if (MonoSingleton<FireBattlePassMgr>.Instance.IsPopMode())
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<ZhouNianBattlePassView316>();
-                EventCenter.Instance.SendEvent(5510);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
             }
         }
         

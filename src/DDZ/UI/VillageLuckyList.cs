@@ -67,12 +67,12 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(120008, SetView);
+            EventCenter.Instance.Register(UIEventType.UI_VILLAGELUCKYBAGLIST_REFRESH, SetView);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(120008, SetView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VILLAGELUCKYBAGLIST_REFRESH, SetView);
         }
 
         protected override void OnEnable()

@@ -25,12 +25,12 @@ namespace DDZ.UI
         private bool isFiurstShow = true;
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(120002, RefreshView);
+            EventCenter.Instance.Register(UIEventType.UI_VILLAGEOFANCHOR_UPDATE_RANK, RefreshView);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(120002, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VILLAGEOFANCHOR_UPDATE_RANK, RefreshView);
         }
 
         public override void initView()

@@ -18,12 +18,12 @@ namespace DDZ.UI
         public EnhancedScrollerCellView enCellViewComponent1;
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(120003, RefreshView);
+            EventCenter.Instance.Register(UIEventType.UI_VILLAGEOFANCHOR_UPDATE_EXPERIENCE, RefreshView);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(120003, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VILLAGEOFANCHOR_UPDATE_EXPERIENCE, RefreshView);
         }
 
         public override void initView()

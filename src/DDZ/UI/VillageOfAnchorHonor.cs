@@ -80,12 +80,12 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(120009, SetView);
+            EventCenter.Instance.Register(UIEventType.UI_VILLAGEHONOR_REFRESH, SetView);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(120009, SetView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VILLAGEHONOR_REFRESH, SetView);
         }
 
         protected override void OnEnable()

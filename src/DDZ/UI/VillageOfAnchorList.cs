@@ -24,14 +24,14 @@ namespace DDZ.UI
         /// </summary>
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(120000, InitListView);
-            EventCenter.Instance.Register(121002, RefreshListView);
+            EventCenter.Instance.Register(UIEventType.UI_VILLAGEOFANCHOR_UPDATE_LIST, InitListView);
+            EventCenter.Instance.Register(UIEventType.UI_VILLAGEOFANCHOR_UPDATE_SELECTSTATE, RefreshListView);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(120000, InitListView);
-            EventCenter.Instance.Unregister(121002, RefreshListView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VILLAGEOFANCHOR_UPDATE_LIST, InitListView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VILLAGEOFANCHOR_UPDATE_SELECTSTATE, RefreshListView);
         }
 
         /// <summary>

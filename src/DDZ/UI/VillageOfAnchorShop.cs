@@ -14,14 +14,14 @@ namespace DDZ.UI
         public VillageOfAnchorShopData villageOfAnchorShopData;
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(120004, RefreshView);
-            EventCenter.Instance.Register(120005, RefreshListView);
+            EventCenter.Instance.Register(UIEventType.UI_VILLAGEOFANCHOR_UPDATE_SHOP, RefreshView);
+            EventCenter.Instance.Register(UIEventType.UI_VILLAGEOFANCHOR_REFRESH_SHOP, RefreshListView);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(120004, RefreshView);
-            EventCenter.Instance.Unregister(120005, RefreshListView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VILLAGEOFANCHOR_UPDATE_SHOP, RefreshView);
+            EventCenter.Instance.Unregister(UIEventType.UI_VILLAGEOFANCHOR_REFRESH_SHOP, RefreshListView);
         }
 
         public override void initView()
@@ -48,7 +48,7 @@ namespace DDZ.UI
             m_btn_right.AddListener(() =>
             {
                 // An empty product id matches no item, so every shop item hides its tip.
-                EventCenter.Instance.SendEvent(120006, "");
+                EventCenter.Instance.SendEvent(UIEventType.UI_VILLAGEOFANCHOR_HIDETIP_SHOP, "");
             });
         }
 
@@ -64,7 +64,7 @@ namespace DDZ.UI
             UnRegisterEventHandler();
             // Sends the "hall" source on close. A purchase sends a union_ source on the same
             // event.
-            EventCenter.Instance.SendEvent(40902, "hall");
+            EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
         }
 
         //这个是刷新界面的

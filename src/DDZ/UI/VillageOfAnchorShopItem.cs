@@ -57,12 +57,12 @@ namespace DDZ.UI
 
         void RegisterButtonsEvent()
         {
-            EventCenter.Instance.Register(120006, HideTip);
+            EventCenter.Instance.Register(UIEventType.UI_VILLAGEOFANCHOR_HIDETIP_SHOP, HideTip);
         }
 
         void UnRegisterButtonsEvent()
         {
-            EventCenter.Instance.Unregister(120006, HideTip);
+            EventCenter.Instance.Unregister(UIEventType.UI_VILLAGEOFANCHOR_HIDETIP_SHOP, HideTip);
         }
 
         public void SetDate(VillageOfAnchorShopInfo data)
@@ -123,12 +123,12 @@ namespace DDZ.UI
                 }
 
                 // The source is tagged with the selected village before buying.
-                EventCenter.Instance.SendEvent(40902, $"union_{Singleton<VillageOfAnchorMgr>.Instance.currSelectVillageId}");
+                EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, $"union_{Singleton<VillageOfAnchorMgr>.Instance.currSelectVillageId}");
                 Singleton<DecorationMgr>.Instance.BuyDecorationItem(curData.productId, curData.costCount, curData.costItemId);
             }
             else
             {
-                EventCenter.Instance.SendEvent(40902, $"union_{Singleton<VillageOfAnchorMgr>.Instance.currSelectVillageId}");
+                EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, $"union_{Singleton<VillageOfAnchorMgr>.Instance.currSelectVillageId}");
                 MonoSingleton<StoreMgr>.Instance.BuyProduct("exchange", curData.productId, curData.costCount.ToString(), curData.name, "1", "", SKProductType.XYNormal);   
             }
         }
@@ -141,7 +141,7 @@ namespace DDZ.UI
             m_tipNode.gameObject.SetActiveEx(true);
             // Broadcasting the product id closes the tips of every other slot. HideTip keeps this
             // slot's tip open because the id matches.
-            EventCenter.Instance.SendEvent(120006, curData.productId);
+            EventCenter.Instance.SendEvent(UIEventType.UI_VILLAGEOFANCHOR_HIDETIP_SHOP, curData.productId);
         }
 
 

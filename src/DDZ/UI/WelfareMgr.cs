@@ -72,7 +72,7 @@ namespace DDZ.UI
                     // stored list unchanged apart from the null assignment.
                     welfareListResult = (netpackage.registerObj as WelfareListPackage).result;
                     if (welfareListResult != null)
-                        EventCenter.Instance.SendEvent(170000);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_WELFARE_LIST_INFO);
                     break;
                 case "active_tasks_list":
                     welfareTaskResult = (netpackage.registerObj as WelfareTaskPackage).result;
@@ -80,7 +80,7 @@ namespace DDZ.UI
                     // no event.
                     if (welfareTaskResult.isOk == 1)
                     {
-                        EventCenter.Instance.SendEvent(170001);
+                        EventCenter.Instance.SendEvent(UIEventType.UI_WELFARE_TASK_INFO);
                     }
                     else
                     {

@@ -65,13 +65,13 @@ namespace DDZ.UI
         {
             // Event 170001 is raised by WelfareMgr when a task list reply succeeds; registration
             // follows OnEnable and OnDisable so a hidden view gets no refreshes.
-            EventCenter.Instance.Register(170001, SetView);
+            EventCenter.Instance.Register(UIEventType.UI_WELFARE_TASK_INFO, SetView);
         }
 
         //反注册事件
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(170001, SetView);
+            EventCenter.Instance.Unregister(UIEventType.UI_WELFARE_TASK_INFO, SetView);
         }
 
         protected override void OnEnable()

@@ -93,20 +93,20 @@ namespace DDZ.UI
 
         private void OnAddListener()
         {
-            EventCenter.Instance.Register(3090, PlayerChat_Handler);
-            EventCenter.Instance.Register(40924, EnterObClearTable);
-            EventCenter.Instance.Register(40925, LeaveObResetTable);
+            EventCenter.Instance.Register(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
+            EventCenter.Instance.Register(UIEventType.XL_EnterObClearTable, EnterObClearTable);
+            EventCenter.Instance.Register(UIEventType.XL_LeaveObResetTable, LeaveObResetTable);
 
-            EventCenter.Instance.Register(50001, UpdateLingqi);
+            EventCenter.Instance.Register(UIEventType.UI_LINGJI_UPDATE_LINGQI, UpdateLingqi);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(3090, PlayerChat_Handler);
-            EventCenter.Instance.Unregister(40924, EnterObClearTable);
-            EventCenter.Instance.Unregister(40925, LeaveObResetTable);
+            EventCenter.Instance.Unregister(UIEventType.UI_TABLE_PLAYER_CHAT, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(UIEventType.XL_EnterObClearTable, EnterObClearTable);
+            EventCenter.Instance.Unregister(UIEventType.XL_LeaveObResetTable, LeaveObResetTable);
 
-            EventCenter.Instance.Unregister(50001, UpdateLingqi);
+            EventCenter.Instance.Unregister(UIEventType.UI_LINGJI_UPDATE_LINGQI, UpdateLingqi);
         }
 
         private void OnZhenfaBtnClick()
@@ -507,10 +507,10 @@ namespace DDZ.UI
             // Event 43005 is only sent for your own seat.
             if (MonoSingleton<XLManager>.Instance.currentSeatID == thisSeatId)
             {
-                EventCenter.Instance.SendEvent(43004, num);
+                EventCenter.Instance.SendEvent(UIEventType.UI_REFRESH_COIN, num);
             }
             if (isSelf)
-                EventCenter.Instance.SendEvent(43005, num);
+                EventCenter.Instance.SendEvent(UIEventType.UI_REFRESH_SELF_COIN, num);
         }
         public void SetPlayerDataInfo(int userId, int seatId)
         {

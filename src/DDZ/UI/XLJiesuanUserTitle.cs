@@ -142,7 +142,7 @@ namespace DDZ.UI
 				if (!Singleton<UserTitleMgr>.Instance.protectLevelVideoShow)
 				{
 					yield return WaitForTimeMgr.Instance.GetWaitForSeconds(num);
-					EventCenter.Instance.SendEvent(20102);
+					EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS);
 				}
 			}
 			else
@@ -150,7 +150,7 @@ namespace DDZ.UI
 				yield return WaitForTimeMgr.Instance.GetWaitForSeconds(num);
 				// The reward branch waits an extra 0.1 s before the same event is sent.
 				yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-				EventCenter.Instance.SendEvent(20102);
+				EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS);
 			}
 			yield break;
 		}
@@ -390,7 +390,7 @@ namespace DDZ.UI
 		private IEnumerator WaitForShowJiesuanBtn()
 		{
 			yield return WaitForTimeMgr.Instance.GetWaitForSeconds(0.1f);
-			EventCenter.Instance.SendEvent(20102);
+			EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_JD_JIESUAN_SHOW_BTNS);
 			yield break;
 		}
 

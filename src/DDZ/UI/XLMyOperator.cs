@@ -227,12 +227,12 @@ namespace DDZ.UI
 
         private void OnEnable()
         {
-            EventCenter.Instance.Register(40908, ShowTips);
+            EventCenter.Instance.Register(UIEventType.XL_ShowArrowHint, ShowTips);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister(40908, ShowTips);
+            EventCenter.Instance.Unregister(UIEventType.XL_ShowArrowHint, ShowTips);
         }
 
 

@@ -38,20 +38,20 @@ namespace DDZ.UI
 
         protected void OnEnable()
         {
-            EventCenter.Instance.Register(40916, new EventCenter.EventNoneHandler(Refresh));
-            EventCenter.Instance.Register(40917, new EventCenter.EventNoneHandler(CloseView));
-            EventCenter.Instance.Register(40910, new EventCenter.EventNoneHandler(CloseView));
-            EventCenter.Instance.Register(40920, new EventCenter.EventIntHandler(CloseViewByShowHuTip));
+            EventCenter.Instance.Register(UIEventType.XL_RefreshCardHint, new EventCenter.EventNoneHandler(Refresh));
+            EventCenter.Instance.Register(UIEventType.XL_CloseCardHint, new EventCenter.EventNoneHandler(CloseView));
+            EventCenter.Instance.Register(UIEventType.XL_OnClickBack, new EventCenter.EventNoneHandler(CloseView));
+            EventCenter.Instance.Register(UIEventType.SS_ShowHuTip, new EventCenter.EventIntHandler(CloseViewByShowHuTip));
         }
 
         protected void OnDisable()
         {
             // Unregistering passes new delegate instances; removal relies on delegate equality by
             // target and method, so these must match the ones registered in OnEnable.
-            EventCenter.Instance.Unregister(40916, new EventCenter.EventNoneHandler(Refresh));
-            EventCenter.Instance.Unregister(40917, new EventCenter.EventNoneHandler(CloseView));
-            EventCenter.Instance.Unregister(40910, new EventCenter.EventNoneHandler(CloseView));
-            EventCenter.Instance.Unregister(40920, new EventCenter.EventIntHandler(CloseViewByShowHuTip));
+            EventCenter.Instance.Unregister(UIEventType.XL_RefreshCardHint, new EventCenter.EventNoneHandler(Refresh));
+            EventCenter.Instance.Unregister(UIEventType.XL_CloseCardHint, new EventCenter.EventNoneHandler(CloseView));
+            EventCenter.Instance.Unregister(UIEventType.XL_OnClickBack, new EventCenter.EventNoneHandler(CloseView));
+            EventCenter.Instance.Unregister(UIEventType.SS_ShowHuTip, new EventCenter.EventIntHandler(CloseViewByShowHuTip));
         }
 
         /// <summary>

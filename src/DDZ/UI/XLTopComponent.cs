@@ -194,24 +194,24 @@ namespace DDZ.UI
         {
             // Handlers are tied to OnEnable and OnDisable, so a disabled bar misses updates until
             // it is enabled again. Every Register here needs a matching Unregister.
-            EventCenter.Instance.Register(46000, UpdateMianshuIcon);
-            EventCenter.Instance.Register(40919, UpdateBtnsStatus);
-            EventCenter.Instance.Register(6023, Updateredpoint);
-            EventCenter.Instance.Register(40924, EnterObClearTable);
-            EventCenter.Instance.Register(40925, LeaveObResetTable);
-            EventCenter.Instance.Register(40926, UpdateBackState);
-            EventCenter.Instance.Register(400301, BankruptToLobby);
+            EventCenter.Instance.Register(UIEventType.UI_MIANSHU_UPDATE, UpdateMianshuIcon);
+            EventCenter.Instance.Register(UIEventType.XL_UpdateTopBtns, UpdateBtnsStatus);
+            EventCenter.Instance.Register(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, Updateredpoint);
+            EventCenter.Instance.Register(UIEventType.XL_EnterObClearTable, EnterObClearTable);
+            EventCenter.Instance.Register(UIEventType.XL_LeaveObResetTable, LeaveObResetTable);
+            EventCenter.Instance.Register(UIEventType.XL_UpdateBackState, UpdateBackState);
+            EventCenter.Instance.Register(UIEventType.UI_BANKRUPT_TO_LOBBY, BankruptToLobby);
         }
 
         public void OnDisable()
         {
-            EventCenter.Instance.Unregister(46000, UpdateMianshuIcon);
-            EventCenter.Instance.Unregister(40919, UpdateBtnsStatus);
-            EventCenter.Instance.Unregister(6023, Updateredpoint);
-            EventCenter.Instance.Unregister(40924, EnterObClearTable);
-            EventCenter.Instance.Unregister(40925, LeaveObResetTable);
-            EventCenter.Instance.Unregister(40926, UpdateBackState);
-            EventCenter.Instance.Unregister(400301, BankruptToLobby);
+            EventCenter.Instance.Unregister(UIEventType.UI_MIANSHU_UPDATE, UpdateMianshuIcon);
+            EventCenter.Instance.Unregister(UIEventType.XL_UpdateTopBtns, UpdateBtnsStatus);
+            EventCenter.Instance.Unregister(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, Updateredpoint);
+            EventCenter.Instance.Unregister(UIEventType.XL_EnterObClearTable, EnterObClearTable);
+            EventCenter.Instance.Unregister(UIEventType.XL_LeaveObResetTable, LeaveObResetTable);
+            EventCenter.Instance.Unregister(UIEventType.XL_UpdateBackState, UpdateBackState);
+            EventCenter.Instance.Unregister(UIEventType.UI_BANKRUPT_TO_LOBBY, BankruptToLobby);
         }
         
         private void EnterObClearTable()
@@ -250,7 +250,7 @@ namespace DDZ.UI
         public void OnClickTuoGuan()
         {
             if (MonoSingleton<XLManager>.Instance.canTuoGuan)
-                EventCenter.Instance.SendEvent(40904, !MonoSingleton<XLManager>.Instance.isTuoGuan);
+                EventCenter.Instance.SendEvent(UIEventType.XL_UPDATE_TUOGUAN, !MonoSingleton<XLManager>.Instance.isTuoGuan);
         }
         public void PackUpMenu()
         {

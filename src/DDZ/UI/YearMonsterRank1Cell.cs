@@ -57,8 +57,8 @@ namespace DDZ.UI
         {
             // Both handlers are registered for 140011; which one a send reaches depends on how
             // EventCenter matches parameterised and parameterless callbacks.
-            EventCenter.Instance.Register(140011, CloseTip);
-            EventCenter.Instance.Register(140011, CloseTipNoParam);
+            EventCenter.Instance.Register(UIEventType.UI_YEAR_MONSTER_RANK_TIP, CloseTip);
+            EventCenter.Instance.Register(UIEventType.UI_YEAR_MONSTER_RANK_TIP, CloseTipNoParam);
         }
 
         /// <summary>
@@ -66,8 +66,8 @@ namespace DDZ.UI
         /// </summary>
         void OnDisable()
         {
-            EventCenter.Instance.Unregister(140011, CloseTip);
-            EventCenter.Instance.Unregister(140011, CloseTipNoParam);
+            EventCenter.Instance.Unregister(UIEventType.UI_YEAR_MONSTER_RANK_TIP, CloseTip);
+            EventCenter.Instance.Unregister(UIEventType.UI_YEAR_MONSTER_RANK_TIP, CloseTipNoParam);
         }
         /// <summary>
         /// The tapped slot's bubble toggles, and every other slot here closes, so at most one
@@ -101,7 +101,7 @@ namespace DDZ.UI
         }
         private void OnClickItem(Button btn)
         {
-            EventCenter.Instance.SendEvent(140011, btn.gameObject);
+            EventCenter.Instance.SendEvent(UIEventType.UI_YEAR_MONSTER_RANK_TIP, btn.gameObject);
         }
         public void SetData(YearMonsterRankItemInfo itemData)
         {

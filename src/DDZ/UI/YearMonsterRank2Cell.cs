@@ -52,14 +52,14 @@ namespace DDZ.UI
         void OnEnable()
         {
             // Both callbacks use event 140011, shared with YearMonsterRank1Cell.
-            EventCenter.Instance.Register(140011, CloseTip);
-            EventCenter.Instance.Register(140011, CloseTipNoParam);
+            EventCenter.Instance.Register(UIEventType.UI_YEAR_MONSTER_RANK_TIP, CloseTip);
+            EventCenter.Instance.Register(UIEventType.UI_YEAR_MONSTER_RANK_TIP, CloseTipNoParam);
         }
 
         void OnDisable()
         {
-            EventCenter.Instance.Unregister(140011, CloseTip);
-            EventCenter.Instance.Unregister(140011, CloseTipNoParam);
+            EventCenter.Instance.Unregister(UIEventType.UI_YEAR_MONSTER_RANK_TIP, CloseTip);
+            EventCenter.Instance.Unregister(UIEventType.UI_YEAR_MONSTER_RANK_TIP, CloseTipNoParam);
         }
         /// <summary>
         /// Toggles the tapped slot's bubble and closes the others; a tap outside this row closes
@@ -91,7 +91,7 @@ namespace DDZ.UI
         }
         private void OnClickItem(Button btn)
         {
-            EventCenter.Instance.SendEvent(140011, btn.gameObject);
+            EventCenter.Instance.SendEvent(UIEventType.UI_YEAR_MONSTER_RANK_TIP, btn.gameObject);
         }
         public void SetData(YearMonsterRankItemInfo itemData)
         {

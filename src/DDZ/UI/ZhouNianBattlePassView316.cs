@@ -192,7 +192,7 @@ namespace DDZ.UI
 			}
 
 			this.CheckPopMode();
-			EventCenter.Instance.SendEvent(40902, "huodong_tongxingzhen");
+			EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "huodong_tongxingzhen");
 		}
 
 		/// <summary>
@@ -201,7 +201,7 @@ namespace DDZ.UI
 		/// </summary>
 		protected override void OnDestroy()
 		{
-			EventCenter.Instance.SendEvent(40902, "hall");
+			EventCenter.Instance.SendEvent(UIEventType.SCENE_NAME_CHANGE, "hall");
 			base.OnDestroy();
 			this.UnRegisterButton();
 
@@ -218,32 +218,32 @@ namespace DDZ.UI
 
 		public override void OnAddListener()
 		{
-			EventCenter.Instance.Register(400061, new EventCenter.EventNoneHandler(this.OpenTaskPanel));
-			EventCenter.Instance.Register(400060, new EventCenter.EventNoneHandler(this.OpenBattlePass));
+			EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_OPENTASK, new EventCenter.EventNoneHandler(this.OpenTaskPanel));
+			EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS, new EventCenter.EventNoneHandler(this.OpenBattlePass));
 			EventCenter.Instance.Register(1100, new EventCenter.EventNoneHandler(this.UpdateUserDataInfo));
-			EventCenter.Instance.Register(400062, new EventCenter.EventObjectHandler(this.UpdateInfoAfterBuyExp));
+			EventCenter.Instance.Register(UIEventType.UI_DUALDANPEACH_BUYEXP, new EventCenter.EventObjectHandler(this.UpdateInfoAfterBuyExp));
 
-			EventCenter.Instance.Register(303001, new EventCenter.EventObjectHandler(this.GetSingleReward));
-			EventCenter.Instance.Register(303002, new EventCenter.EventNoneHandler(this.GetAllReward));
-			EventCenter.Instance.Register(5103, new EventCenter.EventNoneHandler(this.RechargeSuccess));
-			EventCenter.Instance.Register(400500, new EventCenter.EventNoneHandler(this.RechargeVipState));
-			EventCenter.Instance.Register(303003, new EventCenter.EventIntHandler(this.ResetBubble));
+			EventCenter.Instance.Register(UIEventType.UI_FIREPASS_GETSINGLEREWARD, new EventCenter.EventObjectHandler(this.GetSingleReward));
+			EventCenter.Instance.Register(UIEventType.UI_FIREPASS_GETALLREWARD, new EventCenter.EventNoneHandler(this.GetAllReward));
+			EventCenter.Instance.Register(UIEventType.UI_STORE_PAY_SUCCESS, new EventCenter.EventNoneHandler(this.RechargeSuccess));
+			EventCenter.Instance.Register(UIEventType.UI_VIPSTATE_REFRESH, new EventCenter.EventNoneHandler(this.RechargeVipState));
+			EventCenter.Instance.Register(UIEventType.UI_FIREPASS_CLICKITEM, new EventCenter.EventIntHandler(this.ResetBubble));
 		}
 
 		public override void OnRemoveListener()
 		{
 			// Each removal passes a new delegate built from the same method and target as the one
 			// registered, which compare equal under .NET delegate equality.
-			EventCenter.Instance.Unregister(400061, new EventCenter.EventNoneHandler(this.OpenTaskPanel));
-			EventCenter.Instance.Unregister(400060, new EventCenter.EventNoneHandler(this.OpenBattlePass));
+			EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_OPENTASK, new EventCenter.EventNoneHandler(this.OpenTaskPanel));
+			EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_OPENBATTLEPASS, new EventCenter.EventNoneHandler(this.OpenBattlePass));
 			EventCenter.Instance.Unregister(1100, new EventCenter.EventNoneHandler(this.UpdateUserDataInfo));
-			EventCenter.Instance.Unregister(400062, new EventCenter.EventObjectHandler(this.UpdateInfoAfterBuyExp));
+			EventCenter.Instance.Unregister(UIEventType.UI_DUALDANPEACH_BUYEXP, new EventCenter.EventObjectHandler(this.UpdateInfoAfterBuyExp));
 
-			EventCenter.Instance.Unregister(303001, new EventCenter.EventObjectHandler(this.GetSingleReward));
-			EventCenter.Instance.Unregister(303002, new EventCenter.EventNoneHandler(this.GetAllReward));
-			EventCenter.Instance.Unregister(5103, new EventCenter.EventNoneHandler(this.RechargeSuccess));
-			EventCenter.Instance.Unregister(400500, new EventCenter.EventNoneHandler(this.RechargeVipState));
-			EventCenter.Instance.Unregister(303003, new EventCenter.EventIntHandler(this.ResetBubble));
+			EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_GETSINGLEREWARD, new EventCenter.EventObjectHandler(this.GetSingleReward));
+			EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_GETALLREWARD, new EventCenter.EventNoneHandler(this.GetAllReward));
+			EventCenter.Instance.Unregister(UIEventType.UI_STORE_PAY_SUCCESS, new EventCenter.EventNoneHandler(this.RechargeSuccess));
+			EventCenter.Instance.Unregister(UIEventType.UI_VIPSTATE_REFRESH, new EventCenter.EventNoneHandler(this.RechargeVipState));
+			EventCenter.Instance.Unregister(UIEventType.UI_FIREPASS_CLICKITEM, new EventCenter.EventIntHandler(this.ResetBubble));
 		}
 
 		private void UpdateInfo()
@@ -269,7 +269,7 @@ namespace DDZ.UI
 			// Every click first sends 303003 with 0, which ResetBubble treats as closing the tip
 			// bubble.
 			if (mButton == null || mButton.HasBeenClicked()) return;
-			EventCenter.Instance.SendEvent(303003, 0);
+			EventCenter.Instance.SendEvent(UIEventType.UI_FIREPASS_CLICKITEM, 0);
 			MButtonEventID eventID = (MButtonEventID)mButton.eventID;
 			switch (eventID)
 			{
@@ -361,7 +361,7 @@ namespace DDZ.UI
 		/// </summary>
 		private void OpenTaskPanel()
 		{
-			EventCenter.Instance.SendEvent(400040);
+			EventCenter.Instance.SendEvent(UIEventType.UI_DUALDANTASK_UPDATEINFO);
 			m_txtPeach_Text.text = GameCommon.ConvertLongNum2DisplayStr(MonoSingleton<FireBattlePassMgr>.Instance.GetExp());
 			if (this.tCoroutine != null)
 			{
@@ -412,7 +412,7 @@ namespace DDZ.UI
 				if (MonoSingleton<FireBattlePassMgr>.Instance.IsPopMode())
 				{
 					MonoSingleton<DDZUIMgr>.Instance.CloseWindow<ZhouNianBattlePassView316>();
-					EventCenter.Instance.SendEvent(5510);
+					EventCenter.Instance.SendEvent(UIEventType.UI_PUSH_WINDOW_CLOSED);
 				}
 				else
 				{

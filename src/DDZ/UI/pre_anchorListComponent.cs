@@ -41,7 +41,7 @@ namespace DDZ.UI
             // triggers it. This is fixed by page size, not by the total length of the list.
             if (dataIndex == Mathf.CeilToInt(1.0f * _prePageCount / eachCountOneLine) - 1)
             {
-                EventCenter.Instance.SendEvent(401155);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_UPDATE_ANCHOR_NEXTPAGE);
             }
             return cell;
         }

@@ -350,16 +350,16 @@ namespace DDZ.UI
                 if (result.existSupportedAnchor)
                 {
                     PeakRaceMgr.Instance.willShowAnchorTab = PeakRaceAnchorType.My;
-                    EventCenter.Instance.SendEvent(401159, 2);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_CHANGE_MAIN_TOGGLE, 2);
                 }
                 else
                 {
-                    EventCenter.Instance.SendEvent(401159, 1);
+                    EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_CHANGE_MAIN_TOGGLE, 1);
                 }
             }
             else
             {
-                EventCenter.Instance.SendEvent(401159, 1);
+                EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_CHANGE_MAIN_TOGGLE, 1);
             }
         }
     }

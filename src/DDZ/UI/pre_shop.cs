@@ -121,12 +121,12 @@ namespace DDZ.UI
         /// </summary>
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register(401157, UpdateUI);
+            EventCenter.Instance.Register(UIEventType.UI_PEAK_RACE_UPDATE_SHOP, UpdateUI);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister(401157, UpdateUI);
+            EventCenter.Instance.Unregister(UIEventType.UI_PEAK_RACE_UPDATE_SHOP, UpdateUI);
         }
 
         protected void OnEnable()

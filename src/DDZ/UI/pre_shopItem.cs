@@ -217,7 +217,7 @@ namespace DDZ.UI
         {
             // Same event and tab as the main screen's enter button when a host is supported.
             PeakRaceMgr.Instance.willShowAnchorTab = PeakRaceAnchorType.My;
-            EventCenter.Instance.SendEvent(401159, 2);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_CHANGE_MAIN_TOGGLE, 2);
         }
     }
 }

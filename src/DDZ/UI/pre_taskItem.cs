@@ -212,7 +212,7 @@ namespace DDZ.UI{
             MonoSingleton<PeakRaceMgr>.Instance.willShowAnchorTab = PeakRaceAnchorType.My;
             // The 2 is passed as the event argument alongside the tab set just above, so the tab
             // must be set before the event is sent.
-            EventCenter.Instance.SendEvent(401159, 2);
+            EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_CHANGE_MAIN_TOGGLE, 2);
         }
     }
 }
