@@ -95,31 +95,31 @@ namespace DDZ
 			}
 			// At the UITableXL table the chips left are wallet plus table chips; otherwise they
 			// come from seat entry 1 of the result.
-			bool flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableXL>();
-			long num = 0L;
-			if (flag)
+			bool atXLTable = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableXL>();
+			long chipsLeft = 0L;
+			if (atXLTable)
 			{
-				num = UserData.Instance.chip + UserData.Instance.tableChip;
+				chipsLeft = UserData.Instance.chip + UserData.Instance.tableChip;
 			}
 			else
 			{
-				num = GetMySeatChip(1);
+				chipsLeft = GetMySeatChip(1);
 				// When the refund flag for this seat is set, the round's delta (entry 0) is taken
 				// back out. For example, with 5000 after the round and a delta of -2000, the check
 				// uses 7000. The seat id is 1-based, so seat 2 reads refundCardInfo[1].
 				if (_gameWinData.refundCardInfo != null && _gameWinData.refundCardInfo.Count > _mySeatId - 1 && _mySeatId > 0 && _gameWinData.refundCardInfo[_mySeatId - 1])
 				{
-					num -= GetMySeatChip(0);
+					chipsLeft -= GetMySeatChip(0);
 				}
 			}
-			long num2 = 0L;
-			bool flag2 = false;
+			long kickOutCoin = 0L;
+			bool hasKickOutCoin = false;
 			// Only the first room of the selected session sets the kick-out threshold. With no
-			// rooms, flag2 stays false and the bankrupt branch is skipped.
+			// rooms, hasKickOutCoin stays false and the bankrupt branch is skipped.
 			if (MonoSingleton<RoomMgr>.Instance.selectedSession.rooms != null && MonoSingleton<RoomMgr>.Instance.selectedSession.rooms.Count > 0)
 			{
-				num2 = MonoSingleton<RoomMgr>.Instance.selectedSession.rooms[0].kickOutCoin;
-				flag2 = true;
+				kickOutCoin = MonoSingleton<RoomMgr>.Instance.selectedSession.rooms[0].kickOutCoin;
+				hasKickOutCoin = true;
 			}
 			if (_gameWinData.@params != null && _gameWinData.@params.todoTask != null && _gameWinData.@params.todoTask.action == "pop_order" && _gameWinData.@params.todoTask.@params != null)
 			{
@@ -134,7 +134,7 @@ namespace DDZ
 				MonoSingleton<RuChangKaMgr>.Instance.entryTicketGiftBundle = _gameWinData.entryTicketReviveBundle;
 				Add2ShowList("entryTicketReviveBundle", 5);
 			}
-			else if (flag2 && num < num2)
+			else if (hasKickOutCoin && chipsLeft < kickOutCoin)
 			{
 				CheckPoChanGift(5);
 			}
@@ -182,13 +182,13 @@ namespace DDZ
 		/// </summary>
 		private bool CheckMianShuGift(int sortWeights)
 		{
-			bool flag = _gameWinData.showType == 2 && _gameWinData.mianshu.visiable;
-			bool flag2 = _gameWinData.showType == 1 && _gameWinData.baopeiDic != null && _gameWinData.baopeiDic.visiable;
-			if (flag || flag2)
+			bool showMianshu = _gameWinData.showType == 2 && _gameWinData.mianshu.visiable;
+			bool showBaopei = _gameWinData.showType == 1 && _gameWinData.baopeiDic != null && _gameWinData.baopeiDic.visiable;
+			if (showMianshu || showBaopei)
 			{
 				_winChip = GetWinChip();
 			}
-			if (flag)
+			if (showMianshu)
 			{
 				Table.Params2 @params = _gameWinData.mianshu.@params.sub_action.@params;
 				_mianshuData = new MianshuData();
@@ -218,7 +218,7 @@ namespace DDZ
 					Add2ShowList("mianshu", sortWeights);
 				}
 			}
-			else if (flag2)
+			else if (showBaopei)
 			{
 				_baopeiData = new BaopeiData();
 				_baopeiData.baopeiLostCoin = _gameWinData.baopeiDic.lostCoin;
@@ -226,13 +226,13 @@ namespace DDZ
 				_baopeiData.baopeiCloseSeconds = _gameWinData.baopeiDic.closeSeconds;
 				Add2ShowList("baopei", sortWeights);
 			}
-			return flag || flag2;
+			return showMianshu || showBaopei;
 		}
 
 		private bool CheckZhuanYunGift(int sortWeights)
 		{
-			bool flag = _gameWinData.todotask_zy != null && _gameWinData.todotask_zy.visiable;
-			if (flag)
+			bool showZhuanyun = _gameWinData.todotask_zy != null && _gameWinData.todotask_zy.visiable;
+			if (showZhuanyun)
 			{
 				SubActionParams @params = _gameWinData.todotask_zy.@params.sub_action.@params;
 				string productId = @params.id;
@@ -244,8 +244,8 @@ namespace DDZ
 			}
 			else
 			{
-				flag = _gameWinData.newZhuanyunDict != null;
-				if (flag)
+				showZhuanyun = _gameWinData.newZhuanyunDict != null;
+				if (showZhuanyun)
 				{
 					string productId2 = _gameWinData.newZhuanyunDict.productId;
 					string price2 = _gameWinData.newZhuanyunDict.price;
@@ -266,13 +266,13 @@ namespace DDZ
 					}
 				}
 			}
-			return flag;
+			return showZhuanyun;
 		}
 
 		private bool CheckPoChanGift(int sortWeights)
 		{
-			bool flag = _gameWinData.reviveBundle != null;
-			if (flag)
+			bool hasReviveBundle = _gameWinData.reviveBundle != null;
+			if (hasReviveBundle)
 			{
 				// Window type: 1 for two products, 2 for one, and 0 for none or any other count.
 				_resurgenceWindowType = 0;
@@ -289,7 +289,7 @@ namespace DDZ
 				}
 				Add2ShowList("pochangift", sortWeights);
 			}
-			return flag;
+			return hasReviveBundle;
 		}
 
 		/// <summary>
@@ -298,7 +298,7 @@ namespace DDZ
 		/// </summary>
 		public bool CheckPoChanGift_Match(Table.ResurgenceGiftData reviveBundle, int sortWeights)
 		{
-			bool flag = reviveBundle != null;
+			bool hasReviveBundle = reviveBundle != null;
 			if (reviveBundle != null)
 			{
 				_resurgenceWindowType = 0;
@@ -315,28 +315,28 @@ namespace DDZ
 				}
 				Add2ShowList("pochangift", sortWeights);
 			}
-			return flag;
+			return hasReviveBundle;
 		}
 
 		private bool CheckLevelUpGift(int sortWeights)
 		{
-			bool flag = _gameWinData.roomLevelUpPrompt != null;
-			if (flag)
+			bool hasLevelUpPrompt = _gameWinData.roomLevelUpPrompt != null;
+			if (hasLevelUpPrompt)
 			{
 				Add2ShowList("shengchang", sortWeights);
 			}
-			return flag;
+			return hasLevelUpPrompt;
 		}
 
 		private bool CheckWinnerDoubleGift(int sortWeights)
 		{
-			bool flag = _gameWinData.winnerDouble != null;
-			if (flag)
+			bool hasWinnerDouble = _gameWinData.winnerDouble != null;
+			if (hasWinnerDouble)
 			{
 				Add2ShowList("winnerfanbei", sortWeights);
 				_winChip = GetWinChip();
 			}
-			return flag;
+			return hasWinnerDouble;
 		}
 
 		private bool CheckDarkCardStarTip(int sortWeights)

@@ -684,11 +684,11 @@ namespace DDZ
         /// <returns></returns>
         public bool CheckThePopWindWhetherIsShowing(string type)
         {
-            bool flag;
+            bool isShowing;
             switch (type)
             {
                 case "pochan":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIStartupFundView>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIStartupFundView>();
                     break;
                 case "pochangift":
 
@@ -696,72 +696,72 @@ namespace DDZ
                     //检查是否有超休大厅
                     if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableXL>())
                     {
-                        flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIXLResurgenceGiftView>();
+                        isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIXLResurgenceGiftView>();
                     }
                     else
                     {
-                        flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIResurgenceGiftView>();
+                        isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIResurgenceGiftView>();
                         if (MonoSingleton<GameFinishGiftMgr>.Instance._resurgenceWindowType == 1)
                         {
-                            flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIResurgenceGiftBView>();
+                            isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIResurgenceGiftBView>();
                         }
                         else if (MonoSingleton<GameFinishGiftMgr>.Instance._resurgenceWindowType == 2)
                         {
-                            flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIResurgenceGiftCView>();
+                            isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIResurgenceGiftCView>();
                         }
                     }
 
                     break;
                 case "baopei":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIBaopeiView>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIBaopeiView>();
                     break;
                 case "mianshu":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIMianshuView>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIMianshuView>();
                     break;
                 case "mianshuvip":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIMianshuVipView>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIMianshuVipView>();
                     break;
                 case "zhuanyun":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIZhuanyunView>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIZhuanyunView>();
                     break;
                 case "zhuanyunvip":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIZhuanyunVipView>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIZhuanyunVipView>();
                     break;
                 case "jinbibuzu":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIStoreViewInGame>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIStoreViewInGame>();
                     break;
                 case "quickstartBundle":
-                    flag = MonoSingleton<UIQuickStartGiftMgr>.Instance.IsActiveWindow();
+                    isShowing = MonoSingleton<UIQuickStartGiftMgr>.Instance.IsActiveWindow();
                     break;
                 case "rewardPop":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIRewardPopupsView>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIRewardPopupsView>();
                     break;
                 case "newbiephoneBillGain":
-                    flag = false;
+                    isShowing = false;
                     break;
                 case "newbiephoneTaskRefresh":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableRedBagExchangeView>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableRedBagExchangeView>();
                     break;
                 case "shengchang":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIUpgradeTableView>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIUpgradeTableView>();
                     break;
                 case "wuxianjinbi":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIWXJBUseTipView>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIWXJBUseTipView>();
                     break;
                 case "entryTicketBundle":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIGiftRuChangKaJinBiBuGou>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIGiftRuChangKaJinBiBuGou>();
                     break;
                 case "entryTicketReviveBundle":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIGiftRuChangKaZhuanYun>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIGiftRuChangKaZhuanYun>();
                     break;
                 case "topOnceMoreBundle":
-                    flag = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIChongHuiDianFengView>();
+                    isShowing = MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIChongHuiDianFengView>();
                     break;
                 default :
-                    flag = false;
+                    isShowing = false;
                     break;
             }
-            return flag;
+            return isShowing;
         }
 
         /*各个弹窗的工具方法*/

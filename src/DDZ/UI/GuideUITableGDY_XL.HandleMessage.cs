@@ -388,7 +388,7 @@ namespace DDZ.UI
                                 long chipHeapChipTotal = result10.chipHeapChipTotal;
                                 int winSeatId = result10.winSeatId;
                                 Vector3 chipBagPosition = this.GetChipBagPosition(winSeatId);
-                                List<long> list4 = new List<long>();
+                                List<long> loseChipList = new List<long>();
                                 List<int> seatIdList = new List<int>();
                                 int i = 0;
                                 // Keys of loseChips are seat ids as decimal strings, and Value[0]
@@ -399,14 +399,14 @@ namespace DDZ.UI
                                 {
                                     KeyValuePair<string, List<long>> keyValuePair = loseChips.ElementAt(i);
                                     long item = keyValuePair.Value[0];
-                                    list4.Add(item);
+                                    loseChipList.Add(item);
                                     int item2 = int.Parse(keyValuePair.Key);
                                     seatIdList.Add(item2);
                                     i++;
                                 }
                                 // The handle is kept in chipHeap so the heap animation can be
                                 // stopped later.
-                                this.chipHeap = base.StartCoroutine(this._chipBagCom.StartChipHeap(bombNumber, chipHeapChipTotal, winSeatId,list4, chipBagPosition, seatIdList, loseChips, 1.3f, 0.4f, false));
+                                this.chipHeap = base.StartCoroutine(this._chipBagCom.StartChipHeap(bombNumber, chipHeapChipTotal, winSeatId,loseChipList, chipBagPosition, seatIdList, loseChips, 1.3f, 0.4f, false));
 
                                 // Event 61013 is sent only when bombInfo came with the message.
                                 if (result10.bombInfo != null)
@@ -747,16 +747,16 @@ namespace DDZ.UI
                                     string[] array = MonoSingleton<GDYManager_XL>.Instance.scoreString[lastFlowIndex];
                                     if (array.Length == 4)
                                     {
-                                        string text = array[0];
-                                        string text2 = array[1];
+                                        string flowEntry = array[0];
+                                        string flowValue = array[1];
                                         string gameType = "data_is_null";
                                         string eventType = "data_is_null";
-                                        this.GetFlowReasonAndType(text, out gameType, out eventType);
+                                        this.GetFlowReasonAndType(flowEntry, out gameType, out eventType);
                                         // Blank values are replaced by the whole row joined with
                                         // commas, so the event never carries an empty field.
-                                        if (string.IsNullOrEmpty(text2))
+                                        if (string.IsNullOrEmpty(flowValue))
                                         {
-                                            text2 = string.Join(",", array);
+                                            flowValue = string.Join(",", array);
                                         }
                                         if (string.IsNullOrEmpty(gameType))
                                         {
@@ -770,7 +770,7 @@ namespace DDZ.UI
                                         // and card11, the last holding the room id.
                                         var fields = new string[8];
                                         fields[0] = "card1";
-                                        fields[1] = text2;
+                                        fields[1] = flowValue;
                                         fields[2] = "card2";
                                         fields[3] = gameType;
                                         fields[4] = "card3";
@@ -811,19 +811,19 @@ namespace DDZ.UI
                                     MonoSingleton<TableLogicCtrl>.Instance.SetReconnectFlag(false);
                                     this.HideTargetTask();
                                     MonoSingleton<GDYManager_XL>.Instance.multi = this.gameWin_player.publicmulti;
-                                    List<List<object>> list5 = new List<List<object>>();
+                                    List<List<object>> seatRows = new List<List<object>>();
                                     MonoSingleton<GDYManager_XL>.Instance.finalWinLoseChip = new List<long>();
                                     // Rows seat1..seat4 are in server seat order. Index 3 is taken
                                     // as the final win/lose amount and index 1 as the chip total
                                     // shown on the heads. Convert.ToInt64 throws on values that
                                     // are not numeric.
-                                    list5.Add(this.gameWin_player.seat1);
-                                    list5.Add(this.gameWin_player.seat2);
-                                    list5.Add(this.gameWin_player.seat3);
-                                    list5.Add(this.gameWin_player.seat4);
-                                    for (int rowIndex = 0; rowIndex < list5.Count; rowIndex++)
+                                    seatRows.Add(this.gameWin_player.seat1);
+                                    seatRows.Add(this.gameWin_player.seat2);
+                                    seatRows.Add(this.gameWin_player.seat3);
+                                    seatRows.Add(this.gameWin_player.seat4);
+                                    for (int rowIndex = 0; rowIndex < seatRows.Count; rowIndex++)
                                     {
-                                        MonoSingleton<GDYManager_XL>.Instance.finalWinLoseChip.Add(Convert.ToInt64(list5[rowIndex][3]));
+                                        MonoSingleton<GDYManager_XL>.Instance.finalWinLoseChip.Add(Convert.ToInt64(seatRows[rowIndex][3]));
                                     }
                                     this.myPlayerHead.JiesuanUpdateTitle(this.gameWin_player.userTitleInfo.title, UserData.Instance.userName);
                                     this.myPlayerHead.ChangeAiHeadShow(false);
@@ -894,23 +894,23 @@ namespace DDZ.UI
                                 }
                                 else
                                 {
-                                    List<long> list6;
+                                    List<long> leftWinLoseChips;
                                     // winLoseChips values are [delta, total] per seat key. Totals
                                     // go to the heads and deltas to the per-seat win/lose display.
-                                    this.gameWin_player.winLoseChips.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.leftSeatId.ToString(), out list6);
-                                    this.leftPlayerHead.ResetPlayerTCoin(list6[1], false);
-                                    List<long> list7;
-                                    this.gameWin_player.winLoseChips.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.rightSeatId.ToString(), out list7);
-                                    this.rightPlayerHead.ResetPlayerTCoin(list7[1], false);
-                                    List<long> list8;
-                                    this.gameWin_player.winLoseChips.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId.ToString(), out list8);
-                                    this.oppositePlayerHead.ResetPlayerTCoin(list8[1], false);
-                                    List<long> list9;
-                                    this.gameWin_player.winLoseChips.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.mySeatId.ToString(), out list9);
-                                    long oppositeWinLose = list8[0];
-                                    long leftWinLose = list6[0];
-                                    long rightWinLose = list7[0];
-                                    long myWinLose = list9[0];
+                                    this.gameWin_player.winLoseChips.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.leftSeatId.ToString(), out leftWinLoseChips);
+                                    this.leftPlayerHead.ResetPlayerTCoin(leftWinLoseChips[1], false);
+                                    List<long> rightWinLoseChips;
+                                    this.gameWin_player.winLoseChips.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.rightSeatId.ToString(), out rightWinLoseChips);
+                                    this.rightPlayerHead.ResetPlayerTCoin(rightWinLoseChips[1], false);
+                                    List<long> oppositeWinLoseChips;
+                                    this.gameWin_player.winLoseChips.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.oppositeSeatId.ToString(), out oppositeWinLoseChips);
+                                    this.oppositePlayerHead.ResetPlayerTCoin(oppositeWinLoseChips[1], false);
+                                    List<long> myWinLoseChips;
+                                    this.gameWin_player.winLoseChips.TryGetValue(MonoSingleton<GDYManager_XL>.Instance.mySeatId.ToString(), out myWinLoseChips);
+                                    long oppositeWinLose = oppositeWinLoseChips[0];
+                                    long leftWinLose = leftWinLoseChips[0];
+                                    long rightWinLose = rightWinLoseChips[0];
+                                    long myWinLose = myWinLoseChips[0];
                                     base.StartCoroutine(this.myoperaCom.ShowFinalWinLose(myWinLose));
                                     base.StartCoroutine(this.rightoperaCom.ShowFinalWinLose(rightWinLose));
                                     base.StartCoroutine(this.oppositeoperaCom.ShowFinalWinLose(oppositeWinLose));
@@ -984,18 +984,18 @@ namespace DDZ.UI
                                 MonoSingleton<GDYManager_XL>.Instance.gameWinData = tableCallGameWin;
                                 this.HideTargetTask();
                                 MonoSingleton<GDYManager_XL>.Instance.multi = tableCallGameWin.publicmulti;
-                                List<List<object>> list10 = new List<List<object>>();
+                                List<List<object>> seatRows = new List<List<object>>();
                                 // Built fresh, so totals from an earlier game never carry over.
                                 // Same column rules as player_game_win: index 3 win/lose, index 1
                                 // total.
                                 MonoSingleton<GDYManager_XL>.Instance.finalWinLoseChip = new List<long>();
-                                list10.Add(tableCallGameWin.seat1);
-                                list10.Add(tableCallGameWin.seat2);
-                                list10.Add(tableCallGameWin.seat3);
-                                list10.Add(tableCallGameWin.seat4);
-                                for (int rowIndex = 0; rowIndex < list10.Count; rowIndex++)
+                                seatRows.Add(tableCallGameWin.seat1);
+                                seatRows.Add(tableCallGameWin.seat2);
+                                seatRows.Add(tableCallGameWin.seat3);
+                                seatRows.Add(tableCallGameWin.seat4);
+                                for (int rowIndex = 0; rowIndex < seatRows.Count; rowIndex++)
                                 {
-                                    MonoSingleton<GDYManager_XL>.Instance.finalWinLoseChip.Add(Convert.ToInt64(list10[rowIndex][3]));
+                                    MonoSingleton<GDYManager_XL>.Instance.finalWinLoseChip.Add(Convert.ToInt64(seatRows[rowIndex][3]));
                                 }
                                 // userTitleInfo must be present, because its title is read
                                 // directly.
