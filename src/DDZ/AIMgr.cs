@@ -617,9 +617,7 @@ namespace DDZ
                 }
                 else
                 {
-                    int? num = minEntroy;
-                    int num2 = entroy;
-                    if (num.GetValueOrDefault() > num2 && num.HasValue)
+                    if (minEntroy > entroy)
                     {
                         minEntroy = entroy;
                     }
@@ -629,8 +627,7 @@ namespace DDZ
             foreach (PopUpTipsItem item in popUpItems)
             {
                 int value = (int)item.itemValue["entropy"];
-                int? num = minEntroy;
-                if (value == num.GetValueOrDefault() && num.HasValue)
+                if (value == minEntroy)
                 {
                     reorderArray.Add(item);
                 }
@@ -643,17 +640,14 @@ namespace DDZ
                 foreach (DivisionInAIMgr div in (List<DivisionInAIMgr>)tipsValueMap[tipsIdx]["divisions"])
                 {
                     int value = div.roundsCount - 2 * div.bombsCount;
-                    int? num = minEntroy;
-                    if (value == num.GetValueOrDefault() && num.HasValue)
+                    if (value == minEntroy)
                     {
                         foreach (string patternName in div.patterns.Keys)
                         {
                             foreach (List<object> pattern in (List<object>)div.patterns[patternName]["payloads"])
                             {
                                 tips.Add((List<string>)pattern[1]);
-                                List<PopUpTipsItem> list = reorderArray;
-                                int num2 = originCount + tipsIndex;
-                                list.Add(new PopUpTipsItem(num2.ToString(), null));
+                                reorderArray.Add(new PopUpTipsItem((originCount + tipsIndex).ToString(), null));
                                 tipsIndex++;
                             }
                         }
@@ -1122,22 +1116,22 @@ namespace DDZ
             }
             for (int i = sidx; i < eidx + 1; i++)
             {
-                bool flag = true;
+                bool isStreak = true;
                 for (int j = 0; j < n; j++)
                 {
                     if (!groups.ContainsKey(streakable[i + j]))
                     {
-                        flag = false;
+                        isStreak = false;
                         break;
                     }
                     else if (1 != groups[streakable[i + j]])
                     {
-                        flag = false;
+                        isStreak = false;
                         break;
                     }
                 }
 
-                if (flag)
+                if (isStreak)
                 {
                     results.Add(new List<string>());
                     for (int j = 0; j < n; j++)
@@ -1178,22 +1172,22 @@ namespace DDZ
                 }
                 for (int i = sidx; i < eidx + 1; i++)
                 {
-                    bool flag = true;
+                    bool isStreak = true;
                     for (int j = 0; j < n; j++)
                     {
                         if (!groups.ContainsKey(streakable[i + j]))
                         {
-                            flag = false;
+                            isStreak = false;
                             break;
                         }
                         else if (groups[streakable[i + j]] < 2)
                         {
-                            flag = false;
+                            isStreak = false;
                             break;
                         }
                     }
 
-                    if (flag)
+                    if (isStreak)
                     {
                         results.Add(new List<string>());
                         for (int j = 0; j < n; j++)
@@ -1233,21 +1227,21 @@ namespace DDZ
                 }
                 for (int i = sidx; i < eidx + 1; i++)
                 {
-                    bool flag = true;
+                    bool isStreak = true;
                     for (int j = 0; j < n; j++)
                     {
                         if (!groups.ContainsKey(streakable[i + j]))
                         {
-                            flag = false;
+                            isStreak = false;
                             break;
                         }
                         else if (3 != groups[streakable[i + j]])
                         {
-                            flag = false;
+                            isStreak = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isStreak)
                     {
                         results.Add(new List<string>());
                         for (int j = 0; j < n; j++)

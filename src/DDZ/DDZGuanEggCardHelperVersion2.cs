@@ -82,10 +82,10 @@ namespace DDZ
 			}
 			for (int i = 0; i < allcards.Count; i++)
 			{
-				int num = allcards[i];
+				int card = allcards[i];
 				// Cards are grouped by the sorted number, which depends on fengRenPeiNum, so the
 				// same server card can land in a different group in another round.
-				int item = EggCardInfo.GetSortedNumByServerNum(num, fengRenPeiNum);
+				int item = EggCardInfo.GetSortedNumByServerNum(card, fengRenPeiNum);
 				if (!cardsDict.ContainsKey(item))
 				{
 					cardsDict.Add(item, new List<int>());
@@ -94,7 +94,7 @@ namespace DDZ
 				}
 				// cardsDict keeps the original server numbers. cardsStatDict keeps the count per
 				// group, and cardKeys holds each group once, sorted ascending.
-				cardsDict[item].Add(num);
+				cardsDict[item].Add(card);
 				cardsStatDict[item]++;
 			}
 			cardKeys.Sort();
@@ -111,17 +111,17 @@ namespace DDZ
 			}
 			for (int i = 0; i < allcards.Count; i++)
 			{
-				int num = allcards[i];
+				int card = allcards[i];
 				// Unlike GetCardsInfo, grouping here ignores fengRenPeiNum and uses the original
 				// sort number of each card.
-				int item = EggCardInfo.GetContainLaiziOriginalSortNum(num);
+				int item = EggCardInfo.GetContainLaiziOriginalSortNum(card);
 				if (!cardsDict.ContainsKey(item))
 				{
 					cardsDict.Add(item, new List<int>());
 					cardsStatDict.Add(item, 0);
 					cardKeys.Add(item);
 				}
-				cardsDict[item].Add(num);
+				cardsDict[item].Add(card);
 				cardsStatDict[item]++;
 			}
 			cardKeys.Sort();
@@ -129,12 +129,12 @@ namespace DDZ
 
 		private static void Add3Dai2ToTip(List<List<int>> allTips, Dictionary<int, List<int>> cardsDict, Dictionary<int, int> cardsStat, List<int> cardkeys, int cardvalue, int fengRenPeiNum)
 		{
-			int num = 0;
+			int wildCount = 0;
 			// Cards sorted to key 14 hold the wild cards; the wild count is read from that group
 			// only.
 			if (cardkeys.IndexOf(14) != -1)
 			{
-				num = DDZGuanEggCardHelper.GetFengRenPeiCount(cardsDict[14], fengRenPeiNum);
+				wildCount = DDZGuanEggCardHelper.GetFengRenPeiCount(cardsDict[14], fengRenPeiNum);
 			}
 			foreach (int cardkey in cardkeys)
 			{
@@ -146,38 +146,38 @@ namespace DDZ
 				}
 				// Each candidate triple starts from the full wild count, so wilds used for one
 				// suggestion are not taken from the next.
-				int num2 = num;
+				int wildsLeft = wildCount;
 				List<int> list = new List<int>();
 				if (cardsStat[cardkey] == 3)
 				{
 					list.AddRange(cardsDict[cardkey]);
 				}
-				else if (cardsStat[cardkey] == 2 && num2 > 0)
+				else if (cardsStat[cardkey] == 2 && wildsLeft > 0)
 				{
 					list.AddRange(cardsDict[cardkey]);
 					list.Add(fengRenPeiNum);
-					num2--;
+					wildsLeft--;
 				}
-				else if (cardsStat[cardkey] == 1 && num2 > 1)
+				else if (cardsStat[cardkey] == 1 && wildsLeft > 1)
 				{
 					list.AddRange(cardsDict[cardkey]);
 					list.Add(fengRenPeiNum);
 					list.Add(fengRenPeiNum);
-					num2 -= 2;
+					wildsLeft -= 2;
 				}
 				// The pair is taken first from a natural pair, then split from a triple, and last
 				// from a single plus a wild. Only a list of exactly five cards becomes a tip.
-				bool flag = false;
+				bool pairFound = false;
 				foreach (int key in cardkeys)
 				{
-					if (key != cardkey && cardsStat[key] == 2 && !(key == 14 && num2 < num))
+					if (key != cardkey && cardsStat[key] == 2 && !(key == 14 && wildsLeft < wildCount))
 					{
 						list.AddRange(cardsDict[key]);
-						flag = true;
+						pairFound = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!pairFound)
 				{
 					foreach (int key2 in cardkeys)
 					{
@@ -185,16 +185,16 @@ namespace DDZ
 						{
 							list.Add(cardsDict[key2][0]);
 							list.Add(cardsDict[key2][1]);
-							flag = true;
+							pairFound = true;
 							break;
 						}
 					}
 				}
-				if (!flag)
+				if (!pairFound)
 				{
 					foreach (int key3 in cardkeys)
 					{
-						if (key3 != cardkey && cardsStat[key3] == 1 && num2 > 0)
+						if (key3 != cardkey && cardsStat[key3] == 1 && wildsLeft > 0)
 						{
 							list.Add(cardsDict[key3][0]);
 							list.Add(fengRenPeiNum);
@@ -424,7 +424,7 @@ namespace DDZ
 			// Suit colours are scanned in this fixed order; it also decides tie order after the
 			// sort below.
 			List<int> list = new List<int> { 3, 2, 1, 0 };
-			List<EggCardTongHuaShunGroup> list2 = new List<EggCardTongHuaShunGroup>();
+			List<EggCardTongHuaShunGroup> groups = new List<EggCardTongHuaShunGroup>();
 			for (int i = 0; i < list.Count; i++)
 			{
 				int tonghuaWithColor = list[i];
@@ -433,30 +433,30 @@ namespace DDZ
 				{
 					if (item.SortNum > cardvalue)
 					{
-						list2.Add(item);
+						groups.Add(item);
 					}
 				}
 			}
-			int count = list2.Count;
+			int count = groups.Count;
 			if (count > 1)
 			{
 				for (int j = 1; j < count; j++)
 				{
-					EggCardTongHuaShunGroup eggCardTongHuaShunGroup = list2[j];
+					EggCardTongHuaShunGroup eggCardTongHuaShunGroup = groups[j];
 					int k = j - 1;
 					// Insertion sort by SortNum. Equal SortNum values keep their gathered order,
 					// so suits are listed in the 3, 2, 1, 0 order of the colour list.
-					while (k > -1 && eggCardTongHuaShunGroup.SortNum < list2[k].SortNum)
+					while (k > -1 && eggCardTongHuaShunGroup.SortNum < groups[k].SortNum)
 					{
-						list2[k + 1] = list2[k];
+						groups[k + 1] = groups[k];
 						k--;
 					}
-					list2[k + 1] = eggCardTongHuaShunGroup;
+					groups[k + 1] = eggCardTongHuaShunGroup;
 				}
 			}
 			for (int l = 0; l < count; l++)
 			{
-				allTips.Add(list2[l].CardsServerNumList);
+				allTips.Add(groups[l].CardsServerNumList);
 			}
 		}
 

@@ -254,12 +254,12 @@ namespace DDZ
                     ShowOp(null);
                     ClearOutCards();
 
-                    bool flag2 = MonoSingleton<TALVARIOManager>.Instance.tableInfo.stat.isNewTrick;
-                    bool flag3 = MonoSingleton<TALVARIOManager>.Instance.tableInfo.stat.isNewTrickCardSent;
+                    bool isNewTrick = MonoSingleton<TALVARIOManager>.Instance.tableInfo.stat.isNewTrick;
+                    bool isNewTrickCardSent = MonoSingleton<TALVARIOManager>.Instance.tableInfo.stat.isNewTrickCardSent;
 
                     // At the start of a new trick before its cards are sent there is nothing to
                     // draw or offer, so the rebuild stops after clearing.
-                    if (flag2 && !flag3)//not
+                    if (isNewTrick && !isNewTrickCardSent)//not
                     {
                         break;
                     }
@@ -268,11 +268,11 @@ namespace DDZ
                     // clock are restored with the server's remaining time.
                     if (MonoSingleton<TALVARIOManager>.Instance.tableInfo.stat.nowop == MonoSingleton<TALVARIOManager>.Instance.mySeatId)//如果还轮到自己操作
                     {
-                        OpreateNextCard(flag2, MonoSingleton<TALVARIOManager>.Instance.tableInfo.stat.opLeftTime, MonoSingleton<TALVARIOManager>.Instance.canCatchCardsServer);
+                        OpreateNextCard(isNewTrick, MonoSingleton<TALVARIOManager>.Instance.tableInfo.stat.opLeftTime, MonoSingleton<TALVARIOManager>.Instance.canCatchCardsServer);
                     }
                     else//别人已经出牌 或者 新的一轮刚开始
                     {
-                        if (!flag2)//not新的一轮刚开始
+                        if (!isNewTrick)//not新的一轮刚开始
                         {
                             if (MonoSingleton<TALVARIOManager>.Instance.tableInfo.stat.topseat == MonoSingleton<TALVARIOManager>.Instance.mySeatId)//自己出的牌
                             {
