@@ -471,25 +471,25 @@ namespace DDZ
                 // triples.
                 if (feirenpeiCount > 0 && feirenpeiCount == jipaiCount)
                 {
-                    var flag = false;
+                    var wildsFit = false;
                     if (feirenpeiCount == 1)
                     {
                         //带一个非癞子.
                         if (cardsStat[cardkeys[0]] == 2 && cardsStat[cardkeys[1]] == 3)
                         {
-                            flag = true;
+                            wildsFit = true;
                         }
                         else if (cardsStat[cardkeys[0]] == 3 && cardsStat[cardkeys[1]] == 2)
                         {
-                            flag = true;
+                            wildsFit = true;
                         }
                     }
                     else if (feirenpeiCount == 2)
                     {
-                        flag = true;
+                        wildsFit = true;
                     }
 
-                    if (flag)
+                    if (wildsFit)
                     {
                         //6 7 J Q K不能构成 6 7 8 9 10.
                         if (cardkeys[1] == 13 &&
@@ -1013,7 +1013,7 @@ namespace DDZ
             var fengRenPeiOriginalSortNum = EggCardInfo.GetFengRenPeiOriginalSortNum(fengRenPeiNum);
 
             //验证通过则根据是否有癞子存在 来进行大小判断.
-            var flag = false;
+            var isValid = false;
             var specialFlag = false; //为true时需要把癞子的原始序号加入判断.
 
             var cardsShunziCount = 0;
@@ -1024,12 +1024,12 @@ namespace DDZ
             {
                 if (feirenpeiCount == 4)
                 {
-                    flag = true;
+                    isValid = true;
                     cardsShunziCount = 1;
                 }
                 else if (feirenpeiCount == 3)
                 {
-                    flag = true;
+                    isValid = true;
                     specialFlag = true;
                     cardsShunziCount = 1;
                 }
@@ -1038,12 +1038,12 @@ namespace DDZ
             {
                 if (feirenpeiCount == 3)
                 {
-                    flag = true;
+                    isValid = true;
                     cardsShunziCount = 2;
                 }
                 else if (feirenpeiCount == 2)
                 {
-                    flag = true;
+                    isValid = true;
                     specialFlag = true;
                     cardsShunziCount = 2;
                 }
@@ -1052,12 +1052,12 @@ namespace DDZ
             {
                 if (feirenpeiCount == 2)
                 {
-                    flag = true;
+                    isValid = true;
                     cardsShunziCount = 3;
                 }
                 else if (feirenpeiCount == 1)
                 {
-                    flag = true;
+                    isValid = true;
                     specialFlag = true;
                     cardsShunziCount = 3;
                 }
@@ -1066,12 +1066,12 @@ namespace DDZ
             {
                 if (jipaiCount == 0)
                 {
-                    flag = true;
+                    isValid = true;
                     cardsShunziCount = 5;
                 }
                 else if (jipaiCount == 1)
                 {
-                    flag = true;
+                    isValid = true;
                     cardsShunziCount = 4;
                     if (feirenpeiCount == 0)
                     {
@@ -1080,7 +1080,7 @@ namespace DDZ
                 }
             }
 
-            if (flag)
+            if (isValid)
             {
                 var list = new List<int>();
                 for (int i = 0; i < cardsShunziCount; i++)

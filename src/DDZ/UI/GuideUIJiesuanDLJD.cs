@@ -165,7 +165,7 @@ namespace DDZ.UI
             string arg2 = JsonMapper.ToJson(MonoSingleton<DLJingdianManager>.Instance.gameWinData.cards[MonoSingleton<DLJingdianManager>.Instance.mySeatId - 1]);
             string arg3 = JsonMapper.ToJson(MonoSingleton<DLJingdianManager>.Instance.gameWinData.cards[MonoSingleton<DLJingdianManager>.Instance.rightSeatId - 1]);
             string arg4 = JsonMapper.ToJson(MonoSingleton<DLJingdianManager>.Instance.gameWinData.cards[MonoSingleton<DLJingdianManager>.Instance.leftSeatId - 1]);
-            string text2 = string.Concat(new string[]
+            string handCardsJson = string.Concat(new string[]
             {
             arg2,
             "_",
@@ -175,7 +175,7 @@ namespace DDZ.UI
             });
             // The card13 bomb count is only reported for the two combo bomb modes. Every other
             // mode sends an empty string in that slot.
-            bool flag = MonoSingleton<RoomMgr>.Instance.selectedSession.playMode == "combo_bomb" || MonoSingleton<RoomMgr>.Instance.selectedSession.playMode == "combo_bomb_laizi";
+            bool isComboBomb = MonoSingleton<RoomMgr>.Instance.selectedSession.playMode == "combo_bomb" || MonoSingleton<RoomMgr>.Instance.selectedSession.playMode == "combo_bomb_laizi";
             string arg5 = MonoSingleton<RoomMgr>.Instance.curRoomInfo.mixId;
             // The bomb and combo_bomb modes identify the session by the numeric room id. All other
             // modes use the room's mixId.
@@ -222,11 +222,11 @@ namespace DDZ.UI
             array[32] = "card10";
             array[33] = arg;
             array[34] = "card11";
-            array[35] = text2;
+            array[35] = handCardsJson;
             array[36] = "card12";
             array[37] = MonoSingleton<DLJingdianManager>.Instance.gameFinishGaInfo.GetPassNum();
             array[38] = "card13";
-            array[39] = (flag ? MonoSingleton<DLJingdianManager>.Instance.gameFinishGaInfo.GetGogogoBombNum() : "");
+            array[39] = (isComboBomb ? MonoSingleton<DLJingdianManager>.Instance.gameFinishGaInfo.GetGogogoBombNum() : "");
             array[40] = "param01";
             array[41] = this.gameWin.refundCardInfo[MonoSingleton<DLJingdianManager>.Instance.mySeatId - 1].ToString();
             MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "finishGame", array);
@@ -460,15 +460,15 @@ namespace DDZ.UI
                             this.roleController?.InitConfigData(tempRoleId2, true);
                             this.roleController?.PlayWin(0f, false);
                             this.roleController?.SetCurrentActionDataToBase();
-                            string[] array3;
-                            if (Singleton<ConfigFormMgr>.Instance.TryGetObject<string[]>("role", out array3, new string[]
+                            string[] roleVoiceIds;
+                            if (Singleton<ConfigFormMgr>.Instance.TryGetObject<string[]>("role", out roleVoiceIds, new string[]
                             {
                             tempRoleId2,
                             "winVoi"
                             }))
                             {
-                                int num3 = UnityEngine.Random.Range(0, array3.Length);
-                                string voiceId2 = array3[num3];
+                                int voiceIndex = UnityEngine.Random.Range(0, roleVoiceIds.Length);
+                                string voiceId2 = roleVoiceIds[voiceIndex];
                                 SoundMgr.Instance.PlayRoleVoice(voiceId2, null, true);
                             }
                             Canvas component3 = trans2.GetComponent<Canvas>();
@@ -479,7 +479,6 @@ namespace DDZ.UI
                             }
                         }, false, true, true);
                     }
-                    int num2 = this.sitForRankList[j].showInfoIndex;
                     int showInfoSeatId2 = this.sitForRankList[j].showInfoSeatId;
                     GameObject dizhuIcon = this.playerInfos[j].Find("Root/nodeRoot/landLord").gameObject;
                     if (this.IsShowDizhuIcon())

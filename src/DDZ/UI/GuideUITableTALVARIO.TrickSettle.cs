@@ -477,24 +477,24 @@ namespace DDZ.UI
                     {
                         // Dictionary keys are seat ids written as strings; a key that is not a
                         // number makes int.Parse throw inside the tween callback.
-                        var flag = int.Parse(item.Key);
+                        var seatId = int.Parse(item.Key);
                         var chip = item.Value.deltaChip;
-                        if (flag == MonoSingleton<TALVARIOManager>.Instance.mySeatId)
+                        if (seatId == MonoSingleton<TALVARIOManager>.Instance.mySeatId)
                         {
                             myoperaCom.FlyScore(chip, 0, 0);
                             StartCoroutine(myPlayerHead.ResetPlayerTCoinCoroutine(item.Value.finalChip, true));
                         }
-                        else if (flag == MonoSingleton<TALVARIOManager>.Instance.leftSeatId)
+                        else if (seatId == MonoSingleton<TALVARIOManager>.Instance.leftSeatId)
                         {
                             leftoperaCom.FlyScore(chip, 0, 0);
                             StartCoroutine(leftPlayerHead.ResetPlayerTCoinCoroutine(item.Value.finalChip));
                         }
-                        else if (flag == MonoSingleton<TALVARIOManager>.Instance.rightSeatId)
+                        else if (seatId == MonoSingleton<TALVARIOManager>.Instance.rightSeatId)
                         {
                             rightoperaCom.FlyScore(chip, 0, 0);
                             StartCoroutine(rightPlayerHead.ResetPlayerTCoinCoroutine(item.Value.finalChip));
                         }
-                        else if (flag == MonoSingleton<TALVARIOManager>.Instance.oppositeSeatId)
+                        else if (seatId == MonoSingleton<TALVARIOManager>.Instance.oppositeSeatId)
                         {
                             oppositeoperaCom.FlyScore(chip, 0, 0);
                             StartCoroutine(oppositePlayerHead.ResetPlayerTCoinCoroutine(item.Value.finalChip));
@@ -527,28 +527,28 @@ namespace DDZ.UI
             for (var index = 0; index < loseChips.Count; index++)
             {
                 var item = loseChips.ElementAt(index);
-                var flag = int.Parse(item.Key);
+                var seatId = int.Parse(item.Key);
                 var chip = item.Value.deltaChip;
                 var tcoin = item.Value.finalChip;
-                if (flag == MonoSingleton<TALVARIOManager>.Instance.mySeatId)
+                if (seatId == MonoSingleton<TALVARIOManager>.Instance.mySeatId)
                 {
                     myoperaCom.FlyScore(chip, 0, 0);
                     myPlayerHead.SetScore(item.Value.score);
                     StartCoroutine(myPlayerHead.ResetPlayerTCoinCoroutine(tcoin, true));
                 }
-                else if (flag == MonoSingleton<TALVARIOManager>.Instance.leftSeatId)
+                else if (seatId == MonoSingleton<TALVARIOManager>.Instance.leftSeatId)
                 {
                     leftoperaCom.FlyScore(chip, 0, 0);
                     leftPlayerHead.SetScore(item.Value.score);
                     StartCoroutine(leftPlayerHead.ResetPlayerTCoinCoroutine(tcoin));
                 }
-                else if (flag == MonoSingleton<TALVARIOManager>.Instance.rightSeatId)
+                else if (seatId == MonoSingleton<TALVARIOManager>.Instance.rightSeatId)
                 {
                     rightoperaCom.FlyScore(chip, 0, 0);
                     rightPlayerHead.SetScore(item.Value.score);
                     StartCoroutine(rightPlayerHead.ResetPlayerTCoinCoroutine(tcoin));
                 }
-                else if (flag == MonoSingleton<TALVARIOManager>.Instance.oppositeSeatId)
+                else if (seatId == MonoSingleton<TALVARIOManager>.Instance.oppositeSeatId)
                 {
                     oppositeoperaCom.FlyScore(chip, 0, 0);
                     oppositePlayerHead.SetScore(item.Value.score);
@@ -805,25 +805,25 @@ namespace DDZ.UI
             for (var index = 0; index < loseChips.Count; index++)
             {
                 var item = loseChips.ElementAt(index);
-                var flag = int.Parse(item.Key);
+                var seatId = int.Parse(item.Key);
                 var chip = item.Value[0];
                 var tcoin = item.Value[1];
-                if (flag == MonoSingleton<TALVARIOManager>.Instance.mySeatId)
+                if (seatId == MonoSingleton<TALVARIOManager>.Instance.mySeatId)
                 {
                     myoperaCom.FlyScore(-chip, 0, 0);
                     StartCoroutine(myPlayerHead.ResetPlayerTCoinCoroutine(tcoin, true));
                 }
-                else if (flag == MonoSingleton<TALVARIOManager>.Instance.leftSeatId)
+                else if (seatId == MonoSingleton<TALVARIOManager>.Instance.leftSeatId)
                 {
                     leftoperaCom.FlyScore(-chip, 0, 0);
                     StartCoroutine(leftPlayerHead.ResetPlayerTCoinCoroutine(tcoin));
                 }
-                else if (flag == MonoSingleton<TALVARIOManager>.Instance.rightSeatId)
+                else if (seatId == MonoSingleton<TALVARIOManager>.Instance.rightSeatId)
                 {
                     rightoperaCom.FlyScore(-chip, 0, 0);
                     StartCoroutine(rightPlayerHead.ResetPlayerTCoinCoroutine(tcoin));
                 }
-                else if (flag == MonoSingleton<TALVARIOManager>.Instance.oppositeSeatId)
+                else if (seatId == MonoSingleton<TALVARIOManager>.Instance.oppositeSeatId)
                 {
                     oppositeoperaCom.FlyScore(-chip, 0, 0);
                     StartCoroutine(oppositePlayerHead.ResetPlayerTCoinCoroutine(tcoin));

@@ -469,29 +469,29 @@ namespace DDZ.UI
                 var canvas = transform;
                 // A new copy is created on every call. When isDestroy is false it is only hidden,
                 // so those copies stay under this transform.
-                Transform flag = Instantiate(bianchengqiuEff, canvas);
-                flag.position = start.position;
-                flag.gameObject.SetActiveEx(true);
-                flag.DOMove(scoreEff.transform.position, 0.3f).OnComplete(delegate
+                Transform flyEffect = Instantiate(bianchengqiuEff, canvas);
+                flyEffect.position = start.position;
+                flyEffect.gameObject.SetActiveEx(true);
+                flyEffect.DOMove(scoreEff.transform.position, 0.3f).OnComplete(delegate
                 {
                     eff.gameObject.SetActiveEx(false);
 
                     if (isDestroy)
                     {
-                        DestroyImmediate(flag.gameObject);                                   
+                        DestroyImmediate(flyEffect.gameObject);                                   
                     }
                     else
                     {
-                        flag.gameObject.SetActiveEx(false);                                   
+                        flyEffect.gameObject.SetActiveEx(false);                                   
                     }
                 });
             }
             else
             {
                 var canvas = transform;
-                Transform flag = Instantiate(bianchengqiuEff, canvas);
-                flag.position = start.position;
-                flag.gameObject.SetActiveEx(true);
+                Transform flyEffect = Instantiate(bianchengqiuEff, canvas);
+                flyEffect.position = start.position;
+                flyEffect.gameObject.SetActiveEx(true);
                 
                 // The table score drops to 1 when the flight starts, not when it lands.
                 if (resetTableScore)
@@ -499,17 +499,17 @@ namespace DDZ.UI
                     SetTableScore(1);                                                          //游戏桌面分数重置为 1
                 } 
                 
-                flag.DOMove(endPos, 0.3f).OnComplete(delegate
+                flyEffect.DOMove(endPos, 0.3f).OnComplete(delegate
                 {
                     eff.gameObject.SetActiveEx(false);
                     
                     if (isDestroy)
                     {
-                        DestroyImmediate(flag.gameObject);                                     //销毁飞出去的特效
+                        DestroyImmediate(flyEffect.gameObject);                                     //销毁飞出去的特效
                     }
                     else
                     {
-                        flag.gameObject.SetActiveEx(false);                                    //隐藏飞出去的特效
+                        flyEffect.gameObject.SetActiveEx(false);                                    //隐藏飞出去的特效
                     }
                 });
             }
