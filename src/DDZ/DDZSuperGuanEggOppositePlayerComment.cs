@@ -305,7 +305,7 @@ namespace DDZ
 		public void OutCardsHandler(List<int> outcards, GameObject _cardPrefab_M, int outCardType, int outBombType, bool islast = false)
 		{
 			string voiceName = "";
-			bool flag = false;
+			bool voicePlayed = false;
 			// Outside state 30 a play is ignored. The final reveal (islast) is the exception and
 			// is always drawn.
 			if (curStat != 30 && !islast)
@@ -344,24 +344,24 @@ namespace DDZ
 								DDZSuperGuanEggTableFxCtrl.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3f);
 								SoundMgr.Instance.PlayVoice("shunzi", null);
 								SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetShunZiVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.oppositeGender), null);
-								// A true flag means a dedicated voice for this card type has
+								// A true voicePlayed means a dedicated voice for this card type has
 								// already played. The generic play/beat voice at the end is then
 								// skipped.
-								flag = true;
+								voicePlayed = true;
 								break;
 							}
 						case 7:
 							{
 								DDZSuperGuanEggTableFxCtrl.Instance.PlayFx("LianduiEff/Liandui.prefab", fxUiPosTran, 3f);
 								SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetMubanVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.oppositeGender), null);
-								flag = true;
+								voicePlayed = true;
 								break;
 							}
 						case 8:
 							{
 								DDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayGangBan(1003, base.transform.Find("BottomParent/FxPai"));
 								SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetGangbanVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.oppositeGender), null);
-								flag = true;
+								voicePlayed = true;
 								break;
 							}
 						case 13:
@@ -372,7 +372,7 @@ namespace DDZ
 									// +3.
 									DDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayNXingZha(1004, base.transform.Find("BottomParent/FxPai"), outBombType + 3);
 									SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetXingZhaVoiceName(outBombType, MonoSingleton<DDZSuperGuanEggManager>.Instance.oppositeGender), null);
-									flag = true;
+									voicePlayed = true;
 								}
 								else
 								{
@@ -384,7 +384,7 @@ namespace DDZ
 									{
 										DDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayNXingZha(1004, base.transform.Find("BottomParent/FxPai"), outBombType + 2);
 										SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetXingZhaVoiceName(outBombType, MonoSingleton<DDZSuperGuanEggManager>.Instance.oppositeGender), null);
-										flag = true;
+										voicePlayed = true;
 									}
 									else
 									{
@@ -400,14 +400,14 @@ namespace DDZ
 							{
 								DDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayTianWangZha(1004, base.transform.Find("BottomParent/FxPai"));
 								SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetTianWangZhaVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.oppositeGender), null);
-								flag = true;
+								voicePlayed = true;
 								break;
 							}
 						case 15:
 							{
 								DDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayTongHuaShun(1004, base.transform.Find("BottomParent/FxPai"));
 								SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetTongHuaShunVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.oppositeGender), null);
-								flag = true;
+								voicePlayed = true;
 								break;
 							}
 					}
@@ -492,7 +492,7 @@ namespace DDZ
 				}
 				if (!islast)
 				{
-					if (flag)
+					if (voicePlayed)
 					{
 						return;
 					}

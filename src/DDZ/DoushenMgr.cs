@@ -1068,11 +1068,11 @@ namespace DDZ
 
                 if (doushenRewardPackageResult.normalCostRewards != null && doushenRewardPackageResult.normalCostRewards.Count > 0)
                 {
-                    List<DoushenPopupsInfo> list2 = doushenRewardPackageResult.normalCostRewards[i].rewards;
+                    List<DoushenPopupsInfo> normalRewards = doushenRewardPackageResult.normalCostRewards[i].rewards;
 
-                    for (int j = 0; j < list2.Count; j++)
+                    for (int j = 0; j < normalRewards.Count; j++)
                     {
-                        DoushenPopupsInfo rewardInfo = list2[j];
+                        DoushenPopupsInfo rewardInfo = normalRewards[j];
                         rewardInfo.type = 2;
                         if (rewardInfo.isBig == 1)
                         {
@@ -1099,11 +1099,11 @@ namespace DDZ
 
                 if (doushenRewardPackageResult.advancedCostRewards != null && doushenRewardPackageResult.advancedCostRewards.Count > 0)
                 {
-                    List<DoushenPopupsInfo> list3 = doushenRewardPackageResult.advancedCostRewards[i].rewards;
+                    List<DoushenPopupsInfo> advancedRewards = doushenRewardPackageResult.advancedCostRewards[i].rewards;
 
-                    for (int j = 0; j < list3.Count; j++)
+                    for (int j = 0; j < advancedRewards.Count; j++)
                     {
-                        DoushenPopupsInfo rewardInfo = list3[j];
+                        DoushenPopupsInfo rewardInfo = advancedRewards[j];
                         rewardInfo.type = 3;
                         if (rewardInfo.isBig == 1)
                         {

@@ -262,11 +262,11 @@ namespace DDZ.UI
                 Vector3 localScale = designation.localScale;
                 // The hole uses half extents scaled by localScale, e.g. a 200x100 target at scale
                 // 1.5 gives 150 by 75.
-                float num5 = sizeDelta.x / 2f * localScale.x;
-                float num6 = sizeDelta.y / 2f * localScale.y;
+                float halfWidth = sizeDelta.x / 2f * localScale.x;
+                float halfHeight = sizeDelta.y / 2f * localScale.y;
                 m_CircleMask_GuideEvent.SetRectMaskAndClick(designation, 3000f, 3000f);
                 Vector2 rectTransPos5 = m_CircleMask_GuideEvent.GetRectTransPos(designation);
-                m_CircleMask_GuideEvent.ReSetRectMask(rectTransPos5, num5, num6);
+                m_CircleMask_GuideEvent.ReSetRectMask(rectTransPos5, halfWidth, halfHeight);
                 Vector3 localPosition5 = new Vector3(0f, -110f, 0f);
                 m_ContinueUI_RectTransform.gameObject.SetActiveEx(true);
                 m_ContinueUI_RectTransform.localPosition = localPosition5;
@@ -299,11 +299,11 @@ namespace DDZ.UI
             Transform shell = feedMonkeyView.m_seaShellImg_RectTransform;
             Vector2 sizeDelta = shell.GetComponent<RectTransform>().sizeDelta;
             Vector3 localScale = shell.localScale;
-            float num7 = sizeDelta.x / 2f * localScale.x;
-            float num8 = sizeDelta.y / 2f * localScale.y;
+            float halfWidth = sizeDelta.x / 2f * localScale.x;
+            float halfHeight = sizeDelta.y / 2f * localScale.y;
             m_CircleMask_GuideEvent.SetRectMaskAndClick(shell, 3000f, 3000f);
             Vector2 rectTransPos = m_CircleMask_GuideEvent.GetRectTransPos(shell);
-            m_CircleMask_GuideEvent.ReSetRectMask(rectTransPos, num7, num8);
+            m_CircleMask_GuideEvent.ReSetRectMask(rectTransPos, halfWidth, halfHeight);
             Vector3 localPosition = new Vector3(0f, -110f, 0f);
             m_ContinueUI_RectTransform.gameObject.SetActiveEx(true);
             m_ContinueUI_RectTransform.localPosition = localPosition;
@@ -332,11 +332,11 @@ namespace DDZ.UI
             Vector3 localScale = fishlReward.localScale;
             // This target's hole is padded by 36 horizontally and 20 vertically, unlike the other
             // steps.
-            float num5 = sizeDelta.x / 2f * localScale.x + 36f;
-            float num6 = sizeDelta.y / 2f * localScale.y + 20f;
+            float halfWidth = sizeDelta.x / 2f * localScale.x + 36f;
+            float halfHeight = sizeDelta.y / 2f * localScale.y + 20f;
             m_CircleMask_GuideEvent.SetRectMaskAndClick(fishlReward, 3000f, 3000f);
             Vector2 rectTransPos = m_CircleMask_GuideEvent.GetRectTransPos(fishlReward);
-            m_CircleMask_GuideEvent.ReSetRectMask(rectTransPos, num5, num6);
+            m_CircleMask_GuideEvent.ReSetRectMask(rectTransPos, halfWidth, halfHeight);
             Vector3 localPosition = new Vector3(170f, -125f, 0f);
             m_ContinueUI_RectTransform.gameObject.SetActiveEx(true);
             m_ContinueUI_RectTransform.localPosition = localPosition;
@@ -366,11 +366,11 @@ namespace DDZ.UI
             Transform gachaSingleBtn = feedMonkeyView.m_gachaSingleBtn_RectTransform;
             Vector2 sizeDelta = gachaSingleBtn.GetComponent<RectTransform>().sizeDelta;
             Vector3 localScale = gachaSingleBtn.localScale;
-            float num5 = sizeDelta.x / 2f * localScale.x;
-            float num6 = sizeDelta.y / 2f * localScale.y;
+            float halfWidth = sizeDelta.x / 2f * localScale.x;
+            float halfHeight = sizeDelta.y / 2f * localScale.y;
             m_CircleMask_GuideEvent.SetRectMaskAndClick(gachaSingleBtn, 3000f, 3000f);
             Vector2 rectTransPos = m_CircleMask_GuideEvent.GetRectTransPos(gachaSingleBtn);
-            m_CircleMask_GuideEvent.ReSetRectMask(rectTransPos, num5, num6);
+            m_CircleMask_GuideEvent.ReSetRectMask(rectTransPos, halfWidth, halfHeight);
             m_TipText_Text.text = "消耗活动币敲树！快来帮助大圣获得更多宝物吧！";
             ShowTipNoe(true);
             LayoutRebuilder.ForceRebuildLayoutImmediate(m_TipText_Text.rectTransform);

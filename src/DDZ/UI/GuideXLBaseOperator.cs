@@ -161,10 +161,10 @@ namespace DDZ.UI
         /// the prefab loading. The countdown texts are set up only when the seat has a xuanPaiText
         /// child, so those fields stay null on other seats.
         /// </summary>
-        public virtual void Init(int flag)
+        public virtual void Init(int seatId)
         {
             SelfTrans = transform;
-            seatID = flag;
+            seatID = seatId;
             InitUITrans();
             XueLiuTableTrans = SelfTrans.parent;
             zhaTrans = SelfTrans.Find("ZhaPosition");

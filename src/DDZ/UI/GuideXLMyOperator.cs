@@ -224,7 +224,7 @@ namespace DDZ.UI
             EventCenter.Instance.Unregister((int)NetMessage.ProtoCode.SCMirrorUserSeeTing, (EventCenter.EventNoneHandler)ShowTips);
         }
 
-        public override void Init(int flag = 0)
+        public override void Init(int seatId = 0)
         {
             base.Init(0);
             for (int i = 0; i < opsCount; i++)

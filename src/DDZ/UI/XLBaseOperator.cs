@@ -133,17 +133,17 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    int num2 = a % 13;
-                    int num3 = a / 13;
-                    int num4 = b % 13;
-                    int num5 = b / 13;
-                    if (num2 == num4)
+                    int rankA = a % 13;
+                    int suitA = a / 13;
+                    int rankB = b % 13;
+                    int suitB = b / 13;
+                    if (rankA == rankB)
                     {
-                        num = ((num3 > num5) ? -1 : 1);
+                        num = ((suitA > suitB) ? -1 : 1);
                     }
                     else
                     {
-                        num = ((num2 > num4) ? (-1) : 1);
+                        num = ((rankA > rankB) ? (-1) : 1);
                     }
                 }
             }
@@ -158,9 +158,9 @@ namespace DDZ.UI
         public void SetRoleId (string roleid) {
             roleId = roleid;
         }
-        public virtual void Init(int flag) {
+        public virtual void Init(int seatId) {
             SelfTrans = transform;
-            seatID = flag;
+            seatID = seatId;
             InitUITrans();
             XueLiuTableTrans = SelfTrans.parent;
             zhaTrans = SelfTrans.Find("ZhaPosition");
@@ -402,12 +402,12 @@ namespace DDZ.UI
                 tiles.handPile.Add(tiles.nowTile);
             }
             RefreshWinCards(list);
-            List<int> list2 = new List<int>();
+            List<int> goldenIndexes = new List<int>();
             // A null golden index list is treated as empty.
             if (tiles.dropPileGoldenIndex != null) {
-                list2 = tiles.dropPileGoldenIndex;
+                goldenIndexes = tiles.dropPileGoldenIndex;
             }
-            RefreshDisCards(tiles.dropPile, list2);
+            RefreshDisCards(tiles.dropPile, goldenIndexes);
             RefreshHandCards(tiles.handPile);
             RefreshBombCards(tiles.zhaPile);
             int realSeatId = MonoSingleton<XLManager>.Instance.GetRealSeatId(playerInfo.seatId);

@@ -418,10 +418,8 @@ namespace DDZ.UI
 						EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
 						{
 							this.HuiZhangAddAni(baseNum);
-							int num2 = baseNum;
-							baseNum = num2 + 1;
-							num2 = addNum;
-							addNum = num2 - 1;
+							baseNum++;
+							addNum--;
 							// This check only holds on the final tick. If the tick count and
 							// lastTotalMedals - lastMedals ever differ, AddLess7 never runs.
 							if (baseNum == lastTotalMedals)
@@ -593,10 +591,8 @@ namespace DDZ.UI
 						EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
 						{
 							this.HuiZhangReduceAni(baseNum);
-							int num2 = baseNum;
-							baseNum = num2 - 1;
-							num2 = reduceNum;
-							reduceNum = num2 - 1;
+							baseNum--;
+							reduceNum--;
 							if (baseNum < 0)
 							{
 								base.StartCoroutine(this.ReduceLess7(lastTotalMedals, lastMedals, nowTotalMedals, nowMedals));

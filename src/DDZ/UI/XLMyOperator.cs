@@ -236,9 +236,9 @@ namespace DDZ.UI
         }
 
 
-        public override void Init(int flag)
+        public override void Init(int seatId)
         {
-            // base.Init is given 0 whatever flag is passed.
+            // base.Init is given 0 whatever seatId is passed.
             base.Init(0);
             //给操作区域的6个按钮赋值
             for (int i = 0; i < opsCount; i++)
