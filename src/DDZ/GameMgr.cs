@@ -42,8 +42,8 @@ namespace DDZ
     /// </summary>
     private IEnumerator Start()
     {
-      yield return (object) Singleton<ConfigFormMgr>.Instance.Initialize();
-      yield return (object) Singleton<DDZ3DMgr>.Instance.Initialize();
+      yield return Singleton<ConfigFormMgr>.Instance.Initialize();
+      yield return Singleton<DDZ3DMgr>.Instance.Initialize();
       this._eventMgr = EventCenter.Instance;
       this._msgService = QMsgService.Instance;
       MonoSingleton<LocationMgr>.Instance.Startup();
@@ -59,7 +59,7 @@ namespace DDZ
       Singleton<DDZ.UI.UIEmailMgr>.Instance.Startup();
       Singleton<DecorationMgr>.Instance.Startup();
       Singleton<DDZ.UI.UIRewardIntegrateMgr>.Instance.Startup();
-      yield return (object) null;
+      yield return null;
       MonoSingleton<DDZ.UI.LobbyMgr>.Instance.Startup();
       MonoSingleton<PopWindMgr>.Instance.Startup();
       MonoSingleton<StoreMgr>.Instance.Startup();
@@ -67,11 +67,11 @@ namespace DDZ
       MonoSingleton<ShutDownMgr>.Instance.Startup();
       MonoSingleton<CountBuyProductsMgr>.Instance.Startup();
       MonoSingleton<BagMgr>.Instance.Startup();
-      yield return (object) null;
+      yield return null;
       MonoSingleton<DDZ.UI.RoomMgr>.Instance.Startup();
       MonoSingleton<QuickStartResPopupMgr>.Instance.Startup();
       Singleton<RoomBaseConfMgr>.Instance.Startup();
-      yield return (object) null;
+      yield return null;
       Singleton<DDZ.UI.AchievementMgr>.Instance.Startup();
       MonoSingleton<MatchMgr>.Instance.Startup();
       MonoSingleton<MatchJiesuanManager>.Instance.Startup();
@@ -92,7 +92,7 @@ namespace DDZ
       MonoSingleton<TableManager>.Instance.Startup();
       Singleton<SpecialJiesuanMgr>.Instance.Startup();
       Singleton<BFGetBulletMgr>.Instance.Startup();
-      yield return (object) null;
+      yield return null;
       MonoSingleton<DDZ.UI.UIFirstChargeMgr>.Instance.Startup();
       Singleton<PushWindowMgr>.Instance.Startup();
       Singleton<DDZ.UI.UIOneGiftMgr>.Instance.Startup();
@@ -105,7 +105,7 @@ namespace DDZ
       Singleton<DDZFiveStarMgr>.Instance.Startup();
       MonoSingleton<RuChangKaMgr>.Instance.Startup();
       MonoSingleton<DDZ.UI.UITaskInTableMgr>.Instance.Startup();
-      yield return (object) null;
+      yield return null;
       Singleton<Login>.Instance.Startup();
       MonoSingleton<ZhuBoPkMgr>.Instance.Startup();
       MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIBackgroundView>((System.Action<UIBaseView>) null, (UIBaseViewData) null);
@@ -121,7 +121,7 @@ namespace DDZ
       MonoSingleton<DDZ.UI.PeakRaceMgr>.Instance.Startup();
       Singleton<GiftRecommendMgr>.Instance.Startup();
       MonoSingleton<DDZ.UI.FansMatchManager310>.Instance.Startup();
-      yield return (object) null;
+      yield return null;
       QDebug.Log("开始登录处理：" + Time.realtimeSinceStartup.ToString());
       // Event 3000 leads to JumpToGame, which loads the login scene once the decoration data has
       // returned.
@@ -269,7 +269,7 @@ namespace DDZ
     private IEnumerator waitRet()
     {
       while (!Singleton<DecorationMgr>.Instance.isLoginReturn)
-        yield return (object) 0;
+        yield return 0;
       this.LoadCurrentScene();
     }
 

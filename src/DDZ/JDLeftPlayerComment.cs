@@ -417,12 +417,12 @@ namespace DDZ
 				// does not fight an older one over the same position.
 				_panel.DOKill();
 				_panel.DOLocalMoveX(panelPosX + 10f, duration).SetEase(Ease.Linear).SetDelay((float)(index / cardsPerRow) * 0.33f)
-					.onComplete = (TweenCallback)delegate
+					.onComplete = delegate
 				{
 					_panel.DOLocalMoveX(panelPosX, _closeTime).SetEase(Ease.Linear);
 				};
 				_panel.DOLocalMoveY(panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay((float)(index / cardsPerRow) * 0.33f)
-					.onComplete = (TweenCallback)delegate
+					.onComplete = delegate
 				{
 					_panel.gameObject.SetActive(true);
 				};
@@ -430,7 +430,7 @@ namespace DDZ
 			else
 			{
 				_panel.DOKill();
-				_panel.DOLocalMoveX(panelPosX + 10f, duration).SetEase(Ease.Linear).onComplete = (TweenCallback)delegate
+				_panel.DOLocalMoveX(panelPosX + 10f, duration).SetEase(Ease.Linear).onComplete = delegate
 				{
 					_panel.DOLocalMoveX(panelPosX, _closeTime).SetEase(Ease.Linear);
 				};

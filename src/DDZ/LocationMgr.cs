@@ -56,7 +56,7 @@ namespace DDZ
         while (Input.location.status == LocationServiceStatus.Initializing && maxWait > 0)
         {
           QDebug.Log((object) "while (Input.location.status == LocationServiceStatus.Initializing && maxWait > 0) in", (object) null);
-          yield return (object) WaitForTimeMgr.Instance.GetWaitForSeconds(1f);
+          yield return WaitForTimeMgr.Instance.GetWaitForSeconds(1f);
           int num = maxWait;
           maxWait = num - 1;
         }

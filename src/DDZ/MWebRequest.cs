@@ -110,7 +110,7 @@ namespace DDZ
         {
           case "Texture2D":
             request = UnityWebRequest.Get(url);
-            yield return (object) request.SendWebRequest();
+            yield return request.SendWebRequest();
             if (string.IsNullOrEmpty(request.error))
             {
               data = request.downloadHandler.data;
@@ -124,7 +124,7 @@ namespace DDZ
             break;
           case "Sprite":
             request = UnityWebRequest.Get(url);
-            yield return (object) request.SendWebRequest();
+            yield return request.SendWebRequest();
             if (string.IsNullOrEmpty(request.error))
             {
               data = request.downloadHandler.data;
@@ -137,7 +137,7 @@ namespace DDZ
             break;
           case "AudioClip":
             request = UnityWebRequestMultimedia.GetAudioClip(url, AudioType.UNKNOWN);
-            yield return (object) request.SendWebRequest();
+            yield return request.SendWebRequest();
             if (string.IsNullOrEmpty(request.error))
             {
               data = request.downloadHandler.data;

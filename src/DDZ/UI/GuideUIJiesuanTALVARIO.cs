@@ -53,7 +53,7 @@ namespace DDZ.UI
             // entered.
             EventCenter.Instance.SendEvent((int)EventID.DestoryLoseGuide);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanTALVARIO>(true);
-            EventCenter.Instance.SendEvent((int)EventID.EnterQuickMainView, (int)1);
+            EventCenter.Instance.SendEvent((int)EventID.EnterQuickMainView, 1);
         }
 
         protected override void OnClickBtnContinue(Button btn)
@@ -70,7 +70,7 @@ namespace DDZ.UI
             MonoSingleton<TALVARIOManager>.Instance.ClearSniperResult();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanTALVARIO>(true);
             EventCenter.Instance.SendEvent((int)EventID.DestoryLoseGuide);
-            EventCenter.Instance.SendEvent((int)EventID.EnterQuickMainView, (int)1);
+            EventCenter.Instance.SendEvent((int)EventID.EnterQuickMainView, 1);
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
             MonoSingleton<RoomMgr>.Instance.SendReqChooseRoom(MonoSingleton<GuideManager>.Instance.curModeStr);
         }
@@ -87,7 +87,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>(true);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanTALVARIO>(true);
             EventCenter.Instance.SendEvent((int)EventID.DestoryLoseGuide);
-            EventCenter.Instance.SendEvent((int)EventID.EnterQuickMainView, (int)1);
+            EventCenter.Instance.SendEvent((int)EventID.EnterQuickMainView, 1);
             // Only sends the quick start when a match result with a streamer is known; the stored
             // result is cleared either way.
             MatchResult tempSniperResult = Singleton<SniperAnchorMgr>.Instance.matchResult;

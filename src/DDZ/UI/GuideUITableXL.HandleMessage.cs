@@ -77,7 +77,7 @@ namespace DDZ.UI
                         MonoSingleton<GuideXLManager>.Instance.isAutoPass = false;
                         MonoSingleton<GuideXLManager>.Instance.zhuluMaxFormMulti = 0;
                         // A package of any other type throws InvalidCastException here.
-                        TableInfo tableInfo = ((TableInfoPackage)((object)tMsgBody.registerObj)).result;
+                        TableInfo tableInfo = ((TableInfoPackage)tMsgBody.registerObj).result;
                         MonoSingleton<GuideXLManager>.Instance.videoRankData = null;
                         MonoSingleton<GuideXLManager>.Instance.tableInfo = tableInfo;
                         // This overwrites the zero that was set just above.
@@ -203,7 +203,7 @@ namespace DDZ.UI
                         btnChangeTablecloth.gameObject.SetActive(false);
                         btnShuffleCards.gameObject.SetActive(false);
                         startBtn.gameObject.SetActive(false);
-                        XLSitInfo tableSitInfo = ((TableSitPackage)((object)tMsgBody.registerObj)).result;
+                        XLSitInfo tableSitInfo = ((TableSitPackage)tMsgBody.registerObj).result;
                         // GetRealSeatId turns a server seat into a view slot: 0 is the local
                         // player, then 1 right, 2 up, 3 left. A sit message for slot 0 changes no
                         // head.
@@ -253,7 +253,7 @@ namespace DDZ.UI
                     }
                     else if (actionName == "chips")
                     {
-                        Table.XLChipsInfo guideXLChipsInfo = ((TableChipsPackage)((object)tMsgBody.registerObj)).result;
+                        Table.XLChipsInfo guideXLChipsInfo = ((TableChipsPackage)tMsgBody.registerObj).result;
                         int[] deltaChipsMode = guideXLChipsInfo.deltaChipsMode;
                         long[] deltaChips = guideXLChipsInfo.deltaChips;
                         long[] userChips = guideXLChipsInfo.userChips;
@@ -331,7 +331,7 @@ namespace DDZ.UI
                         // EndGame runs before the hands are revealed and before the settlement
                         // window opens.
                         EndGame();
-                        DDZ.Table.XLPlayOverInfo xLPlayOverInfo = ((TablePlayOverPackage)((object)tMsgBody.registerObj)).result;
+                        DDZ.Table.XLPlayOverInfo xLPlayOverInfo = ((TablePlayOverPackage)tMsgBody.registerObj).result;
                         MonoSingleton<GuideXLManager>.Instance.playOverInfo = xLPlayOverInfo;
                         // The local seat is not revealed here. Only the right, up and left seats
                         // show their hand tiles.
@@ -408,7 +408,7 @@ namespace DDZ.UI
                         switch (actionName)
                         {
                             case "round_flow":
-                                tableCallRoundFlowInfo = ((TableCallRoundFlowPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallRoundFlowInfo = ((TableCallRoundFlowPackage)tMsgBody.registerObj).result;
                                 MonoSingleton<GuideXLManager>.Instance.scoreString = tableCallRoundFlowInfo.roundFlow;
                                 MonoSingleton<GuideXLManager>.Instance.currentCoin = GameCommon.ConvertLongNum2DisplayStrStore(tableCallRoundFlowInfo.totalDeltaChip);
                                 EventCenter.Instance.SendEvent(EventID.UpdataScoreWin);
@@ -472,7 +472,7 @@ namespace DDZ.UI
                             // This follows the same steps as round_flow, only with the zhulu
                             // package type.
                             case "round_flow_zhulu":
-                                tableCallRoundFlowInfo = ((TableCallRoundFlowZhuLuPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallRoundFlowInfo = ((TableCallRoundFlowZhuLuPackage)tMsgBody.registerObj).result;
                                 MonoSingleton<GuideXLManager>.Instance.scoreString = tableCallRoundFlowInfo.roundFlow;
                                 MonoSingleton<GuideXLManager>.Instance.currentCoin = GameCommon.ConvertLongNum2DisplayStrStore(tableCallRoundFlowInfo.totalDeltaChip);
                                 EventCenter.Instance.SendEvent(EventID.UpdataScoreWin);
@@ -526,14 +526,14 @@ namespace DDZ.UI
                                 MonoSingleton<GAManager>.Instance.track(GAManager.EventType.game, "matchCoin", props2);
                                 break;
                             case "round_flow_detail":
-                                tableCallRoundFlowDetailInfo = ((TableCallRoundFlowDetailPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallRoundFlowDetailInfo = ((TableCallRoundFlowDetailPackage)tMsgBody.registerObj).result;
                                 // A single detail replaces any earlier entry with the same flowId
                                 // and then opens the record window.
                                 MonoSingleton<GuideXLManager>.Instance.zhuLuFlowDataDic[tableCallRoundFlowDetailInfo.flowId] = tableCallRoundFlowDetailInfo.flowDetail;
                                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIScoreRecordZhuluView>(null, null);
                                 break;
                             case "round_flow_all_details":
-                                tableCallRoundFlowAllDetailInfo = ((TableCallRoundFlowAllDetailPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallRoundFlowAllDetailInfo = ((TableCallRoundFlowAllDetailPackage)tMsgBody.registerObj).result;
                                 // The full list rebuilds the dictionary from scratch. If a flowId
                                 // repeats in details, the later entry wins.
                                 MonoSingleton<GuideXLManager>.Instance.zhuLuFlowDataDic.Clear();
@@ -543,7 +543,7 @@ namespace DDZ.UI
                                 }
                                 break;
                             case "duobao_res":
-                                tableCallDuoBaoInfo = ((TableCallDuoBaoPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallDuoBaoInfo = ((TableCallDuoBaoPackage)tMsgBody.registerObj).result;
                                 // A null result or a null card list is ignored, so the cards set
                                 // earlier stay as they were.
                                 if(tableCallDuoBaoInfo == null || tableCallDuoBaoInfo.duobaoCards == null)
@@ -561,7 +561,7 @@ namespace DDZ.UI
                                 GameCommon.ColorDebug("devtester say duobaoCards:" + cards);
                                 break;
                             case "mirror_transform":
-                                tableCallMirrorTransInfo = ((TableCallMirrorTransPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallMirrorTransInfo = ((TableCallMirrorTransPackage)tMsgBody.registerObj).result;
                                 if (tableCallMirrorTransInfo == null)
                                 {
                                     break;
@@ -587,7 +587,7 @@ namespace DDZ.UI
                                 }
                                 break;
                             case "mirror_group_notify":
-                                tableCallHundresFlowerInfo = ((TableCallHundresFlowerPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallHundresFlowerInfo = ((TableCallHundresFlowerPackage)tMsgBody.registerObj).result;
                                 if (tableCallHundresFlowerInfo == null)
                                 {
                                     break;
@@ -596,7 +596,7 @@ namespace DDZ.UI
                                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<GuideUIHundredFlowerExchangeNode>(null, null);
                                 break;
                             case "choose_mirror_notify":
-                                var hundresFlowerChooseNotifyInfo = ((HundresFlowerChooseNotifyPackage)((object)tMsgBody.registerObj)).result;
+                                var hundresFlowerChooseNotifyInfo = ((HundresFlowerChooseNotifyPackage)tMsgBody.registerObj).result;
                                 if (hundresFlowerChooseNotifyInfo == null)
                                 {
                                     break;
@@ -614,7 +614,7 @@ namespace DDZ.UI
                                 StartCoroutine(ShowAllFlowerCards());
                                 break;
                             case "bao_pai":
-                                DDZ.Table.XLBurstInfo burstInfo = ((TableCallBurstPackage)((object)tMsgBody.registerObj)).result;
+                                DDZ.Table.XLBurstInfo burstInfo = ((TableCallBurstPackage)tMsgBody.registerObj).result;
                                 if (burstInfo == null)
                                 {
                                     break;
@@ -672,7 +672,7 @@ namespace DDZ.UI
                                 //开牌的时候自动关闭选色界面
                                 HideFlowerCardsAni();
 
-                                tableCallKaiPaiInfo = ((TableCallKaiPaiPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallKaiPaiInfo = ((TableCallKaiPaiPackage)tMsgBody.registerObj).result;
                                 xLBottomComponent.SaveCardsType(tableCallKaiPaiInfo.recommendation);
                                 // If the player already holds cards, as when joining mid-hand, the
                                 // hand is only re-stored and re-sorted. The match-success flow,
@@ -726,7 +726,7 @@ namespace DDZ.UI
                                 MonoSingleton<GuideXLManager>.Instance.canShowJiesuan = true;
                                 GameObjectEx.SetActiveEx(zhuLuFlyCardObj, false);
 
-                                tableCallMoPaiInfo = ((TableCallMoPaiPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallMoPaiInfo = ((TableCallMoPaiPackage)tMsgBody.registerObj).result;
                                 ShowCardNum(tableCallMoPaiInfo.tileRemainingCount);
                                 int moPaiSeatId = MonoSingleton<GuideXLManager>.Instance.GetRealSeatId(tableCallMoPaiInfo.seatId);
                                 // Nianpai is cleared for every draw and then set again only for
@@ -774,7 +774,7 @@ namespace DDZ.UI
 
                                 myOperator.CloseWinHint();
                                 MonoSingleton<GuideXLManager>.Instance.canShowJiesuan = true;
-                                tableCallChuPaiInfo = ((TableCallChuPaiPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallChuPaiInfo = ((TableCallChuPaiPackage)tMsgBody.registerObj).result;
                                 int chuPaiSeatId = MonoSingleton<GuideXLManager>.Instance.GetRealSeatId(tableCallChuPaiInfo.seatId);
                                 DisCardOneCard(chuPaiSeatId, tableCallChuPaiInfo.tile, true);
                                 StartTimer(chuPaiSeatId, tableCallChuPaiInfo.timeout);
@@ -897,7 +897,7 @@ namespace DDZ.UI
                                 }
                                 MonoSingleton<GuideXLManager>.Instance.lingjiInfo = null;
                                 
-                                tableCallZhaPaiInfo = ((TableCallZhaPaiPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallZhaPaiInfo = ((TableCallZhaPaiPackage)tMsgBody.registerObj).result;
                                 int zhaPaiSeatId = MonoSingleton<GuideXLManager>.Instance.GetRealSeatId(tableCallZhaPaiInfo.seatId);
                                 int zhaPaiFromSeatId = MonoSingleton<GuideXLManager>.Instance.GetRealSeatId(tableCallZhaPaiInfo.fromSeatIndex);
                                 // The type "anzha" marks a concealed bomb. Any other type is
@@ -952,7 +952,7 @@ namespace DDZ.UI
                                 }
                                 MonoSingleton<GuideXLManager>.Instance.lingjiInfo = null;
                                myOperator.CloseWinHint();
-                                DDZ.Table.XLHuPaiInfo tableCallHuPaiInfo = ((TableCallHuPaiPackage)((object)tMsgBody.registerObj)).result;
+                                DDZ.Table.XLHuPaiInfo tableCallHuPaiInfo = ((TableCallHuPaiPackage)tMsgBody.registerObj).result;
                                 int huSeatId = MonoSingleton<GuideXLManager>.Instance.GetRealSeatId(tableCallHuPaiInfo.seatId);
                                 
                                 if (huSeatId == 0)
@@ -1027,7 +1027,7 @@ namespace DDZ.UI
                                 }
                                 break;
                             case "lingji":
-                                DDZ.Table.XLLingjiInfo lingjiInfo = ((TableCallLingjiPackage)((object)tMsgBody.registerObj)).result;
+                                DDZ.Table.XLLingjiInfo lingjiInfo = ((TableCallLingjiPackage)tMsgBody.registerObj).result;
                                 MonoSingleton<GuideXLManager>.Instance.lingjiInfo = lingjiInfo;
                                 bool completed = lingjiInfo.completed;
                                 int lingjiSeatId = MonoSingleton<GuideXLManager>.Instance.GetRealSeatId(lingjiInfo.seatId);
@@ -1123,7 +1123,7 @@ namespace DDZ.UI
                                 }
                                 break;
                             case "mana_list":
-                                tableCallLingjiManaInfo = ((TableCallLingjiManaPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallLingjiManaInfo = ((TableCallLingjiManaPackage)tMsgBody.registerObj).result;
                                 if (tableCallLingjiManaInfo == null)
                                 {
                                     break;
@@ -1132,7 +1132,7 @@ namespace DDZ.UI
                                 EventCenter.Instance.SendEvent(DDZ.EventID.LingjiManaUpdate);
                                 break;
                             case "auto_lingji_setting":
-                                tableCallLingjiAutoInfo = ((TableCallLingjiAutoPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallLingjiAutoInfo = ((TableCallLingjiAutoPackage)tMsgBody.registerObj).result;
                                 if (tableCallLingjiAutoInfo == null || MonoSingleton<GuideXLManager>.Instance.lingjiInfo == null)
                                 {
                                     break;
@@ -1140,7 +1140,7 @@ namespace DDZ.UI
                                 MonoSingleton<GuideXLManager>.Instance.lingjiInfo.auto = tableCallLingjiAutoInfo.auto;
                                 break;
                             case "trustee":
-                                tableCallTuoGuanInfo = ((TableCallTuoGuanPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallTuoGuanInfo = ((TableCallTuoGuanPackage)tMsgBody.registerObj).result;
                                 // The "Op" and "Hint" nodes are switched back on if they are
                                 // hidden, before trustee status is applied.
                                 int tuoGuanSeatId = MonoSingleton<GuideXLManager>.Instance.GetRealSeatId(tableCallTuoGuanInfo.seatId);
@@ -1153,7 +1153,7 @@ namespace DDZ.UI
                                 SetTuoGuan(tableCallTuoGuanInfo.status, tuoGuanSeatId);
                                 break;
                             case "guo_pai":
-                                tableCallGuoPaiInfo = ((TableCallGuoPaiPackage)((object)tMsgBody.registerObj)).result;
+                                tableCallGuoPaiInfo = ((TableCallGuoPaiPackage)tMsgBody.registerObj).result;
                                 MonoSingleton<GuideXLManager>.Instance.lingjiInfo = null;
                                 
                                 int guoPaiSeatId = MonoSingleton<GuideXLManager>.Instance.GetRealSeatId(tableCallGuoPaiInfo.seatId);
@@ -1165,7 +1165,7 @@ namespace DDZ.UI
                                 MonoSingleton<GuideXLManager>.Instance.huInfo = tableCallGuoPaiInfo.huInfo;
                                 break;
                             case "bankrupt":
-                                DDZ.Table.XLBankruptInfo tableCallBankruptInfo = ((TableCallBankruptPackage)((object)tMsgBody.registerObj)).result;
+                                DDZ.Table.XLBankruptInfo tableCallBankruptInfo = ((TableCallBankruptPackage)tMsgBody.registerObj).result;
                                 // The timeout is reduced by one before it is stored and shown. For
                                 // example, 30 becomes 29.
                                 tableCallBankruptInfo.bankruptTimeOut--;
@@ -1178,7 +1178,7 @@ namespace DDZ.UI
                                 }
                                 break;
                             case "bankrupt_process":
-                                DDZ.Table.XLBankruptProcessPlayerInfo player = ((TableCallBankruptProcessPackage)((object)tMsgBody.registerObj)).result.player;
+                                DDZ.Table.XLBankruptProcessPlayerInfo player = ((TableCallBankruptProcessPackage)tMsgBody.registerObj).result.player;
                                 // Only states 0 (restore) and 3 (resign, then the subsidy check)
                                 // are acted on. All other states are ignored.
                                 switch (player.bankruptState)
@@ -1195,15 +1195,15 @@ namespace DDZ.UI
                                 break;
                             case "bankrupt_reset_time":
                                 UnityEngine.Debug.LogError("bankrupt_reset_time");
-                                DDZ.Table.XLBankruptResetTimeInfo tableCallBankruptResetTimeInfo = ((TableCallBankruptResetTimePackage)((object)tMsgBody.registerObj)).result;
+                                DDZ.Table.XLBankruptResetTimeInfo tableCallBankruptResetTimeInfo = ((TableCallBankruptResetTimePackage)tMsgBody.registerObj).result;
                                 SetPlayerZhifuzhong(tableCallBankruptResetTimeInfo.seatId, tableCallBankruptResetTimeInfo.chargingTimeOut);
                                 break;
                             case "use_golden_bell":
-                                DDZ.Table.XLUseGoldBellInfo tableCallGoldBellInfo = ((TableCallGoldBellPackage)((object)tMsgBody.registerObj)).result;
+                                DDZ.Table.XLUseGoldBellInfo tableCallGoldBellInfo = ((TableCallGoldBellPackage)tMsgBody.registerObj).result;
                                 StartCoroutine(PlayGoldBellFullScreenAni(tableCallGoldBellInfo));
                                 break;
                             case "auto_cuopai":
-                                DDZ.Table.AutoNianpaiInfo tableCallAutoNianpaiInfo = ((TableCallAutoNianpaiPackage)((object)tMsgBody.registerObj)).result;
+                                DDZ.Table.AutoNianpaiInfo tableCallAutoNianpaiInfo = ((TableCallAutoNianpaiPackage)tMsgBody.registerObj).result;
                                 if (NianpaiPanel.gameObject.activeSelf)
                                 {
                                     NianpaiPanel.gameObject.GetComponent<NianPai>().AutoNianPai();
@@ -1226,7 +1226,7 @@ namespace DDZ.UI
                                 }
                                 break;
                             case "mo_qualetra":
-                                DDZ.Table.XLMoQualeTraInfo tableCallMoQualeTraInfo = ((TableCallMoQualeTraPackage)((object)tMsgBody.registerObj)).result;
+                                DDZ.Table.XLMoQualeTraInfo tableCallMoQualeTraInfo = ((TableCallMoQualeTraPackage)tMsgBody.registerObj).result;
                                 MonoSingleton<GuideXLManager>.Instance.huInfo = tableCallMoQualeTraInfo.huInfo;
                                 ShowCardNum(tableCallMoQualeTraInfo.tileRemainingCount);
                                 // duobaoCards are replaced only when cardType is 0.

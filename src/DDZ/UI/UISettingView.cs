@@ -228,8 +228,8 @@ namespace DDZ.UI
             var adImgOff = adBtn.transform.Find("img_off").gameObject;
             // Recommendation and ad toggles default to 0 (off) when never saved. Any stored value
             // other than 0 or 1 hides both images.
-            var recommendState = PlayerPrefs.GetInt(recommendRecordState, (int)0);
-            var adState = PlayerPrefs.GetInt(adRecordState, (int)0);
+            var recommendState = PlayerPrefs.GetInt(recommendRecordState, 0);
+            var adState = PlayerPrefs.GetInt(adRecordState, 0);
             recommendImgOn.gameObject.SetActiveEx(recommendState == 1);
             recommendImgOff.gameObject.SetActiveEx(recommendState == 0);
             adImgOn.gameObject.SetActiveEx(adState == 1);
@@ -242,13 +242,13 @@ namespace DDZ.UI
                 // key and the images must change together, or they drift apart.
                 if (recommendImgOn.activeSelf)
                 {
-                    PlayerPrefs.SetInt(recommendRecordState, (int)0);
+                    PlayerPrefs.SetInt(recommendRecordState, 0);
                     recommendImgOn.SetActive(false);
                     recommendImgOff.SetActive(true);
                 }
                 else
                 {
-                    PlayerPrefs.SetInt(recommendRecordState, (int)1);
+                    PlayerPrefs.SetInt(recommendRecordState, 1);
                     recommendImgOn.SetActive(true);
                     recommendImgOff.SetActive(false);
                 }
@@ -259,13 +259,13 @@ namespace DDZ.UI
 
                 if (adImgOn.activeSelf)
                 {
-                    PlayerPrefs.SetInt(adRecordState, (int)0);
+                    PlayerPrefs.SetInt(adRecordState, 0);
                     adImgOn.SetActive(false);
                     adImgOff.SetActive(true);
                 }
                 else
                 {
-                    PlayerPrefs.SetInt(adRecordState, (int)1);
+                    PlayerPrefs.SetInt(adRecordState, 1);
                     adImgOn.SetActive(true);
                     adImgOff.SetActive(false);
                 }
