@@ -215,9 +215,9 @@ public class DLJDLeftPlayerComment : MonoBehaviour
                             card.transform.LocalNormalize();
                             var jdComponent = card.AddComponent<JDCardEndComponent>();
                             jdComponent.SetCardInfoByServerNum(t.ServerNum, false, false);
-                            bool flag = DLJingdianManager.Instance.dizhuSeatId == DLJingdianManager.Instance.leftSeatId ||
+                            bool showDizhu = DLJingdianManager.Instance.dizhuSeatId == DLJingdianManager.Instance.leftSeatId ||
                                         DLJingdianManager.Instance.doubleDizhuSeatId == DLJingdianManager.Instance.leftSeatId;
-                            jdComponent.SetDizhuShow(flag);
+                            jdComponent.SetDizhuShow(showDizhu);
                         }
                     }
                     else if (DLJingdianManager.Instance.tableInfo.stat.topseat == DLJingdianManager.Instance.rightSeatId
@@ -296,12 +296,12 @@ public class DLJDLeftPlayerComment : MonoBehaviour
                 DLJingdianManager.Instance.gameFinishGaInfo.AddPassNum(1002);
                 // flag is true when the right seat is on the farmer side; flag2 is the same check
                 // for this left seat. The voice helper uses them to pick its line.
-                bool flag = DLJingdianManager.Instance.rightSeatId != DLJingdianManager.Instance.dizhuSeatId
+                bool prePlayerIsFarmer = DLJingdianManager.Instance.rightSeatId != DLJingdianManager.Instance.dizhuSeatId
                             && DLJingdianManager.Instance.rightSeatId != DLJingdianManager.Instance.doubleDizhuSeatId;
-                bool flag2 = DLJingdianManager.Instance.leftSeatId != DLJingdianManager.Instance.dizhuSeatId
+                bool currentPlayerIsFarmer = DLJingdianManager.Instance.leftSeatId != DLJingdianManager.Instance.dizhuSeatId
                              && DLJingdianManager.Instance.leftSeatId != DLJingdianManager.Instance.doubleDizhuSeatId;
-                voice = TableVoiceHelper.YaoBuQi(DLJingdianManager.Instance.leftGender, flag,
-                    DLJingdianManager.Instance.topcards, flag2);
+                voice = TableVoiceHelper.YaoBuQi(DLJingdianManager.Instance.leftGender, prePlayerIsFarmer,
+                    DLJingdianManager.Instance.topcards, currentPlayerIsFarmer);
                 if (voice != null)
                 {
                     SoundMgr.Instance.PlayVoice(voice);
@@ -416,12 +416,12 @@ public class DLJDLeftPlayerComment : MonoBehaviour
         }
         else
         {
-            bool flag3 = DLJingdianManager.Instance.rightSeatId != DLJingdianManager.Instance.dizhuSeatId
+            bool prePlayerIsFarmer = DLJingdianManager.Instance.rightSeatId != DLJingdianManager.Instance.dizhuSeatId
                          && DLJingdianManager.Instance.rightSeatId != DLJingdianManager.Instance.doubleDizhuSeatId;
-            bool flag4 = DLJingdianManager.Instance.leftSeatId != DLJingdianManager.Instance.dizhuSeatId
+            bool currentPlayerIsFarmer = DLJingdianManager.Instance.leftSeatId != DLJingdianManager.Instance.dizhuSeatId
                          && DLJingdianManager.Instance.leftSeatId != DLJingdianManager.Instance.doubleDizhuSeatId;
-            voice = TableVoiceHelper.GuanPai(DLJingdianManager.Instance.leftGender, flag3,
-                DLJingdianManager.Instance.topcards, flag4, oneFixedCards, outCardType, 0);
+            voice = TableVoiceHelper.GuanPai(DLJingdianManager.Instance.leftGender, prePlayerIsFarmer,
+                DLJingdianManager.Instance.topcards, currentPlayerIsFarmer, oneFixedCards, outCardType, 0);
             if (voice != null)
             {
                 SoundMgr.Instance.PlayVoice(voice);

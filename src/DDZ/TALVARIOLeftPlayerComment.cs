@@ -789,26 +789,26 @@ namespace DDZ
 
             // Reveal grid: 9 cards per row. Index 11 goes to column 2, row 1: x offset 2 * -43.8 =
             // -87.6, y offset 1 * 46.5 = 46.5.
-            int _num1 = 9;
-            var tempX = index % _num1 * -43.8f;
-            var tempY = (index / _num1) * 46.5f;
+            int cardsPerRow = 9;
+            var tempX = index % cardsPerRow * -43.8f;
+            var tempY = (index / cardsPerRow) * 46.5f;
             float _closeTime = 0.016f;
             // The slide grows 0.016 s per column; column 0 takes 0.16 - 0.016 = 0.144 s, column 8
             // takes 0.272 s.
-            var _time = 0.16f + (index % _num1) * _closeTime - _closeTime;
+            var _time = 0.16f + (index % cardsPerRow) * _closeTime - _closeTime;
 
 
             _panel.localPosition = new Vector3(_panelPosX + tempX, _panelPosY + tempY, _panel.localPosition.z);
             // Rows after the first stay hidden and start 0.33 s later per row, then show up once
             // moved.
-            if (index >= _num1)
+            if (index >= cardsPerRow)
             {
                 _panel.gameObject.SetActive(false);
                 // Kills tweens left on the panel so old moves do not fight the new offset.
                 _panel.DOKill();
-                _panel.DOLocalMoveX(_panelPosX + 10, _time).SetEase(Ease.Linear).SetDelay(((index / _num1) * 0.33f))
+                _panel.DOLocalMoveX(_panelPosX + 10, _time).SetEase(Ease.Linear).SetDelay(((index / cardsPerRow) * 0.33f))
                     .onComplete += () => { _panel.DOLocalMoveX(_panelPosX, _closeTime).SetEase(Ease.Linear); };
-                _panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay(((index / _num1) * 0.33f))
+                _panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay(((index / cardsPerRow) * 0.33f))
                     .onComplete += () => { _panel.gameObject.SetActive(true); };
                 return;
             }
