@@ -204,25 +204,25 @@ namespace DDZ
 		private long SetDizhuMulti()
 		{
 			TableCallGameWin tableCallGameWin = MonoSingleton<FansMatchJDManager>.Instance.gameWinData;
-			int num = (int)Math.Pow(2.0, tableCallGameWin.stat.bomb);
+			int bombMulti = (int)Math.Pow(2.0, tableCallGameWin.stat.bomb);
 			int basemulti = MonoSingleton<FansMatchJDManager>.Instance.tableInfo.config.basemulti;
-			int num2 = ((tableCallGameWin.stat.call <= 0) ? 1 : tableCallGameWin.stat.call);
-			int num3 = 0;
+			int callMulti = ((tableCallGameWin.stat.call <= 0) ? 1 : tableCallGameWin.stat.call);
+			int seatMultiProduct = 0;
 			if (MonoSingleton<FansMatchJDManager>.Instance.mySeatId == MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId)
 			{
-				num3 = tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId - 1] * (tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.leftSeatId - 1] + tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.rightSeatId - 1]);
+				seatMultiProduct = tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId - 1] * (tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.leftSeatId - 1] + tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.rightSeatId - 1]);
 			}
 			else if (MonoSingleton<FansMatchJDManager>.Instance.leftSeatId == MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId)
 			{
-				num3 = tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId - 1] * (tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.mySeatId - 1] + tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.rightSeatId - 1]);
+				seatMultiProduct = tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId - 1] * (tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.mySeatId - 1] + tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.rightSeatId - 1]);
 			}
 			else if (MonoSingleton<FansMatchJDManager>.Instance.rightSeatId == MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId)
 			{
-				num3 = tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId - 1] * (tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.leftSeatId - 1] + tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.mySeatId - 1]);
+				seatMultiProduct = tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId - 1] * (tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.leftSeatId - 1] + tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.mySeatId - 1]);
 			}
 			// The product is worked out in int before it widens to long, so large factors can
 			// overflow.
-			return basemulti * num2 * num * tableCallGameWin.stat.bcmulti * num3 * tableCallGameWin.stat.chuntian;
+			return basemulti * callMulti * bombMulti * tableCallGameWin.stat.bcmulti * seatMultiProduct * tableCallGameWin.stat.chuntian;
 		}
 
 		/// <summary>
@@ -232,11 +232,11 @@ namespace DDZ
 		private long SetNongMinMulti(int seatMulti)
 		{
 			TableCallGameWin tableCallGameWin = MonoSingleton<FansMatchJDManager>.Instance.gameWinData;
-			int num = (int)Math.Pow(2.0, tableCallGameWin.stat.bomb);
+			int bombMulti = (int)Math.Pow(2.0, tableCallGameWin.stat.bomb);
 			int basemulti = MonoSingleton<FansMatchJDManager>.Instance.tableInfo.config.basemulti;
-			int num2 = tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId - 1];
-			int num3 = ((tableCallGameWin.stat.call <= 0) ? 1 : tableCallGameWin.stat.call);
-			return basemulti * num3 * num * tableCallGameWin.stat.bcmulti * seatMulti * tableCallGameWin.stat.chuntian * num2;
+			int dizhuSeatMulti = tableCallGameWin.seatmulti[MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId - 1];
+			int callMulti = ((tableCallGameWin.stat.call <= 0) ? 1 : tableCallGameWin.stat.call);
+			return basemulti * callMulti * bombMulti * tableCallGameWin.stat.bcmulti * seatMulti * tableCallGameWin.stat.chuntian * dizhuSeatMulti;
 		}
 	}
 }

@@ -1323,18 +1323,18 @@ namespace DDZ
                             {
                                 continue;
                             }
-                            bool flag = true;
+                            bool isStreak = true;
                             for (int j = i; j < i + count; j++)
                             {
                                 // First pass: ranks held exactly as pairs, so no triple or bomb is
                                 // broken up.
                                 if (cardsStat[cardkeys[j]] < 2 || cardsStat[cardkeys[j]] > 2)
                                 {
-                                    flag = false;
+                                    isStreak = false;
                                     break;
                                 }
                             }
-                            if (flag)
+                            if (isStreak)
                             {
                                 findCardKey.Add(cardkeys[i]);
                             }
@@ -1355,18 +1355,18 @@ namespace DDZ
                             {
                                 continue;
                             }
-                            bool flag = true;
+                            bool isStreak = true;
                             for (int j = i; j < i + count; j++)
                             {
                                 // Second pass: runs that use a triple or bomb of the rank, offered
                                 // after the clean runs.
                                 if (cardsStat[cardkeys[j]] < 2)
                                 {
-                                    flag = false;
+                                    isStreak = false;
                                     break;
                                 }
                             }
-                            if (flag)
+                            if (isStreak)
                             {
                                 if (findCardKey.Contains(cardkeys[i]) == false)//如果找到非炸弹牌 继续找炸弹
                                 {
@@ -1436,14 +1436,14 @@ namespace DDZ
                             {
                                 continue;
                             }
-                            bool flag = true;
+                            bool isStreak = true;
                             for (int j = i; j < i + count; j++)
                             {
                                 // Each rank in the run needs at least three cards, so a bomb can
                                 // be used as a triple.
                                 if (cardsStat[cardkeys[j]] < 3)
                                 {
-                                    flag = false;
+                                    isStreak = false;
                                     break;
                                 }
                             }
@@ -1451,14 +1451,14 @@ namespace DDZ
                             // When leading (cardvalue 0), every start key is kept.
                             if (cardvalue != 0)
                             {
-                                if (flag && cardkeys[i] > 2)
+                                if (isStreak && cardkeys[i] > 2)
                                 {
                                     feijiIndexs.Add(cardkeys[i]);
                                 }
                             }
                             else 
                             {
-                                if (flag)
+                                if (isStreak)
                                 {
                                     feijiIndexs.Add(cardkeys[i]);
                                 }

@@ -472,12 +472,12 @@ namespace DDZ.UI
                         return;
                     }
                     int cardType;
-                    int num1;
-                    int num2;
+                    int keyValue;
+                    int feijiCount;
                     // The type of the selected cards is checked against the landlord's last play.
                     // On failure all of the player's cards are deselected so they can choose
                     // again.
-                    cardType = DDZJDCardHelper.GetCardType(selectCards, out num1,out num2);
+                    cardType = DDZJDCardHelper.GetCardType(selectCards, out keyValue,out feijiCount);
                    if (!DDZJDCardHelper.CanSend_Match(selectCards, tableTools.landlordLastOutCards,cardType, tableTools.landlordLastOutCardsType))
                     {
                         GameCommon.ShowTips("出牌的牌型不符合规则");
@@ -729,8 +729,8 @@ namespace DDZ.UI
                     UpdateHandCards(CanjuMgr.PlayerPos.Up, playerPokerInfo.lastCard, true);
                     UpdateOutedCards(CanjuMgr.PlayerPos.Up, playerPokerInfo.lastCard);
                     tableTools.landlordLastOutCards = playerPokerInfo.lastCard;
-                    int num1, num2;
-                    tableTools.landlordLastOutCardsType = DDZJDCardHelper.GetCardType(playerPokerInfo.lastCard, out num1, out num2);
+                    int keyValue, feijiCount;
+                    tableTools.landlordLastOutCardsType = DDZJDCardHelper.GetCardType(playerPokerInfo.lastCard, out keyValue, out feijiCount);
                 }
                 else
                 {
@@ -823,8 +823,8 @@ namespace DDZ.UI
                 else if (msg.playerPokerInfo.lastFrom == 1)
                 {
                     tableTools.landlordLastOutCards = msg.playerPokerInfo.lastCard;
-                    int num1, num2;
-                    tableTools.landlordLastOutCardsType = DDZJDCardHelper.GetCardType(msg.playerPokerInfo.lastCard, out num1, out num2);
+                    int keyValue, feijiCount;
+                    tableTools.landlordLastOutCardsType = DDZJDCardHelper.GetCardType(msg.playerPokerInfo.lastCard, out keyValue, out feijiCount);
                     UpdateOutedCards(CanjuMgr.PlayerPos.Up, msg.playerPokerInfo.lastCard, isCanPlayVoice);
                 }
             }
@@ -1019,9 +1019,9 @@ namespace DDZ.UI
                 card.SetGrayShow(false);
             }
 
-            int num1 = 0;
-            int num2 = 0;
-            int cardType = DDZJDCardHelper.GetCardType(cards, out num1, out num2);
+            int keyValue = 0;
+            int feijiCount = 0;
+            int cardType = DDZJDCardHelper.GetCardType(cards, out keyValue, out feijiCount);
 
             var str = TableVoiceHelper.ChuPai(JingdianManager.Instance.myGender, cards, cardType);
             if (str != null && canPlayVoice)

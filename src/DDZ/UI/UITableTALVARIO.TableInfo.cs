@@ -271,13 +271,13 @@ namespace DDZ.UI
             }
 
             EventCenter.Instance.SendEvent(UIEventType.UI_SNIPERANCHOR_MATCHRADAROVER);
-            bool flag = (Singleton<SniperAnchorMgr>.Instance.sniperTableResult != null)
+            bool isSniping = (Singleton<SniperAnchorMgr>.Instance.sniperTableResult != null)
                 ? Singleton<SniperAnchorMgr>.Instance.sniperTableResult.isSniping
                 : false;
             sniperId = ((Singleton<SniperAnchorMgr>.Instance.sniperTableResult != null)
                 ? Singleton<SniperAnchorMgr>.Instance.sniperTableResult.streamerId
                 : 0);
-            if (flag)
+            if (isSniping)
             {
                 this.ShowSniperHunters(sniperId);
                 this.ShowSniperStreamEffect(sniperId);
@@ -461,10 +461,10 @@ namespace DDZ.UI
                     // positive value marks that seat as paying for a revive.
                     for (int j = 0; j < 4; j++)
                     {
-                        int num2 = revivingSeat[j];
-                        if (num2 > 0)
+                        int revivingTime = revivingSeat[j];
+                        if (revivingTime > 0)
                         {
-                            this.SetPlayerZhifuzhong(j + 1, num2);
+                            this.SetPlayerZhifuzhong(j + 1, revivingTime);
                         }
                     }
 
@@ -532,16 +532,16 @@ namespace DDZ.UI
         /// </summary>
         public int GetRealIndex(int index)
         {
-            int num = 0;
-            int num2 = 0;
-            for (; num2 < myCardsTran.childCount; num2++)
+            int activeCount = 0;
+            int childIndex = 0;
+            for (; childIndex < myCardsTran.childCount; childIndex++)
             {
-                if (myCardsTran.GetChild(num2).gameObject.activeSelf)
+                if (myCardsTran.GetChild(childIndex).gameObject.activeSelf)
                 {
-                    num++;
+                    activeCount++;
                 }
 
-                if (num > index)
+                if (activeCount > index)
                 {
                     break;
                 }
@@ -549,7 +549,7 @@ namespace DDZ.UI
 
             // If index is not below the number of active children, the loop runs out and the
             // result equals childCount.
-            return num2;
+            return childIndex;
         }
 
 
