@@ -1256,15 +1256,15 @@ namespace DDZ
                 // 地主处理
                 if (IsShowDizhuIcon())
                 {
-                    int flag;
-                    // Flag 1 marks the landlord and flag 3 marks everyone else, as passed to
+                    int identity;
+                    // Identity 1 marks the landlord and identity 3 marks everyone else, as passed to
                     // ShowDiZhuTag.
                     if (showInfoSeatId == GetDizhuSeatId())
-                        flag = 1;
+                        identity = 1;
                     else
-                        flag = 3;
+                        identity = 3;
                     nodeRoot.SetActiveEx(true);
-                    MonoSingleton<DDZBigBangGlobleFunc>.Instance.ShowDiZhuTag(nodeRoot, flag);
+                    MonoSingleton<DDZBigBangGlobleFunc>.Instance.ShowDiZhuTag(nodeRoot, identity);
                 }
                 else
                 {

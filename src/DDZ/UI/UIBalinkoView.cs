@@ -1068,13 +1068,13 @@ namespace DDZ.UI
         /// </summary>
         private void AddRewards(RewardItem data)
         {
-            bool flag = true;
+            bool isNewItem = true;
             for (int i = 0; i < this.lisReward.Count; i++)
             {
                 if (this.lisReward[i].itemId == data.itemId)
                 {
                     this.lisReward[i].count += data.count;
-                    flag = false;
+                    isNewItem = false;
                 }
             }
             if (data.itemId == "item:19463")
@@ -1082,7 +1082,7 @@ namespace DDZ.UI
                 Singleton<ActivityBalinkoMgr>.Instance.marblesInfo.colorfulBallCount += (int)data.count;
                 UpdateBallCount();
             }
-            if (flag)
+            if (isNewItem)
             {
                 this.lisReward.Add(data);
             }
