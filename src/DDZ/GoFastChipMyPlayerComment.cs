@@ -375,12 +375,12 @@ namespace DDZ
                             sortedCards.Add(list[j].ServerNum);
                         }
 
-                        Queue<int> list2 = GoFastCardHelper.SortShunzi(sortedCards);
-                        foreach (int num2 in list2)
+                        Queue<int> sortedShunzi = GoFastCardHelper.SortShunzi(sortedCards);
+                        foreach (int serverNum in sortedShunzi)
                         {
                             GameObject card = Instantiate(_cardPrefab_M, myOutCardsTran);
                             card.transform.LocalNormalize();
-                            card.AddComponent<CardEndComponent>().SetCardInfoByServerNum(num2);
+                            card.AddComponent<CardEndComponent>().SetCardInfoByServerNum(serverNum);
                             card.SetActiveEx(true);
                         }
                         break;
@@ -585,14 +585,14 @@ namespace DDZ
                             // hidden, so a duplicate value matches a different card.
                             for (int j = 0; j < count; j++)
                             {
-                                int num7 = sortedQueue.Dequeue();
+                                int serverNum = sortedQueue.Dequeue();
                                 foreach (GoFastCardEndgameClickable current3 in mycardslist)
                                 {
-                                    if (num7 == current3.cardnum && current3.gameObject.activeSelf && current3.IsSelected())
+                                    if (serverNum == current3.cardnum && current3.gameObject.activeSelf && current3.IsSelected())
                                     {
                                         GameObject card = Instantiate(_cardPrefab_M, myOutCardsTran);
                                         card.transform.LocalNormalize();
-                                        card.AddComponent<CardEndComponent>().SetCardInfoByServerNum(num7);
+                                        card.AddComponent<CardEndComponent>().SetCardInfoByServerNum(serverNum);
                                         current3.SetSelected(false);
                                         current3.gameObject.SetActive(false);
                                         break;
@@ -634,8 +634,8 @@ namespace DDZ
                             sortedCards.Add(list[j].ServerNum);
                         }
 
-                        Queue<int> list2 = GoFastCardHelper.SortShunzi(sortedCards);
-                        foreach (int current in list2)
+                        Queue<int> sortedShunzi = GoFastCardHelper.SortShunzi(sortedCards);
+                        foreach (int current in sortedShunzi)
                         {
                             foreach (GoFastCardEndgameClickable current3 in mycardslist)
                             {

@@ -269,10 +269,10 @@ namespace DDZ
         /// </summary>
         public static float DistanceSq(this Vector3 a, Vector3 b)
         {
-            float num4 = a.x - b.x;
-            float num3 = a.y - b.y;
-            float num2 = a.z - b.z;
-            return ((num4 * num4) + (num3 * num3)) + (num2 * num2);
+            float dx = a.x - b.x;
+            float dy = a.y - b.y;
+            float dz = a.z - b.z;
+            return ((dx * dx) + (dy * dy)) + (dz * dz);
         }
 
         /// <summary>
@@ -281,10 +281,10 @@ namespace DDZ
         /// </summary>
         public static float DistanceSq(this Vector3 a, Vector3 b, float hWeight)
         {
-            float num4 = a.x - b.x;
-            float num3 = a.y - b.y;
-            float num2 = a.z - b.z;
-            return ((num4 * num4) + (num3 * num3 * hWeight)) + (num2 * num2);
+            float dx = a.x - b.x;
+            float dy = a.y - b.y;
+            float dz = a.z - b.z;
+            return ((dx * dx) + (dy * dy * hWeight)) + (dz * dz);
         }
 
         /// <summary>

@@ -319,12 +319,12 @@ namespace DDZ.UI
                 // attachment. Other types keep rank order.
                 outsortcards = this.OutCardsDoubleSort(outsortcards, outCardType);
                 int index = 0;
-                foreach (int num3 in outsortcards)
+                foreach (int serverNum in outsortcards)
                 {
                     GameObject obj2 = Object.Instantiate<GameObject>(_cardPrefab_M, this.outcardsTran);
                     obj2.transform.LocalNormalize();
                     JDCardEndComponent item = obj2.AddComponent<JDCardEndComponent>();
-                    item.SetCardInfoByServerNum(num3, false, false);
+                    item.SetCardInfoByServerNum(serverNum, false, false);
                     item.SetDizhuShow(false);
                     item.SetGrayShow(islast);
                     if (islast)

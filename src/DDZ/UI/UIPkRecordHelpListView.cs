@@ -157,28 +157,28 @@ namespace DDZ.UI
                     item3.Reset();
                     // Seven reads in prefab order: name, win icon, loss icon, chips, avatar, date,
                     // time.
-                    var text1 = item3.CurrentObject() as Text;
-                    var go1 = item3.CurrentObject() as GameObject;
-                    var go2 = item3.CurrentObject() as GameObject;
-                    var text2 = item3.CurrentObject() as Text;
+                    var nameText = item3.CurrentObject() as Text;
+                    var winIcon = item3.CurrentObject() as GameObject;
+                    var lossIcon = item3.CurrentObject() as GameObject;
+                    var chipText = item3.CurrentObject() as Text;
                     var nameTag = item3.CurrentObject() as URLRawImage;
-                    var text3 = item3.CurrentObject() as Text;
-                    var text4 = item3.CurrentObject() as Text;
+                    var dateText = item3.CurrentObject() as Text;
+                    var timeText = item3.CurrentObject() as Text;
 
                     var anchor = MonoSingleton<ZhuBoPkMgr>.Instance.AnchorPkHelpInfoResult.assistList[index];
 
-                    text1.text = anchor.anchorName;
-                    go1.SetActiveEx(anchor.win == 1);
-                    go2.SetActiveEx(anchor.win == 0);
-                    text2.text = GameCommon.ConvertLongNum2DisplayStrNew(anchor.chip);
+                    nameText.text = anchor.anchorName;
+                    winIcon.SetActiveEx(anchor.win == 1);
+                    lossIcon.SetActiveEx(anchor.win == 0);
+                    chipText.text = GameCommon.ConvertLongNum2DisplayStrNew(anchor.chip);
                     nameTag.ImgUrl = anchor.avatar;
                     // Time is expected as "date time" split on one space; any other shape leaves
                     // both labels unchanged.
                     var arr = anchor.time.Split(' ');
                     if (arr.Length == 2)
                     {
-                        text3.text = arr[0];
-                        text4.text = arr[1];
+                        dateText.text = arr[0];
+                        timeText.text = arr[1];
                     }
                 }
             }

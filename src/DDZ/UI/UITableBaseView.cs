@@ -200,8 +200,8 @@ namespace DDZ.UI
                 int count = roleEffects.effects.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    string flag = roleEffects.effects[i];
-                    if (flag == SkillEffectType.effects_defaultAll)
+                    string effectType = roleEffects.effects[i];
+                    if (effectType == SkillEffectType.effects_defaultAll)
                     {
                         MonoSingleton<RoleEffectManager>.Instance.ShowRoleEffect(roleEffects.roleId, "killAct", 1);
                         roleEffects.effects[i] = "";
@@ -209,7 +209,7 @@ namespace DDZ.UI
                         continue;
                     }
 
-                    if (flag == SkillEffectType.effects_default)
+                    if (effectType == SkillEffectType.effects_default)
                     {
                         MonoSingleton<RoleEffectManager>.Instance.ShowRoleEffect(roleEffects.roleId, "killAct", 0);
                         roleEffects.effects[i] = "";

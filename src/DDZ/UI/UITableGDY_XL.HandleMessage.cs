@@ -716,7 +716,6 @@ namespace DDZ.UI
                                     // seats, handCards.Count is used only as their remaining card
                                     // count.
                                     mycards = _cardData.handCards;
-                                    int num4 = mycards.Count;
                                     string myThinkingSoundKey = GetBombSound(true, outCardRecordBombNum, csBombId);
 
                                     MonoSingleton<DDZTableCardEff>.Instance.HideFireEff();

@@ -408,27 +408,27 @@ namespace  DDZ.UI
         private void InitDownRewards(int idx, Reward reward)
         {
             RawImage rawImage = m_icon1_RawImage;
-            Text text1 = m_itemText1_Text;
-            Text text2 = m_itemName1_Text;
+            Text countText = m_itemText1_Text;
+            Text nameText = m_itemName1_Text;
             MButton mbutton = m_item1_MButton;
             if (idx == 1)
             {
                 rawImage = m_icon2_RawImage;
-                text1 = m_itemText2_Text;
-                text2 = m_itemName2_Text;
+                countText = m_itemText2_Text;
+                nameText = m_itemName2_Text;
                 mbutton = m_item2_MButton;
             }
             if (idx == 2)
             {
                 rawImage = m_icon3_RawImage;
-                text1 = m_itemText3_Text;
-                text2 = m_itemName3_Text;
+                countText = m_itemText3_Text;
+                nameText = m_itemName3_Text;
                 mbutton = m_item3_MButton;
             }
             LoadImage(rawImage, reward);
-            text1.text = reward.count.ToString();
+            countText.text = reward.count.ToString();
             // The "(天)" marker is removed from the reward description before it is shown.
-            text2.text = reward.desc.Replace("(天)", "");
+            nameText.text = reward.desc.Replace("(天)", "");
             // The lambda captures this reward and this icon, so tapping the item shows the bubble
             // at that icon's position.
             mbutton.onClick.AddListener(() =>
