@@ -210,7 +210,7 @@ namespace DDZ
                     // The pair is chosen in this order: an exact pair of another rank, then two
                     // cards split from a triple, then a single plus a wild card. The first source
                     // that works wins.
-                    bool flag = false;
+                    bool pairFound = false;
                     foreach (var keyitem in cardkeys)
                     {
                         // The triple's own rank is excluded, so the pair never reuses it.
@@ -219,12 +219,12 @@ namespace DDZ
                             if (cardsStat[keyitem] == 2)
                             {
                                 cardstmp.AddRange(cardsDict[keyitem]);
-                                flag = true;
+                                pairFound = true;
                                 break;
                             }
                         }
                     }
-                    if (!flag)
+                    if (!pairFound)
                     {
                         foreach (var keyitem in cardkeys)
                         {
@@ -234,13 +234,13 @@ namespace DDZ
                                 {
                                     cardstmp.Add(cardsDict[keyitem][0]);
                                     cardstmp.Add(cardsDict[keyitem][1]);
-                                    flag = true;
+                                    pairFound = true;
                                     break;
                                 }
                             }
                         }
                     }
-                    if (!flag)
+                    if (!pairFound)
                     {
                         foreach (var keyitem in cardkeys)
                         {

@@ -654,7 +654,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
     {
         if (withAction == DecorationGetListWithAction.WithViewShow)
         {
-            bool flag = true;
+            bool cachesComplete = true;
             foreach (DecorationType decorationType in Enum.GetValues(typeof(DecorationType)))
             {
                 switch (decorationType)
@@ -677,7 +677,7 @@ public class DecorationMgr : Singleton<DecorationMgr>
                                 {
                                     if (decorationList[(int)decorationType]?.products == null)
                                     {
-                                        flag = false;
+                                        cachesComplete = false;
                                         break;
                                     }
                                 }
@@ -690,9 +690,9 @@ public class DecorationMgr : Singleton<DecorationMgr>
             // The store opens only after every checked tab has products and the treasure reply has
             // arrived. Because both the product replies and this check run per reply, the last
             // reply to arrive is the one that opens it.
-            flag = flag && treasureProduct != null;
+            cachesComplete = cachesComplete && treasureProduct != null;
 
-            if (flag)
+            if (cachesComplete)
             {
                 // Reset before opening so that later list replies do not open the store a second
                 // time.

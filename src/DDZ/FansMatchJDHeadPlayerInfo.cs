@@ -159,9 +159,9 @@ namespace DDZ
 					endRotPos = pos + new Vector3(0f, -41f, 0f);
 				}
 				bool isPokerUnionAnchor = HallInfo.Instance.isPokerUnionAnchor;
-				bool flag = Singleton<VillageOfAnchorMgr>.Instance.CanApplyHonorDesignation();
+				bool canApplyHonor = Singleton<VillageOfAnchorMgr>.Instance.CanApplyHonorDesignation();
 				int userHonorType = Singleton<VillageOfAnchorMgr>.Instance.GetUserHonorType(seat.uid);
-				if (isPokerUnionAnchor && flag && userHonorType != 0)
+				if (isPokerUnionAnchor && canApplyHonor && userHonorType != 0)
 				{
 					// An honour type wins over the normal designation. The honour badge is shown
 					// only after its animation finishes.
@@ -270,9 +270,9 @@ namespace DDZ
 		public void SetHonorImg(int userId)
 		{
 			bool isPokerUnionAnchor = HallInfo.Instance.isPokerUnionAnchor;
-			bool flag = Singleton<VillageOfAnchorMgr>.Instance.CanApplyHonorDesignation();
+			bool canApplyHonor = Singleton<VillageOfAnchorMgr>.Instance.CanApplyHonorDesignation();
 			int userHonorType = Singleton<VillageOfAnchorMgr>.Instance.GetUserHonorType(userId);
-			if (isPokerUnionAnchor && flag && userHonorType != 0)
+			if (isPokerUnionAnchor && canApplyHonor && userHonorType != 0)
 			{
 				// Honour type 1 uses one badge and any other non-zero type uses the other.
 				string imgPath = ((userHonorType == 1) ? "UI/Atlas/villageOfAnchor/villageHonor/honor_juji.png" : "UI/Atlas/villageOfAnchor/villageHonor/honor_cishan.png");
@@ -286,7 +286,7 @@ namespace DDZ
 			}
 			// The badge is shown right away only on reconnect. Otherwise it waits for the honour
 			// animation callback in SetPlayerNormalInfo.
-			_honorImg.gameObject.SetActiveEx(isPokerUnionAnchor && flag && userHonorType != 0 && MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
+			_honorImg.gameObject.SetActiveEx(isPokerUnionAnchor && canApplyHonor && userHonorType != 0 && MonoSingleton<TableLogicCtrl>.Instance.IsReconnect());
 		}
 
 		public void SetMyPlayerNormalInfo(bool isReconnect = false)

@@ -1493,16 +1493,16 @@ namespace DDZ
             {
                 if (cardkeys[i] > cardvalue && i + count - 1 < cardkeys.Count && cardkeys[i + count - 1] == cardkeys[i] + count - 1 && (cardkeys[i] + count - 1) != CARDKEYE)
                 {
-                    bool flag = true;
+                    bool isRun = true;
                     for (int j = i; j < i + count; j++)
                     {
                         if (cardsStat[cardkeys[j]] < 2)
                         {
-                            flag = false;
+                            isRun = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isRun)
                     {
                         retkey.Add(cardkeys[i]);
                     }
@@ -1550,16 +1550,16 @@ namespace DDZ
             {
                 if (cardkeys[i] != CARDKEYE && cardkeys[i] > cardvalue && i + count - 1 < cardkeys.Count && cardkeys[i + count - 1] == cardkeys[i] + count - 1)
                 {
-                    bool flag = true;
+                    bool isRun = true;
                     for (int j = i; j < i + count; j++)
                     {
                         if (cardsStat[cardkeys[j]] < 3)
                         {
-                            flag = false;
+                            isRun = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isRun)
                     {
                         retkey.Add(cardkeys[i]);
                     }

@@ -282,9 +282,9 @@ namespace DDZ
 			// Grades start at 1; grade 0 or below is clamped to index 0.
 			int index = Mathf.Max(0, titleGrade - 1);
 			_ = Singleton<UserTitleMgr>.Instance.titleBg[Singleton<UserTitleMgr>.Instance.CountTitleBg(index)];
-			bool flag = string.IsNullOrEmpty(userName);
-			_userNameBgImg.gameObject.SetActive(!flag);
-			_userNameText.gameObject.SetActive(!flag);
+			bool noUserName = string.IsNullOrEmpty(userName);
+			_userNameBgImg.gameObject.SetActive(!noUserName);
+			_userNameText.gameObject.SetActive(!noUserName);
 			// Long names are shortened by ConvertLongStr2Short with a limit of 3.
 			_userNameText.text = GameCommon.ConvertLongStr2Short(userName, 3);
 			_normalInfo.localScale = startNormalInfoScale;

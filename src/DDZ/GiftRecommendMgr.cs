@@ -49,7 +49,7 @@ namespace DDZ
                     giftData = (netpackage.registerObj as BunleRecommendPackage)?.result;
                     if (giftData == null)
                         break;
-                    bool flag = false;
+                    bool popNow = false;
                     // The "hall" scene goes through PushWindowMgr and does not pop here. Any other
                     // scene pops at once, but only while the secondary hall view exists.
                     if (giftData.scene == "hall")
@@ -59,9 +59,9 @@ namespace DDZ
                     }
                     else if (DDZUIMgr.Instance.GetWindowView<DDZ.UI.UISecondaryHallView>() != null)
                     {
-                        flag = true;
+                        popNow = true;
                     }
-                    if (flag)
+                    if (popNow)
                     {
                         PopRecommendGift();
                     }

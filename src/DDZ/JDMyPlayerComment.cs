@@ -401,13 +401,13 @@ namespace DDZ
 					// The current player leads a new round when no top seat exists (0) or when the
 					// top play belongs to the player whose turn it is, meaning everyone else
 					// passed.
-					bool flag = JingdianManager.Instance.tableInfo.stat.topseat == 0 || JingdianManager.Instance.tableInfo.stat.topseat == JingdianManager.Instance.tableInfo.stat.nowop;
+					bool isLead = JingdianManager.Instance.tableInfo.stat.topseat == 0 || JingdianManager.Instance.tableInfo.stat.topseat == JingdianManager.Instance.tableInfo.stat.nowop;
 					if (JingdianManager.Instance.tableInfo.stat.nowop == JingdianManager.Instance.mySeatId)
 					{
-						this.OpreateNextCard(flag, 10, JingdianManager.Instance.canCatchCardsServer);
+						this.OpreateNextCard(isLead, 10, JingdianManager.Instance.canCatchCardsServer);
 						return;
 					}
-					if (!flag)
+					if (!isLead)
 					{
 						if (JingdianManager.Instance.tableInfo.stat.topseat == JingdianManager.Instance.mySeatId)
 						{

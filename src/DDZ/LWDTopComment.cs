@@ -1094,12 +1094,12 @@ namespace DDZ
         }
         private void ShowSharkChargeIcon()
         {
-            bool flag = MonoSingleton<SharkChargeMgr>.Instance.ShowSharkChargeIcon;
-            QDebug.Log("[dyd charge] show icon " + flag);
+            bool showSharkCharge = MonoSingleton<SharkChargeMgr>.Instance.ShowSharkChargeIcon;
+            QDebug.Log("[dyd charge] show icon " + showSharkCharge);
             // The prefab is loaded only once per component: _isCallSharkBtnInit is set right after
             // the load is requested, so a second call before the async callback returns does not
             // start another load.
-            if (flag && !_sharkChargeBtn && !_isCallSharkBtnInit)
+            if (showSharkCharge && !_sharkChargeBtn && !_isCallSharkBtnInit)
             {
                 var pathPrefabSys = "UI/Prefabs/View/sharkChargeCommon/btn_sharkChargeCommon.prefab";
                 //针对性修改按钮皮肤

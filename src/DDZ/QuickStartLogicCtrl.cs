@@ -55,8 +55,8 @@ namespace DDZ
 			Debug.Log("<color=yellow>Debug--------------------------QuickStartBtnFunction</color>");
 			// Quick start is refused while hall info is not loaded yet, while the defending-anchor
 			// location is set to anything but -1, or while either defending-anchor window is open.
-			bool flag = LobbyMgr.Instance._hallInfo == null || (LobbyMgr.Instance.defendingAnchorInfo != null && LobbyMgr.Instance.defendingAnchorInfo.location != -1) || DDZUIMgr.Instance.IsWindowOpening<UIDefendingAnchorMainView>() || DDZUIMgr.Instance.IsWindowOpening<UIDefendingAnchorSelectView>();
-			if (!flag)
+			bool quickStartBlocked = LobbyMgr.Instance._hallInfo == null || (LobbyMgr.Instance.defendingAnchorInfo != null && LobbyMgr.Instance.defendingAnchorInfo.location != -1) || DDZUIMgr.Instance.IsWindowOpening<UIDefendingAnchorMainView>() || DDZUIMgr.Instance.IsWindowOpening<UIDefendingAnchorSelectView>();
+			if (!quickStartBlocked)
 			{
 				LobbyMgr.Instance.isQuickStart = true;
 				// Sends the room chosen by CalculateQuickStartRoom, so that calculation must run

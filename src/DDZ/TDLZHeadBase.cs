@@ -216,9 +216,9 @@ namespace DDZ
 			int needIndex = Singleton<UserTitleMgr>.Instance.CountTitleBg(num);
 			_ = Singleton<UserTitleMgr>.Instance.titleBg[needIndex];
 			// An empty name hides both the name text and its background.
-			bool flag = string.IsNullOrEmpty(userName);
-			_userNameBgImg.gameObject.SetActive(!flag);
-			_userNameText.gameObject.SetActive(!flag);
+			bool noUserName = string.IsNullOrEmpty(userName);
+			_userNameBgImg.gameObject.SetActive(!noUserName);
+			_userNameText.gameObject.SetActive(!noUserName);
 			_userNameText.text = GameCommon.ConvertLongStr2Short(userName);
 			_normalInfo.localScale = Vector3.one;
 			_titleInfo.localScale = new Vector3(scaleSize, scaleSize, scaleSize);

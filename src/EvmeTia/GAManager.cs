@@ -171,8 +171,8 @@ namespace EvmeTia
 		private void OneMinuteCal()
 		{
 			QDebug.Log("<color=blue>GALog oneMinuteCall</color>");
-			bool flag = !DDZ.MonoSingleton<DDZ.TableManager>.Instance.IsInTableGame();
-			string[] values = new string[4] { "param_0", (!flag) ? "1" : "0", "coreplay", (!flag) ? DDZ.MonoSingleton<DDZ.TableManager>.Instance.CurPlayMode : "hall" };
+			bool inHall = !DDZ.MonoSingleton<DDZ.TableManager>.Instance.IsInTableGame();
+			string[] values = new string[4] { "param_0", (!inHall) ? "1" : "0", "coreplay", (!inHall) ? DDZ.MonoSingleton<DDZ.TableManager>.Instance.CurPlayMode : "hall" };
 			DDZ.MonoSingleton<GAManager>.Instance.track(EventType.game, "oneMinuteLog", values);
 		}
 

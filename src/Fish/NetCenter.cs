@@ -97,14 +97,14 @@ namespace Fish
 
 				if (argv["bind_flag"] != null)
 				{
-					var flag = (int)argv["bind_flag"];
-					if ((flag & 1) != 0)
+					var bindFlag = (int)argv["bind_flag"];
+					if ((bindFlag & 1) != 0)
 					{
 						seed = NextSecureSeed();
 						argv.Add(new JProperty("encrypt_data", CryptoUtility.EncryptBigInteger(
 							new BigInteger(seed), seckey)));
 					}
-					if ((flag & 2) != 0)
+					if ((bindFlag & 2) != 0)
 					{
 						uuid = CryptoUtility.CreateUUID() + CryptoUtility.CreateUUID();
 						argv.Add(new JProperty("encrypt_token", CryptoUtility.EncryptHexNumber(uuid, seckey)));

@@ -77,8 +77,8 @@ namespace GamePlugin
             {
                 // The version compare ignores case here but not in IsFirstIn, so versions that
                 // differ only in case count as loaded without triggering the cleanup.
-                bool flag = PlayerPrefs.GetString("DDZ_FishVersion", "").Equals(Fish.Global.cdnVer, StringComparison.OrdinalIgnoreCase);
-                return PlayerPrefs.GetInt("DOWNZIP_DDZ", 0) == 1 && flag;
+                bool fishVersionCurrent = PlayerPrefs.GetString("DDZ_FishVersion", "").Equals(Fish.Global.cdnVer, StringComparison.OrdinalIgnoreCase);
+                return PlayerPrefs.GetInt("DOWNZIP_DDZ", 0) == 1 && fishVersionCurrent;
             }
         }
 

@@ -125,8 +125,8 @@ namespace DDZ.PostProcessCustom
             Vector3 curve = new Vector3(data.threshold - knee, knee * 2, 0.25f / knee);
             _material.SetVector("_Curve", curve);
             // The prefilter offset is applied only at half resolution with anti-flicker on.
-            bool flag = !data.highQuality && data.antiFlicker;
-            _material.SetFloat("_PrefilterOffs", flag ? -0.5f : 0.0f);
+            bool antiFlickerPrefilter = !data.highQuality && data.antiFlicker;
+            _material.SetFloat("_PrefilterOffs", antiFlickerPrefilter ? -0.5f : 0.0f);
             _material.SetFloat("_Intensity", data.intensity);
  
             RenderTexture rt = RenderTexture.GetTemporary(width, height, 0, renderTextureFormat);

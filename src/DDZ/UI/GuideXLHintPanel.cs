@@ -113,8 +113,8 @@ namespace DDZ.UI
                     // Rows beyond the first twelve tiles hold six each and are rounded up. For
                     // example, 19 groups give 7 extra, so 2 extra rows: height 290+284=574 and y
                     // offset -142.
-                    bool flag = (count - 12) % 6 == 0;
-                    int num = (count - 12) / 6 + (flag ? 0 : 1);
+                    bool rowsFull = (count - 12) % 6 == 0;
+                    int num = (count - 12) / 6 + (rowsFull ? 0 : 1);
                     UnityExtension.SetSizeDeltaHeight(CardContentTrans, 290 + num * 142);
                     UnityExtension.SetSizeDeltaWidth(CardContentTrans, 866f);
                     // The content is shifted down by half of the added height (71 per extra row)

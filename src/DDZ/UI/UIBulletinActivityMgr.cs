@@ -1269,9 +1269,9 @@ namespace DDZ.UI
                         string actId = actList[i].actId;
 
                         //需求改固定红点放活动大厅 根据活动自实现改动红点方法
-                        bool flag3 = actList[i].hasRewardBool && MonoSingleton<RedPointMgr>.Instance.GetActivityLocalRedPointToday(actId);
+                        bool showRedPoint = actList[i].hasRewardBool && MonoSingleton<RedPointMgr>.Instance.GetActivityLocalRedPointToday(actId);
 
-                        if (flag3)
+                        if (showRedPoint)
                         {
                             number++;
                         }

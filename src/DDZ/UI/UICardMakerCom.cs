@@ -779,14 +779,14 @@ namespace DDZ.UI
         /// </summary>
         private bool IsLZCards(List<CardInfo> cardList)
         {
-            var flag = false;
+            var hasWild = false;
 
             foreach (var cardInfo in cardList)
             {
-                flag = flag || GameCommon.IsWildCard(cardInfo.ServerNum);
+                hasWild = hasWild || GameCommon.IsWildCard(cardInfo.ServerNum);
             }
 
-            return flag;
+            return hasWild;
         }
 
         /// <summary>

@@ -168,8 +168,8 @@ namespace DDZ.UI
                 for(int i = 0; i < m_seaShellReward_RectTransform.childCount && i < allRewardNum; ++i)
                 {
                     // Stops at the first tier whose threshold exceeds the current count.
-                    bool flag = feedMonkeyGourdInfo.gourdRewards[i] == null ? false : currExp < feedMonkeyGourdInfo.gourdRewards[i].exp;
-                    if (flag)
+                    bool expBelowReward = feedMonkeyGourdInfo.gourdRewards[i] == null ? false : currExp < feedMonkeyGourdInfo.gourdRewards[i].exp;
+                    if (expBelowReward)
                     {
                         break;
                     }

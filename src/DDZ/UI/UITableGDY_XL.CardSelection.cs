@@ -726,9 +726,9 @@ namespace DDZ.UI
                 // point to -1 for the comparison.
                 List<int> topCards = MonoSingleton<GDYManager_XL>.Instance.isNewRound ? new List<int>() : MonoSingleton<GDYManager_XL>.Instance.topcards;
                 int topPoints = topCards.Count == 0 ? -1 : MonoSingleton<GDYManager_XL>.Instance.topCardPoint;
-                bool flag = GDYCardAnalyser.IsGreater(pattern, cards, mycardslist.Count, topCards, topPoints, MonoSingleton<GDYManager_XL>.Instance.allWildSet);
+                bool isGreater = GDYCardAnalyser.IsGreater(pattern, cards, mycardslist.Count, topCards, topPoints, MonoSingleton<GDYManager_XL>.Instance.allWildSet);
 
-                if (flag)
+                if (isGreater)
                 {
                     if(MonoSingleton<GDYManager_XL>.Instance.tableBombSettle != null && MonoSingleton<GDYManager_XL>.Instance.tableBombSettle.bombInfo != null)
                     {

@@ -228,8 +228,8 @@ namespace DDZ.UI
             // and a multiple under the threshold. With the default threshold of 200, a discard win
             // at 150 auto-passes and one at 200 does not. Hundred-flowers mode raises the
             // threshold to 50000.
-            bool flag = isHu && !isZiMo && !isZha && multiple < autoPassBelowMulti;
-            myOperator.SendAutoPassMsg(flag);
+            bool autoPass = isHu && !isZiMo && !isZha && multiple < autoPassBelowMulti;
+            myOperator.SendAutoPassMsg(autoPass);
 
             return isBao;
         }

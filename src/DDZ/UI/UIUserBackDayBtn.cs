@@ -216,18 +216,18 @@ public void OnButtonClick(MButton mButton)
             m_lock_GameObject.SetActiveEx(MonoSingleton<UIUserBackActivityMgr>.Instance.taskResult.dailyTasks[index].Count < 1);
             CanClick = MonoSingleton<UIUserBackActivityMgr>.Instance.taskResult.dailyTasks[index].Count > 0;
             m_ImageState_GameObject.SetActiveEx(state == _index);
-            bool flag = false;
+            bool hasDoneTask = false;
             foreach(var item in MonoSingleton<UIUserBackActivityMgr>.Instance.taskResult.dailyTasks[index])
             {
                 // A task with state 1 lights the day's red dot; the loop stops at the first one
                 // found.
                 if(item.state == 1)
                 {
-                    flag = true;
+                    hasDoneTask = true;
                     break;
                 }
             }
-            m_redPoint_GameObject.SetActiveEx(flag);
+            m_redPoint_GameObject.SetActiveEx(hasDoneTask);
         }
 }
 }
