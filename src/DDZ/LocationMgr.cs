@@ -57,8 +57,7 @@ namespace DDZ
         {
           QDebug.Log((object) "while (Input.location.status == LocationServiceStatus.Initializing && maxWait > 0) in", (object) null);
           yield return WaitForTimeMgr.Instance.GetWaitForSeconds(1f);
-          int num = maxWait;
-          maxWait = num - 1;
+          maxWait--;
         }
         if (maxWait < 1)
         {

@@ -614,8 +614,7 @@ namespace DDZ.UI
                 // Each dealt card, whatever the seat, is followed by a 0.2 s wait, so dealing n
                 // cards takes about n * 0.2 s before the hand is refreshed.
                 yield return new WaitForSeconds(waitSecs);
-                int num = i;
-                i = num + 1;
+                i++;
             }
 
             // When every card is out, the hand is rebuilt from the authoritative handCards list,

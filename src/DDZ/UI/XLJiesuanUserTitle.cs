@@ -459,10 +459,8 @@ namespace DDZ.UI
 					EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
 					{
 						this.HuiZhangAddAni(baseNum);
-						int num = baseNum;
-						baseNum = num + 1;
-						num = addNum;
-						addNum = num - 1;
+						baseNum++;
+						addNum--;
 					}, 0.2f, addNum);
 				}
 			}
@@ -497,10 +495,8 @@ namespace DDZ.UI
 					EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
 					{
 						this.HuiZhangAddAni(baseNewNum);
-						int num = baseNewNum;
-						baseNewNum = num + 1;
-						num = addNewNum;
-						addNewNum = num - 1;
+						baseNewNum++;
+						addNewNum--;
 					}, 0.2f, addNewNum);
 				}
 			}
@@ -535,10 +531,8 @@ namespace DDZ.UI
 				EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
 				{
 					this.HuiZhangAddAni(baseNewNum);
-					int num = baseNewNum;
-					baseNewNum = num + 1;
-					num = addNewNum;
-					addNewNum = num - 1;
+					baseNewNum++;
+					addNewNum--;
 				}, 0.2f, addNewNum);
 			}
 			yield break;
@@ -613,10 +607,8 @@ namespace DDZ.UI
 					EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
 					{
 						this.HuiZhangReduceAni(baseNewNum);
-						int num = baseNewNum;
-						baseNewNum = num - 1;
-						num = reduceNewNum;
-						reduceNewNum = num - 1;
+						baseNewNum--;
+						reduceNewNum--;
 					}, 0.2f, reduceNewNum);
 					return;
 				}
@@ -647,10 +639,8 @@ namespace DDZ.UI
 					EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
 					{
 						this.HuiZhangReduceAni(baseNum);
-						int num = baseNum;
-						baseNum = num - 1;
-						num = reduceNum;
-						reduceNum = num - 1;
+						baseNum--;
+						reduceNum--;
 					}, 0.2f, reduceNum);
 				}
 			}
@@ -667,10 +657,8 @@ namespace DDZ.UI
 			EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
 			{
 				this.HuiZhangReduceAni(baseNewNum);
-				int num = baseNewNum;
-				baseNewNum = num - 1;
-				num = reduceNewNum;
-				reduceNewNum = num - 1;
+				baseNewNum--;
+				reduceNewNum--;
 			}, 0.2f, reduceNewNum);
 			yield break;
 		}
@@ -692,10 +680,8 @@ namespace DDZ.UI
 				EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
 				{
 					this.HuiZhangReduceAni(baseNewNum);
-					int num = baseNewNum;
-					baseNewNum = num - 1;
-					num = reduceNewNum;
-					reduceNewNum = num - 1;
+					baseNewNum--;
+					reduceNewNum--;
 				}, 0.2f, reduceNewNum);
 			}
 			else
