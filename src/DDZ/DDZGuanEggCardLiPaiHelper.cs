@@ -225,7 +225,7 @@ namespace DDZ
         /// </summary>
         private static void FindSixingZha()
         {
-            int num = 0;
+            int foundCount = 0;
             foreach (var item in cardsDict)
             {
                 // Only exactly four matches here. Five or more of a rank are left for FindMoreZha
@@ -233,11 +233,11 @@ namespace DDZ
                 if (item.Value.Count == 4)
                 {
                     PushInLiPaiResult(item.Value, false);
-                    num++;
+                    foundCount++;
                 }
             }
 
-            if (num > 0)
+            if (foundCount > 0)
             {
                 RefreshRemain();
             }
@@ -245,13 +245,13 @@ namespace DDZ
 
         private static void FindMoreZha()
         {
-            int num = 0;
+            int foundCount = 0;
             foreach (var item in cardsDict)
             {
                 if (item.Value.Count>4)
                 {
                     PushInLiPaiResult(item.Value, false);
-                    num++;
+                    foundCount++;
                 }
             }
 
@@ -270,7 +270,7 @@ namespace DDZ
                 PushInLiPaiResult(RemoveCards, true);
             }
             
-            if (num > 0)
+            if (foundCount > 0)
             {
                 RefreshRemain();
             }
@@ -499,7 +499,7 @@ namespace DDZ
         /// </summary>
         private static int FindSixingZhaUseFeng()
         {
-            int num = 0;
+            int foundCount = 0;
             int primative3key = 0;
             foreach (var item in cardsDict)
             {
@@ -532,10 +532,10 @@ namespace DDZ
                 if (primative3And1.Count == 4)
                 {
                     PushInLiPaiResult(primative3And1, false);
-                    num++;
+                    foundCount++;
                 }
             }
-            return num;
+            return foundCount;
         }
         
         /// <summary>
@@ -544,7 +544,7 @@ namespace DDZ
         /// </summary>
         private static int FindSixingZhaUseFeng_duizi()
         {
-            int num = 0;
+            int foundCount = 0;
             int primative3key = 0;
             foreach (var item in cardsDict)
             {
@@ -571,10 +571,10 @@ namespace DDZ
                     primative3And1.Add(listFeng[1]);
                     listFeng.Clear();
                     PushInLiPaiResult(primative3And1, false);
-                    num++;
+                    foundCount++;
                 }
             }
-            return num;
+            return foundCount;
         }
 
         /// <summary>
@@ -582,7 +582,7 @@ namespace DDZ
         /// </summary>
         private static int FindGangBan()
         {
-            int num = 0;
+            int foundCount = 0;
             foreach (var item in cardsDict)
             {
                 if (item.Value.Count==3)//是三张
@@ -606,7 +606,7 @@ namespace DDZ
                         if (tuple.Count > 0)
                         {
                             PushInLiPaiResult(tuple, false);
-                            num++;
+                            foundCount++;
                             break;
                             
                         }
@@ -624,7 +624,7 @@ namespace DDZ
                         if (tuple.Count > 0)
                         {
                             PushInLiPaiResult(tuple, false);
-                            num++;
+                            foundCount++;
                             break;
                             
                         }
@@ -632,7 +632,7 @@ namespace DDZ
                 }
             }
 
-            return num;
+            return foundCount;
         }
 
         
@@ -641,20 +641,20 @@ namespace DDZ
         /// </summary>
         private static int FindShunzi()
         {
-            int num = 0;
+            int foundCount = 0;
             //普通顺子组合
             List<EggCardTongHuaShunGroup> tonghuashunResult = DDZGuanEggCardHelper.GetPureShunziGroups(allRemain,fengrenpei);
             if (tonghuashunResult.Count == 0)
             {
-                return num;
+                return foundCount;
             }
             foreach (var item in tonghuashunResult)
             {
                 PushInLiPaiResult(item.CardsServerNumList, false);
-                num++;
+                foundCount++;
                 break;
             }
-            return num;
+            return foundCount;
         }
 
         /// <summary>
@@ -662,20 +662,20 @@ namespace DDZ
         /// </summary>
         private static int FindLianDui()
         {
-            int num = 0;
+            int foundCount = 0;
             //连对组合
             List<EggCardTongHuaShunGroup> lianduiResult = GetMubanGroups(allRemain, fengrenpei);
             if (lianduiResult.Count == 0)
             {
-                return num;
+                return foundCount;
             }
             foreach (var item in lianduiResult)
             {
                 PushInLiPaiResult(item.CardsServerNumList, false);
-                num++;
+                foundCount++;
                 break;
             }
-            return num;
+            return foundCount;
         }
 
         /// <summary>
@@ -683,7 +683,7 @@ namespace DDZ
         /// </summary>
         private static int FindSanDai2()
         {
-            int num = 0;
+            int foundCount = 0;
             int primative3key = 0;
             int primative2key = 0;
             foreach (var item in cardsDict)
@@ -731,9 +731,9 @@ namespace DDZ
                 primative3And2.Add(cardsDict[primative2key][0]);
                 primative3And2.Add(cardsDict[primative2key][1]);
                 PushInLiPaiResult(primative3And2, false);
-                num++;
+                foundCount++;
             }
-            return num;
+            return foundCount;
         }
         
         #region 同花顺
