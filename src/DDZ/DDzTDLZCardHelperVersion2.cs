@@ -421,7 +421,7 @@ namespace DDZ
 		{
 			List<List<int>> tips = new List<List<int>>();
 			int key = -1;
-			int num = -1; //长度
+			int length = -1; //长度
 			bhlsz = new List<List<int>>();
 			hlszkeys = new List<int>();
 			for (int n = cardKeys.Count; n >= 5; n--)
@@ -455,10 +455,10 @@ namespace DDZ
 						if (total >= icount)
 						{
 							key = cardKeys[i];
-							num = n;
+							length = n;
 
 							List<int> cards = new List<int>();
-							for (int j = 0; j < num; j++)
+							for (int j = 0; j < length; j++)
 							{
 								// Takes one card per rank, so a pair or triple inside the straight
 								// is split.
@@ -473,9 +473,9 @@ namespace DDZ
 						else
 						{
 							key = cardKeys[i];
-							num = n;
+							length = n;
 							List<int> cards = new List<int>();
-							for (int j = 0; j < num; j++)
+							for (int j = 0; j < length; j++)
 							{
 								cards.Add(cardsDict[key + j][0]);
 							}
@@ -795,12 +795,12 @@ namespace DDZ
 		/// <returns></returns>
 		private static int GetFeijiKeyNum(Dictionary<int, int> cardsStat, int key)
 		{
-			int num = 0;
+			int keyCount = 0;
 			if (cardsStat.ContainsKey(key))
 			{
-				num = cardsStat[key];
+				keyCount = cardsStat[key];
 			}
-			return num;
+			return keyCount;
 		}
 		#region 用到的函数
 		/// <summary>
@@ -3061,7 +3061,7 @@ namespace DDZ
 			}
 
 			// Pairs in the run, e.g. 6 cards gives 3 ranks.
-			int num = outcardcount / 2;
+			int pairRankCount = outcardcount / 2;
 			List<List<int>> _2nmlz1 = new List<List<int>>();
 			List<List<int>> _nlz2 = new List<List<int>>();
 			if (lzCards.Count > 0)
@@ -3069,15 +3069,15 @@ namespace DDZ
 				for (int i = 0; i < cardkeys.Count; i++)
 				{
 					if (cardkeys[i] > cardvalue
-						&& i + num - 1 < cardkeys.Count
-						&& (cardkeys[i + num - 1] == cardkeys[i] + num - 1)
-						&& cardkeys[i] + num - 1 <= CARDKEYA
+						&& i + pairRankCount - 1 < cardkeys.Count
+						&& (cardkeys[i + pairRankCount - 1] == cardkeys[i] + pairRankCount - 1)
+						&& cardkeys[i] + pairRankCount - 1 <= CARDKEYA
 						)
 					{
 						int lzcnt = 0;
 						List<int> aOnePredict = new List<int>();
 						bool isSuit = true;
-						for (int j = i; j < i + num; j++)
+						for (int j = i; j < i + pairRankCount; j++)
 						{
 							// Each single rank needs one wild card; any rank held three or more
 							// times disqualifies the window.
@@ -3134,18 +3134,18 @@ namespace DDZ
 			}
 			// Two wild cards form one whole extra pair: num - 1 natural pairs, either consecutive
 			// or with a one-rank gap.
-			num = outcardcount / 2 - 1;
+			pairRankCount = outcardcount / 2 - 1;
 			if (lzCards.Count >= 2)
 			{
 				for (int i = 0; i < cardkeys.Count; i++)
 				{
 					if (cardkeys[i] > cardvalue)
 					{
-						if (i + num - 1 < cardkeys.Count && (cardkeys[i + num - 1] == cardkeys[i] + num - 1) && cardkeys[i] + num - 1 <= CARDKEYA)
+						if (i + pairRankCount - 1 < cardkeys.Count && (cardkeys[i + pairRankCount - 1] == cardkeys[i] + pairRankCount - 1) && cardkeys[i] + pairRankCount - 1 <= CARDKEYA)
 						{
 							bool isSuit = true;
 							List<int> oneSubes = new List<int>();
-							for (int k = i; k < i + num; k++)
+							for (int k = i; k < i + pairRankCount; k++)
 							{
 								if (cardsStat[cardkeys[k]] != 2)
 								{
@@ -3165,11 +3165,11 @@ namespace DDZ
 							oneSubes.Add(lzCards[1]);
 							AddListToList(tips, oneSubes);
 						}
-						if (i + num - 1 < cardkeys.Count && cardkeys[i + num - 1] == (cardkeys[i] + num - 1) + 1 && cardkeys[i + num - 1] <= CARDKEYA)
+						if (i + pairRankCount - 1 < cardkeys.Count && cardkeys[i + pairRankCount - 1] == (cardkeys[i] + pairRankCount - 1) + 1 && cardkeys[i + pairRankCount - 1] <= CARDKEYA)
 						{
 							bool isSuit = true;
 							List<int> oneSubes = new List<int>();
-							for (int k = i; k < i + num; k++)
+							for (int k = i; k < i + pairRankCount; k++)
 							{
 								if (cardsStat[cardkeys[k]] != 2)
 								{
@@ -3288,7 +3288,7 @@ namespace DDZ
 			}
 			
 			//癞子炸弹
-			int num = outcardcount / 3;
+			int rankCount = outcardcount / 3;
 			List<List<int>> _nmlz3 = new List<List<int>>();
 			List<List<int>> _2nmlz2 = new List<List<int>>();
 			List<List<int>> _nmlz2lz1 = new List<List<int>>();
@@ -3298,16 +3298,16 @@ namespace DDZ
 				for (int i = 0; i < cardkeys.Count; i++)
 				{
 					if (cardkeys[i] > cardvalue
-						&& i + num - 1 < cardkeys.Count
-						&& (cardkeys[i + num - 1] == cardkeys[i] + num - 1)
-						&& cardkeys[i] + num - 1 <= CARDKEYA
+						&& i + rankCount - 1 < cardkeys.Count
+						&& (cardkeys[i + rankCount - 1] == cardkeys[i] + rankCount - 1)
+						&& cardkeys[i] + rankCount - 1 <= CARDKEYA
 						)
 					{
 						int lzcnt = 0;
 						int cnt2 = 0;
 						bool isSuit = true;
 						List<int> aOnePredict = new List<int>();
-						for (int j = i; j < i + num; j++)
+						for (int j = i; j < i + rankCount; j++)
 						{
 							if (cardsStat[cardkeys[j]] == 1)
 							{
@@ -3416,18 +3416,18 @@ namespace DDZ
 
 			// Three wild cards form one whole extra triple next to num - 1 natural triples, or in
 			// a one-rank gap.
-			num = outcardcount / 3 - 1;
+			rankCount = outcardcount / 3 - 1;
 			if (lzCards.Count >= 3)
 			{
 				for (int i = 0; i < cardkeys.Count; i++)
 				{
 					if (cardkeys[i] > cardvalue)
 					{
-						if (i + num - 1 < cardkeys.Count && (cardkeys[i + num - 1] == cardkeys[i] + num - 1) && cardkeys[i] + num - 1 <= CARDKEYA)
+						if (i + rankCount - 1 < cardkeys.Count && (cardkeys[i + rankCount - 1] == cardkeys[i] + rankCount - 1) && cardkeys[i] + rankCount - 1 <= CARDKEYA)
 						{
 							bool isSuit = true;
 							List<int> oneSubes = new List<int>();
-							for (int k = i; k < i + num; k++)
+							for (int k = i; k < i + rankCount; k++)
 							{
 								if (cardsStat[cardkeys[k]] != 3)
 								{
@@ -3448,11 +3448,11 @@ namespace DDZ
 							oneSubes.Add(lzCards[2]);
 							AddListToList(tips, oneSubes);
 						}
-						if (i + num - 1 < cardkeys.Count && cardkeys[i + num - 1] == (cardkeys[i] + num - 1) + 1 && cardkeys[i + num - 1] <= CARDKEYA)
+						if (i + rankCount - 1 < cardkeys.Count && cardkeys[i + rankCount - 1] == (cardkeys[i] + rankCount - 1) + 1 && cardkeys[i + rankCount - 1] <= CARDKEYA)
 						{
 							bool isSuit = true;
 							List<int> oneSubes = new List<int>();
-							for (int k = i; k < i + num; k++)
+							for (int k = i; k < i + rankCount; k++)
 							{
 								if (cardsStat[cardkeys[k]] != 3)
 								{
@@ -3543,7 +3543,7 @@ namespace DDZ
 				}
 			}
 			// One attachment per distinct plane rank, e.g. 3-3-3-4-4-4 needs 2.
-			int num = feijiStat.Count;
+			int attachmentCount = feijiStat.Count;
 
 			List<int> hlszkeys = new List<int>();
 			List<List<int>> bhlSzArry = new List<List<int>>();
@@ -3577,14 +3577,14 @@ namespace DDZ
 			}
 			// Enough loose singles: take the first num. Otherwise take all of them and fill the
 			// rest.
-			if (danCards.Count < num)
+			if (danCards.Count < attachmentCount)
 			{
 				int ll_num = danCards.Count;
 				for (int i = 0; i < ll_num; i++)
 				{
 					result_cards.Add(danCards[i]);
 				}
-				int loop_num = num - ll_num;
+				int loop_num = attachmentCount - ll_num;
 				if (loop_num > 0)
 				{
 					//先拿对子
@@ -3890,7 +3890,7 @@ namespace DDZ
 			}
 			else
 			{
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < attachmentCount; i++)
 				{
 					result_cards.Add(danCards[i]);
 				}
@@ -3917,7 +3917,7 @@ namespace DDZ
 			GetLianduis(cardkeys, cardsDict, cardsStat, out ldkeys);
 			List<int> fjkeys = new List<int>();
 			GetFeijis(cardkeys, cardsDict, cardsStat, out fjkeys);
-			int num = outcardcount / 4;
+			int planeRankCount = outcardcount / 4;
 			List<int> lastTips = new List<int>();
 			//找特殊飞机
 			List<List<int>> allLds = GetFeijisJust3(cardkeys, cardsDict, cardsStat);
@@ -3926,7 +3926,7 @@ namespace DDZ
 				for (int i = 0; i < allLds.Count; i++)
 				{
 					// The plane alone must be outcardcount - num cards, i.e. three per triple.
-					if (allLds[i].Count + num == outcardcount && GetCardKey(allLds[i][0]) > cardvalue)
+					if (allLds[i].Count + planeRankCount == outcardcount && GetCardKey(allLds[i][0]) > cardvalue)
 					{
 						//前面没有3个的
 						if (GetFeijiKeyNum(cardsStat, GetCardKey(allLds[i][0]) - 1) != 3)
@@ -3935,7 +3935,7 @@ namespace DDZ
 							if (GetFeijiKeyNum(cardsStat, GetCardKey(allLds[i][allLds[i].Count - 1]) + 1) != 3 || GetCardKey(allLds[i][allLds[i].Count - 1]) + 1 == CARDKEYE)
 							{
 								lastTips = choiceDanzhangForFeiji(cardsDict, cardsStat, cardkeys, allLds[i]);
-								if (lastTips.Count == num)
+								if (lastTips.Count == planeRankCount)
 								{
 									List<int> oneTips = new List<int>();
 									bool hasInclude = false;
@@ -3968,14 +3968,14 @@ namespace DDZ
 			{
 				for (int i = 0; i < allLds.Count; i++)
 				{
-					if (allLds[i].Count + num == outcardcount && GetCardKey(allLds[i][0]) > cardvalue)
+					if (allLds[i].Count + planeRankCount == outcardcount && GetCardKey(allLds[i][0]) > cardvalue)
 					{
 						//前面有3个的
 						if (GetFeijiKeyNum(cardsStat, GetCardKey(allLds[i][0]) - 1) == 3 || GetFeijiKeyNum(cardsStat, GetCardKey(allLds[i][allLds[i].Count - 1]) + 1) == 3 && GetCardKey(allLds[i][allLds[i].Count - 1]) + 1 != CARDKEYE)
 						{
 
 							lastTips = choiceDanzhangForFeiji(cardsDict, cardsStat, cardkeys, allLds[i]);
-							if (lastTips.Count == num)
+							if (lastTips.Count == planeRankCount)
 							{
 								List<int> oneTips = new List<int>();
 
@@ -4004,17 +4004,17 @@ namespace DDZ
 				}
 			}
 			
-			num = outcardcount / 4;
+			planeRankCount = outcardcount / 4;
 			Dictionary<int, List<List<int>>> _fjlz = new Dictionary<int, List<List<int>>>();
 			if (lzCards.Count > 0)
 			{
 				for (int i = 0; i < cardkeys.Count; i++)
 				{
-					if (cardkeys[i] > cardvalue && i + num - 1 < cardkeys.Count && cardkeys[i + num - 1] == cardkeys[i] + num - 1 && cardkeys[i] + num - 1 <= CARDKEYA)
+					if (cardkeys[i] > cardvalue && i + planeRankCount - 1 < cardkeys.Count && cardkeys[i + planeRankCount - 1] == cardkeys[i] + planeRankCount - 1 && cardkeys[i] + planeRankCount - 1 <= CARDKEYA)
 					{
 						int lzcnt = 0;
 						List<int> secList = new List<int>();
-						for (int j = i; j < i + num; j++)
+						for (int j = i; j < i + planeRankCount; j++)
 						{
 							if (cardsStat[cardkeys[j]] == 1)
 							{
@@ -4035,7 +4035,7 @@ namespace DDZ
 						}
 						// Wild cards needed to bring num ranks to three each. For example, num 2
 						// with 3 + 2 cards needs 1; with 3 + 1 it needs 2.
-						int useLzNum = num * 3 - secList.Count;
+						int useLzNum = planeRankCount * 3 - secList.Count;
 						// At most two wild cards are used. Only the three mixes stored below give
 						// tips: one pair, two pairs, or one single.
 						if (useLzNum == 0 || useLzNum <= 2)
@@ -4043,7 +4043,7 @@ namespace DDZ
 							if (useLzNum <= lzCards.Count)
 							{
 								lastTips = choiceDanzhangForFeiji(cardsDict, cardsStat, cardkeys, secList);
-								if (lastTips.Count == num)
+								if (lastTips.Count == planeRankCount)
 								{
 									foreach (int key in lastTips)
 									{
@@ -4117,10 +4117,10 @@ namespace DDZ
 			{
 				for (int i = 0; i < _fjs.Count; i++)
 				{
-					if (_fjs[i].Count + num == outcardcount && GetCardKey(_fjs[i][0]) > cardvalue)
+					if (_fjs[i].Count + planeRankCount == outcardcount && GetCardKey(_fjs[i][0]) > cardvalue)
 					{
 						lastTips = choiceDanzhangForFeiji(cardsDict, cardsStat, cardkeys, _fjs[i]);
-						if (lastTips.Count == num)
+						if (lastTips.Count == planeRankCount)
 						{
 							List<int> oneTips = new List<int>();
 							bool hasInclude = false;
@@ -4193,7 +4193,7 @@ namespace DDZ
 				}
 			}
 			// Two cards per distinct plane rank, e.g. a two-triple plane needs 4.
-			int num = feijiStat.Count * 2;
+			int attachmentCardCount = feijiStat.Count * 2;
 
 			List<int> hlszkeys = new List<int>();
 			List<List<int>> bhlSzArry = new List<List<int>>();
@@ -4209,7 +4209,7 @@ namespace DDZ
 			{
 				// Pairs are added two at a time, so an odd shortfall never occurs here; the count
 				// check is only before each rank.
-				if (result_cards.Count == num)
+				if (result_cards.Count == attachmentCardCount)
 				{
 					break;
 				}
@@ -4220,14 +4220,14 @@ namespace DDZ
 					AddIntNumToList(result_cards, cardsDict[key][1]);
 				}
 			}
-			if (result_cards.Count < num)
+			if (result_cards.Count < attachmentCardCount)
 			{
 				//炸弹中有2个的
 				for (int i = 0; i < shunzikeyList.Count; i++)
 				{
 					foreach (int key in shunzikeyList[i])
 					{
-						if (result_cards.Count == num)
+						if (result_cards.Count == attachmentCardCount)
 						{
 							break;
 						}
@@ -4239,14 +4239,14 @@ namespace DDZ
 					}
 				}
 			}
-			if (result_cards.Count < num)
+			if (result_cards.Count < attachmentCardCount)
 			{
 				//炸弹中有3个的
 				for (int i = 0; i < shunzikeyList.Count; i++)
 				{
 					foreach (int key in shunzikeyList[i])
 					{
-						if (result_cards.Count == num)
+						if (result_cards.Count == attachmentCardCount)
 						{
 							break;
 						}
@@ -4258,12 +4258,12 @@ namespace DDZ
 					}
 				}
 			}
-			if (result_cards.Count < num)
+			if (result_cards.Count < attachmentCardCount)
 			{
 				//3个
 				foreach (int key in cardkeys)
 				{
-					if (result_cards.Count == num)
+					if (result_cards.Count == attachmentCardCount)
 					{
 						break;
 					}
@@ -4277,14 +4277,14 @@ namespace DDZ
 					}
 				}
 			}
-			if (result_cards.Count < num)
+			if (result_cards.Count < attachmentCardCount)
 			{
 				//炸弹中没有3个的
 				for (int i = 0; i < shunzikeyList.Count; i++)
 				{
 					foreach (int key in shunzikeyList[i])
 					{
-						if (result_cards.Count == num)
+						if (result_cards.Count == attachmentCardCount)
 						{
 							break;
 						}
@@ -4296,14 +4296,14 @@ namespace DDZ
 					}
 				}
 			}
-			if (result_cards.Count < num)
+			if (result_cards.Count < attachmentCardCount)
 			{
 				//炸弹中没有2个的
 				for (int i = 0; i < shunzikeyList.Count; i++)
 				{
 					foreach (int key in shunzikeyList[i])
 					{
-						if (result_cards.Count == num)
+						if (result_cards.Count == attachmentCardCount)
 						{
 							break;
 						}
@@ -4315,12 +4315,12 @@ namespace DDZ
 					}
 				}
 			}
-			if (result_cards.Count < num)
+			if (result_cards.Count < attachmentCardCount)
 			{
 				//1个
 				foreach (int key in ldkeys)
 				{
-					if (result_cards.Count == num)
+					if (result_cards.Count == attachmentCardCount)
 					{
 						break;
 					}
@@ -4331,11 +4331,11 @@ namespace DDZ
 					}
 				}
 			}
-			if (result_cards.Count < num)
+			if (result_cards.Count < attachmentCardCount)
 			{
 				foreach (int key in ldkeys)
 				{
-					if (result_cards.Count == num)
+					if (result_cards.Count == attachmentCardCount)
 					{
 						break;
 					}
@@ -4346,11 +4346,11 @@ namespace DDZ
 					}
 				}
 			}
-			if (result_cards.Count < num)
+			if (result_cards.Count < attachmentCardCount)
 			{
 				foreach (int key in fjCandidate)
 				{
-					if (result_cards.Count == num)
+					if (result_cards.Count == attachmentCardCount)
 					{
 						break;
 					}
@@ -4383,7 +4383,7 @@ namespace DDZ
 			GetLianduis(cardkeys, cardsDict, cardsStat, out ldkeys);
 			List<int> fjkeys = new List<int>();
 			GetFeijis(cardkeys, cardsDict, cardsStat, out fjkeys);
-			int num = outcardcount / 5;
+			int planeRankCount = outcardcount / 5;
 			List<int> lastTips = new List<int>();
 			//找特殊飞机
 			List<List<int>> allLds = GetFeijisJust3(cardkeys, cardsDict, cardsStat);
@@ -4391,7 +4391,7 @@ namespace DDZ
 			{
 				for (int i = 0; i < allLds.Count; i++)
 				{
-					if (allLds[i].Count + num * 2 == outcardcount && GetCardKey(allLds[i][0]) > cardvalue)
+					if (allLds[i].Count + planeRankCount * 2 == outcardcount && GetCardKey(allLds[i][0]) > cardvalue)
 					{
 						//前面没有3个的
 						if (GetFeijiKeyNum(cardsStat, GetCardKey(allLds[i][0]) - 1) != 3)
@@ -4400,7 +4400,7 @@ namespace DDZ
 							if (GetFeijiKeyNum(cardsStat, GetCardKey(allLds[i][allLds[i].Count - 1]) + 1) != 3 || GetCardKey(allLds[i][allLds[i].Count - 1]) + 1 == CARDKEYE)
 							{
 								lastTips = choiceDuiForFeiji(cardsDict, cardsStat, cardkeys, allLds[i]);
-								if (lastTips.Count == num * 2)
+								if (lastTips.Count == planeRankCount * 2)
 								{
 									List<int> oneTips = new List<int>();
 									bool hasInclude = false;
@@ -4431,13 +4431,13 @@ namespace DDZ
 			{
 				for (int i = 0; i < allLds.Count; i++)
 				{
-					if (allLds[i].Count + num * 2 == outcardcount && GetCardKey(allLds[i][0]) > cardvalue)
+					if (allLds[i].Count + planeRankCount * 2 == outcardcount && GetCardKey(allLds[i][0]) > cardvalue)
 					{
 						//前面有3个的
 						if (GetFeijiKeyNum(cardsStat, GetCardKey(allLds[i][0]) - 1) == 3 || GetFeijiKeyNum(cardsStat, GetCardKey(allLds[i][allLds[i].Count - 1]) + 1) == 3 && GetCardKey(allLds[i][allLds[i].Count - 1]) + 1 != CARDKEYE)
 						{
 							lastTips = choiceDuiForFeiji(cardsDict, cardsStat, cardkeys, allLds[i]);
-							if (lastTips.Count == num * 2)
+							if (lastTips.Count == planeRankCount * 2)
 							{
 								List<int> oneTips = new List<int>();
 								bool hasInclude = false;
@@ -4464,17 +4464,17 @@ namespace DDZ
 				}
 			}
 			
-			num = outcardcount / 5;
+			planeRankCount = outcardcount / 5;
 			Dictionary<int, List<List<int>>> _fjlz = new Dictionary<int, List<List<int>>>();
 			if (lzCards.Count > 0)
 			{
 				for (int i = 0; i < cardkeys.Count; i++)
 				{
-					if (cardkeys[i] > cardvalue && i + num - 1 < cardkeys.Count && cardkeys[i + num - 1] == cardkeys[i] + num - 1 && cardkeys[i] + num - 1 <= CARDKEYA)
+					if (cardkeys[i] > cardvalue && i + planeRankCount - 1 < cardkeys.Count && cardkeys[i + planeRankCount - 1] == cardkeys[i] + planeRankCount - 1 && cardkeys[i] + planeRankCount - 1 <= CARDKEYA)
 					{
 						int lzcnt = 0;
 						List<int> secList = new List<int>();
-						for (int j = i; j < i + num; j++)
+						for (int j = i; j < i + planeRankCount; j++)
 						{
 							if (cardsStat[cardkeys[j]] == 1)
 							{
@@ -4495,13 +4495,13 @@ namespace DDZ
 						}
 						// Same wild-card count as the single-attachment plane, e.g. num 2 with 3 +
 						// 2 needs 1.
-						int useLzNum = num * 3 - secList.Count;
+						int useLzNum = planeRankCount * 3 - secList.Count;
 						if (useLzNum == 0 || useLzNum <= 2)
 						{
 							if (useLzNum <= lzCards.Count)
 							{
 								lastTips = choiceDuiForFeiji(cardsDict, cardsStat, cardkeys, secList);
-								if (lastTips.Count == num * 2)
+								if (lastTips.Count == planeRankCount * 2)
 								{
 									foreach (int key in lastTips)
 									{
@@ -4573,10 +4573,10 @@ namespace DDZ
 			{
 				for (int i = 0; i < _fjs.Count; i++)
 				{
-					if (_fjs[i].Count + num * 2 == outcardcount && GetCardKey(_fjs[i][0]) > cardvalue)
+					if (_fjs[i].Count + planeRankCount * 2 == outcardcount && GetCardKey(_fjs[i][0]) > cardvalue)
 					{
 						lastTips = choiceDuiForFeiji(cardsDict, cardsStat, cardkeys, _fjs[i]);
-						if (lastTips.Count == num * 2)
+						if (lastTips.Count == planeRankCount * 2)
 						{
 							List<int> oneTips = new List<int>();
 							bool hasInclude = false;
