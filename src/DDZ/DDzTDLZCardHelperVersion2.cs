@@ -3132,7 +3132,7 @@ namespace DDZ
 					}
 				}
 			}
-			// Two wild cards form one whole extra pair: num - 1 natural pairs, either consecutive
+			// Two wild cards form one whole extra pair: pairRankCount - 1 natural pairs, either consecutive
 			// or with a one-rank gap.
 			pairRankCount = outcardcount / 2 - 1;
 			if (lzCards.Count >= 2)
@@ -3414,7 +3414,7 @@ namespace DDZ
 				AddListToList(tips, _n_1);
 			}
 
-			// Three wild cards form one whole extra triple next to num - 1 natural triples, or in
+			// Three wild cards form one whole extra triple next to rankCount - 1 natural triples, or in
 			// a one-rank gap.
 			rankCount = outcardcount / 3 - 1;
 			if (lzCards.Count >= 3)
@@ -3575,7 +3575,7 @@ namespace DDZ
 					AddIntNumToList(danCards, CARDKEYDW);
 				}
 			}
-			// Enough loose singles: take the first num. Otherwise take all of them and fill the
+			// Enough loose singles: take the first attachmentCount. Otherwise take all of them and fill the
 			// rest.
 			if (danCards.Count < attachmentCount)
 			{
@@ -3925,7 +3925,7 @@ namespace DDZ
 			{
 				for (int i = 0; i < allLds.Count; i++)
 				{
-					// The plane alone must be outcardcount - num cards, i.e. three per triple.
+					// The plane alone must be outcardcount - planeRankCount cards, i.e. three per triple.
 					if (allLds[i].Count + planeRankCount == outcardcount && GetCardKey(allLds[i][0]) > cardvalue)
 					{
 						//前面没有3个的
@@ -4033,7 +4033,7 @@ namespace DDZ
 								secList.Add(cardsDict[cardkeys[j]][2]);
 							}
 						}
-						// Wild cards needed to bring num ranks to three each. For example, num 2
+						// Wild cards needed to bring planeRankCount ranks to three each. For example, planeRankCount 2
 						// with 3 + 2 cards needs 1; with 3 + 1 it needs 2.
 						int useLzNum = planeRankCount * 3 - secList.Count;
 						// At most two wild cards are used. Only the three mixes stored below give
@@ -4493,7 +4493,7 @@ namespace DDZ
 								secList.Add(cardsDict[cardkeys[j]][2]);
 							}
 						}
-						// Same wild-card count as the single-attachment plane, e.g. num 2 with 3 +
+						// Same wild-card count as the single-attachment plane, e.g. planeRankCount 2 with 3 +
 						// 2 needs 1.
 						int useLzNum = planeRankCount * 3 - secList.Count;
 						if (useLzNum == 0 || useLzNum <= 2)
