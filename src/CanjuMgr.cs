@@ -99,7 +99,7 @@ public class CanjuMgr : MonoSingleton<CanjuMgr>
         // The table info is passed on through the finish mission event instead of being kept in
         // this manager.
         CanjuTableInfo info = (netpackage.registerObj as CanjuEnterTablePackage).result;
-        EventCenter.Instance.SendEvent((int)LogicEventDef.LOGIC_EVENT_NC_FINISH_MISSION, info);
+        EventCenter.Instance.SendEvent(LogicEventDef.LOGIC_EVENT_NC_FINISH_MISSION, info);
     }
 
     /// <summary>

@@ -53,7 +53,7 @@ namespace DDZ
                     // claims raise no event.
                     if (string.IsNullOrEmpty(accumulatePayRewards.errMsg))
                     {
-                        EventCenter.Instance.SendEvent((int)GameEvent.activity_LeiChong_update, accumulatePayRewards);
+                        EventCenter.Instance.SendEvent(GameEvent.activity_LeiChong_update, accumulatePayRewards);
                     }
                     break;
             }

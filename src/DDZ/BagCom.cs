@@ -48,14 +48,14 @@ public class BagCom : MonoBehaviour
     /// </summary>
     public void OnAddListener()
     {
-        EventCenter.Instance.Register((int)ConstValue.LobbyEvt.UPDATE_BAG_DATA, UpdateBagRedPoint);
+        EventCenter.Instance.Register(ConstValue.LobbyEvt.UPDATE_BAG_DATA, UpdateBagRedPoint);
     }
     /// <summary>
     /// 移除监听事件
     /// </summary>
     public void OnRemoveListener()
     {
-        EventCenter.Instance.Unregister((int)ConstValue.LobbyEvt.UPDATE_BAG_DATA, UpdateBagRedPoint);
+        EventCenter.Instance.Unregister(ConstValue.LobbyEvt.UPDATE_BAG_DATA, UpdateBagRedPoint);
     }
     #endregion
     #region 事件回调

@@ -108,16 +108,16 @@ namespace DDZ
             SetGray();
             // Handlers are registered in OnEnable and removed in OnDisable, keeping the pair
             // balanced while the card is inactive.
-            EventCenter.Instance.Register((int)EcmdType.EndGame_Click_Pass, OnClickPassBtn);
-            EventCenter.Instance.Register((int)EcmdType.EndGame_CantAfford_Btn_Show_Chang,OnCantAffordBtnShowChange);
+            EventCenter.Instance.Register(EcmdType.EndGame_Click_Pass, OnClickPassBtn);
+            EventCenter.Instance.Register(EcmdType.EndGame_CantAfford_Btn_Show_Chang, OnCantAffordBtnShowChange);
         }
 
         void OnDisable()
         {
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
-            EventCenter.Instance.Unregister((int)EcmdType.EndGame_Click_Pass, OnClickPassBtn);
-            EventCenter.Instance.Unregister((int)EcmdType.EndGame_CantAfford_Btn_Show_Chang,OnCantAffordBtnShowChange);
+            EventCenter.Instance.Unregister(EcmdType.EndGame_Click_Pass, OnClickPassBtn);
+            EventCenter.Instance.Unregister(EcmdType.EndGame_CantAfford_Btn_Show_Chang, OnCantAffordBtnShowChange);
         }
 
         #endregion

@@ -96,7 +96,7 @@ namespace DDZ
                     return a.SortedNum - b.SortedNum;
                 });
 
-                if (cell_count == (int)CELL_COUNT_AIRCRAFT)
+                if (cell_count == CELL_COUNT_AIRCRAFT)
                 {
                     // All-wildcard runs take the top run ending at sort value 12, level of 12.
                     int lv = GetCardLvBySortedNum(12);
@@ -113,7 +113,7 @@ namespace DDZ
                         return new CardGroupGo(tempContinuousCardList, CardGroupTypeGo.AIRCRAFT_CARD, lv);
                     }
                 }
-                else if (cell_count == (int)CELL_COUNT_LIANDUI)
+                else if (cell_count == CELL_COUNT_LIANDUI)
                 {
                     int lv = GetCardLvBySortedNum(12);
                     if (IsBiggerThanPlayedCards(lv, playedCardGroup) && laiziArray.Count == 6)
@@ -127,7 +127,7 @@ namespace DDZ
                         return new CardGroupGo(tempContinuousCardList, CardGroupTypeGo.LIANDUI_CARD, lv);
                     }
                 }
-                else if (cell_count == (int)CELL_COUNT_SHUNZI)
+                else if (cell_count == CELL_COUNT_SHUNZI)
                 {
                     int lv = GetCardLvBySortedNum(12);
                     if (IsBiggerThanPlayedCards(lv, playedCardGroup))

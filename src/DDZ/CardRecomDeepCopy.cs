@@ -54,7 +54,7 @@ namespace DDZ{
                         //确定获取或设置索引属性的方法。
                         if (pi.GetSetMethod(false) != null && pi.GetIndexParameters().Length == 0)
                         {
-                            object oo = (object)pi.GetValue(obj, null);
+                            object oo = pi.GetValue(obj, null);
                             if (oo is ICloneable)
                                 pi.SetValue(objCopy, (oo as ICloneable).Clone(), null);
                             else

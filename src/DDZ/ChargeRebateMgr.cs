@@ -254,14 +254,14 @@ public class ChargeRebateMgr : Singleton<ChargeRebateMgr>
         {
             // With a product offer the view is told to refresh its gift data. Without one, an open
             // view refreshes and a closed one is opened.
-            EventCenter.Instance.SendEvent((int)(ConstValue.ChargeRebateEvt.UPDATE_CHARGEREBATE_GIVEDATA));
+            EventCenter.Instance.SendEvent(ConstValue.ChargeRebateEvt.UPDATE_CHARGEREBATE_GIVEDATA);
         }
         else
         {
             bool isActive = DDZUIMgr.Instance.GetWindowActive<UIChargeRebateView>();
             if (isActive)
             {
-                EventCenter.Instance.SendEvent((int)(ConstValue.ChargeRebateEvt.UPDATE_CHARGEREBATE_CURRENTDATA));
+                EventCenter.Instance.SendEvent(ConstValue.ChargeRebateEvt.UPDATE_CHARGEREBATE_CURRENTDATA);
             }
             else
             {
@@ -287,7 +287,7 @@ public class ChargeRebateMgr : Singleton<ChargeRebateMgr>
             {
                 this.paramountData = null;
                 DDZUIMgr.Instance.CloseWindow<UIChargeRebateView>();
-                EventCenter.Instance.RemoveTimerEvent((int)ConstValue.ChargeRebateEvt.TIMER_CHARGEREBATE_REFRESH_RIGHTTIME);
+                EventCenter.Instance.RemoveTimerEvent(ConstValue.ChargeRebateEvt.TIMER_CHARGEREBATE_REFRESH_RIGHTTIME);
                 this.chargeRebateProdDelivery = false;
                 RedPointMgr.Instance.UpdateChargeRebateRedpointData(1, RedPointMgr.Instance.chargerebateCount);
             }
@@ -306,7 +306,7 @@ public class ChargeRebateMgr : Singleton<ChargeRebateMgr>
     /// </summary>
     protected void UpdateParamountLeftTime()
     {
-        EventCenter.Instance.RemoveTimerEvent((int)ConstValue.ChargeRebateEvt.TIMER_CHARGEREBATE_REFRESH_RIGHTTIME);
+        EventCenter.Instance.RemoveTimerEvent(ConstValue.ChargeRebateEvt.TIMER_CHARGEREBATE_REFRESH_RIGHTTIME);
         // Example: endTimeStamp 1000 and severTimeStamp 940 give leftTimes 60, which means 60
         // ticks of 1s.
         this.leftTimes = Singleton<ChargeRebateMgr>.Instance.paramountData.endTimeStamp - Singleton<ChargeRebateMgr>.Instance.paramountData.severTimeStamp;
@@ -317,14 +317,14 @@ public class ChargeRebateMgr : Singleton<ChargeRebateMgr>
         }
         else
         {
-            EventCenter.Instance.SendEvent((int)(ConstValue.ChargeRebateEvt.UPDATE_CHARGEREBATE_NOTICEDATA));
+            EventCenter.Instance.SendEvent(ConstValue.ChargeRebateEvt.UPDATE_CHARGEREBATE_NOTICEDATA);
 
             // The timer fires once per second, leftTimes times. It closes the view and clears the
             // red point when the count reaches zero.
-            EventCenter.Instance.SendTimerHandlerEvent((int)ConstValue.ChargeRebateEvt.TIMER_CHARGEREBATE_REFRESH_RIGHTTIME, delegate ()
+            EventCenter.Instance.SendTimerHandlerEvent(ConstValue.ChargeRebateEvt.TIMER_CHARGEREBATE_REFRESH_RIGHTTIME, delegate ()
             {
                 this.leftTimes--;
-                EventCenter.Instance.SendEvent((int)(ConstValue.ChargeRebateEvt.UPDATE_CHARGEREBATE_NOTICEDATA));
+                EventCenter.Instance.SendEvent(ConstValue.ChargeRebateEvt.UPDATE_CHARGEREBATE_NOTICEDATA);
                 if (this.leftTimes <= 0)
                 {
                     DDZUIMgr.Instance.CloseWindow<UIChargeRebateView>();

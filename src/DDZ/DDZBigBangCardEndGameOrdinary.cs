@@ -92,7 +92,7 @@ namespace DDZ
             {
                 // Suit is num / 13 and rank num % 13; e.g. 40 gives suit 3 and rank 1, a black
                 // sprite.
-                int circle = (int)_cardnum / 13;
+                int circle = _cardnum / 13;
                 int count = _cardnum % 13;
                 UnityExtension.SetTransActive(_normalTrans, true);
                 UnityExtension.SetTransActive(_jokerTrans, false);

@@ -114,12 +114,12 @@ namespace DDZ
         }
         void OnAddListener()
         {
-            EventCenter.Instance.Register((int)QCEvents.MyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Register(QCEvents.MyDecoration, UpdateMyDecoration);
         }
 
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)QCEvents.MyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(QCEvents.MyDecoration, UpdateMyDecoration);
         }
 
         /// <summary>

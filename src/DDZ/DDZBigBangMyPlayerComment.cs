@@ -813,7 +813,7 @@ namespace DDZ
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
 
-                    EventCenter.Instance.SendEvent((int)DDZEvent.NW_CX_HUOJIAN);
+                    EventCenter.Instance.SendEvent(DDZEvent.NW_CX_HUOJIAN);
                 }
                 else
                 {
@@ -879,7 +879,7 @@ namespace DDZ
 
             // The bright bottom background is switched on only while the can't-beat panel is
             // shown. Every other panel, and null, switches it off.
-            EventCenter.Instance.SendEvent((int)DDZEvent.HOT_SWITCH_DT_BOTTOM_BRIGHT_BG, curOp == cantAffordOp ? 1 : 0);
+            EventCenter.Instance.SendEvent(DDZEvent.HOT_SWITCH_DT_BOTTOM_BRIGHT_BG, curOp == cantAffordOp ? 1 : 0);
         }
         //显示操作结果
         void ShowOutOp(Transform curOp)

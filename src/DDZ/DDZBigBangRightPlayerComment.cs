@@ -382,7 +382,7 @@ namespace DDZ {
 			// example, index 0 gets X offset (9-1-0)*43.8 = 350.4 and index 8 gets 0. Index 9
 			// starts a second row at X 350.4, Y 46.5.
 			float PosX = (lineCardNum - 1 - (index % lineCardNum)) * cardWidthAbs;
-			float PosY = ((int)(index / lineCardNum)) * 46.5f;
+			float PosY = index / lineCardNum * 46.5f;
 			float _closeTime = 0.016f;
 			// The duration shrinks toward the row's end, so the cards arrive staggered. For
 			// example, index 0 takes 0.16+8*0.016-0.016 = 0.272s and index 8 takes 0.16-0.016 =
@@ -397,7 +397,7 @@ namespace DDZ {
 				_panel.gameObject.SetActive (false);
 				_panel.DOKill ();
 				// Each extra row waits another 0.33s, so row 1 (indices 9-17) starts at 0.33s.
-				var barPosYTime = (int)(index / lineCardNum) * 0.33f; //第二行出牌延后
+				var barPosYTime = index / lineCardNum * 0.33f; //第二行出牌延后
 				_panel.DOLocalMoveX (_panelPosX - 10, _moveTime).SetEase (Ease.Linear).SetDelay (barPosYTime).onComplete = () => {
 					_panel.DOLocalMoveX(_panelPosX, _closeTime).SetEase (Ease.Linear);
 				};
@@ -501,16 +501,16 @@ namespace DDZ {
 			List<int> sortedOutCards = new List<int>();
 			switch (outCardType)
 			{
-				case (int)CardType.SandaiOne:
-				case (int)CardType.SandaiTwo:
-				case (int)CardType.Sandai:
+				case CardType.SandaiOne:
+				case CardType.SandaiTwo:
+				case CardType.Sandai:
 					sortedOutCards = DDZBigBangCardHelper.SortSandai(outsortcards);
 					break;
-				case (int)CardType.FeijiWithPair:
+				case CardType.FeijiWithPair:
 					sortedOutCards = DDZBigBangCardHelper.SortFeijiWithPair(outsortcards);
 					break;
-				case (int)CardType.SidaiOne:
-				case (int)CardType.SidaiTwo:
+				case CardType.SidaiOne:
+				case CardType.SidaiTwo:
 					sortedOutCards = DDZBigBangCardHelper.SortSidai(outsortcards);
 					break;
 				default:

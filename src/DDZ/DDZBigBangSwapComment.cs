@@ -322,7 +322,7 @@ namespace DDZ
 
         private void OnclickCardsHint()
         {
-            EventCenter.Instance.SendEvent((int)TableLogicEvent.selectCardHintOk);
+            EventCenter.Instance.SendEvent(TableLogicEvent.selectCardHintOk);
         }
         private void OnclickConfirm()
         {
@@ -656,7 +656,7 @@ namespace DDZ
             leftCardNode.DOScale(endScale, animTime).onComplete = () =>
             {
                 ResetCardNodeState();
-                EventCenter.Instance.SendEvent((int)TableLogicEvent.OnMemberSwapCardsEnd);
+                EventCenter.Instance.SendEvent(TableLogicEvent.OnMemberSwapCardsEnd);
             };
         }
         public void OnPointerClock_Handler(GameObject go, PointerEventData eventData)

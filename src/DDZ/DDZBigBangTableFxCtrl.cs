@@ -343,7 +343,7 @@ namespace DDZ
                     {
                         return;
                     }
-                    GameObject go = GameObject.Instantiate(pref as GameObject) as GameObject;
+                    GameObject go = GameObject.Instantiate(pref as GameObject);
                     if (null == go)
                         return;
                     go.transform.SetParent(preRoot);

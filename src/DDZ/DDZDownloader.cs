@@ -148,7 +148,7 @@ namespace DDZ
                     req.Abort();
                     resp.Close();
                     resp.Dispose();
-                    var _progress = (float)curSize / (float)totalSize;
+                    var _progress = curSize / (float)totalSize;
                     // 1.0 is only reached after unpacking, so progress from size alone is capped
                     // at 0.99.
                     progress = Mathf.Min(_progress, 0.99f);
@@ -329,7 +329,7 @@ namespace DDZ
                                     UnZipFile();
                                     break;
                                 }
-                                var _progress = (float)hasRead / (float)total;
+                                var _progress = hasRead / (float)total;
                                 _progress = Mathf.Min(_progress, 0.99f);
                                 _OnProgress(_progress);
 

@@ -46,14 +46,14 @@ namespace DDZ
         {
             QMsgService.Instance.RegisterMsg("dizhu", DealShowReward);
             // 监听服务端通知
-            EventCenter.Instance.Register((int)EventDefine.GoodCommentNoti, GoToAppStoreFiveStar);
+            EventCenter.Instance.Register(EventDefine.GoodCommentNoti, GoToAppStoreFiveStar);
         }
 
         private void UnRegisterMsgHandler()
         {
             QMsgService.Instance.UnregisterMsg("dizhu", DealShowReward);
 
-            EventCenter.Instance.Unregister((int)EventDefine.GoodCommentNoti, GoToAppStoreFiveStar);
+            EventCenter.Instance.Unregister(EventDefine.GoodCommentNoti, GoToAppStoreFiveStar);
         }
         #endregion
 

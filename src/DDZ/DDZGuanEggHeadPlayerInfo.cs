@@ -51,14 +51,14 @@ public class DDZGuanEggHeadPlayerInfo : DDZGuanEggHeadBase
 
     private void OnAddListener()
     {
-        EventCenter.Instance.Register((int)EventType.DDZGuagEGai_PlayerChat, this.PlayerChat_Handler);
-        EventCenter.Instance.Register((int)EventType.DDZGuagEGai_ShareTableTip, this.ShareTableTip_Handler);
+        EventCenter.Instance.Register(EventType.DDZGuagEGai_PlayerChat, this.PlayerChat_Handler);
+        EventCenter.Instance.Register(EventType.DDZGuagEGai_ShareTableTip, this.ShareTableTip_Handler);
     }
 
     private void OnRemoveListener()
     {
-        EventCenter.Instance.Unregister((int)EventType.DDZGuagEGai_PlayerChat, this.PlayerChat_Handler);
-        EventCenter.Instance.Unregister((int)EventType.DDZGuagEGai_ShareTableTip, this.ShareTableTip_Handler);
+        EventCenter.Instance.Unregister(EventType.DDZGuagEGai_PlayerChat, this.PlayerChat_Handler);
+        EventCenter.Instance.Unregister(EventType.DDZGuagEGai_ShareTableTip, this.ShareTableTip_Handler);
     }
 
     /// <summary>

@@ -489,11 +489,11 @@ namespace DDZ
 			float x = _panel.localPosition.x;
 			float y = _panel.localPosition.y;
 			int rowSize = 9;
-			float offsetX = (float)(index % rowSize) * -43.8f;
-			float offsetY = (float)(index / rowSize) * 46.5f;
+			float offsetX = index % rowSize * -43.8f;
+			float offsetY = index / rowSize * 46.5f;
 			float time = 0.016f;
 			// Later columns move longer: column 0 takes 0.144 s, column 8 takes 0.272 s.
-			float moveTime = 0.16f + (float)(index % rowSize) * time - time;
+			float moveTime = 0.16f + index % rowSize * time - time;
 			_panel.localPosition = new Vector3(x + offsetX, y + offsetY, _panel.localPosition.z);
 			// Cards past the first row stay hidden until their row delay (0.33 s per row) ends, so
 			// rows appear one after another.
@@ -501,12 +501,12 @@ namespace DDZ
 			{
 				_panel.gameObject.SetActive(false);
 				_panel.DOKill();
-				_panel.DOLocalMoveX(x + 10f, moveTime).SetEase(Ease.Linear).SetDelay((float)(index / rowSize) * 0.33f)
+				_panel.DOLocalMoveX(x + 10f, moveTime).SetEase(Ease.Linear).SetDelay(index / rowSize * 0.33f)
 					.onComplete = delegate
 				{
 					_panel.DOLocalMoveX(x, time).SetEase(Ease.Linear);
 				};
-				_panel.DOLocalMoveY(y, 0.01f).SetEase(Ease.Linear).SetDelay((float)(index / rowSize) * 0.33f)
+				_panel.DOLocalMoveY(y, 0.01f).SetEase(Ease.Linear).SetDelay(index / rowSize * 0.33f)
 					.onComplete = delegate
 				{
 					_panel.gameObject.SetActive(true);

@@ -853,7 +853,7 @@ namespace DDZ
                 {
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
-                    EventCenter.Instance.SendEvent((int) EventID.EggCardShowResultCantAffordOp);
+                    EventCenter.Instance.SendEvent(EventID.EggCardShowResultCantAffordOp);
                 }
                 else
                 {
@@ -884,7 +884,7 @@ namespace DDZ
             }
             
             var isShowWaitTip = curOp == cantAffordOp ? 1 : 0;
-            EventCenter.Instance.SendEvent((int)EventID.EggCardShowCantAffordOp, isShowWaitTip);
+            EventCenter.Instance.SendEvent(EventID.EggCardShowCantAffordOp, isShowWaitTip);
         }
 
         /// <summary>

@@ -131,12 +131,12 @@ namespace DDZ
 
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)YxEvent.UpdateMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Register(YxEvent.UpdateMyDecoration, UpdateMyDecoration);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)YxEvent.UpdateMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(YxEvent.UpdateMyDecoration, UpdateMyDecoration);
         }
 
         private void UpdateMyDecoration()

@@ -521,7 +521,7 @@ namespace DDZ
             // row, so the rightmost slot moves furthest and takes longest.
             int passCardNum = 9;
             float passX = (passCardNum - 1 - (index % passCardNum)) * 43.8f;
-            float passY = ((int)(index / passCardNum)) * 46.5f;
+            float passY = index / passCardNum * 46.5f;
             float _closeTime = 0.016f;
             float _duration = 0.16f + (passCardNum - 1 - (index % passCardNum)) * _closeTime - _closeTime;
             _panel.localPosition = new Vector3(_panelPosX + passX, _panelPosY + passY, _panel.localPosition.z);
@@ -541,12 +541,12 @@ namespace DDZ
                 _panel.gameObject.SetActive(false);
                 _panel.DOKill();
                 _panel.DOLocalMoveX(_panelPosX - 10, _duration, false).SetEase(Ease.Linear).
-                    SetDelay(((int)(index / passCardNum)) * 0.33f).onComplete =
+                    SetDelay(index / passCardNum * 0.33f).onComplete =
                     () => { _panel.DOLocalMoveX(_panelPosX, _closeTime, false).SetEase(Ease.Linear); };
                 // This near-zero-length move only exists to fire the delayed callback that
                 // re-shows the hidden panel when its row's turn comes.
                 _panel.DOLocalMoveY(_panelPosY, 0.01f, false).SetEase(Ease.Linear).
-                    SetDelay(((int)(index / passCardNum)) * 0.33f).onComplete = () =>
+                    SetDelay(index / passCardNum * 0.33f).onComplete = () =>
                 {
                     _panel.gameObject.SetActive(true);
                 };

@@ -185,14 +185,14 @@ namespace DDZ
         {
             // Handlers are registered in OnEnable and removed in OnDisable as a pair, so a hidden
             // table receives no events and handlers are not registered twice.
-            EventCenter.Instance.Register((int)EventCommon.SUPEI_LIST_CHANGE, UpdateSupeiAndBtn);
-            EventCenter.Instance.Register((int)EventCommon.DDZ_UPDATE_GUAN_EGG_RUCHANGKA, UpdateRuchangka);
+            EventCenter.Instance.Register(EventCommon.SUPEI_LIST_CHANGE, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register(EventCommon.DDZ_UPDATE_GUAN_EGG_RUCHANGKA, UpdateRuchangka);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)EventCommon.SUPEI_LIST_CHANGE, UpdateSupeiAndBtn);
-            EventCenter.Instance.Unregister((int)EventCommon.DDZ_UPDATE_GUAN_EGG_RUCHANGKA, UpdateRuchangka);
+            EventCenter.Instance.Unregister(EventCommon.SUPEI_LIST_CHANGE, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister(EventCommon.DDZ_UPDATE_GUAN_EGG_RUCHANGKA, UpdateRuchangka);
         }
 
         void UpdateRuchangka()

@@ -426,7 +426,7 @@ namespace DDZ
                     {
                         // limitnum = ceil(i / 2). For example, length 5 needs 3 singleton ranks,
                         // length 6 needs 3, and length 7 needs 4.
-                        int limitnum = (int)Mathf.CeilToInt(i * 1.0f / 2);
+                        int limitnum = Mathf.CeilToInt(i * 1.0f / 2);
                         int cardnum1 = 0;
                         for (int k = j; k < j + i; k++)
                         {

@@ -46,14 +46,14 @@ namespace DDZ
         // 添加监听
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)NetDefine.SLOT_EVENT_ID.ET_PLAYER_EMOJI, PlayerChat_Handler);
-            EventCenter.Instance.Register((int) NetDefine.SLOT_EVENT_ID.ET_SHARE_TABLE_TIP, ShareTableTip_Handler);
+            EventCenter.Instance.Register(NetDefine.SLOT_EVENT_ID.ET_PLAYER_EMOJI, PlayerChat_Handler);
+            EventCenter.Instance.Register(NetDefine.SLOT_EVENT_ID.ET_SHARE_TABLE_TIP, ShareTableTip_Handler);
         }
         // 移除监听
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)NetDefine.SLOT_EVENT_ID.ET_PLAYER_EMOJI, PlayerChat_Handler);
-            EventCenter.Instance.Unregister((int) NetDefine.SLOT_EVENT_ID.ET_SHARE_TABLE_TIP, ShareTableTip_Handler);
+            EventCenter.Instance.Unregister(NetDefine.SLOT_EVENT_ID.ET_PLAYER_EMOJI, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(NetDefine.SLOT_EVENT_ID.ET_SHARE_TABLE_TIP, ShareTableTip_Handler);
         }
 
         private void PlayerChat_Handler(object data)

@@ -314,7 +314,7 @@ namespace DDZ
         /// </summary>
         public bool CheckIsWin(int seatId)
         {
-            int tempIdentity = (int)gameWinData.identity[seatId - 1];
+            int tempIdentity = gameWinData.identity[seatId - 1];
             if (tempIdentity == 1 || tempIdentity == 2)
             {
                 return gameWinData.dizhuwin == 1;

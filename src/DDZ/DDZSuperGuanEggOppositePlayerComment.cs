@@ -533,10 +533,10 @@ namespace DDZ
 			float _panelPosX = _panel.localPosition.x;
 			float panelPosY = _panel.localPosition.y;
 			int rowCount = 33;
-			float offsetX = (float)(rowCount - 1 - index % rowCount) * 43.8f;
-			float offsetY = (float)(index / rowCount) * 46.5f;
+			float offsetX = (rowCount - 1 - index % rowCount) * 43.8f;
+			float offsetY = index / rowCount * 46.5f;
 			float _closeTime = 0.016f;
-			float duration = 0.16f + (float)(rowCount - 1 - index % rowCount) * _closeTime - _closeTime;
+			float duration = 0.16f + (rowCount - 1 - index % rowCount) * _closeTime - _closeTime;
 			_panel.localPosition = new Vector3(_panelPosX + offsetX, panelPosY + offsetY, _panel.localPosition.z);
 			// Cards past the first row stay hidden until their row's delay (0.33 s per row) has
 			// passed. The short Y tween only serves as a timer to reactivate the panel, so it must
@@ -547,11 +547,11 @@ namespace DDZ
 				// Kills earlier tweens on this panel so a replayed reveal does not fight a running
 				// slide.
 				ShortcutExtensions.DOKill(_panel, false);
-			    TweenSettingsExtensions.SetDelay<Tweener>(TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalMoveX(_panel, _panelPosX - 10f, duration, false), Ease.Linear), (float)(index / rowCount) * 0.33f).onComplete += delegate
+			    TweenSettingsExtensions.SetDelay<Tweener>(TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalMoveX(_panel, _panelPosX - 10f, duration, false), Ease.Linear), index / rowCount * 0.33f).onComplete += delegate
 				{
 					TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalMoveX(_panel, _panelPosX, _closeTime, false), Ease.Linear);
 				};
-			    TweenSettingsExtensions.SetDelay<Tweener>(TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalMoveY(_panel, panelPosY, 0.01f, false), Ease.Linear), (float)(index / rowCount) * 0.33f).onComplete += delegate
+			    TweenSettingsExtensions.SetDelay<Tweener>(TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalMoveY(_panel, panelPosY, 0.01f, false), Ease.Linear), index / rowCount * 0.33f).onComplete += delegate
 				{
 					_panel.gameObject.SetActive(true);
 				};

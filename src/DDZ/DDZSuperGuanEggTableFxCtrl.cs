@@ -384,7 +384,7 @@ namespace DDZ
             yield return new WaitForSeconds(effEndTime);
             if (Singleton<BFGetBulletMgr>.Instance.showBulletRewardGetEff)
             {
-                EventCenter.Instance.SendEvent((int)CalcEvent.BFGBBombShowEnd);
+                EventCenter.Instance.SendEvent(CalcEvent.BFGBBombShowEnd);
             }
         }
 

@@ -81,7 +81,7 @@ namespace DDZ
             switch (stat)
             {
                 //游戏中 
-                case (int)TableState.gameing:
+                case TableState.gameing:
                     // During play the start button shows only outside quick start, guide and
                     // replay.
                     startBtn.gameObject.SetActive(!MonoSingleton<LobbyMgr>.Instance.isQuickStart && !MonoSingleton<GuideManager>.Instance.isGuide && !MonoSingleton<ReplayManager>.Instance.isReplay);
@@ -89,7 +89,7 @@ namespace DDZ
                     waitingMessage.gameObject.SetActive(false);
                     break;
                 //等待组队 
-                case (int)TableState.waitingTeam:
+                case TableState.waitingTeam:
                     startBtn.gameObject.SetActive(false);
                     jiesuanInfoBtn.gameObject.SetActive(false);
                     waitingMessage.gameObject.SetActive(true);
@@ -97,13 +97,13 @@ namespace DDZ
                     _jiPaiTipCard.SetActiveEx(false);
                     break;
                 //等待玩家进入
-                case (int)TableState.waitingPlayer:
+                case TableState.waitingPlayer:
                     startBtn.gameObject.SetActive(false);
                     jiesuanInfoBtn.gameObject.SetActive(false);
                     waitingMessage.gameObject.SetActive(false);
                     break;
                 //游戏结束
-                case (int)TableState.gameEnd:
+                case TableState.gameEnd:
                     startBtn.gameObject.SetActive(true);
                     jiesuanInfoBtn.gameObject.SetActive(true);
                     waitingMessage.gameObject.SetActive(false);
@@ -177,13 +177,13 @@ namespace DDZ
             // Registered on enable and removed on disable, so the handlers fire only while the
             // panel is active and are not added twice.
             EventCenter.Instance.Register(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
-            EventCenter.Instance.Register((int)TableEvent.OnRefreshWaitingTeamState, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register(TableEvent.OnRefreshWaitingTeamState, UpdateSupeiAndBtn);
         }
 
         void OnDisable()
         {
             EventCenter.Instance.Unregister(UIEventType.UI_UPDATE_RU_CHANG_KA_TIP, UpdateRuchangka);
-            EventCenter.Instance.Unregister((int)TableEvent.OnRefreshWaitingTeamState, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister(TableEvent.OnRefreshWaitingTeamState, UpdateSupeiAndBtn);
         }
 
         private void UpdateRuchangka()

@@ -127,9 +127,9 @@ namespace DDZ
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EEventType.OpenWatchHide, UpdateWatchHideTips);
-            EventCenter.Instance.Register((int)EEventType.TASKINGAME_REDPOINT_UPDATE, Updateredpoint);
-            EventCenter.Instance.Register((int)EEventType.BankruptToLobby, BankruptToLobby);
+            EventCenter.Instance.Register(EEventType.OpenWatchHide, UpdateWatchHideTips);
+            EventCenter.Instance.Register(EEventType.TASKINGAME_REDPOINT_UPDATE, Updateredpoint);
+            EventCenter.Instance.Register(EEventType.BankruptToLobby, BankruptToLobby);
             // Both delivery message names refresh the item count, so the badge updates after any
             // purchase arrives.
             QMsgService.Instance.RegisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
@@ -138,9 +138,9 @@ namespace DDZ
 
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EEventType.OpenWatchHide, UpdateWatchHideTips);
-            EventCenter.Instance.Unregister((int)EEventType.TASKINGAME_REDPOINT_UPDATE, Updateredpoint);
-            EventCenter.Instance.Unregister((int)EEventType.BankruptToLobby, BankruptToLobby);
+            EventCenter.Instance.Unregister(EEventType.OpenWatchHide, UpdateWatchHideTips);
+            EventCenter.Instance.Unregister(EEventType.TASKINGAME_REDPOINT_UPDATE, Updateredpoint);
+            EventCenter.Instance.Unregister(EEventType.BankruptToLobby, BankruptToLobby);
             QMsgService.Instance.UnregisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.UnregisterMsg("prod_delivery5",  ProdDeliveryMsgRspHandler);
         }
@@ -214,8 +214,8 @@ namespace DDZ
             {
                 DDZUIMgr.Instance.OpenWindow<UIStoreViewInGame>(delegate (UIBaseView view)
                 {
-                    EventCenter.Instance.SendEvent((int)EEventType.ClickWatchHide);
-                    EventCenter.Instance.SendEvent((int) EEventType.OpenStorePanelInGameWithPage, "item");
+                    EventCenter.Instance.SendEvent(EEventType.ClickWatchHide);
+                    EventCenter.Instance.SendEvent(EEventType.OpenStorePanelInGameWithPage, "item");
                 });
             }
             else
@@ -267,8 +267,8 @@ namespace DDZ
             if (DDZUIMgr.Instance.GetWindowActive<GuideUITableSuperGuanEgg>())
             {
                 SecondaryHallMgr.Instance.OpenSecondaryHall("super_guandan");
-                EventCenter.Instance.SendEvent((int)EEventType.EXIT_SUPER_GDGUIDE, false);
-                EventCenter.Instance.SendEvent((int)EEventType.UPDATE_HALLTIPS, false);
+                EventCenter.Instance.SendEvent(EEventType.EXIT_SUPER_GDGUIDE, false);
+                EventCenter.Instance.SendEvent(EEventType.UPDATE_HALLTIPS, false);
             }
             else
             {

@@ -132,11 +132,11 @@ namespace DDZ
 		}
 		private void OnAddListener()
 		{
-            EventCenter.Instance.Register((int)EventDefine16_ResChange.ResChange, ReLoadEffectForChangeTheme);
+            EventCenter.Instance.Register(EventDefine16_ResChange.ResChange, ReLoadEffectForChangeTheme);
 		}
 		private void OnRemoveListener()
 		{
-            EventCenter.Instance.Unregister((int)EventDefine16_ResChange.ResChange, ReLoadEffectForChangeTheme);
+            EventCenter.Instance.Unregister(EventDefine16_ResChange.ResChange, ReLoadEffectForChangeTheme);
 		}
         /// <summary>
         /// On a theme change the old plane is hidden first so its bloom count is released, then the
@@ -299,7 +299,7 @@ namespace DDZ
                     }
                     // Bloom is requested with +1 here and released with -1 in HideAircraftAni, so
                     // both sides must stay paired.
-                    EventCenter.Instance.SendEvent((int)EventDefine.BLOOM_ENABLE, 1);
+                    EventCenter.Instance.SendEvent(EventDefine.BLOOM_ENABLE, 1);
                 }
 
 
@@ -334,7 +334,7 @@ namespace DDZ
                 }
                 
                 if (isNeedEvent)
-                    EventCenter.Instance.SendEvent((int)EventDefine.BLOOM_ENABLE, 1);
+                    EventCenter.Instance.SendEvent(EventDefine.BLOOM_ENABLE, 1);
             }
         }
 		/// <summary>
@@ -377,7 +377,7 @@ namespace DDZ
                         needEffect = clipInfos[0].clip.name == "DDZ_XL_FeiJi_daiji";
                     }
                     if (needEffect)
-                        EventCenter.Instance.SendEvent((int)EventDefine.BLOOM_ENABLE, -1);
+                        EventCenter.Instance.SendEvent(EventDefine.BLOOM_ENABLE, -1);
                 }
                 _aircraftAnimator.gameObject.SetActive(false);
                 
@@ -1272,7 +1272,7 @@ namespace DDZ
 			{
 				if (IsNeedBloom)
 				{
-					EventCenter.Instance.SendEvent((int)EventDefine.BLOOM_ENABLE, 1);
+					EventCenter.Instance.SendEvent(EventDefine.BLOOM_ENABLE, 1);
 				}
 
 				Transform transRoot = trans.Find("root");
@@ -1316,7 +1316,7 @@ namespace DDZ
 				{
 					if (IsNeedBloom)
 					{
-						EventCenter.Instance.SendEvent((int)EventDefine.BLOOM_ENABLE, -1);
+						EventCenter.Instance.SendEvent(EventDefine.BLOOM_ENABLE, -1);
 					}
 					GameObject.Destroy(trans.gameObject);
 					headT.localScale = headTScale * 1.2f;
@@ -1376,7 +1376,7 @@ namespace DDZ
 			{
 				if (IsNeedBloom)
 				{
-					EventCenter.Instance.SendEvent((int)EventDefine.BLOOM_ENABLE, 1);
+					EventCenter.Instance.SendEvent(EventDefine.BLOOM_ENABLE, 1);
 				}
 
 				trans.name = "ddz_chenghao_honor";
@@ -1395,7 +1395,7 @@ namespace DDZ
 				{
 					if (IsNeedBloom)
 					{
-						EventCenter.Instance.SendEvent((int)EventDefine.BLOOM_ENABLE, -1);
+						EventCenter.Instance.SendEvent(EventDefine.BLOOM_ENABLE, -1);
 					}
 					GameObject.Destroy(trans.gameObject);
 					headT.localScale = headTScale * 1.2f;

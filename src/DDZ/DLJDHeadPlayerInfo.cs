@@ -55,14 +55,14 @@ namespace DDZ
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventCenterEnum.S2C_CHAT_IN_TABLE, PlayerChat_Handler);
-            EventCenter.Instance.Register((int)EventCenterEnum.ShareTableTip, ShareTableTip_Handler);
+            EventCenter.Instance.Register(EventCenterEnum.S2C_CHAT_IN_TABLE, PlayerChat_Handler);
+            EventCenter.Instance.Register(EventCenterEnum.ShareTableTip, ShareTableTip_Handler);
         }
 
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventCenterEnum.S2C_CHAT_IN_TABLE, PlayerChat_Handler);
-            EventCenter.Instance.Unregister((int)EventCenterEnum.ShareTableTip, ShareTableTip_Handler);
+            EventCenter.Instance.Unregister(EventCenterEnum.S2C_CHAT_IN_TABLE, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(EventCenterEnum.ShareTableTip, ShareTableTip_Handler);
         }
 
         /// <summary>

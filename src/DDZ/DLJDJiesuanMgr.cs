@@ -132,12 +132,12 @@ namespace DDZ
                     DDZUIMgr.Instance.OpenWindow<UIJiesuanDLJD>(null, null);
                 }
 
-                EventCenter.Instance.SendEvent((int)EventCenterEnum.HomepageGuideJiesuanFinished);
+                EventCenter.Instance.SendEvent(EventCenterEnum.HomepageGuideJiesuanFinished);
             }
             else if (DDZUIMgr.Instance.GetWindowActive<GuideUITableJD_DL>())
             {
                 DDZUIMgr.Instance.OpenWindow<GuideUIJiesuanDLJD>(null, null);
-                EventCenter.Instance.SendEvent((int)EventCenterEnum.HomepageGuideJiesuanFinished);
+                EventCenter.Instance.SendEvent(EventCenterEnum.HomepageGuideJiesuanFinished);
             }
         }
 

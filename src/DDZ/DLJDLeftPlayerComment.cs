@@ -437,12 +437,12 @@ public class DLJDLeftPlayerComment : MonoBehaviour
         // Played cards are laid out in rows of 9, each card shifted 43.8 left per column and 46.5
         // up per row. For example, index 10 sits at column 1, row 1, so it is offset by (-43.8,
         // 46.5).
-        float _differ_posX = (float)(index % _line) * -43.8f;
-        float _differ_posY = (float)(index / _line) * 46.5f;
+        float _differ_posX = index % _line * -43.8f;
+        float _differ_posY = index / _line * 46.5f;
 
         // The slide time grows by 0.016 per column. Column 0 takes 0.144s and column 8 takes
         // 0.272s; index 10 (column 1) takes 0.16s.
-        float _tweenTime = 0.16f + (float)(index % _line) * 0.016f - 0.016f;
+        float _tweenTime = 0.16f + index % _line * 0.016f - 0.016f;
 
         float _closeTime = 0.016f;
 
@@ -671,7 +671,7 @@ public class DLJDLeftPlayerComment : MonoBehaviour
         }
 
         yield return new WaitForSeconds(0.1f);
-        GameObject newGO = GameObject.Instantiate(go, goParent) as GameObject;
+        GameObject newGO = GameObject.Instantiate(go, goParent);
         newGO.SetActiveEx(true);
 
         SkeletonGraphic ing = newGO.GetComponent<SkeletonGraphic>();

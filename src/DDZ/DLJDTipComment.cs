@@ -86,7 +86,7 @@ namespace DDZ
                     return;
                 }
                 SoundMgr.Instance.PlayVoice("btn_huanpaizhuo");
-                EventCenter.Instance.SendEvent((int)EventDefine.ChangeTableClothEffect);
+                EventCenter.Instance.SendEvent(EventDefine.ChangeTableClothEffect);
                 // Set before the sequence starts so the start, tablecloth and shuffle handlers all
                 // return early until the callback clears it, about 2.2 seconds later.
                 this.btnLockStatus = true;
@@ -102,7 +102,7 @@ namespace DDZ
                 mSequence.AppendCallback(() =>
                 {
                     this.btnLockStatus = false;
-                    EventCenter.Instance.SendEvent((int)EventDefine.ChangeTableClothEnd);
+                    EventCenter.Instance.SendEvent(EventDefine.ChangeTableClothEnd);
                 });
                 string[] parameter = { "card4", "changeTable" };
                 GAManager.Instance.track(GAManager.EventType.game, "matchClick", parameter);
@@ -207,12 +207,12 @@ namespace DDZ
         /// </summary>
         private void OnEnable()
         {
-            EventCenter.Instance.Register((int)EventDefine.UpdateRuChangeTicket, UpdateRuchangka);
+            EventCenter.Instance.Register(EventDefine.UpdateRuChangeTicket, UpdateRuchangka);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)EventDefine.UpdateRuChangeTicket, UpdateRuchangka);
+            EventCenter.Instance.Unregister(EventDefine.UpdateRuChangeTicket, UpdateRuchangka);
         }
 
         private void UpdateRuchangka()

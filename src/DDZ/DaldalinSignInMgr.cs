@@ -90,7 +90,7 @@ public class DaldalinSignInMgr : MonoSingleton<DaldalinSignInMgr>
         // already being loaded, and it is null after ClearData.
         DaldalinSignInBasePackageResult.signInDays++;
         DaldalinSignInBasePackageResult.todayReceived = 1;
-        EventCenter.Instance.SendEvent((int)ConstValue.DaldalinSignInEvt.UPDATE_EXCLUSIVESIGNIN_STATE);
+        EventCenter.Instance.SendEvent(ConstValue.DaldalinSignInEvt.UPDATE_EXCLUSIVESIGNIN_STATE);
         ShowRewards(result.rewards);
     }
 

@@ -86,12 +86,12 @@ namespace DDZ
         {
             // Keeps the back in step with the player's chosen card back while enabled; removed
             // again in OnDisable.
-            EventCenter.Instance.Register((int)EcmdType.Mine_BackCardUpdate, UpdateMyDecoration);
+            EventCenter.Instance.Register(EcmdType.Mine_BackCardUpdate, UpdateMyDecoration);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EcmdType.Mine_BackCardUpdate, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(EcmdType.Mine_BackCardUpdate, UpdateMyDecoration);
         }
 
         private void UpdateMyDecoration()
@@ -161,7 +161,7 @@ namespace DDZ
             if(initShow) _panel.localScale = Vector3.zero;
             if (GameCommon.IsOrdinaryCard(_cardnum))
             {
-                int circle = (int)_cardnum / 13;
+                int circle = _cardnum / 13;
                 int count = _cardnum % 13;
                 UnityExtension.SetTransActive(_normalTrans, true);
                 UnityExtension.SetTransActive(_jokerTrans, false);

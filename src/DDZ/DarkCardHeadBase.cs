@@ -73,14 +73,14 @@ namespace DDZ
 
         protected  virtual void Awake()
         {
-            EventCenter.Instance.Register((int)DdzGameEvent.ShareTableTip, ShareTableTip_Handler);
+            EventCenter.Instance.Register(DdzGameEvent.ShareTableTip, ShareTableTip_Handler);
 
             Init();
         }
         
         protected virtual void OnDestroy()
         {
-            EventCenter.Instance.Unregister((int)DdzGameEvent.ShareTableTip, ShareTableTip_Handler);
+            EventCenter.Instance.Unregister(DdzGameEvent.ShareTableTip, ShareTableTip_Handler);
         }
         
         protected virtual void ShareTableTip_Handler(int type)

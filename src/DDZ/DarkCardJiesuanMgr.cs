@@ -122,7 +122,7 @@ namespace DDZ
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<GuideUIJiesuanDarkCard>();
                 }
                 // Sent after either the normal or the guide result window has been asked for.
-                EventCenter.Instance.SendEvent((int)EvtType.PlayOverWindowDone,(int)GroupType.DARK);
+                EventCenter.Instance.SendEvent(EvtType.PlayOverWindowDone, (int)GroupType.DARK);
                 return;
             }
             else if (popType == JiesuanPopType.EFFECT_GOLD_POP)

@@ -207,7 +207,7 @@ namespace DDZ
                     // Every +1 sent to UpdateBattleEffectCount is paired with a -1 when the same
                     // object is destroyed; the -1 is skipped if the object is already gone, so
                     // anything else destroying these objects would leave the count too high.
-                    EventCenter.Instance.SendEvent((int)UiEvents.UpdateBattleEffectCount, 1);
+                    EventCenter.Instance.SendEvent(UiEvents.UpdateBattleEffectCount, 1);
                     Quaternion quaterion = new Quaternion();
                     float angle = GlobalFunc.Instance.GetAngle(fromPos, toPos);
                     // The tiny non-zero X and Y angles go with the Z rotation that points the
@@ -227,7 +227,7 @@ namespace DDZ
                     sequenceDestroy.AppendCallback(() => {
                         if (effectGameObject != null)
                         {
-                            EventCenter.Instance.SendEvent((int)UiEvents.UpdateBattleEffectCount, -1);
+                            EventCenter.Instance.SendEvent(UiEvents.UpdateBattleEffectCount, -1);
                             GameObject.DestroyImmediate(effectGameObject);
                         }
                     });
@@ -255,7 +255,7 @@ namespace DDZ
             {
                 if (parent != null && go != null)
                 {
-                    EventCenter.Instance.SendEvent((int)UiEvents.UpdateBattleEffectCount, 1);
+                    EventCenter.Instance.SendEvent(UiEvents.UpdateBattleEffectCount, 1);
                     GameObject effectGameObject = GameObject.Instantiate(go, parent);
                     effectGameObject.transform.position = toPos;
                     effectGameObject.SetActiveEx(true);
@@ -265,7 +265,7 @@ namespace DDZ
                     {
                         if (effectGameObject != null)
                         {
-                            EventCenter.Instance.SendEvent((int)UiEvents.UpdateBattleEffectCount, -1);
+                            EventCenter.Instance.SendEvent(UiEvents.UpdateBattleEffectCount, -1);
                             GameObject.DestroyImmediate(effectGameObject);
                         }
                     });
@@ -477,7 +477,7 @@ namespace DDZ
             {
                 if (parent != null && go != null)
                 {
-                    EventCenter.Instance.SendEvent((int)UiEvents.UpdateBattleEffectCount, 1);
+                    EventCenter.Instance.SendEvent(UiEvents.UpdateBattleEffectCount, 1);
                     Quaternion quaterion = new Quaternion();
                     float angle = GlobalFunc.Instance.GetAngle(fromPos, toPos);
                     quaterion.eulerAngles = new Vector3(0.001f, 0.001f, angle);
@@ -508,7 +508,7 @@ namespace DDZ
                     {
                         if (effectGameObject != null)
                         {
-                            EventCenter.Instance.SendEvent((int)UiEvents.UpdateBattleEffectCount, -1);
+                            EventCenter.Instance.SendEvent(UiEvents.UpdateBattleEffectCount, -1);
                             GameObject.DestroyImmediate(effectGameObject);
                         }
                     });

@@ -166,9 +166,9 @@ namespace DDZ
         {
             // Registered in OnEnable and removed in OnDisable, so a hidden component gets no
             // table, feedback or money notices.
-            EventCenter.Instance.Register((int)NotifyID.GetFakeTable, ReturnFakeTable); 
-            EventCenter.Instance.Register((int)NotifyID.FeedBackDataMsg, JinbibuzuClose);
-            EventCenter.Instance.Register((int)NotifyID.userMoney, UpdateMyChipInfo);
+            EventCenter.Instance.Register(NotifyID.GetFakeTable, ReturnFakeTable); 
+            EventCenter.Instance.Register(NotifyID.FeedBackDataMsg, JinbibuzuClose);
+            EventCenter.Instance.Register(NotifyID.userMoney, UpdateMyChipInfo);
         }
 
         /// <summary>
@@ -176,9 +176,9 @@ namespace DDZ
         /// </summary>
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)NotifyID.GetFakeTable, ReturnFakeTable); 
-            EventCenter.Instance.Unregister((int)NotifyID.FeedBackDataMsg, JinbibuzuClose);
-            EventCenter.Instance.Unregister((int)NotifyID.userMoney, UpdateMyChipInfo);
+            EventCenter.Instance.Unregister(NotifyID.GetFakeTable, ReturnFakeTable); 
+            EventCenter.Instance.Unregister(NotifyID.FeedBackDataMsg, JinbibuzuClose);
+            EventCenter.Instance.Unregister(NotifyID.userMoney, UpdateMyChipInfo);
         }
 
 

@@ -1013,7 +1013,7 @@ namespace DDZ{
                     return (float) ((IJsonWrapper)jsonData).GetDouble();
                 } else if (jsonData.IsInt)
                 {
-                    return (float) ((IJsonWrapper)jsonData).GetInt();
+                    return ((IJsonWrapper)jsonData).GetInt();
                 }
                 else
                 {
@@ -1044,7 +1044,7 @@ namespace DDZ{
                     return ((IJsonWrapper)jsonData).GetDouble();
                 } else if (jsonData.IsInt)
                 {
-                    return (double) ((IJsonWrapper)jsonData).GetInt();
+                    return ((IJsonWrapper)jsonData).GetInt();
                 }
                 else
                 {
@@ -1077,7 +1077,7 @@ namespace DDZ{
                     return ((IJsonWrapper)jsonData).GetLong();
                 } else if (jsonData.IsInt)
                 {
-                    return (long) ((IJsonWrapper)jsonData).GetInt();
+                    return ((IJsonWrapper)jsonData).GetInt();
                 }
                 else
                 {

@@ -35,14 +35,14 @@ public class DiamondCom : MonoBehaviour
     /// </summary>
     public void OnAddListener()
     {
-        EventCenter.Instance.Register((int)ConstValue.LobbyEvt.REFRESH_USERDATA_INFO, UpdateUserDataInfo);
+        EventCenter.Instance.Register(ConstValue.LobbyEvt.REFRESH_USERDATA_INFO, UpdateUserDataInfo);
     }
     /// <summary>
     /// 移除监听事件
     /// </summary>
     public void OnRemoveListener()
     {
-        EventCenter.Instance.Unregister((int)ConstValue.LobbyEvt.REFRESH_USERDATA_INFO, UpdateUserDataInfo);
+        EventCenter.Instance.Unregister(ConstValue.LobbyEvt.REFRESH_USERDATA_INFO, UpdateUserDataInfo);
     }
     #endregion
     #region 事件回调

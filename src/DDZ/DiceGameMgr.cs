@@ -62,7 +62,7 @@ namespace DDZ
                                 {
                                     if (DDZUIMgr.Instance.GetWindowActive<UIDiceGameView>())
                                     {
-                                        EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveDiceBaseInfo);
+                                        EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveDiceBaseInfo);
                                     }
                                     else
                                     {
@@ -76,7 +76,7 @@ namespace DDZ
                                 // The play result is stored and the event is sent even if the
                                 // result is null; listeners must check it.
                                 this.DiceGamePlayResult = (netpackage.registerObj as DiceGamePlayPackage).result;
-                                EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveDiceGamePlay);
+                                EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveDiceGamePlay);
                                 break;
                             }
                     }

@@ -75,9 +75,9 @@ namespace DDZ
                 case "getTableBuyItemsInfo":
                     // The cache is replaced before the events fire so listeners read the new data.
                     tableBuyItemsInfo = (netpackage.registerObj as TableBuyItemsInfoPackage).result;
-                    EventCenter.Instance.SendEvent((int)EventType.DiscountStoreTableGetInfoDone);
-                    EventCenter.Instance.SendEvent((int)EventType.OnFakeProductVisibleChange);
-                    EventCenter.Instance.SendEvent((int)EventType.OnDiscountStoreTableRefresh);
+                    EventCenter.Instance.SendEvent(EventType.DiscountStoreTableGetInfoDone);
+                    EventCenter.Instance.SendEvent(EventType.OnFakeProductVisibleChange);
+                    EventCenter.Instance.SendEvent(EventType.OnDiscountStoreTableRefresh);
                     break;
                 case "gp_tehui_info":
                     teHuiInfo = (netpackage.registerObj as TeHuiInfoPackage).result;

@@ -47,14 +47,14 @@ public class EmailCom : MonoBehaviour
     /// </summary>
     public void OnAddListener()
     {
-        EventCenter.Instance.Register((int)ConstValue.LobbyEvt.UPDATE_EMAIL_UNREAD, UpdateEmailUnReadInfo);
+        EventCenter.Instance.Register(ConstValue.LobbyEvt.UPDATE_EMAIL_UNREAD, UpdateEmailUnReadInfo);
     }
     /// <summary>
     /// 移除监听事件
     /// </summary>
     public void OnRemoveListener()
     {
-        EventCenter.Instance.Unregister((int)ConstValue.LobbyEvt.UPDATE_EMAIL_UNREAD, UpdateEmailUnReadInfo);
+        EventCenter.Instance.Unregister(ConstValue.LobbyEvt.UPDATE_EMAIL_UNREAD, UpdateEmailUnReadInfo);
     }
     #endregion
     #region 事件回调

@@ -62,8 +62,8 @@ namespace DDZ
         {
             switch (stat)
             {
-                case (int)GameState.MiPai:
-                case (int)GameState.BeginChipOverTime:
+                case GameState.MiPai:
+                case GameState.BeginChipOverTime:
                     // The room is read again each time, so the fee and cap follow the current
                     // room.
                     roominfo = RoomMgr.Instance.curRoomInfo;
@@ -83,15 +83,15 @@ namespace DDZ
                     }
                     this.chatBtn.gameObject.SetActive(false);
                     break;
-                case (int)GameState.RoundStart:
-                case (int)GameState.RoundOver:
+                case GameState.RoundStart:
+                case GameState.RoundOver:
                     this.tiaofuObj.gameObject.SetActive(false);
                     this.chatBtn.gameObject.SetActive(true);
                     // Sent for round start as well as round over, since both cases share this
                     // branch.
                     EventCenter.Instance.SendEvent(GameCommonEvent.Roundover);
                     break;
-                case (int)GameState.CheckPlayers:
+                case GameState.CheckPlayers:
                     this.tiaofuObj.gameObject.SetActive(false);
                     this.chatBtn.gameObject.SetActive(false);
                     break;

@@ -191,7 +191,7 @@ namespace DDZ
                             List<CardInfo> outsortcards = CardCommon.GetCardListSorted(ErDouManager.Instance.tableInfo.stat.topcard, false);
                             for (int i = 0; i < outsortcards.Count; i++)
                             {
-                                GameObject tmpcopy = (GameObject)Instantiate(_cardPrefab_M, outcardsTran);
+                                GameObject tmpcopy = Instantiate(_cardPrefab_M, outcardsTran);
                                 tmpcopy.transform.LocalNormalize();
                                 ErDouCardEndComponent dt = tmpcopy.AddComponent<ErDouCardEndComponent>();
                                 dt.SetCardInfoByServerNum(outsortcards[i].ServerNum, false);
@@ -323,7 +323,7 @@ namespace DDZ
                 int index = 0;
                 foreach (var sortItem in dosortlist)
                 {
-                    GameObject tmpcopy = (GameObject)Instantiate(_cardPrefab_M, outcardsTran);
+                    GameObject tmpcopy = Instantiate(_cardPrefab_M, outcardsTran);
                     tmpcopy.transform.LocalNormalize();
                     ErDouCardEndComponent dt = tmpcopy.AddComponent<ErDouCardEndComponent>();
                     dt.SetCardInfoByServerNum(sortItem, false);

@@ -91,50 +91,50 @@ namespace DDZ
       this.ops = this.transform.Find("OpParent");
 
       this.callScoreOp = this.ops.Find("CallScoreOp");
-      this.call0Btn = (this.callScoreOp.Find("BtnScore_0") as Transform).GetComponent<Button>();
-      this.call1Btn = (this.callScoreOp.Find("BtnScore_1") as Transform).GetComponent<Button>();
-      this.call2Btn = (this.callScoreOp.Find("BtnScore_2") as Transform).GetComponent<Button>();
-      this.call3Btn = (this.callScoreOp.Find("BtnScore_3") as Transform).GetComponent<Button>();
-      this.call1GrayGo = (this.callScoreOp.Find("BtnScore_1_gray") as Transform).gameObject;
-      this.call2GrayGo = (this.callScoreOp.Find("BtnScore_2_gray") as Transform).gameObject;
+      this.call0Btn = this.callScoreOp.Find("BtnScore_0").GetComponent<Button>();
+      this.call1Btn = this.callScoreOp.Find("BtnScore_1").GetComponent<Button>();
+      this.call2Btn = this.callScoreOp.Find("BtnScore_2").GetComponent<Button>();
+      this.call3Btn = this.callScoreOp.Find("BtnScore_3").GetComponent<Button>();
+      this.call1GrayGo = this.callScoreOp.Find("BtnScore_1_gray").gameObject;
+      this.call2GrayGo = this.callScoreOp.Find("BtnScore_2_gray").gameObject;
       this.callScoreOpClockTrans = this.callScoreOp.Find("Clock");
 
       this.callDizhuOp = this.ops.Find("CallDizhuOp");
-      this.callBtn = (this.callDizhuOp.Find("BtnCallDizhu") as Transform).GetComponent<Button>();
-      this.notCallBtn = (this.callDizhuOp.Find("BtnNotCall") as Transform).GetComponent<Button>();
+      this.callBtn = this.callDizhuOp.Find("BtnCallDizhu").GetComponent<Button>();
+      this.notCallBtn = this.callDizhuOp.Find("BtnNotCall").GetComponent<Button>();
       this.callDizhuOpClockTrans = this.callDizhuOp.Find("Clock");
 
       this.grabDizhuOp = this.ops.Find("GrabDizhuOp");
-      this.grabBtn = (this.grabDizhuOp.Find("BtnGrabDizhu") as Transform).GetComponent<Button>();
-      this.notGrabBtn = (this.grabDizhuOp.Find("BtnNotGrab") as Transform).GetComponent<Button>();
+      this.grabBtn = this.grabDizhuOp.Find("BtnGrabDizhu").GetComponent<Button>();
+      this.notGrabBtn = this.grabDizhuOp.Find("BtnNotGrab").GetComponent<Button>();
       this.grabDizhuOpClockTrans = this.grabDizhuOp.Find("Clock");
 
       this.multiplyOp = this.ops.Find("MultiplyOp");
-      this.jiabei1Btn = (this.multiplyOp.Find("BtnBuJiaBei") as Transform).GetComponent<Button>();
-      this.jiabei2Btn = (this.multiplyOp.Find("BtnJiaBei") as Transform).GetComponent<Button>();
-      this.jiabei4Btn = (this.multiplyOp.Find("BtnSuperJiaBei") as Transform).GetComponent<Button>();
+      this.jiabei1Btn = this.multiplyOp.Find("BtnBuJiaBei").GetComponent<Button>();
+      this.jiabei2Btn = this.multiplyOp.Find("BtnJiaBei").GetComponent<Button>();
+      this.jiabei4Btn = this.multiplyOp.Find("BtnSuperJiaBei").GetComponent<Button>();
       this.sjiabeiGrayBtn =
-        (this.multiplyOp.Find("BtnSuperJiaBeiGray") as Transform).GetComponent<Button>();
+        this.multiplyOp.Find("BtnSuperJiaBeiGray").GetComponent<Button>();
       this.multiplyOpClockTrans = this.multiplyOp.Find("Clock");
 
       this.activeOp = this.ops.Find("PlayCardCanNotPassOp");
-      this.activeHintBtn = (this.activeOp.Find("BtnHint") as Transform).GetComponent<Button>();
-      this.activeOutCardBtn = (this.activeOp.Find("BtnPlayCard") as Transform).GetComponent<Button>();
+      this.activeHintBtn = this.activeOp.Find("BtnHint").GetComponent<Button>();
+      this.activeOutCardBtn = this.activeOp.Find("BtnPlayCard").GetComponent<Button>();
       this.activeOpClockTrans = this.activeOp.Find("Clock");
 
       this.unactiveOp = this.ops.Find("PlayCardCanPassOp");
-      this.unactivePassBtn = (this.unactiveOp.Find("BtnPass") as Transform).GetComponent<Button>();
-      this.unactiveHintBtn = (this.unactiveOp.Find("BtnHint") as Transform).GetComponent<Button>();
-      this.unactiveOutCardBtn = (this.unactiveOp.Find("BtnPlayCard") as Transform).GetComponent<Button>();
+      this.unactivePassBtn = this.unactiveOp.Find("BtnPass").GetComponent<Button>();
+      this.unactiveHintBtn = this.unactiveOp.Find("BtnHint").GetComponent<Button>();
+      this.unactiveOutCardBtn = this.unactiveOp.Find("BtnPlayCard").GetComponent<Button>();
       this.unactiveOpClockTrans = this.unactiveOp.Find("Clock");
 
       this.cantAffordOp = this.ops.Find("CantAffordOp");
-      this.cantAffordBtn = (this.cantAffordOp.Find("BtnPass") as Transform).GetComponent<Button>();
+      this.cantAffordBtn = this.cantAffordOp.Find("BtnPass").GetComponent<Button>();
       this.cantAffordOpClockTrans = this.cantAffordOp.Find("Clock");
 
-      this.tuoguanBtn = (this.transform.Find("BtnCancelRobot") as Transform).GetComponent<Button>();
+      this.tuoguanBtn = this.transform.Find("BtnCancelRobot").GetComponent<Button>();
 
-      this.naozhongObj = (this.transform.Find("Clock") as Transform).gameObject;
+      this.naozhongObj = this.transform.Find("Clock").gameObject;
 
       // TableClock is added at runtime onto the "Clock" object, which SetClockParent then moves
       // under the active op's clock slot.
@@ -717,7 +717,7 @@ namespace DDZ
         {
           this.ShowOp(this.cantAffordOp);
           this.SetClockParent(this.cantAffordOpClockTrans);
-          EventCenter.Instance.SendEvent((int) ErDouEvent.SetLostCtrlLayerShow);
+          EventCenter.Instance.SendEvent(ErDouEvent.SetLostCtrlLayerShow);
         }
         else
         {
@@ -761,18 +761,18 @@ namespace DDZ
       {
         if (curOp == this.ops.GetChild(i))
         {
-          (this.ops.GetChild(i) as Transform).gameObject.SetActive(true);
+          this.ops.GetChild(i).gameObject.SetActive(true);
         }
         else
         {
-          (this.ops.GetChild(i) as Transform).gameObject.SetActive(false);
+          this.ops.GetChild(i).gameObject.SetActive(false);
         }
       }
 
       // The control button group is told showType 1 only for the cannot-beat op; every other op,
       // including none, sends 0.
       int showType = (curOp == this.cantAffordOp) ? 1 : 0;
-      EventCenter.Instance.SendEvent((int) ErDouEvent.SetShowCtrlBtnGroup, showType);
+      EventCenter.Instance.SendEvent(ErDouEvent.SetShowCtrlBtnGroup, showType);
     }
 
     private void ShowOutOp(Transform curOp)
@@ -781,11 +781,11 @@ namespace DDZ
       {
         if (curOp == this.outOps.GetChild(i))
         {
-          (this.outOps.GetChild(i) as Transform).gameObject.SetActive(true);
+          this.outOps.GetChild(i).gameObject.SetActive(true);
         }
         else
         {
-          (this.outOps.GetChild(i) as Transform).gameObject.SetActive(false);
+          this.outOps.GetChild(i).gameObject.SetActive(false);
         }
       }
     }

@@ -213,8 +213,8 @@ namespace DDZ
                 {
                     // Runs after the store window opens: closes other windows, then switches the
                     // store to the item tab.
-                    EventCenter.Instance.SendEvent((int)EventID.CloseWindow);
-                    EventCenter.Instance.SendEvent((int)EventID.OnStoreTabChangeInGame, "item");
+                    EventCenter.Instance.SendEvent(EventID.CloseWindow);
+                    EventCenter.Instance.SendEvent(EventID.OnStoreTabChangeInGame, "item");
                 });
                 return;
             }

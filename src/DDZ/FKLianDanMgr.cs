@@ -87,7 +87,7 @@ namespace DDZ
                     }
                     else
                     {
-                        EventCenter.Instance.SendEvent((int)EventDefine.UpdateFKLianDanView);
+                        EventCenter.Instance.SendEvent(EventDefine.UpdateFKLianDanView);
                     }
                     break;
                 //炼蛋返回
@@ -99,7 +99,7 @@ namespace DDZ
                         GameCommon.ShowTips(ResData.msg);
                         return;
                     }
-                    EventCenter.Instance.SendEvent((int)EventDefine.ShowFKLianDanRewardsView);
+                    EventCenter.Instance.SendEvent(EventDefine.ShowFKLianDanRewardsView);
                     break;
             }
         }

@@ -375,9 +375,9 @@ public class FansMatchJDMyPlayerComment : MonoBehaviour
 					var newround = FansMatchJDManager.Instance.tableInfo.stat.topseat == 0 ||
 					               FansMatchJDManager.Instance.tableInfo.stat.topseat ==
 					               FansMatchJDManager.Instance.tableInfo.stat.nowop;
-					if (FansMatchJDManager.Instance.tableInfo.stat.nowop == (int)FansMatchJDManager.Instance.mySeatId)
+					if (FansMatchJDManager.Instance.tableInfo.stat.nowop == FansMatchJDManager.Instance.mySeatId)
 					{
-						OpreateNextCard(newround, 10, (int) FansMatchJDManager.Instance.canCatchCardsServer);
+						OpreateNextCard(newround, 10, FansMatchJDManager.Instance.canCatchCardsServer);
 					}
 					else
 					{
@@ -387,13 +387,13 @@ public class FansMatchJDMyPlayerComment : MonoBehaviour
 							// On rebuild, this seat's top cards are redrawn. The pass label is
 							// inferred only when the left seat holds the top and the right seat is
 							// acting, since the turn has then gone past this seat.
-							if ((int)FansMatchJDManager.Instance.tableInfo.stat.topseat == FansMatchJDManager.Instance.mySeatId)
+							if (FansMatchJDManager.Instance.tableInfo.stat.topseat == FansMatchJDManager.Instance.mySeatId)
 							{
 								var outCardsInfo = CardCommonGo.GetCardListSorted(FansMatchJDManager.Instance.tableInfo.stat.topcard);
 								GenerateMyOutCards(_cardPrefab_M, outCardsInfo);
 							}
-							else if((int)FansMatchJDManager.Instance.tableInfo.stat.topseat == FansMatchJDManager.Instance.leftSeatId
-							        && (int)FansMatchJDManager.Instance.tableInfo.stat.nowop == FansMatchJDManager.Instance.rightSeatId)
+							else if(FansMatchJDManager.Instance.tableInfo.stat.topseat == FansMatchJDManager.Instance.leftSeatId
+							        && FansMatchJDManager.Instance.tableInfo.stat.nowop == FansMatchJDManager.Instance.rightSeatId)
 							{
 								ShowOutOp(buchuTrans);
 								FansMatchJDManager.Instance.gameFinishGaInfo.AddPassNum(1001);

@@ -451,11 +451,11 @@ namespace DDZ
                                 // mode it shows its score (call).
                                 if (FansMatchJDManager310.Instance.callModeGrab)
                                 {
-                                    OutShowGrab((int)tseat.call2);
+                                    OutShowGrab(tseat.call2);
                                 }
                                 else
                                 {
-                                    OutShowCall((int)tseat.call);
+                                    OutShowCall(tseat.call);
                                 }
                             }
                         }
@@ -470,7 +470,7 @@ namespace DDZ
                         }
                         else
                         {
-                            OutShowJiabei((int)tseat.@double);
+                            OutShowJiabei(tseat.@double);
                         }
                     }
                     else
@@ -580,21 +580,21 @@ namespace DDZ
                 {
                     switch (outCardType)
                     {
-                        case (int)CardType.Shunzi:
+                        case CardType.Shunzi:
                             // isChunTian is set only for straights, pair runs and planes, and it
                             // is passed on to the out-card animation.
                             isChunTian = true;
                             FansMatchJDTableFxCtrl310.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran);
                             SoundMgr.Instance.PlayVoice("shunzi");
                             break;
-                        case (int)CardType.Liandui:
+                        case CardType.Liandui:
                             isChunTian = true;
                             FansMatchJDTableFxCtrl310.Instance.PlayFx("LianduiEff/Liandui.prefab", fxUiPosTran);
                             SoundMgr.Instance.PlayVoice("liandui");
                             break;
-                        case (int)CardType.Feiji:
-                        case (int)CardType.FeijiWithSingle:
-                        case (int)CardType.FeijiWithPair:
+                        case CardType.Feiji:
+                        case CardType.FeijiWithSingle:
+                        case CardType.FeijiWithPair:
                             isChunTian = true;
                             FansMatchJDManager310.Instance.gameFinishGaInfo.AddPlanNum(RoomConfig.GamePlayID.DDZJingdianMPai310);
                             // The plane voice and effect start 0.6 s after the cards are laid. The
@@ -607,11 +607,11 @@ namespace DDZ
                                 transform.parent.parent.Find("BottomParent/FxPai"));
                                 DG.Tweening.DOTween.Sequence().AppendInterval(1.8f).AppendCallback(() =>
                                 {
-                                    EventCenter.Instance.SendEvent((int)UDPEvent.UIEvent.UI_11_SHOW_NEXT_CARD, -1);
+                                    EventCenter.Instance.SendEvent(UDPEvent.UIEvent.UI_11_SHOW_NEXT_CARD, -1);
                                 });
                             }, null);
                             break;
-                        case (int)CardType.Bomb:
+                        case CardType.Bomb:
                             // Special bombs in combo_bomb mode are counted under their own stat;
                             // all other bombs, and rockets, count as plain bombs.
                             if (FansMatchJDManager310.Instance.tableInfo.playMode == "combo_bomb" && FansMatchJDManager310.Instance.gameFinishGaInfo.IsGogogoSpecialBombType(outBombType) == true)
@@ -624,7 +624,7 @@ namespace DDZ
                             }
                             FansMatchJDTableFxCtrl310.Instance.PlayFx_PlayCardBomb2D(RoomConfig.GamePlayID.DDZJingdianMPai310, transform.parent.parent.Find("BottomParent/FxPai"), outBombType, lastSeat, headPlayerInfo);
                             break;
-                        case (int)CardType.Rocket:
+                        case CardType.Rocket:
                             FansMatchJDManager310.Instance.gameFinishGaInfo.AddBombNum(RoomConfig.GamePlayID.DDZJingdianMPai310);
                             FansMatchJDTableFxCtrl310.Instance.New_PlayFx_PlayCardRocket2D(fxUiPosTran, transform.parent.parent.Find("BottomParent/FxPai"), true);
                             break;
@@ -701,7 +701,7 @@ namespace DDZ
                 // "cards left", so callers that pass nothing never trigger the empty-hand
                 // animation path.
                 bool handerCardsFlag = (handsCards == null || handsCards.Count > 0) ? false : true;
-                MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAni(handerCardsFlag, outCardType == (int)CardType.Bomb || outCardType == (int)CardType.Rocket, new Vector3(-1f, 20.5f, 0f), myOutCardsTran, myoutCardEffTran, outcards, "selfSeat", isChunTian);
+                MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAni(handerCardsFlag, outCardType == CardType.Bomb || outCardType == CardType.Rocket, new Vector3(-1f, 20.5f, 0f), myOutCardsTran, myoutCardEffTran, outcards, "selfSeat", isChunTian);
 
                 if (islast == false)
                 {
@@ -910,7 +910,7 @@ namespace DDZ
                 {
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
-                    EventCenter.Instance.SendEvent((int)UDPEvent.UIEvent.UI_30_MY_UN_CATCH_UP);
+                    EventCenter.Instance.SendEvent(UDPEvent.UIEvent.UI_30_MY_UN_CATCH_UP);
                 }
                 else
                 {
@@ -935,7 +935,7 @@ namespace DDZ
                 {
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
-                    EventCenter.Instance.SendEvent((int)UDPEvent.UIEvent.UI_30_MY_UN_CATCH_UP);
+                    EventCenter.Instance.SendEvent(UDPEvent.UIEvent.UI_30_MY_UN_CATCH_UP);
                 }
                 else
                 {
@@ -1009,26 +1009,26 @@ namespace DDZ
             var fixedCards = new List<int>();
             switch (outCardType)
             {
-                case (int)CardType.ThreeOne:
-                case (int)CardType.ThreeTwo:
-                case (int)CardType.FeijiWithSingle:
+                case CardType.ThreeOne:
+                case CardType.ThreeTwo:
+                case CardType.FeijiWithSingle:
                     {
                         fixedCards = DDZJDCardHelper.SortSandai(outsortcards);
                         break;
                     }
-                case (int)CardType.FeijiWithPair:
+                case CardType.FeijiWithPair:
                     {
                         fixedCards = DDZJDCardHelper.SortFeijiWithPair(outsortcards);
                         break;
                     }
-                case (int)CardType.FourTwo:
-                case (int)CardType.FourWithThePair:
+                case CardType.FourTwo:
+                case CardType.FourWithThePair:
                     {
                         fixedCards = DDZJDCardHelper.SortSidai(outsortcards);
                         break;
                     }
-                case (int)CardType.Single:
-                case (int)CardType.Rocket:
+                case CardType.Single:
+                case CardType.Rocket:
                 default:
                     {
                         fixedCards = outsortcards;
@@ -1045,7 +1045,7 @@ namespace DDZ
         List<int> OutCardsDoubleSortGoLaizi(List<int> outsortcards, int outCardType)
         {
             List<int> resultList = outsortcards;
-            if (outCardType != (int)CardType.Invalid)
+            if (outCardType != CardType.Invalid)
             {
                 resultList = CardUtilGo.GetFixOutCardsList(outsortcards, outCardType);
             }
@@ -1073,7 +1073,7 @@ namespace DDZ
             // The fast-play button notice is sent on every panel change. It is 1 only while the
             // can't-afford panel is showing, so any other panel, including none, withdraws it.
             int showFast = curOp == cantAffordOp ? 1 : 0;
-            EventCenter.Instance.SendEvent((int)UDPEvent.UIEvent.NoticeFastPlayBtn, showFast);
+            EventCenter.Instance.SendEvent(UDPEvent.UIEvent.NoticeFastPlayBtn, showFast);
         }
 
         /// <summary>

@@ -396,10 +396,10 @@ namespace DDZ
             float _panelPosX = _panel.localPosition.x;
             float panelPosY = _panel.localPosition.y;
             int rowSize = 9;
-            float offsetX = (float)(rowSize - 1 - index % rowSize) * 43.8f;
-            float offsetY = (float)(index / rowSize) * 46.5f;
+            float offsetX = (rowSize - 1 - index % rowSize) * 43.8f;
+            float offsetY = index / rowSize * 46.5f;
             float _closeTime = 0.016f;
-            float moveTime = 0.16f + (float)(rowSize - 1 - index % rowSize) * _closeTime - _closeTime;
+            float moveTime = 0.16f + (rowSize - 1 - index % rowSize) * _closeTime - _closeTime;
             _panel.localPosition = new Vector3(_panelPosX + offsetX, panelPosY + offsetY, _panel.localPosition.z);
             // Later rows stay hidden until their delay ends; the near-instant Y tween exists only
             // to reactivate the card at that moment.
@@ -408,11 +408,11 @@ namespace DDZ
                 _panel.gameObject.SetActive(false);
                 // DOKill first so a reused panel does not run two competing tweens.
                 _panel.DOKill(false);
-                _panel.DOLocalMoveX(_panelPosX - 10f, moveTime, false).SetEase(Ease.Linear).SetDelay((float)(index / rowSize) * 0.33f).onComplete = delegate ()
+                _panel.DOLocalMoveX(_panelPosX - 10f, moveTime, false).SetEase(Ease.Linear).SetDelay(index / rowSize * 0.33f).onComplete = delegate ()
                 {
                     _panel.DOLocalMoveX(_panelPosX, _closeTime, false).SetEase(Ease.Linear);
                 };
-                _panel.DOLocalMoveY(panelPosY, 0.01f, false).SetDelay((float)(index / rowSize) * 0.33f).SetEase(Ease.Linear).onComplete = delegate ()
+                _panel.DOLocalMoveY(panelPosY, 0.01f, false).SetDelay(index / rowSize * 0.33f).SetEase(Ease.Linear).onComplete = delegate ()
                 {
                     _panel.gameObject.SetActive(true);
                 };

@@ -67,7 +67,7 @@ namespace DDZ{
                 }
 
                 SoundMgr.Instance.PlayVoice("btn_huanpaizhuo");
-                EventCenter.Instance.SendEvent((int)EventIDs.ChangeMatchTablecloth);
+                EventCenter.Instance.SendEvent(EventIDs.ChangeMatchTablecloth);
             
                 // This locks start, tablecloth and shuffle until the sequence below finishes, so a
                 // second change cannot begin mid-animation.
@@ -84,7 +84,7 @@ namespace DDZ{
                 seq.AppendCallback(delegate()
                 {
                     btnLockStatus = false;
-                    EventCenter.Instance.SendEvent((int)EventIDs.ChangeMatchTablecloth02);
+                    EventCenter.Instance.SendEvent(EventIDs.ChangeMatchTablecloth02);
                 });
                 GAManager.Instance.track(GAManager.EventType.game,  "matchClick", "card4", "changeTable");
             });
@@ -114,7 +114,7 @@ namespace DDZ{
             // 直接按照GameState枚举来分
             switch (stat)
             {
-                case (int)GameState.MATCH_INIT:
+                case GameState.MATCH_INIT:
                     startBtn.gameObject.SetActive(false);
                     btnChangeTablecloth.gameObject.SetActive(false);
                     btnShuffleCards.gameObject.SetActive(false);
@@ -152,7 +152,7 @@ namespace DDZ{
                         }
                     }
                     break;
-                case (int)GameState.OVER: 
+                case GameState.OVER: 
                     startBtn.gameObject.SetActive(false);
                     btnChangeTablecloth.gameObject.SetActive(false);
                     btnShuffleCards.gameObject.SetActive(false);
@@ -162,16 +162,16 @@ namespace DDZ{
                     // UpdateSupeiAndBtn uses that visibility as its signal.
                     waitingMessage.SupeiTipShow(true);
                     break;
-                case (int)GameState.NONE:
-                case (int)GameState.RESULT:
-                case (int)GameState.AUTOSTART:
+                case GameState.NONE:
+                case GameState.RESULT:
+                case GameState.AUTOSTART:
                     startBtn.gameObject.SetActive(false);
                     btnChangeTablecloth.gameObject.SetActive(false);
                     btnShuffleCards.gameObject.SetActive(false);
                     jiesuanInfoBtn.gameObject.SetActive(false);
                     waitingMessage.gameObject.SetActive(false);
                     break;
-                case (int)GameState.MATCH_RESULT:
+                case GameState.MATCH_RESULT:
                     startBtn.gameObject.SetActive(false);
                     btnChangeTablecloth.gameObject.SetActive(false);
                     btnShuffleCards.gameObject.SetActive(false);
@@ -200,11 +200,11 @@ namespace DDZ{
         {
             // Registration is paired with OnDisable, so a disabled overlay receives no
             // list-completed events.
-            EventCenter.Instance.Register((int)EventIDs.FansMatchListCompleted, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register(EventIDs.FansMatchListCompleted, UpdateSupeiAndBtn);
         }
         void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)EventIDs.FansMatchListCompleted, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister(EventIDs.FansMatchListCompleted, UpdateSupeiAndBtn);
         }
 
         public void UpdateSupeiAndBtn()

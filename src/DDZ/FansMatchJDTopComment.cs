@@ -208,25 +208,25 @@ namespace DDZ
 
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)MGEventID.Client_UpdateWatchCardInfo, UpdateWatchHideTips);
+            EventCenter.Instance.Register(MGEventID.Client_UpdateWatchCardInfo, UpdateWatchHideTips);
 
             QMsgService.Instance.RegisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.RegisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
 
-            EventCenter.Instance.Register((int)MGEventID.Event_NewMaindDeliveryShark, UpdateMianshuIcon);
+            EventCenter.Instance.Register(MGEventID.Event_NewMaindDeliveryShark, UpdateMianshuIcon);
 
-            EventCenter.Instance.Register((int)DXXYGEvent.DXXYUpdateDownCardback, UpdateCardBack);
+            EventCenter.Instance.Register(DXXYGEvent.DXXYUpdateDownCardback, UpdateCardBack);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)MGEventID.Client_UpdateWatchCardInfo, UpdateWatchHideTips);
+            EventCenter.Instance.Unregister(MGEventID.Client_UpdateWatchCardInfo, UpdateWatchHideTips);
 
             QMsgService.Instance.UnregisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.UnregisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
-            EventCenter.Instance.Unregister((int)MGEventID.Event_NewMaindDeliveryShark, UpdateMianshuIcon);
+            EventCenter.Instance.Unregister(MGEventID.Event_NewMaindDeliveryShark, UpdateMianshuIcon);
 
-            EventCenter.Instance.Unregister((int)DXXYGEvent.DXXYUpdateDownCardback, UpdateCardBack);
+            EventCenter.Instance.Unregister(DXXYGEvent.DXXYUpdateDownCardback, UpdateCardBack);
         }
 
         #region 按钮监听
@@ -241,7 +241,7 @@ namespace DDZ
             });
             GameCommon.RegisterButtonClickEvent(_boxMenuBtn, (btn) => 
             {
-                EventCenter.Instance.SendEvent((int)MGEventID.Client_RefreshGuide, (int)GameCtrlView.GuideEnum.Going_BackLobby);
+                EventCenter.Instance.SendEvent(MGEventID.Client_RefreshGuide, (int)GameCtrlView.GuideEnum.Going_BackLobby);
                 SwitchMenuPart(true);
             });
             GameCommon.RegisterButtonClickEvent(_boxMenuCloseBtn, (btn) => 
@@ -309,8 +309,8 @@ namespace DDZ
                 DDZUIMgr.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                 {
                     //打开時刷新店面
-                    EventCenter.Instance.SendEvent((int)MGEventID.Event_DXXYG_Refresh_Store);
-                    EventCenter.Instance.SendEvent((int)MGEventID.Event_ToggleChange_Store, "item");
+                    EventCenter.Instance.SendEvent(MGEventID.Event_DXXYG_Refresh_Store);
+                    EventCenter.Instance.SendEvent(MGEventID.Event_ToggleChange_Store, "item");
                 });
             }
             else

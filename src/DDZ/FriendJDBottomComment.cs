@@ -16,10 +16,10 @@ namespace DDZ
             // Awake needs a child named ChatBtn and one named TableMulti, or Find returns null and
             // the next call throws.
             chatBtn = transform.Find("ChatBtn").GetComponent<Button>();
-            GameCommon.RegisterButtonClickEvent(chatBtn, (UnityAction<Button>) ((btn) =>
+            GameCommon.RegisterButtonClickEvent(chatBtn, (btn) =>
             {
                 MonoSingleton<DDZ.UI.DDZUIMgr>.Instance.OpenWindow<ChatPanelView>();
-            }));
+            });
             
             multiCom = transform.Find("TableMulti").gameObject.AddComponent<UITableMultiCom>();
 

@@ -69,7 +69,7 @@ namespace DDZ
             }
             inviteBtn.gameObject.SetActive(showInvite && LORSANEXManager.Instance.IsWXAppInstalled());
             // Broadcasts the invite visibility as 1 or 0 so other views can stay in sync.
-            EventCenter.Instance.SendEvent((int)HallEventType.FriendTableSynInvite, showInvite ? 1 : 0);
+            EventCenter.Instance.SendEvent(HallEventType.FriendTableSynInvite, showInvite ? 1 : 0);
         }
 
         public void UpdateState(int stat)
@@ -82,7 +82,7 @@ namespace DDZ
                 showInvite = true;
             }
             inviteBtn.gameObject.SetActive(showInvite && LORSANEXManager.Instance.IsWXAppInstalled());
-            EventCenter.Instance.SendEvent((int)HallEventType.FriendTableSynInvite, showInvite ? 1 : 0);
+            EventCenter.Instance.SendEvent(HallEventType.FriendTableSynInvite, showInvite ? 1 : 0);
             switch (stat)
             {
                 case 10:

@@ -145,7 +145,7 @@ namespace DDZ
                 // screen shown.
                 if (friendGameWin.nowin == 1)
                 {
-                    EventCenter.Instance.SendEvent((int)GameEvent.table_friend_game_restart);
+                    EventCenter.Instance.SendEvent(GameEvent.table_friend_game_restart);
                 }
                 else if (friendGameWin.finish == 1)
                 {

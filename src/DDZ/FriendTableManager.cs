@@ -117,7 +117,7 @@ namespace DDZ
                 case "ft_req_disbind_answer":
                     {
                         ftReqDisbindAnswerResult = (netpackage.registerObj as FtReqDisbindAnswerPackage).result;
-                        EventCenter.Instance.SendEvent((int)GameEvent.table_friend_game_jiesan_answer);
+                        EventCenter.Instance.SendEvent(GameEvent.table_friend_game_jiesan_answer);
                     }
                     break;
                 // Nothing is done on the client side for this action.
@@ -130,7 +130,7 @@ namespace DDZ
                         // code leaves the summary open.
                         if (rlt.code == 0)
                         {
-                            EventCenter.Instance.SendEvent((int)GameEvent.table_friend_game_restart);
+                            EventCenter.Instance.SendEvent(GameEvent.table_friend_game_restart);
                             DDZUIMgr.Instance.CloseWindow<UI.UIFriendJiesuanView>();
                         }
                     }
@@ -158,7 +158,7 @@ namespace DDZ
                                 break;
                             }
 
-                            EventCenter.Instance.SendEvent((int)GameEvent.table_friend_create_ui_open);
+                            EventCenter.Instance.SendEvent(GameEvent.table_friend_create_ui_open);
                             DDZUIMgr.Instance.OpenWindow<UI.UIFriendRoomView>();
                             // Records that the friend room has been shown at least once.
                             PlayerPrefs.SetInt("firstshow_FriendRoom", 1);
@@ -175,7 +175,7 @@ namespace DDZ
                         // Every code except -1 counts as a successful create.
                         if (ftCreateResult.code != -1)
                         {
-                            EventCenter.Instance.SendEvent((int)GameEvent.table_friend_create_ok);
+                            EventCenter.Instance.SendEvent(GameEvent.table_friend_create_ok);
                         }
                     }
                     break;
@@ -239,7 +239,7 @@ namespace DDZ
                 case "ft_get_friendList":
                     {
                         ftFriendListResult = (netpackage.registerObj as FtFriendListPackage).result;
-                        EventCenter.Instance.SendEvent((int)GameEvent.table_friend_list);
+                        EventCenter.Instance.SendEvent(GameEvent.table_friend_list);
                     }
                     break;
                 case "friendUpdate":
@@ -262,7 +262,7 @@ namespace DDZ
                                     break;
                                 }
                             }
-                            EventCenter.Instance.SendEvent((int)GameEvent.table_friend_list_update);
+                            EventCenter.Instance.SendEvent(GameEvent.table_friend_list_update);
                         }
                     }
                     break;

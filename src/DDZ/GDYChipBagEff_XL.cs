@@ -237,9 +237,9 @@ namespace DDZ
         private Vector3[] Bezier2Path(Vector3 startPos, Vector3 controlPos, Vector3 endPos)
         {
             Vector3[] array = new Vector3[(int)20f];
-            for (int i = 1; (float)i <= 20f; i++)
+            for (int i = 1; i <= 20f; i++)
             {
-                float t = (float)i / 20f;
+                float t = i / 20f;
                 array[i - 1] = Bezier2(startPos, controlPos, endPos, t);
             }
             return array;

@@ -242,7 +242,7 @@ namespace DDZ
 			_goldInfo.localScale = Vector3.one;
 			// The own seat gets a wider background: 142 + 160 = 302 with the default offset,
 			// against 160 for others.
-			float num2 = (isSelf ? ((float)BG_OFFSET_NORMAL + 160f) : 160f);
+			float num2 = (isSelf ? (BG_OFFSET_NORMAL + 160f) : 160f);
 			// StartCoroutine fails on an inactive object, so the resize is skipped while the panel
 			// or its background is hidden.
 			if (base.gameObject.activeInHierarchy && _rectNormalBg.gameObject.activeInHierarchy)
@@ -264,9 +264,9 @@ namespace DDZ
 				yield return 0;
 				// The own seat widens to text width + BG_OFFSET_NORMAL when that is larger.
 				// Example: text 200 gives 342 instead of 302.
-				if (coinWidth > 160f && coinWidth < txt.sizeDelta.x + (float)BG_OFFSET_NORMAL)
+				if (coinWidth > 160f && coinWidth < txt.sizeDelta.x + BG_OFFSET_NORMAL)
 				{
-					bg.sizeDelta = new Vector2(txt.sizeDelta.x + (float)BG_OFFSET_NORMAL, bg.sizeDelta.y);
+					bg.sizeDelta = new Vector2(txt.sizeDelta.x + BG_OFFSET_NORMAL, bg.sizeDelta.y);
 					yield break;
 				}
 				bg.sizeDelta = new Vector2(coinWidth, bg.sizeDelta.y);

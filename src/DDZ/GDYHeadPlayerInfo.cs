@@ -59,16 +59,16 @@ namespace DDZ
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register((int)DDZEventCommon.PLAYER_CHAT, PlayerChat_Handler);
-            EventCenter.Instance.Register((int)DDZEventCommon.PLAYER_DI_ZHU_TAG_SHOW, ChangeDiZhuTagState);
-            EventCenter.Instance.Register((int)DDZEventCommon.EVENT_PLAYER_SHARE_TABLE_ALL, ShareTableTip_Handler);
+            EventCenter.Instance.Register(DDZEventCommon.PLAYER_CHAT, PlayerChat_Handler);
+            EventCenter.Instance.Register(DDZEventCommon.PLAYER_DI_ZHU_TAG_SHOW, ChangeDiZhuTagState);
+            EventCenter.Instance.Register(DDZEventCommon.EVENT_PLAYER_SHARE_TABLE_ALL, ShareTableTip_Handler);
         }
 
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)DDZEventCommon.PLAYER_CHAT, PlayerChat_Handler);
-            EventCenter.Instance.Unregister((int)DDZEventCommon.PLAYER_DI_ZHU_TAG_SHOW, ChangeDiZhuTagState);
-            EventCenter.Instance.Unregister((int)DDZEventCommon.EVENT_PLAYER_SHARE_TABLE_ALL, ShareTableTip_Handler);
+            EventCenter.Instance.Unregister(DDZEventCommon.PLAYER_CHAT, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(DDZEventCommon.PLAYER_DI_ZHU_TAG_SHOW, ChangeDiZhuTagState);
+            EventCenter.Instance.Unregister(DDZEventCommon.EVENT_PLAYER_SHARE_TABLE_ALL, ShareTableTip_Handler);
         }
 
         /// <summary>

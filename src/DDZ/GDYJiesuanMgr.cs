@@ -138,7 +138,7 @@ namespace DDZ
             // Does nothing on an empty queue.
             if (showList.Count > 0)
             {
-                JiesuanPopType t = (JiesuanPopType)showList.Dequeue();
+                JiesuanPopType t = showList.Dequeue();
                 switch (t)
                 {
                     case JiesuanPopType.NORMAL_JIESUAN_POP:

@@ -93,12 +93,12 @@ namespace DDZ
 
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventDefine.UpdateMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Register(EventDefine.UpdateMyDecoration, UpdateMyDecoration);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventDefine.UpdateMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(EventDefine.UpdateMyDecoration, UpdateMyDecoration);
         }
 
         private void UpdateMyDecoration()

@@ -95,12 +95,12 @@ namespace DDZ
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventDefine.UpdateMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Register(EventDefine.UpdateMyDecoration, UpdateMyDecoration);
         }
 
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventDefine.UpdateMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(EventDefine.UpdateMyDecoration, UpdateMyDecoration);
 
         }
         void UpdateMyDecoration()
@@ -560,12 +560,12 @@ namespace DDZ
                 _panel.DOKill();
                 // The card overshoots 10 units to the right, then snaps back to its base X in one
                 // 0.016 s step.
-                _panel.DOLocalMoveX((float)(_panelPosX + 10.0), _moveTime).SetEase(Ease.Linear).SetDelay((float)(index / _tomRow) * 0.33f)
+                _panel.DOLocalMoveX((float)(_panelPosX + 10.0), _moveTime).SetEase(Ease.Linear).SetDelay(index / _tomRow * 0.33f)
                 .onComplete = () =>
                 {
                     _panel.DOLocalMoveX(_panelPosX, _closeTime).SetEase(Ease.Linear);
                 };
-                _panel.DOLocalMoveY(_panelPosY, (float)0.01).SetEase(Ease.Linear).SetDelay(((float)(index / _tomRow) * 0.33f))
+                _panel.DOLocalMoveY(_panelPosY, (float)0.01).SetEase(Ease.Linear).SetDelay((index / _tomRow * 0.33f))
                 .onComplete = () =>
                 {
                     _panel.gameObject.SetActive(true);

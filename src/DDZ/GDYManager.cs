@@ -165,7 +165,7 @@ namespace DDZ
         {
             scoreString = new List<string[]>();
             currentCoin = "0";
-            EventCenter.Instance.SendEvent((int)DDZEvent.DDZ_ResetInfo);
+            EventCenter.Instance.SendEvent(DDZEvent.DDZ_ResetInfo);
         }
 
         public void ClearSniperResult()
@@ -266,7 +266,7 @@ namespace DDZ
                 inQuene = true;
                 DefendingAnchorMgr.Instance._supeiResult = resultData;
                 SniperAnchorMgr.Instance.supeiResult = resultData;
-                EventCenter.Instance.SendEvent((int)DDZUIEvent.EnterRoom_Start, resultData.enableBaseCardItem);
+                EventCenter.Instance.SendEvent(DDZUIEvent.EnterRoom_Start, resultData.enableBaseCardItem);
             }
         }
 
@@ -308,13 +308,13 @@ namespace DDZ
                 case "getScoreboardTablePluginInfo":
                     {
                         tableGetScoreboardTablePluginInfo = (netpackage.registerObj as TableGetScoreboardTablePluginInfoPackage).result;
-                        EventCenter.Instance.SendEvent((int)DDZUIEvent.UpdateScoreRecords);
+                        EventCenter.Instance.SendEvent(DDZUIEvent.UpdateScoreRecords);
                         break;
                     }
                 case "table_pay_notify":
                     {
                         tableBuyCoinInfo = (netpackage.registerObj as TableGetScorePackage).result;
-                        EventCenter.Instance.SendEvent((int)DDZUIEvent.OpenBuyCoinPackage);
+                        EventCenter.Instance.SendEvent(DDZUIEvent.OpenBuyCoinPackage);
                         break;
                     }
             }
@@ -358,7 +358,7 @@ namespace DDZ
         //发送请求的入口
         public void StartNewGame()
         {
-            EventCenter.Instance.SendEvent((int)DDZEvent.UI_StartNewGame); //再开一局
+            EventCenter.Instance.SendEvent(DDZEvent.UI_StartNewGame); //再开一局
         }
 
         public void StartGame(bool mingpai = false)

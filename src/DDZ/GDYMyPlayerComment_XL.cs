@@ -279,7 +279,7 @@ namespace DDZ
                                     {
                                         int cardNum = item[1];
                                         bool collected = item[1] != item[0];
-                                        GameObject cardObj = Instantiate(_cardPrefab_M, myOutCardsTran) as GameObject;
+                                        GameObject cardObj = Instantiate(_cardPrefab_M, myOutCardsTran);
                                         cardObj.transform.LocalNormalize();
                                         cardObj.transform.localScale = GDYManager_XL.Instance.OUT_CARD_SCALE;
                                         GDYCardEndComponent cardScript = cardObj.AddComponent<GDYCardEndComponent>();
@@ -538,7 +538,7 @@ namespace DDZ
                             }
                             else
                             {
-                                outCard = Instantiate(_cardPrefab_M, myOutCardsTran) as GameObject;
+                                outCard = Instantiate(_cardPrefab_M, myOutCardsTran);
                             }
 
                             outCard.transform.LocalNormalize();
@@ -670,7 +670,7 @@ namespace DDZ
                     // never used twice.
                     if (sortCard[0] == card.cardnum && card.IsSelected() && card.gameObject.activeSelf)
                     {
-                        GameObject cardObj = Instantiate(_cardPrefab_M, myOutCardsTran) as GameObject;
+                        GameObject cardObj = Instantiate(_cardPrefab_M, myOutCardsTran);
                         cardObj.transform.LocalNormalize();
                         cardObj.transform.localScale = GDYManager_XL.Instance.OUT_CARD_SCALE;
                         GDYCardEndComponent cardScript = cardObj.AddComponent<GDYCardEndComponent>();
@@ -836,19 +836,19 @@ namespace DDZ
             }
             if (!activeOp.gameObject.activeSelf && !unactiveOp.gameObject.activeSelf)
             {
-                (bombMultiRoot.GetComponent<RectTransform>() as RectTransform).anchoredPosition = new Vector2(10000, 10000);
+                bombMultiRoot.GetComponent<RectTransform>().anchoredPosition = new Vector2(10000, 10000);
                 bombMultiRoot.SetActiveEx(true);
                 return;
             }
 
             if (activeOp.gameObject.activeSelf)
             {
-                (bombMultiRoot.GetComponent<RectTransform>() as RectTransform).anchoredPosition = new Vector2(173, 10);
+                bombMultiRoot.GetComponent<RectTransform>().anchoredPosition = new Vector2(173, 10);
             }
 
             if (unactiveOp.gameObject.activeSelf)
             {
-                (bombMultiRoot.GetComponent<RectTransform>() as RectTransform).anchoredPosition = new Vector2(288, 10);
+                bombMultiRoot.GetComponent<RectTransform>().anchoredPosition = new Vector2(288, 10);
             }
             bombMultiRootUpText.text = $"{bombSettle}轮炸总计";
             // The shown multiplier is capped at the room limit. The limit mark appears once multi
@@ -866,12 +866,12 @@ namespace DDZ
             {
                 if (activeOp.gameObject.activeSelf)
                 {
-                    (bombMultiRoot.GetComponent<RectTransform>() as RectTransform).anchoredPosition = new Vector2(173, 95);
+                    bombMultiRoot.GetComponent<RectTransform>().anchoredPosition = new Vector2(173, 95);
                 }
 
                 if (unactiveOp.gameObject.activeSelf)
                 {
-                    (bombMultiRoot.GetComponent<RectTransform>() as RectTransform).anchoredPosition = new Vector2(288, 95);
+                    bombMultiRoot.GetComponent<RectTransform>().anchoredPosition = new Vector2(288, 95);
                 }
             };
         }

@@ -106,12 +106,12 @@ namespace DDZ
 
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int) GameEvent.UpdateCardBack, UpdateMyDecoration);
+            EventCenter.Instance.Register(GameEvent.UpdateCardBack, UpdateMyDecoration);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int) GameEvent.UpdateCardBack, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(GameEvent.UpdateCardBack, UpdateMyDecoration);
         }
 
         private void UpdateMyDecoration()

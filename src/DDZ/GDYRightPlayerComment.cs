@@ -67,7 +67,7 @@ namespace DDZ
 
             // Runs the None branch once so the op signs, card count, warning light, played cards
             // and the renshu text start hidden.
-            UpdateState((int)TableState.None);
+            UpdateState(TableState.None);
 
             paishuObj.SetActive(false);
             jingshidengObj.SetActive(false);
@@ -85,11 +85,11 @@ namespace DDZ
         }
         void OnAddListener()
         {
-            EventCenter.Instance.Register((int)LocalEventType.DecorationChange, UpdateMyDecoration);
+            EventCenter.Instance.Register(LocalEventType.DecorationChange, UpdateMyDecoration);
         }
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)LocalEventType.DecorationChange, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(LocalEventType.DecorationChange, UpdateMyDecoration);
         }
         //更新装饰
         private void UpdateMyDecoration()
@@ -149,21 +149,21 @@ namespace DDZ
             curStat = tseat.state;
             switch (tseat.state)
             {
-                case (int)TableState.None:
-                case (int)TableState.Waiting:
+                case TableState.None:
+                case TableState.Waiting:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case (int)TableState.Playing:
+                case TableState.Playing:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     // Restoring a seat clears everything first. Cards, clock or pass sign are then
                     // rebuilt only if the whole table is in Playing.
-                    if (tableState == (int)TableState.Playing)
+                    if (tableState == TableState.Playing)
                     {
                         bool isNewTrick = GDYManager.Instance.tableInfo.stat.isNewTrick;
                         bool isNewTrickCardSent = GDYManager.Instance.tableInfo.stat.isNewTrickCardSent;
@@ -217,27 +217,27 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case (int)TableState.None:
+                case TableState.None:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     renshuTextGo.SetActive(false);
                     break;
-                case (int)TableState.WaitingNext:
+                case TableState.WaitingNext:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     renshuTextGo.SetActive(true);
                     break;
-                case (int)TableState.MatchEnd:
+                case TableState.MatchEnd:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case (int)TableState.MatchStart:
+                case TableState.MatchStart:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
@@ -259,7 +259,7 @@ namespace DDZ
             bool isNaizi = false;//是否是奶子
             // Ignored unless this seat is Playing. The end-of-hand reveal (islast) is let through
             // in any state.
-            if (curStat != (int)TableState.Playing && !islast)
+            if (curStat != TableState.Playing && !islast)
             {// 不在对局中的话 不处理
                 return;
             }
@@ -441,7 +441,7 @@ namespace DDZ
             // Waits out the knock effect. The sign is dropped if the seat was reset to None during
             // the wait.
             yield return new WaitForSeconds(1.068f);
-            if (curStat == (int)TableState.None)
+            if (curStat == TableState.None)
             {
                 yield break;
             }
@@ -459,10 +459,10 @@ namespace DDZ
             float _panelPosY = _panel.localPosition.y;
 
             const int showNum = 9;
-            float dx = (float)(showNum - 1 - index % showNum) * 43.8f;
-            float dy = (float)(index / showNum) * 46.5f;
+            float dx = (showNum - 1 - index % showNum) * 43.8f;
+            float dy = index / showNum * 46.5f;
             float _closeTime = 0.016f;//每张牌的时间
-            float time = 0.16f + (float)(showNum - 1 - index % showNum) * _closeTime - _closeTime;
+            float time = 0.16f + (showNum - 1 - index % showNum) * _closeTime - _closeTime;
             _panel.localPosition = new Vector3(_panelPosX + dx, _panelPosY + dy, _panel.localPosition.z);
             // Rows after the first are hidden until their delay (0.33 s per row) ends, so rows
             // appear one after another.
@@ -472,11 +472,11 @@ namespace DDZ
                 // DOKill stops tweens still running on this panel so they do not conflict with the
                 // new ones.
                 _panel.DOKill();
-                _panel.DOLocalMoveX(_panelPosX - 10, time).SetEase(Ease.Linear).SetDelay((float)(index / showNum) * 0.33f).onComplete = delegate
+                _panel.DOLocalMoveX(_panelPosX - 10, time).SetEase(Ease.Linear).SetDelay(index / showNum * 0.33f).onComplete = delegate
                 {
                     _panel.DOLocalMoveX(_panelPosX, _closeTime).SetEase(Ease.Linear);
                 }; ;
-                _panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay((float)(index / showNum) * 0.33f).onComplete = delegate
+                _panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay(index / showNum * 0.33f).onComplete = delegate
                 {
                     _panel.gameObject.SetActive(true);
                 };

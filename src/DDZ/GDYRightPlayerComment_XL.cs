@@ -458,7 +458,7 @@ namespace DDZ
                     showCard.Add(card[1]);
                 }
                 voiceName = TableVoiceHelper.ChuPai(GDYManager_XL.Instance.rightGender, showCard,
-                    (int) outCardType, (int) outBombType);
+                     outCardType, outBombType);
                 if (voiceName != null)
                 {
                     SoundMgr.Instance.PlayVoice(voiceName);
@@ -497,7 +497,7 @@ namespace DDZ
             int _CardMaxNum = 9;
             //将索引转化成坐标右往左排序
             float x = (_CardMaxNum - 1 - index % _CardMaxNum) * 43.8f;
-            float y = ((int)(index / _CardMaxNum)) * (46.5f);
+            float y = index / _CardMaxNum * (46.5f);
             float _closeTime = 0.016f;
             //缓冲时间
             float _bufferTime = (0.16f + (_CardMaxNum - 1 - index % _CardMaxNum) * _closeTime - _closeTime);
@@ -511,11 +511,11 @@ namespace DDZ
                 // earlier one.
                 _panel.DOKill();
                 // Slides 10 units past the resting spot, then snaps back in one closeTime step.
-                _panel.DOLocalMoveX(_panelPosX - 10, _bufferTime).SetEase(Ease.Linear).SetDelay(((int)(index / _CardMaxNum)) * 0.33f).onComplete = () =>
+                _panel.DOLocalMoveX(_panelPosX - 10, _bufferTime).SetEase(Ease.Linear).SetDelay(index / _CardMaxNum * 0.33f).onComplete = () =>
                    {
                        _panel.DOLocalMoveX(_panelPosX, _closeTime).SetEase(Ease.Linear);
                    };
-                _panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay(((int)(index / _CardMaxNum)) * 0.33f).onComplete = () =>
+                _panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay(index / _CardMaxNum * 0.33f).onComplete = () =>
                 {
                     _panel.gameObject.SetActive(true);
                 };

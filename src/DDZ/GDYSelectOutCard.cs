@@ -160,7 +160,7 @@ namespace DDZ
             // The name must parse as an integer. It holds the point set in SetAllCandidateGroups,
             // or the creation index if never renamed. A non-numeric name throws.
             int index = int.Parse(btn.name);
-            EventCenter.Instance.SendEvent((int)LocalEventType.ReceiveClickSelectOutCardIndex, index);
+            EventCenter.Instance.SendEvent(LocalEventType.ReceiveClickSelectOutCardIndex, index);
         }
     }
 

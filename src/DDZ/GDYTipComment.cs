@@ -89,7 +89,7 @@ namespace DDZ
                 if (btnLockStatus) return;
                 SoundMgr.Instance.PlayVoice("btn_huanpaizhuo");
 
-                EventCenter.Instance.SendEvent((int)DDZEventID.EVENT_CHANGE_TABLECLOTH);
+                EventCenter.Instance.SendEvent(DDZEventID.EVENT_CHANGE_TABLECLOTH);
 
                 btnLockStatus = true;
                 // Locks all three lock-checked buttons: start does nothing, tablecloth and shuffle
@@ -107,7 +107,7 @@ namespace DDZ
                 seq.AppendCallback(() =>
                 {
                     btnLockStatus = false;
-                    EventCenter.Instance.SendEvent((int)DDZEventID.EVENT_BUTTON_STATUS_RESET);
+                    EventCenter.Instance.SendEvent(DDZEventID.EVENT_BUTTON_STATUS_RESET);
                 });
             });
             btnShuffleCards.onClick.AddListener(() =>
@@ -222,13 +222,13 @@ namespace DDZ
         /// </summary>
         void OnEnable()
         {
-            EventCenter.Instance.Register((int)DDZEventID.EVENT_GDY_JINRU_WATING_ROOM, UpdateSupeiAndBtn);
-            EventCenter.Instance.Register((int)DDZEventID.EVENT_UPDATE_RUCHANGKA_TIP, UpdateRuchangka);
+            EventCenter.Instance.Register(DDZEventID.EVENT_GDY_JINRU_WATING_ROOM, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register(DDZEventID.EVENT_UPDATE_RUCHANGKA_TIP, UpdateRuchangka);
         }
         void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)DDZEventID.EVENT_GDY_JINRU_WATING_ROOM, UpdateSupeiAndBtn);
-            EventCenter.Instance.Unregister((int)DDZEventID.EVENT_UPDATE_RUCHANGKA_TIP, UpdateRuchangka);
+            EventCenter.Instance.Unregister(DDZEventID.EVENT_GDY_JINRU_WATING_ROOM, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister(DDZEventID.EVENT_UPDATE_RUCHANGKA_TIP, UpdateRuchangka);
         }
         void UpdateRuchangka()
         {

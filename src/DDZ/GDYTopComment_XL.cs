@@ -137,16 +137,16 @@ namespace DDZ
         /// </summary>
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)InnerEventType.KDP_ITEM_UPDATE, UpdateWatchHideTips);
-            EventCenter.Instance.Register((int)InnerEventType.BANKRUPT_TO_LOBBY, BankruptToLobby);
+            EventCenter.Instance.Register(InnerEventType.KDP_ITEM_UPDATE, UpdateWatchHideTips);
+            EventCenter.Instance.Register(InnerEventType.BANKRUPT_TO_LOBBY, BankruptToLobby);
             QMsgService.Instance.RegisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.RegisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)InnerEventType.KDP_ITEM_UPDATE, UpdateWatchHideTips);
-            EventCenter.Instance.Unregister((int)InnerEventType.BANKRUPT_TO_LOBBY, BankruptToLobby);
+            EventCenter.Instance.Unregister(InnerEventType.KDP_ITEM_UPDATE, UpdateWatchHideTips);
+            EventCenter.Instance.Unregister(InnerEventType.BANKRUPT_TO_LOBBY, BankruptToLobby);
             QMsgService.Instance.UnregisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.UnregisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
         }
@@ -224,8 +224,8 @@ namespace DDZ
             {
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>(view =>
                 {
-                    EventCenter.Instance.SendEvent((int)InnerEventType.SHOW_STOERE_SEL_ITEM);
-                    EventCenter.Instance.SendEvent((int) InnerEventType.GAME_TABLE_SHOW_DISCOUNT_CARD_PAGE, "item");
+                    EventCenter.Instance.SendEvent(InnerEventType.SHOW_STOERE_SEL_ITEM);
+                    EventCenter.Instance.SendEvent(InnerEventType.GAME_TABLE_SHOW_DISCOUNT_CARD_PAGE, "item");
                 });
                 return;
             }
@@ -286,8 +286,8 @@ namespace DDZ
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableGDY_XL>())
             {
                 MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall("zhahongyan");
-                EventCenter.Instance.SendEvent((int)InnerEventType.HIDE_SECONDARY_UI, false);
-                EventCenter.Instance.SendEvent((int)InnerEventType.HALL_STATE_SELECT_XXGAME_ROOM, false);
+                EventCenter.Instance.SendEvent(InnerEventType.HIDE_SECONDARY_UI, false);
+                EventCenter.Instance.SendEvent(InnerEventType.HALL_STATE_SELECT_XXGAME_ROOM, false);
                 return;
             }
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISniperAnchorPopView>();

@@ -1488,7 +1488,7 @@ namespace DDZ
             if ((Screen.width - _preSceenWidth) > 1 || (Screen.height - _preSceenHigth) > 1 || (Screen.width - _preSceenWidth) < 1 || (Screen.height - _preSceenHigth) < 1)
             {
                 // This caches width divided by height; 1.0f forces float division.
-                _screenRate = 1.0f * (float) Screen.width / (float) Screen.height;
+                _screenRate = 1.0f * Screen.width / Screen.height;
                 _preSceenWidth = Screen.width;
                 _preSceenHigth = Screen.height;
             }
@@ -1705,7 +1705,7 @@ namespace DDZ
                 return;
             }
 
-            EventCenter.Instance.SendEvent((int)EEvent.e_ShowTips, str);
+            EventCenter.Instance.SendEvent(EEvent.e_ShowTips, str);
         }
 
         /// <summary>
@@ -1727,17 +1727,17 @@ namespace DDZ
 
         public static void ShowDefendingAnchorTips(string str)
         {
-            EventCenter.Instance.SendEvent((int)EEvent.e_ShowDefendingAnchorTips, str);
+            EventCenter.Instance.SendEvent(EEvent.e_ShowDefendingAnchorTips, str);
         }
 
         public static void ShowAdvancedTips(string str)
         {
-            EventCenter.Instance.SendEvent((int)EEvent.e_ShowAdvancedTips, str);
+            EventCenter.Instance.SendEvent(EEvent.e_ShowAdvancedTips, str);
         }
 
         public static void ShowBottomTips(string str)
         {
-            EventCenter.Instance.SendEvent((int)EEvent.e_ShowBottomTips, str);
+            EventCenter.Instance.SendEvent(EEvent.e_ShowBottomTips, str);
         }
 
         public static void DelayExecute(float delay, QSequence.SequenceCallback callback, object[] param = null)
@@ -1787,7 +1787,7 @@ namespace DDZ
         public static void ShowCoinEffect(CoinExchangeData data)
         {
             UI.UIRewardPopupsMgr.Instance.coinEffectShowList.Enqueue(data);
-            EventCenter.Instance.SendEvent((int)EEvent.e_CoinExchange);
+            EventCenter.Instance.SendEvent(EEvent.e_CoinExchange);
         }
 
         /// <summary>
@@ -2143,7 +2143,7 @@ namespace DDZ
                             // 1 * 100 / 200 = 0.5.
                             var rectSize = target.transform.GetComponent<RectTransform>().sizeDelta;
                             var xyScale = rectSize.x / rectSize.y;
-                            var rectScale = (float) tempSprite.rect.width / tempSprite.rect.height;
+                            var rectScale = tempSprite.rect.width / tempSprite.rect.height;
                             if (Mathf.Abs(xyScale - rectScale) > 0.001f)
                             {
                                 if (xyScale > rectScale)
@@ -2194,7 +2194,7 @@ namespace DDZ
                             target.transform.localScale = Vector3.one;
                             var rectSize = target.transform.GetComponent<RectTransform>().sizeDelta;
                             var xyScale = rectSize.x / rectSize.y;
-                            var rectScale = (float) tempSprite.rect.width / tempSprite.rect.height;
+                            var rectScale = tempSprite.rect.width / tempSprite.rect.height;
                             if (Mathf.Abs(xyScale - rectScale) > 0.001f)
                             {
                                 if (xyScale > rectScale)
@@ -2262,11 +2262,11 @@ namespace DDZ
                             {
                                 // Packed sprites take their aspect from textureRect, the area
                                 // actually sampled, rather than rect.
-                                rectScale = (float) tempSprite.textureRect.width / tempSprite.textureRect.height;
+                                rectScale = tempSprite.textureRect.width / tempSprite.textureRect.height;
                             }
                             else
                             {
-                                rectScale = (float) tempSprite.rect.width / tempSprite.rect.height;
+                                rectScale = tempSprite.rect.width / tempSprite.rect.height;
                             }
 
                             if (Mathf.Abs(xyScale - rectScale) > 0.001f)
@@ -2876,7 +2876,7 @@ namespace DDZ
             // example, a 4:3 screen gives 1.7766 / 1.3333 ≈ 1.33.
             float ratioScaleMax = 1.7765957f;
             float ratioScaleMin = 2.212766f;
-            float screenRatio = (float) Screen.width / (float) Screen.height;
+            float screenRatio = Screen.width / (float) Screen.height;
             float scale = 1;
             if (screenRatio < ratioScaleMax)
             {

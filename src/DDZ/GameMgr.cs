@@ -108,9 +108,9 @@ namespace DDZ
       yield return null;
       Singleton<Login>.Instance.Startup();
       MonoSingleton<ZhuBoPkMgr>.Instance.Startup();
-      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIBackgroundView>((System.Action<UIBaseView>) null, (UIBaseViewData) null);
-      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UITipsView>((System.Action<UIBaseView>) null, (UIBaseViewData) null);
-      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UICoinEffView>((System.Action<UIBaseView>) null, (UIBaseViewData) null);
+      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIBackgroundView>(null, null);
+      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UITipsView>(null, null);
+      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UICoinEffView>(null, null);
       Singleton<TotalRechargeMgr>.Instance.Startup();
       Singleton<DDZ.UI.UIMatchMgr>.Instance.Startup();
       Singleton<DoushenMgr>.Instance.Startup();
@@ -139,7 +139,7 @@ namespace DDZ
     public void SmoothStartFun(float smoothTime = 3f)
     {
       this._issmooth = true;
-      if ((double) this._smoothTime >= (double) smoothTime)
+      if (_smoothTime >= (double) smoothTime)
         return;
       this._smoothTime = smoothTime;
     }
@@ -177,7 +177,7 @@ namespace DDZ
         // foreground.
         if (!MonoSingleton<LocationMgr>.Instance.isDeviceLocationGot)
         {
-          Debug.Log((object) "GameMgr EventCenter.Instance.SendEvent(EventType.EVENT_TRY_TO_GOT_LOCATION_AFTER_COMEBACK_FROM_BACKGROUND);");
+          Debug.Log("GameMgr EventCenter.Instance.SendEvent(EventType.EVENT_TRY_TO_GOT_LOCATION_AFTER_COMEBACK_FROM_BACKGROUND);");
           EventCenter.Instance.SendEvent(2923);
         }
         EventCenter.Instance.SendEvent(2032);
@@ -203,7 +203,7 @@ namespace DDZ
             if (this._issmooth)
             {
                 this._smoothTime -= Time.deltaTime;
-                if ((double)this._smoothTime <= 0.0)
+                if (_smoothTime <= 0.0)
                 {
                     this._issmooth = false;
                     this._smoothTime = 0.0f;
@@ -229,7 +229,7 @@ namespace DDZ
         return;
       this.lastwidth = Screen.width;
       this.lastheight = Screen.height;
-      QDebug.Log((object) "=======屏幕变化", (object) null);
+      QDebug.Log("=======屏幕变化", null);
       EventCenter.Instance.SendEvent(UIEventType.UI_VIEWRESIZE_UPDATE);
     }
 
@@ -275,7 +275,7 @@ namespace DDZ
 
     private void LoadCurrentScene()
     {
-      MonoSingleton<ScenesMgr>.Instance.LoadSceneByID(Singleton<DecorationMgr>.Instance.GetLoginCurrScene(), (System.Action) (() => MonoSingleton<DDZ.UI.LobbyMgr>.Instance.OpenLobbyView(AfterLobbyOpenAction.Null)));
+      MonoSingleton<ScenesMgr>.Instance.LoadSceneByID(Singleton<DecorationMgr>.Instance.GetLoginCurrScene(), () => MonoSingleton<DDZ.UI.LobbyMgr>.Instance.OpenLobbyView(AfterLobbyOpenAction.Null));
     }
 
     /// <summary>

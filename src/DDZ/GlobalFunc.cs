@@ -38,7 +38,7 @@ namespace DDZ
     			if (room != null)
     			{
     				allRoomList.Add(room);
-    				if ((long)room.minCoin <= UserData.Instance.chip)
+    				if (room.minCoin <= UserData.Instance.chip)
     				{
     					canEnterRoomList.Add(room);
     				}

@@ -106,12 +106,12 @@ namespace DDZ
 		/// </summary>
 		void OnAddListener()
 		{
-			EventCenter.Instance.Register((int)DDZ_EVENT.SYSTEM_ZHUANGBANG_DECORATION_RESULT, UpdateMyDecoration);
+			EventCenter.Instance.Register(DDZ_EVENT.SYSTEM_ZHUANGBANG_DECORATION_RESULT, UpdateMyDecoration);
 		}
 
 		void OnRemoveListener()
 		{
-			EventCenter.Instance.Unregister((int)DDZ_EVENT.SYSTEM_ZHUANGBANG_DECORATION_RESULT, UpdateMyDecoration);
+			EventCenter.Instance.Unregister(DDZ_EVENT.SYSTEM_ZHUANGBANG_DECORATION_RESULT, UpdateMyDecoration);
 		}
 
 		void UpdateMyDecoration()

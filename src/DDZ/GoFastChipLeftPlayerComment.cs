@@ -669,13 +669,13 @@ namespace DDZ
 			// Cards are laid out nine per row: the column shifts each card 43.8 left and the row
 			// shifts it 46.5 up. For index 11 the column is 2 and the row is 1, giving offsets
 			// (-87.6, +46.5).
-			float offsetX = (float)(index % cardsPerRow) * -43.8f;
-			float offsetY = (float)(index / cardsPerRow) * 46.5f;
+			float offsetX = index % cardsPerRow * -43.8f;
+			float offsetY = index / cardsPerRow * 46.5f;
 			float _closeTime = 0.016f;
 			// Each card in a row waits 0.016 longer before it springs back, so a row settles left
 			// to right. Index 0 takes 0.144, and index 11 (column 2) takes 0.16 + 0.032 - 0.016 =
 			// 0.176.
-			float duration = 0.16f + (float)(index % cardsPerRow) * _closeTime - _closeTime;
+			float duration = 0.16f + index % cardsPerRow * _closeTime - _closeTime;
 			_panel.localPosition = new Vector3(_panelPosX + offsetX, _panelPosY + offsetY, _panel.localPosition.z);
 			// Cards from the second row onward stay hidden until their row's delay has passed
 			// (0.33 per row). The short Y tween exists to switch them back on when it completes.
@@ -683,12 +683,12 @@ namespace DDZ
 			{
 				_panel.gameObject.SetActive(value: false);
 				_panel.DOKill();
-				_panel.DOLocalMoveX(_panelPosX + 10f, duration).SetEase(Ease.Linear).SetDelay((float)(index / cardsPerRow) * 0.33f)
+				_panel.DOLocalMoveX(_panelPosX + 10f, duration).SetEase(Ease.Linear).SetDelay(index / cardsPerRow * 0.33f)
 					.onComplete = delegate
 				{
 					_panel.DOLocalMoveX(_panelPosX, _closeTime).SetEase(Ease.Linear);
 				};
-				_panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay((float)(index / cardsPerRow) * 0.33f)
+				_panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay(index / cardsPerRow * 0.33f)
 					.onComplete = delegate
 				{
 					_panel.gameObject.SetActive(value: true);

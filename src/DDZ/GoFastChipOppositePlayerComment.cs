@@ -662,10 +662,10 @@ namespace DDZ
 			float _panelPosX = _panel.localPosition.x;
 			float panelPosY = _panel.localPosition.y;
 			int rowSize = 9;
-			float offsetX = (float)(index % rowSize) * -43.8f;
-			float offsetY = (float)(index / rowSize) * 46.5f;
+			float offsetX = index % rowSize * -43.8f;
+			float offsetY = index / rowSize * 46.5f;
 			float _closeTime = 0.016f;
-			float moveTime = 0.16f + (float)(index % rowSize) * _closeTime - _closeTime;
+			float moveTime = 0.16f + index % rowSize * _closeTime - _closeTime;
 			_panel.localPosition = new Vector3(_panelPosX + offsetX, panelPosY + offsetY, _panel.localPosition.z);
 			// Cards from the second row on stay hidden until their row's delay (row * 0.33 s) has
 			// passed. The Y tween exists only to carry that delay and turn the card back on when
@@ -676,12 +676,12 @@ namespace DDZ
 				_panel.DOKill();
 				// The slide goes 10 units right of the resting X, then snaps back in _closeTime.
 				// Within a row, later cards take longer, so the row settles from left to right.
-				_panel.DOLocalMoveX(_panelPosX + 10f, moveTime).SetEase(Ease.InQuad).SetDelay((float)(index / rowSize) * 0.33f)
+				_panel.DOLocalMoveX(_panelPosX + 10f, moveTime).SetEase(Ease.InQuad).SetDelay(index / rowSize * 0.33f)
 					.onComplete += delegate
 				{
 					_panel.DOLocalMoveX(_panelPosX, _closeTime).SetEase(Ease.InQuad);
 				};
-				_panel.DOLocalMoveY(panelPosY + offsetY, 0.01f).SetEase(Ease.InQuad).SetDelay((float)(index / rowSize) * 0.33f)
+				_panel.DOLocalMoveY(panelPosY + offsetY, 0.01f).SetEase(Ease.InQuad).SetDelay(index / rowSize * 0.33f)
 					.onComplete += delegate
 				{
 					_panel.gameObject.SetActive(true);

@@ -87,39 +87,39 @@ namespace DDZ
       this.chipRoundLight3 = this.chipRoundRoot.transform.Find("light3").gameObject;
       this._btn_mask = this._btnBoxGo.transform.Find("BtnTopMaskBg").GetComponent<Button>();
       this._btn_mask.gameObject.SetActive(false);
-      GameCommon.RegisterButtonClickEvent(this._boxSettingBtn, (UnityAction<Button>) (btn =>
+      GameCommon.RegisterButtonClickEvent(this._boxSettingBtn, btn =>
       {
-        MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISettingView>((Action<UIBaseView>) null, (UIBaseViewData) null);
-        this.SwitchMenuPart(false);
-      }), true, true);
-      if (!Equals((object) this._taskBtn, (object) null))
-        GameCommon.RegisterButtonClickEvent(this._taskBtn, (UnityAction<Button>) (btn => MonoSingleton<UITaskInTableMgr>.Instance.SendBaseInfo(false)), true, true);
-      GameCommon.RegisterButtonClickEvent(this._boxMenuBtn, (UnityAction<Button>) (btn => this.SwitchMenuPart(true)), true, true);
-      GameCommon.RegisterButtonClickEvent(this._boxMenuCloseBtn, (UnityAction<Button>) (btn => this.SwitchMenuPart(false)), true, false);
-      GameCommon.RegisterButtonClickEvent(this._boxRuleBtn, (UnityAction<Button>) (btn =>
+          MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISettingView>(null, null);
+          this.SwitchMenuPart(false);
+      }, true, true);
+      if (!Equals(_taskBtn, null))
+        GameCommon.RegisterButtonClickEvent(this._taskBtn, btn => MonoSingleton<UITaskInTableMgr>.Instance.SendBaseInfo(false), true, true);
+      GameCommon.RegisterButtonClickEvent(this._boxMenuBtn, btn => this.SwitchMenuPart(true), true, true);
+      GameCommon.RegisterButtonClickEvent(this._boxMenuCloseBtn, btn => this.SwitchMenuPart(false), true, false);
+      GameCommon.RegisterButtonClickEvent(this._boxRuleBtn, btn =>
       {
-        MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIGameRuleView>((Action<UIBaseView>) null, (UIBaseViewData) null);
-        this.SwitchMenuPart(false);
-      }), true, false);
-      GameCommon.RegisterButtonClickEvent(this._returnBtn, (UnityAction<Button>) (btn => this.ReturnBack()), true, false);
-      GameCommon.RegisterButtonClickEvent(this._boxDecorationBtn, (UnityAction<Button>) (btn =>
+          MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIGameRuleView>(null, null);
+          this.SwitchMenuPart(false);
+      }, true, false);
+      GameCommon.RegisterButtonClickEvent(this._returnBtn, btn => this.ReturnBack(), true, false);
+      GameCommon.RegisterButtonClickEvent(this._boxDecorationBtn, btn =>
       {
-        this.DecorationBtnFunc();
-        this.SwitchMenuPart(false);
-      }), true, false);
-      GameCommon.RegisterButtonClickEvent(this._btn_mask, (UnityAction<Button>) (btn =>
+          this.DecorationBtnFunc();
+          this.SwitchMenuPart(false);
+      }, true, false);
+      GameCommon.RegisterButtonClickEvent(this._btn_mask, btn =>
       {
-        // A click on the mask closes the menu only while the fold-out part is active.
-        if (!this._boxPartGo.activeSelf)
-          return;
-        this.SwitchMenuPart(false);
-      }), true, true);
+          // A click on the mask closes the menu only while the fold-out part is active.
+          if (!this._boxPartGo.activeSelf)
+              return;
+          this.SwitchMenuPart(false);
+      }, true, true);
       this.RegisterEvent();
       this.Updateredpoint();
       this.RefreshBindPhoneRed();
       // The task button is shown only outside fans match mode. The menu background is made 400
       // high to fit the extra row.
-      if (MonoSingleton<FansMatchManager310>.Instance.isFansMatchMode || Equals((object) this._taskBtn, (object) null))
+      if (MonoSingleton<FansMatchManager310>.Instance.isFansMatchMode || Equals(_taskBtn, null))
         return;
       this._taskBtn.gameObject.SetActiveEx(true);
       this._imgMenubg.GetComponent<RectTransform>().sizeDelta = new Vector2(90f, 400f);
@@ -167,15 +167,15 @@ namespace DDZ
         this._boxMenuBtn.transform.DOScale(new Vector3(0.7f, 0.7f, 1f), 0.1f);
         // The fold-out part is activated only after the menu button has faded out over 0.1s. The
         // child scales are reset to their small start values here, so each pop-in grows from them.
-        this._boxMenuBtn.transform.GetComponent<CanvasGroup>().DOFade(0.0f, 0.1f).onComplete = (TweenCallback) (() =>
+        this._boxMenuBtn.transform.GetComponent<CanvasGroup>().DOFade(0.0f, 0.1f).onComplete = () =>
         {
-          this._boxMenuBtn.gameObject.SetActive(false);
-          this._boxPartGo.SetActive(true);
-          this._boxMenuCloseBtn.transform.localScale = new Vector3(0.25f, 0.25f, 1f);
-          this._boxSettingBtn.transform.localScale = new Vector3(0.2f, 0.2f, 1f);
-          this._boxDecorationBtn.transform.localScale = new Vector3(0.25f, 0.25f, 1f);
-          this._boxRuleBtn.transform.localScale = new Vector3(0.2f, 0.2f, 1f);
-        });
+            this._boxMenuBtn.gameObject.SetActive(false);
+            this._boxPartGo.SetActive(true);
+            this._boxMenuCloseBtn.transform.localScale = new Vector3(0.25f, 0.25f, 1f);
+            this._boxSettingBtn.transform.localScale = new Vector3(0.2f, 0.2f, 1f);
+            this._boxDecorationBtn.transform.localScale = new Vector3(0.25f, 0.25f, 1f);
+            this._boxRuleBtn.transform.localScale = new Vector3(0.2f, 0.2f, 1f);
+        };
         // Each open tween starts after the 0.1s swap. The items start in order at 0.1, 0.13, 0.17,
         // 0.2 and 0.23s. Each one grows to 1.05 over 0.11s, then settles to 1 over 0.04s. For
         // example, the setting button starts at 0.13s, overshoots by 0.24s and settles at 0.28s.
@@ -196,23 +196,23 @@ namespace DDZ
         this._boxRuleBtn.transform.DOScale(new Vector3(1f, 1f, 1f), 0.04f).SetDelay<Tweener>(0.31f);
         // Without a task button the method returns here. On that path the button Animators are not
         // re-enabled by the open sequence.
-        if (!((UnityEngine.Object) this._taskBtn != (UnityEngine.Object) null))
+        if (!(_taskBtn != null))
           return;
         this._taskBtn.transform.GetComponent<CanvasGroup>().DOFade(1f, 0.11f).SetDelay<Tweener>(0.23f);
         this._taskBtn.transform.DOScale(new Vector3(1.05f, 1.05f, 1f), 0.11f).SetDelay<Tweener>(0.23f);
         // The Animators are enabled only when the last settle tween ends, at 0.39s, so they do not
         // fight the scale tweens.
-        this._taskBtn.transform.DOScale(new Vector3(1f, 1f, 1f), 0.04f).SetDelay<Tweener>(0.35f).onComplete = (TweenCallback) (() =>
+        this._taskBtn.transform.DOScale(new Vector3(1f, 1f, 1f), 0.04f).SetDelay<Tweener>(0.35f).onComplete = () =>
         {
-          // Guards against the view being destroyed before the delayed callback runs.
-          if ((UnityEngine.Object) this._boxMenuCloseBtn == (UnityEngine.Object) null)
-            return;
-          this._boxMenuCloseBtn.transform.GetComponent<Animator>().enabled = true;
-          this._boxSettingBtn.transform.GetComponent<Animator>().enabled = true;
-          this._boxDecorationBtn.transform.GetComponent<Animator>().enabled = true;
-          this._boxRuleBtn.transform.GetComponent<Animator>().enabled = true;
-          this._taskBtn.transform.GetComponent<Animator>().enabled = true;
-        });
+            // Guards against the view being destroyed before the delayed callback runs.
+            if (_boxMenuCloseBtn == null)
+                return;
+            this._boxMenuCloseBtn.transform.GetComponent<Animator>().enabled = true;
+            this._boxSettingBtn.transform.GetComponent<Animator>().enabled = true;
+            this._boxDecorationBtn.transform.GetComponent<Animator>().enabled = true;
+            this._boxRuleBtn.transform.GetComponent<Animator>().enabled = true;
+            this._taskBtn.transform.GetComponent<Animator>().enabled = true;
+        };
       }
       else
       {
@@ -221,18 +221,18 @@ namespace DDZ
         this._boxSettingBtn.transform.GetComponent<Animator>().enabled = false;
         this._boxDecorationBtn.transform.GetComponent<Animator>().enabled = false;
         this._boxRuleBtn.transform.GetComponent<Animator>().enabled = false;
-        if ((UnityEngine.Object) this._taskBtn != (UnityEngine.Object) null)
+        if (_taskBtn != null)
           this._taskBtn.transform.GetComponent<Animator>().enabled = false;
         // The background fade ends at 0.21s. Only then is the part hidden and the menu button
         // shown again, after the child buttons have shrunk away in reverse order.
         this._imgMenubg.transform.GetComponent<CanvasGroup>().DOFade(0.0f, 0.18f).SetDelay<Tweener>(0.03f).onComplete =
-          (TweenCallback) (() =>
+           () =>
           {
-            this._boxPartGo.SetActive(false);
-            this._boxMenuBtn.gameObject.SetActive(true);
-          });
+              this._boxPartGo.SetActive(false);
+              this._boxMenuBtn.gameObject.SetActive(true);
+          };
         this._imgMenubg.transform.DOScaleY(0.25f, 0.16f).SetDelay<Tweener>(0.03f);
-        if ((UnityEngine.Object) this._taskBtn != (UnityEngine.Object) null)
+        if (_taskBtn != null)
         {
           this._taskBtn.transform.DOScale(new Vector3(0.2f, 0.2f, 1f), 0.07f);
           this._taskBtn.transform.GetComponent<CanvasGroup>().DOFade(0.0f, 0.06f);
@@ -279,8 +279,8 @@ namespace DDZ
 
     private void LeaveTable()
     {
-      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISniperAnchorPopView>((Action<UIBaseView>) null, (UIBaseViewData) null);
-      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISniperAnchorBarrageView>((Action<UIBaseView>) null, (UIBaseViewData) null);
+      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISniperAnchorPopView>(null, null);
+      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISniperAnchorBarrageView>(null, null);
       Singleton<SniperAnchorMgr>.Instance.isTableToTable = false;
       TableMsgSender.Instance.SendMsg_RoomLeave();
     }
@@ -292,8 +292,8 @@ namespace DDZ
     private void BankruptToLobby()
     {
       MonoSingleton<TableManager>.Instance.isBankruptToLobby = true;
-      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISniperAnchorPopView>((Action<UIBaseView>) null, (UIBaseViewData) null);
-      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISniperAnchorBarrageView>((Action<UIBaseView>) null, (UIBaseViewData) null);
+      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISniperAnchorPopView>(null, null);
+      MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISniperAnchorBarrageView>(null, null);
       Singleton<SniperAnchorMgr>.Instance.isTableToTable = false;
       TableMsgSender.Instance.SendMsg_RoomLeave();
     }
@@ -362,7 +362,7 @@ namespace DDZ
           this.chipRoundLight3.SetActiveEx(true);
         }
         // Round 2 shows as "第2/3局", with the round number in blue at size 32.
-        this.chipRoundText.text = string.Format("第<size=32><color=#0E77E3>{0}</color>/3</size>局", (object) Singleton<GoFastContrlMgr>.Instance.curRound);
+        this.chipRoundText.text = string.Format("第<size=32><color=#0E77E3>{0}</color>/3</size>局", Singleton<GoFastContrlMgr>.Instance.curRound);
         this.chipRewardText.text = GameCommon.ConvertLongNum2DisplayStr(Singleton<GoFastContrlMgr>.Instance.curRoundScore);
         this.chipRewardRoot.SetActiveEx(true);
         this.chipRoundRoot.SetActiveEx(true);
@@ -422,13 +422,13 @@ namespace DDZ
             // A privilege level of 0 or more opens the VIP view. A negative level opens the plain
             // view and records a tracking event.
             if (Singleton<MianshuMgr>.Instance.mianshuInfo.mianshu.privilegeLevel >= 0)
-                MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIMianshuVipView>((Action<UIBaseView>)null, (UIBaseViewData)null);
+                MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIMianshuVipView>(null, null);
             else
             {
-                MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIMianshuView>((Action<UIBaseView>)null, (UIBaseViewData)null);
+                MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIMianshuView>(null, null);
                 MonoSingleton<GAManager>.Instance.track("GameWinPopMianShu");
             }
-            SoundMgr.Instance.PlayVoice("btn_click_positive", (Action)null);
+            SoundMgr.Instance.PlayVoice("btn_click_positive", null);
         }
     }
 

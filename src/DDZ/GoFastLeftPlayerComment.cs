@@ -72,11 +72,11 @@ namespace DDZ
         /// </summary>
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventType.UpdateMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Register(EventType.UpdateMyDecoration, UpdateMyDecoration);
         }
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventType.UpdateMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(EventType.UpdateMyDecoration, UpdateMyDecoration);
         }
 
         private void UpdateMyDecoration()

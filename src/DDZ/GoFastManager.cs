@@ -177,7 +177,7 @@ namespace DDZ
             {
                 case "table_pay_notify":
                     tableBuyCoinInfo = (netpackage.registerObj as TableGetScorePackage).result;
-                    EventCenter.Instance.SendEvent((int)GameEvent.OnRoomBuyCoinResult_InTable);
+                    EventCenter.Instance.SendEvent(GameEvent.OnRoomBuyCoinResult_InTable);
                 break;
             }
         }
@@ -209,7 +209,7 @@ namespace DDZ
                         this.actionList.Enqueue(netpackage);
                         inQuene = true;
                         Singleton<DefendingAnchorMgr>.Instance._supeiResult = result;
-                        EventCenter.Instance.SendEvent((int)GameEvent.ROOM_PLAYER_JOIN, 0);
+                        EventCenter.Instance.SendEvent(GameEvent.ROOM_PLAYER_JOIN, 0);
                     }
                     break;
             }

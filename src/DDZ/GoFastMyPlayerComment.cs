@@ -265,11 +265,11 @@ namespace DDZ
 
             List<CardInfo> cardinfos = CardCommon.GetCardListSorted(outcards);
 
-            if (type == (int)ECardType.三带1 ||
-                type == (int)ECardType.三带2 ||
-                type == (int)ECardType.飞机 ||
-                type == (int)ECardType.飞机带单 ||
-                type == (int)ECardType.飞机带双)
+            if (type == ECardType.三带1 ||
+                type == ECardType.三带2 ||
+                type == ECardType.飞机 ||
+                type == ECardType.飞机带单 ||
+                type == ECardType.飞机带双)
             {
                 if (islast == false)
                 {
@@ -301,7 +301,7 @@ namespace DDZ
                     }
                 }
             }
-            else if (type == (int)ECardType.顺子)
+            else if (type == ECardType.顺子)
             {
                 var ncardlist = new List<int>();
                 for (int i = 0; i < cardinfos.Count; i++)
@@ -377,7 +377,7 @@ namespace DDZ
 
             string fxPath = "";
 
-            if (type == (int)ECardType.炸弹)
+            if (type == ECardType.炸弹)
             {
                 int bombtype = GoFastCardHelper.GetBombType(outcards, out weight);
                 if (bombtype == (int)EBombType.炸弹类型_飞机)
@@ -428,19 +428,19 @@ namespace DDZ
                     GoFastTableFxCtrl.Instance.PlayFx_PlayCardBom3D(bombtype, fxPath, MonoSingleton<GoFastManager>.Instance.myGender);
                 }
             }
-            else if (type == (int)ECardType.连对)
+            else if (type == ECardType.连对)
             {
                 //头像上
                 MonoSingleton<GoFastManager>.Instance.PlayFx("LianduiEff/Liandui.prefab", fxUiPosTran, 3f);
                 SoundMgr.Instance.PlayVoice("liandui");
             }
-            else if (type == (int)ECardType.顺子)
+            else if (type == ECardType.顺子)
             {
                 MonoSingleton<GoFastManager>.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3f);
                 SoundMgr.Instance.PlayVoice("shunzi");
             }
-            else if (type == (int)ECardType.飞机带单 ||
-                type == (int)ECardType.飞机带双)
+            else if (type == ECardType.飞机带单 ||
+                type == ECardType.飞机带双)
             {
                 //屏幕中间
                 MonoSingleton<GoFastManager>.Instance.PlayFx("DDZ_Feiji/DDZ_Feiji.prefab", transform.parent.parent, 3f);
@@ -449,7 +449,7 @@ namespace DDZ
                 string genderid = MonoSingleton<GoFastManager>.Instance.myGender == 1 ? "female" : "male";
                 SoundMgr.Instance.PlayVoice(string.Format("table_voice_{0}_card_plane-2", genderid));
             }
-            else if (type == (int)ECardType.飞机)
+            else if (type == ECardType.飞机)
             {
                 //屏幕中间
                 MonoSingleton<GoFastManager>.Instance.PlayFx("DDZ_Feiji/DDZ_Feiji.prefab", transform.parent.parent, 3f);
@@ -488,11 +488,11 @@ namespace DDZ
 
 
             List<CardInfo> cardinfos = CardCommon.GetCardListSorted(outcards);
-            if (type == (int)ECardType.三带1 ||
-                type == (int)ECardType.三带2 ||
-                type == (int)ECardType.飞机 ||
-                type == (int)ECardType.飞机带单 ||
-                type == (int)ECardType.飞机带双)
+            if (type == ECardType.三带1 ||
+                type == ECardType.三带2 ||
+                type == ECardType.飞机 ||
+                type == ECardType.飞机带单 ||
+                type == ECardType.飞机带双)
             {
                 if (islast == false)
                 {
@@ -573,7 +573,7 @@ namespace DDZ
                     }
                 }
             }
-            else if (type == (int)ECardType.顺子)
+            else if (type == ECardType.顺子)
             {
                 var ncardlist = new List<int>();
                 for (int i = 0; i < cardinfos.Count; i++)
@@ -668,7 +668,7 @@ namespace DDZ
                 type = GoFastCardHelper.GetCardType(outcards, out weight, out length);
             }
 
-            if (type == (int)ECardType.炸弹)
+            if (type == ECardType.炸弹)
             {
                 GoFastCardHelper.GetBombType(outcards, out weight);
             }

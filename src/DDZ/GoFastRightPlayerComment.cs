@@ -91,13 +91,13 @@ namespace DDZ
 
         #region 添加监听
         private void OnAddListener() {
-            EventCenter.Instance.Register((int)EventEnum.UpdateDDZDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Register(EventEnum.UpdateDDZDecoration, UpdateMyDecoration);
         }
         #endregion
 
         #region 移除监听
         private void OnRemoveListener() {
-            EventCenter.Instance.Unregister((int)EventEnum.UpdateDDZDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(EventEnum.UpdateDDZDecoration, UpdateMyDecoration);
         }
         #endregion
 
@@ -237,7 +237,7 @@ namespace DDZ
         public void JiabeiEnd() {
             // Ignored outside the play phase, so a late doubling-end message cannot hide markers
             // in other phases.
-            if (curStat != (int)TableState.CHUPAI) return;
+            if (curStat != TableState.CHUPAI) return;
             heisanObj.SetActive(false);
             renshuObj.SetActive(false);
             NaozhongHide();
@@ -247,7 +247,7 @@ namespace DDZ
         {
             // The clock only starts during the play phase. The countdown is measured from the
             // local time of this call.
-            if (curStat != (int)TableState.CHUPAI) return;
+            if (curStat != TableState.CHUPAI) return;
             heisanObj.SetActive(false);
             naozhongObj.SetActive(true);
             _tableClock.PlayCountdown(DateTime.Now, time);
@@ -293,7 +293,7 @@ namespace DDZ
         {
             // The last-hand reveal (islast) bypasses the play-phase gate so remaining cards can
             // still be shown at settlement.
-            if (curStat != (int)TableState.CHUPAI && !islast) return;
+            if (curStat != TableState.CHUPAI && !islast) return;
             if (outcards == null || outcards.Count == 0)
             {
                 // An empty or null hand shows the pass marker and says the pass voice, but only
@@ -313,11 +313,11 @@ namespace DDZ
             // out in plain sorted order.
             if (!islast) cardtype = GoFastCardHelper.GetCardType(outcards, out cardvalue, out bombtype);
             switch (cardtype) {
-                case (int)CardType.SanDai1:
-                case (int)CardType.SanDai2:
-                case (int)CardType.Sandai1:
-                case (int)CardType.Sandai2Duizi:
-                case (int)CardType.Sandai1DaHu:
+                case CardType.SanDai1:
+                case CardType.SanDai2:
+                case CardType.Sandai1:
+                case CardType.Sandai2Duizi:
+                case CardType.Sandai1DaHu:
                     //三带
                     if (!islast)
                     {
@@ -373,7 +373,7 @@ namespace DDZ
                         }
                     }
                     break;
-                case (int)CardType.ShunZi:
+                case CardType.ShunZi:
                     {
                         List<int> IsShunZi = new List<int>();
                         for (int i = 0; i < cardinfolist.Count; i++)
@@ -467,7 +467,7 @@ namespace DDZ
 
             string effectPath = "";
             
-            if (cardtype == (int)CardType.Boom)
+            if (cardtype == CardType.Boom)
             {
                 // cardvalue is overwritten here by the bomb-type lookup.
                 int BoomType = GoFastCardHelper.GetBombType(outcards, out cardvalue);
@@ -527,17 +527,17 @@ namespace DDZ
                     GoFastTableFxCtrl.Instance.PlayFx_PlayCardBom3D(BoomType, effectPath, MonoSingleton<GoFastManager>.Instance.rightGender);
                 }
             }
-            else if (cardtype == (int)CardType.Liandui)
+            else if (cardtype == CardType.Liandui)
             {
                 MonoSingleton<GoFastManager>.Instance.PlayFx("LianduiEff/Liandui.prefab", fxUiPosTran, 3);
                 SoundMgr.Instance.PlayVoice("liandui");
             }
-            else if (cardtype == (int)CardType.ShunZi)
+            else if (cardtype == CardType.ShunZi)
             {
                 MonoSingleton<GoFastManager>.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3);
                 SoundMgr.Instance.PlayVoice("shunzi");
             }
-            else if (cardtype == (int)CardType.Sandai2Duizi || cardtype == (int)CardType.Sandai1DaHu)
+            else if (cardtype == CardType.Sandai2Duizi || cardtype == CardType.Sandai1DaHu)
             {
                 MonoSingleton<GoFastManager>.Instance.PlayFx("DDZ_Feiji/DDZ_Feiji.prefab", this.transform.parent.parent, 3);
                 SoundMgr.Instance.PlayVoice("plane");
@@ -545,7 +545,7 @@ namespace DDZ
                 string sex = MonoSingleton<GoFastManager>.Instance.rightGender == 1 ? "female" : "male";
                 SoundMgr.Instance.PlayVoice($"table_voice_{sex}_card_plane-2");
             }
-            else if (cardtype == (int)CardType.Sandai1)
+            else if (cardtype == CardType.Sandai1)
             {
                 MonoSingleton<GoFastManager>.Instance.PlayFx("DDZ_Feiji/DDZ_Feiji.prefab", this.transform.parent.parent, 3);
                 SoundMgr.Instance.PlayVoice("plane");
@@ -571,9 +571,9 @@ namespace DDZ
             curStat = tseat.state;
             switch (tseat.state)
             {
-                case (int)TableState.WAIT:
-                case (int)TableState.READY:
-                case (int)TableState.READYOFF:
+                case TableState.WAIT:
+                case TableState.READY:
+                case TableState.READYOFF:
                     ClearOutCards();
                     buchuObj.SetActive(false);
                     renshuObj.SetActive(false);
@@ -583,7 +583,7 @@ namespace DDZ
                     SetJingDengState();
                     playerinfo.gameObject.SetActive(true);
                     break;
-                case (int)TableState.CHUPAI:
+                case TableState.CHUPAI:
 
                     ClearOutCards();
                     buchuObj.SetActive(false);
@@ -618,7 +618,7 @@ namespace DDZ
                     }
                     
                     break;
-                case (int)TableState.JIESUAN:
+                case TableState.JIESUAN:
                     ClearOutCards();
                     buchuObj.SetActive(false);
                     renshuObj.SetActive(false);
@@ -628,7 +628,7 @@ namespace DDZ
                     SetJingDengState();
                     playerinfo.gameObject.SetActive(true);
                     break;
-                case (int)TableState.JIABEI:
+                case TableState.JIABEI:
                     ClearOutCards();
                     buchuObj.SetActive(false);
                     renshuObj.SetActive(true);
@@ -652,12 +652,12 @@ namespace DDZ
 
             switch (state)
             {
-                case (int)TableState.WAIT:
-                case (int)TableState.READY:
-                case (int)TableState.READYOFF:
+                case TableState.WAIT:
+                case TableState.READY:
+                case TableState.READYOFF:
                     // WAIT keeps the played cards on screen and hides the player info. READY and
                     // READYOFF clear the cards and show the info.
-                    if (state != (int)TableState.WAIT)
+                    if (state != TableState.WAIT)
                         ClearOutCards();
                     buchuObj.SetActive(false);
                     renshuObj.SetActive(false);
@@ -665,21 +665,21 @@ namespace DDZ
                     naozhongObj.SetActive(false);
                     SetPaishuState(0);
                     SetJingDengState();
-                    playerinfo.gameObject.SetActive(state != (int)TableState.WAIT);
+                    playerinfo.gameObject.SetActive(state != TableState.WAIT);
                     break;
 
-                case (int)TableState.JIABEI:
-                case (int)TableState.JIESUAN:
+                case TableState.JIABEI:
+                case TableState.JIESUAN:
                     ClearOutCards();
                     buchuObj.SetActive(false);
-                    renshuObj.SetActive(((int)TableState.JIABEI == state));
+                    renshuObj.SetActive((TableState.JIABEI == state));
                     heisanObj.SetActive(false);
                     naozhongObj.SetActive(false);
                     break;
 
                 // Entering the play phase changes nothing visible. Only curStat is updated, which
                 // opens the play-phase gates.
-                case (int)TableState.CHUPAI:
+                case TableState.CHUPAI:
                     break;
             }
         }

@@ -108,7 +108,7 @@ namespace DDZ
 			// between the two load calls.
 			ResourceMgr.Instance.LoadEff<GameObject>(path, (go) => {
 
-				Transform tempTran = ((GameObject)Instantiate(go, tran)).transform;
+				Transform tempTran = Instantiate(go, tran).transform;
 				tempTran.gameObject.SetActive(true);
 				//直接Destroy有时候会闪烁所以给一个时长
 				tempTran.gameObject.AddComponent<DestroyByTime>().destroyTime = destroyTime;
@@ -397,7 +397,7 @@ namespace DDZ
 			yield return new WaitForSeconds(effEndTime);
 			if (BFGetBulletMgr.Instance.showBulletRewardGetEff)
 			{
-				EventCenter.Instance.SendEvent((int)EventDefine.BEFORE_SHOW_BULLET_EFF);
+				EventCenter.Instance.SendEvent(EventDefine.BEFORE_SHOW_BULLET_EFF);
 			}
 		}
 
@@ -494,7 +494,7 @@ namespace DDZ
 			{
 				// Sends +1 at the start and -1 after the sequence; the -1 arrives 2.3s later for
 				// one's own rocket and 1.9s later for others, so each +1 is always matched.
-				EventCenter.Instance.SendEvent ((int)EventDefine.IS_PLAY_ROCKET_TO_CLOSE_GPS, 1);
+				EventCenter.Instance.SendEvent (EventDefine.IS_PLAY_ROCKET_TO_CLOSE_GPS, 1);
 				PlayFx( Singleton<ThemeMgr>.Instance.GetPathByName("rocketTakeOff") , pathPos, 3f ,false, new UnityEngine.Vector3(100f,0f,0f));
 				Sequence rocketSeq = DOTween.Sequence ();
 				rocketSeq.AppendInterval (0.4f);
@@ -505,13 +505,13 @@ namespace DDZ
 				rocketSeq.AppendInterval (1.9f);
 				rocketSeq.AppendCallback (() =>
 				{
-					EventCenter.Instance.SendEvent ((int)EventDefine.IS_PLAY_ROCKET_TO_CLOSE_GPS, -1);
+					EventCenter.Instance.SendEvent (EventDefine.IS_PLAY_ROCKET_TO_CLOSE_GPS, -1);
 
 				});
 			}
 			else
 			{
-				EventCenter.Instance.SendEvent ((int)EventDefine.IS_PLAY_ROCKET_TO_CLOSE_GPS, 1);
+				EventCenter.Instance.SendEvent (EventDefine.IS_PLAY_ROCKET_TO_CLOSE_GPS, 1);
 				Sequence rocketSeq = DOTween.Sequence ();
 				rocketSeq.AppendCallback (() =>
 				{
@@ -520,7 +520,7 @@ namespace DDZ
 				rocketSeq.AppendInterval (1.9f);
 				rocketSeq.AppendCallback (() =>
 				{
-					EventCenter.Instance.SendEvent ((int)EventDefine.IS_PLAY_ROCKET_TO_CLOSE_GPS, -1);
+					EventCenter.Instance.SendEvent (EventDefine.IS_PLAY_ROCKET_TO_CLOSE_GPS, -1);
 				});
 			}
 
@@ -548,7 +548,7 @@ namespace DDZ
 			}
 			ResourceMgr.Instance.LoadEff<GameObject>(path, (go)=> {
 
-				Transform tempTran = ((GameObject)Instantiate(go, tran)).transform;
+				Transform tempTran = Instantiate(go, tran).transform;
 				tempTran.gameObject.SetActive(true);
 				//直接Destroy有时候会闪烁所以给一个时长
 				tempTran.gameObject.AddComponent<DestroyByTime>().destroyTime = destroyTime;

@@ -52,7 +52,7 @@ public class GoFastTipComment : MonoBehaviour
                 return;
             }
             SoundMgr.Instance.PlayVoice("btn_huanpaizhuo");
-            EventCenter.Instance.SendEvent((int)EventDefine.CHANGE_TABLECLOTH);
+            EventCenter.Instance.SendEvent(EventDefine.CHANGE_TABLECLOTH);
             btnLockStatus = true;
             Sequence sequenceTemp = DOTween.Sequence();
             // After 1s the lock is released and CHANGE_TABLECLOTH_FINISH is sent. The tween runs
@@ -61,7 +61,7 @@ public class GoFastTipComment : MonoBehaviour
             sequenceTemp.AppendCallback(() =>
             {
                 btnLockStatus = false;
-                EventCenter.Instance.SendEvent((int)EventDefine.CHANGE_TABLECLOTH_FINISH);
+                EventCenter.Instance.SendEvent(EventDefine.CHANGE_TABLECLOTH_FINISH);
             });
         });
         btnShuffleCards.onClick.AddListener(() =>
@@ -90,12 +90,12 @@ public class GoFastTipComment : MonoBehaviour
 
         // Registered in OnEnable and removed in OnDisable, so a hidden panel ignores
         // score-animation events.
-        EventCenter.Instance.Register((int)EventDefine.TABLE_SCORE_ANIMATION_FINSH, ReturnFakeTable);
+        EventCenter.Instance.Register(EventDefine.TABLE_SCORE_ANIMATION_FINSH, ReturnFakeTable);
 
     }
     void OnRemoveListener()
     {
-        EventCenter.Instance.Unregister((int)EventDefine.TABLE_SCORE_ANIMATION_FINSH, ReturnFakeTable);
+        EventCenter.Instance.Unregister(EventDefine.TABLE_SCORE_ANIMATION_FINSH, ReturnFakeTable);
 
     }
 

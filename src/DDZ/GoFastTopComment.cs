@@ -180,7 +180,7 @@ namespace DDZ
             EventCenter.Instance.Register(EventDefine.GAME_RESTART, RestartGame);
             EventCenter.Instance.Register(EventDefine.GAME_RETURN_FAKE_TABLE, ReturnFakeTable);
             EventCenter.Instance.Register(EventDefine.redpointBindPhone, RefreshBindPhoneRed);
-            EventCenter.Instance.Register((int)EventNameAttribute.EventId.BankruptToLobby, BankruptToLobby);
+            EventCenter.Instance.Register(EventNameAttribute.EventId.BankruptToLobby, BankruptToLobby);
         }
 
         void UnregisterEvent()
@@ -188,7 +188,7 @@ namespace DDZ
             EventCenter.Instance.Unregister(EventDefine.redpointBindPhone, RefreshBindPhoneRed);
             EventCenter.Instance.Unregister(EventDefine.GAME_RESTART, RestartGame);
             EventCenter.Instance.Unregister(EventDefine.GAME_RETURN_FAKE_TABLE, ReturnFakeTable);
-            EventCenter.Instance.Unregister((int)EventNameAttribute.EventId.BankruptToLobby, BankruptToLobby);
+            EventCenter.Instance.Unregister(EventNameAttribute.EventId.BankruptToLobby, BankruptToLobby);
         }
 
         void OnDestroy()

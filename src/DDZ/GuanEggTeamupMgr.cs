@@ -84,7 +84,7 @@ namespace DDZ
             if (result.errCode == 0)
             {
                 this.currTeamInfo = result.teamInfo;
-                EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_TEAM_JOINED);
+                EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_TEAM_JOINED);
 
                 if (!string.IsNullOrEmpty(result.tips))
                 {
@@ -105,7 +105,7 @@ namespace DDZ
             if (result.errCode == 0)
             {
                 this.currTeamInfo = result.teamInfo;
-                EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_TEAM_JOINED);
+                EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_TEAM_JOINED);
 
                 if (!string.IsNullOrEmpty(result.tips))
                 {
@@ -124,7 +124,7 @@ namespace DDZ
             if (result.errCode == 0)
             {
                 this.currTeamInfo = result.teamInfo;
-                EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_TEAM_INFO_UPDATE);
+                EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_TEAM_INFO_UPDATE);
 
                 if (!string.IsNullOrEmpty(result.tips))
                 {
@@ -156,7 +156,7 @@ namespace DDZ
                     }
                 }
 
-                EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_TEAM_INFO_UPDATE);
+                EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_TEAM_INFO_UPDATE);
 
                 if (!string.IsNullOrEmpty(result.tips))
                 {
@@ -179,11 +179,11 @@ namespace DDZ
                 // present; every other reply reports the team as gone.
                 if(currTeamInfo != null && currTeamInfo.teamList != null && currTeamInfo.teamList.Count > 0 && currTeamInfo.teamList[0].userId == UserData.Instance.userId)
                 {
-                    EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_TEAM_INFO_UPDATE);
+                    EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_TEAM_INFO_UPDATE);
                 }
                 else
                 {
-                    EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_TEAM_NOT_EXIST);
+                    EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_TEAM_NOT_EXIST);
                 }
 
                 if (!string.IsNullOrEmpty(result.tips))
@@ -204,11 +204,11 @@ namespace DDZ
                 this.currTeamInfo = result.teamInfo;
                 if (currTeamInfo != null && currTeamInfo.teamList != null && currTeamInfo.teamList.Count > 0 && currTeamInfo.teamList[0].userId == UserData.Instance.userId)
                 {
-                    EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_TEAM_INFO_UPDATE);
+                    EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_TEAM_INFO_UPDATE);
                 }
                 else
                 {
-                    EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_TEAM_NOT_EXIST);
+                    EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_TEAM_NOT_EXIST);
                 }
 
                 if (!string.IsNullOrEmpty(result.tips))
@@ -230,11 +230,11 @@ namespace DDZ
                 // A null team or empty member list means the team no longer exists.
                 if (currTeamInfo == null || currTeamInfo.teamList == null || currTeamInfo.teamList.Count == 0)
                 {
-                    EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_TEAM_NOT_EXIST);
+                    EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_TEAM_NOT_EXIST);
                 }
                 else
                 {
-                    EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_TEAM_INFO_UPDATE);
+                    EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_TEAM_INFO_UPDATE);
                 }
 
                 if (!string.IsNullOrEmpty(result.tips))
@@ -249,7 +249,7 @@ namespace DDZ
             if (result.errCode == 0)
             {
                 // Chat replies leave currTeamInfo unchanged; the result itself goes to listeners.
-                EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_CHAT, result);
+                EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_CHAT, result);
             }
         }
         private void TeamSingleMatchMessageHandler(TMsgBody netpackage)
@@ -258,7 +258,7 @@ namespace DDZ
             if (result.errCode == 0)
             {
                 this.currTeamInfo = result.teamInfo;
-                EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_TEAMMATE_MATCH);
+                EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_TEAMMATE_MATCH);
 
                 if (!string.IsNullOrEmpty(result.tips))
                 {
@@ -276,7 +276,7 @@ namespace DDZ
             if(result.errCode == 0)
             {
                 this.currTeamInfo = result.teamInfo;
-                EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_TEAMMATE_MATCH);
+                EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_TEAMMATE_MATCH);
             }
         }
         private void TeamMatchingBackMessageHandler(TMsgBody netpackage)
@@ -285,7 +285,7 @@ namespace DDZ
             if (result.errCode == 0)
             {
                 this.currTeamInfo = result.teamInfo;
-                EventCenter.Instance.SendEvent((int)DDZEvents.TEAMUP_CANCEL_MATCH);
+                EventCenter.Instance.SendEvent(DDZEvents.TEAMUP_CANCEL_MATCH);
             }
         }
 

@@ -75,7 +75,7 @@ namespace DDZ
 
             // This starts the view in the not-started state so no bubble, count or warning light
             // shows before the first update.
-            UpdateState((int)TableState.STATE_NOT_START);
+            UpdateState(TableState.STATE_NOT_START);
             paishuObj.SetActive(false);
             jingshidengObj.SetActive(false);
         }
@@ -103,14 +103,14 @@ namespace DDZ
             curStat = tseat.state;
             switch (tseat.state)
             {
-                case (int)SeatState.SEAT_NOTSTART: //座位未开局
-                case (int)SeatState.SEAT_CRASH_PROCESSING: //座位处于托管中
+                case SeatState.SEAT_NOTSTART: //座位未开局
+                case SeatState.SEAT_CRASH_PROCESSING: //座位处于托管中
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case (int)SeatState.SEAT_PLAYING: //座位开始游戏
+                case SeatState.SEAT_PLAYING: //座位开始游戏
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
@@ -118,7 +118,7 @@ namespace DDZ
                     // During calling, the seat whose turn it is shows the countdown. Other seats
                     // show their recorded call, read from call2 in grab mode and from call
                     // otherwise.
-                    if (tableState == (int)TableState.STATE_CALL)
+                    if (tableState == TableState.STATE_CALL)
                     {
                         
                         int id = MonoSingleton<DDZSuperGuanEggManager>.Instance.tableInfo.stat.nowop;
@@ -140,7 +140,7 @@ namespace DDZ
                             }
                         }
                     }
-                    else if (tableState == (int)TableState.STATE_DOUBLE)
+                    else if (tableState == TableState.STATE_DOUBLE)
                     {
                         // A double value of 0 means this seat has not chosen yet, so the countdown
                         // is shown instead of a bubble.
@@ -153,7 +153,7 @@ namespace DDZ
                             OutShowJiabei(tseat.@double);
                         }
                     }
-                    else if (tableState == (int)TableState.STATE_PLAYCARD)
+                    else if (tableState == TableState.STATE_PLAYCARD)
                     {
                         int id = MonoSingleton<DDZSuperGuanEggManager>.Instance.tableInfo.stat.nowop;
 
@@ -178,7 +178,7 @@ namespace DDZ
                                 //实例化需要显示的
                                 foreach (int num in cardarr)
                                 {
-                                    GameObject cardObj = UnityEngine.Object.Instantiate(_cardPrefab_M, outcardsTran) as GameObject;
+                                    GameObject cardObj = UnityEngine.Object.Instantiate(_cardPrefab_M, outcardsTran);
                                     cardObj.transform.LocalNormalize();
                                     DDZGuanEggCardEndComponent _comp = cardObj.AddComponent<DDZGuanEggCardEndComponent>();
 
@@ -215,18 +215,18 @@ namespace DDZ
             curStat = state;
             switch (state)
             {
-                case (int)TableState.STATE_NOT_START:
+                case TableState.STATE_NOT_START:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     ClearOutCards();
                     break;
-                case (int)TableState.STATE_GAMEOVER:
+                case TableState.STATE_GAMEOVER:
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
                     jingshidengObj.SetActive(false);
                     break;
-                case (int)TableState.STATE_PLAYCARD:
+                case TableState.STATE_PLAYCARD:
                     ClearOutCards();
                     ShowOutOp(null);
                     paishuObj.SetActive(false);
@@ -255,7 +255,7 @@ namespace DDZ
 
             // A play is ignored unless this seat is in the playing state. The final reveal
             // (islast) skips this check because it happens after play ends.
-            if (curStat != (int)SeatState.SEAT_PLAYING && !islast)//当前回合状态不是出牌，不显示
+            if (curStat != SeatState.SEAT_PLAYING && !islast)//当前回合状态不是出牌，不显示
                 return;
 
             // An empty or null hand means a pass. For a live turn this shows the "不出" bubble and
@@ -284,7 +284,7 @@ namespace DDZ
                 {
                     switch (outCardType)
                     {
-                        case (int)CardType.FiveCards_Single:
+                        case CardType.FiveCards_Single:
                             // A special hand type sets isTeShuVoice, so the generic play or follow
                             // voice at the end is skipped and two voice lines never overlap.
                             GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3f);
@@ -292,17 +292,17 @@ namespace DDZ
                             SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetShunZiVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.myGender));
                             isTeShuVoice = true;
                             break;
-                        case (int)CardType.SixCards_Pair:
+                        case CardType.SixCards_Pair:
                             GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx("LianduiEff/Liandui.prefab", fxUiPosTran, 3f);
                             SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetMubanVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.leftGender));
                             isTeShuVoice = true;
                             break;
-                        case (int)CardType.Bomb_Six:
+                        case CardType.Bomb_Six:
                             GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayGangBan(1002, transform.Find("BottomParent/FxPai"));  //播放钢板
                             SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetGangbanVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.leftGender));
                             isTeShuVoice = true;
                             break;
-                        case (int)CardType.Bomb_Normal:   //炸
+                        case CardType.Bomb_Normal:   //炸
                             // A bomb type of 2 asks for a 5-star effect (2 + 3). Types 4 to 10 ask
                             // for 6 to 12 stars (type + 2). Any other type uses the 2D bomb
                             // effect.
@@ -321,12 +321,12 @@ namespace DDZ
                            else
                                 GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayBomb2D(1002, GameCommon.IsWideScreen()?transform.parent.parent.Find("BottomParent/FxPai"): transform.parent.parent.parent.Find("BottomParent/FxPai"), outcards, outBombType);
                             break;
-                        case ((int)CardType.Bomb_DF)://天王炸
+                        case CardType.Bomb_DF://天王炸
                             GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayTianWangZha(1002, transform.Find("BottomParent/FxPai"));
                             SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetTianWangZhaVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.leftGender));
                             isTeShuVoice = true;
                             break;
-                        case ((int)CardType.FiveCards_ShunJin)://同花顺
+                        case CardType.FiveCards_ShunJin://同花顺
                             GuideDDZSuperGuanEggTableFxCtrl.Instance.PlayFx_PlayTongHuaShun(1002, transform.Find("BottomParent/FxPai"));
                             SoundMgr.Instance.PlayVoice(MonoSingleton<DDZSuperGuanEggManager>.Instance.GetTongHuaShunVoiceName(MonoSingleton<DDZSuperGuanEggManager>.Instance.leftGender));
                             isTeShuVoice = true;
@@ -368,7 +368,7 @@ namespace DDZ
                 int index = 0;
                 foreach (int num in realOutCardArr)
                 {
-                    GameObject cardObj = UnityEngine.Object.Instantiate(_cardPrefab_M, outcardsTran) as GameObject;
+                    GameObject cardObj = UnityEngine.Object.Instantiate(_cardPrefab_M, outcardsTran);
                     cardObj.transform.LocalNormalize();
                     DDZGuanEggCardEndComponent _comp = cardObj.AddComponent<DDZGuanEggCardEndComponent>();
 
@@ -655,7 +655,7 @@ namespace DDZ
             // set.
             yield return new WaitForSeconds(1.3f);
 
-            GameObject obj = GameObject.Instantiate(go, goParent) as GameObject;
+            GameObject obj = GameObject.Instantiate(go, goParent);
             obj.SetActiveEx(true);
 
             //播放动画

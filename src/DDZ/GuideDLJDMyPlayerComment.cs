@@ -401,23 +401,23 @@ namespace DDZ
                 {
                     switch (outCardType)
                     {
-                        case (int)CardType.Sunzi:
+                        case CardType.Sunzi:
                             {
                                 plane = true;
                                 DLJDTableFxCtrl.Instance.PlayFx("ShunziEff/ShunZi.prefab", fxUiPosTran, 3f, false, default(Vector3));
                                 SoundMgr.Instance.PlayVoice("shunzi");
                             }
                             break;
-                        case (int)CardType.Liandui:
+                        case CardType.Liandui:
                             {
                                 plane = true;
                                 DLJDTableFxCtrl.Instance.PlayFx("LianduiEff/Liandui.prefab", fxUiPosTran, 3f, false, default(Vector3));
                                 SoundMgr.Instance.PlayVoice("liandui");
                             }
                             break;
-                        case (int)CardType.Feiji:
-                        case (int)CardType.Feiji_2:
-                        case (int)CardType.Feiji_pair_2:
+                        case CardType.Feiji:
+                        case CardType.Feiji_2:
+                        case CardType.Feiji_pair_2:
                             {
                                 plane = true;
 
@@ -438,7 +438,7 @@ namespace DDZ
 
                             }
                             break;
-                        case (int)CardType.Bomb:
+                        case CardType.Bomb:
                             {
                                 // Bomb types listed as special under "combo_bomb" are counted per
                                 // type. Every other bomb, and every bomb in other modes, goes to
@@ -455,7 +455,7 @@ namespace DDZ
                                 DLJDTableFxCtrl.Instance.PlayFx_PlayCardBomb2D(1001, transform.parent.parent.Find("BottomParent/FxPai"), outBombType, lastSeat, headPlayerInfo);
                                 break;
                             }
-                        case (int)CardType.RocketBomb:
+                        case CardType.RocketBomb:
                             {
                                 DLJingdianManager.Instance.gameFinishGaInfo.AddBombNum(1001);
                                 DLJDTableFxCtrl.Instance.New_PlayFx_PlayCardRocket2D(fxUiPosTran, transform.parent.parent.transform.Find("BottomParent/FxPai"), true);
@@ -564,7 +564,7 @@ namespace DDZ
                 // "Disappear" is true only when a hand list is given and it is empty. A null list
                 // counts as cards still left.
                 var isDisappear = handsCards != null && handsCards.Count < 1;
-                MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAni(isDisappear, outCardType == (int)CardType.Bomb || outCardType == (int)CardType.RocketBomb, new Vector3(-1, 20.5f, 0), myOutCardsTran, myoutCardEffTran, outcards, "selfSeat", plane);
+                MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAni(isDisappear, outCardType == CardType.Bomb || outCardType == CardType.RocketBomb, new Vector3(-1, 20.5f, 0), myOutCardsTran, myoutCardEffTran, outcards, "selfSeat", plane);
                 if (!islast)
                 {
                     // Leading a new round uses the play voice. Following over someone else's cards
@@ -803,16 +803,16 @@ namespace DDZ
             List<int> afterSort = new List<int>();
             switch (outCardType)
             {
-                case (int)CardType.Three_PlusOne:
-                case (int)CardType.Three_PlusTwo:
-                case (int)CardType.Feiji_2:
+                case CardType.Three_PlusOne:
+                case CardType.Three_PlusTwo:
+                case CardType.Feiji_2:
                     afterSort = DDZJDCardHelper.SortSandai(outsortcards);
                     break;
-                case (int)CardType.Feiji_pair_2:
+                case CardType.Feiji_pair_2:
                     afterSort = DDZJDCardHelper.SortFeijiWithPair(outsortcards);
                     break;
-                case (int)CardType.Four_PlusOne:
-                case (int)CardType.Four_PlusTwo:
+                case CardType.Four_PlusOne:
+                case CardType.Four_PlusTwo:
                     afterSort = DDZJDCardHelper.SortSidai(outsortcards);
                     break;
                 // Types without a special grouping keep the sorted order as is.

@@ -237,13 +237,13 @@ namespace DDZ
                                         // the number it plays as. They differ only when the card
                                         // stands in for another, and that difference is what marks
                                         // it as a lianpai card.
-                                        int outcardnum = (int)sortcard[1];
+                                        int outcardnum = sortcard[1];
                                         bool islianpai = sortcard[1] != sortcard[0];
                                         GameObject cardObj = Instantiate(_cardPrefab_M, myOutCardsTran);
                                         cardObj.transform.LocalNormalize();
                                         cardObj.transform.localScale = GDYManager.Instance.OUT_CARD_SCALE;
                                         var cardscript = cardObj.AddComponent<DDZ.UI.GDYCardEndComponent>();
-                                        cardscript.SetCardInfoByServerNum((int)sortcard[0], outcardnum, false, islianpai, false);
+                                        cardscript.SetCardInfoByServerNum(sortcard[0], outcardnum, false, islianpai, false);
                                         cardscript.SetAnDizhuShow(false);
                                         cardscript.SetDizhuShow(false);
                                         cardscript.SetGrayShow(false);
@@ -423,7 +423,7 @@ namespace DDZ
 
                 foreach (var sortcards in sortCards)
                 {
-                    int outcardnum = (int)sortcards[1];
+                    int outcardnum = sortcards[1];
                     bool islianpai = sortcards[1] != sortcards[0];
                     if (islast)
                     {
@@ -458,7 +458,7 @@ namespace DDZ
                             cardObj.transform.LocalNormalize();
                             cardObj.transform.localScale = GDYManager.Instance.OUT_CARD_SCALE;
                             var cardscript = cardObj.AddComponent<DDZ.UI.GDYCardEndComponent>();
-                            cardscript.SetCardInfoByServerNum((int)sortcards[0], outcardnum, false, islianpai, islast);
+                            cardscript.SetCardInfoByServerNum(sortcards[0], outcardnum, false, islianpai, islast);
                             cardscript.SetAnDizhuShow(false);
                             cardscript.SetDizhuShow(false);
                             // Final-reveal cards are greyed out as soon as they are created.
@@ -486,7 +486,7 @@ namespace DDZ
                     // announced as the card it stands for.
                     foreach (var item in sortCards)
                     {
-                        soundOutsortcards.Add((int)item[1]);
+                        soundOutsortcards.Add(item[1]);
                     }
 
                     soundvoice = TableVoiceHelper.ChuPai(GDYManager.Instance.myGender, soundOutsortcards, outCardType, outBombType);

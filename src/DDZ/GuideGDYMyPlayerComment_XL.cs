@@ -583,7 +583,7 @@ namespace DDZ
                     ShowOp(cantAffordOp);
                     SetClockParent(cantAffordOpClockTrans);
                     //做一个要不起状态的引导通知
-                    EventCenter.Instance.SendEvent((int)TableConst.Event.CantAffordUIOP_XL);
+                    EventCenter.Instance.SendEvent(TableConst.Event.CantAffordUIOP_XL);
                 }
                 else
                 {
@@ -695,7 +695,7 @@ namespace DDZ
             // Tells the bomb controls to gray out completely only while the forced-pass panel is
             // shown; every other panel, including none, sends 0.
             int isAllGray = curOp == cantAffordOp? 1 : 0;
-            EventCenter.Instance.SendEvent((int)EventId.SetGDYBombActiveCondition, isAllGray);
+            EventCenter.Instance.SendEvent(EventId.SetGDYBombActiveCondition, isAllGray);
         }
 
         /// <summary>

@@ -180,7 +180,7 @@ namespace DDZ
             jiabei4Btn.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("effect_btn_click");
-                EventCenter.Instance.SendEvent((int)EEvent.EVENT_JABEI_SUPER);
+                EventCenter.Instance.SendEvent(EEvent.EVENT_JABEI_SUPER);
             });
 
             unactivePassBtn.onClick.AddListener(() => SoundMgr.Instance.PlayVoice("effect_btn_click"));
@@ -192,7 +192,7 @@ namespace DDZ
             callBtn.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("effect_btn_click");
-                EventCenter.Instance.SendEvent((int)EEvent.EVENT_JABEI_SUPER);
+                EventCenter.Instance.SendEvent(EEvent.EVENT_JABEI_SUPER);
             });
             notCallBtn.onClick.AddListener(() => SoundMgr.Instance.PlayVoice("effect_btn_click"));
             grabBtn.onClick.AddListener(() => SoundMgr.Instance.PlayVoice("effect_btn_click"));
@@ -432,7 +432,7 @@ namespace DDZ
                             GameCommon.DelayExecute(0.6f, (obj) => {
                                 SoundMgr.Instance.PlayVoice(Singleton<ThemeMgr>.Instance.GetPathByName("voiceFeiji2"));
                                 WuWangZhaTableFxCtrl.Instance.PlayFx(Singleton<ThemeMgr>.Instance.GetPathByName("feiji"), transform.parent.parent.Find("BottomParent/FxPai"), 3);//飞机
-                                DOTween.Sequence().AppendInterval(1.8f).AppendCallback(() => EventCenter.Instance.SendEvent((int)EEvent.EVENT_EXPLODE_PLANE, -1));
+                                DOTween.Sequence().AppendInterval(1.8f).AppendCallback(() => EventCenter.Instance.SendEvent(EEvent.EVENT_EXPLODE_PLANE, -1));
                             });
                             break;
                         case CardCommon.DDZ_POKER_OUT_TYPE_BOMB://炸弹
@@ -773,7 +773,7 @@ namespace DDZ
                 SetClockParent(cantAffordOpClockTrans);
                 // Clearing the selection on the pass-only panel means no stale selection remains
                 // when the player cannot beat the top play.
-                EventCenter.Instance.SendEvent((int)EEvent.EVENT_CLEAR_UNSELECT);
+                EventCenter.Instance.SendEvent(EEvent.EVENT_CLEAR_UNSELECT);
             }
             else
             {
@@ -795,7 +795,7 @@ namespace DDZ
             {
                 ShowOp(cantAffordOp);
                 SetClockParent(cantAffordOpClockTrans);
-                EventCenter.Instance.SendEvent((int)EEvent.EVENT_CLEAR_UNSELECT);
+                EventCenter.Instance.SendEvent(EEvent.EVENT_CLEAR_UNSELECT);
             }
             else
             {
@@ -899,7 +899,7 @@ namespace DDZ
                 }
             }
             int state = (curOp == cantAffordOp ? 1 : 0);
-            EventCenter.Instance.SendEvent((int)EEvent.EVENT_OP_MY, state);
+            EventCenter.Instance.SendEvent(EEvent.EVENT_OP_MY, state);
 
         }
 

@@ -105,7 +105,7 @@ namespace DDZ
                     {
                         chatBtn.gameObject.SetActiveEx(true);
                     }
-                    EventCenter.Instance.SendEvent((int)DDZEvent.Event_StrategyOptButtonActiveCheck);
+                    EventCenter.Instance.SendEvent(DDZEvent.Event_StrategyOptButtonActiveCheck);
                     //匿名化关闭游戏内输入按钮
                     if (AnonyMityManager.Instance.isShowAnonyMity(AnonyMityType.Expression))
                     {

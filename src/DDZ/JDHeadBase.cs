@@ -71,13 +71,13 @@ namespace DDZ
 		/// </summary>
 		protected virtual void Awake ()
 		{
-			EventCenter.Instance.Register(( int )DDZEvent.ShareTableTip, ShareTableTip_Handler);
+			EventCenter.Instance.Register(DDZEvent.ShareTableTip, ShareTableTip_Handler);
 			Init ();
 		}
 
 		protected virtual void OnDestroy()
 		{
-			EventCenter.Instance.Unregister(( int )DDZEvent.ShareTableTip, ShareTableTip_Handler);
+			EventCenter.Instance.Unregister(DDZEvent.ShareTableTip, ShareTableTip_Handler);
 		}
 
 		protected virtual void ShareTableTip_Handler( int type )

@@ -401,12 +401,12 @@ namespace DDZ
 			int cardsPerRow = 9;
 			// Played cards are laid out in rows of nine. For example, index 11 sits at column 2
 			// and row 1, which gives an offset of -87.6 on x and 46.5 on y.
-			float offsetX = (float)(index % cardsPerRow) * -43.8f;
-			float offsetY = (float)(index / cardsPerRow) * 46.5f;
+			float offsetX = index % cardsPerRow * -43.8f;
+			float offsetY = index / cardsPerRow * 46.5f;
 			float _closeTime = 0.016f;
 			// The slide time grows by 0.016 for each column, starting at 0.16 for column 1. Column
 			// 0 gets 0.144, so cards further along each row settle slightly later.
-			float duration = 0.16f + (float)(index % cardsPerRow) * _closeTime - _closeTime;
+			float duration = 0.16f + index % cardsPerRow * _closeTime - _closeTime;
 			_panel.localPosition = new Vector3(panelPosX + offsetX, panelPosY + offsetY, _panel.localPosition.z);
 			// Cards after the first row stay hidden until their row's delay has passed (0.33
 			// seconds per row). The short Y tween's completion callback is what shows them again.
@@ -416,12 +416,12 @@ namespace DDZ
 				// Tweens still running on this panel are killed first, so a replayed animation
 				// does not fight an older one over the same position.
 				_panel.DOKill();
-				_panel.DOLocalMoveX(panelPosX + 10f, duration).SetEase(Ease.Linear).SetDelay((float)(index / cardsPerRow) * 0.33f)
+				_panel.DOLocalMoveX(panelPosX + 10f, duration).SetEase(Ease.Linear).SetDelay(index / cardsPerRow * 0.33f)
 					.onComplete = delegate
 				{
 					_panel.DOLocalMoveX(panelPosX, _closeTime).SetEase(Ease.Linear);
 				};
-				_panel.DOLocalMoveY(panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay((float)(index / cardsPerRow) * 0.33f)
+				_panel.DOLocalMoveY(panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay(index / cardsPerRow * 0.33f)
 					.onComplete = delegate
 				{
 					_panel.gameObject.SetActive(true);

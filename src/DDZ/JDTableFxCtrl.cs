@@ -85,7 +85,7 @@ namespace DDZ
                 // finishes.
                 MonoSingleton<ResourceMgr>.Instance.LoadEff<GameObject>(bomTargetFlyOffPath, prefab =>
                 {
-                    GameObject obj = GameObject.Instantiate(prefab, pos) as GameObject;
+                    GameObject obj = GameObject.Instantiate(prefab, pos);
                     Transform _tran = obj.transform;
                     // notify TableCardCtrl that fx is playing.
                     EventCenter.Instance.SendEvent(EventDefine.EVENT_DDZ_NOTIFY_CARD_SPECIAL_EVENT_PLAYING, 1);
@@ -158,7 +158,7 @@ namespace DDZ
                     sequence2.AppendInterval(anmiTime);
                     sequence2.AppendCallback(() =>
                     {
-                        GameObject obj = GameObject.Instantiate(prefab, pos) as GameObject;
+                        GameObject obj = GameObject.Instantiate(prefab, pos);
                         if (ThemeMgr.Instance.IsThemeTypeRes())
                         {
                             obj.GetComponent<Animator>().Play("BombBlast");
@@ -233,7 +233,7 @@ namespace DDZ
         /// </summary>
         public void PlayFx_PlaySpecialBomb(Transform posTran, int bombType)
         {
-            if ((int)bombType == (int)BombType.Combo_BOMB_2)
+            if (bombType == BombType.Combo_BOMB_2)
             {
                 if (_uiTableJD.comboBombAdvancedEffect) {
                     StartCoroutine(_uiTableJD.LoadEffectFromPool(ThemeMgr.Instance.GetPathByName("effectNew2"), 3f, posTran));
@@ -245,7 +245,7 @@ namespace DDZ
 
                 SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceBg2"));
             }
-            else if ((int)bombType == (int)BombType.Combo_BOMB_3)
+            else if (bombType == BombType.Combo_BOMB_3)
             {
                 if (_uiTableJD.comboBombAdvancedEffect) {
                     StartCoroutine(_uiTableJD.LoadEffectFromPool(ThemeMgr.Instance.GetPathByName("effectNew3"), 3f, posTran));
@@ -257,7 +257,7 @@ namespace DDZ
 
                 SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceBg3"));
             }
-            else if ((int)bombType == (int)BombType.Combo_BOMB_4)
+            else if (bombType == BombType.Combo_BOMB_4)
             {
                 if (_uiTableJD.comboBombAdvancedEffect) {
                     StartCoroutine(_uiTableJD.LoadEffectFromPool(ThemeMgr.Instance.GetPathByName("effectNew4"), 3f, posTran));
@@ -269,7 +269,7 @@ namespace DDZ
 
                 SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceBg4"));
             }
-            else if ((int)bombType == (int)BombType.Combo_BOMB_5)
+            else if (bombType == BombType.Combo_BOMB_5)
             {
                 if (_uiTableJD.comboBombAdvancedEffect) {
                     StartCoroutine(_uiTableJD.LoadEffectFromPool(ThemeMgr.Instance.GetPathByName("effectNew5"), 3f, posTran));
@@ -344,7 +344,7 @@ namespace DDZ
                     {
                         return;
                     }
-                    GameObject obj = GameObject.Instantiate(prefab, pos) as GameObject;
+                    GameObject obj = GameObject.Instantiate(prefab, pos);
                     obj.SetActiveEx(true);
                     if (ThemeMgr.Instance.IsThemeTypeRes())
                     {
@@ -400,7 +400,7 @@ namespace DDZ
                         {
                             return;
                         }
-                        GameObject obj = GameObject.Instantiate(prefab, pos) as GameObject;
+                        GameObject obj = GameObject.Instantiate(prefab, pos);
                         if (ThemeMgr.Instance.IsThemeTypeRes())
                         {
                             obj.GetComponent<Animator>().Play("BombBlast");
@@ -457,28 +457,28 @@ namespace DDZ
         /// </summary>
         public void PlayFx_PlaySpecialBomb_Match(Transform posTran, int bombType)
         {
-            if ((int)bombType == (int)BombType.Combo_BOMB_2)
+            if (bombType == BombType.Combo_BOMB_2)
             {
                 StartCoroutine(_uiTableMatchJD.LoadEffectFromPool(ThemeMgr.Instance.GetPathByName("effect2"), 3f, posTran));
                 PlayFx(ThemeMgr.Instance.GetPathByName("effectZiTi2"), posTran, 3.0f);
 
                 SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceBg2"));
             }
-            else if ((int)bombType == (int)BombType.Combo_BOMB_3)
+            else if (bombType == BombType.Combo_BOMB_3)
             {
                 StartCoroutine(_uiTableMatchJD.LoadEffectFromPool(ThemeMgr.Instance.GetPathByName("effect3"), 3f, posTran));
                 PlayFx(ThemeMgr.Instance.GetPathByName("effectZiTi3"), posTran, 3.0f);
 
                 SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceBg3"));
             }
-            else if ((int)bombType == (int)BombType.Combo_BOMB_4)
+            else if (bombType == BombType.Combo_BOMB_4)
             {
                 StartCoroutine(_uiTableMatchJD.LoadEffectFromPool(ThemeMgr.Instance.GetPathByName("effect4"), 3f, posTran));
                 PlayFx(ThemeMgr.Instance.GetPathByName("effectZiTi4"), posTran, 3.0f);
 
                 SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceBg4"));
             }
-            else if ((int)bombType == (int)BombType.Combo_BOMB_5)
+            else if (bombType == BombType.Combo_BOMB_5)
             {
                 StartCoroutine(_uiTableMatchJD.LoadEffectFromPool(ThemeMgr.Instance.GetPathByName("effect5"), 3f, posTran));
                 PlayFx(ThemeMgr.Instance.GetPathByName("effectZiTi5"), posTran, 3.0f);
@@ -737,7 +737,7 @@ namespace DDZ
             }
             MonoSingleton<ResourceMgr>.Instance.LoadEff<GameObject>(path, (GameObject go) =>
             {
-                Transform _go = (GameObject.Instantiate(go, tran) as GameObject).transform;
+                Transform _go = GameObject.Instantiate(go, tran).transform;
                 _go.gameObject.SetActive(true);
                 DestroyByTime dt = _go.gameObject.AddComponent<DestroyByTime>();
                 dt.destroyTime = destroyTime;
@@ -779,7 +779,7 @@ namespace DDZ
                 {
                     return;
                 }
-                Transform _go = (GameObject.Instantiate(go, tran) as GameObject).transform;
+                Transform _go = GameObject.Instantiate(go, tran).transform;
                 _go.gameObject.SetActiveEx(true);
                 DestroyByTime dt = _go.gameObject.AddComponent<DestroyByTime>();
                 dt.destroyTime = destroyTime;

@@ -63,7 +63,7 @@ namespace DDZ
                 SoundMgr.Instance.PlayVoice("btn_click_positive"); 
                 if (btnLockStatus) return;
                 SoundMgr.Instance.PlayVoice("btn_huanpaizhuo");
-                EventCenter.Instance.SendEvent((int)EventEnum.BcgColorReset);
+                EventCenter.Instance.SendEvent(EventEnum.BcgColorReset);
                 btnLockStatus = true;
                 // The tablecloth change locks the start, tablecloth and shuffle buttons (the
                 // jiesuan button is never locked) for about 2.2 seconds: the start button is
@@ -77,7 +77,7 @@ namespace DDZ
                 sequence.AppendCallback(() =>
                 {
                     btnLockStatus = false;
-                    EventCenter.Instance.SendEvent((int)EventEnum.ChangeTableclothFinish);
+                    EventCenter.Instance.SendEvent(EventEnum.ChangeTableclothFinish);
                 });
                 GAManager.Instance.track(GAManager.EventType.game, "matchClick", new string[] { "card4", "changeTable" });
             });
@@ -178,13 +178,13 @@ namespace DDZ
         /// </summary>
         private void OnEnable()
         {
-            EventCenter.Instance.Register((int)EventEnum.SupeiFinish, UpdateSupeiAndBtn);
-            EventCenter.Instance.Register((int)EventEnum.ChangeTicketFinish, UpdateRuchangka);
+            EventCenter.Instance.Register(EventEnum.SupeiFinish, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register(EventEnum.ChangeTicketFinish, UpdateRuchangka);
         }
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)EventEnum.SupeiFinish, UpdateSupeiAndBtn);
-            EventCenter.Instance.Unregister((int)EventEnum.ChangeTicketFinish, UpdateRuchangka);
+            EventCenter.Instance.Unregister(EventEnum.SupeiFinish, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister(EventEnum.ChangeTicketFinish, UpdateRuchangka);
         }
         void UpdateRuchangka()
         { 

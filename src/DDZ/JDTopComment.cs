@@ -217,14 +217,14 @@ namespace DDZ
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventId.HideWatchHideTips, UpdateWatchHideTips);
-            EventCenter.Instance.Register((int)EventId.UpdateMianshu, UpdateMianshuIcon); 
+            EventCenter.Instance.Register(EventId.HideWatchHideTips, UpdateWatchHideTips);
+            EventCenter.Instance.Register(EventId.UpdateMianshu, UpdateMianshuIcon); 
             //Decoration
-            EventCenter.Instance.Register((int)EventId.ChangeDecoration, UpdateCardBack);
+            EventCenter.Instance.Register(EventId.ChangeDecoration, UpdateCardBack);
 
-            EventCenter.Instance.Register((int)EventLogicId.BankruptToLobby, BankruptToLobby);
+            EventCenter.Instance.Register(EventLogicId.BankruptToLobby, BankruptToLobby);
 
-            EventCenter.Instance.Register((int)EventId.MyDecorationAck, UpdateMyDecoration);
+            EventCenter.Instance.Register(EventId.MyDecorationAck, UpdateMyDecoration);
 
 
             // Both delivery message names go to the same handler, which refreshes peek-card counts
@@ -235,14 +235,14 @@ namespace DDZ
 
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventId.HideWatchHideTips, UpdateWatchHideTips);
-            EventCenter.Instance.Unregister((int)EventId.UpdateMianshu, UpdateMianshuIcon);
+            EventCenter.Instance.Unregister(EventId.HideWatchHideTips, UpdateWatchHideTips);
+            EventCenter.Instance.Unregister(EventId.UpdateMianshu, UpdateMianshuIcon);
 
-            EventCenter.Instance.Unregister((int)EventId.ChangeDecoration, UpdateCardBack);
+            EventCenter.Instance.Unregister(EventId.ChangeDecoration, UpdateCardBack);
 
-            EventCenter.Instance.Unregister((int)EventLogicId.BankruptToLobby, BankruptToLobby);
+            EventCenter.Instance.Unregister(EventLogicId.BankruptToLobby, BankruptToLobby);
 
-            EventCenter.Instance.Unregister((int)EventId.MyDecorationAck, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(EventId.MyDecorationAck, UpdateMyDecoration);
 
             // Unregistering has to mirror OnAddListener exactly; an unpaired registration would
             // fire on a disabled or destroyed object.
@@ -269,7 +269,7 @@ namespace DDZ
             GameCommon.RegisterButtonClickEvent(_boxMenuBtn, (Button btn) =>
             {
 
-                EventCenter.Instance.SendEvent((int)EventId.JDTableInteractionBtnClicked, (int)JDTableInteractionType.JDMenuClick);
+                EventCenter.Instance.SendEvent(EventId.JDTableInteractionBtnClicked, (int)JDTableInteractionType.JDMenuClick);
 
                 SwitchMenuPart(true);
             });
@@ -348,8 +348,8 @@ namespace DDZ
             {
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                 {
-                    EventCenter.Instance.SendEvent((int)EventId.OpenStoreInGame);
-                    EventCenter.Instance.SendEvent((int)EventId.SetSelectedTab, "item");
+                    EventCenter.Instance.SendEvent(EventId.OpenStoreInGame);
+                    EventCenter.Instance.SendEvent(EventId.SetSelectedTab, "item");
                 });
             }
             else

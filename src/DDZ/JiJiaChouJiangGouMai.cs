@@ -8,13 +8,13 @@ namespace DDZ
         {
             // Sends the activity key on open and "hall" on destroy, bracketing this window's
             // lifetime.
-            EventCenter.Instance.SendEvent((int)EEvents.DataEvent, "huodong_jijiachoujiang");
+            EventCenter.Instance.SendEvent(EEvents.DataEvent, "huodong_jijiachoujiang");
             base.Awake();
         }
         
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent((int)EEvents.DataEvent, "hall");
+            EventCenter.Instance.SendEvent(EEvents.DataEvent, "hall");
             base.OnDestroy();
         }
         

@@ -58,8 +58,8 @@ namespace DDZ
                     }
                     else
                     {
-                        EventCenter.Instance.SendEvent((int)ConstEventType.JiJiaChouJiangMainDataMassageBack);
-                        EventCenter.Instance.SendEvent((int)ConstEventType.JiJiaChouJiangMainUIRedChange);
+                        EventCenter.Instance.SendEvent(ConstEventType.JiJiaChouJiangMainDataMassageBack);
+                        EventCenter.Instance.SendEvent(ConstEventType.JiJiaChouJiangMainUIRedChange);
                     }
                 }
                 else if ("rolePieceLottery".Equals(netpackage.ActionName))

@@ -279,7 +279,7 @@ namespace DDZ
                 // Bao marker on top of the face.
                 bool isCaiShenCard = XLManager.Instance.isBaoCard(num);
                 //否则显示普通牌
-                int color = (int)(num / 13); // 得到Enum Pokers中的花色
+                int color = num / 13; // 得到Enum Pokers中的花色
                 int jokerNum = num % 13; // 得到点数
                 
                 // 设置牌背的正反面

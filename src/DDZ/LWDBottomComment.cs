@@ -92,7 +92,7 @@ namespace DDZ
                     {
                         chatBtn.gameObject.SetActiveEx(true);
                     }
-                    EventCenter.Instance.SendEvent((int)REvent.TDTransformPosPlayerStart);
+                    EventCenter.Instance.SendEvent(REvent.TDTransformPosPlayerStart);
                     // When expressions are anonymised the button stays active but is made
                     // invisible and unclickable through a CanvasGroup.
                     if (AnonyMityManager.Instance.isShowAnonyMity(AnonyMityType.Expression))

@@ -34,15 +34,15 @@ namespace DDZ
 
     private void Start()
     {
-      if ((UnityEngine.Object) this.contTxtObj == (UnityEngine.Object) null)
+      if (contTxtObj == null)
         this.contTxtObj = this.gameObject.GetComponentInChildren<Text>();
-      if ((UnityEngine.Object) this.probar == (UnityEngine.Object) null)
+      if (probar == null)
         this.probar = this.gameObject.GetComponentInChildren<Slider>();
       // The version label shows the app version followed by the numeric client id.
-      if ((UnityEngine.Object) this.versionTxt != (UnityEngine.Object) null)
+      if (versionTxt != null)
         this.versionTxt.text = "当前版本: " + Application.version + "(cl" + Singleton<AppInfoManager>.Instance.GetIntClientId().ToString() + ")";
       // The support button stays hidden here; only its click handler is attached.
-      if (!((UnityEngine.Object) this.kefuBtn != (UnityEngine.Object) null))
+      if (!(kefuBtn != null))
         return;
       this.kefuBtn.gameObject.SetActive(false);
       this.kefuBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(this.ShowKefu));
@@ -75,7 +75,7 @@ namespace DDZ
 
     private void Update()
     {
-      if ((double) this.probar.value >= (double) this.slvalue)
+      if ((double) this.probar.value >= slvalue)
         return;
       this.probar.value += 0.05f;
     }
@@ -102,10 +102,10 @@ namespace DDZ
     public void closeLoading()
     {
       this.gameObject.SetActive(false);
-      LoadingMgr.Instance = (LoadingMgr) null;
+      LoadingMgr.Instance = null;
       MonoSingleton<AssetBundleManager>.Instance.SetAssetBundleResident("ui/atlas/loading.assetbundle", false);
       MonoSingleton<AssetBundleManager>.Instance.SetAssetBundleResident("effpref/loading.assetbundle", false);
-      UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
+      UnityEngine.Object.Destroy(gameObject);
     }
 
     private void OnDestroy()

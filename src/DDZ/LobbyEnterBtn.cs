@@ -233,14 +233,14 @@ namespace DDZ
         private GameObject lockStateGameObject;
         protected virtual void AddListener()
         {
-            EventCenter.Instance.Register((ushort)EvtMsgID.GUIDE_NEED_CHANGE, RefreshGuide);
-            EventCenter.Instance.Register((int) LobbyMsgID.MSG_CLEAR_LOCK_STATE, clearLockState);
+            EventCenter.Instance.Register(EvtMsgID.GUIDE_NEED_CHANGE, RefreshGuide);
+            EventCenter.Instance.Register(LobbyMsgID.MSG_CLEAR_LOCK_STATE, clearLockState);
         }
 
         protected virtual void RemoveListener()
         {
-            EventCenter.Instance.Unregister((ushort)EvtMsgID.GUIDE_NEED_CHANGE, RefreshGuide);
-            EventCenter.Instance.Unregister((int) LobbyMsgID.MSG_CLEAR_LOCK_STATE, clearLockState);
+            EventCenter.Instance.Unregister(EvtMsgID.GUIDE_NEED_CHANGE, RefreshGuide);
+            EventCenter.Instance.Unregister(LobbyMsgID.MSG_CLEAR_LOCK_STATE, clearLockState);
         }
         
         protected virtual void InitUI()

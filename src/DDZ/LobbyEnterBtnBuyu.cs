@@ -37,12 +37,12 @@ namespace DDZ
         /// </summary>
         protected override void AddListener()
         {
-            EventCenter.Instance.Register((int)EventCenterEnum.LobbyEnterFreshFc, JudgeBuyuGuideShow);
+            EventCenter.Instance.Register(EventCenterEnum.LobbyEnterFreshFc, JudgeBuyuGuideShow);
         }
 
         protected override void RemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventCenterEnum.LobbyEnterFreshFc, JudgeBuyuGuideShow);
+            EventCenter.Instance.Unregister(EventCenterEnum.LobbyEnterFreshFc, JudgeBuyuGuideShow);
         }
 
         protected override void Show()
@@ -79,7 +79,7 @@ namespace DDZ
         {
             base.RefreshUI();
 
-            EventCenter.Instance.SendEvent((int)EventCenterEnum.LobbyEnterRefreshUI);
+            EventCenter.Instance.SendEvent(EventCenterEnum.LobbyEnterRefreshUI);
         }
 
         /// <summary>

@@ -28,14 +28,14 @@ namespace DDZ
         {
             base.AddListener();
             //系统指引状态改变事件
-            EventCenter.Instance.Register((int)DDZ.Guidance.EventCenterEnumGuidance.OGuideChangeEvent, SetGuide);
+            EventCenter.Instance.Register(Guidance.EventCenterEnumGuidance.OGuideChangeEvent, SetGuide);
         }
 
         protected override void RemoveListener()
         {
             base.RemoveListener();
             //系统指引状态改变事件
-            EventCenter.Instance.Unregister((int)DDZ.Guidance.EventCenterEnumGuidance.OGuideChangeEvent, SetGuide);
+            EventCenter.Instance.Unregister(Guidance.EventCenterEnumGuidance.OGuideChangeEvent, SetGuide);
         }
 
         /// <summary>

@@ -77,13 +77,13 @@ namespace DDZ
         protected override void AddListener()
         {
             base.AddListener();
-            EventCenter.Instance.Register((int)EventCenterEnum.LobbyEnterBtnClick, EnterRoom);
+            EventCenter.Instance.Register(EventCenterEnum.LobbyEnterBtnClick, EnterRoom);
         }
 
         protected override void RemoveListener()
         {
             base.RemoveListener();
-            EventCenter.Instance.Unregister((int)EventCenterEnum.LobbyEnterBtnClick, EnterRoom);
+            EventCenter.Instance.Unregister(EventCenterEnum.LobbyEnterBtnClick, EnterRoom);
         }
     }
 }

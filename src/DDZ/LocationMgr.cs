@@ -30,9 +30,9 @@ namespace DDZ
     /// </summary>
     public bool isLocationDataValid()
     {
-      if ((double) this.latitude > 0.0 || (double) this.longitude > 0.0)
+      if (latitude > 0.0 || longitude > 0.0)
         return true;
-      QDebug.Log((object) "Location data is not valid!!!!", (object) null);
+      QDebug.Log("Location data is not valid!!!!", null);
       return false;
     }
 
@@ -55,48 +55,48 @@ namespace DDZ
         int maxWait = 20;
         while (Input.location.status == LocationServiceStatus.Initializing && maxWait > 0)
         {
-          QDebug.Log((object) "while (Input.location.status == LocationServiceStatus.Initializing && maxWait > 0) in", (object) null);
+          QDebug.Log("while (Input.location.status == LocationServiceStatus.Initializing && maxWait > 0) in", null);
           yield return WaitForTimeMgr.Instance.GetWaitForSeconds(1f);
           maxWait--;
         }
         if (maxWait < 1)
         {
-          QDebug.Log((object) "**********************Init GPS service time out!!! *******************************", (object) null);
+          QDebug.Log("**********************Init GPS service time out!!! *******************************", null);
           EventCenter.Instance.SendEvent(2922);
         }
         else
         {
           if (Input.location.status == LocationServiceStatus.Failed)
-            QDebug.Log((object) "**********************Input.location.status is LocationServiceStatus.Failed!!! *******************************", (object) null);
+            QDebug.Log("**********************Input.location.status is LocationServiceStatus.Failed!!! *******************************", null);
           if (Input.location.status == LocationServiceStatus.Initializing)
-            QDebug.Log((object) "**********************Input.location.status is LocationServiceStatus.Initializing!!! *******************************", (object) null);
+            QDebug.Log("**********************Input.location.status is LocationServiceStatus.Initializing!!! *******************************", null);
           if (Input.location.status == LocationServiceStatus.Stopped)
-            QDebug.Log((object) "**********************Input.location.status is LocationServiceStatus.Stopped!!! *******************************", (object) null);
+            QDebug.Log("**********************Input.location.status is LocationServiceStatus.Stopped!!! *******************************", null);
           if (Input.location.status == LocationServiceStatus.Running)
-            QDebug.Log((object) "**********************Input.location.status is LocationServiceStatus.Running!!! *******************************", (object) null);
+            QDebug.Log("**********************Input.location.status is LocationServiceStatus.Running!!! *******************************", null);
           if (Input.location.status == LocationServiceStatus.Failed)
           {
-            QDebug.Log((object) "**********************Unable to determine device location!!! *******************************", (object) null);
+            QDebug.Log("**********************Unable to determine device location!!! *******************************", null);
             EventCenter.Instance.SendEvent(2922);
           }
           else if (!this.isLocationGotAndDataValid())
           {
-            QDebug.Log((object) "**********************Got location!!!! *******************************", (object) null);
-            QDebug.Log((object) ("Location New: N:" + Input.location.lastData.latitude.ToString() + " E:" + Input.location.lastData.longitude.ToString() + " Time:" + Input.location.lastData.timestamp.ToString()), (object) null);
+            QDebug.Log("**********************Got location!!!! *******************************", null);
+            QDebug.Log("Location New: N:" + Input.location.lastData.latitude.ToString() + " E:" + Input.location.lastData.longitude.ToString() + " Time:" + Input.location.lastData.timestamp.ToString(), null);
             this.latitude = Input.location.lastData.latitude;
             this.longitude = Input.location.lastData.longitude;
             if (!this.isLocationDataValid())
             {
-              QDebug.Log((object) "**********************Unable to determine device location by isLocationDataValid!!! *******************************", (object) null);
+              QDebug.Log("**********************Unable to determine device location by isLocationDataValid!!! *******************************", null);
               EventCenter.Instance.SendEvent(2922);
             }
             else
               this.isDeviceLocationGot = true;
             if (isTriggerEvent)
-              QDebug.Log((object) "*******************Send Location Trigger Event Pre *******************", (object) null);
+              QDebug.Log("*******************Send Location Trigger Event Pre *******************", null);
             if (isTriggerEvent && this.isLocationGotAndDataValid())
             {
-              QDebug.Log((object) "*******************Send Location Trigger Event! *******************", (object) null);
+              QDebug.Log("*******************Send Location Trigger Event! *******************", null);
               EventCenter.Instance.SendEvent(2921);
             }
           }

@@ -597,7 +597,7 @@ namespace DDZ
             }
             
             EvmeTia.GAManager.Instance.track(EvmeTia.GAManager.EventType.game, "BindUser", 
-                "card1", Screen.width.ToString() + "_" + Screen.height.ToString(), "card2", ((float)Screen.width / (float)Screen.height).ToString("f2"));
+                "card1", Screen.width.ToString() + "_" + Screen.height.ToString(), "card2", (Screen.width / (float)Screen.height).ToString("f2"));
 
             //非重连会保留进入房间之前的列表位置
             if (DDZUIMgr.Instance.GetWindowActive<UISecondaryHallView>())

@@ -68,7 +68,7 @@ namespace DDZ
                                 // opened a second time.
                                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UILuckyEggView>())
                                 {
-                                    EventCenter.Instance.SendEvent((int)EventID.UpdateLuckyEggView);
+                                    EventCenter.Instance.SendEvent(EventID.UpdateLuckyEggView);
                                 }
                                 else
                                 {
@@ -94,7 +94,7 @@ namespace DDZ
                                 // The reward is stored only on success, so a failed break keeps
                                 // the previous reward.
                                 LuckyEggRewardResult = result;
-                                EventCenter.Instance.SendEvent((int)EventID.LuckyEggBreakEggSuccess);
+                                EventCenter.Instance.SendEvent(EventID.LuckyEggBreakEggSuccess);
                             }
                             else
                             {
@@ -105,7 +105,7 @@ namespace DDZ
                         break;
                     }
                 case "luckyEggShow":
-                    EventCenter.Instance.SendEvent((int)EventID.LuckyEggInfoChangeOnAnim);
+                    EventCenter.Instance.SendEvent(EventID.LuckyEggInfoChangeOnAnim);
                     break;
             }
         }

@@ -62,33 +62,33 @@ namespace DDZ
           if (File.Exists(filePath))
           {
             string str = "file://" + filePath;
-            yield return this.ToLoad<T>(str, (Action<byte[], UnityEngine.Object>) ((data, obj) =>
+            yield return this.ToLoad<T>(str, (data, obj) =>
             {
-              if (mObject.callBack != null)
-              {
-                mObject.callBack(obj);
-                mObject.callBack = (Action<UnityEngine.Object>) null;
-              }
-              this.loadingDic.Remove(hashCode);
-              this.pool.Push(mObject);
-            }));
+                if (mObject.callBack != null)
+                {
+                    mObject.callBack(obj);
+                    mObject.callBack = null;
+                }
+                this.loadingDic.Remove(hashCode);
+                this.pool.Push(mObject);
+            });
           }
           else
           {
             // Bytes are written to the cache only after the callbacks have run, and only when data
             // came back. A failed request still invokes the callbacks, with null.
-            yield return this.ToLoad<T>(url, (Action<byte[], UnityEngine.Object>) ((data, obj) =>
+            yield return this.ToLoad<T>(url, (data, obj) =>
             {
-              if (mObject.callBack != null)
-              {
-                mObject.callBack(obj);
-                mObject.callBack = (Action<UnityEngine.Object>) null;
-              }
-              this.loadingDic.Remove(hashCode);
-              this.pool.Push(mObject);
-              if (data != null)
-                File.WriteAllBytes(filePath, data);
-            }));
+                if (mObject.callBack != null)
+                {
+                    mObject.callBack(obj);
+                    mObject.callBack = null;
+                }
+                this.loadingDic.Remove(hashCode);
+                this.pool.Push(mObject);
+                if (data != null)
+                    File.WriteAllBytes(filePath, data);
+            });
           }
         }
       }
@@ -100,9 +100,9 @@ namespace DDZ
     /// </summary>
     public IEnumerator ToLoad<T>(string url, Action<byte[], UnityEngine.Object> loadEnd) where T : UnityEngine.Object
     {
-      UnityWebRequest request = (UnityWebRequest) null;
-      byte[] data = (byte[]) null;
-      UnityEngine.Object obj = (UnityEngine.Object) null;
+      UnityWebRequest request = null;
+      byte[] data = null;
+      UnityEngine.Object obj = null;
       string name = typeof (T).Name;
       if (name != null)
       {
@@ -118,7 +118,7 @@ namespace DDZ
               // image.
               Texture2D texture2D = new Texture2D(2, 2, TextureFormat.ASTC_6x6, false);
               texture2D.LoadImage(data, false);
-              obj = (UnityEngine.Object) texture2D;
+              obj = texture2D;
               break;
             }
             break;
@@ -131,7 +131,7 @@ namespace DDZ
               Texture2D texture2D = new Texture2D(2, 2, TextureFormat.ASTC_6x6, false);
               texture2D.LoadImage(data, false);
               // The sprite covers the whole texture, with its pivot at the bottom-left corner.
-              obj = (UnityEngine.Object) Sprite.Create(texture2D, new Rect(Vector2.zero, new Vector2((float) texture2D.width, (float) texture2D.height)), Vector2.zero);
+              obj = Sprite.Create(texture2D, new Rect(Vector2.zero, new Vector2(texture2D.width, texture2D.height)), Vector2.zero);
               break;
             }
             break;
@@ -141,7 +141,7 @@ namespace DDZ
             if (string.IsNullOrEmpty(request.error))
             {
               data = request.downloadHandler.data;
-              obj = (UnityEngine.Object) DownloadHandlerAudioClip.GetContent(request);
+              obj = DownloadHandlerAudioClip.GetContent(request);
               break;
             }
             break;

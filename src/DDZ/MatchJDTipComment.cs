@@ -126,12 +126,12 @@ namespace DDZ
         {
             // Registration is tied to OnEnable and OnDisable, so UpdateSupeiAndBtn only runs while
             // the panel is active and the handler is removed again each time it is hidden.
-            EventCenter.Instance.Register((int)EventEnum.SupeiFinish, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register(EventEnum.SupeiFinish, UpdateSupeiAndBtn);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)EventEnum.SupeiFinish, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister(EventEnum.SupeiFinish, UpdateSupeiAndBtn);
         }
 
         public void UpdateSupeiAndBtn()

@@ -200,9 +200,9 @@ namespace DDZ
 					GameCommon.ShowTips("点击过于频繁...");
 					return;
 				}
-				if (MonoSingleton<MatchTableManager>.Instance.curTopState != (int)StateType.TABLE_GAME
-					&& MonoSingleton<MatchTableManager>.Instance.curTopState != (int)StateType.TABLE_JUST_START_GAME
-					&& MonoSingleton<MatchTableManager>.Instance.curTopState != (int)StateType.TABLE_GAMEING)
+				if (MonoSingleton<MatchTableManager>.Instance.curTopState != StateType.TABLE_GAME
+                    && MonoSingleton<MatchTableManager>.Instance.curTopState != StateType.TABLE_JUST_START_GAME
+                    && MonoSingleton<MatchTableManager>.Instance.curTopState != StateType.TABLE_GAMEING)
 				{
 					GameCommon.ShowTips("开始游戏才能刷新...");
 					return;
@@ -394,8 +394,8 @@ namespace DDZ
 
             switch (stat)
             {
-                case (int)StateType.TABLE_IDEL:
-                case (int)StateType.TABLE_INVITE_IDEL:
+                case StateType.TABLE_IDEL:
+                case StateType.TABLE_INVITE_IDEL:
                     this._downCardsTypeTrans.SetTransActive(false);
                     // The menu is reset when the box is hidden, or when the expanded part and the
                     // menu button are both shown or both hidden. Exactly one of them should be
@@ -411,7 +411,7 @@ namespace DDZ
                     this._witchHideBtn.gameObject.SetActive(false);
                     // In the idle state the card maker is hidden. The invitational idle state
                     // first requests fresh table item info and then shows it.
-                    if (stat == (int)StateType.TABLE_IDEL)
+                    if (stat == StateType.TABLE_IDEL)
                     {
                         this.cardMakerCom.HideCardMaker();
                     }
@@ -423,9 +423,9 @@ namespace DDZ
                     this.DownCardResetShow();
                     ShowSharkChargeIcon(); //敲鲨秘宝充值
                     break;
-                case (int)StateType.TABLE_GAME:
-                case (int)StateType.TABLE_JUST_START_GAME:
-                case (int)StateType.TABLE_GAMEING:
+                case StateType.TABLE_GAME:
+                case StateType.TABLE_JUST_START_GAME:
+                case StateType.TABLE_GAMEING:
                     if (!this._btnBoxGo.activeSelf || (this._boxPartGo.activeSelf == this._boxMenuBtn.gameObject.activeSelf))
                     {
                         this._btnBoxGo.SetActive(true);
@@ -448,7 +448,7 @@ namespace DDZ
                     this.fakeTableBuyPanel.ShowPanel(false);
                     SwitchDownCardShow(true);
                     break;
-                case (int)StateType.TABLE_OFFLINE_ING:
+                case StateType.TABLE_OFFLINE_ING:
                     // While offline, only the return button stays visible, and the charge icon is
                     // hidden if it has been created.
                     this._btnBoxGo.SetActive(false);

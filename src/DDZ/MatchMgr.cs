@@ -146,7 +146,7 @@ namespace DDZ
                 {
                     MonoSingleton<DDZ.UI.UIQuickStartGiftMgr>.Instance.OpenWindow(delegate (DDZ.UI.UIBaseView view)
                     {
-                        EventCenter.Instance.SendEvent((int)SOLLARELNoticeEvent.GameEnterShowQSG);
+                        EventCenter.Instance.SendEvent(SOLLARELNoticeEvent.GameEnterShowQSG);
                         EventCenter.Instance.SendEvent(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "coin");
                     });
 

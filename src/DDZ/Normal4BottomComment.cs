@@ -65,7 +65,7 @@ namespace DDZ
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(true);
                     // This sound fires on entering both the doubling and the playing state.
-                    EventCenter.Instance.SendEvent((int)EventType.Sound3092);
+                    EventCenter.Instance.SendEvent(EventType.Sound3092);
                     break;
                 case Normal4Manager.TABLE_STATE_FINAL:
                     tiaofuObj.gameObject.SetActive(false);

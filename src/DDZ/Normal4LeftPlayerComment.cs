@@ -82,11 +82,11 @@ namespace DDZ
 
         // 监听换皮肤事件
         void OnAddListener(){
-            EventCenter.Instance.Register((int)NotifyEventType.ChangeMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Register(NotifyEventType.ChangeMyDecoration, UpdateMyDecoration);
         }
         // 移除换皮肤事件
         void OnRemoveListener(){
-            EventCenter.Instance.Unregister((int)NotifyEventType.ChangeMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(NotifyEventType.ChangeMyDecoration, UpdateMyDecoration);
         }
 
         // 换皮肤回调

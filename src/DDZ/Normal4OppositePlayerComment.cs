@@ -88,12 +88,12 @@ namespace DDZ
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register((int)GameEventEnum.LOBBY_DECORATION_CHANGE, UpdateMyDecoration);
+            EventCenter.Instance.Register(GameEventEnum.LOBBY_DECORATION_CHANGE, UpdateMyDecoration);
            
         }
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)GameEventEnum.LOBBY_DECORATION_CHANGE, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(GameEventEnum.LOBBY_DECORATION_CHANGE, UpdateMyDecoration);
         }
 
         void UpdateMyDecoration()
@@ -197,7 +197,7 @@ namespace DDZ
                                 List<CardInfo> outcards=CardCommon.GetCardListSorted(Normal4Manager.Instance.tableInfo.stat.topcard);
                                 for(int i=0;i<outcards.Count;i++)
                                 {
-                                   GameObject tmpcopy=GameObject.Instantiate(_cardPrefab_M, outcardsTran) as GameObject;
+                                   GameObject tmpcopy=GameObject.Instantiate(_cardPrefab_M, outcardsTran);
                                     tmpcopy.transform.LocalNormalize();
                                     JDCardEndComponent tmpj = tmpcopy.AddComponent<JDCardEndComponent>();
                                     tmpj.SetCardInfoByServerNum(outcards[i].ServerNum);
@@ -334,7 +334,7 @@ namespace DDZ
             int cardJudge = 0;
             for (int i = 0; i < cardsSort.Count; i++)
             {
-                GameObject tmpcopy = GameObject.Instantiate(_cardPrefab_M, outcardsTran) as GameObject;
+                GameObject tmpcopy = GameObject.Instantiate(_cardPrefab_M, outcardsTran);
                 tmpcopy.transform.LocalNormalize();
                 JDCardEndComponent tmpj = tmpcopy.AddComponent<JDCardEndComponent>();
                 tmpj.SetCardInfoByServerNum(cardsSort[i]);

@@ -136,7 +136,7 @@ namespace DDZ
 		public void UpdateByTableSeat(TableSeat tseat,int tableState,GameObject _cardPrefab_M)
 		{
 			// Cached so OutCardsHandler can ignore live plays unless the seat is in state 30.
-			curStat = (int)tseat.state;
+			curStat = tseat.state;
 
 			switch(tseat.state)
 			{

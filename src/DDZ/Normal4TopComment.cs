@@ -164,21 +164,21 @@ public class Normal4TopComment : BaseTableTopComment
     /// </summary>
     private void OnAddListener()
     {
-        EventCenter.Instance.Register((int)EventEnum.E_UpdateWatchHideTipsNumber, UpdateWatchHideTips);
+        EventCenter.Instance.Register(EventEnum.E_UpdateWatchHideTipsNumber, UpdateWatchHideTips);
         EventCenter.Instance.Register(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, Updateredpoint);
         QMsgService.Instance.RegisterMsg("prod_delivery", this.ProdDeliveryMsgRspHandler);
         QMsgService.Instance.RegisterMsg("prod_delivery5", this.ProdDeliveryMsgRspHandler);
-        EventCenter.Instance.Register((int)EventEnum.E_UpdateMianshuIcon, UpdateMianshuIcon);
+        EventCenter.Instance.Register(EventEnum.E_UpdateMianshuIcon, UpdateMianshuIcon);
     }
 
 
     private void OnRemoveListener()
     {
-        EventCenter.Instance.Unregister((int)EventEnum.E_UpdateWatchHideTipsNumber, UpdateWatchHideTips);
+        EventCenter.Instance.Unregister(EventEnum.E_UpdateWatchHideTipsNumber, UpdateWatchHideTips);
         EventCenter.Instance.Unregister(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, Updateredpoint);
         QMsgService.Instance.UnregisterMsg("prod_delivery", this.ProdDeliveryMsgRspHandler);
         QMsgService.Instance.UnregisterMsg("prod_delivery5", this.ProdDeliveryMsgRspHandler);
-        EventCenter.Instance.Unregister((int)EventEnum.E_UpdateMianshuIcon, UpdateMianshuIcon);
+        EventCenter.Instance.Unregister(EventEnum.E_UpdateMianshuIcon, UpdateMianshuIcon);
     }
 
 
@@ -247,8 +247,8 @@ public class Normal4TopComment : BaseTableTopComment
         {
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) =>
             {
-                EventCenter.Instance.SendEvent((int)EventEnum.EnterStoreViewList);
-                EventCenter.Instance.SendEvent((int)EventEnum.E_StoreSwitchTabPage, "item");
+                EventCenter.Instance.SendEvent(EventEnum.EnterStoreViewList);
+                EventCenter.Instance.SendEvent(EventEnum.E_StoreSwitchTabPage, "item");
             });
         }
         else

@@ -20,14 +20,14 @@ namespace DDZ
       T obj;
       lock (ObjectPool<T>._sync)
         obj = ObjectPool<T>._items.Count > 0 ? ObjectPool<T>._items.Pop() : null;
-      if ((object) obj == null)
+      if (obj == null)
         obj = new T();
       return obj;
     }
 
     public static void Free(T item)
     {
-      if ((object) item == null)
+      if (item == null)
         return;
       lock (ObjectPool<T>._sync)
         ObjectPool<T>._items.Push(item);

@@ -696,7 +696,7 @@ namespace DDZ
                 if (num != localCardNumSave)
                 {
                     localCardNumSave = num;
-                    string path = TableVoiceHelper.BaoPai(PaodekuaiManager.Instance.myGender, (int)num);
+                    string path = TableVoiceHelper.BaoPai(PaodekuaiManager.Instance.myGender, num);
                     // A null path from BaoPai means there is nothing to play, so the sound call is
                     // skipped.
                     if (path != null)

@@ -216,14 +216,14 @@ namespace DDZ
             EventCenter.Instance.Register(EventDefine.ReadCardTableInited, CardRecorderInit);
 
             // 再来一局注册
-            EventCenter.Instance.Register((int)EventType.REFRAGAME, RestartGame);
-            EventCenter.Instance.Register((int)EventType.RETURNFAKETABLE, ReturnFakeTable);
+            EventCenter.Instance.Register(EventType.REFRAGAME, RestartGame);
+            EventCenter.Instance.Register(EventType.RETURNFAKETABLE, ReturnFakeTable);
 
-            EventCenter.Instance.Register((int)EventType.READCARD_MARKER_SHOW, UpdateCardMarkerShow);
-            EventCenter.Instance.Register((int)EventType.READCARD_LEFTCOUNT_SHOW, UpdateCardRecorderLeftCount);
+            EventCenter.Instance.Register(EventType.READCARD_MARKER_SHOW, UpdateCardMarkerShow);
+            EventCenter.Instance.Register(EventType.READCARD_LEFTCOUNT_SHOW, UpdateCardRecorderLeftCount);
 
-            EventCenter.Instance.Register((int)EventType.MIANSHU_INFO_GET, UpdateMianshuIcon);
-            EventCenter.Instance.Register((int)EventType.PDK_BANKRUPT_GO_LOBBY, BankruptToLobby);
+            EventCenter.Instance.Register(EventType.MIANSHU_INFO_GET, UpdateMianshuIcon);
+            EventCenter.Instance.Register(EventType.PDK_BANKRUPT_GO_LOBBY, BankruptToLobby);
         }
 
         /// <summary>
@@ -239,14 +239,14 @@ namespace DDZ
             EventCenter.Instance.Unregister(EventDefine.RefreshCardRecorderCount, UpdateCardRecorderCount_Handler);
             EventCenter.Instance.Unregister(EventDefine.ReadCardTableInited, CardRecorderInit);
 
-            EventCenter.Instance.Unregister((int)EventType.REFRAGAME, RestartGame);
-            EventCenter.Instance.Unregister((int)EventType.RETURNFAKETABLE, ReturnFakeTable);
+            EventCenter.Instance.Unregister(EventType.REFRAGAME, RestartGame);
+            EventCenter.Instance.Unregister(EventType.RETURNFAKETABLE, ReturnFakeTable);
 
-            EventCenter.Instance.Unregister((int)EventType.READCARD_MARKER_SHOW, UpdateCardMarkerShow);
-            EventCenter.Instance.Unregister((int)EventType.READCARD_LEFTCOUNT_SHOW, UpdateCardRecorderLeftCount);
+            EventCenter.Instance.Unregister(EventType.READCARD_MARKER_SHOW, UpdateCardMarkerShow);
+            EventCenter.Instance.Unregister(EventType.READCARD_LEFTCOUNT_SHOW, UpdateCardRecorderLeftCount);
 
-            EventCenter.Instance.Unregister((int)EventType.MIANSHU_INFO_GET, UpdateMianshuIcon);
-            EventCenter.Instance.Unregister((int)EventType.PDK_BANKRUPT_GO_LOBBY, BankruptToLobby);
+            EventCenter.Instance.Unregister(EventType.MIANSHU_INFO_GET, UpdateMianshuIcon);
+            EventCenter.Instance.Unregister(EventType.PDK_BANKRUPT_GO_LOBBY, BankruptToLobby);
         }
 
         void OnDestroy()
@@ -381,7 +381,7 @@ namespace DDZ
                 return;
 
             MonoSingleton<PaodekuaiManager>.Instance.StartGame();
-            EventCenter.Instance.SendEvent((int)EventType.REFRAGAME);
+            EventCenter.Instance.SendEvent(EventType.REFRAGAME);
         }
 
         /// <summary>

@@ -50,13 +50,13 @@ namespace DDZ
         protected override void RegisterMsg()
         {
             QMsgService.Instance.RegisterMsg("dizhu", PopWindMgrDizhuMsgRspHandler);
-            EventCenter.Instance.Register((int)EventID.MsgOneKeyReLogin, ClearPopWindShowList);
+            EventCenter.Instance.Register(EventID.MsgOneKeyReLogin, ClearPopWindShowList);
         }
 
         protected override void UnRegisterMsg()
         {
             QMsgService.Instance.UnregisterMsg("dizhu", PopWindMgrDizhuMsgRspHandler);
-            EventCenter.Instance.Unregister((int)EventID.MsgOneKeyReLogin, ClearPopWindShowList);
+            EventCenter.Instance.Unregister(EventID.MsgOneKeyReLogin, ClearPopWindShowList);
         }
 
         private void Update()
@@ -176,16 +176,16 @@ namespace DDZ
                     break;
                 case "jinbibuzu":
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) => {
-                        EventCenter.Instance.SendEvent((int)EventID.OnStoreClose);
-                        EventCenter.Instance.SendEvent((int)EventID.OnRefreshRedNum);
+                        EventCenter.Instance.SendEvent(EventID.OnStoreClose);
+                        EventCenter.Instance.SendEvent(EventID.OnRefreshRedNum);
                     });
                     break;
                 case "quickstartBundle":
                     {
                         UIQuickStartGiftMgr.Instance.OpenWindow((view) => 
                         {
-                            EventCenter.Instance.SendEvent((int)EventID.OnStoreClose);
-                            EventCenter.Instance.SendEvent((int)EventID.OnRefreshRedNum);
+                            EventCenter.Instance.SendEvent(EventID.OnStoreClose);
+                            EventCenter.Instance.SendEvent(EventID.OnRefreshRedNum);
                         });
                     }
                     break;
@@ -293,14 +293,14 @@ namespace DDZ
                         MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall(MonoSingleton<GuideManager>.Instance.curModeStr);
 
                         //将快速开局，金币不足，赢金挑战任务按钮隐藏
-                        EventCenter.Instance.SendEvent((int)EventID.OnGuideQuickStartMaskChange, false);
-                        EventCenter.Instance.SendEvent((int)EventID.OnWinChipChallengeHide, false);
+                        EventCenter.Instance.SendEvent(EventID.OnGuideQuickStartMaskChange, false);
+                        EventCenter.Instance.SendEvent(EventID.OnWinChipChallengeHide, false);
 
                         // 发送事件，关闭之后的回调是什么
                         Timer.DelayCallBack(1.0f, (_)=>
                         {
                             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIGiftRuChangKaJinBiBuGou>((view) => {
-                            EventCenter.Instance.SendEvent((int)EventID.OnRefreshRedNum);
+                            EventCenter.Instance.SendEvent(EventID.OnRefreshRedNum);
                         }); 
                         });
 
@@ -541,7 +541,7 @@ namespace DDZ
                 if(showPopWindList.Count == 0)
                 {
                     // Queue drained: other UI is told it can become interactable again.
-                    EventCenter.Instance.SendEvent((int)EventID.PopThawInteractableTrue);
+                    EventCenter.Instance.SendEvent(EventID.PopThawInteractableTrue);
                 }
             }
 
@@ -793,7 +793,7 @@ namespace DDZ
 
         private void BillCloseWindow()
         {
-            EventCenter.Instance.SendEvent((int)EventID.OnBillFinish);
+            EventCenter.Instance.SendEvent(EventID.OnBillFinish);
             UIRewardPopupsMgr.Instance.CloseWindowNormal();
         }
 
@@ -999,7 +999,7 @@ namespace DDZ
                     // showPopWindList, so the queue is neither cleared nor blocked by it.
                     MonoSingleton<UIQuickStartGiftMgr>.Instance.OpenWindow((view) => 
                     {
-                        EventCenter.Instance.SendEvent((int)EventID.OnRefreshRedNum);
+                        EventCenter.Instance.SendEvent(EventID.OnRefreshRedNum);
                     });
                 }
                 else if(result.@params.entryTicketBundle != null)   //入场卡消费赠送
@@ -1013,14 +1013,14 @@ namespace DDZ
                         MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall(MonoSingleton<GuideManager>.Instance.curModeStr);
 
                         //将快速开局，金币不足，赢金挑战任务按钮隐藏
-                        EventCenter.Instance.SendEvent((int)EventID.OnGuideQuickStartMaskChange, false);
-                        EventCenter.Instance.SendEvent((int)EventID.OnWinChipChallengeHide, false);
+                        EventCenter.Instance.SendEvent(EventID.OnGuideQuickStartMaskChange, false);
+                        EventCenter.Instance.SendEvent(EventID.OnWinChipChallengeHide, false);
 
                         //1秒后弹出礼包
                         Timer.DelayCallBack(1.0f, (_)=>
                         {
                             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIGiftRuChangKaJinBiBuGou>((view) => {
-                            EventCenter.Instance.SendEvent((int)EventID.OnRefreshRedNum);
+                            EventCenter.Instance.SendEvent(EventID.OnRefreshRedNum);
                         }); 
                         });
                         
@@ -1028,7 +1028,7 @@ namespace DDZ
                     else
                     {
                         MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIGiftRuChangKaJinBiBuGou>((view) => {
-                            EventCenter.Instance.SendEvent((int)EventID.OnRefreshRedNum);
+                            EventCenter.Instance.SendEvent(EventID.OnRefreshRedNum);
                         }); 
                     }
                 }

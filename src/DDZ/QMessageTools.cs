@@ -1081,7 +1081,7 @@ namespace DDZ
             for (int i = 0; i < length; i++)
             {
                 num = QMessageTools.TyRand(num);
-                data[i] = (byte)((int)data[i] ^ (int)(num % 255u));
+                data[i] = (byte)(data[i] ^ (int)(num % 255u));
             }
         }
         public static uint TyRand(uint randSeed)

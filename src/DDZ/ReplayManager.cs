@@ -287,7 +287,7 @@ namespace DDZ
                 yield return new WaitForSeconds(0.1f);
                 // Event 400000 carries progress as a fraction in (0, 1]; with 40 records the first
                 // send is 0.025 and the last is exactly 1.
-                EventCenter.Instance.SendEvent(UIEventType.UI_REPLAY_TABLEPROGRESS_UPDATE, (++i * 1f) / (float)(curTableMsgs.Length));
+                EventCenter.Instance.SendEvent(UIEventType.UI_REPLAY_TABLEPROGRESS_UPDATE, (++i * 1f) / curTableMsgs.Length);
                 // The last record has no next record, so no gap is computed after it and the
                 // coroutine ends once it has been dispatched.
                 if (i <= curTableMsgs.Length - 1)

@@ -445,7 +445,7 @@ namespace DDZ
                 if (downLoader != null)
                 {
                     // Before any byte total is known, this is 0/0, which in float gives NaN.
-                    return (float)downLoader.CurrentDownloadBytes / (float)downLoader.TotalDownloadBytes;
+                    return downLoader.CurrentDownloadBytes / (float)downLoader.TotalDownloadBytes;
                 }
                 return 0f;
             }
@@ -455,7 +455,7 @@ namespace DDZ
             {
                 if (isFront)
                 {
-                    float p1 = (float)currentDownloadBytes / (float)totalDownloadBytes;
+                    float p1 = currentDownloadBytes / (float)totalDownloadBytes;
                     long p2 = totalDownloadBytes - currentDownloadBytes;
                     // The reported size is at least 1 MB and is rounded down to whole MB. For
                     // example, 300 KB left shows 1, and 5.5 MB left shows 5.

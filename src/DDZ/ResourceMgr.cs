@@ -260,7 +260,7 @@ namespace DDZ
                     {
                         // Progress runs from 0 to 1 by bytes. For example, 3 MB of 12 MB gives
                         // 0.25.
-                        progressCallback?.Invoke((float)currentDownloadBytes / (float)totalDownloadBytes);
+                        progressCallback?.Invoke(currentDownloadBytes / (float)totalDownloadBytes);
                     };
                     downloader.OnDownloadOverCallback = (bool isSucceed) =>
                     {

@@ -328,7 +328,7 @@ namespace DDZ
                     // Aspect ratios strictly between 1.44 and 1.6, for example 1.5 for 3:2
                     // screens, are scaled up to 1.1; wider or narrower phone screens keep a scale
                     // of 1.
-                    if ((float)Screen.width / (float)Screen.height > 1.44f && (float)Screen.width / (float)Screen.height < 1.6f)
+                    if (Screen.width / (float)Screen.height > 1.44f && Screen.width / (float)Screen.height < 1.6f)
                     {
                         jinbipengzhangAnim.transform.localScale = Vector3.one * 1.1f;
                     }

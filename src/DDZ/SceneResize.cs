@@ -39,7 +39,7 @@ namespace DDZ
         public void resizecamera()
         {
             Camera cam = GetComponent<Camera>();
-            float rate = (float)Screen.width / (float)Screen.height;
+            float rate = Screen.width / (float)Screen.height;
 
             // Screens wider than 1.7 keep the base hall field of view at every camera depth.
             if (rate > 1.7f) //大于这个倍率的按基准点缩放

@@ -98,7 +98,7 @@ namespace DDZ
             }
             // Width is sized from the first group only; for example 12 cards give 377 + 3 * 30.5 =
             // 468.5.
-            float x = ((allCardGroup[0].CardList.Count <= 9) ? 377f : (377f + (float)(allCardGroup[0].CardList.Count - 9) * 30.5f));
+            float x = ((allCardGroup[0].CardList.Count <= 9) ? 377f : (377f + (allCardGroup[0].CardList.Count - 9) * 30.5f));
             _scrollView.GetComponent<RectTransform>().sizeDelta = new Vector2(x, y);
         }
 

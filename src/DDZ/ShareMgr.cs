@@ -342,7 +342,7 @@ namespace DDZ
             {
                 // With no picture, the arena share is handed off through an event, and no
                 // coroutine starts here.
-                EventCenter.Instance.SendEvent((int)EventID.EVENT_ARENA_SHARE, getBurialShareResult);
+                EventCenter.Instance.SendEvent(EventID.EVENT_ARENA_SHARE, getBurialShareResult);
             }
             else
             {

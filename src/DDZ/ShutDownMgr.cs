@@ -65,12 +65,12 @@ namespace DDZ
 
         public void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)EventID.EVENT_SERVER_SHUTDOWN_HTTP, SendShutDownQueryHttpPost);
+            EventCenter.Instance.Register(EventID.EVENT_SERVER_SHUTDOWN_HTTP, SendShutDownQueryHttpPost);
         }
 
         public void UnRegisterEvent()
         {
-            EventCenter.Instance.Unregister((int)EventID.EVENT_SERVER_SHUTDOWN_HTTP, SendShutDownQueryHttpPost);
+            EventCenter.Instance.Unregister(EventID.EVENT_SERVER_SHUTDOWN_HTTP, SendShutDownQueryHttpPost);
         }
 
 
@@ -98,7 +98,7 @@ namespace DDZ
             // reopening it.
             if (!DDZUIMgr.Instance.GetWindowActive<UIShutDownView>())
             {
-                EventCenter.Instance.SendEvent((int)EventID.EVENT_HIDE_UI);
+                EventCenter.Instance.SendEvent(EventID.EVENT_HIDE_UI);
                 // During a table game the notice is deferred. isServerShutDown stays true, so
                 // CheckAndShowShutDownView can show it later.
                 if (!TableManager.Instance.IsInTableGame())
@@ -193,7 +193,7 @@ namespace DDZ
                             this.shutDownDes = httpResultInfo.detail;
                             // The event is sent before the notice opens, so listeners see openTime
                             // and shutDownDes already updated.
-                            EventCenter.Instance.SendEvent((int)EventID.EVENT_CLOSE_UI_SHUDOWN);
+                            EventCenter.Instance.SendEvent(EventID.EVENT_CLOSE_UI_SHUDOWN);
                         }
                     }
 

@@ -87,7 +87,7 @@ namespace DDZ
                 // If the panel is already open it refreshes through an event; otherwise it opens.
                 if (DDZUIMgr.Instance.GetWindowActive<UISIXiangMain>())
                 {
-                    EventCenter.Instance.SendEvent((int)EventID.EVENT_SISIANG_ZHUANPAN_DATA);
+                    EventCenter.Instance.SendEvent(EventID.EVENT_SISIANG_ZHUANPAN_DATA);
                 }
                 else
                 {
@@ -110,7 +110,7 @@ namespace DDZ
                     {
                         OpenShopView(10);
                     }
-                    EventCenter.Instance.SendEvent((int)EventID.EVENT_SISIANG_ZHUANPAN_ENDTURN);
+                    EventCenter.Instance.SendEvent(EventID.EVENT_SISIANG_ZHUANPAN_ENDTURN);
                     return;
                 }
 
@@ -132,12 +132,12 @@ namespace DDZ
                         }
                         DrawData.method = drawResult.method;
                         DrawData.reward = drawResult.reward;
-                        EventCenter.Instance.SendEvent((int)EventID.EVENT_SISIANG_ZHUANPAN_RESET_DRAWNUM);
-                        EventCenter.Instance.SendEvent((int)EventID.EVENT_SISIANG_ZHUANPAN_SINGLE_END);
+                        EventCenter.Instance.SendEvent(EventID.EVENT_SISIANG_ZHUANPAN_RESET_DRAWNUM);
+                        EventCenter.Instance.SendEvent(EventID.EVENT_SISIANG_ZHUANPAN_SINGLE_END);
                         return;                        
                     }
                     GameCommon.ShowTips(drawResult.errMsg);
-                    EventCenter.Instance.SendEvent((int)EventID.EVENT_SISIANG_ZHUANPAN_ENDTURN);
+                    EventCenter.Instance.SendEvent(EventID.EVENT_SISIANG_ZHUANPAN_ENDTURN);
                     return;
                 }
 
@@ -146,7 +146,7 @@ namespace DDZ
                 {
 
                     GameCommon.ShowTips(drawResult.errMsg);
-                    EventCenter.Instance.SendEvent((int)EventID.EVENT_SISIANG_ZHUANPAN_ENDTURN);
+                    EventCenter.Instance.SendEvent(EventID.EVENT_SISIANG_ZHUANPAN_ENDTURN);
                     return;
                 }
 
@@ -167,7 +167,7 @@ namespace DDZ
                     }
                 }
 
-                EventCenter.Instance.SendEvent((int)EventID.EVENT_SISIANG_ZHUANPAN_RESET_DRAWNUM);
+                EventCenter.Instance.SendEvent(EventID.EVENT_SISIANG_ZHUANPAN_RESET_DRAWNUM);
             }
         }
 

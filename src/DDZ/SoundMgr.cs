@@ -106,12 +106,12 @@ namespace DDZ
         {
             // Messages carrying an audio name on PLAY_VOICE are routed to the voice channel with
             // no finish callback.
-            EventCenter.Instance.Register((int)MSDKEvent.PLAY_VOICE, OnButtonClick);
+            EventCenter.Instance.Register(MSDKEvent.PLAY_VOICE, OnButtonClick);
         }
 
         protected void UnRegisterMsg()
         {
-            EventCenter.Instance.Unregister((int)MSDKEvent.PLAY_VOICE, OnButtonClick);
+            EventCenter.Instance.Unregister(MSDKEvent.PLAY_VOICE, OnButtonClick);
         }
 
         private void OnButtonClick(string audioName)

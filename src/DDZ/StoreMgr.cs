@@ -147,12 +147,12 @@ namespace DDZ{
 		{
 			// Payment results arrive as "code#message"; StoreMgrSdkPayResultHandler is the only
 			// subscriber registered here, and it is removed again in OnDestroy.
-			EventCenter.Instance.Register((int)LorsaNexEventType.PayResult, StoreMgrSdkPayResultHandler);
+			EventCenter.Instance.Register(LorsaNexEventType.PayResult, StoreMgrSdkPayResultHandler);
 		}
 		//卸载事件 
 		public void UnRegisterEvent()
 		{
-			EventCenter.Instance.Unregister((int)LorsaNexEventType.PayResult, StoreMgrSdkPayResultHandler);
+			EventCenter.Instance.Unregister(LorsaNexEventType.PayResult, StoreMgrSdkPayResultHandler);
 		}
 
 		public void ShowStoreDecorationSpecialView(string showTab)
@@ -262,7 +262,7 @@ namespace DDZ{
 			case "gemDelivery":
 				var gemDelivery = (netpackage.registerObj as GemDeliveryPackage).result;
 				UserData.Instance.gem = gemDelivery.gemCount;
-				EventCenter.Instance.SendEvent((int)LorsanexEventType.OnReqDataStatus);
+				EventCenter.Instance.SendEvent(LorsanexEventType.OnReqDataStatus);
 				// Gem delivery always updates the gem count, even when the code is non-zero; the
 				// popup appears only for code 0 with at least one reward.
 				if (gemDelivery.code == 0 && gemDelivery.reward != null && gemDelivery.reward.Count > 0)
@@ -278,7 +278,7 @@ namespace DDZ{
 		private void SubscribeInfoHander(TMsgBody netpackage)
 		{
 			storeIOSSubInfo = (netpackage.registerObj as StoreIOSSubInfoPackage).result;
-			EventCenter.Instance.SendEvent((int)LorsanexEventType.OnReqSwitch);
+			EventCenter.Instance.SendEvent(LorsanexEventType.OnReqSwitch);
 			// The mail notice is suppressed during a table game so it does not interrupt play.
 			if (!string.IsNullOrEmpty(storeIOSSubInfo.mail) && !TableManager.Instance.IsInTableGame())
 			{
@@ -295,7 +295,7 @@ namespace DDZ{
 				// The daily reward is marked as claimed locally (state 1) without another info
 				// request, and the switch event tells listeners to redraw.
 				storeIOSSubInfo.dailyState = 1;
-				EventCenter.Instance.SendEvent((int)LorsanexEventType.OnReqSwitch);
+				EventCenter.Instance.SendEvent(LorsanexEventType.OnReqSwitch);
 			}
 		}
 
@@ -350,8 +350,8 @@ namespace DDZ{
 
 					// Any earlier countdown is removed before a new one starts, so a refreshed
 					// list is not ticked twice per second.
-					EventCenter.Instance.RemoveTimerEvent((int)LorsanexEventType.UpdateLeftTime);
-					EventCenter.Instance.SendTimerHandlerEvent((int)LorsanexEventType.UpdateLeftTime,delegate
+					EventCenter.Instance.RemoveTimerEvent(LorsanexEventType.UpdateLeftTime);
+					EventCenter.Instance.SendTimerHandlerEvent(LorsanexEventType.UpdateLeftTime, delegate
 					{
 						//每秒更新时间，减为负数时表示商品长期有效，设置为-1
 						
@@ -365,7 +365,7 @@ namespace DDZ{
 								leftTimesList[j]--;
 							}
 						}
-						EventCenter.Instance.SendEvent((int)LorsanexEventType.ReqDataOverAndUpdateText);
+						EventCenter.Instance.SendEvent(LorsanexEventType.ReqDataOverAndUpdateText);
 					}, interval:1f, repeat:maxLeftTime);
 				}
 			}
@@ -373,7 +373,7 @@ namespace DDZ{
 			// know the box data is ready.
 			updateStoreChargeBoxDataOver = true;
 			//---------
-			EventCenter.Instance.SendEvent((int)LorsanexEventType.UpdateStoreDataStatus);
+			EventCenter.Instance.SendEvent(LorsanexEventType.UpdateStoreDataStatus);
 		}
 
 		protected void StoreUpdateHandler(TMsgBody netpackage)
@@ -406,7 +406,7 @@ namespace DDZ{
 			updateStoreNormalDataOver = true;//通知商店界面更新视图
 			//---------
 			
-			EventCenter.Instance.SendEvent((int)LorsanexEventType.UpdateStoreDataStatus);
+			EventCenter.Instance.SendEvent(LorsanexEventType.UpdateStoreDataStatus);
 		}
 
 		//购买指定 productId 的商品
@@ -750,14 +750,14 @@ namespace DDZ{
 						// only after BuyProduct has read it.
 						storeMgrProdDelivery = false;
 						MonoSingleton<CountBuyProductsMgr>.Instance.CountNumber = 1;
-						EventCenter.Instance.SendEvent((int)LorsanexEventType.CancleBuyToUpdateView);
+						EventCenter.Instance.SendEvent(LorsanexEventType.CancleBuyToUpdateView);
 					},
 					delegate
 					{
 						storeMgrProdDelivery = false;
 						if (GameCommon.isOnlyLoginChannel())
 						{
-							EventCenter.Instance.SendEvent((int)LorsanexEventType.StartCharge);
+							EventCenter.Instance.SendEvent(LorsanexEventType.StartCharge);
 						}
 						// exchangeInfo is passed on as appInfo, so BuyProduct records the
 						// exchanged item for delivery analytics.
@@ -769,7 +769,7 @@ namespace DDZ{
 					{
 						storeMgrProdDelivery = false;
 						MonoSingleton<CountBuyProductsMgr>.Instance.CountNumber = 1;
-						EventCenter.Instance.SendEvent((int)LorsanexEventType.CancleBuyToUpdateView);
+						EventCenter.Instance.SendEvent(LorsanexEventType.CancleBuyToUpdateView);
 					});
 			}
 		}
@@ -783,7 +783,7 @@ namespace DDZ{
 			{
 				GAHelper.Instance.TrackPaySuccess(prodDeliveryResult.prodId);
 				GAHelper.Instance.NewTrackPaySuccess(prodDeliveryResult.prodId, "", "deliverySuccess",prodDeliveryResult.firstCharge);
-				EventCenter.Instance.SendEvent((int)LorsanexEventType.ChargeSucceed);
+				EventCenter.Instance.SendEvent(LorsanexEventType.ChargeSucceed);
 			}
 			else if (!string.IsNullOrEmpty(_exchangeProductData.productId))
 			{
@@ -791,7 +791,7 @@ namespace DDZ{
 				_exchangeProductData.productId = "";
 			}
 
-			EventCenter.Instance.SendEvent((int)LorsanexEventType.StoreShowRewardAndClose, prodDeliveryResult.prodId);
+			EventCenter.Instance.SendEvent(LorsanexEventType.StoreShowRewardAndClose, prodDeliveryResult.prodId);
 		}
 
 		protected void ProdDeliveryMsgRspHandler(TMsgBody netpackage)
@@ -813,16 +813,16 @@ namespace DDZ{
 				
 				if (JDJiesuanMgr.Instance.keepWinPay||TDLZJiesuanMgr.Instance.keepWinPay)
 				{
-					EventCenter.Instance.SendEvent((int)ItemType.KeepWinPaySuccess);
+					EventCenter.Instance.SendEvent(ItemType.KeepWinPaySuccess);
 				}
 				if (Singleton<SpecialJiesuanMgr>.Instance.payForSettlementReward)
 				{
-					EventCenter.Instance.SendEvent((int)ItemType.SJSettlePaySuccess);
+					EventCenter.Instance.SendEvent(ItemType.SJSettlePaySuccess);
 				}
 
-				EventCenter.Instance.SendEvent((int)LorsanexEventType.CloseStoreView);//当成功购买时 ，关闭盖礼盒的界面
-				EventCenter.Instance.SendEvent((int)LorsanexEventType.UpdateTongshengka); // 通行卡充值翻倍显示刷新
-				EventCenter.Instance.SendEvent((int)LorsanexEventType.UpdateSupplyBag); // 构建任一补给显示刷新
+				EventCenter.Instance.SendEvent(LorsanexEventType.CloseStoreView);//当成功购买时 ，关闭盖礼盒的界面
+				EventCenter.Instance.SendEvent(LorsanexEventType.UpdateTongshengka); // 通行卡充值翻倍显示刷新
+				EventCenter.Instance.SendEvent(LorsanexEventType.UpdateSupplyBag); // 构建任一补给显示刷新
 				//再去更新可能有相关入口的界面
 				if (DDZUIMgr.Instance.GetWindowActive<CoinGoStore>())
 				{
@@ -831,11 +831,11 @@ namespace DDZ{
 				}
 				if (DDZUIMgr.Instance.GetWindowActive<UIDailyTreasureHuntView>())
 				{
-					EventCenter.Instance.SendEvent((int)LorsanexEventType.UpdateDailyTreasureHuntView);
+					EventCenter.Instance.SendEvent(LorsanexEventType.UpdateDailyTreasureHuntView);
 				}
 				if (DDZUIMgr.Instance.GetWindowActive<UICumulativeRechargeView>())
 				{
-					EventCenter.Instance.SendEvent((int)LorsanexEventType.UpdateCumulativeRechargeView);
+					EventCenter.Instance.SendEvent(LorsanexEventType.UpdateCumulativeRechargeView);
 				}
 				if(DDZUIMgr.Instance.GetWindowActive<UITurntableGame>())
 				{
@@ -862,7 +862,7 @@ namespace DDZ{
 				                                                                  || DDZUIMgr.Instance.GetWindowActive<UIYueKaView>()) {
 					// These views show their own rewards, so the method returns here and skips the
 					// common popup, the in-table event and the village refresh.
-					EventCenter.Instance.SendEvent((int)LorsanexEventType.CommonNotifyItemsRewards, prodDeliveryResult.items);
+					EventCenter.Instance.SendEvent(LorsanexEventType.CommonNotifyItemsRewards, prodDeliveryResult.items);
 					return;
 				}
 				//不需要弹跳转然后弹奖励，直接统一发奖
@@ -957,7 +957,7 @@ namespace DDZ{
 				//如果在游戏中
 				if (TableManager.Instance.IsInTableGame())
 				{
-					EventCenter.Instance.SendEvent((int)ItemType.RetItemDelivery, prodDeliveryResult);
+					EventCenter.Instance.SendEvent(ItemType.RetItemDelivery, prodDeliveryResult);
 				}
 
 				QDebug.Log("StoreMgr.ProdDeliveryMsgRspHandler------>storeMgrProdDelivery="+storeMgrProdDelivery);
@@ -983,7 +983,7 @@ namespace DDZ{
 				if (storeMgrProdDelivery)
 				{
 					storeMgrProdDelivery = false;
-					EventCenter.Instance.SendEvent((int)LorsanexEventType.ChargeSucceed);
+					EventCenter.Instance.SendEvent(LorsanexEventType.ChargeSucceed);
 				}
 				else
 				{
@@ -995,7 +995,7 @@ namespace DDZ{
 			}	
 			else
 			{
-				EventCenter.Instance.SendEvent((int)LorsanexEventType.ChargeFailed);
+				EventCenter.Instance.SendEvent(LorsanexEventType.ChargeFailed);
 				ShowPayFailedTip(param);
 				GAHelper.Instance.TrackPayFailure();
 				GAHelper.Instance.NewTrackPayFail("","");
@@ -1061,7 +1061,7 @@ namespace DDZ{
 			// The three-second wait gives the delivery message time to arrive before failure is
 			// reported.
 			yield return WaitForTimeMgr.Instance.GetWaitForSeconds(3);
-			EventCenter.Instance.SendEvent((int)LorsanexEventType.ChargeFailed);
+			EventCenter.Instance.SendEvent(LorsanexEventType.ChargeFailed);
 		}
 
                 //更新寻宝界面记录
@@ -1070,13 +1070,13 @@ namespace DDZ{
             updateXunbaoInfoDataOver = over;
 		    // Each setter raises the same status event, so the store view re-checks all four ready
 		    // flags.
-		    EventCenter.Instance.SendEvent((int)LorsanexEventType.UpdateStoreDataStatus);
+		    EventCenter.Instance.SendEvent(LorsanexEventType.UpdateStoreDataStatus);
         }
         //更新兑换界面记录
         public void SetUpdateExchangeDataOver(bool over)
         {
             updateExchangeInfoDataOver = over;
-		    EventCenter.Instance.SendEvent((int)LorsanexEventType.UpdateStoreDataStatus);
+		    EventCenter.Instance.SendEvent(LorsanexEventType.UpdateStoreDataStatus);
         }
 
         //在游戏外打点的兑换统计参数字符串

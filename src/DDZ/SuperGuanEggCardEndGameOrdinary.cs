@@ -184,7 +184,7 @@ namespace DDZ
                         }
                     }, true);
                 }
-                string resColor = string.Format(PATH_NORMAL_CARD_RES_COLOR, ((int)suit).ToString());
+                string resColor = string.Format(PATH_NORMAL_CARD_RES_COLOR, suit.ToString());
                 MonoSingleton<ResourceMgr>.Instance.LoadAsync(resColor, typeof(Sprite), (obj) =>
                 {
                     if (this == null)

@@ -180,7 +180,7 @@ namespace DDZ
             // being closed afterwards.
             transform.gameObject.SetActive(false);
             int chooseIndex = int.Parse(btn.name);
-            EventCenter.Instance.SendEvent((int)DDZEvents.DividingSelfGuanEgg_ClickButton, chooseIndex);
+            EventCenter.Instance.SendEvent(DDZEvents.DividingSelfGuanEgg_ClickButton, chooseIndex);
         }
     }
 }

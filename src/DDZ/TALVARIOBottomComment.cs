@@ -126,14 +126,14 @@ namespace DDZ
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EVENT.EVT_SHOW_TASK_TIPS, RefreshTaskBtn);
-            EventCenter.Instance.Register((int)EVENT.RUCHANGKA_UPDATE, UpdateRuchangka);
+            EventCenter.Instance.Register(EVENT.EVT_SHOW_TASK_TIPS, RefreshTaskBtn);
+            EventCenter.Instance.Register(EVENT.RUCHANGKA_UPDATE, UpdateRuchangka);
         }
 
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EVENT.EVT_SHOW_TASK_TIPS, RefreshTaskBtn);
-            EventCenter.Instance.Unregister((int)EVENT.RUCHANGKA_UPDATE, UpdateRuchangka);
+            EventCenter.Instance.Unregister(EVENT.EVT_SHOW_TASK_TIPS, RefreshTaskBtn);
+            EventCenter.Instance.Unregister(EVENT.RUCHANGKA_UPDATE, UpdateRuchangka);
         }
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace DDZ
                     tiaofuObj.gameObject.SetActive(false);
                     chatBtn.gameObject.SetActive(true);
                     newRoundBtn.gameObject.SetActive(false);
-                    EventCenter.Instance.SendEvent((int)EVENT.EVT_STOP_DOUBLE_GIFT_COUNT);
+                    EventCenter.Instance.SendEvent(EVENT.EVT_STOP_DOUBLE_GIFT_COUNT);
                     SetBtnActive(_btnTaskTrans.gameObject, false);
                     ShowSharkChargeIcon();
                     break;

@@ -109,12 +109,12 @@ namespace DDZ
         
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EGameEvent.EGameEvent_SetCardBackAndShow, UpdateMyDecoration);
+            EventCenter.Instance.Register(EGameEvent.EGameEvent_SetCardBackAndShow, UpdateMyDecoration);
         }
         
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EGameEvent.EGameEvent_SetCardBackAndShow, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(EGameEvent.EGameEvent_SetCardBackAndShow, UpdateMyDecoration);
         }
         
         private void UpdateMyDecoration()

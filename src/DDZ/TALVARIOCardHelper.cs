@@ -93,7 +93,7 @@ namespace DDZ
                     // Ids 0..51 map to rank (id % 13) + 1, giving 1..13. Ranks 1 and 2 are then
                     // lifted by 13 to become 14 (A) and 15 (two). For example id 13 gives rank 1,
                     // which becomes 14, and id 27 gives rank 2, which becomes 15.
-                    cardvalue = (tmpCardId % (int)CARDKEYk) + 1;
+                    cardvalue = (tmpCardId % CARDKEYk) + 1;
                 }
                 if (cardvalue < 3)
                 {
@@ -168,14 +168,14 @@ namespace DDZ
             {
                 // This first assignment is overwritten by the branch that follows. The branch is
                 // what decides the rank value.
-                cardvalue = (id % (int)CARDKEYk) + 1;
+                cardvalue = (id % CARDKEYk) + 1;
                 if (id > 51)
                 {
                     cardvalue = id;
                 }
                 else
                 {
-                    cardvalue = (id % (int)CARDKEYk) + 1;
+                    cardvalue = (id % CARDKEYk) + 1;
                 }
                 if (cardvalue < 3)
                 {
@@ -861,7 +861,7 @@ namespace DDZ
                 }
                 else
                 {
-                    cardvalue = (tmpCardId % (int)CARDKEYk) + 1;
+                    cardvalue = (tmpCardId % CARDKEYk) + 1;
                 }
                 if (cardvalue < 3)
                 {
@@ -1078,7 +1078,7 @@ namespace DDZ
                 }
                 else
                 {
-                    cardvalue = (tmpCardId % (int)CARDKEYk) + 1;
+                    cardvalue = (tmpCardId % CARDKEYk) + 1;
                 }
 
                 if (cardvalue < 3)
@@ -1113,7 +1113,7 @@ namespace DDZ
             List<int> shunziList = new List<int>();
             // Early out when even the lowest possible start would need to go beyond A. For
             // example, cardvalue 10 with count 5 needs a run ending at 14.
-            if (cardvalue + count - 1 >= (int)CARDKEYA)
+            if (cardvalue + count - 1 >= CARDKEYA)
             {
                 return shunziList;
             }
@@ -1125,7 +1125,7 @@ namespace DDZ
                     {
                         // cardkeys is sorted and distinct, so a span of count entries whose ends
                         // differ by count - 1 is guaranteed to be consecutive.
-                        if (cardkeys[i + count - 1] == cardkeys[i] + count - 1 && (cardkeys[i] + count - 1) <= (int)CARDKEYA)
+                        if (cardkeys[i + count - 1] == cardkeys[i] + count - 1 && (cardkeys[i] + count - 1) <= CARDKEYA)
                         {
                             shunziList.Add(cardkeys[i]);
                         }
@@ -1143,7 +1143,7 @@ namespace DDZ
             int tzCount = 0;
             for (int i = 0; i < cardkeys.Count; i++)
             {
-                if (cardkeys[i] == (int)CARDKEYXW || cardkeys[i] == (int)CARDKEYDW)
+                if (cardkeys[i] == CARDKEYXW || cardkeys[i] == CARDKEYDW)
                 {
                     tzCount++;
                 }
@@ -1647,7 +1647,7 @@ namespace DDZ
             {
                 return lianduiList;
             }
-            if (cardvalue + count - 1 >= (int)CARDKEYA)
+            if (cardvalue + count - 1 >= CARDKEYA)
             {
                 return lianduiList;
             }
@@ -1717,7 +1717,7 @@ namespace DDZ
             {
                 return feijiList;
             }
-            if (cardvalue + count - 1 >= (int)CARDKEYA)
+            if (cardvalue + count - 1 >= CARDKEYA)
             {
                 return feijiList;
             }
@@ -1730,7 +1730,7 @@ namespace DDZ
                     {
                         if ((i + count - 1) < cardkeys.Count)
                         {
-                            if (cardkeys[i + count - 1] == cardkeys[i] + count - 1 && (cardkeys[i] + count - 1) <= (int)CARDKEYA)
+                            if (cardkeys[i + count - 1] == cardkeys[i] + count - 1 && (cardkeys[i] + count - 1) <= CARDKEYA)
                             {
                                 bool notok = false;
                                 for (int j = i; j < i + count; j++)
@@ -1879,7 +1879,7 @@ namespace DDZ
                 }
                 // A consecutive bomb needs at least four cards per rank. For example, 8 cards over
                 // 2 ranks gives 8 / 2 = 4.
-                if (cards.Count / 2 >= (int)CARDKEY4 && istmpLianzha)
+                if (cards.Count / 2 >= CARDKEY4 && istmpLianzha)
                 {
                     return 13;
                 }
@@ -1887,19 +1887,19 @@ namespace DDZ
             }
             else
             {
-                if (cardkeys.Count == 3 && cards.Count / 3 >= (int)CARDKEY4 && istmpLianzha)
+                if (cardkeys.Count == 3 && cards.Count / 3 >= CARDKEY4 && istmpLianzha)
                 {
                     return 13;
                 }
-                if (cardkeys.Count == 4 && cards.Count / 4 >= (int)CARDKEY4 && istmpLianzha)
+                if (cardkeys.Count == 4 && cards.Count / 4 >= CARDKEY4 && istmpLianzha)
                 {
                     return 13;
                 }
-                if (cardkeys.Count == 5 && cards.Count / 5 >= (int)CARDKEY4 && istmpLianzha)
+                if (cardkeys.Count == 5 && cards.Count / 5 >= CARDKEY4 && istmpLianzha)
                 {
                     return 13;
                 }
-                if (cardkeys.Count == 6 && cards.Count / 6 >= (int)CARDKEY4 && istmpLianzha)
+                if (cardkeys.Count == 6 && cards.Count / 6 >= CARDKEY4 && istmpLianzha)
                 {
                     return 13;
                 }
@@ -1967,7 +1967,7 @@ namespace DDZ
             // This aliases cardkeys and does not copy it. Nothing here mutates it.
             var temp = cardkeys;
 
-            if (temp.Max() > (int)CARDKEYA)
+            if (temp.Max() > CARDKEYA)
             {
                 return false;
             }
@@ -2022,7 +2022,7 @@ namespace DDZ
                 return false;
             }
 
-            if (tmpkys.Max() > (int)CARDKEYA)
+            if (tmpkys.Max() > CARDKEYA)
             {
                 return false;
             }
@@ -2087,7 +2087,7 @@ namespace DDZ
             {
                 return false;
             }
-            if (tmpkys.Max() > (int)CARDKEYA)
+            if (tmpkys.Max() > CARDKEYA)
             {
                 return false;
             }
@@ -2192,7 +2192,7 @@ namespace DDZ
             }
 
             var temp = cardkeys;
-            if (temp.Max() > (int)CARDKEYA)
+            if (temp.Max() > CARDKEYA)
             {
                 return false;
             }
@@ -2231,7 +2231,7 @@ namespace DDZ
             }
 
             var temp = cardkeys;
-            if (temp.Max() > (int)CARDKEYA)
+            if (temp.Max() > CARDKEYA)
             {
                 return false;
             }
@@ -2270,7 +2270,7 @@ namespace DDZ
             }
 
             var temp = cardkeys;
-            if (temp.Max() > (int)CARDKEYA)
+            if (temp.Max() > CARDKEYA)
             {
                 return false;
             }
@@ -2278,7 +2278,7 @@ namespace DDZ
             {
 
                 int cardvalue = cardsStat[temp.Min()];
-                if (cardvalue < (int)CARDKEY4)
+                if (cardvalue < CARDKEY4)
                 {
                     return false;
                 }
@@ -2509,17 +2509,17 @@ namespace DDZ
 
             foreach (int id in allcards)
             {
-                if (id == (int)CARDKEYXW)
+                if (id == CARDKEYXW)
                 {
                     wangzhaCount++;
                     continue;
                 }
-                else if (id == (int)CARDKEYDW)
+                else if (id == CARDKEYDW)
                 {
                     wangzhaCount++;
                     continue;
                 }
-                cardvalue = (id % (int)CARDKEYk) + 1;
+                cardvalue = (id % CARDKEYk) + 1;
                 if (cardvalue < 3)
                 {
                     cardvalue = cardvalue + CARDKEYk;
@@ -2558,17 +2558,17 @@ namespace DDZ
 
             foreach (int id in allcards)
             {
-                if (id == (int)CARDKEYXW)
+                if (id == CARDKEYXW)
                 {
                     continue;
                 }
-                else if (id == (int)CARDKEYDW)
+                else if (id == CARDKEYDW)
                 {
                     continue;
                 }
 
 
-                cardvalue = (id % (int)CARDKEYk) + 1;
+                cardvalue = (id % CARDKEYk) + 1;
                 if (cardvalue < 3)
                 {
                     cardvalue = cardvalue + CARDKEYk;
@@ -2608,7 +2608,7 @@ namespace DDZ
                 }
                 else
                 {
-                    cardvalue = (id % (int)CARDKEYk) + 1;
+                    cardvalue = (id % CARDKEYk) + 1;
                 }
                 if (cardvalue < 3)
                 {
@@ -2703,7 +2703,7 @@ namespace DDZ
             {
                 // Jokers are not special-cased here, so ids 52 and 53 fold to ordinary ranks
                 // through the modulo.
-                cardvalue = (id % (int)CARDKEYk) + 1;
+                cardvalue = (id % CARDKEYk) + 1;
                 if (cardvalue < 3)
                 {
                     cardvalue = cardvalue + CARDKEYk;
@@ -2804,7 +2804,7 @@ namespace DDZ
                 }
                 else
                 {
-                    cardvalue = (id % (int)CARDKEYk) + 1;
+                    cardvalue = (id % CARDKEYk) + 1;
                     if (cardvalue < 3)
                     {
                         cardvalue = cardvalue + CARDKEYk;

@@ -2517,7 +2517,7 @@ namespace DDZ
         public static List<List<int>> GetFeijiDaiDanTipBySort(Dictionary<int, List<int>> cardsDict, Dictionary<int, int> cardsStat, List<int> cardkeys, int cardvalue, int outcardcount)
         {
             List<List<int>> tips = new List<List<int>>();
-            int jcount = (int)(outcardcount / 4);
+            int jcount = outcardcount / 4;
             List<int> tip = new List<int>();
             List<List<int>> fjs2 = GetFeijisJust3(cardkeys, cardsDict, cardsStat);
             if (fjs2.Count > 0)
@@ -2642,7 +2642,7 @@ namespace DDZ
         public static List<List<int>> GetFeijiDaiDuiTipBySort(Dictionary<int, List<int>> cardsDict, Dictionary<int, int> cardsStat, List<int> cardkeys, int cardvalue, int outcardcount)
         {
             List<List<int>> tips = new List<List<int>>();
-            int jcount = (int)(outcardcount / 5);
+            int jcount = outcardcount / 5;
             List<int> tip = new List<int>();
             List<List<int>> fjs2 = GetFeijisJust3(cardkeys, cardsDict, cardsStat);
             if (fjs2.Count > 0)

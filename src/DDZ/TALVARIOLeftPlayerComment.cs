@@ -132,13 +132,13 @@ namespace DDZ
         //绑定事件
         void OnAddListener()
         {
-            EventCenter.Instance.Register((int) EventEnum.UPDATE_MY_DECORATION, UpdateMyDecoration);
+            EventCenter.Instance.Register(EventEnum.UPDATE_MY_DECORATION, UpdateMyDecoration);
         }
 
         //取消事件绑定
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int) EventEnum.UPDATE_MY_DECORATION, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(EventEnum.UPDATE_MY_DECORATION, UpdateMyDecoration);
         }
 
         //刷新自己的皮肤

@@ -91,12 +91,12 @@ namespace DDZ
 
         void OnAddListener ()
         {
-            EventCenter.Instance.Register((int)TableEvent.OnUpdateMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Register(TableEvent.OnUpdateMyDecoration, UpdateMyDecoration);
         }
 
         void OnRemoveListener ()
         {
-            EventCenter.Instance.Unregister((int)TableEvent.OnUpdateMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(TableEvent.OnUpdateMyDecoration, UpdateMyDecoration);
         }
 
         void UpdateMyDecoration ()

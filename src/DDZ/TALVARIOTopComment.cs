@@ -136,17 +136,17 @@ namespace DDZ
         /// </summary>
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventType.WATCH_HIDE_CARD, UpdateWatchHideTips);
+            EventCenter.Instance.Register(EventType.WATCH_HIDE_CARD, UpdateWatchHideTips);
             // A bankrupt event leaves the table the same way as the return button, except for the
             // bankrupt flag.
-            EventCenter.Instance.Register((int)EventType.BANKRUPT_TO_LOBBY, BankruptToLobby);
+            EventCenter.Instance.Register(EventType.BANKRUPT_TO_LOBBY, BankruptToLobby);
             QMsgService.Instance.RegisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.RegisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
         }
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventType.WATCH_HIDE_CARD, UpdateWatchHideTips);
-            EventCenter.Instance.Unregister((int)EventType.BANKRUPT_TO_LOBBY, BankruptToLobby);
+            EventCenter.Instance.Unregister(EventType.WATCH_HIDE_CARD, UpdateWatchHideTips);
+            EventCenter.Instance.Unregister(EventType.BANKRUPT_TO_LOBBY, BankruptToLobby);
             QMsgService.Instance.UnregisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.UnregisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
         }
@@ -225,8 +225,8 @@ namespace DDZ
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>(
                     (UIBaseView view) =>
                     {
-                        EventCenter.Instance.SendEvent((int)EventType.OPEN_POP_SHOP);
-                        EventCenter.Instance.SendEvent((int)EventType.SHOP_TABLE_OPEN_TAB, "item");
+                        EventCenter.Instance.SendEvent(EventType.OPEN_POP_SHOP);
+                        EventCenter.Instance.SendEvent(EventType.SHOP_TABLE_OPEN_TAB, "item");
                     });
                 return;
             }
@@ -238,7 +238,7 @@ namespace DDZ
             if (UserData.Instance.diamond < productInfo.cost.count)    //钻石不够
             {
                 string tipsStr = MonoSingleton<StoreMgr>.Instance.GetExchangeProductInfoStr(productInfo.buy_type, productInfo.id, productInfo.name, productInfo.price, productInfo.pic, "", "1");
-                MonoSingleton<StoreMgr>.Instance.SendReqStoreQueryPayMethod((int)productInfo.cost.count, UserData.Instance.diamond, UserData.Instance.isFullPay, "shop", tipsStr);
+                MonoSingleton<StoreMgr>.Instance.SendReqStoreQueryPayMethod(productInfo.cost.count, UserData.Instance.diamond, UserData.Instance.isFullPay, "shop", tipsStr);
             }
             //钻石足够
             else
@@ -288,8 +288,8 @@ namespace DDZ
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<GuideUITableTALVARIO>())
             {
                 MonoSingleton<SecondaryHallMgr>.Instance.OpenSecondaryHall("qiwangwuersan");
-                EventCenter.Instance.SendEvent((int)EventType.GUIDE_LEAVE_TABLE_TO_VIDEO, false);
-                EventCenter.Instance.SendEvent((int)EventType.GUIDE_VIDEO_PLAY_FINISHED, false);
+                EventCenter.Instance.SendEvent(EventType.GUIDE_LEAVE_TABLE_TO_VIDEO, false);
+                EventCenter.Instance.SendEvent(EventType.GUIDE_VIDEO_PLAY_FINISHED, false);
                 return;
             }
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UISniperAnchorPopView>();

@@ -138,7 +138,7 @@ namespace DDZ
                         }
                     }, true);
                 }
-                string resColor = string.Format(PATH_NORMAL_CARD_RES_COLOR, ((int)suit).ToString());
+                string resColor = string.Format(PATH_NORMAL_CARD_RES_COLOR, suit.ToString());
                 MonoSingleton<ResourceMgr>.Instance.LoadAsync(resColor, typeof(Sprite), (obj) =>
                 {
                     if (_imgNormalColorS.sprite != obj as Sprite)
@@ -180,7 +180,7 @@ namespace DDZ
                         _imgNormalNum.sprite = obj as Sprite;
                     }
                 }, true);
-                string resColor = string.Format(PATH_NORMAL_CARD_RES_COLOR, ((int)suit).ToString());
+                string resColor = string.Format(PATH_NORMAL_CARD_RES_COLOR, suit.ToString());
                 MonoSingleton<ResourceMgr>.Instance.LoadAsync(resColor, typeof(Sprite), (obj) =>
                 {
                     if (_imgNormalColorS.sprite != obj as Sprite)

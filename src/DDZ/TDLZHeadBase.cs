@@ -177,7 +177,7 @@ namespace DDZ
 			_goldInfo.localScale = Vector3.one;
 			// The own head reserves BG_OFFSET_NORMAL extra width: with the default 142 that is
 			// 302, others 160.
-			float coinWidth = (isSelf ? ((float)BG_OFFSET_NORMAL + 160f) : 160f);
+			float coinWidth = (isSelf ? (BG_OFFSET_NORMAL + 160f) : 160f);
 			// Coroutines cannot start on an inactive object, so the resize is skipped then and the
 			// background keeps its old width.
 			if (base.gameObject.activeInHierarchy && _rectNormalBg.gameObject.activeInHierarchy)
@@ -194,9 +194,9 @@ namespace DDZ
 				yield return 0;
 				// Only the own head (width above 160) grows to fit the text; e.g. text 200 wide
 				// gives 342 instead of 302.
-				if (coinWidth > 160f && coinWidth < txt.sizeDelta.x + (float)BG_OFFSET_NORMAL)
+				if (coinWidth > 160f && coinWidth < txt.sizeDelta.x + BG_OFFSET_NORMAL)
 				{
-					bg.sizeDelta = new Vector2(txt.sizeDelta.x + (float)BG_OFFSET_NORMAL, bg.sizeDelta.y);
+					bg.sizeDelta = new Vector2(txt.sizeDelta.x + BG_OFFSET_NORMAL, bg.sizeDelta.y);
 				}
 				else
 				{

@@ -38,12 +38,12 @@ namespace DDZ
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register((int)GEC.Table.EVENT_PLAYER_CHAT_DATA_RECEIVE, PlayerChat_Handler);
+            EventCenter.Instance.Register(GEC.Table.EVENT_PLAYER_CHAT_DATA_RECEIVE, PlayerChat_Handler);
         }
 
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)GEC.Table.EVENT_PLAYER_CHAT_DATA_RECEIVE, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(GEC.Table.EVENT_PLAYER_CHAT_DATA_RECEIVE, PlayerChat_Handler);
         }
         /// <summary>
         /// Every portrait gets every chat event, so only the one whose seat matches shows it; voice

@@ -131,7 +131,7 @@ namespace DDZ
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableTDLZ>())
             {
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIJiesuanTDLZ>();
-                EventCenter.Instance.SendEvent((int)GEC.Jiesuan.EVENT_OPEN_JIESUAN);
+                EventCenter.Instance.SendEvent(GEC.Jiesuan.EVENT_OPEN_JIESUAN);
             }
         }
 

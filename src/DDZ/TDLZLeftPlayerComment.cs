@@ -95,12 +95,12 @@ public class TDLZLeftPlayerComment : MonoBehaviour
 
     void OnAddListener()
     {
-        EventCenter.Instance.Register((int)GlobalEvent.MyDecorationUpdate, UpdateMyDecoration);
+        EventCenter.Instance.Register(GlobalEvent.MyDecorationUpdate, UpdateMyDecoration);
     }
 
     void OnRemoveListener()
     {
-        EventCenter.Instance.Unregister((int)GlobalEvent.MyDecorationUpdate, UpdateMyDecoration);
+        EventCenter.Instance.Unregister(GlobalEvent.MyDecorationUpdate, UpdateMyDecoration);
     }
 
     void UpdateMyDecoration()

@@ -393,11 +393,11 @@ namespace DDZ
 			float x = _panel.localPosition.x;
 			float y = _panel.localPosition.y;
 			int perRow = 9;
-			float offsetX = (float)(perRow - 1 - index % perRow) * 43.8f;
-			float offsetY = (float)(index / perRow) * 46.5f;
+			float offsetX = (perRow - 1 - index % perRow) * 43.8f;
+			float offsetY = index / perRow * 46.5f;
 			_panel.localPosition = new Vector3(x + offsetX, y + offsetY, _panel.localPosition.z);
 			float closeTime = 0.016f;
-			float moveTime = 0.16f + (float)(perRow - 1 - index % perRow) * closeTime - closeTime;
+			float moveTime = 0.16f + (perRow - 1 - index % perRow) * closeTime - closeTime;
 			// Rows after the first stay hidden and wait 0.33s per row before moving. The Y tween
 			// drops them back to the base row position and shows them when it completes.
 			if (index >= perRow)
@@ -406,12 +406,12 @@ namespace DDZ
 				_panel.DOKill();
 				// Overshoots 10 units left of the resting x, then snaps back within closeTime, for
 				// a small bounce.
-				_panel.DOLocalMoveX(x - 10f, moveTime).SetEase(Ease.Linear).SetDelay((float)(index / perRow) * 0.33f)
+				_panel.DOLocalMoveX(x - 10f, moveTime).SetEase(Ease.Linear).SetDelay(index / perRow * 0.33f)
 					.onComplete = delegate
 				{
 					_panel.DOLocalMoveX(x, closeTime).SetEase(Ease.Linear);
 				};
-				_panel.DOLocalMoveY(y, 0.01f).SetEase(Ease.Linear).SetDelay((float)(index / perRow) * 0.33f)
+				_panel.DOLocalMoveY(y, 0.01f).SetEase(Ease.Linear).SetDelay(index / perRow * 0.33f)
 					.onComplete = delegate
 				{
 					_panel.gameObject.SetActive(value: true);

@@ -37,11 +37,11 @@ namespace DDZ
 		}
 		void RegisterEvent()
 		{
-			EventCenter.Instance.Register((int)EventEnum.LaiZi_AppQuation_1309, Reconnect2Table_Handler);
+			EventCenter.Instance.Register(EventEnum.LaiZi_AppQuation_1309, Reconnect2Table_Handler);
 		}
 		void UnregisterEvent()
 		{
-			EventCenter.Instance.Unregister((int)EventEnum.LaiZi_AppQuation_1309, Reconnect2Table_Handler);
+			EventCenter.Instance.Unregister(EventEnum.LaiZi_AppQuation_1309, Reconnect2Table_Handler);
 		}
 		public bool IsTableType_RankMatch()
 		{
@@ -360,12 +360,12 @@ namespace DDZ
 						MonoSingleton<PaodekuaiManager>.Instance.inQuene = true;//刷新
 						DDZUIMgr.Instance.OpenWindow<UITableRun>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -377,12 +377,12 @@ namespace DDZ
 						MonoSingleton<DLJingdianManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableJD_DoubleLandlord>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -397,12 +397,12 @@ namespace DDZ
 						MonoSingleton<JingdianManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableJD>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -415,12 +415,12 @@ namespace DDZ
 						MonoSingleton<WuWangZhaManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableWuWangZha>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -432,12 +432,12 @@ namespace DDZ
 						MonoSingleton<TiandilaiziManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableTDLZ>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -449,12 +449,12 @@ namespace DDZ
 						MonoSingleton<Normal4Manager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableNormal4>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -466,12 +466,12 @@ namespace DDZ
 						MonoSingleton<ErDouManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableErdou>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 
 					return;
@@ -486,7 +486,7 @@ namespace DDZ
 					MonoSingleton<ErDouManager>.Instance.inQuene = true;
 					DDZUIMgr.Instance.OpenWindow<UITableXL>((view) =>
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					});
 					return;
 				}
@@ -500,12 +500,12 @@ namespace DDZ
 						MonoSingleton<DDZBigBangManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableBigBang>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -516,12 +516,12 @@ namespace DDZ
 						MonoSingleton<DDZGuanEggManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableGuanEgg>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -532,12 +532,12 @@ namespace DDZ
 						MonoSingleton<DDZSuperGuanEggManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableSuperGuanEgg>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -550,12 +550,12 @@ namespace DDZ
 						MonoSingleton<GDYManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableGDY>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -567,12 +567,12 @@ namespace DDZ
 						MonoSingleton<TALVARIOManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableTALVARIO>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -584,12 +584,12 @@ namespace DDZ
 						MonoSingleton<GDYManager_XL>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableGDY_XL>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -603,12 +603,12 @@ namespace DDZ
 						MonoSingleton<FansMatchJDManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableJD_FansMatch>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 					return;
 				}
@@ -636,12 +636,12 @@ namespace DDZ
 						MonoSingleton<DarkCardManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableDarkCard>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 				}
 				//龙王斗玩法
@@ -652,12 +652,12 @@ namespace DDZ
 						MonoSingleton<LWDManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableLongWangDou>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 				}
 				//不洗牌掼蛋
@@ -669,12 +669,12 @@ namespace DDZ
 						MonoSingleton<DDZGuanEggManager>.Instance.inQuene = true;
 						DDZUIMgr.Instance.OpenWindow<UITableGuanEgg>((view) =>
 						{
-							EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+							EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 						});
 					}
 					else
 					{
-						EventCenter.Instance.SendEvent((int)EventEnum.SomeonePassRoom_3500, result.maxSeatN);
+						EventCenter.Instance.SendEvent(EventEnum.SomeonePassRoom_3500, result.maxSeatN);
 					}
 				}
 				else
@@ -689,8 +689,8 @@ namespace DDZ
 		public void EnterLobby()
 		{
 			// These two events are sent together each time the lobby is entered.
-			EventCenter.Instance.SendEvent((int)EventEnum.OnShowBoardcastSystemResource_3047);
-			EventCenter.Instance.SendEvent((int)EventEnum.UpdateShareInviteCode_3005);
+			EventCenter.Instance.SendEvent(EventEnum.OnShowBoardcastSystemResource_3047);
+			EventCenter.Instance.SendEvent(EventEnum.UpdateShareInviteCode_3005);
 		}
 
 		/// <summary>

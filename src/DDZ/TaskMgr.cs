@@ -99,7 +99,7 @@ namespace DDZ
                     return (a.sort).CompareTo(b.sort);
                 });
                 // The refresh event is sent only after both lists are rebuilt.
-                EventCenter.Instance.SendEvent((int)EventID.TotalRechargeMgr_RefreshInfo);
+                EventCenter.Instance.SendEvent(EventID.TotalRechargeMgr_RefreshInfo);
             }
             else if (actionName.Equals("charge_gift_receive", System.StringComparison.Ordinal))
             {
@@ -118,7 +118,7 @@ namespace DDZ
                          rewardItemList.Add(item);
                      }
                     UIRewardPopupsMgr.Instance.OpenWindowNormal(rewardItemList);
-                    EventCenter.Instance.SendEvent((int)EventID.TotalRechargeMgr_ReceiveSucceed);
+                    EventCenter.Instance.SendEvent(EventID.TotalRechargeMgr_ReceiveSucceed);
 
                     // The "chargeGift" red point is requested again after a successful claim so
                     // the badge follows the new state.
@@ -251,7 +251,7 @@ namespace DDZ
         {
             if (treasureBoxStoreBasePackageResult != null)
             {
-                EventCenter.Instance.SendEvent((int)EventID.TreasureBoxStoreMgr_RefreshInfo);
+                EventCenter.Instance.SendEvent(EventID.TreasureBoxStoreMgr_RefreshInfo);
             }
             else
             {
@@ -292,7 +292,7 @@ namespace DDZ
                         // The gift is marked as used locally so the UI updates without a new list
                         // request. This needs a store list reply to have arrived earlier.
                         treasureBoxStoreBasePackageResult.freeGiftPack.available = false;
-                        EventCenter.Instance.SendEvent((int)EventID.TreasureBoxStoreMgr_GetSucceed);
+                        EventCenter.Instance.SendEvent(EventID.TreasureBoxStoreMgr_GetSucceed);
                     }
                 }
                 else
@@ -324,7 +324,7 @@ namespace DDZ
         {
             if (BoxCount > 0)
             {
-                EventCenter.Instance.SendEvent((int)EventID.TreasureBoxStoreMgr_ShowAnimation, BoxCount);
+                EventCenter.Instance.SendEvent(EventID.TreasureBoxStoreMgr_ShowAnimation, BoxCount);
             }
         }
     }
@@ -422,7 +422,7 @@ namespace DDZ
                 }
                 else
                 {
-                    EventCenter.Instance.SendEvent((int)EventID.TurntableGameMgr_UIRefreshBuff);
+                    EventCenter.Instance.SendEvent(EventID.TurntableGameMgr_UIRefreshBuff);
                 }
             }
         }
@@ -453,11 +453,11 @@ namespace DDZ
             if (result.code == -1)
             {
                 GameCommon.ShowTips("您的加成券不足");
-                EventCenter.Instance.SendEvent((int)EventID.TurntableGameMgr_UIRefreshBuff);
+                EventCenter.Instance.SendEvent(EventID.TurntableGameMgr_UIRefreshBuff);
             }
             else
             {
-                EventCenter.Instance.SendEvent((int)EventID.TurntableGameMgr_UIAnimation);
+                EventCenter.Instance.SendEvent(EventID.TurntableGameMgr_UIAnimation);
             }
         }
 
@@ -471,7 +471,7 @@ namespace DDZ
             }
             RewardPopupsCallback callback = () =>
             {
-                EventCenter.Instance.SendEvent((int)EventID.TurntableGameMgr_UIActive);
+                EventCenter.Instance.SendEvent(EventID.TurntableGameMgr_UIActive);
                 UIRewardPopupsMgr.Instance.CloseWindowNormal();
             };
             UIRewardPopupsMgr.Instance.OpenWindowNormal(rewardItems, callback);
@@ -482,7 +482,7 @@ namespace DDZ
                 GameCommon.DelayExecute(3, (object[] @params) => {
                     if (DDZUIMgr.Instance.GetWindowActive<UIRewardPopupsView>() && turntableGameType == TurntableGameType.Low)
                     {
-                        EventCenter.Instance.SendEvent((int)EventID.TurntableGameMgr_UIActive);
+                        EventCenter.Instance.SendEvent(EventID.TurntableGameMgr_UIActive);
                         UIRewardPopupsMgr.Instance.CloseWindowNormal();
                     }
                 });
@@ -588,7 +588,7 @@ namespace DDZ
             {
                 // isRefreshed is set only on a non-null reply and is never cleared in this class.
                 isRefreshed = true;
-                EventCenter.Instance.SendEvent((int)EventID.TalnotiaZBControlMgr_RefreshInfo);
+                EventCenter.Instance.SendEvent(EventID.TalnotiaZBControlMgr_RefreshInfo);
             }
             else
             {
@@ -601,7 +601,7 @@ namespace DDZ
             // After a reset GetRecordInfo returns null. GetScore and the task getters need a new
             // "liveGameRecord" reply first.
             talnotiaZBControlBasePackageResult = null;
-            EventCenter.Instance.SendEvent((int)EventID.TalnotiaZBControlMgr_RefreshReset);
+            EventCenter.Instance.SendEvent(EventID.TalnotiaZBControlMgr_RefreshReset);
         }
 
 

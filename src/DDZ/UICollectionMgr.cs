@@ -80,14 +80,14 @@ namespace DDZ
                                 // exists when it arrives.
                                 if (DDZUIMgr.Instance.GetWindowActive<UICollectionView>())
                                 {
-                                    EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveAcUCollection);
+                                    EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveAcUCollection);
                                     return;
                                 }
                                 else
                                 {
                                     DDZUIMgr.Instance.OpenWindow<UICollectionView>((viewController) =>
                                     {
-                                        EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveAcUCollection);
+                                        EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveAcUCollection);
                                     });
                                     return;
                                 }
@@ -109,7 +109,7 @@ namespace DDZ
                                 // CurrCollectionInfoPackage.
                                 CurrCollectionInfoTab = "doushenCollectListInfo";
                                 CurrCollectionInfoPackage = netpackage.registerObj;
-                                EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveAcUCollectionTabInfo);
+                                EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveAcUCollectionTabInfo);
                                 return;
                             }
                         case "doushenRewardCollectInfo":
@@ -125,7 +125,7 @@ namespace DDZ
                                 }
                                 CurrCollectionInfoTab = "doushenRewardCollectInfo";
                                 CurrCollectionInfoPackage = netpackage.registerObj;
-                                EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveAcUCollectionTabInfo);
+                                EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveAcUCollectionTabInfo);
                                 return;
                             }
                         case "doushenRewardCollectSingleReward":
@@ -215,7 +215,7 @@ namespace DDZ
                                         }
                                         // This resends the tab-list event so the views redraw
                                         // badges from the patched CollectionResult.
-                                        EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveAcUCollection);
+                                        EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveAcUCollection);
                                     }
                                     // The reward popup opens even when no cached detail package is
                                     // present.
@@ -237,7 +237,7 @@ namespace DDZ
                                 }
                                 CurrCollectionInfoTab = "roleCollectInfo";
                                 CurrCollectionInfoPackage = netpackage.registerObj;
-                                EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveAcUCollectionTabInfo);
+                                EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveAcUCollectionTabInfo);
                                 return;
                             }
                         case "roleCollectSingleReward":
@@ -291,7 +291,7 @@ namespace DDZ
                                                 break;
                                             }
                                         }
-                                        EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveAcUCollection);
+                                        EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveAcUCollection);
                                     }
                                     // Analytics records only the first reward's item id; with no
                                     // rewards it records "".

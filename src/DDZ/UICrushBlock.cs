@@ -57,7 +57,7 @@ namespace DDZ
                     effectObj = dibanIcon_obj;
                     if (type >=1 && type <= 6)
                     {
-                        EventCenter.Instance.SendEvent((int)NormalGameEvent.OnCrushBlockChange, this);
+                        EventCenter.Instance.SendEvent(NormalGameEvent.OnCrushBlockChange, this);
                     }
                 }
                 else
@@ -100,7 +100,7 @@ namespace DDZ
                     if (UICrushMgr.Instance.CrushResultInfo.rewards.TryGetValue(keyValue, out RewardInfo rewardInfo))
                     {
                         GameCommon.LoadImageByItemId(mImage, "item", rewardInfo.itemId, "imagePath", null, ImageSizeType.NativeSizeScale, false);
-                        mRewardText.text = "x" + GameCommon.ConvertLongNum2DisplayStrNew((long)rewardInfo.count);
+                        mRewardText.text = "x" + GameCommon.ConvertLongNum2DisplayStrNew(rewardInfo.count);
                         GameObjectEx.SetActiveEx(obj_goldBg, true);
                         mRewardText.gameObject.SetActiveEx(true);
                     }

@@ -83,7 +83,7 @@ namespace DDZ
                                 }
                                 if (DDZUIMgr.Instance.GetWindowActive<UICrushView>())
                                 {
-                                    EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveCrushWestRoadInfo);
+                                    EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveCrushWestRoadInfo);
                                 }
                                 else
                                 {
@@ -101,7 +101,7 @@ namespace DDZ
                                     isLianxu = false;
                                     isPlaying = false;
                                     GameCommon.ShowTips(crushClickRsultInfo.msg);
-                                    EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveCrushWestRoadClickNoITemCount);
+                                    EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveCrushWestRoadClickNoITemCount);
                                     return;
                                 }
                                 // A successful click marks the guide as seen in PlayerPrefs.
@@ -113,7 +113,7 @@ namespace DDZ
                                 this.CrushResultInfo.itemCount = this.CrushClickResultInfo.itemCount;
                                 this.CrushResultInfo.playInfo = this.CrushClickResultInfo.playInfo;
                                 this.CrushResultInfo.rewards = this.CrushClickResultInfo.rewards;
-                                EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveCrushWestRoadClick, 0);
+                                EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveCrushWestRoadClick, 0);
                                 break;
                             }
                         case "acWestRoadCollect":
@@ -125,7 +125,7 @@ namespace DDZ
                                     return;
                                 }
                                 this.CrushCollectInfo = crushClickRsultInfo;
-                                EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveCrushWestRoadCollect);
+                                EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveCrushWestRoadCollect);
                                 break;
                             }
                         case "acWestRoadItem":
@@ -139,7 +139,7 @@ namespace DDZ
                                     return;
                                 }
                                 this.CrushItemInfo = crushClickRsultInfo;
-                                EventCenter.Instance.SendEvent((int)NormalGameEvent.ReceiveCrushWestRoadItem);
+                                EventCenter.Instance.SendEvent(NormalGameEvent.ReceiveCrushWestRoadItem);
                                 break;
                             }
                     }

@@ -128,22 +128,22 @@ namespace DDZ
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)DDZLocalEventType.chargeSuccessed, BuySuccess);
-            EventCenter.Instance.Register((int)DDZLocalEventType.HandBuyResult, HandBuyResult);
-            EventCenter.Instance.Register((int)LocalNoticeType.UI_PAY_CANCEL_BY_USER, CancleChargeing);
-            EventCenter.Instance.Register((int)DDZLocalEventType.ConfirmChargeing, ConfirmChargeing);
-            EventCenter.Instance.Register((int)LocalNoticeType.UI_UPDATE_USER_DATA, UpdateUserDataInfo);
+            EventCenter.Instance.Register(DDZLocalEventType.chargeSuccessed, BuySuccess);
+            EventCenter.Instance.Register(DDZLocalEventType.HandBuyResult, HandBuyResult);
+            EventCenter.Instance.Register(LocalNoticeType.UI_PAY_CANCEL_BY_USER, CancleChargeing);
+            EventCenter.Instance.Register(DDZLocalEventType.ConfirmChargeing, ConfirmChargeing);
+            EventCenter.Instance.Register(LocalNoticeType.UI_UPDATE_USER_DATA, UpdateUserDataInfo);
 
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)DDZLocalEventType.chargeSuccessed, BuySuccess);
-            EventCenter.Instance.Unregister((int)DDZLocalEventType.HandBuyResult, HandBuyResult);
-            EventCenter.Instance.Unregister((int)LocalNoticeType.UI_PAY_CANCEL_BY_USER, CancleChargeing);
-            EventCenter.Instance.Unregister((int)DDZLocalEventType.ConfirmChargeing, ConfirmChargeing);
-            EventCenter.Instance.Unregister((int)LocalNoticeType.UI_UPDATE_USER_DATA, UpdateUserDataInfo);
+            EventCenter.Instance.Unregister(DDZLocalEventType.chargeSuccessed, BuySuccess);
+            EventCenter.Instance.Unregister(DDZLocalEventType.HandBuyResult, HandBuyResult);
+            EventCenter.Instance.Unregister(LocalNoticeType.UI_PAY_CANCEL_BY_USER, CancleChargeing);
+            EventCenter.Instance.Unregister(DDZLocalEventType.ConfirmChargeing, ConfirmChargeing);
+            EventCenter.Instance.Unregister(LocalNoticeType.UI_UPDATE_USER_DATA, UpdateUserDataInfo);
             // The next-day gift values are reset when listeners are removed, so the drop banner
             // shows only on the first rescue popup after they were set.
             Singleton<UIBulletinActivityMgr>.Instance.tomorrowGiftTip_MaxChip = 0;
@@ -362,7 +362,7 @@ namespace DDZ
             yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("UI/Prefabs/Common/UIRechargeTip.prefab", typeof(GameObject), (pref) =>
              {
                  var parent = GameObject.Find("TopLayer");
-                 GameObject go = UnityEngine.Object.Instantiate(pref as GameObject, parent.transform) as GameObject;
+                 GameObject go = UnityEngine.Object.Instantiate(pref as GameObject, parent.transform);
                  GameObjectEx.TryAddComponent<UIRechargeTip>(go).ShowTip(content, () =>
                   {
                       SoundMgr.Instance.PlayVoice("btn_click_positive");

@@ -102,18 +102,18 @@ namespace DDZ
             base.OnAddListener();
             // Both the donate notify and the donate response go through RefeshUI; only a non-empty
             // tip counts as a success.
-            EventCenter.Instance.Register((int)GameMsgDefine.DefendingAnchorDonateNotify, RefeshUI);
-            EventCenter.Instance.Register((int)GameMsgDefine.DefendingAnchorDonateRes, RefeshUI);
-            EventCenter.Instance.Register((int)GameMsgDefine.DefendingAnchorUserInfoNotify, RefeshSheNiu);
+            EventCenter.Instance.Register(GameMsgDefine.DefendingAnchorDonateNotify, RefeshUI);
+            EventCenter.Instance.Register(GameMsgDefine.DefendingAnchorDonateRes, RefeshUI);
+            EventCenter.Instance.Register(GameMsgDefine.DefendingAnchorUserInfoNotify, RefeshSheNiu);
         }
 
         //移除事件
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)GameMsgDefine.DefendingAnchorDonateNotify, RefeshUI);
-            EventCenter.Instance.Unregister((int)GameMsgDefine.DefendingAnchorDonateRes, RefeshUI);
-            EventCenter.Instance.Unregister((int)GameMsgDefine.DefendingAnchorUserInfoNotify, RefeshSheNiu);
+            EventCenter.Instance.Unregister(GameMsgDefine.DefendingAnchorDonateNotify, RefeshUI);
+            EventCenter.Instance.Unregister(GameMsgDefine.DefendingAnchorDonateRes, RefeshUI);
+            EventCenter.Instance.Unregister(GameMsgDefine.DefendingAnchorUserInfoNotify, RefeshSheNiu);
         }
 
         //刷新面板数据
@@ -261,8 +261,8 @@ namespace DDZ
                     DDZUIMgr.Instance.OpenWindow<UIStoreViewInGame>(view =>
                     {
                         //回调
-                        EventCenter.Instance.SendEvent((int)GameMsgDefine.LoadMainView);
-                        EventCenter.Instance.SendEvent((int)GameMsgDefine.ZhongchuDouyinStoreView,"coin");//跳转到充值面板
+                        EventCenter.Instance.SendEvent(GameMsgDefine.LoadMainView);
+                        EventCenter.Instance.SendEvent(GameMsgDefine.ZhongchuDouyinStoreView, "coin");//跳转到充值面板
                     
                     });
                     GameCommon.ShowTips("金币不足");

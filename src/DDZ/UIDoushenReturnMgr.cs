@@ -181,14 +181,14 @@ namespace DDZ
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIDoushenReturnView>())
             {
                 // 只是发送数据刷新的通知
-                EventCenter.Instance.SendEvent((int)(MainEvent.DouShenInfoChange));
+                EventCenter.Instance.SendEvent(MainEvent.DouShenInfoChange);
             }
             else     // 界面没有打开，是首次打开界面
             {
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIDoushenReturnView>((v) =>
                 {
                     // 只是发送数据刷新的通知
-                    EventCenter.Instance.SendEvent((int)(MainEvent.DouShenInfoChange));
+                    EventCenter.Instance.SendEvent(MainEvent.DouShenInfoChange);
                 });
             }
         }
@@ -198,7 +198,7 @@ namespace DDZ
         {
             // A null reward list skips the event, the refresh and the popup.
             if (result.rewards == null) return;
-            EventCenter.Instance.SendEvent((int)(MainEvent.DouShenSingleReward));
+            EventCenter.Instance.SendEvent(MainEvent.DouShenSingleReward);
             // 刷新经验条
             SendReqDoushenInfo(doushenReturnInfo.subjectId);
             // 代币道具奖励弹窗
@@ -209,7 +209,7 @@ namespace DDZ
         private void getAllRewardServerCallback(DoushenReturnGetAllRewardResult result)
         {
             if (result.rewards == null) return;
-            EventCenter.Instance.SendEvent((int)(MainEvent.DouShenAllReward));
+            EventCenter.Instance.SendEvent(MainEvent.DouShenAllReward);
             // 刷新经验条
             SendReqDoushenInfo(doushenReturnInfo.subjectId);
             // 代币道具奖励弹窗

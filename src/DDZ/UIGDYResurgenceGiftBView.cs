@@ -104,7 +104,7 @@ namespace DDZ {
             }
             caishen_GameObject.gameObject.SetActive(true);
             contentRoot.Find("bg/tip").gameObject.SetActive(true);
-            GameCommon.LoadImage(bg_Image, "UI/Atlas/ResurgenceGift/gift_b_bg.png", ImageSizeType.None, (Action)null, false); 
+            GameCommon.LoadImage(bg_Image, "UI/Atlas/ResurgenceGift/gift_b_bg.png", ImageSizeType.None, null, false); 
 
             contentRoot.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
             m_btn_diamond_MButton.AddListener(_ => { OnbtnBuyDiamond(); });
@@ -439,21 +439,21 @@ namespace DDZ {
 		public override void OnAddListener()
 		{
 			base.OnAddListener();
-			EventCenter.Instance.Register((int)(UIBaseWindowEvent.UI_PAY_BUY_RESULT), BuySuccess);
-			EventCenter.Instance.Register((int)(CommandId.HAND_BUY_RESULT), HandBuyResult);
-			EventCenter.Instance.Register((int)(UIBaseWindowEvent.UI_PAY_CANCEL_BY_USER),  CancleChargeing);
-			EventCenter.Instance.Register((int)(UIBaseWindowEvent.UI_PAY_QUERY_SUCC_SHOW_STORE),ConfirmChargeing);
-			EventCenter.Instance.Register((int)(UIBaseWindowEvent.UPDATE_USER_DATA), UpdateUserDataInfo);
+			EventCenter.Instance.Register(UIBaseWindowEvent.UI_PAY_BUY_RESULT, BuySuccess);
+			EventCenter.Instance.Register(CommandId.HAND_BUY_RESULT, HandBuyResult);
+			EventCenter.Instance.Register(UIBaseWindowEvent.UI_PAY_CANCEL_BY_USER,  CancleChargeing);
+			EventCenter.Instance.Register(UIBaseWindowEvent.UI_PAY_QUERY_SUCC_SHOW_STORE, ConfirmChargeing);
+			EventCenter.Instance.Register(UIBaseWindowEvent.UPDATE_USER_DATA, UpdateUserDataInfo);
 		}
 
 		public override void OnRemoveListener()
 		{
 			base.OnRemoveListener();
-			EventCenter.Instance.Unregister((int)(UIBaseWindowEvent.UI_PAY_BUY_RESULT), BuySuccess);
-			EventCenter.Instance.Unregister((int)(CommandId.HAND_BUY_RESULT), HandBuyResult);
-			EventCenter.Instance.Unregister((int)(UIBaseWindowEvent.UI_PAY_CANCEL_BY_USER),  CancleChargeing);
-			EventCenter.Instance.Unregister((int)(UIBaseWindowEvent.UI_PAY_QUERY_SUCC_SHOW_STORE),ConfirmChargeing);
-			EventCenter.Instance.Unregister((int)(UIBaseWindowEvent.UPDATE_USER_DATA), UpdateUserDataInfo);
+			EventCenter.Instance.Unregister(UIBaseWindowEvent.UI_PAY_BUY_RESULT, BuySuccess);
+			EventCenter.Instance.Unregister(CommandId.HAND_BUY_RESULT, HandBuyResult);
+			EventCenter.Instance.Unregister(UIBaseWindowEvent.UI_PAY_CANCEL_BY_USER,  CancleChargeing);
+			EventCenter.Instance.Unregister(UIBaseWindowEvent.UI_PAY_QUERY_SUCC_SHOW_STORE, ConfirmChargeing);
+			EventCenter.Instance.Unregister(UIBaseWindowEvent.UPDATE_USER_DATA, UpdateUserDataInfo);
 			// Clears the next-day preview so a later window does not show it again.
 			Singleton<UIBulletinActivityMgr>.Instance.tomorrowGiftTip_MaxChip = 0;
             Singleton<UIBulletinActivityMgr>.Instance.tomorrowGiftTip_MaxDiamond = 0;

@@ -135,21 +135,21 @@ namespace DDZ
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)MessageType.MessageType_BuySuccess, BuySuccess);
-            EventCenter.Instance.Register((int)MessageType.S2C_BuyResult, HandBuyResult);
-            EventCenter.Instance.Register((int)MessageType.MessageType_CancleChargeing, CancleChargeing);
-            EventCenter.Instance.Register((int)MessageType.MessageType_ConfirmChargeing, ConfirmChargeing);
-            EventCenter.Instance.Register((int)MessageType.MessageType_CurrencyChange, UpdateUserDataInfo);
+            EventCenter.Instance.Register(MessageType.MessageType_BuySuccess, BuySuccess);
+            EventCenter.Instance.Register(MessageType.S2C_BuyResult, HandBuyResult);
+            EventCenter.Instance.Register(MessageType.MessageType_CancleChargeing, CancleChargeing);
+            EventCenter.Instance.Register(MessageType.MessageType_ConfirmChargeing, ConfirmChargeing);
+            EventCenter.Instance.Register(MessageType.MessageType_CurrencyChange, UpdateUserDataInfo);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)MessageType.MessageType_BuySuccess, BuySuccess);
-            EventCenter.Instance.Unregister((int)MessageType.S2C_BuyResult, HandBuyResult);
-            EventCenter.Instance.Unregister((int)MessageType.MessageType_CancleChargeing, CancleChargeing);
-            EventCenter.Instance.Unregister((int)MessageType.MessageType_ConfirmChargeing, ConfirmChargeing);
-            EventCenter.Instance.Unregister((int)MessageType.MessageType_CurrencyChange, UpdateUserDataInfo);
+            EventCenter.Instance.Unregister(MessageType.MessageType_BuySuccess, BuySuccess);
+            EventCenter.Instance.Unregister(MessageType.S2C_BuyResult, HandBuyResult);
+            EventCenter.Instance.Unregister(MessageType.MessageType_CancleChargeing, CancleChargeing);
+            EventCenter.Instance.Unregister(MessageType.MessageType_ConfirmChargeing, ConfirmChargeing);
+            EventCenter.Instance.Unregister(MessageType.MessageType_CurrencyChange, UpdateUserDataInfo);
 
             // Clearing the tomorrow-gift values on teardown stops the next opening from showing a
             // stale drop panel.

@@ -2007,11 +2007,11 @@ namespace DDZ
             long preTotalScore = MonoSingleton<GloryRoadMgr>.Instance.GetGradeTotalScore(preGrade);
             // Progress within a grade is score divided by that grade's total. Example: 300 out of
             // 1200 gives 0.25.
-            float prePercent = (float) preScore / (float) preTotalScore;
+            float prePercent = preScore / (float) preTotalScore;
 
             long finalScore = MonoSingleton<GloryRoadMgr>.Instance.GetJiesuanFinalScore();
             long finalTotalScore = MonoSingleton<GloryRoadMgr>.Instance.GetGradeTotalScore(finalGrade);
-            float finalPercent = (float) finalScore / (float) finalTotalScore;
+            float finalPercent = finalScore / (float) finalTotalScore;
 
             // 直接到进度条结果页
             if (MonoSingleton<GloryRoadMgr>.Instance.hadShowJiesuanWinAni)

@@ -720,7 +720,7 @@ namespace DDZ
                                 else
                                 {
                                     txtSibang.GetComponent<Text>().text =
-                                        "+" + GameCommon.ConvertLongNum2DisplayStrNew((long)gameWin.mendRoomFee);
+                                        "+" + GameCommon.ConvertLongNum2DisplayStrNew(gameWin.mendRoomFee);
                                     imgSibangBg.GetComponent<RectTransform>().sizeDelta
                                         = new Vector2(txtSibang.GetComponent<Text>().preferredWidth + 25, imgSibangBg.GetComponent<RectTransform>().sizeDelta.y);
                                     

@@ -153,22 +153,22 @@ namespace DDZ
 		{
 			base.OnAddListener();
 
-			EventCenter.Instance.Register((int)EventConst.JieSuan_KeepWinStreakSuccess, KeepWinStreakSuccess);
-			EventCenter.Instance.Register((int)EventConst.JieSuan_PaySuccessForKeepWinStreak, PaySuccessForKeepWinStreak);
-			EventCenter.Instance.Register((int)EventConst.JieSuan_ReturnLostMedalsProtectTitle, ReturnLostMedalsProtectTitle);
-			EventCenter.Instance.Register((int)EventConst.JieSuan_ShowJiesuanBtn, ShowJiesuanBtn);
-			EventCenter.Instance.Register((int)EventConst.RefreshTaskBtn, RefreshTaskBtn);
+			EventCenter.Instance.Register(EventConst.JieSuan_KeepWinStreakSuccess, KeepWinStreakSuccess);
+			EventCenter.Instance.Register(EventConst.JieSuan_PaySuccessForKeepWinStreak, PaySuccessForKeepWinStreak);
+			EventCenter.Instance.Register(EventConst.JieSuan_ReturnLostMedalsProtectTitle, ReturnLostMedalsProtectTitle);
+			EventCenter.Instance.Register(EventConst.JieSuan_ShowJiesuanBtn, ShowJiesuanBtn);
+			EventCenter.Instance.Register(EventConst.RefreshTaskBtn, RefreshTaskBtn);
 		}
 
 		public override void OnRemoveListener()
 		{
 			base.OnRemoveListener();
 
-			EventCenter.Instance.Unregister((int)EventConst.JieSuan_KeepWinStreakSuccess, KeepWinStreakSuccess);
-			EventCenter.Instance.Unregister((int)EventConst.JieSuan_PaySuccessForKeepWinStreak, PaySuccessForKeepWinStreak);
-			EventCenter.Instance.Unregister((int)EventConst.JieSuan_ReturnLostMedalsProtectTitle, ReturnLostMedalsProtectTitle);
-			EventCenter.Instance.Unregister((int)EventConst.JieSuan_ShowJiesuanBtn, ShowJiesuanBtn);
-			EventCenter.Instance.Unregister((int)EventConst.RefreshTaskBtn, RefreshTaskBtn);
+			EventCenter.Instance.Unregister(EventConst.JieSuan_KeepWinStreakSuccess, KeepWinStreakSuccess);
+			EventCenter.Instance.Unregister(EventConst.JieSuan_PaySuccessForKeepWinStreak, PaySuccessForKeepWinStreak);
+			EventCenter.Instance.Unregister(EventConst.JieSuan_ReturnLostMedalsProtectTitle, ReturnLostMedalsProtectTitle);
+			EventCenter.Instance.Unregister(EventConst.JieSuan_ShowJiesuanBtn, ShowJiesuanBtn);
+			EventCenter.Instance.Unregister(EventConst.RefreshTaskBtn, RefreshTaskBtn);
 		}
 		#endregion
 

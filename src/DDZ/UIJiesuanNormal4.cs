@@ -152,25 +152,25 @@ namespace DDZ
         {
             base.OnAddListener();
             // 注册保连胜事件获胜
-            EventCenter.Instance.Register((int)EventID.KEEP_WIN_STREAK, KeepWinStreakSuccess);
+            EventCenter.Instance.Register(EventID.KEEP_WIN_STREAK, KeepWinStreakSuccess);
             // 支付成功
-            EventCenter.Instance.Register((int)EventID.PAY_SUCCESS, PaySuccessForKeepWinStreak);
+            EventCenter.Instance.Register(EventID.PAY_SUCCESS, PaySuccessForKeepWinStreak);
             // 奖章不够返还
-            EventCenter.Instance.Register((int)EventID.MEDAL_NOT_ENOUGH, ReturnLostMedalsProtectTitle);
-            EventCenter.Instance.Register((int)EventID.JIESUAN_BTNS_CHANGE, ShowJiesuanBtn);
-            EventCenter.Instance.Register((int)EventID.TABLE_SCOREBOARD_DETAILS, ShowJiesuanBtn);
-            EventCenter.Instance.Register((int)EventID.TASK_DRAW_SUCCESS, RefreshTaskBtn);
+            EventCenter.Instance.Register(EventID.MEDAL_NOT_ENOUGH, ReturnLostMedalsProtectTitle);
+            EventCenter.Instance.Register(EventID.JIESUAN_BTNS_CHANGE, ShowJiesuanBtn);
+            EventCenter.Instance.Register(EventID.TABLE_SCOREBOARD_DETAILS, ShowJiesuanBtn);
+            EventCenter.Instance.Register(EventID.TASK_DRAW_SUCCESS, RefreshTaskBtn);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)EventID.KEEP_WIN_STREAK, KeepWinStreakSuccess);
-            EventCenter.Instance.Unregister((int)EventID.PAY_SUCCESS, PaySuccessForKeepWinStreak);
-            EventCenter.Instance.Unregister((int)EventID.MEDAL_NOT_ENOUGH, ReturnLostMedalsProtectTitle);
-            EventCenter.Instance.Unregister((int)EventID.JIESUAN_BTNS_CHANGE, ShowJiesuanBtn);
-            EventCenter.Instance.Unregister((int)EventID.TABLE_SCOREBOARD_DETAILS, ShowJiesuanBtn);
-            EventCenter.Instance.Unregister((int)EventID.TASK_DRAW_SUCCESS, RefreshTaskBtn);
+            EventCenter.Instance.Unregister(EventID.KEEP_WIN_STREAK, KeepWinStreakSuccess);
+            EventCenter.Instance.Unregister(EventID.PAY_SUCCESS, PaySuccessForKeepWinStreak);
+            EventCenter.Instance.Unregister(EventID.MEDAL_NOT_ENOUGH, ReturnLostMedalsProtectTitle);
+            EventCenter.Instance.Unregister(EventID.JIESUAN_BTNS_CHANGE, ShowJiesuanBtn);
+            EventCenter.Instance.Unregister(EventID.TABLE_SCOREBOARD_DETAILS, ShowJiesuanBtn);
+            EventCenter.Instance.Unregister(EventID.TASK_DRAW_SUCCESS, RefreshTaskBtn);
         }
 
         private void RefreshTaskBtn(int flag)
@@ -265,18 +265,18 @@ namespace DDZ
 
         private void OnClickBtnReturn(Button btn)
         {
-            EventCenter.Instance.SendEvent((int)EventID.JIESUAN_BACK_CLICK);
+            EventCenter.Instance.SendEvent(EventID.JIESUAN_BACK_CLICK);
             // Return closes this view and the popup, then dismisses the table with argument 1.
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanNormal4>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
-            EventCenter.Instance.SendEvent((int)EventID.N4_TABLE_DISMISS, 1);
+            EventCenter.Instance.SendEvent(EventID.N4_TABLE_DISMISS, 1);
         }
 
         private void OnClickBtnContinue(Button btn)
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanNormal4>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
-            EventCenter.Instance.SendEvent((int)EventID.N4_TABLE_DISMISS, 1);
+            EventCenter.Instance.SendEvent(EventID.N4_TABLE_DISMISS, 1);
             // Continue does the same as return, then starts a new game without shown cards.
             MonoSingleton<Normal4Manager>.Instance.StartGame(false);
         }

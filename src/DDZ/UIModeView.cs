@@ -142,18 +142,18 @@ namespace DDZ
             base.OnAddListener();
             //子大厅刷新玩家货币数量
             EventCenter.Instance.Register(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Register((int)EventEnum.EventId.UpdateTableItems_5703, UpdateTableItemsInfo);
-            EventCenter.Instance.Register((int)EventEnum.EventId.RefreshBindPhoneRed_42000, RefreshBindPhoneRed);
-            EventCenter.Instance.Register((int)EventEnum.EventId.UpdateGlobalRoadLevel_48000, UpdateGloryRoadLevel);
+            EventCenter.Instance.Register(EventEnum.EventId.UpdateTableItems_5703, UpdateTableItemsInfo);
+            EventCenter.Instance.Register(EventEnum.EventId.RefreshBindPhoneRed_42000, RefreshBindPhoneRed);
+            EventCenter.Instance.Register(EventEnum.EventId.UpdateGlobalRoadLevel_48000, UpdateGloryRoadLevel);
         }
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
             //子大厅刷新玩家货币数量
             EventCenter.Instance.Unregister(1100, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister((int)EventEnum.EventId.UpdateTableItems_5703, UpdateTableItemsInfo);
-            EventCenter.Instance.Unregister((int)EventEnum.EventId.RefreshBindPhoneRed_42000, RefreshBindPhoneRed);
-            EventCenter.Instance.Unregister((int)EventEnum.EventId.UpdateGlobalRoadLevel_48000, UpdateGloryRoadLevel);
+            EventCenter.Instance.Unregister(EventEnum.EventId.UpdateTableItems_5703, UpdateTableItemsInfo);
+            EventCenter.Instance.Unregister(EventEnum.EventId.RefreshBindPhoneRed_42000, RefreshBindPhoneRed);
+            EventCenter.Instance.Unregister(EventEnum.EventId.UpdateGlobalRoadLevel_48000, UpdateGloryRoadLevel);
         }
 
         public override void InitViewByData(UIBaseViewData viewData)
@@ -374,7 +374,7 @@ namespace DDZ
             if(MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UISecondaryHallView>())
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISecondaryHallView>();
-                EventCenter.Instance.SendEvent((int)EventEnum.EventId.SecondaryHallViewJustRefreshData_3002);
+                EventCenter.Instance.SendEvent(EventEnum.EventId.SecondaryHallViewJustRefreshData_3002);
             }
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIModeView>();
             // A null viewData is treated the same as returning to the lobby.

@@ -90,7 +90,7 @@ namespace DDZ
                         }
                         if (DDZUIMgr.Instance.GetWindowActive<UIPuzzleView>())
                         {
-                            EventCenter.Instance.SendEvent((int)EventID.UPDATE_PUZZLE_INFO); ;
+                            EventCenter.Instance.SendEvent(EventID.UPDATE_PUZZLE_INFO); ;
                         }
                         else
                         {
@@ -108,7 +108,7 @@ namespace DDZ
                             return;
                         }
                         PuzzleInfoResult.process = mPuzzleGetProgressInfoResult.process;
-                        EventCenter.Instance.SendEvent((int)EventID.UPDATE_PUZZLE_PROCESS);
+                        EventCenter.Instance.SendEvent(EventID.UPDATE_PUZZLE_PROCESS);
                         // Turns the server rewards into RewardItem entries for the shared reward
                         // popup.
                         List<RewardItem> itemNodes = new List<RewardItem>();

@@ -71,15 +71,15 @@ namespace DDZ
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)EGameEvent.Event_Store_BuySuccess, BuySuccess);
-            EventCenter.Instance.Register((int)EGameEvent.Event_Update_UserInfo, UpdateUserDataInfo);
+            EventCenter.Instance.Register(EGameEvent.Event_Store_BuySuccess, BuySuccess);
+            EventCenter.Instance.Register(EGameEvent.Event_Update_UserInfo, UpdateUserDataInfo);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)EGameEvent.Event_Store_BuySuccess, BuySuccess);
-            EventCenter.Instance.Unregister((int)EGameEvent.Event_Update_UserInfo, UpdateUserDataInfo);
+            EventCenter.Instance.Unregister(EGameEvent.Event_Store_BuySuccess, BuySuccess);
+            EventCenter.Instance.Unregister(EGameEvent.Event_Update_UserInfo, UpdateUserDataInfo);
     
             // Clearing these on removal keeps the drop-down card from reappearing in the next
             // revive popup unless new values are written.

@@ -83,13 +83,13 @@ namespace DDZ
         {
             base.OnAddListener();
     
-            EventCenter.Instance.Register((int) EGameEvent.Event_Store_BuySuccess, BuySuccess);
+            EventCenter.Instance.Register(EGameEvent.Event_Store_BuySuccess, BuySuccess);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int) EGameEvent.Event_Store_BuySuccess, BuySuccess);
+            EventCenter.Instance.Unregister(EGameEvent.Event_Store_BuySuccess, BuySuccess);
             
             Singleton<UIBulletinActivityMgr>.Instance.tomorrowGiftTip_MaxChip = 0;
             Singleton<UIBulletinActivityMgr>.Instance.tomorrowGiftTip_MaxDiamond = 0;

@@ -210,7 +210,7 @@ public class UIRoleDetailMgr : Singleton<UIRoleDetailMgr>
 
                     if (DDZUIMgr.Instance.GetWindowActive<UIRoleDetailView>())
                     {
-                        EventCenter.Instance.SendEvent((int)EventID.UPDATE_ROLE_DETAIL);
+                        EventCenter.Instance.SendEvent(EventID.UPDATE_ROLE_DETAIL);
                     }
                     else
                     {
@@ -233,7 +233,7 @@ public class UIRoleDetailMgr : Singleton<UIRoleDetailMgr>
                     // read here.
                     RoleDetailResult.roleInfo.level = levelUpResult.level;
                     SendReqBaseInfo(levelUpResult.roleItemId);
-                    EventCenter.Instance.SendEvent((int)EventID.NTF_LEVEL_UP, levelUpResult.level);
+                    EventCenter.Instance.SendEvent(EventID.NTF_LEVEL_UP, levelUpResult.level);
                     RedPointMgr.Instance.SendOneRedPoint("decoration");
                     JiJiaChouJiangMgr.Instance.SendReqMainData(levelUpResult.roleItemId);
                     // A new RoleInfo carrying only id and level is sent, so handlers of this event
@@ -241,7 +241,7 @@ public class UIRoleDetailMgr : Singleton<UIRoleDetailMgr>
                     RoleInfo roleInfo = new RoleInfo();
                     roleInfo.roleItemId = levelUpResult.roleItemId;
                     roleInfo.level = levelUpResult.level;
-                    EventCenter.Instance.SendEvent((int)EventID.NTF_DRAGON_SKIN_LEVEL_UP, roleInfo);
+                    EventCenter.Instance.SendEvent(EventID.NTF_DRAGON_SKIN_LEVEL_UP, roleInfo);
                     break;
                 default:
                     break;

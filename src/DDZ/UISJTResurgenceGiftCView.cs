@@ -394,7 +394,7 @@ namespace DDZ
             int ret = int.Parse(retStr);
             if (ret != 0)
             {
-                GameCommon.DelayExecute(10f, (QSequence.SequenceCallback)delegate (object[] obj)
+                GameCommon.DelayExecute(10f, delegate (object[] obj)
                 {
                     _isCharging = false;
                 });

@@ -254,7 +254,7 @@ namespace DDZ
         {
             // flag is a TaskOpenType value cast to int and passed to listeners as the event
             // argument.
-            EventCenter.Instance.SendEvent((int)EventID.TaskAchievement_Popup_table, flag);
+            EventCenter.Instance.SendEvent(EventID.TaskAchievement_Popup_table, flag);
         }
     }
 }

@@ -143,7 +143,7 @@ namespace DDZ
 			{
 				MonoSingleton<PaodekuaiManager>.Instance.StartGame();
 				// The run-fast table also needs this event to start, unlike the others.
-				EventCenter.Instance.SendEvent((int)EventKeyWord.GAME_Jdrun_StartGame);
+				EventCenter.Instance.SendEvent(EventKeyWord.GAME_Jdrun_StartGame);
 
 			}
 			else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableErdou>())

@@ -115,24 +115,24 @@ namespace DDZ {
         {
             base.OnAddListener();
 
-            EventCenter.Instance.Register((int)EGlobalEvent.PayOrderSuccess, BuySuccess);
-            EventCenter.Instance.Register((int)EGlobalEvent.PayOrderFail, HandBuyResult);
-            EventCenter.Instance.Register((int)EGlobalEvent.NetCancelChargeing, CancleChargeing);
-            EventCenter.Instance.Register((int)EGlobalEvent.NetConfirmChargeing, ConfirmChargeing);
-            EventCenter.Instance.Register((int)EGlobalEvent.ReviveFree, ReviveFree);
-            EventCenter.Instance.Register((int)EGlobalEvent.UpdateUserDataInfo, UpdateUserDataInfo);
+            EventCenter.Instance.Register(EGlobalEvent.PayOrderSuccess, BuySuccess);
+            EventCenter.Instance.Register(EGlobalEvent.PayOrderFail, HandBuyResult);
+            EventCenter.Instance.Register(EGlobalEvent.NetCancelChargeing, CancleChargeing);
+            EventCenter.Instance.Register(EGlobalEvent.NetConfirmChargeing, ConfirmChargeing);
+            EventCenter.Instance.Register(EGlobalEvent.ReviveFree, ReviveFree);
+            EventCenter.Instance.Register(EGlobalEvent.UpdateUserDataInfo, UpdateUserDataInfo);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
 
-            EventCenter.Instance.Unregister((int)EGlobalEvent.PayOrderSuccess, BuySuccess);
-            EventCenter.Instance.Unregister((int)EGlobalEvent.PayOrderFail, HandBuyResult);
-            EventCenter.Instance.Unregister((int)EGlobalEvent.NetCancelChargeing, CancleChargeing);
-            EventCenter.Instance.Unregister((int)EGlobalEvent.NetConfirmChargeing, ConfirmChargeing);
-            EventCenter.Instance.Unregister((int)EGlobalEvent.ReviveFree, ReviveFree);
-            EventCenter.Instance.Unregister((int)EGlobalEvent.UpdateUserDataInfo, UpdateUserDataInfo);
+            EventCenter.Instance.Unregister(EGlobalEvent.PayOrderSuccess, BuySuccess);
+            EventCenter.Instance.Unregister(EGlobalEvent.PayOrderFail, HandBuyResult);
+            EventCenter.Instance.Unregister(EGlobalEvent.NetCancelChargeing, CancleChargeing);
+            EventCenter.Instance.Unregister(EGlobalEvent.NetConfirmChargeing, ConfirmChargeing);
+            EventCenter.Instance.Unregister(EGlobalEvent.ReviveFree, ReviveFree);
+            EventCenter.Instance.Unregister(EGlobalEvent.UpdateUserDataInfo, UpdateUserDataInfo);
 
             // Clearing these here means the drop card only appears if the values are set again
             // before the next open.

@@ -531,13 +531,13 @@ namespace DDZ
             // Every reply under the "dizhu" command reaches ParseMsgStoreFreeReward, which then
             // dispatches on the action name.
             QMsgService.Instance.RegisterMsg(cmdName, ParseMsgStoreFreeReward);
-            EventCenter.Instance.Register((int)ECT.FreeRewardWatchAD, WatchVedioHandler);
+            EventCenter.Instance.Register(ECT.FreeRewardWatchAD, WatchVedioHandler);
         }
 
         public void UnRegisterMsgHandler()
         {
             QMsgService.Instance.UnregisterMsg(cmdName, ParseMsgStoreFreeReward);
-            EventCenter.Instance.Unregister((int)ECT.FreeRewardWatchAD, WatchVedioHandler);
+            EventCenter.Instance.Unregister(ECT.FreeRewardWatchAD, WatchVedioHandler);
         }
 
         private void ParseMsgStoreFreeReward(TMsgBody netpackage)
@@ -765,7 +765,7 @@ namespace DDZ
             }
             // Listeners for SFR2Info should read the lists only after this event. Before that, the
             // lists can be half cleared.
-            EventCenter.Instance.SendEvent((int)ECT.SFR2Info);
+            EventCenter.Instance.SendEvent(ECT.SFR2Info);
         }
 
         private void DealRewardRandom(TMsgBody netpackage)

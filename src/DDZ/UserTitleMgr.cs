@@ -180,7 +180,7 @@ namespace DDZ
                 UserData.Instance.userTitleInfo.needRefresh = false;
                 UserData.Instance.userTitleInfo.titleBgNum = CountTitleBg(UserData.Instance.userTitleInfo.title - 1);
                 UserData.Instance.userTitleInfo.titleNameNum = UserData.Instance.userTitleInfo.title - 1;
-                EventCenter.Instance.SendEvent((int)EventKeyWord.TITLE_GET_USERTITLE_COMPLETE);
+                EventCenter.Instance.SendEvent(EventKeyWord.TITLE_GET_USERTITLE_COMPLETE);
             }
         }
 

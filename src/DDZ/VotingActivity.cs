@@ -121,7 +121,7 @@ namespace DDZ
                                 {
                                     // The share is rounded to 4 decimals before scaling. For
                                     // example, 1 of 3 votes gives 0.3333, shown as 33.33%.
-                                    double vv = ((double)votingResultData.voteList[i].count / (double)allCount);
+                                    double vv = (votingResultData.voteList[i].count / (double)allCount);
                                     vv = Math.Round(vv, 4);
                                     voteNode.Find("voteRate").GetComponent<Text>().text = $"{vv * 100}%";
                                 }

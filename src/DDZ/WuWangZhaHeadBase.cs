@@ -271,7 +271,7 @@ namespace DDZ
             }
             else
             {
-                QDebug.LogError("AdjustBgImgSizeByTxtWidth bg or txt is null. bg = " + (object)bg + ", txt = " + (object)txt);
+                QDebug.LogError("AdjustBgImgSizeByTxtWidth bg or txt is null. bg = " + bg + ", txt = " + txt);
             }
         }
 

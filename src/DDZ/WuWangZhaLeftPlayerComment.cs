@@ -374,11 +374,11 @@ namespace DDZ
 			float x = _panel.localPosition.x;
 			float y = _panel.localPosition.y;
 			int rowSize = 9;
-			float offsetX = (float)(index % rowSize) * -43.8f;
-			float offsetY = (float)(index / rowSize) * 46.5f;
+			float offsetX = index % rowSize * -43.8f;
+			float offsetY = index / rowSize * 46.5f;
 			float closeTime = 0.016f;
-			float moveTime = 0.16f + (float)(index % rowSize) * closeTime - closeTime;
-			float delay = (float)(index / rowSize) * 0.33f;
+			float moveTime = 0.16f + index % rowSize * closeTime - closeTime;
+			float delay = index / rowSize * 0.33f;
 			_panel.localPosition = new Vector3(x + offsetX, y + offsetY, _panel.localPosition.z);
 			// Cards past the first row stay hidden until their row's delay has passed. The short Y
 			// tween does nothing but fire SetActive(true) at that moment.

@@ -90,14 +90,14 @@ namespace DDZ
         {
             // Registered in OnEnable and removed in OnDisable, so a disabled seat gets no
             // card-back events and registrations never pile up across toggles.
-            EventCenter.Instance.Register((int)DDZTable.CARDBACKOK, UpdateCardBack);
-            EventCenter.Instance.Register((int)DDZTable.UPDATEMYDECORATION, UpdateMyDecoration);
+            EventCenter.Instance.Register(DDZTable.CARDBACKOK, UpdateCardBack);
+            EventCenter.Instance.Register(DDZTable.UPDATEMYDECORATION, UpdateMyDecoration);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)DDZTable.CARDBACKOK, UpdateCardBack);
-            EventCenter.Instance.Unregister((int)DDZTable.UPDATEMYDECORATION, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(DDZTable.CARDBACKOK, UpdateCardBack);
+            EventCenter.Instance.Unregister(DDZTable.UPDATEMYDECORATION, UpdateMyDecoration);
         }
 
         public void UpdateCardBack()

@@ -194,7 +194,7 @@ namespace DDZ
             transform.gameObject.SetActive(false);
             // The index refers to the position in the last list passed to SetAllCandidateGroups.
             int index = int.Parse(btn.name);
-            EventCenter.Instance.SendEvent((int)EventCenter.GameEvent.WUWANGZHAECLICKSELECTDIVERSE,index);
+            EventCenter.Instance.SendEvent(EventCenter.GameEvent.WUWANGZHAECLICKSELECTDIVERSE, index);
         }
     }
 }

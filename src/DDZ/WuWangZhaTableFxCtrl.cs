@@ -102,7 +102,7 @@ namespace DDZ
                     var itemTransform = item.transform;
                     // Sending 1 dims the background; the matching -1 is sent 3 s after the cards
                     // are cleared, so both must stay paired or the table stays dark.
-                    EventCenter.Instance.SendEvent((int)EventDefine.OnSystemBackgroudColorEvent, 1);
+                    EventCenter.Instance.SendEvent(EventDefine.OnSystemBackgroudColorEvent, 1);
                     item.SetActive(true);
                     if (ThemeMgr.Instance.IsThemeTypeRes())
                     {
@@ -144,7 +144,7 @@ namespace DDZ
                     // starts.
                     sequence.AppendInterval(3f).AppendCallback(() =>
                         {
-                            EventCenter.Instance.SendEvent((int)EventDefine.OnSystemBackgroudColorEvent, -1);
+                            EventCenter.Instance.SendEvent(EventDefine.OnSystemBackgroudColorEvent, -1);
                         }
                         );
                 }
@@ -201,7 +201,7 @@ namespace DDZ
                         path = "BombFlyOff_R";
                    
                     // Dims the background; the -1 sent 0.5 s later restores it.
-                    EventCenter.Instance.SendEvent((int)EventDefine.OnSystemBackgroudColorEvent, 1);
+                    EventCenter.Instance.SendEvent(EventDefine.OnSystemBackgroudColorEvent, 1);
                     if (_uiTable != null)
                     {
                         _uiTable.PlayAnimatorTheme(ThemeMgr.Instance.GetPathByName("bombBlast"), path,
@@ -217,7 +217,7 @@ namespace DDZ
                     sequence.AppendInterval(0.5f);
                     sequence.AppendCallback(() =>
                         {
-                            EventCenter.Instance.SendEvent((int)EventDefine.OnSystemBackgroudColorEvent, -1);
+                            EventCenter.Instance.SendEvent(EventDefine.OnSystemBackgroudColorEvent, -1);
                         }
                     );
                 }
@@ -548,7 +548,7 @@ namespace DDZ
             SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceWangzha2"));
             if (isMyself)
             {
-                EventCenter.Instance.SendEvent((int)EventDefine.OnSystemBackgroudColorEvent, 1);
+                EventCenter.Instance.SendEvent(EventDefine.OnSystemBackgroudColorEvent, 1);
                 PlayFx(ThemeMgr.Instance.GetPathByName("rocketTakeOff"), pathPos, 3f,
                     false, new Vector3(100, 0, 0));
                 var sequence = DOTween.Sequence();
@@ -562,7 +562,7 @@ namespace DDZ
                 sequence.AppendInterval(1.9f);
                 sequence.AppendCallback(() =>
                     {
-                        EventCenter.Instance.SendEvent((int)EventDefine.OnSystemBackgroudColorEvent, -1);
+                        EventCenter.Instance.SendEvent(EventDefine.OnSystemBackgroudColorEvent, -1);
                     }
                 );
 
@@ -570,7 +570,7 @@ namespace DDZ
             }
             else
             {
-                EventCenter.Instance.SendEvent((int)EventDefine.OnSystemBackgroudColorEvent, 1);
+                EventCenter.Instance.SendEvent(EventDefine.OnSystemBackgroudColorEvent, 1);
                 var sequence = DOTween.Sequence();
                 sequence.AppendCallback(delegate
                 {
@@ -579,7 +579,7 @@ namespace DDZ
                 sequence.AppendInterval(1.9f);
                 sequence.AppendCallback(() =>
                     {
-                        EventCenter.Instance.SendEvent((int)EventDefine.OnSystemBackgroudColorEvent, -1);
+                        EventCenter.Instance.SendEvent(EventDefine.OnSystemBackgroudColorEvent, -1);
                     }
                 );
                 ShakeForWangZha();
@@ -592,7 +592,7 @@ namespace DDZ
             if (isMyself)
             {
                 SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceWangzha2"));
-                EventCenter.Instance.SendEvent((int)EventDefine.OnSystemBackgroudColorEvent, 1);
+                EventCenter.Instance.SendEvent(EventDefine.OnSystemBackgroudColorEvent, 1);
                 PlayFx(ThemeMgr.Instance.GetPathByName("rocketTakeOff"), pathPos, 3f,
                     false, new Vector3(100, 0, 0));
                 var sequence = DOTween.Sequence();
@@ -605,7 +605,7 @@ namespace DDZ
                 sequence.AppendInterval(1.9f);
                 sequence.AppendCallback(() =>
                     {
-                        EventCenter.Instance.SendEvent((int)EventDefine.OnSystemBackgroudColorEvent, -1);
+                        EventCenter.Instance.SendEvent(EventDefine.OnSystemBackgroudColorEvent, -1);
                     }
                 );
 
@@ -614,7 +614,7 @@ namespace DDZ
             else
             {
                 SoundMgr.Instance.PlayVoice(ThemeMgr.Instance.GetPathByName("voiceWangzha3"));
-                EventCenter.Instance.SendEvent((int)EventDefine.OnSystemBackgroudColorEvent, 1);
+                EventCenter.Instance.SendEvent(EventDefine.OnSystemBackgroudColorEvent, 1);
                 var sequence = DOTween.Sequence();
                 sequence.AppendCallback(delegate
                 {
@@ -623,7 +623,7 @@ namespace DDZ
                 sequence.AppendInterval(1.9f);
                 sequence.AppendCallback(() =>
                     {
-                        EventCenter.Instance.SendEvent((int)EventDefine.OnSystemBackgroudColorEvent, -1);
+                        EventCenter.Instance.SendEvent(EventDefine.OnSystemBackgroudColorEvent, -1);
                     }
                 );
                 ShakeForWangZha();

@@ -72,7 +72,7 @@ namespace DDZ
                 if (btnLockStatus)
                     return;
                 SoundMgr.Instance.PlayVoice("btn_huanpaizhuo");
-                EventCenter.Instance.SendEvent((int)EventType.OnMatch_ChangeTable);
+                EventCenter.Instance.SendEvent(EventType.OnMatch_ChangeTable);
                 btnLockStatus = true;
                 // The lock stays on for the whole sequence, about 2.2 s (1 s hidden, then a 1.2 s
                 // fade-in), and clears only in the final callback. Start and shuffle clicks are
@@ -87,7 +87,7 @@ namespace DDZ
                 tempSequence.AppendCallback(() =>
                 {
                     btnLockStatus = false;
-                    EventCenter.Instance.SendEvent((int)EventType.OnMatch_ChangeTable_Finish);
+                    EventCenter.Instance.SendEvent(EventType.OnMatch_ChangeTable_Finish);
                 });
                 GAManager.Instance.track(GAManager.EventType.game, "matchClick", "card4", "changeTable");
             });
@@ -200,14 +200,14 @@ namespace DDZ
         /// </summary>
         void OnEnable()
         {
-            EventCenter.Instance.Register((int)EventType.OnSupeiSettingRefresh, UpdateSupeiAndBtn);
-            EventCenter.Instance.Register((int)EventType2.OnRuChangKaChanged, UpdateRuchangka);
+            EventCenter.Instance.Register(EventType.OnSupeiSettingRefresh, UpdateSupeiAndBtn);
+            EventCenter.Instance.Register(EventType2.OnRuChangKaChanged, UpdateRuchangka);
         }
 
         void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)EventType.OnSupeiSettingRefresh, UpdateSupeiAndBtn);
-            EventCenter.Instance.Unregister((int)EventType2.OnRuChangKaChanged, UpdateRuchangka);
+            EventCenter.Instance.Unregister(EventType.OnSupeiSettingRefresh, UpdateSupeiAndBtn);
+            EventCenter.Instance.Unregister(EventType2.OnRuChangKaChanged, UpdateRuchangka);
         }
 
         /// <summary>

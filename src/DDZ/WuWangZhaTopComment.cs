@@ -185,11 +185,11 @@ namespace DDZ
         /// </summary>
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)GameEventEnum.TableAboutUsingProp, UpdateWatchHideTips);
-            EventCenter.Instance.Register((int)DDZEventEnum.MianshuStateChanged, UpdateMianshuIcon);
-            EventCenter.Instance.Register((int)GameEventEnum.NeedReplayActionList, UpdateCardBack);
-            EventCenter.Instance.Register((int)DDZEventEnum.BankruptPushDlgSure, BankruptToLobby);
-            EventCenter.Instance.Register((int)GameEventEnum.ChangeMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Register(GameEventEnum.TableAboutUsingProp, UpdateWatchHideTips);
+            EventCenter.Instance.Register(DDZEventEnum.MianshuStateChanged, UpdateMianshuIcon);
+            EventCenter.Instance.Register(GameEventEnum.NeedReplayActionList, UpdateCardBack);
+            EventCenter.Instance.Register(DDZEventEnum.BankruptPushDlgSure, BankruptToLobby);
+            EventCenter.Instance.Register(GameEventEnum.ChangeMyDecoration, UpdateMyDecoration);
 
             // Both delivery messages use the same handler, which refreshes the item counts after a
             // purchase.
@@ -199,11 +199,11 @@ namespace DDZ
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)GameEventEnum.TableAboutUsingProp, UpdateWatchHideTips);
-            EventCenter.Instance.Unregister((int)DDZEventEnum.MianshuStateChanged, UpdateMianshuIcon);
-            EventCenter.Instance.Unregister((int)GameEventEnum.NeedReplayActionList, UpdateCardBack);
-            EventCenter.Instance.Unregister((int)DDZEventEnum.BankruptPushDlgSure, BankruptToLobby);
-            EventCenter.Instance.Unregister((int)GameEventEnum.ChangeMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(GameEventEnum.TableAboutUsingProp, UpdateWatchHideTips);
+            EventCenter.Instance.Unregister(DDZEventEnum.MianshuStateChanged, UpdateMianshuIcon);
+            EventCenter.Instance.Unregister(GameEventEnum.NeedReplayActionList, UpdateCardBack);
+            EventCenter.Instance.Unregister(DDZEventEnum.BankruptPushDlgSure, BankruptToLobby);
+            EventCenter.Instance.Unregister(GameEventEnum.ChangeMyDecoration, UpdateMyDecoration);
 
             QMsgService.Instance.UnregisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.UnregisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
@@ -227,7 +227,7 @@ namespace DDZ
 
             GameCommon.RegisterButtonClickEvent(_boxMenuBtn, (btn) =>
             {
-                EventCenter.Instance.SendEvent((int)GuideEventEnum.GuideRoomNextStep, 3);
+                EventCenter.Instance.SendEvent(GuideEventEnum.GuideRoomNextStep, 3);
                 SwitchMenuPart(true);
             });
             GameCommon.RegisterButtonClickEvent(_boxMenuCloseBtn, (btn) =>
@@ -299,8 +299,8 @@ namespace DDZ
             {
                 DDZUIMgr.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                 {
-                    EventCenter.Instance.SendEvent((int)DDZEventEnum.SwitchPageStoreView);
-                    EventCenter.Instance.SendEvent((int)DDZEventEnum.BuyItemInTable, "item");
+                    EventCenter.Instance.SendEvent(DDZEventEnum.SwitchPageStoreView);
+                    EventCenter.Instance.SendEvent(DDZEventEnum.BuyItemInTable, "item");
                 });
                 return;
             }

@@ -109,11 +109,11 @@ namespace DDZ
         }
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)UIEvent.UpdateMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Register(UIEvent.UpdateMyDecoration, UpdateMyDecoration);
         }
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)UIEvent.UpdateMyDecoration, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(UIEvent.UpdateMyDecoration, UpdateMyDecoration);
         }
 
         private void UpdateMyDecoration()

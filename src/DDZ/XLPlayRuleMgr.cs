@@ -74,25 +74,25 @@ namespace DDZ
                 {
                     xlUrl = result.origin_config.url;
                     CreateSpecialConfig(result.origin_config, xlConfig);
-                    EventCenter.Instance.SendEvent((int)UIEvent.sevenStarRateUpdate);
+                    EventCenter.Instance.SendEvent(UIEvent.sevenStarRateUpdate);
                 }
                 if (result.duobao_config != null)
                 {
                     xlDuobaoUrl = result.duobao_config.url;
                     CreateSpecialConfig(result.duobao_config, xlDuobaoConfig);
-                    EventCenter.Instance.SendEvent((int)UIEvent.sevenStarRateUpdate);
+                    EventCenter.Instance.SendEvent(UIEvent.sevenStarRateUpdate);
                 }
                 if (result.mirror_config != null)
                 {
                     xlMirrorUrl = result.mirror_config.url;
                     CreateSpecialConfig(result.mirror_config, xlMirrorConfig);
-                    EventCenter.Instance.SendEvent((int)UIEvent.sevenStarRateUpdate);
+                    EventCenter.Instance.SendEvent(UIEvent.sevenStarRateUpdate);
                 }
                 if (result.baihua_config != null)
                 {
                     bhMirrorUrl = result.baihua_config.url;
                     CreateSpecialConfig(result.baihua_config, bhMirrorConfig);
-                    EventCenter.Instance.SendEvent((int)UIEvent.sevenStarRateUpdate);
+                    EventCenter.Instance.SendEvent(UIEvent.sevenStarRateUpdate);
                 }
             }
         }

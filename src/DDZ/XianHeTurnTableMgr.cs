@@ -109,7 +109,7 @@ namespace DDZ
                         {
                             if (!DDZUIMgr.Instance.GetWindowActive<UIFestivalZPBuy>())
                             {
-                                EventCenter.Instance.SendEvent((int)EventDefine.CollectionDataResp);
+                                EventCenter.Instance.SendEvent(EventDefine.CollectionDataResp);
                             }
                         }
                         
@@ -123,7 +123,7 @@ namespace DDZ
                         {
                             if (!DDZUIMgr.Instance.GetWindowActive<UIFestivalZPBuy>())
                             {
-                                EventCenter.Instance.SendEvent((int)EventDefine.CollectionDataResp);
+                                EventCenter.Instance.SendEvent(EventDefine.CollectionDataResp);
                             }
                         }
                         break;
@@ -136,7 +136,7 @@ namespace DDZ
                         {
                             if (!DDZUIMgr.Instance.GetWindowActive<UIFestivalZPBuy>())
                             {
-                                EventCenter.Instance.SendEvent((int)EventDefine.CollectionDataResp);
+                                EventCenter.Instance.SendEvent(EventDefine.CollectionDataResp);
                             }
                         }
                         break;
@@ -168,7 +168,7 @@ namespace DDZ
                         GameCommon.ShowTips(XianHeTurnTableGachaGetPackageResult.errMsg);
                 }
                  // Sent on every failure, including code 2, so the wheel can stop spinning.
-                 EventCenter.Instance.SendEvent((int)EventDefine.BajieTurnTableGachaStopResult);
+                 EventCenter.Instance.SendEvent(EventDefine.BajieTurnTableGachaStopResult);
                 return;
             }
             // The key count is updated from every response except "stop"; a stop response instead
@@ -189,7 +189,7 @@ namespace DDZ
             // Requires base info to have been received already. The collect state is copied onto
             // it so views read it from one place.
             XianHeTurnTableBasePackageResult.collectState = XianHeTurnTableGachaGetPackageResult.collectState;
-             EventCenter.Instance.SendEvent((int)EventDefine.BajieTurnTableGachaResult);
+             EventCenter.Instance.SendEvent(EventDefine.BajieTurnTableGachaResult);
         }
 
 
@@ -291,7 +291,7 @@ namespace DDZ
                     .Select(a => new RewardItem(a.a.data.itemId, a.count))
                     .ToList();
                 UIRewardPopupsMgr.Instance.OpenWindowNormal(rewardItemList);
-                EventCenter.Instance.SendEvent((int)EventDefine.contPolarStarGetRewardResult);
+                EventCenter.Instance.SendEvent(EventDefine.contPolarStarGetRewardResult);
             }
            
         }

@@ -91,7 +91,7 @@ namespace DDZ
                     GameCommon.ShowTips(stateData.errMsg);
                     return;
                 }
-                EventCenter.Instance.SendEvent((int)UIEvent.UICommonOperatorInfoUpLoadAndCacheData);
+                EventCenter.Instance.SendEvent(UIEvent.UICommonOperatorInfoUpLoadAndCacheData);
             }
             else if ("monthlyCardInfo".Equals(netpackage.ActionName))
             {
@@ -106,7 +106,7 @@ namespace DDZ
                 // copy is shown.
                 if (DDZ.UI.DDZUIMgr.Instance.GetWindowActive<DDZ.UI.UIYueKaView>())
                 {
-                    EventCenter.Instance.SendEvent((int)UIEvent.RefreshYueKaEvent);
+                    EventCenter.Instance.SendEvent(UIEvent.RefreshYueKaEvent);
                 
                 }
                 else

@@ -28,7 +28,7 @@ namespace DDZ
                 // The cast gives null if the package type does not match, and the event still
                 // fires with the null info.
                 zhouyiGiftInfo = (netpackage.registerObj as ZhouyiGiftInfoPackage).result;
-                EventCenter.Instance.SendEvent((int)UIEvent.UpdateZhouyiInfo);
+                EventCenter.Instance.SendEvent(UIEvent.UpdateZhouyiInfo);
             }
             else if (netpackage.ActionName == "mondayGiftRewards")
             {

@@ -103,7 +103,7 @@ namespace EvmeTia
 				{
 					foreach (DDZ.BagListTabItem item in DDZ.MonoSingleton<DDZ.BagMgr>.Instance.itemList)
 					{
-						switch ((int)item.kindId)
+						switch (item.kindId)
 						{
 						case 1490:
 							num = (int)item.count;

@@ -32,7 +32,7 @@ namespace Fish
             designRatio = 0.5633803f;//普通屏幕
 
             // Height over width; for example a 1080x1920 screen gives 1.777.
-            screenRatio = (float)Screen.height / (float)Screen.width;
+            screenRatio = Screen.height / (float)Screen.width;
             ScaleCamera();
             FitSpriteRenderer();
             MoveRectTransform();
@@ -134,7 +134,7 @@ namespace Fish
             {
                 oldScreenWidth = Screen.width;
                 oldScreenHeight = Screen.height;
-                screenRatio = (float)Screen.height / (float)Screen.width;
+                screenRatio = Screen.height / (float)Screen.width;
                 ScaleCamera();
                 FitSpriteRenderer();
                 MoveRectTransform();

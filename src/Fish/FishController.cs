@@ -214,7 +214,7 @@ public class FishController : MonoBehaviour
         Vector3 nextPt = Vector3.Lerp(wave.path[i - 1], wave.path[i], t);
         // Moves the anchor by the same delta the fish body will move, so the lock point stays on
         // the anchor and not on the body origin.
-        return anchor + nextPt - (Vector3)cachedTrans.localPosition;
+        return anchor + nextPt - cachedTrans.localPosition;
     }
 
     private bool CalcTransform()

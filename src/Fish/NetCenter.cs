@@ -138,7 +138,7 @@ namespace Fish
 			var bytes = new byte[4];
 			using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create())
 				rng.GetBytes(bytes);
-			return 65534 + (int)(BitConverter.ToUInt32(bytes, 0) % (uint)(2147418112 - 65534));
+			return 65534 + (int)(BitConverter.ToUInt32(bytes, 0) % (2147418112 - 65534));
 		}
 
 		/// <summary>
@@ -658,7 +658,7 @@ namespace Fish
 		private void RecvOnce()
 		{
 			SocketError error;
-			var n = socket.Receive(recvBuffer, (int)recvLen, wantLen - recvLen, SocketFlags.None, out error);
+			var n = socket.Receive(recvBuffer, recvLen, wantLen - recvLen, SocketFlags.None, out error);
 			if (n < 1)
 			{
 				OnClose();

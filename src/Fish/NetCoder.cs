@@ -553,15 +553,15 @@ namespace Fish
 
         private static ulong Bytes2Ulong(byte[] buffer, int offset)
         {
-            return (ulong)(
-                (ulong)((ulong)buffer[offset + 0] << 56) |
-                (ulong)((ulong)buffer[offset + 1] << 48) |
-                (ulong)((ulong)buffer[offset + 2] << 40) |
-                (ulong)((ulong)buffer[offset + 3] << 32) |
-                (ulong)((ulong)buffer[offset + 4] << 24) |
-                (ulong)((ulong)buffer[offset + 5] << 16) |
-                (ulong)((ulong)buffer[offset + 6] << 8) |
-                (ulong)((ulong)buffer[offset + 7]));
+            return
+                (ulong)buffer[offset + 0] << 56 |
+                (ulong)buffer[offset + 1] << 48 |
+                (ulong)buffer[offset + 2] << 40 |
+                (ulong)buffer[offset + 3] << 32 |
+                (ulong)buffer[offset + 4] << 24 |
+                (ulong)buffer[offset + 5] << 16 |
+                (ulong)buffer[offset + 6] << 8 |
+                (ulong)buffer[offset + 7];
         }
 
         private static float Bytes2Float(byte[] buffer, int offset)

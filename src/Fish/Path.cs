@@ -309,7 +309,7 @@ namespace Fish
                 Vector2 p = Position.View2Design(point);
                 float x = p.x;
                 // Stretches y by 1136/640 (about 1.775) in design space, while x stays unchanged.
-                float y = p.y * (float)Const.DESIGN_WIDTH / Const.DESIGN_HEIGHT;
+                float y = p.y * Const.DESIGN_WIDTH / Const.DESIGN_HEIGHT;
                 Vector2 vec = Position.Design2View(new Vector2(x, y));
                 ret.Add(new Vector3(vec.x, vec.y, point.z));
             }            
@@ -324,9 +324,9 @@ namespace Fish
                 Vector2 p1 = Position.View2Design(new Vector2(p.x, p.y));
                 Vector2 p2 = Position.View2Design(new Vector2(p.z, p.w));
                 float x1 = p1.x;
-                float y1 = p1.y * (float)Const.DESIGN_WIDTH / Const.DESIGN_HEIGHT;
+                float y1 = p1.y * Const.DESIGN_WIDTH / Const.DESIGN_HEIGHT;
                 float x2 = p2.x;
-                float y2 = p2.y * (float)Const.DESIGN_WIDTH / Const.DESIGN_HEIGHT;
+                float y2 = p2.y * Const.DESIGN_WIDTH / Const.DESIGN_HEIGHT;
                 Vector2 v1 = Position.Design2View(new Vector2(x1, y1));
                 Vector2 v2 = Position.Design2View(new Vector2(x2, y2));
                 Vector4 v = new Vector4(v1.x,v1.y,v2.x,v2.y);

@@ -49,7 +49,7 @@ namespace Fish{
             }
         }
         
-        static uint _seed = (uint)70924;
+        static uint _seed = 70924;
 
         protected const string appId = "10010";
         protected DeviceInfo _deviceInfo;

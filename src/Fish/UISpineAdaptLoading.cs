@@ -9,7 +9,7 @@ namespace Fish
 
         private void Start()
         {
-            float cs = (float)Screen.width / (float)Screen.height;
+            float cs = Screen.width / (float)Screen.height;
             spine = GetComponent<SkeletonGraphic>();
             if (cs >= 1.7f && cs <= 1.8f)
             {

@@ -1524,7 +1524,7 @@ namespace Fish
 
         public static long GetServerStartTime()
         {
-            return (long)(serverStartTime);
+            return serverStartTime;
         }
         
         public static double GetServerTimeElapse(double serverNowTime = 0)//单位s

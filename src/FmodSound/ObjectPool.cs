@@ -31,7 +31,7 @@ namespace FmodSound
             GameObject.DontDestroyOnLoad(parent);
             for (int i = 0; i < _size; ++i)
             {
-                GameObject obj = GameObject.Instantiate(moudle) as GameObject;
+                GameObject obj = GameObject.Instantiate(moudle);
                 obj.transform.parent = parent.transform;
                 var component = obj.GetComponent<T>();
                 // A template lacking T stops prefilling early, leaving fewer than _size idle

@@ -21,7 +21,7 @@ namespace GamePlugin
                     if (mInstance == null)
                     {
                         var go = new GameObject(typeof(T).Name);
-                        mInstance = go.AddComponent<T>() as T;
+                        mInstance = go.AddComponent<T>();
                         var poolRoot = GameObject.Find("PluginSingleton");
                         if (poolRoot == null)
                         {

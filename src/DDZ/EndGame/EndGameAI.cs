@@ -701,7 +701,7 @@ namespace DDZ.EndGame
             for (int i = 0; i < encodestr.Length; i++)
             {
                 iter.MoveNext();
-                builder.Append((char)((int)encodestr[i] - iter.Current));
+                builder.Append((char)(encodestr[i] - iter.Current));
             }
             return JsonMapper.ToObject<ServerPreData>(builder.ToString()).Decode();
         }
@@ -716,7 +716,7 @@ namespace DDZ.EndGame
             while (true)
             {
                 x = (seed * x + c) % mod;
-                yield return (int)((int)(x % 4));
+                yield return (int)(x % 4);
             }
         }
 

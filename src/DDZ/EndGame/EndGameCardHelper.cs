@@ -635,7 +635,7 @@ namespace DDZ.EndGame
                         {
                             continue;
                         }
-                        if (allcards.Count(x => c.Equals((int)x)) < 2)
+                        if (allcards.Count(x => c.Equals(x)) < 2)
                         {
                             continue;
                         }
@@ -654,7 +654,7 @@ namespace DDZ.EndGame
                         {
                             continue;
                         }
-                        if (allcards.Count(x => c.Equals((int)x)) < 3)
+                        if (allcards.Count(x => c.Equals(x)) < 3)
                         {
                             continue;
                         }
@@ -802,7 +802,7 @@ namespace DDZ.EndGame
                     int outSanLen = (outSanType == OutCardType.CARD_TYPE_FEIJIDAI1) ? upcards.Count / 4 : (outSanType == OutCardType.CARD_TYPE_FEIJIDAI2) ? upcards.Count / 5 : upcards.Count / 3;
                     foreach (int c in hashcards)
                     {
-                        if (allcards.Count(x => x.Equals((int)c)) < 3)
+                        if (allcards.Count(x => x.Equals(c)) < 3)
                         {
                             continue;
                         }
@@ -996,7 +996,7 @@ namespace DDZ.EndGame
                         {
                             continue;
                         }
-                        if (allcards.Count(x => c.Equals((int)x)) < 4)
+                        if (allcards.Count(x => c.Equals(x)) < 4)
                         {
                             continue;
                         }
@@ -1124,7 +1124,7 @@ namespace DDZ.EndGame
                     {
                         foreach (var n in a)
                         {
-                            if (a.Count(x => n.Equals((int)x)) == 3)
+                            if (a.Count(x => n.Equals(x)) == 3)
                             {
                                 return n;
                             }
@@ -1139,7 +1139,7 @@ namespace DDZ.EndGame
                         int max = a[a.Count - 1];
                         foreach (var n in a)
                         {
-                            if (a.Count(x => n.Equals((int)x)) == 3)
+                            if (a.Count(x => n.Equals(x)) == 3)
                             {
                                 max = Math.Min(max, n);
                             }
@@ -1150,7 +1150,7 @@ namespace DDZ.EndGame
                     {
                         foreach (var n in a)
                         {
-                            if (a.Count(x => n.Equals((int)x)) == 4)
+                            if (a.Count(x => n.Equals(x)) == 4)
                             {
                                 return n;
                             }

@@ -589,7 +589,7 @@ namespace DDZ.IN
             // shown as complete.
             if (totalDownloadBytes - currentDownloadBytes > 0)
             {
-                float prog = (float)((double)currentDownloadBytes / (double)totalDownloadBytes);
+                float prog = (float)(currentDownloadBytes / (double)totalDownloadBytes);
                 var progInt = (int)(prog * 100);
                 _loadingView._curInfoText.text = $"正在更新资源：{progInt}% [{currentDownloadCount}/{totalDownloadCount}]";
                 _loadingView._curSlider.value = prog;

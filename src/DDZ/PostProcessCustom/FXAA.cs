@@ -130,7 +130,7 @@ namespace DDZ.PostProcessCustom
                 float y = (float)m_Random.NextDouble();
                 // Tiling ratios: a 1920x1080 source over a 64x64 tile gives 30 by 16.875, and the
                 // random offsets shift the pattern every frame.
-                v4.Set((float)context.Source.width / (float)blueNoiseTexture.width, (float)context.Source.height / (float)blueNoiseTexture.height, x, y);
+                v4.Set(context.Source.width / (float)blueNoiseTexture.width, context.Source.height / (float)blueNoiseTexture.height, x, y);
                 m_material.SetVector("_Dithering_Coords", v4);
             }
             else

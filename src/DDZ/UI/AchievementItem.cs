@@ -132,7 +132,7 @@ namespace DDZ.UI
                     Singleton<UIFriendRoomMgr>.Instance.achieveredpointnum--;
                     if (Singleton<UIFriendRoomMgr>.Instance.achieveredpointnum == 0)
                     {
-                        EventCenter.Instance.SendEvent((int)EventId.UpdateFriendRoomAchievemetRedPoint);
+                        EventCenter.Instance.SendEvent(EventId.UpdateFriendRoomAchievemetRedPoint);
                     }
                 }
             });

@@ -121,7 +121,7 @@ namespace DDZ.UI
             taskCfg = taskConfig;
             // If taskParam is zero, float division gives Infinity or NaN rather than throwing.
             // With progress 3 and taskParam 10 the slider reads 0.3.
-            sliderProgress.value = (float)taskInfo.progress / (float)taskCfg.taskParam;
+            sliderProgress.value = taskInfo.progress / (float)taskCfg.taskParam;
             textProgress.text = string.Format("{0}/{1}", UITools.ConvertNumberToFormatString(taskInfo.progress), UITools.ConvertNumberToFormatString(taskCfg.taskParam));
             textTaskDes.text = taskCfg.taskDesc;
             // State 0 means in progress, 1 claimable and 2 claimed. The go and in-progress buttons

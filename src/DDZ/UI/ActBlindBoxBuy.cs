@@ -180,18 +180,18 @@ namespace DDZ.UI
         {
             // RefreshUI is attached to this event, and it fires once the product info reply has
             // arrived.
-            EventCenter.Instance.Register((int)MESSAGE_TYPE.EVT_RES_TRUNTABLE_CONFIG, RefreshUI);
-            EventCenter.Instance.Register((int)(MESSAGE_TYPE.RSP_INGAME_BUY_PRODUCT), BuySuccess);
-            EventCenter.Instance.Register((int)MESSAGE_TYPE.NTC_PAY_SYSTEM, HandBuyResult);
-            EventCenter.Instance.Register((int)MESSAGE_TYPE.NEW_ID_Http_FAILURE, CancleChargeing);
+            EventCenter.Instance.Register(MESSAGE_TYPE.EVT_RES_TRUNTABLE_CONFIG, RefreshUI);
+            EventCenter.Instance.Register(MESSAGE_TYPE.RSP_INGAME_BUY_PRODUCT, BuySuccess);
+            EventCenter.Instance.Register(MESSAGE_TYPE.NTC_PAY_SYSTEM, HandBuyResult);
+            EventCenter.Instance.Register(MESSAGE_TYPE.NEW_ID_Http_FAILURE, CancleChargeing);
             
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)MESSAGE_TYPE.EVT_RES_TRUNTABLE_CONFIG, RefreshUI);
-            EventCenter.Instance.Unregister((int)(MESSAGE_TYPE.RSP_INGAME_BUY_PRODUCT), BuySuccess);
-            EventCenter.Instance.Unregister((int)MESSAGE_TYPE.NTC_PAY_SYSTEM, HandBuyResult);
-            EventCenter.Instance.Unregister((int)MESSAGE_TYPE.NEW_ID_Http_FAILURE, CancleChargeing);
+            EventCenter.Instance.Unregister(MESSAGE_TYPE.EVT_RES_TRUNTABLE_CONFIG, RefreshUI);
+            EventCenter.Instance.Unregister(MESSAGE_TYPE.RSP_INGAME_BUY_PRODUCT, BuySuccess);
+            EventCenter.Instance.Unregister(MESSAGE_TYPE.NTC_PAY_SYSTEM, HandBuyResult);
+            EventCenter.Instance.Unregister(MESSAGE_TYPE.NEW_ID_Http_FAILURE, CancleChargeing);
         }
 
         protected override void OnEnable()
@@ -456,7 +456,7 @@ namespace DDZ.UI
         {
             if (DDZUIMgr.Instance.GetWindowActive<ActBlindBoxBuy>())
                 DDZUIMgr.Instance.CloseWindow<ActBlindBoxBuy>();//关闭当前页面
-            EventCenter.Instance.SendEvent((int)MESSAGE_TYPE.EVT_CLOSE_BLINDBOX_SEND_GIFT);
+            EventCenter.Instance.SendEvent(MESSAGE_TYPE.EVT_CLOSE_BLINDBOX_SEND_GIFT);
         }
         private void BuySuccess(string proId)
         {

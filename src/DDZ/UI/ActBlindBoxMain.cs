@@ -193,17 +193,17 @@ namespace DDZ.UI
 		//register event handle
 		public void RegisterEventHandler()
 		{
-			EventCenter.Instance.Register((int)EventIds.EventCommon.UIOpenBlindBoxUIState, OnDrawUIStateChange);
-			EventCenter.Instance.Register((int)EventIds.EventCommon.UIOpenBlindBoxRefresh, OnRefreshBox);
-			EventCenter.Instance.Register((int)EventIds.EventCommon.ReflashUI, AdaptUI);
+			EventCenter.Instance.Register(EventIds.EventCommon.UIOpenBlindBoxUIState, OnDrawUIStateChange);
+			EventCenter.Instance.Register(EventIds.EventCommon.UIOpenBlindBoxRefresh, OnRefreshBox);
+			EventCenter.Instance.Register(EventIds.EventCommon.ReflashUI, AdaptUI);
 		}
 
 		//Unregister button
 		public void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister((int)EventIds.EventCommon.UIOpenBlindBoxUIState, OnDrawUIStateChange);
-			EventCenter.Instance.Unregister((int)EventIds.EventCommon.UIOpenBlindBoxRefresh, OnRefreshBox);
-			EventCenter.Instance.Unregister((int)EventIds.EventCommon.ReflashUI, AdaptUI);
+			EventCenter.Instance.Unregister(EventIds.EventCommon.UIOpenBlindBoxUIState, OnDrawUIStateChange);
+			EventCenter.Instance.Unregister(EventIds.EventCommon.UIOpenBlindBoxRefresh, OnRefreshBox);
+			EventCenter.Instance.Unregister(EventIds.EventCommon.ReflashUI, AdaptUI);
 		}
 
 		/// <summary>
@@ -493,7 +493,7 @@ namespace DDZ.UI
 				MonoSingleton<DDZUIMgr>.Instance.OpenWindow<ActBlindBoxBuy>();
 				return;
 			}
-			EventCenter.Instance.SendEvent((int)EventIds.EventCommon.UIOpenBlindBoxUIState, 1);
+			EventCenter.Instance.SendEvent(EventIds.EventCommon.UIOpenBlindBoxUIState, 1);
 		}
 
 		private void RefreshSkipToggle()

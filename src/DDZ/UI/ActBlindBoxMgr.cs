@@ -196,9 +196,9 @@ namespace DDZ.UI
 				legendRoleId = blindBoxInfoResult.showRoleItemId;
 			}
 			//发送事件 UIOpenBlindBoxRefresh刷新界面
-			EventCenter.Instance.SendEvent((int)EventIds.EventCommon.UIOpenBlindBoxRefresh, refresh);
-			EventCenter.Instance.SendEvent((int)EventIds.EventCommon.BlindBoxItemCountChanged);
-			EventCenter.Instance.SendEvent((int)EventIds.EventCommon.BlindBoxThemeTypeChanged, blindBoxInfoResult.blindBoxType);
+			EventCenter.Instance.SendEvent(EventIds.EventCommon.UIOpenBlindBoxRefresh, refresh);
+			EventCenter.Instance.SendEvent(EventIds.EventCommon.BlindBoxItemCountChanged);
+			EventCenter.Instance.SendEvent(EventIds.EventCommon.BlindBoxThemeTypeChanged, blindBoxInfoResult.blindBoxType);
 		}
 
 		private void BlindBoxOpenHandler(TMsgBody netpackage)
@@ -223,7 +223,7 @@ namespace DDZ.UI
 			}
 			blindBoxInfoResult.getBigRewardsNeed = blindBoxOpenResult.getBigRewardsNeed;
 			//尽量简单点，不发送更新角色list的事件，UI端进行处理
-			EventCenter.Instance.SendEvent((int)EventIds.EventCommon.UIReceiveBoxRewardsCallback);
+			EventCenter.Instance.SendEvent(EventIds.EventCommon.UIReceiveBoxRewardsCallback);
 		}
 
 		private void BlindBoxProductHandler(TMsgBody netpackage)
@@ -234,7 +234,7 @@ namespace DDZ.UI
 				return;
 			}
 			blindBoxProductResult = pInfo;
-			EventCenter.Instance.SendEvent((int)EventIds.EventCommon.NotifyActBlindBoxBuyPanel);
+			EventCenter.Instance.SendEvent(EventIds.EventCommon.NotifyActBlindBoxBuyPanel);
 		}
 
 		/// <summary>
@@ -251,7 +251,7 @@ namespace DDZ.UI
 			{
 				blindBoxInfoResult.blindBoxItemCount = 0;
 			}
-			EventCenter.Instance.SendEvent((int)EventIds.EventCommon.BlindBoxItemCountChanged);
+			EventCenter.Instance.SendEvent(EventIds.EventCommon.BlindBoxItemCountChanged);
 		}
 
 		public string GetBlindBoxThemeType()

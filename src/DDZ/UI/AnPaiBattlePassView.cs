@@ -227,19 +227,19 @@ namespace DDZ.UI
         {
             // Unregister in OnRemoveListener builds new delegates. Delegates over the same method
             // and target compare equal, so those calls match these registrations.
-            DDZ.EventCenter.Instance.Register((int)EventEnum.anPai_GetSingleReward, new EventCenter.EventObjectHandler(GetSingleReward));
-            DDZ.EventCenter.Instance.Register((int)EventEnum.anPai_GetAllReward, new EventCenter.EventNoneHandler(GetAllReward));
-            DDZ.EventCenter.Instance.Register((int)EventEnum.anPai_RefreshBattlePassByServer, new EventCenter.EventNoneHandler(RefreshBattlePassByServer));
-            EventCenter.Instance.Register((int)EventEnum.rechargeSuccess, new EventCenter.EventNoneHandler(RechargeSuccess));
-            EventCenter.Instance.Register((int)EventEnum.rechargeFail, new EventCenter.EventNoneHandler(RechargeFail));
+            DDZ.EventCenter.Instance.Register(EventEnum.anPai_GetSingleReward, new EventCenter.EventObjectHandler(GetSingleReward));
+            DDZ.EventCenter.Instance.Register(EventEnum.anPai_GetAllReward, new EventCenter.EventNoneHandler(GetAllReward));
+            DDZ.EventCenter.Instance.Register(EventEnum.anPai_RefreshBattlePassByServer, new EventCenter.EventNoneHandler(RefreshBattlePassByServer));
+            EventCenter.Instance.Register(EventEnum.rechargeSuccess, new EventCenter.EventNoneHandler(RechargeSuccess));
+            EventCenter.Instance.Register(EventEnum.rechargeFail, new EventCenter.EventNoneHandler(RechargeFail));
         }
         public override void OnRemoveListener()
         {
-            DDZ.EventCenter.Instance.Unregister((int)EventEnum.anPai_GetSingleReward, new EventCenter.EventObjectHandler(GetSingleReward));
-            DDZ.EventCenter.Instance.Unregister((int)EventEnum.anPai_GetAllReward, new EventCenter.EventNoneHandler(GetAllReward));
-            DDZ.EventCenter.Instance.Unregister((int)EventEnum.anPai_RefreshBattlePassByServer, new EventCenter.EventNoneHandler(RefreshBattlePassByServer));
-            EventCenter.Instance.Unregister((int)EventEnum.rechargeSuccess, new EventCenter.EventNoneHandler(RechargeSuccess));
-            EventCenter.Instance.Unregister((int)EventEnum.rechargeFail, new EventCenter.EventNoneHandler(RechargeFail));
+            DDZ.EventCenter.Instance.Unregister(EventEnum.anPai_GetSingleReward, new EventCenter.EventObjectHandler(GetSingleReward));
+            DDZ.EventCenter.Instance.Unregister(EventEnum.anPai_GetAllReward, new EventCenter.EventNoneHandler(GetAllReward));
+            DDZ.EventCenter.Instance.Unregister(EventEnum.anPai_RefreshBattlePassByServer, new EventCenter.EventNoneHandler(RefreshBattlePassByServer));
+            EventCenter.Instance.Unregister(EventEnum.rechargeSuccess, new EventCenter.EventNoneHandler(RechargeSuccess));
+            EventCenter.Instance.Unregister(EventEnum.rechargeFail, new EventCenter.EventNoneHandler(RechargeFail));
 
         }
 
@@ -748,7 +748,7 @@ namespace DDZ.UI
 
             // Converts the reward index into a normalized scroll value for the preview, capped at
             // 1. For example, index 8, width 100 and a scrollable span of 1200 give 0.667.
-            x = ((float)rewardIndex * itemWidth) / (m_Content_RectTransform.sizeDelta.x - m_MScrollView_RectTransform.sizeDelta.x);
+            x = (rewardIndex * itemWidth) / (m_Content_RectTransform.sizeDelta.x - m_MScrollView_RectTransform.sizeDelta.x);
             x = CommonTools.MathMin(x, 1);
             // Index 0 is already at the start of the list, so no scroll is started for it.
             if (rewardIndex > 0)

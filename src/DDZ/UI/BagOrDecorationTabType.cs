@@ -6,8 +6,8 @@ namespace DDZ.UI
     /// </summary>
     public enum BagOrDecorationTabType
     {
-        Title = (int)DecorationType.Designation,
-        friendShip = (int)DecorationType.LegendWish + 1,
+        Title = DecorationType.Designation,
+        friendShip = DecorationType.LegendWish + 1,
         challenge,
         disconnectVideo,
         disconnectAvatar,

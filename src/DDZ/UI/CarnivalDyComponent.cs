@@ -47,12 +47,12 @@ namespace DDZ.UI
         {
             // Registered only while enabled, so purchases completed while the panel is hidden
             // produce no popup here.
-            EventCenter.Instance.Register((int)EventType.OnPaySuccess, OnPaySuccess);
+            EventCenter.Instance.Register(EventType.OnPaySuccess, OnPaySuccess);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)EventType.OnPaySuccess, OnPaySuccess);
+            EventCenter.Instance.Unregister(EventType.OnPaySuccess, OnPaySuccess);
         }
 
         List<URLRawImage> rewardImage = new List<URLRawImage>();

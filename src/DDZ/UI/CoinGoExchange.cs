@@ -104,7 +104,7 @@ namespace DDZ.UI {
           }
           // Drives curSelectCount through the slider callback rather than setting it directly, so
           // buttons and texts refresh in one place.
-          _slider.value = (float)count;
+          _slider.value = count;
         } catch (Exception) {
           GameCommon.ShowTips("输入数量有误，请重新输入");
           if (curSelectCount <= 0) {

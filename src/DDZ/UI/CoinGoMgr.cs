@@ -36,12 +36,12 @@ namespace DDZ.UI {
 
         // 消息注册
         private void RegisterMsgHandler() {
-            QMsgService.Instance.RegisterMsg("dizhu", (QMsgService.MsgHandler)this.ParseMsgInfo);
+            QMsgService.Instance.RegisterMsg("dizhu", ParseMsgInfo);
         }
 
         // 拆卸消息
         private void UnRegisterMsgHandler() {
-            QMsgService.Instance.UnregisterMsg("dizhu", (QMsgService.MsgHandler)this.ParseMsgInfo);
+            QMsgService.Instance.UnregisterMsg("dizhu", ParseMsgInfo);
         }
 
         public void SendMsgChallengeInfo(bool isOpen = true) {
@@ -93,7 +93,7 @@ namespace DDZ.UI {
                         isSignin = coinGoChallengeInfoResul.signState == 1;
                         // decimal division keeps the fraction; a targetWinChip of 0 would throw
                         // DivideByZeroException, and matchIndex must index challengeMatches.
-                        progress = (decimal)coinGoChallengeInfoResul.dailyWinChip / (decimal)coinGoChallengeInfoResul.challengeMatches[coinGoChallengeInfoResul.matchIndex].targetWinChip;
+                        progress = coinGoChallengeInfoResul.dailyWinChip / (decimal)coinGoChallengeInfoResul.challengeMatches[coinGoChallengeInfoResul.matchIndex].targetWinChip;
 
                         // Opens the ready window only when asked and it is not already shown;
                         // otherwise listeners refresh through event 210201.

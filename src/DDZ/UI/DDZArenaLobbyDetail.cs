@@ -204,9 +204,9 @@ namespace DDZ.UI
         /// </summary>
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)eGameMessage.MSG_ARENA_SIGN_UP, SignUpFail);
-            EventCenter.Instance.Register((int)eGameMessage.MSG_ITEM_UPDATE, UpDataDiamond);
-            EventCenter.Instance.Register((int)DDZMatchMsgDefine.UpdateRound, RefreshViewState);
+            EventCenter.Instance.Register(eGameMessage.MSG_ARENA_SIGN_UP, SignUpFail);
+            EventCenter.Instance.Register(eGameMessage.MSG_ITEM_UPDATE, UpDataDiamond);
+            EventCenter.Instance.Register(DDZMatchMsgDefine.UpdateRound, RefreshViewState);
         }
 
         /// <summary>
@@ -214,9 +214,9 @@ namespace DDZ.UI
         /// </summary>
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)eGameMessage.MSG_ARENA_SIGN_UP, SignUpFail);
-            EventCenter.Instance.Unregister((int)eGameMessage.MSG_ITEM_UPDATE, UpDataDiamond);
-            EventCenter.Instance.Unregister((int)DDZMatchMsgDefine.UpdateRound, RefreshViewState);
+            EventCenter.Instance.Unregister(eGameMessage.MSG_ARENA_SIGN_UP, SignUpFail);
+            EventCenter.Instance.Unregister(eGameMessage.MSG_ITEM_UPDATE, UpDataDiamond);
+            EventCenter.Instance.Unregister(DDZMatchMsgDefine.UpdateRound, RefreshViewState);
         }
 
         private void RegisterButtonsEvent()

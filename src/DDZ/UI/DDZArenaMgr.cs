@@ -153,12 +153,12 @@ namespace DDZ.UI
                         }
                         else
                         {
-                            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((Action<UIBaseView>)(
+                            MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>(
                                 (view) =>
                                 {
                                     EventCenter.Instance.SendEvent(EventEnum.TOAST_SHOWTYPE);
                                     EventCenter.Instance.SendEvent<string>(EventEnum.STORE_INIT_GAME, "coin");
-                                }));
+                                });
                         }
                         
                         // Analytics pairs are key then value, so the array length must stay even.

@@ -40,7 +40,7 @@ namespace DDZ.UI
 
         private void RegisterButtonsEvent()
         {
-            btn_back = UITools.GetChild("btn_back", this.transform).GetComponent<Button>() as Button;
+            btn_back = UITools.GetChild("btn_back", this.transform).GetComponent<Button>();
             btn_back.onClick.AddListener((CloseWindow));
         }
         #region 监听事件

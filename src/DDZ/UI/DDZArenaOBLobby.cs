@@ -44,11 +44,11 @@ namespace DDZ.UI
             // The node list is rebuilt here, so cards from an earlier instance of this view are
             // not carried over.
             _nodes = new List<DDZArenaOBLobbyNode>();
-            this._layoutRect = (RectTransform) this.transform.Find("layout").GetComponent<RectTransform>();
-            this._mask = (RectTransform) this.transform.Find("mask").GetComponent<RectTransform>();
-            this._viewpointRect = (RectTransform) this.transform.Find("layout/Scroll View/Viewport").GetComponent<RectTransform>();
-            this._contentRect = (RectTransform) this.transform.Find("layout/Scroll View/Viewport/Content").GetComponent<RectTransform>();
-            this._prefabNode = (DDZArenaOBLobbyNode) this._layoutRect.Find("prefab").GetComponent<DDZArenaOBLobbyNode>();
+            this._layoutRect = this.transform.Find("layout").GetComponent<RectTransform>();
+            this._mask = this.transform.Find("mask").GetComponent<RectTransform>();
+            this._viewpointRect = this.transform.Find("layout/Scroll View/Viewport").GetComponent<RectTransform>();
+            this._contentRect = this.transform.Find("layout/Scroll View/Viewport/Content").GetComponent<RectTransform>();
+            this._prefabNode = this._layoutRect.Find("prefab").GetComponent<DDZArenaOBLobbyNode>();
             _coinNum = this.transform.Find("PanelTop/btn_coin/txtCoin").GetComponent<Text>();
             _diamondNum = this.transform.Find("PanelTop/btn_diamond/txtDiamond").GetComponent<Text>();
             _itemNum = this.transform.Find("PanelTop/btn_item/txtItem").GetComponent<Text>();
@@ -136,14 +136,14 @@ namespace DDZ.UI
 
         void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)DDZMsgID.MsgID_CANJUMATCH_LIST_S2C, RefreshUI);
-            EventCenter.Instance.Register((int)MsgID.UpdateDiamond, UpDataDiamond);
+            EventCenter.Instance.Register(DDZMsgID.MsgID_CANJUMATCH_LIST_S2C, RefreshUI);
+            EventCenter.Instance.Register(MsgID.UpdateDiamond, UpDataDiamond);
         }
 
         void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)DDZMsgID.MsgID_CANJUMATCH_LIST_S2C, RefreshUI);
-            EventCenter.Instance.Unregister((int)MsgID.UpdateDiamond, UpDataDiamond);
+            EventCenter.Instance.Unregister(DDZMsgID.MsgID_CANJUMATCH_LIST_S2C, RefreshUI);
+            EventCenter.Instance.Unregister(MsgID.UpdateDiamond, UpDataDiamond);
         }
 
         private void CloseWindow()

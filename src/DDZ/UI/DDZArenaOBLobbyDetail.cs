@@ -36,7 +36,7 @@ namespace DDZ.UI
         public override void initView()
         {
             base.initView();
-            this._panelCenter = (RectTransform) this.transform.Find("PanelCenter").GetComponent<RectTransform>();
+            this._panelCenter = this.transform.Find("PanelCenter").GetComponent<RectTransform>();
 
             _logoURL = this.transform.Find("PanelCenter/logo").GetComponent<URLRawImage>();
             _name = this.transform.Find("PanelTop/name").GetComponent<Text>();
@@ -47,7 +47,7 @@ namespace DDZ.UI
             _btn_diamond = this.transform.Find("PanelTop/btn_diamond").GetComponent<Button>();
             _btn_item = this.transform.Find("PanelTop/btn_item").GetComponent<Button>();
             _btn_enter = this.transform.Find("Btn_Enter").GetComponent<Button>();
-            _mask = (RectTransform) this.transform.Find("mask").GetComponent<RectTransform>();
+            _mask = this.transform.Find("mask").GetComponent<RectTransform>();
             // Both sniper anchor windows are closed when this page is built, so they do not stay
             // on top of it.
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
@@ -76,12 +76,12 @@ namespace DDZ.UI
         /// </summary>
         void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)MsgID.UpdateDiamond, UpDataDiamond);
+            EventCenter.Instance.Register(MsgID.UpdateDiamond, UpDataDiamond);
         }
 
         void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)MsgID.UpdateDiamond, UpDataDiamond);
+            EventCenter.Instance.Unregister(MsgID.UpdateDiamond, UpDataDiamond);
         }
 
         private void RegisterButtonsEvent()

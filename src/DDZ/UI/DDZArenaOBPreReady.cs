@@ -54,12 +54,12 @@ namespace DDZ.UI
         {
             // Each join message rereads the ready info from the manager and restarts the
             // countdown, so the ready count stays current.
-            EventCenter.Instance.Register((int)DDZMsgID.MsgID_OB_JOIN_S2C, UpdateUI);
+            EventCenter.Instance.Register(DDZMsgID.MsgID_OB_JOIN_S2C, UpdateUI);
         }
 
         void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)DDZMsgID.MsgID_OB_JOIN_S2C, UpdateUI);
+            EventCenter.Instance.Unregister(DDZMsgID.MsgID_OB_JOIN_S2C, UpdateUI);
         }
 
         private void OnClickClose()

@@ -80,12 +80,12 @@ namespace DDZ.UI
         
         void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)DDZMsgID.MsgID_OB_MATCHSTART_S2C, RefreshUI);
+            EventCenter.Instance.Register(DDZMsgID.MsgID_OB_MATCHSTART_S2C, RefreshUI);
         }
 
         void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)DDZMsgID.MsgID_OB_MATCHSTART_S2C, RefreshUI);
+            EventCenter.Instance.Unregister(DDZMsgID.MsgID_OB_MATCHSTART_S2C, RefreshUI);
         }
 
         public void InitView()

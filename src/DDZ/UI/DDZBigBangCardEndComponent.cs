@@ -97,12 +97,12 @@ namespace DDZ.UI
 
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((ushort)GlobalEventID.EVENT_MY_DECORATION_CHANGED, UpdateMyDecoration);
+            EventCenter.Instance.Register(GlobalEventID.EVENT_MY_DECORATION_CHANGED, UpdateMyDecoration);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((ushort)GlobalEventID.EVENT_MY_DECORATION_CHANGED, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(GlobalEventID.EVENT_MY_DECORATION_CHANGED, UpdateMyDecoration);
         }
 
         private void UpdateMyDecoration()

@@ -68,7 +68,7 @@ namespace DDZ.UI
                         // 取挂点
                         if (EffPos == null) EffPos = _rectTrans.Find("EffPos").transform;
 
-                        EventCenter.Instance.SendEvent((ushort)LocalEventID.EVENT_DDZ_BASE_CARD_ANI_END);
+                        EventCenter.Instance.SendEvent(LocalEventID.EVENT_DDZ_BASE_CARD_ANI_END);
                     };
                 }
                 else
@@ -76,7 +76,7 @@ namespace DDZ.UI
                     _rectTrans.localPosition = SELECTED_POS;
                     _rectTrans.DOLocalMove(Vector3.zero, 0.15f);
                     // When lowering, the event is sent at once rather than on tween completion.
-                    EventCenter.Instance.SendEvent((ushort)LocalEventID.EVENT_DDZ_BASE_CARD_ANI_END);
+                    EventCenter.Instance.SendEvent(LocalEventID.EVENT_DDZ_BASE_CARD_ANI_END);
                 }
             }
             else
@@ -148,9 +148,9 @@ namespace DDZ.UI
             _isShowCantAffordGray = false;
             SetGray();
 
-            EventCenter.Instance.Register((ushort)LocalEventID.EVENT_DDZ_HAND_CARD_CLICK_GO_TO_END, OnClickPassBtn);
+            EventCenter.Instance.Register(LocalEventID.EVENT_DDZ_HAND_CARD_CLICK_GO_TO_END, OnClickPassBtn);
 
-            EventCenter.Instance.Register((ushort)GlobalEventID.EVENT_CALL_LANDLORD_CANT_AFFORD_BTN_SHOW_CHANGE,
+            EventCenter.Instance.Register(GlobalEventID.EVENT_CALL_LANDLORD_CANT_AFFORD_BTN_SHOW_CHANGE,
                 OnCantAffordBtnShowChange);
         }
 
@@ -159,9 +159,9 @@ namespace DDZ.UI
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
 
-            EventCenter.Instance.Unregister((ushort)LocalEventID.EVENT_DDZ_HAND_CARD_CLICK_GO_TO_END, OnClickPassBtn);
+            EventCenter.Instance.Unregister(LocalEventID.EVENT_DDZ_HAND_CARD_CLICK_GO_TO_END, OnClickPassBtn);
 
-            EventCenter.Instance.Unregister((ushort)GlobalEventID.EVENT_CALL_LANDLORD_CANT_AFFORD_BTN_SHOW_CHANGE,
+            EventCenter.Instance.Unregister(GlobalEventID.EVENT_CALL_LANDLORD_CANT_AFFORD_BTN_SHOW_CHANGE,
                 OnCantAffordBtnShowChange);
         }
         

@@ -53,7 +53,7 @@ public class DDZBlessingBagMgr : MonoSingleton<DDZBlessingBagMgr>
                     LeftBuyCount = viewInfo.buy_count;
                     LeftExtractCount = viewInfo.extract_count;
                     ChargeInfo = viewInfo.product;
-                    EventCenter.Instance.SendEvent((int)DDZUIEventEnum.DDZUI_BLESSING_BAG_REQ_DATA_SUCCESS);
+                    EventCenter.Instance.SendEvent(DDZUIEventEnum.DDZUI_BLESSING_BAG_REQ_DATA_SUCCESS);
                     // EmptyTip is replaced only by a non-empty tip, so an earlier tip outlives
                     // replies without one.
                     if(!String.IsNullOrEmpty(viewInfo.tip))
@@ -76,7 +76,7 @@ public class DDZBlessingBagMgr : MonoSingleton<DDZBlessingBagMgr>
                         ChargeInfo = viewInfo.product;
     
                     // 如果详情页面打开
-                    EventCenter.Instance.SendEvent((int)DDZUIEventEnum.DDZUI_BLESSING_BAG_REQ_EXTRACT_SUCCESS);
+                    EventCenter.Instance.SendEvent(DDZUIEventEnum.DDZUI_BLESSING_BAG_REQ_EXTRACT_SUCCESS);
                     // A non-empty tip is shown instead of opening the window; only with no tip
                     // does a closed detail window get opened.
                     if (!String.IsNullOrEmpty(viewInfo.tip))

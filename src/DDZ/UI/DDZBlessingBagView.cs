@@ -96,7 +96,7 @@ namespace DDZ.UI
         /// </summary>
         private void RegisterListener()
         {
-            EventCenter.Instance.Register((int)(DDZUIEventEnum.DDZUI_BLESSING_BAG_REQ_EXTRACT_SUCCESS), UpdateShow);
+            EventCenter.Instance.Register(DDZUIEventEnum.DDZUI_BLESSING_BAG_REQ_EXTRACT_SUCCESS, UpdateShow);
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace DDZ.UI
         /// </summary>
         private void UnregisterListener()
         {
-            EventCenter.Instance.Unregister((int)(DDZUIEventEnum.DDZUI_BLESSING_BAG_REQ_EXTRACT_SUCCESS), UpdateShow);
+            EventCenter.Instance.Unregister(DDZUIEventEnum.DDZUI_BLESSING_BAG_REQ_EXTRACT_SUCCESS, UpdateShow);
         }
 
         // 点击事件，再次领取

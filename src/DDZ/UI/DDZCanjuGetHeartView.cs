@@ -48,8 +48,8 @@ namespace DDZ.UI
             base.OnEnable();
             // Registered on enable and removed on disable, so purchase results that arrive while
             // the window is closed are not handled here.
-            EventCenter.Instance.Register((int)LogicEventDef.LOGIC_EVENT_BUY_PRODUCT_SUCCESS, OnBuySuccess);
-            EventCenter.Instance.Register((int)LogicEventDef.LOGIC_CATEGORY_PAY_TYPE_CURNUM_BILLNO, OnBuySuccessDirect);
+            EventCenter.Instance.Register(LogicEventDef.LOGIC_EVENT_BUY_PRODUCT_SUCCESS, OnBuySuccess);
+            EventCenter.Instance.Register(LogicEventDef.LOGIC_CATEGORY_PAY_TYPE_CURNUM_BILLNO, OnBuySuccessDirect);
             // Rows are rebuilt every time the window is shown, from the latest info held by
             // DDZCanjuMgr.
             SetNodesShow();
@@ -58,11 +58,11 @@ namespace DDZ.UI
         protected override void OnDisable()
         {
             base.OnDisable();
-            EventCenter.Instance.Unregister((int)LogicEventDef.LOGIC_EVENT_BUY_PRODUCT_SUCCESS, OnBuySuccess);
-            EventCenter.Instance.Unregister((int)LogicEventDef.LOGIC_CATEGORY_PAY_TYPE_CURNUM_BILLNO, OnBuySuccessDirect);
+            EventCenter.Instance.Unregister(LogicEventDef.LOGIC_EVENT_BUY_PRODUCT_SUCCESS, OnBuySuccess);
+            EventCenter.Instance.Unregister(LogicEventDef.LOGIC_CATEGORY_PAY_TYPE_CURNUM_BILLNO, OnBuySuccessDirect);
             // Closing the window asks for a red point refresh so badges reflect the new stamina
             // state.
-            EventCenter.Instance.SendEvent((int)LogicEventDef.RED_POINT_REFRESH_CANJU_SHOW);
+            EventCenter.Instance.SendEvent(LogicEventDef.RED_POINT_REFRESH_CANJU_SHOW);
         }
 
 

@@ -99,14 +99,14 @@ namespace DDZ.UI
             DDZCanjuMgr.Instance.SendReqLevelsInfo(false);
             // These handlers are registered on enable and removed in OnDisable, so a hidden window
             // never reacts to these events.
-            EventCenter.Instance.Register((int)DDZCanjuEventName.ResetStartBtn, ResetStartBtn);
-            EventCenter.Instance.Register((int)DDZWindowEventName.CJUpdateRewards,ShowResultInfo);
+            EventCenter.Instance.Register(DDZCanjuEventName.ResetStartBtn, ResetStartBtn);
+            EventCenter.Instance.Register(DDZWindowEventName.CJUpdateRewards, ShowResultInfo);
         }
 
         protected override void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)DDZCanjuEventName.ResetStartBtn, ResetStartBtn);
-            EventCenter.Instance.Unregister((int)DDZWindowEventName.CJUpdateRewards, ShowResultInfo);
+            EventCenter.Instance.Unregister(DDZCanjuEventName.ResetStartBtn, ResetStartBtn);
+            EventCenter.Instance.Unregister(DDZWindowEventName.CJUpdateRewards, ShowResultInfo);
 
         }
 
@@ -337,7 +337,7 @@ namespace DDZ.UI
             {
                 MonoSingleton<DDZCanjuMgr>.Instance.CurLevelId += 1;
             }
-            EventCenter.Instance.SendEvent((int)DDZCanjuEventName.EnableMainRhythm);
+            EventCenter.Instance.SendEvent(DDZCanjuEventName.EnableMainRhythm);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<DDZCanjuJiesuan>();
         }
 

@@ -201,14 +201,14 @@ namespace DDZ.UI
 
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)CJMessageDefine.CJ_MSG_REQ_TABLE, EnterTable);
-            EventCenter.Instance.Register((int)CanJuMessageDefine.CanJuCanPlay, RefreshMatchBtnShow);
+            EventCenter.Instance.Register(CJMessageDefine.CJ_MSG_REQ_TABLE, EnterTable);
+            EventCenter.Instance.Register(CanJuMessageDefine.CanJuCanPlay, RefreshMatchBtnShow);
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)CJMessageDefine.CJ_MSG_REQ_TABLE, EnterTable);
-            EventCenter.Instance.Unregister((int)CanJuMessageDefine.CanJuCanPlay, RefreshMatchBtnShow);
+            EventCenter.Instance.Unregister(CJMessageDefine.CJ_MSG_REQ_TABLE, EnterTable);
+            EventCenter.Instance.Unregister(CanJuMessageDefine.CanJuCanPlay, RefreshMatchBtnShow);
         }
 
         /// <summary>
@@ -300,7 +300,7 @@ namespace DDZ.UI
             if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<DDZCanjuTable>())
             {
                 // Hall scenes are reset before the table opens.
-                EventCenter.Instance.SendEvent((int)CJMessageDefine.CJ_MSG_RESET_HALL_SCENES);
+                EventCenter.Instance.SendEvent(CJMessageDefine.CJ_MSG_RESET_HALL_SCENES);
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<DDZCanjuTable>((obj) =>
                 {
                     //埋点

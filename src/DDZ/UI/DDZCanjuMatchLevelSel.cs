@@ -193,7 +193,7 @@ namespace DDZ.UI
         //注册事件
         void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int) CLIENT_MSG_ID.ES2C_DDZ_EGM_RECORD, RefreshUI);
+            EventCenter.Instance.Register(CLIENT_MSG_ID.ES2C_DDZ_EGM_RECORD, RefreshUI);
         }
 
         /// <summary>
@@ -245,7 +245,7 @@ namespace DDZ.UI
         //注销事件
         void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int) CLIENT_MSG_ID.ES2C_DDZ_EGM_RECORD, RefreshUI);
+            EventCenter.Instance.Unregister(CLIENT_MSG_ID.ES2C_DDZ_EGM_RECORD, RefreshUI);
         }
 
         /// <summary>

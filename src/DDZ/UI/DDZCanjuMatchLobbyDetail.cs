@@ -57,14 +57,14 @@ namespace DDZ.UI
 
         void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int) CLIENT_MSG_ID.ES2C_DDZ_EGM_ROOM_DETAIL, RefreshUI);
-            EventCenter.Instance.Register((int) CLIENT_MSG_ID.UPDATE_USER_DIAMONDS, UpDataDiamond);
+            EventCenter.Instance.Register(CLIENT_MSG_ID.ES2C_DDZ_EGM_ROOM_DETAIL, RefreshUI);
+            EventCenter.Instance.Register(CLIENT_MSG_ID.UPDATE_USER_DIAMONDS, UpDataDiamond);
         }
 
         void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int) CLIENT_MSG_ID.ES2C_DDZ_EGM_ROOM_DETAIL, RefreshUI);
-            EventCenter.Instance.Unregister((int) CLIENT_MSG_ID.UPDATE_USER_DIAMONDS, UpDataDiamond);
+            EventCenter.Instance.Unregister(CLIENT_MSG_ID.ES2C_DDZ_EGM_ROOM_DETAIL, RefreshUI);
+            EventCenter.Instance.Unregister(CLIENT_MSG_ID.UPDATE_USER_DIAMONDS, UpDataDiamond);
         }
 
         /// <summary>

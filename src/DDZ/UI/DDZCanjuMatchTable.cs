@@ -920,7 +920,7 @@ namespace DDZ.UI
             {
                 for (var i = 0; i < myCards.Count; i++)
                 {
-                    var go = Instantiate(cardPrefab, farmerHandCardsTran) as GameObject;
+                    var go = Instantiate(cardPrefab, farmerHandCardsTran);
                     go.transform.GetComponent<RectTransform>().pivot = new Vector2(0, 0.5f);
                     PokerCard newCard = go.AddComponent<PokerCard>();
                     newCard.cardClickable = go.AddComponent<JDCardEndgameClickable>();
@@ -940,7 +940,7 @@ namespace DDZ.UI
                 var length = myCards.Count;
                 for (var i = 0; i < length; i++)
                 {
-                    var go = Instantiate(cardPrefab, landLordHandCardsTran) as GameObject;
+                    var go = Instantiate(cardPrefab, landLordHandCardsTran);
                     go.transform.GetComponent<RectTransform>().pivot = new Vector2(1, 0.5f);
                     PokerCard newCard = go.AddComponent<PokerCard>();
                     newCard.cardClickable = go.AddComponent<JDCardEndgameClickable>();
@@ -1010,7 +1010,7 @@ namespace DDZ.UI
             
             for (var i = 0; i < cnt; i++)
             {
-                var go = Instantiate(cardPrefab_M, outCardTran) as GameObject;
+                var go = Instantiate(cardPrefab_M, outCardTran);
                 go.transform.GetComponent<RectTransform>().pivot = pivot;
                 go.transform.LocalNormalize();
                 JDCardEndComponent card = go.AddComponent<JDCardEndComponent>();

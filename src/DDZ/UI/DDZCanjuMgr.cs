@@ -89,7 +89,7 @@ namespace DDZ.UI
                     if (MonoSingleton<DDZCanjuMatchMgr>.Instance.detailInfo != null)
                     {
                         MonoSingleton<DDZCanjuMatchMgr>.Instance.detailInfo.curHp = singleHeartInfo.hp;
-                        EventCenter.Instance.SendEvent((int)NetMsg.CanjuSingleHeartInfo, MonoSingleton<DDZCanjuMatchMgr>.Instance.detailInfo);
+                        EventCenter.Instance.SendEvent(NetMsg.CanjuSingleHeartInfo, MonoSingleton<DDZCanjuMatchMgr>.Instance.detailInfo);
                     }
                     break;
                 //请求 牌桌信息
@@ -106,7 +106,7 @@ namespace DDZ.UI
                     // The server sends 1 for on; any other value counts as off.
                     newCanjuSwitch = DDZCanjuHallInfo.endgameV2Switch == 1;
                     oldCanjuSwitch = DDZCanjuHallInfo.oldEndgameSwitch == 1;
-                    EventCenter.Instance.SendEvent((int)NetMsg.CanjuHallInfo);
+                    EventCenter.Instance.SendEvent(NetMsg.CanjuHallInfo);
                     break;
             }
         }
@@ -144,7 +144,7 @@ namespace DDZ.UI
             easyMode = levelInfo.easyMode;
 
             IsGetLVsInfoSuccess = true;
-            EventCenter.Instance.SendEvent((int)NetMsg.CanjuLVsInfo);
+            EventCenter.Instance.SendEvent(NetMsg.CanjuLVsInfo);
 
             // The new mode decides for itself whether to open; the old mode opens only when the
             // request asked for it.
@@ -187,7 +187,7 @@ namespace DDZ.UI
             HeartCount = TableInfo.hp;
             if (TableInfo.hpCost.Equals("success"))
             {
-                EventCenter.Instance.SendEvent((int)NetMsg.CanjuTableInfo, TableInfo);
+                EventCenter.Instance.SendEvent(NetMsg.CanjuTableInfo, TableInfo);
                 // Only levels not yet cleared cost stamina, so only they log a drop; before is
                 // rebuilt as current plus cost, e.g. hp 7 and cost 3 log 10 to 7.
                 if (CurSelLevel >= CurLevelId)

@@ -146,8 +146,8 @@ namespace DDZ.UI
         /// </summary>
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)LogicEventDef.LOGIC_EVENT_NC_GET_ROOM_LIST, RefreshUI);
-            EventCenter.Instance.Register((int)LogicEventDef.LOGIC_EVENT_USERDATA_UPDATE, UpDataDiamond);
+            EventCenter.Instance.Register(LogicEventDef.LOGIC_EVENT_NC_GET_ROOM_LIST, RefreshUI);
+            EventCenter.Instance.Register(LogicEventDef.LOGIC_EVENT_USERDATA_UPDATE, UpDataDiamond);
         }
 
         /// <summary>
@@ -155,8 +155,8 @@ namespace DDZ.UI
         /// </summary>
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)LogicEventDef.LOGIC_EVENT_NC_GET_ROOM_LIST, RefreshUI);
-            EventCenter.Instance.Unregister((int)LogicEventDef.LOGIC_EVENT_USERDATA_UPDATE, UpDataDiamond);
+            EventCenter.Instance.Unregister(LogicEventDef.LOGIC_EVENT_NC_GET_ROOM_LIST, RefreshUI);
+            EventCenter.Instance.Unregister(LogicEventDef.LOGIC_EVENT_USERDATA_UPDATE, UpDataDiamond);
         }
 
         private void CloseWindow()

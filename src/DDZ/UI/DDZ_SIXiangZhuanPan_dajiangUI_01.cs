@@ -115,7 +115,7 @@ namespace DDZ.UI
             // Only a single draw closes the wheel's main view along with this popup.
             if (Singleton<SiXiangZhuanPanMgr>.Instance.DrawData != null && Singleton<SiXiangZhuanPanMgr>.Instance.DrawData.method.Equals(SiXiangZhuanPanMgr.sendTypeSingle))
             {
-                EventCenter.Instance.SendEvent((int)GameEventId.EventCloseSiXiangZhuanpanMainClick);
+                EventCenter.Instance.SendEvent(GameEventId.EventCloseSiXiangZhuanpanMainClick);
             }
             base.OnDestroy();
             UnRegisterButton();

@@ -113,7 +113,7 @@ namespace DDZ.UI
             // A single draw also closes the wheel's main view when this popup goes away.
             if (Singleton<SiXiangZhuanPanMgr>.Instance.DrawData != null && Singleton<SiXiangZhuanPanMgr>.Instance.DrawData.method.Equals(SiXiangZhuanPanMgr.sendTypeSingle))
             {
-                EventCenter.Instance.SendEvent((int)GameEventId.EventCloseSiXiangZhuanpanMainClick);
+                EventCenter.Instance.SendEvent(GameEventId.EventCloseSiXiangZhuanpanMainClick);
             }
             base.OnDestroy();
             UnRegisterButton();

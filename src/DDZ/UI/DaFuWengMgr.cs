@@ -99,7 +99,7 @@ namespace DDZ.UI
             }
             dfwRedPointInfoResult = result;
             //刷新大富翁红点
-            EventCenter.Instance.SendEvent((int)DaFuWengEvent.RedPointUpdate);
+            EventCenter.Instance.SendEvent(DaFuWengEvent.RedPointUpdate);
         }
 
         private void MapInfoHandler(TMsgBody netpackage)
@@ -131,7 +131,7 @@ namespace DDZ.UI
             else
             {
                 //刷新大富翁主View显示
-                EventCenter.Instance.SendEvent((int)DaFuWengEvent.MapRefresh);
+                EventCenter.Instance.SendEvent(DaFuWengEvent.MapRefresh);
             }
             // 更新大富翁红点
             SendRedPointInfo();
@@ -154,7 +154,7 @@ namespace DDZ.UI
             }
             dfwTaskDetailInfoResult = taskDetailInfoResult;
             //刷新大富翁任务详情显示
-            EventCenter.Instance.SendEvent((int)DaFuWengEvent.TaskDetailRefresh);
+            EventCenter.Instance.SendEvent(DaFuWengEvent.TaskDetailRefresh);
         }
 
         private void TaskRewardAllHandler(TMsgBody netpackage)
@@ -184,14 +184,14 @@ namespace DDZ.UI
             //更新地图信息中的任务信息
             dfwMapInfoResult.task = result.task;
             //刷新任务列表
-            EventCenter.Instance.SendEvent((int)DaFuWengEvent.TaskListRefreh);
+            EventCenter.Instance.SendEvent(DaFuWengEvent.TaskListRefreh);
             if (diceCount > 0)
             {
                 // Dice are added locally rather than by refetching the map, so the shown count can
                 // differ from the server until the next map reply.
                 dfwMapInfoResult.diceCount = dfwMapInfoResult.diceCount + diceCount;
                 //刷新骰子数量
-                EventCenter.Instance.SendEvent((int)DaFuWengEvent.DiceCountUpdate);
+                EventCenter.Instance.SendEvent(DaFuWengEvent.DiceCountUpdate);
             }
             //更新我的企业钥匙红点
             SendRedPointInfo();
@@ -211,7 +211,7 @@ namespace DDZ.UI
                 // roll button would stay locked.
                 GameCommon.ShowTips(result.errMsg);
                 //让视图回到可用状态
-                EventCenter.Instance.SendEvent((int)DaFuWengEvent.UserOperateState, 1);
+                EventCenter.Instance.SendEvent(DaFuWengEvent.UserOperateState, 1);
                 return;
             }
             dfwUseDiceInfoResult = result;
@@ -229,10 +229,10 @@ namespace DDZ.UI
                 RefreshDiceCount(-1);
             }
             //刷新大富翁
-            EventCenter.Instance.SendEvent((int)DaFuWengEvent.SomeOneRollFinish);
+            EventCenter.Instance.SendEvent(DaFuWengEvent.SomeOneRollFinish);
             //刷新任务列表
             dfwMapInfoResult.task = result.task;
-            EventCenter.Instance.SendEvent((int)DaFuWengEvent.TaskListRefreh);
+            EventCenter.Instance.SendEvent(DaFuWengEvent.TaskListRefreh);
         }
 
         //行动结束后同步解锁新地皮
@@ -258,7 +258,7 @@ namespace DDZ.UI
                 return;
             dfwDiceProductInfoResult = result;
             //打开骰子商店界面
-            EventCenter.Instance.SendEvent((int)DaFuWengEvent.DiceShopOpen);
+            EventCenter.Instance.SendEvent(DaFuWengEvent.DiceShopOpen);
         }
 
         private void TurnTableHandler(TMsgBody netpackage)
@@ -273,7 +273,7 @@ namespace DDZ.UI
                 // false.
                 GameCommon.ShowTips(result.errMsg);
                 //让视图回到可用状态
-                EventCenter.Instance.SendEvent((int)DaFuWengEvent.TurnTableUserOperateState, 1);
+                EventCenter.Instance.SendEvent(DaFuWengEvent.TurnTableUserOperateState, 1);
                 return;
             }
             dfwUseTurnTableInfoResult = result;
@@ -281,7 +281,7 @@ namespace DDZ.UI
             dfwMapInfoResult.turntableRewards = result.turntableRewards;
             dfwMapInfoResult.turntableTimes = result.turntableTimes;
             //播放轮盘動畫
-            EventCenter.Instance.SendEvent((int)DaFuWengEvent.TurntableLottery);
+            EventCenter.Instance.SendEvent(DaFuWengEvent.TurntableLottery);
             // Assumes result.reward is non-null on success.
             DFWRewardItem reward = result.reward;
             long diceCount = 0;
@@ -294,7 +294,7 @@ namespace DDZ.UI
             {
                 dfwMapInfoResult.diceCount = dfwMapInfoResult.diceCount + diceCount;
                 //刷新骰子数量
-                EventCenter.Instance.SendEvent((int)DaFuWengEvent.DiceCountUpdate);
+                EventCenter.Instance.SendEvent(DaFuWengEvent.DiceCountUpdate);
             }
             // 更新红点
             SendRedPointInfo();
@@ -314,7 +314,7 @@ namespace DDZ.UI
             {
                 dfwMapInfoResult.diceCount = 0;
             }
-            EventCenter.Instance.SendEvent((int)DaFuWengEvent.DiceCountUpdate);
+            EventCenter.Instance.SendEvent(DaFuWengEvent.DiceCountUpdate);
             SendRedPointInfo();
         }
         #endregion

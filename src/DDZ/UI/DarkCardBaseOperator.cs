@@ -550,7 +550,7 @@ namespace DDZ.UI
             _backCardsTrans.gameObject.SetActiveEx(otherCardCount > 0 && GetLiangCardShowCount() < 5);
             // One back image stands for up to 3 cards, e.g. 7 cards gives ceil(7/3) = 3 images.
             // Only the first 5 images exist, so counts above 15 still show 5.
-            int backCardCount = Mathf.CeilToInt((float)otherCardCount / 3f);
+            int backCardCount = Mathf.CeilToInt(otherCardCount / 3f);
             for (int i = 0; i < 5; i++)
             {
                 Transform cardTrans = _backCardsTrans.Find("back" + (i + 1));
@@ -1561,7 +1561,7 @@ namespace DDZ.UI
                     effPos = new Vector3(effTransPos.x - bgOffsetX / 2f, effTransPos.y, effTransPos.z);
                 }
                 obj.transform.position = transform.TransformPoint(effPos);
-                SoundMgr.Instance.PlayVoice("darkcard_victory", (Action)null);
+                SoundMgr.Instance.PlayVoice("darkcard_victory", null);
             });
         }
 

@@ -55,15 +55,15 @@ namespace DDZ.UI
             this.frontImage.color = Color.white;
             // Any touch on the desk or a broadcast cancel lowers this card. The handlers are
             // removed in OnDisable so a hidden card gets no events.
-            EventCenter.Instance.Register((int)EventEnum.DeskTouchDown, CancelSelect);
-            EventCenter.Instance.Register((int)EventEnum.CancelCardSelected, CancelSelect);
+            EventCenter.Instance.Register(EventEnum.DeskTouchDown, CancelSelect);
+            EventCenter.Instance.Register(EventEnum.CancelCardSelected, CancelSelect);
         }
 
         protected override void OnDisable()
         {
             base.OnDisable();
-            EventCenter.Instance.Unregister((int)EventEnum.DeskTouchDown, CancelSelect);
-            EventCenter.Instance.Unregister((int)EventEnum.CancelCardSelected, CancelSelect);
+            EventCenter.Instance.Unregister(EventEnum.DeskTouchDown, CancelSelect);
+            EventCenter.Instance.Unregister(EventEnum.CancelCardSelected, CancelSelect);
         }
 
         /// <summary>

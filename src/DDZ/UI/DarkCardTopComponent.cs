@@ -132,14 +132,14 @@ namespace DDZ.UI
             EventCenter.Instance.Register(UIEventType.UI_MIANSHU_UPDATE, UpdateMianshuIcon);
             EventCenter.Instance.Register(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, Updateredpoint);
             EventCenter.Instance.Register(UIEventType.DarkCard_UpdateBackState, UpdateBackState);
-            EventCenter.Instance.Register((int)GameEventID.Bankrup, BankruptToLobby);
+            EventCenter.Instance.Register(GameEventID.Bankrup, BankruptToLobby);
         }
         public void OnDisable()
         {
             EventCenter.Instance.Unregister(UIEventType.UI_MIANSHU_UPDATE, UpdateMianshuIcon);
             EventCenter.Instance.Unregister(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, Updateredpoint);
             EventCenter.Instance.Unregister(UIEventType.DarkCard_UpdateBackState, UpdateBackState);
-            EventCenter.Instance.Unregister((int)GameEventID.Bankrup, BankruptToLobby);
+            EventCenter.Instance.Unregister(GameEventID.Bankrup, BankruptToLobby);
         }
 
         //按钮响应事件

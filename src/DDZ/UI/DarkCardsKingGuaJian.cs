@@ -99,7 +99,7 @@ namespace DDZ.UI
                 return;
 
 
-            switch ((int)mButton.eventID)
+            switch (mButton.eventID)
             {
                 case (int)MButtonEventID.bg:
                     {

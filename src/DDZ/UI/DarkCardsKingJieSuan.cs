@@ -295,7 +295,7 @@ namespace DDZ.UI
             if (mButton.HasBeenClicked() == true)
                 return;
 
-            switch ((int)mButton.eventID)
+            switch (mButton.eventID)
             {
                 case (int)MButtonEventID.yesBtn:
                     {

@@ -7,11 +7,11 @@ namespace DDZ.UI
     public enum DecorationTabType
     {
         LOOSE_COIN = 0,
-        USER_ROLE = (int)DecorationType.Role,
-        DISCOUNT_COIN = (int)DecorationType.Treasure,
-        BLIND_COIN_SUPPREME = (int)DecorationType.SupremeBlindBox,
-        BLIND_COIN_LEGEND = (int)DecorationType.RoleBlindBox,
-        JI_JIA_CHOU_JIANG = (int)DecorationType.JiJiaChouJiang,
-        LEGENDWISH = (int)DecorationType.LegendWish,
+        USER_ROLE = DecorationType.Role,
+        DISCOUNT_COIN = DecorationType.Treasure,
+        BLIND_COIN_SUPPREME = DecorationType.SupremeBlindBox,
+        BLIND_COIN_LEGEND = DecorationType.RoleBlindBox,
+        JI_JIA_CHOU_JIANG = DecorationType.JiJiaChouJiang,
+        LEGENDWISH = DecorationType.LegendWish,
     }
 }

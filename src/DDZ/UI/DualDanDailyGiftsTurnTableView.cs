@@ -244,12 +244,12 @@ namespace DDZ.UI
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(
                         item_iamgePath,
                         typeof(Sprite),
-                        (Action<UnityEngine.Object>)((UnityEngine.Object obj) =>
+                        (UnityEngine.Object obj) =>
                         {
                             // Loaded asynchronously, so a slow load can land after a later SetData
                             // on the same sector.
                             icon.sprite = (obj as Sprite);
-                        }));
+                        });
                 }
                 num.text = GameCommon.ConvertLongNum2DisplayStrStore(count);
             }

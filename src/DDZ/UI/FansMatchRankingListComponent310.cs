@@ -78,7 +78,7 @@ namespace DDZ.UI
             // perPage 20, that is index 20.
             if (dataIndex == rankList.Count - perPageCount)
             {
-                EventCenter.Instance.SendEvent((int) GameEvent.PleaseGetMatchHistoryRankData);
+                EventCenter.Instance.SendEvent(GameEvent.PleaseGetMatchHistoryRankData);
             }
 
             return cell;

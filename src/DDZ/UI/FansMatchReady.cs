@@ -107,15 +107,15 @@ namespace DDZ.UI
         {
             // Handlers are added on enable and removed on disable, so a hidden view ignores these
             // events and catches up through SetView in OnEnable.
-            EventCenter.Instance.Register((int)MONOSYSTEM_EVENT.FANSMATCH_SIGN_INFO_SUCCESS, new EventCenter.EventNoneHandler(SetView));
-            EventCenter.Instance.Register((int)MONOSYSTEM_EVENT.FANSMATCH_SIGN_IN_SUCCESS, new EventCenter.EventNoneHandler(SignSucceed));
+            EventCenter.Instance.Register(MONOSYSTEM_EVENT.FANSMATCH_SIGN_INFO_SUCCESS, new EventCenter.EventNoneHandler(SetView));
+            EventCenter.Instance.Register(MONOSYSTEM_EVENT.FANSMATCH_SIGN_IN_SUCCESS, new EventCenter.EventNoneHandler(SignSucceed));
         }
         public void UnRegisterEventHandler()
         {
             // Unregistering uses a fresh delegate instance, so removal only works if EventCenter
             // compares delegates by target and method.
-            EventCenter.Instance.Unregister((int)MONOSYSTEM_EVENT.FANSMATCH_SIGN_INFO_SUCCESS, new EventCenter.EventNoneHandler(SetView));
-            EventCenter.Instance.Unregister((int)MONOSYSTEM_EVENT.FANSMATCH_SIGN_IN_SUCCESS, new EventCenter.EventNoneHandler(SignSucceed));
+            EventCenter.Instance.Unregister(MONOSYSTEM_EVENT.FANSMATCH_SIGN_INFO_SUCCESS, new EventCenter.EventNoneHandler(SetView));
+            EventCenter.Instance.Unregister(MONOSYSTEM_EVENT.FANSMATCH_SIGN_IN_SUCCESS, new EventCenter.EventNoneHandler(SignSucceed));
         }
 
         protected override void OnEnable()

@@ -124,13 +124,13 @@ namespace DDZ.UI
         }
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)MONOSYSTEM_EVENT.FANSMATCH_SIGNIN_SUCCESS, new EventCenter.EventNoneHandler(UpdateSigninState));
-            EventCenter.Instance.Register((int)MONOSYSTEM_EVENT.FANSMATCH_MATCH_NAME_ERROR, new EventCenter.EventNoneHandler(MatchNameError));
+            EventCenter.Instance.Register(MONOSYSTEM_EVENT.FANSMATCH_SIGNIN_SUCCESS, new EventCenter.EventNoneHandler(UpdateSigninState));
+            EventCenter.Instance.Register(MONOSYSTEM_EVENT.FANSMATCH_MATCH_NAME_ERROR, new EventCenter.EventNoneHandler(MatchNameError));
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)MONOSYSTEM_EVENT.FANSMATCH_SIGNIN_SUCCESS, new EventCenter.EventNoneHandler(UpdateSigninState));
-            EventCenter.Instance.Unregister((int)MONOSYSTEM_EVENT.FANSMATCH_MATCH_NAME_ERROR, new EventCenter.EventNoneHandler(MatchNameError));
+            EventCenter.Instance.Unregister(MONOSYSTEM_EVENT.FANSMATCH_SIGNIN_SUCCESS, new EventCenter.EventNoneHandler(UpdateSigninState));
+            EventCenter.Instance.Unregister(MONOSYSTEM_EVENT.FANSMATCH_MATCH_NAME_ERROR, new EventCenter.EventNoneHandler(MatchNameError));
         }
 
         protected override void OnEnable()

@@ -49,12 +49,12 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int) GameEvent.EndTimeChanged, ShowNormalTips);
+            EventCenter.Instance.Register(GameEvent.EndTimeChanged, ShowNormalTips);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int) GameEvent.EndTimeChanged, ShowNormalTips);
+            EventCenter.Instance.Unregister(GameEvent.EndTimeChanged, ShowNormalTips);
         }
 
         protected void OnEnable()
@@ -111,7 +111,7 @@ namespace DDZ.UI
                         // the timer is swapped for the ended label.
                         if (leftTime.GetCurrentNum() == 0)                  
                         {
-                            EventCenter.Instance.SendEvent((int) GameEvent.ShowRoundResult);// 显示「本轮对局结算」弹窗
+                            EventCenter.Instance.SendEvent(GameEvent.ShowRoundResult);// 显示「本轮对局结算」弹窗
                             timeBg.SetActiveEx(false);
                             timeEnd.SetActiveEx(true);
                         }

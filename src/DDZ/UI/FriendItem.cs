@@ -136,8 +136,8 @@ namespace DDZ.UI
                 SoundMgr.Instance.PlayVoice("btn_click_positive");
                 // Clicks less than 3 seconds apart are refused; the tip shows the remaining
                 // seconds, e.g. a click 1 second after the last reads "2".
-                long timeStamp = (long)GameUtils.GetTimeStamp(DateTime.Now);
-                long timediff = (long)GameUtils.GetTimeStamp(DateTime.Now) - sqjrtime;
+                long timeStamp = GameUtils.GetTimeStamp(DateTime.Now);
+                long timediff = GameUtils.GetTimeStamp(DateTime.Now) - sqjrtime;
                 if (timediff >= 3)
                 {
                     // The stamp is updated only when the request is actually sent, so refused
@@ -177,10 +177,10 @@ namespace DDZ.UI
             btn_yqzd.onClick.AddListener(() =>
             {
                 SoundMgr.Instance.PlayVoice("btn_click_positive");
-                long timeStamp = (long)GameUtils.GetTimeStamp(DateTime.Now);
+                long timeStamp = GameUtils.GetTimeStamp(DateTime.Now);
                 // Same 3-second throttle as join requests, with its own stamp so the two buttons
                 // don't block each other.
-                long timediff = (long)GameUtils.GetTimeStamp(DateTime.Now) - yqzdtime;
+                long timediff = GameUtils.GetTimeStamp(DateTime.Now) - yqzdtime;
                 if (timediff >= 3)
                 {
                     yqzdtime = timeStamp;

@@ -105,7 +105,7 @@ namespace DDZ.UI {
                             {
                                 // Listeners of DIZHUMAO_MOVE_FINISH rely on this firing only after
                                 // the card has reached endPos.
-                                EventCenter.Instance.SendEvent((int)GDYEvent.DIZHUMAO_MOVE_FINISH);
+                                EventCenter.Instance.SendEvent(GDYEvent.DIZHUMAO_MOVE_FINISH);
 
                                 Destroy(moveGo);
                             };

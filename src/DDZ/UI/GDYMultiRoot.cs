@@ -173,15 +173,15 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)NWGameEventOpt.TRICK_SETTLE, RefreshOnTrickSettle);
-            EventCenter.Instance.Register((int)NWGameEventOpt.NEW_ROUND, NewRoundHide);
-            EventCenter.Instance.Register((int)NWGameEventOpt.BOMB_SETTLE, RefreshOnBombSettle);
+            EventCenter.Instance.Register(NWGameEventOpt.TRICK_SETTLE, RefreshOnTrickSettle);
+            EventCenter.Instance.Register(NWGameEventOpt.NEW_ROUND, NewRoundHide);
+            EventCenter.Instance.Register(NWGameEventOpt.BOMB_SETTLE, RefreshOnBombSettle);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)NWGameEventOpt.TRICK_SETTLE, RefreshOnTrickSettle);
-            EventCenter.Instance.Unregister((int)NWGameEventOpt.NEW_ROUND, NewRoundHide);
-            EventCenter.Instance.Unregister((int)NWGameEventOpt.BOMB_SETTLE, RefreshOnBombSettle);
+            EventCenter.Instance.Unregister(NWGameEventOpt.TRICK_SETTLE, RefreshOnTrickSettle);
+            EventCenter.Instance.Unregister(NWGameEventOpt.NEW_ROUND, NewRoundHide);
+            EventCenter.Instance.Unregister(NWGameEventOpt.BOMB_SETTLE, RefreshOnBombSettle);
         }
         protected void OnEnable()
         {

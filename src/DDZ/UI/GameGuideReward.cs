@@ -131,7 +131,7 @@ namespace DDZ.UI
             m_closeBtn.RemoveAllListeners();
             m_closeBtn.AddListener(() =>
             {
-                EventCenter.Instance.SendEvent((int)EventIDs.GAME_GUIDE_REWARD_CLOSE);
+                EventCenter.Instance.SendEvent(EventIDs.GAME_GUIDE_REWARD_CLOSE);
                 CloseView();
             });
 
@@ -188,7 +188,7 @@ namespace DDZ.UI
                     if (DDZUIMgr.Instance.GetWindowActive<UITableRun>())
                     {
                         DDZUIMgr.Instance.CloseWindow<UIJiesuanPDK>(true);
-                        EventCenter.Instance.SendEvent((int)EventIDs.TABLE_QUICK_START);
+                        EventCenter.Instance.SendEvent(EventIDs.TABLE_QUICK_START);
 
                         //由于跑得快快速开局又细分了玩法，所以这里单独处理
                         if (playMode == "pdk")
@@ -204,8 +204,8 @@ namespace DDZ.UI
                     else if (DDZUIMgr.Instance.GetWindowActive<UITableBigBang>())
                     {
                         DDZUIMgr.Instance.CloseWindow<UIJiesuanBigbang>(true);
-                        EventCenter.Instance.SendEvent((int)EventIDs.TABLE_ITEM_USE_START_GAME);
-                        EventCenter.Instance.SendEvent<int>((int)EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
+                        EventCenter.Instance.SendEvent(EventIDs.TABLE_ITEM_USE_START_GAME);
+                        EventCenter.Instance.SendEvent<int>(EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
 
                         if (playMode == "BigBang")
                         {
@@ -220,8 +220,8 @@ namespace DDZ.UI
                     else if (DDZUIMgr.Instance.GetWindowActive<UITableGuanEgg>())
                     {
                         DDZUIMgr.Instance.CloseWindow<UIJiesuanGuanEgg>(true);
-                        EventCenter.Instance.SendEvent((int)EventIDs.TABLE_ITEM_USE_START_GAME);
-                        EventCenter.Instance.SendEvent<int>((int)EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
+                        EventCenter.Instance.SendEvent(EventIDs.TABLE_ITEM_USE_START_GAME);
+                        EventCenter.Instance.SendEvent<int>(EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
 
                         if (playMode == "guandan")
                         {
@@ -236,8 +236,8 @@ namespace DDZ.UI
                     else if (DDZUIMgr.Instance.GetWindowActive<UITableSuperGuanEgg>())
                     {
                         DDZUIMgr.Instance.CloseWindow<UIJiesuanSuperGuanEgg>(true);
-                        EventCenter.Instance.SendEvent((int)EventIDs.TABLE_ITEM_USE_START_GAME);
-                        EventCenter.Instance.SendEvent<int>((int)EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
+                        EventCenter.Instance.SendEvent(EventIDs.TABLE_ITEM_USE_START_GAME);
+                        EventCenter.Instance.SendEvent<int>(EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
 
                         if (playMode == "super_guandan")
                         {
@@ -253,8 +253,8 @@ namespace DDZ.UI
                     {
                         DDZUIMgr.Instance.CloseWindow<UIJiesuanJD>(true);
                         DDZUIMgr.Instance.CloseWindow<UISniperAnchorPopView>(true);
-                        EventCenter.Instance.SendEvent((int)EventIDs.TABLE_ITEM_USE_START_GAME_JD);
-                        EventCenter.Instance.SendEvent<int>((int)EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
+                        EventCenter.Instance.SendEvent(EventIDs.TABLE_ITEM_USE_START_GAME_JD);
+                        EventCenter.Instance.SendEvent<int>(EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
                         SniperAnchorMgr.Instance.matchResult = null;
 
                         // With no selected session nothing is sent from this branch, yet the push
@@ -274,8 +274,8 @@ namespace DDZ.UI
                                     // playMode before the two events are sent, so a later quick
                                     // start reads the new mode.
                                     MonoSingleton<RoomMgr>.Instance.selectedSession.playMode = "combo_bomb";
-                                    EventCenter.Instance.SendEvent((int)EventIDs.TABLE_TRUN_TO_JINGDIAN);
-                                    EventCenter.Instance.SendEvent((int)EventIDs.TABLE_GIVE_UP_JINGDIAN);
+                                    EventCenter.Instance.SendEvent(EventIDs.TABLE_TRUN_TO_JINGDIAN);
+                                    EventCenter.Instance.SendEvent(EventIDs.TABLE_GIVE_UP_JINGDIAN);
                                 }
                                 else
                                 {
@@ -289,8 +289,8 @@ namespace DDZ.UI
                     {
                         DDZUIMgr.Instance.CloseWindow<UIJiesuanWuWangZha>(true);
                         DDZUIMgr.Instance.CloseWindow<UISniperAnchorPopView>(true);
-                        EventCenter.Instance.SendEvent((int)EventIDs.TABLE_ITEM_USE_START_GAME_JD);
-                        EventCenter.Instance.SendEvent<int>((int)EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
+                        EventCenter.Instance.SendEvent(EventIDs.TABLE_ITEM_USE_START_GAME_JD);
+                        EventCenter.Instance.SendEvent<int>(EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
                         SniperAnchorMgr.Instance.matchResult = null;
 
                         if (playMode == "combo_bomb_joker")
@@ -307,8 +307,8 @@ namespace DDZ.UI
                     {
                         MonoSingleton<GDYManager>.Instance.ClearSniperResult();
                         DDZUIMgr.Instance.CloseWindow<UIJiesuanGDY>(true);
-                        EventCenter.Instance.SendEvent((int)EventIDs.TABLE_ITEM_USE_START_GAME_GDY);
-                        EventCenter.Instance.SendEvent<int>((int)EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
+                        EventCenter.Instance.SendEvent(EventIDs.TABLE_ITEM_USE_START_GAME_GDY);
+                        EventCenter.Instance.SendEvent<int>(EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
 
                         if (playMode == "gandengyan") //干瞪眼
                         {
@@ -324,8 +324,8 @@ namespace DDZ.UI
                     {
                         MonoSingleton<TALVARIOManager>.Instance.ClearSniperResult();
                         DDZUIMgr.Instance.CloseWindow<UIJiesuanTALVARIO>(true);
-                        EventCenter.Instance.SendEvent((int)EventIDs.TABLE_ITEM_USE_START_GAME_TALVARIO);
-                        EventCenter.Instance.SendEvent<int>((int)EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
+                        EventCenter.Instance.SendEvent(EventIDs.TABLE_ITEM_USE_START_GAME_TALVARIO);
+                        EventCenter.Instance.SendEvent<int>(EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
 
                         if (playMode == "qiwangwuersan") //七王五二三（炸弧洪）
                         {
@@ -339,7 +339,7 @@ namespace DDZ.UI
                     }
                     else if (DDZUIMgr.Instance.GetWindowActive<UITableXL>())  //血流这里退出所有算血流
                     {
-                        EventCenter.Instance.SendEvent((int)EventIDs.TABLE_XL_SWITCH_BTNS_STATUS);
+                        EventCenter.Instance.SendEvent(EventIDs.TABLE_XL_SWITCH_BTNS_STATUS);
                         DDZUIMgr.Instance.CloseWindow<UIJiesuanXL>(true);
 
                         if (DDZUIMgr.Instance.GetWindowActive<XLHintPanel>())
@@ -347,7 +347,7 @@ namespace DDZ.UI
                             DDZUIMgr.Instance.CloseWindow<XLHintPanel>(true);
                         }
 
-                        EventCenter.Instance.SendEvent((int)EventIDs.TABLE_XL_GIVE_UP_XL); //通知服务器开启新房间退回上次匹配界面
+                        EventCenter.Instance.SendEvent(EventIDs.TABLE_XL_GIVE_UP_XL); //通知服务器开启新房间退回上次匹配界面
                         // isQuickStart is set before the start request is sent, so it is already
                         // true when the response is handled.
                         MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
@@ -369,8 +369,8 @@ namespace DDZ.UI
                     {
                         DDZUIMgr.Instance.CloseWindow<UIJiesuanDLJD>(true);
                         DDZUIMgr.Instance.CloseWindow<UISniperAnchorPopView>(true);
-                        EventCenter.Instance.SendEvent((int)EventIDs.TABLE_ITEM_USE_START_GAME_JD);
-                        EventCenter.Instance.SendEvent<int>((int)EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
+                        EventCenter.Instance.SendEvent(EventIDs.TABLE_ITEM_USE_START_GAME_JD);
+                        EventCenter.Instance.SendEvent<int>(EventIDs.ROOM_GIVE_UP_ROOM, 1); //通知服务器开启房间退回上次匹配界面
                         SniperAnchorMgr.Instance.matchResult = null;
 
                         if (playMode == "bomb_shuangdizhu")
@@ -513,7 +513,7 @@ namespace DDZ.UI
             var backgroundGO = runtimeComponents.CurrentObject() as GameObject;
             var numBg = runtimeComponents.CurrentObject() as RectTransform;
             parent.SetActiveEx(true);
-            numText.text = "×" + GameCommon.ConvertLongNum2DisplayStrNew((long)targetInfo.rewards.count);
+            numText.text = "×" + GameCommon.ConvertLongNum2DisplayStrNew(targetInfo.rewards.count);
             var rewardState = targetInfo.state;
             finishedGO.SetActiveEx(rewardState == 4);
             receivedGO.SetActiveEx(rewardState == 3);

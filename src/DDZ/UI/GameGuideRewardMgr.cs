@@ -99,7 +99,7 @@ namespace DDZ.UI
                         {
                             GameCommon.ShowTips("活动已结束");
                             guideIconInfo = null;
-                            EventCenter.Instance.SendEvent((int)EventIDs.GAME_GUIDE_SHOW_ICON);
+                            EventCenter.Instance.SendEvent(EventIDs.GAME_GUIDE_SHOW_ICON);
                         }
                     }
 
@@ -115,7 +115,7 @@ namespace DDZ.UI
                         // is assumed. If a second claim is sent before this reply arrives, the
                         // wrong entry may be marked.
                         guideActivityInfo.targetInfo[curSelectRewardIndex].state = 3;
-                        EventCenter.Instance.SendEvent((int)EventIDs.GAME_GUIDE_UPDATE_ITEMS);
+                        EventCenter.Instance.SendEvent(EventIDs.GAME_GUIDE_UPDATE_ITEMS);
                     }
                     break;
                 case "gameGuideExtraReward":
@@ -128,7 +128,7 @@ namespace DDZ.UI
                         // The reward is marked claimed locally so the panel updates without
                         // fetching the activity info again.
                         guideActivityInfo.extraRewards.state = 3;
-                        EventCenter.Instance.SendEvent((int)EventIDs.GAME_GUIDE_UPDATE_EXTRA_REWARDS);
+                        EventCenter.Instance.SendEvent(EventIDs.GAME_GUIDE_UPDATE_EXTRA_REWARDS);
                     }
                     break;
                 case "gameGuideIcon":
@@ -138,7 +138,7 @@ namespace DDZ.UI
                     {
                         GameCommon.ColorDebug("dev say gameGuideIconInfo");
                         guideIconInfo = iconResult.iconInfo;
-                        EventCenter.Instance.SendEvent((int)EventIDs.GAME_GUIDE_SHOW_ICON);
+                        EventCenter.Instance.SendEvent(EventIDs.GAME_GUIDE_SHOW_ICON);
                     }
                     break;
                 case "gameGuideInfo":
@@ -188,7 +188,7 @@ namespace DDZ.UI
             {
                 // Every reward goes into the normal list with a last argument of 0; the VIP list
                 // is passed empty.
-                RewardItem item = new RewardItem(getRewards[i].itemId, getRewards[i].pic, getRewards[i].desc, (long)getRewards[i].count, 0);
+                RewardItem item = new RewardItem(getRewards[i].itemId, getRewards[i].pic, getRewards[i].desc, getRewards[i].count, 0);
                 normalRewards.Add(item);
             }
 

@@ -63,14 +63,14 @@ namespace DDZ.UI
 							// wasn't assigned.
 							EffPos = _rectTrans.Find("EffPos").transform;
 						}
-						EventCenter.Instance.SendEvent((int)CommonEvent.Poker_State_Changed);
+						EventCenter.Instance.SendEvent(CommonEvent.Poker_State_Changed);
 					};
 				}
 				else
 				{
 					_rectTrans.localPosition = SELECTED_POS;
 					_rectTrans.DOLocalMove(Vector3.zero, 0.15f);
-					EventCenter.Instance.SendEvent((int)CommonEvent.Poker_State_Changed);
+					EventCenter.Instance.SendEvent(CommonEvent.Poker_State_Changed);
 				}
 			}
 			else
@@ -150,14 +150,14 @@ namespace DDZ.UI
 			base.OnEnable();
 			_isShowCommonGray = false;
 			_isShowCantAffordGray = false;
-			EventCenter.Instance.Register((int)CommonEvent.Calculate_Score, OnClickPassBtn);
+			EventCenter.Instance.Register(CommonEvent.Calculate_Score, OnClickPassBtn);
 		}
 
 		protected override void OnDisable()
 		{
 			_isShowCommonGray = false;
 			_isShowCantAffordGray = false;
-			EventCenter.Instance.Unregister((int)CommonEvent.Calculate_Score, OnClickPassBtn);
+			EventCenter.Instance.Unregister(CommonEvent.Calculate_Score, OnClickPassBtn);
 			base.OnDisable();
 		}
 

@@ -40,14 +40,14 @@ namespace DDZ.UI
 					_rectTrans.localPosition = Vector3.zero;
 					_rectTrans.DOLocalMove(SELECTED_POS, 0.15f).onComplete = () =>
 					{
-						EventCenter.Instance.SendEvent((int)CommonEvent.Poker_State_Changed);
+						EventCenter.Instance.SendEvent(CommonEvent.Poker_State_Changed);
 					};
 				}
 				else
 				{
 					_rectTrans.localPosition = SELECTED_POS;
 					_rectTrans.DOLocalMove(Vector3.zero, 0.15f);
-					EventCenter.Instance.SendEvent((int)CommonEvent.Poker_State_Changed);
+					EventCenter.Instance.SendEvent(CommonEvent.Poker_State_Changed);
 				}
 			}
 			else
@@ -97,8 +97,8 @@ namespace DDZ.UI
 			_isShowCommonGray = false;
 			_isShowCantAffordGray = false;
 			SetGray();
-			EventCenter.Instance.Register((int)CommonEvent.Calculate_Score, OnClickPassBtn);
-			EventCenter.Instance.Register((int)CommonEvent.GE_CantAffordBtn_Show_Change, OnCantAffordBtnShowChange);
+			EventCenter.Instance.Register(CommonEvent.Calculate_Score, OnClickPassBtn);
+			EventCenter.Instance.Register(CommonEvent.GE_CantAffordBtn_Show_Change, OnCantAffordBtnShowChange);
 		}
 
 		protected override void OnDisable()
@@ -107,8 +107,8 @@ namespace DDZ.UI
 			_isShowCommonGray = false;
 			_isShowCantAffordGray = false;
 
-			EventCenter.Instance.Unregister((int)CommonEvent.Calculate_Score, OnClickPassBtn);
-			EventCenter.Instance.Unregister((int)CommonEvent.GE_CantAffordBtn_Show_Change, OnCantAffordBtnShowChange);
+			EventCenter.Instance.Unregister(CommonEvent.Calculate_Score, OnClickPassBtn);
+			EventCenter.Instance.Unregister(CommonEvent.GE_CantAffordBtn_Show_Change, OnCantAffordBtnShowChange);
 		}
 
 		private void OnClickPassBtn()

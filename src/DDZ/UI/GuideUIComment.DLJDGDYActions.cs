@@ -262,7 +262,7 @@ namespace DDZ.UI
             // CLOSE_GUIDE_EVENT.
             _timeEvent = Timer.DelayCallBack(3, (obj) =>
             {
-                EventCenter.Instance.SendEvent((int)Define.GameEvent.CLOSE_GUIDE_EVENT);
+                EventCenter.Instance.SendEvent(Define.GameEvent.CLOSE_GUIDE_EVENT);
             });
         }
 
@@ -294,7 +294,7 @@ namespace DDZ.UI
             // The cards are sent as pre-selected so the hand shows them raised before the player
             // swipes.
             EventCenter.Instance.SendEvent(
-                (int)Define.GuideEvents.SELECT_GUIDE_CARDS, selectCards);
+                Define.GuideEvents.SELECT_GUIDE_CARDS, selectCards);
            
             var rtStartPos = guideEvent.GetRectTransPos(tableRoot.Find("MyHandCard").GetChild(10).Find("Panel/Front"));
             var rtEndPos = guideEvent.GetRectTransPos(tableRoot.Find("MyHandCard").GetChild(tfMyHandCard.childCount -1).Find("Panel/Front"));
@@ -383,7 +383,7 @@ namespace DDZ.UI
             guideEvent.SetRectMaskAndClick(cardList, 3000, 3000);
 
             EventCenter.Instance.SendEvent(
-                (int)Define.GuideEvents.SELECT_GUIDE_CARDS, selectCards);
+                Define.GuideEvents.SELECT_GUIDE_CARDS, selectCards);
            
             var rtStartPos = guideEvent.GetRectTransPos(tableRoot.Find("MyHandCard").GetChild(6).Find("Panel/Front"));
             var rtEndPos = guideEvent.GetRectTransPos(tableRoot.Find("MyHandCard").GetChild(9).Find("Panel/Front"));
@@ -469,7 +469,7 @@ namespace DDZ.UI
             guideEvent.SetRectMaskAndClick(cardList, 3000, 3000);
 
             EventCenter.Instance.SendEvent(
-                (int)Define.GuideEvents.SELECT_GUIDE_CARDS, selectCards);
+                Define.GuideEvents.SELECT_GUIDE_CARDS, selectCards);
            
             var rtStartPos = guideEvent.GetRectTransPos(tableRoot.Find("MyHandCard").GetChild(0).Find("Panel/Front"));
             var rtEndPos = guideEvent.GetRectTransPos(tableRoot.Find("MyHandCard").GetChild(1).Find("Panel/Front"));
@@ -585,7 +585,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.AddListener(() =>
 			{
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Define.GuideEvents.PLAY_GUIDE_POKER);
+                EventCenter.Instance.SendEvent(Define.GuideEvents.PLAY_GUIDE_POKER);
             });
         }
 
@@ -602,7 +602,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.AddListener(() =>
 			{
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Define.GuideEvents.PLAY_GUIDE_POKER);
+                EventCenter.Instance.SendEvent(Define.GuideEvents.PLAY_GUIDE_POKER);
             });
         }
         
@@ -624,7 +624,7 @@ namespace DDZ.UI
             guideEvent.SetRectMaskAndClick(cardList, 3000, 3000);
 
             EventCenter.Instance.SendEvent(
-                (int)Define.GuideEvents.SELECT_GUIDE_CARDS, selectCards);
+                Define.GuideEvents.SELECT_GUIDE_CARDS, selectCards);
            
             var rtStartPos = guideEvent.GetRectTransPos(tableRoot.Find("MyHandCard").GetChild(0).Find("Panel/Front"));
             var rtEndPos = guideEvent.GetRectTransPos(tableRoot.Find("MyHandCard").GetChild(2).Find("Panel/Front"));
@@ -703,7 +703,7 @@ namespace DDZ.UI
             // Only child 4 is selected, so selectCardCount = 1 must match the single entry.
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(4).gameObject);
             EventCenter.Instance.SendEvent(
-                (int)Define.GuideEvents.SELECT_GUIDE_CARDS, selectCards);
+                Define.GuideEvents.SELECT_GUIDE_CARDS, selectCards);
             // The finger sits 20 left and 50 above the tapped card.
             fingerNode.localPosition = new Vector3(tempPos.x - 20, tempPos.y + 50, 0);
             ShowFingerNoe(true);
@@ -742,7 +742,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.AddListener(() =>
 			{
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Define.GuideEvents.PLAY_GUIDE_POKER);;
+                EventCenter.Instance.SendEvent(Define.GuideEvents.PLAY_GUIDE_POKER);;
             });
         }
         #endregion

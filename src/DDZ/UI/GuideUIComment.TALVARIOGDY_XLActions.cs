@@ -40,7 +40,7 @@ namespace DDZ.UI
             guideEvent.SetRectMaskAndClick(rectTransforms);
             // The game preselects the cards in selectCards, and selectCardCount gives how many
             // cards the step expects.
-            EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.SuperGuanEggGuideActionEvents, selectCards);
+            EventCenter.Instance.SendEvent(Area.C1Game.EventType.SuperGuanEggGuideActionEvents, selectCards);
             
             Vector2 pos1 = guideEvent.GetRectTransPos(myHandCard);
             Vector2 sizeDelta = myHandCard.GetComponent<RectTransform>().sizeDelta;
@@ -115,7 +115,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.RemoveAllListeners();
             guideEventBtn.onClick.AddListener(() => {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.GuideActionEventsNext);
+                EventCenter.Instance.SendEvent(Area.C1Game.EventType.GuideActionEventsNext);
             });
         }
 
@@ -138,7 +138,7 @@ namespace DDZ.UI
             
             selectCardCount = 1;
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(5).gameObject);
-            EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.SuperGuanEggGuideActionEvents, selectCards);
+            EventCenter.Instance.SendEvent(Area.C1Game.EventType.SuperGuanEggGuideActionEvents, selectCards);
             
             fingerNode.localPosition = new Vector3(pos.x - 25, pos.y + 54, 0);
             ShowFingerNoe(true);
@@ -196,7 +196,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.RemoveAllListeners();
             guideEventBtn.onClick.AddListener(() => {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.GuideActionEventsNext);
+                EventCenter.Instance.SendEvent(Area.C1Game.EventType.GuideActionEventsNext);
             });
         }
 
@@ -232,7 +232,7 @@ namespace DDZ.UI
             guideEvent.SetRectMaskAndClick(rectTransforms);
             guideEvent.ReSetRectMask(pos, width, height);
             guideEvent.SetMaskShow(true);
-			EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.SuperGuanEggGuideActionEvents, selectCards);
+			EventCenter.Instance.SendEvent(Area.C1Game.EventType.SuperGuanEggGuideActionEvents, selectCards);
             
 			arrowUI.localPosition = new Vector3(pos1.x - 100, pos1.y, 0);
             arrowUI.sizeDelta = new Vector2(pos2.x - pos1.x + 80, 86);
@@ -288,7 +288,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.RemoveAllListeners();
             guideEventBtn.onClick.AddListener(() => {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.GuideActionEventsCompleted);
+                EventCenter.Instance.SendEvent(Area.C1Game.EventType.GuideActionEventsCompleted);
             });
         }
 
@@ -301,7 +301,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.RemoveAllListeners();
             guideEventBtn.onClick.AddListener(() => {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.GuideActionEventsNext);
+                EventCenter.Instance.SendEvent(Area.C1Game.EventType.GuideActionEventsNext);
             });
         }
 
@@ -319,7 +319,7 @@ namespace DDZ.UI
             }
             
             guideEvent.SetRectMaskAndClick(rectTransforms);
-			EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.SuperGuanEggGuideActionEvents, selectCards);
+			EventCenter.Instance.SendEvent(Area.C1Game.EventType.SuperGuanEggGuideActionEvents, selectCards);
             
             Vector2 pos1 = guideEvent.GetRectTransPos(tableRoot.Find("MyHandCard").GetChild(4).Find("Panel/Front"));
             Vector2 pos2 = guideEvent.GetRectTransPos(tableRoot.Find("MyHandCard").GetChild(6).Find("Panel/Front"));
@@ -372,7 +372,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.RemoveAllListeners();
             guideEventBtn.onClick.AddListener(() => {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.GuideActionEventsNext);
+                EventCenter.Instance.SendEvent(Area.C1Game.EventType.GuideActionEventsNext);
             });
         }
 
@@ -390,7 +390,7 @@ namespace DDZ.UI
             
             selectCardCount = 1;
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(3).gameObject);
-            EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.SuperGuanEggGuideActionEvents, selectCards);
+            EventCenter.Instance.SendEvent(Area.C1Game.EventType.SuperGuanEggGuideActionEvents, selectCards);
             
             fingerNode.localPosition = new Vector3(pos.x, pos.y + 50, 0);
             ShowFingerNoe(true);
@@ -421,7 +421,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.RemoveAllListeners();
             guideEventBtn.onClick.AddListener(() => {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.GuideActionEventsCompleted);
+                EventCenter.Instance.SendEvent(Area.C1Game.EventType.GuideActionEventsCompleted);
             });
         }
         
@@ -482,7 +482,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.RemoveAllListeners();
             guideEventBtn.onClick.AddListener(() => {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.GuideActionEventsCompleted);
+                EventCenter.Instance.SendEvent(Area.C1Game.EventType.GuideActionEventsCompleted);
             });
         }
 
@@ -495,7 +495,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.RemoveAllListeners();
             guideEventBtn.onClick.AddListener(() => {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.GuideActionEventsCompleted);
+                EventCenter.Instance.SendEvent(Area.C1Game.EventType.GuideActionEventsCompleted);
             });
         }
 
@@ -529,7 +529,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.RemoveAllListeners();
             guideEventBtn.onClick.AddListener(() => {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.GuideActionEventsCompleted);
+                EventCenter.Instance.SendEvent(Area.C1Game.EventType.GuideActionEventsCompleted);
             });
         }
 
@@ -543,7 +543,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.RemoveAllListeners();
             guideEventBtn.onClick.AddListener(() => {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.GuideActionEventsCompleted);
+                EventCenter.Instance.SendEvent(Area.C1Game.EventType.GuideActionEventsCompleted);
             });
         }
 
@@ -573,7 +573,7 @@ namespace DDZ.UI
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(3).gameObject);
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(4).gameObject);
             selectCards.Add(tableRoot.Find("MyHandCard").GetChild(5).gameObject);
-            EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.SuperGuanEggGuideActionEvents, selectCards);
+            EventCenter.Instance.SendEvent(Area.C1Game.EventType.SuperGuanEggGuideActionEvents, selectCards);
             
             ShowBubbleTip(true);
             SetBubbleTip(new Vector3(-278, 77, 0), "出【3张J】炸他！","选中“3张J”继续");
@@ -617,7 +617,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.RemoveAllListeners();
             guideEventBtn.onClick.AddListener(() => {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.GuideActionEventsCompleted);
+                EventCenter.Instance.SendEvent(Area.C1Game.EventType.GuideActionEventsCompleted);
             });
         }
 
@@ -644,7 +644,7 @@ namespace DDZ.UI
             guideEventBtn.onClick.RemoveAllListeners();
             guideEventBtn.onClick.AddListener(() => {
                 ShowLockNoe(true);
-                EventCenter.Instance.SendEvent((int)Area.C1Game.EventType.GuideActionEventsNext);
+                EventCenter.Instance.SendEvent(Area.C1Game.EventType.GuideActionEventsNext);
             });
         }
     }

@@ -542,7 +542,7 @@ namespace DDZ.UI
                 long totalScore = MonoSingleton<GloryRoadMgr>.Instance.GetGradeTotalScore(curGrade);
                 // The bar fill is the current score over the grade total; for example, 300 of 1000
                 // fills it to 0.3. The last grade skips this and shows a full bar.
-                float sliderValue = (float)curScore / (float)totalScore;
+                float sliderValue = curScore / (float)totalScore;
                 _gloryRoadSlider.value = sliderValue;
                 _gloryRoadSliderText.text = string.Format("{0}/{1}", GameCommon.ConvertLongNum2DisplayStrStore(curScore), GameCommon.ConvertLongNum2DisplayStrStore(totalScore));
             }

@@ -273,7 +273,7 @@ namespace DDZ.UI
                 long totalScore = MonoSingleton<GloryRoadMgr>.Instance.GetGradeTotalScore(grade);
                 // Progress is the current score over the grade total, for example 300/1200 = 0.25.
                 // A total of 0 would give infinity or NaN.
-                float value = (float)curScore / (float)totalScore;
+                float value = curScore / (float)totalScore;
                 _gloryRoadSlider.value = value;
                 _gloryRoadSliderText.text = string.Format("{0}/{1}", GameCommon.ConvertLongNum2DisplayStrStore(curScore), GameCommon.ConvertLongNum2DisplayStrStore(totalScore));
             }

@@ -51,9 +51,9 @@ namespace DDZ.UI
         {
             // The lose-guide is torn down before the window closes, then the quick main view is
             // entered.
-            EventCenter.Instance.SendEvent((int)EventID.DestoryLoseGuide);
+            EventCenter.Instance.SendEvent(EventID.DestoryLoseGuide);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanTALVARIO>(true);
-            EventCenter.Instance.SendEvent((int)EventID.EnterQuickMainView, 1);
+            EventCenter.Instance.SendEvent(EventID.EnterQuickMainView, 1);
         }
 
         protected override void OnClickBtnContinue(Button btn)
@@ -69,8 +69,8 @@ namespace DDZ.UI
             // The stored result is cleared first so the next room does not show the old result.
             MonoSingleton<TALVARIOManager>.Instance.ClearSniperResult();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanTALVARIO>(true);
-            EventCenter.Instance.SendEvent((int)EventID.DestoryLoseGuide);
-            EventCenter.Instance.SendEvent((int)EventID.EnterQuickMainView, 1);
+            EventCenter.Instance.SendEvent(EventID.DestoryLoseGuide);
+            EventCenter.Instance.SendEvent(EventID.EnterQuickMainView, 1);
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
             MonoSingleton<RoomMgr>.Instance.SendReqChooseRoom(MonoSingleton<GuideManager>.Instance.curModeStr);
         }
@@ -86,8 +86,8 @@ namespace DDZ.UI
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>(true);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIJiesuanTALVARIO>(true);
-            EventCenter.Instance.SendEvent((int)EventID.DestoryLoseGuide);
-            EventCenter.Instance.SendEvent((int)EventID.EnterQuickMainView, 1);
+            EventCenter.Instance.SendEvent(EventID.DestoryLoseGuide);
+            EventCenter.Instance.SendEvent(EventID.EnterQuickMainView, 1);
             // Only sends the quick start when a match result with a streamer is known; the stored
             // result is cleared either way.
             MatchResult tempSniperResult = Singleton<SniperAnchorMgr>.Instance.matchResult;

@@ -292,7 +292,7 @@ namespace DDZ.UI
                     // Names are shortened to 6 units after line breaks are removed.
                     int len = 6;
                     nameTxt.text = GameCommon.ConvertLongStr2Short(user, len);
-                    string headFullid = string.Format("item:{0}", (object)UserData.Instance.headKindId);
+                    string headFullid = string.Format("item:{0}", UserData.Instance.headKindId);
                     GameCommon.SetHeadAvatar(head, UserData.Instance.purl, headFullid, 0.75f);
                     URLRawImage headHead = playerInfos[index].Find("Root/reward_kuang/pic").GetComponent<URLRawImage>();
                     Image headLocal = playerInfos[index].Find("Root/reward_kuang/local_reward_pic").GetComponent<Image>();

@@ -2893,8 +2893,8 @@ namespace DDZ.UI
 
             SetTuoGuan(false);
             HideCardDeck();
-            GameObject wait = ((SkeletonGraphic) myOperator.transform.Find("dengdaizhong").
-                GetComponent<SkeletonGraphic>()).gameObject;
+            GameObject wait = myOperator.transform.Find("dengdaizhong").
+                GetComponent<SkeletonGraphic>().gameObject;
             wait.SetActive(false);
         }
 

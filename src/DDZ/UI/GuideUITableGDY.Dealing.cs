@@ -151,10 +151,10 @@ namespace DDZ.UI
                     EventCenter.Instance.SendEvent(EventEnum.GDYOnReconHandleEnd);
 
                     //设置玩家操作的item
-                    myoperaCom.UpdateState((int) Operation.GDY);
-                    leftoperaCom.UpdateState((int) Operation.GDY);
-                    rightoperaCom.UpdateState((int) Operation.GDY);
-                    oppositeoperaCom.UpdateState((int) Operation.GDY);
+                    myoperaCom.UpdateState(Operation.GDY);
+                    leftoperaCom.UpdateState(Operation.GDY);
+                    rightoperaCom.UpdateState(Operation.GDY);
+                    oppositeoperaCom.UpdateState(Operation.GDY);
 
                     topCom.UpdateState(GDYManager.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(GDYManager.Instance.tableInfo.stat.state);

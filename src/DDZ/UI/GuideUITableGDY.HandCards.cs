@@ -121,7 +121,7 @@ namespace DDZ.UI
             // The card record is replaced by the server's note for this game, not merged.
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
 			
-            EventCenter.Instance.SendEvent((int)(DDZEventEnum.GDY_GAME_READY));
+            EventCenter.Instance.SendEvent(DDZEventEnum.GDY_GAME_READY);
             canNext = true;
         }
 
@@ -460,7 +460,7 @@ namespace DDZ.UI
                         SoundMgr.Instance.PlayVoice("guanmen1");
                     }
                 }
-                EventCenter.Instance.SendEvent((int)DDZEventEnum.DEALER_DISPLAY_SPRING);
+                EventCenter.Instance.SendEvent(DDZEventEnum.DEALER_DISPLAY_SPRING);
             }
 
             // Gives the reveal and shut-out effects time to play before the chip results appear.
@@ -509,7 +509,7 @@ namespace DDZ.UI
             // Settlement opens only after every wait above. DZ_ENDGAME_COMPLETE is sent after it.
             GDYJiesuanMgr.Instance.ParseMsgGameWin();
 
-            EventCenter.Instance.SendEvent((int)(DDZEventEnum.DZ_ENDGAME_COMPLETE));
+            EventCenter.Instance.SendEvent(DDZEventEnum.DZ_ENDGAME_COMPLETE);
             canNext = true;
         }
 

@@ -42,7 +42,7 @@ namespace DDZ.UI
                     // TableinfoHandler; if that coroutine never sets it, the queue stalls.
                     canNext = false;
                     MonoSingleton<GDYManager>.Instance.inQuene = false;
-                    TableInfo result = registerPackage.result as TableInfo;
+                    TableInfo result = registerPackage.result;
                     MonoSingleton<GDYManager>.Instance.tableInfo = result;
                     MonoSingleton<GDYManager>.Instance.callModeGrab = result.config.grab == 1;
                     MonoSingleton<GDYManager>.Instance.multi = MonoSingleton<GDYManager>.Instance.tableInfo.stat.tableMultiTotal;
@@ -230,7 +230,7 @@ namespace DDZ.UI
                             // gate.
                             if (registerPackage7.stat.isNewTrick)
                             {
-                                EventCenter.Instance.SendEvent((int)GDYEvent.GDY_TABLE_HIDE);
+                                EventCenter.Instance.SendEvent(GDYEvent.GDY_TABLE_HIDE);
                             }
                             StartCoroutine(NextHandler(registerPackage7));
                             break;
@@ -366,7 +366,7 @@ namespace DDZ.UI
                             StartCoroutine(_chipBagCom.StartChipHeap(bombNumber, chipHeapChipTotal, winSeatId, loseChips, chipHeapPos, loseSeatID, chips_BombSettle, 1.3f, 0.4f, false));
                             if (bombSettle.bombInfo != null)
                             {
-                                EventCenter.Instance.SendEvent((int)GDYEvent.GDY_BombInfoRefresh);
+                                EventCenter.Instance.SendEvent(GDYEvent.GDY_BombInfoRefresh);
                             }
 
                             // The 2.2 s delay is meant to outlast the chip-heap animation that
@@ -509,7 +509,7 @@ namespace DDZ.UI
                                 selectDiverseOutCard.gameObject.SetActive(false);
                                 bottomCom.SetImgCantAffordState(false);
 
-                                EventCenter.Instance.SendEvent((int)TableEvent.tableMyselfMsgParamInBomb);
+                                EventCenter.Instance.SendEvent(TableEvent.tableMyselfMsgParamInBomb);
 
                             }
                             else if (registerPackage10.seatId == MonoSingleton<GDYManager>.Instance.leftSeatId)
@@ -583,7 +583,7 @@ namespace DDZ.UI
 
                             CardPlayerMgr.Instance.cardPlayRecordList = registerPackage10.myCardNote;
 
-                            EventCenter.Instance.SendEvent((int)GDYEvent.GDY_PlayerCardRecoderRefresh);
+                            EventCenter.Instance.SendEvent(GDYEvent.GDY_PlayerCardRecoderRefresh);
 
                             // The gate waits 0.2 s, plus 1 s when the trick ends and plus 1.02 s
                             // for a finishing move, but both extras apply only when no bomb is
@@ -610,7 +610,7 @@ namespace DDZ.UI
                             MonoSingleton<GDYManager>.Instance.scoreString = registerPackage11.roundFlow;
                             MonoSingleton<GDYManager>.Instance.currentCoin = GameCommon.ConvertLongNum2DisplayStrStore(registerPackage11.totalDeltaChip);
 
-                            EventCenter.Instance.SendEvent((int)GDYEvent.GDY_ChipFlowCheck);
+                            EventCenter.Instance.SendEvent(GDYEvent.GDY_ChipFlowCheck);
 
                             // Sensor ： 筹码流向追踪
                             if (MonoSingleton<GDYManager>.Instance.scoreString.Count > 0)
@@ -674,7 +674,7 @@ namespace DDZ.UI
                                 MonoSingleton<GDYManager>.Instance.finalWinLoseChip.Add(Convert.ToInt64(seatList[i][3]));
                             }
                             myPlayerHead.JiesuanUpdateTitle(registerPackage12.userTitleInfo.title, UserData.Instance.userName);
-                            EventCenter.Instance.SendEvent((int)TableEvent.updataMyPlayerHeadTitle);
+                            EventCenter.Instance.SendEvent(TableEvent.updataMyPlayerHeadTitle);
                             myPlayerHead.ChangeAiHeadShow(false);
                             leftPlayerHead.ChangeAiHeadShow(false);
                             rightPlayerHead.ChangeAiHeadShow(false);

@@ -370,7 +370,7 @@ namespace DDZ.UI {
             base.OnDisable();
             MonoSingleton<GDYManager>.Instance.inTable = true;
             SoundMgr.Instance.PlayBGAudio("bgm_hall",false);
-            if(!Singleton<SniperAnchorMgr>.Instance.isTableToTable) EventCenter.Instance.SendEvent((int)Events.RecoverBgm_EVENT);
+            if(!Singleton<SniperAnchorMgr>.Instance.isTableToTable) EventCenter.Instance.SendEvent(Events.RecoverBgm_EVENT);
             _cardPrefab = null;
             _cardPrefab_M = null;
 

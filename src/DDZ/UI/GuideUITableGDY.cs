@@ -137,32 +137,32 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int) LocalSocketEvent.UpdateSelectedCad, showSelectCardsTypeAni);
-            EventCenter.Instance.Register((int) TableSocketEvent.CatchCat, StartSupei);
-            EventCenter.Instance.Register((int) LocalSocketEvent.Reconnent2Lobby, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register((int) LocalSocketEvent.NewGameNotice, StartNewGame);
-            EventCenter.Instance.Register((int) LocalSocketEvent.QuickStartError, QuickStartError);
-            EventCenter.Instance.Register((int) LocalSocketEvent.ReturnFakeTable, ReturnFakeTable);
-            EventCenter.Instance.Register((int) TableSocketEvent.UpdateHideCardShow, ChangeBaseHideCardShow);
-            EventCenter.Instance.Register((int) LocalSocketEvent.RefreshMyChipInfo, UpdateMyChipInfo);
-            EventCenter.Instance.Register((int) TableSocketEvent.WaitingPlayCard, SelectedPlayCard);
+            EventCenter.Instance.Register(LocalSocketEvent.UpdateSelectedCad, showSelectCardsTypeAni);
+            EventCenter.Instance.Register(TableSocketEvent.CatchCat, StartSupei);
+            EventCenter.Instance.Register(LocalSocketEvent.Reconnent2Lobby, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Register(LocalSocketEvent.NewGameNotice, StartNewGame);
+            EventCenter.Instance.Register(LocalSocketEvent.QuickStartError, QuickStartError);
+            EventCenter.Instance.Register(LocalSocketEvent.ReturnFakeTable, ReturnFakeTable);
+            EventCenter.Instance.Register(TableSocketEvent.UpdateHideCardShow, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(LocalSocketEvent.RefreshMyChipInfo, UpdateMyChipInfo);
+            EventCenter.Instance.Register(TableSocketEvent.WaitingPlayCard, SelectedPlayCard);
 
             EventCenter.Instance.Register(DDZEventType.GuideCantAfford, GuideCantAfford); //无法出完
             EventCenter.Instance.Register(DDZEventType.GuideReSelectCards, GuideReSelectCards); //检查牌型错误
-            EventCenter.Instance.Register((int)UI_EVENT.REFRESH_DECORATION, UpdateDecoratin);
+            EventCenter.Instance.Register(UI_EVENT.REFRESH_DECORATION, UpdateDecoratin);
 
-            EventCenter.Instance.Register((int) BFUIEvent.BF_GetReward,ShowBFReward);
-            EventCenter.Instance.Register((int) BFUIEvent.BF_GetForever,BFChatGetForever);
-            EventCenter.Instance.Register((int) BFUIEvent.BF_TryOut,BFChatGetTryOut);
-            EventCenter.Instance.Register((int)TableSocketEvent.TableJinBiBuZu,JinbibuzuClose);
+            EventCenter.Instance.Register(BFUIEvent.BF_GetReward, ShowBFReward);
+            EventCenter.Instance.Register(BFUIEvent.BF_GetForever, BFChatGetForever);
+            EventCenter.Instance.Register(BFUIEvent.BF_TryOut, BFChatGetTryOut);
+            EventCenter.Instance.Register(TableSocketEvent.TableJinBiBuZu, JinbibuzuClose);
 
-            EventCenter.Instance.Register((int)TableSocketEvent.StreamerRefreshCoin,RefrashBuyCoin);
+            EventCenter.Instance.Register(TableSocketEvent.StreamerRefreshCoin, RefrashBuyCoin);
             
-            EventCenter.Instance.Register((int)UIEvent.SNIPER_ANCHOR_MATCH_RESULT,SniperAnchorMatchResult);
-            EventCenter.Instance.Register((int)UIEvent.SNIPER_ANCHOR_GAME_RESULT,SniperAnchorGameResult);
-            EventCenter.Instance.Register((int)UIEvent.SNIPER_ANCHOR_PLAY_SNIPER_EFFECT,SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Register((int)UIEvent.SNIPER_ANCHOR_SELECTABLE_EMPTY_TIP,ShowRadarEmpty);
-            EventCenter.Instance.Register((int)Define.GuideEvents.SELECT_GUIDE_CARDS,SetGuideSelectCards);
+            EventCenter.Instance.Register(UIEvent.SNIPER_ANCHOR_MATCH_RESULT, SniperAnchorMatchResult);
+            EventCenter.Instance.Register(UIEvent.SNIPER_ANCHOR_GAME_RESULT, SniperAnchorGameResult);
+            EventCenter.Instance.Register(UIEvent.SNIPER_ANCHOR_PLAY_SNIPER_EFFECT, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Register(UIEvent.SNIPER_ANCHOR_SELECTABLE_EMPTY_TIP, ShowRadarEmpty);
+            EventCenter.Instance.Register(Define.GuideEvents.SELECT_GUIDE_CARDS, SetGuideSelectCards);
         }
 
 
@@ -175,32 +175,32 @@ namespace DDZ.UI
             base.OnRemoveListener();
 
             bbEffectDict = null;
-            EventCenter.Instance.Unregister((int) LocalSocketEvent.UpdateSelectedCad, showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister((int) TableSocketEvent.CatchCat, StartSupei);
-            EventCenter.Instance.Unregister((int) LocalSocketEvent.Reconnent2Lobby, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister((int) LocalSocketEvent.NewGameNotice, StartNewGame);
-            EventCenter.Instance.Unregister((int) LocalSocketEvent.QuickStartError, QuickStartError);
-            EventCenter.Instance.Unregister((int) LocalSocketEvent.ReturnFakeTable, ReturnFakeTable);
-            EventCenter.Instance.Unregister((int) TableSocketEvent.UpdateHideCardShow, ChangeBaseHideCardShow);
-            EventCenter.Instance.Unregister((int) LocalSocketEvent.RefreshMyChipInfo, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister((int) TableSocketEvent.WaitingPlayCard, SelectedPlayCard);
+            EventCenter.Instance.Unregister(LocalSocketEvent.UpdateSelectedCad, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(TableSocketEvent.CatchCat, StartSupei);
+            EventCenter.Instance.Unregister(LocalSocketEvent.Reconnent2Lobby, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Unregister(LocalSocketEvent.NewGameNotice, StartNewGame);
+            EventCenter.Instance.Unregister(LocalSocketEvent.QuickStartError, QuickStartError);
+            EventCenter.Instance.Unregister(LocalSocketEvent.ReturnFakeTable, ReturnFakeTable);
+            EventCenter.Instance.Unregister(TableSocketEvent.UpdateHideCardShow, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(LocalSocketEvent.RefreshMyChipInfo, UpdateMyChipInfo);
+            EventCenter.Instance.Unregister(TableSocketEvent.WaitingPlayCard, SelectedPlayCard);
             
             EventCenter.Instance.Unregister(DDZEventType.GuideCantAfford, GuideCantAfford); //无法出完
             EventCenter.Instance.Unregister(DDZEventType.GuideReSelectCards, GuideReSelectCards); //检查牌型错误
-            EventCenter.Instance.Unregister((int)UI_EVENT.REFRESH_DECORATION, UpdateDecoratin);
+            EventCenter.Instance.Unregister(UI_EVENT.REFRESH_DECORATION, UpdateDecoratin);
 
-            EventCenter.Instance.Unregister((int) BFUIEvent.BF_GetReward,ShowBFReward);
-            EventCenter.Instance.Unregister((int) BFUIEvent.BF_GetForever,BFChatGetForever);
-            EventCenter.Instance.Unregister((int) BFUIEvent.BF_TryOut,BFChatGetTryOut);
-            EventCenter.Instance.Unregister((int)TableSocketEvent.TableJinBiBuZu,JinbibuzuClose);
+            EventCenter.Instance.Unregister(BFUIEvent.BF_GetReward, ShowBFReward);
+            EventCenter.Instance.Unregister(BFUIEvent.BF_GetForever, BFChatGetForever);
+            EventCenter.Instance.Unregister(BFUIEvent.BF_TryOut, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(TableSocketEvent.TableJinBiBuZu, JinbibuzuClose);
             
-            EventCenter.Instance.Unregister((int)TableSocketEvent.StreamerRefreshCoin,RefrashBuyCoin);
+            EventCenter.Instance.Unregister(TableSocketEvent.StreamerRefreshCoin, RefrashBuyCoin);
             
-            EventCenter.Instance.Unregister((int)UIEvent.SNIPER_ANCHOR_MATCH_RESULT,SniperAnchorMatchResult);
-            EventCenter.Instance.Unregister((int)UIEvent.SNIPER_ANCHOR_GAME_RESULT,SniperAnchorGameResult);
-            EventCenter.Instance.Unregister((int)UIEvent.SNIPER_ANCHOR_PLAY_SNIPER_EFFECT,SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Unregister((int)UIEvent.SNIPER_ANCHOR_SELECTABLE_EMPTY_TIP,ShowRadarEmpty);
-            EventCenter.Instance.Unregister((int)Define.GuideEvents.SELECT_GUIDE_CARDS,SetGuideSelectCards);
+            EventCenter.Instance.Unregister(UIEvent.SNIPER_ANCHOR_MATCH_RESULT, SniperAnchorMatchResult);
+            EventCenter.Instance.Unregister(UIEvent.SNIPER_ANCHOR_GAME_RESULT, SniperAnchorGameResult);
+            EventCenter.Instance.Unregister(UIEvent.SNIPER_ANCHOR_PLAY_SNIPER_EFFECT, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Unregister(UIEvent.SNIPER_ANCHOR_SELECTABLE_EMPTY_TIP, ShowRadarEmpty);
+            EventCenter.Instance.Unregister(Define.GuideEvents.SELECT_GUIDE_CARDS, SetGuideSelectCards);
         }
 
         /// <summary>
@@ -419,7 +419,7 @@ namespace DDZ.UI
                 tableGuide.ToStopGuide();
                 if(MonoSingleton<GDYManager>.Instance.isMyOutTurn && !MonoSingleton<GDYManager>.Instance.isNewRound && MonoSingleton<GDYManager>.Instance.canCatchCardsServer == 0) //我要出牌，新一轮的时候，可以不出牌
                 {
-                    EventCenter.Instance.SendEvent((int)LocalSocketEvent.PlayCardRequest);
+                    EventCenter.Instance.SendEvent(LocalSocketEvent.PlayCardRequest);
                 }
                 selectDiverseOutCard.gameObject.SetActive(false);
 
@@ -615,7 +615,7 @@ namespace DDZ.UI
             if (GDYCardAnalyser.IsGreater(pattern, selectedNums, mycardslist.Count, topCardToCompare, topPoint,
                 MonoSingleton<GDYManager>.Instance.allWildSet))
             {
-                EventCenter.Instance.SendEvent((int) LocalSocketEvent.PlayCardRequest);
+                EventCenter.Instance.SendEvent(LocalSocketEvent.PlayCardRequest);
             }
             else
             {

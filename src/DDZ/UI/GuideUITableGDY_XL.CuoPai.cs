@@ -793,7 +793,7 @@ namespace DDZ.UI
             if (gameWin.isShowWindow)
             {
                 GDYJiesuanMgr_XL.Instance.ParseMsgGameWin();
-                EventCenter.Instance.SendEvent((int)WindowID.WindowSmallResult);
+                EventCenter.Instance.SendEvent(WindowID.WindowSmallResult);
             }
             canNext = true;
         }

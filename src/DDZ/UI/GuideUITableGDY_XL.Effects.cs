@@ -103,7 +103,7 @@ namespace DDZ.UI
             Transform CameraTrans = transform.Find("Camera");
             yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("UI/Prefabs/Common/XueLiu/EffectCamera.prefab", typeof(GameObject), (pref) =>
             {
-                _effectCameraObj = Instantiate(pref as GameObject, CameraTrans) as GameObject;
+                _effectCameraObj = Instantiate(pref as GameObject, CameraTrans);
                 _effectCamera = _effectCameraObj.GetComponent<Camera>();
                 // The effect counter is reset whenever the effect camera is created again.
                 playingEffectCount = 0;
@@ -112,7 +112,7 @@ namespace DDZ.UI
 
             yield return MonoSingleton<ResourceMgr>.Instance.CoLoadAsync("EffPref/common/XLPostProcess.prefab", typeof(GameObject), (pref) =>
             {
-                var ss = Instantiate(pref as GameObject, CameraTrans) as GameObject;
+                var ss = Instantiate(pref as GameObject, CameraTrans);
             });
 
             // Started without waiting, so effect preloading runs alongside the loads below.
@@ -420,7 +420,7 @@ namespace DDZ.UI
 
         private void _initEff(string path, GameObject prefabGo, Transform parentTrans, Vector3 offset = default(Vector3))
         {
-            GameObject go = Instantiate(prefabGo, parentTrans) as GameObject;
+            GameObject go = Instantiate(prefabGo, parentTrans);
             if (go == null)
             {
                 return;

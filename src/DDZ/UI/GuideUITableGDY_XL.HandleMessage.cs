@@ -343,7 +343,7 @@ namespace DDZ.UI
                                 int sendNum = this.centralCardMsgResult.sendNum;
                                 // Rounds of dealing = sendNum split across the draw order, rounded
                                 // up. Example: 10 cards over 4 seats gives ceil(2.5) = 3 rounds.
-                                this.trunCount = (int)Math.Ceiling((double)sendNum / (double)this.drawSequence.Count);
+                                this.trunCount = (int)Math.Ceiling(sendNum / (double)this.drawSequence.Count);
                                 this.remainCard = sendNum;
                                 this.rightoperaCom.ClearOutCards();
                                 this.leftoperaCom.ClearOutCards();
@@ -365,7 +365,7 @@ namespace DDZ.UI
                                 float delay = 1.8f;
                                 if (this.isTablePeekCard)
                                 {
-                                    delay = 2.5f + ((float)this.lastPeek - 1f) * this.waitSecs;
+                                    delay = 2.5f + (lastPeek - 1f) * this.waitSecs;
                                 }
                                 // PeekCardFinish is the callback that has to set canNext again.
                                 GameCommon.DelayExecute(delay, new QSequence.SequenceCallback(this.PeekCardFinish),null);
@@ -880,8 +880,8 @@ namespace DDZ.UI
                                             this.oppositePlayerHead.ResetPlayerTCoin(Convert.ToInt64(this.gameWin_player.seat4[1]), false);
                                             break;
                                     }
-                                    long publicmulti3 = (long)this.gameWin_player.publicmulti;
-                                    this.bottomCom.multiCom.RefreshMultiWin((int)this.gameWin_player.publicmulti, (int)this.gameWin_player.basemulti, publicmulti3);
+                                    long publicmulti3 = this.gameWin_player.publicmulti;
+                                    this.bottomCom.multiCom.RefreshMultiWin((int)this.gameWin_player.publicmulti, this.gameWin_player.basemulti, publicmulti3);
                                     // Doubling multipliers go back to 1 for the next game.
                                     MonoSingleton<GDYManager_XL>.Instance.jiabeiMulti = 1;
                                     MonoSingleton<GDYManager_XL>.Instance.mySeatJiabei = 1;
@@ -1056,8 +1056,8 @@ namespace DDZ.UI
                                         this.oppositePlayerHead.ResetPlayerTCoin(Convert.ToInt64(tableCallGameWin.seat4[1]), false);
                                         break;
                                 }
-                                long publicmulti = (long)tableCallGameWin.publicmulti;
-                                this.bottomCom.multiCom.RefreshMultiWin((int)MonoSingleton<GDYManager_XL>.Instance.gameWinData.publicmulti, (int)MonoSingleton<GDYManager_XL>.Instance.gameWinData.basemulti, publicmulti);
+                                long publicmulti = tableCallGameWin.publicmulti;
+                                this.bottomCom.multiCom.RefreshMultiWin((int)MonoSingleton<GDYManager_XL>.Instance.gameWinData.publicmulti, MonoSingleton<GDYManager_XL>.Instance.gameWinData.basemulti, publicmulti);
                                 base.StartCoroutine(this.GameWinHandler(tableCallGameWin, true));
                                 // My own chip info is refreshed 3 s later, not here, so it lands
                                 // after the first settlement animations.

@@ -120,7 +120,7 @@ namespace DDZ.UI
                 GameObject.Destroy(myBombSelectFrameTran.GetChild(k1).gameObject);
             }
 
-            var gridLayoutGroup = (GridLayoutGroup)cardsTran.GetComponent<GridLayoutGroup>();
+            var gridLayoutGroup = cardsTran.GetComponent<GridLayoutGroup>();
             Vector2 originalSpacing = gridLayoutGroup.cellSize;
             Vector2 originalSpace = gridLayoutGroup.spacing;
 

@@ -37,7 +37,7 @@ namespace DDZ.UI
                     // data is rebuilt.
                     MonoSingleton<DLJingdianManager>.Instance.inQuene = false;
 
-                    TableInfo tableInfo = (TableInfo)((TableInfoPackage)TMsg.registerObj).result;
+                    TableInfo tableInfo = ((TableInfoPackage)TMsg.registerObj).result;
                     // The low-card music threshold falls back to 2 when there is no config or
                     // warningCount is below 1. For example, warningCount 0 gives 2 and
                     // warningCount 4 gives 4. The "card" case compares each player's remaining
@@ -289,7 +289,7 @@ namespace DDZ.UI
                             // canNext stays false while the "next" handling runs. In the call
                             // phase it is set back to true only inside the delayed callback below.
                             canNext = false;
-                            TableCallNext NextData = (TableCallNext)((TableCallNextPackage)TMsg.registerObj).result;
+                            TableCallNext NextData = ((TableCallNextPackage)TMsg.registerObj).result;
                             MonoSingleton<DLJingdianManager>.Instance.ccrc = NextData.stat.ccrc;
                             MonoSingleton<DLJingdianManager>.Instance.called = NextData.stat.call;
                             // calledGrab becomes true once at least one call has been made, that

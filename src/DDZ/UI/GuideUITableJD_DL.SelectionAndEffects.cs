@@ -953,7 +953,7 @@ namespace DDZ.UI
             if (skeAni != null)
             {
                 string curAniName = GameCommon.IsPadScreen() ? "pad_ani" : "normal_ani";
-                Spine.ExposedList<Spine.Animation> aniArr = ((SkeletonRenderer)skeAni).skeleton.Data.Animations;
+                Spine.ExposedList<Spine.Animation> aniArr = skeAni.skeleton.Data.Animations;
                 // With a single animation its name is used directly. Otherwise all animations are
                 // scanned for the pad or normal variant.
                 if (aniArr.Count == 1)

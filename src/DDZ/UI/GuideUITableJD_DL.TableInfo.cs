@@ -36,10 +36,10 @@ namespace DDZ.UI
             // compare it.
             switch (MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state)
             {
-                case (int)GameState.STATE_BEGIN://准备状态
+                case GameState.STATE_BEGIN://准备状态
                     EventCenter.Instance.SendEvent<int>(EventId.EvtJingDianShowReadyUI);
                     break;
-                case (int)GameState.STATE_STATE_OFFLINE://断线状态
+                case GameState.STATE_STATE_OFFLINE://断线状态
                     topCom.UpdateState(MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state);
                     tipCom.UpdateState(MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state);
@@ -47,9 +47,9 @@ namespace DDZ.UI
                     break;
                 // Both the score-calling states and the rob state rebuild the whole table in the
                 // same way. Only the bottom-card cover treats the rob state differently.
-                case (int)GameState.STATE_MULTI_SCORE_C:
-                case (int)GameState.STATE_SCORE_C: //叫分状态
-                case (int)GameState.STATE_ROB_B:  //抢地主状态
+                case GameState.STATE_MULTI_SCORE_C:
+                case GameState.STATE_SCORE_C: //叫分状态
+                case GameState.STATE_ROB_B:  //抢地主状态
                     // Marks the game as in progress before any views are refreshed.
                     MonoSingleton<DLJingdianManager>.Instance.inGame = true;
                     EventCenter.Instance.SendEvent<int>(EventId.EvtJingDianHideReadyUI);
@@ -66,9 +66,9 @@ namespace DDZ.UI
 
                     // All three operation views are reset with the score-calling state. The real
                     // state is only applied later by UpdateByTableSeat.
-                    myoperaCom.UpdateState((int)GameState.STATE_MULTI_SCORE_C);
-                    leftoperaCom.UpdateState((int)GameState.STATE_MULTI_SCORE_C);
-                    rightoperaCom.UpdateState((int)GameState.STATE_MULTI_SCORE_C);
+                    myoperaCom.UpdateState(GameState.STATE_MULTI_SCORE_C);
+                    leftoperaCom.UpdateState(GameState.STATE_MULTI_SCORE_C);
+                    rightoperaCom.UpdateState(GameState.STATE_MULTI_SCORE_C);
                     topCom.UpdateState(MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state);
                     tipCom.UpdateState(MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state);
@@ -142,7 +142,7 @@ namespace DDZ.UI
                     // The bottom card display is hidden in every state except robbing the
                     // landlord. The rob branch below then decides whether to show the real cards
                     // or the cover.
-                    if ((MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state) != (int)GameState.STATE_ROB_B)
+                    if ((MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state) != GameState.STATE_ROB_B)
                     {
                         topCom.HideBaseCardShow();
                     }
@@ -155,7 +155,7 @@ namespace DDZ.UI
                     {
                         // The card cover only matters while landlords are being robbed. In any
                         // other state the bottom cards are shown in the usual way.
-                        if ((MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state) == (int)GameState.STATE_ROB_B)//如果有牌罩并且是在抢地主阶段，就判断下是否是真正的发牌阶段
+                        if ((MonoSingleton<DLJingdianManager>.Instance.tableInfo.stat.state) == GameState.STATE_ROB_B)//如果有牌罩并且是在抢地主阶段，就判断下是否是真正的发牌阶段
                         {
                             // When showBaseCardState is set, the cards have really been dealt. The
                             // cards come from _tableInfo.basecardShow here, while the other

@@ -114,7 +114,7 @@ namespace DDZ.UI
             // The card starts with its Panel hidden. SetCardList shows it again when there is no
             // base-card list, and AddBaseCards shows it for cards that are not base cards.
             dizhuCard.transform.Find("Panel").SetTransActive(false);
-            if ((Transform)handCardsTrans == myCardsTran)
+            if (handCardsTrans == myCardsTran)
             {
                 EventTriggerListener.GetListener(dizhuCard.gameObject).onPointerDown += OnPointerDown_Handler;
                 EventTriggerListener.GetListener(dizhuCard.gameObject).onPointerUp += OnPointerUp_Handler;

@@ -656,7 +656,7 @@ namespace DDZ.UI
                 yield return new WaitForSeconds(1.5f);
             }
             TALVARIOJiesuanMgr.Instance.ParseMsgGameWin();
-            EventCenter.Instance.SendEvent((int)TableEvent.EVT_GAME_WIN);
+            EventCenter.Instance.SendEvent(TableEvent.EVT_GAME_WIN);
 
             canNext = true;
         }

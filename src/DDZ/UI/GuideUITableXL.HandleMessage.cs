@@ -223,12 +223,12 @@ namespace DDZ.UI
                             }
                         }
                         string purl = tableSitInfo.purl;
-                        long userChips = (long)tableSitInfo.userChips;
+                        long userChips = tableSitInfo.userChips;
                         // The sit fields are copied onto playerInfo before the seat data and head
                         // are set, so both of them see the uid, chips and decoration.
                         tableSitInfo.playerInfo.decoration = tableSitInfo.decoration;
                         tableSitInfo.playerInfo.uid = tableSitInfo.userId;
-                        tableSitInfo.playerInfo.chip = (long)tableSitInfo.userChips;
+                        tableSitInfo.playerInfo.chip = tableSitInfo.userChips;
                         switch (realSeatId)
                         {
                             case 1:

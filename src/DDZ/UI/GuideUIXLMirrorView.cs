@@ -89,9 +89,9 @@ namespace DDZ.UI
         {
             // Close event goes out before the window is removed, and the room refresh is sent
             // last.
-            EventCenter.Instance.SendEvent((int)EventID.EVT_XIANNAN_MIRROR_CLOSE);
+            EventCenter.Instance.SendEvent(EventID.EVT_XIANNAN_MIRROR_CLOSE);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<GuideUIXLMirrorView>();
-            EventCenter.Instance.SendEvent((int)EventID.EVT_UPDATE_ROOM);
+            EventCenter.Instance.SendEvent(EventID.EVT_UPDATE_ROOM);
         }
 
         void TESTDATA()

@@ -1143,7 +1143,7 @@ namespace DDZ.UI
                 else
                 {
                     xlTable.LoadEffect(FxName.WinEffectNames[type], 2.0f, null, ss, default, true); //胡牌特效
-                    StartCoroutine(PlayWinEffectVoice((int)type, ss));
+                    StartCoroutine(PlayWinEffectVoice(type, ss));
                 }
             }
         }

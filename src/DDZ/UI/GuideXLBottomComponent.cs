@@ -124,7 +124,7 @@ namespace DDZ.UI
             {
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIXLInfo>(null, null);
                 CloseRecommendPanel();
-                EventCenter.Instance.SendEvent((int)Notifi.UILayerClickEnd);//引导第一张牌
+                EventCenter.Instance.SendEvent(Notifi.UILayerClickEnd);//引导第一张牌
             });
             GameCommon.RegisterButtonClickEvent(recordButton, (btn) =>
             {
@@ -149,20 +149,20 @@ namespace DDZ.UI
         /// </summary>
         private void OnEnable()
         {
-            EventCenter.Instance.Register((int)Notifi.NeedToRefreshEnergy, (System.Action<object>)ShowWinHintButton);
-            EventCenter.Instance.Register((int)Notifi.EnterObClearTable, EnterObClearTable);
-            EventCenter.Instance.Register((int)Notifi.LeaveObResetTable, LeaveObResetTable);
-            EventCenter.Instance.Register((int)Notifi.PressMask, CloseRecommendPanel);
-            EventCenter.Instance.Register((int)Notifi.OpenRecommentAfterLine, OpenRecommendPanel);
+            EventCenter.Instance.Register(Notifi.NeedToRefreshEnergy, (System.Action<object>)ShowWinHintButton);
+            EventCenter.Instance.Register(Notifi.EnterObClearTable, EnterObClearTable);
+            EventCenter.Instance.Register(Notifi.LeaveObResetTable, LeaveObResetTable);
+            EventCenter.Instance.Register(Notifi.PressMask, CloseRecommendPanel);
+            EventCenter.Instance.Register(Notifi.OpenRecommentAfterLine, OpenRecommendPanel);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)Notifi.NeedToRefreshEnergy, (System.Action<object>)ShowWinHintButton);
-            EventCenter.Instance.Unregister((int)Notifi.EnterObClearTable, EnterObClearTable);
-            EventCenter.Instance.Unregister((int)Notifi.LeaveObResetTable, LeaveObResetTable);
-            EventCenter.Instance.Unregister((int)Notifi.PressMask, CloseRecommendPanel);
-            EventCenter.Instance.Unregister((int)Notifi.OpenRecommentAfterLine, OpenRecommendPanel);
+            EventCenter.Instance.Unregister(Notifi.NeedToRefreshEnergy, (System.Action<object>)ShowWinHintButton);
+            EventCenter.Instance.Unregister(Notifi.EnterObClearTable, EnterObClearTable);
+            EventCenter.Instance.Unregister(Notifi.LeaveObResetTable, LeaveObResetTable);
+            EventCenter.Instance.Unregister(Notifi.PressMask, CloseRecommendPanel);
+            EventCenter.Instance.Unregister(Notifi.OpenRecommentAfterLine, OpenRecommendPanel);
         }
 
         /// <summary>
@@ -228,10 +228,10 @@ namespace DDZ.UI
             else
             {
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<GuideXLHintPanel>(null, null);
-                EventCenter.Instance.SendEvent((int)Notifi.UILayerClickEnd);//引导第一张牌
+                EventCenter.Instance.SendEvent(Notifi.UILayerClickEnd);//引导第一张牌
             }
             // Sent on every click, whether the hint window opens or closes.
-            EventCenter.Instance.SendEvent(((int)Notifi.HintWinningHandFinish));
+            EventCenter.Instance.SendEvent(Notifi.HintWinningHandFinish);
         }
 
         /// <summary>

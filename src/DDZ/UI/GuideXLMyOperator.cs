@@ -216,12 +216,12 @@ namespace DDZ.UI
 
         void OnEnable()
         {
-            EventCenter.Instance.Register((int)NetMessage.ProtoCode.SCMirrorUserSeeTing, (EventCenter.EventNoneHandler)ShowTips);
+            EventCenter.Instance.Register(NetMessage.ProtoCode.SCMirrorUserSeeTing, (EventCenter.EventNoneHandler)ShowTips);
         }
 
         void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)NetMessage.ProtoCode.SCMirrorUserSeeTing, (EventCenter.EventNoneHandler)ShowTips);
+            EventCenter.Instance.Unregister(NetMessage.ProtoCode.SCMirrorUserSeeTing, (EventCenter.EventNoneHandler)ShowTips);
         }
 
         public override void Init(int seatId = 0)

@@ -328,7 +328,7 @@ namespace DDZ.UI
                     {
                         // New icons are cloned from the template, and scale and position are reset
                         // because re-parenting can keep the template's transform values.
-                        go = GameObject.Instantiate(m_PopupsDoushen_GameObject) as GameObject;
+                        go = GameObject.Instantiate(m_PopupsDoushen_GameObject);
                         go.transform.SetParent(m_itemPanelComment_RectTransform);
                         go.transform.localScale = Vector3.one;
                         go.transform.localPosition = Vector3.zero;
@@ -373,7 +373,7 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        go = GameObject.Instantiate(m_PopupsDoushen_GameObject) as GameObject;
+                        go = GameObject.Instantiate(m_PopupsDoushen_GameObject);
                         go.transform.SetParent(m_itemPanelNormal_RectTransform);
                         go.transform.localScale = Vector3.one;
                         go.transform.localPosition = Vector3.zero;
@@ -416,7 +416,7 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        go = GameObject.Instantiate(m_PopupsDoushen_GameObject) as GameObject;
+                        go = GameObject.Instantiate(m_PopupsDoushen_GameObject);
                         go.transform.SetParent(m_itemPanelAdvanced_RectTransform);
                         go.transform.localScale = Vector3.one;
                         go.transform.localPosition = Vector3.zero;

@@ -139,9 +139,9 @@ namespace DDZ.UI
         /// </summary>
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventDefine.GetSingleReward_Doushen, GetSingleReward);
-            EventCenter.Instance.Register((int)EventDefine.GetAllReward_Doushen, GetAllReward);
-            EventCenter.Instance.Register((int)EventDefine.BuyProduct_Doushen, BuyProduct);
+            EventCenter.Instance.Register(EventDefine.GetSingleReward_Doushen, GetSingleReward);
+            EventCenter.Instance.Register(EventDefine.GetAllReward_Doushen, GetAllReward);
+            EventCenter.Instance.Register(EventDefine.BuyProduct_Doushen, BuyProduct);
         }
 
         /// <summary>
@@ -149,9 +149,9 @@ namespace DDZ.UI
         /// </summary>
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventDefine.GetSingleReward_Doushen, GetSingleReward);
-            EventCenter.Instance.Unregister((int)EventDefine.GetAllReward_Doushen, GetAllReward);
-            EventCenter.Instance.Unregister((int)EventDefine.BuyProduct_Doushen, BuyProduct);
+            EventCenter.Instance.Unregister(EventDefine.GetSingleReward_Doushen, GetSingleReward);
+            EventCenter.Instance.Unregister(EventDefine.GetAllReward_Doushen, GetAllReward);
+            EventCenter.Instance.Unregister(EventDefine.BuyProduct_Doushen, BuyProduct);
         }
 
 
@@ -317,7 +317,7 @@ namespace DDZ.UI
                 {
                     // New icons are cloned from the template and get their component added at
                     // runtime, so initView must run before SetData to bind its fields.
-                    itemObj = GameObject.Instantiate(m_PopupsDoushen_GameObject) as GameObject;
+                    itemObj = GameObject.Instantiate(m_PopupsDoushen_GameObject);
                     itemObj.transform.SetParent(m_itemPanelComment_RectTransform);
                     // Resets scale and position after SetParent, which otherwise keeps the clone's
                     // world transform under the layout panel.
@@ -352,7 +352,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    itemObj = GameObject.Instantiate(m_PopupsDoushen_GameObject) as GameObject;
+                    itemObj = GameObject.Instantiate(m_PopupsDoushen_GameObject);
                     itemObj.transform.SetParent(m_itemPanelNormal_RectTransform);
                     itemObj.transform.localScale = Vector3.one;
                     itemObj.transform.localPosition = Vector3.zero;
@@ -384,7 +384,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    itemObj = GameObject.Instantiate(m_PopupsDoushen_GameObject) as GameObject;
+                    itemObj = GameObject.Instantiate(m_PopupsDoushen_GameObject);
                     itemObj.transform.SetParent(m_itemPanelAdvanced_RectTransform);
                     itemObj.transform.localScale = Vector3.one;
                     itemObj.transform.localPosition = Vector3.zero;

@@ -123,8 +123,8 @@ namespace DDZ.UI
         /// </summary>
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventID.GetFireBattlePassSingleReward, GetSingleReward);
-            EventCenter.Instance.Register((int)EventID.GetFireBattlePassAllReward, GetAllReward);
+            EventCenter.Instance.Register(EventID.GetFireBattlePassSingleReward, GetSingleReward);
+            EventCenter.Instance.Register(EventID.GetFireBattlePassAllReward, GetAllReward);
         }
 
         /// <summary>
@@ -132,8 +132,8 @@ namespace DDZ.UI
         /// </summary>
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventID.GetFireBattlePassSingleReward, GetSingleReward);
-            EventCenter.Instance.Unregister((int)EventID.GetFireBattlePassAllReward, GetAllReward);
+            EventCenter.Instance.Unregister(EventID.GetFireBattlePassSingleReward, GetSingleReward);
+            EventCenter.Instance.Unregister(EventID.GetFireBattlePassAllReward, GetAllReward);
         }
         public void OnButtonClick(MButton mButton)
         {

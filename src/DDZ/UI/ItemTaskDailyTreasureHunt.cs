@@ -126,13 +126,13 @@ namespace DDZ.UI
 		{
 			// Both the daily and the challenge task updates refresh this row, whichever its own
 			// taskType is.
-			EventCenter.Instance.Register((int)EventID.EI_UPDATE_DT_DAILY_TASK, GetAllReward);
-			EventCenter.Instance.Register((int)EventID.EI_UPDATE_DT_CHALLENGE_TASK, GetAllReward);
+			EventCenter.Instance.Register(EventID.EI_UPDATE_DT_DAILY_TASK, GetAllReward);
+			EventCenter.Instance.Register(EventID.EI_UPDATE_DT_CHALLENGE_TASK, GetAllReward);
 		}
 		public void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister((int)EventID.EI_UPDATE_DT_DAILY_TASK, GetAllReward);
-			EventCenter.Instance.Unregister((int)EventID.EI_UPDATE_DT_CHALLENGE_TASK, GetAllReward);
+			EventCenter.Instance.Unregister(EventID.EI_UPDATE_DT_DAILY_TASK, GetAllReward);
+			EventCenter.Instance.Unregister(EventID.EI_UPDATE_DT_CHALLENGE_TASK, GetAllReward);
 		}
 		
 		public override void OnButtonClick(MButton mButton)

@@ -128,8 +128,8 @@ namespace DDZ.UI
         /// </summary>
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventDefine.GetSingleRewardOfTask_Doushen, GetSingleReward);
-            EventCenter.Instance.Register((int)EventDefine.GetAllRewardOfTask_Doushen, GetAllReward);
+            EventCenter.Instance.Register(EventDefine.GetSingleRewardOfTask_Doushen, GetSingleReward);
+            EventCenter.Instance.Register(EventDefine.GetAllRewardOfTask_Doushen, GetAllReward);
         }
 
         /// <summary>
@@ -137,8 +137,8 @@ namespace DDZ.UI
         /// </summary>
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventDefine.GetSingleRewardOfTask_Doushen, GetSingleReward);
-            EventCenter.Instance.Unregister((int)EventDefine.GetAllRewardOfTask_Doushen, GetAllReward);
+            EventCenter.Instance.Unregister(EventDefine.GetSingleRewardOfTask_Doushen, GetSingleReward);
+            EventCenter.Instance.Unregister(EventDefine.GetAllRewardOfTask_Doushen, GetAllReward);
         }
 
 
@@ -197,7 +197,7 @@ namespace DDZ.UI
             m_expNumTxt_Text.text = taskInfo.rewards[0].count.ToString();
             // The multiplier is turned into a whole percent: 1.25 gives 25, 1.0 gives 0 and hides
             // the bonus badge; values under 1 give a negative percent that also stays hidden.
-            int addPercent = (int)Mathf.FloorToInt((Singleton<DoushenMgr>.Instance.GetTasksExpPlus() - 1f) * 100f);
+            int addPercent = Mathf.FloorToInt((Singleton<DoushenMgr>.Instance.GetTasksExpPlus() - 1f) * 100f);
             m_expAdditionTxt_Text.text = string.Format("+{0}%", addPercent);
             if (addPercent > 0)
             {

@@ -84,12 +84,12 @@ namespace DDZ.UI
         {
             // The listener is registered only while the card is enabled. A disabled card misses a
             // back change and keeps its old joker art until it is set again.
-            EventCenter.Instance.Register((int)ENUM.EventCenterMsg.情景模式结算页面更新牌背, UpdateCardBack);
+            EventCenter.Instance.Register(ENUM.EventCenterMsg.情景模式结算页面更新牌背, UpdateCardBack);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)ENUM.EventCenterMsg.情景模式结算页面更新牌背, UpdateCardBack);
+            EventCenter.Instance.Unregister(ENUM.EventCenterMsg.情景模式结算页面更新牌背, UpdateCardBack);
         }
 
 

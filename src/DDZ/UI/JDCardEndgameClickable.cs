@@ -62,7 +62,7 @@ namespace DDZ.UI
                     // final position.
                     _rectTrans.DOLocalMove(SELECTED_POS, 0.15f).onComplete = () =>
                     {
-                        EventCenter.Instance.SendEvent((int)ENUM.EventCenterMsg.情景模式结算页面中牌发生了选择变动);
+                        EventCenter.Instance.SendEvent(ENUM.EventCenterMsg.情景模式结算页面中牌发生了选择变动);
                     };
                 }
                 else
@@ -71,7 +71,7 @@ namespace DDZ.UI
                     _rectTrans.DOLocalMove(Vector3.zero, 0.15f);
 
                     // When lowered, the event is sent at once, before the drop finishes.
-                    EventCenter.Instance.SendEvent((int)ENUM.EventCenterMsg.情景模式结算页面中牌发生了选择变动);
+                    EventCenter.Instance.SendEvent(ENUM.EventCenterMsg.情景模式结算页面中牌发生了选择变动);
                 }
             }
             else
@@ -145,9 +145,9 @@ namespace DDZ.UI
             // card never brings back an old grey.
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
-            EventCenter.Instance.Register((int)ENUM.EventCenterMsg.情景模式结算页面弹出收牌弹底板, OnClickPassBtn);
-            EventCenter.Instance.Register((int)ENUM.EventCenterMsg.变灰逻辑数据层决艇展示, OnCantAffordBtnShowChange);
-            EventCenter.Instance.Register((int)ENUM.EventCenterMsg.情景模式结算页面更新牌背, UpdateCardBack);
+            EventCenter.Instance.Register(ENUM.EventCenterMsg.情景模式结算页面弹出收牌弹底板, OnClickPassBtn);
+            EventCenter.Instance.Register(ENUM.EventCenterMsg.变灰逻辑数据层决艇展示, OnCantAffordBtnShowChange);
+            EventCenter.Instance.Register(ENUM.EventCenterMsg.情景模式结算页面更新牌背, UpdateCardBack);
 
         }
 
@@ -156,9 +156,9 @@ namespace DDZ.UI
             _isShowCommonGray = false;
             _isShowCantAffordGray = false;
             SetGray();
-            EventCenter.Instance.Unregister((int)ENUM.EventCenterMsg.情景模式结算页面弹出收牌弹底板, OnClickPassBtn);
-            EventCenter.Instance.Unregister((int)ENUM.EventCenterMsg.变灰逻辑数据层决艇展示, OnCantAffordBtnShowChange);
-            EventCenter.Instance.Unregister((int)ENUM.EventCenterMsg.情景模式结算页面更新牌背, UpdateCardBack);
+            EventCenter.Instance.Unregister(ENUM.EventCenterMsg.情景模式结算页面弹出收牌弹底板, OnClickPassBtn);
+            EventCenter.Instance.Unregister(ENUM.EventCenterMsg.变灰逻辑数据层决艇展示, OnCantAffordBtnShowChange);
+            EventCenter.Instance.Unregister(ENUM.EventCenterMsg.情景模式结算页面更新牌背, UpdateCardBack);
 
         }
 

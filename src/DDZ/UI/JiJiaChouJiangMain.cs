@@ -288,7 +288,7 @@ namespace DDZ.UI
         /// </summary>
         public void InitBtn()
         {
-            GameObject mxangQingRed_GameObject = m_xangQingRed_GameObject as GameObject;
+            GameObject mxangQingRed_GameObject = m_xangQingRed_GameObject;
             mxangQingRed_GameObject.SetActiveEx(Singleton<JiJiaChouJiangMgr>.Instance.MainData.detailRedPoint);
 
             List<int> countList = new List<int>() { Singleton<JiJiaChouJiangMgr>.Instance.MainData.lottery.low, Singleton<JiJiaChouJiangMgr>.Instance.MainData.lottery.middle, Singleton<JiJiaChouJiangMgr>.Instance.MainData.lottery.high };

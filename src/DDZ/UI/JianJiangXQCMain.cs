@@ -232,7 +232,7 @@ namespace DDZ.UI
             base.Awake();
 
             // Announces this full-screen view, and OnDestroy announces "hall" when it closes.
-            EventCenter.Instance.SendEvent((int)EventType.UIFullScreenSystemMsg, "huodong_jianJiangXiangQianChong");
+            EventCenter.Instance.SendEvent(EventType.UIFullScreenSystemMsg, "huodong_jianJiangXiangQianChong");
             // InitUi has already assigned the fields through initView, and the box lists built
             // here depend on them.
             InitView();
@@ -243,18 +243,18 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventType.DataUpChanged, UpdateUserTopAssets);
-            EventCenter.Instance.Register((int)EventType.JianJiangXQC_BaseInfo, RefreshBaseInfo);
-            EventCenter.Instance.Register((int)EventType.JianJiangXQC_Task, RefreshCurrTaskInfo);
-            EventCenter.Instance.Register((int)EventType.JianJiangXQC_BossAttack, AttackBossResult);
+            EventCenter.Instance.Register(EventType.DataUpChanged, UpdateUserTopAssets);
+            EventCenter.Instance.Register(EventType.JianJiangXQC_BaseInfo, RefreshBaseInfo);
+            EventCenter.Instance.Register(EventType.JianJiangXQC_Task, RefreshCurrTaskInfo);
+            EventCenter.Instance.Register(EventType.JianJiangXQC_BossAttack, AttackBossResult);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventType.DataUpChanged, UpdateUserTopAssets);
-            EventCenter.Instance.Unregister((int)EventType.JianJiangXQC_BaseInfo, RefreshBaseInfo);
-            EventCenter.Instance.Unregister((int)EventType.JianJiangXQC_Task, RefreshCurrTaskInfo);
-            EventCenter.Instance.Unregister((int)EventType.JianJiangXQC_BossAttack, AttackBossResult);
+            EventCenter.Instance.Unregister(EventType.DataUpChanged, UpdateUserTopAssets);
+            EventCenter.Instance.Unregister(EventType.JianJiangXQC_BaseInfo, RefreshBaseInfo);
+            EventCenter.Instance.Unregister(EventType.JianJiangXQC_Task, RefreshCurrTaskInfo);
+            EventCenter.Instance.Unregister(EventType.JianJiangXQC_BossAttack, AttackBossResult);
         }
 
         protected override void OnDestroy()
@@ -264,7 +264,7 @@ namespace DDZ.UI
             UnRegisterButton();
             UnRegisterEventHandler();
             
-            EventCenter.Instance.SendEvent((int)EventType.UIFullScreenSystemMsg, "hall");
+            EventCenter.Instance.SendEvent(EventType.UIFullScreenSystemMsg, "hall");
             base.OnDestroy();
         }
 

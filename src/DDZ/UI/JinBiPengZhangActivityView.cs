@@ -63,7 +63,7 @@ namespace DDZ.UI
             }
             else
             {
-                EventCenter.Instance.SendEvent((int)EventCenter.EventEnum.UpdatePopupNotice);
+                EventCenter.Instance.SendEvent(EventCenter.EventEnum.UpdatePopupNotice);
             }
             DDZUIMgr.Instance.CloseWindow<JinBiPengZhangActivityView>();
         }

@@ -143,16 +143,16 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventCenter.EventEnum.BuyPropSuccess, BuySuccess);// 购买成功
-            EventCenter.Instance.Register((int)EventCenter.EventEnum.HandBuyResult, HandBuyResult);// 支付回调事件
-            EventCenter.Instance.Register((int)EventCenter.EventEnum.CancleBuyCharging, CancleChargeing);// 取消购买支付状态
+            EventCenter.Instance.Register(EventCenter.EventEnum.BuyPropSuccess, BuySuccess);// 购买成功
+            EventCenter.Instance.Register(EventCenter.EventEnum.HandBuyResult, HandBuyResult);// 支付回调事件
+            EventCenter.Instance.Register(EventCenter.EventEnum.CancleBuyCharging, CancleChargeing);// 取消购买支付状态
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventCenter.EventEnum.BuyPropSuccess, BuySuccess); // 购买成功
-            EventCenter.Instance.Unregister((int)EventCenter.EventEnum.HandBuyResult, HandBuyResult);// 支付回调事件
-            EventCenter.Instance.Unregister((int)EventCenter.EventEnum.CancleBuyCharging, CancleChargeing);// 取消购买支付状态
+            EventCenter.Instance.Unregister(EventCenter.EventEnum.BuyPropSuccess, BuySuccess); // 购买成功
+            EventCenter.Instance.Unregister(EventCenter.EventEnum.HandBuyResult, HandBuyResult);// 支付回调事件
+            EventCenter.Instance.Unregister(EventCenter.EventEnum.CancleBuyCharging, CancleChargeing);// 取消购买支付状态
         }
         protected override void OnEnable()
         {
@@ -470,7 +470,7 @@ namespace DDZ.UI
 
             // The multiplication is widened to long so that a large quantity cannot overflow. For
             // example, cost 120 and count 50 give 6000.
-            long curCost = (long)product.cost.count * curBuyCount;
+            long curCost = product.cost.count * curBuyCount;
             // With too few diamonds, the payment method query receives the full cost and the
             // current balance. The quantity is stored in CountBuyProductsMgr first.
             if (UserData.Instance.diamond < curCost)

@@ -252,7 +252,7 @@ namespace DDZ.UI
             else
             {
                 // Widened to long for the shared large-number formatter.
-                m_txt_prop_count_Text.text = GameCommon.ConvertLongNum2DisplayStrNew((long)legendWishExchangeShopResult.luckyItemCount);
+                m_txt_prop_count_Text.text = GameCommon.ConvertLongNum2DisplayStrNew(legendWishExchangeShopResult.luckyItemCount);
             }
         }
         void CloseView()

@@ -188,21 +188,21 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)DDZUIEvent.LegendWish_RefreshWishList, RefreshWishList);;//刷新许愿单列表
-            EventCenter.Instance.Register((int)DDZUIEvent.LegendWish_RefreshFirshReward, RefreshFirshReward);//首充奖励
-            EventCenter.Instance.Register((int)DDZUIEvent.LegendWish_RefreshLuckyInfo, RefreshLuckyInfo);//刷新幸运值信息
-            EventCenter.Instance.Register((int)DDZUIEvent.Base_ScreenAdjust, ScreenAdjust);
-            EventCenter.Instance.Register((int)DDZUIEvent.LegendWish_ShowRewardAni, ShowRewardAni);
-            EventCenter.Instance.Register((int)DDZUIEvent.LegendWish_RefreshWishBtnState, RefreshWishBtnState);
+            EventCenter.Instance.Register(DDZUIEvent.LegendWish_RefreshWishList, RefreshWishList);;//刷新许愿单列表
+            EventCenter.Instance.Register(DDZUIEvent.LegendWish_RefreshFirshReward, RefreshFirshReward);//首充奖励
+            EventCenter.Instance.Register(DDZUIEvent.LegendWish_RefreshLuckyInfo, RefreshLuckyInfo);//刷新幸运值信息
+            EventCenter.Instance.Register(DDZUIEvent.Base_ScreenAdjust, ScreenAdjust);
+            EventCenter.Instance.Register(DDZUIEvent.LegendWish_ShowRewardAni, ShowRewardAni);
+            EventCenter.Instance.Register(DDZUIEvent.LegendWish_RefreshWishBtnState, RefreshWishBtnState);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)DDZUIEvent.LegendWish_RefreshWishList, RefreshWishList);;//刷新许愿单列表
-            EventCenter.Instance.Unregister((int)DDZUIEvent.LegendWish_RefreshFirshReward, RefreshFirshReward);//首充奖励
-            EventCenter.Instance.Unregister((int)DDZUIEvent.LegendWish_RefreshLuckyInfo, RefreshLuckyInfo);//刷新幸运值信息
-            EventCenter.Instance.Unregister((int)DDZUIEvent.Base_ScreenAdjust, ScreenAdjust);
-            EventCenter.Instance.Unregister((int)DDZUIEvent.LegendWish_ShowRewardAni, ShowRewardAni);
-            EventCenter.Instance.Unregister((int)DDZUIEvent.LegendWish_RefreshWishBtnState, RefreshWishBtnState);
+            EventCenter.Instance.Unregister(DDZUIEvent.LegendWish_RefreshWishList, RefreshWishList);;//刷新许愿单列表
+            EventCenter.Instance.Unregister(DDZUIEvent.LegendWish_RefreshFirshReward, RefreshFirshReward);//首充奖励
+            EventCenter.Instance.Unregister(DDZUIEvent.LegendWish_RefreshLuckyInfo, RefreshLuckyInfo);//刷新幸运值信息
+            EventCenter.Instance.Unregister(DDZUIEvent.Base_ScreenAdjust, ScreenAdjust);
+            EventCenter.Instance.Unregister(DDZUIEvent.LegendWish_ShowRewardAni, ShowRewardAni);
+            EventCenter.Instance.Unregister(DDZUIEvent.LegendWish_RefreshWishBtnState, RefreshWishBtnState);
         }
 
         /// <summary>

@@ -40,14 +40,14 @@ namespace DDZ.UI
         }
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventID.ON_LOBBY_ACTIVITY_ICON_COUNTDOWN_UPDATE, UpdateOneSecond);
-            EventCenter.Instance.Register((int)EventID.ON_UPDATE_LOBBY_ACTIVITY_ICON_REDPOINT, UpdateRedPoint);
+            EventCenter.Instance.Register(EventID.ON_LOBBY_ACTIVITY_ICON_COUNTDOWN_UPDATE, UpdateOneSecond);
+            EventCenter.Instance.Register(EventID.ON_UPDATE_LOBBY_ACTIVITY_ICON_REDPOINT, UpdateRedPoint);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventID.ON_LOBBY_ACTIVITY_ICON_COUNTDOWN_UPDATE, UpdateOneSecond);
-            EventCenter.Instance.Unregister((int)EventID.ON_UPDATE_LOBBY_ACTIVITY_ICON_REDPOINT, UpdateRedPoint);
+            EventCenter.Instance.Unregister(EventID.ON_LOBBY_ACTIVITY_ICON_COUNTDOWN_UPDATE, UpdateOneSecond);
+            EventCenter.Instance.Unregister(EventID.ON_UPDATE_LOBBY_ACTIVITY_ICON_REDPOINT, UpdateRedPoint);
         }
 
         //更新倒计时显示
@@ -296,7 +296,7 @@ namespace DDZ.UI
 
             // The drawer is collapsed before any navigation so it does not stay over the next
             // screen.
-            EventCenter.Instance.SendEvent((int)EventID.ON_LOBBY_ENLARGE_DRAWER_COLLPASSE);
+            EventCenter.Instance.SendEvent(EventID.ON_LOBBY_ENLARGE_DRAWER_COLLPASSE);
 
             // Remembers a tapped locked icon so the lobby can tell which one the unlock request is
             // for.

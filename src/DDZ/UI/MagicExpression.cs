@@ -187,12 +187,12 @@ namespace DDZ.UI
 
 		void RegisterEvent()
 		{
-			EventCenter.Instance.Register((int)GameMagicSmilesType.MAGIC_SMILES, MagicExpression_Handler);
+			EventCenter.Instance.Register(GameMagicSmilesType.MAGIC_SMILES, MagicExpression_Handler);
 		}
 
 		void UnregisterEvent()
 		{
-			EventCenter.Instance.Unregister((int)GameMagicSmilesType.MAGIC_SMILES, MagicExpression_Handler);
+			EventCenter.Instance.Unregister(GameMagicSmilesType.MAGIC_SMILES, MagicExpression_Handler);
 		}
 
 		/// <summary>
@@ -993,8 +993,8 @@ namespace DDZ.UI
 				// Cancels any pending PLAY_TEN_VFX timer first, so a new burst replaces an old one
 				// instead of stacking. The same id is used by the throw loop in
 				// PlayMagicExpression.
-				EventCenter.Instance.RemoveTimerEvent((int)GameCommonOther.PLAY_TEN_VFX);
-				EventCenter.Instance.SendTimerHandlerEvent((int)GameCommonOther.PLAY_TEN_VFX, delegate
+				EventCenter.Instance.RemoveTimerEvent(GameCommonOther.PLAY_TEN_VFX);
+				EventCenter.Instance.SendTimerHandlerEvent(GameCommonOther.PLAY_TEN_VFX, delegate
 				  {
 					  throwNum--;
 					  PlayMagicSounds();
@@ -1057,7 +1057,7 @@ namespace DDZ.UI
 				int startVfx = 0;
 				// startVfx stays 0 when the path is absent, so the finale follows the last throw.
 				TenVfxStartList.TryGetValue(prePrefabPath, out startVfx);
-				EventCenter.Instance.SendTimerHandlerEvent((int)GameCommonOther.PLAY_TEN_VFX, delegate
+				EventCenter.Instance.SendTimerHandlerEvent(GameCommonOther.PLAY_TEN_VFX, delegate
 				{
 					// An empty hit10prefabPath selects the TenVfxLoad finale. Otherwise each throw
 					// uses the ten-throw hit asset, and the finale is end10hitPrefabPath at the

@@ -205,10 +205,10 @@ namespace DDZ.UI
         /// </summary>
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventType.OpenBlindBoxState, OnDrawUIStateChange);
-            EventCenter.Instance.Register((int)EventType.RefreshBlindBoxInfo, RefreshRemainBoxInfo);
-            EventCenter.Instance.Register((int)EventType.SafeAreaAdapter, AdaptUI);
-            EventCenter.Instance.Register((int)EventType.RefreshBlindBoxRedPoint, RefreshBoxesByOpen);
+            EventCenter.Instance.Register(EventType.OpenBlindBoxState, OnDrawUIStateChange);
+            EventCenter.Instance.Register(EventType.RefreshBlindBoxInfo, RefreshRemainBoxInfo);
+            EventCenter.Instance.Register(EventType.SafeAreaAdapter, AdaptUI);
+            EventCenter.Instance.Register(EventType.RefreshBlindBoxRedPoint, RefreshBoxesByOpen);
         }
 
         /// <summary>
@@ -216,10 +216,10 @@ namespace DDZ.UI
         /// </summary>
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventType.OpenBlindBoxState, OnDrawUIStateChange);
-            EventCenter.Instance.Unregister((int)EventType.RefreshBlindBoxInfo, RefreshRemainBoxInfo);
-            EventCenter.Instance.Unregister((int)EventType.SafeAreaAdapter, AdaptUI);
-            EventCenter.Instance.Unregister((int)EventType.RefreshBlindBoxRedPoint, RefreshBoxesByOpen);
+            EventCenter.Instance.Unregister(EventType.OpenBlindBoxState, OnDrawUIStateChange);
+            EventCenter.Instance.Unregister(EventType.RefreshBlindBoxInfo, RefreshRemainBoxInfo);
+            EventCenter.Instance.Unregister(EventType.SafeAreaAdapter, AdaptUI);
+            EventCenter.Instance.Unregister(EventType.RefreshBlindBoxRedPoint, RefreshBoxesByOpen);
         }
 
         protected void OnEnable()
@@ -547,7 +547,7 @@ namespace DDZ.UI
             }
             else
             {
-                EventCenter.Instance.SendEvent((int)EventType.OpenBlindBoxState, 1);
+                EventCenter.Instance.SendEvent(EventType.OpenBlindBoxState, 1);
             }
         }
         

@@ -98,12 +98,12 @@ namespace DDZ.UI
 
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)TableEventId.EVENT_UPDATE_FRAME_MYDECORATION, UpdateMyDecoration);
+            EventCenter.Instance.Register(TableEventId.EVENT_UPDATE_FRAME_MYDECORATION, UpdateMyDecoration);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)TableEventId.EVENT_UPDATE_FRAME_MYDECORATION, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(TableEventId.EVENT_UPDATE_FRAME_MYDECORATION, UpdateMyDecoration);
         }
 
         private void UpdateMyDecoration()
@@ -215,7 +215,7 @@ namespace DDZ.UI
                                 {
                                     GameObject cardgo = GameObject.Instantiate(_cardPrefab_M, this.outcardsTran);
                                     cardgo.transform.LocalNormalize();
-                                    JDCardEndComponent jdCardEndComponent_playerPrecard = cardgo.AddComponent<JDCardEndComponent>() as JDCardEndComponent;
+                                    JDCardEndComponent jdCardEndComponent_playerPrecard = cardgo.AddComponent<JDCardEndComponent>();
                                     jdCardEndComponent_playerPrecard.SetCardInfoByServerNum(card.ServerNum);
                                     jdCardEndComponent_playerPrecard.SetDizhuShow(MatchTableManager.Instance.dizhuSeatId == MatchTableManager.Instance.rightSeatId);
                                 }
@@ -429,9 +429,9 @@ namespace DDZ.UI
             float _panelPosY = _panel.localPosition.y;
             int perRowMaxIndex = 9; //每行最大显示个数
             float posOffsetX = (perRowMaxIndex - 1 - index % perRowMaxIndex) * 43.8f;
-            float posOffsetY = (float)(index / perRowMaxIndex) * 46.5f;
+            float posOffsetY = index / perRowMaxIndex * 46.5f;
             float _closeTime = 0.016f;
-            float _openTime = 0.16f + (float)(perRowMaxIndex - 1 - index % perRowMaxIndex) * _closeTime - _closeTime;
+            float _openTime = 0.16f + (perRowMaxIndex - 1 - index % perRowMaxIndex) * _closeTime - _closeTime;
             _panel.localPosition = new Vector3(_panelPosX + posOffsetX, _panelPosY + posOffsetY, _panel.localPosition.z);
             // Cards after the first row start hidden. They appear after a delay of 0.33s per row,
             // which the 0.01s Y tween exists to provide, and each row slides in a row later than
@@ -443,13 +443,13 @@ namespace DDZ.UI
                 // stack up moves.
                 _panel.DOKill();
                 _panel.DOLocalMoveX(_panelPosX - 10f, _openTime).SetEase(Ease.Linear).
-                    SetDelay((float)(index / perRowMaxIndex) * 0.33f).onComplete = () =>
+                    SetDelay(index / perRowMaxIndex * 0.33f).onComplete = () =>
                     {
                         _panel.DOLocalMoveX(_panelPosX, _closeTime).SetEase(Ease.Linear);
                     };
 
                 _panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).
-                    SetDelay((float)(index / perRowMaxIndex) * 0.33f).onComplete = () =>
+                    SetDelay(index / perRowMaxIndex * 0.33f).onComplete = () =>
                     {
                         _panel.gameObject.SetActive(true);
                     };

@@ -167,20 +167,20 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)QuickEvent.QE_UPDATE_NEWCOMER_GUIDE_ACT_TASK, UpdateTask); // 更新任务列表
-            EventCenter.Instance.Register((int)QuickEvent.QE_UPDATE_NEWCOMER_GUIDE_ACT_POINT_REWARD, OnPointReward); // 积分奖励
-            EventCenter.Instance.Register((int)QuickEvent.QE_UPDATE_NEWCOMER_GUIDE_ACT_FLY_SCORE_END, OnFlyScoreEnd); // 积分飞行结束
-            EventCenter.Instance.Register((int)QuickEvent.DEBUG_NEWCOMER_GUIDE_ACT_ADD_CUR_SCORE, UpdateCurScore); // debug增加当前积分
-            EventCenter.Instance.Register((int)QuickEvent.QE_ON_NEWCOMER_GUIDE_ITEM_CLICKED, OnRewardClicked); // item点击
+            EventCenter.Instance.Register(QuickEvent.QE_UPDATE_NEWCOMER_GUIDE_ACT_TASK, UpdateTask); // 更新任务列表
+            EventCenter.Instance.Register(QuickEvent.QE_UPDATE_NEWCOMER_GUIDE_ACT_POINT_REWARD, OnPointReward); // 积分奖励
+            EventCenter.Instance.Register(QuickEvent.QE_UPDATE_NEWCOMER_GUIDE_ACT_FLY_SCORE_END, OnFlyScoreEnd); // 积分飞行结束
+            EventCenter.Instance.Register(QuickEvent.DEBUG_NEWCOMER_GUIDE_ACT_ADD_CUR_SCORE, UpdateCurScore); // debug增加当前积分
+            EventCenter.Instance.Register(QuickEvent.QE_ON_NEWCOMER_GUIDE_ITEM_CLICKED, OnRewardClicked); // item点击
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)QuickEvent.QE_UPDATE_NEWCOMER_GUIDE_ACT_TASK, UpdateTask); // 更新任务列表
-            EventCenter.Instance.Unregister((int)QuickEvent.QE_UPDATE_NEWCOMER_GUIDE_ACT_POINT_REWARD, OnPointReward); // 积分奖励
-            EventCenter.Instance.Unregister((int)QuickEvent.QE_UPDATE_NEWCOMER_GUIDE_ACT_FLY_SCORE_END, OnFlyScoreEnd); // 积分飞行结束
-            EventCenter.Instance.Unregister((int)QuickEvent.DEBUG_NEWCOMER_GUIDE_ACT_ADD_CUR_SCORE, UpdateCurScore); // debug增加当前积分
-            EventCenter.Instance.Unregister((int)QuickEvent.QE_ON_NEWCOMER_GUIDE_ITEM_CLICKED, OnRewardClicked); // item点击
+            EventCenter.Instance.Unregister(QuickEvent.QE_UPDATE_NEWCOMER_GUIDE_ACT_TASK, UpdateTask); // 更新任务列表
+            EventCenter.Instance.Unregister(QuickEvent.QE_UPDATE_NEWCOMER_GUIDE_ACT_POINT_REWARD, OnPointReward); // 积分奖励
+            EventCenter.Instance.Unregister(QuickEvent.QE_UPDATE_NEWCOMER_GUIDE_ACT_FLY_SCORE_END, OnFlyScoreEnd); // 积分飞行结束
+            EventCenter.Instance.Unregister(QuickEvent.DEBUG_NEWCOMER_GUIDE_ACT_ADD_CUR_SCORE, UpdateCurScore); // debug增加当前积分
+            EventCenter.Instance.Unregister(QuickEvent.QE_ON_NEWCOMER_GUIDE_ITEM_CLICKED, OnRewardClicked); // item点击
         }
 
         protected override void OnEnable()
@@ -511,7 +511,7 @@ namespace DDZ.UI
             // red-dot states.
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<NewPlayerBookLiuMangXingView>();
             // 窗口关闭埋点
-            EventCenter.Instance.SendEvent((int)QuickEvent.AIHELPAS_WINDOWS_CLOSE);
+            EventCenter.Instance.SendEvent(QuickEvent.AIHELPAS_WINDOWS_CLOSE);
             // 刷新红点
             MonoSingleton<RedPointMgr>.Instance.SendRedPointHallQueryRedPointStateReqMsg();
         }

@@ -185,7 +185,7 @@ namespace DDZ.UI
                         {
                             sexChange = true;
                             UserData.Instance.sex = 0;
-                            EventCenter.Instance.SendEvent((int)EventType.PersonInfoCommon_RefreshSex);
+                            EventCenter.Instance.SendEvent(EventType.PersonInfoCommon_RefreshSex);
                         }
                     }
                     break;
@@ -195,7 +195,7 @@ namespace DDZ.UI
                         {
                             sexChange = true;
                             UserData.Instance.sex = 1;
-                            EventCenter.Instance.SendEvent((int)EventType.PersonInfoCommon_RefreshSex);
+                            EventCenter.Instance.SendEvent(EventType.PersonInfoCommon_RefreshSex);
                         }
                     }
                     break;
@@ -252,25 +252,25 @@ namespace DDZ.UI
             // Every registration here needs a matching Unregister in UnRegisterEventHandler;
             // OnDestroy relies on that pairing to leave no handler pointing at a destroyed panel.
             QMsgService.Instance.RegisterMsg("changeName", HandleChangeNameMsg);
-            EventCenter.Instance.Register((int)EventType.PersonInfoCommon_RefreshSex, RefreshSexToggle);
-            EventCenter.Instance.Register((int)EventType.UPDATE_VIP_TIP, UpdateVipIcon);
-            EventCenter.Instance.Register((int)EventType.PlayerInfoData_OnUserNickNameChange, UpdateUserName);
-            EventCenter.Instance.Register((int)EventType.PlayerInfoData_OnUserHeadChange, UpdateUserHead);
+            EventCenter.Instance.Register(EventType.PersonInfoCommon_RefreshSex, RefreshSexToggle);
+            EventCenter.Instance.Register(EventType.UPDATE_VIP_TIP, UpdateVipIcon);
+            EventCenter.Instance.Register(EventType.PlayerInfoData_OnUserNickNameChange, UpdateUserName);
+            EventCenter.Instance.Register(EventType.PlayerInfoData_OnUserHeadChange, UpdateUserHead);
             // Both the lobby and the table head-change events refresh the avatar, but
             // UpdateUserHead always draws from UserData, never from the seat.
-            EventCenter.Instance.Register((int)EventType.TableEvent_OnUserHeadChange, UpdateUserHead);
-            EventCenter.Instance.Register((int)EventType.OnDecorationChange, UpdateFramePendant);
+            EventCenter.Instance.Register(EventType.TableEvent_OnUserHeadChange, UpdateUserHead);
+            EventCenter.Instance.Register(EventType.OnDecorationChange, UpdateFramePendant);
         }
 
         public void UnRegisterEventHandler()
         {
             QMsgService.Instance.UnregisterMsg("changeName", HandleChangeNameMsg);
-            EventCenter.Instance.Unregister((int)EventType.PersonInfoCommon_RefreshSex, RefreshSexToggle);
-            EventCenter.Instance.Unregister((int)EventType.UPDATE_VIP_TIP, UpdateVipIcon);
-            EventCenter.Instance.Unregister((int)EventType.PlayerInfoData_OnUserNickNameChange, UpdateUserName);
-            EventCenter.Instance.Unregister((int)EventType.PlayerInfoData_OnUserHeadChange, UpdateUserHead);
-            EventCenter.Instance.Unregister((int)EventType.TableEvent_OnUserHeadChange, UpdateUserHead);
-            EventCenter.Instance.Unregister((int)EventType.OnDecorationChange, UpdateFramePendant);
+            EventCenter.Instance.Unregister(EventType.PersonInfoCommon_RefreshSex, RefreshSexToggle);
+            EventCenter.Instance.Unregister(EventType.UPDATE_VIP_TIP, UpdateVipIcon);
+            EventCenter.Instance.Unregister(EventType.PlayerInfoData_OnUserNickNameChange, UpdateUserName);
+            EventCenter.Instance.Unregister(EventType.PlayerInfoData_OnUserHeadChange, UpdateUserHead);
+            EventCenter.Instance.Unregister(EventType.TableEvent_OnUserHeadChange, UpdateUserHead);
+            EventCenter.Instance.Unregister(EventType.OnDecorationChange, UpdateFramePendant);
         }
 
         protected void OnEnable()

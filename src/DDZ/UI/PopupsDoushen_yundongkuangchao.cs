@@ -170,7 +170,7 @@ namespace DDZ.UI
                     // The icon's world position is stored in the info so the details popup can
                     // appear next to it.
                     doushenPopupsInfo.pos = transform.position;
-                    EventCenter.Instance.SendEvent((int)EventDefine.ClickPopup_Doushen, doushenPopupsInfo);
+                    EventCenter.Instance.SendEvent(EventDefine.ClickPopup_Doushen, doushenPopupsInfo);
                 }, 0.2f);
                 m_clickBtn_MButton.AddPointerUpListener(mButton =>
                {
@@ -178,7 +178,7 @@ namespace DDZ.UI
                    // listeners can tell a release from a long press by the id.
                    string itemId = doushenPopupsInfo.itemId;
                    doushenPopupsInfo.itemId = "";
-                   EventCenter.Instance.SendEvent((int)EventDefine.ClickPopup_Doushen, doushenPopupsInfo);
+                   EventCenter.Instance.SendEvent(EventDefine.ClickPopup_Doushen, doushenPopupsInfo);
                    doushenPopupsInfo.itemId = itemId;
                });
             }

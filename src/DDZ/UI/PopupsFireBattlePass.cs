@@ -127,7 +127,7 @@ namespace DDZ.UI
                             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIPreviewTableShowView>((view) =>
                             {
                                 (view as UIPreviewTableShowView).SetView(_firePopupsInfo.itemId, _firePopupsInfo.emojiName);
-                                EventCenter.Instance.SendEvent((int)EventID.RefreshLeftFireBattlePassBtnState, 0);
+                                EventCenter.Instance.SendEvent(EventID.RefreshLeftFireBattlePassBtnState, 0);
                             });
                         }
                         else
@@ -136,14 +136,14 @@ namespace DDZ.UI
                             // and skips the tip position and info.
                             if(_isCostReward && !MonoSingleton<FireBattlePassMgr>.Instance.GetUnlockState())
                             {
-                                EventCenter.Instance.SendEvent((int)EventID.RefreshLeftFireBattlePassBtnState, 2);
+                                EventCenter.Instance.SendEvent(EventID.RefreshLeftFireBattlePassBtnState, 2);
                                 break;
                             }
                             // The tip position and item are set on the manager before the event is
                             // sent, so the listener can read them when it handles code 1.
                             MonoSingleton<FireBattlePassMgr>.Instance.tipsPos = transform.position;
                             MonoSingleton<FireBattlePassMgr>.Instance.TipsItemIdInfo = _firePopupsInfo;
-                            EventCenter.Instance.SendEvent((int)EventID.RefreshLeftFireBattlePassBtnState, 1);
+                            EventCenter.Instance.SendEvent(EventID.RefreshLeftFireBattlePassBtnState, 1);
                         }
                     }
                     break;

@@ -96,7 +96,7 @@ namespace DDZ.UI
                 // can move the highlight; tabid passed with the event is the data index, not a
                 // tab.
                 Singleton<DecorationMgr>.Instance.ClickInStoreScenceKindid = item.kindId;
-                EventCenter.Instance.SendEvent((int)Events.Game.ScenceStoreItemClick,tabid);
+                EventCenter.Instance.SendEvent(Events.Game.ScenceStoreItemClick, tabid);
             }, true, true);
         }
         /// <summary>

@@ -105,7 +105,7 @@ namespace DDZ.UI
         /// </summary>
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)EventCenterEnum.NettyEventSnipingStatus, Refresh);
+            EventCenter.Instance.Register(EventCenterEnum.NettyEventSnipingStatus, Refresh);
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace DDZ.UI
         /// </summary>
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister((int)EventCenterEnum.NettyEventSnipingStatus, Refresh);
+            EventCenter.Instance.Unregister(EventCenterEnum.NettyEventSnipingStatus, Refresh);
         }
 
         /// <summary>

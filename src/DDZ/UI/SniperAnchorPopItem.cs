@@ -52,29 +52,29 @@ namespace DDZ.UI
                 //关闭各玩法结算界面
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanXL>())
                 {
-                    EventCenter.Instance.SendEvent((int)EventCenterEnum.XLJiesuanClose);
-                    EventCenter.Instance.SendEvent((int)EventCenterEnum.XLLeaveTable);
+                    EventCenter.Instance.SendEvent(EventCenterEnum.XLJiesuanClose);
+                    EventCenter.Instance.SendEvent(EventCenterEnum.XLLeaveTable);
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanXL>();
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorBarrageView>();
                 }
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanJD>())
                 {
-                    EventCenter.Instance.SendEvent((int)EventCenterEnum.JDLeaveTable);
+                    EventCenter.Instance.SendEvent(EventCenterEnum.JDLeaveTable);
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanJD>();
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorBarrageView>();
                 }
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanBigbang>())
                 {
-                    EventCenter.Instance.SendEvent((int)EventCenterEnum.BigbangLeaveTable);
+                    EventCenter.Instance.SendEvent(EventCenterEnum.BigbangLeaveTable);
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanBigbang>();
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorBarrageView>();
                 }
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanNormal4>())
                 {
-                    EventCenter.Instance.SendEvent((int)EventCenterEnum.Normal4LeaveTable);
+                    EventCenter.Instance.SendEvent(EventCenterEnum.Normal4LeaveTable);
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanNormal4>();
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorBarrageView>();
@@ -87,14 +87,14 @@ namespace DDZ.UI
                 }
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanErDou>())
                 {
-                    EventCenter.Instance.SendEvent((int)EventCenterEnum.ErDouLeaveTable);
+                    EventCenter.Instance.SendEvent(EventCenterEnum.ErDouLeaveTable);
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanErDou>();
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorBarrageView>();
                 }
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanPDK>())
                 {
-                    EventCenter.Instance.SendEvent((int)EventCenterEnum.PDKLeaveTable);
+                    EventCenter.Instance.SendEvent(EventCenterEnum.PDKLeaveTable);
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanPDK>();
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorBarrageView>();

@@ -42,7 +42,7 @@ namespace DDZ.UI
                 SoundMgr.Instance.PlayVoice("btn_click_positive");
                 // Sends the index, not the timestamp, so the receiver must read the same list
                 // order that was used for display.
-                EventCenter.Instance.SendEvent((int)EventCenterEnum.NettyEventSnipingStart, index);
+                EventCenter.Instance.SendEvent(EventCenterEnum.NettyEventSnipingStart, index);
             });
         }
     }

@@ -119,7 +119,7 @@ namespace DDZ.UI
 
 			m_btn_x_UISoundButton.AddListener (delegate() {
 				DDZUIMgr.Instance.CloseWindow<SubHallActivity>();
-				EventCenter.Instance.SendEvent((int)EventID.EVT_CLOSE_SUB_HALL);
+				EventCenter.Instance.SendEvent(EventID.EVT_CLOSE_SUB_HALL);
 			});
 
 			m_okBtn_UISoundButton.RemoveAllListeners ();

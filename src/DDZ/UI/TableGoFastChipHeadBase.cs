@@ -328,7 +328,7 @@ namespace DDZ.UI
         {
             // A seat in the offline block state keeps whatever stack display it already has; both
             // setters bail out before touching the UI.
-            if (thisSeatInfo != null && thisSeatInfo.state == (int)TableSeatState.SEAT_STATE_OFFLINE_BLOCK)
+            if (thisSeatInfo != null && thisSeatInfo.state == TableSeatState.SEAT_STATE_OFFLINE_BLOCK)
             {
                 return;
             }
@@ -340,7 +340,7 @@ namespace DDZ.UI
         public void SetDunNum(int num)
         {
 
-            if (thisSeatInfo != null && thisSeatInfo.state == (int)TableSeatState.SEAT_STATE_OFFLINE_BLOCK)
+            if (thisSeatInfo != null && thisSeatInfo.state == TableSeatState.SEAT_STATE_OFFLINE_BLOCK)
             {
                 return;
             }

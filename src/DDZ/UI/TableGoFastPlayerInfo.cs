@@ -62,16 +62,16 @@ namespace DDZ.UI
 
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)EventId.MatchPlayerCoinSet2109, ClearPlayerData);
-            EventCenter.Instance.Register((int)EventId.OnChatConfig, PlayerChat_Handler);
-            EventCenter.Instance.Register((int)EventId.TableShareTip, ShareTableTip_Handler);
+            EventCenter.Instance.Register(EventId.MatchPlayerCoinSet2109, ClearPlayerData);
+            EventCenter.Instance.Register(EventId.OnChatConfig, PlayerChat_Handler);
+            EventCenter.Instance.Register(EventId.TableShareTip, ShareTableTip_Handler);
         }
 
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister((int)EventId.MatchPlayerCoinSet2109, ClearPlayerData);
-            EventCenter.Instance.Unregister((int)EventId.OnChatConfig, PlayerChat_Handler);
-            EventCenter.Instance.Unregister((int)EventId.TableShareTip, ShareTableTip_Handler);
+            EventCenter.Instance.Unregister(EventId.MatchPlayerCoinSet2109, ClearPlayerData);
+            EventCenter.Instance.Unregister(EventId.OnChatConfig, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(EventId.TableShareTip, ShareTableTip_Handler);
         }
 
 

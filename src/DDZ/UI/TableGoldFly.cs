@@ -145,14 +145,14 @@ namespace DDZ.UI
 			GameCommon.ColorDebug("devuser say toPanel.position:"+ toPanel.position.ToString());
             this.gameObject.SetActive(true);
 			// Only the magnitude matters, so a loss flies as many coins as the same win.
-			flyGoldCount = (long)Math.Abs(flyGoldCount);
-			tableGoldLimit = (long)Math.Abs(tableGoldLimit);
+			flyGoldCount = Math.Abs(flyGoldCount);
+			tableGoldLimit = Math.Abs(tableGoldLimit);
 			// With a zero limit there is no ratio to compute, so the smallest animation is used.
 			if (flyGoldCount >= 0 && tableGoldLimit > 0)
 			{
 				// The ratio is rounded to two decimals before the thresholds, e.g. 1000 of 3000
 				// gives 0.33 and the small clip, and 2000 of 3000 gives 0.67 and the Max clip.
-				var presentage = (float)Math.Round((decimal)flyGoldCount / (decimal)tableGoldLimit, 2);
+				var presentage = (float)Math.Round(flyGoldCount / (decimal)tableGoldLimit, 2);
 				if (presentage < 0.34f)
 				{
 					m_animator.Play("DDZ_jinbi_fly_particle_01");

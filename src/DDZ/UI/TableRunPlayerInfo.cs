@@ -47,22 +47,22 @@ namespace DDZ.UI
 
         void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)EventEnum.ClearPlayerTableData, ClearPlayerData);
-            EventCenter.Instance.Register((int)EventEnum.BombChargeShowEvent, BombJiesuan);
-            EventCenter.Instance.Register((int)EventEnum.UpdateClientWalletInfoEvent, ChongzhiJiesuan);
-            EventCenter.Instance.Register((int)EventEnum.OpponentChatEffect, PlayerChat_Handler);
-            EventCenter.Instance.Register((int)EventEnum.ShareTableTipEnum, ShareTableTip_Handler);
-            EventCenter.Instance.Register((int)EventEnum.UpdateSelfWalletInfoEvent, UpdateMyChipInfo);
+            EventCenter.Instance.Register(EventEnum.ClearPlayerTableData, ClearPlayerData);
+            EventCenter.Instance.Register(EventEnum.BombChargeShowEvent, BombJiesuan);
+            EventCenter.Instance.Register(EventEnum.UpdateClientWalletInfoEvent, ChongzhiJiesuan);
+            EventCenter.Instance.Register(EventEnum.OpponentChatEffect, PlayerChat_Handler);
+            EventCenter.Instance.Register(EventEnum.ShareTableTipEnum, ShareTableTip_Handler);
+            EventCenter.Instance.Register(EventEnum.UpdateSelfWalletInfoEvent, UpdateMyChipInfo);
         }
 
         void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister((int)EventEnum.ClearPlayerTableData, ClearPlayerData);
-            EventCenter.Instance.Unregister((int)EventEnum.BombChargeShowEvent, BombJiesuan);
-            EventCenter.Instance.Unregister((int)EventEnum.UpdateClientWalletInfoEvent, ChongzhiJiesuan);
-            EventCenter.Instance.Unregister((int)EventEnum.OpponentChatEffect, PlayerChat_Handler);
-            EventCenter.Instance.Unregister((int)EventEnum.ShareTableTipEnum, ShareTableTip_Handler);
-            EventCenter.Instance.Unregister((int)EventEnum.UpdateSelfWalletInfoEvent, UpdateMyChipInfo);
+            EventCenter.Instance.Unregister(EventEnum.ClearPlayerTableData, ClearPlayerData);
+            EventCenter.Instance.Unregister(EventEnum.BombChargeShowEvent, BombJiesuan);
+            EventCenter.Instance.Unregister(EventEnum.UpdateClientWalletInfoEvent, ChongzhiJiesuan);
+            EventCenter.Instance.Unregister(EventEnum.OpponentChatEffect, PlayerChat_Handler);
+            EventCenter.Instance.Unregister(EventEnum.ShareTableTipEnum, ShareTableTip_Handler);
+            EventCenter.Instance.Unregister(EventEnum.UpdateSelfWalletInfoEvent, UpdateMyChipInfo);
         }
 
         void UpdateMyChipInfo()

@@ -52,13 +52,13 @@ namespace DDZ.UI
             base.OnEnable();
             // The registrations are paired with OnDisable so a hidden guide no longer reacts to
             // messages.
-            EventCenter.Instance.Register((int)EventIDETP.OnRecvServerData, OnRecvServerData);
+            EventCenter.Instance.Register(EventIDETP.OnRecvServerData, OnRecvServerData);
             QMsgService.Instance.RegisterMsg("dizhu", HandleDizhuMsg);
         }
         protected override void OnDisable()
         {
             base.OnDisable();
-            EventCenter.Instance.Unregister((int)EventIDETP.OnRecvServerData, OnRecvServerData);
+            EventCenter.Instance.Unregister(EventIDETP.OnRecvServerData, OnRecvServerData);
             QMsgService.Instance.UnregisterMsg("dizhu", HandleDizhuMsg);
         }
 

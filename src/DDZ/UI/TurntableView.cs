@@ -146,8 +146,8 @@ namespace DDZ.UI
 		//注册事件
 		public void RegisterEventHandler()
 		{
-			EventCenter.Instance.Register((int)DaFuWengEvent.TurntableLottery, StartLottery);
-			EventCenter.Instance.Register((int)DaFuWengEvent.TurnTableUserOperateState, UpdateUserOperateState);
+			EventCenter.Instance.Register(DaFuWengEvent.TurntableLottery, StartLottery);
+			EventCenter.Instance.Register(DaFuWengEvent.TurnTableUserOperateState, UpdateUserOperateState);
 		}
 
 		/// <summary>
@@ -155,8 +155,8 @@ namespace DDZ.UI
 		/// </summary>
 		public void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister((int)DaFuWengEvent.TurntableLottery, StartLottery);
-			EventCenter.Instance.Unregister((int)DaFuWengEvent.TurnTableUserOperateState, UpdateUserOperateState);
+			EventCenter.Instance.Unregister(DaFuWengEvent.TurntableLottery, StartLottery);
+			EventCenter.Instance.Unregister(DaFuWengEvent.TurnTableUserOperateState, UpdateUserOperateState);
 		}
 
 		protected void OnEnable()
@@ -339,7 +339,7 @@ namespace DDZ.UI
 					child.Find("count").gameObject.SetActiveEx(false);
 				}
 				//通知地图层转盘结束
-				EventCenter.Instance.SendEvent((int)DaFuWengEvent.TurntableFinish);
+				EventCenter.Instance.SendEvent(DaFuWengEvent.TurntableFinish);
 
 				DFWUseTurnTableInfoResult result = MonoSingleton<DaFuWengMgr>.Instance.dfwUseTurnTableInfoResult;
 				if (result == null)

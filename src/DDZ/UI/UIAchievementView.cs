@@ -94,7 +94,7 @@ namespace DDZ.UI
             var itemDate = new List<string>();
             day = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);//设置为今天
             //将时间戳集合添加进入
-            timestampList.Add((long)GameUtils.GetTimeStamp(day));
+            timestampList.Add(GameUtils.GetTimeStamp(day));
             for (int i = 1; i < 7; i++)
             {
                 if (MonoSingleton<LobbyMgr>.Instance.registerdays >= i)
@@ -107,7 +107,7 @@ namespace DDZ.UI
                     {
                         itemDate.Add(DateTime.Now.AddDays(-i).Month.ToString() + "月" + DateTime.Now.AddDays(-i).Day.ToString() + "日");
                     }
-                    timestampList.Add((long)GameUtils.GetTimeStamp(day.AddDays(-i)));
+                    timestampList.Add(GameUtils.GetTimeStamp(day.AddDays(-i)));
                 }
 
             }

@@ -25,7 +25,7 @@ namespace DDZ.UI
                 SoundMgr.Instance.PlayVoice("effect_btn_close");
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIActCertification>();
                 // Closing sends GetRightsInfo so listeners can refresh once the prompt is gone.
-                EventCenter.Instance.SendEvent((int)EventType.GetRightsInfo);
+                EventCenter.Instance.SendEvent(EventType.GetRightsInfo);
             });
             btnGo.onClick.AddListener(GotoCertification);
         }

@@ -134,7 +134,7 @@ namespace DDZ.UI
         /// </summary>
         protected override void Awake()
         {
-            EventCenter.Instance.SendEvent((int)EventDefine.onSwitchScene, "hall_leichonglingjiang");
+            EventCenter.Instance.SendEvent(EventDefine.onSwitchScene, "hall_leichonglingjiang");
             base.Awake();
             for (int i = 0; i < pageContent.childCount; i++)
             {
@@ -170,7 +170,7 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent((int)EventDefine.onSwitchScene, "hall");
+            EventCenter.Instance.SendEvent(EventDefine.onSwitchScene, "hall");
             base.OnDestroy();
         }
 
@@ -222,12 +222,12 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventDefine.LeiChongRewarded, OnRewarded);
+            EventCenter.Instance.Register(EventDefine.LeiChongRewarded, OnRewarded);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventDefine.LeiChongRewarded, OnRewarded);
+            EventCenter.Instance.Unregister(EventDefine.LeiChongRewarded, OnRewarded);
         }
 
         private void SetView()

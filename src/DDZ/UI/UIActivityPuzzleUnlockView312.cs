@@ -187,14 +187,14 @@ namespace DDZ.UI
         #region AddListener
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)E_GameCoreToGameUI.GameUi_GameCoreNoticeUpdateUserDataInfo, UpdateUserDataInfo);
-            EventCenter.Instance.Register((int)Enum_GAME_UI_PROTOCOL.GAMEUI_SHOWPAYDONE, OnPaySuccess);
+            EventCenter.Instance.Register(E_GameCoreToGameUI.GameUi_GameCoreNoticeUpdateUserDataInfo, UpdateUserDataInfo);
+            EventCenter.Instance.Register(Enum_GAME_UI_PROTOCOL.GAMEUI_SHOWPAYDONE, OnPaySuccess);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)E_GameCoreToGameUI.GameUi_GameCoreNoticeUpdateUserDataInfo, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister((int)Enum_GAME_UI_PROTOCOL.GAMEUI_SHOWPAYDONE, OnPaySuccess);
+            EventCenter.Instance.Unregister(E_GameCoreToGameUI.GameUi_GameCoreNoticeUpdateUserDataInfo, UpdateUserDataInfo);
+            EventCenter.Instance.Unregister(Enum_GAME_UI_PROTOCOL.GAMEUI_SHOWPAYDONE, OnPaySuccess);
         }
         #endregion
 

@@ -170,7 +170,7 @@ namespace DDZ.UI
             // Each registration here must be matched by the Unregister in OnRemoveListener with
             // the same handler.
             EventCenter.Instance.Register(EventType.UpdateUserDataInfo, UpdateUserDataInfo);
-            EventCenter.Instance.Register((ushort)EventTypeExtension.EventTypeExtensionEnums.Charge_success, OnPaySuccess);
+            EventCenter.Instance.Register(EventTypeExtension.EventTypeExtensionEnums.Charge_success, OnPaySuccess);
         }
 
         /// <summary>
@@ -179,7 +179,7 @@ namespace DDZ.UI
         public override void OnRemoveListener()
         {
             EventCenter.Instance.Unregister(EventType.UpdateUserDataInfo, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister((ushort)EventTypeExtension.EventTypeExtensionEnums.Charge_success, OnPaySuccess);
+            EventCenter.Instance.Unregister(EventTypeExtension.EventTypeExtensionEnums.Charge_success, OnPaySuccess);
         }
 
         /// <summary>

@@ -449,24 +449,24 @@ namespace DDZ.UI
         #region 事件监听,按需要覆盖
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_UPDATE, UpdatePuzzleInfo);
-            EventCenter.Instance.Register((int)APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_UNLOCK, UnlockAllPieces);
-            EventCenter.Instance.Register((int)APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_GUIDE2, GuideAction2);
-            EventCenter.Instance.Register((int)APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_GUIDE3, GuideAction3);
-            EventCenter.Instance.Register((int)APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_GUIDE_END, GuideEnd);
-            EventCenter.Instance.Register((int)APPEvent.APP_EVENT_ACTIVITIES_TURNTABLE_SHOWN, OnTurntableShow);
-            EventCenter.Instance.Register((int)APPEvent.APP_EVENT_ACTIVITIES_TURNTABLE_HIDDEN, OnTurntableHide);
+            EventCenter.Instance.Register(APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_UPDATE, UpdatePuzzleInfo);
+            EventCenter.Instance.Register(APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_UNLOCK, UnlockAllPieces);
+            EventCenter.Instance.Register(APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_GUIDE2, GuideAction2);
+            EventCenter.Instance.Register(APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_GUIDE3, GuideAction3);
+            EventCenter.Instance.Register(APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_GUIDE_END, GuideEnd);
+            EventCenter.Instance.Register(APPEvent.APP_EVENT_ACTIVITIES_TURNTABLE_SHOWN, OnTurntableShow);
+            EventCenter.Instance.Register(APPEvent.APP_EVENT_ACTIVITIES_TURNTABLE_HIDDEN, OnTurntableHide);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_UPDATE, UpdatePuzzleInfo);
-            EventCenter.Instance.Unregister((int)APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_UNLOCK, UnlockAllPieces);
-            EventCenter.Instance.Unregister((int)APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_GUIDE2, GuideAction2);
-            EventCenter.Instance.Unregister((int)APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_GUIDE3, GuideAction3);
-            EventCenter.Instance.Unregister((int)APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_GUIDE_END, GuideEnd);
-            EventCenter.Instance.Unregister((int)APPEvent.APP_EVENT_ACTIVITIES_TURNTABLE_SHOWN, OnTurntableShow);
-            EventCenter.Instance.Unregister((int)APPEvent.APP_EVENT_ACTIVITIES_TURNTABLE_HIDDEN, OnTurntableHide);
+            EventCenter.Instance.Unregister(APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_UPDATE, UpdatePuzzleInfo);
+            EventCenter.Instance.Unregister(APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_UNLOCK, UnlockAllPieces);
+            EventCenter.Instance.Unregister(APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_GUIDE2, GuideAction2);
+            EventCenter.Instance.Unregister(APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_GUIDE3, GuideAction3);
+            EventCenter.Instance.Unregister(APPEvent.APP_EVENT_ACTIVITIES_PUZZLE_GUIDE_END, GuideEnd);
+            EventCenter.Instance.Unregister(APPEvent.APP_EVENT_ACTIVITIES_TURNTABLE_SHOWN, OnTurntableShow);
+            EventCenter.Instance.Unregister(APPEvent.APP_EVENT_ACTIVITIES_TURNTABLE_HIDDEN, OnTurntableHide);
         }
         #endregion
 

@@ -435,7 +435,7 @@ namespace DDZ.UI
         {
             // The report event is sent before base.Awake, and the hall page is reported again in
             // OnDestroy. Together they bracket the time this screen exists.
-            EventCenter.Instance.SendEvent((int)EventID.UTV2DayReport, "huodong_qiandao");
+            EventCenter.Instance.SendEvent(EventID.UTV2DayReport, "huodong_qiandao");
             base.Awake();
 
             // Piece items and listeners are built in Awake, before OnEnable calls SetView. SetView
@@ -459,7 +459,7 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent((int)EventID.UTV2DayReport, "hall");
+            EventCenter.Instance.SendEvent(EventID.UTV2DayReport, "hall");
             base.OnDestroy();
 
             UnRegisterButton();
@@ -474,13 +474,13 @@ namespace DDZ.UI
         /// </summary>
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventID.AcSignInPieceInfo, new EventCenter.EventNoneHandler(UpdatePuzzleInfo));
-            EventCenter.Instance.Register((int)EventID.AcSignInUnlockInfo, new EventCenter.EventObjectHandler(UnlockAllPieces));
-            EventCenter.Instance.Register((int)EventID.GuideAction2, new EventCenter.EventNoneHandler(GuideAction2));
-            EventCenter.Instance.Register((int)EventID.GuideAction3, new EventCenter.EventNoneHandler(GuideAction3));
-            EventCenter.Instance.Register((int)EventID.GuideEnd, new EventCenter.EventNoneHandler(GuideEnd));
-            EventCenter.Instance.Register((int)EventID.OnTurntableShow, new EventCenter.EventNoneHandler(OnTurntableShow));
-            EventCenter.Instance.Register((int)EventID.OnTurntableHide, new EventCenter.EventNoneHandler(OnTurntableHide));
+            EventCenter.Instance.Register(EventID.AcSignInPieceInfo, new EventCenter.EventNoneHandler(UpdatePuzzleInfo));
+            EventCenter.Instance.Register(EventID.AcSignInUnlockInfo, new EventCenter.EventObjectHandler(UnlockAllPieces));
+            EventCenter.Instance.Register(EventID.GuideAction2, new EventCenter.EventNoneHandler(GuideAction2));
+            EventCenter.Instance.Register(EventID.GuideAction3, new EventCenter.EventNoneHandler(GuideAction3));
+            EventCenter.Instance.Register(EventID.GuideEnd, new EventCenter.EventNoneHandler(GuideEnd));
+            EventCenter.Instance.Register(EventID.OnTurntableShow, new EventCenter.EventNoneHandler(OnTurntableShow));
+            EventCenter.Instance.Register(EventID.OnTurntableHide, new EventCenter.EventNoneHandler(OnTurntableHide));
         }
 
         /// <summary>
@@ -491,13 +491,13 @@ namespace DDZ.UI
             // Unregister is given newly created delegates. This relies on delegate equality, where
             // the same method on the same target counts as equal, to match the delegates
             // registered in OnAddListener.
-            EventCenter.Instance.Unregister((int)EventID.AcSignInPieceInfo, new EventCenter.EventNoneHandler(UpdatePuzzleInfo));
-            EventCenter.Instance.Unregister((int)EventID.AcSignInUnlockInfo, new EventCenter.EventObjectHandler(UnlockAllPieces));
-            EventCenter.Instance.Unregister((int)EventID.GuideAction2, new EventCenter.EventNoneHandler(GuideAction2));
-            EventCenter.Instance.Unregister((int)EventID.GuideAction3, new EventCenter.EventNoneHandler(GuideAction3));
-            EventCenter.Instance.Unregister((int)EventID.GuideEnd, new EventCenter.EventNoneHandler(GuideEnd));
-            EventCenter.Instance.Unregister((int)EventID.OnTurntableShow, new EventCenter.EventNoneHandler(OnTurntableShow));
-            EventCenter.Instance.Unregister((int)EventID.OnTurntableHide, new EventCenter.EventNoneHandler(OnTurntableHide));
+            EventCenter.Instance.Unregister(EventID.AcSignInPieceInfo, new EventCenter.EventNoneHandler(UpdatePuzzleInfo));
+            EventCenter.Instance.Unregister(EventID.AcSignInUnlockInfo, new EventCenter.EventObjectHandler(UnlockAllPieces));
+            EventCenter.Instance.Unregister(EventID.GuideAction2, new EventCenter.EventNoneHandler(GuideAction2));
+            EventCenter.Instance.Unregister(EventID.GuideAction3, new EventCenter.EventNoneHandler(GuideAction3));
+            EventCenter.Instance.Unregister(EventID.GuideEnd, new EventCenter.EventNoneHandler(GuideEnd));
+            EventCenter.Instance.Unregister(EventID.OnTurntableShow, new EventCenter.EventNoneHandler(OnTurntableShow));
+            EventCenter.Instance.Unregister(EventID.OnTurntableHide, new EventCenter.EventNoneHandler(OnTurntableHide));
         }
 
         #endregion

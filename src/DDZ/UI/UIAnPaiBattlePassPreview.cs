@@ -204,7 +204,7 @@ namespace DDZ.UI
                     //物品图标
                     GameCommon.LoadImageByItemId(m_icon_item_Image, "item", i.itemId, "imagePath");
                     //物品数量
-                    m_txt_item_num_Text.text = GameCommon.ConvertLongNum2DisplayStrNew((long)i.count);
+                    m_txt_item_num_Text.text = GameCommon.ConvertLongNum2DisplayStrNew(i.count);
                     //物品名称
                     if (Singleton<ConfigFormMgr>.Instance.TryGetConfigItem("item", out BaseConfigItem item, i.itemId) && item.TryGetString(out string itemName, "name"))
                     {
@@ -235,7 +235,7 @@ namespace DDZ.UI
                     //物品图标
                     GameCommon.LoadImageByItemId(m_icon_item_Image, "item", i.itemId, "imagePath");
                     //物品数量
-                    m_txt_item_num_Text.text = GameCommon.ConvertLongNum2DisplayStrNew((long)i.count);
+                    m_txt_item_num_Text.text = GameCommon.ConvertLongNum2DisplayStrNew(i.count);
                     //物品名称
                     if (Singleton<ConfigFormMgr>.Instance.TryGetConfigItem("item", out BaseConfigItem item, i.itemId) && item.TryGetString(out string itemName, "name"))
                     {

@@ -242,7 +242,7 @@ namespace DDZ.UI
             GameObjectEx.SetActiveEx(iconBgNormal, false);
             GameObjectEx.SetActiveEx(iconBgAdvanced, true);
             
-            GameCommon.LoadItemQualityBgByItemId(iconBgAdvanced.GetComponent<Image>(), info.itemId, (long)info.count);
+            GameCommon.LoadItemQualityBgByItemId(iconBgAdvanced.GetComponent<Image>(), info.itemId, info.count);
             
             // Count and name labels are optional in the template; the icon and both backgrounds
             // are required.

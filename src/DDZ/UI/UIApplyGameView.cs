@@ -92,7 +92,7 @@ namespace DDZ.UI
             {
                 case 0:
                     MonoSingleton<UISettingMgr>.Instance.friendInvitation1 = false;
-                    EventCenter.Instance.SendEvent((int)EventName.TouzhuViewUpdate);
+                    EventCenter.Instance.SendEvent(EventName.TouzhuViewUpdate);
                     rejectHim = 5;
                     ClearInvitationList(true);
                     break;

@@ -74,44 +74,44 @@ namespace DDZ.UI
 
         protected override void OnEnable()
         {
-            EventCenter.Instance.Register((int)GameEventType.TableBgChanged, SwitchTableToTable);
-            EventCenter.Instance.Register((int)GameEventType.SwitchTableBg, SwitchBgToTable);
-            EventCenter.Instance.Register((int)GameEventType.RefreshTableBg, RefreshTableBg);
+            EventCenter.Instance.Register(GameEventType.TableBgChanged, SwitchTableToTable);
+            EventCenter.Instance.Register(GameEventType.SwitchTableBg, SwitchBgToTable);
+            EventCenter.Instance.Register(GameEventType.RefreshTableBg, RefreshTableBg);
 
-            EventCenter.Instance.Register((int)GameEventType.LeaveMatching, UpdateBackImg);
+            EventCenter.Instance.Register(GameEventType.LeaveMatching, UpdateBackImg);
 
-            EventCenter.Instance.Register((int)GameEventType.TableCloth, PlayTableClothEffect);
-            EventCenter.Instance.Register((int)GameEventType.TableClothOver, PlayTableClothEffectOver);
+            EventCenter.Instance.Register(GameEventType.TableCloth, PlayTableClothEffect);
+            EventCenter.Instance.Register(GameEventType.TableClothOver, PlayTableClothEffectOver);
 
-            EventCenter.Instance.Register((int)GameEventType.ShowMatchingBG, MatchingShowTableBG);
-            EventCenter.Instance.Register((int)GameEventType.ShowMatchingLocalBG, MatchingShowTableLocalBG);
-            EventCenter.Instance.Register((int)GameEventType.ChangeBgFromShareTemp, ChangeBgFromShareTemp);
+            EventCenter.Instance.Register(GameEventType.ShowMatchingBG, MatchingShowTableBG);
+            EventCenter.Instance.Register(GameEventType.ShowMatchingLocalBG, MatchingShowTableLocalBG);
+            EventCenter.Instance.Register(GameEventType.ChangeBgFromShareTemp, ChangeBgFromShareTemp);
 
-            EventCenter.Instance.Register((int)GameEventType.ClearBgKindId, ClearBgKindId);
-            EventCenter.Instance.Register((int)GameEventType.Set2DTableVisible, CheckHide2DTable);
+            EventCenter.Instance.Register(GameEventType.ClearBgKindId, ClearBgKindId);
+            EventCenter.Instance.Register(GameEventType.Set2DTableVisible, CheckHide2DTable);
         }
 
         protected override void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)GameEventType.TableBgChanged, SwitchTableToTable);
-            EventCenter.Instance.Unregister((int)GameEventType.SwitchTableBg, SwitchBgToTable);
-            EventCenter.Instance.Unregister((int)GameEventType.RefreshTableBg, RefreshTableBg);
+            EventCenter.Instance.Unregister(GameEventType.TableBgChanged, SwitchTableToTable);
+            EventCenter.Instance.Unregister(GameEventType.SwitchTableBg, SwitchBgToTable);
+            EventCenter.Instance.Unregister(GameEventType.RefreshTableBg, RefreshTableBg);
 
-            EventCenter.Instance.Unregister((int)GameEventType.LeaveMatching, UpdateBackImg);
+            EventCenter.Instance.Unregister(GameEventType.LeaveMatching, UpdateBackImg);
 
-            EventCenter.Instance.Unregister((int)GameEventType.TableCloth, PlayTableClothEffect);
-            EventCenter.Instance.Unregister((int)GameEventType.TableClothOver, PlayTableClothEffectOver);
+            EventCenter.Instance.Unregister(GameEventType.TableCloth, PlayTableClothEffect);
+            EventCenter.Instance.Unregister(GameEventType.TableClothOver, PlayTableClothEffectOver);
 
-            EventCenter.Instance.Unregister((int)GameEventType.ShowMatchingBG, MatchingShowTableBG);
-            EventCenter.Instance.Unregister((int)GameEventType.ShowMatchingLocalBG, MatchingShowTableLocalBG);
-            EventCenter.Instance.Unregister((int)GameEventType.ChangeBgFromShareTemp, ChangeBgFromShareTemp);
+            EventCenter.Instance.Unregister(GameEventType.ShowMatchingBG, MatchingShowTableBG);
+            EventCenter.Instance.Unregister(GameEventType.ShowMatchingLocalBG, MatchingShowTableLocalBG);
+            EventCenter.Instance.Unregister(GameEventType.ChangeBgFromShareTemp, ChangeBgFromShareTemp);
 
-            EventCenter.Instance.Unregister((int)GameEventType.ClearBgKindId, ClearBgKindId);
+            EventCenter.Instance.Unregister(GameEventType.ClearBgKindId, ClearBgKindId);
             // Cached textures are dropped when the view is disabled, so the next enable reloads
             // them.
             table_bg_01 = null;
             table_bg_defendingAnchor = null;
-            EventCenter.Instance.Unregister((int)GameEventType.Set2DTableVisible, CheckHide2DTable);
+            EventCenter.Instance.Unregister(GameEventType.Set2DTableVisible, CheckHide2DTable);
         }
 
         private void UpdateBackImg()

@@ -175,28 +175,28 @@ namespace DDZ.UI
         {
             // Every handler registered here must have a matching Unregister in
             // UnRegisterEventHandler. Otherwise EventCenter keeps calling into a destroyed view.
-            EventCenter.Instance.Register((int)EventConst.OnUserInfoChanged, UpdateUserTopAssets);
-            EventCenter.Instance.Register((int)EventConst.OnUpdateTabsLeft, UpdateTabsLeft);
-            EventCenter.Instance.Register((int)EventConst.OnUpdateTabsRight, UpdateTabsRight);
-            EventCenter.Instance.Register((int)EventConst.OnUpdateDecorationBagScroll, UpdateScroll);
-            EventCenter.Instance.Register((int)EventConst.OnCheckClickDecorationData, CheckClickData);
-            EventCenter.Instance.Register((int)EventConst.OnResetSelectState, ResetSelectState);
-            EventCenter.Instance.Register((int)EventConst.OnRefreshRedPoint, RefreshRedPoint);
-            EventCenter.Instance.Register((int)EventConst.OnClearContent, ClearContent);
-            EventCenter.Instance.Register((int)EventConst.OnUpdateXiangQing, UpdateXiangQing);
+            EventCenter.Instance.Register(EventConst.OnUserInfoChanged, UpdateUserTopAssets);
+            EventCenter.Instance.Register(EventConst.OnUpdateTabsLeft, UpdateTabsLeft);
+            EventCenter.Instance.Register(EventConst.OnUpdateTabsRight, UpdateTabsRight);
+            EventCenter.Instance.Register(EventConst.OnUpdateDecorationBagScroll, UpdateScroll);
+            EventCenter.Instance.Register(EventConst.OnCheckClickDecorationData, CheckClickData);
+            EventCenter.Instance.Register(EventConst.OnResetSelectState, ResetSelectState);
+            EventCenter.Instance.Register(EventConst.OnRefreshRedPoint, RefreshRedPoint);
+            EventCenter.Instance.Register(EventConst.OnClearContent, ClearContent);
+            EventCenter.Instance.Register(EventConst.OnUpdateXiangQing, UpdateXiangQing);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventConst.OnUserInfoChanged, UpdateUserTopAssets);
-            EventCenter.Instance.Unregister((int)EventConst.OnUpdateTabsLeft, UpdateTabsLeft);
-            EventCenter.Instance.Unregister((int)EventConst.OnUpdateTabsRight, UpdateTabsRight);
-            EventCenter.Instance.Unregister((int)EventConst.OnUpdateDecorationBagScroll, UpdateScroll);
-            EventCenter.Instance.Unregister((int)EventConst.OnCheckClickDecorationData, CheckClickData);
-            EventCenter.Instance.Unregister((int)EventConst.OnResetSelectState, ResetSelectState);
-            EventCenter.Instance.Unregister((int)EventConst.OnRefreshRedPoint, RefreshRedPoint);
-            EventCenter.Instance.Unregister((int)EventConst.OnClearContent, ClearContent);
-            EventCenter.Instance.Unregister((int)EventConst.OnUpdateXiangQing, UpdateXiangQing);
+            EventCenter.Instance.Unregister(EventConst.OnUserInfoChanged, UpdateUserTopAssets);
+            EventCenter.Instance.Unregister(EventConst.OnUpdateTabsLeft, UpdateTabsLeft);
+            EventCenter.Instance.Unregister(EventConst.OnUpdateTabsRight, UpdateTabsRight);
+            EventCenter.Instance.Unregister(EventConst.OnUpdateDecorationBagScroll, UpdateScroll);
+            EventCenter.Instance.Unregister(EventConst.OnCheckClickDecorationData, CheckClickData);
+            EventCenter.Instance.Unregister(EventConst.OnResetSelectState, ResetSelectState);
+            EventCenter.Instance.Unregister(EventConst.OnRefreshRedPoint, RefreshRedPoint);
+            EventCenter.Instance.Unregister(EventConst.OnClearContent, ClearContent);
+            EventCenter.Instance.Unregister(EventConst.OnUpdateXiangQing, UpdateXiangQing);
 
         }
 

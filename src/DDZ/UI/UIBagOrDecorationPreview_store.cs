@@ -963,7 +963,7 @@ namespace DDZ.UI
                         {
                             if (m_effect_GameObject != null)
                             {
-                                GameObject load = Instantiate(go, m_effect_GameObject.transform) as GameObject;
+                                GameObject load = Instantiate(go, m_effect_GameObject.transform);
 
                                 if (load != null)
                                 {

@@ -187,16 +187,16 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)DDZEvent.assetsBagComplete, AniFinsh);
-            EventCenter.Instance.Register((int)DDZEvent.bagUpdate, BagInitShow);
-            EventCenter.Instance.Register((int)DDZEvent.updateDecorationRed, RefreshDecorationRed);
+            EventCenter.Instance.Register(DDZEvent.assetsBagComplete, AniFinsh);
+            EventCenter.Instance.Register(DDZEvent.bagUpdate, BagInitShow);
+            EventCenter.Instance.Register(DDZEvent.updateDecorationRed, RefreshDecorationRed);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)DDZEvent.assetsBagComplete, AniFinsh);
-            EventCenter.Instance.Unregister((int)DDZEvent.bagUpdate, BagInitShow);
-            EventCenter.Instance.Unregister((int)DDZEvent.updateDecorationRed, RefreshDecorationRed);
+            EventCenter.Instance.Unregister(DDZEvent.assetsBagComplete, AniFinsh);
+            EventCenter.Instance.Unregister(DDZEvent.bagUpdate, BagInitShow);
+            EventCenter.Instance.Unregister(DDZEvent.updateDecorationRed, RefreshDecorationRed);
         }
 
 
@@ -1009,7 +1009,7 @@ namespace DDZ.UI
 
                 if (MonoSingleton<BagMgr>.Instance.isClickItem == bagData.kindId)
                 {
-                    EventCenter.Instance.SendEvent((int)DDZEvent.detailInfoListExpiresUpdate, bagData.kindId);
+                    EventCenter.Instance.SendEvent(DDZEvent.detailInfoListExpiresUpdate, bagData.kindId);
                 }
 
                 if (txt != null)

@@ -115,12 +115,12 @@ namespace DDZ.UI
 		public override void OnAddListener()
 		{
 			base.OnAddListener();
-            EventCenter.Instance.Register((int)EventEnum.MarblesTurn, OnMarblesTurn);
+            EventCenter.Instance.Register(EventEnum.MarblesTurn, OnMarblesTurn);
         }
 		public override void OnRemoveListener()
 		{
 			base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)EventEnum.MarblesTurn, OnMarblesTurn);
+            EventCenter.Instance.Unregister(EventEnum.MarblesTurn, OnMarblesTurn);
         }
         #endregion
 		
@@ -132,7 +132,7 @@ namespace DDZ.UI
             // reopened window always redraws.
             if (fromRefresh && refresh == 1)
             {
-                EventCenter.Instance.SendEvent((int)EventEnum.MarblesClose);
+                EventCenter.Instance.SendEvent(EventEnum.MarblesClose);
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIBalinkoTurntableView>();
                 return;
             }
@@ -227,7 +227,7 @@ namespace DDZ.UI
             SoundMgr.Instance.PlayVoice("btn_click_positive");
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIBalinkoTurntableView>();
             //关闭界面需要刷新其他界面
-            EventCenter.Instance.SendEvent((int)EventEnum.MarblesClose);
+            EventCenter.Instance.SendEvent(EventEnum.MarblesClose);
         }
 
         private void OntogChanged(bool isOn) 

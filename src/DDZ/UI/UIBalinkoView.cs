@@ -384,7 +384,7 @@ namespace DDZ.UI
         protected override void Awake()
         {
             base.Awake();
-            EventCenter.Instance.SendEvent((int)HallEvent.HallBgAni, "hall_danzhu");
+            EventCenter.Instance.SendEvent(HallEvent.HallBgAni, "hall_danzhu");
 
 
             // Loading is asynchronous. Fire clicks check ballPaths.Count and are ignored until the
@@ -463,30 +463,30 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)ActivityEvent.MarblesDrawSend, PlayStart);
-            EventCenter.Instance.Register((int)ActivityEvent.MarblesRewardClose, OnBackFromShowRewards);
-            EventCenter.Instance.Register((int)EventEnum.MarblesClose, OnBackFromTurntable);
-            EventCenter.Instance.Register((int)ActivityEvent.MarblesRewardHit, UpdateBallCount);
-            EventCenter.Instance.Register((int)ActivityEvent.MarblesHitRes, ReceiveHit);
-            EventCenter.Instance.Register((int)EventId.HallPositionChanged, OnBuySuccess);
-            EventCenter.Instance.Register((int)EventId.GameResumeApp, UpdateStateFromBackground);
+            EventCenter.Instance.Register(ActivityEvent.MarblesDrawSend, PlayStart);
+            EventCenter.Instance.Register(ActivityEvent.MarblesRewardClose, OnBackFromShowRewards);
+            EventCenter.Instance.Register(EventEnum.MarblesClose, OnBackFromTurntable);
+            EventCenter.Instance.Register(ActivityEvent.MarblesRewardHit, UpdateBallCount);
+            EventCenter.Instance.Register(ActivityEvent.MarblesHitRes, ReceiveHit);
+            EventCenter.Instance.Register(EventId.HallPositionChanged, OnBuySuccess);
+            EventCenter.Instance.Register(EventId.GameResumeApp, UpdateStateFromBackground);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)ActivityEvent.MarblesDrawSend, PlayStart);
-            EventCenter.Instance.Unregister((int)ActivityEvent.MarblesRewardClose, OnBackFromShowRewards);
-            EventCenter.Instance.Unregister((int)EventEnum.MarblesClose, OnBackFromTurntable);
-            EventCenter.Instance.Unregister((int)ActivityEvent.MarblesRewardHit, UpdateBallCount);
-            EventCenter.Instance.Unregister((int)ActivityEvent.MarblesHitRes, ReceiveHit);
-            EventCenter.Instance.Unregister((int)EventId.HallPositionChanged, OnBuySuccess);
-            EventCenter.Instance.Unregister((int)EventId.GameResumeApp, UpdateStateFromBackground);
+            EventCenter.Instance.Unregister(ActivityEvent.MarblesDrawSend, PlayStart);
+            EventCenter.Instance.Unregister(ActivityEvent.MarblesRewardClose, OnBackFromShowRewards);
+            EventCenter.Instance.Unregister(EventEnum.MarblesClose, OnBackFromTurntable);
+            EventCenter.Instance.Unregister(ActivityEvent.MarblesRewardHit, UpdateBallCount);
+            EventCenter.Instance.Unregister(ActivityEvent.MarblesHitRes, ReceiveHit);
+            EventCenter.Instance.Unregister(EventId.HallPositionChanged, OnBuySuccess);
+            EventCenter.Instance.Unregister(EventId.GameResumeApp, UpdateStateFromBackground);
         }
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent((int)HallEvent.HallBgAni, "hall");
+            EventCenter.Instance.SendEvent(HallEvent.HallBgAni, "hall");
         }
 
         /// <summary>

@@ -81,18 +81,18 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)DDZUIEventEnum.DDZUI_BALINKO_ZHANLING_SUCCESS_EVENT, RefreshUI);
-            EventCenter.Instance.Register((int)DDZUIEventEnum.DDZ_UI_BALINKO_ZHANLING_CELL_CLICK, OnClickZhanlingCell);
-            EventCenter.Instance.Register((int)DDZUIEventEnum.DDZUI_BUY_SUCCESS_EVENT, OnBuySuccess);
+            EventCenter.Instance.Register(DDZUIEventEnum.DDZUI_BALINKO_ZHANLING_SUCCESS_EVENT, RefreshUI);
+            EventCenter.Instance.Register(DDZUIEventEnum.DDZ_UI_BALINKO_ZHANLING_CELL_CLICK, OnClickZhanlingCell);
+            EventCenter.Instance.Register(DDZUIEventEnum.DDZUI_BUY_SUCCESS_EVENT, OnBuySuccess);
         }
 
         // 解除事件
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)DDZUIEventEnum.DDZUI_BALINKO_ZHANLING_SUCCESS_EVENT, RefreshUI);
-            EventCenter.Instance.Unregister((int)DDZUIEventEnum.DDZ_UI_BALINKO_ZHANLING_CELL_CLICK, OnClickZhanlingCell);
-            EventCenter.Instance.Unregister((int)DDZUIEventEnum.DDZUI_BUY_SUCCESS_EVENT, OnBuySuccess);
+            EventCenter.Instance.Unregister(DDZUIEventEnum.DDZUI_BALINKO_ZHANLING_SUCCESS_EVENT, RefreshUI);
+            EventCenter.Instance.Unregister(DDZUIEventEnum.DDZ_UI_BALINKO_ZHANLING_CELL_CLICK, OnClickZhanlingCell);
+            EventCenter.Instance.Unregister(DDZUIEventEnum.DDZUI_BUY_SUCCESS_EVENT, OnBuySuccess);
         }
 
         // 刷新UI

@@ -97,7 +97,7 @@ namespace DDZ.UI
 		{
 			foreach(OpenBoxRewardsRewardsItem  reward in Singleton<UIBulletinActivityMgr>.Instance.baoxiangReward.rewards)
 			{
-				GameObject item = GameObject.Instantiate (Item_Pre, Item_Pre.transform.parent) as GameObject;
+				GameObject item = GameObject.Instantiate (Item_Pre, Item_Pre.transform.parent);
 				item.SetActive(true);
 				item.AddComponent<RewardBaoxiangItemComment>().UpdateData(reward);
 				// Each item appears 0.25 s after the previous one, so ten rewards take about 2.5 s

@@ -270,7 +270,7 @@ namespace DDZ.UI
                 MonoSingleton<CanjuMgr>.Instance.CurLevelId += 1;
             }
             
-            EventCenter.Instance.SendEvent((int)ENUM_SSS_EVENT.BACK_TO_GAME);
+            EventCenter.Instance.SendEvent(ENUM_SSS_EVENT.BACK_TO_GAME);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UICanjuJiesuan>(true);
         }
     }

@@ -215,7 +215,7 @@ namespace DDZ.UI
         {
             SoundMgr.Instance.PlayVoice("effect_btn_close");
            
-            EventCenter.Instance.SendEvent((int)ENUM_SSS_EVENT.BACK_TO_GAME);
+            EventCenter.Instance.SendEvent(ENUM_SSS_EVENT.BACK_TO_GAME);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UICanjuJiesuanLive>(true);
         }
     }

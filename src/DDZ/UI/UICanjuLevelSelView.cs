@@ -84,14 +84,14 @@ namespace DDZ.UI
 
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)ENUM_SSS_EVENT.ENTER_CANJU_GAME, new EventCenter.EventObjectHandler(EnterTable));
+            EventCenter.Instance.Register(ENUM_SSS_EVENT.ENTER_CANJU_GAME, new EventCenter.EventObjectHandler(EnterTable));
         }
 
         private void UnRegisterEventHandler()
         {
             // Unregistering uses a new delegate over the same method. C# delegate equality matches
             // on target and method, so this removes the handler registered in OnEnable.
-            EventCenter.Instance.Unregister((int)ENUM_SSS_EVENT.ENTER_CANJU_GAME, new EventCenter.EventObjectHandler(EnterTable));
+            EventCenter.Instance.Unregister(ENUM_SSS_EVENT.ENTER_CANJU_GAME, new EventCenter.EventObjectHandler(EnterTable));
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UICanjuLevelSelView>(true);
             if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableCanju>())
             {
-                EventCenter.Instance.SendEvent((int)ENUM_SSS_EVENT.ENTER_GAME);
+                EventCenter.Instance.SendEvent(ENUM_SSS_EVENT.ENTER_GAME);
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UITableCanju>((obj) =>
                 {
                     // The click is tracked with the selected level once the table window exists,

@@ -127,7 +127,7 @@ namespace DDZ.UI
 				scrollList.Delegate = this;
 				// Starts the scroll position at the fraction of levels already reached in the
 				// editor, e.g. level 9 of 18 gives 0.5.
-				scrollList.ReloadData((float)Singleton<CanjuLiveMgr>.Instance.CurEditorLevel / (float)levelCount);
+				scrollList.ReloadData(Singleton<CanjuLiveMgr>.Instance.CurEditorLevel / (float)levelCount);
 			}
 		}
 

@@ -133,19 +133,19 @@ namespace DDZ.UI
         #region 记牌器
 
         private void OnAddListener(){
-            EventCenter.Instance.Register((int)EventIDDef.BUY_ITEM_SUCCESS, BuyCardRecorderSuccess);
-            EventCenter.Instance.Register((int)EventIDDef.AUTO_SHOW_CARDRECORDER, AutoShowCardRecorder);
-            EventCenter.Instance.Register((int)EventIDDef.RECORDER_DATAS, RefreshRecorder);
-            EventCenter.Instance.Register((int)EventIDDef.CARD_RECORDER_LEFT_COUNT_CHANGE, UpdateCardRecorderLeftCount);
-            EventCenter.Instance.Register((int)EventIDDef.MARKER_SHOW, UpdateCardMarkerShow);
+            EventCenter.Instance.Register(EventIDDef.BUY_ITEM_SUCCESS, BuyCardRecorderSuccess);
+            EventCenter.Instance.Register(EventIDDef.AUTO_SHOW_CARDRECORDER, AutoShowCardRecorder);
+            EventCenter.Instance.Register(EventIDDef.RECORDER_DATAS, RefreshRecorder);
+            EventCenter.Instance.Register(EventIDDef.CARD_RECORDER_LEFT_COUNT_CHANGE, UpdateCardRecorderLeftCount);
+            EventCenter.Instance.Register(EventIDDef.MARKER_SHOW, UpdateCardMarkerShow);
         }
 
         private void OnRemoveListener(){
-            EventCenter.Instance.Unregister((int)EventIDDef.BUY_ITEM_SUCCESS, BuyCardRecorderSuccess);
-            EventCenter.Instance.Unregister((int)EventIDDef.AUTO_SHOW_CARDRECORDER, AutoShowCardRecorder);
-            EventCenter.Instance.Unregister((int)EventIDDef.RECORDER_DATAS, RefreshRecorder);
-            EventCenter.Instance.Unregister((int)EventIDDef.CARD_RECORDER_LEFT_COUNT_CHANGE, UpdateCardRecorderLeftCount);
-            EventCenter.Instance.Unregister((int)EventIDDef.MARKER_SHOW, UpdateCardMarkerShow);
+            EventCenter.Instance.Unregister(EventIDDef.BUY_ITEM_SUCCESS, BuyCardRecorderSuccess);
+            EventCenter.Instance.Unregister(EventIDDef.AUTO_SHOW_CARDRECORDER, AutoShowCardRecorder);
+            EventCenter.Instance.Unregister(EventIDDef.RECORDER_DATAS, RefreshRecorder);
+            EventCenter.Instance.Unregister(EventIDDef.CARD_RECORDER_LEFT_COUNT_CHANGE, UpdateCardRecorderLeftCount);
+            EventCenter.Instance.Unregister(EventIDDef.MARKER_SHOW, UpdateCardMarkerShow);
         }
 
 
@@ -203,7 +203,7 @@ namespace DDZ.UI
             DOTween.Pause("jpqAni");
             if (state)
             {
-                EventCenter.Instance.SendEvent((int)EventIDDef.OPEN_SHOW_CARD_RECORDER, 1);
+                EventCenter.Instance.SendEvent(EventIDDef.OPEN_SHOW_CARD_RECORDER, 1);
                 // The resting scale depends on the table variant: 0.9 or 0.72 on the tables listed
                 // below, and 1 everywhere else.
                 var targetScale = new Vector3(1, 1, 1);
@@ -246,7 +246,7 @@ namespace DDZ.UI
                 _cardRecorder.DOScale(new Vector3(0, 1, 1), 0.13f).SetId("jpqAni").onComplete=()=>
                 {
                     _cardRecorder.gameObject.SetActive(false);
-                    EventCenter.Instance.SendEvent((int)EventIDDef.OPEN_SHOW_CARD_RECORDER, 0);
+                    EventCenter.Instance.SendEvent(EventIDDef.OPEN_SHOW_CARD_RECORDER, 0);
                 };
 
                 // The fade starts 0.04 s late and lasts 0.09 s, so it ends together with the 0.13
@@ -343,7 +343,7 @@ namespace DDZ.UI
             _cardRecorderBtn.gameObject.SetActive(true);
 
             _cardRecorder.gameObject.SetActive(false);
-            EventCenter.Instance.SendEvent((int)EventIDDef.OPEN_SHOW_CARD_RECORDER, 0);
+            EventCenter.Instance.SendEvent(EventIDDef.OPEN_SHOW_CARD_RECORDER, 0);
 
         }
 

@@ -24,7 +24,7 @@ namespace DDZ.UI
                 // The two combo bomb modes stretch the whole window and shrink the glow to offset
                 // it, e.g. 1.7 × 0.59 ≈ 1.0 across and 2 × 0.5 = 1.0 down.
                 transform.localScale = new Vector3(1.7f, 2f, 1);
-                (transform.Find("ContentRoot/ui_huode/glow") as Transform).localScale = new Vector3(0.59f, 0.5f, 1f);
+                transform.Find("ContentRoot/ui_huode/glow").localScale = new Vector3(0.59f, 0.5f, 1f);
             }
             this.ui_dianliang = this.transform.Find("ContentRoot/ui_dianliang");
             this.ui_huode = this.transform.Find("ContentRoot/ui_huode");

@@ -79,7 +79,7 @@ namespace DDZ.UI
                 GameObject ddzUIMgr = GameObject.Find("DDZUIManager");
                 // The rig is parented under "DDZUIManager", outside this view, which is why
                 // OnDestroy destroys it explicitly.
-                effectParent = GameObject.Instantiate((obj as GameObject), ddzUIMgr.transform) as GameObject;
+                effectParent = GameObject.Instantiate((obj as GameObject), ddzUIMgr.transform);
                 effectCanvas = effectParent.transform.Find("Canvas");
                 effectCanvas.gameObject.layer = LayerUI;
                 effectCamera = effectParent.transform.Find("Camera").GetComponent<Camera>();
@@ -602,12 +602,12 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventDefine.UpdateCollectCardTypeShow, OnUpdateSelected);
+            EventCenter.Instance.Register(EventDefine.UpdateCollectCardTypeShow, OnUpdateSelected);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventDefine.UpdateCollectCardTypeShow, OnUpdateSelected);
+            EventCenter.Instance.Unregister(EventDefine.UpdateCollectCardTypeShow, OnUpdateSelected);
         }
         private void OnBtnClose()
         {

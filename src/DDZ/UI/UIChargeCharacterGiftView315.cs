@@ -126,7 +126,7 @@ namespace DDZ.UI
 		}
 		protected override void Awake()
 		{
-			EventCenter.Instance.SendEvent((int)ALL_EVENT_ID.CHANGE_WINDOW, "huodong_chongzhisongjuese");
+			EventCenter.Instance.SendEvent(ALL_EVENT_ID.CHANGE_WINDOW, "huodong_chongzhisongjuese");
 			base.Awake();
 			InitView();
             RegisterButton();
@@ -142,7 +142,7 @@ namespace DDZ.UI
 
 		protected override void OnDestroy()
 		{
-			EventCenter.Instance.SendEvent((int)ALL_EVENT_ID.CHANGE_WINDOW, "hall");
+			EventCenter.Instance.SendEvent(ALL_EVENT_ID.CHANGE_WINDOW, "hall");
 			base.OnDestroy();
 			UnRegisterButton();
 			// StopCoroutine with a null value throws, so this needs InitView to have started the
@@ -154,18 +154,18 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)ALL_EVENT_ID.CHANGE_DUAL_DAN_GiFT_ROLE, InitView);
-			EventCenter.Instance.Register((int)ALL_EVENT_ID.REFRESH_CHARGE_CHARACTER_ACTIVITY, RefreshView);
-            EventCenter.Instance.Register((int)ALL_EVENT_ID.REFRESH_CHARGE_VIP, RechargeVipState);
-            EventCenter.Instance.Register((int)ALL_EVENT_ID.RESET_BUBBLE_TIP, ResetBubble);
+            EventCenter.Instance.Register(ALL_EVENT_ID.CHANGE_DUAL_DAN_GiFT_ROLE, InitView);
+			EventCenter.Instance.Register(ALL_EVENT_ID.REFRESH_CHARGE_CHARACTER_ACTIVITY, RefreshView);
+            EventCenter.Instance.Register(ALL_EVENT_ID.REFRESH_CHARGE_VIP, RechargeVipState);
+            EventCenter.Instance.Register(ALL_EVENT_ID.RESET_BUBBLE_TIP, ResetBubble);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)ALL_EVENT_ID.CHANGE_DUAL_DAN_GiFT_ROLE, InitView);
-			EventCenter.Instance.Unregister((int)ALL_EVENT_ID.REFRESH_CHARGE_CHARACTER_ACTIVITY, RefreshView);
-            EventCenter.Instance.Unregister((int)ALL_EVENT_ID.REFRESH_CHARGE_VIP, RechargeVipState);
-            EventCenter.Instance.Unregister((int)ALL_EVENT_ID.RESET_BUBBLE_TIP, ResetBubble);
+            EventCenter.Instance.Unregister(ALL_EVENT_ID.CHANGE_DUAL_DAN_GiFT_ROLE, InitView);
+			EventCenter.Instance.Unregister(ALL_EVENT_ID.REFRESH_CHARGE_CHARACTER_ACTIVITY, RefreshView);
+            EventCenter.Instance.Unregister(ALL_EVENT_ID.REFRESH_CHARGE_VIP, RechargeVipState);
+            EventCenter.Instance.Unregister(ALL_EVENT_ID.RESET_BUBBLE_TIP, ResetBubble);
         }
 
         public void InitView()
@@ -178,7 +178,7 @@ namespace DDZ.UI
             m_coroutine =StartCoroutine(GameCommon.IELeftTimeCountdown(m_txtDate_Text, logicData.leftTime, "剩余时间：", ""));
             // If chargeTarget is zero the float division gives NaN or infinity instead of
             // throwing, so the slider gets no usable value. Example: 30 of 120 gives 0.25.
-            m_ui_Slider_Progress_Slider.value = (float)logicData.chargeCount / (float)logicData.chargeTarget;
+            m_ui_Slider_Progress_Slider.value = logicData.chargeCount / (float)logicData.chargeTarget;
 			m_ui_lab_progross_Text.text = $"{logicData.chargeCount}/{logicData.chargeTarget}";
 
 			// The bundle button shows only when remain is exactly 1; a null discountProduct makes
@@ -396,7 +396,7 @@ namespace DDZ.UI
             if (eventId == (int)MButtonEventID._closeBtn)
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIChargeCharacterGiftView315>();
-                EventCenter.Instance.SendEvent((int)ALL_EVENT_ID.OPEN_CHARGE_CHARACTER_GIFT_DETAIL);
+                EventCenter.Instance.SendEvent(ALL_EVENT_ID.OPEN_CHARGE_CHARACTER_GIFT_DETAIL);
             }
         }
 

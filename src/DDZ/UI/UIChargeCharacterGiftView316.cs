@@ -190,7 +190,7 @@ namespace DDZ.UI
             m_coroutine = StartCoroutine(GameCommon.IELeftTimeCountdown(m_txtDate_Text, info.leftTime, "剩余时间：", ""));
             // Fill ratio; for example, 150 spent against a target of 300 gives 0.5. Integer counts
             // are cast to float so the division is not truncated to 0.
-            m_ui_Slider_Progress_Slider.value = (float)info.chargeCount / (float)info.chargeTarget;
+            m_ui_Slider_Progress_Slider.value = info.chargeCount / (float)info.chargeTarget;
             m_ui_lab_progross_Text.text = $"{info.chargeCount}/{info.chargeTarget}";
             
             // The buy-all button shows only when the discount bundle has exactly one purchase

@@ -49,7 +49,7 @@ namespace DDZ.UI
             checkInfoResult = (netpackage.registerObj as SigninInfoPackage).result;
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UICheckInView>())
             {
-                EventCenter.Instance.SendEvent((int)EventDefine.UpdateCheckInInfo);
+                EventCenter.Instance.SendEvent(EventDefine.UpdateCheckInInfo);
             }
             else
             {
@@ -73,7 +73,7 @@ namespace DDZ.UI
             else
             {
                 MonoSingleton<LobbyMgr>.Instance.SendReqLobbyActivityIconInfo("topRight");
-                EventCenter.Instance.SendEvent((int)EventDefine.UpdateCheckInReward);
+                EventCenter.Instance.SendEvent(EventDefine.UpdateCheckInReward);
                 // Analytics uses the type and index stored by the last SendMsgGetReward, so
                 // overlapping claims can report the wrong ones.
                 if (signInType == 1)

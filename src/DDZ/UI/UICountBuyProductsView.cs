@@ -173,8 +173,8 @@ namespace DDZ.UI
         {
             // The store product and the exchange item are both read here; which one is used
             // depends on subStoreName, so only the matching one needs to be set.
-            selectBuyProduct = CountBuyProductsMgr.Instance.buyProductItem as StoreProductItem;
-            selectExchangeItem = CountBuyProductsMgr.Instance.exchangeItem as ExchangeItemVo;
+            selectBuyProduct = CountBuyProductsMgr.Instance.buyProductItem;
+            selectExchangeItem = CountBuyProductsMgr.Instance.exchangeItem;
             subStoreName = CountBuyProductsMgr.Instance.subStoreName;
             selectBuyNum = CountBuyProductsMgr.Instance.CountNumber;
 

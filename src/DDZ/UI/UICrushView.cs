@@ -843,7 +843,7 @@ namespace DDZ.UI
             // Setting the slider value raises onValueChanged, which calls back into this method
             // with the same count.
             buySlider_Slider.value = count;
-            Image subImage = (subBtn_MButton as MButton).gameObject.GetComponent<Image>();
+            Image subImage = subBtn_MButton.gameObject.GetComponent<Image>();
             if (count <= 1)
             {
                 subImage.SetGray(true);
@@ -853,7 +853,7 @@ namespace DDZ.UI
                 subImage.SetGray(false);
             }
 
-            Image addImage = (addBtn_MButton as MButton).gameObject.GetComponent<Image>();
+            Image addImage = addBtn_MButton.gameObject.GetComponent<Image>();
             // Uses the same 200 cap as refreshItemInfo. The add button greys out at that limit.
             int maxCount = Mathf.Min(productInfo.remain, 200);
             if (count >= maxCount)

@@ -148,7 +148,7 @@ namespace DDZ.UI
             if(mButton.HasBeenClicked() == true)
 			    return;
 			
-            int buttonCallBackID = (int)mButton.eventID;
+            int buttonCallBackID = mButton.eventID;
             switch (buttonCallBackID)
             {
                 case (int)MButtonEventID._backBtn:

@@ -179,20 +179,20 @@ namespace DDZ.UI
         #region 注册事件
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)GameEvent.DaFuWeng_DiceData, RefreshUI);
-            EventCenter.Instance.Register((int)GameEvent.BuySuccess, BuySuccess);
-            EventCenter.Instance.Register((int)GameEvent.HandGameServerResult, HandBuyResult);
-            EventCenter.Instance.Register((int)GameEvent.RefreshMainUI_6, CancleChargeing);
-            EventCenter.Instance.Register((int)GameEvent.DaFuWeng_Close, CloseView);
+            EventCenter.Instance.Register(GameEvent.DaFuWeng_DiceData, RefreshUI);
+            EventCenter.Instance.Register(GameEvent.BuySuccess, BuySuccess);
+            EventCenter.Instance.Register(GameEvent.HandGameServerResult, HandBuyResult);
+            EventCenter.Instance.Register(GameEvent.RefreshMainUI_6, CancleChargeing);
+            EventCenter.Instance.Register(GameEvent.DaFuWeng_Close, CloseView);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)GameEvent.DaFuWeng_DiceData, RefreshUI);
-            EventCenter.Instance.Unregister((int)GameEvent.BuySuccess, BuySuccess);
-            EventCenter.Instance.Unregister((int)GameEvent.HandGameServerResult, HandBuyResult);
-            EventCenter.Instance.Unregister((int)GameEvent.RefreshMainUI_6, CancleChargeing);
-            EventCenter.Instance.Unregister((int)GameEvent.DaFuWeng_Close, CloseView);
+            EventCenter.Instance.Unregister(GameEvent.DaFuWeng_DiceData, RefreshUI);
+            EventCenter.Instance.Unregister(GameEvent.BuySuccess, BuySuccess);
+            EventCenter.Instance.Unregister(GameEvent.HandGameServerResult, HandBuyResult);
+            EventCenter.Instance.Unregister(GameEvent.RefreshMainUI_6, CancleChargeing);
+            EventCenter.Instance.Unregister(GameEvent.DaFuWeng_Close, CloseView);
         }
         #endregion
 

@@ -122,12 +122,12 @@ namespace DDZ.UI
         #region 注册事件
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)GameEvent.DaFuWeng_Close, CloseView);
+            EventCenter.Instance.Register(GameEvent.DaFuWeng_Close, CloseView);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)GameEvent.DaFuWeng_Close, CloseView);
+            EventCenter.Instance.Unregister(GameEvent.DaFuWeng_Close, CloseView);
         }
         #endregion
 

@@ -119,13 +119,13 @@ namespace DDZ.UI
 
 		public void RegisterEventHandler()
 		{
-			EventCenter.Instance.Register((int)EventID.EI_UPDATE_DFW_TASKVIEW, UpdateUI);
-			EventCenter.Instance.Register((int)EventID.EI_BOARD_VIEW_DFW_UPDATE, CloseView);
+			EventCenter.Instance.Register(EventID.EI_UPDATE_DFW_TASKVIEW, UpdateUI);
+			EventCenter.Instance.Register(EventID.EI_BOARD_VIEW_DFW_UPDATE, CloseView);
 		}
 		public void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister((int)EventID.EI_UPDATE_DFW_TASKVIEW, UpdateUI);
-			EventCenter.Instance.Unregister((int)EventID.EI_BOARD_VIEW_DFW_UPDATE, CloseView);
+			EventCenter.Instance.Unregister(EventID.EI_UPDATE_DFW_TASKVIEW, UpdateUI);
+			EventCenter.Instance.Unregister(EventID.EI_BOARD_VIEW_DFW_UPDATE, CloseView);
 		}
 
 		protected override void OnEnable()

@@ -98,12 +98,12 @@ namespace DDZ.UI
 
         void OnAddListener()
         {
-            EventCenter.Instance.Register((int)UIEventType.UIEVT_FEEDBACK_SEND_MEG, UpdateMyDecoration);
+            EventCenter.Instance.Register(UIEventType.UIEVT_FEEDBACK_SEND_MEG, UpdateMyDecoration);
         }
 
         void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)UIEventType.UIEVT_FEEDBACK_SEND_MEG, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(UIEventType.UIEVT_FEEDBACK_SEND_MEG, UpdateMyDecoration);
         }
 
         void UpdateMyDecoration()
@@ -345,8 +345,8 @@ namespace DDZ.UI
                 return;
             }
 
-            int colorInt = (int)(serverNum / 13);
-            int numInt2 = (int)(serverNum % 13);
+            int colorInt = serverNum / 13;
+            int numInt2 = serverNum % 13;
             _normalTrans[index].SetTransActive(true);
             _jokerTrans[index].SetTransActive(false);
             if (colorInt == 0 || 2 == colorInt)
@@ -394,8 +394,8 @@ namespace DDZ.UI
             if(GameCommon.IsOrdinaryCardGo(serverNum))
             {
                 //normal牌
-                int colorInt = (int)(serverNum / 13);
-                int numInt = (int)(serverNum % 13);
+                int colorInt = serverNum / 13;
+                int numInt = serverNum % 13;
                 _normalTrans[index].SetTransActive(true);
                 _jokerTrans[index].SetTransActive(false);
                 _jokerLaiziTrans[index].SetTransActive(false);

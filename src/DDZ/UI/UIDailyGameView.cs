@@ -268,7 +268,7 @@ namespace DDZ.UI
         {
             btnReceive.gameObject.SetActive(isCanReceive);
             btnGo.gameObject.SetActive(!isCanReceive && isCanGo);
-            EventCenter.Instance.SendEvent((int)EventDefine.BulletListActClicked, isCanReceive);
+            EventCenter.Instance.SendEvent(EventDefine.BulletListActClicked, isCanReceive);
 
         }
 

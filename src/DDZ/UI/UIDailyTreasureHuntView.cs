@@ -351,7 +351,7 @@ namespace DDZ.UI
         /// </summary>
         protected override void OnEnable()
         {
-            EventCenter.Instance.SendEvent((int)EventType.UpdateDailyTreasureHuntBaseMsg);
+            EventCenter.Instance.SendEvent(EventType.UpdateDailyTreasureHuntBaseMsg);
             
             m_ContentRoot_CanvasGroup.alpha = 0f;
             m_BgRoot_CanvasGroup.alpha = 0f;
@@ -362,38 +362,38 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventType.UpdateDailyTreasureHuntBaseMsg, UpdateBaseAssets);
-            EventCenter.Instance.Register((int)EventType.UpdateDailyTreasureHuntGachaMsg, UpdateGachaAssets);
+            EventCenter.Instance.Register(EventType.UpdateDailyTreasureHuntBaseMsg, UpdateBaseAssets);
+            EventCenter.Instance.Register(EventType.UpdateDailyTreasureHuntGachaMsg, UpdateGachaAssets);
 
-            EventCenter.Instance.Register((int)EventType.GetDailyTreasureHuntClgTaskInfo, DailyTaskDataInfo);
-            EventCenter.Instance.Register((int)EventType.UpdateDailyTreasureHuntClgTask, ChallengeTaskDataInfo);
+            EventCenter.Instance.Register(EventType.GetDailyTreasureHuntClgTaskInfo, DailyTaskDataInfo);
+            EventCenter.Instance.Register(EventType.UpdateDailyTreasureHuntClgTask, ChallengeTaskDataInfo);
 
-            EventCenter.Instance.Register((int)EventType.GetDayTaskAllReward, GetDailyTaskAllReward);
-            EventCenter.Instance.Register((int)EventType.GetClgTaskAllReward, GetChallengeTaskAllReward);
+            EventCenter.Instance.Register(EventType.GetDayTaskAllReward, GetDailyTaskAllReward);
+            EventCenter.Instance.Register(EventType.GetClgTaskAllReward, GetChallengeTaskAllReward);
 
-            EventCenter.Instance.Register((int)EventType.GetDailyTreasureShopInfo, ShopInfoSuccess);
+            EventCenter.Instance.Register(EventType.GetDailyTreasureShopInfo, ShopInfoSuccess);
 
-            EventCenter.Instance.Register((int)EventType.BuyProductSuccess, BuyProductSuccess);
+            EventCenter.Instance.Register(EventType.BuyProductSuccess, BuyProductSuccess);
 
-            EventCenter.Instance.Register((int)EventType.HuntSuccess, HuntSuccess);
+            EventCenter.Instance.Register(EventType.HuntSuccess, HuntSuccess);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventType.UpdateDailyTreasureHuntBaseMsg, UpdateBaseAssets);
-            EventCenter.Instance.Unregister((int)EventType.UpdateDailyTreasureHuntGachaMsg, UpdateGachaAssets);
+            EventCenter.Instance.Unregister(EventType.UpdateDailyTreasureHuntBaseMsg, UpdateBaseAssets);
+            EventCenter.Instance.Unregister(EventType.UpdateDailyTreasureHuntGachaMsg, UpdateGachaAssets);
 
-            EventCenter.Instance.Unregister((int)EventType.GetDailyTreasureHuntClgTaskInfo, DailyTaskDataInfo);
-            EventCenter.Instance.Unregister((int)EventType.UpdateDailyTreasureHuntClgTask, ChallengeTaskDataInfo);
+            EventCenter.Instance.Unregister(EventType.GetDailyTreasureHuntClgTaskInfo, DailyTaskDataInfo);
+            EventCenter.Instance.Unregister(EventType.UpdateDailyTreasureHuntClgTask, ChallengeTaskDataInfo);
 
-            EventCenter.Instance.Unregister((int)EventType.GetDayTaskAllReward, GetDailyTaskAllReward);
-            EventCenter.Instance.Unregister((int)EventType.GetClgTaskAllReward, GetChallengeTaskAllReward);
+            EventCenter.Instance.Unregister(EventType.GetDayTaskAllReward, GetDailyTaskAllReward);
+            EventCenter.Instance.Unregister(EventType.GetClgTaskAllReward, GetChallengeTaskAllReward);
 
-            EventCenter.Instance.Unregister((int)EventType.GetDailyTreasureShopInfo, ShopInfoSuccess);
+            EventCenter.Instance.Unregister(EventType.GetDailyTreasureShopInfo, ShopInfoSuccess);
 
-            EventCenter.Instance.Unregister((int)EventType.BuyProductSuccess, BuyProductSuccess);
+            EventCenter.Instance.Unregister(EventType.BuyProductSuccess, BuyProductSuccess);
 
-            EventCenter.Instance.Unregister((int)EventType.HuntSuccess, HuntSuccess);
+            EventCenter.Instance.Unregister(EventType.HuntSuccess, HuntSuccess);
         }
 
         public override void OnAddListener()
@@ -1168,7 +1168,7 @@ namespace DDZ.UI
             // The row count uses every child, hidden ones included. The grid is moved down by half
             // its height. For example, 7 children with 3 columns give 3 rows, so Y = -(cell × 3 +
             // spacing × 2 + padding top + bottom) / 2.
-            int row = Mathf.CeilToInt((float)m_itemShopPanel.transform.childCount / (float)itemShopPanelGridLayoutGroup.constraintCount);
+            int row = Mathf.CeilToInt(m_itemShopPanel.transform.childCount / (float)itemShopPanelGridLayoutGroup.constraintCount);
             float Y = -((itemShopPanelGridLayoutGroup.cellSize.y * row) + (m_itemShopPanel.GetComponent<GridLayoutGroup>().spacing.y * (row - 1)) + itemShopPanelGridLayoutGroup.padding.bottom + itemShopPanelGridLayoutGroup.padding.top) / 2;
             m_itemShopPanel.anchoredPosition = new Vector2(m_itemShopPanel.anchoredPosition.x, Y);//设置位置
         }

@@ -173,18 +173,18 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((ushort)CMD_KINDID_DDZ_PlayerAsset.CMD_DDZ_SC_DAILY_PRODUCT_BUY_SUCCESS, BuySuccess);
-            EventCenter.Instance.Register((int)GameEvent.STORE_HANDLE_RESULT, HandBuyResult);
-            EventCenter.Instance.Register((int)UIEventID.UpdateBankruptBuyType, CancleChargeing);
-            EventCenter.Instance.Register((int)UIEventID.UpdateBankruptSureType, ConfirmChargeing);
+            EventCenter.Instance.Register(CMD_KINDID_DDZ_PlayerAsset.CMD_DDZ_SC_DAILY_PRODUCT_BUY_SUCCESS, BuySuccess);
+            EventCenter.Instance.Register(GameEvent.STORE_HANDLE_RESULT, HandBuyResult);
+            EventCenter.Instance.Register(UIEventID.UpdateBankruptBuyType, CancleChargeing);
+            EventCenter.Instance.Register(UIEventID.UpdateBankruptSureType, ConfirmChargeing);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((ushort)CMD_KINDID_DDZ_PlayerAsset.CMD_DDZ_SC_DAILY_PRODUCT_BUY_SUCCESS, BuySuccess);
-            EventCenter.Instance.Unregister((int)GameEvent.STORE_HANDLE_RESULT, HandBuyResult);
-            EventCenter.Instance.Unregister((int)UIEventID.UpdateBankruptBuyType, CancleChargeing);
-            EventCenter.Instance.Unregister((int)UIEventID.UpdateBankruptSureType, ConfirmChargeing);
+            EventCenter.Instance.Unregister(CMD_KINDID_DDZ_PlayerAsset.CMD_DDZ_SC_DAILY_PRODUCT_BUY_SUCCESS, BuySuccess);
+            EventCenter.Instance.Unregister(GameEvent.STORE_HANDLE_RESULT, HandBuyResult);
+            EventCenter.Instance.Unregister(UIEventID.UpdateBankruptBuyType, CancleChargeing);
+            EventCenter.Instance.Unregister(UIEventID.UpdateBankruptSureType, ConfirmChargeing);
         }
 
         protected override void OnEnable()
@@ -659,7 +659,7 @@ namespace DDZ.UI
             {
                 GameObject topLayer = GameObject.Find("TopLayer");
                 // The prompt is parented under the TopLayer object so it draws above this window.
-                GameObject go = (GameObject)Object.Instantiate(pref as GameObject, topLayer.transform);
+                GameObject go = Object.Instantiate(pref as GameObject, topLayer.transform);
                 go.TryAddComponent<UIRechargeTip>().ShowTip(content,
                 (() =>
                 {

@@ -61,13 +61,13 @@ namespace DDZ.UI
 
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)Events.Game.DecorationRefreshListView, RefreshListView);
-            EventCenter.Instance.Register((int)Events.RedPoint.refreshPackRed, RefreshRedPoint);
+            EventCenter.Instance.Register(Events.Game.DecorationRefreshListView, RefreshListView);
+            EventCenter.Instance.Register(Events.RedPoint.refreshPackRed, RefreshRedPoint);
         }
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister((int)Events.Game.DecorationRefreshListView, RefreshListView);
-            EventCenter.Instance.Unregister((int)Events.RedPoint.refreshPackRed, RefreshRedPoint);
+            EventCenter.Instance.Unregister(Events.Game.DecorationRefreshListView, RefreshListView);
+            EventCenter.Instance.Unregister(Events.RedPoint.refreshPackRed, RefreshRedPoint);
         }
 
         private void RegisterBtnClickEvent()

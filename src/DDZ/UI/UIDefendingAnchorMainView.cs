@@ -333,7 +333,7 @@ namespace DDZ.UI
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanWuWangZha>();
             }
-            EventCenter.Instance.SendEvent((int)TableEvent.DefendingAnchorReturnLobby);
+            EventCenter.Instance.SendEvent(TableEvent.DefendingAnchorReturnLobby);
             // Marks the lobby as returning from a table before the next lobby opening.
             MonoSingleton<LobbyMgr>.Instance._isBackFromTable = true;
             MonoSingleton<XLManager>.Instance.isDuoBaoPlayMode = false;
@@ -341,19 +341,19 @@ namespace DDZ.UI
         }
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)DefendingAnchorEvent.DefendingAnchorInfo, Init);
-            EventCenter.Instance.Register((int)DefendingAnchorEvent.DefendingAnchorSignIn, SignInRefresh);
-            EventCenter.Instance.Register((int)DefendingAnchorEvent.DefendingAnchorSignOut, SignOutRefresh);
+            EventCenter.Instance.Register(DefendingAnchorEvent.DefendingAnchorInfo, Init);
+            EventCenter.Instance.Register(DefendingAnchorEvent.DefendingAnchorSignIn, SignInRefresh);
+            EventCenter.Instance.Register(DefendingAnchorEvent.DefendingAnchorSignOut, SignOutRefresh);
 
-            EventCenter.Instance.Register((int)DefendingAnchorEvent.DefendingAnchorAttack, ChallengeRefresh);
-            EventCenter.Instance.Register((int)DefendingAnchorEvent.DefendingAnchorRevive, ReviveRefresh);
-            EventCenter.Instance.Register((int)DefendingAnchorEvent.DefendingAnchorRoundStart, RoundStartRefresh);
+            EventCenter.Instance.Register(DefendingAnchorEvent.DefendingAnchorAttack, ChallengeRefresh);
+            EventCenter.Instance.Register(DefendingAnchorEvent.DefendingAnchorRevive, ReviveRefresh);
+            EventCenter.Instance.Register(DefendingAnchorEvent.DefendingAnchorRoundStart, RoundStartRefresh);
 
-            EventCenter.Instance.Register((int)DefendingAnchorEvent.DefendingAnchorDonateResult, DonateShowRefresh);
-            EventCenter.Instance.Register((int)DefendingAnchorEvent.DefendingAnchorRank, RankRefresh);
-            EventCenter.Instance.Register((int)DefendingAnchorEvent.DefendingAnchorDestroy, DestroyRefresh);
+            EventCenter.Instance.Register(DefendingAnchorEvent.DefendingAnchorDonateResult, DonateShowRefresh);
+            EventCenter.Instance.Register(DefendingAnchorEvent.DefendingAnchorRank, RankRefresh);
+            EventCenter.Instance.Register(DefendingAnchorEvent.DefendingAnchorDestroy, DestroyRefresh);
 
-            EventCenter.Instance.Register((int)EventTypesRegister.UpdateCoin, UpdateCoin);
+            EventCenter.Instance.Register(EventTypesRegister.UpdateCoin, UpdateCoin);
         }
         /// <summary>
         /// Child windows opened from this screen are closed with it so they do not outlive it.
@@ -373,19 +373,19 @@ namespace DDZ.UI
         {
             // Mirrors RegisterEventHandler exactly. Each handler added there must be removed here,
             // or disabled views would keep receiving events.
-            EventCenter.Instance.Unregister((int)DefendingAnchorEvent.DefendingAnchorInfo, Init);
-            EventCenter.Instance.Unregister((int)DefendingAnchorEvent.DefendingAnchorSignIn, SignInRefresh);
-            EventCenter.Instance.Unregister((int)DefendingAnchorEvent.DefendingAnchorSignOut, SignOutRefresh);
+            EventCenter.Instance.Unregister(DefendingAnchorEvent.DefendingAnchorInfo, Init);
+            EventCenter.Instance.Unregister(DefendingAnchorEvent.DefendingAnchorSignIn, SignInRefresh);
+            EventCenter.Instance.Unregister(DefendingAnchorEvent.DefendingAnchorSignOut, SignOutRefresh);
 
-            EventCenter.Instance.Unregister((int)DefendingAnchorEvent.DefendingAnchorAttack, ChallengeRefresh);
-            EventCenter.Instance.Unregister((int)DefendingAnchorEvent.DefendingAnchorRevive, ReviveRefresh);
-            EventCenter.Instance.Unregister((int)DefendingAnchorEvent.DefendingAnchorRoundStart, RoundStartRefresh);
+            EventCenter.Instance.Unregister(DefendingAnchorEvent.DefendingAnchorAttack, ChallengeRefresh);
+            EventCenter.Instance.Unregister(DefendingAnchorEvent.DefendingAnchorRevive, ReviveRefresh);
+            EventCenter.Instance.Unregister(DefendingAnchorEvent.DefendingAnchorRoundStart, RoundStartRefresh);
 
-            EventCenter.Instance.Unregister((int)DefendingAnchorEvent.DefendingAnchorDonateResult, DonateShowRefresh);
-            EventCenter.Instance.Unregister((int)DefendingAnchorEvent.DefendingAnchorRank, RankRefresh);
-            EventCenter.Instance.Unregister((int)DefendingAnchorEvent.DefendingAnchorDestroy, DestroyRefresh);
+            EventCenter.Instance.Unregister(DefendingAnchorEvent.DefendingAnchorDonateResult, DonateShowRefresh);
+            EventCenter.Instance.Unregister(DefendingAnchorEvent.DefendingAnchorRank, RankRefresh);
+            EventCenter.Instance.Unregister(DefendingAnchorEvent.DefendingAnchorDestroy, DestroyRefresh);
 
-            EventCenter.Instance.Unregister((int)EventTypesRegister.UpdateCoin, UpdateCoin);
+            EventCenter.Instance.Unregister(EventTypesRegister.UpdateCoin, UpdateCoin);
         }
 
 
@@ -1316,8 +1316,8 @@ namespace DDZ.UI
                 {
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((UIBaseView view) =>
                     {
-                        EventCenter.Instance.SendEvent((int)EventTypesRegister.UpdateCoin);
-                        EventCenter.Instance.SendEvent((int)EventTypesRegister.OpenStoreWinds, "coin");
+                        EventCenter.Instance.SendEvent(EventTypesRegister.UpdateCoin);
+                        EventCenter.Instance.SendEvent(EventTypesRegister.OpenStoreWinds, "coin");
                     });
                 }
 
@@ -1364,8 +1364,8 @@ namespace DDZ.UI
                 {
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((UIBaseView view) =>
                     {
-                        EventCenter.Instance.SendEvent((int)EventTypesRegister.UpdateCoin);
-                        EventCenter.Instance.SendEvent((int)EventTypesRegister.OpenStoreWinds, "coin");
+                        EventCenter.Instance.SendEvent(EventTypesRegister.UpdateCoin);
+                        EventCenter.Instance.SendEvent(EventTypesRegister.OpenStoreWinds, "coin");
                     });
                 }
             }
@@ -1396,8 +1396,8 @@ namespace DDZ.UI
                 {
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((UIBaseView view) =>
                     {
-                        EventCenter.Instance.SendEvent((int)EventTypesRegister.UpdateCoin);
-                        EventCenter.Instance.SendEvent((int)EventTypesRegister.OpenStoreWinds, "coin");
+                        EventCenter.Instance.SendEvent(EventTypesRegister.UpdateCoin);
+                        EventCenter.Instance.SendEvent(EventTypesRegister.OpenStoreWinds, "coin");
                     });
                 }
             }
@@ -1484,8 +1484,8 @@ namespace DDZ.UI
         {
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((UIBaseView view) =>
             {
-                EventCenter.Instance.SendEvent((int)EventTypesRegister.UpdateCoin);
-                EventCenter.Instance.SendEvent((int)EventTypesRegister.OpenStoreWinds, "coin");
+                EventCenter.Instance.SendEvent(EventTypesRegister.UpdateCoin);
+                EventCenter.Instance.SendEvent(EventTypesRegister.OpenStoreWinds, "coin");
             });
         }
 

@@ -36,7 +36,7 @@ namespace DDZ.UI
                 {
                     StopCoroutine(coroutime);
                 }
-                EventCenter.Instance.SendEvent((int)EventID.EVT_DEFENDING_ANCHOR_CLOSE);
+                EventCenter.Instance.SendEvent(EventID.EVT_DEFENDING_ANCHOR_CLOSE);
             });
         }
 
@@ -81,7 +81,7 @@ namespace DDZ.UI
         private void Over()
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDefendingAnchorMatchFailView>();
-            EventCenter.Instance.SendEvent((int)EventID.EVT_DEFENDING_ANCHOR_CLOSE);
+            EventCenter.Instance.SendEvent(EventID.EVT_DEFENDING_ANCHOR_CLOSE);
         }
     }
 }

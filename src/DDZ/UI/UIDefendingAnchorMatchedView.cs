@@ -35,7 +35,7 @@ namespace DDZ.UI
                 {
                     StopCoroutine(coroutime);
                 }
-                EventCenter.Instance.SendEvent((int)EventID.EVT_DEFENDING_ANCHOR_CLOSE);
+                EventCenter.Instance.SendEvent(EventID.EVT_DEFENDING_ANCHOR_CLOSE);
             });
         }
 
@@ -96,7 +96,7 @@ namespace DDZ.UI
         private void Over()
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDefendingAnchorMatchedView>();
-            EventCenter.Instance.SendEvent((int)EventID.EVT_DEFENDING_ANCHOR_CLOSE);
+            EventCenter.Instance.SendEvent(EventID.EVT_DEFENDING_ANCHOR_CLOSE);
         }
     }
 }

@@ -46,9 +46,9 @@ namespace DDZ.UI
             // from being spawned.
             Singleton<DefendingAnchorMgr>.Instance._matchingRadarQueue = new Queue<DefendingAnchorMatchingRadarVo>();
 
-            EventCenter.Instance.Register((int)EventID.EVT_DEFENDING_MATCHING_RADAR_ITENS, OnRefresh);
-            EventCenter.Instance.Register((int)EventID.EVT_DEFENDING_ANCHOR_OVER, OnOver);
-            EventCenter.Instance.Register((int)EventID.EVT_DEFENDING_ANCHOR_INFOS, OnRefreshDefendingAnchorInfo);
+            EventCenter.Instance.Register(EventID.EVT_DEFENDING_MATCHING_RADAR_ITENS, OnRefresh);
+            EventCenter.Instance.Register(EventID.EVT_DEFENDING_ANCHOR_OVER, OnOver);
+            EventCenter.Instance.Register(EventID.EVT_DEFENDING_ANCHOR_INFOS, OnRefreshDefendingAnchorInfo);
 
             // Both branches call Init, and only defenders also request the defender info first and
             // open the round window.
@@ -75,9 +75,9 @@ namespace DDZ.UI
         {
             base.OnDisable();
             Clear();
-            EventCenter.Instance.Unregister((int)EventID.EVT_DEFENDING_MATCHING_RADAR_ITENS, OnRefresh);
-            EventCenter.Instance.Unregister((int)EventID.EVT_DEFENDING_ANCHOR_OVER, OnOver);
-            EventCenter.Instance.Unregister((int)EventID.EVT_DEFENDING_ANCHOR_INFOS, OnRefreshDefendingAnchorInfo);
+            EventCenter.Instance.Unregister(EventID.EVT_DEFENDING_MATCHING_RADAR_ITENS, OnRefresh);
+            EventCenter.Instance.Unregister(EventID.EVT_DEFENDING_ANCHOR_OVER, OnOver);
+            EventCenter.Instance.Unregister(EventID.EVT_DEFENDING_ANCHOR_INFOS, OnRefreshDefendingAnchorInfo);
         }
 
         private void OnRefreshDefendingAnchorInfo()
@@ -212,7 +212,7 @@ namespace DDZ.UI
                 int itemY = UnityEngine.Random.Range(1, 3);
 
                 //随机一个坐标
-                item.transform.localPosition = new Vector3((int)UnityEngine.Random.Range(itemX == 1 ? 150 : -150, itemX == 1 ? 300 : -300), UnityEngine.Random.Range(itemY == 1 ? 150 : -150, itemY == 1 ? 200 : -200), 0);
+                item.transform.localPosition = new Vector3(UnityEngine.Random.Range(itemX == 1 ? 150 : -150, itemX == 1 ? 300 : -300), UnityEngine.Random.Range(itemY == 1 ? 150 : -150, itemY == 1 ? 200 : -200), 0);
                 //前往目标点
                 item.transform.GetComponent<CanvasGroup>().DOFade(1f, 1F).onComplete = (() =>
                 {

@@ -50,7 +50,7 @@ namespace DDZ.UI
                 {
                     StopCoroutine(coroutime);
                 }
-                EventCenter.Instance.SendEvent((int)EventID.EVT_DEFENDING_ANCHOR_CLOSE);
+                EventCenter.Instance.SendEvent(EventID.EVT_DEFENDING_ANCHOR_CLOSE);
             });
         }
 
@@ -115,7 +115,7 @@ namespace DDZ.UI
         private void Over()
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDefendingAnchorMatchingView>();
-            EventCenter.Instance.SendEvent((int)EventID.EVT_DEFENDING_ANCHOR_CLOSE);
+            EventCenter.Instance.SendEvent(EventID.EVT_DEFENDING_ANCHOR_CLOSE);
         }
     }
 }

@@ -73,12 +73,12 @@ namespace DDZ.UI
 
         void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)EventEnumDefined.ItemExpireRefresh, UpdateExpire);
+            EventCenter.Instance.Register(EventEnumDefined.ItemExpireRefresh, UpdateExpire);
         }
 
         void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister((int)EventEnumDefined.ItemExpireRefresh, UpdateExpire);
+            EventCenter.Instance.Unregister(EventEnumDefined.ItemExpireRefresh, UpdateExpire);
         }
 
 

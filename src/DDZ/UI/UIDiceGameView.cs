@@ -186,17 +186,17 @@ namespace DDZ.UI
         }
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventEnumDefine.EUIDiceGameRefreshData, refreshView);
-            EventCenter.Instance.Register((int)EventEnumDefine.EUIDiceGameShowRewardsDetail, ShowRewardsDetail);
-            EventCenter.Instance.Register((int)EventEnumDefine.OnBuyProductClose, buyProductClose);
-            EventCenter.Instance.Register((int)EventEnumDefine.EUIDiceGameRefreshItem, refreshItem);
+            EventCenter.Instance.Register(EventEnumDefine.EUIDiceGameRefreshData, refreshView);
+            EventCenter.Instance.Register(EventEnumDefine.EUIDiceGameShowRewardsDetail, ShowRewardsDetail);
+            EventCenter.Instance.Register(EventEnumDefine.OnBuyProductClose, buyProductClose);
+            EventCenter.Instance.Register(EventEnumDefine.EUIDiceGameRefreshItem, refreshItem);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventEnumDefine.EUIDiceGameRefreshData, refreshView);
-            EventCenter.Instance.Unregister((int)EventEnumDefine.EUIDiceGameShowRewardsDetail, ShowRewardsDetail);
-            EventCenter.Instance.Unregister((int)EventEnumDefine.OnBuyProductClose, buyProductClose);
-            EventCenter.Instance.Unregister((int)EventEnumDefine.EUIDiceGameRefreshItem, refreshItem);
+            EventCenter.Instance.Unregister(EventEnumDefine.EUIDiceGameRefreshData, refreshView);
+            EventCenter.Instance.Unregister(EventEnumDefine.EUIDiceGameShowRewardsDetail, ShowRewardsDetail);
+            EventCenter.Instance.Unregister(EventEnumDefine.OnBuyProductClose, buyProductClose);
+            EventCenter.Instance.Unregister(EventEnumDefine.EUIDiceGameRefreshItem, refreshItem);
         }    
 
         protected override void OnDestroy()
@@ -621,7 +621,7 @@ namespace DDZ.UI
                             // divisor is the level count minus 7.7. For example, 20 levels at
                             // level 5 give 5 / 12.3, about 0.41. Levels past that visible span
                             // give a value above 1.
-                            m_detailVipScrollView_ScrollRect.horizontalNormalizedPosition = MonoSingleton<DiceGameMgr>.Instance.DiceGameResult.currentLevel / ((float)MonoSingleton<DiceGameMgr>.Instance.DiceGameResult.vipBonusList.Count - 7.5f - 0.2f);
+                            m_detailVipScrollView_ScrollRect.horizontalNormalizedPosition = MonoSingleton<DiceGameMgr>.Instance.DiceGameResult.currentLevel / (MonoSingleton<DiceGameMgr>.Instance.DiceGameResult.vipBonusList.Count - 7.5f - 0.2f);
                         }
                     };
                 });
@@ -669,7 +669,7 @@ namespace DDZ.UI
         public void CloseView() {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDiceGameView>();
             // Tells the welcome screen to refresh after this window closes.
-            EventCenter.Instance.SendEvent((int)EventEnumDefine.EUIBuyBonusWelcomeRefreshData);
+            EventCenter.Instance.SendEvent(EventEnumDefine.EUIBuyBonusWelcomeRefreshData);
             // The analytics tag stays empty for any mode other than Low or Luxury.
             string DiceGameTypeStr = "";
             if (MonoSingleton<DiceGameMgr>.Instance.DiceGameType == DiceGameType.Low) {

@@ -80,11 +80,11 @@ namespace DDZ.UI
         }
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)EventName.DisbandedByFriend, UpdateUserState);
+            EventCenter.Instance.Register(EventName.DisbandedByFriend, UpdateUserState);
         }
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister((int)EventName.DisbandedByFriend, UpdateUserState);
+            EventCenter.Instance.Unregister(EventName.DisbandedByFriend, UpdateUserState);
         }
 
         private void BtnClick()

@@ -82,13 +82,13 @@ namespace DDZ.UI
 
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventCommonID.ReLoadAllEffect,
+            EventCenter.Instance.Register(EventCommonID.ReLoadAllEffect,
                 ReLoadAllEffect);
         }
 
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventCommonID.ReLoadAllEffect,
+            EventCenter.Instance.Unregister(EventCommonID.ReLoadAllEffect,
                 ReLoadAllEffect);
         }
 
@@ -276,7 +276,7 @@ namespace DDZ.UI
                 }
                 else if (playMode == "normal4")
                 {
-                    EventCenter.Instance.SendEvent((int)TableCommonEvent.SetPlayerIconCenter, seatId);
+                    EventCenter.Instance.SendEvent(TableCommonEvent.SetPlayerIconCenter, seatId);
                 }
                 GameObject.Destroy(moveGo);
             };

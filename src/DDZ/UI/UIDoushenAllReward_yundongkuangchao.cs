@@ -131,7 +131,7 @@ namespace DDZ.UI
             base.OnButtonClick(mButton);
             // A click already handled is ignored, so rapid taps do not close the window twice.
             if (mButton.HasBeenClicked()) { return; }
-            int eventId = (int)mButton.eventID;
+            int eventId = mButton.eventID;
 
             if (eventId == (int)MButtonEventID._closeBtn1)
             {

@@ -186,7 +186,7 @@ namespace DDZ.UI
             if (mButton == null) { return; }
             base.OnButtonClick(mButton);
             if (mButton.HasBeenClicked()) { return; }
-            int eventId = (int)mButton.eventID;
+            int eventId = mButton.eventID;
 
             if (eventId == (int)MButtonEventID._closeBtn1)
             {

@@ -155,26 +155,26 @@ namespace DDZ.UI
 							// The achievement event is sent before the scale tween, so the popup
 							// stays up for 0.2 s while the view reacts, and closes in the tween's
 							// completion.
-							EventCenter.Instance.SendEvent((int) UIEventType.ShowUIDoushenAchievement);
+							EventCenter.Instance.SendEvent(UIEventType.ShowUIDoushenAchievement);
 							var scaleTween = transform.DOScale(Vector3.zero, 0.2f);
 							scaleTween.OnComplete(() =>
 							{
 								MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDoushenReturnStart>();
-								EventCenter.Instance.SendEvent((int)EventTypeUMeng.Game_Guide_Doushen_Show);
+								EventCenter.Instance.SendEvent(EventTypeUMeng.Game_Guide_Doushen_Show);
 							});
 						}
 						else
 						{
 							MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDoushenReturnStart>();
-							EventCenter.Instance.SendEvent((int) UIEventType.ShowDoushenAchievement);
-							EventCenter.Instance.SendEvent((int)EventTypeUMeng.Game_Guide_Doushen_Show);
+							EventCenter.Instance.SendEvent(UIEventType.ShowDoushenAchievement);
+							EventCenter.Instance.SendEvent(EventTypeUMeng.Game_Guide_Doushen_Show);
 						}
 					}
 					else
 					{
 						MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDoushenReturnStart>();
-						EventCenter.Instance.SendEvent((int) UIEventType.ShowDoushenAchievement);
-						EventCenter.Instance.SendEvent((int)EventTypeUMeng.Game_Guide_Doushen_Show);
+						EventCenter.Instance.SendEvent(UIEventType.ShowDoushenAchievement);
+						EventCenter.Instance.SendEvent(EventTypeUMeng.Game_Guide_Doushen_Show);
 					}
 
 					break;
@@ -184,7 +184,7 @@ namespace DDZ.UI
 					// Closes this popup before closing the event view and requesting collection
 					// data.
 					MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIDoushenReturnStart>(); 
-					EventCenter.Instance.SendEvent((int) UIEventType.ShowUIDoushenAchievement);
+					EventCenter.Instance.SendEvent(UIEventType.ShowUIDoushenAchievement);
 					Singleton<UICollectionMgr>.Instance.SendReqBaseInfo();
 					var uiType = Type.GetType("DDZ.UI.UIDoushenView_" + Singleton<DoushenMgr>.Instance.resourceId);
 					if (uiType != null && MonoSingleton<DDZUIMgr>.Instance.GetWindowActive(uiType))

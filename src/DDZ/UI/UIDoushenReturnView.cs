@@ -160,13 +160,13 @@ namespace DDZ.UI
             UnRegisterButton();
             
             // Sent on every destroy, whatever closed the window.
-            EventCenter.Instance.SendEvent((int) EventID.CLOSE_DOUSHEN_RETURN);
+            EventCenter.Instance.SendEvent(EventID.CLOSE_DOUSHEN_RETURN);
         }
 
         public void InitView()
         {
             // 打点
-            EventCenter.Instance.SendEvent((int) EventID.REPORT_GA_EVENT, "hall_doushen_shouji");
+            EventCenter.Instance.SendEvent(EventID.REPORT_GA_EVENT, "hall_doushen_shouji");
             
             UpdateUserTopAssets();
             
@@ -207,28 +207,28 @@ namespace DDZ.UI
         
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventID.UPDATE_TOPASSET, UpdateUserTopAssets);
+            EventCenter.Instance.Register(EventID.UPDATE_TOPASSET, UpdateUserTopAssets);
             // 返回结果
-            EventCenter.Instance.Register((int) EventID.DOUSHEN_RETURN_INFO, DoushenDataInfo);
+            EventCenter.Instance.Register(EventID.DOUSHEN_RETURN_INFO, DoushenDataInfo);
             // 领取奖励回包
-            EventCenter.Instance.Register((int) EventID.DOUSHEN_RETURN_REWARD_SINGLE, getSingleRewardResult);
+            EventCenter.Instance.Register(EventID.DOUSHEN_RETURN_REWARD_SINGLE, getSingleRewardResult);
             // 全部领取回包
-            EventCenter.Instance.Register((int) EventID.DOUSHEN_RETURN_REWARD_ALL, getAllRewardResult);
-            EventCenter.Instance.Register((int) EventID.CLOSE_PRE_VIEW, ClosePreView);
+            EventCenter.Instance.Register(EventID.DOUSHEN_RETURN_REWARD_ALL, getAllRewardResult);
+            EventCenter.Instance.Register(EventID.CLOSE_PRE_VIEW, ClosePreView);
             // 购买回包
-            EventCenter.Instance.Register((int) EventID.BUY_SUCCESS, buyPassSuccess);
-            EventCenter.Instance.Register((int) EventID.DOUSHEN_RETURN_SHOW_TIPS, CloseView);
+            EventCenter.Instance.Register(EventID.BUY_SUCCESS, buyPassSuccess);
+            EventCenter.Instance.Register(EventID.DOUSHEN_RETURN_SHOW_TIPS, CloseView);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventID.UPDATE_TOPASSET, UpdateUserTopAssets);
-            EventCenter.Instance.Unregister((int) EventID.DOUSHEN_RETURN_INFO, DoushenDataInfo);
-            EventCenter.Instance.Unregister((int) EventID.DOUSHEN_RETURN_REWARD_SINGLE, getSingleRewardResult);
-            EventCenter.Instance.Unregister((int) EventID.DOUSHEN_RETURN_REWARD_ALL, getAllRewardResult);
-            EventCenter.Instance.Unregister((int) EventID.CLOSE_PRE_VIEW, ClosePreView);
-            EventCenter.Instance.Unregister((int) EventID.BUY_SUCCESS, buyPassSuccess);
-            EventCenter.Instance.Unregister((int) EventID.DOUSHEN_RETURN_SHOW_TIPS, CloseView);
+            EventCenter.Instance.Unregister(EventID.UPDATE_TOPASSET, UpdateUserTopAssets);
+            EventCenter.Instance.Unregister(EventID.DOUSHEN_RETURN_INFO, DoushenDataInfo);
+            EventCenter.Instance.Unregister(EventID.DOUSHEN_RETURN_REWARD_SINGLE, getSingleRewardResult);
+            EventCenter.Instance.Unregister(EventID.DOUSHEN_RETURN_REWARD_ALL, getAllRewardResult);
+            EventCenter.Instance.Unregister(EventID.CLOSE_PRE_VIEW, ClosePreView);
+            EventCenter.Instance.Unregister(EventID.BUY_SUCCESS, buyPassSuccess);
+            EventCenter.Instance.Unregister(EventID.DOUSHEN_RETURN_SHOW_TIPS, CloseView);
         }
 
         public override void OnButtonClick(MButton mButton)
@@ -252,7 +252,7 @@ namespace DDZ.UI
                 case (int) MButtonEventID._closeBtn:
                     refreshCollectionView();
                     CloseView();
-                    EventCenter.Instance.SendEvent((int) EventID.REPORT_GA_EVENT, "hall");
+                    EventCenter.Instance.SendEvent(EventID.REPORT_GA_EVENT, "hall");
                     break;
                 // 规则
                 case (int) MButtonEventID._ruleBtn:

@@ -270,7 +270,7 @@ namespace DDZ.UI
             UnRegisterButton();
             // Tells other systems that this screen is gone. This is sent after unregistering, so
             // this view never receives its own close event.
-            EventCenter.Instance.SendEvent((int)EnumEventCode.UIDoushenViewClose);
+            EventCenter.Instance.SendEvent(EnumEventCode.UIDoushenViewClose);
         }
 
         // Update is called once per frame
@@ -350,7 +350,7 @@ namespace DDZ.UI
             }
 
             Singleton<DoushenMgr>.Instance.SendReqDoushenCollectSwitch();
-            EventCenter.Instance.SendEvent((int)EnumEventCode.GuideSystem_GuideStep_Often);
+            EventCenter.Instance.SendEvent(EnumEventCode.GuideSystem_GuideStep_Often);
             
             SoundMgr.Instance.PlayBGAudio("zhounianqing_bgm", false, true);
             initScrollview();
@@ -370,7 +370,7 @@ namespace DDZ.UI
             m_left_GameObject.SetActive(false);
             m_right_GameObject.SetActive(false);
             
-            EventCenter.Instance.SendEvent((int)EventCodeEnum.EventBGBlur, "hall_doushen");
+            EventCenter.Instance.SendEvent(EventCodeEnum.EventBGBlur, "hall_doushen");
             
             // Two nested async loads. The post-process prefab is parented to the effect camera, so
             // it can only be instantiated after the camera is created.
@@ -410,46 +410,46 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventCodeEnum.UpdateUserAssets, UpdateUserTopAssets);
-            EventCenter.Instance.Register((int)EventCodeEnum.DoushenDataInfo, DoushenDataInfo);
-            EventCenter.Instance.Register((int)EventCodeEnum.TaskDataInfo, TaskDataInfo);
-            EventCenter.Instance.Register((int)EventCodeEnum.LevelUpdate, LevelUpdate);
-            EventCenter.Instance.Register((int)EventCodeEnum.GetSingleReward, GetSingleReward);
-            EventCenter.Instance.Register((int)EventCodeEnum.GetAllReward, GetAllReward);
-            EventCenter.Instance.Register((int)EventCodeEnum.GetTaskSingleReward, GetTaskSingleReward);
-            EventCenter.Instance.Register((int)EventCodeEnum.GetTaskAllReward, GetTaskAllReward);
-            EventCenter.Instance.Register((int)EventCodeEnum.BuyProduct, BuyProduct);
-            EventCenter.Instance.Register((int)EventCodeEnum.ShowRewardTip, ShowRewardTip);
-            EventCenter.Instance.Register((int)EventCodeEnum.GetBoxReward, GetBoxReward);
-            EventCenter.Instance.Register((int)EventCodeEnum.BoxExpUpdate, BoxExpUpdate);
-            EventCenter.Instance.Register((int)EventCodeEnum.ToShowRewardPanel, ToShowRewardPanel);
-            EventCenter.Instance.Register((int)EventCodeEnum.GetTaskRefreshInfo, RefreshTask);
-            EventCenter.Instance.Register((int)EventCodeEnum.DoushenClosePreView, ClosePreView);
-            EventCenter.Instance.Register((int)EventCodeEnum.DoushenCloseView, CloseView);
-            EventCenter.Instance.Register((int)EventCodeEnum.DoushenRefreshCollectionButton, refreshDoushenCollectBtn);
-            EventCenter.Instance.Register((int)EventCodeEnum.Doushen_ReturnStar_Close, doushenReturnClose);
+            EventCenter.Instance.Register(EventCodeEnum.UpdateUserAssets, UpdateUserTopAssets);
+            EventCenter.Instance.Register(EventCodeEnum.DoushenDataInfo, DoushenDataInfo);
+            EventCenter.Instance.Register(EventCodeEnum.TaskDataInfo, TaskDataInfo);
+            EventCenter.Instance.Register(EventCodeEnum.LevelUpdate, LevelUpdate);
+            EventCenter.Instance.Register(EventCodeEnum.GetSingleReward, GetSingleReward);
+            EventCenter.Instance.Register(EventCodeEnum.GetAllReward, GetAllReward);
+            EventCenter.Instance.Register(EventCodeEnum.GetTaskSingleReward, GetTaskSingleReward);
+            EventCenter.Instance.Register(EventCodeEnum.GetTaskAllReward, GetTaskAllReward);
+            EventCenter.Instance.Register(EventCodeEnum.BuyProduct, BuyProduct);
+            EventCenter.Instance.Register(EventCodeEnum.ShowRewardTip, ShowRewardTip);
+            EventCenter.Instance.Register(EventCodeEnum.GetBoxReward, GetBoxReward);
+            EventCenter.Instance.Register(EventCodeEnum.BoxExpUpdate, BoxExpUpdate);
+            EventCenter.Instance.Register(EventCodeEnum.ToShowRewardPanel, ToShowRewardPanel);
+            EventCenter.Instance.Register(EventCodeEnum.GetTaskRefreshInfo, RefreshTask);
+            EventCenter.Instance.Register(EventCodeEnum.DoushenClosePreView, ClosePreView);
+            EventCenter.Instance.Register(EventCodeEnum.DoushenCloseView, CloseView);
+            EventCenter.Instance.Register(EventCodeEnum.DoushenRefreshCollectionButton, refreshDoushenCollectBtn);
+            EventCenter.Instance.Register(EventCodeEnum.Doushen_ReturnStar_Close, doushenReturnClose);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventCodeEnum.UpdateUserAssets, UpdateUserTopAssets);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.DoushenDataInfo, DoushenDataInfo);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.TaskDataInfo, TaskDataInfo);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.LevelUpdate, LevelUpdate);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.GetSingleReward, GetSingleReward);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.GetAllReward, GetAllReward);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.GetTaskSingleReward, GetTaskSingleReward);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.GetTaskAllReward, GetTaskAllReward);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.BuyProduct, BuyProduct);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.ShowRewardTip, ShowRewardTip);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.GetBoxReward, GetBoxReward);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.BoxExpUpdate, BoxExpUpdate);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.ToShowRewardPanel, ToShowRewardPanel);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.GetTaskRefreshInfo, RefreshTask);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.DoushenClosePreView, ClosePreView);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.DoushenCloseView, CloseView);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.DoushenRefreshCollectionButton, refreshDoushenCollectBtn);
-            EventCenter.Instance.Unregister((int)EventCodeEnum.Doushen_ReturnStar_Close, doushenReturnClose);
+            EventCenter.Instance.Unregister(EventCodeEnum.UpdateUserAssets, UpdateUserTopAssets);
+            EventCenter.Instance.Unregister(EventCodeEnum.DoushenDataInfo, DoushenDataInfo);
+            EventCenter.Instance.Unregister(EventCodeEnum.TaskDataInfo, TaskDataInfo);
+            EventCenter.Instance.Unregister(EventCodeEnum.LevelUpdate, LevelUpdate);
+            EventCenter.Instance.Unregister(EventCodeEnum.GetSingleReward, GetSingleReward);
+            EventCenter.Instance.Unregister(EventCodeEnum.GetAllReward, GetAllReward);
+            EventCenter.Instance.Unregister(EventCodeEnum.GetTaskSingleReward, GetTaskSingleReward);
+            EventCenter.Instance.Unregister(EventCodeEnum.GetTaskAllReward, GetTaskAllReward);
+            EventCenter.Instance.Unregister(EventCodeEnum.BuyProduct, BuyProduct);
+            EventCenter.Instance.Unregister(EventCodeEnum.ShowRewardTip, ShowRewardTip);
+            EventCenter.Instance.Unregister(EventCodeEnum.GetBoxReward, GetBoxReward);
+            EventCenter.Instance.Unregister(EventCodeEnum.BoxExpUpdate, BoxExpUpdate);
+            EventCenter.Instance.Unregister(EventCodeEnum.ToShowRewardPanel, ToShowRewardPanel);
+            EventCenter.Instance.Unregister(EventCodeEnum.GetTaskRefreshInfo, RefreshTask);
+            EventCenter.Instance.Unregister(EventCodeEnum.DoushenClosePreView, ClosePreView);
+            EventCenter.Instance.Unregister(EventCodeEnum.DoushenCloseView, CloseView);
+            EventCenter.Instance.Unregister(EventCodeEnum.DoushenRefreshCollectionButton, refreshDoushenCollectBtn);
+            EventCenter.Instance.Unregister(EventCodeEnum.Doushen_ReturnStar_Close, doushenReturnClose);
         }
         
         
@@ -531,7 +531,7 @@ namespace DDZ.UI
                     CloseView();
                     // Puts the hall background blur back, because InitView set it to this screen's
                     // own blur.
-                    EventCenter.Instance.SendEvent((int)EventCodeEnum.EventBGBlur, "hall");
+                    EventCenter.Instance.SendEvent(EventCodeEnum.EventBGBlur, "hall");
                     break;
 
                 case (int)MButtonEventID._ruleBtn:
@@ -788,7 +788,7 @@ namespace DDZ.UI
             {
                 GameCommon.ShowTips("本期斗神令已结束!");
                 CloseView();
-                EventCenter.Instance.SendEvent((int)EventCodeEnum.EventBGBlur, "hall");
+                EventCenter.Instance.SendEvent(EventCodeEnum.EventBGBlur, "hall");
                 return;
             }
 

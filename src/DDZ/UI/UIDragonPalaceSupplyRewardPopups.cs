@@ -180,7 +180,7 @@ namespace DDZ.UI
 			// whether the wear button is hidden.
 			bool isRoleItem = false;
 			for (int i = 0,imax = list.Count; i < imax; i++) {
-				GameObject item = GameObject.Instantiate (m_item_GameObject) as GameObject;
+				GameObject item = GameObject.Instantiate (m_item_GameObject);
 				item.transform.SetParent (m_itemList_get_RectTransform);
 				// Scale and position are reset after SetParent so the clone sits at the parent's
 				// origin at unit scale. For example, if the clone would otherwise come out at
@@ -213,7 +213,7 @@ namespace DDZ.UI
                 DragonPalaceSupplyPopupsInfo[] lockArray = Singleton<DragonPalaceMgr>.Instance.GetPopupsBetweenCost(0, result.level);
                 for (int i = 0, imax = lockArray.Length; i < imax; i++)
                 {
-                    GameObject item = GameObject.Instantiate(m_item_GameObject) as GameObject;
+                    GameObject item = GameObject.Instantiate(m_item_GameObject);
                     item.transform.SetParent(m_itemList_lock_RectTransform);
                     item.transform.localScale = Vector3.one;
                     item.transform.localPosition = Vector3.zero;

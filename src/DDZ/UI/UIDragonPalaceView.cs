@@ -347,7 +347,7 @@ namespace DDZ.UI
         /// </summary>
         protected override void Awake()
         {
-            EventCenter.Instance.SendEvent((int)EventCenter.EventType.UI_OPENORCLOSE_WITHMODEL,"hall_duchengtanbao");
+            EventCenter.Instance.SendEvent(EventCenter.EventType.UI_OPENORCLOSE_WITHMODEL, "hall_duchengtanbao");
             base.Awake();
             // Event handlers are registered after InitView sends its requests. This only works if
             // responses arrive asynchronously, after registration.
@@ -358,7 +358,7 @@ namespace DDZ.UI
         
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent((int)EventCenter.EventType.UI_OPENORCLOSE_WITHMODEL, "hall");
+            EventCenter.Instance.SendEvent(EventCenter.EventType.UI_OPENORCLOSE_WITHMODEL, "hall");
             base.OnDestroy();
             UnRegisterEventHandler();
             UnRegisterButton();
@@ -369,32 +369,32 @@ namespace DDZ.UI
         
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventCenter.EventType.UPDATE_USER_ASSETS_INFO, UpdateUserTopAssets);
-            EventCenter.Instance.Register((int)EventCenter.EventType.DRAGONPALACE_BASEINFO_SUCCESS, BaseInfoSuccess);
-            EventCenter.Instance.Register((int)EventCenter.EventType.DRAGONPALACE_SHOPINFO_SUCCESS, ShopInfoSuccess);
-            EventCenter.Instance.Register((int)EventCenter.EventType.DRAGONPALACE_BUYPRODUCT_SUCCESS, BuyProductSuccess);
-            EventCenter.Instance.Register((int)EventCenter.EventType.DRAGONPALACE_TASKINFO_SUCCESS, TaskInfoSuccess);
-            EventCenter.Instance.Register((int)EventCenter.EventType.DRAGONPALACE_GETSINGLETASKREWARD_SUCCESS, GetSingleTaskRewardSuccess);
-            EventCenter.Instance.Register((int)EventCenter.EventType.DRAGONPALACE_GETALLTASKREWARD_SUCCESS, GetAllTaskRewardSuccess);
-            EventCenter.Instance.Register((int)EventCenter.EventType.DRAGONPALACE_GETFREETICKET_SUCCESS, GetFreeTicketSuccess);
-            EventCenter.Instance.Register((int)EventCenter.EventType.DRAGONPALACE_HUNT_SUCCESS, HuntSuccess);
-            EventCenter.Instance.Register((int)EventCenter.EventType.DRAGONPALACE_TIGERINFO_SUCCESS, UpdateTigerData);
-            EventCenter.Instance.Register((int)EventCenter.EventType.DRAGONPALACE_REWARDINFO_TIPS, OnShowRewardsTips);
+            EventCenter.Instance.Register(EventCenter.EventType.UPDATE_USER_ASSETS_INFO, UpdateUserTopAssets);
+            EventCenter.Instance.Register(EventCenter.EventType.DRAGONPALACE_BASEINFO_SUCCESS, BaseInfoSuccess);
+            EventCenter.Instance.Register(EventCenter.EventType.DRAGONPALACE_SHOPINFO_SUCCESS, ShopInfoSuccess);
+            EventCenter.Instance.Register(EventCenter.EventType.DRAGONPALACE_BUYPRODUCT_SUCCESS, BuyProductSuccess);
+            EventCenter.Instance.Register(EventCenter.EventType.DRAGONPALACE_TASKINFO_SUCCESS, TaskInfoSuccess);
+            EventCenter.Instance.Register(EventCenter.EventType.DRAGONPALACE_GETSINGLETASKREWARD_SUCCESS, GetSingleTaskRewardSuccess);
+            EventCenter.Instance.Register(EventCenter.EventType.DRAGONPALACE_GETALLTASKREWARD_SUCCESS, GetAllTaskRewardSuccess);
+            EventCenter.Instance.Register(EventCenter.EventType.DRAGONPALACE_GETFREETICKET_SUCCESS, GetFreeTicketSuccess);
+            EventCenter.Instance.Register(EventCenter.EventType.DRAGONPALACE_HUNT_SUCCESS, HuntSuccess);
+            EventCenter.Instance.Register(EventCenter.EventType.DRAGONPALACE_TIGERINFO_SUCCESS, UpdateTigerData);
+            EventCenter.Instance.Register(EventCenter.EventType.DRAGONPALACE_REWARDINFO_TIPS, OnShowRewardsTips);
         }
         
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventCenter.EventType.UPDATE_USER_ASSETS_INFO, UpdateUserTopAssets);
-            EventCenter.Instance.Unregister((int)EventCenter.EventType.DRAGONPALACE_BASEINFO_SUCCESS, BaseInfoSuccess);
-            EventCenter.Instance.Unregister((int)EventCenter.EventType.DRAGONPALACE_SHOPINFO_SUCCESS, ShopInfoSuccess);
-            EventCenter.Instance.Unregister((int)EventCenter.EventType.DRAGONPALACE_BUYPRODUCT_SUCCESS, BuyProductSuccess);
-            EventCenter.Instance.Unregister((int)EventCenter.EventType.DRAGONPALACE_TASKINFO_SUCCESS, TaskInfoSuccess);
-            EventCenter.Instance.Unregister((int)EventCenter.EventType.DRAGONPALACE_GETSINGLETASKREWARD_SUCCESS, GetSingleTaskRewardSuccess);
-            EventCenter.Instance.Unregister((int)EventCenter.EventType.DRAGONPALACE_GETALLTASKREWARD_SUCCESS, GetAllTaskRewardSuccess);
-            EventCenter.Instance.Unregister((int)EventCenter.EventType.DRAGONPALACE_GETFREETICKET_SUCCESS, GetFreeTicketSuccess);
-            EventCenter.Instance.Unregister((int)EventCenter.EventType.DRAGONPALACE_HUNT_SUCCESS, HuntSuccess);
-            EventCenter.Instance.Unregister((int)EventCenter.EventType.DRAGONPALACE_TIGERINFO_SUCCESS, UpdateTigerData);
-            EventCenter.Instance.Unregister((int)EventCenter.EventType.DRAGONPALACE_REWARDINFO_TIPS, OnShowRewardsTips);
+            EventCenter.Instance.Unregister(EventCenter.EventType.UPDATE_USER_ASSETS_INFO, UpdateUserTopAssets);
+            EventCenter.Instance.Unregister(EventCenter.EventType.DRAGONPALACE_BASEINFO_SUCCESS, BaseInfoSuccess);
+            EventCenter.Instance.Unregister(EventCenter.EventType.DRAGONPALACE_SHOPINFO_SUCCESS, ShopInfoSuccess);
+            EventCenter.Instance.Unregister(EventCenter.EventType.DRAGONPALACE_BUYPRODUCT_SUCCESS, BuyProductSuccess);
+            EventCenter.Instance.Unregister(EventCenter.EventType.DRAGONPALACE_TASKINFO_SUCCESS, TaskInfoSuccess);
+            EventCenter.Instance.Unregister(EventCenter.EventType.DRAGONPALACE_GETSINGLETASKREWARD_SUCCESS, GetSingleTaskRewardSuccess);
+            EventCenter.Instance.Unregister(EventCenter.EventType.DRAGONPALACE_GETALLTASKREWARD_SUCCESS, GetAllTaskRewardSuccess);
+            EventCenter.Instance.Unregister(EventCenter.EventType.DRAGONPALACE_GETFREETICKET_SUCCESS, GetFreeTicketSuccess);
+            EventCenter.Instance.Unregister(EventCenter.EventType.DRAGONPALACE_HUNT_SUCCESS, HuntSuccess);
+            EventCenter.Instance.Unregister(EventCenter.EventType.DRAGONPALACE_TIGERINFO_SUCCESS, UpdateTigerData);
+            EventCenter.Instance.Unregister(EventCenter.EventType.DRAGONPALACE_REWARDINFO_TIPS, OnShowRewardsTips);
         }
         
         

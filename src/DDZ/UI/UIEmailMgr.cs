@@ -240,7 +240,7 @@ namespace DDZ.UI
 
         private void EmailUpdateHandler(TMsgBody netpackage)
         {
-            EmailModuleTipData data = (netpackage.registerObj as ModuleTipPackage).result as EmailModuleTipData;
+            EmailModuleTipData data = (netpackage.registerObj as ModuleTipPackage).result;
             QDebug.Log("EmailUpdateHandler 1");
             if (data.modules.Count != 0)
             {

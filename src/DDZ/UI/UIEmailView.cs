@@ -230,16 +230,16 @@ namespace DDZ.UI
         }
         void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EGameEvent.UI_MAIl_All, RefreshWindow);
-            EventCenter.Instance.Register((int)EGameEvent.UI_MAIl_Item, RefreshEmailList);
-            EventCenter.Instance.Register((int)EGameEvent.UI_MAIl_Adjust, AdjustEmailWindow);
+            EventCenter.Instance.Register(EGameEvent.UI_MAIl_All, RefreshWindow);
+            EventCenter.Instance.Register(EGameEvent.UI_MAIl_Item, RefreshEmailList);
+            EventCenter.Instance.Register(EGameEvent.UI_MAIl_Adjust, AdjustEmailWindow);
         }
 
         void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EGameEvent.UI_MAIl_All, RefreshWindow);
-            EventCenter.Instance.Unregister((int)EGameEvent.UI_MAIl_Item, RefreshEmailList);
-            EventCenter.Instance.Unregister((int)EGameEvent.UI_MAIl_Adjust, AdjustEmailWindow);
+            EventCenter.Instance.Unregister(EGameEvent.UI_MAIl_All, RefreshWindow);
+            EventCenter.Instance.Unregister(EGameEvent.UI_MAIl_Item, RefreshEmailList);
+            EventCenter.Instance.Unregister(EGameEvent.UI_MAIl_Adjust, AdjustEmailWindow);
         }
         /// <summary>
         /// 关闭界面时归零

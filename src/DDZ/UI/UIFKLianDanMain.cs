@@ -237,7 +237,7 @@ namespace DDZ.UI
         {
             base.Awake();
             // Reports this screen to tracking when it opens; OnDestroy reports the hall again.
-            EventCenter.Instance.SendEvent((int) EGameEvent.TrackingSystemOptions,"huodong_liandan"); 
+            EventCenter.Instance.SendEvent(EGameEvent.TrackingSystemOptions, "huodong_liandan"); 
             RegisterButton();
             RegisterEventHandler();
             InitView();
@@ -246,20 +246,20 @@ namespace DDZ.UI
         public void RegisterEventHandler()
         {
             // 监听VIP升级
-            EventCenter.Instance.Register((int) EGameEvent.User_UpdateUserVipLevel, OnRecUpdateVip);
-            EventCenter.Instance.Register((int) EGameEvent.TopUserDataChange,UpdateTopUserData);
-            EventCenter.Instance.Register((int) EGameEvent.LDResult,ShowLDResult);
-            EventCenter.Instance.Register((int) EGameEvent.UpdateMainUI,UpdateMainData);
-            EventCenter.Instance.Register((int)EGameEvent.TurntableReopenCoinBubbleTips,ResetBubble);
+            EventCenter.Instance.Register(EGameEvent.User_UpdateUserVipLevel, OnRecUpdateVip);
+            EventCenter.Instance.Register(EGameEvent.TopUserDataChange, UpdateTopUserData);
+            EventCenter.Instance.Register(EGameEvent.LDResult, ShowLDResult);
+            EventCenter.Instance.Register(EGameEvent.UpdateMainUI, UpdateMainData);
+            EventCenter.Instance.Register(EGameEvent.TurntableReopenCoinBubbleTips, ResetBubble);
         }
                 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int) EGameEvent.User_UpdateUserVipLevel, OnRecUpdateVip);
-            EventCenter.Instance.Unregister((int) EGameEvent.TopUserDataChange,UpdateTopUserData);
-            EventCenter.Instance.Unregister((int) EGameEvent.LDResult,ShowLDResult);
-            EventCenter.Instance.Unregister((int) EGameEvent.UpdateMainUI,UpdateMainData);
-            EventCenter.Instance.Unregister((int)EGameEvent.TurntableReopenCoinBubbleTips,ResetBubble);
+            EventCenter.Instance.Unregister(EGameEvent.User_UpdateUserVipLevel, OnRecUpdateVip);
+            EventCenter.Instance.Unregister(EGameEvent.TopUserDataChange, UpdateTopUserData);
+            EventCenter.Instance.Unregister(EGameEvent.LDResult, ShowLDResult);
+            EventCenter.Instance.Unregister(EGameEvent.UpdateMainUI, UpdateMainData);
+            EventCenter.Instance.Unregister(EGameEvent.TurntableReopenCoinBubbleTips, ResetBubble);
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace DDZ.UI
             base.OnDestroy();
             UnRegisterButton();
             UnRegisterEventHandler();
-            EventCenter.Instance.SendEvent((int) EGameEvent.TrackingSystemOptions,"hall"); 
+            EventCenter.Instance.SendEvent(EGameEvent.TrackingSystemOptions, "hall"); 
         }
 
         public override void OnAddListener()
@@ -371,15 +371,15 @@ namespace DDZ.UI
                 case (int) MButtonEventID.btn_coin:
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>(view =>
                     {
-                        EventCenter.Instance.SendEvent((int) EGameEvent.TopUserDataChange); 
-                        EventCenter.Instance.SendEvent((int) EGameEvent.JumpToGameStore,"coin");  
+                        EventCenter.Instance.SendEvent(EGameEvent.TopUserDataChange); 
+                        EventCenter.Instance.SendEvent(EGameEvent.JumpToGameStore, "coin");  
                     });
                     break;
                 case (int) MButtonEventID.btn_diamond:
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>(view =>
                     {
-                        EventCenter.Instance.SendEvent((int) EGameEvent.TopUserDataChange); 
-                        EventCenter.Instance.SendEvent((int) EGameEvent.JumpToGameStore,"diamond");  
+                        EventCenter.Instance.SendEvent(EGameEvent.TopUserDataChange); 
+                        EventCenter.Instance.SendEvent(EGameEvent.JumpToGameStore, "diamond");  
                     });
                     break;
                 case (int) MButtonEventID.btn_act_coin:

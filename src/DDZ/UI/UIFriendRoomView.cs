@@ -192,25 +192,25 @@ namespace DDZ.UI
         {
             // Each handler registered here is removed in UnregisterEvent with the same delegate.
             // The two lists must stay in step or events reach a disabled view.
-            EventCenter.Instance.Register((int)NoticeType.Ft_CreateFriendTable_Ret, getFitId);
-            EventCenter.Instance.Register((int)NoticeType.UIFriendRoomView_update_achieveredpoint, updateAchieveRedpoind);
-            EventCenter.Instance.Register((int)NoticeType.UIFriendRoomView_update_onlinestate, updateOnlineState);
-            EventCenter.Instance.Register((int)NoticeType.UIFriendRoomView_friendListUpdate, updateFriendList);
-            EventCenter.Instance.Register((int)NoticeType.UIFriendRoomView_updatefriend, updateFriend);
-            EventCenter.Instance.Register((int)NoticeType.UIFriendRoomView_updatefriend0, updateZuduiState);
-            EventCenter.Instance.Register((int)NoticeType.DoubleChick_View,showDoubleChickView);
+            EventCenter.Instance.Register(NoticeType.Ft_CreateFriendTable_Ret, getFitId);
+            EventCenter.Instance.Register(NoticeType.UIFriendRoomView_update_achieveredpoint, updateAchieveRedpoind);
+            EventCenter.Instance.Register(NoticeType.UIFriendRoomView_update_onlinestate, updateOnlineState);
+            EventCenter.Instance.Register(NoticeType.UIFriendRoomView_friendListUpdate, updateFriendList);
+            EventCenter.Instance.Register(NoticeType.UIFriendRoomView_updatefriend, updateFriend);
+            EventCenter.Instance.Register(NoticeType.UIFriendRoomView_updatefriend0, updateZuduiState);
+            EventCenter.Instance.Register(NoticeType.DoubleChick_View, showDoubleChickView);
 
 
         }
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister((int)NoticeType.Ft_CreateFriendTable_Ret, getFitId);
-            EventCenter.Instance.Unregister((int)NoticeType.UIFriendRoomView_update_achieveredpoint, updateAchieveRedpoind);
-            EventCenter.Instance.Unregister((int)NoticeType.UIFriendRoomView_update_onlinestate, updateOnlineState);
-            EventCenter.Instance.Unregister((int)NoticeType.UIFriendRoomView_friendListUpdate, updateFriendList);
-            EventCenter.Instance.Unregister((int)NoticeType.UIFriendRoomView_updatefriend, updateFriend);
-            EventCenter.Instance.Unregister((int)NoticeType.UIFriendRoomView_updatefriend0, updateZuduiState);
-            EventCenter.Instance.Unregister((int)NoticeType.DoubleChick_View,showDoubleChickView);
+            EventCenter.Instance.Unregister(NoticeType.Ft_CreateFriendTable_Ret, getFitId);
+            EventCenter.Instance.Unregister(NoticeType.UIFriendRoomView_update_achieveredpoint, updateAchieveRedpoind);
+            EventCenter.Instance.Unregister(NoticeType.UIFriendRoomView_update_onlinestate, updateOnlineState);
+            EventCenter.Instance.Unregister(NoticeType.UIFriendRoomView_friendListUpdate, updateFriendList);
+            EventCenter.Instance.Unregister(NoticeType.UIFriendRoomView_updatefriend, updateFriend);
+            EventCenter.Instance.Unregister(NoticeType.UIFriendRoomView_updatefriend0, updateZuduiState);
+            EventCenter.Instance.Unregister(NoticeType.DoubleChick_View, showDoubleChickView);
 
 
         }

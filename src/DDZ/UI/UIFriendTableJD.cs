@@ -20,17 +20,17 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)NoticeType.Reconnect2Lobby, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Register(NoticeType.Reconnect2Lobby, Reconnect2Lobby_Handler);
 
-            EventCenter.Instance.Register((int)NoticeType.LinkToFriend_ReturnFakeTable, ReturnFakeTable);
+            EventCenter.Instance.Register(NoticeType.LinkToFriend_ReturnFakeTable, ReturnFakeTable);
 
-            EventCenter.Instance.Register((int)NoticeType.Base_HideCard_Change_ShowPos, ChangeBaseHideCardShow);
-            EventCenter.Instance.Register((int)NoticeType.Table_Union_Close, this.CloseFriendView);
-            EventCenter.Instance.Register((int)NoticeType.DiverseOutCard_SelectCardGroup, this.SelectedPlayCard);
+            EventCenter.Instance.Register(NoticeType.Base_HideCard_Change_ShowPos, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(NoticeType.Table_Union_Close, this.CloseFriendView);
+            EventCenter.Instance.Register(NoticeType.DiverseOutCard_SelectCardGroup, this.SelectedPlayCard);
 
-            EventCenter.Instance.Register((int)NoticeType.Decoration, this.UpdateDecoratin);
-            EventCenter.Instance.Register((int)NoticeType.BF_Chat_WearForever, BFChatGetForever);
-            EventCenter.Instance.Register((int)NoticeType.BF_Chat_GetTryOut, BFChatGetTryOut);
+            EventCenter.Instance.Register(NoticeType.Decoration, this.UpdateDecoratin);
+            EventCenter.Instance.Register(NoticeType.BF_Chat_WearForever, BFChatGetForever);
+            EventCenter.Instance.Register(NoticeType.BF_Chat_GetTryOut, BFChatGetTryOut);
         }
 
 
@@ -39,17 +39,17 @@ namespace DDZ.UI
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)NoticeType.Reconnect2Lobby, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Unregister(NoticeType.Reconnect2Lobby, Reconnect2Lobby_Handler);
 
-            EventCenter.Instance.Unregister((int)NoticeType.LinkToFriend_ReturnFakeTable, ReturnFakeTable);
+            EventCenter.Instance.Unregister(NoticeType.LinkToFriend_ReturnFakeTable, ReturnFakeTable);
 
-            EventCenter.Instance.Unregister((int)NoticeType.Base_HideCard_Change_ShowPos, ChangeBaseHideCardShow);
-            EventCenter.Instance.Unregister((int)NoticeType.Table_Union_Close, this.CloseFriendView);
-            EventCenter.Instance.Unregister((int)NoticeType.DiverseOutCard_SelectCardGroup, this.SelectedPlayCard);
+            EventCenter.Instance.Unregister(NoticeType.Base_HideCard_Change_ShowPos, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(NoticeType.Table_Union_Close, this.CloseFriendView);
+            EventCenter.Instance.Unregister(NoticeType.DiverseOutCard_SelectCardGroup, this.SelectedPlayCard);
 
-            EventCenter.Instance.Unregister((int)NoticeType.Decoration, this.UpdateDecoratin);
-            EventCenter.Instance.Unregister((int)NoticeType.BF_Chat_WearForever, BFChatGetForever);
-            EventCenter.Instance.Unregister((int)NoticeType.BF_Chat_GetTryOut, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(NoticeType.Decoration, this.UpdateDecoratin);
+            EventCenter.Instance.Unregister(NoticeType.BF_Chat_WearForever, BFChatGetForever);
+            EventCenter.Instance.Unregister(NoticeType.BF_Chat_GetTryOut, BFChatGetTryOut);
         }
 
 
@@ -754,7 +754,7 @@ namespace DDZ.UI
 
                                 this.bottomCom.multiCom.RefreshMultiWithStat(obj_tablecallstart.stat, dzBeishu);
                                 Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = obj_tablecallstart.myCardNote;
-                                EventCenter.Instance.SendEvent((int)NoticeType.CardRecorder_DialogUpdateCardRecorder);
+                                EventCenter.Instance.SendEvent(NoticeType.CardRecorder_DialogUpdateCardRecorder);
                                 // The base-card voice always uses the right-hand player's gender,
                                 // whoever the landlord is.
                                 effectName = TableVoiceHelper.KaiDiPai(MonoSingleton<FriendJingdianManager>.Instance.rightGender, cardInfo);
@@ -893,7 +893,7 @@ namespace DDZ.UI
 
                                 this.bottomCom.multiCom.RefreshMultiWithStat(obj_tablecallcard.stat, dzBeishu);
                                 Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = obj_tablecallcard.myCardNote;
-                                EventCenter.Instance.SendEvent((int)NoticeType.CardRecorder_DialogUpdateCardRecorder);
+                                EventCenter.Instance.SendEvent(NoticeType.CardRecorder_DialogUpdateCardRecorder);
                                 this.canNext = true;
                                 break;
                             }
@@ -909,7 +909,7 @@ namespace DDZ.UI
                                 var gameWinNetData = ((TableCallGameWinPackage)TMsgBody.registerObj).result;
                                 MonoSingleton<FriendJingdianManager>.Instance.gameWinData = gameWinNetData;
                                 MonoSingleton<FriendTableJiesuanManager>.Instance.friendGameWin = gameWinNetData;
-                                EventCenter.Instance.SendEvent((int)NoticeType.Jiesuan_ShowFriendJiesuanButton);
+                                EventCenter.Instance.SendEvent(NoticeType.Jiesuan_ShowFriendJiesuanButton);
 
                                 myPlayerHead.ChangeAiHeadShow(false);
                                 leftPlayerHead.ChangeAiHeadShow(false);
@@ -988,7 +988,7 @@ namespace DDZ.UI
             // Leaving the table unbinds the manager's messages. initView binds them again when the
             // table is rebuilt.
             MonoSingleton<FriendJingdianManager>.Instance.UNRegisterMsg();        //! 消息解绑
-            EventCenter.Instance.SendEvent((int)NoticeType.Table_Union_Close_HideLayer);    //! 发送消息 隐藏大厅左侧的mask遮罩层
+            EventCenter.Instance.SendEvent(NoticeType.Table_Union_Close_HideLayer);    //! 发送消息 隐藏大厅左侧的mask遮罩层
 
             this.isinitfinsh = false;
             _cardPrefab = null;
@@ -1129,7 +1129,7 @@ namespace DDZ.UI
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = MonoSingleton<FriendJingdianManager>.Instance.tableInfo.myCardNote;
                     MonoSingleton<FriendJingdianManager>.Instance.topCardTypeId = MonoSingleton<FriendJingdianManager>.Instance.tableInfo.stat.topCardTypeId;
 
-                    EventCenter.Instance.SendEvent((int)NoticeType.CardRecorder_DialogUpdateCardRecorder);
+                    EventCenter.Instance.SendEvent(NoticeType.CardRecorder_DialogUpdateCardRecorder);
 
                     this.myoperaCom.UpdateState(GameConstDefi.PlayerState.IDEL);
                     this.leftoperaCom.UpdateState(GameConstDefi.PlayerState.IDEL);
@@ -1284,7 +1284,7 @@ namespace DDZ.UI
             rightoperaCom.UpdateCardsNum(tipCom.rightSeatCard);
 
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-            EventCenter.Instance.SendEvent((int)NoticeType.CardRecorder_DialogUpdateCardRecorder);
+            EventCenter.Instance.SendEvent(NoticeType.CardRecorder_DialogUpdateCardRecorder);
 
             // When someone else acts first, the queue waits 1s so the deal can be seen before
             // their prompt shows.

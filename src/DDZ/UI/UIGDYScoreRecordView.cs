@@ -82,12 +82,12 @@ namespace DDZ.UI
         {
             if (registerNum > 0)
                 return;
-            EventCenter.Instance.Register((int)GDYEvent.SCORE_RECORD_UPDATE, RefreshList);
+            EventCenter.Instance.Register(GDYEvent.SCORE_RECORD_UPDATE, RefreshList);
             registerNum++;
         }
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)GDYEvent.SCORE_RECORD_UPDATE, RefreshList);
+            EventCenter.Instance.Unregister(GDYEvent.SCORE_RECORD_UPDATE, RefreshList);
             registerNum = 0;
         }
 

@@ -79,13 +79,13 @@ namespace DDZ.UI
             if (registerNum > 0)
                 return;
 
-            EventCenter.Instance.Register((int)NWGameEventOpt.UPDATE_SCORE_SHEET, RefreshList);
+            EventCenter.Instance.Register(NWGameEventOpt.UPDATE_SCORE_SHEET, RefreshList);
             registerNum++;
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)NWGameEventOpt.UPDATE_SCORE_SHEET, RefreshList);
+            EventCenter.Instance.Unregister(NWGameEventOpt.UPDATE_SCORE_SHEET, RefreshList);
             registerNum = 0;
         }
 

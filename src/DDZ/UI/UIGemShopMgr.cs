@@ -48,7 +48,7 @@ namespace DDZ.UI
                         //界面打开了，刷新数据
                         if (DDZUIMgr.Instance.GetWindowActive<UIGemShopView>())
                         {
-                            EventCenter.Instance.SendEvent((int)EventID.UIGemShopInfoChange);
+                            EventCenter.Instance.SendEvent(EventID.UIGemShopInfoChange);
                             return;
                         }
                         DDZUIMgr.Instance.OpenWindow<UIGemShopView>();
@@ -81,7 +81,7 @@ namespace DDZ.UI
                     // The gem count is applied before the code is checked, so a failed delivery
                     // still overwrites the local balance.
                     UserData.Instance.gem = deliveryInfo.gemCount;
-                    EventCenter.Instance.SendEvent((int)EventID.UserGemChange);
+                    EventCenter.Instance.SendEvent(EventID.UserGemChange);
                     if (deliveryInfo.code == 0&&deliveryInfo.reward!=null&&deliveryInfo.reward.Count>0)//物品发放
                     {
                         UIRewardPopupsMgr.Instance.OpenWindowNormalTip(deliveryInfo.reward,"预订紫宝石发放", null);

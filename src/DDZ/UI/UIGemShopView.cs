@@ -114,18 +114,18 @@ namespace DDZ.UI
         }
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)GameEvent.Buy_Market_Info, refreshInfo);
-            EventCenter.Instance.Register((int)GameEvent.BUY_GEM_MARKET_RESULT, buySuccess);
-            EventCenter.Instance.Register((int)GameEvent.BUY_SUCCESSFUL, buyResult);
-            EventCenter.Instance.Register((int)GameEvent.BUY_FAIL, buyResult);
+            EventCenter.Instance.Register(GameEvent.Buy_Market_Info, refreshInfo);
+            EventCenter.Instance.Register(GameEvent.BUY_GEM_MARKET_RESULT, buySuccess);
+            EventCenter.Instance.Register(GameEvent.BUY_SUCCESSFUL, buyResult);
+            EventCenter.Instance.Register(GameEvent.BUY_FAIL, buyResult);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)GameEvent.Buy_Market_Info, refreshInfo);
-            EventCenter.Instance.Unregister((int)GameEvent.BUY_GEM_MARKET_RESULT, buySuccess);
-            EventCenter.Instance.Unregister((int)GameEvent.BUY_SUCCESSFUL, buyResult);
-            EventCenter.Instance.Unregister((int)GameEvent.BUY_FAIL, buyResult);
+            EventCenter.Instance.Unregister(GameEvent.Buy_Market_Info, refreshInfo);
+            EventCenter.Instance.Unregister(GameEvent.BUY_GEM_MARKET_RESULT, buySuccess);
+            EventCenter.Instance.Unregister(GameEvent.BUY_SUCCESSFUL, buyResult);
+            EventCenter.Instance.Unregister(GameEvent.BUY_FAIL, buyResult);
         }
 
         protected override void OnDestroy()
@@ -228,7 +228,7 @@ namespace DDZ.UI
             UIGemShopMgr.Instance.ClearBuyProductInfo();
             DDZUIMgr.Instance.CloseWindow<UIGemShopView>(true, null);
             RedPointMgr.Instance.SendOneRedPoint("gemWorkshop");
-            EventCenter.Instance.SendEvent((int)GameEvent.Show_Gem_Shop_View);
+            EventCenter.Instance.SendEvent(GameEvent.Show_Gem_Shop_View);
         }
     }
 }

@@ -103,14 +103,14 @@ namespace DDZ.UI
             // Reads bundle index 0 or 1 without a null check, so entryTicketGiftBundle must still
             // be set when listeners are added.
             GARuChangKaShowGift(GAStringBuGou);
-            EventCenter.Instance.Register((int)EventCenter.Event.SKClientMessage_PaySucceedRefresh, BuySucess);
-            EventCenter.Instance.Register((int)EventCenter.Event.RefreshHallUserDataInfo, UpdateUserDataInfo);
+            EventCenter.Instance.Register(EventCenter.Event.SKClientMessage_PaySucceedRefresh, BuySucess);
+            EventCenter.Instance.Register(EventCenter.Event.RefreshHallUserDataInfo, UpdateUserDataInfo);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventCenter.Event.SKClientMessage_PaySucceedRefresh, BuySucess);
-            EventCenter.Instance.Unregister((int)EventCenter.Event.RefreshHallUserDataInfo, UpdateUserDataInfo);
+            EventCenter.Instance.Unregister(EventCenter.Event.SKClientMessage_PaySucceedRefresh, BuySucess);
+            EventCenter.Instance.Unregister(EventCenter.Event.RefreshHallUserDataInfo, UpdateUserDataInfo);
         }
 
         /// <summary>

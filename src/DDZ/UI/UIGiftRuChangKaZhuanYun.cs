@@ -269,14 +269,14 @@ namespace DDZ.UI
             // Show analytics report bundle 1 when there are two bundles, and bundle 0 otherwise.
             // That path throws on an empty or null list.
             GARuChangKaShowGift(GAStringZhuanYun);
-            EventCenter.Instance.Register((int)EventCenter.Event.SKClientMessage_PaySucceedRefresh, BuySucess);
-            EventCenter.Instance.Register((int)EventCenter.Event.RefreshHallUserDataInfo, UpdateUserDataInfo);
+            EventCenter.Instance.Register(EventCenter.Event.SKClientMessage_PaySucceedRefresh, BuySucess);
+            EventCenter.Instance.Register(EventCenter.Event.RefreshHallUserDataInfo, UpdateUserDataInfo);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventCenter.Event.SKClientMessage_PaySucceedRefresh, BuySucess);
-            EventCenter.Instance.Unregister((int)EventCenter.Event.RefreshHallUserDataInfo, UpdateUserDataInfo);
+            EventCenter.Instance.Unregister(EventCenter.Event.SKClientMessage_PaySucceedRefresh, BuySucess);
+            EventCenter.Instance.Unregister(EventCenter.Event.RefreshHallUserDataInfo, UpdateUserDataInfo);
         }
 
         private void BuySucess(string proId)

@@ -347,20 +347,20 @@ namespace DDZ.UI
         {
             // Each Unregister below builds a new delegate over the same method. It must target the
             // same method as its Register line for the pair to match.
-            EventCenter.Instance.Register((int)DDZPushNotifyType.UserDataUpdated, new EventCenter.EventNoneHandler(UpdateUserTopAssets));
-			EventCenter.Instance.Register((int)DDZPushNotifyType.PUSH_NOTIFY_GF_FUNCTION, new EventCenter.EventNoneHandler(EnterRoom));
-			EventCenter.Instance.Register((int)DDZPushNotifyType.BindRedUpdated, new EventCenter.EventNoneHandler(RefreshBindPhoneRed));
+            EventCenter.Instance.Register(DDZPushNotifyType.UserDataUpdated, new EventCenter.EventNoneHandler(UpdateUserTopAssets));
+			EventCenter.Instance.Register(DDZPushNotifyType.PUSH_NOTIFY_GF_FUNCTION, new EventCenter.EventNoneHandler(EnterRoom));
+			EventCenter.Instance.Register(DDZPushNotifyType.BindRedUpdated, new EventCenter.EventNoneHandler(RefreshBindPhoneRed));
 			// The entry-ticket red-dot event reruns the whole RefrashData, which also restarts the
 			// button slide-in tweens.
-			EventCenter.Instance.Register((int)DDZPushNotifyType.UpdateRuChangKaViewRed, new EventCenter.EventNoneHandler(RefrashData));
+			EventCenter.Instance.Register(DDZPushNotifyType.UpdateRuChangKaViewRed, new EventCenter.EventNoneHandler(RefrashData));
 		}
 
 		public override void OnRemoveListener()
 		{
-            EventCenter.Instance.Unregister((int)DDZPushNotifyType.UserDataUpdated, new EventCenter.EventNoneHandler(UpdateUserTopAssets));
-			EventCenter.Instance.Unregister((int)DDZPushNotifyType.PUSH_NOTIFY_GF_FUNCTION, new EventCenter.EventNoneHandler(EnterRoom));
-			EventCenter.Instance.Unregister((int)DDZPushNotifyType.BindRedUpdated, new EventCenter.EventNoneHandler(RefreshBindPhoneRed));
-			EventCenter.Instance.Unregister((int)DDZPushNotifyType.UpdateRuChangKaViewRed, new EventCenter.EventNoneHandler(RefrashData));
+            EventCenter.Instance.Unregister(DDZPushNotifyType.UserDataUpdated, new EventCenter.EventNoneHandler(UpdateUserTopAssets));
+			EventCenter.Instance.Unregister(DDZPushNotifyType.PUSH_NOTIFY_GF_FUNCTION, new EventCenter.EventNoneHandler(EnterRoom));
+			EventCenter.Instance.Unregister(DDZPushNotifyType.BindRedUpdated, new EventCenter.EventNoneHandler(RefreshBindPhoneRed));
+			EventCenter.Instance.Unregister(DDZPushNotifyType.UpdateRuChangKaViewRed, new EventCenter.EventNoneHandler(RefrashData));
 		}
 		
 		private void RefreshBindPhoneRed()

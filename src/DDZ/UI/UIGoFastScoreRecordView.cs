@@ -79,12 +79,12 @@ namespace DDZ.UI
         {
             if (registerNum > 0)
                 return;
-            EventCenter.Instance.Register((int)EventId.GoFastDayColumeChanged, RefreshList);
+            EventCenter.Instance.Register(EventId.GoFastDayColumeChanged, RefreshList);
             registerNum++;
         }
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventId.GoFastDayColumeChanged, RefreshList);
+            EventCenter.Instance.Unregister(EventId.GoFastDayColumeChanged, RefreshList);
             registerNum = 0;
         }
         private void RefreshList()

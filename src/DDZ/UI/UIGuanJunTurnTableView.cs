@@ -273,7 +273,7 @@ namespace DDZ.UI
         protected override void Awake()
         {
             //综合活动-八戒转盘页面
-            EventCenter.Instance.SendEvent((int)GameEvent.PAGE_ENTER, "huodong_bajiezhuanpan");
+            EventCenter.Instance.SendEvent(GameEvent.PAGE_ENTER, "huodong_bajiezhuanpan");
             base.Awake();
             //注册按钮
             RegisterButton();
@@ -283,7 +283,7 @@ namespace DDZ.UI
         
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent((int)GameEvent.PAGE_ENTER, "hall");
+            EventCenter.Instance.SendEvent(GameEvent.PAGE_ENTER, "hall");
             base.OnDestroy();
             //移除按钮注册，释放内存
             UnRegisterButton();
@@ -307,28 +307,28 @@ namespace DDZ.UI
         private List<int> tempList;
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)GameEvent.UIGuanJunTurnTableView_HuntSuccess, RefreshView);
-            EventCenter.Instance.Register((int)GameEvent.UIGuanJunTurnTableView_RefreshVipState, RefreshVipState);
-            EventCenter.Instance.Register((int)GameEvent.XianHeTurnTableGachaGet, HuntSuccess);
-            EventCenter.Instance.Register((int)GameEvent.OldCoinAwardChange, RefreshCoin);
-            EventCenter.Instance.Register((int)GameEvent.RefreshRewardBubble, ResetBubble);
-            EventCenter.Instance.Register((int)GameEvent.UIGuanJunTurnTableView_ResetButton, ResetButton);
-            EventCenter.Instance.Register((int)GameEvent.UIGuanJunTurnTableView_GachaFail, GachaFail);
-            EventCenter.Instance.Register((int)GameEvent.UIGuanJunTurnTableView_RefreshChip, RefreshChip);
-            EventCenter.Instance.Register((int)GameEvent.UIFestivalZPBuy_ReFreshBaseInfo, RefreshBaseInfo);
+            EventCenter.Instance.Register(GameEvent.UIGuanJunTurnTableView_HuntSuccess, RefreshView);
+            EventCenter.Instance.Register(GameEvent.UIGuanJunTurnTableView_RefreshVipState, RefreshVipState);
+            EventCenter.Instance.Register(GameEvent.XianHeTurnTableGachaGet, HuntSuccess);
+            EventCenter.Instance.Register(GameEvent.OldCoinAwardChange, RefreshCoin);
+            EventCenter.Instance.Register(GameEvent.RefreshRewardBubble, ResetBubble);
+            EventCenter.Instance.Register(GameEvent.UIGuanJunTurnTableView_ResetButton, ResetButton);
+            EventCenter.Instance.Register(GameEvent.UIGuanJunTurnTableView_GachaFail, GachaFail);
+            EventCenter.Instance.Register(GameEvent.UIGuanJunTurnTableView_RefreshChip, RefreshChip);
+            EventCenter.Instance.Register(GameEvent.UIFestivalZPBuy_ReFreshBaseInfo, RefreshBaseInfo);
         }
         
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)GameEvent.UIGuanJunTurnTableView_HuntSuccess, RefreshView);
-            EventCenter.Instance.Unregister((int)GameEvent.UIGuanJunTurnTableView_RefreshVipState, RefreshVipState);
-            EventCenter.Instance.Unregister((int)GameEvent.XianHeTurnTableGachaGet, HuntSuccess);
-            EventCenter.Instance.Unregister((int)GameEvent.OldCoinAwardChange, RefreshCoin);
-            EventCenter.Instance.Unregister((int)GameEvent.RefreshRewardBubble, ResetBubble);
-            EventCenter.Instance.Unregister((int)GameEvent.UIGuanJunTurnTableView_ResetButton, ResetButton);
-            EventCenter.Instance.Unregister((int)GameEvent.UIGuanJunTurnTableView_GachaFail, GachaFail);
-            EventCenter.Instance.Unregister((int)GameEvent.UIGuanJunTurnTableView_RefreshChip, RefreshChip);
-            EventCenter.Instance.Unregister((int)GameEvent.UIFestivalZPBuy_ReFreshBaseInfo, RefreshBaseInfo);
+            EventCenter.Instance.Unregister(GameEvent.UIGuanJunTurnTableView_HuntSuccess, RefreshView);
+            EventCenter.Instance.Unregister(GameEvent.UIGuanJunTurnTableView_RefreshVipState, RefreshVipState);
+            EventCenter.Instance.Unregister(GameEvent.XianHeTurnTableGachaGet, HuntSuccess);
+            EventCenter.Instance.Unregister(GameEvent.OldCoinAwardChange, RefreshCoin);
+            EventCenter.Instance.Unregister(GameEvent.RefreshRewardBubble, ResetBubble);
+            EventCenter.Instance.Unregister(GameEvent.UIGuanJunTurnTableView_ResetButton, ResetButton);
+            EventCenter.Instance.Unregister(GameEvent.UIGuanJunTurnTableView_GachaFail, GachaFail);
+            EventCenter.Instance.Unregister(GameEvent.UIGuanJunTurnTableView_RefreshChip, RefreshChip);
+            EventCenter.Instance.Unregister(GameEvent.UIFestivalZPBuy_ReFreshBaseInfo, RefreshBaseInfo);
         }
 
         private void InitView()

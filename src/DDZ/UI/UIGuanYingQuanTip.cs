@@ -45,7 +45,7 @@ namespace DDZ.UI
             text = transform.Find("Root/Text").GetComponent<Text>();
             // Registered here and removed in OnDisable so the handler is attached only while the
             // tip is visible.
-            EventCenter.Instance.Register((int)FreeAd.EventID.OnFreeToProfitsChange, UpdateText);
+            EventCenter.Instance.Register(FreeAd.EventID.OnFreeToProfitsChange, UpdateText);
             UpdateText();
         }
 
@@ -55,7 +55,7 @@ namespace DDZ.UI
             // transform while disabled.
             StopAllCoroutines();
             rootTrans.DOKill();
-            EventCenter.Instance.Unregister((int)FreeAd.EventID.OnFreeToProfitsChange, UpdateText);
+            EventCenter.Instance.Unregister(FreeAd.EventID.OnFreeToProfitsChange, UpdateText);
         }
 
         private void UpdateText()

@@ -78,7 +78,7 @@ namespace DDZ.UI
                 // change before dropping every queued invitation.
                 case 0:
                     MonoSingleton<UISettingMgr>.Instance.friendInvitation1 = false;
-                    EventCenter.Instance.SendEvent((int)EResource.FriendTalkAfterModeOn);
+                    EventCenter.Instance.SendEvent(EResource.FriendTalkAfterModeOn);
                     rejectHim = 5;
                     ClearInvitationList(true);
                     break;

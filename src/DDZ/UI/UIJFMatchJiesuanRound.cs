@@ -39,13 +39,13 @@ namespace DDZ.UI
             base.OnAddListener();
             // Rank text can arrive after the screen is already showing, so this refreshes only the
             // label that SetMatchInfo chose to show.
-            EventCenter.Instance.Register((int)SM.EventIds.EventId.UPDATE_MINE_INFO, RefreshPlayerRank);
+            EventCenter.Instance.Register(SM.EventIds.EventId.UPDATE_MINE_INFO, RefreshPlayerRank);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)SM.EventIds.EventId.UPDATE_MINE_INFO, RefreshPlayerRank);
+            EventCenter.Instance.Unregister(SM.EventIds.EventId.UPDATE_MINE_INFO, RefreshPlayerRank);
         }
         public override void initView()
         {
@@ -80,7 +80,7 @@ namespace DDZ.UI
         private void OnClickBtnReturn(Button btn)
         {
             // 点击返回大厅时，等待与ws断开，再切换场景
-            EventCenter.Instance.SendEvent((int)SM.EventIds.EventId.START_BACK_HALL);
+            EventCenter.Instance.SendEvent(SM.EventIds.EventId.START_BACK_HALL);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJFMatchJiesuanRound>();
 
         }

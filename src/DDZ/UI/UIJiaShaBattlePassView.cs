@@ -140,22 +140,22 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventEnum.RefreshJiaShaBattlePassView, this.RefreshDataInfo);
-            EventCenter.Instance.Register((int)EventEnum.GetCurSingleRewardReponse, this.GetSingleReward);
-            EventCenter.Instance.Register((int)EventEnum.GetCurAllRewardReponse, this.GetAllReward);
-            EventCenter.Instance.Register((int)EventEnum.RechargeSuccess, this.RechargeSuccess);
-            EventCenter.Instance.Register((int)EventEnum.RechargeVipStateChange, this.RechargeVipState);
-            EventCenter.Instance.Register((int) EventEnum.ShowFirePassBubbleTips, this.ResetBubble);
+            EventCenter.Instance.Register(EventEnum.RefreshJiaShaBattlePassView, this.RefreshDataInfo);
+            EventCenter.Instance.Register(EventEnum.GetCurSingleRewardReponse, this.GetSingleReward);
+            EventCenter.Instance.Register(EventEnum.GetCurAllRewardReponse, this.GetAllReward);
+            EventCenter.Instance.Register(EventEnum.RechargeSuccess, this.RechargeSuccess);
+            EventCenter.Instance.Register(EventEnum.RechargeVipStateChange, this.RechargeVipState);
+            EventCenter.Instance.Register(EventEnum.ShowFirePassBubbleTips, this.ResetBubble);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventEnum.RefreshJiaShaBattlePassView, this.RefreshDataInfo);
-            EventCenter.Instance.Unregister((int)EventEnum.GetCurSingleRewardReponse, this.GetSingleReward);
-            EventCenter.Instance.Unregister((int)EventEnum.GetCurAllRewardReponse, this.GetAllReward);
-            EventCenter.Instance.Unregister((int)EventEnum.RechargeSuccess, this.RechargeSuccess);
-            EventCenter.Instance.Unregister((int)EventEnum.RechargeVipStateChange, this.RechargeVipState);
-            EventCenter.Instance.Unregister((int) EventEnum.ShowFirePassBubbleTips, this.ResetBubble);
+            EventCenter.Instance.Unregister(EventEnum.RefreshJiaShaBattlePassView, this.RefreshDataInfo);
+            EventCenter.Instance.Unregister(EventEnum.GetCurSingleRewardReponse, this.GetSingleReward);
+            EventCenter.Instance.Unregister(EventEnum.GetCurAllRewardReponse, this.GetAllReward);
+            EventCenter.Instance.Unregister(EventEnum.RechargeSuccess, this.RechargeSuccess);
+            EventCenter.Instance.Unregister(EventEnum.RechargeVipStateChange, this.RechargeVipState);
+            EventCenter.Instance.Unregister(EventEnum.ShowFirePassBubbleTips, this.ResetBubble);
         }
 
         protected void OnDestroy()

@@ -28,7 +28,7 @@ namespace DDZ.UI
         /// </summary>
         private void ReturnFunc()
         {
-            EventCenter.Instance.SendEvent((int)DDZCommonEvent.MatchReturn);
+            EventCenter.Instance.SendEvent(DDZCommonEvent.MatchReturn);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanDLJD>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             // PauseCountdown with 1 is sent on leave, continue and replay alike.
@@ -55,7 +55,7 @@ namespace DDZ.UI
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanDLJD>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
-            EventCenter.Instance.SendEvent((int) DDZCommonEvent.MatchReturn);
+            EventCenter.Instance.SendEvent(DDZCommonEvent.MatchReturn);
             EventCenter.Instance.SendEvent(EventConstant.PauseCountdown, 1);
             // false means a normal start; the mingpai button passes true.
             MonoSingleton<DLJingdianManager>.Instance.StartGame(false);
@@ -79,7 +79,7 @@ namespace DDZ.UI
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanDLJD>();
-            EventCenter.Instance.SendEvent((int) DDZCommonEvent.MatchReturn);
+            EventCenter.Instance.SendEvent(DDZCommonEvent.MatchReturn);
             EventCenter.Instance.SendEvent(EventConstant.PauseCountdown, 1);
             // Read before it is cleared at the end. Analytics and the quick start request are sent
             // only if a match result exists.

@@ -163,7 +163,7 @@ namespace DDZ.UI
         {
             // The close-result event is sent before the windows close, so its listeners run while
             // this screen still exists.
-            EventCenter.Instance.SendEvent((int)MsgIdEnum.DISSOLVE_ROOM_MSG_CLOSEJIESUAN);
+            EventCenter.Instance.SendEvent(MsgIdEnum.DISSOLVE_ROOM_MSG_CLOSEJIESUAN);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanDarkCard>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
         }
@@ -187,7 +187,7 @@ namespace DDZ.UI
 
         protected void ContinueFunc()
         {
-            EventCenter.Instance.SendEvent((int)MsgIdEnum.CLOSEJIESUAN);
+            EventCenter.Instance.SendEvent(MsgIdEnum.CLOSEJIESUAN);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanDarkCard>();
             // isQuickStart is set before SendStartGame, so the start request is treated as a quick
             // start.
@@ -218,7 +218,7 @@ namespace DDZ.UI
             // The match result is cleared, and the screen closes, whether or not a rematch request
             // was sent.
             Singleton<SniperAnchorMgr>.Instance.matchResult = null;
-            EventCenter.Instance.SendEvent((int)MsgIdEnum.CLOSEJIESUAN);
+            EventCenter.Instance.SendEvent(MsgIdEnum.CLOSEJIESUAN);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanDarkCard>();
             SoundMgr.Instance.PlayVoice("effect_btn_click");
         }
@@ -249,12 +249,12 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)MsgIdEnum.UPDATE_BANKRUPT_BTN, ShowDarkCardBattlePass);
+            EventCenter.Instance.Register(MsgIdEnum.UPDATE_BANKRUPT_BTN, ShowDarkCardBattlePass);
         }
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)MsgIdEnum.UPDATE_BANKRUPT_BTN, ShowDarkCardBattlePass);
+            EventCenter.Instance.Unregister(MsgIdEnum.UPDATE_BANKRUPT_BTN, ShowDarkCardBattlePass);
         }
 
         protected override void GaFinishGame()

@@ -34,7 +34,7 @@ namespace DDZ.UI
                 // Starts the count from incrPercent percent of the win. Example: 2000 won at 30
                 // gives 600, counting up to 2000 over 2.5 seconds; the multiply happens before the
                 // divide, in long arithmetic.
-                long showValue = (long)(_deltaChipCount * _incrPercent/100L);
+                long showValue = _deltaChipCount * _incrPercent / 100L;
 
                 var seq = DG.Tweening.DOTween.Sequence();
                 // Auto-kill is off, so the sequence stays alive after it completes.

@@ -139,22 +139,22 @@ namespace DDZ.UI
         {
             base.OnAddListener();
 
-            EventCenter.Instance.Register((int)EventId.KEEPWINSTREAKSUCCESS, KeepWinStreakSuccess);
-            EventCenter.Instance.Register((int)EventId.PaySuccessForKeepWinStreak, PaySuccessForKeepWinStreak);
-            EventCenter.Instance.Register((int)EventId.ReturnLostMedalsProtectTitle, ReturnLostMedalsProtectTitle);
-            EventCenter.Instance.Register((int)EventId.RefreshTableGameResult, ShowJiesuanBtn); // 刷新结算页
-            EventCenter.Instance.Register((int)EventId.BucklePointFailTransitionNextReq, ShowJiesuanBtn); // 扣除败点积分在结算显示不变，直到再次请求转接房间
-            EventCenter.Instance.Register((int)EventId.TaskInfoRespone, RefreshTaskBtn);
+            EventCenter.Instance.Register(EventId.KEEPWINSTREAKSUCCESS, KeepWinStreakSuccess);
+            EventCenter.Instance.Register(EventId.PaySuccessForKeepWinStreak, PaySuccessForKeepWinStreak);
+            EventCenter.Instance.Register(EventId.ReturnLostMedalsProtectTitle, ReturnLostMedalsProtectTitle);
+            EventCenter.Instance.Register(EventId.RefreshTableGameResult, ShowJiesuanBtn); // 刷新结算页
+            EventCenter.Instance.Register(EventId.BucklePointFailTransitionNextReq, ShowJiesuanBtn); // 扣除败点积分在结算显示不变，直到再次请求转接房间
+            EventCenter.Instance.Register(EventId.TaskInfoRespone, RefreshTaskBtn);
         }
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)EventId.KEEPWINSTREAKSUCCESS, KeepWinStreakSuccess);
-            EventCenter.Instance.Unregister((int)EventId.PaySuccessForKeepWinStreak, PaySuccessForKeepWinStreak);
-            EventCenter.Instance.Unregister((int)EventId.ReturnLostMedalsProtectTitle, ReturnLostMedalsProtectTitle);
-            EventCenter.Instance.Unregister((int)EventId.RefreshTableGameResult, ShowJiesuanBtn);
-            EventCenter.Instance.Unregister((int)EventId.BucklePointFailTransitionNextReq, ShowJiesuanBtn);
-            EventCenter.Instance.Unregister((int)EventId.TaskInfoRespone, RefreshTaskBtn);
+            EventCenter.Instance.Unregister(EventId.KEEPWINSTREAKSUCCESS, KeepWinStreakSuccess);
+            EventCenter.Instance.Unregister(EventId.PaySuccessForKeepWinStreak, PaySuccessForKeepWinStreak);
+            EventCenter.Instance.Unregister(EventId.ReturnLostMedalsProtectTitle, ReturnLostMedalsProtectTitle);
+            EventCenter.Instance.Unregister(EventId.RefreshTableGameResult, ShowJiesuanBtn);
+            EventCenter.Instance.Unregister(EventId.BucklePointFailTransitionNextReq, ShowJiesuanBtn);
+            EventCenter.Instance.Unregister(EventId.TaskInfoRespone, RefreshTaskBtn);
         }
 
         private void RefreshTaskBtn(int flag)
@@ -283,12 +283,12 @@ namespace DDZ.UI
         private void OnClickBtnReturn(Button btn)
         {
             // 进房请求
-            EventCenter.Instance.SendEvent((int)EventId.SendEnterGameRoom);
+            EventCenter.Instance.SendEvent(EventId.SendEnterGameRoom);
             // 关闭游戏结算界面
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanErDou>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             // 发送请求 - 退出比赛
-            EventCenter.Instance.SendEvent((int)EventId.RequestOutMatch, 1);
+            EventCenter.Instance.SendEvent(EventId.RequestOutMatch, 1);
         }
         private void OnClickBtnContinue(Button btn)
         {
@@ -296,9 +296,9 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             // Continue closes the views, asks to enter a room, leaves the match and then starts a
             // new game. Return does the same apart from starting the game.
-            EventCenter.Instance.SendEvent((int)EventId.SendEnterGameRoom);
+            EventCenter.Instance.SendEvent(EventId.SendEnterGameRoom);
             // 发送请求 - 退出比赛
-            EventCenter.Instance.SendEvent((int)EventId.RequestOutMatch, 1);
+            EventCenter.Instance.SendEvent(EventId.RequestOutMatch, 1);
             MonoSingleton<ErDouManager>.Instance.StartGame();
         }
         private void OnClickBtnMingPaiStart(Button btn)

@@ -22,9 +22,9 @@ namespace DDZ.UI
         {
             // The continue event is sent before the close-all message so its listeners run while
             // the table state is still in place.
-            EventCenter.Instance.SendEvent((int)GDYEvent.ON_CLICK_JIESUAN_CONTINUEBTN);
+            EventCenter.Instance.SendEvent(GDYEvent.ON_CLICK_JIESUAN_CONTINUEBTN);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGDY>();
-            EventCenter.Instance.SendEvent((int)Events.UICloseAllMessage, 1);
+            EventCenter.Instance.SendEvent(Events.UICloseAllMessage, 1);
         }
 
         override protected void BankruptToLobby()
@@ -45,8 +45,8 @@ namespace DDZ.UI
         {           
             MonoSingleton<GDYManager>.Instance.ClearSniperResult();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGDY>();
-            EventCenter.Instance.SendEvent((int)GDYEvent.ON_CLICK_JIESUAN_CONTINUEBTN);
-            EventCenter.Instance.SendEvent((int)Events.UICloseAllMessage, 1);
+            EventCenter.Instance.SendEvent(GDYEvent.ON_CLICK_JIESUAN_CONTINUEBTN);
+            EventCenter.Instance.SendEvent(Events.UICloseAllMessage, 1);
             // false starts a normal game; the open-cards start passes true.
             MonoSingleton<GDYManager>.Instance.StartGame(false);
         }
@@ -65,8 +65,8 @@ namespace DDZ.UI
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanGDY>();
-            EventCenter.Instance.SendEvent((int)GDYEvent.ON_CLICK_JIESUAN_CONTINUEBTN);
-            EventCenter.Instance.SendEvent((int)Events.UICloseAllMessage, 1);
+            EventCenter.Instance.SendEvent(GDYEvent.ON_CLICK_JIESUAN_CONTINUEBTN);
+            EventCenter.Instance.SendEvent(Events.UICloseAllMessage, 1);
             MatchResult matchResult = Singleton<SniperAnchorMgr>.Instance.matchResult;
             // With no stored match result, the windows still close but no request is sent.
             if (matchResult != null)
@@ -91,14 +91,14 @@ namespace DDZ.UI
         {
             base.OnAddListener();
 
-            EventCenter.Instance.Register((int)GDYEvent.TRUST_ALLCARDSENDTIME, ShowJiesuanBtn);
+            EventCenter.Instance.Register(GDYEvent.TRUST_ALLCARDSENDTIME, ShowJiesuanBtn);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
 
-            EventCenter.Instance.Unregister((int)GDYEvent.TRUST_ALLCARDSENDTIME, ShowJiesuanBtn);
+            EventCenter.Instance.Unregister(GDYEvent.TRUST_ALLCARDSENDTIME, ShowJiesuanBtn);
         }
 
         protected override void OnClickReportBtn(Button btn)

@@ -464,7 +464,7 @@ namespace DDZ.UI
             }
 
             string path = string.Format("UI/Atlas/table_base/GDY/table/{0}.png", gameWin.resultTag[seatIndex]);
-            MonoSingleton<ResourceMgr>.Instance.LoadAsync(path, typeof(Sprite), (Action<UnityEngine.Object>)((UnityEngine.Object spr) =>
+            MonoSingleton<ResourceMgr>.Instance.LoadAsync(path, typeof(Sprite), (UnityEngine.Object spr) =>
             {
                 // The window may close before the load finishes, and Unity's destroyed-object
                 // check makes this guard skip the callback in that case.
@@ -473,7 +473,7 @@ namespace DDZ.UI
                 img.sprite = spr as Sprite;
                 img.SetNativeSize();
                 resultTagObj.SetActive(true);
-            }), true, false);
+            }, true, false);
         }
 
         protected override void SetFengding(int showInfoIndex, long deltaChipCount, GameObject sifangBgGO, GameObject sifangLabelGO, GameObject sifangTxtGO, GameObject baopeiGO, GameObject fanbeiGO, GameObject fengdingGO, GameObject tipsTxtGO, GameObject tipsGO)

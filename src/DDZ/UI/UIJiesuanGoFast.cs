@@ -237,12 +237,12 @@ namespace DDZ.UI
         //---------------------------------------------------------------------------------------
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventCenterEnum.RequestTargetInfoFinish, ShowSmallTarget);
+            EventCenter.Instance.Register(EventCenterEnum.RequestTargetInfoFinish, ShowSmallTarget);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventCenterEnum.RequestTargetInfoFinish, ShowSmallTarget);
+            EventCenter.Instance.Unregister(EventCenterEnum.RequestTargetInfoFinish, ShowSmallTarget);
         }
         /// <summary>
         /// The glory-road animation restarts each time the window is enabled. hadShowJiesuanWinAni

@@ -27,10 +27,10 @@ namespace DDZ.UI
         {
             // The main view is shown before this screen and the streamer popup close, so the
             // player is not left without a visible screen.
-            EventCenter.Instance.SendEvent((int)ENUM_EVENT.SYS_SHOW_MAINVIEW);
+            EventCenter.Instance.SendEvent(ENUM_EVENT.SYS_SHOW_MAINVIEW);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanJD>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
-            EventCenter.Instance.SendEvent((int)ENUM_EVENT.POKER_SHOW_COMMON,1);
+            EventCenter.Instance.SendEvent(ENUM_EVENT.POKER_SHOW_COMMON, 1);
         }
 
         /// <summary>
@@ -56,8 +56,8 @@ namespace DDZ.UI
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanJD>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
-            EventCenter.Instance.SendEvent((int)ENUM_EVENT.SYS_SHOW_MAINVIEW);
-            EventCenter.Instance.SendEvent((int)ENUM_EVENT.POKER_SHOW_COMMON, 1);
+            EventCenter.Instance.SendEvent(ENUM_EVENT.SYS_SHOW_MAINVIEW);
+            EventCenter.Instance.SendEvent(ENUM_EVENT.POKER_SHOW_COMMON, 1);
             MonoSingleton<JingdianManager>.Instance.StartGame(false);
             Singleton<SniperAnchorMgr>.Instance.matchResult = null;
         }
@@ -74,8 +74,8 @@ namespace DDZ.UI
             MonoSingleton<LobbyMgr>.Instance.isQuickStart = true;
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanJD>();
-            EventCenter.Instance.SendEvent((int)ENUM_EVENT.SYS_SHOW_MAINVIEW);
-            EventCenter.Instance.SendEvent((int)ENUM_EVENT.POKER_SHOW_COMMON,1);
+            EventCenter.Instance.SendEvent(ENUM_EVENT.SYS_SHOW_MAINVIEW);
+            EventCenter.Instance.SendEvent(ENUM_EVENT.POKER_SHOW_COMMON, 1);
             // If there is no match result, no tracking event and no quick-start request is sent,
             // but the windows are still closed.
             MatchResult matchResult = Singleton<SniperAnchorMgr>.Instance.matchResult;

@@ -33,7 +33,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanTALVARIO>();
             // The argument 1 passed with TableExitStart is the same on return, continue and
             // rematch.
-            EventCenter.Instance.SendEvent((int)EventNames.TableExitStart, 1);
+            EventCenter.Instance.SendEvent(EventNames.TableExitStart, 1);
         }
 
         protected override void BankruptToLobby()
@@ -53,7 +53,7 @@ namespace DDZ.UI
             MonoSingleton<TALVARIOManager>.Instance.ClearSniperResult();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanTALVARIO>();
             EventCenter.Instance.SendEvent(EventNames.CloseAllPlayChats);
-            EventCenter.Instance.SendEvent((int)EventNames.TableExitStart, 1);
+            EventCenter.Instance.SendEvent(EventNames.TableExitStart, 1);
             MonoSingleton<TALVARIOManager>.Instance.StartGame();
         }
 
@@ -71,7 +71,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISniperAnchorPopView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanTALVARIO>();
             EventCenter.Instance.SendEvent(EventNames.CloseAllPlayChats);
-            EventCenter.Instance.SendEvent((int)EventNames.TableExitStart, 1);
+            EventCenter.Instance.SendEvent(EventNames.TableExitStart, 1);
             MatchResult res = SniperAnchorMgr.Instance.matchResult;
             // Without a match result the windows still close and the table still exits, but no
             // quick-start request is sent.

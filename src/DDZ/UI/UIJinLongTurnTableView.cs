@@ -177,7 +177,7 @@ namespace DDZ.UI
 
         protected override void Awake()
         {
-            EventCenter.Instance.SendEvent((int)Define.Event.AddHuoYue, "huodong_bajiezhuanpan");
+            EventCenter.Instance.SendEvent(Define.Event.AddHuoYue, "huodong_bajiezhuanpan");
             base.Awake();
             RegisterButton();
             InitView();
@@ -186,7 +186,7 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent((int)Define.Event.AddHuoYue, "hall");
+            EventCenter.Instance.SendEvent(Define.Event.AddHuoYue, "hall");
             base.OnDestroy();
             UnRegisterButton();
             if (_tCoroutine != null)
@@ -203,28 +203,28 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)Define.Event.ReceiveCautiDraw, RefreshView);
-            EventCenter.Instance.Register((int)Define.Event.RefreshVipState, RefreshVipState);
-            EventCenter.Instance.Register((int)Define.Event.XianHeTurnTableHunt, HuntSuccess);
-            EventCenter.Instance.Register((int)Define.Event.RefreshCoin, RefreshCoin);
-            EventCenter.Instance.Register((int)Define.Event.ShowCustomTips, ResetBubble);
-            EventCenter.Instance.Register((int)Define.Event.XianHeTurnTableResetButton, ResetButton);
-            EventCenter.Instance.Register((int)Define.Event.XianHeTurnTableGachaFail, GachaFail);
-            EventCenter.Instance.Register((int)Define.Event.XianHeTurnTableRefresh, RefreshChip);
-            EventCenter.Instance.Register((int)Define.Event.RemainResChange, RefreshBaseInfo);
+            EventCenter.Instance.Register(Define.Event.ReceiveCautiDraw, RefreshView);
+            EventCenter.Instance.Register(Define.Event.RefreshVipState, RefreshVipState);
+            EventCenter.Instance.Register(Define.Event.XianHeTurnTableHunt, HuntSuccess);
+            EventCenter.Instance.Register(Define.Event.RefreshCoin, RefreshCoin);
+            EventCenter.Instance.Register(Define.Event.ShowCustomTips, ResetBubble);
+            EventCenter.Instance.Register(Define.Event.XianHeTurnTableResetButton, ResetButton);
+            EventCenter.Instance.Register(Define.Event.XianHeTurnTableGachaFail, GachaFail);
+            EventCenter.Instance.Register(Define.Event.XianHeTurnTableRefresh, RefreshChip);
+            EventCenter.Instance.Register(Define.Event.RemainResChange, RefreshBaseInfo);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)Define.Event.ReceiveCautiDraw, RefreshView);
-            EventCenter.Instance.Unregister((int)Define.Event.RefreshVipState, RefreshVipState);
-            EventCenter.Instance.Unregister((int)Define.Event.XianHeTurnTableHunt, HuntSuccess);
-            EventCenter.Instance.Unregister((int)Define.Event.RefreshCoin, RefreshCoin);
-            EventCenter.Instance.Unregister((int)Define.Event.ShowCustomTips, ResetBubble);
-            EventCenter.Instance.Unregister((int)Define.Event.XianHeTurnTableResetButton, ResetButton);
-            EventCenter.Instance.Unregister((int)Define.Event.XianHeTurnTableGachaFail, GachaFail);
-            EventCenter.Instance.Unregister((int)Define.Event.XianHeTurnTableRefresh, RefreshChip);
-            EventCenter.Instance.Unregister((int)Define.Event.RemainResChange, RefreshBaseInfo);
+            EventCenter.Instance.Unregister(Define.Event.ReceiveCautiDraw, RefreshView);
+            EventCenter.Instance.Unregister(Define.Event.RefreshVipState, RefreshVipState);
+            EventCenter.Instance.Unregister(Define.Event.XianHeTurnTableHunt, HuntSuccess);
+            EventCenter.Instance.Unregister(Define.Event.RefreshCoin, RefreshCoin);
+            EventCenter.Instance.Unregister(Define.Event.ShowCustomTips, ResetBubble);
+            EventCenter.Instance.Unregister(Define.Event.XianHeTurnTableResetButton, ResetButton);
+            EventCenter.Instance.Unregister(Define.Event.XianHeTurnTableGachaFail, GachaFail);
+            EventCenter.Instance.Unregister(Define.Event.XianHeTurnTableRefresh, RefreshChip);
+            EventCenter.Instance.Unregister(Define.Event.RemainResChange, RefreshBaseInfo);
         }
 
         void InitView()

@@ -72,13 +72,13 @@ namespace DDZ.UI
         //添加事件
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)CharactorDataEvent.SuperBoxBuyEvent, showReward);
+            EventCenter.Instance.Register(CharactorDataEvent.SuperBoxBuyEvent, showReward);
         }
 
         private void UnregisterEvent()
         {
 
-            EventCenter.Instance.Unregister((int)CharactorDataEvent.SuperBoxBuyEvent, showReward);
+            EventCenter.Instance.Unregister(CharactorDataEvent.SuperBoxBuyEvent, showReward);
 
         }
 

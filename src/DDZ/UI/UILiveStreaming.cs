@@ -365,7 +365,7 @@ namespace DDZ.UI
                     List<LiveInfoData> itemShowDatas = new List<LiveInfoData>();
                     foreach (var item in LiveShowDatas)
                     {
-                        LiveInfoData data = item as LiveInfoData;
+                        LiveInfoData data = item;
                         itemShowDatas.Add(data);
                     }
                     MonoSingleton<LiveStreamingMgr>.Instance.liveAnchor_ShowInfo.Add(itemShowDatas);

@@ -165,98 +165,98 @@ namespace DDZ.UI
         public void OnAddListener()
         {
             QDebug.Log("大厅事件监听注册 - OnAddListener");
-            EventCenter.Instance.Register((int)NotifyUInumber.HallMsg, new EventCenter.EventIntHandler(UpdateModeUI));
-            EventCenter.Instance.Register((int)NotifyUInumber.PlayerInfoUpdate, new EventCenter.EventNoneHandler(UpdateUserDataInfo));
-            EventCenter.Instance.Register((int)NotifyUInumber.Switch_roleId, new EventCenter.EventNoneHandler(UpdateUserDataRoleId));
-            EventCenter.Instance.Register((int)NotifyUInumber.MailStateUpdate, new EventCenter.EventNoneHandler(UpdateEmailUnReadInfo));
-            EventCenter.Instance.Register((int)NotifyUInumber.PROP_UPDATE, new EventCenter.EventNoneHandler(UpdateActivityRedPoint));
-            EventCenter.Instance.Register((int)NotifyUInumber.WelfareRedRefresh, new EventCenter.EventNoneHandler(UpdateBenefitRedPoint));
-            EventCenter.Instance.Register((int)NotifyUInumber.LoginToHallDisplayFinish, new EventCenter.EventNoneHandler(AfterAniDone));
-            EventCenter.Instance.Register((int)NotifyUInumber.PushWindowOver, new EventCenter.EventNoneHandler(PushWindowOver));
-            EventCenter.Instance.Register((int)NotifyUInumber.UpdateQuickStartRoom, new EventCenter.EventNoneHandler(RefreshQuickStartShow));
-            EventCenter.Instance.Register((int)SocketToUINumber.SocketStateChg, new EventCenter.EventIntHandler(ServerReConnectHandler));
-            EventCenter.Instance.Register((int)NotifyUInumber.AiHelpMsgCome, new EventCenter.EventIntHandler(UpdateAIHelpRedPoint));
-            EventCenter.Instance.Register((int)NotifyUInumber.OpenDefendingAnchorList, new EventCenter.EventNoneHandler(OpenDefendingAnchorList));
-            EventCenter.Instance.Register((int)NotifyUInumber.OpenDefendingAnchorList2, new EventCenter.EventNoneHandler(OpenDefendingAnchorList2));
-            EventCenter.Instance.Register((int)NotifyUInumber.OpenDefendingAnchorMainView, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
+            EventCenter.Instance.Register(NotifyUInumber.HallMsg, new EventCenter.EventIntHandler(UpdateModeUI));
+            EventCenter.Instance.Register(NotifyUInumber.PlayerInfoUpdate, new EventCenter.EventNoneHandler(UpdateUserDataInfo));
+            EventCenter.Instance.Register(NotifyUInumber.Switch_roleId, new EventCenter.EventNoneHandler(UpdateUserDataRoleId));
+            EventCenter.Instance.Register(NotifyUInumber.MailStateUpdate, new EventCenter.EventNoneHandler(UpdateEmailUnReadInfo));
+            EventCenter.Instance.Register(NotifyUInumber.PROP_UPDATE, new EventCenter.EventNoneHandler(UpdateActivityRedPoint));
+            EventCenter.Instance.Register(NotifyUInumber.WelfareRedRefresh, new EventCenter.EventNoneHandler(UpdateBenefitRedPoint));
+            EventCenter.Instance.Register(NotifyUInumber.LoginToHallDisplayFinish, new EventCenter.EventNoneHandler(AfterAniDone));
+            EventCenter.Instance.Register(NotifyUInumber.PushWindowOver, new EventCenter.EventNoneHandler(PushWindowOver));
+            EventCenter.Instance.Register(NotifyUInumber.UpdateQuickStartRoom, new EventCenter.EventNoneHandler(RefreshQuickStartShow));
+            EventCenter.Instance.Register(SocketToUINumber.SocketStateChg, new EventCenter.EventIntHandler(ServerReConnectHandler));
+            EventCenter.Instance.Register(NotifyUInumber.AiHelpMsgCome, new EventCenter.EventIntHandler(UpdateAIHelpRedPoint));
+            EventCenter.Instance.Register(NotifyUInumber.OpenDefendingAnchorList, new EventCenter.EventNoneHandler(OpenDefendingAnchorList));
+            EventCenter.Instance.Register(NotifyUInumber.OpenDefendingAnchorList2, new EventCenter.EventNoneHandler(OpenDefendingAnchorList2));
+            EventCenter.Instance.Register(NotifyUInumber.OpenDefendingAnchorMainView, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
 
-            EventCenter.Instance.Register((int)NotifyUInumber.RefreshLobbyMallTips, new EventCenter.EventNoneHandler(RefreshMallTips));
-            EventCenter.Instance.Register((int)NotifyUInumber.UpdateUserVipLevelInfo, new EventCenter.EventNoneHandler(UpdateVipIcon));
-            EventCenter.Instance.Register((int)NotifyUInumber.UpdateFrameAndBg, new EventCenter.EventNoneHandler(RefreshDecorationLobbyShow));
-            EventCenter.Instance.Register((int) NotifyUInumber.BuyuExitUpdate, new EventCenter.EventNoneHandler(ExitBuyuRefresh));
-            EventCenter.Instance.Register((int)NotifyUInumber.UpdateBindPhoneRed, new EventCenter.EventNoneHandler(RefreshBindPhoneRed));
-            EventCenter.Instance.Register((int)NotifyUInumber.CloseActivityCollectionGame, new EventCenter.EventNoneHandler(OnClickLobbyActivityIcon));
-            EventCenter.Instance.Register((int)NotifyUInumber.UpdateTitleInfo, new EventCenter.EventNoneHandler(RefreshDesignation));
+            EventCenter.Instance.Register(NotifyUInumber.RefreshLobbyMallTips, new EventCenter.EventNoneHandler(RefreshMallTips));
+            EventCenter.Instance.Register(NotifyUInumber.UpdateUserVipLevelInfo, new EventCenter.EventNoneHandler(UpdateVipIcon));
+            EventCenter.Instance.Register(NotifyUInumber.UpdateFrameAndBg, new EventCenter.EventNoneHandler(RefreshDecorationLobbyShow));
+            EventCenter.Instance.Register(NotifyUInumber.BuyuExitUpdate, new EventCenter.EventNoneHandler(ExitBuyuRefresh));
+            EventCenter.Instance.Register(NotifyUInumber.UpdateBindPhoneRed, new EventCenter.EventNoneHandler(RefreshBindPhoneRed));
+            EventCenter.Instance.Register(NotifyUInumber.CloseActivityCollectionGame, new EventCenter.EventNoneHandler(OnClickLobbyActivityIcon));
+            EventCenter.Instance.Register(NotifyUInumber.UpdateTitleInfo, new EventCenter.EventNoneHandler(RefreshDesignation));
             //广告按钮倒计时开始暂时关闭
             RedPointMgr.Instance.adTimeSwitch = 0;
             QMsgService.Instance.RegisterMsg("dizhu", HandlePrivilegeNotify);
-            EventCenter.Instance.Register((int)NotifyUInumber.UI_UserTitleReward_RefreshSuccess, new EventCenter.EventNoneHandler(updateHead));
-            EventCenter.Instance.Register((int)NotifyUInumber.UI_UserTitleInfo_Change, new EventCenter.EventNoneHandler(updateHead));
-            EventCenter.Instance.Register((int)NotifyUInumber.UpdateCarefreeCardShowState, new EventCenter.EventNoneHandler(UpdateYueKaState));
+            EventCenter.Instance.Register(NotifyUInumber.UI_UserTitleReward_RefreshSuccess, new EventCenter.EventNoneHandler(updateHead));
+            EventCenter.Instance.Register(NotifyUInumber.UI_UserTitleInfo_Change, new EventCenter.EventNoneHandler(updateHead));
+            EventCenter.Instance.Register(NotifyUInumber.UpdateCarefreeCardShowState, new EventCenter.EventNoneHandler(UpdateYueKaState));
             MonoSingleton<JingdianManager>.Instance.RegisterRoomMsg();
             MonoSingleton<XLManager>.Instance.RegisterRoomMsg();
-            EventCenter.Instance.Register((int)NotifyUInumber.StartLobbyVideo, new EventCenter.EventNoneHandler(ShowVideoLobby));
-            EventCenter.Instance.Register((int)NotifyUInumber.UpdateDecorationRedPoint, new EventCenter.EventNoneHandler(RefreshDecorationRedPoint));
-            EventCenter.Instance.Register((int)NotifyUInumber.UpdateDecorationStoreViewRed, new EventCenter.EventNoneHandler(RefreshDecorationStoreRedPoint));
+            EventCenter.Instance.Register(NotifyUInumber.StartLobbyVideo, new EventCenter.EventNoneHandler(ShowVideoLobby));
+            EventCenter.Instance.Register(NotifyUInumber.UpdateDecorationRedPoint, new EventCenter.EventNoneHandler(RefreshDecorationRedPoint));
+            EventCenter.Instance.Register(NotifyUInumber.UpdateDecorationStoreViewRed, new EventCenter.EventNoneHandler(RefreshDecorationStoreRedPoint));
             
-            EventCenter.Instance.Register((int)NotifyUInumber.RefreshLobbyRightTopActBtn, new EventCenter.EventNoneHandler(InitRightTopBtn));
-            EventCenter.Instance.Register((int)NotifyUInumber.RefreshLobbyLeftTopActBtn, new EventCenter.EventNoneHandler(InitLeftBtn));
-            EventCenter.Instance.Register((int)NotifyUInumber.GloryRoadLevelUpdate, new EventCenter.EventNoneHandler(UpdateGloryRoadLevel));
-            EventCenter.Instance.Register((int)NotifyUInumber.HallDrawerRefreshRedPoint, new EventCenter.EventNoneHandler(RefreshDrawerRedPoint));
+            EventCenter.Instance.Register(NotifyUInumber.RefreshLobbyRightTopActBtn, new EventCenter.EventNoneHandler(InitRightTopBtn));
+            EventCenter.Instance.Register(NotifyUInumber.RefreshLobbyLeftTopActBtn, new EventCenter.EventNoneHandler(InitLeftBtn));
+            EventCenter.Instance.Register(NotifyUInumber.GloryRoadLevelUpdate, new EventCenter.EventNoneHandler(UpdateGloryRoadLevel));
+            EventCenter.Instance.Register(NotifyUInumber.HallDrawerRefreshRedPoint, new EventCenter.EventNoneHandler(RefreshDrawerRedPoint));
 
 
-            EventCenter.Instance.Register((int)NotifyUInumber.ResetHallSizeUpdate, new EventCenter.EventNoneHandler(ResetLobbySizeUpdate));
-            EventCenter.Instance.Register((int)NotifyUInumber.FirstChargeStateUpdate, new EventCenter.EventNoneHandler(UpdateFirstChargeIcon));
-            EventCenter.Instance.Register((int)NotifyUInumber.UpdateLobbyFanstoLocation, new EventCenter.EventNoneHandler(EnterSubHallView));
+            EventCenter.Instance.Register(NotifyUInumber.ResetHallSizeUpdate, new EventCenter.EventNoneHandler(ResetLobbySizeUpdate));
+            EventCenter.Instance.Register(NotifyUInumber.FirstChargeStateUpdate, new EventCenter.EventNoneHandler(UpdateFirstChargeIcon));
+            EventCenter.Instance.Register(NotifyUInumber.UpdateLobbyFanstoLocation, new EventCenter.EventNoneHandler(EnterSubHallView));
 
-            EventCenter.Instance.Register((int)NotifyUInumber.LobbyButtonLockChange, new EventCenter.EventNoneHandler(CheckLobbyIconLockCallBack));
+            EventCenter.Instance.Register(NotifyUInumber.LobbyButtonLockChange, new EventCenter.EventNoneHandler(CheckLobbyIconLockCallBack));
 
-            EventCenter.Instance.Register((int)NotifyUInumber.UpdateCollectRedPoint, new EventCenter.EventNoneHandler(UpdateCollectRedPoint));
+            EventCenter.Instance.Register(NotifyUInumber.UpdateCollectRedPoint, new EventCenter.EventNoneHandler(UpdateCollectRedPoint));
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)NotifyUInumber.UpdateQuickStartRoom, new EventCenter.EventNoneHandler(RefreshQuickStartShow));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.UI_UserTitleReward_RefreshSuccess, new EventCenter.EventNoneHandler(updateHead));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.UI_UserTitleInfo_Change, new EventCenter.EventNoneHandler(updateHead));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.HallMsg, new EventCenter.EventIntHandler(UpdateModeUI));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.PlayerInfoUpdate, new EventCenter.EventNoneHandler(UpdateUserDataInfo));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.Switch_roleId, new EventCenter.EventNoneHandler(UpdateUserDataRoleId));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.MailStateUpdate, new EventCenter.EventNoneHandler(UpdateEmailUnReadInfo));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.PROP_UPDATE, new EventCenter.EventNoneHandler(UpdateActivityRedPoint));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.WelfareRedRefresh, new EventCenter.EventNoneHandler(UpdateBenefitRedPoint));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.LoginToHallDisplayFinish, new EventCenter.EventNoneHandler(AfterAniDone));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.PushWindowOver, new EventCenter.EventNoneHandler(PushWindowOver));
-            EventCenter.Instance.Unregister((int)SocketToUINumber.SocketStateChg, new EventCenter.EventIntHandler(ServerReConnectHandler));
-            EventCenter.Instance.RemoveTimerEvent((int)NotifyUInumber.GradientChange);
-            EventCenter.Instance.Unregister((int)NotifyUInumber.RefreshLobbyMallTips, new EventCenter.EventNoneHandler(RefreshMallTips));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.UpdateUserVipLevelInfo, new EventCenter.EventNoneHandler(UpdateVipIcon));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.UpdateFrameAndBg, new EventCenter.EventNoneHandler(RefreshDecorationLobbyShow));
-            EventCenter.Instance.Unregister((int) NotifyUInumber.BuyuExitUpdate, new EventCenter.EventNoneHandler(ExitBuyuRefresh));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.UpdateBindPhoneRed, new EventCenter.EventNoneHandler(RefreshBindPhoneRed));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.UpdateTitleInfo, new EventCenter.EventNoneHandler(RefreshDesignation));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.AiHelpMsgCome, new EventCenter.EventIntHandler(UpdateAIHelpRedPoint));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.GloryRoadLevelUpdate, new EventCenter.EventNoneHandler(UpdateGloryRoadLevel));
+            EventCenter.Instance.Unregister(NotifyUInumber.UpdateQuickStartRoom, new EventCenter.EventNoneHandler(RefreshQuickStartShow));
+            EventCenter.Instance.Unregister(NotifyUInumber.UI_UserTitleReward_RefreshSuccess, new EventCenter.EventNoneHandler(updateHead));
+            EventCenter.Instance.Unregister(NotifyUInumber.UI_UserTitleInfo_Change, new EventCenter.EventNoneHandler(updateHead));
+            EventCenter.Instance.Unregister(NotifyUInumber.HallMsg, new EventCenter.EventIntHandler(UpdateModeUI));
+            EventCenter.Instance.Unregister(NotifyUInumber.PlayerInfoUpdate, new EventCenter.EventNoneHandler(UpdateUserDataInfo));
+            EventCenter.Instance.Unregister(NotifyUInumber.Switch_roleId, new EventCenter.EventNoneHandler(UpdateUserDataRoleId));
+            EventCenter.Instance.Unregister(NotifyUInumber.MailStateUpdate, new EventCenter.EventNoneHandler(UpdateEmailUnReadInfo));
+            EventCenter.Instance.Unregister(NotifyUInumber.PROP_UPDATE, new EventCenter.EventNoneHandler(UpdateActivityRedPoint));
+            EventCenter.Instance.Unregister(NotifyUInumber.WelfareRedRefresh, new EventCenter.EventNoneHandler(UpdateBenefitRedPoint));
+            EventCenter.Instance.Unregister(NotifyUInumber.LoginToHallDisplayFinish, new EventCenter.EventNoneHandler(AfterAniDone));
+            EventCenter.Instance.Unregister(NotifyUInumber.PushWindowOver, new EventCenter.EventNoneHandler(PushWindowOver));
+            EventCenter.Instance.Unregister(SocketToUINumber.SocketStateChg, new EventCenter.EventIntHandler(ServerReConnectHandler));
+            EventCenter.Instance.RemoveTimerEvent(NotifyUInumber.GradientChange);
+            EventCenter.Instance.Unregister(NotifyUInumber.RefreshLobbyMallTips, new EventCenter.EventNoneHandler(RefreshMallTips));
+            EventCenter.Instance.Unregister(NotifyUInumber.UpdateUserVipLevelInfo, new EventCenter.EventNoneHandler(UpdateVipIcon));
+            EventCenter.Instance.Unregister(NotifyUInumber.UpdateFrameAndBg, new EventCenter.EventNoneHandler(RefreshDecorationLobbyShow));
+            EventCenter.Instance.Unregister(NotifyUInumber.BuyuExitUpdate, new EventCenter.EventNoneHandler(ExitBuyuRefresh));
+            EventCenter.Instance.Unregister(NotifyUInumber.UpdateBindPhoneRed, new EventCenter.EventNoneHandler(RefreshBindPhoneRed));
+            EventCenter.Instance.Unregister(NotifyUInumber.UpdateTitleInfo, new EventCenter.EventNoneHandler(RefreshDesignation));
+            EventCenter.Instance.Unregister(NotifyUInumber.AiHelpMsgCome, new EventCenter.EventIntHandler(UpdateAIHelpRedPoint));
+            EventCenter.Instance.Unregister(NotifyUInumber.GloryRoadLevelUpdate, new EventCenter.EventNoneHandler(UpdateGloryRoadLevel));
 
             QMsgService.Instance.UnregisterMsg("dizhu", HandlePrivilegeNotify);
-            EventCenter.Instance.Unregister((int)NotifyUInumber.UpdateCarefreeCardShowState, new EventCenter.EventNoneHandler(UpdateYueKaState));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.StartLobbyVideo, new EventCenter.EventNoneHandler(ShowVideoLobby));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.UpdateDecorationRedPoint, new EventCenter.EventNoneHandler(RefreshDecorationRedPoint));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.UpdateDecorationStoreViewRed, new EventCenter.EventNoneHandler(RefreshDecorationStoreRedPoint));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.OpenDefendingAnchorList, new EventCenter.EventNoneHandler(OpenDefendingAnchorList));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.OpenDefendingAnchorList2, new EventCenter.EventNoneHandler(OpenDefendingAnchorList2));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.OpenDefendingAnchorMainView, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
+            EventCenter.Instance.Unregister(NotifyUInumber.UpdateCarefreeCardShowState, new EventCenter.EventNoneHandler(UpdateYueKaState));
+            EventCenter.Instance.Unregister(NotifyUInumber.StartLobbyVideo, new EventCenter.EventNoneHandler(ShowVideoLobby));
+            EventCenter.Instance.Unregister(NotifyUInumber.UpdateDecorationRedPoint, new EventCenter.EventNoneHandler(RefreshDecorationRedPoint));
+            EventCenter.Instance.Unregister(NotifyUInumber.UpdateDecorationStoreViewRed, new EventCenter.EventNoneHandler(RefreshDecorationStoreRedPoint));
+            EventCenter.Instance.Unregister(NotifyUInumber.OpenDefendingAnchorList, new EventCenter.EventNoneHandler(OpenDefendingAnchorList));
+            EventCenter.Instance.Unregister(NotifyUInumber.OpenDefendingAnchorList2, new EventCenter.EventNoneHandler(OpenDefendingAnchorList2));
+            EventCenter.Instance.Unregister(NotifyUInumber.OpenDefendingAnchorMainView, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
 
-            EventCenter.Instance.Unregister((int)NotifyUInumber.RefreshLobbyRightTopActBtn, new EventCenter.EventNoneHandler(InitRightTopBtn));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.RefreshLobbyLeftTopActBtn, new EventCenter.EventNoneHandler(InitLeftBtn));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.HallDrawerRefreshRedPoint, new EventCenter.EventNoneHandler(RefreshDrawerRedPoint));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.ResetHallSizeUpdate, new EventCenter.EventNoneHandler(ResetLobbySizeUpdate));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.FirstChargeStateUpdate, new EventCenter.EventNoneHandler(UpdateFirstChargeIcon));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.UpdateLobbyFanstoLocation, new EventCenter.EventNoneHandler(EnterSubHallView));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.LobbyButtonLockChange, new EventCenter.EventNoneHandler(CheckLobbyIconLockCallBack));
+            EventCenter.Instance.Unregister(NotifyUInumber.RefreshLobbyRightTopActBtn, new EventCenter.EventNoneHandler(InitRightTopBtn));
+            EventCenter.Instance.Unregister(NotifyUInumber.RefreshLobbyLeftTopActBtn, new EventCenter.EventNoneHandler(InitLeftBtn));
+            EventCenter.Instance.Unregister(NotifyUInumber.HallDrawerRefreshRedPoint, new EventCenter.EventNoneHandler(RefreshDrawerRedPoint));
+            EventCenter.Instance.Unregister(NotifyUInumber.ResetHallSizeUpdate, new EventCenter.EventNoneHandler(ResetLobbySizeUpdate));
+            EventCenter.Instance.Unregister(NotifyUInumber.FirstChargeStateUpdate, new EventCenter.EventNoneHandler(UpdateFirstChargeIcon));
+            EventCenter.Instance.Unregister(NotifyUInumber.UpdateLobbyFanstoLocation, new EventCenter.EventNoneHandler(EnterSubHallView));
+            EventCenter.Instance.Unregister(NotifyUInumber.LobbyButtonLockChange, new EventCenter.EventNoneHandler(CheckLobbyIconLockCallBack));
 
-            EventCenter.Instance.Unregister((int)NotifyUInumber.UpdateCollectRedPoint, new EventCenter.EventNoneHandler(UpdateCollectRedPoint));
-            EventCenter.Instance.Unregister((int)NotifyUInumber.CloseActivityCollectionGame, new EventCenter.EventNoneHandler(OnClickLobbyActivityIcon));
+            EventCenter.Instance.Unregister(NotifyUInumber.UpdateCollectRedPoint, new EventCenter.EventNoneHandler(UpdateCollectRedPoint));
+            EventCenter.Instance.Unregister(NotifyUInumber.CloseActivityCollectionGame, new EventCenter.EventNoneHandler(OnClickLobbyActivityIcon));
         }
 
         void InitUi()
@@ -611,7 +611,7 @@ namespace DDZ.UI
 
         private void OnMessageCountArrivedCallback(int msgCount)
         {
-            EventCenter.Instance.SendEvent((int)NotifyUInumber.AiHelpMsgCome, msgCount);
+            EventCenter.Instance.SendEvent(NotifyUInumber.AiHelpMsgCome, msgCount);
         }
 
         private void LoadLobbyEnterBtn(Transform parent, int index, int index1 = 0, int isRefreshPlayModeLock = 0)
@@ -728,7 +728,7 @@ namespace DDZ.UI
         void NeedUpdateOneSeconds()
         {
             TryShowLobbyEnterGuide();
-            EventCenter.Instance.SendEvent((int)NotifyUInumber.LobbyCoundDown);
+            EventCenter.Instance.SendEvent(NotifyUInumber.LobbyCoundDown);
         }
 
         private void TryShowLobbyEnterGuide()
@@ -740,7 +740,7 @@ namespace DDZ.UI
                 _onLobbyTime++;
                 if (_onLobbyTime > 3)
                 {
-                    EventCenter.Instance.SendEvent((int)NotifyUInumber.LobbyEnterGuideShow);
+                    EventCenter.Instance.SendEvent(NotifyUInumber.LobbyEnterGuideShow);
                 }
             }
             else
@@ -782,7 +782,7 @@ namespace DDZ.UI
             MonoSingleton<LobbyMgr>.Instance.SendReqHallInfo(1);
 
             MonoSingleton<DDZ3DTableMgr>.Instance.Clear3DTableData();
-            EventCenter.Instance.SendEvent((int)NotifyTableGloableNumber.LiuCengTa);
+            EventCenter.Instance.SendEvent(NotifyTableGloableNumber.LiuCengTa);
             SoundMgr.Instance.StopRoleVoice();
             Singleton<DDZ3DMgr>.Instance.ShowLobby();
             Singleton<DDZ3DMgr>.Instance.SetLobbyStage();
@@ -792,9 +792,9 @@ namespace DDZ.UI
 
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIMatchView>();
             Singleton<DDZ3DMgr>.Instance.EndMatch();
-            EventCenter.Instance.SendEvent((int)NotifyUInumber.LobbyStateUpdate, false);
+            EventCenter.Instance.SendEvent(NotifyUInumber.LobbyStateUpdate, false);
 
-            EventCenter.Instance.SendEvent((int)NotifyUInumber.LobbyReEnter_Rebuild, false);
+            EventCenter.Instance.SendEvent(NotifyUInumber.LobbyReEnter_Rebuild, false);
             SoundMgr.Instance.PlayBGAudio(SoundDefine.BGM_HALL, true, true);
 
             UpdateAIHelpRedPoint(0);
@@ -814,7 +814,7 @@ namespace DDZ.UI
             }
 
             MonoSingleton<UILoadingView>.Instance.CloseLoading();
-            EventCenter.Instance.SendEvent((int)NotifyUInumber.UI_Refresh_animator);
+            EventCenter.Instance.SendEvent(NotifyUInumber.UI_Refresh_animator);
             QuickStartLogicCtrl.Instance.CalculateQuickStartRoom();
             MonoSingleton<ScenesMgr>.Instance.LoadSceneByID(Singleton<DecorationMgr>.Instance.GetLoginCurrScene());
 
@@ -900,7 +900,7 @@ namespace DDZ.UI
             }
             else
             {
-                EventCenter.Instance.SendEvent((int)NotifyUInumber.LobbyDoushenInfoUpdate);
+                EventCenter.Instance.SendEvent(NotifyUInumber.LobbyDoushenInfoUpdate);
             }
 
 
@@ -2106,7 +2106,7 @@ namespace DDZ.UI
             MonoSingleton<LobbyMgr>.Instance.defendingAnchorInfo = null;
             // The handler removes itself after one run. OnAddListener registers it again on the
             // next enable.
-            EventCenter.Instance.Unregister((int)NotifyUInumber.OpenDefendingAnchorMainView, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
+            EventCenter.Instance.Unregister(NotifyUInumber.OpenDefendingAnchorMainView, new EventCenter.EventNoneHandler(OpenDefendingAnchorMain));
         }
 
         private void QuickStartBtnFunc(Button btn)
@@ -2335,7 +2335,7 @@ namespace DDZ.UI
             BottomInfoSet();
             for (int i = 0; i < lobbyBtns.Length; i++)
             {
-                ((Transform)lobbyBtns[i].gameObject.GetComponent<RectTransform>()).localScale = Vector3.one;
+                lobbyBtns[i].gameObject.GetComponent<RectTransform>().localScale = Vector3.one;
             }
             RefreshMallTips();
         }
@@ -2465,7 +2465,7 @@ namespace DDZ.UI
                     MonoSingleton<ChatMgr>.Instance.ResetTableIDAndRoomID();
                 }
 
-                EventCenter.Instance.SendEvent((int)NotifyUInumber.PrivilegeNotify);
+                EventCenter.Instance.SendEvent(NotifyUInumber.PrivilegeNotify);
             }
         }
 

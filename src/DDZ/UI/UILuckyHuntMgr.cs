@@ -78,7 +78,7 @@ namespace DDZ.UI{
                     if (luckyHuntResult != null && luckyHuntResult.info != null)
                     {
                         luckyHuntInfo = luckyHuntResult.info;
-                        EventCenter.Instance.SendEvent((int)UIEventEnum.Event_Hall_LuckyHunt);
+                        EventCenter.Instance.SendEvent(UIEventEnum.Event_Hall_LuckyHunt);
                     }
                     break;
                 // 返回福袋奖励
@@ -88,7 +88,7 @@ namespace DDZ.UI{
                     {
                         GameCommon.ColorDebug("devuser say lucky_hunt_open_box");
                         luckyHuntOpenBoxResult = luckyHuntOpenBoxRes;
-                        EventCenter.Instance.SendEvent((int)UIEventEnum.Event_Hall_LuckyHuntOpenBox);
+                        EventCenter.Instance.SendEvent(UIEventEnum.Event_Hall_LuckyHuntOpenBox);
                     }
                     break;
                 // 购买金钥匙后返回时光宝箱信息
@@ -148,10 +148,10 @@ namespace DDZ.UI{
                     // result, clears showGuide, so an earlier true does not persist.
                     if (luckyHuntGuidePackage?.result != null && luckyHuntGuidePackage.result.code == 0){
                         showGuide = true;
-                        EventCenter.Instance.SendEvent((int)UIEventEnum.Event_Hall_LuckyHuntTipsShowGuide);
+                        EventCenter.Instance.SendEvent(UIEventEnum.Event_Hall_LuckyHuntTipsShowGuide);
                         // The 0 argument goes along with the hide-red-point event when the guide
                         // is shown.
-                        EventCenter.Instance.SendEvent((int)UIEventEnum.Event_Hall_LuckyHuntHideRedPointTips, 0);
+                        EventCenter.Instance.SendEvent(UIEventEnum.Event_Hall_LuckyHuntHideRedPointTips, 0);
                     }else{
                         showGuide = false;
                     }
@@ -160,7 +160,7 @@ namespace DDZ.UI{
                 case "lucky_hunt_guide_reward":
                     var luckyHuntGuideRewardPackage = netpackage.registerObj as LuckyHuntGuideRewardPackage;
                     if (luckyHuntGuideRewardPackage?.result != null){
-                        EventCenter.Instance.SendEvent((int)UIEventEnum.Event_Hall_LuckyHuntGuideReward);
+                        EventCenter.Instance.SendEvent(UIEventEnum.Event_Hall_LuckyHuntGuideReward);
                     }
                     break;
                 //推送运势图充值任务达成

@@ -139,32 +139,32 @@ namespace DDZ.UI
             
             // Reports entry to this screen; OnDestroy sends the matching "hall" event when it
             // closes.
-            EventCenter.Instance.SendEvent((int)EventID.UTV2DayReport,
+            EventCenter.Instance.SendEvent(EventID.UTV2DayReport,
                 "hall_xingyunjinku");
         }
         
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)UIEventID.LUCKYHUNT_INFO_RES, UpdateInfo);
-            EventCenter.Instance.Register((int)UIEventID.LUCKYHUNT_SHOW_REWARD_TIP, ShowRewardTip);
-            EventCenter.Instance.Register((int)UIEventID.LUCKYHUNT_GUIDE_REWARD, ShowGuide);
-            EventCenter.Instance.Register((int)UIEventID.LUCKYHUNT_END_FIRST_GUIDE, EndFirstGuide);
-            EventCenter.Instance.Register((int)UIEventID.LUCKYHUNT_END_REWARD_TIP_GUIDE, EndRewardTipGuide);
+            EventCenter.Instance.Register(UIEventID.LUCKYHUNT_INFO_RES, UpdateInfo);
+            EventCenter.Instance.Register(UIEventID.LUCKYHUNT_SHOW_REWARD_TIP, ShowRewardTip);
+            EventCenter.Instance.Register(UIEventID.LUCKYHUNT_GUIDE_REWARD, ShowGuide);
+            EventCenter.Instance.Register(UIEventID.LUCKYHUNT_END_FIRST_GUIDE, EndFirstGuide);
+            EventCenter.Instance.Register(UIEventID.LUCKYHUNT_END_REWARD_TIP_GUIDE, EndRewardTipGuide);
             
-            EventCenter.Instance.Register((int)UIEventID.LUCKYHUNT_CALL_SHOW_GUIDE, ShowGuideReward);
-            EventCenter.Instance.Register((int)UIEventID.LUCKYHUNT_BOX_TO_REWARD_BY_GUIDE, GoToRewardBoxByGuide);
+            EventCenter.Instance.Register(UIEventID.LUCKYHUNT_CALL_SHOW_GUIDE, ShowGuideReward);
+            EventCenter.Instance.Register(UIEventID.LUCKYHUNT_BOX_TO_REWARD_BY_GUIDE, GoToRewardBoxByGuide);
         }
 
         public void UnRegisterEventHandler()
         { 
-            EventCenter.Instance.Unregister((int)UIEventID.LUCKYHUNT_INFO_RES, UpdateInfo);
-            EventCenter.Instance.Unregister((int)UIEventID.LUCKYHUNT_SHOW_REWARD_TIP, ShowRewardTip);
-            EventCenter.Instance.Unregister((int)UIEventID.LUCKYHUNT_GUIDE_REWARD, ShowGuide);
-            EventCenter.Instance.Unregister((int)UIEventID.LUCKYHUNT_END_FIRST_GUIDE, EndFirstGuide);
-            EventCenter.Instance.Unregister((int)UIEventID.LUCKYHUNT_END_REWARD_TIP_GUIDE, EndRewardTipGuide);
+            EventCenter.Instance.Unregister(UIEventID.LUCKYHUNT_INFO_RES, UpdateInfo);
+            EventCenter.Instance.Unregister(UIEventID.LUCKYHUNT_SHOW_REWARD_TIP, ShowRewardTip);
+            EventCenter.Instance.Unregister(UIEventID.LUCKYHUNT_GUIDE_REWARD, ShowGuide);
+            EventCenter.Instance.Unregister(UIEventID.LUCKYHUNT_END_FIRST_GUIDE, EndFirstGuide);
+            EventCenter.Instance.Unregister(UIEventID.LUCKYHUNT_END_REWARD_TIP_GUIDE, EndRewardTipGuide);
             
-            EventCenter.Instance.Unregister((int)UIEventID.LUCKYHUNT_CALL_SHOW_GUIDE, ShowGuideReward);
-            EventCenter.Instance.Unregister((int)UIEventID.LUCKYHUNT_BOX_TO_REWARD_BY_GUIDE, GoToRewardBoxByGuide);
+            EventCenter.Instance.Unregister(UIEventID.LUCKYHUNT_CALL_SHOW_GUIDE, ShowGuideReward);
+            EventCenter.Instance.Unregister(UIEventID.LUCKYHUNT_BOX_TO_REWARD_BY_GUIDE, GoToRewardBoxByGuide);
         }
 
         protected override void OnEnable()
@@ -186,7 +186,7 @@ namespace DDZ.UI
         {
             // Sent before the base teardown so the return to the hall is reported even if later
             // cleanup throws.
-            EventCenter.Instance.SendEvent((int)EventID.UTV2DayReport,
+            EventCenter.Instance.SendEvent(EventID.UTV2DayReport,
                 "hall");
             base.OnDestroy();
             
@@ -254,7 +254,7 @@ namespace DDZ.UI
             // works while every other button is blocked.
             if (_eventId == (int) MButtonEventID.guideMask)
             {
-                EventCenter.Instance.SendEvent((int)UIEventID.LUCKYHUNT_CHANGE_CUR_GUIDE);
+                EventCenter.Instance.SendEvent(UIEventID.LUCKYHUNT_CHANGE_CUR_GUIDE);
             }
             
             // While the second guide step runs, all remaining buttons are ignored.
@@ -627,7 +627,7 @@ namespace DDZ.UI
         public void EndRewardTipGuide()
         {
             showSecondGuide = false;
-            EventCenter.Instance.SendEvent((int)UIEventID.LUCKYHUNT_SWITCH_GUIDE, 1);
+            EventCenter.Instance.SendEvent(UIEventID.LUCKYHUNT_SWITCH_GUIDE, 1);
             m_LyckyHuntGuideComment_GameObject.SetActiveEx(false);
         }
 

@@ -209,7 +209,7 @@ namespace DDZ.UI
         protected override void Awake()
         {
             //打开鱼池界面
-            EventCenter.Instance.SendEvent((int)EventId.WINDOW_OPEN, "huodong_zhuguangbaochi");
+            EventCenter.Instance.SendEvent(EventId.WINDOW_OPEN, "huodong_zhuguangbaochi");
             
             base.Awake();
 
@@ -220,20 +220,20 @@ namespace DDZ.UI
         public void RegisterEventHandler()
         {
             //刷新鱼池
-            EventCenter.Instance.Register((int)EventId.REFRESH_LUCKY_FISH_ICE_POOL, Refresh);
+            EventCenter.Instance.Register(EventId.REFRESH_LUCKY_FISH_ICE_POOL, Refresh);
             //鱼池动画
-            EventCenter.Instance.Register((int)EventId.REFRESH_LUCKY_FISH_ICE_POOL_ANIMATION, DoAnimation);
+            EventCenter.Instance.Register(EventId.REFRESH_LUCKY_FISH_ICE_POOL_ANIMATION, DoAnimation);
             //刷新门票
-            EventCenter.Instance.Register((int)EventId.REFRESH_LUCKY_FISH_ICE_POOL_TICKET, RefreshTicket);
+            EventCenter.Instance.Register(EventId.REFRESH_LUCKY_FISH_ICE_POOL_TICKET, RefreshTicket);
             //滚动监听
             m_ScorllRoot_ScrollRect.onValueChanged.AddListener(ScrollValueChange);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventId.REFRESH_LUCKY_FISH_ICE_POOL, Refresh);
-            EventCenter.Instance.Unregister((int)EventId.REFRESH_LUCKY_FISH_ICE_POOL_ANIMATION, DoAnimation);
-            EventCenter.Instance.Unregister((int)EventId.REFRESH_LUCKY_FISH_ICE_POOL_TICKET, RefreshTicket);
+            EventCenter.Instance.Unregister(EventId.REFRESH_LUCKY_FISH_ICE_POOL, Refresh);
+            EventCenter.Instance.Unregister(EventId.REFRESH_LUCKY_FISH_ICE_POOL_ANIMATION, DoAnimation);
+            EventCenter.Instance.Unregister(EventId.REFRESH_LUCKY_FISH_ICE_POOL_TICKET, RefreshTicket);
             
             m_ScorllRoot_ScrollRect.onValueChanged.RemoveAllListeners();
         }
@@ -257,7 +257,7 @@ namespace DDZ.UI
         protected override void OnDestroy()
         {
             //关闭鱼池界面
-            EventCenter.Instance.SendEvent((int)EventId.WINDOW_OPEN, "hall");
+            EventCenter.Instance.SendEvent(EventId.WINDOW_OPEN, "hall");
             
             base.OnDestroy();
             UnRegisterButton();
@@ -486,7 +486,7 @@ namespace DDZ.UI
             m_gachaMultiBtn_MButton.gameObject.SetActiveEx(multiGachaCount>1);
             // The slider is not clamped by this code. Past the final milestone the ratio can
             // exceed 1, and the Slider limits it to its max.
-            m_expSlider_Slider.value = (float)seaShell / (float)shellNum;
+            m_expSlider_Slider.value = seaShell / (float)shellNum;
             m_ticketTxt_Text.text = num.ToString();
         }
         

@@ -307,16 +307,16 @@ namespace DDZ.UI
         
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)EventDefineCode.RefreshMastersTournamentRankInfo,OnScoreboardActivityRankInfo);
-            EventCenter.Instance.Register((int)EventDefineCode.ShowMastersTournamentRankRewardTips,ShowRankRewardTips);
-            EventCenter.Instance.Register((int)EventDefineCode.UpdateMastersTournamentRewardRedPoint,OnUpdateRewardRedPoint);
+            EventCenter.Instance.Register(EventDefineCode.RefreshMastersTournamentRankInfo, OnScoreboardActivityRankInfo);
+            EventCenter.Instance.Register(EventDefineCode.ShowMastersTournamentRankRewardTips, ShowRankRewardTips);
+            EventCenter.Instance.Register(EventDefineCode.UpdateMastersTournamentRewardRedPoint, OnUpdateRewardRedPoint);
         }
 
         public void UnRegisterEvent()
         {
-            EventCenter.Instance.Unregister((int)EventDefineCode.RefreshMastersTournamentRankInfo,OnScoreboardActivityRankInfo);
-            EventCenter.Instance.Unregister((int)EventDefineCode.ShowMastersTournamentRankRewardTips,ShowRankRewardTips);
-            EventCenter.Instance.Unregister((int)EventDefineCode.UpdateMastersTournamentRewardRedPoint,OnUpdateRewardRedPoint);
+            EventCenter.Instance.Unregister(EventDefineCode.RefreshMastersTournamentRankInfo, OnScoreboardActivityRankInfo);
+            EventCenter.Instance.Unregister(EventDefineCode.ShowMastersTournamentRankRewardTips, ShowRankRewardTips);
+            EventCenter.Instance.Unregister(EventDefineCode.UpdateMastersTournamentRewardRedPoint, OnUpdateRewardRedPoint);
         }
         
         private void OnScoreboardActivityRankInfo()

@@ -15,12 +15,12 @@ namespace DDZ.UI
 
         protected override void RegisterMsg()
         {
-            EventCenter.Instance.Register((int)EventID.StartMatch, StartMatch);
+            EventCenter.Instance.Register(EventID.StartMatch, StartMatch);
         }
 
         protected override void UnRegisterMsg()
         {
-            EventCenter.Instance.Unregister((int)EventID.StartMatch, StartMatch);
+            EventCenter.Instance.Unregister(EventID.StartMatch, StartMatch);
         }
 
         /// <summary>
@@ -66,15 +66,15 @@ namespace DDZ.UI
                 GameCommon.DelayCallBack(ketimedelay, () =>
                 {
                     MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIMatchView>();
-                    EventCenter.Instance.SendEvent((int)EventID.HideChallengeMain, false);
-                    EventCenter.Instance.SendEvent((int)EventID.HideRoleView, false);
+                    EventCenter.Instance.SendEvent(EventID.HideChallengeMain, false);
+                    EventCenter.Instance.SendEvent(EventID.HideRoleView, false);
                 });
             }
             else
             {
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIMatchView>();
-                EventCenter.Instance.SendEvent((int)EventID.HideChallengeMain, false);
-                EventCenter.Instance.SendEvent((int)EventID.HideRoleView, false);
+                EventCenter.Instance.SendEvent(EventID.HideChallengeMain, false);
+                EventCenter.Instance.SendEvent(EventID.HideRoleView, false);
             }
         }
 
@@ -95,7 +95,7 @@ namespace DDZ.UI
             // Stored before ShowPanels is sent: an open view reads it in ShowPlayers, and a view
             // that opens later reads it at the end of InitView.
             sitInfo = infos;
-            EventCenter.Instance.SendEvent((int)EventID.ShowPanels);
+            EventCenter.Instance.SendEvent(EventID.ShowPanels);
             yield return WaitForTimeMgr.Instance.GetWaitForSeconds(2f);
         }
 

@@ -18,7 +18,7 @@ namespace DDZ.UI
             // Balance changes refresh the top bar, and a sign-in fee event rebuilds the prize
             // strip.
             EventCenter.Instance.Register(EventCenter.UPDATE_JCOIN, UpdateUserDataInfo);
-            EventCenter.Instance.Register((int)MsgEvent.MatchRoom_SigninFee,RefreshMatchRoomHfs);
+            EventCenter.Instance.Register(MsgEvent.MatchRoom_SigninFee, RefreshMatchRoomHfs);
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace DDZ.UI
         public override void OnRemoveListener()
         {
             EventCenter.Instance.Unregister(EventCenter.UPDATE_JCOIN, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister((int)MsgEvent.MatchRoom_SigninFee, RefreshMatchRoomHfs);
+            EventCenter.Instance.Unregister(MsgEvent.MatchRoom_SigninFee, RefreshMatchRoomHfs);
         }
 
         protected void RefreshMatchRoomHfs()

@@ -175,14 +175,14 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventID.TableStart, TableStart);
-            EventCenter.Instance.Register((int)EventID.CloseView_UIMatchView, CloseView);
+            EventCenter.Instance.Register(EventID.TableStart, TableStart);
+            EventCenter.Instance.Register(EventID.CloseView_UIMatchView, CloseView);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventID.TableStart, TableStart);
-            EventCenter.Instance.Unregister((int)EventID.CloseView_UIMatchView, CloseView);
+            EventCenter.Instance.Unregister(EventID.TableStart, TableStart);
+            EventCenter.Instance.Unregister(EventID.CloseView_UIMatchView, CloseView);
         }
 
         protected override void OnEnable()
@@ -207,12 +207,12 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventID.ShowPanels, ShowPlayers);
+            EventCenter.Instance.Register(EventID.ShowPanels, ShowPlayers);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventID.ShowPanels, ShowPlayers);
+            EventCenter.Instance.Unregister(EventID.ShowPanels, ShowPlayers);
         }
 
         /// <summary>
@@ -707,7 +707,7 @@ namespace DDZ.UI
         /// </summary>
         public void TableStart()
         {
-            EventCenter.Instance.SendEvent((int)EventID.TablePlayerInfo);
+            EventCenter.Instance.SendEvent(EventID.TablePlayerInfo);
             CloseView();
         }
 

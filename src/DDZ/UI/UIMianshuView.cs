@@ -86,16 +86,16 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventIdDefine.SdkPayResult, MianshuSdkPayResultHandler);
-            EventCenter.Instance.Register((int)EventIdDefine.AppEnterForeground, ReStartTimeCountDown);
+            EventCenter.Instance.Register(EventIdDefine.SdkPayResult, MianshuSdkPayResultHandler);
+            EventCenter.Instance.Register(EventIdDefine.AppEnterForeground, ReStartTimeCountDown);
             QMsgService.Instance.RegisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.RegisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventIdDefine.SdkPayResult, MianshuSdkPayResultHandler);
-            EventCenter.Instance.Unregister((int)EventIdDefine.AppEnterForeground, ReStartTimeCountDown);
+            EventCenter.Instance.Unregister(EventIdDefine.SdkPayResult, MianshuSdkPayResultHandler);
+            EventCenter.Instance.Unregister(EventIdDefine.AppEnterForeground, ReStartTimeCountDown);
             QMsgService.Instance.UnregisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
             QMsgService.Instance.UnregisterMsg("prod_delivery5", ProdDeliveryMsgRspHandler);
         }

@@ -91,11 +91,11 @@ namespace DDZ.UI
                                 // the new window receives it after it exists.
                                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive(sendType))
                                 {
-                                    EventCenter.Instance.SendEvent((int)QUANONORMessageName.UI_ACTION_MONSTER_BASE_REFRESH);
+                                    EventCenter.Instance.SendEvent(QUANONORMessageName.UI_ACTION_MONSTER_BASE_REFRESH);
                                 }
                                 else
                                 {
-                                    MonoSingleton<DDZUIMgr>.Instance.OpenWindow(sendType, (v) => { EventCenter.Instance.SendEvent((int)QUANONORMessageName.UI_ACTION_MONSTER_BASE_REFRESH); });
+                                    MonoSingleton<DDZUIMgr>.Instance.OpenWindow(sendType, (v) => { EventCenter.Instance.SendEvent(QUANONORMessageName.UI_ACTION_MONSTER_BASE_REFRESH); });
                                 }
                             }
 
@@ -125,7 +125,7 @@ namespace DDZ.UI
                             {
                                 MonsterTaskInfo = monsterTaskInfo;
                             }
-                            EventCenter.Instance.SendEvent((int)QUANONORMessageName.UI_ACTION_MONSTER_TASK_REFRESH);
+                            EventCenter.Instance.SendEvent(QUANONORMessageName.UI_ACTION_MONSTER_TASK_REFRESH);
                         }
                         break;
                     case "acStlTaskRewardAll":      //任务完成，获取奖励
@@ -163,7 +163,7 @@ namespace DDZ.UI
                                 MonsterBaseInfo.itemCount = monsterOpenTaskBoxResult.itemCount;
                                 MonsterBaseInfo.task = monsterOpenTaskBoxResult.task;
 
-                                EventCenter.Instance.SendEvent((int)QUANONORMessageName.UI_ACTION_MONSTER_TASK_REWARD_REFRESH);
+                                EventCenter.Instance.SendEvent(QUANONORMessageName.UI_ACTION_MONSTER_TASK_REWARD_REFRESH);
                             }
 
                         }
@@ -223,7 +223,7 @@ namespace DDZ.UI
                             }
                             // Raised after a successful attack only; both failure branches return
                             // before reaching it.
-                            EventCenter.Instance.SendEvent((int)QUANONORMessageName.UI_ACTION_MONSTER_ATTACK);
+                            EventCenter.Instance.SendEvent(QUANONORMessageName.UI_ACTION_MONSTER_ATTACK);
                         }
                         break;
                     case "acStlItemSource":     //材料来源
@@ -244,7 +244,7 @@ namespace DDZ.UI
                             {
                                 MonsterItemInfo = monsterItemInfo;
                             }
-                            EventCenter.Instance.SendEvent((int)QUANONORMessageName.UI_ACTION_MONSTER_ITEM_REFRESH);
+                            EventCenter.Instance.SendEvent(QUANONORMessageName.UI_ACTION_MONSTER_ITEM_REFRESH);
                         }
                         break;
                     case "acStlRank":   // 排行榜
@@ -264,7 +264,7 @@ namespace DDZ.UI
                             {
                                 MonsterRankInfo = monsterRankInfo;
                             }
-                            EventCenter.Instance.SendEvent((int)QUANONORMessageName.UI_ACTION_MONSTER_RANK);
+                            EventCenter.Instance.SendEvent(QUANONORMessageName.UI_ACTION_MONSTER_RANK);
                         }
                         break;
 

@@ -90,14 +90,14 @@ namespace DDZ.UI
 
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EGameEvent.RefreshMoreFortuneInfo, recevieRefreshInfo);
-            EventCenter.Instance.Register((int)EGameEvent.SpeedupSuccese, speedupSuccese);
+            EventCenter.Instance.Register(EGameEvent.RefreshMoreFortuneInfo, recevieRefreshInfo);
+            EventCenter.Instance.Register(EGameEvent.SpeedupSuccese, speedupSuccese);
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EGameEvent.RefreshMoreFortuneInfo, recevieRefreshInfo);
-            EventCenter.Instance.Unregister((int)EGameEvent.SpeedupSuccese, speedupSuccese);
+            EventCenter.Instance.Unregister(EGameEvent.RefreshMoreFortuneInfo, recevieRefreshInfo);
+            EventCenter.Instance.Unregister(EGameEvent.SpeedupSuccese, speedupSuccese);
         }
 
         private void recevieRefreshInfo(System.Object ob)

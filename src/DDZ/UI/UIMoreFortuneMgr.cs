@@ -44,7 +44,7 @@ namespace DDZ.UI
                         moreFortuneInfoResult = moreFortunePackage.result;
                         if (DDZUIMgr.Instance.GetWindowActive<UIMoreFortuneView>())
                         {
-                            EventCenter.Instance.SendEvent((int)EGameEvent.RefreshMoreFortuneView);
+                            EventCenter.Instance.SendEvent(EGameEvent.RefreshMoreFortuneView);
                         }
                         else
                         {
@@ -115,7 +115,7 @@ namespace DDZ.UI
                                 if (info.moduleType == (int)MoreFortuneType.LittleLuck)
                                 {
                                     info.countDown = littleReceiveResult.countdown;
-                                    EventCenter.Instance.SendEvent((int)EGameEvent.RefreshMoreFortuneInfo, info);
+                                    EventCenter.Instance.SendEvent(EGameEvent.RefreshMoreFortuneInfo, info);
                                     break;
                                 }
                             }
@@ -169,7 +169,7 @@ namespace DDZ.UI
                         if (resultData.code == 0)
                         {
                             SendRequestMoreFortuneInfo(); //加速成功请求刷新号运来了信息
-                            EventCenter.Instance.SendEvent((int)EGameEvent.SpeedupSuccese);
+                            EventCenter.Instance.SendEvent(EGameEvent.SpeedupSuccese);
                             GameCommon.ShowTips("加速成功！");
                         }
                         break;

@@ -192,21 +192,21 @@ namespace DDZ.UI
         }
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventDefine.eRefreshMysteryStore, UpdateView);
-            EventCenter.Instance.Register((int)EventDefine.ePaySuccessById, PaySuccess);
-            EventCenter.Instance.Register((int)EventDefine.eAcceptShowAnimation, CloseRewardPop);
+            EventCenter.Instance.Register(EventDefine.eRefreshMysteryStore, UpdateView);
+            EventCenter.Instance.Register(EventDefine.ePaySuccessById, PaySuccess);
+            EventCenter.Instance.Register(EventDefine.eAcceptShowAnimation, CloseRewardPop);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventDefine.eRefreshMysteryStore, UpdateView);
-            EventCenter.Instance.Unregister((int)EventDefine.ePaySuccessById, PaySuccess);
-            EventCenter.Instance.Unregister((int)EventDefine.eAcceptShowAnimation, CloseRewardPop);
+            EventCenter.Instance.Unregister(EventDefine.eRefreshMysteryStore, UpdateView);
+            EventCenter.Instance.Unregister(EventDefine.ePaySuccessById, PaySuccess);
+            EventCenter.Instance.Unregister(EventDefine.eAcceptShowAnimation, CloseRewardPop);
         }
         private void InitView()
         {
             
-            EventCenter.Instance.SendEvent((int)EventDefine.eActiveHallEntranceShow, "hall_shenmi");
+            EventCenter.Instance.SendEvent(EventDefine.eActiveHallEntranceShow, "hall_shenmi");
 
             _forSeconds = new WaitForSeconds(1);
             ratioTexts = m_BiliTxtNode_RectTransform.GetComponentsInChildren<Text>();
@@ -448,14 +448,14 @@ namespace DDZ.UI
             // The countdown is stopped after the window closes, so it no longer writes to the shop
             // info.
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIMysteryStoreView>();
-            EventCenter.Instance.SendEvent((int)EventDefine.eActiveHallEntranceShow, "hall");
+            EventCenter.Instance.SendEvent(EventDefine.eActiveHallEntranceShow, "hall");
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIAmusementParkView>())
             {
                 Singleton<AmusementParkMgr>.Instance.ReqAmusementParkEntranceInfo();
             }
             else
             {
-                EventCenter.Instance.SendEvent((int)TSEventDefine.eReqInvokeActivityGetReward);
+                EventCenter.Instance.SendEvent(TSEventDefine.eReqInvokeActivityGetReward);
             }
 
             if (null != _tCoroutine)

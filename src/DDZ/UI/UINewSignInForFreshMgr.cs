@@ -248,7 +248,7 @@ namespace DDZ.UI {
                 newSignInListResult._todayChecked = true;
                 newSignInListResult.signInDays = newSignInListResult.signInDays + 1;
 
-                EventCenter.Instance.SendEvent((int)UIEventId.REFRESH_NEW_SIGN_IN_VIEW);
+                EventCenter.Instance.SendEvent(UIEventId.REFRESH_NEW_SIGN_IN_VIEW);
                 MonoSingleton<RedPointMgr>.Instance.UpdateNewSigninRedPointData(0);
             }
             catch(Exception ex)
@@ -265,7 +265,7 @@ namespace DDZ.UI {
 
             if (Singleton<PushWindowMgr>.Instance.WindowInPushList("popwnd.newSignIn")) 
             {
-                EventCenter.Instance.SendEvent((int)UIEventId.PUSH_WINDOW_PROCESS);
+                EventCenter.Instance.SendEvent(UIEventId.PUSH_WINDOW_PROCESS);
             }
         }
         

@@ -244,7 +244,7 @@ namespace DDZ.UI {
                     // 数数埋点
                     MonoSingleton<EvmeTia.GAManager>.Instance.track("newSignInWindowPopedUp");
                     // 弹窗
-                    EventCenter.Instance.SendEvent((int)UIEventId.OPEN_NEW_SIGN_IN_WINDOW);
+                    EventCenter.Instance.SendEvent(UIEventId.OPEN_NEW_SIGN_IN_WINDOW);
                 }
             }
             catch (Exception ex)
@@ -276,7 +276,7 @@ namespace DDZ.UI {
                     return;
                 }
 
-                EventCenter.Instance.SendEvent((int)UIEventId.OPEN_NEW_SIGN_IN_WINDOW_REWARD_VIEW);
+                EventCenter.Instance.SendEvent(UIEventId.OPEN_NEW_SIGN_IN_WINDOW_REWARD_VIEW);
             }
             catch (Exception ex)
             {
@@ -328,7 +328,7 @@ namespace DDZ.UI {
                 ShowReward();
 
                 // 刷新界面
-                EventCenter.Instance.SendEvent((int)UIEventId.REFRESH_SIGNIN_GET_REWARD_VIEW, reward);
+                EventCenter.Instance.SendEvent(UIEventId.REFRESH_SIGNIN_GET_REWARD_VIEW, reward);
                 // 更新签到的红点
                 MonoSingleton<RedPointMgr>.Instance.UpdateDailySigninRedPointData(this.signInDailyInfo.rewardState);
             }

@@ -265,12 +265,12 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)NewEventType.fubenEventType.ComListView, RefrashData);
+            EventCenter.Instance.Register(NewEventType.fubenEventType.ComListView, RefrashData);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)NewEventType.fubenEventType.ComListView, RefrashData);
+            EventCenter.Instance.Unregister(NewEventType.fubenEventType.ComListView, RefrashData);
         }
         #endregion
     }

@@ -610,12 +610,12 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)NewEventType.fubenEventType.ComDetailView, RefrashStateData);
+            EventCenter.Instance.Register(NewEventType.fubenEventType.ComDetailView, RefrashStateData);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)NewEventType.fubenEventType.ComDetailView, RefrashStateData);
+            EventCenter.Instance.Unregister(NewEventType.fubenEventType.ComDetailView, RefrashStateData);
         }
         #endregion
     }

@@ -65,7 +65,7 @@ namespace DDZ.UI
                     }
                     // Fires on every reply, whether or not the window was opened, so listeners can
                     // refresh their gift state.
-                    EventCenter.Instance.SendEvent((int)NewEventType.fubenEventType.facitve_oneGift_state);
+                    EventCenter.Instance.SendEvent(NewEventType.fubenEventType.facitve_oneGift_state);
                     break;
             }
         }

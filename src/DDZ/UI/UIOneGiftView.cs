@@ -85,13 +85,13 @@ namespace DDZ.UI
         }
         private void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)EventEnum.showonegiftview, showview);
-            EventCenter.Instance.Register((int)EventEnum.GooglePayResult, SdkPayResultHandler);
+            EventCenter.Instance.Register(EventEnum.showonegiftview, showview);
+            EventCenter.Instance.Register(EventEnum.GooglePayResult, SdkPayResultHandler);
         }
         private void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister((int)EventEnum.showonegiftview, showview);
-            EventCenter.Instance.Unregister((int)EventEnum.GooglePayResult, SdkPayResultHandler);
+            EventCenter.Instance.Unregister(EventEnum.showonegiftview, showview);
+            EventCenter.Instance.Unregister(EventEnum.GooglePayResult, SdkPayResultHandler);
         }
 
 
@@ -101,7 +101,7 @@ namespace DDZ.UI
             UnregisterEvent();
             // Others are told of the close on every disable, including when the window is merely
             // hidden.
-            EventCenter.Instance.SendEvent((int)EventEnum.UIOneGiftViewclose);
+            EventCenter.Instance.SendEvent(EventEnum.UIOneGiftViewclose);
         }
 
         private void btnLeftFunc()

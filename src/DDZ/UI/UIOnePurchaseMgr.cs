@@ -76,7 +76,7 @@ namespace DDZ.UI
                     showOnePurchaseIcon = false;
                 }
 
-                EventCenter.Instance.SendEvent((int) EventIDEnum.EVENT_ONEPURCHASE_INIT);
+                EventCenter.Instance.SendEvent(EventIDEnum.EVENT_ONEPURCHASE_INIT);
             }
         }
 

@@ -72,7 +72,7 @@ namespace DDZ.UI
             time.text = MonoSingleton<UIOnePurchaseMgr>.Instance.onePurchaseInfo.info.title;
             // The pay-result listener is only registered while the view is enabled, so results
             // that arrive while it is hidden are not handled here.
-            EventCenter.Instance.Register((int)EventIDEnum.EVENT_ONEPURCHASE_SDK_PAY_RESULT, OnePurchaseSdkPayResultHandler);
+            EventCenter.Instance.Register(EventIDEnum.EVENT_ONEPURCHASE_SDK_PAY_RESULT, OnePurchaseSdkPayResultHandler);
         }
 
         protected override void OnDisable()
@@ -80,7 +80,7 @@ namespace DDZ.UI
             EventCenter.Instance.SendEvent(EventIDEnum.EVENT_FIREBASE_FUB, "hall");
 
             base.OnDisable();
-            EventCenter.Instance.Unregister((int)EventIDEnum.EVENT_ONEPURCHASE_SDK_PAY_RESULT, OnePurchaseSdkPayResultHandler);
+            EventCenter.Instance.Unregister(EventIDEnum.EVENT_ONEPURCHASE_SDK_PAY_RESULT, OnePurchaseSdkPayResultHandler);
         }
 
         private void CloseView()
@@ -88,7 +88,7 @@ namespace DDZ.UI
             SoundMgr.Instance.PlayVoiceWithCallback("effect_btn_close", () =>
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIOnePurchaseView>();
-                EventCenter.Instance.SendEvent((int) EventIDEnum.ONE_PURCHASE_CLOSED);
+                EventCenter.Instance.SendEvent(EventIDEnum.ONE_PURCHASE_CLOSED);
             });
         }
 

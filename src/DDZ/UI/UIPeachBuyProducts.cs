@@ -118,7 +118,7 @@ namespace DDZ.UI
         {
             // The order of these assignments must match the object order in the runtime component
             // list, because each call takes the next entry.
-            UIRuntimeComponents getComponent = (UIRuntimeComponents)this.gameObject.GetComponent<UIRuntimeComponents>();
+            UIRuntimeComponents getComponent = this.gameObject.GetComponent<UIRuntimeComponents>();
             getComponent.Reset();
             m_countTxt_Text = (Text)getComponent.CurrentObject();
             m_Price_Text = (Text)getComponent.CurrentObject();
@@ -137,7 +137,7 @@ namespace DDZ.UI
         /// </summary>
         private void RegisterButton()
         {
-            UIRuntimeComponents getComponent = (UIRuntimeComponents)this.gameObject.GetComponent<UIRuntimeComponents>();
+            UIRuntimeComponents getComponent = this.gameObject.GetComponent<UIRuntimeComponents>();
             ButtonList = getComponent.ButtonList;
             // The loop goes backwards because each listener call may change the list it iterates.
             for (int i = ButtonList.Count - 1; i >= 0; i--)

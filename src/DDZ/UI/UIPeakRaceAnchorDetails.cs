@@ -268,16 +268,16 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)LocalMessageId.LocalMessageRankList, UpdateRankList);
-            EventCenter.Instance.Register((int)LocalMessageId.LocalMessageRankListNextPage, RankListNextPage);
-            EventCenter.Instance.Register((int)LocalMessageId.LocalMessagePeakMatchSendGift, OnSendGift);
+            EventCenter.Instance.Register(LocalMessageId.LocalMessageRankList, UpdateRankList);
+            EventCenter.Instance.Register(LocalMessageId.LocalMessageRankListNextPage, RankListNextPage);
+            EventCenter.Instance.Register(LocalMessageId.LocalMessagePeakMatchSendGift, OnSendGift);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)LocalMessageId.LocalMessageRankList, UpdateRankList);
-            EventCenter.Instance.Unregister((int)LocalMessageId.LocalMessageRankListNextPage, RankListNextPage);
-            EventCenter.Instance.Unregister((int)LocalMessageId.LocalMessagePeakMatchSendGift, OnSendGift);
+            EventCenter.Instance.Unregister(LocalMessageId.LocalMessageRankList, UpdateRankList);
+            EventCenter.Instance.Unregister(LocalMessageId.LocalMessageRankListNextPage, RankListNextPage);
+            EventCenter.Instance.Unregister(LocalMessageId.LocalMessagePeakMatchSendGift, OnSendGift);
         }
 
         private void OnShow(int index)

@@ -36,8 +36,8 @@ namespace DDZ.UI
                 return;
             }
             eventsRegistered = true;
-            EventCenter.Instance.Register((int)GlobalEvent.PersonalInfoViewRefreshEvent, RefreshView);
-            EventCenter.Instance.Register((int)GlobalEvent.UserInfoGetted, InitViewShow);
+            EventCenter.Instance.Register(GlobalEvent.PersonalInfoViewRefreshEvent, RefreshView);
+            EventCenter.Instance.Register(GlobalEvent.UserInfoGetted, InitViewShow);
             // The designation requested in initView comes back through this "decoration" message.
             QMsgService.Instance.RegisterMsg("decoration",ShowPersonalInfoPanelDesignation);
         }
@@ -45,8 +45,8 @@ namespace DDZ.UI
         public void UnRegisterEvent()
         {
             eventsRegistered = false;
-            EventCenter.Instance.Unregister((int)GlobalEvent.PersonalInfoViewRefreshEvent, RefreshView);
-            EventCenter.Instance.Unregister((int)GlobalEvent.UserInfoGetted, InitViewShow);
+            EventCenter.Instance.Unregister(GlobalEvent.PersonalInfoViewRefreshEvent, RefreshView);
+            EventCenter.Instance.Unregister(GlobalEvent.UserInfoGetted, InitViewShow);
             QMsgService.Instance.UnregisterMsg("decoration",ShowPersonalInfoPanelDesignation);
         }
         /// <summary>
@@ -256,12 +256,12 @@ namespace DDZ.UI
                             }
                             else
                             {
-                                EventCenter.Instance.SendEvent((int)GlobalEvent.PersonalInfoViewRequestEvent, (int)PersonalInfoTabs.rongyu);
+                                EventCenter.Instance.SendEvent(GlobalEvent.PersonalInfoViewRequestEvent, (int)PersonalInfoTabs.rongyu);
                             }
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent((int)GlobalEvent.PersonalInfoViewRequestEvent, (int)PersonalInfoTabs.rongyu);
+                            EventCenter.Instance.SendEvent(GlobalEvent.PersonalInfoViewRequestEvent, (int)PersonalInfoTabs.rongyu);
                         }
                     }
                     break;

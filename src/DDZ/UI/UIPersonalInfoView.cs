@@ -73,14 +73,14 @@ namespace DDZ.UI
 
         public void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)EventEnum.RefreshPersonalInfoView, RefreshView);
-            EventCenter.Instance.Register((int)EventEnum.PersonalInfoObtainResourceCallBack, InitViewShow);
+            EventCenter.Instance.Register(EventEnum.RefreshPersonalInfoView, RefreshView);
+            EventCenter.Instance.Register(EventEnum.PersonalInfoObtainResourceCallBack, InitViewShow);
         }
 
         public void UnRegisterEvent()
         {
-            EventCenter.Instance.Unregister((int)EventEnum.RefreshPersonalInfoView, RefreshView);
-            EventCenter.Instance.Unregister((int)EventEnum.PersonalInfoObtainResourceCallBack, InitViewShow);
+            EventCenter.Instance.Unregister(EventEnum.RefreshPersonalInfoView, RefreshView);
+            EventCenter.Instance.Unregister(EventEnum.PersonalInfoObtainResourceCallBack, InitViewShow);
         }
 
         /// <summary>
@@ -402,7 +402,7 @@ namespace DDZ.UI
                                 }
                                 // Tells listeners the panel with this tab id now exists so they
                                 // can deliver its data; the data then arrives through RefreshView.
-                                EventCenter.Instance.SendEvent((int)EventEnum.PersonalInfoPanelLoaded, 1);
+                                EventCenter.Instance.SendEvent(EventEnum.PersonalInfoPanelLoaded, 1);
                                 rongyuPanel.SetActiveEx(true);
                             });
                         }
@@ -417,7 +417,7 @@ namespace DDZ.UI
                                 rongyuPanel = Instantiate(rongyu as GameObject, rightRoot);
                                 personalGloryScr = rongyuPanel.AddComponent<PersonalInfoGlory>();
                             }
-                            EventCenter.Instance.SendEvent((int)EventEnum.PersonalInfoPanelLoaded, 1);
+                            EventCenter.Instance.SendEvent(EventEnum.PersonalInfoPanelLoaded, 1);
                             rongyuPanel.SetActiveEx(true);
                         });
                     }
@@ -465,7 +465,7 @@ namespace DDZ.UI
                         {
                             personalRecordScr.InitView();
                         }
-                        EventCenter.Instance.SendEvent((int)EventEnum.PersonalInfoPanelLoaded, 2);
+                        EventCenter.Instance.SendEvent(EventEnum.PersonalInfoPanelLoaded, 2);
                         zhanjiPanel.SetActiveEx(true);
                     });
                 }
@@ -505,7 +505,7 @@ namespace DDZ.UI
                             _personalInfoDesignation = designationPanel.AddComponent<PersonalInfoDesignation>();
                             _personalInfoDesignation.InitRoot();
                         }
-                        EventCenter.Instance.SendEvent((int)EventEnum.PersonalInfoPanelLoaded, 4);
+                        EventCenter.Instance.SendEvent(EventEnum.PersonalInfoPanelLoaded, 4);
                         designationPanel.SetActiveEx(true);
                     });
                 }
@@ -576,7 +576,7 @@ namespace DDZ.UI
                         if (rightRoot == null || villagePanel != null) return;
                         villagePanel = Instantiate(village as GameObject, rightRoot);
                         _personalInfoVillage = villagePanel.AddComponent<PersonalInfoVillage>();
-                        EventCenter.Instance.SendEvent((int)EventEnum.PersonalInfoPanelLoaded, 6);
+                        EventCenter.Instance.SendEvent(EventEnum.PersonalInfoPanelLoaded, 6);
                         villagePanel.SetActiveEx(true);
                         // The village panel fills itself straight away rather than waiting for a
                         // RefreshView event.

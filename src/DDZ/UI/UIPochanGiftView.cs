@@ -141,38 +141,38 @@ namespace DDZ.UI
                 // that mode's settlement window is not already open.
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanJD>() && MonoSingleton<JingdianManager>.Instance.innerTable == 1)
                 {
-                    EventCenter.Instance.SendEvent((int)MessageTypeEnum.JD_QUIT_OTHER);
+                    EventCenter.Instance.SendEvent(MessageTypeEnum.JD_QUIT_OTHER);
                 }
 
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanTDLZ>() && MonoSingleton<TiandilaiziManager>.Instance.innerTable == 1)
                 {
-                    EventCenter.Instance.SendEvent((int)MessageTypeEnum.TDLZ_QUIT_OTHER);
+                    EventCenter.Instance.SendEvent(MessageTypeEnum.TDLZ_QUIT_OTHER);
                 }
 
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanErDou>() && MonoSingleton<ErDouManager>.Instance.innerTable == 1)
                 {
-                    EventCenter.Instance.SendEvent((int)MessageTypeEnum.RFDDZ_QUIT_OTHER);
+                    EventCenter.Instance.SendEvent(MessageTypeEnum.RFDDZ_QUIT_OTHER);
                 }
 
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanNormal4>() && MonoSingleton<Normal4Manager>.Instance.innerTable == 1)
                 {
-                    EventCenter.Instance.SendEvent((int)MessageTypeEnum.PDK_QUIT_OTHER);
+                    EventCenter.Instance.SendEvent(MessageTypeEnum.PDK_QUIT_OTHER);
                 }
 
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanBigbang>() && MonoSingleton<DDZBigBangManager>.Instance.innerTable == 1)
                 {
-                    EventCenter.Instance.SendEvent((int)MessageTypeEnum.DDZ_BIG_BANG_INNER_QUIT_OTHER);
+                    EventCenter.Instance.SendEvent(MessageTypeEnum.DDZ_BIG_BANG_INNER_QUIT_OTHER);
                 }
 
                 // The egg modes reuse the big-bang quit event.
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanGuanEgg>() && MonoSingleton<DDZGuanEggManager>.Instance.innerTable == 1)
                 {
-                    EventCenter.Instance.SendEvent((int)MessageTypeEnum.DDZ_BIG_BANG_INNER_QUIT_OTHER);
+                    EventCenter.Instance.SendEvent(MessageTypeEnum.DDZ_BIG_BANG_INNER_QUIT_OTHER);
                 }
 
                 if (!MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanSuperGuanEgg>() && MonoSingleton<DDZSuperGuanEggManager>.Instance.innerTable == 1)
                 {
-                    EventCenter.Instance.SendEvent((int)MessageTypeEnum.DDZ_BIG_BANG_INNER_QUIT_OTHER);
+                    EventCenter.Instance.SendEvent(MessageTypeEnum.DDZ_BIG_BANG_INNER_QUIT_OTHER);
                 }
                 // 关闭界面
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIPochanGiftView>(true);

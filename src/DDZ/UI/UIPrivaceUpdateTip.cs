@@ -208,7 +208,7 @@ namespace DDZ.UI
                 try
                 {
                     
-                    var jObject = (JObject)JObject.Parse(response);
+                    var jObject = JObject.Parse(response);
                     // Throws unless the response holds a result object; the catch then opens the
                     // plain policy URL.
                     string cededStr = (string)((JObject)jObject["result"]).GetValue("nicaiCode");

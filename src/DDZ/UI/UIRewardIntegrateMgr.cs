@@ -233,9 +233,9 @@ public class UIRewardIntegrateMgr : Singleton<UIRewardIntegrateMgr> {
     }
 
     private void RegisterEventHandler(){
-        EventCenter.Instance.Register((int)EventDefine.UPDATE_TURNPLATE_STATUS, UpdateTurnplate);
-        EventCenter.Instance.Register((int)EventDefine.UPDATE_NEW_SIGN_IN_NORMAL_RP, UpdateNewSignIn);
-        EventCenter.Instance.Register((int)EventDefine.UPDATA_CHARGE_REBATE, UpdateChargeRebate);
+        EventCenter.Instance.Register(EventDefine.UPDATE_TURNPLATE_STATUS, UpdateTurnplate);
+        EventCenter.Instance.Register(EventDefine.UPDATE_NEW_SIGN_IN_NORMAL_RP, UpdateNewSignIn);
+        EventCenter.Instance.Register(EventDefine.UPDATA_CHARGE_REBATE, UpdateChargeRebate);
     }
 
     /// <summary>
@@ -265,7 +265,7 @@ public class UIRewardIntegrateMgr : Singleton<UIRewardIntegrateMgr> {
         diamondTurnplate.showRedPoint = turnplateCount > 0 && MonoSingleton<RedPointMgr>.Instance.GetRewardIntegrateLocalRedPointToday(STR_TURNPLATE, INT_DIAMOND);
         couponTurnplate.showRedPoint = turnplateCount > 0 && MonoSingleton<RedPointMgr>.Instance.GetRewardIntegrateLocalRedPointToday(STR_TURNPLATE, INT_COUPON);
         // Every update ends with this event so an open view can redraw.
-        EventCenter.Instance.SendEvent((int)EventDefine.UPDATE_REWARD_INTEGRATE);
+        EventCenter.Instance.SendEvent(EventDefine.UPDATE_REWARD_INTEGRATE);
     }
 
     private void UpdateSignInForFresh(){
@@ -294,7 +294,7 @@ public class UIRewardIntegrateMgr : Singleton<UIRewardIntegrateMgr> {
         coinSignInForFresh.showRedPoint = hasSignIn && MonoSingleton<RedPointMgr>.Instance.GetRewardIntegrateLocalRedPointToday(STR_SIGN, INT_COIN);
         diamondSignInForFresh.showRedPoint = hasSignIn && MonoSingleton<RedPointMgr>.Instance.GetRewardIntegrateLocalRedPointToday(STR_SIGN, INT_DIAMOND);
         couponSignInForFresh.showRedPoint = hasSignIn && MonoSingleton<RedPointMgr>.Instance.GetRewardIntegrateLocalRedPointToday(STR_SIGN, INT_COUPON);
-        EventCenter.Instance.SendEvent((int)EventDefine.UPDATE_REWARD_INTEGRATE);
+        EventCenter.Instance.SendEvent(EventDefine.UPDATE_REWARD_INTEGRATE);
     }
 
     private void UpdateNewSignIn(){
@@ -327,7 +327,7 @@ public class UIRewardIntegrateMgr : Singleton<UIRewardIntegrateMgr> {
         coinSignInForNormal.showRedPoint = hasSignIn && MonoSingleton<RedPointMgr>.Instance.GetRewardIntegrateLocalRedPointToday(STR_SIGN, INT_COIN);
         diamondSignInForNormal.showRedPoint = hasSignIn && MonoSingleton<RedPointMgr>.Instance.GetRewardIntegrateLocalRedPointToday(STR_SIGN, INT_DIAMOND);
         couponSignInForNormal.showRedPoint = hasSignIn && MonoSingleton<RedPointMgr>.Instance.GetRewardIntegrateLocalRedPointToday(STR_SIGN, INT_COUPON);
-        EventCenter.Instance.SendEvent((int)EventDefine.UPDATE_REWARD_INTEGRATE);
+        EventCenter.Instance.SendEvent(EventDefine.UPDATE_REWARD_INTEGRATE);
     }
 
     private void UpdateChargeRebate(){
@@ -341,7 +341,7 @@ public class UIRewardIntegrateMgr : Singleton<UIRewardIntegrateMgr> {
         SetBtnState(couponChargeRebate, isChargerebateSwitch, JumpToChargeRebate);
         coinChargeRebate.showRedPoint = isChargerebateSwitch && MonoSingleton<RedPointMgr>.Instance.GetRewardIntegrateLocalRedPointToday(STR_CHARGE_REBEAT, INT_COIN);
         couponChargeRebate.showRedPoint = isChargerebateSwitch && MonoSingleton<RedPointMgr>.Instance.GetRewardIntegrateLocalRedPointToday(STR_CHARGE_REBEAT, INT_COUPON);
-        EventCenter.Instance.SendEvent((int)EventDefine.UPDATE_REWARD_INTEGRATE);
+        EventCenter.Instance.SendEvent(EventDefine.UPDATE_REWARD_INTEGRATE);
     }
 
     private void UpdateOnlineReward(){

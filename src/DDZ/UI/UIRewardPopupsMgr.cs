@@ -167,7 +167,7 @@ namespace DDZ.UI
         {
             // Registered once, when the singleton is first created, and never unregistered, so
             // ShowRole runs for every CardReward event for the rest of the session.
-            EventCenter.Instance.Register((int)MarketActiveEvenType.CardReward, ShowRole);
+            EventCenter.Instance.Register(MarketActiveEvenType.CardReward, ShowRole);
         }
 
         /// <summary>
@@ -794,7 +794,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRewardPopupsExtendView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRewardPopupsYearMonsterView>();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRewardPopupsLuckyHuntView>();
-            EventCenter.Instance.SendEvent((int)MarketActiveEvenType.CardHide);
+            EventCenter.Instance.SendEvent(MarketActiveEvenType.CardHide);
             // Clearing happens before the next popup may open, so only the closed popup's list is
             // cleared. Callers' lists are not copied.
             tomorrowGiftList?.Clear();

@@ -30,7 +30,7 @@ namespace DDZ.UI
         protected void OnDisable() 
         {
             // Sent before base cleanup so the red point refreshes as soon as the window is hidden.
-            EventCenter.Instance.SendEvent((int)MarketActiveEvenType.RefreshSixiangRedPoint);
+            EventCenter.Instance.SendEvent(MarketActiveEvenType.RefreshSixiangRedPoint);
             base.OnDisable();
         }
     }

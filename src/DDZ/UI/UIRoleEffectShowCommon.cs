@@ -115,15 +115,15 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventEnum.RoleEffect_PalyRoleEffect, PlayRoleEffect); 
-            EventCenter.Instance.Register((int)EventEnum._ClearEffectPool, ClearEffectPool);
-            EventCenter.Instance.Register((int)EventEnum._StopAllEffect, StopAllEffect);
+            EventCenter.Instance.Register(EventEnum.RoleEffect_PalyRoleEffect, PlayRoleEffect); 
+            EventCenter.Instance.Register(EventEnum._ClearEffectPool, ClearEffectPool);
+            EventCenter.Instance.Register(EventEnum._StopAllEffect, StopAllEffect);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventEnum.RoleEffect_PalyRoleEffect, PlayRoleEffect); 
-            EventCenter.Instance.Unregister((int)EventEnum._ClearEffectPool, ClearEffectPool);
-            EventCenter.Instance.Unregister((int)EventEnum._StopAllEffect, StopAllEffect);
+            EventCenter.Instance.Unregister(EventEnum.RoleEffect_PalyRoleEffect, PlayRoleEffect); 
+            EventCenter.Instance.Unregister(EventEnum._ClearEffectPool, ClearEffectPool);
+            EventCenter.Instance.Unregister(EventEnum._StopAllEffect, StopAllEffect);
         }
 
 

@@ -160,12 +160,12 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register(((int)EventEnum.Jump_CloseRoleView), CloseView);
+            EventCenter.Instance.Register(EventEnum.Jump_CloseRoleView, CloseView);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister(((int)EventEnum.Jump_CloseRoleView), CloseView);
+            EventCenter.Instance.Unregister(EventEnum.Jump_CloseRoleView, CloseView);
         }
 
 

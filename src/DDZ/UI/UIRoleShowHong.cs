@@ -25,7 +25,7 @@ namespace DDZ.UI
         public override void CloseView()
         {
             // The role-change effect event is sent from the close callback.
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRoleShowHong>(true, () =>{EventCenter.Instance.SendEvent((int) EventEnum.EE_PlayRoleChangeEffect);});
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRoleShowHong>(true, () =>{EventCenter.Instance.SendEvent(EventEnum.EE_PlayRoleChangeEffect);});
         }
     }
 }

@@ -7,7 +7,7 @@ namespace DDZ.UI
         public override void CloseView()
         {
             // Closes this window, then signals that the role-change effect should play.
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRoleShowJin>(true, () =>{EventCenter.Instance.SendEvent((int) EventEnum.EE_PlayRoleChangeEffect);});
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRoleShowJin>(true, () =>{EventCenter.Instance.SendEvent(EventEnum.EE_PlayRoleChangeEffect);});
         }
     }
 }

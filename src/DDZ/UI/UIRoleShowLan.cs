@@ -25,7 +25,7 @@ namespace DDZ.UI
         public override void CloseView()
         {
             // The event is sent once the window has closed.
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRoleShowLan>(true, () =>{EventCenter.Instance.SendEvent((int) EventEnum.EE_PlayRoleChangeEffect);});
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRoleShowLan>(true, () =>{EventCenter.Instance.SendEvent(EventEnum.EE_PlayRoleChangeEffect);});
         }
     }
 }

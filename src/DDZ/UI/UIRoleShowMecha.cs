@@ -54,7 +54,7 @@ namespace DDZ.UI
         public override void CloseView()
         {
             // Closes the window, then fires the role-change effect event.
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRoleShowMecha>(true, () =>{EventCenter.Instance.SendEvent((int) EventEnum.EE_PlayRoleChangeEffect);});
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRoleShowMecha>(true, () =>{EventCenter.Instance.SendEvent(EventEnum.EE_PlayRoleChangeEffect);});
         }
     }
 }

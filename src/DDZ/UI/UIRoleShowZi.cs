@@ -25,7 +25,7 @@ namespace DDZ.UI
         public override void CloseView()
         {
             // Closes the window, then triggers the role-change effect.
-            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRoleShowZi>(true, () =>{EventCenter.Instance.SendEvent((int) EventEnum.EE_PlayRoleChangeEffect);});
+            MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIRoleShowZi>(true, () =>{EventCenter.Instance.SendEvent(EventEnum.EE_PlayRoleChangeEffect);});
         }
     }
 }

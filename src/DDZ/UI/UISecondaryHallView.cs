@@ -115,7 +115,7 @@ namespace DDZ.UI
         /// </summary>
         public void InitUi()
         {
-            UIRuntimeComponents _UIRuntimeComponents = this.gameObject.GetComponent<UIRuntimeComponents>() as UIRuntimeComponents;
+            UIRuntimeComponents _UIRuntimeComponents = this.gameObject.GetComponent<UIRuntimeComponents>();
             _UIRuntimeComponents.Reset();
             m_txtCoin_Text = _UIRuntimeComponents.CurrentObject() as Text;
             m_txtDiamond_Text = _UIRuntimeComponents.CurrentObject() as Text;
@@ -158,7 +158,7 @@ namespace DDZ.UI
 
         private void RegisterButton()
         {
-            UIRuntimeComponents _UIRuntimeComponents = this.gameObject.GetComponent<UIRuntimeComponents>() as UIRuntimeComponents;
+            UIRuntimeComponents _UIRuntimeComponents = this.gameObject.GetComponent<UIRuntimeComponents>();
             // The list is taken over from UIRuntimeComponents, so indices follow its order.
             // UpdateWelfareLobby relies on this through ButtonList[12].
             ButtonList = _UIRuntimeComponents.ButtonList;
@@ -222,26 +222,26 @@ namespace DDZ.UI
 
         private void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventEnum.EventEnumInt.updateUserInfo, UpdateUserDataInfo);
-            EventCenter.Instance.Register((int)EventEnum.EventEnumInt.settingRedPointUpdate, RefreshSettingRedPoint);
-            EventCenter.Instance.Register((int)EventEnum.EventEnumInt.openDefendingAchorList, OpenDefendingAnchorList);
-            EventCenter.Instance.Register((int)EventEnum.EventEnumInt.updateGameGuideRewardIcon, UpdateGameGuideRewardIcon);
-            EventCenter.Instance.Register((int)EventEnum.EventEnumInt.ResidentialActivityListUpdated, Refresh);
-            EventCenter.Instance.Register((int)EventEnum.EventEnumInt.UpdateCardTypeCollect, UpdateCardTypeCollect);
-            EventCenter.Instance.Register((int)EventEnum.EventEnumInt.HideHall, HideHall);
-            EventCenter.Instance.Register((int)EventEnum.EventEnumInt.ShowGameGuide, ShowGameGuide);
+            EventCenter.Instance.Register(EventEnum.EventEnumInt.updateUserInfo, UpdateUserDataInfo);
+            EventCenter.Instance.Register(EventEnum.EventEnumInt.settingRedPointUpdate, RefreshSettingRedPoint);
+            EventCenter.Instance.Register(EventEnum.EventEnumInt.openDefendingAchorList, OpenDefendingAnchorList);
+            EventCenter.Instance.Register(EventEnum.EventEnumInt.updateGameGuideRewardIcon, UpdateGameGuideRewardIcon);
+            EventCenter.Instance.Register(EventEnum.EventEnumInt.ResidentialActivityListUpdated, Refresh);
+            EventCenter.Instance.Register(EventEnum.EventEnumInt.UpdateCardTypeCollect, UpdateCardTypeCollect);
+            EventCenter.Instance.Register(EventEnum.EventEnumInt.HideHall, HideHall);
+            EventCenter.Instance.Register(EventEnum.EventEnumInt.ShowGameGuide, ShowGameGuide);
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventEnum.EventEnumInt.updateUserInfo, UpdateUserDataInfo);
-            EventCenter.Instance.Unregister((int)EventEnum.EventEnumInt.settingRedPointUpdate, RefreshSettingRedPoint);
-            EventCenter.Instance.Unregister((int)EventEnum.EventEnumInt.openDefendingAchorList, OpenDefendingAnchorList);
-            EventCenter.Instance.Unregister((int)EventEnum.EventEnumInt.updateGameGuideRewardIcon, UpdateGameGuideRewardIcon);
-            EventCenter.Instance.Unregister((int)EventEnum.EventEnumInt.ResidentialActivityListUpdated, Refresh);
-            EventCenter.Instance.Unregister((int)EventEnum.EventEnumInt.UpdateCardTypeCollect, UpdateCardTypeCollect);
-            EventCenter.Instance.Unregister((int)EventEnum.EventEnumInt.HideHall, HideHall);
-            EventCenter.Instance.Unregister((int)EventEnum.EventEnumInt.ShowGameGuide, ShowGameGuide);
+            EventCenter.Instance.Unregister(EventEnum.EventEnumInt.updateUserInfo, UpdateUserDataInfo);
+            EventCenter.Instance.Unregister(EventEnum.EventEnumInt.settingRedPointUpdate, RefreshSettingRedPoint);
+            EventCenter.Instance.Unregister(EventEnum.EventEnumInt.openDefendingAchorList, OpenDefendingAnchorList);
+            EventCenter.Instance.Unregister(EventEnum.EventEnumInt.updateGameGuideRewardIcon, UpdateGameGuideRewardIcon);
+            EventCenter.Instance.Unregister(EventEnum.EventEnumInt.ResidentialActivityListUpdated, Refresh);
+            EventCenter.Instance.Unregister(EventEnum.EventEnumInt.UpdateCardTypeCollect, UpdateCardTypeCollect);
+            EventCenter.Instance.Unregister(EventEnum.EventEnumInt.HideHall, HideHall);
+            EventCenter.Instance.Unregister(EventEnum.EventEnumInt.ShowGameGuide, ShowGameGuide);
         }
 
         /// <summary>
@@ -790,7 +790,7 @@ namespace DDZ.UI
                     // GetListIndex maps the current play mode to its index in the room list, and
                     // that index is sent to the server.
                     int listIndex = MonoSingleton<RoomMgr>.Instance.GetListIndex(MonoSingleton<SecondaryHallMgr>.Instance.CurrentPlayMode); // 牌桌 =》 房间列表页的玩法索引
-                    MonoSingleton<SecondaryHallMgr>.Instance.SendRuleStateMsg((int)listIndex);
+                    MonoSingleton<SecondaryHallMgr>.Instance.SendRuleStateMsg(listIndex);
                     // For tabType 1 the play mode is tracked. Any other tab type is recorded as
                     // "match".
                     string[] param = { "card1", tabType == 1 ? MonoSingleton<SecondaryHallMgr>.Instance.CurrentPlayMode : "match" };
@@ -1275,7 +1275,7 @@ namespace DDZ.UI
             {
                 case (int)MButtonEventID._backBtn:
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISecondaryHallView>(true);
-                    EventCenter.Instance.SendEvent((int)EventEnum.EventEnumInt.ExitSecondaryHall);
+                    EventCenter.Instance.SendEvent(EventEnum.EventEnumInt.ExitSecondaryHall);
                     // Returns to the lobby when the view came from a table or from the lobby.
                     // Otherwise it opens the mode view and marks the next entry as coming from the
                     // lobby.

@@ -109,7 +109,7 @@ namespace DDZ.UI
             RefrashCoin();
             // Setting slider.value raises onValueChanged, which rounds addCoin again from the
             // slider position.
-            float value = (float)addCoin / (float)Singleton<AnchorCompetitionMgr>.Instance.curLimitCoin;
+            float value = addCoin / (float)Singleton<AnchorCompetitionMgr>.Instance.curLimitCoin;
             slider.value = value;
         }
         void SureBtnFunc(Button btn)

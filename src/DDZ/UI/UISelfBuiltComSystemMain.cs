@@ -261,12 +261,12 @@ namespace DDZ.UI
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)GameEventId.EventRefrashSystemMainView, RefrashData);
+            EventCenter.Instance.Register(GameEventId.EventRefrashSystemMainView, RefrashData);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)GameEventId.EventRefrashSystemMainView, RefrashData);
+            EventCenter.Instance.Unregister(GameEventId.EventRefrashSystemMainView, RefrashData);
         }
     }
 }

@@ -198,16 +198,16 @@ namespace DDZ.UI
         {
             EventCenter.Instance.Register(1100, UpdateuserDiamondcount);
             EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_CURRENT_TAB_WEAR_END, UpdateInfo);
-            EventCenter.Instance.Register((int)CommEventId.HEG_DECORATION_SUCCESS, UpdateInfo);
-            EventCenter.Instance.Register((int)CommEventId.ON_CLICK_MIDDLE_BTN_CHANGE, ChangeShow);
+            EventCenter.Instance.Register(CommEventId.HEG_DECORATION_SUCCESS, UpdateInfo);
+            EventCenter.Instance.Register(CommEventId.ON_CLICK_MIDDLE_BTN_CHANGE, ChangeShow);
         }
 
         private void UnregisterEvent()
         {
             EventCenter.Instance.Unregister(1100, UpdateuserDiamondcount);
             EventCenter.Instance.Unregister(UIEventType.UI_DECORATION_REFRESH_CURRENT_TAB_WEAR_END, UpdateInfo);
-            EventCenter.Instance.Unregister((int)CommEventId.HEG_DECORATION_SUCCESS, UpdateInfo);
-            EventCenter.Instance.Unregister((int)CommEventId.ON_CLICK_MIDDLE_BTN_CHANGE, ChangeShow);
+            EventCenter.Instance.Unregister(CommEventId.HEG_DECORATION_SUCCESS, UpdateInfo);
+            EventCenter.Instance.Unregister(CommEventId.ON_CLICK_MIDDLE_BTN_CHANGE, ChangeShow);
 
 
         }

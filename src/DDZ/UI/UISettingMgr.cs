@@ -100,7 +100,7 @@ namespace DDZ.UI
                 QualitySettings.SetQualityLevel(_Quality, true);
                 PlayerPrefs.SetInt(LOCAL_SAVE_QUALITY_KEY, _Quality);
 
-                EventCenter.Instance.SendEvent((int)EventId.PerformanceTest);//玩家设置画质后启动检测
+                EventCenter.Instance.SendEvent(EventId.PerformanceTest);//玩家设置画质后启动检测
             }
         }
 
@@ -274,7 +274,7 @@ namespace DDZ.UI
                 case AN_USER_PROFILE_INVITATION1:
                     {
                         userInvitation1 = (netpackage.registerObj as UserInvitation1Package).result;
-                        EventCenter.Instance.SendEvent((int)NotificationId.UI_1V1_GuanzhuSucceed);
+                        EventCenter.Instance.SendEvent(NotificationId.UI_1V1_GuanzhuSucceed);
                     }
                     break;
                 // Only the "tableShare" module is handled; replies for other modules are read and
@@ -287,7 +287,7 @@ namespace DDZ.UI
                     if (settingResult != null)
                     {
                         // data is used without a null check once the module matches.
-                        TableSettingData data = settingResult.data as TableSettingData;
+                        TableSettingData data = settingResult.data;
                         if (settingResult.module == "tableShare")
                         {
                             //添加处理逻辑
@@ -295,7 +295,7 @@ namespace DDZ.UI
                             PlayerPrefs.SetInt("ReceiceShareTableSetting", data.accept);
 
                             //发送个人数据更新完成事件
-                            EventCenter.Instance.SendEvent((int)EventId.ShareTableSettingUpdate);
+                            EventCenter.Instance.SendEvent(EventId.ShareTableSettingUpdate);
 
                         }
                     }
@@ -350,7 +350,7 @@ namespace DDZ.UI
             // Background refresh is sent only for normal calls while the default scene is active.
             if (!isSpecialType && Singleton<DecorationMgr>.Instance.JudgeDefaultSence())
             {
-                EventCenter.Instance.SendEvent((int)EventId.BgRefresh);
+                EventCenter.Instance.SendEvent(EventId.BgRefresh);
             }
         }
         #endregion

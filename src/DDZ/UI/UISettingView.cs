@@ -616,20 +616,20 @@ namespace DDZ.UI
 
         void RegisterEvent()
         {
-            EventCenter.Instance.Register((int)EventConst.ShowTablePushType, showDoubleChickView);
-            EventCenter.Instance.Register((int)EventConst.UpdateZuduiState, updateZuduiState);
+            EventCenter.Instance.Register(EventConst.ShowTablePushType, showDoubleChickView);
+            EventCenter.Instance.Register(EventConst.UpdateZuduiState, updateZuduiState);
 
-            EventCenter.Instance.Register((int)EventConst.BindPhoneRedPointRefresh, RefreshBindPhone);
-            EventCenter.Instance.Register((int)EventConst.refreshShareSetting,InitShareSetting);
+            EventCenter.Instance.Register(EventConst.BindPhoneRedPointRefresh, RefreshBindPhone);
+            EventCenter.Instance.Register(EventConst.refreshShareSetting, InitShareSetting);
         }
 
         void UnregisterEvent()
         {
-            EventCenter.Instance.Unregister((int)EventConst.ShowTablePushType, showDoubleChickView);
-            EventCenter.Instance.Unregister((int)EventConst.UpdateZuduiState, updateZuduiState);
-            EventCenter.Instance.Unregister((int)EventConst.BindPhoneRedPointRefresh, RefreshBindPhone);
+            EventCenter.Instance.Unregister(EventConst.ShowTablePushType, showDoubleChickView);
+            EventCenter.Instance.Unregister(EventConst.UpdateZuduiState, updateZuduiState);
+            EventCenter.Instance.Unregister(EventConst.BindPhoneRedPointRefresh, RefreshBindPhone);
             
-            EventCenter.Instance.Unregister((int)EventConst.refreshShareSetting,InitShareSetting);
+            EventCenter.Instance.Unregister(EventConst.refreshShareSetting, InitShareSetting);
         }
 
         void BtnOnclick()
@@ -739,7 +739,7 @@ namespace DDZ.UI
                 SoundMgr.Instance.PlayVoice("btn_click_positive");
                 MonoSingleton<UISettingMgr>.Instance.onlinestate = 0;
                 MonoSingleton<UISettingMgr>.Instance.SendUserInvisible(MonoSingleton<UISettingMgr>.Instance.onlinestate);
-                EventCenter.Instance.SendEvent((int)EventConst.ShowUserInvisibleTip);
+                EventCenter.Instance.SendEvent(EventConst.ShowUserInvisibleTip);
 
                 Button_zaixian.interactable = false;
                 Button_yinshen.interactable = true;
@@ -753,7 +753,7 @@ namespace DDZ.UI
                 SoundMgr.Instance.PlayVoice("btn_click_positive");
                 MonoSingleton<UISettingMgr>.Instance.onlinestate = 1;
                 MonoSingleton<UISettingMgr>.Instance.SendUserInvisible(MonoSingleton<UISettingMgr>.Instance.onlinestate);
-                EventCenter.Instance.SendEvent((int)EventConst.ShowUserInvisibleTip);
+                EventCenter.Instance.SendEvent(EventConst.ShowUserInvisibleTip);
 
                 Button_zaixian.interactable = true;
                 Button_yinshen.interactable = false;
@@ -839,7 +839,7 @@ namespace DDZ.UI
             else
             {
                 MonoSingleton<UISettingMgr>.Instance.friendInvitation1 = this.invitation1;
-                EventCenter.Instance.SendEvent((int)EventConst.UpdateZuduiState);
+                EventCenter.Instance.SendEvent(EventConst.UpdateZuduiState);
             }
         }
 

@@ -93,7 +93,7 @@ namespace DDZ.UI
         {
             SoundMgr.Instance.PlayVoice("btn_click_negative", null);
             CloseView();
-            EventCenter.Instance.SendEvent((int)NotificationId.SHARKCHARGE_CLICK_MID_WINDOW_CANCEL);
+            EventCenter.Instance.SendEvent(NotificationId.SHARKCHARGE_CLICK_MID_WINDOW_CANCEL);
 
             MonoSingleton<GAHelper>.Instance.GAShakeChargeBtnClick("retain_refuse",
                     MonoSingleton<SharkChargeMgr>.Instance.GetCurSceneStrForGA(),
@@ -110,7 +110,7 @@ namespace DDZ.UI
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UISharkChargeTip>();
             });
-            EventCenter.Instance.SendEvent((int)NotificationId.SHARKCHARGE_CLICK_MID_WINDOW_CONTINUE);
+            EventCenter.Instance.SendEvent(NotificationId.SHARKCHARGE_CLICK_MID_WINDOW_CONTINUE);
 
             MonoSingleton<GAHelper>.Instance.GAShakeChargeBtnClick("retain_continue",
                     MonoSingleton<SharkChargeMgr>.Instance.GetCurSceneStrForGA(),

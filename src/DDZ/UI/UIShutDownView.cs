@@ -30,7 +30,7 @@ namespace DDZ.UI
         protected override void OnEnable()
         {
             base.OnEnable();
-            EventCenter.Instance.Register((int)NotificationId.SERVER_SHUTDOWN_CHANGE, OnTimeUpdate);
+            EventCenter.Instance.Register(NotificationId.SERVER_SHUTDOWN_CHANGE, OnTimeUpdate);
             // Called right after registering so the countdown starts from current data without
             // waiting for the next change event.
             OnTimeUpdate();
@@ -38,7 +38,7 @@ namespace DDZ.UI
         protected override void OnDisable()
         {
             base.OnDisable();
-            EventCenter.Instance.Unregister((int)NotificationId.SERVER_SHUTDOWN_CHANGE, OnTimeUpdate);
+            EventCenter.Instance.Unregister(NotificationId.SERVER_SHUTDOWN_CHANGE, OnTimeUpdate);
         }
         void OnTimeUpdate()
         {

@@ -64,7 +64,7 @@ namespace DDZ.UI
 				// so that list can move on.
 				if (Singleton<PushWindowMgr>.Instance.WindowInPushList("popwnd.newSignIn"))
 				{
-					EventCenter.Instance.SendEvent((int)PUSH_EVENT.CHECK_SIGNINFRESH_FINISHED);
+					EventCenter.Instance.SendEvent(PUSH_EVENT.CHECK_SIGNINFRESH_FINISHED);
 				}
 			});
 		}
@@ -72,13 +72,13 @@ namespace DDZ.UI
 		private void RegisterEventHandler()
 		{
 			// Unregistering first keeps a second OnEnable from subscribing UpdateData twice.
-			EventCenter.Instance.Unregister((int)Dialog.WndEvent.SIGN_IN_FOR_FRESH_WND, UpdateData);
-			EventCenter.Instance.Register((int) Dialog.WndEvent.SIGN_IN_FOR_FRESH_WND, UpdateData);
+			EventCenter.Instance.Unregister(Dialog.WndEvent.SIGN_IN_FOR_FRESH_WND, UpdateData);
+			EventCenter.Instance.Register(Dialog.WndEvent.SIGN_IN_FOR_FRESH_WND, UpdateData);
 		}
 		
 		private void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister((int)Dialog.WndEvent.SIGN_IN_FOR_FRESH_WND, UpdateData);
+			EventCenter.Instance.Unregister(Dialog.WndEvent.SIGN_IN_FOR_FRESH_WND, UpdateData);
 		}
 		
 		private void UpdateData()
@@ -399,12 +399,12 @@ namespace DDZ.UI
 		private void OnEnable()
 		{
 			// Registration is paired with OnDisable so hidden rows do not react to claims.
-			EventCenter.Instance.Register((int)EventEnum.NEWCOMER_GUIDE_ACT_TASK_SINGLEREWARD, OnTaskReward);
+			EventCenter.Instance.Register(EventEnum.NEWCOMER_GUIDE_ACT_TASK_SINGLEREWARD, OnTaskReward);
 		}
 		
 		private void OnDisable()
 		{
-			EventCenter.Instance.Unregister((int)EventEnum.NEWCOMER_GUIDE_ACT_TASK_SINGLEREWARD, OnTaskReward);
+			EventCenter.Instance.Unregister(EventEnum.NEWCOMER_GUIDE_ACT_TASK_SINGLEREWARD, OnTaskReward);
 		} 
 		
 		void OnDestroy()
@@ -421,9 +421,9 @@ namespace DDZ.UI
 		{
 			NewcomerGuideActTask data = Singleton<NewcomerGuideActMgr>.Instance.taskInfo.tasks[taskIndex];
 			desc.text = data.desc;
-			progressTxt.text = "(" + GameCommon.ConvertLongNum2DisplayStrStore((long)data.progress) + "/" + GameCommon.ConvertLongNum2DisplayStrStore((long)data.totalProgress) + ")";
+			progressTxt.text = "(" + GameCommon.ConvertLongNum2DisplayStrStore(data.progress) + "/" + GameCommon.ConvertLongNum2DisplayStrStore(data.totalProgress) + ")";
 			// Progress is a 0..1 fraction, e.g. 3 of 10 gives 0.3.
-			progress.value = (float)data.progress / (float)data.totalProgress;
+			progress.value = data.progress / (float)data.totalProgress;
 			if (data.rewards != null)
 			{
 				// Reward slots beyond the task's reward count are hidden; at most three rewards
@@ -434,17 +434,17 @@ namespace DDZ.UI
 				if (data.rewards.Count > 0)
 				{
 					GameCommon.LoadImageByItemId(icon1, "item", data.rewards[0].itemId, "imagePath", null, ImageSizeType.NativeSizeScale);
-					num1.text = GameCommon.ConvertLongNum2DisplayStrStore((long)data.rewards[0].count);
+					num1.text = GameCommon.ConvertLongNum2DisplayStrStore(data.rewards[0].count);
 				}
 				if (data.rewards.Count > 1)
 				{
 					GameCommon.LoadImageByItemId(icon2, "item", data.rewards[1].itemId, "imagePath", null, ImageSizeType.NativeSizeScale);
-					num2.text = GameCommon.ConvertLongNum2DisplayStrStore((long)data.rewards[1].count);
+					num2.text = GameCommon.ConvertLongNum2DisplayStrStore(data.rewards[1].count);
 				}
 				if (data.rewards.Count > 2)
 				{
 					GameCommon.LoadImageByItemId(icon3, "item", data.rewards[2].itemId, "imagePath", null, ImageSizeType.NativeSizeScale);
-					num3.text = GameCommon.ConvertLongNum2DisplayStrStore((long)data.rewards[2].count);
+					num3.text = GameCommon.ConvertLongNum2DisplayStrStore(data.rewards[2].count);
 				}
 			}
 			//1:领取
@@ -477,7 +477,7 @@ namespace DDZ.UI
 					UIRewardPopupsMgr.Instance.CloseWindowNormal();
 				});
 			// Other views are told to refresh progress after the reward popup opens.
-			EventCenter.Instance.SendEvent((int)EventEnum.NEWCOMER_GUIDE_REFRESH_TASK_PROGRESS);
+			EventCenter.Instance.SendEvent(EventEnum.NEWCOMER_GUIDE_REFRESH_TASK_PROGRESS);
 		}
 
 		private void OnbtnClaimClicked()
@@ -493,7 +493,7 @@ namespace DDZ.UI
 			NewcomerGuideActTaskItem.EventData data = new NewcomerGuideActTaskItem.EventData();
 			data.itemId = itemId;
 			data.pos = pos;
-			EventCenter.Instance.SendEvent((int)EventEnum.NEWCOMER_GUIDE_TASK_REWARD_CLICKED, data);
+			EventCenter.Instance.SendEvent(EventEnum.NEWCOMER_GUIDE_TASK_REWARD_CLICKED, data);
 		}
 
 		private void OnbtnGotoClicked()

@@ -36,12 +36,12 @@ namespace DDZ.UI
 
         private void OnEnable()
         {
-            EventCenter.Instance.Register((ushort)UI_TYPE.ActivitySigninBox, ShowRewards);
+            EventCenter.Instance.Register(UI_TYPE.ActivitySigninBox, ShowRewards);
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((ushort)UI_TYPE.ActivitySigninBox, ShowRewards);
+            EventCenter.Instance.Unregister(UI_TYPE.ActivitySigninBox, ShowRewards);
         }
 
         /// <summary>

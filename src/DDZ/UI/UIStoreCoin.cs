@@ -114,12 +114,12 @@ namespace DDZ.UI
         protected override void OnEnable()
         {
             base.OnEnable();
-            EventCenter.Instance.Register((ushort)Proto.GameMsgCode.DRMsgSCShopProductsV2, refreshProductView);
+            EventCenter.Instance.Register(Proto.GameMsgCode.DRMsgSCShopProductsV2, refreshProductView);
         }
 
         protected override void OnDisable()
         {
-            EventCenter.Instance.Unregister((ushort)Proto.GameMsgCode.DRMsgSCShopProductsV2, refreshProductView);
+            EventCenter.Instance.Unregister(Proto.GameMsgCode.DRMsgSCShopProductsV2, refreshProductView);
             base.OnDisable();
         }
 #endregion

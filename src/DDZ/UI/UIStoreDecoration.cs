@@ -702,7 +702,7 @@ namespace DDZ.UI
             for (int i = 0; i < _items.Count; i++)
             {
                 DecorationProduct _item = _items[i];
-                DecorationShowItem temp = _item as DecorationShowItem;
+                DecorationShowItem temp = _item;
                 target.Add(temp);
             }
             int showNumMax = 3;

@@ -118,9 +118,9 @@ namespace DDZ.UI
         protected override void OnEnable()
         {
             base.OnEnable();
-            EventCenter.Instance.Register((ushort)Proto.GameMsgCode.ClickStoreProductItem, onRcvItemClick);
-            EventCenter.Instance.Register((ushort)GameClientLib.ValroLix.Store_S_BUY_BMP, OnBuySuccess);
-            EventCenter.Instance.Register((ushort)Proto.GameMsgCode.DRMsgSCShopProductsV2, refreshProductView);
+            EventCenter.Instance.Register(Proto.GameMsgCode.ClickStoreProductItem, onRcvItemClick);
+            EventCenter.Instance.Register(GameClientLib.ValroLix.Store_S_BUY_BMP, OnBuySuccess);
+            EventCenter.Instance.Register(Proto.GameMsgCode.DRMsgSCShopProductsV2, refreshProductView);
         }
 
         /// <summary>
@@ -136,9 +136,9 @@ namespace DDZ.UI
 
         protected override void OnDisable()
         {
-            EventCenter.Instance.Unregister((ushort)Proto.GameMsgCode.ClickStoreProductItem, onRcvItemClick);
-            EventCenter.Instance.Unregister((ushort)GameClientLib.ValroLix.Store_S_BUY_BMP, OnBuySuccess);
-            EventCenter.Instance.Unregister((ushort)Proto.GameMsgCode.DRMsgSCShopProductsV2, refreshProductView);
+            EventCenter.Instance.Unregister(Proto.GameMsgCode.ClickStoreProductItem, onRcvItemClick);
+            EventCenter.Instance.Unregister(GameClientLib.ValroLix.Store_S_BUY_BMP, OnBuySuccess);
+            EventCenter.Instance.Unregister(Proto.GameMsgCode.DRMsgSCShopProductsV2, refreshProductView);
             base.OnDisable();
         }
 #endregion

@@ -46,14 +46,14 @@ namespace DDZ.UI
         {
             base.OnEnable();
 
-            EventCenter.Instance.Register((ushort)Proto.GameMsgCode.DRMsgSCShopProductsV2, refreshProductView);
-            EventCenter.Instance.Register((ushort)Proto.GameMsgCode.DDZMsgSCGem, updateGemCount);
+            EventCenter.Instance.Register(Proto.GameMsgCode.DRMsgSCShopProductsV2, refreshProductView);
+            EventCenter.Instance.Register(Proto.GameMsgCode.DDZMsgSCGem, updateGemCount);
         }
 
         protected override void OnDisable()
         {
-            EventCenter.Instance.Unregister((ushort)Proto.GameMsgCode.DRMsgSCShopProductsV2, refreshProductView);
-            EventCenter.Instance.Unregister((ushort)Proto.GameMsgCode.DDZMsgSCGem, updateGemCount);
+            EventCenter.Instance.Unregister(Proto.GameMsgCode.DRMsgSCShopProductsV2, refreshProductView);
+            EventCenter.Instance.Unregister(Proto.GameMsgCode.DDZMsgSCGem, updateGemCount);
             base.OnDisable();
         }
 

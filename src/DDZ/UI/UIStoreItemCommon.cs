@@ -299,7 +299,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    EventCenter.Instance.SendEvent((int)Event.EVENT_PAY_FIRST_RECHARGE, _productData);
+                    EventCenter.Instance.SendEvent(Event.EVENT_PAY_FIRST_RECHARGE, _productData);
                     MonoSingleton<StoreMgr>.Instance.BuyProduct(_productData.buy_type, _productData.id, _productData.price, _productData.name, "1");
                     MonoSingleton<GAHelper>.Instance.GAGiftChargeClick("shop_diamond", _productData.id, _productData.price);   //GA统计
                 }

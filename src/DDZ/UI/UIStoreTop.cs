@@ -93,14 +93,14 @@ namespace DDZ.UI
 
         public void OnAddListener()
         {
-            EventCenter.Instance.Register((int)Event.EVENT_USER_TOP_ASSETS, UpdateUserTopAssets);
-            EventCenter.Instance.Register((int)Event.EVENT_STORE_SET_TITLE, UpdateTopTitle);
+            EventCenter.Instance.Register(Event.EVENT_USER_TOP_ASSETS, UpdateUserTopAssets);
+            EventCenter.Instance.Register(Event.EVENT_STORE_SET_TITLE, UpdateTopTitle);
         }
 
         public void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)Event.EVENT_USER_TOP_ASSETS, UpdateUserTopAssets);
-            EventCenter.Instance.Unregister((int)Event.EVENT_STORE_SET_TITLE, UpdateTopTitle);
+            EventCenter.Instance.Unregister(Event.EVENT_USER_TOP_ASSETS, UpdateUserTopAssets);
+            EventCenter.Instance.Unregister(Event.EVENT_STORE_SET_TITLE, UpdateTopTitle);
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace DDZ.UI
             // the page.
             if (btnName_ == "coin" || btnName_ == "diamond")
             {
-                EventCenter.Instance.SendEvent((int)Event.EVENT_STORE_SET_TITLE, btnName_);     
+                EventCenter.Instance.SendEvent(Event.EVENT_STORE_SET_TITLE, btnName_);     
             }
             else if (btnName_ == "xingdou")
             {

@@ -71,7 +71,7 @@ namespace DDZ.UI
             initLeftButtons();
             initRightPanels();
             isInit = true;
-            EventCenter.Instance.SendEvent((int)EventDefine.Refresh_StoreBtnGuide);
+            EventCenter.Instance.SendEvent(EventDefine.Refresh_StoreBtnGuide);
 
             // On pad screens the left tab viewport gets fixed offsets, and its left edge follows
             // this view's own left offset.
@@ -100,19 +100,19 @@ namespace DDZ.UI
 
             GameCommon.RegisterButtonClickEvent(this.toggle_type_diamond, () =>
             {
-                EventCenter.Instance.SendEvent((int)EventDefine.StoreNav_Change_Tab, "diamond");
+                EventCenter.Instance.SendEvent(EventDefine.StoreNav_Change_Tab, "diamond");
             });
             GameCommon.RegisterButtonClickEvent(this.toggle_type_coin, () =>
             {
-                EventCenter.Instance.SendEvent((int)EventDefine.StoreNav_Change_Tab, "coin");
+                EventCenter.Instance.SendEvent(EventDefine.StoreNav_Change_Tab, "coin");
             });
             GameCommon.RegisterButtonClickEvent(this.toggle_type_subscribe, () =>
             {
-                EventCenter.Instance.SendEvent((int)EventDefine.StoreNav_Change_Tab, "subscribe");
+                EventCenter.Instance.SendEvent(EventDefine.StoreNav_Change_Tab, "subscribe");
             });
             GameCommon.RegisterButtonClickEvent(this.toggle_type_gem, () =>
             {
-                EventCenter.Instance.SendEvent((int)EventDefine.StoreNav_Change_Tab, "gem");
+                EventCenter.Instance.SendEvent(EventDefine.StoreNav_Change_Tab, "gem");
             });
 
             // The subscription tab button is always hidden, even though its panel stays
@@ -200,7 +200,7 @@ namespace DDZ.UI
             {
                 initOnEnable();
             }
-            EventCenter.Instance.SendEvent((int)EventDefine.StoreNav_Change_Tab, StoreMgr.Instance.willShowTab);
+            EventCenter.Instance.SendEvent(EventDefine.StoreNav_Change_Tab, StoreMgr.Instance.willShowTab);
         }
         /// <summary>
         /// Runs only while isInit is false, and OnDisable clears it, so these requests and the
@@ -240,16 +240,16 @@ namespace DDZ.UI
             // initView will skip the button loop.
             _toggleDic = null;
             StoreMgr.Instance.ReqAllNeedDatas();
-            EventCenter.Instance.SendEvent((int)EventDefine.UISTORE_VIEW_CLOSE);
+            EventCenter.Instance.SendEvent(EventDefine.UISTORE_VIEW_CLOSE);
         }
 
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventDefine.StoreNav_Change_Tab, OnClickLeftBtn);
+            EventCenter.Instance.Register(EventDefine.StoreNav_Change_Tab, OnClickLeftBtn);
         }
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventDefine.StoreNav_Change_Tab, OnClickLeftBtn);
+            EventCenter.Instance.Unregister(EventDefine.StoreNav_Change_Tab, OnClickLeftBtn);
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace DDZ.UI
                     break;
             }
             // Sent after closing so the store button guide reflects the new state.
-            EventCenter.Instance.SendEvent((int)EventDefine.Refresh_StoreBtnGuide);
+            EventCenter.Instance.SendEvent(EventDefine.Refresh_StoreBtnGuide);
         }
     }
 }

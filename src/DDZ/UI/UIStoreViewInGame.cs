@@ -136,10 +136,10 @@ namespace DDZ.UI
 
             // Listeners live only while the view is enabled. Each one must be unregistered in
             // OnDisable with the same handler.
-            EventCenter.Instance.Register((int)EventDefine.UIStoreViewInGame_CreateOrShowAfterDataReady, CreateOrShowAfterDataReady);
-            EventCenter.Instance.Register((int)EventDefine.Update_Top_Assets, UpdateUserTopAssets);
-            EventCenter.Instance.Register((int)DDZ_Message.RESPONSE_UPDATE_CHIP, UpdateUserCoinTextInTable);
-            EventCenter.Instance.Register((int)EventDefine.STORE_First_ShowTab, FirstShowTab);
+            EventCenter.Instance.Register(EventDefine.UIStoreViewInGame_CreateOrShowAfterDataReady, CreateOrShowAfterDataReady);
+            EventCenter.Instance.Register(EventDefine.Update_Top_Assets, UpdateUserTopAssets);
+            EventCenter.Instance.Register(DDZ_Message.RESPONSE_UPDATE_CHIP, UpdateUserCoinTextInTable);
+            EventCenter.Instance.Register(EventDefine.STORE_First_ShowTab, FirstShowTab);
 
             _diamondText.text = GameCommon.ConvertLongNum2DisplayStr(UserData.Instance.diamond);
             // The coin shown here is chip only, while UpdateUserTopAssets adds tableChip.
@@ -163,15 +163,15 @@ namespace DDZ.UI
 
         protected override void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)EventDefine.UIStoreViewInGame_CreateOrShowAfterDataReady, CreateOrShowAfterDataReady);
-            EventCenter.Instance.Unregister((int)EventDefine.Update_Top_Assets, UpdateUserTopAssets);
-            EventCenter.Instance.Unregister((int)DDZ_Message.RESPONSE_UPDATE_CHIP, UpdateUserCoinTextInTable);
-            EventCenter.Instance.Unregister((int)EventDefine.STORE_First_ShowTab, FirstShowTab);
+            EventCenter.Instance.Unregister(EventDefine.UIStoreViewInGame_CreateOrShowAfterDataReady, CreateOrShowAfterDataReady);
+            EventCenter.Instance.Unregister(EventDefine.Update_Top_Assets, UpdateUserTopAssets);
+            EventCenter.Instance.Unregister(DDZ_Message.RESPONSE_UPDATE_CHIP, UpdateUserCoinTextInTable);
+            EventCenter.Instance.Unregister(EventDefine.STORE_First_ShowTab, FirstShowTab);
             GAManager.Instance.track("UIStoreViewOpenClose");
 
             GAHelper.Instance.roomErJiNoCoin = false;
 
-            EventCenter.Instance.SendEvent((int)EventDefine.UISTORE_VIEW_CLOSE);
+            EventCenter.Instance.SendEvent(EventDefine.UISTORE_VIEW_CLOSE);
         }
 
         /// <summary>

@@ -256,14 +256,14 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)Singleton.EventID.EVT_UPDATE_DIAMOND, UpdateView);
-            EventCenter.Instance.Register((int)Singleton.EventID.EVT_UPDATE_PROTOCOL, UpdateProtocolSelect);
+            EventCenter.Instance.Register(Singleton.EventID.EVT_UPDATE_DIAMOND, UpdateView);
+            EventCenter.Instance.Register(Singleton.EventID.EVT_UPDATE_PROTOCOL, UpdateProtocolSelect);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)Singleton.EventID.EVT_UPDATE_DIAMOND, UpdateView);
-            EventCenter.Instance.Unregister((int)Singleton.EventID.EVT_UPDATE_PROTOCOL, UpdateProtocolSelect);
+            EventCenter.Instance.Unregister(Singleton.EventID.EVT_UPDATE_DIAMOND, UpdateView);
+            EventCenter.Instance.Unregister(Singleton.EventID.EVT_UPDATE_PROTOCOL, UpdateProtocolSelect);
         }
 
         protected void OnEnable()

@@ -143,14 +143,14 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((ushort)UI_TYPE.IOSSubscribeActivity, UpdateView);
-            EventCenter.Instance.Register((ushort)UI_TYPE.SubscribeReceiveSucc, HideReceiveBtn);
+            EventCenter.Instance.Register(UI_TYPE.IOSSubscribeActivity, UpdateView);
+            EventCenter.Instance.Register(UI_TYPE.SubscribeReceiveSucc, HideReceiveBtn);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((ushort)UI_TYPE.IOSSubscribeActivity, UpdateView);
-            EventCenter.Instance.Unregister((ushort)UI_TYPE.SubscribeReceiveSucc, HideReceiveBtn);
+            EventCenter.Instance.Unregister(UI_TYPE.IOSSubscribeActivity, UpdateView);
+            EventCenter.Instance.Unregister(UI_TYPE.SubscribeReceiveSucc, HideReceiveBtn);
         }
 
         protected void OnEnable()

@@ -128,7 +128,7 @@ namespace DDZ.UI
                         DDZUIMgr.Instance.CloseWindow<UISubscribeProtocol>();
                         // Closing first, then notifying the subscription page, which ticks its
                         // consent box.
-                        EventCenter.Instance.SendEvent((int)Singleton.EventID.EVT_UPDATE_PROTOCOL);
+                        EventCenter.Instance.SendEvent(Singleton.EventID.EVT_UPDATE_PROTOCOL);
                     }
                     break;
                 //会员服务协议

@@ -38,13 +38,13 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)SM.EventIds.EventId.UPDATE_MINE_INFO, RefreshPlayerRank);
+            EventCenter.Instance.Register(SM.EventIds.EventId.UPDATE_MINE_INFO, RefreshPlayerRank);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)SM.EventIds.EventId.UPDATE_MINE_INFO, RefreshPlayerRank);
+            EventCenter.Instance.Unregister(SM.EventIds.EventId.UPDATE_MINE_INFO, RefreshPlayerRank);
         }
         public override void initView()
         {
@@ -77,7 +77,7 @@ namespace DDZ.UI
         private void OnClickBtnReturn(Button btn)
         {
             // 点击返回大厅时，等待与ws断开，再切换场景
-            EventCenter.Instance.SendEvent((int)SM.EventIds.EventId.START_BACK_HALL);
+            EventCenter.Instance.SendEvent(SM.EventIds.EventId.START_BACK_HALL);
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UITTMatchJiesuanRound>();
 
         }

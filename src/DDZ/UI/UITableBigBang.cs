@@ -390,29 +390,29 @@ namespace DDZ.UI{
 		public override void OnAddListener(){
 			base.OnAddListener();
 
-			EventCenter.Instance.Register((int)GameEvent.TABLE_TEST_INFO, testtest);
-			EventCenter.Instance.Register((int)GameEvent.SHOW_SELECT_CARDS_TYPE_ANI, showSelectCardsTypeAni);
-			EventCenter.Instance.Register((int)GameEvent.TABLE_Settlement_PLAY, StartSupei);
-			EventCenter.Instance.Register((int)GameEvent.Reconnect2Lobby, Reconnect2Lobby_Handler);
-			EventCenter.Instance.Register((int)GameEvent.FAKETABLE_RETURN, ReturnFakeTable);
-			EventCenter.Instance.Register((int)GameEvent.CHANGE_BASECARDHIDESHOW, ChangeBaseHideCardShow);
-			EventCenter.Instance.Register((int)GameEvent.USE_COIN_SUCCESS, UpdateMyChipInfo);
-			EventCenter.Instance.Register((int)GameEvent.TABLE_SELECT_CARDS, SelectedPlayCard);
+			EventCenter.Instance.Register(GameEvent.TABLE_TEST_INFO, testtest);
+			EventCenter.Instance.Register(GameEvent.SHOW_SELECT_CARDS_TYPE_ANI, showSelectCardsTypeAni);
+			EventCenter.Instance.Register(GameEvent.TABLE_Settlement_PLAY, StartSupei);
+			EventCenter.Instance.Register(GameEvent.Reconnect2Lobby, Reconnect2Lobby_Handler);
+			EventCenter.Instance.Register(GameEvent.FAKETABLE_RETURN, ReturnFakeTable);
+			EventCenter.Instance.Register(GameEvent.CHANGE_BASECARDHIDESHOW, ChangeBaseHideCardShow);
+			EventCenter.Instance.Register(GameEvent.USE_COIN_SUCCESS, UpdateMyChipInfo);
+			EventCenter.Instance.Register(GameEvent.TABLE_SELECT_CARDS, SelectedPlayCard);
 			//请求补牌队列框
-			EventCenter.Instance.Register((int)GameEvent.GUIDE_CLICK_CANTAFFORD, GuideCantAfford);
-			EventCenter.Instance.Register((int)GameEvent.GUIDE_REMIND_IN_TABLE, GuideReSelectCards);
+			EventCenter.Instance.Register(GameEvent.GUIDE_CLICK_CANTAFFORD, GuideCantAfford);
+			EventCenter.Instance.Register(GameEvent.GUIDE_REMIND_IN_TABLE, GuideReSelectCards);
 			//换装
-			EventCenter.Instance.Register((int)GameEvent.UPDATE_DECORATEINFO, UpdateDecoratin);
-			EventCenter.Instance.Register((int)GameEvent.BFGETBULLETREWARD, ShowBFReward);
-			EventCenter.Instance.Register((int)GameEvent.BLANK_CHAT_FRAME_GET_FOREVER, BFChatGetForever);
-			EventCenter.Instance.Register((int)GameEvent.BLANK_CHAT_FRAME_GET_TRYOUT, BFChatGetTryOut);
+			EventCenter.Instance.Register(GameEvent.UPDATE_DECORATEINFO, UpdateDecoratin);
+			EventCenter.Instance.Register(GameEvent.BFGETBULLETREWARD, ShowBFReward);
+			EventCenter.Instance.Register(GameEvent.BLANK_CHAT_FRAME_GET_FOREVER, BFChatGetForever);
+			EventCenter.Instance.Register(GameEvent.BLANK_CHAT_FRAME_GET_TRYOUT, BFChatGetTryOut);
 
-			EventCenter.Instance.Register((int)GameEvent.TOGGLE_MAP_MID_BTN_SHOW, ShowBrightIdBtn);
-			EventCenter.Instance.Register((int)GameEvent.CLICK_SelECT_TIPS, OnClickSelectTips);
-			EventCenter.Instance.Register((int)GameEvent.DISCARD_SHOW_ANI, OnDiscardShowAni);
-			EventCenter.Instance.Register((int)GameEvent.THE_END_JINBIBUZU, JinbibuzuClose);
-		    EventCenter.Instance.Register((int)GameEvent.REFRASH_BUYCOIN, RefrashBuyCoin);
-			EventCenter.Instance.Register((int)GameEvent.ADD_PLAY_EFFECT_COUNT, AddPlayingEffectCount);
+			EventCenter.Instance.Register(GameEvent.TOGGLE_MAP_MID_BTN_SHOW, ShowBrightIdBtn);
+			EventCenter.Instance.Register(GameEvent.CLICK_SelECT_TIPS, OnClickSelectTips);
+			EventCenter.Instance.Register(GameEvent.DISCARD_SHOW_ANI, OnDiscardShowAni);
+			EventCenter.Instance.Register(GameEvent.THE_END_JINBIBUZU, JinbibuzuClose);
+		    EventCenter.Instance.Register(GameEvent.REFRASH_BUYCOIN, RefrashBuyCoin);
+			EventCenter.Instance.Register(GameEvent.ADD_PLAY_EFFECT_COUNT, AddPlayingEffectCount);
 		}
 
 		
@@ -421,29 +421,29 @@ namespace DDZ.UI{
 			base.OnRemoveListener();
 
 			bbEffectDict = null;
-			EventCenter.Instance.Unregister((int)GameEvent.TABLE_TEST_INFO, testtest);
-			EventCenter.Instance.Unregister((int)GameEvent.SHOW_SELECT_CARDS_TYPE_ANI, showSelectCardsTypeAni);
-			EventCenter.Instance.Unregister((int)GameEvent.TABLE_Settlement_PLAY, StartSupei);
-			EventCenter.Instance.Unregister((int)GameEvent.Reconnect2Lobby, Reconnect2Lobby_Handler);
-			EventCenter.Instance.Unregister((int)GameEvent.FAKETABLE_RETURN, ReturnFakeTable);
-			EventCenter.Instance.Unregister((int)GameEvent.CHANGE_BASECARDHIDESHOW, ChangeBaseHideCardShow);
-			EventCenter.Instance.Unregister((int)GameEvent.USE_COIN_SUCCESS, UpdateMyChipInfo);
-			EventCenter.Instance.Unregister((int)GameEvent.TABLE_SELECT_CARDS, SelectedPlayCard);
+			EventCenter.Instance.Unregister(GameEvent.TABLE_TEST_INFO, testtest);
+			EventCenter.Instance.Unregister(GameEvent.SHOW_SELECT_CARDS_TYPE_ANI, showSelectCardsTypeAni);
+			EventCenter.Instance.Unregister(GameEvent.TABLE_Settlement_PLAY, StartSupei);
+			EventCenter.Instance.Unregister(GameEvent.Reconnect2Lobby, Reconnect2Lobby_Handler);
+			EventCenter.Instance.Unregister(GameEvent.FAKETABLE_RETURN, ReturnFakeTable);
+			EventCenter.Instance.Unregister(GameEvent.CHANGE_BASECARDHIDESHOW, ChangeBaseHideCardShow);
+			EventCenter.Instance.Unregister(GameEvent.USE_COIN_SUCCESS, UpdateMyChipInfo);
+			EventCenter.Instance.Unregister(GameEvent.TABLE_SELECT_CARDS, SelectedPlayCard);
 			//请求补牌队列框
-			EventCenter.Instance.Unregister((int)GameEvent.GUIDE_CLICK_CANTAFFORD, GuideCantAfford);
-			EventCenter.Instance.Unregister((int)GameEvent.GUIDE_REMIND_IN_TABLE, GuideReSelectCards);
+			EventCenter.Instance.Unregister(GameEvent.GUIDE_CLICK_CANTAFFORD, GuideCantAfford);
+			EventCenter.Instance.Unregister(GameEvent.GUIDE_REMIND_IN_TABLE, GuideReSelectCards);
 			//换装
-			EventCenter.Instance.Unregister((int)GameEvent.UPDATE_DECORATEINFO, UpdateDecoratin);
-			EventCenter.Instance.Unregister((int)GameEvent.BFGETBULLETREWARD, ShowBFReward);
-			EventCenter.Instance.Unregister((int)GameEvent.BLANK_CHAT_FRAME_GET_FOREVER, BFChatGetForever);
-			EventCenter.Instance.Unregister((int)GameEvent.BLANK_CHAT_FRAME_GET_TRYOUT, BFChatGetTryOut);
+			EventCenter.Instance.Unregister(GameEvent.UPDATE_DECORATEINFO, UpdateDecoratin);
+			EventCenter.Instance.Unregister(GameEvent.BFGETBULLETREWARD, ShowBFReward);
+			EventCenter.Instance.Unregister(GameEvent.BLANK_CHAT_FRAME_GET_FOREVER, BFChatGetForever);
+			EventCenter.Instance.Unregister(GameEvent.BLANK_CHAT_FRAME_GET_TRYOUT, BFChatGetTryOut);
 
-			EventCenter.Instance.Unregister((int)GameEvent.TOGGLE_MAP_MID_BTN_SHOW, ShowBrightIdBtn);
-			EventCenter.Instance.Unregister((int)GameEvent.CLICK_SelECT_TIPS, OnClickSelectTips);
-			EventCenter.Instance.Unregister((int)GameEvent.DISCARD_SHOW_ANI, OnDiscardShowAni);
-			EventCenter.Instance.Unregister((int)GameEvent.THE_END_JINBIBUZU, JinbibuzuClose);
-			EventCenter.Instance.Unregister((int)GameEvent.REFRASH_BUYCOIN, RefrashBuyCoin);
-			EventCenter.Instance.Unregister((int)GameEvent.ADD_PLAY_EFFECT_COUNT, AddPlayingEffectCount);
+			EventCenter.Instance.Unregister(GameEvent.TOGGLE_MAP_MID_BTN_SHOW, ShowBrightIdBtn);
+			EventCenter.Instance.Unregister(GameEvent.CLICK_SelECT_TIPS, OnClickSelectTips);
+			EventCenter.Instance.Unregister(GameEvent.DISCARD_SHOW_ANI, OnDiscardShowAni);
+			EventCenter.Instance.Unregister(GameEvent.THE_END_JINBIBUZU, JinbibuzuClose);
+			EventCenter.Instance.Unregister(GameEvent.REFRASH_BUYCOIN, RefrashBuyCoin);
+			EventCenter.Instance.Unregister(GameEvent.ADD_PLAY_EFFECT_COUNT, AddPlayingEffectCount);
 		}
 
 		public void JinbibuzuClose() {
@@ -531,7 +531,7 @@ namespace DDZ.UI{
 
 			GameCommon.RegisterButtonClickEvent(btnMaskBg, (btn) =>
 			{
-				EventCenter.Instance.SendEvent((int)GameEvent.MusicDestroyTable);
+				EventCenter.Instance.SendEvent(GameEvent.MusicDestroyTable);
 				tableGuide.ToStopGuide();
 				if(MonoSingleton<DDZBigBangManager>.Instance.isMyOutTurn && !MonoSingleton<DDZBigBangManager>.Instance.isNewRound && MonoSingleton<DDZBigBangManager>.Instance.canCatchCardsServer == 0)
 				{
@@ -806,7 +806,7 @@ namespace DDZ.UI{
 				canNext = false;
 				MonoSingleton<DDZBigBangManager>.Instance.inQuene = false;
 				TableInfo info = (msg.registerObj as TableInfoPackage).result;
-				EventCenter.Instance.SendEvent((int)GameEvent.TABLE_KIND_ID_UPDATE, info.tableKindId);
+				EventCenter.Instance.SendEvent(GameEvent.TABLE_KIND_ID_UPDATE, info.tableKindId);
 				MonoSingleton<DDZBigBangManager>.Instance.tableInfo = info;
 				MonoSingleton<DDZBigBangManager>.Instance.callModeGrab = info.config.grab == 1;
 				for (int i = 0; i < info.jiabeiInfo.Count; i++){
@@ -847,7 +847,7 @@ namespace DDZ.UI{
 				MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(1002, MonoSingleton<DDZBigBangManager>.Instance.tableseatDict[MonoSingleton<DDZBigBangManager>.Instance.leftSeatId]);
 				MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(1003, MonoSingleton<DDZBigBangManager>.Instance.tableseatDict[MonoSingleton<DDZBigBangManager>.Instance.rightSeatId]);
 				MonoSingleton<TableManager>.Instance.SetPlayerTableSeatData(1004, MonoSingleton<DDZBigBangManager>.Instance.tableseatDict[MonoSingleton<DDZBigBangManager>.Instance.oppositeSeatId]);
-				EventCenter.Instance.SendEvent((int)GameEvent.GUIDE_TABLE_INFO_IN_TABLE);
+				EventCenter.Instance.SendEvent(GameEvent.GUIDE_TABLE_INFO_IN_TABLE);
 				myoperaCom.tableClock.SetDecoration(1001);
 				leftoperaCom.tableClock.SetDecoration(1002);
 				rightoperaCom.tableClock.SetDecoration(1003);
@@ -879,7 +879,7 @@ namespace DDZ.UI{
 			int baseMulti = MonoSingleton<DDZBigBangManager>.Instance.tableInfo.config.basemulti;
 			switch (msg.ActionName){
 				case "game_ready":{
-					EventCenter.Instance.SendEvent((int)GameEvent.TABLE_GAME_START);
+					EventCenter.Instance.SendEvent(GameEvent.TABLE_GAME_START);
 					MonoSingleton<DDZBigBangManager>.Instance.innerTable = 1;
 					MonoSingleton<DDZBigBangManager>.Instance.inGame = true;
 					topCom.UpdateState(11);
@@ -1016,7 +1016,7 @@ namespace DDZ.UI{
 					return;
 				}
 				case "game_start":{
-					EventCenter.Instance.SendEvent((int)GameEvent.TABLE_GAME_START);
+					EventCenter.Instance.SendEvent(GameEvent.TABLE_GAME_START);
 					topCom.UpdateState(20);
 					TableCallGameStart gameStart = (msg.registerObj as TableCallGameStartPackage).result;
 					MonoSingleton<DDZBigBangManager>.Instance.ccrc = gameStart.stat.ccrc;
@@ -1063,7 +1063,7 @@ namespace DDZ.UI{
 
 					bottomCom.multiCom.RefreshMultiWithStat(gameStart.stat, baseMulti, "");
 					Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameStart.myCardNote;
-					EventCenter.Instance.SendEvent((int)GameEvent.CARDPLY_RECORDER_INIT);
+					EventCenter.Instance.SendEvent(GameEvent.CARDPLY_RECORDER_INIT);
 					return;
 				}
 				case "start_jiabei":{
@@ -1111,7 +1111,7 @@ namespace DDZ.UI{
 						selectDiverseOutCard.gameObject.SetActive(false);
 						myoperaCom.ShowLastCardsVoice(mycards.Count);
 						bottomCom.SetImgCantAffordState(false);
-						EventCenter.Instance.SendEvent((int)GameEvent.GUIDE_OUT_CARDS_IN_TABLE);
+						EventCenter.Instance.SendEvent(GameEvent.GUIDE_OUT_CARDS_IN_TABLE);
 						showSelectCardsTypeAni();
 					} else if (callCard.seatId == MonoSingleton<DDZBigBangManager>.Instance.leftSeatId){
 						leftoperaCom.ClearOutCards();
@@ -1166,7 +1166,7 @@ namespace DDZ.UI{
 					}
 
 					Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = callCard.myCardNote;
-					EventCenter.Instance.SendEvent((int)GameEvent.CARDPLY_RECORDER_INIT);
+					EventCenter.Instance.SendEvent(GameEvent.CARDPLY_RECORDER_INIT);
 					canNext = true;
 					return;
 				}
@@ -1180,7 +1180,7 @@ namespace DDZ.UI{
 					TableCallGameWin gameWin = (msg.registerObj as TableCallGameWinPackage).result;
 					MonoSingleton<DDZBigBangManager>.Instance.gameWinData = gameWin;
 					myPlayerHead.JiesuanUpdateTitle(gameWin.userTitleInfo.title, UserData.Instance.userName);
-					EventCenter.Instance.SendEvent((int)GameEvent.TABLE_GAME_WIN);
+					EventCenter.Instance.SendEvent(GameEvent.TABLE_GAME_WIN);
 					myPlayerHead.ChangeAiHeadShow(false);
 					leftPlayerHead.ChangeAiHeadShow(false);
 					rightPlayerHead.ChangeAiHeadShow(false);
@@ -1279,7 +1279,7 @@ namespace DDZ.UI{
 			SoundMgr.Instance.PlayBGAudio("bgm_hall", false, true);
 			MonoSingleton<DDZBigBangManager>.Instance.UNRegisterMsg();
 			if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable){
-				EventCenter.Instance.SendEvent((int)GameEvent.TABLE_EXIT_TO_LOBBY);
+				EventCenter.Instance.SendEvent(GameEvent.TABLE_EXIT_TO_LOBBY);
 			}
 
 			_cardPrefab = null;
@@ -1531,7 +1531,7 @@ namespace DDZ.UI{
 					}
 					
 					MonoSingleton<DDZBigBangManager>.Instance.isNewRound = MonoSingleton<DDZBigBangManager>.Instance.tableInfo.stat.topseat == 0 || MonoSingleton<DDZBigBangManager>.Instance.tableInfo.stat.topseat == MonoSingleton<DDZBigBangManager>.Instance.tableInfo.stat.nowop;
-					EventCenter.Instance.SendEvent((int)GameEvent.CARDPLY_RECORDER_INIT);
+					EventCenter.Instance.SendEvent(GameEvent.CARDPLY_RECORDER_INIT);
 					myoperaCom.UpdateState(30);
 					leftoperaCom.UpdateState(30);
 					rightoperaCom.UpdateState(30);
@@ -1637,7 +1637,7 @@ namespace DDZ.UI{
 			tipCom.ShowRoomDesc();
 			SetCardsNum(gameReady);
 			Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-			EventCenter.Instance.SendEvent((int)GameEvent.CARDPLY_RECORDER_INIT);
+			EventCenter.Instance.SendEvent(GameEvent.CARDPLY_RECORDER_INIT);
 			if (gameReady.firstSeat != MonoSingleton<DDZBigBangManager>.Instance.mySeatId){
 				yield return new WaitForSeconds(1);
 				canNext = true;
@@ -2188,7 +2188,7 @@ namespace DDZ.UI{
 				return;
 			}
 			setSelectEndStat();
-			EventCenter.Instance.SendEvent((int)GameEvent.GUIDE_REMIND_IN_TABLE);
+			EventCenter.Instance.SendEvent(GameEvent.GUIDE_REMIND_IN_TABLE);
 			SoundMgr.Instance.PlayVoice("click_cards");
 		}
 		private void OnPointerEnter_Handler(GameObject go, PointerEventData eventData)

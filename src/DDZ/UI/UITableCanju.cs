@@ -306,7 +306,7 @@ namespace DDZ.UI
                 SendMsgOutCard(new List<int>());
 
                 // 更新托管状态
-                EventCenter.Instance.SendEvent((int)GameEventDefine.GameEventDefine.NewMyChosenState);
+                EventCenter.Instance.SendEvent(GameEventDefine.GameEventDefine.NewMyChosenState);
             });
             // 出牌
             btnOut.onClick.AddListener(delegate ()
@@ -342,7 +342,7 @@ namespace DDZ.UI
                 // Zero wait passes at once. The same coroutine with a 3-second wait is the
                 // automatic pass started in UpdateOperateState.
                 StartCoroutine(ExecutePass(0));
-                EventCenter.Instance.SendEvent((int)GameEventDefine.GameEventDefine.NewMyChosenState);
+                EventCenter.Instance.SendEvent(GameEventDefine.GameEventDefine.NewMyChosenState);
             });
             #endregion
 
@@ -405,17 +405,17 @@ namespace DDZ.UI
         private void RegisterEventHandler()
         {
             // 一局开始
-            EventCenter.Instance.Register((int)GameEventDefine.GameEventDefine.NewStartLevel, ResetTable);
+            EventCenter.Instance.Register(GameEventDefine.GameEventDefine.NewStartLevel, ResetTable);
             // 更新我的头像框
-            EventCenter.Instance.Register((int)GameEventDefine.GameEventDefine.NewChangedHeadFrame, RefreshUserHeadFrame);
-            EventCenter.Instance.Register((int)GameEventDefine.GameEventDefine.NewBagUpdate, Updateredpoint);
+            EventCenter.Instance.Register(GameEventDefine.GameEventDefine.NewChangedHeadFrame, RefreshUserHeadFrame);
+            EventCenter.Instance.Register(GameEventDefine.GameEventDefine.NewBagUpdate, Updateredpoint);
         }
 
         private void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)GameEventDefine.GameEventDefine.NewStartLevel, ResetTable);
-            EventCenter.Instance.Unregister((int)GameEventDefine.GameEventDefine.NewChangedHeadFrame, RefreshUserHeadFrame);
-            EventCenter.Instance.Unregister((int)GameEventDefine.GameEventDefine.NewBagUpdate, Updateredpoint);
+            EventCenter.Instance.Unregister(GameEventDefine.GameEventDefine.NewStartLevel, ResetTable);
+            EventCenter.Instance.Unregister(GameEventDefine.GameEventDefine.NewChangedHeadFrame, RefreshUserHeadFrame);
+            EventCenter.Instance.Unregister(GameEventDefine.GameEventDefine.NewBagUpdate, Updateredpoint);
         }
 
         /// <summary>
@@ -597,7 +597,7 @@ namespace DDZ.UI
                 List<PokerCard> outCards = new List<PokerCard>();
                 // Position 0 is the farmer's Down side throughout this file; the other branch is
                 // the landlord's Up side.
-                if ((int)pPos == 0)
+                if (pPos == 0)
                 {
                     for (int i = 0; i < myCardList.Count; i++)
                     {
@@ -634,9 +634,9 @@ namespace DDZ.UI
             }
 
             // The landlord's hand is drawn at 0.6 scale, so its base spacing is 166 × 0.6 = 99.6.
-            float scale = ((int)pPos == 0) ? 1 : 0.6f;
+            float scale = (pPos == 0) ? 1 : 0.6f;
 
-            Transform myCardSpacePanel = ((int)pPos == 0) ? farmerHandCardsTran : landLordHandCardsTran;
+            Transform myCardSpacePanel = (pPos == 0) ? farmerHandCardsTran : landLordHandCardsTran;
             int allCardsCnt = cards.Count;
             float spacing = 166f * scale;
             // Panel width grows with the card count. For example, 10 farmer cards give 10 × 166 ×
@@ -657,7 +657,7 @@ namespace DDZ.UI
             // sorted order.
             cardInfo = CardCommon.GetCardListSorted(cardInfo);
 
-            if ((int)pPos == 0)
+            if (pPos == 0)
             {
                 for (int i = 0; i < cardInfo.Count; i++)
                 {
@@ -719,7 +719,7 @@ namespace DDZ.UI
         /// <param name="cards">牌</param>
         private void UpdateOutedCards(CanjuMgr.PlayerPos pPos, List<int> cards)
         {
-            Transform outCardSpacePanel = ((int)pPos == 0) ? farmerOutCardsTran : landLordOutCardsTran;
+            Transform outCardSpacePanel = (pPos == 0) ? farmerOutCardsTran : landLordOutCardsTran;
 
             #region 清空当方出的牌
             // Children are destroyed from last to first, so the index stays valid while the count
@@ -794,7 +794,7 @@ namespace DDZ.UI
             }
 
             // 更新托管状态
-            EventCenter.Instance.SendEvent((int)GameEventDefine.GameEventDefine.NewMyChosenState);
+            EventCenter.Instance.SendEvent(GameEventDefine.GameEventDefine.NewMyChosenState);
 
             operatePanel.gameObject.SetActive(false);
             SendMsgOutCard(new List<int>());
@@ -1150,7 +1150,7 @@ namespace DDZ.UI
 
             SoundMgr.Instance.PlayBGAudio("bgm_hall", false, true);
 
-            EventCenter.Instance.SendEvent((int)GameEventDefine.GameEventDefine.ClosingCurrentTable);
+            EventCenter.Instance.SendEvent(GameEventDefine.GameEventDefine.ClosingCurrentTable);
         }
 
         private void Updateredpoint()

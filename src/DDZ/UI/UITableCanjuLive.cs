@@ -397,7 +397,7 @@ namespace DDZ.UI
                 ChangeTurn(true);
                 playerBuchuTip.SetTransActive(true);
                 
-                EventCenter.Instance.SendEvent((int)EventEnum.TUTORIAL_PROS);
+                EventCenter.Instance.SendEvent(EventEnum.TUTORIAL_PROS);
             });
 
             btnOut.onClick.AddListener(delegate()
@@ -448,7 +448,7 @@ namespace DDZ.UI
                 // Runs the pass at once (wait 0). ExecutePass picks the side from IsRobotTurn when
                 // it runs.
                 StartCoroutine(ExecutePass(0, false));
-                EventCenter.Instance.SendEvent((int)EventEnum.TUTORIAL_PROS);
+                EventCenter.Instance.SendEvent(EventEnum.TUTORIAL_PROS);
 
             });
             // The robot panel's buttons drive the robot side by hand. They are shown only when the
@@ -470,7 +470,7 @@ namespace DDZ.UI
         void OnRobotCantAfford()
         {
             StartCoroutine(ExecutePass(0, false));
-            EventCenter.Instance.SendEvent((int)EventEnum.TUTORIAL_PROS);
+            EventCenter.Instance.SendEvent(EventEnum.TUTORIAL_PROS);
 
         }
 
@@ -494,7 +494,7 @@ namespace DDZ.UI
             ChangeTurn(!IsRobotTurn);
             robotBuchuTip.SetTransActive(true);
             
-            EventCenter.Instance.SendEvent((int)EventEnum.TUTORIAL_PROS);
+            EventCenter.Instance.SendEvent(EventEnum.TUTORIAL_PROS);
 
         }
 
@@ -583,14 +583,14 @@ namespace DDZ.UI
         {
             // Registered in OnEnable and removed in OnDisable, so each open registers each handler
             // once.
-            EventCenter.Instance.Register((int) EventEnum.ON_REPLAY_LIVE, ResetTable);
-            EventCenter.Instance.Register((int) EventEnum.ON_DECORATION_CHANGED, RefreshUserHeadFrame);
+            EventCenter.Instance.Register(EventEnum.ON_REPLAY_LIVE, ResetTable);
+            EventCenter.Instance.Register(EventEnum.ON_DECORATION_CHANGED, RefreshUserHeadFrame);
         }
 
         void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int) EventEnum.ON_REPLAY_LIVE, ResetTable);
-            EventCenter.Instance.Unregister((int) EventEnum.ON_DECORATION_CHANGED, RefreshUserHeadFrame);
+            EventCenter.Instance.Unregister(EventEnum.ON_REPLAY_LIVE, ResetTable);
+            EventCenter.Instance.Unregister(EventEnum.ON_DECORATION_CHANGED, RefreshUserHeadFrame);
         }
 
         void RegisterMsgHandler()
@@ -898,7 +898,7 @@ namespace DDZ.UI
             }
 
             operatePanel.gameObject.SetActive(false);
-            EventCenter.Instance.SendEvent((int) EventEnum.TUTORIAL_PROS);
+            EventCenter.Instance.SendEvent(EventEnum.TUTORIAL_PROS);
 
             // The "not playing" tip is shown for the passing side and hidden for the other.
             CanjuMgr.PlayerPos pPos = IsRobotTurn ? CanjuMgr.PlayerPos.Up : CanjuMgr.PlayerPos.Down;
@@ -1350,7 +1350,7 @@ namespace DDZ.UI
             UnRegisterEventHandler();
             UnRegisterMsgHandler();
             SoundMgr.Instance.PlayBGAudio("bgm_hall");
-            EventCenter.Instance.SendEvent((int)EventEnum.CANJU_LIVE_TABLE_CLOSED);
+            EventCenter.Instance.SendEvent(EventEnum.CANJU_LIVE_TABLE_CLOSED);
         }
 
         void Updateredpoint()

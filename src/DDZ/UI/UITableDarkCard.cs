@@ -185,7 +185,7 @@ namespace DDZ.UI
 				_playingEffectCount = value;
 				// The camera is loaded asynchronously, so changes to the count made before it
 				// loads only update the number.
-				if ((UnityEngine.Object)_effectCamera)
+				if (_effectCamera)
 				{
 					if (UISettingMgr.Instance.Quality < 2)
 					{
@@ -314,7 +314,7 @@ namespace DDZ.UI
 			float targetAspect = 1.7765957f;
 			Camera worldCamera = transform.parent.GetComponent<Canvas>().worldCamera;
 			float orthographicSize = worldCamera.orthographicSize;
-			float aspect = (float)Screen.width * 1f / (float)Screen.height;
+			float aspect = Screen.width * 1f / Screen.height;
 			if (aspect < targetAspect)
 			{
 				orthographicSize /= aspect / targetAspect;
@@ -642,12 +642,12 @@ namespace DDZ.UI
 
 		public void ShowOutCardClock()
 		{
-			(outCardClock as Component).transform.localScale = Vector3.one;
+			outCardClock.transform.localScale = Vector3.one;
 		}
 
 		public void HideOutCardClock()
 		{
-			(outCardClock as Component).transform.localScale = Vector3.zero;
+			outCardClock.transform.localScale = Vector3.zero;
 		}
 
 		public void InitCardDeck()
@@ -1219,7 +1219,7 @@ namespace DDZ.UI
 			base.gameObject.AddComponent<UIViewResize>();
 			float x = transform.GetComponent<RectTransform>().offsetMin.x;
 			(transform.Find("TiaoFu") as RectTransform).anchoredPosition = new Vector2(x, 145f);
-			(transform.Find("bottom_back") as RectTransform).sizeDelta = new Vector2((float)Screen.width, 62f);
+			(transform.Find("bottom_back") as RectTransform).sizeDelta = new Vector2(Screen.width, 62f);
 			// The pool and the final-battle nodes are pushed out by the safe-area offset on both
 			// sides, so they span the full screen width.
 			RectTransform effectPoolRect = transform.Find("EffectPool") as RectTransform;
@@ -1645,7 +1645,7 @@ namespace DDZ.UI
 					if (DarkCardManager.Instance.roundStartResult != null)
 					{
 						TableCallRoundStartResult roundStartResult = DarkCardManager.Instance.roundStartResult;
-						delaySec = 0.1f + 0.03f * (float)(6 + (roundStartResult.round - 1) * 2);
+						delaySec = 0.1f + 0.03f * (6 + (roundStartResult.round - 1) * 2);
 					}
 					GameCommon.DelayCallBack(delaySec, delegate
 					{

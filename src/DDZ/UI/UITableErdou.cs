@@ -56,41 +56,41 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)DDZEventType.StartSupei, this.StartSupei);
-            EventCenter.Instance.Register((int)DDZEventType.Reconnect2Lobby, this.Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register((int)DDZEventType.ReturnFakeTable, this.ReturnFakeTable);
-            EventCenter.Instance.Register((int)DDZEventType.ChangeBaseHideCardState, this.ChangeBaseHideCardShow);
-            EventCenter.Instance.Register((int)DDZEventType.ResponseGetChip, this.UpdateMyChipInfo);
-            EventCenter.Instance.Register((int)DDZEventType.SelectedPlayCard, this.SelectedPlayCard);
-            EventCenter.Instance.Register((int)DDZEventType.SetBaseCardAni, this.SetBaseCardShow);
-            EventCenter.Instance.Register((int)DDZEventType.ShowScoreboardBtn, this.ShowScoreboardBtn);
-            EventCenter.Instance.Register((int)DDZEventType.GuideCantAfford, this.GuideCantAfford);
-            EventCenter.Instance.Register((int)DDZEventType.GuideReSelectCards, this.GuideReSelectCards);
-            EventCenter.Instance.Register((int)DDZEventType.UpdateDecoration, this.UpdateDecoratin);
-            EventCenter.Instance.Register((int)DDZEventType.BFGetBulletReward_Show, this.ShowBFReward);
-            EventCenter.Instance.Register((int)DDZEventType.BFGetBulletReward_GetReward, this.BFChatGetForever);
-            EventCenter.Instance.Register((int)DDZEventType.BFGetBulletReward_GetRewardSeconds, this.BFChatGetTryOut);
-            EventCenter.Instance.Register((int)DDZEventType.Jin_bi_bu_zu_close, this.JinbibuzuClose);
+            EventCenter.Instance.Register(DDZEventType.StartSupei, this.StartSupei);
+            EventCenter.Instance.Register(DDZEventType.Reconnect2Lobby, this.Reconnect2Lobby_Handler);
+            EventCenter.Instance.Register(DDZEventType.ReturnFakeTable, this.ReturnFakeTable);
+            EventCenter.Instance.Register(DDZEventType.ChangeBaseHideCardState, this.ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(DDZEventType.ResponseGetChip, this.UpdateMyChipInfo);
+            EventCenter.Instance.Register(DDZEventType.SelectedPlayCard, this.SelectedPlayCard);
+            EventCenter.Instance.Register(DDZEventType.SetBaseCardAni, this.SetBaseCardShow);
+            EventCenter.Instance.Register(DDZEventType.ShowScoreboardBtn, this.ShowScoreboardBtn);
+            EventCenter.Instance.Register(DDZEventType.GuideCantAfford, this.GuideCantAfford);
+            EventCenter.Instance.Register(DDZEventType.GuideReSelectCards, this.GuideReSelectCards);
+            EventCenter.Instance.Register(DDZEventType.UpdateDecoration, this.UpdateDecoratin);
+            EventCenter.Instance.Register(DDZEventType.BFGetBulletReward_Show, this.ShowBFReward);
+            EventCenter.Instance.Register(DDZEventType.BFGetBulletReward_GetReward, this.BFChatGetForever);
+            EventCenter.Instance.Register(DDZEventType.BFGetBulletReward_GetRewardSeconds, this.BFChatGetTryOut);
+            EventCenter.Instance.Register(DDZEventType.Jin_bi_bu_zu_close, this.JinbibuzuClose);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister((int)DDZEventType.StartSupei, this.StartSupei);
-            EventCenter.Instance.Unregister((int)DDZEventType.Reconnect2Lobby, this.Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister((int)DDZEventType.ReturnFakeTable, this.ReturnFakeTable);
-            EventCenter.Instance.Unregister((int)DDZEventType.ChangeBaseHideCardState, this.ChangeBaseHideCardShow);
-            EventCenter.Instance.Unregister((int)DDZEventType.ResponseGetChip, this.UpdateMyChipInfo);
-            EventCenter.Instance.Unregister((int)DDZEventType.SelectedPlayCard, this.SelectedPlayCard);
-            EventCenter.Instance.Unregister((int)DDZEventType.SetBaseCardAni, this.SetBaseCardShow);
-            EventCenter.Instance.Unregister((int)DDZEventType.ShowScoreboardBtn, this.ShowScoreboardBtn);
-            EventCenter.Instance.Unregister((int)DDZEventType.GuideCantAfford, this.GuideCantAfford);
-            EventCenter.Instance.Unregister((int)DDZEventType.GuideReSelectCards, this.GuideReSelectCards);
-            EventCenter.Instance.Unregister((int)DDZEventType.UpdateDecoration, this.UpdateDecoratin);
-            EventCenter.Instance.Unregister((int)DDZEventType.BFGetBulletReward_Show, this.ShowBFReward);
-            EventCenter.Instance.Unregister((int)DDZEventType.BFGetBulletReward_GetReward, this.BFChatGetForever);
-            EventCenter.Instance.Unregister((int)DDZEventType.BFGetBulletReward_GetRewardSeconds, this.BFChatGetTryOut);
-            EventCenter.Instance.Unregister((int)DDZEventType.Jin_bi_bu_zu_close, this.JinbibuzuClose);
+            EventCenter.Instance.Unregister(DDZEventType.StartSupei, this.StartSupei);
+            EventCenter.Instance.Unregister(DDZEventType.Reconnect2Lobby, this.Reconnect2Lobby_Handler);
+            EventCenter.Instance.Unregister(DDZEventType.ReturnFakeTable, this.ReturnFakeTable);
+            EventCenter.Instance.Unregister(DDZEventType.ChangeBaseHideCardState, this.ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(DDZEventType.ResponseGetChip, this.UpdateMyChipInfo);
+            EventCenter.Instance.Unregister(DDZEventType.SelectedPlayCard, this.SelectedPlayCard);
+            EventCenter.Instance.Unregister(DDZEventType.SetBaseCardAni, this.SetBaseCardShow);
+            EventCenter.Instance.Unregister(DDZEventType.ShowScoreboardBtn, this.ShowScoreboardBtn);
+            EventCenter.Instance.Unregister(DDZEventType.GuideCantAfford, this.GuideCantAfford);
+            EventCenter.Instance.Unregister(DDZEventType.GuideReSelectCards, this.GuideReSelectCards);
+            EventCenter.Instance.Unregister(DDZEventType.UpdateDecoration, this.UpdateDecoratin);
+            EventCenter.Instance.Unregister(DDZEventType.BFGetBulletReward_Show, this.ShowBFReward);
+            EventCenter.Instance.Unregister(DDZEventType.BFGetBulletReward_GetReward, this.BFChatGetForever);
+            EventCenter.Instance.Unregister(DDZEventType.BFGetBulletReward_GetRewardSeconds, this.BFChatGetTryOut);
+            EventCenter.Instance.Unregister(DDZEventType.Jin_bi_bu_zu_close, this.JinbibuzuClose);
         }
 
         public void JinbibuzuClose()
@@ -137,7 +137,7 @@ namespace DDZ.UI
             bottomCom.Init();
             bottomCom.UpdateState((int)TableStateType.PRE_START);
 
-            EventCenter.Instance.SendEvent((int)DDZEventType.ResetToGoldMatchCountDown);
+            EventCenter.Instance.SendEvent(DDZEventType.ResetToGoldMatchCountDown);
 
             myoperaCom = transform.Find("Operatings/MyPlayer").gameObject.AddComponent<ErDouMyPlayerComment>();
             leftoperaCom = transform.Find("Operatings/LeftPlayer").gameObject.AddComponent<ErDouLeftPlayerComment>();
@@ -194,12 +194,12 @@ namespace DDZ.UI
                 tipCom.UpdateState((int)TableStateType.PRE_START);
                 topCom.SwitchDownCardShow(false);
                 topCom.fakeTableBuyPanel.ShowPanel(true);
-                EventCenter.Instance.SendEvent((int)DDZEventType.ResetToGoldMatchCountDown);
+                EventCenter.Instance.SendEvent(DDZEventType.ResetToGoldMatchCountDown);
             }
             else
             {
                 tipCom.UpdateState((int)TableStateType.QUEUE_ING);
-                EventCenter.Instance.SendEvent((int)DDZEventType.ResetToQueueMatchCountdown);
+                EventCenter.Instance.SendEvent(DDZEventType.ResetToQueueMatchCountdown);
             }
 
             // innerTable is set to 1 when table_info or game_ready arrives.
@@ -241,7 +241,7 @@ namespace DDZ.UI
         {
             tipCom.UpdateState((int)TableStateType.READY_DOING);
             topCom.UpdateState((int)TableStateType.READY_DOING);
-            EventCenter.Instance.SendEvent((int)DDZEventType.ResetToGoldMatchCountDown);
+            EventCenter.Instance.SendEvent(DDZEventType.ResetToGoldMatchCountDown);
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
         }
@@ -265,7 +265,7 @@ namespace DDZ.UI
             tipCom.UpdateState((int)TableStateType.QUEUE_ING);
             bottomCom.UpdateState((int)TableStateType.QUEUE_ING);
             topCom.UpdateState((int)TableStateType.QUEUE_ING);
-            EventCenter.Instance.SendEvent((int)DDZEventType.ResetToQueueMatchCountdown);
+            EventCenter.Instance.SendEvent(DDZEventType.ResetToQueueMatchCountdown);
             topCom.fakeTableBuyPanel.ShowPanel(false);
             topCom.SwitchDownCardShow(enableBaseCardItem != 1);
 
@@ -296,16 +296,16 @@ namespace DDZ.UI
             // if that type is WingedBomb or JetPack, so it is compared on the same terms.
             if (!ErDouManager.Instance.isNewRound && DDZJDCardHelper.IsNotClearCardType(selectedcards))
             {
-                if (topcardtype == (int)CardType.WingedBomb || topcardtype == (int)CardType.JetPack)
+                if (topcardtype == CardType.WingedBomb || topcardtype == CardType.JetPack)
                 {
                     serverType = topcardtype;
                 }
             }
             // A selection read as ThreeWithPairs with the same card count as a WingedBomb on top
             // is sent as WingedBomb so the comparison can succeed.
-            if (topcardtype == (int)CardType.WingedBomb && serverType == (int)CardType.ThreeWithPairs && selectedcards.Count == topcards.Count)
+            if (topcardtype == CardType.WingedBomb && serverType == CardType.ThreeWithPairs && selectedcards.Count == topcards.Count)
             {
-                serverType = (int)CardType.WingedBomb;
+                serverType = CardType.WingedBomb;
             }
             if (DDZJDCardHelper.CanSend(selectedcards, topcards, serverType, topcardtype))
             {
@@ -436,7 +436,7 @@ namespace DDZ.UI
                     ErDouManager.Instance.innerTable = 1;
                     canNext = false;
                     ErDouManager.Instance.inQuene = false;
-                    TableInfo tableinfo = ((tMsgBody.registerObj as TableInfoPackage).result as TableInfo);
+                    TableInfo tableinfo = (tMsgBody.registerObj as TableInfoPackage).result;
                     ErDouManager.Instance.tableInfo = tableinfo;
                     ErDouManager.Instance.callModeGrab = tableinfo.config.grab == 1 ? true : false;
 
@@ -508,13 +508,13 @@ namespace DDZ.UI
                     switch (tMsgBody.ActionName)
                     {
                         case "game_ready":
-                            EventCenter.Instance.SendEvent((int)DDZEventType.SetJiesuanPanelInitModeData);
+                            EventCenter.Instance.SendEvent(DDZEventType.SetJiesuanPanelInitModeData);
                             ErDouManager.Instance.innerTable = 1;
                             ErDouManager.Instance.inGame = true;
                             topCom.UpdateState((int)TableStateType.START_SIGNING);
                             bottomCom.UpdateState((int)TableStateType.START_SIGNING);
                             tipCom.UpdateState((int)TableStateType.START_SIGNING);
-                            EventCenter.Instance.SendEvent((int)DDZEventType.ResetToQueueMatchCountdown);
+                            EventCenter.Instance.SendEvent(DDZEventType.ResetToQueueMatchCountdown);
                             myoperaCom.UpdateState((int)TableStateType.START_SIGNING);
                             leftoperaCom.UpdateState((int)TableStateType.START_SIGNING);
 
@@ -561,7 +561,7 @@ namespace DDZ.UI
 
                         case "next":
                             canNext = false;
-                            TableCallNext tableCallNext = ((tMsgBody.registerObj as TableCallNextPackage).result as TableCallNext);
+                            TableCallNext tableCallNext = (tMsgBody.registerObj as TableCallNextPackage).result;
                             ErDouManager.Instance.ccrc = tableCallNext.stat.ccrc;
                             ErDouManager.Instance.called = tableCallNext.stat.call;
                             // Any call value of 1 or more counts as a grab having taken place.
@@ -642,7 +642,7 @@ namespace DDZ.UI
                             break;
 
                         case "game_start":
-                            EventCenter.Instance.SendEvent((int)DDZEventType.SetJiesuanPanelInitModeData);
+                            EventCenter.Instance.SendEvent(DDZEventType.SetJiesuanPanelInitModeData);
                             TableCallGameStart gameStart = (tMsgBody.registerObj as TableCallGameStartPackage).result;
                             ErDouManager.Instance.ccrc = gameStart.stat.ccrc;
                             ErDouManager.Instance.dizhuSeatId = gameStart.stat.dizhu;
@@ -727,17 +727,17 @@ namespace DDZ.UI
                             bottomCom.multiCom.RefreshMultiWithStat(gameStart.stat, basemulti);
 
                             CardPlayerMgr.Instance.cardPlayRecordList = gameStart.myCardNote;
-                            EventCenter.Instance.SendEvent((int)DDZEventType.ShowRecordCount);
+                            EventCenter.Instance.SendEvent(DDZEventType.ShowRecordCount);
                             break;
 
                         case "start_jiabei":
                             canNext = false;
-                            TableCallStartJiabei startJiabei = (tMsgBody.registerObj as TableCallStartJiabeiPackage).result as TableCallStartJiabei;
+                            TableCallStartJiabei startJiabei = (tMsgBody.registerObj as TableCallStartJiabeiPackage).result;
                             StartCoroutine(StartJiabeiHandler(startJiabei));
                             break;
 
                         case "user_jiabei":
-                            TableUserJiaBei userJiaBei = (tMsgBody.registerObj as TableUserJiaBeiPackage).result as TableUserJiaBei;
+                            TableUserJiaBei userJiaBei = (tMsgBody.registerObj as TableUserJiaBeiPackage).result;
                             StartCoroutine(JiabeiEndHandler(userJiaBei));
                             if (userJiaBei.seatId == ErDouManager.Instance.mySeatId)
                             {
@@ -790,7 +790,7 @@ namespace DDZ.UI
                                 this.ResetMyCards(afterlist, myCardsTran);
                                 selectDiverseOutCard.gameObject.SetActive(false);
                                 myoperaCom.ShowLastCardsVoice(mycards.Count);
-                                EventCenter.Instance.SendEvent((int)DDZEventType.RefreshUIAfterSelfPlayCard);
+                                EventCenter.Instance.SendEvent(DDZEventType.RefreshUIAfterSelfPlayCard);
                             }
                             else if (cardChange.seatId == ErDouManager.Instance.leftSeatId)
                             {
@@ -815,7 +815,7 @@ namespace DDZ.UI
 
                             bottomCom.multiCom.RefreshMultiWithStat(cardChange.stat, basemulti);
                             CardPlayerMgr.Instance.cardPlayRecordList = cardChange.myCardNote;
-                            EventCenter.Instance.SendEvent((int)DDZEventType.ShowRecordCount);
+                            EventCenter.Instance.SendEvent(DDZEventType.ShowRecordCount);
                             canNext = true;
                             break;
 
@@ -829,7 +829,7 @@ namespace DDZ.UI
 
                             this.myPlayerHead.JiesuanUpdateTitle(gameWin.userTitleInfo.title, UserData.Instance.userName);
 
-                            EventCenter.Instance.SendEvent((int)DDZEventType.WindowCloseInGame);
+                            EventCenter.Instance.SendEvent(DDZEventType.WindowCloseInGame);
                             myPlayerHead.ChangeAiHeadShow(false);
                             leftPlayerHead.ChangeAiHeadShow(false);
                             tipCom.SwitchErdouTipShow(false, false, false, 0);
@@ -913,7 +913,7 @@ namespace DDZ.UI
             if (!SniperAnchorMgr.Instance.isTableToTable)
             {
                 //解绑消息
-                EventCenter.Instance.SendEvent((int)DDZEventType.UnRegisterFAMMsg);
+                EventCenter.Instance.SendEvent(DDZEventType.UnRegisterFAMMsg);
             }
 
             _cardPrefab = null;
@@ -1020,21 +1020,21 @@ namespace DDZ.UI
             switch (MonoSingleton<ErDouManager>.Instance.tableInfo.stat.state)
             {
                 case (int)TableStateType.PRE_START:
-                    EventCenter.Instance.SendEvent((int)DDZEventType.ResetToGoldMatchCountDown);
+                    EventCenter.Instance.SendEvent(DDZEventType.ResetToGoldMatchCountDown);
                     break;
                 case (int)TableStateType.QUEUE_ING:
                     topCom.UpdateState(MonoSingleton<ErDouManager>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(MonoSingleton<ErDouManager>.Instance.tableInfo.stat.state);
                     tipCom.UpdateState(MonoSingleton<ErDouManager>.Instance.tableInfo.stat.state);
-                    EventCenter.Instance.SendEvent((int)DDZEventType.ResetToQueueMatchCountdown);
+                    EventCenter.Instance.SendEvent(DDZEventType.ResetToQueueMatchCountdown);
                     break;
                 case (int)CallState.CALLING:
                 case (int)CallState.GRABING:
                 case (int)CallState.PLAYING:
-                    EventCenter.Instance.SendEvent((int)DDZEventType.ResetToQueueMatchCountdown);
+                    EventCenter.Instance.SendEvent(DDZEventType.ResetToQueueMatchCountdown);
                     CardPlayerMgr.Instance.cardPlayRecordList = MonoSingleton<ErDouManager>.Instance.tableInfo.myCardNote;
                     MonoSingleton<ErDouManager>.Instance.topCardTypeId = MonoSingleton<ErDouManager>.Instance.tableInfo.stat.topCardTypeId;
-                    EventCenter.Instance.SendEvent((int)DDZEventType.ShowRecordCount);
+                    EventCenter.Instance.SendEvent(DDZEventType.ShowRecordCount);
                     myoperaCom.UpdateState((int)TableStateType.PLAYING);
                     leftoperaCom.UpdateState((int)TableStateType.PLAYING);
                     topCom.UpdateState(MonoSingleton<ErDouManager>.Instance.tableInfo.stat.state);
@@ -1208,7 +1208,7 @@ namespace DDZ.UI
             tipCom.leftSeatCard = 17;
             leftoperaCom.UpdateCardsNum(tipCom.leftSeatCard);
             CardPlayerMgr.Instance.cardPlayRecordList = gameReady.myCardNote;
-            EventCenter.Instance.SendEvent((int)DDZEventType.ShowRecordCount);
+            EventCenter.Instance.SendEvent(DDZEventType.ShowRecordCount);
             // If the other seat acts first, the queue waits one second so the deal animation can
             // finish first.
             if (gameReady.firstSeat != MonoSingleton<ErDouManager>.Instance.mySeatId)
@@ -1686,7 +1686,7 @@ namespace DDZ.UI
             if (lockCards || tuoguan)
                 return;
             setSelectEndStat();
-            EventCenter.Instance.SendEvent((int)DDZEventType.GuideReSelectCards);
+            EventCenter.Instance.SendEvent(DDZEventType.GuideReSelectCards);
 
             SoundMgr.Instance.PlayVoice("click_cards");
         }

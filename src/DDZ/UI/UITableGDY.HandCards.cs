@@ -215,17 +215,17 @@ namespace DDZ.UI
                 else if (playSeatId == MonoSingleton<GDYManager>.Instance.leftSeatId)
                 {
                     StartCoroutine(SendOtherCardStart(leftFlyObj, leftoperaCom.displayTrans,
-                        (leftoperaCom as GDYLeftPlayerComment).cardCountTrans, waitTime, cardCount));
+                        leftoperaCom.cardCountTrans, waitTime, cardCount));
                 }
                 else if (playSeatId == MonoSingleton<GDYManager>.Instance.rightSeatId)
                 {
                     StartCoroutine(SendOtherCardStart(rightFlyObj, rightoperaCom.displayTrans,
-                        (rightoperaCom as GDYRightPlayerComment).cardCountTrans, waitTime, cardCount));
+                        rightoperaCom.cardCountTrans, waitTime, cardCount));
                 }
                 else if (playSeatId == MonoSingleton<GDYManager>.Instance.oppositeSeatId)
                 {
                     StartCoroutine(SendOtherCardStart(oppFlyObj, oppositeoperaCom.displayTrans,
-                        (oppositeoperaCom as GDYOppositePlayerComment).cardCountTrans, waitTime, cardCount));
+                        oppositeoperaCom.cardCountTrans, waitTime, cardCount));
                 }
             }
 

@@ -285,7 +285,7 @@ namespace DDZ.UI {
                         // example, a marked draw at position 3 gives 2.5 + 2 * 0.2 = 2.9 s.
                         float delayTime = 0.9f;
                         if (hasMarkedDraw) {
-                            delayTime = 2.5f + (float)(index - 1) * drawInterval;
+                            delayTime = 2.5f + (index - 1) * drawInterval;
                         }
 
                         GameCommon.DelayExecute(delayTime, delegate {

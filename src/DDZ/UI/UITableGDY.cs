@@ -221,38 +221,38 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)ClientEvent.GDY_ShowSelectCardsTypeAniEvent,
+            EventCenter.Instance.Register(ClientEvent.GDY_ShowSelectCardsTypeAniEvent,
                 showSelectCardsTypeAni);
-            EventCenter.Instance.Register((int)ClientEvent.ResumeTable, StartSupei);
-            EventCenter.Instance.Register((int)ClientEvent.GDY_Reconnect2Lobby_Event, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register((int)ClientEvent.GDY_Reconnect2Game_Event, StartNewGame);
+            EventCenter.Instance.Register(ClientEvent.ResumeTable, StartSupei);
+            EventCenter.Instance.Register(ClientEvent.GDY_Reconnect2Lobby_Event, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Register(ClientEvent.GDY_Reconnect2Game_Event, StartNewGame);
 
-            EventCenter.Instance.Register((int)ClientEvent.GDY_QuickStartError, QuickStartError);
-            EventCenter.Instance.Register((int)ClientEvent.GDY_ReturnFakeTable, ReturnFakeTable);
-            EventCenter.Instance.Register((int)ClientEvent.GDY_BaseHideCardShow, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(ClientEvent.GDY_QuickStartError, QuickStartError);
+            EventCenter.Instance.Register(ClientEvent.GDY_ReturnFakeTable, ReturnFakeTable);
+            EventCenter.Instance.Register(ClientEvent.GDY_BaseHideCardShow, ChangeBaseHideCardShow);
 
-            EventCenter.Instance.Register((int)ClientEvent.Info_ChipsChange, UpdateMyChipInfo);
-            EventCenter.Instance.Register((int)ClientEvent.GDY_SelectCardPlayCard, SelectedPlayCard);
+            EventCenter.Instance.Register(ClientEvent.Info_ChipsChange, UpdateMyChipInfo);
+            EventCenter.Instance.Register(ClientEvent.GDY_SelectCardPlayCard, SelectedPlayCard);
 
             //教学
             EventCenter.Instance.Register(ClientEvent.RegisterGuideCantAfford, GuideCantAfford);
             EventCenter.Instance.Register(ClientEvent.RegisterGuideReSelectCards, GuideReSelectCards);
 
-            EventCenter.Instance.Register((int)ClientEvent.JIE_SHAN_RECEIVE, UpdateDecoratin);
+            EventCenter.Instance.Register(ClientEvent.JIE_SHAN_RECEIVE, UpdateDecoratin);
             //爆发高手完成结算
-            EventCenter.Instance.Register((int)ClientEvent.Bf_ReceiveFinalReward, ShowBFReward);
+            EventCenter.Instance.Register(ClientEvent.Bf_ReceiveFinalReward, ShowBFReward);
             //爆发高手拿到永久体验
-            EventCenter.Instance.Register((int)ClientEvent.Bf_ReceiveForeverLuckGet, BFChatGetForever);
-            EventCenter.Instance.Register((int)ClientEvent.Bf_ReceiveTryoutInfo, BFChatGetTryOut);
+            EventCenter.Instance.Register(ClientEvent.Bf_ReceiveForeverLuckGet, BFChatGetForever);
+            EventCenter.Instance.Register(ClientEvent.Bf_ReceiveTryoutInfo, BFChatGetTryOut);
 
-            EventCenter.Instance.Register((int)ClientEvent.JinbibuzuClose, JinbibuzuClose);
-            EventCenter.Instance.Register((int)ClientEvent.RefrashBuyCoin, RefrashBuyCoin);
+            EventCenter.Instance.Register(ClientEvent.JinbibuzuClose, JinbibuzuClose);
+            EventCenter.Instance.Register(ClientEvent.RefrashBuyCoin, RefrashBuyCoin);
             EventCenter.Instance.Register(ClientEvent.SNIPER_ANCHOR_PUSH_MATCH_RESULT, SniperAnchorMatchResult);
             EventCenter.Instance.Register(ClientEvent.SNIPER_ANCHOR_PUSH_GAME_RESULT, SniperAnchorGameResult);
             EventCenter.Instance.Register(ClientEvent.SNIPER_ANCHOR_PLAY_EFF, SniperAnchorPlaySniperEffect);
             EventCenter.Instance.Register(ClientEvent.SNIPER_ANCHOR_RADAR_EMPTY, ShowRadarEmpty);
 
-            EventCenter.Instance.Register((int)ClientEvent.TargetTask_Show, ShowTargetTask);
+            EventCenter.Instance.Register(ClientEvent.TargetTask_Show, ShowTargetTask);
             EventCenter.Instance.Register(ClientEvent.BANKRUPT_WINDOW, ShowBankruptWindow);
             EventCenter.Instance.Register(ClientEvent.BoomEmoteUpdate,UpdateMyDecoration);
         }
@@ -265,37 +265,37 @@ namespace DDZ.UI
         {
             base.OnRemoveListener();
             bbEffectDict = null;
-            EventCenter.Instance.Unregister((int)ClientEvent.GDY_ShowSelectCardsTypeAniEvent,
+            EventCenter.Instance.Unregister(ClientEvent.GDY_ShowSelectCardsTypeAniEvent,
                 showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister((int)ClientEvent.ResumeTable, StartSupei);
-            EventCenter.Instance.Unregister((int)ClientEvent.GDY_Reconnect2Lobby_Event, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister((int)ClientEvent.GDY_Reconnect2Game_Event, StartNewGame);
-            EventCenter.Instance.Unregister((int)ClientEvent.GDY_QuickStartError, QuickStartError);
-            EventCenter.Instance.Unregister((int)ClientEvent.GDY_ReturnFakeTable, ReturnFakeTable);
-            EventCenter.Instance.Unregister((int)ClientEvent.GDY_BaseHideCardShow, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(ClientEvent.ResumeTable, StartSupei);
+            EventCenter.Instance.Unregister(ClientEvent.GDY_Reconnect2Lobby_Event, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Unregister(ClientEvent.GDY_Reconnect2Game_Event, StartNewGame);
+            EventCenter.Instance.Unregister(ClientEvent.GDY_QuickStartError, QuickStartError);
+            EventCenter.Instance.Unregister(ClientEvent.GDY_ReturnFakeTable, ReturnFakeTable);
+            EventCenter.Instance.Unregister(ClientEvent.GDY_BaseHideCardShow, ChangeBaseHideCardShow);
 
-            EventCenter.Instance.Unregister((int)ClientEvent.Info_ChipsChange, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister((int)ClientEvent.GDY_SelectCardPlayCard, SelectedPlayCard);
+            EventCenter.Instance.Unregister(ClientEvent.Info_ChipsChange, UpdateMyChipInfo);
+            EventCenter.Instance.Unregister(ClientEvent.GDY_SelectCardPlayCard, SelectedPlayCard);
 
             //教学
             EventCenter.Instance.Unregister(ClientEvent.RegisterGuideCantAfford, GuideCantAfford);
             EventCenter.Instance.Unregister(ClientEvent.RegisterGuideReSelectCards, GuideReSelectCards);
 
-            EventCenter.Instance.Unregister((int)ClientEvent.JIE_SHAN_RECEIVE, UpdateDecoratin);
+            EventCenter.Instance.Unregister(ClientEvent.JIE_SHAN_RECEIVE, UpdateDecoratin);
             //爆发高手完成结算
-            EventCenter.Instance.Unregister((int)ClientEvent.Bf_ReceiveFinalReward, ShowBFReward);
+            EventCenter.Instance.Unregister(ClientEvent.Bf_ReceiveFinalReward, ShowBFReward);
             //爆发高手拿到永久体验
-            EventCenter.Instance.Unregister((int)ClientEvent.Bf_ReceiveForeverLuckGet, BFChatGetForever);
-            EventCenter.Instance.Unregister((int)ClientEvent.Bf_ReceiveTryoutInfo, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(ClientEvent.Bf_ReceiveForeverLuckGet, BFChatGetForever);
+            EventCenter.Instance.Unregister(ClientEvent.Bf_ReceiveTryoutInfo, BFChatGetTryOut);
 
-            EventCenter.Instance.Unregister((int)ClientEvent.JinbibuzuClose, JinbibuzuClose);
-            EventCenter.Instance.Unregister((int)ClientEvent.RefrashBuyCoin, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(ClientEvent.JinbibuzuClose, JinbibuzuClose);
+            EventCenter.Instance.Unregister(ClientEvent.RefrashBuyCoin, RefrashBuyCoin);
             EventCenter.Instance.Unregister(ClientEvent.SNIPER_ANCHOR_PUSH_MATCH_RESULT, SniperAnchorMatchResult);
             EventCenter.Instance.Unregister(ClientEvent.SNIPER_ANCHOR_PUSH_GAME_RESULT, SniperAnchorGameResult);
             EventCenter.Instance.Unregister(ClientEvent.SNIPER_ANCHOR_PLAY_EFF, SniperAnchorPlaySniperEffect);
             EventCenter.Instance.Unregister(ClientEvent.SNIPER_ANCHOR_RADAR_EMPTY, ShowRadarEmpty);
 
-            EventCenter.Instance.Unregister((int)ClientEvent.TargetTask_Show, ShowTargetTask);
+            EventCenter.Instance.Unregister(ClientEvent.TargetTask_Show, ShowTargetTask);
             EventCenter.Instance.Unregister(ClientEvent.BANKRUPT_WINDOW, ShowBankruptWindow);
             EventCenter.Instance.Unregister(ClientEvent.BoomEmoteUpdate,UpdateMyDecoration);
         }

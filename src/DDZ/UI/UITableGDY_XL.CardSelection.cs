@@ -436,7 +436,7 @@ namespace DDZ.UI
                 return;
 
             setSelectEndStat();
-            EventCenter.Instance.SendEvent((int)EventIdGDY.GDY_EVENT_ID_SELECT_CARD_COMPLETE);
+            EventCenter.Instance.SendEvent(EventIdGDY.GDY_EVENT_ID_SELECT_CARD_COMPLETE);
             SoundMgr.Instance.PlayVoice("click_cards", null);
         }
 

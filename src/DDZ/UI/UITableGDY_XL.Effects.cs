@@ -181,7 +181,7 @@ namespace DDZ.UI
                {
                    // The effect camera is moved to the UI camera's position, and
                    // playingEffectCount is reset here, when the camera is created.
-                   _effectCameraObj = Instantiate(pref as GameObject, cameraTrans) as GameObject;
+                   _effectCameraObj = Instantiate(pref as GameObject, cameraTrans);
                    _effectCamera = _effectCameraObj.GetComponent<Camera>();
                    playingEffectCount = 0;
                    _effectCamera.transform.position = MonoSingleton<DDZUIMgr>.Instance.uicamera.transform.position;

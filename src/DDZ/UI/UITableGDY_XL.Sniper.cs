@@ -202,7 +202,7 @@ namespace DDZ.UI
 
             // Instantiating with worldPositionStays true keeps the prefab's world placement, so
             // the marker starts from there under the target's transform.
-            sniperAnchorObj = GameObject.Instantiate(sniperAnchorFx, pos, true) as GameObject;
+            sniperAnchorObj = GameObject.Instantiate(sniperAnchorFx, pos, true);
             sniperAnchorObj.SetActive(true);
 
             Animator animator = sniperAnchorObj.GetComponent<Animator>();

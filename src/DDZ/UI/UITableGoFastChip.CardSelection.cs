@@ -387,7 +387,7 @@ public partial class UITableGoFastChip : UITableBaseView
         // The exit event is skipped when moving straight from one table to another.
         if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable)
         {
-            EventCenter.Instance.SendEvent((int)LotteryTicketEvent.EP_ExitGoFastTable);
+            EventCenter.Instance.SendEvent(LotteryTicketEvent.EP_ExitGoFastTable);
         }
         
         SoundMgr.Instance.PlayBGAudio("bgm_hall", false, true);
@@ -662,7 +662,7 @@ public partial class UITableGoFastChip : UITableBaseView
 
         // Only a selection that forms a bomb plays the standby and fire effects. Any other type
         // switches the standby effect off.
-        if (type == (int)CARD_TYPE.CARD_TYPE_BOMB)
+        if (type == CARD_TYPE.CARD_TYPE_BOMB)
         {
             // 计算出选中牌型的分数
             int bscore = 0;

@@ -260,23 +260,23 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)EventEnum.ShowTableEndgameUI, showSelectCardsTypeAni);
-            EventCenter.Instance.Register((int)EventEnum.TableRestart, RestartGame);
-            EventCenter.Instance.Register((int)EventEnum.LandlordCard, StartSupei);
-            EventCenter.Instance.Register((int)EventEnum.ReconnectToLobbyNotify, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register((int) EventEnum.ShopTurbonItemChanged, UpdateDecoratin);
-            EventCenter.Instance.Register((int) EventEnum.SwitchStateChange, UpdateDecoratinRedPoint);
+            EventCenter.Instance.Register(EventEnum.ShowTableEndgameUI, showSelectCardsTypeAni);
+            EventCenter.Instance.Register(EventEnum.TableRestart, RestartGame);
+            EventCenter.Instance.Register(EventEnum.LandlordCard, StartSupei);
+            EventCenter.Instance.Register(EventEnum.ReconnectToLobbyNotify, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Register(EventEnum.ShopTurbonItemChanged, UpdateDecoratin);
+            EventCenter.Instance.Register(EventEnum.SwitchStateChange, UpdateDecoratinRedPoint);
 
-            EventCenter.Instance.Register((int) EventEnum.UpdateBuzuState, JinbibuzuClose);
-            EventCenter.Instance.Register((int) EventEnum.CloseBuzuUI, JinbibuzuClose);
+            EventCenter.Instance.Register(EventEnum.UpdateBuzuState, JinbibuzuClose);
+            EventCenter.Instance.Register(EventEnum.CloseBuzuUI, JinbibuzuClose);
 
-            EventCenter.Instance.Register((int)EventEnum.UpdateGoFastMatchChoosedChipState, UpdateSelectCoin);
+            EventCenter.Instance.Register(EventEnum.UpdateGoFastMatchChoosedChipState, UpdateSelectCoin);
 
-            EventCenter.Instance.Register((int) EventEnum.AddTablePlayingEffectCount, AddPlayingEffectCount);
+            EventCenter.Instance.Register(EventEnum.AddTablePlayingEffectCount, AddPlayingEffectCount);
 
-            EventCenter.Instance.Register((int)EventEnum.OnGoFastMatchStarted, OnGoFastMatchStart);
-            EventCenter.Instance.Register((int)EventEnum.OnInMatchQueue, OnInMatchQueue);
-            EventCenter.Instance.Register((int) EventEnum.UpdateUserChip, UpdateMyChipInfo);
+            EventCenter.Instance.Register(EventEnum.OnGoFastMatchStarted, OnGoFastMatchStart);
+            EventCenter.Instance.Register(EventEnum.OnInMatchQueue, OnInMatchQueue);
+            EventCenter.Instance.Register(EventEnum.UpdateUserChip, UpdateMyChipInfo);
         }
         public override void OnRemoveListener()
         {
@@ -284,19 +284,19 @@ namespace DDZ.UI
             // Clearing the shared cache here forces the next table instance to preload the effects
             // again.
             bbEffectDict = null;
-            EventCenter.Instance.Unregister((int)EventEnum.ShowTableEndgameUI, showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister((int)EventEnum.UpdateBuzuState, JinbibuzuClose);
-            EventCenter.Instance.Unregister((int)EventEnum.TableRestart, RestartGame);
-            EventCenter.Instance.Unregister((int)EventEnum.LandlordCard, StartSupei);
-            EventCenter.Instance.Unregister((int)EventEnum.ReconnectToLobbyNotify, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister((int)EventEnum.ShopTurbonItemChanged, UpdateDecoratin);
-            EventCenter.Instance.Unregister((int)EventEnum.SwitchStateChange, UpdateDecoratinRedPoint);
-            EventCenter.Instance.Unregister((int)EventEnum.CloseBuzuUI, JinbibuzuClose);
-            EventCenter.Instance.Unregister((int)EventEnum.UpdateGoFastMatchChoosedChipState, UpdateSelectCoin);
-            EventCenter.Instance.Unregister((int) EventEnum.AddTablePlayingEffectCount, AddPlayingEffectCount);
-            EventCenter.Instance.Unregister((int)EventEnum.OnGoFastMatchStarted, OnGoFastMatchStart);
-            EventCenter.Instance.Unregister((int)EventEnum.OnInMatchQueue, OnInMatchQueue);
-            EventCenter.Instance.Unregister((int)EventEnum.UpdateUserChip, UpdateMyChipInfo);
+            EventCenter.Instance.Unregister(EventEnum.ShowTableEndgameUI, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(EventEnum.UpdateBuzuState, JinbibuzuClose);
+            EventCenter.Instance.Unregister(EventEnum.TableRestart, RestartGame);
+            EventCenter.Instance.Unregister(EventEnum.LandlordCard, StartSupei);
+            EventCenter.Instance.Unregister(EventEnum.ReconnectToLobbyNotify, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Unregister(EventEnum.ShopTurbonItemChanged, UpdateDecoratin);
+            EventCenter.Instance.Unregister(EventEnum.SwitchStateChange, UpdateDecoratinRedPoint);
+            EventCenter.Instance.Unregister(EventEnum.CloseBuzuUI, JinbibuzuClose);
+            EventCenter.Instance.Unregister(EventEnum.UpdateGoFastMatchChoosedChipState, UpdateSelectCoin);
+            EventCenter.Instance.Unregister(EventEnum.AddTablePlayingEffectCount, AddPlayingEffectCount);
+            EventCenter.Instance.Unregister(EventEnum.OnGoFastMatchStarted, OnGoFastMatchStart);
+            EventCenter.Instance.Unregister(EventEnum.OnInMatchQueue, OnInMatchQueue);
+            EventCenter.Instance.Unregister(EventEnum.UpdateUserChip, UpdateMyChipInfo);
         }
 
         private void UpdateMyChipInfo()

@@ -1222,7 +1222,7 @@ namespace DDZ.UI
                             return;
                         }
                         var realItem = (TableCallCAllPackage)item.registerObj;
-                        TableCallCAll call = (TableCallCAll)realItem.result;
+                        TableCallCAll call = realItem.result;
                         int calllevel = call.call < 0 ? 0 : call.call;
                         string aac = "";
 

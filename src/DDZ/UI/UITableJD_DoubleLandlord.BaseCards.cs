@@ -371,7 +371,7 @@ namespace DDZ.UI
 
         public void OtherPlayerBaseCardPlay(int startIndex,int endIndex, RectTransform flyEndNode, Action action)
         {
-            RectTransform endNode = flyEndNode as RectTransform;
+            RectTransform endNode = flyEndNode;
             float moveTime = 0.8f;
 
             //如果放大显示了底牌

@@ -92,7 +92,7 @@ namespace DDZ.UI
 
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
 
-            EventCenter.Instance.SendEvent((int)EventID.cardRecoderDataReady);
+            EventCenter.Instance.SendEvent(EventID.cardRecoderDataReady);
 
             // The next message is released 1 s later when another seat plays first, and at once
             // when this player starts.
@@ -848,7 +848,7 @@ namespace DDZ.UI
             // Releasing the pointer ends the drag selection and tells the table to refresh the
             // hint button.
             setSelectEndStat();
-            EventCenter.Instance.SendEvent((int)EventID.showTipCardsBtn);
+            EventCenter.Instance.SendEvent(EventID.showTipCardsBtn);
 
             SoundMgr.Instance.PlayVoice("click_cards");
         }

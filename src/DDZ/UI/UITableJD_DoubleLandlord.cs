@@ -132,21 +132,21 @@ namespace DDZ.UI
             base.OnAddListener();
             EventCenter.Instance.Register(EventEnum.EVT_60001, showSelectCardsTypeAni);
             EventCenter.Instance.Register(EventEnum.EVT_20100, StartSupei);
-            EventCenter.Instance.Register((int) EventEnum.EVT_1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register((int) EventEnum.EVT_20101, ReturnFakeTable);
+            EventCenter.Instance.Register(EventEnum.EVT_1310, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Register(EventEnum.EVT_20101, ReturnFakeTable);
             EventCenter.Instance.Register(EventEnum.EVT_20130, ChangeBaseHideCardShow);
-            EventCenter.Instance.Register((int) EventEnum.EVT_1100, UpdateMyChipInfo);
+            EventCenter.Instance.Register(EventEnum.EVT_1100, UpdateMyChipInfo);
 
             EventCenter.Instance.Register(EventEnum.EVT_20203, SelectedPlayCard);
-            EventCenter.Instance.Register((int) EventEnum.EVT_20131, SetBaseCardShow);
-            EventCenter.Instance.Register((int) EventEnum.EVT_20301, ShowScoreboardBtn);
-            EventCenter.Instance.Register((int) EventEnum.EVT_4201, GuideCantAfford);
-            EventCenter.Instance.Register((int) EventEnum.EVT_4202, GuideReSelectCards);
-            EventCenter.Instance.Register((int) EventEnum.EVT_12008, UpdateDecoratin);
+            EventCenter.Instance.Register(EventEnum.EVT_20131, SetBaseCardShow);
+            EventCenter.Instance.Register(EventEnum.EVT_20301, ShowScoreboardBtn);
+            EventCenter.Instance.Register(EventEnum.EVT_4201, GuideCantAfford);
+            EventCenter.Instance.Register(EventEnum.EVT_4202, GuideReSelectCards);
+            EventCenter.Instance.Register(EventEnum.EVT_12008, UpdateDecoratin);
 
-            EventCenter.Instance.Register((int)EventEnum.EVT_40600, ShowBFReward);
-            EventCenter.Instance.Register((int)EventEnum.EVT_40601, BFChatGetForever);
-            EventCenter.Instance.Register((int)EventEnum.EVT_40602, BFChatGetTryOut);
+            EventCenter.Instance.Register(EventEnum.EVT_40600, ShowBFReward);
+            EventCenter.Instance.Register(EventEnum.EVT_40601, BFChatGetForever);
+            EventCenter.Instance.Register(EventEnum.EVT_40602, BFChatGetTryOut);
             
             EventCenter.Instance.Register(EventEnum.EVT_60003, JinbibuzuClose);
             EventCenter.Instance.Register(EventEnum.EVT_60004, JinbibuzuClose);
@@ -183,20 +183,20 @@ namespace DDZ.UI
             EventCenter.Instance.Unregister(EventEnum.EVT_60004, JinbibuzuClose);
             EventCenter.Instance.Unregister(EventEnum.EVT_60001, showSelectCardsTypeAni);
             EventCenter.Instance.Unregister(EventEnum.EVT_20100, StartSupei);
-            EventCenter.Instance.Unregister((int) EventEnum.EVT_1310, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister((int) EventEnum.EVT_20101, ReturnFakeTable);
+            EventCenter.Instance.Unregister(EventEnum.EVT_1310, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Unregister(EventEnum.EVT_20101, ReturnFakeTable);
             EventCenter.Instance.Unregister(EventEnum.EVT_20130, ChangeBaseHideCardShow);
-            EventCenter.Instance.Unregister((int) EventEnum.EVT_1100, UpdateMyChipInfo);
+            EventCenter.Instance.Unregister(EventEnum.EVT_1100, UpdateMyChipInfo);
             EventCenter.Instance.Unregister(EventEnum.EVT_20203, SelectedPlayCard);
-            EventCenter.Instance.Unregister((int) EventEnum.EVT_20131, SetBaseCardShow);
-            EventCenter.Instance.Unregister((int) EventEnum.EVT_20301, ShowScoreboardBtn);
-            EventCenter.Instance.Unregister((int) EventEnum.EVT_4201, GuideCantAfford);
-            EventCenter.Instance.Unregister((int) EventEnum.EVT_4202, GuideReSelectCards);
+            EventCenter.Instance.Unregister(EventEnum.EVT_20131, SetBaseCardShow);
+            EventCenter.Instance.Unregister(EventEnum.EVT_20301, ShowScoreboardBtn);
+            EventCenter.Instance.Unregister(EventEnum.EVT_4201, GuideCantAfford);
+            EventCenter.Instance.Unregister(EventEnum.EVT_4202, GuideReSelectCards);
             EventCenter.Instance.Unregister(EventEnum.EVT_12008, UpdateDecoratin);
 
-            EventCenter.Instance.Unregister((int)EventEnum.EVT_40600, ShowBFReward);
-            EventCenter.Instance.Unregister((int)EventEnum.EVT_40601, BFChatGetForever);
-            EventCenter.Instance.Unregister((int)EventEnum.EVT_40602, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(EventEnum.EVT_40600, ShowBFReward);
+            EventCenter.Instance.Unregister(EventEnum.EVT_40601, BFChatGetForever);
+            EventCenter.Instance.Unregister(EventEnum.EVT_40602, BFChatGetTryOut);
 
             EventCenter.Instance.Unregister(EventEnum.EVT_49003, SniperAnchorMatchResult);
             EventCenter.Instance.Unregister(EventEnum.EVT_49004, SniperAnchorGameResult);

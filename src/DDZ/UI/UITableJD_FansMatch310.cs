@@ -589,7 +589,7 @@ namespace DDZ.UI
             var cameraTrans = transform.Find("Camera");
             yield return ResourceMgr.Instance.CoLoadAsync("UI/Prefabs/Common/XueLiu/EffectCamera.prefab", typeof(GameObject), (pref) =>
             {
-                _effectCameraObj = Instantiate(pref as GameObject, cameraTrans) as GameObject;
+                _effectCameraObj = Instantiate(pref as GameObject, cameraTrans);
                 _effectCamera = _effectCameraObj.GetComponent<Camera>();
                 playingEffectCount = 0;
                 _effectCameraObj.transform.position = MonoSingleton<DDZUIMgr>.Instance.uicamera.transform.position;
@@ -1055,7 +1055,7 @@ namespace DDZ.UI
                             otherCards = CardCommonGo.GetCardListSorted(otherCards);
                             ResetMyCards(otherCards, myCardsTran);
                             ResetLianZhaCards(myCardsTran);
-                            ((UnityEngine.Component)selectDiverseOutCard).gameObject.SetActive(false);
+                            selectDiverseOutCard.gameObject.SetActive(false);
                             myoperaCom.ShowLastCardsVoice(mycards.Count);                               
                             EventCenter.Instance.SendEvent(UIEventType.UI_TABLE_CLICK_PASS_BTN);
                             
@@ -1997,7 +1997,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    Transform child = (GameObject.Instantiate(_cardPrefab, ptrans) as GameObject).transform;
+                    Transform child = GameObject.Instantiate(_cardPrefab, ptrans).transform;
                     child.LocalNormalize();
                     jdcc = child.gameObject.AddComponent<JDCardEndgameClickable>();
                     if (ptrans == myCardsTran)

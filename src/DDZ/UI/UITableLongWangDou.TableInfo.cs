@@ -23,7 +23,7 @@ namespace DDZ.UI
 			// Anchor data is kept when moving straight from one table to another and reset on
 			// every other exit.
 			if (!Singleton<SniperAnchorMgr>.Instance.isTableToTable)
-				EventCenter.Instance.SendEvent((int)EventID.ResetAnchorData);
+				EventCenter.Instance.SendEvent(EventID.ResetAnchorData);
 			_cardPrefab = null;
 			_cardPrefab_M = null;
 
@@ -171,25 +171,25 @@ namespace DDZ.UI
 			switch (MonoSingleton<LWDManager>.Instance.tableInfo.stat.state)
 			{
 				case 10:
-					EventCenter.Instance.SendEvent((int)EventID.Card2GridMove);
+					EventCenter.Instance.SendEvent(EventID.Card2GridMove);
 					break;
 				case 99:
 					topCom.UpdateState(MonoSingleton<LWDManager>.Instance.tableInfo.stat.state);
 					bottomCom.UpdateState(MonoSingleton<LWDManager>.Instance.tableInfo.stat.state);
 					tipCom.UpdateState(MonoSingleton<LWDManager>.Instance.tableInfo.stat.state);
-					EventCenter.Instance.SendEvent((int)EventID.GameReadyPlayActions);
+					EventCenter.Instance.SendEvent(EventID.GameReadyPlayActions);
 					break;
 				case 15:   //叫分、抢地主
 				case 18:   //挑选底牌
 				case 20:   //打牌
 					MonoSingleton<LWDManager>.Instance.inGame = true;
-					EventCenter.Instance.SendEvent((int)EventID.GameReadyPlayActions);
+					EventCenter.Instance.SendEvent(EventID.GameReadyPlayActions);
 
 					//新增历史牌局
 					Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = MonoSingleton<LWDManager>.Instance.tableInfo.myCardNote;
 					MonoSingleton<LWDManager>.Instance.topCardTypeId = MonoSingleton<LWDManager>.Instance.tableInfo.stat.topCardTypeId;
 					MonoSingleton<LWDManager>.Instance.topBombTypeId = MonoSingleton<LWDManager>.Instance.tableInfo.stat.topBombTypeId;
-					EventCenter.Instance.SendEvent((int)EventID.ReplayOptTable);
+					EventCenter.Instance.SendEvent(EventID.ReplayOptTable);
 					myoperaCom.UpdateState(30);
 					leftoperaCom.UpdateState(30);
 					rightoperaCom.UpdateState(30);
@@ -637,7 +637,7 @@ namespace DDZ.UI
 			myPlayerHead.UpdateLongCardsNum(tipCom.mySeatLongCard);
 			//新增历史牌局
 			Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-			EventCenter.Instance.SendEvent((int)EventID.ReplayOptTable);
+			EventCenter.Instance.SendEvent(EventID.ReplayOptTable);
 			// When another seat acts first, the next message waits one more second so the deal can
 			// finish on screen.
 			if (gameReady.firstSeat != MonoSingleton<LWDManager>.Instance.mySeatId)

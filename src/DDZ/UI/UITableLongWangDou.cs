@@ -168,45 +168,45 @@ namespace DDZ.UI
         {
             base.OnAddListener();
             //开启当前界面的事件监听
-            EventCenter.Instance.Register((int)EEventId.OnShowSelectCardType, showSelectCardsTypeAni);
-            EventCenter.Instance.Register((int)EEventId.OnStartSupei, StartSupei);
+            EventCenter.Instance.Register(EEventId.OnShowSelectCardType, showSelectCardsTypeAni);
+            EventCenter.Instance.Register(EEventId.OnStartSupei, StartSupei);
 
             //强制掉线情况下，重连时到桌子，又切回大厅
-            EventCenter.Instance.Register((int)EEventId.OnReconnect2Lobby, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Register(EEventId.OnReconnect2Lobby, Reconnect2Lobby_Handler);
             
-            EventCenter.Instance.Register((int)EEventId.OnReturnFakeTable, ReturnFakeTable);//用于从真实桌子返回购买桌
+            EventCenter.Instance.Register(EEventId.OnReturnFakeTable, ReturnFakeTable);//用于从真实桌子返回购买桌
             // Both the buy-coin refresh event and the buy-coin close event show the start button
             // again.
-            EventCenter.Instance.Register((int)EEventId.OnRefrashTableBuyCoinPanel, JinbibuzuClose);
-            EventCenter.Instance.Register((int)EEventId.OnChangeBaseHideCardShow, ChangeBaseHideCardShow);
-            EventCenter.Instance.Register((int)EEventId.OnPackUpdateSelfMoney, UpdateMyChipInfo);
-            EventCenter.Instance.Register((int)EEventId.OnOutCardSelectedCard ,SelectedPlayCard);//是否自动选择牌
-            EventCenter.Instance.Register((int)EEventId.OnChoiceBaseHideCardShow ,SetBaseCardShow);//设置是否显示明牌
+            EventCenter.Instance.Register(EEventId.OnRefrashTableBuyCoinPanel, JinbibuzuClose);
+            EventCenter.Instance.Register(EEventId.OnChangeBaseHideCardShow, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(EEventId.OnPackUpdateSelfMoney, UpdateMyChipInfo);
+            EventCenter.Instance.Register(EEventId.OnOutCardSelectedCard, SelectedPlayCard);//是否自动选择牌
+            EventCenter.Instance.Register(EEventId.OnChoiceBaseHideCardShow, SetBaseCardShow);//设置是否显示明牌
             
-            EventCenter.Instance.Register((int)EEventId.OnShowScoreboardBtn ,ShowScoreboardBtn);//显示记分按钮
-            EventCenter.Instance.Register((int)EEventId.OnGuideCantAfford ,GuideCantAfford);//引导不起
-            EventCenter.Instance.Register((int)EEventId.OnGuideReSelectCards ,GuideReSelectCards);//重新出牌
-            EventCenter.Instance.Register((int)EEventId.OnDecorationLoadOK ,UpdateDecoratin);//顶牌装饰加载完成
-            EventCenter.Instance.Register((int)EEventId.OnShowBFReward ,ShowBFReward);//新手引导结束，打开免费获取钻石
-            EventCenter.Instance.Register((int)EEventId.OnBFChatGetForever ,BFChatGetForever);//调用免费钻石接口
-            EventCenter.Instance.Register((int)EEventId.OnBFChatGetTryOut ,BFChatGetTryOut);//调用免费体验接口
+            EventCenter.Instance.Register(EEventId.OnShowScoreboardBtn, ShowScoreboardBtn);//显示记分按钮
+            EventCenter.Instance.Register(EEventId.OnGuideCantAfford, GuideCantAfford);//引导不起
+            EventCenter.Instance.Register(EEventId.OnGuideReSelectCards, GuideReSelectCards);//重新出牌
+            EventCenter.Instance.Register(EEventId.OnDecorationLoadOK, UpdateDecoratin);//顶牌装饰加载完成
+            EventCenter.Instance.Register(EEventId.OnShowBFReward, ShowBFReward);//新手引导结束，打开免费获取钻石
+            EventCenter.Instance.Register(EEventId.OnBFChatGetForever, BFChatGetForever);//调用免费钻石接口
+            EventCenter.Instance.Register(EEventId.OnBFChatGetTryOut, BFChatGetTryOut);//调用免费体验接口
             
-            EventCenter.Instance.Register((int)EEventId.OnCloseTableBuyCoinPanel, JinbibuzuClose);
-            EventCenter.Instance.Register((int)EEventId.OnSniperAnchorMatchResult, SniperAnchorMatchResult);
-            EventCenter.Instance.Register((int)EEventId.OnSniperAnchorGameResult, SniperAnchorGameResult);
-            EventCenter.Instance.Register((int)EEventId.OnSniperAnchorPlaySniperEffect, SniperAnchorPlaySniperEffect);
-            EventCenter.Instance.Register((int)EEventId.OnShowRadarEmpty, ShowRadarEmpty);
+            EventCenter.Instance.Register(EEventId.OnCloseTableBuyCoinPanel, JinbibuzuClose);
+            EventCenter.Instance.Register(EEventId.OnSniperAnchorMatchResult, SniperAnchorMatchResult);
+            EventCenter.Instance.Register(EEventId.OnSniperAnchorGameResult, SniperAnchorGameResult);
+            EventCenter.Instance.Register(EEventId.OnSniperAnchorPlaySniperEffect, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Register(EEventId.OnShowRadarEmpty, ShowRadarEmpty);
             
-            EventCenter.Instance.Register((int)EEventId.OnTableBuyCoinSuccess, RefrashBuyCoin);
+            EventCenter.Instance.Register(EEventId.OnTableBuyCoinSuccess, RefrashBuyCoin);
             
-            EventCenter.Instance.Register((int)EEventId.OnCompetitoinAnchorTableInfo, RefrashCompetitionInfo);
-            EventCenter.Instance.Register((int)EEventId.OnAddPlayingEffectCount, AddPlayingEffectCount);
-            EventCenter.Instance.Register((int)EEventId.OnUpdateSystemCompetIsOpen, UpdateSystemComRank);
-            EventCenter.Instance.Register((int)EEventId.OnSendSystemCompetInfo, SendSystemComInfo);
-            EventCenter.Instance.Register((int)EEventId.OnDefendingAnchorMatchResult, DefendingAnchorMatchResultHandler);
-            EventCenter.Instance.Register((int)EEventId.OnDefendingAnchorPlayEffect, DefendingAnchorPlayEffect);
-            EventCenter.Instance.Register((int)EEventId.OnDefendingAnchorGameResult, DefendingAnchorGameResult);
-            EventCenter.Instance.Register((int)EEventId.OnReConnectGameUi, ReLoadAllEffect);
+            EventCenter.Instance.Register(EEventId.OnCompetitoinAnchorTableInfo, RefrashCompetitionInfo);
+            EventCenter.Instance.Register(EEventId.OnAddPlayingEffectCount, AddPlayingEffectCount);
+            EventCenter.Instance.Register(EEventId.OnUpdateSystemCompetIsOpen, UpdateSystemComRank);
+            EventCenter.Instance.Register(EEventId.OnSendSystemCompetInfo, SendSystemComInfo);
+            EventCenter.Instance.Register(EEventId.OnDefendingAnchorMatchResult, DefendingAnchorMatchResultHandler);
+            EventCenter.Instance.Register(EEventId.OnDefendingAnchorPlayEffect, DefendingAnchorPlayEffect);
+            EventCenter.Instance.Register(EEventId.OnDefendingAnchorGameResult, DefendingAnchorGameResult);
+            EventCenter.Instance.Register(EEventId.OnReConnectGameUi, ReLoadAllEffect);
 
         }
 
@@ -217,41 +217,41 @@ namespace DDZ.UI
         {
             base.OnRemoveListener();
             
-            EventCenter.Instance.Unregister((int)EEventId.OnRefrashTableBuyCoinPanel, JinbibuzuClose);
-            EventCenter.Instance.Unregister((int)EEventId.OnCloseTableBuyCoinPanel, JinbibuzuClose);
-            EventCenter.Instance.Unregister((int)EEventId.OnShowSelectCardType, showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister((int)EEventId.OnStartSupei, StartSupei);
-            EventCenter.Instance.Unregister((int)EEventId.OnReconnect2Lobby, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister((int)EEventId.OnReturnFakeTable, ReturnFakeTable);
-            EventCenter.Instance.Unregister((int)EEventId.OnChangeBaseHideCardShow, ChangeBaseHideCardShow);
-            EventCenter.Instance.Unregister((int)EEventId.OnPackUpdateSelfMoney, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister((int)EEventId.OnOutCardSelectedCard ,SelectedPlayCard);//是否自动选择牌
+            EventCenter.Instance.Unregister(EEventId.OnRefrashTableBuyCoinPanel, JinbibuzuClose);
+            EventCenter.Instance.Unregister(EEventId.OnCloseTableBuyCoinPanel, JinbibuzuClose);
+            EventCenter.Instance.Unregister(EEventId.OnShowSelectCardType, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(EEventId.OnStartSupei, StartSupei);
+            EventCenter.Instance.Unregister(EEventId.OnReconnect2Lobby, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Unregister(EEventId.OnReturnFakeTable, ReturnFakeTable);
+            EventCenter.Instance.Unregister(EEventId.OnChangeBaseHideCardShow, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(EEventId.OnPackUpdateSelfMoney, UpdateMyChipInfo);
+            EventCenter.Instance.Unregister(EEventId.OnOutCardSelectedCard, SelectedPlayCard);//是否自动选择牌
             
-            EventCenter.Instance.Unregister((int)EEventId.OnChoiceBaseHideCardShow ,SetBaseCardShow);//设置是否显示明牌
-            EventCenter.Instance.Unregister((int)EEventId.OnShowScoreboardBtn ,ShowScoreboardBtn);//显示记分按钮
-            EventCenter.Instance.Unregister((int)EEventId.OnGuideCantAfford ,GuideCantAfford);//引导不起
-            EventCenter.Instance.Unregister((int)EEventId.OnGuideReSelectCards ,GuideReSelectCards);//重新出牌
-            EventCenter.Instance.Unregister((int)EEventId.OnDecorationLoadOK ,UpdateDecoratin);//顶牌装饰加载完成
-            EventCenter.Instance.Unregister((int)EEventId.OnShowBFReward ,ShowBFReward);//新手引导结束，打开免费获取钻石
-            EventCenter.Instance.Unregister((int)EEventId.OnBFChatGetForever ,BFChatGetForever);//调用免费钻石接口
-            EventCenter.Instance.Unregister((int)EEventId.OnBFChatGetTryOut ,BFChatGetTryOut);//调用免费体验接口
+            EventCenter.Instance.Unregister(EEventId.OnChoiceBaseHideCardShow, SetBaseCardShow);//设置是否显示明牌
+            EventCenter.Instance.Unregister(EEventId.OnShowScoreboardBtn, ShowScoreboardBtn);//显示记分按钮
+            EventCenter.Instance.Unregister(EEventId.OnGuideCantAfford, GuideCantAfford);//引导不起
+            EventCenter.Instance.Unregister(EEventId.OnGuideReSelectCards, GuideReSelectCards);//重新出牌
+            EventCenter.Instance.Unregister(EEventId.OnDecorationLoadOK, UpdateDecoratin);//顶牌装饰加载完成
+            EventCenter.Instance.Unregister(EEventId.OnShowBFReward, ShowBFReward);//新手引导结束，打开免费获取钻石
+            EventCenter.Instance.Unregister(EEventId.OnBFChatGetForever, BFChatGetForever);//调用免费钻石接口
+            EventCenter.Instance.Unregister(EEventId.OnBFChatGetTryOut, BFChatGetTryOut);//调用免费体验接口
             
-            EventCenter.Instance.Unregister((int)EEventId.OnSniperAnchorMatchResult, SniperAnchorMatchResult);
-            EventCenter.Instance.Unregister((int)EEventId.OnSniperAnchorGameResult, SniperAnchorGameResult);
-            EventCenter.Instance.Unregister((int)EEventId.OnSniperAnchorPlaySniperEffect, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Unregister(EEventId.OnSniperAnchorMatchResult, SniperAnchorMatchResult);
+            EventCenter.Instance.Unregister(EEventId.OnSniperAnchorGameResult, SniperAnchorGameResult);
+            EventCenter.Instance.Unregister(EEventId.OnSniperAnchorPlaySniperEffect, SniperAnchorPlaySniperEffect);
             
             
-            EventCenter.Instance.Unregister((int)EEventId.OnTableBuyCoinSuccess, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(EEventId.OnTableBuyCoinSuccess, RefrashBuyCoin);
             
-            EventCenter.Instance.Unregister((int)EEventId.OnCompetitoinAnchorTableInfo, RefrashCompetitionInfo);
-            EventCenter.Instance.Unregister((int)EEventId.OnShowRadarEmpty, ShowRadarEmpty);
-            EventCenter.Instance.Unregister((int)EEventId.OnAddPlayingEffectCount, AddPlayingEffectCount);
-            EventCenter.Instance.Unregister((int)EEventId.OnUpdateSystemCompetIsOpen, UpdateSystemComRank);
-            EventCenter.Instance.Unregister((int)EEventId.OnSendSystemCompetInfo, SendSystemComInfo);
-            EventCenter.Instance.Unregister((int)EEventId.OnDefendingAnchorMatchResult, DefendingAnchorMatchResultHandler);
-            EventCenter.Instance.Unregister((int)EEventId.OnDefendingAnchorPlayEffect, DefendingAnchorPlayEffect);
-            EventCenter.Instance.Unregister((int)EEventId.OnDefendingAnchorGameResult, DefendingAnchorGameResult);
-            EventCenter.Instance.Unregister((int)EEventId.OnReConnectGameUi, ReLoadAllEffect);
+            EventCenter.Instance.Unregister(EEventId.OnCompetitoinAnchorTableInfo, RefrashCompetitionInfo);
+            EventCenter.Instance.Unregister(EEventId.OnShowRadarEmpty, ShowRadarEmpty);
+            EventCenter.Instance.Unregister(EEventId.OnAddPlayingEffectCount, AddPlayingEffectCount);
+            EventCenter.Instance.Unregister(EEventId.OnUpdateSystemCompetIsOpen, UpdateSystemComRank);
+            EventCenter.Instance.Unregister(EEventId.OnSendSystemCompetInfo, SendSystemComInfo);
+            EventCenter.Instance.Unregister(EEventId.OnDefendingAnchorMatchResult, DefendingAnchorMatchResultHandler);
+            EventCenter.Instance.Unregister(EEventId.OnDefendingAnchorPlayEffect, DefendingAnchorPlayEffect);
+            EventCenter.Instance.Unregister(EEventId.OnDefendingAnchorGameResult, DefendingAnchorGameResult);
+            EventCenter.Instance.Unregister(EEventId.OnReConnectGameUi, ReLoadAllEffect);
         }
         
         /// <summary>
@@ -421,7 +421,7 @@ namespace DDZ.UI
             bottomCom.Init();
             bottomCom.UpdateState(LWDManager.TABLE_STATE_IDLE);
 
-            EventCenter.Instance.SendEvent((int)EEventId.OnLWDHideMingEffect);
+            EventCenter.Instance.SendEvent(EEventId.OnLWDHideMingEffect);
 
             //出牌特效控制获取
             myoperaCom = transform.Find("Operatings/MyPlayer").gameObject.AddComponent<LWDMyPlayerComment>();
@@ -455,7 +455,7 @@ namespace DDZ.UI
             btnMaskBg = transform.Find("BtnMaskBg").GetComponent<Button>();
             GameCommon.RegisterButtonClickEvent(btnMaskBg, (btn) =>
             {
-                EventCenter.Instance.SendEvent((int)EEventId.OnHideAllPanel);
+                EventCenter.Instance.SendEvent(EEventId.OnHideAllPanel);
                 tableGuide.ToStopGuide();
                 // Tapping the background sends an empty play, which is a pass. It is sent only
                 // when it is my turn, it is not a new round, and canCatchCardsServer is 0. The
@@ -507,12 +507,12 @@ namespace DDZ.UI
                 tipCom.UpdateState(LWDManager.TABLE_STATE_IDLE);
                 topCom.SwitchDownCardShow(false);
                 topCom.fakeTableBuyPanel.ShowPanel(true);
-                EventCenter.Instance.SendEvent((int)EEventId.OnLWDHideMingEffect);
+                EventCenter.Instance.SendEvent(EEventId.OnLWDHideMingEffect);
             }
             else
             {
                 tipCom.UpdateState(LWDManager.TABLE_STATE_FINAL);
-                EventCenter.Instance.SendEvent((int)EEventId.OnLWDShowMingEffect);
+                EventCenter.Instance.SendEvent(EEventId.OnLWDShowMingEffect);
             }
 
             // innerTable is reset to 0 on every table init.

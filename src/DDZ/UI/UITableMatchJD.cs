@@ -1243,8 +1243,7 @@ namespace DDZ.UI
 									    for (int i = 0; i < call.outCards.Count; i++)
 									    {
 										    List<CardInfo> outvalue =
-											    CardCommon.ConvertServerNumList2CardInfoList(call.outCards[i]) as
-												    List<CardInfo>;
+											    CardCommon.ConvertServerNumList2CardInfoList(call.outCards[i]);
 										    Singleton<CardPlayerMgr>.Instance.outCardsLastPerson.Add(outvalue);
 									    }
 								    }
@@ -1269,8 +1268,7 @@ namespace DDZ.UI
 									    for (int i = 0; i < call.outCards.Count; i++)
 									    {
 										    List<CardInfo> outvalue =
-											    CardCommon.ConvertServerNumList2CardInfoList(call.outCards[i]) as
-												    List<CardInfo>;
+											    CardCommon.ConvertServerNumList2CardInfoList(call.outCards[i]);
 										    Singleton<CardPlayerMgr>.Instance.outCardsNextPerson.Add(outvalue);
 									    }
 								    }
@@ -1810,8 +1808,8 @@ namespace DDZ.UI
                     }
 
                     MonoSingleton<MatchTableManager>.Instance.isNewRound = MonoSingleton<MatchTableManager>.Instance.tableInfo.stat.topseat == 0 ||
-                                              (int) MonoSingleton<MatchTableManager>.Instance.tableInfo.stat.topseat ==
-                                              (int) MonoSingleton<MatchTableManager>.Instance.tableInfo.stat.nowop;
+                                               MonoSingleton<MatchTableManager>.Instance.tableInfo.stat.topseat ==
+                                               MonoSingleton<MatchTableManager>.Instance.tableInfo.stat.nowop;
 
                     if (MonoSingleton<MatchTableManager>.Instance.tableInfo.stat.nowop == MonoSingleton<MatchTableManager>.Instance.mySeatId && !MonoSingleton<MatchTableManager>.Instance.isNewRound)
                     {

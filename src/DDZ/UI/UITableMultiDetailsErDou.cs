@@ -118,7 +118,7 @@ namespace DDZ.UI
 
             // A call value of zero or less is shown as X1. So callMulti is always at least 1, and
             // the " --" branch below never runs.
-            int callMulti = _gameWinData.stat.call <= 0 ? 1 : (int)_gameWinData.stat.call;
+            int callMulti = _gameWinData.stat.call <= 0 ? 1 : _gameWinData.stat.call;
             if (callMulti > 0)
             {
                 _txtDetailGrabDiZhu.text = string.Format(COLOR_TEXT, "叫地主", " X" + callMulti.ToString());
@@ -128,7 +128,7 @@ namespace DDZ.UI
                 _txtDetailGrabDiZhu.text = string.Format(COLOR_TEXT, "叫地主", NO_VALUE);
             }
 
-            int chunTianMulti = (int)_gameWinData.stat.chuntian;
+            int chunTianMulti = _gameWinData.stat.chuntian;
             if (chunTianMulti > 1)
             {
                 _txtDetailChuntian.text = string.Format(COLOR_TEXT, "春天", " X" + chunTianMulti.ToString());
@@ -138,7 +138,7 @@ namespace DDZ.UI
                 _txtDetailChuntian.text = string.Format(COLOR_TEXT, "春天", NO_VALUE);
             }
 
-            int baseCardMulti = (int)_gameWinData.stat.bcmulti;
+            int baseCardMulti = _gameWinData.stat.bcmulti;
             if (baseCardMulti > 1)
             {
                 _txtDetailBaseCard.text = string.Format(COLOR_TEXT, "底牌", " X" + baseCardMulti.ToString());

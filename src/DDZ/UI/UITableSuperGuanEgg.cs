@@ -227,40 +227,40 @@ namespace DDZ.UI {
 
         public override void OnAddListener() {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)EventId.BaseView_Enter, StartSupei);
-            EventCenter.Instance.Register((int)EventId.Send_Return2Lobby, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register((int)EventId.QUIT_FAKE, ReturnFakeTable);
-            EventCenter.Instance.Register((int)EventId.CHANGEBASEHIDECARDTABLESHOW, ChangeBaseHideCardShow);
-            EventCenter.Instance.Register((int)EventId.Local_UpdateChip, UpdateMyChipInfo);
-            EventCenter.Instance.Register((int)EventId.ON_SELECTED_PLAYCARD, SelectedPlayCard);
-            EventCenter.Instance.Register((int)EventId.GUIDE_SKIPOPGUIDELINE, GuideCantAfford);
-            EventCenter.Instance.Register((int)EventId.GUIDE_RESELECTCARDS, GuideReSelectCards);
-            EventCenter.Instance.Register((int)EventId.UpdateDecorations, UpdateDecoratin);
-            EventCenter.Instance.Register((int)EventId.BF_Get_Reward, ShowBFReward);
-            EventCenter.Instance.Register((int)EventId.BF_FojoinChatToBeRoomOwner, BFChatGetForever);
-            EventCenter.Instance.Register((int)EventId.BF_FojoinChatToBeRoomOwnerTryOut, BFChatGetTryOut);
-            EventCenter.Instance.Register((int)EventId.StartupFund_ReOpen,JinbibuzuClose);
-            EventCenter.Instance.Register((int)EventId.Store_Btn_Coin_Data, RefrashBuyCoin);
+            EventCenter.Instance.Register(EventId.BaseView_Enter, StartSupei);
+            EventCenter.Instance.Register(EventId.Send_Return2Lobby, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Register(EventId.QUIT_FAKE, ReturnFakeTable);
+            EventCenter.Instance.Register(EventId.CHANGEBASEHIDECARDTABLESHOW, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(EventId.Local_UpdateChip, UpdateMyChipInfo);
+            EventCenter.Instance.Register(EventId.ON_SELECTED_PLAYCARD, SelectedPlayCard);
+            EventCenter.Instance.Register(EventId.GUIDE_SKIPOPGUIDELINE, GuideCantAfford);
+            EventCenter.Instance.Register(EventId.GUIDE_RESELECTCARDS, GuideReSelectCards);
+            EventCenter.Instance.Register(EventId.UpdateDecorations, UpdateDecoratin);
+            EventCenter.Instance.Register(EventId.BF_Get_Reward, ShowBFReward);
+            EventCenter.Instance.Register(EventId.BF_FojoinChatToBeRoomOwner, BFChatGetForever);
+            EventCenter.Instance.Register(EventId.BF_FojoinChatToBeRoomOwnerTryOut, BFChatGetTryOut);
+            EventCenter.Instance.Register(EventId.StartupFund_ReOpen, JinbibuzuClose);
+            EventCenter.Instance.Register(EventId.Store_Btn_Coin_Data, RefrashBuyCoin);
         }
 
         public override void OnRemoveListener() {
             base.OnRemoveListener();
             bbEffectDict = null;
-            EventCenter.Instance.Unregister((int)EventId.BaseView_Enter, StartSupei);
-            EventCenter.Instance.Unregister((int)EventId.Send_Return2Lobby, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister((int)EventId.QUIT_FAKE, ReturnFakeTable);
+            EventCenter.Instance.Unregister(EventId.BaseView_Enter, StartSupei);
+            EventCenter.Instance.Unregister(EventId.Send_Return2Lobby, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Unregister(EventId.QUIT_FAKE, ReturnFakeTable);
 
-            EventCenter.Instance.Unregister((int)EventId.CHANGEBASEHIDECARDTABLESHOW, ChangeBaseHideCardShow);
-            EventCenter.Instance.Unregister((int)EventId.Local_UpdateChip, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister((int)EventId.ON_SELECTED_PLAYCARD, SelectedPlayCard);
-            EventCenter.Instance.Unregister((int)EventId.GUIDE_SKIPOPGUIDELINE, GuideCantAfford);
-            EventCenter.Instance.Unregister((int)EventId.GUIDE_RESELECTCARDS, GuideReSelectCards);
-            EventCenter.Instance.Unregister((int)EventId.UpdateDecorations, UpdateDecoratin);
-            EventCenter.Instance.Unregister((int)EventId.BF_Get_Reward, ShowBFReward);
-            EventCenter.Instance.Unregister((int)EventId.BF_FojoinChatToBeRoomOwner, BFChatGetForever);
-            EventCenter.Instance.Unregister((int)EventId.BF_FojoinChatToBeRoomOwnerTryOut, BFChatGetTryOut);
-            EventCenter.Instance.Unregister((int)EventId.StartupFund_ReOpen,JinbibuzuClose);
-            EventCenter.Instance.Unregister((int)EventId.Store_Btn_Coin_Data, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(EventId.CHANGEBASEHIDECARDTABLESHOW, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(EventId.Local_UpdateChip, UpdateMyChipInfo);
+            EventCenter.Instance.Unregister(EventId.ON_SELECTED_PLAYCARD, SelectedPlayCard);
+            EventCenter.Instance.Unregister(EventId.GUIDE_SKIPOPGUIDELINE, GuideCantAfford);
+            EventCenter.Instance.Unregister(EventId.GUIDE_RESELECTCARDS, GuideReSelectCards);
+            EventCenter.Instance.Unregister(EventId.UpdateDecorations, UpdateDecoratin);
+            EventCenter.Instance.Unregister(EventId.BF_Get_Reward, ShowBFReward);
+            EventCenter.Instance.Unregister(EventId.BF_FojoinChatToBeRoomOwner, BFChatGetForever);
+            EventCenter.Instance.Unregister(EventId.BF_FojoinChatToBeRoomOwnerTryOut, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(EventId.StartupFund_ReOpen, JinbibuzuClose);
+            EventCenter.Instance.Unregister(EventId.Store_Btn_Coin_Data, RefrashBuyCoin);
         }
 
         private void RefrashBuyCoin() {
@@ -372,7 +372,7 @@ namespace DDZ.UI {
             btnMaskBg = transform.Find("BtnMaskBg").GetComponent<Button>();
 
             GameCommon.RegisterButtonClickEvent(btnMaskBg, (Button btn) => {
-                EventCenter.Instance.SendEvent((int)EventId.CloseOtherView);
+                EventCenter.Instance.SendEvent(EventId.CloseOtherView);
                 tableGuide.ToStopGuide();
                 // Tapping the background passes only when it is the player's turn, not a round
                 // start, and the server says nothing can be beaten (0).
@@ -1318,7 +1318,7 @@ namespace DDZ.UI {
                     MonoSingleton<DDZSuperGuanEggManager>.Instance.inQuene = false;
                     DDZ.Table.TableInfo castTableInfo =
                         (msg.registerObj as TableInfoPackage).result;
-                    EventCenter.Instance.SendEvent((int)EventId.CLOSEJINGDIANMATCH, castTableInfo.tableKindId);
+                    EventCenter.Instance.SendEvent(EventId.CLOSEJINGDIANMATCH, castTableInfo.tableKindId);
 
                     MonoSingleton<DDZSuperGuanEggManager>.Instance.tableInfo = castTableInfo;
                     MonoSingleton<DDZSuperGuanEggManager>.Instance.fengRenPeiNum = castTableInfo.jipai;
@@ -1592,7 +1592,7 @@ namespace DDZ.UI {
                         }
                         case "game_start":
                         {
-                            EventCenter.Instance.SendEvent((int)EventId.CLOSESENDECREWARDFIRSTWIN); //关闭福袋的发送记录
+                            EventCenter.Instance.SendEvent(EventId.CLOSESENDECREWARDFIRSTWIN); //关闭福袋的发送记录
 
                             MonoSingleton<DDZSuperGuanEggManager>.Instance.inGame = true;
                             MonoSingleton<DDZSuperGuanEggManager>.Instance.innerTable = 1;
@@ -1647,7 +1647,7 @@ namespace DDZ.UI {
 
                                 bottomCom.multiCom.RefreshMultiWithStat(gameStart.stat, baseMulti);
                                 Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameStart.myCardNote;
-                                EventCenter.Instance.SendEvent((int)EventId.UpdateMyPlayerRecordCardInfo);
+                                EventCenter.Instance.SendEvent(EventId.UpdateMyPlayerRecordCardInfo);
 
                             } else if (MonoSingleton<DDZSuperGuanEggManager>.Instance.cardSortType == "2") {
                                 //这次，初始化发牌在变换牌的排序显示方式。 因此我们在那个地方有个发牌的动画
@@ -1724,7 +1724,7 @@ namespace DDZ.UI {
 
                                     bottomCom.multiCom.RefreshMultiWithStat(gameStart.stat, baseMulti);
                                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameStart.myCardNote;
-                                    EventCenter.Instance.SendEvent((int)EventId.UpdateMyPlayerRecordCardInfo);
+                                    EventCenter.Instance.SendEvent(EventId.UpdateMyPlayerRecordCardInfo);
                                 });
                             }
 
@@ -1815,7 +1815,7 @@ namespace DDZ.UI {
                                 GameObjectEx.SetActiveEx(selectDiverseOutCard.gameObject, false);
                                 myoperaCom.ShowLastCardsVoice(mycards.Count);
                                 bottomCom.SetImgCantAffordState(false);
-                                EventCenter.Instance.SendEvent((int)EventId.RisePlayerCanAfford);
+                                EventCenter.Instance.SendEvent(EventId.RisePlayerCanAfford);
                                 if (callCard.completeRank == 1) {
                                     myoperaCom.ShowTouYouAni(_touyouEffectPrefab, _touYouAniNode);
                                     OnTouyou();
@@ -1930,7 +1930,7 @@ namespace DDZ.UI {
                             }
 
                             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = callCard.myCardNote;
-                            EventCenter.Instance.SendEvent((int)EventId.UpdateMyPlayerRecordCardInfo);
+                            EventCenter.Instance.SendEvent(EventId.UpdateMyPlayerRecordCardInfo);
                             
                             canNext = true;
                             break;
@@ -1966,7 +1966,7 @@ namespace DDZ.UI {
                             _lockCardsGroupList = new List<SuperGuanEggLockCardsGroup>();
                             unLockCards = new List<int>();
 
-                            EventCenter.Instance.SendEvent((int)EventId.AutoShowCardResult);
+                            EventCenter.Instance.SendEvent(EventId.AutoShowCardResult);
 
                             myPlayerHead.ChangeAiHeadShow(false);
                             leftPlayerHead.ChangeAiHeadShow(false);
@@ -2258,7 +2258,7 @@ namespace DDZ.UI {
                         MonoSingleton<DDZSuperGuanEggManager>.Instance.tableInfo.stat.topseat == 0
                         || MonoSingleton<DDZSuperGuanEggManager>.Instance.tableInfo.stat.topseat ==
                         MonoSingleton<DDZSuperGuanEggManager>.Instance.tableInfo.stat.nowop;
-                    EventCenter.Instance.SendEvent((int)EventId.UpdateMyPlayerRecordCardInfo);
+                    EventCenter.Instance.SendEvent(EventId.UpdateMyPlayerRecordCardInfo);
                     myoperaCom.UpdateState(30);
                     leftoperaCom.UpdateState(30);
                     rightoperaCom.UpdateState(30);
@@ -2650,7 +2650,7 @@ namespace DDZ.UI {
                     int cardsCount = cardGroup.Count;
                     // Each row holds maxNumOfRow (5) cards. For example, 7 cards give Ceil(7 / 5)
                     // = 2 rows, and the second row shows slots 0 and 1 only.
-                    int rowCount = Mathf.CeilToInt((float)cardGroup.Count / maxNumOfRow);
+                    int rowCount = Mathf.CeilToInt(cardGroup.Count / maxNumOfRow);
 
                     for (int j = 0; j < rowCount; j++) {
                         Transform tempLineTran = UnityEngine.Object.Instantiate(_cardHandGroupPrefab, tempTrans).transform;
@@ -3130,7 +3130,7 @@ namespace DDZ.UI {
             }
             else {
                 setSelectEndStat();
-                EventCenter.Instance.SendEvent((int)EventId.GUIDE_RESELECTCARDS);
+                EventCenter.Instance.SendEvent(EventId.GUIDE_RESELECTCARDS);
             }
         }
 

@@ -28,7 +28,7 @@ namespace DDZ.UI
             int cardCount = Mathf.Min(gameWinPileScoreQueue.Count, 4);
             for (int i = 0; i < cardCount; i++) {
                 int cardID = gameWinPileScoreQueue.Dequeue();
-                GameObject g = (GameObject)GameObject.Instantiate(_cardPrefab_M, this.transform);
+                GameObject g = GameObject.Instantiate(_cardPrefab_M, this.transform);
                 TALVARIOCardEndComponent scc = g.AddComponent<TALVARIOCardEndComponent>();
                 scc.SetCardInfoByServerNum(cardID, cardID, false, false, false);
                 scc.SetAnDizhuShow(false);
@@ -227,7 +227,7 @@ namespace DDZ.UI
                     t.transform.Find("Panel").SetTransActive(true);
                 } else {
                     t.SetBaseCardAniInitShow();
-                    CanvasGroup canvasGroup = (CanvasGroup)t.gameObject.GetOrAddComponent<CanvasGroup>();
+                    CanvasGroup canvasGroup = t.gameObject.GetOrAddComponent<CanvasGroup>();
                     canvasGroup.alpha = 0;
                     DOTween.To(() => canvasGroup.alpha, x => canvasGroup.alpha = x, 1f, 0.25f).SetEase(Ease.Linear);
                     t.SetBaseCardDownAni();
@@ -271,7 +271,7 @@ namespace DDZ.UI
                 return;
             }
             setSelectEndStat();
-            EventCenter.Instance.SendEvent((int)EventTypeEnum.CheckPlayCardsTypeTALVARIO);
+            EventCenter.Instance.SendEvent(EventTypeEnum.CheckPlayCardsTypeTALVARIO);
             SoundMgr.Instance.PlayVoice("click_cards", null);
         }
 

@@ -187,63 +187,63 @@ namespace DDZ.UI
         public override void OnAddListener()
         {
             base.OnAddListener();
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.DDZTABLE_SHOWSELECTCARDS, showSelectCardsTypeAni);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.DDZTABLE_START_SUPEI, StartSupei);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.RECONNECT_TALVARIO_2_LOBBY, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.START_NEW_GAME_TABLE_KEEP, StartNewGame);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.ST_QUICK_START_ERROR, QuickStartError);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.DDZTABLE_FAKETABLE_RE, ReturnFakeTable);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.DDZTABLE_CHANGE_CARD_SHOW_STATUS, ChangeBaseHideCardShow);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.USER_DATA_CHIP_UPDATED, UpdateMyChipInfo);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.DDZGUIDE_BTN_CANT_AFFORD, GuideCantAfford);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.DDZGUIDE_BTN_IGNORE_FORBID, GuideReSelectCards);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.UpdateMyPlayerDecoration, UpdateDecoratin);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.TO_GET_BFREWARD, ShowBFReward);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.BF_REWARD_GET_FOREVER, BFChatGetForever);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.BF_REWARD_GET_TRYOUT, BFChatGetTryOut);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.JINBIBUZU_CLOSE, JinbibuzuClose);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.URSHOP_BUY_SERVICE_COIN, RefrashBuyCoin);
+            EventCenter.Instance.Register(EventCenter.GameEvent.DDZTABLE_SHOWSELECTCARDS, showSelectCardsTypeAni);
+            EventCenter.Instance.Register(EventCenter.GameEvent.DDZTABLE_START_SUPEI, StartSupei);
+            EventCenter.Instance.Register(EventCenter.GameEvent.RECONNECT_TALVARIO_2_LOBBY, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Register(EventCenter.GameEvent.START_NEW_GAME_TABLE_KEEP, StartNewGame);
+            EventCenter.Instance.Register(EventCenter.GameEvent.ST_QUICK_START_ERROR, QuickStartError);
+            EventCenter.Instance.Register(EventCenter.GameEvent.DDZTABLE_FAKETABLE_RE, ReturnFakeTable);
+            EventCenter.Instance.Register(EventCenter.GameEvent.DDZTABLE_CHANGE_CARD_SHOW_STATUS, ChangeBaseHideCardShow);
+            EventCenter.Instance.Register(EventCenter.GameEvent.USER_DATA_CHIP_UPDATED, UpdateMyChipInfo);
+            EventCenter.Instance.Register(EventCenter.GameEvent.DDZGUIDE_BTN_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Register(EventCenter.GameEvent.DDZGUIDE_BTN_IGNORE_FORBID, GuideReSelectCards);
+            EventCenter.Instance.Register(EventCenter.GameEvent.UpdateMyPlayerDecoration, UpdateDecoratin);
+            EventCenter.Instance.Register(EventCenter.GameEvent.TO_GET_BFREWARD, ShowBFReward);
+            EventCenter.Instance.Register(EventCenter.GameEvent.BF_REWARD_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Register(EventCenter.GameEvent.BF_REWARD_GET_TRYOUT, BFChatGetTryOut);
+            EventCenter.Instance.Register(EventCenter.GameEvent.JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(EventCenter.GameEvent.URSHOP_BUY_SERVICE_COIN, RefrashBuyCoin);
 
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.QWT_SNIPER_ANCHOR_RESULT, SniperAnchorMatchResult);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.QWT_SNIPER_ANCHOR_GAME_RESULT, SniperAnchorGameResult);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.QWT_SNIPER_ANCHOR_GAME_EFFECT, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Register(EventCenter.GameEvent.QWT_SNIPER_ANCHOR_RESULT, SniperAnchorMatchResult);
+            EventCenter.Instance.Register(EventCenter.GameEvent.QWT_SNIPER_ANCHOR_GAME_RESULT, SniperAnchorGameResult);
+            EventCenter.Instance.Register(EventCenter.GameEvent.QWT_SNIPER_ANCHOR_GAME_EFFECT, SniperAnchorPlaySniperEffect);
 
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.REFRASH_RADAR_EMPTY_YES, ShowRadarEmpty);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.DDZ_TARGET_SHOW, ShowTargetTask);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.SHOW_BANKRUPTWINDOW, ShowBankruptWindow);
-            EventCenter.Instance.Register((int)EventCenter.GameEvent.DDZ_UPDATE_MYPLAYER_DECORATION, UpdateMyDecoration);
+            EventCenter.Instance.Register(EventCenter.GameEvent.REFRASH_RADAR_EMPTY_YES, ShowRadarEmpty);
+            EventCenter.Instance.Register(EventCenter.GameEvent.DDZ_TARGET_SHOW, ShowTargetTask);
+            EventCenter.Instance.Register(EventCenter.GameEvent.SHOW_BANKRUPTWINDOW, ShowBankruptWindow);
+            EventCenter.Instance.Register(EventCenter.GameEvent.DDZ_UPDATE_MYPLAYER_DECORATION, UpdateMyDecoration);
         }
 
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
             bbEffectDict = null;
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.DDZTABLE_SHOWSELECTCARDS, showSelectCardsTypeAni);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.DDZTABLE_START_SUPEI, StartSupei);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.RECONNECT_TALVARIO_2_LOBBY, Reconnect2Lobby_Handler);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.START_NEW_GAME_TABLE_KEEP, StartNewGame);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.ST_QUICK_START_ERROR, QuickStartError);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.DDZTABLE_FAKETABLE_RE, ReturnFakeTable);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.DDZTABLE_CHANGE_CARD_SHOW_STATUS, ChangeBaseHideCardShow);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.USER_DATA_CHIP_UPDATED, UpdateMyChipInfo);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.PAY_SUCC, PaySucc);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.DDZGUIDE_BTN_CANT_AFFORD, GuideCantAfford);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.DDZGUIDE_BTN_IGNORE_FORBID, GuideReSelectCards);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.UpdateMyPlayerDecoration, UpdateDecoratin);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.TO_GET_BFREWARD, ShowBFReward);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.BF_REWARD_GET_FOREVER, BFChatGetForever);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.BF_REWARD_GET_TRYOUT, BFChatGetTryOut);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.JINBIBUZU_CLOSE, JinbibuzuClose);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.URSHOP_BUY_SERVICE_COIN, RefrashBuyCoin);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.DDZTABLE_SHOWSELECTCARDS, showSelectCardsTypeAni);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.DDZTABLE_START_SUPEI, StartSupei);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.RECONNECT_TALVARIO_2_LOBBY, Reconnect2Lobby_Handler);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.START_NEW_GAME_TABLE_KEEP, StartNewGame);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.ST_QUICK_START_ERROR, QuickStartError);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.DDZTABLE_FAKETABLE_RE, ReturnFakeTable);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.DDZTABLE_CHANGE_CARD_SHOW_STATUS, ChangeBaseHideCardShow);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.USER_DATA_CHIP_UPDATED, UpdateMyChipInfo);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.PAY_SUCC, PaySucc);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.DDZGUIDE_BTN_CANT_AFFORD, GuideCantAfford);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.DDZGUIDE_BTN_IGNORE_FORBID, GuideReSelectCards);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.UpdateMyPlayerDecoration, UpdateDecoratin);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.TO_GET_BFREWARD, ShowBFReward);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.BF_REWARD_GET_FOREVER, BFChatGetForever);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.BF_REWARD_GET_TRYOUT, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.JINBIBUZU_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.URSHOP_BUY_SERVICE_COIN, RefrashBuyCoin);
 
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.QWT_SNIPER_ANCHOR_RESULT, SniperAnchorMatchResult);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.QWT_SNIPER_ANCHOR_GAME_RESULT, SniperAnchorGameResult);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.QWT_SNIPER_ANCHOR_GAME_EFFECT, SniperAnchorPlaySniperEffect);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.QWT_SNIPER_ANCHOR_RESULT, SniperAnchorMatchResult);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.QWT_SNIPER_ANCHOR_GAME_RESULT, SniperAnchorGameResult);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.QWT_SNIPER_ANCHOR_GAME_EFFECT, SniperAnchorPlaySniperEffect);
 
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.REFRASH_RADAR_EMPTY_YES, ShowRadarEmpty);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.DDZ_TARGET_SHOW, ShowTargetTask);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.SHOW_BANKRUPTWINDOW, ShowBankruptWindow);
-            EventCenter.Instance.Unregister((int)EventCenter.GameEvent.DDZ_UPDATE_MYPLAYER_DECORATION, UpdateMyDecoration);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.REFRASH_RADAR_EMPTY_YES, ShowRadarEmpty);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.DDZ_TARGET_SHOW, ShowTargetTask);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.SHOW_BANKRUPTWINDOW, ShowBankruptWindow);
+            EventCenter.Instance.Unregister(EventCenter.GameEvent.DDZ_UPDATE_MYPLAYER_DECORATION, UpdateMyDecoration);
         }
 
         private void RefrashBuyCoin()
@@ -420,7 +420,7 @@ namespace DDZ.UI
             btnMaskBg = transform.Find("BtnMaskBg").GetComponent<Button>();
             GameCommon.RegisterButtonClickEvent(btnMaskBg, (Button btn) =>
             {
-                EventCenter.Instance.SendEvent((int)EventCenter.GameEvent.DEFORE_OPENCARD);
+                EventCenter.Instance.SendEvent(EventCenter.GameEvent.DEFORE_OPENCARD);
                 tableGuide.ToStopGuide();
                 if (MonoSingleton<TALVARIOManager>.Instance.isMyOutTurn &&
                     !MonoSingleton<TALVARIOManager>.Instance.isNewRound &&

@@ -71,16 +71,16 @@ namespace DDZ.UI
             EventCenter.Instance.Register(EventConstant.ChangeDownCardHideCardShowTDLZ, ChangeBaseHideCardShow);
             EventCenter.Instance.Register(EventConstant.UpdateUserGold, UpdateMyChipInfo);
             EventCenter.Instance.Register(EventConstant.SelectedPlayCardTDLZ, SelectedPlayCard);
-            EventCenter.Instance.Register((int)TianDiWildCardEventType.LZAniStop, LZAniStop);
+            EventCenter.Instance.Register(TianDiWildCardEventType.LZAniStop, LZAniStop);
             EventCenter.Instance.Register(EventConstant.SetBaseCardShow, SetBaseCardShow);
             EventCenter.Instance.Register(EventConstant.ShowScoreboardBtn, ShowScoreboardBtn);
             // 桌子引导事件监听
             EventCenter.Instance.Register(TableGuideEvent.GuideCantAfford, GuideCantAfford);
             EventCenter.Instance.Register(TableGuideEvent.ReSelectCards, GuideReSelectCards);
             EventCenter.Instance.Register(EventConstant.UpdateMyBattleInfoDataPanel, UpdateDecoratin);
-            EventCenter.Instance.Register((int)BFEventType.ShowReward, ShowBFReward);
-            EventCenter.Instance.Register((int)BFEventType.ChatGetForever, BFChatGetForever);
-            EventCenter.Instance.Register((int)BFEventType.ChatGetTryOut, BFChatGetTryOut);
+            EventCenter.Instance.Register(BFEventType.ShowReward, ShowBFReward);
+            EventCenter.Instance.Register(BFEventType.ChatGetForever, BFChatGetForever);
+            EventCenter.Instance.Register(BFEventType.ChatGetTryOut, BFChatGetTryOut);
             EventCenter.Instance.Register(EventConstant.jinbibuzuClose, JinbibuzuClose);
         }
         public override void OnRemoveListener()
@@ -92,16 +92,16 @@ namespace DDZ.UI
             EventCenter.Instance.Unregister(EventConstant.ChangeDownCardHideCardShowTDLZ, ChangeBaseHideCardShow);
             EventCenter.Instance.Unregister(EventConstant.UpdateUserGold, UpdateMyChipInfo);
             EventCenter.Instance.Unregister(EventConstant.SelectedPlayCardTDLZ, SelectedPlayCard);
-            EventCenter.Instance.Unregister((int)TianDiWildCardEventType.LZAniStop, LZAniStop);
+            EventCenter.Instance.Unregister(TianDiWildCardEventType.LZAniStop, LZAniStop);
             EventCenter.Instance.Unregister(EventConstant.SetBaseCardShow, SetBaseCardShow);
             EventCenter.Instance.Unregister(EventConstant.ShowScoreboardBtn, ShowScoreboardBtn);
             // 桌子引导事件取消监听
             EventCenter.Instance.Unregister(TableGuideEvent.GuideCantAfford, GuideCantAfford);
             EventCenter.Instance.Unregister(TableGuideEvent.ReSelectCards, GuideReSelectCards);
             EventCenter.Instance.Unregister(EventConstant.UpdateMyBattleInfoDataPanel, UpdateDecoratin);
-            EventCenter.Instance.Unregister((int)BFEventType.ShowReward, ShowBFReward);
-            EventCenter.Instance.Unregister((int)BFEventType.ChatGetForever, BFChatGetForever);
-            EventCenter.Instance.Unregister((int)BFEventType.ChatGetTryOut, BFChatGetTryOut);
+            EventCenter.Instance.Unregister(BFEventType.ShowReward, ShowBFReward);
+            EventCenter.Instance.Unregister(BFEventType.ChatGetForever, BFChatGetForever);
+            EventCenter.Instance.Unregister(BFEventType.ChatGetTryOut, BFChatGetTryOut);
             EventCenter.Instance.Unregister(EventConstant.jinbibuzuClose, JinbibuzuClose);
         }
         public void JinbibuzuClose()
@@ -638,17 +638,17 @@ namespace DDZ.UI
                             {
                                 if (callCall.seatId == MonoSingleton<TiandilaiziManager>.Instance.mySeatId)
                                 {
-                                    myoperaCom.OutShowGrab((int)callCall.call);
+                                    myoperaCom.OutShowGrab(callCall.call);
                                     voiceName = TableVoiceHelper.QiangDiZhu(MonoSingleton<TiandilaiziManager>.Instance.myGender, call == 1, MonoSingleton<TiandilaiziManager>.Instance.called);
                                 }
                                 else if (callCall.seatId == MonoSingleton<TiandilaiziManager>.Instance.leftSeatId)
                                 {
-                                    leftoperaCom.OutShowGrab((int)callCall.call);
+                                    leftoperaCom.OutShowGrab(callCall.call);
                                     voiceName = TableVoiceHelper.QiangDiZhu(MonoSingleton<TiandilaiziManager>.Instance.leftGender, call == 1, MonoSingleton<TiandilaiziManager>.Instance.called);
                                 }
                                 else if (callCall.seatId == MonoSingleton<TiandilaiziManager>.Instance.rightSeatId)
                                 {
-                                    rightoperaCom.OutShowGrab((int)callCall.call);
+                                    rightoperaCom.OutShowGrab(callCall.call);
                                     voiceName = TableVoiceHelper.QiangDiZhu(MonoSingleton<TiandilaiziManager>.Instance.rightGender, call == 1, MonoSingleton<TiandilaiziManager>.Instance.called);
                                 }
                             }
@@ -656,17 +656,17 @@ namespace DDZ.UI
                             {
                                 if (callCall.seatId == MonoSingleton<TiandilaiziManager>.Instance.mySeatId)
                                 {
-                                    myoperaCom.OutShowCall((int)callCall.call);
+                                    myoperaCom.OutShowCall(callCall.call);
                                     voiceName = TableVoiceHelper.JiaoFen(MonoSingleton<TiandilaiziManager>.Instance.myGender, call, MonoSingleton<TiandilaiziManager>.Instance.called);
                                 }
                                 else if (callCall.seatId == MonoSingleton<TiandilaiziManager>.Instance.leftSeatId)
                                 {
-                                    leftoperaCom.OutShowCall((int)callCall.call);
+                                    leftoperaCom.OutShowCall(callCall.call);
                                     voiceName = TableVoiceHelper.JiaoFen(MonoSingleton<TiandilaiziManager>.Instance.leftGender, call, MonoSingleton<TiandilaiziManager>.Instance.called);
                                 }
                                 else if (callCall.seatId == MonoSingleton<TiandilaiziManager>.Instance.rightSeatId)
                                 {
-                                    rightoperaCom.OutShowCall((int)callCall.call);
+                                    rightoperaCom.OutShowCall(callCall.call);
                                     voiceName = TableVoiceHelper.JiaoFen(MonoSingleton<TiandilaiziManager>.Instance.rightGender, call, MonoSingleton<TiandilaiziManager>.Instance.called);
                                 }
                             }
@@ -704,15 +704,15 @@ namespace DDZ.UI
                             //将自己的加倍倍数存入服务器修改后的数据
                             if (userJiaBei.seatId == MonoSingleton<TiandilaiziManager>.Instance.mySeatId)
                             {
-                                MonoSingleton<TiandilaiziManager>.Instance.mySeatJiabei = (int)userJiaBei.multi;
+                                MonoSingleton<TiandilaiziManager>.Instance.mySeatJiabei = userJiaBei.multi;
                             }
                             else if (userJiaBei.seatId == MonoSingleton<TiandilaiziManager>.Instance.leftSeatId)
                             {
-                                MonoSingleton<TiandilaiziManager>.Instance.leftSeatJiabei = (int)userJiaBei.multi;
+                                MonoSingleton<TiandilaiziManager>.Instance.leftSeatJiabei = userJiaBei.multi;
                             }
                             else if (userJiaBei.seatId == MonoSingleton<TiandilaiziManager>.Instance.rightSeatId)
                             {
-                                MonoSingleton<TiandilaiziManager>.Instance.rightSeatJiabei = (int)userJiaBei.multi;
+                                MonoSingleton<TiandilaiziManager>.Instance.rightSeatJiabei = userJiaBei.multi;
                             }
                             bottomCom.multiCom.RefreshMultiJiabei();
                             break;
@@ -791,7 +791,7 @@ namespace DDZ.UI
                             }
                             bottomCom.multiCom.RefreshMultiWithStat(callCard.stat, _baseMulti);
                             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = callCard.myCardNote;
-                            EventCenter.Instance.SendEvent((int)TableEventType.UpdateTableRecorder);
+                            EventCenter.Instance.SendEvent(TableEventType.UpdateTableRecorder);
                             WildTableModeTip(callCard.stat.bombCurrentMulti, callCard.cards);
                             canNext = true;
                             break;
@@ -995,7 +995,7 @@ namespace DDZ.UI
                 case 20://开牌的断线重连
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = MonoSingleton<TiandilaiziManager>.Instance.tableInfo.myCardNote;
                     MonoSingleton<TiandilaiziManager>.Instance.topCardTypeId = MonoSingleton<TiandilaiziManager>.Instance.tableInfo.stat.topCardTypeId;
-                    EventCenter.Instance.SendEvent((int)TableEventType.UpdateTableRecorder);
+                    EventCenter.Instance.SendEvent(TableEventType.UpdateTableRecorder);
                     tipCom.UpdateState(MonoSingleton<TiandilaiziManager>.Instance.tableInfo.stat.state);
                     topCom.UpdateState(MonoSingleton<TiandilaiziManager>.Instance.tableInfo.stat.state);
                     bottomCom.UpdateState(MonoSingleton<TiandilaiziManager>.Instance.tableInfo.stat.state);
@@ -1015,7 +1015,7 @@ namespace DDZ.UI
                             if (MonoSingleton<TiandilaiziManager>.Instance.tableInfo.showBaseCardState)
                             {
                                 topCom.DownCardShow(_tableInfo.basecardShow, false);
-                                topCom.ShowBaseCardMultiInfo(_tableInfo.stat.bcdesc, (int)_tableInfo.stat.bcmulti);
+                                topCom.ShowBaseCardMultiInfo(_tableInfo.stat.bcdesc, _tableInfo.stat.bcmulti);
                             }
                             else
                             {
@@ -1028,13 +1028,13 @@ namespace DDZ.UI
                         else
                         {
                             topCom.DownCardShow(_tableInfo.stat.basecard, false);
-                            topCom.ShowBaseCardMultiInfo(_tableInfo.stat.bcdesc, (int)_tableInfo.stat.bcmulti);
+                            topCom.ShowBaseCardMultiInfo(_tableInfo.stat.bcdesc, _tableInfo.stat.bcmulti);
                         }
                     }
                     else
                     {
                         topCom.DownCardShow(_tableInfo.stat.basecard, false);
-                        topCom.ShowBaseCardMultiInfo(_tableInfo.stat.bcdesc, (int)_tableInfo.stat.bcmulti);
+                        topCom.ShowBaseCardMultiInfo(_tableInfo.stat.bcdesc, _tableInfo.stat.bcmulti);
 
                     }
                     topCom.TDLZCardShow(MonoSingleton<TiandilaiziManager>.Instance.tianlz, 0);
@@ -1088,7 +1088,7 @@ namespace DDZ.UI
 
                     if (MonoSingleton<TiandilaiziManager>.Instance.tableInfo.stat.nowop == MonoSingleton<TiandilaiziManager>.Instance.mySeatId && !MonoSingleton<TiandilaiziManager>.Instance.isNewRound)
                     {
-                        yield return DDZTDLZCardHelperIE.Tips(mycards, MonoSingleton<TiandilaiziManager>.Instance.topcards, (int)MonoSingleton<TiandilaiziManager>.Instance.topCardTypeId);
+                        yield return DDZTDLZCardHelperIE.Tips(mycards, MonoSingleton<TiandilaiziManager>.Instance.topcards, MonoSingleton<TiandilaiziManager>.Instance.topCardTypeId);
                         tipCard = DDZTDLZCardHelperIE.allTips;
                     }
                     MonoSingleton<TiandilaiziManager>.Instance.dizhuSeatId = MonoSingleton<TiandilaiziManager>.Instance.tableInfo.stat.dizhu;
@@ -1159,7 +1159,7 @@ namespace DDZ.UI
             leftoperaCom.UpdateCardsNum(tipCom.leftSeatCard);
             rightoperaCom.UpdateCardsNum(tipCom.rightSeatCard);
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameReady.myCardNote;
-            EventCenter.Instance.SendEvent((int)TableEventType.UpdateTableRecorder);
+            EventCenter.Instance.SendEvent(TableEventType.UpdateTableRecorder);
 
             int _zhaNum = DDZTDLZCardHelper.FindZhadanNum(mycards);
             StartCoroutine(jizhaeff(_zhaNum));//刷新记牌器的同时刷新显示炸弹数量的饼图
@@ -1188,7 +1188,7 @@ namespace DDZ.UI
         {
             string voiceName = "";
             TableVoiceHelper.JiaBeiType _type = TableVoiceHelper.JiaBeiType.BuJiaBei;
-            switch ((int)userJiaBei.multi)
+            switch (userJiaBei.multi)
             {
                 case 1:
                     _type = TableVoiceHelper.JiaBeiType.BuJiaBei;
@@ -1203,7 +1203,7 @@ namespace DDZ.UI
                     break;
             }
 
-            if ((int)userJiaBei.multi == 4)//如果有超级加倍，后续超级加倍的那个人出完牌后不许立马就结算，需要延迟一会
+            if (userJiaBei.multi == 4)//如果有超级加倍，后续超级加倍的那个人出完牌后不许立马就结算，需要延迟一会
             {
                 MonoSingleton<TiandilaiziManager>.Instance.hasSuperJiabei = true;
             }
@@ -1213,20 +1213,20 @@ namespace DDZ.UI
 
             if (MonoSingleton<TiandilaiziManager>.Instance.mySeatId == userJiaBei.seatId)
             {
-                myoperaCom.OutShowJiabei((int)userJiaBei.multi);
-                myPlayerHead.JudgeJiabeiFunc((int)userJiaBei.multi);
+                myoperaCom.OutShowJiabei(userJiaBei.multi);
+                myPlayerHead.JudgeJiabeiFunc(userJiaBei.multi);
                 voiceName = TableVoiceHelper.JiaBei(MonoSingleton<TiandilaiziManager>.Instance.myGender, _type);
             }
             else if (MonoSingleton<TiandilaiziManager>.Instance.rightSeatId == userJiaBei.seatId)
             {
-                rightoperaCom.OutShowJiabei((int)userJiaBei.multi);
-                rightPlayerHead.JudgeJiabeiFunc((int)userJiaBei.multi);
+                rightoperaCom.OutShowJiabei(userJiaBei.multi);
+                rightPlayerHead.JudgeJiabeiFunc(userJiaBei.multi);
                 voiceName = TableVoiceHelper.JiaBei(MonoSingleton<TiandilaiziManager>.Instance.rightGender, _type);
             }
             else if (MonoSingleton<TiandilaiziManager>.Instance.leftSeatId == userJiaBei.seatId)
             {
-                leftoperaCom.OutShowJiabei((int)userJiaBei.multi);
-                leftPlayerHead.JudgeJiabeiFunc((int)userJiaBei.multi);
+                leftoperaCom.OutShowJiabei(userJiaBei.multi);
+                leftPlayerHead.JudgeJiabeiFunc(userJiaBei.multi);
                 voiceName = TableVoiceHelper.JiaBei(MonoSingleton<TiandilaiziManager>.Instance.leftGender, _type);
             }
             if (voiceName != null)
@@ -1304,7 +1304,7 @@ namespace DDZ.UI
             {
                 if (!_usedBaseCardItem)
                 {
-                    topCom.SetBaseCardShow(gameStart.stat.basecard, gameStart.stat.bcdesc, (int)gameStart.stat.bcmulti);
+                    topCom.SetBaseCardShow(gameStart.stat.basecard, gameStart.stat.bcdesc, gameStart.stat.bcmulti);
                 }
                 else
                 {
@@ -1315,7 +1315,7 @@ namespace DDZ.UI
             else
             {
                 topCom.DownCardShow(gameStart.stat.basecard, false);
-                topCom.ShowBaseCardMultiInfo(gameStart.stat.bcdesc, (int)gameStart.stat.bcmulti);
+                topCom.ShowBaseCardMultiInfo(gameStart.stat.bcdesc, gameStart.stat.bcmulti);
                 string _voiceName = TableVoiceHelper.KaiDiPai(MonoSingleton<TiandilaiziManager>.Instance.myGender, gameStart.stat.basecard);
                 if (_voiceName != null)
                 {
@@ -1354,7 +1354,7 @@ namespace DDZ.UI
             MonoSingleton<TiandilaiziManager>.Instance.UpdateMyWildCardList(MonoSingleton<TiandilaiziManager>.Instance.mycardInfoList);
 
             Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = gameStart.myCardNote;
-            EventCenter.Instance.SendEvent((int)TableEventType.UpdateTableRecorder);
+            EventCenter.Instance.SendEvent(TableEventType.UpdateTableRecorder);
             bottomCom.multiCom.RefreshMultiWithStat(gameStart.stat, baseMulti);
             yield return new WaitForSeconds(0.5f);
 
@@ -1409,7 +1409,7 @@ namespace DDZ.UI
                 {
                     if (MonoSingleton<TiandilaiziManager>.Instance.canCatchCardsServer == 1)
                     {
-                        yield return DDZTDLZCardHelperIE.Tips(mycards, MonoSingleton<TiandilaiziManager>.Instance.topcards, (int)MonoSingleton<TiandilaiziManager>.Instance.topCardTypeId);
+                        yield return DDZTDLZCardHelperIE.Tips(mycards, MonoSingleton<TiandilaiziManager>.Instance.topcards, MonoSingleton<TiandilaiziManager>.Instance.topCardTypeId);
                         tipCard = DDZTDLZCardHelperIE.allTips;
                     }
 

@@ -335,12 +335,12 @@ namespace DDZ.UI
                 this.targetTaskNode.localPosition = this.targetTaskNode.localPosition + new Vector3(-50.0f, 0.0f, 0.0f);
             }
             this.topCom = this.transform.Find("TopParent").gameObject.AddComponent<WuWangZhaTopComment>();
-            this.topCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_IDLE);
+            this.topCom.UpdateState(WuWangZhaManager.TABLE_STATE_IDLE);
             this.tipCom = this.transform.Find("TipParent").gameObject.AddComponent<WuWangZhaTipComment>();
             this.bottomCom = this.transform.Find("BottomParent").gameObject.AddComponent<WuWangZhaBottomComment>();
             this.bottomCom.tiaofuObj = this.transform.Find("TiaoFu").gameObject;
             this.bottomCom.Init();
-            this.bottomCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_IDLE);
+            this.bottomCom.UpdateState(WuWangZhaManager.TABLE_STATE_IDLE);
 
             EventCenter.Instance.SendEvent(EventCenterType.HideStartupFundEntry);
 
@@ -410,14 +410,14 @@ namespace DDZ.UI
             this.myPlayerHead.transform.SetParent(myPlayer);
             if (MonoSingleton<WuWangZhaManager>.Instance.inQuene == false)
             {
-                this.tipCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_IDLE);
+                this.tipCom.UpdateState(WuWangZhaManager.TABLE_STATE_IDLE);
                 this.topCom.SwitchDownCardShow(false);
                 this.topCom.fakeTableBuyPanel.ShowPanel(true);
                 EventCenter.Instance.SendEvent(EventCenterType.HideStartupFundEntry);
             }
             else
             {
-                this.tipCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_WAITING_START);
+                this.tipCom.UpdateState(WuWangZhaManager.TABLE_STATE_WAITING_START);
                 EventCenter.Instance.SendEvent(EventCenterType.ShowStartupFundEntry);
             }
             MonoSingleton<WuWangZhaManager>.Instance.innerTable = (int)TableAction.OUT;
@@ -672,8 +672,8 @@ namespace DDZ.UI
 
         private void ReturnFakeTable()
         {
-            this.tipCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_FINAL);
-            this.topCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_FINAL);
+            this.tipCom.UpdateState(WuWangZhaManager.TABLE_STATE_FINAL);
+            this.topCom.UpdateState(WuWangZhaManager.TABLE_STATE_FINAL);
             EventCenter.Instance.SendEvent(EventCenterType.HideStartupFundEntry);
             myPlayerHead.ResetRefund();
             leftPlayerHead.ResetRefund();
@@ -685,9 +685,9 @@ namespace DDZ.UI
         {
             ClearWinds();
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanWuWangZha>();
-            this.myoperaCom.UpdateState((byte)WuWangZhaManager.ST_IDLE);
-            this.leftoperaCom.UpdateState((byte)WuWangZhaManager.ST_IDLE);
-            this.rightoperaCom.UpdateState((byte)WuWangZhaManager.ST_IDLE);
+            this.myoperaCom.UpdateState(WuWangZhaManager.ST_IDLE);
+            this.leftoperaCom.UpdateState(WuWangZhaManager.ST_IDLE);
+            this.rightoperaCom.UpdateState(WuWangZhaManager.ST_IDLE);
             leftPlayerHead.Reset();
             rightPlayerHead.Reset();
             myPlayerHead.MyHeadReset();
@@ -723,9 +723,9 @@ namespace DDZ.UI
             }
 
             this.dizhuMaoFlyCom.Reset();
-            this.tipCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_WAITING_START);
-            this.bottomCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_WAITING_START);
-            this.topCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_WAITING_START);
+            this.tipCom.UpdateState(WuWangZhaManager.TABLE_STATE_WAITING_START);
+            this.bottomCom.UpdateState(WuWangZhaManager.TABLE_STATE_WAITING_START);
+            this.topCom.UpdateState(WuWangZhaManager.TABLE_STATE_WAITING_START);
             EventCenter.Instance.SendEvent(EventCenterType.ShowStartupFundEntry);
             this.topCom.fakeTableBuyPanel.ShowPanel(false);
             tipCom.ShowRoomDesc();
@@ -1156,13 +1156,13 @@ namespace DDZ.UI
                         EventCenter.Instance.SendEvent(EventCenterType.Table_StartResetCardAni);
                         //坐标清空
                         lastbombTrans = null;
-                        this.topCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
-                        this.bottomCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
-                        this.tipCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
+                        this.topCom.UpdateState(WuWangZhaManager.TABLE_STATE_PLAYING);
+                        this.bottomCom.UpdateState(WuWangZhaManager.TABLE_STATE_PLAYING);
+                        this.tipCom.UpdateState(WuWangZhaManager.TABLE_STATE_PLAYING);
                         EventCenter.Instance.SendEvent(EventCenterType.ShowStartupFundEntry);
-                        this.myoperaCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
-                        this.leftoperaCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
-                        this.rightoperaCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
+                        this.myoperaCom.UpdateState(WuWangZhaManager.TABLE_STATE_PLAYING);
+                        this.leftoperaCom.UpdateState(WuWangZhaManager.TABLE_STATE_PLAYING);
+                        this.rightoperaCom.UpdateState(WuWangZhaManager.TABLE_STATE_PLAYING);
                         this.canNext = false;
                         TableCallGameReady gameReady = (head.registerObj as TableCallGameReadyPackage).result;
                         MonoSingleton<WuWangZhaManager>.Instance.gameReady = gameReady;
@@ -1210,7 +1210,7 @@ namespace DDZ.UI
                         MonoSingleton<WuWangZhaManager>.Instance.calledGrab = MonoSingleton<WuWangZhaManager>.Instance.called >= 1 ? true : false;
                         MonoSingleton<WuWangZhaManager>.Instance.canCatchCardsServer = callNext.canCatchCards;
                         MonoSingleton<WuWangZhaManager>.Instance.topcards = callNext.stat.topcard;
-                        if (callNext.stat.state == (byte)WuWangZhaManager.TABLE_STATE_USER_DIZHU)
+                        if (callNext.stat.state == WuWangZhaManager.TABLE_STATE_USER_DIZHU)
                         {
                             if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.defenceInfo == null)
                             {
@@ -1231,7 +1231,7 @@ namespace DDZ.UI
                             bottomCom.multiCom.RefreshMultiWithStat(callNext.stat, baseMul, MonoSingleton<WuWangZhaManager>.Instance.tableInfo.playMode);
                             this.canNext = true;
                         }
-                        else if (callNext.stat.state == (byte)WuWangZhaManager.TABLE_STATE_PLAYING)
+                        else if (callNext.stat.state == WuWangZhaManager.TABLE_STATE_PLAYING)
                         {
                             StartCoroutine(this.NextHandler(callNext));
                         }
@@ -1307,9 +1307,9 @@ namespace DDZ.UI
                         MonoSingleton<WuWangZhaManager>.Instance.dizhuSeatId = gameStart.stat.dizhu;
 
                         List<int> serverBaseCard = gameStart.stat.basecard;
-                        this.myoperaCom.UpdateState((byte)WuWangZhaManager.ST_PLAYING);
-                        this.leftoperaCom.UpdateState((byte)WuWangZhaManager.ST_PLAYING);
-                        this.rightoperaCom.UpdateState((byte)WuWangZhaManager.ST_PLAYING);
+                        this.myoperaCom.UpdateState(WuWangZhaManager.ST_PLAYING);
+                        this.leftoperaCom.UpdateState(WuWangZhaManager.ST_PLAYING);
+                        this.rightoperaCom.UpdateState(WuWangZhaManager.ST_PLAYING);
 
                         MonoSingleton<WuWangZhaManager>.Instance.canShowDesignationAni = false;
                         if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.enableBaseCardItem == 1)
@@ -1912,18 +1912,18 @@ namespace DDZ.UI
             this.mycardslist.Clear();
             switch (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state)
             {
-                case (byte)WuWangZhaManager.TABLE_STATE_IDLE:
+                case WuWangZhaManager.TABLE_STATE_IDLE:
                     EventCenter.Instance.SendEvent(EventCenterType.HideStartupFundEntry);
                     break;
-                case (byte)WuWangZhaManager.TABLE_STATE_WAITING_START:
+                case WuWangZhaManager.TABLE_STATE_WAITING_START:
                     this.topCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
                     this.bottomCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
                     this.tipCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
                     EventCenter.Instance.SendEvent(EventCenterType.ShowStartupFundEntry);
                     break;
-                case (byte)WuWangZhaManager.TABLE_STATE_USER_DIZHU:
-                case (byte)WuWangZhaManager.TABLE_STATE_USER_JIABEI:
-                case (byte)WuWangZhaManager.TABLE_STATE_PLAYING:
+                case WuWangZhaManager.TABLE_STATE_USER_DIZHU:
+                case WuWangZhaManager.TABLE_STATE_USER_JIABEI:
+                case WuWangZhaManager.TABLE_STATE_PLAYING:
                     MonoSingleton<WuWangZhaManager>.Instance.inGame = true;
                     EventCenter.Instance.SendEvent(EventCenterType.ShowStartupFundEntry);
                     Singleton<CardPlayerMgr>.Instance.cardPlayRecordList = MonoSingleton<WuWangZhaManager>.Instance.tableInfo.myCardNote;
@@ -1932,9 +1932,9 @@ namespace DDZ.UI
                     MonoSingleton<WuWangZhaManager>.Instance.topBombTypeId = MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.topBombTypeId;
                     EventCenter.Instance.SendEvent(EventCenterType.OnShowPerformance);
 
-                    this.myoperaCom.UpdateState((byte)WuWangZhaManager.ST_PLAYING);
-                    this.leftoperaCom.UpdateState((byte)WuWangZhaManager.ST_PLAYING);
-                    this.rightoperaCom.UpdateState((byte)WuWangZhaManager.ST_PLAYING);
+                    this.myoperaCom.UpdateState(WuWangZhaManager.ST_PLAYING);
+                    this.leftoperaCom.UpdateState(WuWangZhaManager.ST_PLAYING);
+                    this.rightoperaCom.UpdateState(WuWangZhaManager.ST_PLAYING);
 
                     this.topCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
                     this.bottomCom.UpdateState(MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state);
@@ -1942,7 +1942,7 @@ namespace DDZ.UI
 
                     if (TableLogicCtrl.Instance.IsReconnect())
                     {
-                        this.bottomCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_PLAYING);
+                        this.bottomCom.UpdateState(WuWangZhaManager.TABLE_STATE_PLAYING);
                     }
 
                     MonoSingleton<WuWangZhaManager>.Instance.dizhuSeatId = MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.dizhu;
@@ -1984,7 +1984,7 @@ namespace DDZ.UI
                     this.leftoperaCom.UpdateCardsNum(this.tipCom.leftSeatCard);
                     this.rightoperaCom.UpdateCardsNum(this.tipCom.rightSeatCard);
                     
-                    if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state != (byte)WuWangZhaManager.TABLE_STATE_USER_DIZHU)
+                    if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state != WuWangZhaManager.TABLE_STATE_USER_DIZHU)
                     {
                         topCom.HideBaseCardShow();
                     }
@@ -1996,7 +1996,7 @@ namespace DDZ.UI
                     //重连相关代码
                     if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.enableBaseCardItem == 1)
                     {
-                        if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state == (byte)WuWangZhaManager.TABLE_STATE_USER_DIZHU)
+                        if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.stat.state == WuWangZhaManager.TABLE_STATE_USER_DIZHU)
                         {
                             if (MonoSingleton<WuWangZhaManager>.Instance.tableInfo.showBaseCardState == true)
                             {
@@ -2456,7 +2456,7 @@ namespace DDZ.UI
             ClearWinds();
 
 
-            this.bottomCom.UpdateState((byte)WuWangZhaManager.TABLE_STATE_FINAL);
+            this.bottomCom.UpdateState(WuWangZhaManager.TABLE_STATE_FINAL);
             this.topCom.ForShowJiesuan();
 
             TuoguanStateSet(false);

@@ -722,7 +722,7 @@ namespace DDZ.UI
             xLBottomComponent.SetRecommendButton(false);
             SetTuoGuan(false);
             HideClock();
-            EventCenter.Instance.SendEvent((ushort)DDZEventDefine.SHOW_TABLE_SETING, false);
+            EventCenter.Instance.SendEvent(DDZEventDefine.SHOW_TABLE_SETING, false);
 
 
             // A new seat-to-user map is created; the old dictionary is not cleared.

@@ -1174,7 +1174,7 @@ namespace DDZ.UI
                                 MonoSingleton<XLManager>.Instance.huInfo = guopaiInfo.huInfo;
                                 break;
                             case "bankrupt":
-                                XLBankruptInfo bankruptInfo = (XLBankruptInfo)((TableCallBankruptPackage)netpackage.registerObj).result;
+                                XLBankruptInfo bankruptInfo = ((TableCallBankruptPackage)netpackage.registerObj).result;
                                 //需要服务器2秒回调时间 表现提前调用
                                 bankruptInfo.bankruptTimeOut = bankruptInfo.bankruptTimeOut - 1;
                                 MonoSingleton<XLManager>.Instance.bankruptInfo = bankruptInfo;
@@ -1202,7 +1202,7 @@ namespace DDZ.UI
                                 }
                                 break;
                             case "bankrupt_process":
-                                XLBankruptProcessPlayerInfo act = (XLBankruptProcessPlayerInfo)((TableCallBankruptProcessPackage)netpackage.registerObj).result.player;
+                                XLBankruptProcessPlayerInfo act = ((TableCallBankruptProcessPackage)netpackage.registerObj).result.player;
                                 // Only state 0 (restored) and state 3 (given up) are handled.
                                 // Other states change nothing.
                                 switch (act.bankruptState)
@@ -1218,16 +1218,16 @@ namespace DDZ.UI
                                 break;
                             case "bankrupt_reset_time":
                                 Debug.LogError("bankrupt_reset_time");
-                                XLBankruptResetTimeInfo resetTimeInfo = (XLBankruptResetTimeInfo)((TableCallBankruptResetTimePackage)netpackage.registerObj).result;
+                                XLBankruptResetTimeInfo resetTimeInfo = ((TableCallBankruptResetTimePackage)netpackage.registerObj).result;
                                 SetPlayerZhifuzhong(resetTimeInfo.seatId, resetTimeInfo.chargingTimeOut);
                                 break;
                             case "use_golden_bell":
-                                XLUseGoldBellInfo bell = (XLUseGoldBellInfo)((TableCallGoldBellPackage)netpackage.registerObj).result;
+                                XLUseGoldBellInfo bell = ((TableCallGoldBellPackage)netpackage.registerObj).result;
                                 StartCoroutine(PlayGoldBellFullScreenAni(bell));
                                 break;
                             case "auto_cuopai":
                                 var autoCuopai =
-                                    (AutoNianpaiInfo)((TableCallAutoNianpaiPackage)netpackage.registerObj).result;
+                                    ((TableCallAutoNianpaiPackage)netpackage.registerObj).result;
                                 if (NianpaiPanel.gameObject.activeSelf)
                                 {
                                     NianpaiPanel.gameObject.GetComponent<NianPai>().AutoNianPai();

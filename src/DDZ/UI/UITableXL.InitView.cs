@@ -371,7 +371,7 @@ namespace DDZ.UI
                 MonoSingleton<XLManager>.Instance.SendTuoGuan(false);
             });
             // Registered here but not unregistered in OnDisable in this file.
-            EventCenter.Instance.Register((int)Enums.EventMsg.SetTuoGuan, SetTuoGuanObj);
+            EventCenter.Instance.Register(Enums.EventMsg.SetTuoGuan, SetTuoGuanObj);
 
         }
         #endregion
@@ -702,10 +702,10 @@ namespace DDZ.UI
             }
             SoundMgr.Instance.PlayBGAudio("bgm_table", false);
             RefreshRoomInfoText();
-            EventCenter.Instance.Register((int)Enums.EventMsg.KickOutClear, ClearTable);
-            EventCenter.Instance.Register((int)Enums.EventMsg.StartGameCards, AnotherGame);
-            EventCenter.Instance.Register((int)Enums.EventMsg.CloseJieSuanInfo, CloseJieSuan);
-            EventCenter.Instance.Register((int)Enums.EventMsg.ShowLockHint, ShowLockHint);
+            EventCenter.Instance.Register(Enums.EventMsg.KickOutClear, ClearTable);
+            EventCenter.Instance.Register(Enums.EventMsg.StartGameCards, AnotherGame);
+            EventCenter.Instance.Register(Enums.EventMsg.CloseJieSuanInfo, CloseJieSuan);
+            EventCenter.Instance.Register(Enums.EventMsg.ShowLockHint, ShowLockHint);
             MonoSingleton<TableManager>.Instance.CurPlayMode = "xueliubabao";
             if (Singleton<SniperAnchorMgr>.Instance.supeiResult != null && Singleton<SniperAnchorMgr>.Instance.supeiResult.streamerId > 0)
             {
@@ -762,29 +762,29 @@ namespace DDZ.UI
             {
                 //无红包模式普通玩法刷新底
                 MonoSingleton<XLManager>.Instance.isDuoBaoPlayMode = false;
-                EventCenter.Instance.SendEvent((int)Enums.EventMsg.RefreshTableDecoration);
+                EventCenter.Instance.SendEvent(Enums.EventMsg.RefreshTableDecoration);
             }
             //镜面y继续游戏使用另外的刷新底
             else if (MonoSingleton<RoomMgr>.Instance.isMirrorPlayMode(MonoSingleton<RoomMgr>.Instance.curRoomId))
             {
-                EventCenter.Instance.SendEvent((int)Enums.EventMsg.RefreshTableDecoration);
+                EventCenter.Instance.SendEvent(Enums.EventMsg.RefreshTableDecoration);
             }
             //烛炉继续游戏使用另外的刷新底
             else if (MonoSingleton<RoomMgr>.Instance.isZhuLuPlayMode(MonoSingleton<RoomMgr>.Instance.curRoomId))
             {
-                EventCenter.Instance.SendEvent((int)Enums.EventMsg.RefreshTableDecoration);
+                EventCenter.Instance.SendEvent(Enums.EventMsg.RefreshTableDecoration);
             }
             //刷新试用玩法
             else
             {
-                EventCenter.Instance.SendEvent((int)Enums.EventMsg.RefreshGameType);
+                EventCenter.Instance.SendEvent(Enums.EventMsg.RefreshGameType);
             }
             // These four unregisters pair with the registers in OnEnable; both calls must name the
             // same handler.
-            EventCenter.Instance.Unregister((int)Enums.EventMsg.KickOutClear, ClearTable);
-            EventCenter.Instance.Unregister((int)Enums.EventMsg.StartGameCards, AnotherGame);
-            EventCenter.Instance.Unregister((int)Enums.EventMsg.CloseJieSuanInfo, CloseJieSuan);
-            EventCenter.Instance.Unregister((int)Enums.EventMsg.ShowLockHint, ShowLockHint);
+            EventCenter.Instance.Unregister(Enums.EventMsg.KickOutClear, ClearTable);
+            EventCenter.Instance.Unregister(Enums.EventMsg.StartGameCards, AnotherGame);
+            EventCenter.Instance.Unregister(Enums.EventMsg.CloseJieSuanInfo, CloseJieSuan);
+            EventCenter.Instance.Unregister(Enums.EventMsg.ShowLockHint, ShowLockHint);
             QSequenceMgr.Instance.OnDestroy();
             if (NianPaiRoot)
             {

@@ -91,7 +91,7 @@ namespace DDZ.UI
             yield return null;
             yield return null;
 
-            EventCenter.Instance.SendEvent((int)EventIDETP.LeaveObResetTable);
+            EventCenter.Instance.SendEvent(EventIDETP.LeaveObResetTable);
         }
 
         /// <summary>

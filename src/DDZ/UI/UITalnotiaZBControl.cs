@@ -415,7 +415,7 @@ namespace DDZ.UI
                     MonoSingleton<TalnotiaZBControlMgr>.Instance.GetScore(false));
 
                 // If GetTotalTask returns 0 the division yields NaN or infinity, not an exception.
-                this.m_Slider.value = (float)MonoSingleton<TalnotiaZBControlMgr>.Instance.GetCurrentTask() /
+                this.m_Slider.value = MonoSingleton<TalnotiaZBControlMgr>.Instance.GetCurrentTask() /
                                       (float)MonoSingleton<TalnotiaZBControlMgr>.Instance.GetTotalTask();
                 this.m_NumText_Text.text =
                     $"{MonoSingleton<TalnotiaZBControlMgr>.Instance.GetCurrentTask()}/{MonoSingleton<TalnotiaZBControlMgr>.Instance.GetTotalTask()}";

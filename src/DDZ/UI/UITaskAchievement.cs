@@ -155,7 +155,7 @@ namespace DDZ.UI
             float sliderCurValue = sliderAchScore.value;
             // Progress is a fraction of the chest target, e.g. 30 of 120 points gives 0.25. The
             // division is float, so a needCount of 0 gives infinity or NaN instead of throwing.
-            float sliderDestValue = (float)info.achieveCount / (float)treasure.needCount;
+            float sliderDestValue = info.achieveCount / (float)treasure.needCount;
             float sliderEffTime = 1.0f;
             // The glow is shown only while the bar is not yet full and has something to show. It
             // is always hidden when the tween completes.

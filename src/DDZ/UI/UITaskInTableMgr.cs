@@ -85,7 +85,7 @@ namespace DDZ.UI
                         // An open window only refreshes, so a second copy is never opened.
                         if (DDZUIMgr.Instance.GetWindowActive<UITaskInTableView>())
                         {
-                            EventCenter.Instance.SendEvent((int)UIEventID.TABLE_TASK_UPDATE);
+                            EventCenter.Instance.SendEvent(UIEventID.TABLE_TASK_UPDATE);
                         } else
                         {
                             DDZUIMgr.Instance.OpenWindow<UITaskInTableView>();

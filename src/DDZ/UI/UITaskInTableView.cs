@@ -124,14 +124,14 @@ namespace DDZ.UI
 
 		public void RegisterEventHandler()
 		{
-			EventCenter.Instance.Register((int)UIEventID.TABLE_TASK_UPDATE, refreshInfo);
-			EventCenter.Instance.Register((int)UIEventID.UPDATE_INTO_GAME_CHOOSE_SESSION, roomLeave);
+			EventCenter.Instance.Register(UIEventID.TABLE_TASK_UPDATE, refreshInfo);
+			EventCenter.Instance.Register(UIEventID.UPDATE_INTO_GAME_CHOOSE_SESSION, roomLeave);
 		}
 		
 		public void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister((int)UIEventID.TABLE_TASK_UPDATE, refreshInfo);
-			EventCenter.Instance.Unregister((int)UIEventID.UPDATE_INTO_GAME_CHOOSE_SESSION, roomLeave);
+			EventCenter.Instance.Unregister(UIEventID.TABLE_TASK_UPDATE, refreshInfo);
+			EventCenter.Instance.Unregister(UIEventID.UPDATE_INTO_GAME_CHOOSE_SESSION, roomLeave);
 		}
 
 		protected override void OnDestroy()

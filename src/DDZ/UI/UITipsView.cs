@@ -35,20 +35,20 @@ public class UITipsView : UIBaseView
 
     public override void OnAddListener()
     {
-        EventCenter.Instance.Register((int) UIEventID.SHOW_NORMAL_TIP, ShowNormalTips);
-        EventCenter.Instance.Register((int) UIEventID.SHOW_DEFENDING_ANCHOR_TIP, ShowDefendingAnchorTips);
-        EventCenter.Instance.Register((int) UIEventID.SHOW_ADVANCED_TIP, ShowAdvancedTips);
-        EventCenter.Instance.Register((int) UIEventID.SHOW_HANDS_CARD_TIP, ShowHandsCardTips);
-        EventCenter.Instance.Register((int) UIEventID.SHOW_TARGET_TASK_TIP, ShowTargetTaskTips);
+        EventCenter.Instance.Register(UIEventID.SHOW_NORMAL_TIP, ShowNormalTips);
+        EventCenter.Instance.Register(UIEventID.SHOW_DEFENDING_ANCHOR_TIP, ShowDefendingAnchorTips);
+        EventCenter.Instance.Register(UIEventID.SHOW_ADVANCED_TIP, ShowAdvancedTips);
+        EventCenter.Instance.Register(UIEventID.SHOW_HANDS_CARD_TIP, ShowHandsCardTips);
+        EventCenter.Instance.Register(UIEventID.SHOW_TARGET_TASK_TIP, ShowTargetTaskTips);
     }
 
     public override void OnRemoveListener()
     {
-        EventCenter.Instance.Unregister((int) UIEventID.SHOW_NORMAL_TIP, ShowNormalTips);
-        EventCenter.Instance.Unregister((int) UIEventID.SHOW_DEFENDING_ANCHOR_TIP, ShowDefendingAnchorTips);
-        EventCenter.Instance.Unregister((int) UIEventID.SHOW_ADVANCED_TIP, ShowAdvancedTips);
-        EventCenter.Instance.Unregister((int) UIEventID.SHOW_HANDS_CARD_TIP, ShowHandsCardTips);
-        EventCenter.Instance.Unregister((int) UIEventID.SHOW_TARGET_TASK_TIP, ShowTargetTaskTips);
+        EventCenter.Instance.Unregister(UIEventID.SHOW_NORMAL_TIP, ShowNormalTips);
+        EventCenter.Instance.Unregister(UIEventID.SHOW_DEFENDING_ANCHOR_TIP, ShowDefendingAnchorTips);
+        EventCenter.Instance.Unregister(UIEventID.SHOW_ADVANCED_TIP, ShowAdvancedTips);
+        EventCenter.Instance.Unregister(UIEventID.SHOW_HANDS_CARD_TIP, ShowHandsCardTips);
+        EventCenter.Instance.Unregister(UIEventID.SHOW_TARGET_TASK_TIP, ShowTargetTaskTips);
     }
 
     private void ShowNormalTips(string str)

@@ -212,7 +212,7 @@ namespace DDZ.UI
                     LayoutRebuilder.ForceRebuildLayoutImmediate(m_content_RectTransform);
                     // Position is level divided by count minus 5, e.g. level 3 with 10 entries
                     // gives 3 / 5 = 0.6; the divisor is at least 1 and the result is kept within 0 to 1.
-                    m_ScrollView_ScrollRect.horizontalNormalizedPosition = Mathf.Clamp01((float)MonoSingleton<RedPointMgr>.Instance.PrivilegeLevel / (float)Mathf.Max(1, vipBonusList.Count - 5));
+                    m_ScrollView_ScrollRect.horizontalNormalizedPosition = Mathf.Clamp01(MonoSingleton<RedPointMgr>.Instance.PrivilegeLevel / (float)Mathf.Max(1, vipBonusList.Count - 5));
                 }
             }
         }

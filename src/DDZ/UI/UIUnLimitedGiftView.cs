@@ -130,23 +130,23 @@ namespace DDZ.UI
             RegisterEventHandler();
             // Reports the analytics state while the screen is open; OnDestroy switches it back to
             // "hall".
-            EventCenter.Instance.SendEvent((int)EventType.EVENT_CHANGE_BI_STATE, "hall_wujin");
+            EventCenter.Instance.SendEvent(EventType.EVENT_CHANGE_BI_STATE, "hall_wujin");
         }
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventType.UI_UNLIMITED_GIFT_INFO, RefreshUI);
-            EventCenter.Instance.Register((int)EventType.UI_UNLIMITED_GIFT_REWARD, ReceiveReward);
-            EventCenter.Instance.Register((int)EventType.UI_UNLIMITED_GIFT_POP, ResetBubble);
-            EventCenter.Instance.Register((int)EventType.UI_UNLIMITED_GIFT_ERROR, ReceiveError);
+            EventCenter.Instance.Register(EventType.UI_UNLIMITED_GIFT_INFO, RefreshUI);
+            EventCenter.Instance.Register(EventType.UI_UNLIMITED_GIFT_REWARD, ReceiveReward);
+            EventCenter.Instance.Register(EventType.UI_UNLIMITED_GIFT_POP, ResetBubble);
+            EventCenter.Instance.Register(EventType.UI_UNLIMITED_GIFT_ERROR, ReceiveError);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EventType.UI_UNLIMITED_GIFT_INFO, RefreshUI);
-            EventCenter.Instance.Unregister((int)EventType.UI_UNLIMITED_GIFT_REWARD, ReceiveReward);
-            EventCenter.Instance.Unregister((int)EventType.UI_UNLIMITED_GIFT_POP, ResetBubble);
-            EventCenter.Instance.Unregister((int)EventType.UI_UNLIMITED_GIFT_ERROR, ReceiveError);
+            EventCenter.Instance.Unregister(EventType.UI_UNLIMITED_GIFT_INFO, RefreshUI);
+            EventCenter.Instance.Unregister(EventType.UI_UNLIMITED_GIFT_REWARD, ReceiveReward);
+            EventCenter.Instance.Unregister(EventType.UI_UNLIMITED_GIFT_POP, ResetBubble);
+            EventCenter.Instance.Unregister(EventType.UI_UNLIMITED_GIFT_ERROR, ReceiveError);
         }
 
         protected override void OnEnable()
@@ -166,7 +166,7 @@ namespace DDZ.UI
             // view. Handlers left behind would run against a destroyed object.
             UnRegisterButton();
             UnRegisterEventHandler();
-            EventCenter.Instance.SendEvent((int)EventType.EVENT_CHANGE_BI_STATE, "hall");
+            EventCenter.Instance.SendEvent(EventType.EVENT_CHANGE_BI_STATE, "hall");
         }
 
         public override void OnAddListener()

@@ -246,7 +246,7 @@ namespace DDZ.UI
                         // Stores the target mode before leaving the room, so that the hall can
                         // open that mode once it is shown.
                         MonoSingleton<SecondaryHallMgr>.Instance.JumpPlayMode = _unlockPlayMode;
-                        EventCenter.Instance.SendEvent((int)EventType.EVENT_SELET_TABLE);
+                        EventCenter.Instance.SendEvent(EventType.EVENT_SELET_TABLE);
                         TableMsgSender.Instance.SendMsg_RoomLeave();
                         string[] contents = new string[]
                         {

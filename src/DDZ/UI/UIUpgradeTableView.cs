@@ -40,7 +40,7 @@ namespace DDZ.UI
                 // The window is closed before CLOSE_UPGRADEUI is sent, so listeners see it already
                 // inactive.
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIUpgradeTableView>();
-                EventCenter.Instance.SendEvent((int)EGameUI.CLOSE_UPGRADEUI);
+                EventCenter.Instance.SendEvent(EGameUI.CLOSE_UPGRADEUI);
             });
         }
 
@@ -118,7 +118,7 @@ namespace DDZ.UI
             if (promt == null)
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIUpgradeTableView>();
-                EventCenter.Instance.SendEvent((int)EGameUI.CLOSE_UPGRADEUI);
+                EventCenter.Instance.SendEvent(EGameUI.CLOSE_UPGRADEUI);
                 return;
             }
             title.text = promt.desc;
@@ -143,7 +143,7 @@ namespace DDZ.UI
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanPDK>();
                 // Pending push windows are cleared so none pops up over the next game.
                 Singleton<PushWindowMgr>.Instance.ClearPushList();
-                EventCenter.Instance.SendEvent((int)EGameUI.SHOW_TIMELIMITEDTASK_GAME, 1);
+                EventCenter.Instance.SendEvent(EGameUI.SHOW_TIMELIMITEDTASK_GAME, 1);
                 // Restarts the game in the same room, picking the manager by the same table order
                 // used to read the win data.
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableErdou>())

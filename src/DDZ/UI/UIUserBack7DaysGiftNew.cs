@@ -84,12 +84,12 @@ namespace DDZ.UI {
         #region 事件
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((ushort)EventID.REFRESH_USER_TASK, RefrashTask);
+            EventCenter.Instance.Register(EventID.REFRESH_USER_TASK, RefrashTask);
 
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((ushort)EventID.REFRESH_USER_TASK, RefrashTask);
+            EventCenter.Instance.Unregister(EventID.REFRESH_USER_TASK, RefrashTask);
 
         }
         #endregion

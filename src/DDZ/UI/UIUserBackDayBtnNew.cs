@@ -84,7 +84,7 @@ namespace DDZ.UI {
             {
                 case (int)MButtonEventID.dayButton:
                     // Sends this tab's index; the main screen switches its task list to that day.
-                    EventCenter.Instance.SendEvent((ushort)EventID.REFRESH_USER_TASK, index);
+                    EventCenter.Instance.SendEvent(EventID.REFRESH_USER_TASK, index);
                     break;
                 default:
                     break;

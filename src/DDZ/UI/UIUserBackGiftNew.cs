@@ -231,17 +231,17 @@ namespace DDZ.UI {
                     MonoSingleton<UIUserBackNewActivityMgr>.Instance.SendMsgUserBackGift(index);
                     return;
                 }
-                EventCenter.Instance.SendEvent((ushort)EventID.UIRegressLoginMonthCardItem_SHOW_TIMEDES, index);
+                EventCenter.Instance.SendEvent(EventID.UIRegressLoginMonthCardItem_SHOW_TIMEDES, index);
                 return;
             }
 
-            EventCenter.Instance.SendEvent((ushort)EventID.UIRegressLoginMonthCardItem_SHOW_TIMEDES, index);
+            EventCenter.Instance.SendEvent(EventID.UIRegressLoginMonthCardItem_SHOW_TIMEDES, index);
             return;
         }
         void hideGiftReward(MButton mButton)
         {
             // -1 on release tells the preview to close.
-            EventCenter.Instance.SendEvent((ushort)EventID.UIRegressLoginMonthCardItem_SHOW_TIMEDES, -1);
+            EventCenter.Instance.SendEvent(EventID.UIRegressLoginMonthCardItem_SHOW_TIMEDES, -1);
         }
     }
 }

@@ -63,16 +63,16 @@ namespace DDZ.UI {
         private void RegisterEventHandler()
         {
             if (registerFlag) return;
-            EventCenter.Instance.Register((ushort)EventID.SHOW_BACK_LOGINUI, RefreshView);
-            EventCenter.Instance.Register((ushort)EventID.RES_USERBACK_SIGNIN, RefreshSinginItem);
+            EventCenter.Instance.Register(EventID.SHOW_BACK_LOGINUI, RefreshView);
+            EventCenter.Instance.Register(EventID.RES_USERBACK_SIGNIN, RefreshSinginItem);
             registerFlag = true;
         }
 
         private void UnRegisterEventHandler()
         {
             registerFlag = false;
-            EventCenter.Instance.Unregister((ushort)EventID.SHOW_BACK_LOGINUI, RefreshView);
-            EventCenter.Instance.Unregister((ushort)EventID.RES_USERBACK_SIGNIN, RefreshSinginItem);
+            EventCenter.Instance.Unregister(EventID.SHOW_BACK_LOGINUI, RefreshView);
+            EventCenter.Instance.Unregister(EventID.RES_USERBACK_SIGNIN, RefreshSinginItem);
         }
         #endregion
 

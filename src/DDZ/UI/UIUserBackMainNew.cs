@@ -290,7 +290,7 @@ namespace DDZ.UI
                     GameObject go = pref as GameObject;
                     // The page script is added at runtime instead of coming with the prefab, so
                     // GetChild(0).GetComponent below finds the instance made here.
-                    UIUserBackSignInNew signIn = (UIUserBackSignInNew)GameObject.Instantiate(go, m_go_sigin_RectTransform).AddComponent<UIUserBackSignInNew>();
+                    UIUserBackSignInNew signIn = GameObject.Instantiate(go, m_go_sigin_RectTransform).AddComponent<UIUserBackSignInNew>();
                     signIn.InitUi();
                     signIn.RefrashData();
                 });
@@ -310,7 +310,7 @@ namespace DDZ.UI
                 {
                     if (pref == null) return;
                     GameObject go = pref as GameObject;
-                    daysGift = (UIUserBack7DaysGiftNew)GameObject.Instantiate(go, m_go_task_RectTransform).AddComponent<UIUserBack7DaysGiftNew>();
+                    daysGift = GameObject.Instantiate(go, m_go_task_RectTransform).AddComponent<UIUserBack7DaysGiftNew>();
                     daysGift.RefrashData();
                 });
             }
@@ -331,7 +331,7 @@ namespace DDZ.UI
                 {
                     if (pref == null) return;
                     GameObject go = pref as GameObject;
-                    UIUserBackPrivilegeNew privilege = (UIUserBackPrivilegeNew)GameObject.Instantiate(go, m_go_privilege_RectTransform).AddComponent<UIUserBackPrivilegeNew>();
+                    UIUserBackPrivilegeNew privilege = GameObject.Instantiate(go, m_go_privilege_RectTransform).AddComponent<UIUserBackPrivilegeNew>();
                     privilege.RefrashData();
                 });
             }
@@ -350,7 +350,7 @@ namespace DDZ.UI
                 {
                     if (pref == null) return;
                     GameObject go = pref as GameObject;
-                    UIUserBackNewUpdate update = (UIUserBackNewUpdate)GameObject.Instantiate(go, m_go_update_RectTransform).AddComponent<UIUserBackNewUpdate>();
+                    UIUserBackNewUpdate update = GameObject.Instantiate(go, m_go_update_RectTransform).AddComponent<UIUserBackNewUpdate>();
                     update.RefreshData();
                 });
             }

@@ -62,7 +62,7 @@ namespace DDZ.UI
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIVersionTipView>();
             });
 
-            EventCenter.Instance.SendEvent((int)EGameUI.CLOSE_UPGRADEUI);
+            EventCenter.Instance.SendEvent(EGameUI.CLOSE_UPGRADEUI);
         }
 
         void SU()

@@ -69,7 +69,7 @@ namespace DDZ.UI
         /// </summary>
         public void OnClickUp()
         {
-            EventCenter.Instance.SendEvent((int)EVENT_TYPE.VIDEOCOLLECTION_RIGHT_TAB, _index);
+            EventCenter.Instance.SendEvent(EVENT_TYPE.VIDEOCOLLECTION_RIGHT_TAB, _index);
         }
 
         void Update()

@@ -48,7 +48,7 @@ namespace DDZ.UI
 
         public void OnClickUp()
         {
-            EventCenter.Instance.SendEvent((int)EVENT_TYPE.VIDEOCOLLECTION_UP_TAB, _index);
+            EventCenter.Instance.SendEvent(EVENT_TYPE.VIDEOCOLLECTION_UP_TAB, _index);
         }
 
         protected void OnEnable()

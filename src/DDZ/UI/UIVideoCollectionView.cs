@@ -261,8 +261,8 @@ namespace DDZ.UI
 
         private void RegisterMsg()
         {
-            EventCenter.Instance.Register((int)EVENT_TYPE.VIDEOCOLLECTION_UP_TAB, OnClickUpCell);
-            EventCenter.Instance.Register((int)EVENT_TYPE.VIDEOCOLLECTION_RIGHT_TAB, OnClickRightCell);
+            EventCenter.Instance.Register(EVENT_TYPE.VIDEOCOLLECTION_UP_TAB, OnClickUpCell);
+            EventCenter.Instance.Register(EVENT_TYPE.VIDEOCOLLECTION_RIGHT_TAB, OnClickRightCell);
 
             // The data reply comes back on the "hall" channel; it is registered in OnEnable, so
             // SendVideoMsg in initView only works if OnEnable has already run by then.
@@ -271,8 +271,8 @@ namespace DDZ.UI
 
         private void UnRegisterMsg()
         {
-            EventCenter.Instance.Unregister((int)EVENT_TYPE.VIDEOCOLLECTION_UP_TAB, OnClickUpCell);
-            EventCenter.Instance.Unregister((int)EVENT_TYPE.VIDEOCOLLECTION_RIGHT_TAB, OnClickRightCell);
+            EventCenter.Instance.Unregister(EVENT_TYPE.VIDEOCOLLECTION_UP_TAB, OnClickUpCell);
+            EventCenter.Instance.Unregister(EVENT_TYPE.VIDEOCOLLECTION_RIGHT_TAB, OnClickRightCell);
 
             QMsgService.Instance.UnregisterMsg("hall", DealVideoData);
         }

@@ -117,52 +117,52 @@ namespace DDZ.UI
 
 		public override void OnAddListener()
 		{
-			EventCenter.Instance.Register((int) EventCenterDefine.VillageAnchor_Collect,ShowAniCollect);
-			EventCenter.Instance.Register((int) EventCenterDefine.VillageAnchor_Feed,ShowAniFeed);
-			EventCenter.Instance.Register((int) EventCenterDefine.VillageAnchor_Collect_Notice,UpDateCollectNotice);
+			EventCenter.Instance.Register(EventCenterDefine.VillageAnchor_Collect, ShowAniCollect);
+			EventCenter.Instance.Register(EventCenterDefine.VillageAnchor_Feed, ShowAniFeed);
+			EventCenter.Instance.Register(EventCenterDefine.VillageAnchor_Collect_Notice, UpDateCollectNotice);
 			
-			EventCenter.Instance.Register((int) EventCenterDefine.VillageAnchor_CollectTimes,UpDateCollectTimes);
-			EventCenter.Instance.Register((int) EventCenterDefine.VillageAnchor_FeedTimes,UpDateFeedTimes);
-			EventCenter.Instance.Register((int) EventCenterDefine.VillageAnchor_AddOneSheep,AddOneSheep);
-			EventCenter.Instance.Register((int) EventCenterDefine.VillageAnchor_ResetSheepfold,ResetSheepfold);
-			EventCenter.Instance.Register((int) EventCenterDefine.VillageAnchor_UpDateSheeps,UpDateSheeps);
-			EventCenter.Instance.Register((int) EventCenterDefine.VillageAnchor_UpDateSheepWorth,UpDateSheepWorth);
+			EventCenter.Instance.Register(EventCenterDefine.VillageAnchor_CollectTimes, UpDateCollectTimes);
+			EventCenter.Instance.Register(EventCenterDefine.VillageAnchor_FeedTimes, UpDateFeedTimes);
+			EventCenter.Instance.Register(EventCenterDefine.VillageAnchor_AddOneSheep, AddOneSheep);
+			EventCenter.Instance.Register(EventCenterDefine.VillageAnchor_ResetSheepfold, ResetSheepfold);
+			EventCenter.Instance.Register(EventCenterDefine.VillageAnchor_UpDateSheeps, UpDateSheeps);
+			EventCenter.Instance.Register(EventCenterDefine.VillageAnchor_UpDateSheepWorth, UpDateSheepWorth);
 			
 			
-			EventCenter.Instance.Register((int) EventCenterDefine.VillageAnchor_UpDateSelectState, UpDateSelectState);
-			EventCenter.Instance.Register((int) EventCenterDefine.VillageAnchor_Introduction,UpdateIntroduction);
-			EventCenter.Instance.Register((int) EventCenterDefine.VillageAnchor_News,UpdateNews);
+			EventCenter.Instance.Register(EventCenterDefine.VillageAnchor_UpDateSelectState, UpDateSelectState);
+			EventCenter.Instance.Register(EventCenterDefine.VillageAnchor_Introduction, UpdateIntroduction);
+			EventCenter.Instance.Register(EventCenterDefine.VillageAnchor_News, UpdateNews);
 			
 			// This event is registered by its raw number instead of an EventCenterDefine name. The
 			// unregister call must use the same number.
 			EventCenter.Instance.Register(UIEventType.UI_DEFENDINGANCHOR_LISTUPDATE2, OpenDefendingAnchorList);
 
-			EventCenter.Instance.Register((int)EventCenterDefine.UpDateBuyCoin, UpDataDiamond);
+			EventCenter.Instance.Register(EventCenterDefine.UpDateBuyCoin, UpDataDiamond);
 			//刷新粉丝福袋小红点
-			EventCenter.Instance.Register((int)EventCenterDefine.UpdateFuDaiRedPoint, UpdateFuDaiRedPoint);
+			EventCenter.Instance.Register(EventCenterDefine.UpdateFuDaiRedPoint, UpdateFuDaiRedPoint);
 		}
 
 		public override void OnRemoveListener()
 		{
-			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_Collect,ShowAniCollect);
-			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_Feed,ShowAniFeed);
-			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_Collect_Notice,UpDateCollectNotice);
+			EventCenter.Instance.Unregister(EventCenterDefine.VillageAnchor_Collect, ShowAniCollect);
+			EventCenter.Instance.Unregister(EventCenterDefine.VillageAnchor_Feed, ShowAniFeed);
+			EventCenter.Instance.Unregister(EventCenterDefine.VillageAnchor_Collect_Notice, UpDateCollectNotice);
 			
-			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_CollectTimes,UpDateCollectTimes);
-			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_FeedTimes,UpDateFeedTimes);
-			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_AddOneSheep,AddOneSheep);
-			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_ResetSheepfold,ResetSheepfold);
-			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_UpDateSheeps,UpDateSheeps);
-			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_UpDateSheepWorth,UpDateSheepWorth);
+			EventCenter.Instance.Unregister(EventCenterDefine.VillageAnchor_CollectTimes, UpDateCollectTimes);
+			EventCenter.Instance.Unregister(EventCenterDefine.VillageAnchor_FeedTimes, UpDateFeedTimes);
+			EventCenter.Instance.Unregister(EventCenterDefine.VillageAnchor_AddOneSheep, AddOneSheep);
+			EventCenter.Instance.Unregister(EventCenterDefine.VillageAnchor_ResetSheepfold, ResetSheepfold);
+			EventCenter.Instance.Unregister(EventCenterDefine.VillageAnchor_UpDateSheeps, UpDateSheeps);
+			EventCenter.Instance.Unregister(EventCenterDefine.VillageAnchor_UpDateSheepWorth, UpDateSheepWorth);
 			
-			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_UpDateSelectState, UpDateSelectState);
-			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_Introduction,UpdateIntroduction);
-			EventCenter.Instance.Unregister((int) EventCenterDefine.VillageAnchor_News,UpdateNews);
+			EventCenter.Instance.Unregister(EventCenterDefine.VillageAnchor_UpDateSelectState, UpDateSelectState);
+			EventCenter.Instance.Unregister(EventCenterDefine.VillageAnchor_Introduction, UpdateIntroduction);
+			EventCenter.Instance.Unregister(EventCenterDefine.VillageAnchor_News, UpdateNews);
 			
 			EventCenter.Instance.Unregister(UIEventType.UI_DEFENDINGANCHOR_LISTUPDATE2, OpenDefendingAnchorList);
 
-			EventCenter.Instance.Unregister((int)EventCenterDefine.UpDateBuyCoin, UpDataDiamond);
-			EventCenter.Instance.Unregister((int)EventCenterDefine.UpdateFuDaiRedPoint, UpdateFuDaiRedPoint);
+			EventCenter.Instance.Unregister(EventCenterDefine.UpDateBuyCoin, UpDataDiamond);
+			EventCenter.Instance.Unregister(EventCenterDefine.UpdateFuDaiRedPoint, UpdateFuDaiRedPoint);
 		}
 		
 		private void InitIntroduction()

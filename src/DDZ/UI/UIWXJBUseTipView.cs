@@ -56,7 +56,7 @@ namespace DDZ.UI
                     long unixtimestampLong = (timeStamp.Ticks - 621355968000000000) / 10000000;
                     // A float keeps only about 7 significant digits, so a timestamp near 1.7e9 is
                     // rounded to a multiple of 128 s when it is stored.
-                    result = (float)unixtimestampLong;
+                    result = unixtimestampLong;
                 }
                 else
                 {
@@ -313,7 +313,7 @@ namespace DDZ.UI
             else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableRun>())
             {
                 MonoSingleton<PaodekuaiManager>.Instance.StartGame();
-                EventCenter.Instance.SendEvent((int)GameEvent.UI_GamePaodekuai_ClearRoomData);
+                EventCenter.Instance.SendEvent(GameEvent.UI_GamePaodekuai_ClearRoomData);
 
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanPDK>())
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanPDK>();
@@ -321,7 +321,7 @@ namespace DDZ.UI
             else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableTDLZ>())
             {
                 MonoSingleton<TiandilaiziManager>.Instance.StartGame();
-                EventCenter.Instance.SendEvent((int)GameEvent.UI_GamePaodekuai_ClearRoomData);
+                EventCenter.Instance.SendEvent(GameEvent.UI_GamePaodekuai_ClearRoomData);
 
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanTDLZ>())
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanTDLZ>();
@@ -329,7 +329,7 @@ namespace DDZ.UI
             else if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableErdou>())
             {
                 MonoSingleton<ErDouManager>.Instance.StartGame();
-                EventCenter.Instance.SendEvent((int)GameEvent.UI_GamePaodekuai_ClearRoomData);
+                EventCenter.Instance.SendEvent(GameEvent.UI_GamePaodekuai_ClearRoomData);
 
                 if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanErDou>())
                     MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanErDou>();
@@ -388,7 +388,7 @@ namespace DDZ.UI
         /// </summary>
         bool CanContinue()
         {
-            EventCenter.Instance.SendEvent((int)GameEvent.UI_GameUIChargeLogicCtrl_ClearChargeData);
+            EventCenter.Instance.SendEvent(GameEvent.UI_GameUIChargeLogicCtrl_ClearChargeData);
 
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanJD>())
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanJD>();
@@ -411,7 +411,7 @@ namespace DDZ.UI
             if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanXL>())
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanXL>();
 
-            EventCenter.Instance.SendEvent((int)GameEvent.UI_EXROOMTYPE_TYPE, RoomExitTypeEnum.Type_Normal);
+            EventCenter.Instance.SendEvent(GameEvent.UI_EXROOMTYPE_TYPE, RoomExitTypeEnum.Type_Normal);
             return true;
         }
         IEnumerator closeAniCat()

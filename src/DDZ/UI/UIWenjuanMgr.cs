@@ -91,11 +91,11 @@ namespace DDZ.UI
                         // event.
                         if (wenjuanIconInfo.showIcon == 1)//显示问卷icon
                         {
-                            EventCenter.Instance.SendEvent((int)EventID.ShowWenjuanViewMode);
+                            EventCenter.Instance.SendEvent(EventID.ShowWenjuanViewMode);
                         }
                         else
                         {
-                            EventCenter.Instance.SendEvent((int)EventID.HideNewModeIcon);
+                            EventCenter.Instance.SendEvent(EventID.HideNewModeIcon);
                         }
                     }
                     break;
@@ -104,7 +104,7 @@ namespace DDZ.UI
                     wenjuanSurveyInfo = infoPackage.result;
                     if (wenjuanSurveyInfo != null)
                     {
-                        EventCenter.Instance.SendEvent((int)EventID.InitWenjuanBonus);//刷新问卷奖励显示
+                        EventCenter.Instance.SendEvent(EventID.InitWenjuanBonus);//刷新问卷奖励显示
                     }
                     break;
                 case "survey_questionnaire":
@@ -112,7 +112,7 @@ namespace DDZ.UI
                     wenjuanInfo = package.result;
                     if (wenjuanInfo != null)
                     {
-                        EventCenter.Instance.SendEvent((int)EventID.InitWenjuanView);//打开问卷界面
+                        EventCenter.Instance.SendEvent(EventID.InitWenjuanView);//打开问卷界面
                     }
                     break;
                 case "survey_done":

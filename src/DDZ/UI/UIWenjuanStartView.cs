@@ -43,7 +43,7 @@ namespace DDZ.UI
 
             // The handler is registered before the request is sent, so a quick reply is not
             // missed. OnDisable removes it.
-            EventCenter.Instance.Register((int)EventID.InitWenjuanBonus, InitWenjuanBonus);//显示奖励
+            EventCenter.Instance.Register(EventID.InitWenjuanBonus, InitWenjuanBonus);//显示奖励
             MonoSingleton<UIWenjuanMgr>.Instance.SendMsgForWenjuanBonus();//请求问卷奖励
             // The analytics params alternate key and value: param_0 is the survey id, and param01
             // is the source.
@@ -75,7 +75,7 @@ namespace DDZ.UI
             URLRawImage ImgBonus = _gameObject.transform.Find("ImgBonus").GetComponent<URLRawImage>();
             Image Img = _gameObject.transform.Find("Img").GetComponent<Image>();
             // The count is widened to long to fit the display converter.
-            string _num = GameCommon.ConvertLongNum2DisplayStrNew((long)count);
+            string _num = GameCommon.ConvertLongNum2DisplayStrNew(count);
             text_bonus.text = _num;
             ImgBonus.gameObject.SetActive(true);
             LoadRewardPic(Img, ImgBonus, itemId, pic);
@@ -125,11 +125,11 @@ namespace DDZ.UI
             SoundMgr.Instance.PlayVoice("effect_btn_close");
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIWenjuanStartView>();
             // After closing, the next queued push window is requested.
-            EventCenter.Instance.SendEvent((int)EventID.RequestPushOffQueue);
+            EventCenter.Instance.SendEvent(EventID.RequestPushOffQueue);
         }
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)EventID.InitWenjuanBonus, InitWenjuanBonus);
+            EventCenter.Instance.Unregister(EventID.InitWenjuanBonus, InitWenjuanBonus);
         }
     }
 }

@@ -78,7 +78,7 @@ namespace DDZ.UI
         {
             MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIXLInfo>();
             // Closing this popup also asks for the app download tip to be opened.
-            EventCenter.Instance.SendEvent((int)EGameEvent.OPEN_APPDOWNLOADTIP);
+            EventCenter.Instance.SendEvent(EGameEvent.OPEN_APPDOWNLOADTIP);
         }
     }
 }

@@ -74,7 +74,7 @@ namespace DDZ.UI
         /// </summary>
         private void closeView()
         {
-            EventCenter.Instance.SendEvent((int)EventIDETP.MirrorAnimEnd);
+            EventCenter.Instance.SendEvent(EventIDETP.MirrorAnimEnd);
             DDZUIMgr.Instance.CloseWindow<UIXLMirrorView>();
         }
     }

@@ -51,7 +51,7 @@ namespace DDZ.UI
         }
         public void InitUi()
         {
-            UIRuntimeComponents getComponent = (UIRuntimeComponents)this.gameObject.GetComponent<UIRuntimeComponents>();
+            UIRuntimeComponents getComponent = this.gameObject.GetComponent<UIRuntimeComponents>();
             getComponent.Reset();
             m_item_GameObject = (GameObject)getComponent.CurrentObject();
             m_itemList_lock_RectTransform = (RectTransform)getComponent.CurrentObject();
@@ -79,7 +79,7 @@ namespace DDZ.UI
         /// </summary>
         private void RegisterButton()
         {
-            UIRuntimeComponents getComponent = (UIRuntimeComponents)this.gameObject.GetComponent<UIRuntimeComponents>();
+            UIRuntimeComponents getComponent = this.gameObject.GetComponent<UIRuntimeComponents>();
 
             ButtonList = getComponent.ButtonList;
             for (int i = ButtonList.Count - 1; i >= 0; i--)
@@ -260,7 +260,7 @@ namespace DDZ.UI
         /// <param name="bgIndex"></param>
         private void ShowItemInfo(Transform item, FireBattlePassPopupsInfo info, int bgIndex = 1)
         {
-            UIRuntimeComponents getComponent = (UIRuntimeComponents)item.GetComponent<UIRuntimeComponents>();
+            UIRuntimeComponents getComponent = item.GetComponent<UIRuntimeComponents>();
             getComponent.Reset();
             Image image_icon = (Image)getComponent.CurrentObject();
             Text text_num = (Text)getComponent.CurrentObject();
@@ -300,7 +300,7 @@ namespace DDZ.UI
             if (MonoSingleton<FireBattlePassMgr>.Instance.IsPopMode())
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIXiandanBattlePassView312>();
-                EventCenter.Instance.SendEvent((int)EventId.CLOSE_UI_XIANDAN_BATTLE_PASS_NEW);
+                EventCenter.Instance.SendEvent(EventId.CLOSE_UI_XIANDAN_BATTLE_PASS_NEW);
             }
         }
         

@@ -142,32 +142,32 @@ namespace DDZ.UI
         public void RegisterEventHandler()
         {
             // 数据刷新
-            EventCenter.Instance.Register((int)DDZEvent.EventList.FireBattlePassDataRefresh, RefreshDataInfo);
+            EventCenter.Instance.Register(DDZEvent.EventList.FireBattlePassDataRefresh, RefreshDataInfo);
             // 领取单个奖励
-            EventCenter.Instance.Register((int)DDZEvent.EventList.FireBattlePassGetSingleReward, GetSingleReward);
+            EventCenter.Instance.Register(DDZEvent.EventList.FireBattlePassGetSingleReward, GetSingleReward);
             // 领取全部奖励
-            EventCenter.Instance.Register((int)DDZEvent.EventList.FireBattlePassGetAllReward, GetAllReward);
+            EventCenter.Instance.Register(DDZEvent.EventList.FireBattlePassGetAllReward, GetAllReward);
             // 充值成功回调
-            EventCenter.Instance.Register((int)DDZEvent.EventList.RechargeSuccess, RechargeSuccess);
+            EventCenter.Instance.Register(DDZEvent.EventList.RechargeSuccess, RechargeSuccess);
             // 更改刷新数据
-            EventCenter.Instance.Register((int)DDZEvent.EventList.ModifyLocalUserInfoData, RechargeVipState);
+            EventCenter.Instance.Register(DDZEvent.EventList.ModifyLocalUserInfoData, RechargeVipState);
             // 设置按钮出现与否
-            EventCenter.Instance.Register((int)DDZEvent.EventList.ResetBubble, ResetBubble);
+            EventCenter.Instance.Register(DDZEvent.EventList.ResetBubble, ResetBubble);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)DDZEvent.EventList.FireBattlePassDataRefresh, RefreshDataInfo);
+            EventCenter.Instance.Unregister(DDZEvent.EventList.FireBattlePassDataRefresh, RefreshDataInfo);
             // 领取单个奖励
-            EventCenter.Instance.Unregister((int)DDZEvent.EventList.FireBattlePassGetSingleReward, GetSingleReward);
+            EventCenter.Instance.Unregister(DDZEvent.EventList.FireBattlePassGetSingleReward, GetSingleReward);
             // 领取全部奖励
-            EventCenter.Instance.Unregister((int)DDZEvent.EventList.FireBattlePassGetAllReward, GetAllReward);
+            EventCenter.Instance.Unregister(DDZEvent.EventList.FireBattlePassGetAllReward, GetAllReward);
             // 充值成功回调
-            EventCenter.Instance.Unregister((int)DDZEvent.EventList.RechargeSuccess, RechargeSuccess);
+            EventCenter.Instance.Unregister(DDZEvent.EventList.RechargeSuccess, RechargeSuccess);
             // 更改刷新数据
-            EventCenter.Instance.Unregister((int)DDZEvent.EventList.ModifyLocalUserInfoData, RechargeVipState);
+            EventCenter.Instance.Unregister(DDZEvent.EventList.ModifyLocalUserInfoData, RechargeVipState);
             // 设置按钮出现与否
-            EventCenter.Instance.Unregister((int)DDZEvent.EventList.ResetBubble, ResetBubble);
+            EventCenter.Instance.Unregister(DDZEvent.EventList.ResetBubble, ResetBubble);
         }
 
         protected void OnDestroy()
@@ -195,7 +195,7 @@ namespace DDZ.UI
                 if (MonoSingleton<FireBattlePassMgr>.Instance.IsPopMode())
                 {
                     DDZUIMgr.Instance.CloseWindow<UIXiandanBattlePassView312>(true);
-                    EventCenter.Instance.SendEvent((int)DDZEvent.EventList.UpdateWindowList);
+                    EventCenter.Instance.SendEvent(DDZEvent.EventList.UpdateWindowList);
                 }
                 //刷新这个界面显示数据
                 else
@@ -415,7 +415,7 @@ namespace DDZ.UI
             // of the target before animating into place.
             float detlaScrollTo = loopItem_width * 3 / (m_itemRewardPanel_RectTransform.sizeDelta.x - m_listReward_RectTransform.sizeDelta.x);
 
-            m_listReward_ScrollRect = (ScrollRect)m_listReward_RectTransform.GetComponent<ScrollRect>();
+            m_listReward_ScrollRect = m_listReward_RectTransform.GetComponent<ScrollRect>();
             // Listeners are cleared first because RefreshDataInfo runs on every data refresh and
             // would otherwise add duplicate handlers.
             m_listReward_ScrollRect.onValueChanged.RemoveAllListeners();

@@ -136,7 +136,7 @@ namespace DDZ.UI
         {
             base.Awake();
 
-            EventCenter.Instance.SendEvent((int)ArrowSDK.EventID.OpenGamePage, "huodong_xishen");
+            EventCenter.Instance.SendEvent(ArrowSDK.EventID.OpenGamePage, "huodong_xishen");
 
             ui_back.AddListener(OnbtnBackClicked ,true, true);
             ui_help.AddListener(OnbtnHelpClicked ,true, true);
@@ -173,7 +173,7 @@ namespace DDZ.UI
         {
             base.OnDestroy();
 
-            EventCenter.Instance.SendEvent((int)ArrowSDK.EventID.OpenGamePage, "hall");
+            EventCenter.Instance.SendEvent(ArrowSDK.EventID.OpenGamePage, "hall");
         }
 
         private void Update()
@@ -190,13 +190,13 @@ namespace DDZ.UI
         {
             base.OnAddListener();
 
-            EventCenter.Instance.Register((int)ECommand.ReceiveReward, OnReceiveReward);
-            EventCenter.Instance.Register((int)ECommand.ShowRewardsView, OnRewardViewBack);
+            EventCenter.Instance.Register(ECommand.ReceiveReward, OnReceiveReward);
+            EventCenter.Instance.Register(ECommand.ShowRewardsView, OnRewardViewBack);
 
-            EventCenter.Instance.Register((int)ECommand.XishenZPUpdateView, UpdateView);
-            EventCenter.Instance.Register((int)ECommand.ClickOverlayRewardsView, OnRewardViewBack);
-            EventCenter.Instance.Register((int)ECommand.ScreenAdjust, ScreenAdjust);
-            EventCenter.Instance.Register((int)ECommand.TurnableBuySuccess, OnBuySuccess);
+            EventCenter.Instance.Register(ECommand.XishenZPUpdateView, UpdateView);
+            EventCenter.Instance.Register(ECommand.ClickOverlayRewardsView, OnRewardViewBack);
+            EventCenter.Instance.Register(ECommand.ScreenAdjust, ScreenAdjust);
+            EventCenter.Instance.Register(ECommand.TurnableBuySuccess, OnBuySuccess);
 
         }
 
@@ -204,13 +204,13 @@ namespace DDZ.UI
         {
             base.OnRemoveListener();
 
-            EventCenter.Instance.Unregister((int)ECommand.ReceiveReward, OnReceiveReward);
-            EventCenter.Instance.Unregister((int)ECommand.ShowRewardsView, OnRewardViewBack);
+            EventCenter.Instance.Unregister(ECommand.ReceiveReward, OnReceiveReward);
+            EventCenter.Instance.Unregister(ECommand.ShowRewardsView, OnRewardViewBack);
 
-            EventCenter.Instance.Unregister((int)ECommand.XishenZPUpdateView, UpdateView);
-            EventCenter.Instance.Unregister((int)ECommand.ClickOverlayRewardsView, OnRewardViewBack);
-            EventCenter.Instance.Unregister((int)ECommand.ScreenAdjust, ScreenAdjust);
-            EventCenter.Instance.Unregister((int)ECommand.TurnableBuySuccess, OnBuySuccess);
+            EventCenter.Instance.Unregister(ECommand.XishenZPUpdateView, UpdateView);
+            EventCenter.Instance.Unregister(ECommand.ClickOverlayRewardsView, OnRewardViewBack);
+            EventCenter.Instance.Unregister(ECommand.ScreenAdjust, ScreenAdjust);
+            EventCenter.Instance.Unregister(ECommand.TurnableBuySuccess, OnBuySuccess);
         }
 
         private void InitView()

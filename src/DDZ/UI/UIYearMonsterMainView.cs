@@ -56,19 +56,19 @@ namespace DDZ.UI
         }
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventEnum.YearMasterViewChange, ChangeTab);
-            EventCenter.Instance.Register((int)EventEnum.YearMasterBtnGift, UpdateDailyGift);
-            EventCenter.Instance.Register((int)EventEnum.YearMasterRedpoint, UpdateRedPoint);
-            EventCenter.Instance.Register((int)EventEnum.YearMasterUpdateInfo, UpdateInfo);
+            EventCenter.Instance.Register(EventEnum.YearMasterViewChange, ChangeTab);
+            EventCenter.Instance.Register(EventEnum.YearMasterBtnGift, UpdateDailyGift);
+            EventCenter.Instance.Register(EventEnum.YearMasterRedpoint, UpdateRedPoint);
+            EventCenter.Instance.Register(EventEnum.YearMasterUpdateInfo, UpdateInfo);
             QMsgService.Instance.RegisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventEnum.YearMasterViewChange, ChangeTab);
-            EventCenter.Instance.Unregister((int)EventEnum.YearMasterBtnGift, UpdateDailyGift);
-            EventCenter.Instance.Unregister((int)EventEnum.YearMasterRedpoint, UpdateRedPoint);
-            EventCenter.Instance.Unregister((int)EventEnum.YearMasterUpdateInfo, UpdateInfo);
+            EventCenter.Instance.Unregister(EventEnum.YearMasterViewChange, ChangeTab);
+            EventCenter.Instance.Unregister(EventEnum.YearMasterBtnGift, UpdateDailyGift);
+            EventCenter.Instance.Unregister(EventEnum.YearMasterRedpoint, UpdateRedPoint);
+            EventCenter.Instance.Unregister(EventEnum.YearMasterUpdateInfo, UpdateInfo);
             // Every registration in OnAddListener must be matched here, or handlers would keep
             // firing after the window closes.
             QMsgService.Instance.UnregisterMsg("prod_delivery", ProdDeliveryMsgRspHandler);

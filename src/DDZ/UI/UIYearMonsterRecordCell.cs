@@ -33,7 +33,7 @@ namespace DDZ.UI
             txt_time.text = itemData.time;
             // The description is cut to 14 by GameCommon.LongNameToShort so it fits the row.
             txt_desc.text = GameCommon.LongNameToShort(itemData.desc, 14);
-            txt_count.text = GameCommon.ConvertLongNum2DisplayStrNew((long)itemData.count);
+            txt_count.text = GameCommon.ConvertLongNum2DisplayStrNew(itemData.count);
         }
     }
 }

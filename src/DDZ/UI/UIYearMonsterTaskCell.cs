@@ -59,7 +59,7 @@ namespace DDZ.UI
             txt_desc.text = (itemData.desc);
             // Progress is shown as a fraction; for example, 3 of 5 gives a slider value of 0.6 and
             // the text "3/5".
-            float value = (float)itemData.progress/(float)itemData.totalProgress;
+            float value = itemData.progress / (float)itemData.totalProgress;
             slider.value = value;
             txt_slider.text = $"{itemData.progress}/{itemData.totalProgress}";
             itemPic.ClearImgUrl();

@@ -160,20 +160,20 @@ namespace DDZ.UI
 		//自动生成类型:InitEvent...请勿删除本行
 		public void RegisterEventHandler()
 		{
-			EventCenter.Instance.Register((int)(EventEnum.ET_GM_ONLINE_ATTR_UPDATE), RefreshUI);
-			EventCenter.Instance.Register((int)(EventEnum.ET_GM_REQ_PRODUCT_NOTIFY), BuySuccess);
-			EventCenter.Instance.Register((int)(EventEnum.ET_PLAT_GET_PAY_RESULT), HandBuyResult);
-			EventCenter.Instance.Register((int)(EventEnum.CANCLE_CHARGEING), CancleChargeing);
-			EventCenter.Instance.Register((int)(EventEnum.CloseZNDFWBuyView), CloseView);
+			EventCenter.Instance.Register(EventEnum.ET_GM_ONLINE_ATTR_UPDATE, RefreshUI);
+			EventCenter.Instance.Register(EventEnum.ET_GM_REQ_PRODUCT_NOTIFY, BuySuccess);
+			EventCenter.Instance.Register(EventEnum.ET_PLAT_GET_PAY_RESULT, HandBuyResult);
+			EventCenter.Instance.Register(EventEnum.CANCLE_CHARGEING, CancleChargeing);
+			EventCenter.Instance.Register(EventEnum.CloseZNDFWBuyView, CloseView);
 		}
 
 		public void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister((int)(EventEnum.ET_GM_ONLINE_ATTR_UPDATE), RefreshUI);
-			EventCenter.Instance.Unregister((int)(EventEnum.ET_GM_REQ_PRODUCT_NOTIFY), BuySuccess);
-			EventCenter.Instance.Unregister((int)(EventEnum.ET_PLAT_GET_PAY_RESULT), HandBuyResult);
-			EventCenter.Instance.Unregister((int)(EventEnum.CANCLE_CHARGEING), CancleChargeing);
-			EventCenter.Instance.Unregister((int)(EventEnum.CloseZNDFWBuyView), CloseView);
+			EventCenter.Instance.Unregister(EventEnum.ET_GM_ONLINE_ATTR_UPDATE, RefreshUI);
+			EventCenter.Instance.Unregister(EventEnum.ET_GM_REQ_PRODUCT_NOTIFY, BuySuccess);
+			EventCenter.Instance.Unregister(EventEnum.ET_PLAT_GET_PAY_RESULT, HandBuyResult);
+			EventCenter.Instance.Unregister(EventEnum.CANCLE_CHARGEING, CancleChargeing);
+			EventCenter.Instance.Unregister(EventEnum.CloseZNDFWBuyView, CloseView);
 		}
 
 		protected override void OnEnable()
@@ -264,7 +264,7 @@ namespace DDZ.UI
 					MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIZNDFWMainView>();
 					MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIActivityCollectionView>();
 					CancelInvoke("showIdeTip");
-					EventCenter.Instance.SendEvent((int)(Event_num.EVENT_RETURN_BTN_ONCLICK), "hall");
+					EventCenter.Instance.SendEvent(Event_num.EVENT_RETURN_BTN_ONCLICK, "hall");
 					break;
 				case 5://closeShopBtn
 					GameCommon.ColorDebug("devuser say jumpBtn", null);

@@ -100,12 +100,12 @@ namespace DDZ.UI
 		//自动生成类型:InitEvent...请勿删除本行
 		public void RegisterEventHandler()
 		{
-			EventCenter.Instance.Register((int)(EventEnum.CloseZNDFWDiceView), CloseView);
+			EventCenter.Instance.Register(EventEnum.CloseZNDFWDiceView, CloseView);
 		}
 
 		public void UnRegisterEventHandler()
 		{
-			EventCenter.Instance.Unregister((int)(EventEnum.CloseZNDFWDiceView), CloseView);
+			EventCenter.Instance.Unregister(EventEnum.CloseZNDFWDiceView, CloseView);
 		}
 
 		protected override void OnEnable()

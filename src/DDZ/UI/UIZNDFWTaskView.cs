@@ -102,13 +102,13 @@ namespace DDZ.UI
         }
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EEvents.ZNDFW_UPDATE_TASK_DETAIL_INFO, UpdateUI);
-            EventCenter.Instance.Register((int)EEvents.CLOSE_ALL_POPUPS_EVENT, CloseView);
+            EventCenter.Instance.Register(EEvents.ZNDFW_UPDATE_TASK_DETAIL_INFO, UpdateUI);
+            EventCenter.Instance.Register(EEvents.CLOSE_ALL_POPUPS_EVENT, CloseView);
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EEvents.ZNDFW_UPDATE_TASK_DETAIL_INFO, UpdateUI);
-            EventCenter.Instance.Unregister((int)EEvents.CLOSE_ALL_POPUPS_EVENT, CloseView);
+            EventCenter.Instance.Unregister(EEvents.ZNDFW_UPDATE_TASK_DETAIL_INFO, UpdateUI);
+            EventCenter.Instance.Unregister(EEvents.CLOSE_ALL_POPUPS_EVENT, CloseView);
         }
         protected override void OnEnable()
         {

@@ -174,7 +174,7 @@ namespace DDZ.UI
             // price 120 and 100 selected, this gives 120 / 50 * 100 = 200, while line 194 gives
             // 120 * 100 / 50 = 240. The two orders agree only when the price is a multiple of
             // fifty.
-            m_Price_Text.text = GameCommon.ConvertLongNum2DisplayStrNew((long)(_selectBuyProductPrice / _buyCountOnce * _selectBuyNum));
+            m_Price_Text.text = GameCommon.ConvertLongNum2DisplayStrNew(_selectBuyProductPrice / _buyCountOnce * _selectBuyNum);
             GameCommon.LoadImageByItemId(m_icon_Image,"item",expId,"imagePath");
             if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out var productName, expId, "name"))
             {
@@ -198,7 +198,7 @@ namespace DDZ.UI
                     {
                         _selectBuyNum -= _buyCountOnce;
                         m_countTxt_Text.text = _selectBuyNum.ToString();
-                        m_Price_Text.text = GameCommon.ConvertLongNum2DisplayStrNew((long)(_selectBuyProductPrice / _buyCountOnce * _selectBuyNum));
+                        m_Price_Text.text = GameCommon.ConvertLongNum2DisplayStrNew(_selectBuyProductPrice / _buyCountOnce * _selectBuyNum);
                         SetBtnState();
                     }
 
@@ -216,7 +216,7 @@ namespace DDZ.UI
                     _selectBuyNum += _buyCountOnce;
                     SetBtnState();
                     m_countTxt_Text.text = _selectBuyNum.ToString();
-                    m_Price_Text.text = GameCommon.ConvertLongNum2DisplayStrNew((long)(_selectBuyProductPrice * _selectBuyNum / _buyCountOnce));
+                    m_Price_Text.text = GameCommon.ConvertLongNum2DisplayStrNew(_selectBuyProductPrice * _selectBuyNum / _buyCountOnce);
                     break;
                 case (int)MButtonEventID.BuyProducts:
                     if (_selectBuyNum < _buyCountOnce)

@@ -359,11 +359,11 @@ namespace DDZ.UI
             this.m_Tip_EventTriggerListener.onBeginDrag += OnBeginDrag;
             this.m_Tip_EventTriggerListener.onDrag += OnDrag;
             this.m_Tip_EventTriggerListener.onEndDrag += OnEndDrag;
-            EventCenter.Instance.Register((int)ENUM_DDZClientEventType.UI_ZHUBO_PK__REFRESH, RefreshView);
-            EventCenter.Instance.Register((int)ENUM_DDZClientEventType.UI_ZHUBO_PK__REFRESH_CHIPS, RefreshChips);
-            EventCenter.Instance.Register((int)ENUM_DDZClientEventType.UI_ZHUBO_PK__START, StartPk);
-            EventCenter.Instance.Register((int)ENUM_DDZClientEventType.UI_ZHUBO_PK__TIP, ShowTip);
-            EventCenter.Instance.Register((int)ENUM_DDZClientEventType.UI_ZHUBO_PK__CLOSE, Close);
+            EventCenter.Instance.Register(ENUM_DDZClientEventType.UI_ZHUBO_PK__REFRESH, RefreshView);
+            EventCenter.Instance.Register(ENUM_DDZClientEventType.UI_ZHUBO_PK__REFRESH_CHIPS, RefreshChips);
+            EventCenter.Instance.Register(ENUM_DDZClientEventType.UI_ZHUBO_PK__START, StartPk);
+            EventCenter.Instance.Register(ENUM_DDZClientEventType.UI_ZHUBO_PK__TIP, ShowTip);
+            EventCenter.Instance.Register(ENUM_DDZClientEventType.UI_ZHUBO_PK__CLOSE, Close);
         }
 
         public override void OnRemoveListener()
@@ -371,11 +371,11 @@ namespace DDZ.UI
             this.m_Tip_EventTriggerListener.onBeginDrag -= OnBeginDrag;
             this.m_Tip_EventTriggerListener.onDrag -= OnDrag;
             this.m_Tip_EventTriggerListener.onEndDrag -= OnEndDrag;
-            EventCenter.Instance.Unregister((int)ENUM_DDZClientEventType.UI_ZHUBO_PK__REFRESH, RefreshView);
-            EventCenter.Instance.Unregister((int)ENUM_DDZClientEventType.UI_ZHUBO_PK__REFRESH_CHIPS, RefreshChips);
-            EventCenter.Instance.Unregister((int)ENUM_DDZClientEventType.UI_ZHUBO_PK__START, StartPk);
-            EventCenter.Instance.Unregister((int)ENUM_DDZClientEventType.UI_ZHUBO_PK__TIP, ShowTip);
-            EventCenter.Instance.Unregister((int)ENUM_DDZClientEventType.UI_ZHUBO_PK__CLOSE, Close);
+            EventCenter.Instance.Unregister(ENUM_DDZClientEventType.UI_ZHUBO_PK__REFRESH, RefreshView);
+            EventCenter.Instance.Unregister(ENUM_DDZClientEventType.UI_ZHUBO_PK__REFRESH_CHIPS, RefreshChips);
+            EventCenter.Instance.Unregister(ENUM_DDZClientEventType.UI_ZHUBO_PK__START, StartPk);
+            EventCenter.Instance.Unregister(ENUM_DDZClientEventType.UI_ZHUBO_PK__TIP, ShowTip);
+            EventCenter.Instance.Unregister(ENUM_DDZClientEventType.UI_ZHUBO_PK__CLOSE, Close);
         }
         private void Close()
         {
@@ -467,8 +467,8 @@ namespace DDZ.UI
                         var total = myInfo.chips + rivalInfo.chips;
                         // A zero total or a negative own score gives a share of 0. This avoids
                         // dividing by zero and negative bar values.
-                        myCoinProportion = total == 0 || myInfo.chips < 0 ? 0 : (float)myInfo.chips / (float)total;
-                        enemyCoinProportion = total == 0 || rivalInfo.chips < 0 ? 0 : (float)rivalInfo.chips / (float)total;
+                        myCoinProportion = total == 0 || myInfo.chips < 0 ? 0 : myInfo.chips / (float)total;
+                        enemyCoinProportion = total == 0 || rivalInfo.chips < 0 ? 0 : rivalInfo.chips / (float)total;
                         // When one side is at or below zero and the other is positive, the
                         // positive side fills its bar completely. Example: -50 vs 100 gives a
                         // total of 50, which would compute 2, and that is set to 1.
@@ -496,8 +496,8 @@ namespace DDZ.UI
                     {
                         // Flag mode: progress toward flagGoal. Example: 600 of a 1000 goal gives
                         // 0.6, shown as "60%". Scores past the goal exceed 1 and show above 100%.
-                        myCoinProportion = myInfo.chips < 0 ? 0 : (float)myInfo.chips / (float)info.flagGoal;
-                        enemyCoinProportion = rivalInfo.chips < 0 ? 0 : (float)rivalInfo.chips / (float)info.flagGoal;
+                        myCoinProportion = myInfo.chips < 0 ? 0 : myInfo.chips / (float)info.flagGoal;
+                        enemyCoinProportion = rivalInfo.chips < 0 ? 0 : rivalInfo.chips / (float)info.flagGoal;
                         GameObjectEx.SetActiveEx(m_flag_GameObject, true);
                         // Casting to int truncates, so 0.999 displays as 99%.
                         m_LeftScore_Text.text = $"{((int)(myCoinProportion * 100))}%";

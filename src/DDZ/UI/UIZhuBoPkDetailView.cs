@@ -272,8 +272,8 @@ namespace DDZ.UI
                         // Race mode splits the bars by share of the combined total, e.g. 300 vs
                         // 100 gives 0.75 and 0.25. A negative side is clamped to 0.
                         long total = myInfo.chips + rivalInfo.chips;
-                        left = total == 0 || myInfo.chips < 0 ? 0 : (float)myInfo.chips / (float)total;
-                        right = total == 0 || rivalInfo.chips < 0 ? 0 : (float)rivalInfo.chips / (float)total;
+                        left = total == 0 || myInfo.chips < 0 ? 0 : myInfo.chips / (float)total;
+                        right = total == 0 || rivalInfo.chips < 0 ? 0 : rivalInfo.chips / (float)total;
                         // When one side is positive and the other is zero or negative, the shares
                         // can exceed 1 or go negative (e.g. 100 vs -50 gives total 50), so the
                         // positive side is forced to a full bar.
@@ -292,8 +292,8 @@ namespace DDZ.UI
                         // Flag mode measures each side against flagGoal, then halves it because
                         // both bars share one track, e.g. 500 of a 1000 goal fills 0.25. A
                         // flagGoal of zero gives an infinite or NaN ratio here.
-                        left = myInfo.chips < 0 ? 0 : (float)myInfo.chips / (float)info.flagGoal;
-                        right = rivalInfo.chips < 0 ? 0 : (float)rivalInfo.chips / (float)info.flagGoal;
+                        left = myInfo.chips < 0 ? 0 : myInfo.chips / (float)info.flagGoal;
+                        right = rivalInfo.chips < 0 ? 0 : rivalInfo.chips / (float)info.flagGoal;
                         m_flag_GameObject.SetActiveEx(true);
                         m_Goal_Text.text = GameCommon.ConvertLongNum2DisplayStrNew(info.flagGoal);
                         m_SliderMe_Slider.value = left / 2;

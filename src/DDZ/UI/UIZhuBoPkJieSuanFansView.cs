@@ -211,16 +211,16 @@ namespace DDZ.UI
                         // The starting bars use anchorChipBefore for this host against the rival's
                         // final chips; this is the pre-result state that the tween starts from.
                         long total = info.anchorChipBefore + rivalInfo.chips;
-                        left = total == 0 || info.anchorChipBefore < 0 ? 0 : (float)info.anchorChipBefore / (float)total;
-                        right = total == 0 || rivalInfo.chips < 0 ? 0 : (float)rivalInfo.chips / (float)total;
+                        left = total == 0 || info.anchorChipBefore < 0 ? 0 : info.anchorChipBefore / (float)total;
+                        right = total == 0 || rivalInfo.chips < 0 ? 0 : rivalInfo.chips / (float)total;
                         m_flag_GameObject.SetActiveEx(false);
                         m_SliderMe_Slider.value = left;
                         m_SliderEnemy_Slider.value = right;
                     }
                     else
                     {
-                        left = info.anchorChipBefore < 0 ? 0 : (float)info.anchorChipBefore / (float)info.flagGoal;
-                        right = rivalInfo.chips < 0 ? 0 : (float)rivalInfo.chips / (float)info.flagGoal;
+                        left = info.anchorChipBefore < 0 ? 0 : info.anchorChipBefore / (float)info.flagGoal;
+                        right = rivalInfo.chips < 0 ? 0 : rivalInfo.chips / (float)info.flagGoal;
                         m_flag_GameObject.SetActiveEx(true);
                         m_Goal_Text.text = GameCommon.ConvertLongNum2DisplayStrNew(info.flagGoal);
                         m_SliderMe_Slider.value = left / 2;
@@ -248,8 +248,8 @@ namespace DDZ.UI
                         // Recomputes the final race split with the same rules as the detail view,
                         // including forcing a full bar when the other side is zero or negative.
                         long total = myInfo.chips + rivalInfo.chips;
-                        left = total == 0 || myInfo.chips < 0 ? 0 : (float)myInfo.chips / (float)total;
-                        right = total == 0 || rivalInfo.chips < 0 ? 0 : (float)rivalInfo.chips / (float)total;
+                        left = total == 0 || myInfo.chips < 0 ? 0 : myInfo.chips / (float)total;
+                        right = total == 0 || rivalInfo.chips < 0 ? 0 : rivalInfo.chips / (float)total;
                         if (myInfo.chips <= 0 && rivalInfo.chips > 0)
                             right = 1;
                         if (myInfo.chips > 0 && rivalInfo.chips <= 0)
@@ -268,7 +268,7 @@ namespace DDZ.UI
                     {
                         // In flag mode only this host's bar animates; the rival bar keeps its
                         // starting value, and right stays the starting ratio passed to SetBubble.
-                        left = myInfo.chips < 0 ? 0 : (float)myInfo.chips / (float)info.flagGoal;
+                        left = myInfo.chips < 0 ? 0 : myInfo.chips / (float)info.flagGoal;
                         if (left > 0)
                         {
                             m_SliderMe_Slider.DOValue(left / 2, 0.3f);

@@ -297,8 +297,8 @@ namespace DDZ.UI
                     else
                     {
                         //夺旗赛两方总和最大值1，一方有金币，就有1/2的进度
-                        progressLeft = myInfo.chips < 0 ? 0 : (float)myInfo.chips / (float)info.flagGoal;
-                        progressRight = enemyInfo.chips < 0 ? 0 : (float)enemyInfo.chips / (float)info.flagGoal;
+                        progressLeft = myInfo.chips < 0 ? 0 : myInfo.chips / (float)info.flagGoal;
+                        progressRight = enemyInfo.chips < 0 ? 0 : enemyInfo.chips / (float)info.flagGoal;
 
                         m_flag_GameObject.SetActiveEx(true);
                         // The bar shows half the goal ratio and caps at 0.5. Example: 600 of a

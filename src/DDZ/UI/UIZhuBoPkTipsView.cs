@@ -97,8 +97,8 @@ namespace DDZ.UI
             {
                 // Exactly one mode icon is shown: 1 shows the flag, 0 shows the other icon, and
                 // any other mode shows neither.
-                m_icon_flag_GameObject.SetActiveEx((int)info.mode == 1);
-                m_icon_jbjss_GameObject.SetActiveEx((int)info.mode == 0);
+                m_icon_flag_GameObject.SetActiveEx(info.mode == 1);
+                m_icon_jbjss_GameObject.SetActiveEx(info.mode == 0);
                 m_TextTip_Text.gameObject.SetActiveEx(true);
                 // The receiver only gets text when accepting; a refusal reaching the receiver
                 // leaves the default text and time row.

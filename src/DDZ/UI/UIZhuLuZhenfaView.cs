@@ -213,7 +213,7 @@ namespace DDZ.UI
 					int cardValue = m_zhuluFormation.atkMulti;
 					if (cardValue == 0)
 						cardValue = 1;
-					float mti = Mathf.Ceil((float)RoomMgr.Instance.curRoomInfo.multiplelimit / ((float)maxXmuti / cardValue));
+					float mti = Mathf.Ceil(RoomMgr.Instance.curRoomInfo.multiplelimit / ((float)maxXmuti / cardValue));
 					// The tip shows only when the needed multiplier is above the current one and
 					// below zhuluMaxFormMulti; otherwise both tips keep their earlier state.
 					if(mti - XLManager.Instance.zhuluMaxFormMulti < 0 && cardValue - mti < 0)

@@ -209,7 +209,7 @@ namespace DDZ.UI
             m_coroutine = StartCoroutine(GameCommon.IELeftTimeCountdown(m_txtDate_Text, infoResult.leftTime, "剩余时间：", ""));
             // Float division gives the fill ratio, e.g. chargeCount 30 and chargeTarget 60 give
             // 0.5.
-            m_ui_Slider_Progress_Slider.value = (float)infoResult.chargeCount / (float)infoResult.chargeTarget;
+            m_ui_Slider_Progress_Slider.value = infoResult.chargeCount / (float)infoResult.chargeTarget;
             m_ui_lab_progross_Text.text = $"{infoResult.chargeCount}/{infoResult.chargeTarget}";
             // The buy-all button shows only when a discount product exists and remain is exactly
             // 1. A null discountProduct hides it.

@@ -18,26 +18,26 @@ namespace DDZ.UI
         /// </summary>
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)GameEvent.ACTIVITY_UPDATE_PUZZLE, UpdatePuzzleInfo);
-            EventCenter.Instance.Register((int)GameEvent.UNLOCK_ALL_PIECES, UnlockAllPieces);
-            EventCenter.Instance.Register((int)GameEvent.GUIDE_ACTION_2, GuideAction2);
-            EventCenter.Instance.Register((int)GameEvent.GUIDE_ACTION_3, GuideAction3);
-            EventCenter.Instance.Register((int)GameEvent.GUIDE_END, GuideEnd);
+            EventCenter.Instance.Register(GameEvent.ACTIVITY_UPDATE_PUZZLE, UpdatePuzzleInfo);
+            EventCenter.Instance.Register(GameEvent.UNLOCK_ALL_PIECES, UnlockAllPieces);
+            EventCenter.Instance.Register(GameEvent.GUIDE_ACTION_2, GuideAction2);
+            EventCenter.Instance.Register(GameEvent.GUIDE_ACTION_3, GuideAction3);
+            EventCenter.Instance.Register(GameEvent.GUIDE_END, GuideEnd);
 
-            EventCenter.Instance.Register((int)GameEvent.UI_ACT_PUZZLE37_TURNTABLE_SHOW, OnTurntableShow);
-            EventCenter.Instance.Register((int)GameEvent.UI_ACT_PUZZLE37_TURNTABLE_HIDE, OnTurntableHide);
+            EventCenter.Instance.Register(GameEvent.UI_ACT_PUZZLE37_TURNTABLE_SHOW, OnTurntableShow);
+            EventCenter.Instance.Register(GameEvent.UI_ACT_PUZZLE37_TURNTABLE_HIDE, OnTurntableHide);
         }
 
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)GameEvent.ACTIVITY_UPDATE_PUZZLE, UpdatePuzzleInfo);
-            EventCenter.Instance.Unregister((int)GameEvent.UNLOCK_ALL_PIECES, UnlockAllPieces);
-            EventCenter.Instance.Unregister((int)GameEvent.GUIDE_ACTION_2, GuideAction2);
-            EventCenter.Instance.Unregister((int)GameEvent.GUIDE_ACTION_3, GuideAction3);
-            EventCenter.Instance.Unregister((int)GameEvent.GUIDE_END, GuideEnd);
+            EventCenter.Instance.Unregister(GameEvent.ACTIVITY_UPDATE_PUZZLE, UpdatePuzzleInfo);
+            EventCenter.Instance.Unregister(GameEvent.UNLOCK_ALL_PIECES, UnlockAllPieces);
+            EventCenter.Instance.Unregister(GameEvent.GUIDE_ACTION_2, GuideAction2);
+            EventCenter.Instance.Unregister(GameEvent.GUIDE_ACTION_3, GuideAction3);
+            EventCenter.Instance.Unregister(GameEvent.GUIDE_END, GuideEnd);
 
-            EventCenter.Instance.Unregister((int)GameEvent.UI_ACT_PUZZLE37_TURNTABLE_SHOW, OnTurntableShow);
-            EventCenter.Instance.Unregister((int)GameEvent.UI_ACT_PUZZLE37_TURNTABLE_HIDE, OnTurntableHide);
+            EventCenter.Instance.Unregister(GameEvent.UI_ACT_PUZZLE37_TURNTABLE_SHOW, OnTurntableShow);
+            EventCenter.Instance.Unregister(GameEvent.UI_ACT_PUZZLE37_TURNTABLE_HIDE, OnTurntableHide);
         }
         #endregion
         #region PanelInit
@@ -234,7 +234,7 @@ namespace DDZ.UI
         /// </summary>
         protected override void Awake()
         {
-            EventCenter.Instance.SendEvent((int)GameEvent.CHANGE_UI_BG_MUSIC, "huodong_qiandao");
+            EventCenter.Instance.SendEvent(GameEvent.CHANGE_UI_BG_MUSIC, "huodong_qiandao");
             base.Awake();
             // InitView builds the piece list and the helper objects before OnEnable calls SetView,
             // which reads them.
@@ -255,7 +255,7 @@ namespace DDZ.UI
 
         protected override void OnDestroy()
         {
-            EventCenter.Instance.SendEvent((int)GameEvent.CHANGE_UI_BG_MUSIC, "hall");
+            EventCenter.Instance.SendEvent(GameEvent.CHANGE_UI_BG_MUSIC, "hall");
             base.OnDestroy();
             UnRegisterButton();
         }

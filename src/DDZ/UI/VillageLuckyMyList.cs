@@ -57,12 +57,12 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventDefine.VillageOfAnchorRefreshPanel, SetView);
+            EventCenter.Instance.Register(EventDefine.VillageOfAnchorRefreshPanel, SetView);
         }
 
         public void UnRegisterEventHandler()
         {  
-            EventCenter.Instance.Unregister((int)EventDefine.VillageOfAnchorRefreshPanel, SetView);
+            EventCenter.Instance.Unregister(EventDefine.VillageOfAnchorRefreshPanel, SetView);
         }
         protected override void OnEnable()
         {

@@ -40,12 +40,12 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EventDefine.VillageOfAnchorRefreshPanel, SetView);
+            EventCenter.Instance.Register(EventDefine.VillageOfAnchorRefreshPanel, SetView);
         }
 
         public void UnRegisterEventHandler()
         {  
-            EventCenter.Instance.Unregister((int)EventDefine.VillageOfAnchorRefreshPanel, SetView);
+            EventCenter.Instance.Unregister(EventDefine.VillageOfAnchorRefreshPanel, SetView);
         }
         protected override void OnEnable()
         {
@@ -165,8 +165,8 @@ namespace DDZ.UI
                             {
                                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>((view) =>
                                 {
-                                    EventCenter.Instance.SendEvent((int) EventDefine.SetItemInitialization);
-                                    EventCenter.Instance.SendEvent((int) EventDefine.onChangeStoreFilterState,"diamond");
+                                    EventCenter.Instance.SendEvent(EventDefine.SetItemInitialization);
+                                    EventCenter.Instance.SendEvent(EventDefine.onChangeStoreFilterState, "diamond");
                                 });
                                 return;
                             }

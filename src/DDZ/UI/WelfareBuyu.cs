@@ -70,20 +70,20 @@ namespace DDZ.UI
         {
             // The video callback arrives through the shared event center, so every handler is
             // removed in OnDisable.
-            EventCenter.Instance.Register((int)Bulletin.EventID.BuyuRewardGetRefreshData, GetBuyuRewardRefreshData);
-            EventCenter.Instance.Register((int)Bulletin.EventID.WelfareBuyuRefreshData, GetBuyuInfoRefresh);
-            EventCenter.Instance.Register((int)Bulletin.EventID.BuyuRewardGetData, GetBuyuRewards);
-            EventCenter.Instance.Register((int)EventID.BullentionVideoSuccess, WatchVedioHandler);      
+            EventCenter.Instance.Register(Bulletin.EventID.BuyuRewardGetRefreshData, GetBuyuRewardRefreshData);
+            EventCenter.Instance.Register(Bulletin.EventID.WelfareBuyuRefreshData, GetBuyuInfoRefresh);
+            EventCenter.Instance.Register(Bulletin.EventID.BuyuRewardGetData, GetBuyuRewards);
+            EventCenter.Instance.Register(EventID.BullentionVideoSuccess, WatchVedioHandler);      
 
 
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)Bulletin.EventID.BuyuRewardGetRefreshData, GetBuyuRewardRefreshData);
-            EventCenter.Instance.Unregister((int)Bulletin.EventID.BuyuRewardGetData, GetBuyuRewards);
-            EventCenter.Instance.Unregister((int)Bulletin.EventID.WelfareBuyuRefreshData, GetBuyuInfoRefresh);
-            EventCenter.Instance.Unregister((int)EventID.BullentionVideoSuccess, WatchVedioHandler);
+            EventCenter.Instance.Unregister(Bulletin.EventID.BuyuRewardGetRefreshData, GetBuyuRewardRefreshData);
+            EventCenter.Instance.Unregister(Bulletin.EventID.BuyuRewardGetData, GetBuyuRewards);
+            EventCenter.Instance.Unregister(Bulletin.EventID.WelfareBuyuRefreshData, GetBuyuInfoRefresh);
+            EventCenter.Instance.Unregister(EventID.BullentionVideoSuccess, WatchVedioHandler);
 
         }
 

@@ -84,16 +84,16 @@ namespace DDZ.UI
 
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)WEL_EventID.UIWIN_DATA_INIT, SetView);
-            EventCenter.Instance.Register((int)WEL_EventID.ONREVCEIVED_SECCESSED, UpdateWelfareList);
-            EventCenter.Instance.Register((int)WEL_EventID.ONREWARD_GET_CHARGE_SUCCEED, UpdateWelfareList);
+            EventCenter.Instance.Register(WEL_EventID.UIWIN_DATA_INIT, SetView);
+            EventCenter.Instance.Register(WEL_EventID.ONREVCEIVED_SECCESSED, UpdateWelfareList);
+            EventCenter.Instance.Register(WEL_EventID.ONREWARD_GET_CHARGE_SUCCEED, UpdateWelfareList);
         }
 
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)WEL_EventID.UIWIN_DATA_INIT, SetView);
-            EventCenter.Instance.Unregister((int)WEL_EventID.ONREVCEIVED_SECCESSED, UpdateWelfareList);
-            EventCenter.Instance.Unregister((int)WEL_EventID.ONREWARD_GET_CHARGE_SUCCEED, UpdateWelfareList);
+            EventCenter.Instance.Unregister(WEL_EventID.UIWIN_DATA_INIT, SetView);
+            EventCenter.Instance.Unregister(WEL_EventID.ONREVCEIVED_SECCESSED, UpdateWelfareList);
+            EventCenter.Instance.Unregister(WEL_EventID.ONREWARD_GET_CHARGE_SUCCEED, UpdateWelfareList);
         }
         /// <summary>
         /// On close, the secondary hall is refreshed only if it is open. Red-point state is always

@@ -36,7 +36,7 @@ namespace DDZ.UI
             // Fields are filled in the order UIRuntimeComponents hands them out, so this sequence
             // must match the order the components were recorded on the prefab; reordering lines
             // assigns the wrong objects.
-            UIRuntimeComponents uiRuntimeComponents = (gameObject.GetComponent<UIRuntimeComponents>() as UIRuntimeComponents);
+            UIRuntimeComponents uiRuntimeComponents = gameObject.GetComponent<UIRuntimeComponents>();
             // Reset rewinds the component cursor so every call to InitUi starts reading from the
             // first recorded object.
             uiRuntimeComponents.Reset();
@@ -60,7 +60,7 @@ namespace DDZ.UI
 
         private void RegisterButton()
         {
-            UIRuntimeComponents uiRuntimeComponents = (gameObject.GetComponent<UIRuntimeComponents>() as UIRuntimeComponents);
+            UIRuntimeComponents uiRuntimeComponents = gameObject.GetComponent<UIRuntimeComponents>();
             this.ButtonList = uiRuntimeComponents.ButtonList;
             // The loop runs backwards because AddButtonListener may append to the same list it
             // iterates.

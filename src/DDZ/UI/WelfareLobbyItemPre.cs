@@ -29,7 +29,7 @@ namespace DDZ.UI
         /// </summary>
         public void InitUi()
         {
-            UIRuntimeComponents uiRuntimeComponents = gameObject.GetComponent<UIRuntimeComponents>() as UIRuntimeComponents;
+            UIRuntimeComponents uiRuntimeComponents = gameObject.GetComponent<UIRuntimeComponents>();
             uiRuntimeComponents.Reset();
             m_imgURL = uiRuntimeComponents.CurrentObject() as URLRawImage;
             m_imgUISoundButton = uiRuntimeComponents.CurrentObject() as UISoundButton;

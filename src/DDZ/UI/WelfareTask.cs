@@ -32,7 +32,7 @@ namespace DDZ.UI
         }
         public void InitUi()
         {
-            UIRuntimeComponents uiRuntimeComponents = (gameObject.GetComponent<UIRuntimeComponents>() as UIRuntimeComponents);
+            UIRuntimeComponents uiRuntimeComponents = gameObject.GetComponent<UIRuntimeComponents>();
             uiRuntimeComponents.Reset();
             m_closeBtn = uiRuntimeComponents.CurrentObject() as UISoundButton;
             m_list = uiRuntimeComponents.CurrentObject() as EnhancedScroller;

@@ -23,7 +23,7 @@ namespace DDZ.UI
         /// </summary>
         public void Awake()
         {
-            UIRuntimeComponents uiRuntimeComponents = (gameObject.GetComponent<UIRuntimeComponents>() as UIRuntimeComponents);
+            UIRuntimeComponents uiRuntimeComponents = gameObject.GetComponent<UIRuntimeComponents>();
             uiRuntimeComponents.Reset();
             m_desc = uiRuntimeComponents.CurrentObject() as Text;
             m_progressImg = uiRuntimeComponents.CurrentObject() as Image;
@@ -39,7 +39,7 @@ namespace DDZ.UI
         {
             m_desc.text = data.desc;
             // A totalProgress of 0 makes this division produce a non-finite fill value.
-            m_progressImg.fillAmount = (float)data.progress / (float)data.totalProgress;
+            m_progressImg.fillAmount = data.progress / (float)data.totalProgress;
             m_progressNum_Text.text = string.Format("<color=#FF5E4E>{0}</color>/{1}", data.progress, data.totalProgress);
             m_jumpBtn.gameObject.SetActiveEx(data.state == 0);
             m_getBtn.gameObject.SetActiveEx(data.state == 1);
@@ -74,7 +74,7 @@ namespace DDZ.UI
                     {
                         // Refreshing all visible cells first closes every other open tip, then
                         // this slot's tip is opened, so only one tip shows at a time.
-                        welfareTaskView = MonoSingleton<DDZUIMgr>.Instance.GetWindowView<WelfareTask>() as WelfareTask;
+                        welfareTaskView = MonoSingleton<DDZUIMgr>.Instance.GetWindowView<WelfareTask>();
                         if (welfareTaskView != null)
                         {
                             welfareTaskView.m_list.RefreshActiveCellViews();

@@ -30,13 +30,13 @@ namespace DDZ.UI
 
         private void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventIDETP.EnterObClearTable, EnterObClearTable);
-            EventCenter.Instance.Register((int)EventIDETP.LeaveObResetTable, LeaveObResetTable);
+            EventCenter.Instance.Register(EventIDETP.EnterObClearTable, EnterObClearTable);
+            EventCenter.Instance.Register(EventIDETP.LeaveObResetTable, LeaveObResetTable);
         }
         private void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventIDETP.EnterObClearTable, EnterObClearTable);
-            EventCenter.Instance.Unregister((int)EventIDETP.LeaveObResetTable, LeaveObResetTable);
+            EventCenter.Instance.Unregister(EventIDETP.EnterObClearTable, EnterObClearTable);
+            EventCenter.Instance.Unregister(EventIDETP.LeaveObResetTable, LeaveObResetTable);
         }
 
         private void EnterObClearTable()
@@ -57,9 +57,9 @@ namespace DDZ.UI
         private void OnClick()
         {
             // One click sends three back events in a fixed order for the separate handlers.
-            EventCenter.Instance.SendEvent((int)EventIDETP.TableClickBack);
-            EventCenter.Instance.SendEvent((int)EventIDETP.TableClickBackSuper);
-            EventCenter.Instance.SendEvent((int)EventIDETP.XLOnClickBackButton);
+            EventCenter.Instance.SendEvent(EventIDETP.TableClickBack);
+            EventCenter.Instance.SendEvent(EventIDETP.TableClickBackSuper);
+            EventCenter.Instance.SendEvent(EventIDETP.XLOnClickBackButton);
         }
     }
 }

@@ -190,21 +190,21 @@ namespace DDZ.UI
         /// </summary>
         private void OnEnable()
         {
-            EventCenter.Instance.Register((int)GameEvent.UI_SHOW_REINSURANCE_BTN, ShowWinHintButton);
-            EventCenter.Instance.Register((int)GameEvent.UI_ENTER_OB, EnterObClearTable);
-            EventCenter.Instance.Register((int)GameEvent.UI_LEAVE_OB, LeaveObResetTable);
+            EventCenter.Instance.Register(GameEvent.UI_SHOW_REINSURANCE_BTN, ShowWinHintButton);
+            EventCenter.Instance.Register(GameEvent.UI_ENTER_OB, EnterObClearTable);
+            EventCenter.Instance.Register(GameEvent.UI_LEAVE_OB, LeaveObResetTable);
 
-            EventCenter.Instance.Register((int)GameEvent.UI_CLOSE_RECOMMEND_VIEW_PANEL, CloseRecommendPanel);
+            EventCenter.Instance.Register(GameEvent.UI_CLOSE_RECOMMEND_VIEW_PANEL, CloseRecommendPanel);
             RegisterMsgHandler();
         }
 
         private void OnDisable()
         {
-            EventCenter.Instance.Unregister((int)GameEvent.UI_SHOW_REINSURANCE_BTN, ShowWinHintButton);
-            EventCenter.Instance.Unregister((int)GameEvent.UI_ENTER_OB, EnterObClearTable);
-            EventCenter.Instance.Unregister((int)GameEvent.UI_LEAVE_OB, LeaveObResetTable);
+            EventCenter.Instance.Unregister(GameEvent.UI_SHOW_REINSURANCE_BTN, ShowWinHintButton);
+            EventCenter.Instance.Unregister(GameEvent.UI_ENTER_OB, EnterObClearTable);
+            EventCenter.Instance.Unregister(GameEvent.UI_LEAVE_OB, LeaveObResetTable);
 
-            EventCenter.Instance.Unregister((int)GameEvent.UI_CLOSE_RECOMMEND_VIEW_PANEL, CloseRecommendPanel);
+            EventCenter.Instance.Unregister(GameEvent.UI_CLOSE_RECOMMEND_VIEW_PANEL, CloseRecommendPanel);
             UnRegisterMsgHandler();
         }
         private void RegisterMsgHandler()
@@ -287,7 +287,7 @@ namespace DDZ.UI
                 MonoSingleton<DDZUIMgr>.Instance.OpenWindow<XLHintPanel>();
             }
             // This event fires on both open and close.
-            EventCenter.Instance.SendEvent((int)GameEvent.UI_EVEBT_WIN_HINT_CLICK);
+            EventCenter.Instance.SendEvent(GameEvent.UI_EVEBT_WIN_HINT_CLICK);
         }
 
 

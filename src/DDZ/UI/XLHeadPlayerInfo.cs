@@ -113,7 +113,7 @@ namespace DDZ.UI
         {
             SoundMgr.Instance.PlayVoice("btn_click_positive");
             // The view reads the seat to show from the manager, so set it before opening.
-            MonoSingleton<XLManager>.Instance.curShowZhenfaSeatId = (int)MonoSingleton<XLManager>.Instance.GetRealSeatId(thisSeatId);
+            MonoSingleton<XLManager>.Instance.curShowZhenfaSeatId = MonoSingleton<XLManager>.Instance.GetRealSeatId(thisSeatId);
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIZhuLuZhenfaView>(null, null);
         }
 
@@ -426,19 +426,19 @@ namespace DDZ.UI
             string voiceStr = null;
             // The voice gender comes from whichever named seat matches. If none matches, the
             // bubble shows but no voice plays.
-            if (thisSeatId == (int)MonoSingleton<XLManager>.Instance.mySeatId)
+            if (thisSeatId == MonoSingleton<XLManager>.Instance.mySeatId)
             {
                 voiceStr = TableVoiceHelper.Chat(MonoSingleton<XLManager>.Instance.myGender, pdata);
             }
-            else if (thisSeatId == (int)MonoSingleton<XLManager>.Instance.leftSeatId)
+            else if (thisSeatId == MonoSingleton<XLManager>.Instance.leftSeatId)
             {
                 voiceStr = TableVoiceHelper.Chat(MonoSingleton<XLManager>.Instance.leftGender, pdata);
             }
-            else if (thisSeatId == (int)MonoSingleton<XLManager>.Instance.rightSeatId)
+            else if (thisSeatId == MonoSingleton<XLManager>.Instance.rightSeatId)
             {
                 voiceStr = TableVoiceHelper.Chat(MonoSingleton<XLManager>.Instance.rightGender, pdata);
             }
-            else if (thisSeatId == (int)MonoSingleton<XLManager>.Instance.upSeatId)
+            else if (thisSeatId == MonoSingleton<XLManager>.Instance.upSeatId)
             {
                 voiceStr = TableVoiceHelper.Chat(MonoSingleton<XLManager>.Instance.upGender, pdata);
             }

@@ -39,15 +39,15 @@ namespace DDZ.UI
         protected override void OnDisable()
         {
             base.OnDisable();
-            EventCenter.Instance.Unregister((int)EventDefine.DDZXL_XL_HINT_REFRESH, Refresh);
-            EventCenter.Instance.Unregister((int)EventDefine.DDZXL_CLOSE_XL_HINT_PANEL, CloseView);
+            EventCenter.Instance.Unregister(EventDefine.DDZXL_XL_HINT_REFRESH, Refresh);
+            EventCenter.Instance.Unregister(EventDefine.DDZXL_CLOSE_XL_HINT_PANEL, CloseView);
         }
 
         protected override void OnEnable()
         {
             base.OnEnable();
-            EventCenter.Instance.Register((int)EventDefine.DDZXL_XL_HINT_REFRESH, Refresh);
-            EventCenter.Instance.Register((int)EventDefine.DDZXL_CLOSE_XL_HINT_PANEL, CloseView);
+            EventCenter.Instance.Register(EventDefine.DDZXL_XL_HINT_REFRESH, Refresh);
+            EventCenter.Instance.Register(EventDefine.DDZXL_CLOSE_XL_HINT_PANEL, CloseView);
         }
 
         private void Refresh()

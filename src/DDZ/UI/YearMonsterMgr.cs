@@ -188,7 +188,7 @@ namespace DDZ.UI
                                 MonoSingleton<GAHelper>.Instance.GAYearMonsterTaskCellInfo(param1, param2, param3);
                             }
 
-                            PlayerPrefs.SetFloat("YearMonsterTaskEventTime", (float)GlobalFunc.GetTimeStamp(true));
+                            PlayerPrefs.SetFloat("YearMonsterTaskEventTime", GlobalFunc.GetTimeStamp(true));
                         }
                     }
 

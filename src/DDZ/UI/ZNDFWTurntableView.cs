@@ -127,14 +127,14 @@ namespace DDZ.UI
         }
         public void RegisterEventHandler()
         {
-            EventCenter.Instance.Register((int)EEvents.ZNDFW_TURNABLE_UPDATE_TURNTABLE_REWARD, StartLottery);
-            EventCenter.Instance.Register((int)EEvents.ZNDFW_UPDATE_USER_OPERATE_STATE, UpdateUserOperateState);
+            EventCenter.Instance.Register(EEvents.ZNDFW_TURNABLE_UPDATE_TURNTABLE_REWARD, StartLottery);
+            EventCenter.Instance.Register(EEvents.ZNDFW_UPDATE_USER_OPERATE_STATE, UpdateUserOperateState);
 
         }
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)EEvents.ZNDFW_TURNABLE_UPDATE_TURNTABLE_REWARD, StartLottery);
-            EventCenter.Instance.Unregister((int)EEvents.ZNDFW_UPDATE_USER_OPERATE_STATE, UpdateUserOperateState);
+            EventCenter.Instance.Unregister(EEvents.ZNDFW_TURNABLE_UPDATE_TURNTABLE_REWARD, StartLottery);
+            EventCenter.Instance.Unregister(EEvents.ZNDFW_UPDATE_USER_OPERATE_STATE, UpdateUserOperateState);
         }
         protected void OnEnable()
         {
@@ -301,7 +301,7 @@ namespace DDZ.UI
                     GameObjectEx.SetActiveEx(giftNode.Find("reward").gameObject, false);
                     GameObjectEx.SetActiveEx(giftNode.Find("count").gameObject, false);
                 }
-                EventCenter.Instance.SendEvent((int)EEvents.ZNDFW_TURINTABLE_PLAY_LINGQUAN);
+                EventCenter.Instance.SendEvent(EEvents.ZNDFW_TURINTABLE_PLAY_LINGQUAN);
                 var evt = ZhouNianDaFuWengMgr.Instance.zndfwUseTurnTableInfoResult;
                 if (evt == null)
                 {

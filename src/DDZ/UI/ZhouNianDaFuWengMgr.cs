@@ -139,7 +139,7 @@ namespace DDZ.UI
             }
             else
             {
-                EventCenter.Instance.SendEvent((int)EventID.ZNDFW_INFO);
+                EventCenter.Instance.SendEvent(EventID.ZNDFW_INFO);
             }
 
         }
@@ -156,7 +156,7 @@ namespace DDZ.UI
             //更新信息
             zndfwTaskDetailInfoResult = result;
 
-            EventCenter.Instance.SendEvent((int)EventID.ZNDFW_TASK_DETAIL);
+            EventCenter.Instance.SendEvent(EventID.ZNDFW_TASK_DETAIL);
 
         }
 
@@ -187,11 +187,11 @@ namespace DDZ.UI
             //更新信息
             zndfwMapInfoResult.task = result.task;
 
-            EventCenter.Instance.SendEvent((int)EventID.ZNDFW_TASK_ALL);
+            EventCenter.Instance.SendEvent(EventID.ZNDFW_TASK_ALL);
             if (diceAdd > 0)
             {
                 zndfwMapInfoResult.diceCount += diceAdd;
-                EventCenter.Instance.SendEvent((int)EventID.ZNDFW_PLAYER_DICE_COST);
+                EventCenter.Instance.SendEvent(EventID.ZNDFW_PLAYER_DICE_COST);
             }
 
         }
@@ -205,7 +205,7 @@ namespace DDZ.UI
             if (result == null) { return; }
             // The start event is sent with argument 1 on failure, so the view can leave its
             // rolling state.
-            if (!result.isOk) { GameCommon.ShowTips(result.errMsg); EventCenter.Instance.SendEvent((int)EventID.ZNDFW_START_EVENT, 1); return; }
+            if (!result.isOk) { GameCommon.ShowTips(result.errMsg); EventCenter.Instance.SendEvent(EventID.ZNDFW_START_EVENT, 1); return; }
 
             zndfwUseDiceInfoResult = result;
 
@@ -229,9 +229,9 @@ namespace DDZ.UI
             curUserDiceCount = 0;
 
             //更新信息
-            EventCenter.Instance.SendEvent((int)EventID.ZNDFW_USE_DICE);
+            EventCenter.Instance.SendEvent(EventID.ZNDFW_USE_DICE);
             zndfwMapInfoResult.task = result.task;
-            EventCenter.Instance.SendEvent((int)EventID.ZNDFW_TASK_ALL);
+            EventCenter.Instance.SendEvent(EventID.ZNDFW_TASK_ALL);
         }
         /// <summary>
         /// This copies the post-roll grid into the map info. It is separate from UseDiceHandler so
@@ -257,7 +257,7 @@ namespace DDZ.UI
             MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIZNDFWBuyView>();
 
 
-            EventCenter.Instance.SendEvent((int)EventID.ZNDFW_PRODUCT);
+            EventCenter.Instance.SendEvent(EventID.ZNDFW_PRODUCT);
         }
 
 
@@ -269,7 +269,7 @@ namespace DDZ.UI
             if (result == null) { return; }
             // On failure the turntable start event is sent with argument 1 so the wheel view can
             // stop waiting.
-            if (!result.isOk) { GameCommon.ShowTips(result.errMsg); EventCenter.Instance.SendEvent((int)EventID.ZNDFW_TURNTABLE_START, 1); return; };
+            if (!result.isOk) { GameCommon.ShowTips(result.errMsg); EventCenter.Instance.SendEvent(EventID.ZNDFW_TURNTABLE_START, 1); return; };
 
             zndfwUseTurnTableInfoResult = result;
 
@@ -277,7 +277,7 @@ namespace DDZ.UI
             zndfwMapInfoResult.turntableRewards = result.turntableRewards;
             zndfwMapInfoResult.turntableTimes = result.turntableTimes;
 
-            EventCenter.Instance.SendEvent((int)EventID.ZNDFW_TURNTABLE);
+            EventCenter.Instance.SendEvent(EventID.ZNDFW_TURNTABLE);
 
             //转盘结果
             ZNDFWRewardItem turntable = result.reward;
@@ -291,7 +291,7 @@ namespace DDZ.UI
             if (diceAdd > 0)
             {
                 zndfwMapInfoResult.diceCount += diceAdd;
-                EventCenter.Instance.SendEvent((int)EventID.ZNDFW_PLAYER_DICE_COST);
+                EventCenter.Instance.SendEvent(EventID.ZNDFW_PLAYER_DICE_COST);
             }
 
         }
@@ -317,7 +317,7 @@ namespace DDZ.UI
             {
                 zndfwMapInfoResult.diceCount = 0;
             }
-            EventCenter.Instance.SendEvent((int)EventID.ZNDFW_PLAYER_DICE_COST);
+            EventCenter.Instance.SendEvent(EventID.ZNDFW_PLAYER_DICE_COST);
         }
 
 

@@ -122,14 +122,14 @@ namespace DDZ.UI
         }
         public override void OnAddListener()
         {
-            EventCenter.Instance.Register((int)EventType.ZhouYiGiftUIUpdateViewInfo, UpdateViewInfo);
-            EventCenter.Instance.Register((int)EventType.SdkPayResult, ZhouyiGiftSdkPayResultHandler);
+            EventCenter.Instance.Register(EventType.ZhouYiGiftUIUpdateViewInfo, UpdateViewInfo);
+            EventCenter.Instance.Register(EventType.SdkPayResult, ZhouyiGiftSdkPayResultHandler);
             MonoSingleton<EvmeTia.GAManager>.Instance.track("zixuanlibao");
         }
         public override void OnRemoveListener()
         {
-            EventCenter.Instance.Unregister((int)EventType.ZhouYiGiftUIUpdateViewInfo, UpdateViewInfo);
-            EventCenter.Instance.Unregister((int)EventType.SdkPayResult, ZhouyiGiftSdkPayResultHandler);
+            EventCenter.Instance.Unregister(EventType.ZhouYiGiftUIUpdateViewInfo, UpdateViewInfo);
+            EventCenter.Instance.Unregister(EventType.SdkPayResult, ZhouyiGiftSdkPayResultHandler);
         }
         /// <summary>
         /// Redraws from the manager's latest data. An empty gift list means the event has closed:

@@ -57,13 +57,13 @@ namespace DDZ.UI
         {
             // Registered in OnEnable and removed in OnDisable, so the gauge only reacts while it
             // is active.
-            EventCenter.Instance.Register((int)(ENUM_EVENT.POKER_SHOW_LINGQI), ShowOrHideLingQi);
+            EventCenter.Instance.Register(ENUM_EVENT.POKER_SHOW_LINGQI, ShowOrHideLingQi);
         }
 
         //取消显示事件监听
         public void UnRegisterEventHandler()
         {
-            EventCenter.Instance.Unregister((int)(ENUM_EVENT.POKER_SHOW_LINGQI), ShowOrHideLingQi);
+            EventCenter.Instance.Unregister(ENUM_EVENT.POKER_SHOW_LINGQI, ShowOrHideLingQi);
         }
 
         protected void OnEnable()

@@ -78,7 +78,7 @@ namespace DDZ.UI {
             // list while it walks.
             for (int i = ButtonList.Count - 1; i >= 0; i--)
             {
-		        MButton mbutton = ButtonList[i] as MButton;
+		        MButton mbutton = ButtonList[i];
 		        this.AddButtonListener(mbutton);
 		    }
 		}
@@ -89,7 +89,7 @@ namespace DDZ.UI {
 		    // entry. A forward loop would skip every other button.
 		    for (int i = ButtonList.Count - 1; i >= 0; i--)
 		    {
-		        MButton mbutton = ButtonList[i] as MButton;
+		        MButton mbutton = ButtonList[i];
 		        this.RemoveButtonListener(mbutton);
             }
             ButtonList.Clear();
@@ -161,14 +161,14 @@ namespace DDZ.UI {
         #region Event
         public void RegisterEventHandler() {
 			
-			EventCenter.Instance.Register((int)EventCode.UWAMessage.PEAK_RACE_MATCH_ANCHOR_TODAY_RANK_LIST, this.UpdateUI);
-			EventCenter.Instance.Register((int)EventCode.DDZ.SITUATION_RANK_LIST_NEXT_PAGE, this.RankListNextPage);//请求下一页
+			EventCenter.Instance.Register(EventCode.UWAMessage.PEAK_RACE_MATCH_ANCHOR_TODAY_RANK_LIST, this.UpdateUI);
+			EventCenter.Instance.Register(EventCode.DDZ.SITUATION_RANK_LIST_NEXT_PAGE, this.RankListNextPage);//请求下一页
         }
 
         public void UnRegisterEventHandler() {
 			
-			EventCenter.Instance.Unregister((int)EventCode.UWAMessage.PEAK_RACE_MATCH_ANCHOR_TODAY_RANK_LIST, this.UpdateUI);
-			EventCenter.Instance.Unregister((int)EventCode.DDZ.SITUATION_RANK_LIST_NEXT_PAGE, this.RankListNextPage);
+			EventCenter.Instance.Unregister(EventCode.UWAMessage.PEAK_RACE_MATCH_ANCHOR_TODAY_RANK_LIST, this.UpdateUI);
+			EventCenter.Instance.Unregister(EventCode.DDZ.SITUATION_RANK_LIST_NEXT_PAGE, this.RankListNextPage);
         }
         #endregion
 
@@ -374,7 +374,7 @@ namespace DDZ.UI {
                 MonoSingleton<PeakRaceMgr>.Instance.willShowAnchorTab = PeakRaceAnchorType.All;
             }
 
-            EventCenter.Instance.SendEvent((int)EventCode.DDZ.PEAK_RACE_CLICK_DAYS_CELL, 2);
+            EventCenter.Instance.SendEvent(EventCode.DDZ.PEAK_RACE_CLICK_DAYS_CELL, 2);
         }
         #endregion
     }

@@ -31,7 +31,7 @@ namespace DDZ.UI
 
             //请求更多数据
             if (dataIndex == _prePageCount - 1) {
-                EventCenter.Instance.SendEvent((int)EventCode.DDZ.SITUATION_RANK_LIST_NEXT_PAGE);
+                EventCenter.Instance.SendEvent(EventCode.DDZ.SITUATION_RANK_LIST_NEXT_PAGE);
             }
 
             return cellView;

@@ -137,7 +137,7 @@ namespace DDZ.UI {
 
 		    for (int i = ButtonList.Count - 1; i >= 0; i--)
 		    {
-		        MButton mbutton = ButtonList[i] as MButton;
+		        MButton mbutton = ButtonList[i];
 		        this.AddButtonListener(mbutton);
 		    }
 		}
@@ -147,7 +147,7 @@ namespace DDZ.UI {
 		    // This goes backwards because RemoveButtonListener removes from the list being walked.
 		    for (int i = ButtonList.Count - 1; i >= 0; i--) 
 		    {
-		        MButton mbutton = ButtonList[i] as MButton;
+		        MButton mbutton = ButtonList[i];
 		        this.RemoveButtonListener(mbutton);
             }
             ButtonList.Clear();
@@ -217,11 +217,11 @@ namespace DDZ.UI {
 		}
 
         public void RegisterEventHandler() {
-			EventCenter.Instance.Register((int)EventCode.UWAMessage.PEAK_RACE_DAY_TASK_INFO, this.UpdateUI);
+			EventCenter.Instance.Register(EventCode.UWAMessage.PEAK_RACE_DAY_TASK_INFO, this.UpdateUI);
         }
 
         public void UnRegisterEventHandler() {
-			EventCenter.Instance.Unregister((int)EventCode.UWAMessage.PEAK_RACE_DAY_TASK_INFO, this.UpdateUI);
+			EventCenter.Instance.Unregister(EventCode.UWAMessage.PEAK_RACE_DAY_TASK_INFO, this.UpdateUI);
         }
         #endregion
 

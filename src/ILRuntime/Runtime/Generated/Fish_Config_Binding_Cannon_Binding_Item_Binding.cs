@@ -61,7 +61,7 @@ namespace ILRuntime.Runtime.Generated
             ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
             // The slot is read as a raw int without a type check, so the interpreter must have put
             // an Integer there.
-            System.Int32 @itemId = (Int32)ptr_of_this_method->Value;
+            System.Int32 @itemId = ptr_of_this_method->Value;
             ((global::Fish.Config.Cannon.Item)o).itemId = itemId;
             // The pointer is returned unchanged, so the caller decides how the slot is released.
             return ptr_of_this_method;
@@ -84,7 +84,7 @@ namespace ILRuntime.Runtime.Generated
         static StackObject* AssignFromStack_count_1(ref object o, ILIntepreter __intp, StackObject* ptr_of_this_method, ILRuntime.Other.UncheckedList<object> __mStack)
         {
             ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
-            System.Int32 @count = (Int32)ptr_of_this_method->Value;
+            System.Int32 @count = ptr_of_this_method->Value;
             ((global::Fish.Config.Cannon.Item)o).count = count;
             return ptr_of_this_method;
         }

@@ -65,7 +65,7 @@ namespace ILRuntime.Runtime.Generated
             StackObject* __ret = ILIntepreter.Minus(__esp, 1);
             ptr_of_this_method = ILIntepreter.Minus(__esp, 1);
             // The index is an int read straight from its slot, so it needs no Free call.
-            System.Int32 @index = (System.Int32)ptr_of_this_method->Value;
+            System.Int32 @index = ptr_of_this_method->Value;
             
             var result_of_this_method = global::Fish.Config.Cfg3rdCheckIn.GetCheckInInfo(@index);
             

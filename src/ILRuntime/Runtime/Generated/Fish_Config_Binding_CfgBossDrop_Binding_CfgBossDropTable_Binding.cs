@@ -80,7 +80,7 @@ namespace ILRuntime.Runtime.Generated
         static StackObject* AssignFromStack_DropTiming_0(ref object o, ILIntepreter __intp, StackObject* ptr_of_this_method, ILRuntime.Other.UncheckedList<object> __mStack)
         {
             ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
-            System.Int32 @DropTiming = (System.Int32)ptr_of_this_method->Value;
+            System.Int32 @DropTiming = ptr_of_this_method->Value;
             ((global::Fish.Config.CfgBossDrop.CfgBossDropTable)o).DropTiming = @DropTiming;
             return ptr_of_this_method;
         }
@@ -129,7 +129,7 @@ namespace ILRuntime.Runtime.Generated
         static StackObject* AssignFromStack_MaxShowCount_2(ref object o, ILIntepreter __intp, StackObject* ptr_of_this_method, ILRuntime.Other.UncheckedList<object> __mStack)
         {
             ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
-            System.Int32 @MaxShowCount = (System.Int32)ptr_of_this_method->Value;
+            System.Int32 @MaxShowCount = ptr_of_this_method->Value;
             ((global::Fish.Config.CfgBossDrop.CfgBossDropTable)o).MaxShowCount = @MaxShowCount;
             return ptr_of_this_method;
         }
@@ -152,7 +152,7 @@ namespace ILRuntime.Runtime.Generated
         static StackObject* AssignFromStack_DropType_3(ref object o, ILIntepreter __intp, StackObject* ptr_of_this_method, ILRuntime.Other.UncheckedList<object> __mStack)
         {
             ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
-            System.Int32 @DropType = (System.Int32)ptr_of_this_method->Value;
+            System.Int32 @DropType = ptr_of_this_method->Value;
             ((global::Fish.Config.CfgBossDrop.CfgBossDropTable)o).DropType = @DropType;
             return ptr_of_this_method;
         }
@@ -200,7 +200,7 @@ namespace ILRuntime.Runtime.Generated
         static StackObject* AssignFromStack_IsFlyDock_5(ref object o, ILIntepreter __intp, StackObject* ptr_of_this_method, ILRuntime.Other.UncheckedList<object> __mStack)
         {
             ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
-            System.Int32 @IsFlyDock = (System.Int32)ptr_of_this_method->Value;
+            System.Int32 @IsFlyDock = ptr_of_this_method->Value;
             ((global::Fish.Config.CfgBossDrop.CfgBossDropTable)o).IsFlyDock = @IsFlyDock;
             return ptr_of_this_method;
         }

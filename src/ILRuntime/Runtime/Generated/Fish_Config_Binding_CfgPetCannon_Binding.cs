@@ -66,7 +66,7 @@ namespace ILRuntime.Runtime.Generated
             ptr_of_this_method = ILIntepreter.Minus(__esp, 1);
             // The int id is read straight from the slot's Value, so no boxing happens for this
             // argument.
-            System.Int32 @cfgId = (int)ptr_of_this_method->Value;
+            System.Int32 @cfgId = ptr_of_this_method->Value;
 
             var result_of_this_method = Fish.Config.CfgPetCannon.GetList(@cfgId);
 

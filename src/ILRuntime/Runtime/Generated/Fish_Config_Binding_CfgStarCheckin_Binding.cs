@@ -120,7 +120,7 @@ namespace ILRuntime.Runtime.Generated
             ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
             // The slot value goes through CheckCLRTypes before the cast to the dictionary type. A
             // null slot stores null into the static field.
-            System.Collections.Generic.Dictionary<System.Int32, global::Fish.Config.CfgStarCheckin.CheckinTable> @_daysLookUp31 = (System.Collections.Generic.Dictionary<System.Int32, global::Fish.Config.CfgStarCheckin.CheckinTable>)typeof(System.Collections.Generic.Dictionary<System.Int32, global::Fish.Config.CfgStarCheckin.CheckinTable>).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, (ILRuntime.Runtime.Enviorment.AppDomain)__domain, __mStack));
+            System.Collections.Generic.Dictionary<System.Int32, global::Fish.Config.CfgStarCheckin.CheckinTable> @_daysLookUp31 = (System.Collections.Generic.Dictionary<System.Int32, global::Fish.Config.CfgStarCheckin.CheckinTable>)typeof(System.Collections.Generic.Dictionary<System.Int32, global::Fish.Config.CfgStarCheckin.CheckinTable>).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
             global::Fish.Config.CfgStarCheckin._daysLookUp31 = @_daysLookUp31;
             return ptr_of_this_method;
         }
@@ -142,7 +142,7 @@ namespace ILRuntime.Runtime.Generated
         static StackObject* AssignFromStack__tables31_1(ref object o, ILIntepreter __intp, StackObject* ptr_of_this_method, UncheckedList<object> __mStack)
         {
             ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
-            System.Collections.Generic.List<global::Fish.Config.CfgStarCheckin.CheckinTable> @_tables31 = (System.Collections.Generic.List<global::Fish.Config.CfgStarCheckin.CheckinTable>)typeof(System.Collections.Generic.List<global::Fish.Config.CfgStarCheckin.CheckinTable>).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, (ILRuntime.Runtime.Enviorment.AppDomain)__domain, __mStack));
+            System.Collections.Generic.List<global::Fish.Config.CfgStarCheckin.CheckinTable> @_tables31 = (System.Collections.Generic.List<global::Fish.Config.CfgStarCheckin.CheckinTable>)typeof(System.Collections.Generic.List<global::Fish.Config.CfgStarCheckin.CheckinTable>).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
             global::Fish.Config.CfgStarCheckin._tables31 = @_tables31;
             return ptr_of_this_method;
         }
@@ -166,7 +166,7 @@ namespace ILRuntime.Runtime.Generated
         static StackObject* AssignFromStack__daysLookUp30_2(ref object o, ILIntepreter __intp, StackObject* ptr_of_this_method, UncheckedList<object> __mStack)
         {
             ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
-            System.Collections.Generic.Dictionary<System.Int32, global::Fish.Config.CfgStarCheckin.CheckinTable> @_daysLookUp30 = (System.Collections.Generic.Dictionary<System.Int32, global::Fish.Config.CfgStarCheckin.CheckinTable>)typeof(System.Collections.Generic.Dictionary<System.Int32, global::Fish.Config.CfgStarCheckin.CheckinTable>).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, (ILRuntime.Runtime.Enviorment.AppDomain)__domain, __mStack));
+            System.Collections.Generic.Dictionary<System.Int32, global::Fish.Config.CfgStarCheckin.CheckinTable> @_daysLookUp30 = (System.Collections.Generic.Dictionary<System.Int32, global::Fish.Config.CfgStarCheckin.CheckinTable>)typeof(System.Collections.Generic.Dictionary<System.Int32, global::Fish.Config.CfgStarCheckin.CheckinTable>).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
             global::Fish.Config.CfgStarCheckin._daysLookUp30 = @_daysLookUp30;
             return ptr_of_this_method;
         }
@@ -188,7 +188,7 @@ namespace ILRuntime.Runtime.Generated
         static StackObject* AssignFromStack__tables30_3(ref object o, ILIntepreter __intp, StackObject* ptr_of_this_method, UncheckedList<object> __mStack)
         {
             ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
-            System.Collections.Generic.List<global::Fish.Config.CfgStarCheckin.CheckinTable> @_tables30 = (System.Collections.Generic.List<global::Fish.Config.CfgStarCheckin.CheckinTable>)typeof(System.Collections.Generic.List<global::Fish.Config.CfgStarCheckin.CheckinTable>).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, (ILRuntime.Runtime.Enviorment.AppDomain)__domain, __mStack));
+            System.Collections.Generic.List<global::Fish.Config.CfgStarCheckin.CheckinTable> @_tables30 = (System.Collections.Generic.List<global::Fish.Config.CfgStarCheckin.CheckinTable>)typeof(System.Collections.Generic.List<global::Fish.Config.CfgStarCheckin.CheckinTable>).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
             global::Fish.Config.CfgStarCheckin._tables30 = @_tables30;
             return ptr_of_this_method;
         }

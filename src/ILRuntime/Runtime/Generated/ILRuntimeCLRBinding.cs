@@ -397,7 +397,7 @@ namespace ILRuntime.Runtime.Generated
             // The argument is converted to a host object before serialization, so an interpreted
             // script object reaches JsonConvert in whatever form CheckCLRTypes produces, not as
             // its raw stack representation.
-            System.Object value = (System.Object)typeof(System.Object).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
+            System.Object value = typeof(System.Object).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
             // The argument slot is freed before the result is pushed into it; reading the value
             // first is required, because after Free the slot's managed object may already be
             // released.

@@ -178,7 +178,7 @@ namespace ILRuntime.Runtime.Generated
                     {
                         // The value is written into the stack slot that the reference points to.
                         var dst = ILIntepreter.ResolveReference(ptr_of_this_method);
-                        object target = (object)@value;
+                        object target = @value;
                         // Slot kinds from Object upward keep their value in __mStack. Lower kinds
                         // are primitive slots and are filled by unboxing.
                         if (dst->ObjectType >= ILRuntime.Runtime.Stack.ObjectTypes.Object)
@@ -201,7 +201,7 @@ namespace ILRuntime.Runtime.Generated
                         // and ValueLow is the field index.
                         var ___dst = ptr_of_this_method;
                         object obj_dst = __mStack[___dst->Value];
-                        object target = (global::System.Collections.Generic.HashSet<System.String>)@value;
+                        object target = @value;
 
                         if (obj_dst is ILTypeInstance)
                         {
