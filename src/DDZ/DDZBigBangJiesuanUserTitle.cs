@@ -647,8 +647,8 @@ namespace DDZ
                         var baseNum = lastMedals;
                         // The timer id 5203 is shared by every medal chain, and removing it first
                         // keeps only one chain ticking at a time.
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203,
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                             delegate ()
                             {
                                 HuiZhangAddAni(baseNum);
@@ -697,8 +697,8 @@ namespace DDZ
                     {
                         var addNum = (nowMedals - lastMedals);
                         var baseNum = (lastMedals);
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203,
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                             delegate ()
                             {
                                 HuiZhangAddAni(baseNum);
@@ -738,8 +738,8 @@ namespace DDZ
                 // With zero medals in the new title, no timer is started and the row stays empty.
                 if ((addNewNum - baseNewNum) != 0)
                 {
-                    EventCenter.Instance.RemoveTimerEvent(5203);
-                    EventCenter.Instance.SendTimerHandlerEvent(5203,
+                    EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                    EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                         delegate ()
                         {
                             HuiZhangAddAni(baseNewNum);
@@ -776,8 +776,8 @@ namespace DDZ
                 // The 1.5s wait happens only when there are medals to add; an empty new row shows
                 // at once.
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(1.5f);
-                EventCenter.Instance.RemoveTimerEvent(5203);
-                EventCenter.Instance.SendTimerHandlerEvent(5203,
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                     delegate ()
                     {
                         HuiZhangAddAni(baseNewNum);
@@ -836,8 +836,8 @@ namespace DDZ
                     {
                         var reduceNum = (lastMedals);
                         var baseNum = (lastMedals - 1);
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203,
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                             delegate ()
                             {
                                 HuiZhangReduceAni(baseNum);
@@ -859,8 +859,8 @@ namespace DDZ
                         // For example, with total 5 and now 3, slots 4 and 3 animate.
                         var reduceNewNum = (nowTotalMedals - nowMedals);
                         var baseNewNum = (nowTotalMedals - 1);
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203,
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                             delegate ()
                             {
                                 HuiZhangReduceAni(baseNewNum);
@@ -890,8 +890,8 @@ namespace DDZ
                     {
                         var reduceNum = (lastMedals - nowMedals);
                         var baseNum = (lastMedals - 1);
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203,
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                             delegate ()
                             {
                                 HuiZhangReduceAni(baseNum);
@@ -919,8 +919,8 @@ namespace DDZ
             HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
             var reduceNewNum = (nowTotalMedals - nowMedals);
             var baseNewNum = (nowTotalMedals - 1);
-            EventCenter.Instance.RemoveTimerEvent(5203);
-            EventCenter.Instance.SendTimerHandlerEvent(5203,
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+            EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                 delegate ()
                 {
                     HuiZhangReduceAni(baseNewNum);
@@ -939,8 +939,8 @@ namespace DDZ
                 HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
                 var reduceNewNum = (nowTotalMedals - nowMedals);
                 var baseNewNum = (nowTotalMedals - 1);
-                EventCenter.Instance.RemoveTimerEvent(5203);
-                EventCenter.Instance.SendTimerHandlerEvent(5203,
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                     delegate ()
                     {
                         HuiZhangReduceAni(baseNewNum);

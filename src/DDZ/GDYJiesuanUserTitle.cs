@@ -639,8 +639,8 @@ namespace DDZ
                         int baseNum = lastMedals;
                         // Timer 5203 is removed before each start so only one medal sequence ticks
                         // at a time; a new sequence replaces a running one.
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                         {
                             HuiZhangAddAni(baseNum);
                             baseNum++;
@@ -685,8 +685,8 @@ namespace DDZ
                     {
                         int addNum = nowMedals - lastMedals;
                         int baseNum = lastMedals;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                         {
                             HuiZhangAddAni(baseNum);
                             baseNum++;
@@ -721,8 +721,8 @@ namespace DDZ
                 int baseNewNum = 0;
                 if (addNewNum - baseNewNum != 0)
                 {
-                    EventCenter.Instance.RemoveTimerEvent(5203);
-                    EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                    EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                    EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                     {
                         HuiZhangAddAni(baseNewNum);
                         baseNewNum++;
@@ -756,8 +756,8 @@ namespace DDZ
             if (addNewNum - baseNewNum != 0)
             {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(1.5f);
-                EventCenter.Instance.RemoveTimerEvent(5203);
-                EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                 {
                     HuiZhangAddAni(baseNewNum);
                     baseNewNum++;
@@ -811,8 +811,8 @@ namespace DDZ
                         // tick still to go.
                         int reduceNum = lastMedals;
                         int baseNum = lastMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                         {
                             HuiZhangReduceAni(baseNum);
                             baseNum--;
@@ -833,8 +833,8 @@ namespace DDZ
 
                         int reduceNewNum = nowTotalMedals - nowMedals;
                         int baseNewNum = nowTotalMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                         {
                             HuiZhangReduceAni(baseNewNum);
                             baseNewNum--;
@@ -860,8 +860,8 @@ namespace DDZ
                         // Example: 4→1 gives reduceNum 3, removing slots 3, 2, 1.
                         int reduceNum = lastMedals - nowMedals;
                         int baseNum = lastMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                         {
                             HuiZhangReduceAni(baseNum);
                             baseNum--;
@@ -888,8 +888,8 @@ namespace DDZ
             HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
             int reduceNewNum = nowTotalMedals - nowMedals;
             int baseNewNum = nowTotalMedals - 1;
-            EventCenter.Instance.RemoveTimerEvent(5203);
-            EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+            EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
             {
                 HuiZhangReduceAni(baseNewNum);
                 baseNewNum--;
@@ -909,8 +909,8 @@ namespace DDZ
                 HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
                 int reduceNewNum = nowTotalMedals - nowMedals;
                 int baseNewNum = nowTotalMedals - 1;
-                EventCenter.Instance.RemoveTimerEvent(5203);
-                EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                 {
                     HuiZhangReduceAni(baseNewNum);
                     baseNewNum--;

@@ -63,8 +63,8 @@ namespace DDZ
             
             // Removing timer 5401 first keeps only one polling timer alive. MatchMgr uses the same
             // id, so this replaces its 1-second poll with a 3-second poll while waiting.
-            EventCenter.Instance.RemoveTimerEvent(5401);
-            EventCenter.Instance.SendTimerHandlerEvent(5401, () =>
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_ARENA_REGULAR_UPDATE);
+            EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_ARENA_REGULAR_UPDATE, () =>
             {
                 MonoSingleton<MatchMgr>.Instance.GetDesSuccessToGetUpdateInfo();
             }, 3, -1);

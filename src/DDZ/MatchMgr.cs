@@ -63,8 +63,8 @@ namespace DDZ
             if (isSignUp)
             {
                 GetDesSuccessToGetUpdateInfo();
-                EventCenter.Instance.RemoveTimerEvent(5401);
-                EventCenter.Instance.SendTimerHandlerEvent(5401, () =>
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_ARENA_REGULAR_UPDATE);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_ARENA_REGULAR_UPDATE, () =>
                 {
                     GetDesSuccessToGetUpdateInfo();
                 }, 1, -1);
@@ -164,7 +164,7 @@ namespace DDZ
         {
             matchSignOutRes = (netpackage.registerObj as MatchSignOutPackage).result;
             // Polling stops at once, because no waiting-room updates are needed after signing out.
-            EventCenter.Instance.RemoveTimerEvent(5401);
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_ARENA_REGULAR_UPDATE);
             isSignUp = false;
             currTickets = matchSignOutRes.feeList;
             switch (signOutType)
@@ -220,7 +220,7 @@ namespace DDZ
             MonoSingleton<DDZ.UI.UINoticeTip>.Instance.HideTip();
 
             // Once the match starts, the waiting-room polling timer is stopped.
-            EventCenter.Instance.RemoveTimerEvent(5401);
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_ARENA_REGULAR_UPDATE);
 
             gameStart = true;    
         }

@@ -645,9 +645,9 @@ namespace DDZ
                         int baseNum = lastMedals;
                         // Removing timer 5203 first cancels any medal sequence still running,
                         // because every sequence in this class shares that id.
-                        EventCenter.Instance.RemoveTimerEvent(5203);
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
                         EventCenter.Instance.SendTimerHandlerEvent(
-                            5203,
+                            UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                             () =>
                             {
                                 HuiZhangAddAni(baseNum);
@@ -680,9 +680,9 @@ namespace DDZ
                     {
                         int addNum = nowMedals - lastMedals;
                         int baseNum = lastMedals;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
                         EventCenter.Instance.SendTimerHandlerEvent(
-                            5203,
+                            UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                             () =>
                             {
                                 HuiZhangAddAni(baseNum);
@@ -720,9 +720,9 @@ namespace DDZ
                 int baseNewNum = 0;
                 if (addNewNum - baseNewNum != 0)
                 {
-                    EventCenter.Instance.RemoveTimerEvent(5203);
+                    EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
                     EventCenter.Instance.SendTimerHandlerEvent(
-                        5203,
+                        UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                         () =>
                         {
                             HuiZhangAddAni(baseNewNum);
@@ -752,9 +752,9 @@ namespace DDZ
             if (addNewNum - baseNewNum != 0)
             {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(1.5f);
-                EventCenter.Instance.RemoveTimerEvent(5203);
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
                 EventCenter.Instance.SendTimerHandlerEvent(
-                    5203,
+                    UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                     () =>
                     {
                         HuiZhangAddAni(baseNewNum);
@@ -823,9 +823,9 @@ namespace DDZ
                         HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
                         int reduceNewNum = nowTotalMedals - nowMedals;
                         int baseNewNum = nowTotalMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
                         EventCenter.Instance.SendTimerHandlerEvent(
-                            5203,
+                            UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                             () =>
                             {
                                 HuiZhangReduceAni(baseNewNum);
@@ -840,9 +840,9 @@ namespace DDZ
                         // ReduceLess7 plays the title drop.
                         int reduceNum = lastMedals;
                         int baseNum = lastMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
                         EventCenter.Instance.SendTimerHandlerEvent(
-                            5203,
+                            UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                             () =>
                             {
                                 HuiZhangReduceAni(baseNum);
@@ -875,9 +875,9 @@ namespace DDZ
                     {
                         int reduceNum = lastMedals - nowMedals;
                         int baseNum = lastMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
                         EventCenter.Instance.SendTimerHandlerEvent(
-                            5203,
+                            UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                             () =>
                             {
                                 HuiZhangReduceAni(baseNum);
@@ -904,9 +904,9 @@ namespace DDZ
             HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
             int reduceNewNum = nowTotalMedals - nowMedals;
             int baseNewNum = nowTotalMedals - 1;
-            EventCenter.Instance.RemoveTimerEvent(5203);
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
             EventCenter.Instance.SendTimerHandlerEvent(
-                5203,
+                UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                 () =>
                 {
                     HuiZhangReduceAni(baseNewNum);
@@ -925,9 +925,9 @@ namespace DDZ
                 HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
                 int reduceNewNum = nowTotalMedals - nowMedals;
                 int baseNewNum = nowTotalMedals - 1;
-                EventCenter.Instance.RemoveTimerEvent(5203);
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
                 EventCenter.Instance.SendTimerHandlerEvent(
-                    5203,
+                    UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG,
                     () =>
                     {
                         HuiZhangReduceAni(baseNewNum);

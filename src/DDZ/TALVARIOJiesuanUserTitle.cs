@@ -577,8 +577,8 @@ namespace DDZ {
                         int baseNum = lastMedals;
                         // Removing timer 5203 first means only one medal sequence runs at a time.
                         // Every sequence in this class uses the same id.
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate {
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate {
                             this.HuiZhangAddAni(baseNum);
                             baseNum++;
                             addNum--;
@@ -612,8 +612,8 @@ namespace DDZ {
                     if (lastMedals < nowMedals) {
                         int addNum = nowMedals - lastMedals;
                         int baseNum = lastMedals;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate {
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate {
                             this.HuiZhangAddAni(baseNum);
                             baseNum++;
                             addNum--;
@@ -642,8 +642,8 @@ namespace DDZ {
                 int addNewNum = nowMedals;
                 int baseNewNum = 0;
                 if (addNewNum - baseNewNum != 0) {
-                    EventCenter.Instance.RemoveTimerEvent(5203);
-                    EventCenter.Instance.SendTimerHandlerEvent(5203, delegate {
+                    EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                    EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate {
                         this.HuiZhangAddAni(baseNewNum);
                         baseNewNum++;
                         addNewNum--;
@@ -671,8 +671,8 @@ namespace DDZ {
             int baseNewNum = 0;
             if (addNewNum - baseNewNum != 0) {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(1.5f);
-                EventCenter.Instance.RemoveTimerEvent(5203);
-                EventCenter.Instance.SendTimerHandlerEvent(5203, delegate {
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate {
                     this.HuiZhangAddAni(baseNewNum);
                     baseNewNum++;
                     addNewNum--;
@@ -723,8 +723,8 @@ namespace DDZ {
                         // after the second tick, so ReduceLess7 starts then, and its 1 s wait
                         // outlasts the last 0.2 s tick.
                         int baseNum = lastMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate {
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate {
                             this.HuiZhangReduceAni(baseNum);
                             baseNum--;
                             reduceNum--;
@@ -740,8 +740,8 @@ namespace DDZ {
                             // 4, 3 and 2.
                             int reduceNewNum = nowTotalMedals - nowMedals;
                             int baseNewNum = nowTotalMedals - 1;
-                            EventCenter.Instance.RemoveTimerEvent(5203);
-                            EventCenter.Instance.SendTimerHandlerEvent(5203, delegate {
+                            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                            EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate {
                                 this.HuiZhangReduceAni(baseNewNum);
                                 baseNewNum--;
                                 reduceNewNum--;
@@ -762,8 +762,8 @@ namespace DDZ {
                     if (lastMedals > nowMedals) {
                         int reduceNum = lastMedals - nowMedals;
                         int baseNum = lastMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate {
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate {
                             this.HuiZhangReduceAni(baseNum);
                             baseNum--;
                             reduceNum--;
@@ -786,8 +786,8 @@ namespace DDZ {
             this.HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
             int reduceNewNum = nowTotalMedals - nowMedals;
             int baseNewNum = nowTotalMedals - 1;
-            EventCenter.Instance.RemoveTimerEvent(5203);
-            EventCenter.Instance.SendTimerHandlerEvent(5203, delegate {
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+            EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate {
                 this.HuiZhangReduceAni(baseNewNum);
                 baseNewNum--;
                 reduceNewNum--;
@@ -803,8 +803,8 @@ namespace DDZ {
                 this.HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
                 int reduceNewNum = nowTotalMedals - nowMedals;
                 int baseNewNum = nowTotalMedals - 1;
-                EventCenter.Instance.RemoveTimerEvent(5203);
-                EventCenter.Instance.SendTimerHandlerEvent(5203, delegate {
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate {
                     this.HuiZhangReduceAni(baseNewNum);
                     baseNewNum--;
                     reduceNewNum--;

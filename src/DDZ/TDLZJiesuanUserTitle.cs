@@ -644,8 +644,8 @@ namespace DDZ
                         int baseNum = lastMedals;
                         // Timer 5203 is removed first so only one medal sequence runs at a time.
                         // Every medal timer in this class shares this id.
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                         {
                             HuiZhangAddAni(baseNum);
                             baseNum += 1;
@@ -698,8 +698,8 @@ namespace DDZ
                     {
                         int addNum = nowMedals - lastMedals;
                         int baseNum = lastMedals;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                         {
                             HuiZhangAddAni(baseNum);
                             baseNum += 1;
@@ -739,8 +739,8 @@ namespace DDZ
                 // With nowMedals 0, no timer starts and the slots stay empty.
                 if (addNewNum - baseNewNum != 0)
                 {
-                    EventCenter.Instance.RemoveTimerEvent(5203);
-                    EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                    EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                    EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                     {
                         HuiZhangAddAni(baseNewNum);
                         baseNewNum += 1;
@@ -777,8 +777,8 @@ namespace DDZ
                 // This waits 1.5 s for the promotion effect before filling. When nowMedals is 0,
                 // nothing waits or fills.
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(1.5f);
-                EventCenter.Instance.RemoveTimerEvent(5203);
-                EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                 {
                     HuiZhangAddAni(baseNewNum);
                     baseNewNum += 1;
@@ -847,8 +847,8 @@ namespace DDZ
                         // emptied, and ReduceLess7 starts on the tick that empties slot 0.
                         int reduceNum = lastMedals;
                         int baseNum = lastMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                         {
                             HuiZhangReduceAni(baseNum);
                             baseNum -= 1;
@@ -871,8 +871,8 @@ namespace DDZ
                         // total 5 and now 3 empties slots 4 and 3.
                         int reduceNewNum = nowTotalMedals - nowMedals;
                         int baseNewNum = nowTotalMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                         {
                             HuiZhangReduceAni(baseNewNum);
                             baseNewNum -= 1;
@@ -902,8 +902,8 @@ namespace DDZ
                     {
                         int reduceNum = lastMedals - nowMedals;
                         int baseNum = lastMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                         {
                             HuiZhangReduceAni(baseNum);
                             baseNum -= 1;
@@ -936,8 +936,8 @@ namespace DDZ
             HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
             int reduceNewNum = nowTotalMedals - nowMedals;
             int baseNewNum = nowTotalMedals - 1;
-            EventCenter.Instance.RemoveTimerEvent(5203);
-            EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+            EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
             {
                 HuiZhangReduceAni(baseNewNum);
                 baseNewNum -= 1;
@@ -957,8 +957,8 @@ namespace DDZ
                 HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
                 int reduceNewNum = nowTotalMedals - nowMedals;
                 int baseNewNum = nowTotalMedals - 1;
-                EventCenter.Instance.RemoveTimerEvent(5203);
-                EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                 {
                     HuiZhangReduceAni(baseNewNum);
                     baseNewNum -= 1;

@@ -631,8 +631,8 @@ namespace DDZ.UI
                         // Timer 5203 is removed before it is rescheduled, so only one medal
                         // sequence ticks at a time. Every add and reduce path in this class uses
                         // that same id.
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                         {
                             HuiZhangAddAni(baseNum);
                             baseNum++;
@@ -682,8 +682,8 @@ namespace DDZ.UI
                     {
                         int addNum = nowMedals - lastMedals;
                         int baseNum = lastMedals;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                         {
                             HuiZhangAddAni(baseNum);
                             baseNum++;
@@ -723,8 +723,8 @@ namespace DDZ.UI
                 int baseNewNum = 0;
                 if (addNewNum - baseNewNum != 0)
                 {
-                    EventCenter.Instance.RemoveTimerEvent(5203);
-                    EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                    EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                    EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                     {
                         HuiZhangAddAni(baseNewNum);
                         baseNewNum++;
@@ -758,8 +758,8 @@ namespace DDZ.UI
             if (addNewNum - baseNewNum != 0)
             {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(1.5f);
-                EventCenter.Instance.RemoveTimerEvent(5203);
-                EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                 {
                     HuiZhangAddAni(baseNewNum);
                     baseNewNum++;
@@ -814,8 +814,8 @@ namespace DDZ.UI
                         // the only tick when one medal was held), and its own 1s wait follows.
                         int reduceNum = lastMedals;
                         int baseNum = lastMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                         {
                             HuiZhangReduceAni(baseNum);
                             baseNum--;
@@ -838,8 +838,8 @@ namespace DDZ.UI
                         // and 2 empty and slots 0 and 1 stay filled.
                         int reduceNewNum = nowTotalMedals - nowMedals;
                         int baseNewNum = nowTotalMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                         {
                             HuiZhangReduceAni(baseNewNum);
                             baseNewNum--;
@@ -866,8 +866,8 @@ namespace DDZ.UI
                         // Example: 4 down to 1. Three ticks empty slots 3, 2 and 1.
                         int reduceNum = lastMedals - nowMedals;
                         int baseNum = lastMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                         {
                             HuiZhangReduceAni(baseNum);
                             baseNum--;
@@ -896,8 +896,8 @@ namespace DDZ.UI
             HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
             int reduceNewNum = nowTotalMedals - nowMedals;
             int baseNewNum = nowTotalMedals - 1;
-            EventCenter.Instance.RemoveTimerEvent(5203);
-            EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+            EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
             {
                 HuiZhangReduceAni(baseNewNum);
                 baseNewNum--;
@@ -917,8 +917,8 @@ namespace DDZ.UI
                 HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
                 int reduceNewNum = nowTotalMedals - nowMedals;
                 int baseNewNum = nowTotalMedals - 1;
-                EventCenter.Instance.RemoveTimerEvent(5203);
-                EventCenter.Instance.SendTimerHandlerEvent(5203, delegate
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate
                 {
                     HuiZhangReduceAni(baseNewNum);
                     baseNewNum--;

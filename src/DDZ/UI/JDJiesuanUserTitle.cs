@@ -589,8 +589,8 @@ namespace DDZ.UI
                         int baseNum = lastMedals;
                         // Timer 5203 is shared by every medal sequence, so any pending run is
                         // removed first to stop two sequences driving the same slots.
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                         {
                             HuiZhangAddAni(baseNum);
                             baseNum++;
@@ -635,8 +635,8 @@ namespace DDZ.UI
                     {
                         int addNum = nowMedals - lastMedals;
                         int baseNum = lastMedals;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                         {
                             HuiZhangAddAni(baseNum);
                             baseNum++;
@@ -668,8 +668,8 @@ namespace DDZ.UI
                 int baseNewNum = 0;
                 if (addNewNum - baseNewNum != 0)
                 {
-                    EventCenter.Instance.RemoveTimerEvent(5203);
-                    EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                    EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                    EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                     {
                         HuiZhangAddAni(baseNewNum);
                         baseNewNum++;
@@ -700,8 +700,8 @@ namespace DDZ.UI
             if (addNewNum - baseNewNum != 0)
             {
                 yield return WaitForTimeMgr.Instance.GetWaitForSeconds(1.5f);
-                EventCenter.Instance.RemoveTimerEvent(5203);
-                EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                 {
                     HuiZhangAddAni(baseNewNum);
                     baseNewNum++;
@@ -748,8 +748,8 @@ namespace DDZ.UI
                         // reduceNum reaches 0, ReduceLess7 starts.
                         int reduceNum = lastMedals;
                         int baseNum = lastMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                         {
                             HuiZhangReduceAni(baseNum);
                             baseNum--;
@@ -768,8 +768,8 @@ namespace DDZ.UI
                         // with a total of 5 and 3 medals left, slots 4 and 3 go dark.
                         int reduceNewNum = nowTotalMedals - nowMedals;
                         int baseNewNum = nowTotalMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                         {
                             HuiZhangReduceAni(baseNewNum);
                             baseNewNum--;
@@ -794,8 +794,8 @@ namespace DDZ.UI
                     {
                         int reduceNum = lastMedals - nowMedals;
                         int baseNum = lastMedals - 1;
-                        EventCenter.Instance.RemoveTimerEvent(5203);
-                        EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                        EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                         {
                             HuiZhangReduceAni(baseNum);
                             baseNum--;
@@ -819,8 +819,8 @@ namespace DDZ.UI
 
             int reduceNewNum = nowTotalMedals - nowMedals;
             int baseNewNum = nowTotalMedals - 1;
-            EventCenter.Instance.RemoveTimerEvent(5203);
-            EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+            EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
             {
                 HuiZhangReduceAni(baseNewNum);
                 baseNewNum--;
@@ -837,8 +837,8 @@ namespace DDZ.UI
 
                 int reduceNewNum = nowTotalMedals - nowMedals;
                 int baseNewNum = nowTotalMedals - 1;
-                EventCenter.Instance.RemoveTimerEvent(5203);
-                EventCenter.Instance.SendTimerHandlerEvent(5203, () =>
+                EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, () =>
                 {
                     HuiZhangReduceAni(baseNewNum);
                     baseNewNum--;

@@ -40,7 +40,7 @@ namespace DDZ.UI
         {
             // Stops the tip timer registered under the same id in showRandomStr; without this the
             // callback keeps firing against a disabled panel.
-            EventCenter.Instance.RemoveTimerEvent(11111);
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_LOGINGTIPS_TEST);
             // Stops the looping dots tween started in animationStr; OnEnable starts a new one.
             text1.DOKill();
         }
@@ -64,7 +64,7 @@ namespace DDZ.UI
             // plus 100 of padding.
             float bg_height = bg.GetComponent<RectTransform>().rect.height;
             bg.GetComponent<RectTransform>().sizeDelta = new Vector2(loadingTest.preferredWidth + 100, bg_height);
-            EventCenter.Instance.SendTimerHandlerEvent(11111, () =>
+            EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_LOGINGTIPS_TEST, () =>
             {
                 // Redraws until the index differs from the last one, so a tip never shows twice in
                 // a row; this needs at least two tips or it loops forever.

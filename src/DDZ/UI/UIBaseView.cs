@@ -39,7 +39,7 @@ namespace DDZ.UI
                 // Timer id 16999 must match the one in RemoveWrongTipTimer. Disabling the window
                 // before the 6 seconds pass removes the timer, and since Awake runs once,
                 // re-enabling does not schedule it again.
-                EventCenter.Instance.SendTimerHandlerEvent(16999,
+                EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_WAIT_FOR_DATA,
                 () => {
 
                     MonoSingleton<UILoadingView>.Instance.CloseLoading();
@@ -88,7 +88,7 @@ namespace DDZ.UI
         //移除连接断开违反规则的计时器
         protected virtual void RemoveWrongTipTimer()
         {
-            EventCenter.Instance.RemoveTimerEvent(16999);
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_WAIT_FOR_DATA);
         }
         /************end ***************/
 

@@ -207,7 +207,7 @@ namespace DDZ.UI
         protected override void OnDisable()
         {
             base.OnDisable();
-            EventCenter.Instance.RemoveTimerEvent(11111);
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_LOGINGTIPS_TEST);
         }
 
         public override void OnAddListener()
@@ -624,7 +624,7 @@ namespace DDZ.UI
             this.tipsbg.GetComponent<RectTransform>().sizeDelta = new Vector2(this.loadingTest.preferredWidth + 100f, tipsbg_height);
             // Timer event 11111 swaps the tip every 3 seconds and repeats without end (-1).
             // OnDisable removes it by the same id, so both places must keep the same number.
-            EventCenter.Instance.SendTimerHandlerEvent(11111, () =>
+            EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_LOGINGTIPS_TEST, () =>
             {
                 // Picks a new tip until it differs from the last one shown, so the same line never
                 // appears twice in a row. This only ends because the list has six entries; with

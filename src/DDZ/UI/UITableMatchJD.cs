@@ -661,7 +661,7 @@ namespace DDZ.UI
                         #region table_info
 
                         MonoSingleton<MatchTableManager>.Instance.isGameReady = true;
-                        EventCenter.Instance.RemoveTimerEvent(5401);
+                        EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_ARENA_REGULAR_UPDATE);
 
                         ClearTable();
                         MonoSingleton<MatchTableManager>.Instance.ClearDatas();

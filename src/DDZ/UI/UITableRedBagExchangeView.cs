@@ -131,8 +131,8 @@ namespace DDZ.UI
 
             // Timer id 40005 is removed first so reopening the window never stacks a second
             // ticker.
-            EventCenter.Instance.RemoveTimerEvent(40005);
-            EventCenter.Instance.SendTimerHandlerEvent(40005, delegate ()
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_NEWBIE_PHONE_BILL_INFO_LED_SHOW);
+            EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_NEWBIE_PHONE_BILL_INFO_LED_SHOW, delegate ()
             {
                 preTextTime--;
                 if (preTextTime == ledRollTimeDouble / 2)
@@ -370,7 +370,7 @@ namespace DDZ.UI
         }
         private void UnregisterEvent()
         {
-            EventCenter.Instance.RemoveTimerEvent(40005);
+            EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_NEWBIE_PHONE_BILL_INFO_LED_SHOW);
         }
 
         /// <summary>

@@ -414,8 +414,8 @@ namespace DDZ.UI
 						// row.
 						int addNum = lastTotalMedals - lastMedals;
 						int baseNum = lastMedals;
-						EventCenter.Instance.RemoveTimerEvent(5203);
-						EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
+						EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+						EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate()
 						{
 							this.HuiZhangAddAni(baseNum);
 							baseNum++;
@@ -455,8 +455,8 @@ namespace DDZ.UI
 				{
 					int addNum = nowMedals - lastMedals;
 					int baseNum = lastMedals;
-					EventCenter.Instance.RemoveTimerEvent(5203);
-					EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
+					EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+					EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate()
 					{
 						this.HuiZhangAddAni(baseNum);
 						baseNum++;
@@ -491,8 +491,8 @@ namespace DDZ.UI
 				int baseNewNum = 0;
 				if (addNewNum - baseNewNum != 0)
 				{
-					EventCenter.Instance.RemoveTimerEvent(5203);
-					EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
+					EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+					EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate()
 					{
 						this.HuiZhangAddAni(baseNewNum);
 						baseNewNum++;
@@ -527,8 +527,8 @@ namespace DDZ.UI
 			if (addNewNum - baseNewNum != 0)
 			{
 				yield return WaitForTimeMgr.Instance.GetWaitForSeconds(1.5f);
-				EventCenter.Instance.RemoveTimerEvent(5203);
-				EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
+				EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+				EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate()
 				{
 					this.HuiZhangAddAni(baseNewNum);
 					baseNewNum++;
@@ -581,8 +581,8 @@ namespace DDZ.UI
 						// slots 2, 1, 0. The tick that drives baseNum below 0 starts ReduceLess7.
 						int reduceNum = lastMedals;
 						int baseNum = lastMedals - 1;
-						EventCenter.Instance.RemoveTimerEvent(5203);
-						EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
+						EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+						EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate()
 						{
 							this.HuiZhangReduceAni(baseNum);
 							baseNum--;
@@ -603,8 +603,8 @@ namespace DDZ.UI
 					// 0 and 1. If nowMedals equals nowTotal, the count is 0.
 					int reduceNewNum = nowTotalMedals - nowMedals;
 					int baseNewNum = nowTotalMedals - 1;
-					EventCenter.Instance.RemoveTimerEvent(5203);
-					EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
+					EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+					EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate()
 					{
 						this.HuiZhangReduceAni(baseNewNum);
 						baseNewNum--;
@@ -635,8 +635,8 @@ namespace DDZ.UI
 				{
 					int reduceNum = lastMedals - nowMedals;
 					int baseNum = lastMedals - 1;
-					EventCenter.Instance.RemoveTimerEvent(5203);
-					EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
+					EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+					EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate()
 					{
 						this.HuiZhangReduceAni(baseNum);
 						baseNum--;
@@ -653,8 +653,8 @@ namespace DDZ.UI
 			this.HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
 			int reduceNewNum = nowTotalMedals - nowMedals;
 			int baseNewNum = nowTotalMedals - 1;
-			EventCenter.Instance.RemoveTimerEvent(5203);
-			EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
+			EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+			EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate()
 			{
 				this.HuiZhangReduceAni(baseNewNum);
 				baseNewNum--;
@@ -676,8 +676,8 @@ namespace DDZ.UI
 				this.HuiZhangShowType(nowTotalMedals, nowTotalMedals, lastTotalMedals, lastMedals, true, true);
 				int reduceNewNum = nowTotalMedals - nowMedals;
 				int baseNewNum = nowTotalMedals - 1;
-				EventCenter.Instance.RemoveTimerEvent(5203);
-				EventCenter.Instance.SendTimerHandlerEvent(5203, delegate()
+				EventCenter.Instance.RemoveTimerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG);
+				EventCenter.Instance.SendTimerHandlerEvent(UIEventType.UI_TABLE_JIESUAN_WINFOW_SHOW_RESULT_HUIZHANG, delegate()
 				{
 					this.HuiZhangReduceAni(baseNewNum);
 					baseNewNum--;
