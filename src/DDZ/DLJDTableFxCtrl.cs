@@ -96,7 +96,7 @@ namespace DDZ
                     var goTrans = go.transform;
                     // Sends +1 on event 71300 when the sweep starts; the matching -1 is sent about
                     // 3.5 s later, so every path that sends +1 must also send -1.
-                    EventCenter.Instance.SendEvent<int>(71300, 1);
+                    EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                     go.SetActive(true);
                     if (Singleton<ThemeMgr>.Instance.IsThemeTypeRes())
                     {
@@ -137,7 +137,7 @@ namespace DDZ
                     // interval, about 3.47 s after the sweep is spawned.
                     _seq.AppendInterval(3).AppendCallback(() =>
                     {
-                        EventCenter.Instance.SendEvent<int>(71300, -1);
+                        EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                     });
                 }
                 );
@@ -188,7 +188,7 @@ namespace DDZ
                     }
                     // The themed path sends +1 and releases it after 0.5 s, sooner than the other
                     // paths.
-                    EventCenter.Instance.SendEvent<int>(71300, 1);
+                    EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                     if (_uiTableJD != null)
                     {
                         _uiTableJD.PlayAnimatorTheme(Singleton<ThemeMgr>.Instance.GetPathByName("bombBlast"), bombFlyOffPrefabPath, pos);
@@ -200,7 +200,7 @@ namespace DDZ
                     var _seq = DOTween.Sequence();
                     _seq.AppendInterval(0.5f).AppendCallback(() =>
                     {
-                        EventCenter.Instance.SendEvent<int>(71300, -1);
+                        EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                     });
                 }
                 else
@@ -383,7 +383,7 @@ namespace DDZ
             // later.
             if (isMyself)
             {
-                EventCenter.Instance.SendEvent<int>(71300, 1);
+                EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 PlayFx(Singleton<ThemeMgr>.Instance.GetPathByName("rocketTakeOff"), pathPos, destroyTime: 3f, isfanzhuan: false, new(100, 0, 0));
 
                 var _seq = DOTween.Sequence();
@@ -395,7 +395,7 @@ namespace DDZ
                 _seq.AppendInterval(1.9f).AppendCallback(() =>
                 {
                     // Releases the +1 sent when the take-off started.
-                    EventCenter.Instance.SendEvent<int>(71300, -1);
+                    EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 });
                 ShakeForCardRocket();
             }
@@ -403,7 +403,7 @@ namespace DDZ
             {
                 // Other seats skip the take-off: the blast plays at once and the lighter WangZha
                 // shake is used.
-                EventCenter.Instance.SendEvent<int>(71300, 1);
+                EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 var _seq = DOTween.Sequence();
                 _seq.AppendCallback(() =>
                 {
@@ -411,7 +411,7 @@ namespace DDZ
                 });
                 _seq.AppendInterval(1.9f).AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent<int>(71300, -1);
+                    EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 });
                 ShakeForWangZha();
             }
@@ -425,7 +425,7 @@ namespace DDZ
             if (isMyself)
             {
                 SoundMgr.Instance.PlayVoice(Singleton<ThemeMgr>.Instance.GetPathByName("voiceWangzha2"), null);
-                EventCenter.Instance.SendEvent<int>(71300, 1);
+                EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 PlayFx(Singleton<ThemeMgr>.Instance.GetPathByName("rocketTakeOff"), pathPos, destroyTime: 3f, isfanzhuan: false, new(100, 0, 0));
 
                 var _seq = DOTween.Sequence();
@@ -437,14 +437,14 @@ namespace DDZ
                 });
                 _seq.AppendInterval(1.9f).AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent<int>(71300, -1);
+                    EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 });
                 ShakeForCardRocket();
             }
             else
             {
                 SoundMgr.Instance.PlayVoice(Singleton<ThemeMgr>.Instance.GetPathByName("voiceWangzha3"), null);
-                EventCenter.Instance.SendEvent<int>(71300, 1);
+                EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHENGHAO_ADD_BLOOM, 1);
                 var _seq = DOTween.Sequence();
                 _seq.AppendCallback(() =>
                 {
@@ -452,7 +452,7 @@ namespace DDZ
                 });
                 _seq.AppendInterval(1.9f).AppendCallback(() =>
                 {
-                    EventCenter.Instance.SendEvent<int>(71300, -1);
+                    EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHENGHAO_ADD_BLOOM, -1);
                 });
                 ShakeForWangZha();
             }

@@ -1541,7 +1541,7 @@ namespace DDZ
             if (Scene2PayType.ContainsKey(sceneName))
             {
                 Scene2PayType.TryGetValue(sceneName, out string curView);
-                EventCenter.Instance.SendEvent<string>(40902, curView);
+                EventCenter.Instance.SendEvent<string>(UIEventType.SCENE_NAME_CHANGE, curView);
             }
         }
 
@@ -1553,7 +1553,7 @@ namespace DDZ
         {
             if (Scene2PayType.ContainsKey(sceneName))
             {
-                EventCenter.Instance.SendEvent<string>(40902, "hall");
+                EventCenter.Instance.SendEvent<string>(UIEventType.SCENE_NAME_CHANGE, "hall");
             }
         }
 

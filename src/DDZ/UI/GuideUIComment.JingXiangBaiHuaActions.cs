@@ -61,7 +61,7 @@ namespace DDZ.UI
                 this.CloseAllGuide();
                 // The guide is closed before this event is sent. The tip layout is built 0.3 s
                 // later.
-                EventCenter.Instance.SendEvent<int>(150007);
+                EventCenter.Instance.SendEvent<int>(UIEventType.UI_TABLEXL_GUIDE_HINTCONTENT);
                 this._timeEvent = Timer.DelayCallBack(0.3f, delegate (object[] obj2)
                 {
                     this.tipContentUI.sizeDelta = new Vector2(480f, 120f);
@@ -151,7 +151,7 @@ namespace DDZ.UI
             this.ShowLockNoe(true);
             this._timeEvent = Timer.DelayCallBack(3f, delegate (object[] obj)
             {
-                EventCenter.Instance.SendEvent<int>(150001);
+                EventCenter.Instance.SendEvent<int>(UIEventType.UI_TABLEXL_GUIDE_NEXT);
             }, Array.Empty<object>());
         }
 
@@ -425,7 +425,7 @@ namespace DDZ.UI
             this.guideEventBtn.onClick.AddListener(delegate ()
             {
                 this.ShowLockNoe(true);
-                EventCenter.Instance.SendEvent<int>(150002);
+                EventCenter.Instance.SendEvent<int>(UIEventType.UI_TABLEXL_GUIDE_MSGCONTINUE);
             });
         }
         /// <summary>
@@ -454,7 +454,7 @@ namespace DDZ.UI
                 this.ShowLockNoe(true);
                 GameCommon.DelayExecute(0.2f, delegate (object[] _)
                 {
-                    EventCenter.Instance.SendEvent<int>(150001);
+                    EventCenter.Instance.SendEvent<int>(UIEventType.UI_TABLEXL_GUIDE_NEXT);
                     // The listener removes itself after sending, so later clicks on guideEventBtn
                     // do nothing until a step adds a new one.
                     this.guideEventBtn.onClick.RemoveAllListeners();
@@ -468,7 +468,7 @@ namespace DDZ.UI
         public void BaiHuaAction_4()
         {
             this.CloseAllGuide();
-            EventCenter.Instance.SendEvent<int>(40910);
+            EventCenter.Instance.SendEvent<int>(UIEventType.XL_OnClickBack);
             Transform button = this.tableRoot.Find("Player0/Op/op2/zha1");
             float radius = button.GetComponent<RectTransform>().sizeDelta.x / 2f - 10f;
             Vector3 maskPos = this.guideEvent.SetCircleMaskAndClick(button, radius);

@@ -35,7 +35,7 @@ namespace DDZ.UI
                     canNext = false;
                     MonoSingleton<DLJingdianManager>.Instance.inQuene = false;
                     var result = ((TableInfoPackage)msg.registerObj).result;
-                    EventCenter.Instance.SendEvent<int>(3024, result.tableKindId);
+                    EventCenter.Instance.SendEvent<int>(UIEventType.UI_CHANGE_TABLE_BG_TEMP, result.tableKindId);
                     // A missing config or a warningCount below 1 falls back to 2. With the
                     // fallback, the low-cards music starts once a player holds 1 or 2 cards.
                     if (result.config == null || result.config.warningCount < 1)

@@ -193,7 +193,7 @@ namespace  DDZ.UI
                         MonoSingleton<DDZUIMgr>.Instance.OpenWindow<UIStoreViewInGame>(view =>
                             {
                                 EventCenter.Instance.SendEvent(1100);
-                                EventCenter.Instance.SendEvent<string>(5120, "diamond");
+                                EventCenter.Instance.SendEvent<string>(UIEventType.UI_STORE_IN_GAME_TAB_FIRST_SHOW, "diamond");
                             });
                     }
                     break;
