@@ -387,11 +387,11 @@ namespace DDZ
         {
             if (this.gameWinData.identity != null && this.gameWinData.identity.Count > 0)
             {
-                int num = seatId - 1;
-                if (num > -1 && num < this.gameWinData.identity.Count)
+                int seatIndex = seatId - 1;
+                if (seatIndex > -1 && seatIndex < this.gameWinData.identity.Count)
                 {
-                    int num2 = this.gameWinData.identity[seatId - 1];
-                    if (num2 == 1 || num2 == 2)
+                    int identity = this.gameWinData.identity[seatId - 1];
+                    if (identity == 1 || identity == 2)
                     {
                         return this.gameWinData.dizhuwin == 1;
                     }

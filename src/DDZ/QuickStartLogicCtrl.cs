@@ -313,11 +313,11 @@ namespace DDZ
 			{
 				// maxChip arrives as an object and is parsed from its text form, so a value that
 				// is not numeric throws here.
-				long num = long.Parse(getRoomBaseConf.maxChip.ToString());
-				long num2 = UserData.Instance.chip + UserData.Instance.tableChip;
+				long maxChip = long.Parse(getRoomBaseConf.maxChip.ToString());
+				long chipsTotal = UserData.Instance.chip + UserData.Instance.tableChip;
 				// Returns true when the player has more coins than the room allows and a prompt or
 				// tip has been shown; -1 means there is no limit.
-				if (num != -1L && num2 > num)
+				if (maxChip != -1L && chipsTotal > maxChip)
 				{
 					if (getRoomBaseConf.guideRoom != null)
 					{

@@ -242,9 +242,9 @@ namespace DDZ
         private long SetDizhuMulti()
         {
             var stat = MonoSingleton<WuWangZhaManager>.Instance.gameWinData;
-            int num = (int)System.Math.Pow(2, stat.stat.bomb);
+            int bombMulti = (int)System.Math.Pow(2, stat.stat.bomb);
             int baseMulti = MonoSingleton<WuWangZhaManager>.Instance.tableInfo.config.basemulti;
-            int num2 = stat.stat.call <= 0 ? 1 : stat.stat.call;
+            int callMulti = stat.stat.call <= 0 ? 1 : stat.stat.call;
             int mulVal = 0;
             if (MonoSingleton<WuWangZhaManager>.Instance.mySeatId == MonoSingleton<WuWangZhaManager>.Instance.dizhuSeatId)
             {
@@ -262,7 +262,7 @@ namespace DDZ
             }
             // The product is computed in int, so a large result overflows before it is widened to
             // long.
-            int multi = baseMulti * num2 * num * stat.stat.bcmulti * mulVal * stat.stat.chuntian;
+            int multi = baseMulti * callMulti * bombMulti * stat.stat.bcmulti * mulVal * stat.stat.chuntian;
             return multi;
         }
 
@@ -273,11 +273,11 @@ namespace DDZ
         private long SetNongMinMulti(int seatMulti)
         {
             var stat = MonoSingleton<WuWangZhaManager>.Instance.gameWinData;
-            int num = (int)System.Math.Pow(2, stat.stat.bomb);
+            int bombMulti = (int)System.Math.Pow(2, stat.stat.bomb);
             int baseMulti = MonoSingleton<WuWangZhaManager>.Instance.tableInfo.config.basemulti;
             int mulVal = stat.seatmulti[MonoSingleton<WuWangZhaManager>.Instance.dizhuSeatId - 1];
-            int num2 = stat.stat.call <= 0 ? 1 : stat.stat.call;
-            int multi = baseMulti * num2 * num * stat.stat.bcmulti * seatMulti * stat.stat.chuntian * mulVal;
+            int callMulti = stat.stat.call <= 0 ? 1 : stat.stat.call;
+            int multi = baseMulti * callMulti * bombMulti * stat.stat.bcmulti * seatMulti * stat.stat.chuntian * mulVal;
             return multi;
         }
     }

@@ -91,12 +91,12 @@ namespace EvmeTia
 			{
 				// Builds "prop" as eight underscore-joined counts in a fixed order, e.g.
 				// "100_2000_1_0_5_0_3_7". Readers of the field depend on this position order.
-				string text = DDZ.UserData.Instance.diamond.ToString();
-				string text2 = DDZ.UserData.Instance.chip.ToString();
-				int num = 0;
-				int num2 = 0;
-				int num3 = 0;
-				int num4 = 0;
+				string diamond = DDZ.UserData.Instance.diamond.ToString();
+				string chip = DDZ.UserData.Instance.chip.ToString();
+				int kind1490Count = 0;
+				int kind1487Count = 0;
+				int kind14186Count = 0;
+				int kind14303Count = 0;
 				// Item counts stay 0 when the bag list is null or the kind is absent. If a kind
 				// appears twice, the last entry wins.
 				if (DDZ.MonoSingleton<DDZ.BagMgr>.Instance.itemList != null)
@@ -106,28 +106,28 @@ namespace EvmeTia
 						switch (item.kindId)
 						{
 						case 1490:
-							num = (int)item.count;
+							kind1490Count = (int)item.count;
 							break;
 						case 1487:
-							num2 = (int)item.count;
+							kind1487Count = (int)item.count;
 							break;
 						case 14186:
-							num3 = (int)item.count;
+							kind14186Count = (int)item.count;
 							break;
 						case 14303:
-							num4 = (int)item.count;
+							kind14303Count = (int)item.count;
 							break;
 						}
 					}
 				}
-				string text3 = num.ToString();
-				string text4 = num2.ToString();
-				string text5 = DDZ.UserData.Instance.coupon.ToString();
-				string text6 = num3.ToString();
-				string text7 = num4.ToString();
-				string text8 = DDZ.UserData.Instance.glory.ToString();
-				string text9 = string.Concat(text, "_", text2, "_", text3, "_", text4, "_", text5, "_", text6, "_", text7, "_", text8);
-				dictionary.Add("prop", text9);
+				string kind1490Text = kind1490Count.ToString();
+				string kind1487Text = kind1487Count.ToString();
+				string coupon = DDZ.UserData.Instance.coupon.ToString();
+				string kind14186Text = kind14186Count.ToString();
+				string kind14303Text = kind14303Count.ToString();
+				string glory = DDZ.UserData.Instance.glory.ToString();
+				string prop = string.Concat(diamond, "_", chip, "_", kind1490Text, "_", kind1487Text, "_", coupon, "_", kind14186Text, "_", kind14303Text, "_", glory);
+				dictionary.Add("prop", prop);
 			}
 			if (!dictionary.ContainsKey("round"))
 			{

@@ -165,9 +165,9 @@ namespace DDZ.UI {
                                 break;
                             case 3: {
                                     this.SetPlayerRenshu(xLBankruptProcessPlayerInfo.seatId);
-                                    List<int> list2 = new List<int>();
-                                    list2.Add(xLBankruptProcessPlayerInfo.seatId);
-                                    this.SetPlayerBankrupt(list2);
+                                    List<int> bankruptSeats = new List<int>();
+                                    bankruptSeats.Add(xLBankruptProcessPlayerInfo.seatId);
+                                    this.SetPlayerBankrupt(bankruptSeats);
                                     break;
                                 }
                         }
@@ -310,8 +310,8 @@ namespace DDZ.UI {
                         long tatalEachBoomChip = result7.chipHeapChipTotal;
                         int winSeatId = result7.winSeatId;
                         Vector3 chipBagPosition = GetChipBagPosition(winSeatId);
-                        List<long> list = new List<long>();
-                        List<int> list3 = new List<int>();
+                        List<long> loseChipList = new List<long>();
+                        List<int> loseSeatIds = new List<int>();
                         int loseIndex = 0;
                         // Each loser's first chip amount and its seat id, taken from the string
                         // key, are collected in matching order for the chip heap. int.Parse throws
@@ -319,13 +319,13 @@ namespace DDZ.UI {
                         while (loseIndex < loseChips.Count) {
                             KeyValuePair<string, List<long>> keyValuePair = loseChips.ElementAt(loseIndex);
                             long item2 = keyValuePair.Value[0];
-                            list.Add(item2);
+                            loseChipList.Add(item2);
                             int item3 = int.Parse(keyValuePair.Key);
-                            list3.Add(item3);
+                            loseSeatIds.Add(item3);
                             loseIndex++;
                         }
 
-                        base.StartCoroutine(this._chipBagCom.StartChipHeap(bombNumber, tatalEachBoomChip, winSeatId, list, chipBagPosition, list3, loseChips));
+                        base.StartCoroutine(this._chipBagCom.StartChipHeap(bombNumber, tatalEachBoomChip, winSeatId, loseChipList, chipBagPosition, loseSeatIds, loseChips));
                         if (result7.roleEffects != null && !string.IsNullOrEmpty(result7.roleEffects.roleId)) {
                             if (result7.roleEffects.effects.Contains("effects_defaultAll"))
                                 MonoSingleton<RoleEffectManager>.Instance.ShowRoleEffect(result7.roleEffects.roleId, "killAct", 1);

@@ -840,9 +840,9 @@ namespace DDZ.UI
 
         private int checkSelectCardType()
         {
-            int num1;
-            int num2;
-            return DDZJDCardHelper.GetCardType(this.GetSelectCards(), out num1, out num2, 0);
+            int keyValue;
+            int feijiCount;
+            return DDZJDCardHelper.GetCardType(this.GetSelectCards(), out keyValue, out feijiCount, 0);
         }
 
 
