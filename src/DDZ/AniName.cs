@@ -21,7 +21,7 @@ namespace DDZ
         public const string Role_BuJiao = "bujiao";//第一次开始游戏
         public const string Role_DaPai = "dapai";//大牌
         public const string Role_SiKao = "sikao";//思考
-        public const string Role_MelverixLi = "shengli";//胜利
+        public const string Role_ShengLi = "shengli";//胜利
         public const string Role_ShiBai = "shibai";//失败
         public const string Role_JianDaoShou = "jiandaoshou";//加底牌
         public const string Role_BeiZha = "beizha";//被炸

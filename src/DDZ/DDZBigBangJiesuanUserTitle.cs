@@ -174,7 +174,7 @@ namespace DDZ
             }
         }
         
-        void LianMelverixBannerJudgeShow()
+        void LianShengBannerJudgeShow()
         {
         }
         
@@ -183,7 +183,7 @@ namespace DDZ
         }
         
         // 星星挡勋章
-        void ProtectLianMelverixOptionJudgeShow()
+        void ProtectLianShengOptionJudgeShow()
         {
             //检查条件
             if (MonoSingleton<DDZBigBangManager>.Instance.gameWinData.keepWinStreakInfo != null &&
@@ -202,13 +202,13 @@ namespace DDZ
             {
                 if (!DDZBigBangJiesuanMgr.Instance.isKeepWin)
                 {
-                    LianMelverixBannerJudgeShow();
+                    LianShengBannerJudgeShow();
                 }
             }
             else
             {
                 AutoProtectBannerJudgeShow();
-                ProtectLianMelverixOptionJudgeShow();
+                ProtectLianShengOptionJudgeShow();
             }
         }
         
@@ -587,7 +587,7 @@ namespace DDZ
             userTitleName.color = Color.white;
             userTitleBg.gameObject.SetActive(false);
             
-            // The keep-streak panel and both of its children start hidden; SetProtectLianMelverix
+            // The keep-streak panel and both of its children start hidden; SetProtectLianSheng
             // turns the tip back on when its conditions hold.
             userTitleProtectTrans.gameObject.SetActive(false);
             userTitleProtectDes.SetActive(false);
@@ -971,7 +971,7 @@ namespace DDZ
         /// <summary>
         /// 保底权值位置
         /// </summary>
-        public void SetProtectLianMelverix()
+        public void SetProtectLianSheng()
         {
             //检查条件
             if (MonoSingleton<DDZBigBangManager>.Instance.gameWinData.keepWinStreakInfo != null &&

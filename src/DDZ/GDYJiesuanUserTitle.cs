@@ -155,7 +155,7 @@ namespace DDZ
             UINoticeTip.Instance.ShowOneButtonTip("提 示", "钻石不足, 请充值", "确定", null, null);
         }
 
-        private void LianMelverixBannerJudgeShow()
+        private void LianShengBannerJudgeShow()
         {
         }
 
@@ -164,7 +164,7 @@ namespace DDZ
 
         }
 
-        private void ProtectLianMelverixOptionJudgeShow()
+        private void ProtectLianShengOptionJudgeShow()
         {
             if (GDYManager.Instance.gameWinData.keepWinStreakInfo != null && GDYManager.Instance.gameWinData.winStreakBeforeLose > 0)
             {
@@ -178,13 +178,13 @@ namespace DDZ
             {
                 if (!GDYJiesuanMgr.Instance.isKeepWin)
                 {
-                    LianMelverixBannerJudgeShow();
+                    LianShengBannerJudgeShow();
                 }
             }
             else
             {
                 AutoProtectBannerJudgeShow();
-                ProtectLianMelverixOptionJudgeShow();
+                ProtectLianShengOptionJudgeShow();
             }
         }
 
@@ -959,7 +959,7 @@ namespace DDZ
         /// The offer shows only when a streak was broken (winStreakBeforeLose &gt; 0) and a cost is
         /// given. The description panel stays hidden until the button is used.
         /// </summary>
-        public void SetProtectLianMelverix()
+        public void SetProtectLianSheng()
         {
             if (GDYManager.Instance.gameWinData.keepWinStreakInfo != null && GDYManager.Instance.gameWinData.winStreakBeforeLose > 0 && GDYManager.Instance.gameWinData.keepWinStreakInfo.cost != null)
             {

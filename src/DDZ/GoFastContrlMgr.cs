@@ -18,7 +18,7 @@ namespace DDZ
         /// Mode keys; curMatchType is expected to hold one of these two values or stay empty before
         /// a mode is chosen.
         /// </summary>
-        public const string TypeJueMelverix = "juesheng";
+        public const string TypeJueSheng = "juesheng";
         public const string TypeXueLiu = "xueliu";
 	
         /// <summary>

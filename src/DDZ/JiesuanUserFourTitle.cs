@@ -13,7 +13,7 @@ namespace DDZ
         IEnumerator XunZhangeChange();
         void TitleStatusClear();
         void ReturnLostMedalsProtectTitle();
-        void SetProtectLianMelverix();
+        void SetProtectLianSheng();
         void SetMyTitleInfo();
         void JiesuanInitTitle();
     }

@@ -35,7 +35,7 @@ namespace DDZ
         {
         }
 
-        public void SetProtectLianMelverix()
+        public void SetProtectLianSheng()
         {
         }
 

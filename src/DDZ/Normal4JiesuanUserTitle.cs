@@ -149,7 +149,7 @@ namespace DDZ
         /// <summary>
         /// 是否显示连胜横幅
         /// </summary>
-        void LianMelverixBannerJudgeShow()
+        void LianShengBannerJudgeShow()
         {
             // Shows the streak banner when the result grants extra streak medals, or when chuntian
             // is above 1. The count shown is always winStreak, even on the chuntian-only path.
@@ -175,10 +175,10 @@ namespace DDZ
         /// <summary>
         /// 是否显示保级包连胜操作选项
         /// </summary>
-        void ProtectLianMelverixOptionJudgeShow()
+        void ProtectLianShengOptionJudgeShow()
         {
             // Shows the keep-streak offer only when keepWinStreakInfo and its cost exist and the
-            // lost streak was at least 1. The same test is used in SetProtectLianMelverix.
+            // lost streak was at least 1. The same test is used in SetProtectLianSheng.
             if (MonoSingleton<Normal4Manager>.Instance.gameWinData.keepWinStreakInfo != null && MonoSingleton<Normal4Manager>.Instance.gameWinData.winStreakBeforeLose > 0 && MonoSingleton<Normal4Manager>.Instance.gameWinData.keepWinStreakInfo.cost != null)
             {
 
@@ -200,13 +200,13 @@ namespace DDZ
             {
                 if (!MonoSingleton<Normal4JiesuanMgr>.Instance.isKeepWin)
                 {
-                    LianMelverixBannerJudgeShow();
+                    LianShengBannerJudgeShow();
                 }
             }
             else
             {
                 AutoProtectBannerJudgeShow();
-                ProtectLianMelverixOptionJudgeShow();
+                ProtectLianShengOptionJudgeShow();
             }
         }
         /// <summary>
@@ -960,9 +960,9 @@ namespace DDZ
         /// 获取历史保护连胜数据
         /// </summary>
         ///最近版本，保连胜只影响最终的勋章数，连胜本身不受影响，连胜奖励也不受影响
-        public void SetProtectLianMelverix()
+        public void SetProtectLianSheng()
         {
-            // The same visibility test as ProtectLianMelverixOptionJudgeShow. This method fills in
+            // The same visibility test as ProtectLianShengOptionJudgeShow. This method fills in
             // the offer texts: the streak threshold, the streak kept, and the diamond cost.
             if (MonoSingleton<Normal4Manager>.Instance.gameWinData.keepWinStreakInfo != null && MonoSingleton<Normal4Manager>.Instance.gameWinData.winStreakBeforeLose > 0 && MonoSingleton<Normal4Manager>.Instance.gameWinData.keepWinStreakInfo.cost != null)
             {

@@ -299,7 +299,7 @@ namespace DDZ
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_ShengChang_CLOSE, null);
 				}
 			}
 			if (DDZUIMgr.Instance.GetWindowActive<UITableWuWangZha>())
@@ -310,7 +310,7 @@ namespace DDZ
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_ShengChang_CLOSE, null);
 				}
 			}
 			if (DDZUIMgr.Instance.GetWindowActive<UITableJD_DoubleLandlord>())
@@ -321,7 +321,7 @@ namespace DDZ
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_ShengChang_CLOSE, null);
 				}
 			}
 			else if (DDZUIMgr.Instance.GetWindowActive<UITableMatchJD>())
@@ -332,7 +332,7 @@ namespace DDZ
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_ShengChang_CLOSE, null);
 				}
 			}
 			else if (DDZUIMgr.Instance.GetWindowActive<UITableTDLZ>())
@@ -343,7 +343,7 @@ namespace DDZ
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_ShengChang_CLOSE, null);
 				}
 			}
 			else if (DDZUIMgr.Instance.GetWindowActive<UITableErdou>())
@@ -354,7 +354,7 @@ namespace DDZ
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_ShengChang_CLOSE, null);
 				}
 			}
 			else if (DDZUIMgr.Instance.GetWindowActive<UITableNormal4>())
@@ -365,7 +365,7 @@ namespace DDZ
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_ShengChang_CLOSE, null);
 				}
 			}
 			else if (DDZUIMgr.Instance.GetWindowActive<UITableRun>())
@@ -376,7 +376,7 @@ namespace DDZ
 				}
 				else
 				{
-					EventCenter.Instance.SendEvent(UIEventType.UI_MelverixChang_CLOSE, null);
+					EventCenter.Instance.SendEvent(UIEventType.UI_ShengChang_CLOSE, null);
 				}
 			}
 			else if (DDZUIMgr.Instance.GetWindowActive<UITableXL>())

@@ -174,7 +174,7 @@ namespace DDZ {
             // diamonds run short it stays true while the purchase prompt is shown.
             GDYJiesuanMgr.Instance.keepWinPay = true;
             // The price comes from keepWinStreakInfo.cost. This line reads it without the null
-            // checks that SetProtectLianMelverix applies before showing the button.
+            // checks that SetProtectLianSheng applies before showing the button.
             if (UserData.Instance.diamond >= MonoSingleton<GDYManager>.Instance.gameWinData.keepWinStreakInfo.cost.count) {
                 GDYJiesuanMgr.Instance.keepWinPay = false;
                 Singleton<UserTitleMgr>.Instance.SendKeepWinStreak();
@@ -198,7 +198,7 @@ namespace DDZ {
         }
 
         // 连胜横幅
-        private void LianMelverixBannerJudgeShow() {
+        private void LianShengBannerJudgeShow() {
             
         }
         
@@ -206,7 +206,7 @@ namespace DDZ {
             
         }
 
-        private void ProtectLianMelverixOptionJudgeShow() {
+        private void ProtectLianShengOptionJudgeShow() {
             // The protect option only applies when there was a streak before this loss, i.e.
             // winStreakBeforeLose is above zero.
             if (MonoSingleton<GDYManager>.Instance.gameWinData.keepWinStreakInfo != null && MonoSingleton<GDYManager>.Instance.gameWinData.winStreakBeforeLose > 0) {
@@ -219,11 +219,11 @@ namespace DDZ {
             // and the protect option instead.
             if (GDYJiesuanMgr.Instance.isWin) {
                 if (GDYJiesuanMgr.Instance.isKeepWin == false) {
-                    this.LianMelverixBannerJudgeShow();
+                    this.LianShengBannerJudgeShow();
                 }
             } else {
                 this.AutoProtectBannerJudgeShow();
-                this.ProtectLianMelverixOptionJudgeShow();
+                this.ProtectLianShengOptionJudgeShow();
             }
         }
 
@@ -850,7 +850,7 @@ namespace DDZ {
         }
 
         // 设置保护连胜信息
-        public void SetProtectLianMelverix() {
+        public void SetProtectLianSheng() {
             // The tip is shown only when there was a streak to protect and a price is configured.
             if (MonoSingleton<GDYManager>.Instance.gameWinData.keepWinStreakInfo != null && MonoSingleton<GDYManager>.Instance.gameWinData.winStreakBeforeLose > 0 && MonoSingleton<GDYManager>.Instance.gameWinData.keepWinStreakInfo.cost != null) {
                 this.userTitleProtectTip.SetActive(true);

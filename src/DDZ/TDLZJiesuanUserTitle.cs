@@ -164,7 +164,7 @@ namespace DDZ
         /// <summary>
         /// 先显示才变化
         /// </summary>
-        private void LianMelverixBannerJudgeShow()
+        private void LianShengBannerJudgeShow()
         {
             // The streak banner shows when the round granted streak bonus medals or chuntian is
             // above 1.
@@ -185,7 +185,7 @@ namespace DDZ
             }
         }
 
-        private void ProtectLianMelverixOptionJudgeShow()
+        private void ProtectLianShengOptionJudgeShow()
         {
             // The keep-streak offer needs offer data, a price and a streak lost this round.
             if (MonoSingleton<TiandilaiziManager>.Instance.gameWinData.keepWinStreakInfo != null && MonoSingleton<TiandilaiziManager>.Instance.gameWinData.winStreakBeforeLose > 0 && MonoSingleton<TiandilaiziManager>.Instance.gameWinData.keepWinStreakInfo.cost != null)
@@ -203,13 +203,13 @@ namespace DDZ
             {
                 if (!MonoSingleton<TDLZJiesuanMgr>.Instance.isKeepWin)
                 {
-                    LianMelverixBannerJudgeShow();
+                    LianShengBannerJudgeShow();
                 }
             }
             else
             {
                 AutoProtectBannerJudgeShow();
-                ProtectLianMelverixOptionJudgeShow();
+                ProtectLianShengOptionJudgeShow();
             }
         }
 
@@ -985,9 +985,9 @@ namespace DDZ
             huizhangParent2.Find("huizhangnum").GetComponent<Text>().text = $"<color=#D34007>{nowMedals}</color>/{nowTotalMedals}";
         }
 
-        public void SetProtectLianMelverix()
+        public void SetProtectLianSheng()
         {
-            // These conditions match ProtectLianMelverixOptionJudgeShow. Texts are filled only when
+            // These conditions match ProtectLianShengOptionJudgeShow. Texts are filled only when
             // there is a streak to keep and a price.
             if (MonoSingleton<TiandilaiziManager>.Instance.gameWinData.keepWinStreakInfo != null
                  && MonoSingleton<TiandilaiziManager>.Instance.gameWinData.winStreakBeforeLose > 0

@@ -968,7 +968,7 @@ public const int UI_LOGINGTIPS_TEST = 11111;             // 模拟登录并显�
         // 牌桌相关 60002
         public const int UI_REFRESH_TABLE_COIN = 60002; // 购买鉴定券完成，刷新鉴定券
         public const int UI_JINBIBUZU_CLOSE = 60003; // 购买完成关闭玩法入口
-        public const int UI_MelverixChang_CLOSE = 60004;
+        public const int UI_ShengChang_CLOSE = 60004;
 
 
         /// <summary>

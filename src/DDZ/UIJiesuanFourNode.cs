@@ -334,7 +334,7 @@ namespace DDZ
             jiesuanUserData.TitleStatusClear();
             UpdateUIJiesuanView();
             jiesuanUserData.SetMyTitleInfo();
-            jiesuanUserData.SetProtectLianMelverix();
+            jiesuanUserData.SetProtectLianSheng();
             GaFinishGame();
             // The small target is cleared after the screen has been built, so it is shown once per
             // result.

@@ -479,7 +479,7 @@ namespace DDZ
             UpdateUIJiesuanView();
 
             jiesuanUserData.SetMyTitleInfo();
-            jiesuanUserData.SetProtectLianMelverix();
+            jiesuanUserData.SetProtectLianSheng();
 
             GaFinishGame();
             // The report-result handler is registered only while the view is enabled and removed

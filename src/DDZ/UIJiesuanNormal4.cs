@@ -373,7 +373,7 @@ namespace DDZ
             UpdateUIJiesuanView();
             // 称号信息
             jiesuanUserData.SetMyTitleInfo();
-            jiesuanUserData.SetProtectLianMelverix();
+            jiesuanUserData.SetProtectLianSheng();
 
             jsBFShow.SwitchBubbleShow(gameWin.bulletCount > 0);
 

@@ -341,7 +341,7 @@ namespace DDZ.UI
         /// <summary>
         /// 连胜标识显示条件判定
         /// </summary>
-        private void LianMelverixBannerJudgeShow()
+        private void LianShengBannerJudgeShow()
         {
         }
 
@@ -355,7 +355,7 @@ namespace DDZ.UI
         /// <summary>
         /// 保护连胜option label显示条件判定
         /// </summary>
-        private void ProtectLianMelverixOptionJudgeShow()
+        private void ProtectLianShengOptionJudgeShow()
         {
             // Shows the offer and hides the success description, because the two panels share the
             // same place.
@@ -369,7 +369,7 @@ namespace DDZ.UI
         /// </summary>
         public void BeforeXunZhangShow()
         {
-            LianMelverixBannerJudgeShow();
+            LianShengBannerJudgeShow();
         }
 
         /// <summary>
@@ -1068,7 +1068,7 @@ namespace DDZ.UI
 
         #region 连胜XXX文本框
         //展示连胜保护条
-        public void SetProtectLianMelverix()
+        public void SetProtectLianSheng()
         {
             userTitleProtectTip.SetActive(true);
             userTitleProtectDes.SetActive(false);

@@ -175,7 +175,7 @@ namespace DDZ.UI
         /// The streak banner is shown when the round carried extra streak medals or chuntian is
         /// above 1.
         /// </summary>
-        void LianMelverixBannerJudgeShow()
+        void LianShengBannerJudgeShow()
         {
             if (MonoSingleton<ErDouManager>.Instance.gameWinData.userTitleInfo.winStreakExtraMedals || MonoSingleton<ErDouManager>.Instance.gameWinData.stat.chuntian > 1)
             {
@@ -198,10 +198,10 @@ namespace DDZ.UI
 
         /// <summary>
         /// The keep-streak offer needs keepWinStreakInfo and its cost to be present and a streak
-        /// that existed before the loss. SetProtectLianMelverix checks the same condition before
+        /// that existed before the loss. SetProtectLianSheng checks the same condition before
         /// filling in the texts.
         /// </summary>
-        void ProtectLianMelverixOptionJudgeShow()
+        void ProtectLianShengOptionJudgeShow()
         {
             if (MonoSingleton<ErDouManager>.Instance.gameWinData.keepWinStreakInfo != null && MonoSingleton<ErDouManager>.Instance.gameWinData.winStreakBeforeLose > 0 && MonoSingleton<ErDouManager>.Instance.gameWinData.keepWinStreakInfo.cost != null)
             {
@@ -221,13 +221,13 @@ namespace DDZ.UI
             {
                 if (!MonoSingleton<ErDouJiesuanMgr>.Instance.isKeepWin)
                 {
-                    LianMelverixBannerJudgeShow();
+                    LianShengBannerJudgeShow();
                 }
             }
             else
             {
                 AutoProtectBannerJudgeShow();
-                ProtectLianMelverixOptionJudgeShow();
+                ProtectLianShengOptionJudgeShow();
             }
         }
 
@@ -940,7 +940,7 @@ namespace DDZ.UI
             huizhangParent2.Find("huizhangnum").GetComponent<Text>().text = $"<color=#D34007>{nowMedals}</color>/{nowTotalMedals}";
         }
 
-        public void SetProtectLianMelverix()
+        public void SetProtectLianSheng()
         {
             if (MonoSingleton<ErDouManager>.Instance.gameWinData.keepWinStreakInfo != null && MonoSingleton<ErDouManager>.Instance.gameWinData.winStreakBeforeLose > 0 && MonoSingleton<ErDouManager>.Instance.gameWinData.keepWinStreakInfo.cost != null)
             {

@@ -143,7 +143,7 @@ namespace DDZ.UI
 
             // Both 60003 and 60004 show the start button again.
             EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
-            EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_ShengChang_CLOSE, JinbibuzuClose);
             EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MATCHRESULT_UPDATE, SniperAnchorMatchResult);
             EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_SNIPERRESULT_UPDATE, SniperAnchorGameResult);
             EventCenter.Instance.Register(UIEventType.UI_SNIPERANCHOR_MatchViewClosed, SniperAnchorPlaySniperEffect);
@@ -173,7 +173,7 @@ namespace DDZ.UI
         {
             base.OnRemoveListener();
             EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
-            EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_ShengChang_CLOSE, JinbibuzuClose);
             EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
             EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);//协议服务器回复断线重连

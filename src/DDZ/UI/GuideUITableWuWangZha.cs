@@ -153,7 +153,7 @@ namespace DDZ.UI
             EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, ReturnFakeTable);
 
             // 结算界面结束
-            EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_ShengChang_CLOSE, JinbibuzuClose);
 
             // 改变是否显示底牌
             EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);
@@ -205,7 +205,7 @@ namespace DDZ.UI
             base.OnRemoveListener();
 
             EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
-            EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_ShengChang_CLOSE, JinbibuzuClose);
 
             EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
             EventCenter.Instance.Unregister(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);

@@ -181,7 +181,7 @@ namespace DDZ.UI
             }
         }
 
-        private void LianMelverixBannerJudgeShow()
+        private void LianShengBannerJudgeShow()
         {
         }
 
@@ -189,7 +189,7 @@ namespace DDZ.UI
         {
         }
 
-        private void ProtectLianMelverixOptionJudgeShow()//触发可手动购买保护功能
+        private void ProtectLianShengOptionJudgeShow()//触发可手动购买保护功能
         {
             // The protect offer needs three things: streak info with a cost, and a streak above
             // zero before the loss.
@@ -206,13 +206,13 @@ namespace DDZ.UI
             {
                 if (!MonoSingleton<JDJiesuanMgr>.Instance.isKeepWin)
                 {
-                    LianMelverixBannerJudgeShow();
+                    LianShengBannerJudgeShow();
                 }
             }
             else
             {
                 AutoProtectBannerJudgeShow();
-                ProtectLianMelverixOptionJudgeShow();
+                ProtectLianShengOptionJudgeShow();
             }
         }
 
@@ -862,13 +862,13 @@ namespace DDZ.UI
             huizhangParent2.Find("huizhangnum").GetComponent<Text>().text = string.Format("<color=#D34007>{0}</color>/{1}", nowMedals, nowTotalMedals);
         }
 
-        public void SetProtectLianMelverix()
+        public void SetProtectLianSheng()
         {
             if (MonoSingleton<JingdianManager>.Instance.gameWinData.keepWinStreakInfo != null && MonoSingleton<JingdianManager>.Instance.gameWinData.winStreakBeforeLose > 0 && MonoSingleton<JingdianManager>.Instance.gameWinData.keepWinStreakInfo.cost != null)
             {
                 userTitleProtectTip.SetActive(true);
                 userTitleProtectDes.SetActive(false);
-                // This shows the same checks as ProtectLianMelverixOptionJudgeShow and also fills in
+                // This shows the same checks as ProtectLianShengOptionJudgeShow and also fills in
                 // the offer texts.
                 userTitleProtectTipTitle.text = MonoSingleton<JingdianManager>.Instance.gameWinData.keepWinStreakInfo.winStreakForMoreReward.ToString() + "连胜以上可得额外勋章";
                 userTitleProtectTipBtnTitle.text = "保持" + MonoSingleton<JingdianManager>.Instance.gameWinData.winStreakBeforeLose.ToString() + "连胜";

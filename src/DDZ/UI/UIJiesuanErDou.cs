@@ -388,7 +388,7 @@ namespace DDZ.UI
             // 将数据传入角色
             UpdateUIJiesuanView();
             jiesuanUserData.SetMyTitleInfo();
-            jiesuanUserData.SetProtectLianMelverix();
+            jiesuanUserData.SetProtectLianSheng();
 
             jsBFShow.SwitchBubbleShow(gameWin.bulletCount > 0);
 

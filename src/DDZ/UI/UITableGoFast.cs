@@ -24,7 +24,7 @@ namespace DDZ.UI
             EventCenter.Instance.Register(UIEventType.UI_DECORATION_REFRESH_SCENE_SWITCH, UpdateDecoratin);
             EventCenter.Instance.Register(UIEventType.UI_LOBBY_BAG_RED_POINT_UPDATE, UpdateDecoratinRedPoint);
             EventCenter.Instance.Register(UIEventType.UI_TABLE_RUN_JIESUAN_RETURN_TABLE, ReturnTable);
-            EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_ShengChang_CLOSE, JinbibuzuClose);
             EventCenter.Instance.Register(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
             EventCenter.Instance.Register(UIEventType.UI_GOFAST_UPDATE_SELECT_COIN, UpdateSelectCoin);
             
@@ -41,7 +41,7 @@ namespace DDZ.UI
             base.OnRemoveListener();
             bbEffectDict = null;
             EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni); //动态展示选中牌的卡牌类型
-            EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_ShengChang_CLOSE, JinbibuzuClose);
             EventCenter.Instance.Unregister(UIEventType.UI_TABLE_RUN_RESTART_GAME, RestartGame);
             EventCenter.Instance.Unregister(UIEventType.UI_TABLE_RUN_IN_SUPEI, StartSupei);
             EventCenter.Instance.Unregister(1310, Reconnect2Lobby_Handler);

@@ -77,7 +77,7 @@ namespace DDZ.UI
             EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_IN_SUPEI, StartSupei);
             EventCenter.Instance.Register(UIEventType.UI_FANSMATCH310_RECONNECT_TO_LOBBY, Reconnect2Lobby_Handler);
             EventCenter.Instance.Register(UIEventType.UI_TABLE_JD_JIESUAN_RETURN_TABLE, ReturnFakeTable);
-            EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_ShengChang_CLOSE, JinbibuzuClose);
             EventCenter.Instance.Register(UIEventType.UI_TABLE_COM_CARD_MAKER_SHOW, ChangeBaseHideCardShow);//底牌隐藏
             EventCenter.Instance.Register(1100, UpdateMyChipInfo);//金币更新响应
             EventCenter.Instance.Register(UIEventType.UI_TABLE_SELECT_DIVERSE_OUT_CARD_RESULT, SelectedPlayCard);
@@ -119,7 +119,7 @@ namespace DDZ.UI
             EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_TABLESHOW_REFRESH, ShowFansMatchView);
             EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH_TABLE_NEWGAME, MatchNewGame);
             EventCenter.Instance.Unregister(UIEventType.UI_JINBIBUZU_CLOSE, JinbibuzuClose);
-            EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_ShengChang_CLOSE, JinbibuzuClose);
             EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_ONANCHORMATCHEDCLOSE, ShowSniperEffects);
             EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_ONRECONNECT, ReconnectOnMatching);
             EventCenter.Instance.Unregister(UIEventType.UI_FANSMATCH310_ONLEAVETABLE, OnLeaveTable);

@@ -114,7 +114,7 @@ namespace DDZ.UI
             EventCenter.Instance.Register(1310, Reconnect2Lobby_Handler); //断线重连回大厅
 
             EventCenter.Instance.Register(UIEventType.UI_MATCH_JIESUAN_RETURN_TABLE, ReturnFakeTable); //退出返回模拟牌桌
-            EventCenter.Instance.Register(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Register(UIEventType.UI_ShengChang_CLOSE, JinbibuzuClose);
 
 
 
@@ -152,7 +152,7 @@ namespace DDZ.UI
         public override void OnRemoveListener()
         {
             base.OnRemoveListener();
-            EventCenter.Instance.Unregister(UIEventType.UI_MelverixChang_CLOSE, JinbibuzuClose);
+            EventCenter.Instance.Unregister(UIEventType.UI_ShengChang_CLOSE, JinbibuzuClose);
             EventCenter.Instance.Unregister(UIEventType.UI_SELECT_CARD_TYPE_EFF, showSelectCardsTypeAni);
 
 

@@ -85,7 +85,7 @@ namespace DDZ.UI
 		{
 		}
 
-		private void LianMelverixBannerJudgeShow()
+		private void LianShengBannerJudgeShow()
 		{
 		}
 
@@ -97,7 +97,7 @@ namespace DDZ.UI
 		/// Shows the purchase tip and hides the result panel. These two panels are never both shown
 		/// by this class.
 		/// </summary>
-		private void ProtectLianMelverixOptionJudgeShow()
+		private void ProtectLianShengOptionJudgeShow()
 		{
 			this.userTitleProtectTip.SetActive(true);
 			this.userTitleProtectDes.SetActive(false);
@@ -105,7 +105,7 @@ namespace DDZ.UI
 
 		public void BeforeXunZhangShow()
 		{
-			this.LianMelverixBannerJudgeShow();
+			this.LianShengBannerJudgeShow();
 		}
 
 		/// <summary>
@@ -705,7 +705,7 @@ namespace DDZ.UI
 		/// Fills the protect offer: a 3-win streak threshold, a 1-streak button label and a cost of
 		/// 5.
 		/// </summary>
-		public void SetProtectLianMelverix()
+		public void SetProtectLianSheng()
 		{
 			this.userTitleProtectTip.SetActive(true);
 			this.userTitleProtectDes.SetActive(false);
