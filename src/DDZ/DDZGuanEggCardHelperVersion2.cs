@@ -300,12 +300,12 @@ namespace DDZ
 			{
 				return;
 			}
-			int num = 0;
+			int wildCount = 0;
 			if (cardkeys.IndexOf(14) != -1)
 			{
-				num = DDZGuanEggCardHelper.GetFengRenPeiCount(cardsDict[14], fengRenPeiNum);
+				wildCount = DDZGuanEggCardHelper.GetFengRenPeiCount(cardsDict[14], fengRenPeiNum);
 			}
-			if (num <= 0)
+			if (wildCount <= 0)
 			{
 				return;
 			}
@@ -330,12 +330,12 @@ namespace DDZ
 			{
 				return;
 			}
-			int num = 0;
+			int wildCount = 0;
 			if (cardkeys.IndexOf(14) != -1)
 			{
-				num = DDZGuanEggCardHelper.GetFengRenPeiCount(cardsDict[14], fengRenPeiNum);
+				wildCount = DDZGuanEggCardHelper.GetFengRenPeiCount(cardsDict[14], fengRenPeiNum);
 			}
-			if (num <= 1)
+			if (wildCount <= 1)
 			{
 				return;
 			}
@@ -360,12 +360,12 @@ namespace DDZ
 			{
 				return;
 			}
-			int num = 0;
+			int wildCount = 0;
 			if (cardkeys.IndexOf(14) != -1)
 			{
-				num = DDZGuanEggCardHelper.GetFengRenPeiCount(cardsDict[14], fengRenPeiNum);
+				wildCount = DDZGuanEggCardHelper.GetFengRenPeiCount(cardsDict[14], fengRenPeiNum);
 			}
-			if (num <= 0)
+			if (wildCount <= 0)
 			{
 				return;
 			}
@@ -392,12 +392,12 @@ namespace DDZ
 			{
 				return;
 			}
-			int num = 0;
+			int wildCount = 0;
 			if (cardkeys.IndexOf(14) != -1)
 			{
-				num = DDZGuanEggCardHelper.GetFengRenPeiCount(cardsDict[14], fengRenPeiNum);
+				wildCount = DDZGuanEggCardHelper.GetFengRenPeiCount(cardsDict[14], fengRenPeiNum);
 			}
-			if (num <= 1)
+			if (wildCount <= 1)
 			{
 				return;
 			}

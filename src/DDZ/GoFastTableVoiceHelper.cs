@@ -45,17 +45,17 @@ namespace DDZ
             // matches. These are separate ifs, not else-ifs, so types that match none stay silent.
             if (type == 1/*CardHelper.CT_SINGLE*/)
             {
-                int num = GetCardNum(cards[0]);
-                voiceName = string.Format("table_voice_{0}_card_{1}", GenderToString(playerGender), num);
+                int cardNum = GetCardNum(cards[0]);
+                voiceName = string.Format("table_voice_{0}_card_{1}", GenderToString(playerGender), cardNum);
             }
             if (type == 2/*CardHelper.CT_COUPLE*/)
             {
-				int num = GetCardNum(cards[0]);
-                voiceName = string.Format("table_voice_{0}_card_double_{1}", GenderToString(playerGender), num);
+				int cardNum = GetCardNum(cards[0]);
+                voiceName = string.Format("table_voice_{0}_card_double_{1}", GenderToString(playerGender), cardNum);
             }
             if (type == 5/*CardHelper.CT_DOUBLE_THREE_TAKE_TWO*/)
             {
-                int num = FindMaxCountNum(cards);
+                int cardNum = FindMaxCountNum(cards);
                 // Five cards is three of a kind plus a pair, which gets its own clip in place of a
                 // numbered triple.
                 if (cards.Count == 5)
@@ -67,7 +67,7 @@ namespace DDZ
                 else
                 {
                     voiceName = string.Format("table_voice_{0}_card_triple_{1}", 
-                        GenderToString(playerGender), num);
+                        GenderToString(playerGender), cardNum);
                 }
             }
             if (type == 13/*CardHelper.CT_BOMB_CARD*/)
@@ -168,15 +168,15 @@ namespace DDZ
             }
             // 处理 正常的牌
             // 计算  A K Q放值的转换(13去黑桃  0--12) 去花色
-            int num = serverNum % 13;
+            int cardNum = serverNum % 13;
             // 把 A和2变大
-            if (num < 2)
+            if (cardNum < 2)
             {
-                num += 13;
+                cardNum += 13;
             }
             // 让牌值加1
-            num = num + 1;
-            return num;
+            cardNum = cardNum + 1;
+            return cardNum;
         }
         // 查询 数量最多的那个 牌值
         private static int FindMaxCountNum(List<int> serverNums)
@@ -185,12 +185,12 @@ namespace DDZ
             int[] nums = new int[16];
             for (int i = 0; i < serverNums.Count; ++i)
             {
-                int num = GetCardNum(serverNums[i]);
+                int cardNum = GetCardNum(serverNums[i]);
                 // The jokers (above 15) are dropped. Ties go to the lowest value, and a hand with
                 // no counted cards returns 0.
-                if (num <= 15)
+                if (cardNum <= 15)
                 {
-                    nums[num] += 1;
+                    nums[cardNum] += 1;
                 }
             }
            
@@ -216,14 +216,14 @@ namespace DDZ
             maxNum = 0;
             for (int i = 0; i < serverNums.Count; ++i)
             {
-                int num = GetCardNum(serverNums[i]);
-                if (num > maxNum)
+                int cardNum = GetCardNum(serverNums[i]);
+                if (cardNum > maxNum)
                 {
-                    maxNum = num;
+                    maxNum = cardNum;
                 }
-                if (num < minNum)
+                if (cardNum < minNum)
                 {
-                    minNum = num;
+                    minNum = cardNum;
                 }
             }
         }

@@ -475,11 +475,11 @@ namespace DDZ.UI
         /// </summary>
         public virtual void RefreshHandCards(List<int> serverNums)
         {
-            int num = serverNums.Count;
+            int serverNumCount = serverNums.Count;
             for (int i = 0; i < MonoSingleton<GuideXLManager>.Instance.cardCount; i++)
             {
                 var handCardComponent = handCardComponents[i];
-                if (i < num)
+                if (i < serverNumCount)
                 {
                     handCardComponent.gameObject.SetActiveEx(true);
                     handCardComponent.SetPanelActive(true);
@@ -522,10 +522,10 @@ namespace DDZ.UI
             {
                 // In a self-drawn win one of the first three hand slots is hidden at random. It is
                 // a display-only choice, because the other seats' cards are shown face down.
-                var num = Random.Range(0, 3);
-                if (num < handCardComponents.Count)
+                var cardIndex = Random.Range(0, 3);
+                if (cardIndex < handCardComponents.Count)
                 {
-                    handCardComponents[num].gameObject.SetActiveEx(false);
+                    handCardComponents[cardIndex].gameObject.SetActiveEx(false);
                 }
             }
             else
@@ -684,11 +684,11 @@ namespace DDZ.UI
         {
             if (MonoSingleton<RoomMgr>.Instance.isHundredFlowersPlayMode(MonoSingleton<RoomMgr>.Instance.curRoomId))
             {
-                int num = MonoSingleton<GuideXLManager>.Instance.GetBreakMultiple(count);
-                if (num > 1)
+                int multiple = MonoSingleton<GuideXLManager>.Instance.GetBreakMultiple(count);
+                if (multiple > 1)
                 {
                     breakMultiple.gameObject.SetActiveEx(true);
-                    GameCommon.LoadImage(breakMultiple, string.Format(path, num));
+                    GameCommon.LoadImage(breakMultiple, string.Format(path, multiple));
                 }
 
             }
@@ -746,14 +746,14 @@ namespace DDZ.UI
         public virtual void BombCards(bool isZiMo, List<int> serverNums, int fromSeatID)
         {
             ZhengLiPai();
-            int num = handCardComponents.Count;
-            for (int i = 0; i < 3 && i < num; i++)
+            int handCardCount = handCardComponents.Count;
+            for (int i = 0; i < 3 && i < handCardCount; i++)
             {
                 handCardComponents[i].SetActive(false);
             }
             // Self-drawn with five or fewer cards skips to the else branch and removes a discard
             // from fromSeatID.
-            if (isZiMo && 4 < num)
+            if (isZiMo && 4 < handCardCount)
             {
                 handCardComponents[4].SetActive(false);
             }
@@ -876,10 +876,10 @@ namespace DDZ.UI
             SoundMgr.Instance.PlayVoice("play_cards_xl");
             //出牌后 排序
             ZhengLiPai();
-            var num = Random.Range(0, 2);
-            if (handCardComponents != null && num < handCardComponents.Count)
+            var cardIndex = Random.Range(0, 2);
+            if (handCardComponents != null && cardIndex < handCardComponents.Count)
             {
-                GuideXLMyCardComponent xLMyCardComponent = handCardComponents[num];
+                GuideXLMyCardComponent xLMyCardComponent = handCardComponents[cardIndex];
                 RemoveOneCard(xLMyCardComponent,serverNum);
             }
             if (isNotShowToDisCards)
@@ -981,9 +981,9 @@ namespace DDZ.UI
         /// </summary>
         public void ZhengLiPai()
         {
-            int num = MonoSingleton<GuideXLManager>.Instance.cardCount;
+            int cardCount = MonoSingleton<GuideXLManager>.Instance.cardCount;
             int i = 0;
-            while (i < num && i < handCardComponents.Count)
+            while (i < cardCount && i < handCardComponents.Count)
             {
                 if (handCardComponents[i] != null && !handCardComponents[i].gameObject.activeSelf)
                 {
@@ -992,7 +992,7 @@ namespace DDZ.UI
                     handCardComponents.RemoveAt(i);
                     //保存放回去用
                     handCardComponents.Add(xLMyCardComponent1);
-                    num--;
+                    cardCount--;
                 }
                 else
                 {
@@ -1512,7 +1512,7 @@ namespace DDZ.UI
 
         public int GetActiveCardsCount()
         {
-            int num = 0;
+            int activeCount = 0;
             for (int i = 0; i < handCardComponents.Count; i++)
             {
                 var cardComponent = handCardComponents[i];
@@ -1520,11 +1520,11 @@ namespace DDZ.UI
                 {
                     if (cardComponent.gameObject.activeSelf)
                     {
-                        num++;
+                        activeCount++;
                     }
                 }
             }
-            return num;
+            return activeCount;
         }
 
         /// <summary>

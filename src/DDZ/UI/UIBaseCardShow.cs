@@ -477,13 +477,13 @@ namespace DDZ.UI
                     // serverNum 28 gives color 2 and num 2. Colors 0 and 2 take the red rank
                     // sprite and the others take the black one.
                     int color = serverNum / 13;// 花色
-                    int num = serverNum % 13; // 该牌面值
+                    int faceValue = serverNum % 13; // 该牌面值
 
                     UnityExtension.SetTransActive(_normalTrans[index], true);
                     UnityExtension.SetTransActive(_jokerTrans[index], false);
                     if (color == 0 || 2 == color)
                     {
-                        string resPathNum = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num.ToString());// 牌面值首张图片路径
+                        string resPathNum = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, faceValue.ToString());// 牌面值首张图片路径
                         MonoSingleton<ResourceMgr>.Instance.LoadAsync(resPathNum, typeof(Sprite), (obj) =>
                         {
                             if (_imgNormalNum[index] != null)
@@ -494,7 +494,7 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        string resPathNum = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());// 牌面值首张图片路径
+                        string resPathNum = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, faceValue.ToString());// 牌面值首张图片路径
                         MonoSingleton<ResourceMgr>.Instance.LoadAsync(resPathNum, typeof(Sprite), (obj) =>
                         {
                             if (_imgNormalNum[index] != null)
@@ -534,14 +534,14 @@ namespace DDZ.UI
             {
                 //普通牌
                 int color = serverNum / 13;// 花色
-                int num = serverNum % 13; // 该牌面值
+                int faceValue = serverNum % 13; // 该牌面值
 
                 UnityExtension.SetTransActive(_normalTrans[index], true);
                 UnityExtension.SetTransActive(_jokerTrans[index], false);
                 UnityExtension.SetTransActive(_jokerLaiziTrans[index], false);
                 if (color == 0 || 2 == color)
                 {
-                    string resPathNum = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num.ToString());// 牌面值首张图片路径
+                    string resPathNum = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, faceValue.ToString());// 牌面值首张图片路径
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(resPathNum, typeof(Sprite), (obj) =>
                     {
                         // The load may finish after this component is destroyed. Unity's
@@ -558,7 +558,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    string resPathNum = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());// 牌面值首张图片路径
+                    string resPathNum = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, faceValue.ToString());// 牌面值首张图片路径
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(resPathNum, typeof(Sprite), (obj) =>
                     {
                         if (this == null) return;
@@ -592,9 +592,9 @@ namespace DDZ.UI
                 UnityExtension.SetTransActive(_jokerLaiziTrans[index], false);
                 //普通牌
                 int color = 9;// 花色
-                int num = GameCommon.WildCard2RealNumGo(serverNum); // 该牌面值
+                int faceValue = GameCommon.WildCard2RealNumGo(serverNum); // 该牌面值
 
-                string resPathNum = string.Format(PATH_NORMAL_CARD_RES_WILD_NUM, num.ToString());// 牌面值首张图片路径
+                string resPathNum = string.Format(PATH_NORMAL_CARD_RES_WILD_NUM, faceValue.ToString());// 牌面值首张图片路径
                 MonoSingleton<ResourceMgr>.Instance.LoadAsync(resPathNum, typeof(Sprite), (obj) =>
                 {
                     if (_imgNormalNum[index].sprite != (obj as Sprite))
@@ -632,9 +632,9 @@ namespace DDZ.UI
 
                 //普通牌
                 int color = 9;// 花色
-                int num = GameCommon.WildCard2RealNumGo(serverNum); // 该牌面值
+                int faceValue = GameCommon.WildCard2RealNumGo(serverNum); // 该牌面值
 
-                string resPathNum = string.Format(PATH_NORMAL_CARD_RES_WILD_NUM, num.ToString());// 牌面值首张图片路径
+                string resPathNum = string.Format(PATH_NORMAL_CARD_RES_WILD_NUM, faceValue.ToString());// 牌面值首张图片路径
                 MonoSingleton<ResourceMgr>.Instance.LoadAsync(resPathNum, typeof(Sprite), (obj) =>
                 {
                     if (_jokerLaiziNum[index].sprite != (obj as Sprite))
@@ -654,7 +654,7 @@ namespace DDZ.UI
 
                 // For joker wilds, the large image slot shows the single-joker art for the wild's
                 // rank, not a suit.
-                string resPath = string.Format(PATH_NORMAL_CARD_SINGLE_LITTLE_JOKER, num.ToString());// 牌面值首张图片路径
+                string resPath = string.Format(PATH_NORMAL_CARD_SINGLE_LITTLE_JOKER, faceValue.ToString());// 牌面值首张图片路径
                 MonoSingleton<ResourceMgr>.Instance.LoadAsync(resPath, typeof(Sprite), (obj) =>
                 {
                     if (_jokerLaiziColorL[index].sprite != (obj as Sprite))

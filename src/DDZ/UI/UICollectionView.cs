@@ -278,13 +278,13 @@ namespace DDZ.UI
             // that.
             if (Singleton<UICollectionMgr>.Instance.CollectionResult != null && Singleton<UICollectionMgr>.Instance.CollectionResult.tabs != null && Singleton<UICollectionMgr>.Instance.CollectionResult.tabs.Count > 0)
             {
-                int num = Singleton<UICollectionMgr>.Instance.CollectionResult.tabs.Count;
+                int tabCount = Singleton<UICollectionMgr>.Instance.CollectionResult.tabs.Count;
                 // Tab buttons are reused in place, and extra ones are cloned from the template.
                 // Hiding everything first keeps surplus buttons from a longer earlier list hidden,
                 // because only the first num are shown again.
                 GameCommon.HideAllChild(m_tabBtnList_MScrollView.content);
                 GameObject go;
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < tabCount; i++)
                 {
                     if (i < m_tabBtnList_MScrollView.content.childCount)
                     {
@@ -408,9 +408,9 @@ namespace DDZ.UI
                             // and surplus ones stay hidden.
                             GameCommon.HideAllChild(content_GameObject.transform);
                             content_GameObject.SetActiveEx(true);
-                            var num = data.subTabs.Count;
+                            var subTabCount = data.subTabs.Count;
                             GameObject go;
-                            for (int i = 0; i < num; i++)
+                            for (int i = 0; i < subTabCount; i++)
                             {
                                 if (i < content_GameObject.transform.childCount)
                                 {
@@ -457,12 +457,12 @@ namespace DDZ.UI
                             // includes its own header row. The list starts at scale Y 0 and grows
                             // to full size in 0.2 seconds.
                             var content_RectTransform = content_GameObject.GetComponent<RectTransform>();
-                            content_RectTransform.sizeDelta = new Vector2(content_RectTransform.sizeDelta.x, num * 80);
+                            content_RectTransform.sizeDelta = new Vector2(content_RectTransform.sizeDelta.x, subTabCount * 80);
                             content_GameObject.transform.localScale = new Vector3(1, 0, 1);
                             content_GameObject.transform.DOScaleY(1, 0.2f);
 
                             var rectTransform1 = currClickTabBtnGo.GetComponent<RectTransform>();
-                            DOTweenModuleUI.DOSizeDelta(rectTransform1, new Vector2(rectTransform1.sizeDelta.x, (num + 1) * 80), 0.2f);
+                            DOTweenModuleUI.DOSizeDelta(rectTransform1, new Vector2(rectTransform1.sizeDelta.x, (subTabCount + 1) * 80), 0.2f);
                         }
                         else
                         {
@@ -664,9 +664,9 @@ namespace DDZ.UI
             var tabBtnList_MScrollView = uIRuntimeComponents.CurrentObject() as MScrollView;
             var tabBtnItem_GameObject = uIRuntimeComponents.CurrentObject() as GameObject;
 
-            var num = data.shelves.Count;
+            var shelfCount = data.shelves.Count;
             // One row per shelf. Each row holds its own horizontal list of rewards.
-            doushenRewardList_MScrollView.InitForLoop(itemPrefab_GameObject, 1, num, (itemInfo) => 
+            doushenRewardList_MScrollView.InitForLoop(itemPrefab_GameObject, 1, shelfCount, (itemInfo) => 
             {
                 var itemComponents = itemInfo.itemGO.GetComponent<UIRuntimeComponents>();
                 itemComponents.Reset();
@@ -817,7 +817,7 @@ namespace DDZ.UI
             // Tab 0, "全部", and tab 1 both scroll to shelf 0. Tab i scrolls to shelf i - 1. For
             // example, with tabs [全部, A, B] the targets are 0, 0, 1.
             tabBtns.Add("全部");
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < shelfCount; i++)
             {
                 tabBtns.Add(data.shelves[i].shelfName);
             }
@@ -1063,8 +1063,8 @@ namespace DDZ.UI
             var tabBtnList_MScrollView = uIRuntimeComponents.CurrentObject() as MScrollView;
             var tabBtnItem_GameObject = uIRuntimeComponents.CurrentObject() as GameObject;
 
-            var num = data.shelves.Count;
-            roleList_MScrollView.InitForLoop(itemPrefab_GameObject, 1, num, (itemInfo) =>
+            var shelfCount = data.shelves.Count;
+            roleList_MScrollView.InitForLoop(itemPrefab_GameObject, 1, shelfCount, (itemInfo) =>
             {
                 var itemComponents = itemInfo.itemGO.GetComponent<UIRuntimeComponents>();
                 itemComponents.Reset();
@@ -1193,7 +1193,7 @@ namespace DDZ.UI
             //tab列表
             var tabBtns = new List<string>();
             tabBtns.Add("全部");
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < shelfCount; i++)
             {
                 tabBtns.Add(data.shelves[i].shelfName);
             }

@@ -124,12 +124,12 @@ namespace DDZ.UI
         /// </summary>
         public static int CompareFunc(int a, int b)    //手牌排序
         {
-            int num = 0;
+            int order = 0;
             if (a != b)
             {
                 if (a >= 52 || b >= 52)
                 {
-                    num = ((a > b) ? -1 : 1);
+                    order = ((a > b) ? -1 : 1);
                 }
                 else
                 {
@@ -139,15 +139,15 @@ namespace DDZ.UI
                     int suitB = b / 13;
                     if (rankA == rankB)
                     {
-                        num = ((suitA > suitB) ? -1 : 1);
+                        order = ((suitA > suitB) ? -1 : 1);
                     }
                     else
                     {
-                        num = ((rankA > rankB) ? (-1) : 1);
+                        order = ((rankA > rankB) ? (-1) : 1);
                     }
                 }
             }
-            return num;
+            return order;
         }
 
         public virtual int GetMySex () {
@@ -645,10 +645,10 @@ namespace DDZ.UI
         /// <param name="count"></param>
         public void ShowBreakMultiple (int count) {
             if (MonoSingleton<RoomMgr>.Instance.isHundredFlowersPlayMode(MonoSingleton<RoomMgr>.Instance.curRoomId)) {
-                int num = MonoSingleton<XLManager>.Instance.GetBreakMultiple(count);
-                if (num > 1) {
+                int multiple = MonoSingleton<XLManager>.Instance.GetBreakMultiple(count);
+                if (multiple > 1) {
                     breakMultiple.gameObject.SetActiveEx(true);
-                    GameCommon.LoadImage(breakMultiple, string.Format(path, num), ImageSizeType.None, null);
+                    GameCommon.LoadImage(breakMultiple, string.Format(path, multiple), ImageSizeType.None, null);
                 }
             }
         }
@@ -1421,8 +1421,8 @@ namespace DDZ.UI
         public void GameOverLiangPai(List<int> cardArr)
         {
             List<Transform> tranArr = new List<Transform>();
-            int num = _handCardsTrans.childCount;
-            for (int i = 0; i < num; i++)
+            int handCardCount = _handCardsTrans.childCount;
+            for (int i = 0; i < handCardCount; i++)
             {
                 if (_handCardsTrans.GetChild(i).gameObject.activeSelf)
                 {
@@ -1446,16 +1446,16 @@ namespace DDZ.UI
         //获取手上剩余牌数
         public int GetActiveCardsCount()
         {
-            int num = 0;
+            int activeCount = 0;
             for (int i = 0; i < handCardComponents.Count; i++)
             {
                 XLMyCardComponent cardComponent = handCardComponents[i];
                 if (cardComponent && cardComponent.gameObject.activeSelf)
                 {
-                    num++;
+                    activeCount++;
                 }
             }
-            return num;
+            return activeCount;
         }
 
         /// <summary>
