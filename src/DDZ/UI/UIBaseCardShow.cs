@@ -473,8 +473,8 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    // Plain cards encode suit and rank as serverNum = color * 13 + num, so
-                    // serverNum 28 gives color 2 and num 2. Colors 0 and 2 take the red rank
+                    // Plain cards encode suit and rank as serverNum = color * 13 + faceValue, so
+                    // serverNum 28 gives color 2 and faceValue 2. Colors 0 and 2 take the red rank
                     // sprite and the others take the black one.
                     int color = serverNum / 13;// 花色
                     int faceValue = serverNum % 13; // 该牌面值

@@ -281,7 +281,7 @@ namespace DDZ.UI
                 int tabCount = Singleton<UICollectionMgr>.Instance.CollectionResult.tabs.Count;
                 // Tab buttons are reused in place, and extra ones are cloned from the template.
                 // Hiding everything first keeps surplus buttons from a longer earlier list hidden,
-                // because only the first num are shown again.
+                // because only the first tabCount are shown again.
                 GameCommon.HideAllChild(m_tabBtnList_MScrollView.content);
                 GameObject go;
                 for (int i = 0; i < tabCount; i++)
