@@ -74,7 +74,7 @@ namespace DDZ
 			for (int i = 0; i < allcards.Count; i++)
 			{
 				card = allcards[i];
-				// Card numbers 0..51 become a rank by num2 % 13 + 1, giving 1..13. The jokers (52,
+				// Card numbers 0..51 become a rank by card % 13 + 1, giving 1..13. The jokers (52,
 				// 53) keep their numbers so they never join a run. Server card 12 gives rank 13.
 				if (card > 51)
 				{

@@ -378,7 +378,7 @@ namespace DDZ
 								{
 									// Bomb types 4 to 10 use an offset of +2, so the effect
 									// receives 6 to 12. Every other bomb type falls through to the
-									// generic 2D bomb, and that branch leaves flag false, so the
+									// generic 2D bomb, and that branch leaves voicePlayed false, so the
 									// normal play voice still sounds afterwards.
 									if (outBombType == 4 || outBombType == 5 || outBombType == 6 || outBombType == 7 || outBombType == 8 || outBombType == 9 || outBombType == 10)
 									{

@@ -294,7 +294,7 @@ public class DLJDLeftPlayerComment : MonoBehaviour
             {
                 ShowOutOp(buchuTrans);
                 DLJingdianManager.Instance.gameFinishGaInfo.AddPassNum(1002);
-                // flag is true when the right seat is on the farmer side; flag2 is the same check
+                // prePlayerIsFarmer is true when the right seat is on the farmer side; currentPlayerIsFarmer is the same check
                 // for this left seat. The voice helper uses them to pick its line.
                 bool prePlayerIsFarmer = DLJingdianManager.Instance.rightSeatId != DLJingdianManager.Instance.dizhuSeatId
                             && DLJingdianManager.Instance.rightSeatId != DLJingdianManager.Instance.doubleDizhuSeatId;

@@ -976,7 +976,7 @@ namespace DDZ.UI
         /// <summary>
         /// Moves inactive hand cards to the end of both the list and the sibling order, keeping
         /// active cards in front in their old order. Only the first cardCount entries are scanned.
-        /// num drops on each move, so a card already moved to the tail is not looked at again; i
+        /// cardCount drops on each move, so a card already moved to the tail is not looked at again; i
         /// does not advance after a removal because the next card has shifted into slot i.
         /// </summary>
         public void ZhengLiPai()
