@@ -675,10 +675,10 @@ namespace DDZ
         /// </summary>
         public void UpdateWatchHideTips()
         {
-            int num = Singleton<DiscountStoreMgr>.Instance.GetTableKDPCount();
+            int kdpCount = Singleton<DiscountStoreMgr>.Instance.GetTableKDPCount();
             // -1 means the table buy-item info has not arrived yet. The method requests it and
             // returns; it is expected to run again once the data is in.
-            if (num == -1)
+            if (kdpCount == -1)
             {
                 Singleton<DiscountStoreMgr>.Instance.SendGetTableBuyItemsInfo(REQ_SOURCE_TYPE.OPEN_VIEW);
                 return;
@@ -692,7 +692,7 @@ namespace DDZ
             // With no spectator items left, the tip shows the diamond price and the background is
             // widened to fit the text plus 50 px of padding; otherwise the red badge shows the
             // remaining round count.
-            if (num <= 0)
+            if (kdpCount <= 0)
             {
                 int value = tableInfo.baseCardItemDiamondPrice;
                 UnityEngine.UI.Text component = _btnWatchHideTips.Find("bg/txt_tips").GetComponent<UnityEngine.UI.Text>();
@@ -709,15 +709,15 @@ namespace DDZ
                 _btnWatchHideTips.gameObject.SetActive(value: false);
                 // Counts above 999 are capped at 999 and the suffix is drawn in a smaller font so
                 // the badge text still fits.
-                if (num > 999)
+                if (kdpCount > 999)
                 {
-                    num = 999;
+                    kdpCount = 999;
                     component3.supportRichText = true;
-                    component3.text = string.Format("{0}<size=18>局</size>", num);
+                    component3.text = string.Format("{0}<size=18>局</size>", kdpCount);
                 }
                 else
                 {
-                    component3.text = num + "局";
+                    component3.text = kdpCount + "局";
                 }
             }
         }

@@ -167,8 +167,8 @@ namespace DDZ
             }
             if (cardInfo.Count > cardList.Count)
             {
-                var num = cardInfo.Count - cardList.Count;
-                for (var i = 0; i < num; i++)
+                var missingCount = cardInfo.Count - cardList.Count;
+                for (var i = 0; i < missingCount; i++)
                 {
                     GameObject pre;
                     if (parent == _myOutCardParent || parent == _robotOutCardParent)

@@ -601,11 +601,11 @@ namespace DDZ
         /// </summary>
         public void UpdateWatchHideTips() 
         {
-            int num = Singleton<DiscountStoreMgr>.Instance.GetTableKDPCount();
+            int kdpCount = Singleton<DiscountStoreMgr>.Instance.GetTableKDPCount();
 
             // A count of -1 means the item info has not arrived yet. The info is requested and the
             // tips are left as they are until the response triggers another update.
-            if (num == -1)
+            if (kdpCount == -1)
             {
                 Singleton<DiscountStoreMgr>.Instance.SendGetTableBuyItemsInfo(1);
                 return;
@@ -615,7 +615,7 @@ namespace DDZ
                 return;
             // When no uses remain, the diamond price is shown in the tip bubble instead of the use
             // count.
-            if (num <= 0)
+            if (kdpCount <= 0)
             {
                 var price = tableInfo.baseCardItemDiamondPrice;
                 var priceDesc = _btnWatchHideTips.Find("bg/txt_tips").GetComponent<Text>();
@@ -635,14 +635,14 @@ namespace DDZ
                 _btnWatchHideTips.gameObject.SetActive(false);
                 // Counts above 999 are capped at 999, and the unit suffix is drawn smaller using
                 // rich text.
-                if (num > 999) {
-                    num = 999;
+                if (kdpCount > 999) {
+                    kdpCount = 999;
                     numText.supportRichText = true;
-                    numText.text = $"{num}<size=18>局</size>";
+                    numText.text = $"{kdpCount}<size=18>局</size>";
                 }
                 else
                 {
-                    numText.text = num.ToString() + "局";
+                    numText.text = kdpCount.ToString() + "局";
                 }
             }
         }

@@ -143,8 +143,8 @@ namespace DDZ
 				{
 					// The local player's designation flies to a point mirrored about the parent's
 					// x and 300 units above. For example, parent x = 400 gives endPos.x = -200.
-					float num = parent.localPosition.x / 2f;
-					endPos = new Vector3(0f - num, pos.y + 300f, pos.z);
+					float halfParentX = parent.localPosition.x / 2f;
+					endPos = new Vector3(0f - halfParentX, pos.y + 300f, pos.z);
 				}
 				else if (seat == tableSeat3)
 				{
@@ -243,17 +243,17 @@ namespace DDZ
 			MonoSingleton<DecorationEffectManager>.Instance.ClearEffect(targetParentNode);
 			// The pendant gets its own canvas sorted 4 above the enclosing UI layer, so its effect
 			// draws over the head. This needs a UICanvasLayer ancestor with a Canvas.
-			int num = base.gameObject.GetComponentInParent(typeof(UICanvasLayer)).GetComponent<Canvas>().sortingOrder;
+			int sortingOrder = base.gameObject.GetComponentInParent(typeof(UICanvasLayer)).GetComponent<Canvas>().sortingOrder;
 			Canvas canvas = targetParentNode.gameObject.TryAddComponent<Canvas>();
 			targetParentNode.gameObject.SetActiveEx(true);
 			canvas.pixelPerfect = false;
 			canvas.overrideSorting = true;
-			canvas.sortingOrder = num + 4;
+			canvas.sortingOrder = sortingOrder + 4;
 			// Config lookup order is effect prefab, then local image, then web picture.
 			if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out var value, $"item:{woreItemData?.kindId}", "prefabPath"))
 			{
 				_guajianImg.GetComponent<Graphic>().color = new Color(1f, 1f, 1f, 0f);
-				MonoSingleton<DecorationEffectManager>.Instance.SetEffectShow(num, targetParentNode, Convert.ToInt32(woreItemData.kindId), value);
+				MonoSingleton<DecorationEffectManager>.Instance.SetEffectShow(sortingOrder, targetParentNode, Convert.ToInt32(woreItemData.kindId), value);
 			}
 			else if (Singleton<ConfigFormMgr>.Instance.TryGetString("item", out var value2, $"item:{woreItemData?.kindId}", "imagePath"))
 			{
@@ -421,10 +421,10 @@ namespace DDZ
 		{
 			// The rank badge hides itself after 20 seconds. Calling this again schedules another
 			// hide without cancelling the earlier one.
-			int num = 20;
+			int hideSeconds = 20;
 			rankNode.gameObject.SetActiveEx(true);
 			rankNode.Find("text_rank").GetComponent<Text>().text = $"{rank}名";
-			Invoke("HideRankNode", num);
+			Invoke("HideRankNode", hideSeconds);
 		}
 
 		public void HideRankNode()

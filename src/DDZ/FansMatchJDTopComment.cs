@@ -919,8 +919,8 @@ namespace DDZ
             }
             // A count of -1 means no data yet; it triggers a request and the reply path is
             // expected to call this again.
-            int num = Singleton<DiscountStoreMgr>.Instance.GetTableKDPCount();
-            if (num == -1) //返回默认值-1，刷新
+            int kdpCount = Singleton<DiscountStoreMgr>.Instance.GetTableKDPCount();
+            if (kdpCount == -1) //返回默认值-1，刷新
             {
                 Singleton<DiscountStoreMgr>.Instance.SendGetTableBuyItemsInfo(1);
                 return;
@@ -934,7 +934,7 @@ namespace DDZ
 
             // With no peeks left the price tip shows; its background is sized to the text plus 50
             // units of padding.
-            if (num <= 0)
+            if (kdpCount <= 0)
             {
                 int priceInt = tableInfo.baseCardItemDiamondPrice;
                 var priceTxt = _btnWatchHideTips.Find("bg/txt_tips").GetComponent<Text>();
@@ -952,15 +952,15 @@ namespace DDZ
                 _btnWatchHideTips.gameObject.SetActiveEx(false);   //免费也要展示购买次数
 
                 // Counts above 999 show as 999 with a smaller unit label.
-                if (num > 999)
+                if (kdpCount > 999)
                 {
-                    num = 999;
+                    kdpCount = 999;
                     txt_number.supportRichText = true;
-                    txt_number.text = $"{num}<size=18>局</size>";
+                    txt_number.text = $"{kdpCount}<size=18>局</size>";
                 }
                 else
                 {
-                    txt_number.text = num.ToString() + "局";
+                    txt_number.text = kdpCount.ToString() + "局";
                 }
             }
         }

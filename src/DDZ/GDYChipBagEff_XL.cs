@@ -202,19 +202,19 @@ namespace DDZ
                 }
                 return;
             }
-            float num = (x + x2) / 2f;
+            float midX = (x + x2) / 2f;
             // This is the y of the straight line at the midpoint, which is the average of y and
-            // y2; adding |num2 - y| lifts it by half the height gap. Example: y=0, y2=4 gives 2,
+            // y2; adding |controlY - y| lifts it by half the height gap. Example: y=0, y2=4 gives 2,
             // raised to 4.
-            float num2 = (y2 - y) * (num - x) / (x2 - x) + y;
-            num2 += Math.Abs(num2 - y);
+            float controlY = (y2 - y) * (midX - x) / (x2 - x) + y;
+            controlY += Math.Abs(controlY - y);
             // When the two heights are within 1 unit the lift above is too small to see, so the
             // control point is set 3 units above the start.
             if (Math.Abs(y - y2) < 1f)
             {
-                num2 = y + 3f;
+                controlY = y + 3f;
             }
-            Vector3 controlPos = new Vector3(num, num2, z);
+            Vector3 controlPos = new Vector3(midX, controlY, z);
             Vector3[] path = Bezier2Path(position, controlPos, bagNewPosition);
             if (y2 > y)
             {

@@ -307,13 +307,13 @@ namespace DDZ
                                     //显示上家牌
                                     foreach (var card in GDYManager.Instance.tableInfo.stat.topSortCards)
                                     {
-                                        int num = card[1];
+                                        int serverNum = card[1];
                                         var isWild = card[1] != card[0];
                                         GameObject cardtmp = Instantiate(_cardPrefab_M, myOutCardsTran);
                                         cardtmp.transform.LocalNormalize();
                                         cardtmp.transform.localScale = GDYManager.Instance.OUT_CARD_SCALE;
                                         GDYCardEndComponent cardEnd = cardtmp.AddComponent<GDYCardEndComponent>();
-                                        cardEnd.SetCardInfoByServerNum(card[0], num, false, isWild);
+                                        cardEnd.SetCardInfoByServerNum(card[0], serverNum, false, isWild);
                                         cardEnd.SetAnDizhuShow(false);
                                         cardEnd.SetDizhuShow(false);
                                         cardEnd.SetGrayShow(false);
@@ -508,7 +508,7 @@ namespace DDZ
                 // down reads it as well.
                 foreach (var card in sortCards)
                 {
-                    int num = card[1];
+                    int serverNum = card[1];
                     var isWild = card[1] != card[0];
                     //最后一次前端判断是否是wild
                     if (islast)
@@ -539,7 +539,7 @@ namespace DDZ
                                     cardtmp.transform.LocalNormalize();
                                     cardtmp.transform.localScale = GDYManager.Instance.OUT_CARD_SCALE;
                                     GDYCardEndComponent cardEnd = cardtmp.AddComponent<GDYCardEndComponent>();
-                                    cardEnd.SetCardInfoByServerNum(card[0], num, false, isWild, islast);
+                                    cardEnd.SetCardInfoByServerNum(card[0], serverNum, false, isWild, islast);
                                     cardEnd.SetAnDizhuShow(false);
                                     cardEnd.SetDizhuShow(false);
                                     cardEnd.SetGrayShow(islast);
@@ -618,7 +618,7 @@ namespace DDZ
             for (int i = 0; i < outcards.Count; i++)
             {
                 var card = outsortcards[i];
-                int num = card[1];
+                int serverNum = card[1];
                 var isWild = card[1] != card[0];
                 //遍历已有手牌  找到编号相同并且选中状态的牌  那张牌隐藏  创建新的牌显示到打牌区域
                 foreach (var mycard in mycardslist)
@@ -631,7 +631,7 @@ namespace DDZ
                             cardtmp.transform.LocalNormalize();
                             cardtmp.transform.localScale = GDYManager.Instance.OUT_CARD_SCALE;
                             GDYCardEndComponent cardEnd = cardtmp.AddComponent<GDYCardEndComponent>();
-                            cardEnd.SetCardInfoByServerNum(card[0], num, false, isWild);
+                            cardEnd.SetCardInfoByServerNum(card[0], serverNum, false, isWild);
                             cardEnd.SetAnDizhuShow(false);
                             cardEnd.SetDizhuShow(false);
                             cardEnd.SetGrayShow(false);

@@ -499,7 +499,7 @@ namespace DDZ
                 int j = 0;
                 foreach (var sortCard in sortCards)
                 {
-                    int num = sortCard[1];
+                    int serverNum = sortCard[1];
                     bool collected = sortCard[1] != sortCard[0];
 
                     // In the reveal, the collected mark comes only from the card's point being one
@@ -544,7 +544,7 @@ namespace DDZ
                             outCard.transform.LocalNormalize();
                             outCard.transform.localScale = GDYManager_XL.Instance.OUT_CARD_SCALE;
                             GDYCardEndComponent cardEnd = outCard.TryAddComponent<GDYCardEndComponent>();
-                            cardEnd.SetCardInfoByServerNum(sortCard[0], num, false, collected, islast);
+                            cardEnd.SetCardInfoByServerNum(sortCard[0], serverNum, false, collected, islast);
                             cardEnd.SetAnDizhuShow(false);
                             cardEnd.SetDizhuShow(false);
                             cardEnd.SetGrayShow(islast);

@@ -580,9 +580,9 @@ namespace DDZ
             }
             if (kdpCount <= 0)
             {
-                int num = tableinfo.baseCardItemDiamondPrice;
+                int diamondPrice = tableinfo.baseCardItemDiamondPrice;
                 var txtDiamond = _btnWatchHideTips.Find("bg/txt_tips").GetComponent<Text>();
-                txtDiamond.text = num.ToString();
+                txtDiamond.text = diamondPrice.ToString();
                 var recTr = _btnWatchHideTips.Find("bg").GetComponent<RectTransform>();
                 // The tip background is widened to fit the price text, with 50 units of padding,
                 // so longer prices do not overflow.
@@ -592,21 +592,21 @@ namespace DDZ
             }
             else
             {
-                int num = kdpCount;
+                int shownCount = kdpCount;
                 Text txtCount = _witchHideRed.Find("txt_redPoint").GetComponent<Text>();
                 _witchHideRed.gameObject.SetActive(true);
                 _btnWatchHideTips.gameObject.SetActive(false);
                 // Counts above 999 show as 999, with the unit text in a smaller rich-text size so
                 // the badge keeps its width.
-                if (num > 999)
+                if (shownCount > 999)
                 {
-                    num = 999;
+                    shownCount = 999;
                     txtCount.supportRichText = true;
-                    txtCount.text = $"{num}<size=18>局</size>";
+                    txtCount.text = $"{shownCount}<size=18>局</size>";
                 }
                 else
                 {
-                    txtCount.text = num.ToString() + "局";
+                    txtCount.text = shownCount.ToString() + "局";
                 }
             }
         }

@@ -2062,8 +2062,8 @@ namespace DDZ
         {
             if (list != null && list.Count > 0)
             {
-                var num = CommonTools.RandomInt(0, list.Count - 1);
-                if (ConfigFormMgr.Instance.TryGetString("voice", out var path, list[num], "path"))
+                var randomIndex = CommonTools.RandomInt(0, list.Count - 1);
+                if (ConfigFormMgr.Instance.TryGetString("voice", out var path, list[randomIndex], "path"))
                 {
                     //设置音量并播放音效
                     SoundMgr.Instance.UpdateSoundVolume(SoundMgr.Instance.GetSoundVolume()*0.3f,true);

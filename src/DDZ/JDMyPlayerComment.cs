@@ -328,13 +328,13 @@ namespace DDZ
 		{
 			// The count is captured before the delay. If the caller changes the list afterwards,
 			// the loop still reads that many entries.
-			int num = myoutcardslist.Count;
+			int outCardCount = myoutcardslist.Count;
 			Sequence sequence = DOTween.Sequence();
 			sequence.AppendInterval(0.033333335f);
 			sequence.AppendCallback(delegate()
 			{
 				ClearOutCards();
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < outCardCount; i++)
 				{
 					GameObject gameObject = UnityEngine.Object.Instantiate(_cardPrefab_M, this.myOutCardsTran);
 					gameObject.transform.LocalNormalize();

@@ -260,7 +260,7 @@ namespace DDZ
         {
             // The count is captured now, but the list itself is read later inside the callback, so
             // it must not be changed before the delay ends.
-            var num = myoutcardslist.Count;
+            var outCardCount = myoutcardslist.Count;
             // Rebuilding is delayed by one interval of 1/30 s and runs inside the callback, so the
             // clear and the new cards happen together after the table layout for the rejoin has
             // been applied.
@@ -269,7 +269,7 @@ namespace DDZ
             seq.AppendCallback(() =>
             {
                 ClearOutCards();
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < outCardCount; i++)
                 {
                     GameObject card = Instantiate(_cardPrefab_M, myOutCardsTran);
                     card.transform.LocalNormalize();

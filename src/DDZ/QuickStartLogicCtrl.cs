@@ -190,7 +190,7 @@ namespace DDZ
 					if (curRoomInfo != null)
 					{
 						// Coins counted here are the player's chips plus the chips at the table.
-						long num = UserData.Instance.chip + UserData.Instance.tableChip;
+						long chipsTotal = UserData.Instance.chip + UserData.Instance.tableChip;
 						GameCommon.ColorDebug(string.Concat(new string[]
 						{
 							"qatester say minCoin:",
@@ -205,15 +205,15 @@ namespace DDZ
 						// afford to enter.
 						if (RoomMgr.Instance.keepHighLevel)
 						{
-							GameCommon.ColorDebug("qatester say keepHighLevel:" + RoomMgr.Instance.keepHighLevel.ToString() + "  userChip:" + num.ToString(), null);
+							GameCommon.ColorDebug("qatester say keepHighLevel:" + RoomMgr.Instance.keepHighLevel.ToString() + "  userChip:" + chipsTotal.ToString(), null);
 							// A maxCoin of -1 means the room has no upper limit.
-							if ((curRoomInfo.maxCoin == -1L || num <= curRoomInfo.maxCoin) && curRoomInfo.notSupportQuickstart == 0)
+							if ((curRoomInfo.maxCoin == -1L || chipsTotal <= curRoomInfo.maxCoin) && curRoomInfo.notSupportQuickstart == 0)
 							{
 								this.UpdateQuickStartData(false, curRoomInfo.id, curRoomInfo.mixId, selectSession.playMode, curRoomInfo.name, selectSession.session, 0);
 								return;
 							}
 						}
-						else if (num >= curRoomInfo.minCoin && (curRoomInfo.maxCoin == -1L || num <= curRoomInfo.maxCoin) && curRoomInfo.notSupportQuickstart == 0)
+						else if (chipsTotal >= curRoomInfo.minCoin && (curRoomInfo.maxCoin == -1L || chipsTotal <= curRoomInfo.maxCoin) && curRoomInfo.notSupportQuickstart == 0)
 						{
 							this.UpdateQuickStartData(false, curRoomInfo.id, curRoomInfo.mixId, selectSession.playMode, curRoomInfo.name, selectSession.session, 0);
 							return;
@@ -257,7 +257,7 @@ namespace DDZ
 		{
 			if (sessionInfo != null && sessionInfo.rooms != null)
 			{
-				long num = UserData.Instance.chip + UserData.Instance.tableChip;
+				long chipsTotal = UserData.Instance.chip + UserData.Instance.tableChip;
 				// Rooms are scanned from the end, so the last fitting entry in the list wins. The
 				// coin check ignores notSupportQuickstart.
 				for (int i = sessionInfo.rooms.Count - 1; i >= 0; i--)
@@ -274,7 +274,7 @@ namespace DDZ
 						", room.name:",
 						roomInfo.name
 					}), null);
-					if (num >= roomInfo.minCoin && (roomInfo.maxCoin == -1L || num <= roomInfo.maxCoin))
+					if (chipsTotal >= roomInfo.minCoin && (roomInfo.maxCoin == -1L || chipsTotal <= roomInfo.maxCoin))
 					{
 						return roomInfo;
 					}

@@ -55,8 +55,8 @@ namespace DDZ
             // Reads allCardGroup[0], so an empty list throws here before anything is shown.
             ResizeView(allCardGroup);
             transform.gameObject.SetActive(value: true);
-            int num = CommonTools.MathMax(allCardGroup.Count, _listVerticalGroup.Count);
-            for (int i = 0; i < num; i++)
+            int maxCount = CommonTools.MathMax(allCardGroup.Count, _listVerticalGroup.Count);
+            for (int i = 0; i < maxCount; i++)
             {
                 if (i >= _listVerticalGroup.Count)
                 {
@@ -118,8 +118,8 @@ namespace DDZ
         /// </summary>
         private void SetOneGroup(CardGroup cardGroup, Transform parent)
         {
-            int num = CommonTools.MathMax(cardGroup.CardList.Count, parent.childCount);
-            for (int i = 0; i < num; i++)
+            int maxCount = CommonTools.MathMax(cardGroup.CardList.Count, parent.childCount);
+            for (int i = 0; i < maxCount; i++)
             {
                 if (i >= parent.childCount)
                 {

@@ -40,19 +40,19 @@ namespace DDZ
 			base.gameObject.SetActive(value: true);
 			TianLZ.SetActive(type == 0);
 			DiLZ.SetActive(type == 1);
-			int num2 = rand.Next(0, 13);
+			int decoy1 = rand.Next(0, 13);
 			// Draw again until the second decoy differs from the first, so both are distinct
 			// values in 0..12.
-			int num3 = num2;
-			while (num3 == num2)
+			int decoy2 = decoy1;
+			while (decoy2 == decoy1)
 			{
-				num3 = rand.Next(0, 13);
+				decoy2 = rand.Next(0, 13);
 			}
 			// With num == -1 no faces are loaded and the images keep their previous sprites.
 			if (num != -1)
 			{
-				LoadImage(temp1, num2);
-				LoadImage(temp2, num3);
+				LoadImage(temp1, decoy1);
+				LoadImage(temp2, decoy2);
 				LoadImage(shuzi, num);
 			}
 			SoundMgr.Instance.PlayVoice("effect_tdlz_sel_card_anim");

@@ -234,7 +234,7 @@ namespace DDZ
                             {
                                 // The displayed number comes from card[1], the value the card
                                 // plays as, not the dealt card[0].
-                                int num = card[1];
+                                int serverNum = card[1];
                                 // card[0] is the card as dealt and card[1] the value it is shown
                                 // as; they differ only when a wild stood in for another card.
                                 bool closeWild = (card[1] != card[0]) ? true : false; // 有wild时才会闭上WildEye
@@ -242,7 +242,7 @@ namespace DDZ
                                 cardPanel.transform.LocalNormalize();
                                 cardPanel.transform.localScale = TALVARIOManager.Instance.OUT_CARD_SCALE;
                                 TALVARIOCardEndComponent component = cardPanel.AddComponent<TALVARIOCardEndComponent>();
-                                component.SetCardInfoByServerNum(card[0], num, false, closeWild, false);
+                                component.SetCardInfoByServerNum(card[0], serverNum, false, closeWild, false);
                                 component.SetAnDizhuShow(false);
                                 component.SetDizhuShow(false);
                                 component.SetGrayShow(false);
@@ -658,7 +658,7 @@ namespace DDZ
                 // from outcards.
                 foreach (var card in sortCards)
                 {
-                    int num = card[1];
+                    int serverNum = card[1];
                     // Same rule as on reconnect: a wild that played as another value keeps its eye
                     // closed.
                     bool closeWild = (card[1] != card[0]) ? true : false; // 有wild时才会闭上WildEye
@@ -680,7 +680,7 @@ namespace DDZ
                     cardPanel.transform.LocalNormalize();
                     cardPanel.transform.localScale = TALVARIOManager.Instance.OUT_CARD_SCALE;
                     TALVARIOCardEndComponent component = cardPanel.AddComponent<TALVARIOCardEndComponent>();
-                    component.SetCardInfoByServerNum(card[0], num, false, closeWild, islast);
+                    component.SetCardInfoByServerNum(card[0], serverNum, false, closeWild, islast);
                     component.SetDizhuShow(false);
                     component.SetAnDizhuShow(false);
                     // Revealed cards are grayed at once, live plays stay in color.

@@ -423,13 +423,13 @@ namespace DDZ
                                 //是什么牌型
                                 foreach (var _item in MonoSingleton<TALVARIOManager>.Instance.tableInfo.stat.topSortCards)
                                 {
-                                    var num = _item[1];
+                                    var serverNum = _item[1];
                                     var isdouble = _item[1] != _item[0];
                                     var cardUI = Instantiate(_cardPrefab_M, outcardsTran);
                                     cardUI.transform.LocalNormalize();
                                     cardUI.transform.localScale = MonoSingleton<TALVARIOManager>.Instance.OUT_CARD_SCALE;
                                     var card = cardUI.AddComponent<UI.TALVARIOCardEndComponent>();
-                                    card.SetCardInfoByServerNum(_item[0], num, false, isdouble, false);//拿大王改成huojian
+                                    card.SetCardInfoByServerNum(_item[0], serverNum, false, isdouble, false);//拿大王改成huojian
                                     card.SetAnDizhuShow(false);
                                     card.SetDizhuShow(false);
                                     card.SetGrayShow(false);
@@ -589,7 +589,7 @@ namespace DDZ
 
                 foreach (var _item in sortCards)
                 {
-                    var num = _item[1];
+                    var serverNum = _item[1];
                     // A pair with two different numbers marks a substituted card; in the final
                     // reveal only the wild-3 point is flagged this way.
                     var isdouble = _item[1] != _item[0];
@@ -610,7 +610,7 @@ namespace DDZ
                     cardUI.transform.LocalNormalize();
                     cardUI.transform.localScale = MonoSingleton<TALVARIOManager>.Instance.OUT_CARD_SCALE;
                     var card = cardUI.AddComponent<UI.TALVARIOCardEndComponent>();
-                    card.SetCardInfoByServerNum(_item[0], num, false, isdouble, islast);//拿大王改成huojian
+                    card.SetCardInfoByServerNum(_item[0], serverNum, false, isdouble, islast);//拿大王改成huojian
                     card.SetDizhuShow(false);
                     card.SetAnDizhuShow(false);
                     // Final-hand cards are shown grayed, while played cards are shown in full

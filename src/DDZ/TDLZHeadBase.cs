@@ -212,8 +212,8 @@ namespace DDZ
 		protected void UpdateTitle(int titleGrade, float scaleSize = 0.85f, string userName = "")
 		{
 			// Grades below 1 clamp to index 0.
-			int num = Mathf.Max(0, titleGrade - 1);
-			int needIndex = Singleton<UserTitleMgr>.Instance.CountTitleBg(num);
+			int gradeIndex = Mathf.Max(0, titleGrade - 1);
+			int needIndex = Singleton<UserTitleMgr>.Instance.CountTitleBg(gradeIndex);
 			_ = Singleton<UserTitleMgr>.Instance.titleBg[needIndex];
 			// An empty name hides both the name text and its background.
 			bool noUserName = string.IsNullOrEmpty(userName);
