@@ -81,13 +81,13 @@ namespace DDZ.UI {
             // Cards 0 to 51 map to suit serverNum / 13 and rank serverNum % 13; 27 gives suit 2
             // and rank 1.
             int color = serverNum / 13;
-            int num = serverNum % 13;
+            int rank = serverNum % 13;
             _normalTrans.SetTransActive(true);
             _jokerTrans.SetTransActive(false);
             // Suits 0 and 2 use the red number sprites, 1 and 3 the black ones.
             if (color == 0 || 2 == color)
             {
-                string pathByNum = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num.ToString());
+                string pathByNum = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, rank.ToString());
                 MonoSingleton<ResourceMgr>.Instance.LoadAsync(pathByNum, typeof(Sprite), (obj) =>
                 {
                     if (_imgNormalNum != null)
@@ -99,7 +99,7 @@ namespace DDZ.UI {
             }
             else
             {
-                string pathByNum = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());
+                string pathByNum = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
                 MonoSingleton<ResourceMgr>.Instance.LoadAsync(pathByNum, typeof(Sprite), (obj) =>
                 {
                     if (_imgNormalNum != null)

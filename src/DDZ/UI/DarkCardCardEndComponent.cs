@@ -109,7 +109,7 @@ namespace DDZ.UI
             {
                 //普通牌
                 int suit = serverNum / 13;
-                int num = serverNum % 13;
+                int rank = serverNum % 13;
                 // Only on these two tables, numbers from 100 up are shifted down by 100 before
                 // splitting; 127 gives the same suit and rank as 27.
                 if(DDZUIMgr.Instance.GetWindowActive<UITableGDY_XL>() || DDZUIMgr.Instance.GetWindowActive<GuideUITableGDY_XL>())
@@ -117,7 +117,7 @@ namespace DDZ.UI
                     if (serverNum >= 100)
                     {
                         suit = (serverNum - 100) / 13;
-                        num = (serverNum - 100) % 13;
+                        rank = (serverNum - 100) % 13;
                     }
                 }
 
@@ -127,7 +127,7 @@ namespace DDZ.UI
                 // Suits 0 and 2 use red number sprites, every other suit uses black ones.
                 if (suit == 0 || 2 == suit)
                 {
-                    string path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num.ToString());
+                    string path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, rank.ToString());
 
                     ResourceMgr.Instance.LoadAsync(path, typeof(Sprite), obj =>
                     {
@@ -138,7 +138,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    string path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());
+                    string path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
                     ResourceMgr.Instance.LoadAsync(path, typeof(Sprite), obj =>
                     {
                         if (_imgNormalNum != null && obj != null)

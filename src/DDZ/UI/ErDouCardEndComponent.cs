@@ -97,14 +97,14 @@ namespace DDZ.UI
             {
                 //普通牌
                 int suit = serverNum / 13;
-                int num = serverNum % 13;
+                int rank = serverNum % 13;
 
                 _normalTrans.SetTransActive(true);
                 _jokerTrans.SetTransActive(false);
 
                 if (suit == 0 || 2 == suit)
                 {
-                    string path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num.ToString());
+                    string path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, rank.ToString());
 
                     ResourceMgr.Instance.LoadAsync(path, typeof(Sprite), obj =>
                     {
@@ -114,7 +114,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    string path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());
+                    string path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
                     ResourceMgr.Instance.LoadAsync(path, typeof(Sprite), obj =>
                     {
                         if (_imgNormalNum != null && obj != null)

@@ -101,7 +101,7 @@ namespace DDZ.UI
                 // Normal cards encode suit as serverNum / 13 and rank as serverNum % 13, e.g. 27
                 // gives suit 2 and rank 1.
                 int color = serverNum / 13;
-                int num = serverNum % 13;
+                int rank = serverNum % 13;
                 bool isXLMode = DDZUIMgr.Instance.GetWindowActive<UITableGDY_XL>() || DDZUIMgr.Instance.GetWindowActive<GuideUITableGDY_XL>();
                 
 				// In the XL table windows, values of 100 and up carry an offset of 100, e.g. 127
@@ -109,7 +109,7 @@ namespace DDZ.UI
 				if (isXLMode && serverNum >= 100)
 				{
                     color = (serverNum - 100) / 13;
-                    num = (serverNum - 100) % 13;
+                    rank = (serverNum - 100) % 13;
 				}
                 // 普通卡牌
                 _normalTrans.SetTransActive(true);
@@ -117,7 +117,7 @@ namespace DDZ.UI
                 // 红色或者方块
                 if (0 == color || 2 == color)
                 {
-                    var resName = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num.ToString());
+                    var resName = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, rank.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(resName, typeof(Sprite), obj =>
                     {
                         if (_imgNormalNum != null)
@@ -132,7 +132,7 @@ namespace DDZ.UI
                 // 黑色或者梅花
                 else
                 {
-                    var resName = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());
+                    var resName = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(resName, typeof(Sprite), obj =>
                     {
                         if (_imgNormalNum != null)

@@ -672,8 +672,8 @@ namespace DDZ.UI
             for (int i = 0; i < myCardsTran.childCount; i++)
             {
                 var card = myCardsTran.GetChild(i).GetComponent<TALVARIOCardEndgameClickable>();
-                int num = card.cardnum % 13;
-                if (num != 4 && num != 9 && num != 12)
+                int rank = card.cardnum % 13;
+                if (rank != 4 && rank != 9 && rank != 12)
                     continue;
                 Transform outTran = Instantiate(card.transform, transform);
                 outTran.position = card.transform.position;

@@ -184,15 +184,15 @@ namespace DDZ.UI
             NianpaiPanel.DOFade(0.5f, 0.2f);
             
 
-            // Picks the child model by value: num + 1 gives the child name. Jokers, remainders
-            // above 9 and card 39 map to num -1, so they use child "0". For example, card 15 gives
+            // Picks the child model by value: rank + 1 gives the child name. Jokers, remainders
+            // above 9 and card 39 map to rank -1, so they use child "0". For example, card 15 gives
             // remainder 2 and uses child "3".
-            int num = cuopaiCardNum % 13;
-            if (GameCommon.IsJoker(cuopaiCardNum) || num > 9 || cuopaiCardNum == 39)
+            int rank = cuopaiCardNum % 13;
+            if (GameCommon.IsJoker(cuopaiCardNum) || rank > 9 || cuopaiCardNum == 39)
             {
-                num = -1;
+                rank = -1;
             }
-            cuoPaiGo = NianPaiRoot.transform.Find((num + 1).ToString()).gameObject;
+            cuoPaiGo = NianPaiRoot.transform.Find((rank + 1).ToString()).gameObject;
             // Position and rotation are reset because the model is reused across reveals.
             cuoPaiGo.transform.position = nianPaiEndTran.position;
             cuoPaiGo.transform.rotation = Quaternion.Euler(Vector3.zero);

@@ -74,9 +74,9 @@ namespace DDZ.UI
             }
             // Only the rank is kept, and every card uses the black sprite set; e.g. 27 gives rank
             // 1.
-            int num = serverNum % 13;
+            int rank = serverNum % 13;
             string path;
-            path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());
+            path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
             MonoSingleton<ResourceMgr>.Instance.LoadAsync(path, typeof(Sprite), obj =>
             {
                 _imgNormalNum.sprite = obj as Sprite;

@@ -122,14 +122,14 @@ namespace DDZ.UI
                 // Example: 41 gives suit 3 and rank 2; suits 0 and 2 use the red number sprites, 1
                 // and 3 the black ones.
                 int colorType = serverNum / 13;
-                int num = serverNum % 13;
+                int rank = serverNum % 13;
                 _normalTrans.SetTransActive(true);
                 _jokerTrans.SetTransActive(false);
                 if (_bao != null)
                 {
                     // A marked rank shows the marker enlarged to 1.2, any other rank hides it by
                     // zero scale.
-                    _bao.localScale = MonoSingleton<GuideXLManager>.Instance.isBaoCard(num)
+                    _bao.localScale = MonoSingleton<GuideXLManager>.Instance.isBaoCard(rank)
                         ? new Vector3(1.2f, 1.2f, 1.2f)
                         : Vector3.zero;
                 }
@@ -137,7 +137,7 @@ namespace DDZ.UI
                 if (colorType == 0 || 2 == colorType)
                 {
                     // 红色
-                    path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num.ToString());
+                    path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, rank.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(path, typeof(Sprite), obj =>
                     {
                         if (_imgNormalNum != null && obj != null)
@@ -149,7 +149,7 @@ namespace DDZ.UI
                 else
                 {
                     // 黑色
-                    path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());
+                    path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(path, typeof(Sprite), obj =>
                     {
                         if (_imgNormalNum != null && obj != null)

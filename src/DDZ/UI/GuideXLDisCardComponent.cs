@@ -178,15 +178,15 @@ namespace DDZ.UI
                 // Suit is serverNum / 13 and rank is serverNum % 13; for example 40 gives suit 3
                 // and rank 1.
                 int type = serverNum / 13;
-                int num = serverNum % 13;
+                int rank = serverNum % 13;
                 if (transBao)
                 {
-                    transBao.localScale = (MonoSingleton<GuideXLManager>.Instance.isBaoCard(num)) ? new Vector3(0.8f, 0.8f, 0.8f) : Vector3.zero;
+                    transBao.localScale = (MonoSingleton<GuideXLManager>.Instance.isBaoCard(rank)) ? new Vector3(0.8f, 0.8f, 0.8f) : Vector3.zero;
                 }
                 // Suits 0 and 2 use the red number sprites, and suits 1 and 3 the black ones.
                 if (type == 0 || type == 2)
                 {
-                    string full_resNum = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num.ToString());
+                    string full_resNum = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, rank.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(full_resNum, typeof(Sprite), (obj) =>
                     {
                         // Sprites arrive asynchronously; the null check skips the assignment if
@@ -200,7 +200,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    string full_resNum = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());
+                    string full_resNum = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(full_resNum, typeof(Sprite), (obj) =>
                     {
                         if (_imgNormalNum != null)

@@ -204,10 +204,10 @@ namespace DDZ.UI
 
             if (GameCommon.IsOrdinaryCardGo(serverNum))
             {
-                // Example: serverNum 27 gives type 2 and num 1. Types 0 and 2 use the red number
+                // Example: serverNum 27 gives type 2 and rank 1. Types 0 and 2 use the red number
                 // sprites, all other types use black.
                 int type = serverNum / 13;
-                int num = serverNum % 13;
+                int rank = serverNum % 13;
 
                 _normalTrans.SetTransActive(true);
                 // This path uses _imgLzNum and _imgLzWangNum without a null check, so the layout
@@ -216,7 +216,7 @@ namespace DDZ.UI
                 _imgLzWangNum.transform.SetTransActive(false);
                 if (type == 0 || 2 == type)
                 {
-                    string path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num.ToString());
+                    string path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, rank.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(path,
                         typeof(Sprite), (obj) =>
                         {
@@ -229,7 +229,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    string path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());
+                    string path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(path,
                         typeof(Sprite), (obj) =>
                         {
@@ -590,13 +590,13 @@ namespace DDZ.UI
                         }, false);
 
                     int type = serverNum / 13;
-                    int num = serverNum % 13;
+                    int rank = serverNum % 13;
 
                     _normalTrans.SetTransActive(true);
                     _jokerTrans.SetTransActive(false);
                     if (type == 0 || 2 == type)
                     {
-                        string path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num.ToString());
+                        string path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, rank.ToString());
                         MonoSingleton<ResourceMgr>.Instance.LoadAsync(path,
                             typeof(Sprite), (obj) =>
                             {
@@ -608,7 +608,7 @@ namespace DDZ.UI
                     }
                     else
                     {
-                        string path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());
+                        string path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
                         MonoSingleton<ResourceMgr>.Instance.LoadAsync(path,
                             typeof(Sprite), (obj) =>
                             {

@@ -179,7 +179,7 @@ namespace DDZ.UI
                 // Ordinary cards encode suit as serverNum / 13 and rank as serverNum % 13; for
                 // example 27 gives suit 2 and rank 1.
                 int colorNum = serverNum / 13;
-                int num = serverNum % 13;
+                int rank = serverNum % 13;
                 // 先隐藏，加载好后再显示
                 _normalTrans.SetTransActive(true);
                 _jokerTrans.SetTransActive(false);
@@ -187,7 +187,7 @@ namespace DDZ.UI
                 // Suits 0 and 2 use red rank sprites, and all other suits use black.
                 if (colorNum == 0 || 2 == colorNum)
                 {
-                    string path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num.ToString());
+                    string path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, rank.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(path, typeof(Sprite), (obj) =>
                     {
                         if (_imgNormalNum != null)
@@ -198,7 +198,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    string path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());
+                    string path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(path, typeof(Sprite), (obj) =>
                     {
                         if (_imgNormalNum != null)

@@ -152,12 +152,12 @@ namespace DDZ.UI
             // A card id is split into suit = id / 13 and rank = id % 13. For example, id 28 gives
             // suit 2 and rank 2.
             int colorID = duobaoNum / 13;
-            int num = duobaoNum % 13;
+            int rank = duobaoNum % 13;
             // Suits 0 and 2 use the red rank sprites and every other suit uses black. The suit
             // sprite always loads by colorID.
             if (colorID == 0 || 2 == colorID)
             {
-                string cardNumPath = string.Format(red, num.ToString());
+                string cardNumPath = string.Format(red, rank.ToString());
                 MonoSingleton<ResourceMgr>.Instance.LoadAsync(cardNumPath, typeof(Sprite), (UnityEngine.Object obj) =>
                 {
                     // The Image may be destroyed before the async load returns, so it is checked
@@ -170,7 +170,7 @@ namespace DDZ.UI
             }
             else
             {
-                string cardNumPath = string.Format(black, num.ToString());
+                string cardNumPath = string.Format(black, rank.ToString());
                 MonoSingleton<ResourceMgr>.Instance.LoadAsync(cardNumPath, typeof(Sprite), (UnityEngine.Object obj) =>
                 {
                     if (cardNum != null)

@@ -549,8 +549,8 @@ namespace DDZ.UI
         {
             // The card number wraps modulo 13, so 14 loads red_1 and both 13 and 26 load red_0. A
             // negative value keeps its sign under C# %, so -1 would give red_-1.
-            int num = idx % 13;
-            return string.Format("UI/Atlas/table_base_big/card/red_{0}.png", num);
+            int rank = idx % 13;
+            return string.Format("UI/Atlas/table_base_big/card/red_{0}.png", rank);
         }
 
         public string GetZhuLuZhenfaNameImgPath(int idx)

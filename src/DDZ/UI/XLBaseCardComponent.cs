@@ -167,10 +167,10 @@ namespace DDZ.UI
             }
             else
             {
-                // Example: serverNum 27 gives color 2 and num 1, so the red rank sprite red_1 and
+                // Example: serverNum 27 gives color 2 and rank 1, so the red rank sprite red_1 and
                 // the suit sprite color_2 are loaded.
                 int color = serverNum / 13;
-                int num = serverNum % 13;
+                int rank = serverNum % 13;
 
                 _normalTrans.SetTransActive(true);
                 _jokerTrans.SetTransActive(false);
@@ -179,14 +179,14 @@ namespace DDZ.UI
                 {
                     // The marker is enlarged only for ranks the manager reports as bao, and
                     // collapsed to zero otherwise.
-                    _bao.localScale = MonoSingleton<XLManager>.Instance.isBaoCard(num) ? new Vector3(1.2f, 1.2f, 1.2f) : Vector3.zero;
+                    _bao.localScale = MonoSingleton<XLManager>.Instance.isBaoCard(rank) ? new Vector3(1.2f, 1.2f, 1.2f) : Vector3.zero;
                 }
 
                 string path;
                 // Colors 0 and 2 use the red rank sprites; every other color uses the black ones.
                 if (color == 0 || 2 == color)
                 {
-                    path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num.ToString());
+                    path = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, rank.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(path, typeof(Sprite),
                         (obj) =>
                         {
@@ -198,7 +198,7 @@ namespace DDZ.UI
                 }
                 else
                 {
-                    path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num.ToString());
+                    path = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(path, typeof(Sprite),
                         (obj) =>
                         {
