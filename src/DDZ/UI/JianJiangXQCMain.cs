@@ -402,37 +402,37 @@ namespace DDZ.UI
             hitNumfontSize = 26;
             hitNumColor = new Color32(102, 232, 111, 255);
 
-            int num = Singleton<JiangJiangXQCMgr>.Instance.JianJiangAttackResult.attackInfo.attackCount;
+            int attackCount = Singleton<JiangJiangXQCMgr>.Instance.JianJiangAttackResult.attackInfo.attackCount;
             // Large attacks are capped to a fixed number of flower animations, and the font size
             // and colour grow with each tier. 1000 and up gives 30 flowers, 100 to 999 gives 20,
             // and 10 to 99 gives 10. Below 10, one flower is shown per attack and the default size
             // 26 and green colour are used.
-            if (num > 999)
+            if (attackCount > 999)
             {
-                num = 30;
+                attackCount = 30;
                 hitNumfontSize = 35;
                 hitNumColor = new Color32(255, 253, 99, 255);
             }
-            else if (num > 99)
+            else if (attackCount > 99)
             {
-                num = 20;
+                attackCount = 20;
                 hitNumfontSize = 32;
                 hitNumColor = new Color32(249, 81, 255, 255);
             }
-            else if (num > 9)
+            else if (attackCount > 9)
             {
-                num = 10;
+                attackCount = 10;
                 hitNumfontSize = 30;
                 hitNumColor = new Color32(48, 228, 255, 255);
             }
             // clickAttackBtn is only set by the hitBtn1 and hitBtn10 cases in OnButtonClick. This
             // handler therefore assumes one of those buttons started the attack.
             Vector3 fromPos = clickAttackBtn.localPosition;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < attackCount; i++)
             {
                 GameCommon.DelayCallBack(0.1f * i, () =>
                 {
-                    ZhadanAnimation(num, fromPos, m_zhadanEndPos_RectTransform.localPosition);
+                    ZhadanAnimation(attackCount, fromPos, m_zhadanEndPos_RectTransform.localPosition);
                 });
             }
 
@@ -448,7 +448,7 @@ namespace DDZ.UI
 
             // The fill runs for as long as the flower stagger, 0.1 s per flower, so the bar
             // finishes as the last flower is launched.
-            m_hpSlider_Slider.DOValue(newProgress, 0.1f * num).OnUpdate(() =>
+            m_hpSlider_Slider.DOValue(newProgress, 0.1f * attackCount).OnUpdate(() =>
             {
                 // Shows the damage implied by the animated slider value, not the server total, so
                 // the counter climbs with the bar. Example: hpTotal 500 and slider at 0.37 show
@@ -460,7 +460,7 @@ namespace DDZ.UI
 
             // This waits until the flowers have landed, 0.1 s per flower plus 0.4 s, before tips,
             // coin and diamond flights and box rewards begin.
-            GameCommon.DelayCallBack(0.1f * num + 0.4f, () =>
+            GameCommon.DelayCallBack(0.1f * attackCount + 0.4f, () =>
             {
                 if (!Singleton<JiangJiangXQCMgr>.Instance.JianJiangAttackResult.isDie)
                 {

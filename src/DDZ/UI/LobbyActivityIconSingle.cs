@@ -65,8 +65,8 @@ namespace DDZ.UI
                     case "hyll":
                         if (MonoSingleton<RedPointMgr>.Instance.LobbyActivityIconRedPoint.ContainsKey(activityName))
                         {
-                            int num = MonoSingleton<RedPointMgr>.Instance.LobbyActivityIconRedPoint[activityName];
-                            if (num > 0)
+                            int redPointCount = MonoSingleton<RedPointMgr>.Instance.LobbyActivityIconRedPoint[activityName];
+                            if (redPointCount > 0)
                             {
                                 TimeText.text = "可领取";
                             }
@@ -89,7 +89,7 @@ namespace DDZ.UI
                                 }
                                 else
                                 {
-                                    if (num <= 0 && time <= 0)
+                                    if (redPointCount <= 0 && time <= 0)
                                     {
                                         TimeRoot.gameObject.SetActive(false);
                                         return;

@@ -297,9 +297,9 @@ namespace DDZ.UI
         private void SetGlodFlyTrans()
         {
             // Gold-fly particles both start from and land on this head, keyed by seat position.
-            int num = MonoSingleton<MatchTableManager>.Instance.SeatIdToIntSeatPosition(this.thisSeatId);
-            JDTableFxCtrl.Instance.SetDicFlyParent(num, _goldFlyFxParent);
-            JDTableFxCtrl.Instance.SetDicFlyDest(num, _goldFlyFxParent);
+            int seatPosition = MonoSingleton<MatchTableManager>.Instance.SeatIdToIntSeatPosition(this.thisSeatId);
+            JDTableFxCtrl.Instance.SetDicFlyParent(seatPosition, _goldFlyFxParent);
+            JDTableFxCtrl.Instance.SetDicFlyDest(seatPosition, _goldFlyFxParent);
         }
 
         public void ChangeAiHeadShow(bool showAi)

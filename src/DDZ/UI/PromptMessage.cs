@@ -43,8 +43,8 @@ namespace DDZ.UI
         public void ClearShow()
         {
             // Hides every direct child, the tip among them, then runs the tip hide path.
-            int num = transform.childCount;
-            for (int i = 0; i < num; i++)
+            int childCount = transform.childCount;
+            for (int i = 0; i < childCount; i++)
             {
                 transform.GetChild(i).gameObject.SetActive(false);
             }

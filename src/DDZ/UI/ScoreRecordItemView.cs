@@ -75,11 +75,11 @@ namespace DDZ.UI
                 beiTextZhulu.text = s[1] + "倍";
                 // long.Parse throws on an empty or non-numeric s[2], so the row would not be
                 // filled.
-                long num = long.Parse(s[2]);
-                var strZhuLu = GameCommon.ConvertLongNum2DisplayStrStore(num);
+                long chip = long.Parse(s[2]);
+                var strZhuLu = GameCommon.ConvertLongNum2DisplayStrStore(chip);
 
                 // Zero counts as a loss here: it gets no "+" sign and takes the loss color.
-                if (num > 0) {
+                if (chip > 0) {
                     strZhuLu = "+" + strZhuLu;
                     numTextZhulu.color = winColor;
                 } else {
@@ -115,10 +115,10 @@ namespace DDZ.UI
                 seatText.text = "[" + s[3] + "]";
                 desText.text = s[0];
                 beiText.text = s[1] + "倍";
-                long num = long.Parse(s[2]);
-                var str = GameCommon.ConvertLongNum2DisplayStrStore(num);
+                long chip = long.Parse(s[2]);
+                var str = GameCommon.ConvertLongNum2DisplayStrStore(chip);
 
-                if (num > 0) {
+                if (chip > 0) {
                     str = "+" + str;
                     numText.color = winColor;
                 } else {

@@ -44,10 +44,10 @@ namespace DDZ.UI
             {
                 desText.fontSize = 25;
             }
-            long num = long.Parse(s[2]);
-            string numStr = GameCommon.ConvertLongNum2DisplayStrStore(num);
+            long chip = long.Parse(s[2]);
+            string numStr = GameCommon.ConvertLongNum2DisplayStrStore(chip);
             // Only positive amounts get a "+" and the win color; zero counts as a loss color.
-            if (num > 0)
+            if (chip > 0)
             {
                 numStr = "+" + numStr;
                 numText.color = winColor;

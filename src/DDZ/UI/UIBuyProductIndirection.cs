@@ -54,12 +54,12 @@ namespace DDZ.UI
 		private void RegisterButton(){
 			UIRuntimeComponents uiRuntimeComponents = gameObject.GetComponent<UIRuntimeComponents>();
 			ButtonList = uiRuntimeComponents.ButtonList;
-			int num = ButtonList.Count - 1;
-			while (num >= 0)
+			int buttonIndex = ButtonList.Count - 1;
+			while (buttonIndex >= 0)
 			{
-				MButton mButton = ButtonList[num];
+				MButton mButton = ButtonList[buttonIndex];
 				AddButtonListener(mButton);
-				num--;
+				buttonIndex--;
 			}
 		}
 

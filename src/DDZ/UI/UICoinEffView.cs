@@ -69,18 +69,18 @@ public class UICoinEffView : UIBaseView
         {
             isPlaying = true;
             m_comtent.gameObject.SetActiveEx(true);
-            long num = UIRewardPopupsMgr.Instance.coinEffectShowList.Dequeue().totalCoinCount;
+            long totalCoinCount = UIRewardPopupsMgr.Instance.coinEffectShowList.Dequeue().totalCoinCount;
             // Totals under 1000000, and exactly 108000000, match no branch. The panel still shows
             // and then hides with no clip played.
-            if (num >= 1000000 && num < 54000000)
+            if (totalCoinCount >= 1000000 && totalCoinCount < 54000000)
             {
                 m_animator.Play("UICoinEff_01");
             }
-            else if (num >= 54000000 && num < 108000000)
+            else if (totalCoinCount >= 54000000 && totalCoinCount < 108000000)
             {
                 m_animator.Play("UICoinEff_02");
             }
-            else if (num > 108000000)
+            else if (totalCoinCount > 108000000)
             {
                 m_animator.Play("UICoinEff_Max");
             }

@@ -173,11 +173,11 @@ namespace DDZ.UI
                 case MButtonEventID._buyBtn:
                     {
                         // The slider value, not currNum, is what is bought.
-                        int num = (int)m_slider_Slider.value;
-                        int buyLevelToLv = num + Singleton<DoushenMgr>.Instance.GetCurrentLevel();
+                        int buyLevels = (int)m_slider_Slider.value;
+                        int buyLevelToLv = buyLevels + Singleton<DoushenMgr>.Instance.GetCurrentLevel();
                         // Cost is linear in levels: for example 3 levels at 100 diamonds each
                         // costs 300.
-                        int cost = num * Singleton<DoushenMgr>.Instance.GetBuyPerLevelCost();
+                        int cost = buyLevels * Singleton<DoushenMgr>.Instance.GetBuyPerLevelCost();
                         // When diamonds are short, the target level travels as JSON extra info on
                         // the payment query; this screen then stays open until event 160011 closes
                         // it.

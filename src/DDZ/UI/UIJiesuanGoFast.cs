@@ -348,8 +348,8 @@ namespace DDZ.UI
             // matching effect sets the same sprite again.
             if (Singleton<GoFastContrlMgr>.Instance.goFastGameEndResult != null && Singleton<GoFastContrlMgr>.Instance.goFastGameEndResult.roleEffects != null && Singleton<GoFastContrlMgr>.Instance.goFastGameEndResult.roleEffects.effects != null)
             {
-                int num = Singleton<GoFastContrlMgr>.Instance.goFastGameEndResult.roleEffects.effects.Count;
-                for (int i = 0; i < num; i++)
+                int effectCount = Singleton<GoFastContrlMgr>.Instance.goFastGameEndResult.roleEffects.effects.Count;
+                for (int i = 0; i < effectCount; i++)
                 {
                     if (Singleton<GoFastContrlMgr>.Instance.goFastGameEndResult.roleEffects.effects[i] == SkillEffectType.effects_gameWin && Singleton<ConfigFormMgr>.Instance.TryGetObject("role", out string[] endAct, Singleton<GoFastContrlMgr>.Instance.goFastGameEndResult.roleEffects.roleId, "endAct") && endAct.Length != 0)
                     {

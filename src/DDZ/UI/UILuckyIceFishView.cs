@@ -456,7 +456,7 @@ namespace DDZ.UI
         
         private void RefreshTicket()
         {
-            int num = MonoSingleton<LuckyIceFishMgr>.Instance.luckyIceFishPackageResult.feeInfo.count;
+            int feeCount = MonoSingleton<LuckyIceFishMgr>.Instance.luckyIceFishPackageResult.feeInfo.count;
             int seaShell = MonoSingleton<LuckyIceFishMgr>.Instance.luckyIceFishPackageResult.shellfishInfo.count;
             
             m_redPoint_ticketBtn_GameObject.SetActiveEx(MonoSingleton<LuckyIceFishMgr>.Instance.luckyIceFishPackageResult.freeNetRedP==1);
@@ -476,7 +476,7 @@ namespace DDZ.UI
             m_seaShellTxt_Text.text = $"{(seaShell > maxSeaShell ? maxSeaShell : seaShell)}/{shellNum}";
             // The cost per cast depends on the pond: cost for normal, highCost for luxury.
             // Example: 95 nets at cost 10 allows 9 casts.
-            int gainCount = MonoSingleton<LuckyIceFishMgr>.Instance.luckyIceFishType == LuckyIceFishType.Normal ? num / MonoSingleton<LuckyIceFishMgr>.Instance.luckyIceFishPackageResult.feeInfo.cost : num / MonoSingleton<LuckyIceFishMgr>.Instance.luckyIceFishPackageResult.feeInfo.highCost;
+            int gainCount = MonoSingleton<LuckyIceFishMgr>.Instance.luckyIceFishType == LuckyIceFishType.Normal ? feeCount / MonoSingleton<LuckyIceFishMgr>.Instance.luckyIceFishPackageResult.feeInfo.cost : feeCount / MonoSingleton<LuckyIceFishMgr>.Instance.luckyIceFishPackageResult.feeInfo.highCost;
             // A multi cast is capped at 20 casts. The multi button is hidden unless at least 2
             // casts are affordable.
             multiGachaCount = gainCount > 20 ? 20 : gainCount;
@@ -487,7 +487,7 @@ namespace DDZ.UI
             // The slider is not clamped by this code. Past the final milestone the ratio can
             // exceed 1, and the Slider limits it to its max.
             m_expSlider_Slider.value = seaShell / (float)shellNum;
-            m_ticketTxt_Text.text = num.ToString();
+            m_ticketTxt_Text.text = feeCount.ToString();
         }
         
         /// <summary>

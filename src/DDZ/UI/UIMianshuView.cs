@@ -141,9 +141,9 @@ namespace DDZ.UI
              // A nonzero _winChip from the finished game takes priority over the server's return
              // amount. Abs is applied because the loss can arrive negative, e.g. -250000 shows as
              // 250000.
-             var num = GameFinishGiftMgr.Instance._winChip == 0 ? data.mianshuReturnCoin : GameFinishGiftMgr.Instance._winChip;
-             _titleText.text = string.Format("本场巨亏{0}， 触发限时挽回", GameCommon.ConvertLongNum2DisplayStrStore((long)Mathf.Abs(num)));
-             _wanhuiText.text = GameCommon.ConvertLongNum2DisplayStrStore((long)Mathf.Abs(num));
+             var returnCoin = GameFinishGiftMgr.Instance._winChip == 0 ? data.mianshuReturnCoin : GameFinishGiftMgr.Instance._winChip;
+             _titleText.text = string.Format("本场巨亏{0}， 触发限时挽回", GameCommon.ConvertLongNum2DisplayStrStore((long)Mathf.Abs(returnCoin)));
+             _wanhuiText.text = GameCommon.ConvertLongNum2DisplayStrStore((long)Mathf.Abs(returnCoin));
              _duosongText.text = GameCommon.ConvertLongNum2DisplayStrStore(data.mianshuGiftCoin);
 
              btnReceive.onClick.RemoveAllListeners();

@@ -149,8 +149,8 @@ namespace DDZ.UI
              }
              // A nonzero _winChip overrides the server's return amount. Abs shows a loss like
              // -80000 as 80000.
-             var num = GameFinishGiftMgr.Instance._winChip == 0 ? data.mianshuReturnCoin : GameFinishGiftMgr.Instance._winChip;
-             _wanhuiText.text = GameCommon.ConvertLongNum2DisplayStrStore((long)Mathf.Abs(num));
+             var returnCoin = GameFinishGiftMgr.Instance._winChip == 0 ? data.mianshuReturnCoin : GameFinishGiftMgr.Instance._winChip;
+             _wanhuiText.text = GameCommon.ConvertLongNum2DisplayStrStore((long)Mathf.Abs(returnCoin));
              // The gift label shows the VIP level from the data, e.g. level 3 gives "特权3".
              _duosongTitle.text = string.Format("特权{0}", data.mianshuVipLevel);
              _duosongText.text = GameCommon.ConvertLongNum2DisplayStrStore(data.mianshuVipExtraCoinNum);

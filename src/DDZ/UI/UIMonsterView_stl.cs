@@ -437,20 +437,20 @@ namespace DDZ.UI
             hitNumColor = Color.white;
             // The colour is picked from the real bomb count before num is capped below. Under 10
             // is white, 10 to 99 yellow, 100 to 999 orange, and 1000 or more red.
-            int num = Singleton<UIMonsterMgr>.Instance.MonsterAttackResult.attackInfo.attackCount;
-            if (num < 10)
+            int attackCount = Singleton<UIMonsterMgr>.Instance.MonsterAttackResult.attackInfo.attackCount;
+            if (attackCount < 10)
             {
                 hitNumColor = Color.white;
             }
-            if (num >= 10 && num < 100)
+            if (attackCount >= 10 && attackCount < 100)
             {
                 hitNumColor = hitNumColor = Color.yellow;
             }
-            if (num >= 100 && num < 1000)
+            if (attackCount >= 100 && attackCount < 1000)
             {
                 hitNumColor = hitNumColor = new Color(1f, 0.5f, 0f, 1f);
             }
-            if (num >= 1000)
+            if (attackCount >= 1000)
             {
                 hitNumColor = hitNumColor = Color.red;
             }
@@ -459,19 +459,19 @@ namespace DDZ.UI
             // 15 it is one per bomb. From 15 to 99 it is capped at 15, from 100 to 500 at 20, and
             // above 500 at 30. The larger bands also get bigger damage numbers. For example, 250
             // bombs show 20 bombs in orange at size 35.
-            if (num >= 15 && num < 100)
+            if (attackCount >= 15 && attackCount < 100)
             {
-                num = 15;
+                attackCount = 15;
                 hitNumfontSize = 32;
             }
-            else if (num >= 100 && num <= 500)
+            else if (attackCount >= 100 && attackCount <= 500)
             {
-                num = 20;
+                attackCount = 20;
                 hitNumfontSize = 35;
             }
-            else if (num > 500)
+            else if (attackCount > 500)
             {
-                num = 30;
+                attackCount = 30;
                 hitNumfontSize = 40;
             }
 
@@ -482,10 +482,10 @@ namespace DDZ.UI
             // Bombs are launched 0.1 s apart. The capped num also sets the HP bar tween (0.1 s per
             // bomb) and the follow-up callback (0.1 s per bomb + 0.4 s). For 20 bombs, the bar
             // drains over 2 s and the rewards are shown at 2.4 s.
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < attackCount; i++)
             {
                 GameCommon.DelayCallBack(0.1f * i, () => {
-                    ZhadanAnimation(num,fromPos, m_zhadanEndPos_RectTransform.localPosition);
+                    ZhadanAnimation(attackCount,fromPos, m_zhadanEndPos_RectTransform.localPosition);
                 });
             }
             float nn = Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.boss.hp * 1f / Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.boss.hpTotal;
@@ -498,13 +498,13 @@ namespace DDZ.UI
             }
             // While the tween runs, the text is derived from the slider rather than the server HP,
             // rounded down. For example, hpTotal 1000 at a slider value of 0.4567 shows 456/1000.
-            m_hpSlider_Slider.DOValue(nn, 0.1f * num).OnUpdate(() => {
+            m_hpSlider_Slider.DOValue(nn, 0.1f * attackCount).OnUpdate(() => {
                           int hp = Mathf.FloorToInt(Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.boss.hpTotal * m_hpSlider_Slider.value);
                 m_hpProgressTxt_Text.text = string.Format("{0}/{1}", hp, Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.boss.hpTotal);
                         });
             // Runs after the last bomb has landed. Only the non-kill branches below clear
             // isAttacking and re-enable the buttons. On a kill, the base-info request takes over.
-            GameCommon.DelayCallBack(0.1f * num + 0.4f, () =>
+            GameCommon.DelayCallBack(0.1f * attackCount + 0.4f, () =>
             {
                 if (!Singleton<UIMonsterMgr>.Instance.MonsterAttackResult.isDie)
                 {

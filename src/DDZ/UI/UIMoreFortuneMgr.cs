@@ -121,8 +121,8 @@ namespace DDZ.UI
                             }
                             var rewardParam = new System.Collections.Generic.List<RewardItem>();
                             string itemId = littleReceiveResult.reward.itemId;
-                            long num = littleReceiveResult.reward.count;
-                            rewardParam.Add(new RewardItem(itemId, num, "", 0));
+                            long rewardCount = littleReceiveResult.reward.count;
+                            rewardParam.Add(new RewardItem(itemId, rewardCount, "", 0));
                             UIRewardPopupsMgr.Instance.OpenWindowNormal(rewardParam);
                         }
                         else if (littleReceiveResult.code == -1)
@@ -146,8 +146,8 @@ namespace DDZ.UI
                             SendRequestMoreFortuneInfo();
                             var rewardParam = new System.Collections.Generic.List<RewardItem>();
                             string itemId = goodReceiveResult.reward.itemId;
-                            long num = goodReceiveResult.reward.count;
-                            rewardParam.Add(new RewardItem(itemId, num, "", 0));
+                            long rewardCount = goodReceiveResult.reward.count;
+                            rewardParam.Add(new RewardItem(itemId, rewardCount, "", 0));
                             UIRewardPopupsMgr.Instance.OpenWindowNormal(rewardParam);
                         }
                         else if (goodReceiveResult.code == -1)

@@ -704,8 +704,8 @@ namespace DDZ.UI
                 }
                 string imagePath = reward.pic;
                 string des = reward.desc;
-                long num = reward.count;
-                list.Add(new RewardItem(id, imagePath, des, num, 0));
+                long rewardCount = reward.count;
+                list.Add(new RewardItem(id, imagePath, des, rewardCount, 0));
             }
             UIRewardPopupsMgr.Instance.OpenWindowNormal(list, null, "确定");
         }

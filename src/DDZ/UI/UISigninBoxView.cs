@@ -101,9 +101,9 @@ namespace DDZ.UI
                 var itemId = rew.itemId;
                 var itemUrl = rew.pic;
                 var desc = rew.desc;
-                var num = rew.count;
+                var rewardCount = rew.count;
 
-                times.Add(new RewardItem(itemId, itemUrl, desc, num));
+                times.Add(new RewardItem(itemId, itemUrl, desc, rewardCount));
             }
 
             UIRewardPopupsMgr.Instance.OpenWindowNormal(times);

@@ -197,7 +197,7 @@ namespace DDZ.UI
             LayoutRebuilder.ForceRebuildLayoutImmediate(list_itemPanel.GetComponent<RectTransform>());
             // The ticket label is always shown over a fixed total of 1.
             luckDrawNum.text = SniperAnchorMgr.Instance.luckDrawInfo.remainTicket + "/1";
-            int num = SniperAnchorMgr.Instance.hotListInfo.remainTicket;
+            int remainTicket = SniperAnchorMgr.Instance.hotListInfo.remainTicket;
             if (info.lotteryHistory.Count>0)
             {
                 noDataTips.gameObject.SetActive(false);
@@ -259,7 +259,7 @@ namespace DDZ.UI
             
 
             luckDrawNum.text = SniperAnchorMgr.Instance.luckDrawResult.remainTicket +"/1";
-            int num = SniperAnchorMgr.Instance.luckDrawResult.remainTicket;
+            int remainTicket = SniperAnchorMgr.Instance.luckDrawResult.remainTicket;
             if (SniperAnchorMgr.Instance.luckDrawResult.lotteryHistory.Count>0)
             {
                 noDataTips.gameObject.SetActive(false);

@@ -716,6 +716,7 @@ namespace DDZ.UI
                                     // seats, handCards.Count is used only as their remaining card
                                     // count.
                                     mycards = _cardData.handCards;
+                                    int handCardCount = mycards.Count;
                                     string myThinkingSoundKey = GetBombSound(true, outCardRecordBombNum, csBombId);
 
                                     MonoSingleton<DDZTableCardEff>.Instance.HideFireEff();

@@ -2406,7 +2406,7 @@ namespace DDZ.UI
         /// </summary>
         private void SingleCardSuoHandler(List<int> lockcards, int lockId)
         {
-            int num = lockcards.Count;
+            int lockCount = lockcards.Count;
             int typeLocal = 0;
             int cardType = DDZGuanEggCardHelper.GetCardType(lockcards, MonoSingleton<DDZGuanEggManager>.Instance.fengRenPeiNum, out typeLocal);
             int bombType = 0;
@@ -2430,14 +2430,14 @@ namespace DDZ.UI
 
             List<EggCardInfo> lockEggCardList = new List<EggCardInfo>();
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < lockCount; i++)
             {
                 lockEggCardList.Add(new EggCardInfo(lockcards[i], MonoSingleton<DDZGuanEggManager>.Instance.fengRenPeiNum));
             }
             lockEggCardList = CardCommon.GetEggCardListSorted(lockEggCardList);   
             lockEggCardList = DDZGuanEggCardHelper.SuoPaiCardsAgainSort(lockEggCardList, cardType, MonoSingleton<DDZGuanEggManager>.Instance.fengRenPeiNum, typeLocal);
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < lockCount; i++)
             {
                 var eggCardTemp = lockEggCardList[i];
                 Transform transTemp = cardsVerticalChildDic[eggCardTemp.SortedNum.ToString()];
@@ -2462,7 +2462,7 @@ namespace DDZ.UI
             Transform newSuoParent = Instantiate(_suoTemp, myCardsVertical);
             _suoPaiParentList.Add(newSuoParent);
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < lockCount; i++)
             {
                 Transform transChild = Instantiate(_cardHandPrefab, newSuoParent).transform;
 
@@ -2473,11 +2473,11 @@ namespace DDZ.UI
                 EventTriggerListener.GetListener(itemCard.gameObject).onPointerEnter += OnPointerEnter_Handler;
                 // Cards are filled in reverse sorted order. The tag goes on the last child only,
                 // so it appears once per group.
-                itemCard.SetCardInfoByNum(lockEggCardList[num - 1 - i].ServerNum, MonoSingleton<DDZGuanEggManager>.Instance.fengRenPeiNum, true);
+                itemCard.SetCardInfoByNum(lockEggCardList[lockCount - 1 - i].ServerNum, MonoSingleton<DDZGuanEggManager>.Instance.fengRenPeiNum, true);
                 
                 itemCard.gameObject.SetActiveEx(true);
-                if (i == num - 1)
-                    itemCard.ShowSuoPaiTag(num, typeStr);
+                if (i == lockCount - 1)
+                    itemCard.ShowSuoPaiTag(lockCount, typeStr);
                 myVerticalCardsList.Add(itemCard);
             }
             newSuoParent.gameObject.SetActiveEx(true);

@@ -114,18 +114,18 @@ public class UITableRun : UITableBaseView
     /// </summary>
     private void RefrashBuyCoin()
 	{
-        int num = MonoSingleton<PaodekuaiManager>.Instance.tableBuyCoinInfo.paySeatIndex + 1;
-        if (num == MonoSingleton<PaodekuaiManager>.Instance.leftSeatId)
+        int paySeatId = MonoSingleton<PaodekuaiManager>.Instance.tableBuyCoinInfo.paySeatIndex + 1;
+        if (paySeatId == MonoSingleton<PaodekuaiManager>.Instance.leftSeatId)
         {
             leftoperaCom.playerinfo.UpdatePlayerNormalGold(MonoSingleton<PaodekuaiManager>.Instance.tableBuyCoinInfo.finalChip, isSelf: false);
             return;
         }
-        else if(num == MonoSingleton<PaodekuaiManager>.Instance.rightSeatId)
+        else if(paySeatId == MonoSingleton<PaodekuaiManager>.Instance.rightSeatId)
         {
             rightoperaCom.playerinfo.UpdatePlayerNormalGold(MonoSingleton<PaodekuaiManager>.Instance.tableBuyCoinInfo.finalChip, isSelf: false);
             return;
         }
-        else if (num == MonoSingleton<PaodekuaiManager>.Instance.mySeatId)
+        else if (paySeatId == MonoSingleton<PaodekuaiManager>.Instance.mySeatId)
         {
             myoperaCom.playerinfo.UpdatePlayerNormalGold(MonoSingleton<PaodekuaiManager>.Instance.tableBuyCoinInfo.finalChip, isSelf: true);
             return;

@@ -3153,7 +3153,7 @@ namespace DDZ.UI
 
         private void showSelectCardsTypeAni()
         {
-            int num = GetSelectCards().Count;
+            int selectCount = GetSelectCards().Count;
             int cardType = checkSelectCardType();
 
             // Type 14 with exactly two selected cards shows the rocket standby effect. Other
@@ -3161,7 +3161,7 @@ namespace DDZ.UI
             // selected card instead.
             if (cardType == 14)
             {
-                if (num == 2)
+                if (selectCount == 2)
                 {
                     DDZTableCardEff.Instance.HideFireEff();
                     DDZTableCardEff.Instance.HideAircraftAni();
@@ -3172,13 +3172,13 @@ namespace DDZ.UI
                     SetRocketStandBy(false);
                     Vector3 firePostion = GetFirePosition();//-1为黑桃3的特殊处理
                     bool isRocket = true;
-                    DDZTableCardEff.Instance.showTypeAni(cardType, firePostion, num, isRocket);
+                    DDZTableCardEff.Instance.showTypeAni(cardType, firePostion, selectCount, isRocket);
                 }
             }
             else
             {
                 SetRocketStandBy(false);
-                if (num < 4)
+                if (selectCount < 4)
                 {
                     DDZTableCardEff.Instance.HideFireEff();
                     DDZTableCardEff.Instance.HideAircraftAni();
@@ -3187,10 +3187,10 @@ namespace DDZ.UI
                 {
                     Vector3 firePostion = GetFirePosition();//-1为黑桃3的特殊处理
                     bool isRocket = true;
-                    DDZTableCardEff.Instance.showTypeAni(cardType, firePostion, num, isRocket);
+                    DDZTableCardEff.Instance.showTypeAni(cardType, firePostion, selectCount, isRocket);
 
                 }
-                if (num == 0)
+                if (selectCount == 0)
                 {
                     isPlayHuoJianVoice = true;
                 }

@@ -361,11 +361,11 @@ namespace DDZ.UI
                 if (i < m_rewardPanelGain_RectTransform.childCount)
                 {
                     var gain = m_rewardPanelGain_RectTransform.GetChild(i);
-                    int num = MonoSingleton<XianHeTurnTableMgr>.Instance.XianHeTurnTableBasePackageResult.collectState[i];
+                    int collectState = MonoSingleton<XianHeTurnTableMgr>.Instance.XianHeTurnTableBasePackageResult.collectState[i];
                     for (int j = 0; j < gain.childCount; j++)
                     {
                         // A bar with a count of num shows its first num pips and hides the rest.
-                        gain.GetChild(j).gameObject.SetActiveEx(j < num);
+                        gain.GetChild(j).gameObject.SetActiveEx(j < collectState);
                     }
                 }
             }
