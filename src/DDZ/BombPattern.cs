@@ -100,7 +100,7 @@ namespace DDZ
 
             List<int> wildCards = new List<int>();
             var point = -1;
-            int num = 0;
+            int commonCardNum = 0;
             foreach (var card in cards)
             {
                 if (wildSet.Contains(card))
@@ -121,11 +121,11 @@ namespace DDZ
                 {
                     point = index;
                 }
-                num++;
+                commonCardNum++;
             }
 
             // Wilds alone are not a bomb here; they need at least one real card to take its point.
-            if (num == 0 || (num + wildCards.Count) < 3)
+            if (commonCardNum == 0 || (commonCardNum + wildCards.Count) < 3)
             {
                 return null;
             }
@@ -145,7 +145,7 @@ namespace DDZ
                 }
             }
 
-            var instance = new BombPattern(cards, wildSet, point, num, wildCards, rlCards);
+            var instance = new BombPattern(cards, wildSet, point, commonCardNum, wildCards, rlCards);
 
             return instance;
         }

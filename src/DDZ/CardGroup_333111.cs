@@ -56,11 +56,11 @@ namespace DDZ
                 int countInherit3 = Math.Max (3 - dc3.Count, 0);
                 // Wildcards left after filling all three triples; negative means these ranks
                 // cannot be completed.
-                int num = laiziArray.Count - countInherit1 - countInherit2 - countInherit3;
+                int laiziLeft = laiziArray.Count - countInherit1 - countInherit2 - countInherit3;
                 // Collects cards beyond the third of each triple rank so they are kept, not lost,
                 // when the triples take three each.
                 List<CardInfo> tempCardList1 = new List<CardInfo> ();
-                if (num >= 0) {
+                if (laiziLeft >= 0) {
 
                     List<CardInfo> tempLaiziArray = new List<CardInfo> ();
                     tempLaiziArray = CopyCardInfoList (laiziArray);
@@ -171,9 +171,9 @@ namespace DDZ
                 int countInherit1 = Math.Max (3 - dc1.Count, 0);
                 int countInherit2 = Math.Max (3 - dc2.Count, 0);
                 int countInherit3 = Math.Max (3 - dc3.Count, 0);
-                int num = laiziArray.Count - countInherit1 - countInherit2 - countInherit3;
+                int laiziLeft = laiziArray.Count - countInherit1 - countInherit2 - countInherit3;
                 List<CardInfo> tempCardList1 = new List<CardInfo> ();
-                if (num >= 0) {
+                if (laiziLeft >= 0) {
 
                     List<CardInfo> tempLaiziArray = new List<CardInfo> ();
                     tempLaiziArray = CopyCardInfoList (laiziArray);

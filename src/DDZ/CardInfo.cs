@@ -160,16 +160,16 @@ namespace DDZ
                 }
                 else if (GameCommon.IsWildCard(serverNum))
                 {
-                    int num = 0;
+                    int wildOffset = 0;
                     if (GameCommon.IsTianWildCard(serverNum))
                     {
-                        num = 70;
+                        wildOffset = 70;
                     }
                     else if (GameCommon.IsNormalWildCard(serverNum))
                     {
-                        num = 55;
+                        wildOffset = 55;
                     }
-                    result = ((serverNum - num > 0) ? (serverNum - num) : (serverNum - num + GameCommon.THIRTEEN));
+                    result = ((serverNum - wildOffset > 0) ? (serverNum - wildOffset) : (serverNum - wildOffset + GameCommon.THIRTEEN));
                 }
                 else
                 {

@@ -173,14 +173,14 @@ namespace DDZ{
 				return 0;
 			}
 			bool isTrue = true;
-			int num = -1;
+			int firstCard = -1;
 			for (int i = 0; i < cards.Count; i++) {
 				// Two values share a rank when they differ by a multiple of 13, e.g. 5 and 31. A
 				// negative difference like -26 still leaves remainder 0.
 				if (cards [i] < 54) {
-					if (num == -1) {
-						num = cards [i];
-					} else if ((num-cards [i])%13!=0) {
+					if (firstCard == -1) {
+						firstCard = cards [i];
+					} else if ((firstCard-cards [i])%13!=0) {
 						isTrue = false;
 						break;
 					}
@@ -189,7 +189,7 @@ namespace DDZ{
 			if (!isTrue) {
 				return 0;
 			}
-			if (num>-1) {
+			if (firstCard>-1) {
 				return 1;
 			} else {
 				Dictionary<string, int> remove = BaseDeckPattern.groupby(HumanReadableCardHelper.readableList(cards));
@@ -212,12 +212,12 @@ namespace DDZ{
 			List<int> topCards = cards;
 
 			bool isTrue = true;
-			int num = -1;
+			int firstCard = -1;
 			for (var i = 0; i < topCards.Count; i++) {
 				if (topCards [i] < 54) {
-					if (num == -1) {
-						num = topCards [i];
-					} else if ((num-topCards [i])%13!=0) {
+					if (firstCard == -1) {
+						firstCard = topCards [i];
+					} else if ((firstCard-topCards [i])%13!=0) {
 						isTrue = false;
 						break;
 					} 
@@ -227,7 +227,7 @@ namespace DDZ{
 				//不符合条件的直接返回
 				return 0;
 			}
-			if (num>-1) {
+			if (firstCard>-1) {
 				return 1;
 			} else {
 				Dictionary<string, int> remove = BaseDeckPattern.groupby (HumanReadableCardHelper.readableList (topCards));

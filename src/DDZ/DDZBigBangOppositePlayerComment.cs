@@ -455,18 +455,18 @@ namespace DDZ
             
             var _panelPosX = _panel.localPosition.x;
             var _panelPosY = _panel.localPosition.y;
-            int num = 33;
+            int cardsPerRow = 33;
             // Out cards are laid out in rows of 33. The x offset counts down from the right end of
             // a row and the y offset climbs one row per 33 cards. For index 0 that is
             // (33-1-0)*43.8 = 1401.6 in x and 0 in y. Index 32 gets 0 in x. Index 33 starts the
             // next row at 1401.6 in x and 46.5 in y.
-            var _endPanelPosX = (num - 1 - (index % num)) * 43.8f;
-            var _endPanelPosY = (index / num) * 46.5f;
+            var _endPanelPosX = (cardsPerRow - 1 - (index % cardsPerRow)) * 43.8f;
+            var _endPanelPosY = (index / cardsPerRow) * 46.5f;
             var _closeTime = 0.016f;//线张闭合时间
             // Cards further from the row's end slide for longer, so the row closes up one card
             // after another. For index 0 this gives 0.16 + 32*0.016 - 0.016 = 0.656. For index 32
             // it gives 0.16 - 0.016 = 0.144.
-            var _tweenTime = 0.16f + (num - 1 - (index % num)) * _closeTime -_closeTime;
+            var _tweenTime = 0.16f + (cardsPerRow - 1 - (index % cardsPerRow)) * _closeTime -_closeTime;
             
             
             // The panel first jumps to its spread-out spot, then tweens back toward its original
@@ -476,20 +476,20 @@ namespace DDZ
                 _panelPosY + _endPanelPosY, _panel.transform.localPosition.z);
             // Cards past the first row stay hidden until their row's delay runs out. That is 0.33
             // per row, so index 33 waits 0.33 and index 66 waits 0.66.
-            if (index >= num)
+            if (index >= cardsPerRow)
             {
                 _panel.gameObject.SetActive(false);
                 _panel.DOKill(false);
                 // The panel overshoots 10 units to the left and then settles back on the original
                 // x in one _closeTime step.
-                _panel.DOLocalMoveX(_panelPosX - 10, _tweenTime).SetEase(Ease.Linear).SetDelay((index / num) * 0.33f).onComplete += () =>
+                _panel.DOLocalMoveX(_panelPosX - 10, _tweenTime).SetEase(Ease.Linear).SetDelay((index / cardsPerRow) * 0.33f).onComplete += () =>
                 {
                     _panel.DOLocalMoveX(_panelPosX, _closeTime).SetEase(Ease.Linear);
                     
                 };
                 // The short y tween is also what shows the hidden card again, once its row delay
                 // ends.
-                _panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay((index / num) * 0.33f).onComplete += () => {
+                _panel.DOLocalMoveY(_panelPosY, 0.01f).SetEase(Ease.Linear).SetDelay((index / cardsPerRow) * 0.33f).onComplete += () => {
                     _panel.gameObject.SetActive(true);
                 };
             }

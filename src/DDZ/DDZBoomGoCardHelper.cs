@@ -2509,16 +2509,16 @@ namespace DDZ
         /// <returns></returns>
         public static bool CheckWangFire(Dictionary<int, int> cardsStat)
         {
-            int num = 0;
+            int count = 0;
             foreach (int value in cardsStat.Keys)
             {
                 if (value > CARDKEYE)
                 {
-                    num++;
+                    count++;
                 }
             }
 
-            return num > 1;
+            return count > 1;
         }
 
         /// <summary>
@@ -3352,13 +3352,13 @@ namespace DDZ
         /// <returns></returns>
         private static int GetFeijiKeyNum(Dictionary<int, int> cardsStat, int key)
         {
-            int num = 0;
+            int count = 0;
             if (cardsStat.ContainsKey(key))
             {
-                num = cardsStat[key];
+                count = cardsStat[key];
             }
 
-            return num;
+            return count;
         }
         /// <summary>
         /// 获取飞机
@@ -4835,8 +4835,8 @@ namespace DDZ
                             }
                         }
 
-                        int num3 = GetCardSortValue(bestShunzi, cardsStat);
-                        if (num3 > outCardsSortValue)
+                        int shunziSortValue = GetCardSortValue(bestShunzi, cardsStat);
+                        if (shunziSortValue > outCardsSortValue)
                         {
                             resultliantips.Add(bestShunzi);
                         }

@@ -77,10 +77,10 @@ namespace DDZ
 
             for (int i = 0; i < allcards.Count; i++)
             {
-                int num = allcards[i].ServerNum;
+                int serverNum = allcards[i].ServerNum;
                 // Jokers get their own groups under keys 15 and 16 so they never mix with a rank
                 // group.
-                if (num == 53)
+                if (serverNum == 53)
                 {
                     if (!sameList.ContainsKey(16))
                     {
@@ -91,7 +91,7 @@ namespace DDZ
                     continue;
                 }
 
-                if (num == 52)
+                if (serverNum == 52)
                 {
                     if (!sameList.ContainsKey(15))
                     {
@@ -103,7 +103,7 @@ namespace DDZ
                 }
 
                 // Value % 13 of 0 maps to 13 so it cannot clash with the joker keys.
-                int type = num % 13 == 0 ? 13 : num % 13;
+                int type = serverNum % 13 == 0 ? 13 : serverNum % 13;
                 if (!sameList.ContainsKey(type))
                 {
                     sameList[type] = new List<EggCardInfo>();

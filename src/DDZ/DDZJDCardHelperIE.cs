@@ -67,35 +67,35 @@ namespace DDZ
             List<int> sortlist = new List<int>();
             int cardValue=0;
 
-            int num = 0;
+            int cardKey = 0;
             foreach (var item in allcards)
             {            
                 // Ids 0..51 map to rank id%13+1, so 0 and 13 give 1 and 12 gives 13; ids above 51
                 // keep their own id as rank, which puts them above every normal card.
-                num=item%13+1;
+                cardKey=item%13+1;
                 if (item>51)
                 {
-                    num=item;
+                    cardKey=item;
                 }
                 else
                 {
-                    num=item%13+1;
+                    cardKey=item%13+1;
                 }
 
                 // Ranks 1 and 2 become 14 and 15, so they order above 13 and below the ids above
                 // 51; for example id 1 gives 2, then 15.
-                if (num<3)
+                if (cardKey<3)
                 {
-                    num+=13;
+                    cardKey+=13;
                 }
-                if(!lists.ContainsKey(num))
+                if(!lists.ContainsKey(cardKey))
                 {
-                    lists.Add(num, new List<int>());
-                    countOfsame.Add(num, 0);
-                    sortlist.Add(num);
+                    lists.Add(cardKey, new List<int>());
+                    countOfsame.Add(cardKey, 0);
+                    sortlist.Add(cardKey);
                 }
-                lists[num].Add(item);
-                countOfsame[num]++;
+                lists[cardKey].Add(item);
+                countOfsame[cardKey]++;
             }
 
 

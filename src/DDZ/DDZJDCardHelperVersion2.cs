@@ -823,13 +823,13 @@ namespace DDZ
         /// </summary>
         static int GetFeijiKeyNum(Dictionary<int, int> cardsStat, int key)
         {
-            int num = 0;
+            int count = 0;
             if (cardsStat.ContainsKey(key))
             {
-                num = cardsStat[key];
+                count = cardsStat[key];
             }
 
-            return num;
+            return count;
         }
 
         /// <summary>

@@ -697,12 +697,12 @@ namespace DDZ {
                 }
                 int againCount = 0;
                 foreach (int k in tmpStat.Keys) {
-                    int num = tmpStat[k];
-                    if (num != 0 && num % 2 > 0) {
+                    int rankCount = tmpStat[k];
+                    if (rankCount != 0 && rankCount % 2 > 0) {
                         checkRet = false;
                         break;
                     } else {
-                        againCount += num / 2;
+                        againCount += rankCount / 2;
                     }
                 }
                 if (againCount != feijiCount) {
@@ -3554,19 +3554,19 @@ namespace DDZ {
             if (i.Count < 1) {
                 return 1;
             }
-            int num = 0;
+            int sortValue = 0;
             int v = GetCardKey(i[0]);
 
-            num = (i.Count * 1000 + cardsStat[v] * 100 + v);
+            sortValue = (i.Count * 1000 + cardsStat[v] * 100 + v);
             // Eight-card sets are reweighted. Eight of one rank, a chain, gives 12500 + rank,
             // which is above four big jokers (12550) only from rank 51 up; any other 8-card set
             // gives 6000 + rank.
             if (i.Count == 8) {
                 //如果是7785  vs AAAQ33就会有问题
                 if (cardsStat[v] == 8) {//8个的是连炸
-                    num = 12500 + v;
+                    sortValue = 12500 + v;
                 } else {
-                    num = 6000 + v;
+                    sortValue = 6000 + v;
                 }
             }
 
@@ -3574,14 +3574,14 @@ namespace DDZ {
             // 12550 and 5 are 20000.
             if (v > 51) { //王炸权值特大
                 switch (i.Count) {
-                    case 1: num = 1; break;
-                    case 2: num = 5000; break;
-                    case 3: num = 10000; break;
-                    case 4: num = 12550; break;
-                    case 5: num = 20000; break;
+                    case 1: sortValue = 1; break;
+                    case 2: sortValue = 5000; break;
+                    case 3: sortValue = 10000; break;
+                    case 4: sortValue = 12550; break;
+                    case 5: sortValue = 20000; break;
                 }
             }
-            return num;
+            return sortValue;
         }
 
         /// <summary>

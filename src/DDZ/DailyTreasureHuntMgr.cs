@@ -107,17 +107,17 @@ namespace DDZ
         /// </summary>
         public int GetCurrentStage()
         {
-            int num = 0;
+            int stage = 0;
             for (int i = 1; i < this.dailyTreasureHuntChallengeTaskPackageResult.stagesState.Count; i++)
             {
                 if (this.dailyTreasureHuntChallengeTaskPackageResult.stagesState[i] == 0)
                 {
-                    num = i - 1;
-                    return num;
+                    stage = i - 1;
+                    return stage;
                 }
-                num++;
+                stage++;
             }
-            return num;
+            return stage;
         }
 
         public DailyTreasureHuntGachaTaskInfo GetGachaTaskInfo() => 

@@ -469,29 +469,29 @@ namespace DDZ
         /// <returns></returns>
         public long GetChangeChipBySeatId(int seatId)
         {
-            long num = 0;
+            long chipChange = 0;
             // Seat ids outside 1 to 4 give a change of 0; each seat array's first element holds
             // the change for that seat.
             switch (seatId)
             {
                 case 1:
-                    num = System.Convert.ToInt64(gameWinData.seat1[0]);
+                    chipChange = System.Convert.ToInt64(gameWinData.seat1[0]);
                     break;
 
                 case 2:
-                    num = System.Convert.ToInt64(gameWinData.seat2[0]);
+                    chipChange = System.Convert.ToInt64(gameWinData.seat2[0]);
                     break;
 
                 case 3:
-                    num = System.Convert.ToInt64(gameWinData.seat3[0]);
+                    chipChange = System.Convert.ToInt64(gameWinData.seat3[0]);
                     break;
 
                 case 4:
-                    num = System.Convert.ToInt64(gameWinData.seat4[0]);
+                    chipChange = System.Convert.ToInt64(gameWinData.seat4[0]);
                     break;
             }
 
-            return num;
+            return chipChange;
         }
         public int showSpecialBgMusicThreshold = 2;
 

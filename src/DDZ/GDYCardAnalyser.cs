@@ -177,15 +177,15 @@ namespace DDZ{
 
         public static int GetWildCardNum(List<int> cards, HashSet<int> wildSet)
         {
-            var num = 0;
+            var wildCount = 0;
             foreach(var card in cards)
             {
                 if (wildSet.Contains(card))
                 {
-                    num++;
+                    wildCount++;
                 }
             }
-            return num;
+            return wildCount;
         }
 
         public static bool IsGreater(CardPattern sendCardPattern, List<int> sendCards, int myCardsCount, List<int> topCards, int topCardPoint, HashSet<int> wildSet)

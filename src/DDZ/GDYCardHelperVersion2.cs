@@ -651,12 +651,12 @@ namespace DDZ
         /// </summary>
         private static int GetFeijiKeyNum(Dictionary<int, int> cardsStat, int key)
         {
-            int num = 0;
+            int count = 0;
             if (cardsStat.ContainsKey(key))
             {
-                num = cardsStat[key];
+                count = cardsStat[key];
             }
-            return num;
+            return count;
         }
 
         /// <summary>

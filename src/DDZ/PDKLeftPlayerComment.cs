@@ -252,11 +252,11 @@ namespace DDZ
             // With islast, ctype stays 0. Every final reveal then takes the plain sorted branch
             // and triggers no combo effects or sounds.
             int firstNum = 0;
-            int num = 0;
+            int feijiCount = 0;
             int ctype = 0;
             if (!islast)
             {
-                ctype = PDKCardHelper.GetCardType(outcards, out firstNum, out num);
+                ctype = PDKCardHelper.GetCardType(outcards, out firstNum, out feijiCount);
             }
             var localSortCardList = CardCommon.GetCardListSorted(outcards);
             

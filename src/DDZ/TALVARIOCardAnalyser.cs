@@ -236,15 +236,15 @@ namespace DDZ
         /// </summary>
         public static int GetWildCardNum(List<int> cards, HashSet<int> wildSet)
         {
-            int num = 0;
+            int wildCount = 0;
             foreach (var card in cards)
             {
                 if (wildSet.Contains(card))
                 {
-                    ++num;
+                    ++wildCount;
                 }
             }
-            return num;
+            return wildCount;
         }
 
         /// <summary>

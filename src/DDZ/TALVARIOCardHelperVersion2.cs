@@ -730,12 +730,12 @@ namespace DDZ
         /// <returns></returns>
         private static int GetFeijiKeyNum(Dictionary<int, int> cardsStat, int key)
         {
-            int num = 0;
+            int count = 0;
             if (cardsStat.ContainsKey(key))
             {
-                num = cardsStat[key];
+                count = cardsStat[key];
             }
-            return num;
+            return count;
         }
 
         /// <summary>
