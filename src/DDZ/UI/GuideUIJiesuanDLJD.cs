@@ -130,11 +130,11 @@ namespace DDZ.UI
         {
             // The session round stays 0 when no per-mode play counts were sent. Otherwise it is
             // taken from the entry whose position matches the guide viewer in playUserIds.
-            int num = 0;
+            int playModeCount = 0;
             if (this.gameWin.playModeCountList != null)
             {
                 int index = this.gameWin.playUserIds.IndexOf(MonoSingleton<GuideManager>.Instance.viewPlayerId);
-                num = this.gameWin.playModeCountList[index];
+                playModeCount = this.gameWin.playModeCountList[index];
             }
             MonoSingleton<TableManager>.Instance.CurPlayMode = MonoSingleton<RoomMgr>.Instance.selectedSession.playMode;
             string text = "";
@@ -194,7 +194,7 @@ namespace DDZ.UI
             array[4] = "session";
             array[5] = arg5;
             array[6] = "session_round";
-            array[7] = num.ToString();
+            array[7] = playModeCount.ToString();
             array[8] = "result";
             array[9] = (MonoSingleton<JDJiesuanMgr>.Instance.isWin ? "win" : "fail");
             array[10] = "coin";

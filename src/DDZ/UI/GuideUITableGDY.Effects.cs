@@ -203,9 +203,9 @@ namespace DDZ.UI
         {
             string path = "UI/Atlas/table_base/card/" + "red_{0}.png";
 
-            int num = (wildPoint - 1) % 13;
+            int wildRank = (wildPoint - 1) % 13;
 
-            string pathName = string.Format(path, num.ToString());
+            string pathName = string.Format(path, wildRank.ToString());
             MonoSingleton<ResourceMgr>.Instance.LoadAsync(pathName, typeof(Sprite), (obj) =>
             {
                 if (cardNum != null)

@@ -539,16 +539,16 @@ namespace DDZ.UI
                 GDYCardEndgameClickable ccom = ptrans.GetChild(j).GetComponent<GDYCardEndgameClickable>();
                 if (ccom.gameObject.activeSelf)
                 {
-                    int num = GDYCardHelperVersion2.GetCardKey(ccom.cardnum);
+                    int cardKey = GDYCardHelperVersion2.GetCardKey(ccom.cardnum);
                     // perBombValue holds the last bomb key that was labelled, so the badge and
                     // count go only on the first card of a bomb. This works only while cards with
                     // the same key sit next to each other.
-                    if (mycardZhaDict.ContainsKey(num) && perBombValue != num)
+                    if (mycardZhaDict.ContainsKey(cardKey) && perBombValue != cardKey)
                     {
                         ccom.SetZhaShow(true);
-                        List<int> lists = mycardZhaDict[num];
+                        List<int> lists = mycardZhaDict[cardKey];
                         ccom.SetZhaText(lists.Count);
-                        perBombValue = num;
+                        perBombValue = cardKey;
                     }
 
                     if (!isDizhu && ccom.cardnum == MonoSingleton<GDYManager>.Instance.dizhuCardNum && !isShowAnCardSign)

@@ -891,17 +891,17 @@ namespace DDZ.UI
 
         private void CheckSelectCardsNum()
         {
-            int num = 0;
+            int selectedCount = 0;
             foreach (var card in mycardslist)
             {
                 if (card.IsSelected() && card.gameObject.activeSelf)
                 {
-                    num++;
+                    selectedCount++;
                 }
             }
             // The manager's selection is replaced only when exactly four visible cards are
             // selected. With any other count, the manager keeps its earlier selection.
-            if (num == 4)
+            if (selectedCount == 4)
             {
                 MonoSingleton<GDYManager_XL>.Instance.selectCards.Clear();
                 foreach (var card in mycardslist)

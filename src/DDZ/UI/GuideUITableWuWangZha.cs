@@ -3048,9 +3048,9 @@ if (snipeing && snipeStreamerId > 0)
             // 非断线重连时播放发牌动画
             if (!MonoSingleton<TableLogicCtrl>.Instance.IsReconnect())
             {
-                int num = transList.Count;
-                GameCommon.ColorDebug($"本次数量为{num}", Color.yellow);
-                for (int i = 0; i < num; i++)
+                int panelCount = transList.Count;
+                GameCommon.ColorDebug($"本次数量为{panelCount}", Color.yellow);
+                for (int i = 0; i < panelCount; i++)
                 {
                     Transform currentPanel = transList[i];
 
@@ -3065,9 +3065,9 @@ if (snipeing && snipeStreamerId > 0)
                     if (sequences == null) sequences = new List<Sequence>();
                     sequences.Add(mySequence);
 
-                    // Deal stagger: 0.01*(i+10)*i^1.5/num seconds, so later cards wait more. With
-                    // num 17, card 0 waits 0 s and card 16 waits 0.01*26*64/17, about 0.98 s.
-                    mySequence.AppendInterval(0.01f * (i + 10) * Mathf.Pow(i, 1.5f) / num);
+                    // Deal stagger: 0.01*(i+10)*i^1.5/panelCount seconds, so later cards wait more. With
+                    // panelCount 17, card 0 waits 0 s and card 16 waits 0.01*26*64/17, about 0.98 s.
+                    mySequence.AppendInterval(0.01f * (i + 10) * Mathf.Pow(i, 1.5f) / panelCount);
                     Vector3[] paths = new Vector3[3];
                     paths[0] = dest - new Vector3(0, 300, 0);
                     paths[1] = dest + new Vector3(20, 30, 0);

@@ -631,23 +631,23 @@ namespace DDZ.UI
             }
 
             var seatId = MonoSingleton<GuideXLManager>.Instance.GetRealSeatId(info4.seatId);
-            int num = 0;
+            int activeCardCount = 0;
             switch (seatId)
             {
                 case 0:
-                    num = myOperator.GetActiveCardsCount();
+                    activeCardCount = myOperator.GetActiveCardsCount();
                     break;
 
                 case 1:
-                    num = rightOperator.GetActiveCardsCount();
+                    activeCardCount = rightOperator.GetActiveCardsCount();
                     break;
 
                 case 2:
-                    num = upOperator.GetActiveCardsCount();
+                    activeCardCount = upOperator.GetActiveCardsCount();
                     break;
 
                 case 3:
-                    num = leftOperator.GetActiveCardsCount();
+                    activeCardCount = leftOperator.GetActiveCardsCount();
                     break;
             }
 
@@ -655,7 +655,7 @@ namespace DDZ.UI
             // Only on the first draw, and only when this seat does not already hold cardCount - 1
             // active cards, are the hands laid out again, with a one-second wait before the drawn
             // card is added so the two animations do not overlap.
-            if (firstMoPai && num != MonoSingleton<GuideXLManager>.Instance.cardCount - 1)
+            if (firstMoPai && activeCardCount != MonoSingleton<GuideXLManager>.Instance.cardCount - 1)
             {
                 ShowPlayerCards();
                 yield return new WaitForSeconds(1f);

@@ -223,13 +223,13 @@ namespace DDZ.UI
             maxBg.gameObject.SetActiveEx(false);
             InitFourNumber(huInfo);
             List<XLHintCardTypeData> huInfoData = GetHuInfoData(huInfo);
-            int num = 0;
+            int huCount = 0;
             if (huInfoData != null)
             {
-                num = huInfoData.Count;
+                huCount = huInfoData.Count;
             }
 
-            SetBackSize(num);
+            SetBackSize(huCount);
             // Every card child except the five separator lines is destroyed before new cards load.
             // Destroy takes effect at end of frame, so old cards still count toward childCount
             // during this loop.
@@ -245,7 +245,7 @@ namespace DDZ.UI
                 }
             }
 
-            LoadRes(num);
+            LoadRes(huCount);
             // The content is scaled to full size over 0.2 seconds on every refresh.
             ContentTrans.DOScale(Vector3.one, 0.2f);
         }

@@ -1062,12 +1062,12 @@ namespace DDZ.UI
 
         public override void RefreshHandCards(List<int> serverNums)
         {
-            int num = serverNums.Count;
+            int serverNumCount = serverNums.Count;
             // Loops to cardCount; serverNums longer than that is cut off silently.
             for (int i = 0; i < MonoSingleton<GuideXLManager>.Instance.cardCount; i++)
             {
                 var cardGo = this.handCardComponents[i];
-                if (i < num)
+                if (i < serverNumCount)
                 {
                     cardGo.gameObject.SetActiveEx(true);
                     cardGo.SetPanelActive(true);

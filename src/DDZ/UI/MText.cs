@@ -276,7 +276,7 @@ namespace DDZ.UI
 
         bool ProcessText(ref List<int> indexList, string tex)
         {
-            int num = 0;
+            int vertexOffset = 0;
             _state = State.NORMAL;
             indexList.Clear();
             // Counts 6 vertices for each character outside tags that isn't a space, tab or
@@ -296,9 +296,9 @@ namespace DDZ.UI
                 {
                     if (IsAbleCharactor(ch))
                     {
-                        indexList.Add(num);
+                        indexList.Add(vertexOffset);
                     }
-                    num += 6;
+                    vertexOffset += 6;
                 }
             }
 

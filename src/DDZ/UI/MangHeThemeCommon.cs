@@ -508,8 +508,8 @@ namespace DDZ.UI
         {
             // The shake waits a random delay from CommonTools.RandomInt(3, 5) and then chains
             // itself again at the end, so it repeats until the stored tween is killed.
-            int num = CommonTools.RandomInt(3, 5);
-            _tween_shake = GameCommon.DelayCallBack(num, () =>
+            int delaySeconds = CommonTools.RandomInt(3, 5);
+            _tween_shake = GameCommon.DelayCallBack(delaySeconds, () =>
             {
                 Sequence seq = DOTween.Sequence();
                 _tween_shake = seq;

@@ -92,8 +92,8 @@ namespace DDZ.UI
             this.UpdateTitle(seat.titleGrade, (seat.uid != UserData.Instance.userId) ? 0.8f : 1f, seat.name);
             // For the local player, gold is live account chips plus chips on the table. For others
             // it is the seat's buy-in chips.
-            long num = (seat.uid == UserData.Instance.userId) ? (UserData.Instance.chip + UserData.Instance.tableChip) : seat.buyinChip;
-            this.UpdatePlayerNormalGold(num, seat.uid == UserData.Instance.userId);
+            long chips = (seat.uid == UserData.Instance.userId) ? (UserData.Instance.chip + UserData.Instance.tableChip) : seat.buyinChip;
+            this.UpdatePlayerNormalGold(chips, seat.uid == UserData.Instance.userId);
             this.UpdatePlayerNormalFen(seat.mscore, seat.uid == UserData.Instance.userId);
             this.UpdateUserAvatar(seat.purl, seat.headKindId);
             this.JudgeJiabeiFunc(seat.@double);

@@ -273,8 +273,8 @@ public partial class UITableGDY : UITableBaseView
         var colormapPath = "UI/Atlas/table_base/card/" + "red_{0}.png";
         // The sprite index is (wildPoint - 1) % 13. For example, wildPoint 15 gives index 1 and
         // "red_1.png", and 13 gives "red_12.png".
-        int num = (wildPoint - 1) % 13;
-        string cardNumPath = string.Format(colormapPath, num.ToString());
+        int wildRank = (wildPoint - 1) % 13;
+        string cardNumPath = string.Format(colormapPath, wildRank.ToString());
         MonoSingleton<ResourceMgr>.Instance.LoadAsync(cardNumPath, typeof(Sprite), delegate(Object obj)
         {
             // The load finishes later, so the image may have been destroyed by then. It is checked
