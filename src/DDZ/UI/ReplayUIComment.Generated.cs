@@ -233,16 +233,16 @@ namespace DDZ.UI
 			MonoSingleton<ReplayManager>.Instance._replayCoroutine = null;
 			// Rounds are matched by createTime, so two rounds with the same createTime resolve to
 			// the first of them.
-			int num = Singleton<AnchorGameRecordMgr>.Instance.FilteredAnchorReplayRoundList.FindIndex((AnchorReplayRoundInfo info) => info.createTime == Singleton<AnchorGameRecordMgr>.Instance.currRound.createTime);
+			int roundIndex = Singleton<AnchorGameRecordMgr>.Instance.FilteredAnchorReplayRoundList.FindIndex((AnchorReplayRoundInfo info) => info.createTime == Singleton<AnchorGameRecordMgr>.Instance.currRound.createTime);
 			// "Next" steps to the previous index in the filtered list. It wraps to the last entry
 			// when the current round is at index 0, or when it is not found (FindIndex gives -1,
 			// which becomes -2). For example, with 3 rounds and the current one at index 0,
 			// playback moves to index 2.
-			if (--num < 0)
+			if (--roundIndex < 0)
 			{
-				num = Singleton<AnchorGameRecordMgr>.Instance.FilteredAnchorReplayRoundList.Count - 1;
+				roundIndex = Singleton<AnchorGameRecordMgr>.Instance.FilteredAnchorReplayRoundList.Count - 1;
 			}
-			AnchorReplayRoundInfo anchorReplayRoundInfo = Singleton<AnchorGameRecordMgr>.Instance.FilteredAnchorReplayRoundList[num];
+			AnchorReplayRoundInfo anchorReplayRoundInfo = Singleton<AnchorGameRecordMgr>.Instance.FilteredAnchorReplayRoundList[roundIndex];
 			// Only the first viewing of a round raises the anchor's N1 count and reports the play,
 			// so replaying a watched round sends nothing.
 			if (!anchorReplayRoundInfo.hasWatched)
@@ -272,9 +272,9 @@ namespace DDZ.UI
 			// The roomId is read after currRound has been replaced, so the event reports the round
 			// just started. The progress value above is read from the slider as it stood before
 			// the switch.
-			int num2 = 9;
+			int roomIdIndex = 9;
 			int roomId = Singleton<AnchorGameRecordMgr>.Instance.currRound.roomId;
-			parameter[num2] = roomId.ToString();
+			parameter[roomIdIndex] = roomId.ToString();
 			MonoSingleton<ReplayManager>.Instance.Track(parameter);
 		}
 

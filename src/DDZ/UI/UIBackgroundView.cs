@@ -408,8 +408,8 @@ namespace DDZ.UI
                 // arrive during the 0.5 s are dropped rather than stacking clones.
                 changeTableClothLock = false;
                 //展示桌布的粒子特效
-                int num = UnityEngine.Random.Range(0, 5);
-                StartCoroutine(ResourceMgr.Instance.CoLoadAsync($"EffPref/DDZ_huanzhuo_ziti/{list[num]}.prefab", typeof(GameObject), delegate (UnityEngine.Object pref)
+                int fontIndex = UnityEngine.Random.Range(0, 5);
+                StartCoroutine(ResourceMgr.Instance.CoLoadAsync($"EffPref/DDZ_huanzhuo_ziti/{list[fontIndex]}.prefab", typeof(GameObject), delegate (UnityEngine.Object pref)
                 {
                     if (pref == null)
                     {

@@ -130,8 +130,8 @@ namespace DDZ.UI
 			// price times that count.
 			m_Price_Text.text = GameCommon.ConvertLongNum2DisplayStrNew(selectBuyProduct.price * selectBuyNum);
 			GameCommon.HideAllChild(m_Items_RectTransform);
-			int num = selectBuyProduct.rewards.Count;
-			for(int i = 0; i < num; i++)
+			int rewardCount = selectBuyProduct.rewards.Count;
+			for(int i = 0; i < rewardCount; i++)
 			{
 				GameObject gameObject = null;
 				if (i < m_Items_RectTransform.childCount)

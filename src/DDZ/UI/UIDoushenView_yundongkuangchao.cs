@@ -1513,8 +1513,8 @@ namespace DDZ.UI
             m_itemTaskPanel_RectTransform.anchoredPosition = Vector2.zero;
             // The loop covers whichever is larger, so switching from a longer tab to a shorter one
             // hides the extra rows.
-            int num = CommonTools.MathMax(tasks.Count, m_itemTaskPanel_RectTransform.childCount);
-            for (int i = 0; i < num; i++)
+            int maxCount = CommonTools.MathMax(tasks.Count, m_itemTaskPanel_RectTransform.childCount);
+            for (int i = 0; i < maxCount; i++)
             {
                 if (i >= m_itemTaskPanel_RectTransform.childCount)
                 {

@@ -441,12 +441,12 @@ namespace DDZ.UI
         {
             // This is the number of floor prefabs needed to fill the screen, plus one. For
             // example, a screen height of 1920 and a floor height of 373 give 1920 / 373 + 1 = 6.
-            var num = Screen.height / (int)(this.objFloor.transform as RectTransform).rect.height + 1;
+            var visibleFloors = Screen.height / (int)(this.objFloor.transform as RectTransform).rect.height + 1;
             if (floor == 1)
             {
                 objBottom.SetActiveEx(true);
                 objTop.SetActiveEx(false);
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < visibleFloors; i++)
                 {
                     var f = floor + i;
                     if (f < this.totalFloor)
@@ -483,7 +483,7 @@ namespace DDZ.UI
                 objTop.SetActiveEx(false);
                 // Middle floors start one floor below the current one, at index i - 1. This keeps
                 // the previous floor visible beneath, and it needs one extra iteration.
-                for (int i = 0; i < num + 1; i++)
+                for (int i = 0; i < visibleFloors + 1; i++)
                 {
                     var f = floor + i - 1;
                     if (f < this.totalFloor)

@@ -305,9 +305,9 @@ namespace DDZ.UI
 				string[] array = param.Split('#');
 				// The first '#'-separated field is the result code; any non-zero code ends the
 				// purchase lock, while 0 leaves it for BuySuccess to release.
-				int num = int.Parse(array[0]);
+				int resultCode = int.Parse(array[0]);
 				
-				if (num != 0)
+				if (resultCode != 0)
 				{
 					_isCharging = false;
 				}

@@ -415,8 +415,8 @@ namespace DDZ.UI
             m_redPoint10_GameObject.SetActiveEx(Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.itemCount >= Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.boss.maxAttack);
             // Multiplying by 1f forces float division, so partial HP is not truncated to 0. For
             // example, 250 / 1000 gives 0.25.
-            float num = Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.boss.hp * 1f / Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.boss.hpTotal;
-            m_hpSlider_Slider.value = num;
+            float hpRatio = Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.boss.hp * 1f / Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.boss.hpTotal;
+            m_hpSlider_Slider.value = hpRatio;
             m_hpProgressTxt_Text.text = string.Format("{0}/{1}",
                 Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.boss.hp,
                 Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.boss.hpTotal);
