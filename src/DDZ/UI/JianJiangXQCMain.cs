@@ -685,7 +685,7 @@ namespace DDZ.UI
                     // Each flower shows an equal integer share of the attack's total damage, with
                     // the remainder dropped. Example: damage 100 over 30 flowers shows +3 each, 90
                     // in all. attackNum is the capped flower count, never below 1 here, because
-                    // the loop that calls this method only runs for num > 0.
+                    // the loop that calls this method only runs for attackCount > 0.
                     long onceDamage = Singleton<JiangJiangXQCMgr>.Instance.JianJiangAttackResult.attackInfo.damage / attackNum;
                     var hitNumTxt = piaozi.transform.GetComponent<MText>();
                     hitNumTxt.text = string.Format("+{0}", onceDamage);

@@ -435,7 +435,7 @@ namespace DDZ.UI
             m_itemNumTxt_Text.text = Singleton<UIMonsterMgr>.Instance.MonsterBaseInfo.itemCount.ToString();
             hitNumfontSize = 30;
             hitNumColor = Color.white;
-            // The colour is picked from the real bomb count before num is capped below. Under 10
+            // The colour is picked from the real bomb count before attackCount is capped below. Under 10
             // is white, 10 to 99 yellow, 100 to 999 orange, and 1000 or more red.
             int attackCount = Singleton<UIMonsterMgr>.Instance.MonsterAttackResult.attackInfo.attackCount;
             if (attackCount < 10)
@@ -455,7 +455,7 @@ namespace DDZ.UI
                 hitNumColor = hitNumColor = Color.red;
             }
 
-            // From here num becomes the number of bomb animations instead of the bomb count. Below
+            // From here attackCount becomes the number of bomb animations instead of the bomb count. Below
             // 15 it is one per bomb. From 15 to 99 it is capped at 15, from 100 to 500 at 20, and
             // above 500 at 30. The larger bands also get bigger damage numbers. For example, 250
             // bombs show 20 bombs in orange at size 35.
@@ -479,7 +479,7 @@ namespace DDZ.UI
             // in this volley starts from the same button.
             Vector3 fromPos = clickAttackBtn.localPosition;
 
-            // Bombs are launched 0.1 s apart. The capped num also sets the HP bar tween (0.1 s per
+            // Bombs are launched 0.1 s apart. The capped attackCount also sets the HP bar tween (0.1 s per
             // bomb) and the follow-up callback (0.1 s per bomb + 0.4 s). For 20 bombs, the bar
             // drains over 2 s and the rewards are shown at 2.4 s.
             for (int i = 0; i < attackCount; i++)
@@ -729,7 +729,7 @@ namespace DDZ.UI
                     piaozi.transform.localPosition = toPos;
                     // Shows an even share of the total damage plus integer jitter of -500 to 499.
                     // For example, 20000 damage over 20 bombs shows about 1000 per bomb. attackNum
-                    // is at least 1 here, because a volley with num 0 never calls this method.
+                    // is at least 1 here, because a volley with attackCount 0 never calls this method.
                     long oneNum = Singleton<UIMonsterMgr>.Instance.MonsterAttackResult.attackInfo.damage / attackNum;
                     oneNum += Random.Range(-500, 500);
                     MText num = piaozi.transform.GetComponent<MText>();
