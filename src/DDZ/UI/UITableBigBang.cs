@@ -2595,15 +2595,15 @@ namespace DDZ.UI{
 
 		//获取已选择要交换的牌，判断是否能选择完成
 		private void CheckSelectCardsNum(){
-			int num = 0;
+			int selectedCount = 0;
 			foreach (var item in mycardslist){
 				if (item.IsSelected() && item.gameObject.activeSelf){
-					num++;
+					selectedCount++;
 				}
 			}
 
-			swapCardsComment.SetConfirmCanState(num == 4);
-			if (num == 4){
+			swapCardsComment.SetConfirmCanState(selectedCount == 4);
+			if (selectedCount == 4){
 				MonoSingleton<DDZBigBangManager>.Instance.selectCards.Clear();
 				foreach (var item in mycardslist){
 					if (item.IsSelected() && item.gameObject.activeSelf){

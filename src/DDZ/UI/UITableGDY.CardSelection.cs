@@ -503,7 +503,7 @@ namespace DDZ.UI
 				if (MonoSingleton<GDYManager>.Instance.tableBombSettle != null && 
 		 		MonoSingleton<GDYManager>.Instance.tableBombSettle.bombInfo != null )
 				{
-					int num = MonoSingleton<GDYManager>.Instance.tableBombSettle.bombNumber;
+					int bombNumber = MonoSingleton<GDYManager>.Instance.tableBombSettle.bombNumber;
 					float baseBmobNum = 0;
 		            if (count == 2){
 		                baseBmobNum = 4;
@@ -522,13 +522,13 @@ namespace DDZ.UI
 
 		            // The preview counts this bomb as the next one, so the table's existing bomb
 		            // number plus one is shown.
-		            num += 1;
-		            myoperaCom.ShowBombMultiRoot(num, (int)baseBmobNum, true);
+		            bombNumber += 1;
+		            myoperaCom.ShowBombMultiRoot(bombNumber, (int)baseBmobNum, true);
 				}else {
                     
                     // With no bomb settle info, this bomb is shown as the first bomb and gets no
                     // doubling.
-                    int num = 1;
+                    int bombNumber = 1;
                     float baseBmobNum = 0;
                     if (count == 2){
                         baseBmobNum = 4;
@@ -536,7 +536,7 @@ namespace DDZ.UI
                     {
                         baseBmobNum = Mathf.Pow(2, count-2);
                     }
-                    myoperaCom.ShowBombMultiRoot(num, (int)baseBmobNum, true);
+                    myoperaCom.ShowBombMultiRoot(bombNumber, (int)baseBmobNum, true);
 				}
                
             }
@@ -661,17 +661,17 @@ namespace DDZ.UI
         }
         private void CheckSelectCardsNum()
         {
-            var num = 0;
+            var selectedCount = 0;
             foreach (var card in mycardslist)
             {
                 if (card.IsSelected() && card.gameObject.activeSelf)
                 {
-                    num++;
+                    selectedCount++;
                 }
             }
             // The manager's selectCards is replaced only when exactly 4 cards are selected. Any
             // other count leaves its previous contents in place.
-            if (num == 4)
+            if (selectedCount == 4)
             {
 
                 MonoSingleton<GDYManager>.Instance.selectCards.Clear();

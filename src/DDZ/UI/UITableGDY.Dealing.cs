@@ -690,15 +690,15 @@ namespace DDZ.UI
         /// </summary>
         int CheckHandCardsNum()
         {
-            int num = 0;
+            int activeCount = 0;
             for (int i = 0; i < myCardsTran.childCount; i++)
             {
                 if (myCardsTran.GetChild(i).gameObject.activeSelf)
                 {
-                    num++;
+                    activeCount++;
                 }
             }
-            return num;
+            return activeCount;
         }
         #endregion
 

@@ -94,22 +94,22 @@ public partial class UITableGoFastChip : UITableBaseView
         if (callNext.seatId == MonoSingleton<GoFastChipManager>.Instance.mySeatId)
         {
             float scale = 1f;
-            float num = -100f;
+            float spacing = -100f;
             // Larger hands are scaled down and overlapped more so they still fit. 17–27 cards use
             // scale 0.8 with spacing −114, 28–32 use 0.745 with −120, and any other count keeps
             // 1.0 with −100.
             if (mycardslist.Count >= 17 && mycardslist.Count <= 27)
             {
                 scale = 0.8f;
-                num = -114;
+                spacing = -114;
             }
             else if (mycardslist.Count >= 28 && mycardslist.Count <= 32)
             {
                 scale = 0.745f;
-                num = -120f;
+                spacing = -120f;
             }
             GridLayoutGroup groupcompoentCard = myCardsTran.GetComponent<GridLayoutGroup>();
-            groupcompoentCard.spacing = new Vector2(num, 0);
+            groupcompoentCard.spacing = new Vector2(spacing, 0);
             myCardsTran.localScale = Vector3.one * scale;
             groupcompoentCard.cellSize = wideSpace;
             // The layout is rebuilt at once so that card positions match the new spacing and scale
@@ -892,17 +892,17 @@ public partial class UITableGoFastChip : UITableBaseView
         if (Singleton<GoFastContrlMgr>.Instance.chipModeMinChip > UserData.Instance.chip &&
             MonoSingleton<RuChangKaMgr>.Instance.GetEntryTicketsNumByType("dashi") > 0)
         {
-            var num = MonoSingleton<RuChangKaMgr>.Instance.GetEntryTicketsNumByType("dashi");
+            var ticketCount = MonoSingleton<RuChangKaMgr>.Instance.GetEntryTicketsNumByType("dashi");
 
-            goFastRuChangKa.SetActiveEx(num > 0);
+            goFastRuChangKa.SetActiveEx(ticketCount > 0);
 
-            if (num > 99)
+            if (ticketCount > 99)
             {
                 goFastRuChangKaTxt.text = "99+";
             }
             else
             {
-                goFastRuChangKaTxt.text = num.ToString();
+                goFastRuChangKaTxt.text = ticketCount.ToString();
             }
         }
         else

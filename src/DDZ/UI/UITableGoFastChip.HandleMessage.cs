@@ -252,12 +252,12 @@ namespace DDZ.UI
                                 // An empty hand means the local player has played their last card.
                                 if (tableCallCard.handCards.Count == 0)
                                 {
-                                    int num = 0;
+                                    int keyValue = 0;
                                     // A bomb type above 2 has its own animation, so the finishing
                                     // effect waits for it: 1.83 s normally, 4.50 s when the type
                                     // is above 5. Any lower type plays the finishing effect at
                                     // once.
-                                    int type = GoFastCardHelper.GetBombType(tableCallCard.cards, out num);
+                                    int type = GoFastCardHelper.GetBombType(tableCallCard.cards, out keyValue);
                                     if (type > 2)
                                     {
                                         float WaitTime = 1.83f;

@@ -196,8 +196,8 @@ namespace DDZ.UI{
                 myoperaCom.ClearOutCards(true);
                 myoperaCom.TiChuPaiHide();
 
-                int num = Math.Max(0, allcards.Count - cards.Count);
-                myoperaCom.playerinfo.SetCardCount(num);
+                int cardCount = Math.Max(0, allcards.Count - cards.Count);
+                myoperaCom.playerinfo.SetCardCount(cardCount);
 
                 myoperaCom.OutCardsHandlerFront(cards, mycardslist, _cardPrefab_M,false);
 
@@ -256,8 +256,8 @@ namespace DDZ.UI{
 
             gameObject.AddComponent<UIViewResize>();
 
-            float num = transform.GetComponent<RectTransform>().offsetMin.x;
-            bottomCom.tiaofuObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(num, 145);
+            float leftOffset = transform.GetComponent<RectTransform>().offsetMin.x;
+            bottomCom.tiaofuObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(leftOffset, 145);
             transform.Find("BottomBg").GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, 62);
             Singleton<RealNameVerifiedMgr>.Instance.NewPlayerTimeLimitedTipInTable();
             SoundMgr.Instance.PlayBGAudio("bgm_table", false, true);

@@ -436,9 +436,9 @@ namespace DDZ.UI
             List<int> topCards = MonoSingleton<FansMatchJDManager310>.Instance.isNewRound ? new List<int>() : MonoSingleton<FansMatchJDManager310>.Instance.topcards;
             int topType = topCards.Count == 0 ? 0 : MonoSingleton<FansMatchJDManager310>.Instance.topCardTypeId;
             int cardType = 0;
-            int num = 0;
-            int num1 = 0;
-            cardType = GetCardTypeByMode(mycards, out num, out num1);
+            int cardValue = 0;
+            int feijiCount = 0;
+            cardType = GetCardTypeByMode(mycards, out cardValue, out feijiCount);
 
             if (MonoSingleton<FansMatchJDManager310>.Instance.isNewRound == false)
             {

@@ -3384,13 +3384,13 @@ namespace DDZ.UI
 			float width = v2.x;
 			float height = v2.y + 30f;
 			float interWidth = width + space.x;
-			int num = 0;
+			int activeCount = 0;
 			for (int i = 0; i < cardsTran.childCount; i++)
 			{
 				card = cardsTran.GetChild(i).GetComponent<JDCardEndgameClickable>();
 				if (card.gameObject.activeSelf)
 				{
-					num++;
+					activeCount++;
 				}
 			}
 
@@ -3413,7 +3413,7 @@ namespace DDZ.UI
 						Vector3 end = nextbomb.localPosition;
 						Transform frameTran = Instantiate(mySelectFrameTran, ptrans);
 						float fwidth = end.x - start.x + width;
-						if (nextIndex != num - 1)
+						if (nextIndex != activeCount - 1)
 						{
 							fwidth = interWidth * item.Count;
 						}

@@ -483,7 +483,7 @@ namespace DDZ.UI
 
         public int GetCardPosition(int serverNum)
         {
-            int num = 0;
+            int insertIndex = 0;
             for (int i = 0; i < mycardslist.Count; i++)
             {
                 // Returns the first hand index whose card does not rank above serverNum, so the
@@ -496,10 +496,10 @@ namespace DDZ.UI
                     break;
                 }
 
-                num++;
+                insertIndex++;
             }
 
-            return num;
+            return insertIndex;
         }
 
         public TALVARIOCardEndgameClickable GetOneUnActiveCard()

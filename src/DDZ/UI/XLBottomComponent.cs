@@ -372,9 +372,9 @@ namespace DDZ.UI
 
             // The height is based on at least one row, so the panel still fits the tip row; for
             // example, 3 rows of 80 give 240.
-            int num = cardTypeRecommendation.Count == 0 ? 1 : cardTypeRecommendation.Count;
+            int rowCount = cardTypeRecommendation.Count == 0 ? 1 : cardTypeRecommendation.Count;
             float height = _cardTypePanelContent.GetChild(0).GetComponent<RectTransform>().rect.height;
-            _cardTypePanelContent.GetComponent<RectTransform>().sizeDelta = new Vector2(_cardTypePanelContent.GetComponent<RectTransform>().sizeDelta.x, (height) * num);
+            _cardTypePanelContent.GetComponent<RectTransform>().sizeDelta = new Vector2(_cardTypePanelContent.GetComponent<RectTransform>().sizeDelta.x, (height) * rowCount);
             // Moving the content up by half its height puts its top edge at the pivot.
             _cardTypePanelContent.localPosition = new Vector2(_cardTypePanelContent.localPosition.x, _cardTypePanelContent.GetComponent<RectTransform>().rect.height / 2);
             _cardTypePanel.GetComponent<RectTransform>().sizeDelta = _cardTypePanelContent.GetComponent<RectTransform>().sizeDelta;
