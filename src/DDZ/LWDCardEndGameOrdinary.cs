@@ -163,10 +163,10 @@ namespace DDZ
                     }, false, false);
                 
                 
-                // Card numbers are suit times 13 plus rank, e.g. 27 gives colorNum 2 and num12 1;
+                // Card numbers are suit times 13 plus rank, e.g. 27 gives colorNum 2 and rank 1;
                 // 52 and 53 are the jokers and 10000 is the long card.
                 int colorNum = _cardnum / 13;
-                int num12 = _cardnum % 13;
+                int rank = _cardnum % 13;
 
                 //暂时用不靓的不同花色数字
                 _normalTrans.SetTransActive(true);
@@ -175,7 +175,7 @@ namespace DDZ
                 if (colorNum == 0 || colorNum == 2)
                 {
                     //红方块、梅花
-                    pathNum = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num12.ToString());
+                    pathNum = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, rank.ToString());
 
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(pathNum, typeof(Sprite),
                         delegate(UnityEngine.Object obj)
@@ -194,7 +194,7 @@ namespace DDZ
                 else
                 {
                     //黑桃、红桃
-                    pathNum = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num12.ToString());
+                    pathNum = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
 
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(pathNum, typeof(Sprite),
                         delegate(UnityEngine.Object obj)

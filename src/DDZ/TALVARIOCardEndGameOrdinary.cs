@@ -212,7 +212,7 @@ namespace DDZ
             if (GameCommon.IsOrdinaryCard(_cardnum))
             {
                 int colorNum = _cardnum / 13;
-                int num12 = _cardnum % 13;
+                int rank = _cardnum % 13;
 
                 _normalTrans.SetTransActive(true);
                 _jokerTrans.SetTransActive(false);
@@ -220,7 +220,7 @@ namespace DDZ
                 if (colorNum == 0 || colorNum == 2)
                 {
                     //红方块、梅花
-                    string pathNum = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, num12.ToString());
+                    string pathNum = string.Format(PATH_NORMAL_CARD_RES_RED_NUM, rank.ToString());
 
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(pathNum, typeof(Sprite),
                         delegate(UnityEngine.Object obj)
@@ -235,7 +235,7 @@ namespace DDZ
                 else
                 {
                     //黑桃、红桃
-                    string pathNum = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, num12.ToString());
+                    string pathNum = string.Format(PATH_NORMAL_CARD_RES_BLACK_NUM, rank.ToString());
 
                     MonoSingleton<ResourceMgr>.Instance.LoadAsync(pathNum, typeof(Sprite),
                         delegate(UnityEngine.Object obj)
@@ -251,7 +251,7 @@ namespace DDZ
                 // special suit art from SetQiwangCorlor.
                 if (_cardPoint != TALVARIOCardAnalyser.WILD_3_POINT) {
                     //需要依据花色手动隐藏小花色图，主要是用于显示7王牌
-                    if (num12 == 1 || num12 == 4 || num12 == 6)
+                    if (rank == 1 || rank == 4 || rank == 6)
                     {
                         SetQiwangCorlor(colorNum);
                     }
@@ -292,21 +292,21 @@ namespace DDZ
                 _scoreRoot.SetActiveEx(false);
 
                 //10
-                if (num12 == 9)
+                if (rank == 9)
                 {
 					_scoreRoot.SetActiveEx(true);
                     _scoreText.text = "10";
                 }
 
                 //10
-                if (num12 == 12)
+                if (rank == 12)
                 {
 					_scoreRoot.SetActiveEx(true);
                     _scoreText.text = "10";
                 }
                 
                 //5
-                if (num12 == 4)
+                if (rank == 4)
                 {
                     _scoreRoot.SetActiveEx(true);
                     _scoreText.text = "5";

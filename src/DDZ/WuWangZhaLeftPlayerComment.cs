@@ -447,10 +447,9 @@ namespace DDZ
 			this.ShowOutOp(null);
 			if (MonoSingleton<WuWangZhaManager>.Instance.calledGrab)
 			{
-				int num = callScore;
-				if (num != 0)
+				if (callScore != 0)
 				{
-					if (num == 1)
+					if (callScore == 1)
 					{
 						this.ShowOutOp(this.grabdizhuTrans);
 					}
@@ -462,10 +461,9 @@ namespace DDZ
 			}
 			else
 			{
-				int num = callScore;
-				if (num != 0)
+				if (callScore != 0)
 				{
-					if (num == 1)
+					if (callScore == 1)
 					{
 						this.ShowOutOp(this.jiaodizhuTrans);
 					}

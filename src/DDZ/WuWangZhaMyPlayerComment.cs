@@ -312,7 +312,7 @@ namespace DDZ
         }
         public void GenerateMyOutCards(GameObject _cardPrefab_M, List<CardInfoGo> myoutcardslist)
         {
-            var num = myoutcardslist.Count;
+            var outCardCount = myoutcardslist.Count;
             Sequence sequence = DOTween.Sequence();
             //和发牌时间相关
             sequence.AppendInterval(0.0333333351f);
@@ -321,7 +321,7 @@ namespace DDZ
             sequence.AppendCallback(() =>
             {
                 ClearOutCards();
-                for (var i = 0; i < num; i++)
+                for (var i = 0; i < outCardCount; i++)
                 {
                     GameObject go = GameObject.Instantiate(_cardPrefab_M, myOutCardsTran);
                     go.transform.LocalNormalize();

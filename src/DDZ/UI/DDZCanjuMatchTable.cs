@@ -1207,11 +1207,11 @@ namespace DDZ.UI
         /// </summary>
         private IEnumerator StartTimeCountDown(long closeSec)
         {
-            for (var num = closeSec; num >= 0; num--)
+            for (var secondsLeft = closeSec; secondsLeft >= 0; secondsLeft--)
             {
-                var seconds = num % 60;
-                var minutes = (num / 60) % 60;
-                var hours = (num / 3600);
+                var seconds = secondsLeft % 60;
+                var minutes = (secondsLeft / 60) % 60;
+                var hours = (secondsLeft / 3600);
 
                 var strSec = seconds < 10 ? "0" + seconds.ToString() : seconds.ToString();
                 var strMin = minutes < 10 ? "0" + minutes.ToString() : minutes.ToString();
@@ -1329,14 +1329,14 @@ namespace DDZ.UI
             _bombCountDown.gameObject.SetActive(true);
             // Counts down to 0 inclusive, so duration + 1 frames are shown before the bomb node is
             // hidden again.
-            for (var num = duration; num >= 0; num--)
+            for (var secondsLeft = duration; secondsLeft >= 0; secondsLeft--)
             {
-                _bombCountDown.text = num.ToString();
+                _bombCountDown.text = secondsLeft.ToString();
                 // Maps the remaining seconds onto the normalized start time of the bomb animation,
-                // using 28 seconds as the full span. For example, num = 28 gives -0.1, num = 14
-                // gives 0.4 and num = 0 gives 0.9, so the animation advances as the final
+                // using 28 seconds as the full span. For example, secondsLeft = 28 gives -0.1, secondsLeft = 14
+                // gives 0.4 and secondsLeft = 0 gives 0.9, so the animation advances as the final
                 // countdown runs out.
-                float normal = 1.0f - num / 28f - 0.1f;
+                float normal = 1.0f - secondsLeft / 28f - 0.1f;
                 _bombAni.Play("ddz_daojishi",0,normal);
                 yield return new WaitForSeconds(1);
             }
@@ -1485,9 +1485,9 @@ namespace DDZ.UI
 
         private IEnumerator ReplayCountDown(long duration)
         {
-            for (var num = duration; num >= 0; num--)
+            for (var secondsLeft = duration; secondsLeft >= 0; secondsLeft--)
             {
-                _replayCountDown.text = string.Format("{0}", num);
+                _replayCountDown.text = string.Format("{0}", secondsLeft);
                 yield return new WaitForSeconds(1);
             }
 

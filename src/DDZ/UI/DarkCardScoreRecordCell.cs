@@ -33,10 +33,10 @@ namespace DDZ.UI
             desText.text = s[1];
             // The third field must parse as a long or this throws; zero and negatives use the lose
             // color with no sign.
-            long num = long.Parse(s[2]);
-            string displayStr = GameCommon.ConvertLongNum2DisplayStrStore(num);
+            long chip = long.Parse(s[2]);
+            string displayStr = GameCommon.ConvertLongNum2DisplayStrStore(chip);
 
-            if (num > 0)
+            if (chip > 0)
             {
                 displayStr = "+" + displayStr;
                 numText.color = winColor;

@@ -392,8 +392,8 @@ namespace DDZ.UI
                             {
                                 // The upper bound of the integer Random.Range is exclusive, so the
                                 // pick is always a valid index into the voice list.
-                                int num = UnityEngine.Random.Range(0, array.Length);
-                                string voiceId = array[num];
+                                int voiceIndex = UnityEngine.Random.Range(0, array.Length);
+                                string voiceId = array[voiceIndex];
                                 SoundMgr.Instance.PlayRoleVoice(voiceId, null, true);
                             }
                             // The loaded model takes the sorting order of the role node's Canvas

@@ -1094,12 +1094,12 @@ namespace DDZ.UI
 
                 zha1.gameObject.SetActiveEx(true);
                 zha2.gameObject.SetActiveEx(count == 2);
-                var num1 = XLManager.Instance.GetCardShowNum(bombs[0].bombTile);
-                lbNum1.text = num1;
+                var firstShowNum = XLManager.Instance.GetCardShowNum(bombs[0].bombTile);
+                lbNum1.text = firstShowNum;
                 if (count == 2)
                 {
-                    var num2 = XLManager.Instance.GetCardShowNum(bombs[1].bombTile);
-                    lbNum2.text = num2;
+                    var secondShowNum = XLManager.Instance.GetCardShowNum(bombs[1].bombTile);
+                    lbNum2.text = secondShowNum;
                 }
             }
                 
