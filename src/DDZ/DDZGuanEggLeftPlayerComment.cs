@@ -673,20 +673,20 @@ namespace DDZ
 			{
 				return;
 			}
-			string text = "guan_egg_head_mo_you.png";
+			string iconName = "guan_egg_head_mo_you.png";
 			if (order == 1)
 			{
-				text = "guan_egg_head_tou_you.png";
+				iconName = "guan_egg_head_tou_you.png";
 			}
 			else if (order == 2)
 			{
-				text = "guan_egg_head_er_you.png";
+				iconName = "guan_egg_head_er_you.png";
 			}
 			else if (order == 3)
 			{
-				text = "guan_egg_head_san_you.png";
+				iconName = "guan_egg_head_san_you.png";
 			}
-			string assetPath = "UI/Atlas/guanegg/" + text;
+			string assetPath = "UI/Atlas/guanegg/" + iconName;
 			// Sprite loads asynchronously, so the callback checks the badge and loaded asset again
 			// in case the view was destroyed meanwhile.
 			MonoSingleton<ResourceMgr>.Instance.LoadAsync(assetPath, typeof(Sprite), delegate(Object obj)

@@ -1218,8 +1218,8 @@ namespace DDZ
 					trans = go.transform;
 					if (userInf.designation.kindId == 18202)
                     {
-                        var text1 = go.transform.Find("Image/mingci_Text/di_text").GetComponent<Text>();
-                        var text2 = go.transform.Find("Image/mingci_Text/rank_Text").GetComponent<Text>();
+                        var diText = go.transform.Find("Image/mingci_Text/di_text").GetComponent<Text>();
+                        var rankText = go.transform.Find("Image/mingci_Text/rank_Text").GetComponent<Text>();
 						string curName = $"第{userInf.designation.countAsLevel}名";
 						if (userInf.designation.countAsLevel == 1)
 						{
@@ -1233,8 +1233,8 @@ namespace DDZ
 						{
 							curName = "季军";
 						}
-                        text1.text = curName;
-                        text2.text = curName;
+                        diText.text = curName;
+                        rankText.text = curName;
 						go.GetComponent<Animator>().Play("ddz_chenghao_adw");
                     }
 					ShowDesignationLevel(userInf, trans);

@@ -247,7 +247,7 @@ namespace DDZ
         /// </summary>
         public void OutCardsHandler(List<int> outcards, GameObject _cardPrefab_M, int outCardType, int outBombType, bool islast = false, Transform lastSeat = null, FansMatchJDHeadPlayerInfo headPlayerInfo = null, List<int> handsCards = null, int issvr = 0)
         {
-            string text = "";
+            string voice = "";
             if (this.curStat != 30 && !islast)
             {
                 return;
@@ -261,10 +261,10 @@ namespace DDZ
                     MonoSingleton<FansMatchJDManager>.Instance.gameFinishGaInfo.AddPassNum(1003);
                     bool myIsNotDizhu = MonoSingleton<FansMatchJDManager>.Instance.mySeatId != MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId;
                     bool rightIsNotDizhu = MonoSingleton<FansMatchJDManager>.Instance.rightSeatId != MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId;
-                    text = TableVoiceHelper.YaoBuQi(MonoSingleton<FansMatchJDManager>.Instance.rightGender, myIsNotDizhu, MonoSingleton<FansMatchJDManager>.Instance.topcards, rightIsNotDizhu);
-                    if (text != null)
+                    voice = TableVoiceHelper.YaoBuQi(MonoSingleton<FansMatchJDManager>.Instance.rightGender, myIsNotDizhu, MonoSingleton<FansMatchJDManager>.Instance.topcards, rightIsNotDizhu);
+                    if (voice != null)
                     {
-                        SoundMgr.Instance.PlayVoice(text, null);
+                        SoundMgr.Instance.PlayVoice(voice, null);
                     }
                 }
                 return;
@@ -364,10 +364,10 @@ namespace DDZ
                 // plays the beat-or-cover line instead.
                 if (MonoSingleton<FansMatchJDManager>.Instance.isNewRound)
                 {
-                    text = TableVoiceHelper.ChuPai(MonoSingleton<FansMatchJDManager>.Instance.rightGender, list, outCardType, outBombType);
-                    if (text != null)
+                    voice = TableVoiceHelper.ChuPai(MonoSingleton<FansMatchJDManager>.Instance.rightGender, list, outCardType, outBombType);
+                    if (voice != null)
                     {
-                        SoundMgr.Instance.PlayVoice(text, null);
+                        SoundMgr.Instance.PlayVoice(voice, null);
                         return;
                     }
                 }
@@ -375,10 +375,10 @@ namespace DDZ
                 {
                     bool myIsNotDizhu2 = MonoSingleton<FansMatchJDManager>.Instance.mySeatId != MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId;
                     bool rightIsNotDizhu2 = MonoSingleton<FansMatchJDManager>.Instance.rightSeatId != MonoSingleton<FansMatchJDManager>.Instance.dizhuSeatId;
-                    text = TableVoiceHelper.GuanPai(MonoSingleton<FansMatchJDManager>.Instance.rightGender, myIsNotDizhu2, MonoSingleton<FansMatchJDManager>.Instance.topcards, rightIsNotDizhu2, list, outCardType, 0);
-                    if (text != null)
+                    voice = TableVoiceHelper.GuanPai(MonoSingleton<FansMatchJDManager>.Instance.rightGender, myIsNotDizhu2, MonoSingleton<FansMatchJDManager>.Instance.topcards, rightIsNotDizhu2, list, outCardType, 0);
+                    if (voice != null)
                     {
-                        SoundMgr.Instance.PlayVoice(text, null);
+                        SoundMgr.Instance.PlayVoice(voice, null);
                     }
                 }
             }

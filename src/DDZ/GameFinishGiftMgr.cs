@@ -46,8 +46,7 @@ namespace DDZ
 				return;
 			}
 			string actionName = netPackage.ActionName;
-			string text = actionName;
-			if (text == null || !(text == "bankruptChipState"))
+			if (actionName == null || !(actionName == "bankruptChipState"))
 			{
 				return;
 			}

@@ -263,7 +263,7 @@ namespace DDZ
 
 		public void OutCardsHandler(List<int> outcards, GameObject _cardPrefab_M, int outCardType, int outBombType, bool islast = false, Transform lastSeat = null, JDHeadPlayerInfo headPlayerInfo = null, List<int> handsCards = null, int issvr = 0)
 		{
-			string text = "";
+			string voice = "";
 			// Plays are ignored unless the seat is in state 30, with the exception of the
 			// end-of-game reveal (islast).
 			if (curStat != 30 && !islast)
@@ -284,10 +284,10 @@ namespace DDZ
 					// isdizhu name suggests. They are passed to the voice helper as they stand.
 					bool prePlayerIsFarmer = MonoSingleton<JingdianManager>.Instance.rightSeatId != MonoSingleton<JingdianManager>.Instance.dizhuSeatId;
 					bool isdizhu = MonoSingleton<JingdianManager>.Instance.leftSeatId != MonoSingleton<JingdianManager>.Instance.dizhuSeatId;
-					text = TableVoiceHelper.YaoBuQi(MonoSingleton<JingdianManager>.Instance.leftGender, prePlayerIsFarmer, MonoSingleton<JingdianManager>.Instance.topcards, isdizhu);
-					if (text != null)
+					voice = TableVoiceHelper.YaoBuQi(MonoSingleton<JingdianManager>.Instance.leftGender, prePlayerIsFarmer, MonoSingleton<JingdianManager>.Instance.topcards, isdizhu);
+					if (voice != null)
 					{
-						SoundMgr.Instance.PlayVoice(text);
+						SoundMgr.Instance.PlayVoice(voice);
 					}
 					return;
 				}
@@ -374,20 +374,20 @@ namespace DDZ
 					// voiced as a beat of the current top cards.
 					if (MonoSingleton<JingdianManager>.Instance.isNewRound)
 					{
-						text = TableVoiceHelper.ChuPai(MonoSingleton<JingdianManager>.Instance.leftGender, list, outCardType, outBombType);
-						if (text != null)
+						voice = TableVoiceHelper.ChuPai(MonoSingleton<JingdianManager>.Instance.leftGender, list, outCardType, outBombType);
+						if (voice != null)
 						{
-							SoundMgr.Instance.PlayVoice(text);
+							SoundMgr.Instance.PlayVoice(voice);
 						}
 					}
 					else
 					{
 						bool prePlayerIsFarmer = MonoSingleton<JingdianManager>.Instance.rightSeatId != MonoSingleton<JingdianManager>.Instance.dizhuSeatId;
 						bool isdizhu2 = MonoSingleton<JingdianManager>.Instance.leftSeatId != MonoSingleton<JingdianManager>.Instance.dizhuSeatId;
-						text = TableVoiceHelper.GuanPai(MonoSingleton<JingdianManager>.Instance.leftGender, prePlayerIsFarmer, MonoSingleton<JingdianManager>.Instance.topcards, isdizhu2, list, outCardType);
-						if (text != null)
+						voice = TableVoiceHelper.GuanPai(MonoSingleton<JingdianManager>.Instance.leftGender, prePlayerIsFarmer, MonoSingleton<JingdianManager>.Instance.topcards, isdizhu2, list, outCardType);
+						if (voice != null)
 						{
-							SoundMgr.Instance.PlayVoice(text);
+							SoundMgr.Instance.PlayVoice(voice);
 						}
 					}
 				}
@@ -618,10 +618,10 @@ namespace DDZ
 				if (num != localCardNumSave)
 				{
 					localCardNumSave = num;
-					string text = TableVoiceHelper.BaoPai(MonoSingleton<JingdianManager>.Instance.leftGender, num);
-					if (text != null)
+					string voice = TableVoiceHelper.BaoPai(MonoSingleton<JingdianManager>.Instance.leftGender, num);
+					if (voice != null)
 					{
-						SoundMgr.Instance.PlayVoice(text);
+						SoundMgr.Instance.PlayVoice(voice);
 					}
 				}
 			}

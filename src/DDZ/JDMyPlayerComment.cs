@@ -467,7 +467,7 @@ namespace DDZ
 		}
 		public void OutCardsHandler(List<int> outcards, List<JDCardEndgameClickable> mycardslist, GameObject _cardPrefab_M, int outCardType, int outBombType, bool islast = false, Transform lastSeat = null, JDHeadPlayerInfo headPlayerInfo = null, List<int> handsCards = null, int issvr = 0)
 		{
-			string text = "";
+			string voice = "";
 			// Plays are shown only while this seat is in state 30. Passing islast skips that check
 			// so the final reveal can still draw the remaining cards, and it also turns them gray
 			// and silences the effects and voice lines below.
@@ -488,10 +488,10 @@ namespace DDZ
 					this.ShowOp(null);
 					bool needJiao = JingdianManager.Instance.leftSeatId != JingdianManager.Instance.dizhuSeatId;
 					bool needQiang = JingdianManager.Instance.mySeatId != JingdianManager.Instance.dizhuSeatId;
-					text = TableVoiceHelper.YaoBuQi(JingdianManager.Instance.myGender, needJiao, JingdianManager.Instance.topcards, needQiang);
-					if (text != null)
+					voice = TableVoiceHelper.YaoBuQi(JingdianManager.Instance.myGender, needJiao, JingdianManager.Instance.topcards, needQiang);
+					if (voice != null)
 					{
-						SoundMgr.Instance.PlayVoice(text, null);
+						SoundMgr.Instance.PlayVoice(voice, null);
 						// Returning here skips nothing, because a pass has no card layout to do
 						// after it.
 						return;
@@ -616,10 +616,10 @@ namespace DDZ
 					// also get the landlord-related flags.
 					if (JingdianManager.Instance.isNewRound)
 					{
-						text = TableVoiceHelper.ChuPai(JingdianManager.Instance.myGender, list, outCardType, outBombType);
-						if (text != null)
+						voice = TableVoiceHelper.ChuPai(JingdianManager.Instance.myGender, list, outCardType, outBombType);
+						if (voice != null)
 						{
-							SoundMgr.Instance.PlayVoice(text, null);
+							SoundMgr.Instance.PlayVoice(voice, null);
 							// Returning after the voice call is the end of the method either way.
 							return;
 						}
@@ -628,10 +628,10 @@ namespace DDZ
 					{
 						bool needJiao2 = JingdianManager.Instance.leftSeatId != JingdianManager.Instance.dizhuSeatId;
 						bool needQiang2 = JingdianManager.Instance.mySeatId != JingdianManager.Instance.dizhuSeatId;
-						text = TableVoiceHelper.GuanPai(JingdianManager.Instance.myGender, needJiao2, JingdianManager.Instance.topcards, needQiang2, list, outCardType, 0);
-						if (text != null)
+						voice = TableVoiceHelper.GuanPai(JingdianManager.Instance.myGender, needJiao2, JingdianManager.Instance.topcards, needQiang2, list, outCardType, 0);
+						if (voice != null)
 						{
-							SoundMgr.Instance.PlayVoice(text, null);
+							SoundMgr.Instance.PlayVoice(voice, null);
 						}
 					}
 				}
@@ -1002,10 +1002,10 @@ namespace DDZ
 				if (num != this.localCardNumSave)
 				{
 					this.localCardNumSave = num;
-					string text = TableVoiceHelper.BaoPai(JingdianManager.Instance.myGender, num);
-					if (text != null)
+					string voice = TableVoiceHelper.BaoPai(JingdianManager.Instance.myGender, num);
+					if (voice != null)
 					{
-						SoundMgr.Instance.PlayVoice(text, null);
+						SoundMgr.Instance.PlayVoice(voice, null);
 						return;
 					}
 				}

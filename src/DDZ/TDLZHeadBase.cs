@@ -226,8 +226,8 @@ namespace DDZ
 
 		public void UpdateUserAvatar(string purl, int kindId)
 		{
-			string text = $"item:{kindId}";
-			GameCommon.SetHeadAvatar(_picUrl, purl, text);
+			string headFullId = $"item:{kindId}";
+			GameCommon.SetHeadAvatar(_picUrl, purl, headFullId);
 		}
 
 		public void LoadItemPicFromLocalOrWebForLobby(DecorationRewardData rewardData)

@@ -248,7 +248,7 @@ namespace DDZ
 
 		public void OutCardsHandler(List<int> outcards, GameObject _cardPrefab_M, int outCardType, bool islast = false)
 		{
-			string text = "";
+			string voice = "";
 			// Plays are shown only while the seat is in state 30. islast bypasses this so final
 			// hands can be revealed in any state.
 			if (curStat != 30 && !islast)
@@ -267,10 +267,10 @@ namespace DDZ
 					// from the current top cards.
 					bool isFirstOut3 = MonoSingleton<TiandilaiziManager>.Instance.mySeatId != MonoSingleton<TiandilaiziManager>.Instance.dizhuSeatId;
 					bool isThisOut = MonoSingleton<TiandilaiziManager>.Instance.rightSeatId != MonoSingleton<TiandilaiziManager>.Instance.dizhuSeatId;
-					text = TableVoiceHelper.YaoBuQi(MonoSingleton<TiandilaiziManager>.Instance.rightGender, isFirstOut3, MonoSingleton<TiandilaiziManager>.Instance.topcards, isThisOut);
-					if (text != null)
+					voice = TableVoiceHelper.YaoBuQi(MonoSingleton<TiandilaiziManager>.Instance.rightGender, isFirstOut3, MonoSingleton<TiandilaiziManager>.Instance.topcards, isThisOut);
+					if (voice != null)
 					{
-						SoundMgr.Instance.PlayVoice(text);
+						SoundMgr.Instance.PlayVoice(voice);
 					}
 				}
 			}
@@ -365,19 +365,19 @@ namespace DDZ
 					// plays use the beat-the-top-cards voice.
 					if (MonoSingleton<TiandilaiziManager>.Instance.isNewRound)
 					{
-						text = TableVoiceHelper.ChuPai(MonoSingleton<TiandilaiziManager>.Instance.rightGender, outcards, outCardType);
-						if (text != null)
+						voice = TableVoiceHelper.ChuPai(MonoSingleton<TiandilaiziManager>.Instance.rightGender, outcards, outCardType);
+						if (voice != null)
 						{
-							SoundMgr.Instance.PlayVoice(text);
+							SoundMgr.Instance.PlayVoice(voice);
 						}
 						return;
 					}
 					bool isFirstOut = MonoSingleton<TiandilaiziManager>.Instance.mySeatId != MonoSingleton<TiandilaiziManager>.Instance.dizhuSeatId;
 					bool isThisOut2 = MonoSingleton<TiandilaiziManager>.Instance.rightSeatId != MonoSingleton<TiandilaiziManager>.Instance.dizhuSeatId;
-					text = TableVoiceHelper.GuanPai(MonoSingleton<TiandilaiziManager>.Instance.rightGender, isFirstOut, MonoSingleton<TiandilaiziManager>.Instance.topcards, isThisOut2, outcards, outCardType);
-					if (text != null)
+					voice = TableVoiceHelper.GuanPai(MonoSingleton<TiandilaiziManager>.Instance.rightGender, isFirstOut, MonoSingleton<TiandilaiziManager>.Instance.topcards, isThisOut2, outcards, outCardType);
+					if (voice != null)
 					{
-						SoundMgr.Instance.PlayVoice(text);
+						SoundMgr.Instance.PlayVoice(voice);
 					}
 				}
 			}
@@ -567,10 +567,10 @@ namespace DDZ
 				if (num != localCardNumSave)
 				{
 					localCardNumSave = num;
-					string text = TableVoiceHelper.BaoPai(MonoSingleton<TiandilaiziManager>.Instance.rightGender, num);
-					if (text != null)
+					string voice = TableVoiceHelper.BaoPai(MonoSingleton<TiandilaiziManager>.Instance.rightGender, num);
+					if (voice != null)
 					{
-						SoundMgr.Instance.PlayVoice(text);
+						SoundMgr.Instance.PlayVoice(voice);
 					}
 				}
 			}

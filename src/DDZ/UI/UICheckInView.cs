@@ -355,12 +355,12 @@ namespace DDZ.UI
             UIRuntimeComponents mUIRuntimeComponents = go.GetComponent<UIRuntimeComponents>();
             mUIRuntimeComponents.Reset();
             var pic = mUIRuntimeComponents.CurrentObject() as URLRawImage;
-            var text1 = mUIRuntimeComponents.CurrentObject() as Text;
-            var text2 = mUIRuntimeComponents.CurrentObject() as Text;
+            var dayText = mUIRuntimeComponents.CurrentObject() as Text;
+            var rewardText = mUIRuntimeComponents.CurrentObject() as Text;
             var receivedSignImg = mUIRuntimeComponents.CurrentObject() as GameObject;
 
-            var text1_check = mUIRuntimeComponents.CurrentObject() as Text;
-            var text2_check = mUIRuntimeComponents.CurrentObject() as Text;
+            var dayTextChecked = mUIRuntimeComponents.CurrentObject() as Text;
+            var rewardTextChecked = mUIRuntimeComponents.CurrentObject() as Text;
             var receivedSignImg_check = mUIRuntimeComponents.CurrentObject() as GameObject;
             String changeIcon = "";
             // A local icon path overrides the reward picture by day index. Days past the list, or
@@ -388,13 +388,13 @@ namespace DDZ.UI
             }
             // The day number is shown with a leading zero, for example 01 to 07. This fits
             // single-digit days only.
-            text1.text = string.Format("0{0}", (index + 1));
-            text1_check.text = string.Format("0{0}", (index + 1));
+            dayText.text = string.Format("0{0}", (index + 1));
+            dayTextChecked.text = string.Format("0{0}", (index + 1));
 
             var count = GameCommon.ConvertLongNum2DisplayStr(info.rewards[0].count);
             var desb = info.rewards[0].desc + "x" + count;
-            text2.text = desb;
-            text2_check.text = desb;
+            rewardText.text = desb;
+            rewardTextChecked.text = desb;
             var fixedIndex = index;
             MButton btn = go.GetComponent<MButton>();
             // The day index is stored on the button, and onClickDay reads it back with a cast to
