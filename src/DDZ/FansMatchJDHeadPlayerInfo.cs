@@ -78,24 +78,24 @@ namespace DDZ
 			if (playChatData.chatSeatId == thisSeatId)
 			{
 				chatCom.PlayerChat(playChatData);
-				string text = null;
+				string voice = null;
 				if (thisSeatId == MonoSingleton<FansMatchJDManager>.Instance.mySeatId)
 				{
-					text = TableVoiceHelper.Chat(MonoSingleton<FansMatchJDManager>.Instance.myGender, playChatData);
+					voice = TableVoiceHelper.Chat(MonoSingleton<FansMatchJDManager>.Instance.myGender, playChatData);
 				}
 				else if (thisSeatId == MonoSingleton<FansMatchJDManager>.Instance.leftSeatId)
 				{
-					text = TableVoiceHelper.Chat(MonoSingleton<FansMatchJDManager>.Instance.leftGender, playChatData);
+					voice = TableVoiceHelper.Chat(MonoSingleton<FansMatchJDManager>.Instance.leftGender, playChatData);
 				}
 				else if (thisSeatId == MonoSingleton<FansMatchJDManager>.Instance.rightSeatId)
 				{
-					text = TableVoiceHelper.Chat(MonoSingleton<FansMatchJDManager>.Instance.rightGender, playChatData);
+					voice = TableVoiceHelper.Chat(MonoSingleton<FansMatchJDManager>.Instance.rightGender, playChatData);
 				}
 				// If the seat matches none of the three known seats, no voice clip is chosen and
 				// only the bubble shows.
-				if (text != null)
+				if (voice != null)
 				{
-					chatCom.PlayChatVoice(text);
+					chatCom.PlayChatVoice(voice);
 				}
 			}
 		}

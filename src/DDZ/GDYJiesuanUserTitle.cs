@@ -139,8 +139,8 @@ namespace DDZ
             if (GDYManager.Instance.gameWinData.keepWinStreakInfo.product != null)
             {
                 KeepWinStreakProduct product = GDYManager.Instance.gameWinData.keepWinStreakInfo.product;
-                string text = "钻石不足，是否使用【¥" + product.price + "】购买【" + product.name + "】？充值成功后将为您自动使用【" + GDYManager.Instance.gameWinData.keepWinStreakInfo.cost.count.ToString() + "钻石】";
-                UINoticeTip.Instance.ShowTwoButtonTip("提 示", text, "取消", "确定", delegate
+                string tip = "钻石不足，是否使用【¥" + product.price + "】购买【" + product.name + "】？充值成功后将为您自动使用【" + GDYManager.Instance.gameWinData.keepWinStreakInfo.cost.count.ToString() + "钻石】";
+                UINoticeTip.Instance.ShowTwoButtonTip("提 示", tip, "取消", "确定", delegate
                 {
 
                 }, delegate

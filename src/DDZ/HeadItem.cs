@@ -72,18 +72,18 @@ namespace DDZ
             lockImg.SetActive(item.unlock);
 
             // 判断是否在穿在身上
-            string text = "已获得";
+            string wearState = "已获得";
             if (wearIndex == -1)
             {
                 if (item.isWore == 1)
-                    text = "使用中";
+                    wearState = "使用中";
             }
             else
             {
-                text = "已获得";
+                wearState = "已获得";
             }
 
-            stateText.text = text;
+            stateText.text = wearState;
             lockImg.SetActive(false);
         }
 
@@ -92,8 +92,8 @@ namespace DDZ
             index = _index;
             cell_head_Img.ImgUrl = item.pic;
             lockImg.SetActive(item.unlock);
-            var text = "未获得";
-            stateText.text = text;
+            var wearState = "未获得";
+            stateText.text = wearState;
             lockImg.SetActive(true);
         }
 

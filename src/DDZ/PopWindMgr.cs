@@ -195,7 +195,7 @@ namespace DDZ
                         // paramsDic. AddRewardPopToPopWindowByRewardList always sets all three. A
                         // missing key throws KeyNotFoundException inside Update.
                         List<RewardItem> rewardsList = (List<RewardItem>)currentShowPopWind.paramsDic["rewardList"];
-                        string text = currentShowPopWind.paramsDic["btnText"].ToString();
+                        string btnText = currentShowPopWind.paramsDic["btnText"].ToString();
                         RewardPopupsCallback callBack = currentShowPopWind.rewardCallback;
                         bool showCloseBtn = (bool)currentShowPopWind.paramsDic["showCloseBtn"];
                         // With a close button, the primary button gets the video icon and "确定"
@@ -203,11 +203,11 @@ namespace DDZ
                         if(showCloseBtn)
                         {
                             UIRewardPopupsMgr.Instance.SetBtnLabel("", "UI/Atlas/comment/button_word/icon_video.png");
-                            UIRewardPopupsMgr.Instance.OpenWindowNormal(rewardsList, null, "确定", callBack,text);
+                            UIRewardPopupsMgr.Instance.OpenWindowNormal(rewardsList, null, "确定", callBack,btnText);
                         }
                         else
                         {
-                            UIRewardPopupsMgr.Instance.OpenWindowNormal(rewardsList, callBack,text);
+                            UIRewardPopupsMgr.Instance.OpenWindowNormal(rewardsList, callBack,btnText);
                         }
                     }
                     break;

@@ -67,7 +67,7 @@ namespace DDZ
 		
 		public string GetCurrentModeGA()
 		{
-			string text = this.quickStartPlayMode;
+			string gaMode = this.quickStartPlayMode;
 			// A mix id wins over the room id. Otherwise, room ids above 9999 are shortened to
 			// their ten-thousands part, e.g. mode "bomb" with room 30012 gives "bomb_3" and room
 			// 12 gives "bomb_12".
@@ -75,18 +75,18 @@ namespace DDZ
 			{
 				if (this.quickStartRoomId > 9999)
 				{
-					text = string.Format("{0}_{1}", text, this.quickStartRoomId / 10000);
+					gaMode = string.Format("{0}_{1}", gaMode, this.quickStartRoomId / 10000);
 				}
 				else
 				{
-					text = string.Format("{0}_{1}", text, this.quickStartRoomId);
+					gaMode = string.Format("{0}_{1}", gaMode, this.quickStartRoomId);
 				}
 			}
 			else
 			{
-				text = string.Format("{0}_{1}", text, this.quickStartMixId);
+				gaMode = string.Format("{0}_{1}", gaMode, this.quickStartMixId);
 			}
-			return text;
+			return gaMode;
 		}
 		
 		public void QuickStart(string playmode, string leveltype, bool Jump = false)

@@ -214,67 +214,67 @@ namespace DDZ.UI
         {
             // Starts null; += on a null string yields just the appended text, and an unknown
             // playDesc with no suffix returns null.
-            string text = null;
+            string playDesc = null;
             if (item.playDesc != null)
             {
                 switch (item.playDesc)
                 {
                     case "friend_classic":
-                        text += "经典";
+                        playDesc += "经典";
                         break;
                     case "classic":
-                        text += "经典场中";
+                        playDesc += "经典场中";
                         break;
                     case "happy":
-                        text += "欢乐场中";
+                        playDesc += "欢乐场中";
                         break;
                     case "quick_laizi":
-                        text += "快速癞子场中";
+                        playDesc += "快速癞子场中";
                         break;
                     case "tiandi_laizi":
-                        text += "天地癞子场中";
+                        playDesc += "天地癞子场中";
                         break;
                     case "bomb":
-                        text += "不洗牌场中";
+                        playDesc += "不洗牌场中";
                         break;
                     case "team_2v2":
-                        text += "组队2v2场中";
+                        playDesc += "组队2v2场中";
                         break;
                     case "normal4":
-                        text += "4人场中";
+                        playDesc += "4人场中";
                         break;
                     case "pdk":
-                        text += "跑得快场中";
+                        playDesc += "跑得快场中";
                         break;
                     case "crazy_bomb":
-                        text += "疯狂炸弹场中";
+                        playDesc += "疯狂炸弹场中";
                         break;
                     case "erdou":
-                        text += "2人场中";
+                        playDesc += "2人场中";
                         break;
                     case "arenaMatch":
-                        text += "比赛场中";
+                        playDesc += "比赛场中";
                         break;
                     case "combo_bomb":
-                        text += "连炸场中";
+                        playDesc += "连炸场中";
                         break;
                     case "guandan":
-                        text += "掼蛋场中";
+                        playDesc += "掼蛋场中";
                         break;
                     case "gandengyan":
-                        text += "炸瞪眼场中";
+                        playDesc += "炸瞪眼场中";
                         break;
                     case "BigBang":
-                        text += "大乱斗场中";
+                        playDesc += "大乱斗场中";
                         break;
                     case "xueliubabao":
-                        text += "七星牌场中";
+                        playDesc += "七星牌场中";
                         break;
                 }
             }
             if(item.playDesc == "arenaMatch")
             {
-                return text;
+                return playDesc;
             }
             // locInfo must have at least six entries for any non-arena friend reaching here.
             long poker_mode = item.locInfo[5];
@@ -284,22 +284,22 @@ namespace DDZ.UI
             // values above 4.
             if (num > 4)
             {
-                return text;
+                return playDesc;
             }
             switch (num)
             {
                 case 0:
-                    text += "标准场中";
+                    playDesc += "标准场中";
                     break;
                 case 1:
-                    text += "不洗牌中";
+                    playDesc += "不洗牌中";
                     break;
                 case 4:
-                    text += "疯狂炸弹中";
+                    playDesc += "疯狂炸弹中";
                     break;
             }
 
-            return text;
+            return playDesc;
         }
 
         /// <summary>

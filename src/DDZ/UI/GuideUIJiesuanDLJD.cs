@@ -137,22 +137,22 @@ namespace DDZ.UI
                 playModeCount = this.gameWin.playModeCountList[index];
             }
             MonoSingleton<TableManager>.Instance.CurPlayMode = MonoSingleton<RoomMgr>.Instance.selectedSession.playMode;
-            string text = "";
+            string roles = "";
             // The pattern lists roles in the order self_right_left. A seat counts as landlord when
             // it matches either the landlord or the second (double) landlord seat. The self check
             // runs first, so if self and another seat both match, only self is reported. If no
             // seat matches, the value stays an empty string.
             if (MonoSingleton<DLJingdianManager>.Instance.mySeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId || MonoSingleton<DLJingdianManager>.Instance.mySeatId == MonoSingleton<DLJingdianManager>.Instance.doubleDizhuSeatId)
             {
-                text = "dizhu_farmer_farmer";
+                roles = "dizhu_farmer_farmer";
             }
             else if (MonoSingleton<DLJingdianManager>.Instance.rightSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId || MonoSingleton<DLJingdianManager>.Instance.rightSeatId == MonoSingleton<DLJingdianManager>.Instance.doubleDizhuSeatId)
             {
-                text = "farmer_dizhu_farmer";
+                roles = "farmer_dizhu_farmer";
             }
             else if (MonoSingleton<DLJingdianManager>.Instance.leftSeatId == MonoSingleton<DLJingdianManager>.Instance.dizhuSeatId || MonoSingleton<DLJingdianManager>.Instance.leftSeatId == MonoSingleton<DLJingdianManager>.Instance.doubleDizhuSeatId)
             {
-                text = "farmer_farmer_dizhu";
+                roles = "farmer_farmer_dizhu";
             }
             // Seat ids are 1-based, while the per-seat stats, cards and refund arrays are 0-based,
             // hence the "- 1". For example, seat 3 reads index 2.
@@ -214,7 +214,7 @@ namespace DDZ.UI
             array[24] = "card6";
             array[25] = JsonMapper.ToJson(MonoSingleton<DLJingdianManager>.Instance.gameWinData.stat.basecard);
             array[26] = "card7";
-            array[27] = text;
+            array[27] = roles;
             array[28] = "card8";
             array[29] = MonoSingleton<DLJingdianManager>.Instance.gameFinishGaInfo.GetMultiNum();
             array[30] = "card9";

@@ -164,17 +164,17 @@ namespace DDZ.UI
                 // Tiles are grouped by real tile number and multiple together. The same real
                 // number at a different multiple forms a separate group, and a matching pair adds
                 // its remaining count into the first group.
-                string text = $"{cardRealNum}_{multiple}";
-                if (!dictionary.ContainsKey(text))
+                string typeKey = $"{cardRealNum}_{multiple}";
+                if (!dictionary.ContainsKey(typeKey))
                 {
                     List<int> list = new List<int>();
                     list.Add(tile);
                     XLHintCardTypeData xLHintCardTypeData = new XLHintCardTypeData(cardRealNum, multiple, remaining, list);
-                    dictionary[text] = xLHintCardTypeData;
+                    dictionary[typeKey] = xLHintCardTypeData;
                 }
                 else
                 {
-                    XLHintCardTypeData xLHintCardTypeData2 = dictionary[text];
+                    XLHintCardTypeData xLHintCardTypeData2 = dictionary[typeKey];
                     xLHintCardTypeData2.remaining += remaining;
                     xLHintCardTypeData2.tiles.Add(tile);
                 }
