@@ -165,9 +165,9 @@ namespace DDZ
                 List<CardInfoGo> resultList2 = new List<CardInfoGo>();
                 resultList2.AddRange(laiziCopyList2);
 
-                // If all eight wildcards share one sorted number, only one value is in the list
-                // and index 1 is out of range.
-                int tryLv1 = tempSortedNumList[0] > tempSortedNumList[1] ? tempSortedNumList[0] : tempSortedNumList[1] ;
+                // If all eight wildcards share one sorted number, only that one value is in the
+                // list and it is the level.
+                int tryLv1 = tempSortedNumList.Count < 2 || tempSortedNumList[0] > tempSortedNumList[1] ? tempSortedNumList[0] : tempSortedNumList[1] ;
                 if (playedCardGroup != null)
                 {
                     if (tryLv1 > playedCardGroup.GroupLv)

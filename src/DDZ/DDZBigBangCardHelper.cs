@@ -181,11 +181,11 @@ namespace DDZ
                 int tempupcardvalue = 0;
                 if(outedCardType == CARDKEYk)
                     tempupcardvalue = upcardvalue;
-                // A rank qualifies when it has more copies than the previous play had cards, or
-                // the same number and a higher rank. For example, against a single card (count 1)
-                // every rank with 4 or more copies qualifies. Against a 4-card bomb of 7s, a
-                // 4-card bomb of 8s qualifies, and so does any 5-card bomb.
-                List<int> zhadans = FindZhadan(cardsStat, tempupcardvalue, upcards.Count);
+                // Against a bomb, a rank qualifies when it has more copies than the bomb had cards,
+                // or the same number and a higher rank: against a 4-card bomb of 7s, a 4-card bomb
+                // of 8s qualifies, and so does any 5-card bomb. Against any other play every rank
+                // with 4 or more copies qualifies.
+                List<int> zhadans = FindZhadan(cardsStat, tempupcardvalue, outedCardType >= CARDKEYk ? upcards.Count : 4);
                 // Types 1, 2 and 3 return straight away. Their helpers add their own bomb and
                 // four-joker hints, so the shared bomb tail below is skipped for them.
                 if (outedCardType == 1)

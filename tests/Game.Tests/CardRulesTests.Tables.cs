@@ -66,6 +66,21 @@ namespace Game.Tests
             Assert.All(DDZTDLZCardHelperIE.allTips, tip => Assert.NotEmpty(CardUtil.GetAllValidCardGroupList(CardCommon.ConvertServerNumList2CardInfoList(tip), CardCommon.ConvertServerNumList2CardInfoList(trio5))));
         }
 
+        /// <summary>
+        /// Combo bombs with wild cards: the 2s and the jokers are wild (CardInfoGo reads the room's
+        /// mode; 55 is a wild 2 as itself), and the table reads a selection through CardUtilGo.
+        /// Eight wild 2s read as four with two pairs.
+        /// </summary>
+        [Fact]
+        public void ComboBombLaizi()
+        {
+            var rooms = MonoSingleton<DDZ.UI.RoomMgr>.Instance;
+            rooms.sessionGoLaizi = new DDZ.UI.Sessions { playMode = "combo_bomb_laizi" };
+            rooms.RoomToSessionStr[rooms.curRoomId = 5] = "combo_bomb_laizi";
+            var groups = CardUtilGo.GetAllValidCardGroupList(Enumerable.Repeat(55, 8).Select(c => new CardInfoGo(c)).ToList(), null);
+            Assert.Contains(groups, g => g.GroupType == CardGroupTypeGo.FOUR_WITH_TWO_PAIR);
+        }
+
         [Fact]
         public void LongWangDou()
         {
@@ -106,6 +121,9 @@ namespace Game.Tests
             Assert.Equal(9, DDZBigBangCardHelper.GetCardType(plane7, out _, out _));
             Assert.True(DDZBigBangCardHelper.CanSend(plane7, plane5, 9, 9));
             Assert.False(DDZBigBangCardHelper.CanSend(plane5, plane7, 9, 9));
+            // Any bomb beats a triple with a pair, so the hint offers the four 9s against one.
+            var trioPair = Cards(C(5), C(5, 1), C(5, 2), C(3), C(3, 1));
+            Assert.Contains(Sorted(four9.Take(4)), DDZBigBangCardHelper.Tips(four9, trioPair, 5).Select(Sorted));
         }
 
         /// <summary>
