@@ -99,6 +99,9 @@ namespace DDZ
         /// </summary>
         private void Start()
         {
+            // A queue that finished and left the manager is ticked again once it restarts.
+            if (!_isStart)
+                QueueExecutionMgr.Instance.Add2List(this);
             _isStart = true;
             ExecuteNextQueueItem();
         }
@@ -137,8 +140,7 @@ namespace DDZ
             {
                 _isExecuting = false;
                 _currentItem = null;
-                // With autoRemove, an empty queue unregisters itself; items added afterwards still
-                // execute but are no longer ticked, so timed items never advance.
+                // With autoRemove, an empty queue unregisters itself until items are added again.
                 if (_autoRemove)
                 {
                     Finish();

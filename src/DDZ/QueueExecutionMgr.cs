@@ -25,9 +25,9 @@ namespace DDZ
             Add2List(queue);
             return queue;
         }
-        private void Add2List(QueueExecution queue)
+        public void Add2List(QueueExecution queue)
         {
-            if (queue != null)
+            if (queue != null && !_listQueue.Contains(queue))
             {
                 _listQueue.Add(queue);
             }
