@@ -202,12 +202,13 @@ namespace DDZ
 
 
         /// <summary>
-        /// Marks an entry as joined only for actionType 1; any other type unmarks it. It assumes
-        /// newYearCompInfoList and its cupMatchInfos are loaded; entries with no matching id are
-        /// left unchanged.
+        /// Marks an entry as joined only for actionType 1; any other type unmarks it. With no list
+        /// loaded there is nothing to mark; entries with no matching id are left unchanged.
         /// </summary>
         public void RefrashComData(AhchorCompetitionSignUoOrWithdrawalReadVo AhchorInfo)
         {
+            if (newYearCompInfoList == null)
+                return;
             foreach (var item in newYearCompInfoList.cupMatchInfos)
             {
                 if (item.id == AhchorInfo.matchId)

@@ -105,11 +105,13 @@ namespace DDZ
 
 
         /// <summary>
-        /// Keeps the cached list's joined flags in step after a sign-up or withdrawal; needs
-        /// SystemCompetitionInfo from a list reply, else the loop throws.
+        /// Keeps the cached list's joined flags in step after a sign-up or withdrawal; with no list
+        /// reply yet (a sign-up from a table) there is nothing to keep.
         /// </summary>
         public void RefrashComData(AhchorCompetitionSignUoOrWithdrawalReadVo AhchorInfo)
         {
+            if (SystemCompetitionInfo == null)
+                return;
             foreach(var data in SystemCompetitionInfo.cupMatchInfos)
             {
                 if(data.id == AhchorInfo.matchId)
