@@ -29,9 +29,9 @@ public class ChongHuiDianFengMgr : MonoSingleton<ChongHuiDianFengMgr>
         {
             case ConstValue.Actions.GET_ACTIVITY_INFO:
                 mainData = (netpackage.registerObj as ChongHuiDianFengPackage).result;
-                // On a non-zero code, the queued top-once-more popup at the head of PopWindMgr's
-                // show list is dropped so the popup queue can move on. Only index 0 is checked.
-                if (mainData.code != 0)
+                // On any code but 200 (success), the queued top-once-more popup at the head of
+                // PopWindMgr's show list is dropped so the popup queue can move on. Only index 0 is checked.
+                if (mainData.code != 200)
                 {
                     if (MonoSingleton<PopWindMgr>.Instance.showPopWindList != null
                         && MonoSingleton<PopWindMgr>.Instance.showPopWindList.Count > 0

@@ -166,7 +166,7 @@ namespace GameServer
                     };
                     break;
                 case "topOnceMoreInfo":
-                    result["code"] = 0;
+                    result["code"] = 200;
                     result["errMsg"] = "";
                     result["productId"] = TopOnceMorePack.id;
                     result["leftSeconds"] = GiftPackSeconds;
