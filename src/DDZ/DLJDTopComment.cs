@@ -686,11 +686,11 @@ public class DLJDTopComment : BaseTableTopComment
         _downCardsTrans.DOLocalMoveY(0, 0.5f).onComplete = delegate ()
         {
             _downCardsTrans.localPosition = new Vector2(0, 0);
-            // Multiplier info is shown only when both a description and a multiplier were given.
-            // The coroutine reference is cleared only on this path.
+            // The reveal has finished, so the coroutine reference is cleared. Multiplier info is
+            // shown only when both a description and a multiplier were given.
+            baseCardShowCardCoroutine = null;
             if (bcdesc != null && bcmulti != -1)
             {
-                baseCardShowCardCoroutine = null;
                 ShowBaseCardMultiInfo(bcdesc, bcmulti);
             }
 

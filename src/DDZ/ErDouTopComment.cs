@@ -573,11 +573,11 @@ namespace DDZ
             _downCardsTrans.DOLocalMoveY(0f, 0.5f).onComplete = () =>
             {
                 _downCardsTrans.localPosition = new Vector2(0f, 0f);
+                // Clearing the handle here marks the reveal as finished, so a later
+                // ChangeDownCardPos will not replay the multiplier info a second time.
+                baseCardShowCardCoroutine = null;
                 if (bcdesc != null && bcmulti != -1)
                 {
-                    // Clearing the handle here marks the reveal as finished, so a later
-                    // ChangeDownCardPos will not replay the multiplier info a second time.
-                    baseCardShowCardCoroutine = null;
                     ShowBaseCardMultiInfo(bcdesc, bcmulti);
                 }
             };

@@ -686,11 +686,11 @@ namespace DDZ
             {
                 _downCardsTrans.localPosition = new Vector2(0, 0);
 
-                // The handle is cleared only when the multiplier info will show; otherwise it
-                // stays set until stopped.
+                // The reveal has finished, so the handle is cleared whether or not the multiplier
+                // info shows.
+                baseCardShowCardCoroutine = null;
                 if (bcdesc != null && bcmulti != -1)
                 {
-                    baseCardShowCardCoroutine = null;
                     ShowBaseCardMultiInfo(bcdesc, bcmulti);
                 }
             };

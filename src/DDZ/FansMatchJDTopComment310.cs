@@ -635,10 +635,10 @@ namespace DDZ
                 _downCardsTrans.localPosition = new Vector2(0, 0);
                 // The multiplier badge is shown only when both a description and a multiplier were
                 // passed. The defaults null and -1 skip it.
+                // 停止协程
+                this.baseCardShowCardCoroutine = null;
                 if (bcdesc != null && bcmulti != -1)
                 {
-                    // 停止协程
-                    this.baseCardShowCardCoroutine = null;
                     ShowBaseCardMultiInfo(bcdesc, bcmulti);
                 }
             });

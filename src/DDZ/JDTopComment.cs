@@ -757,12 +757,11 @@ namespace DDZ
             _downCardsTrans.DOLocalMoveY(0, 0.5f, false).onComplete += () =>
             {
                 _downCardsTrans.localPosition = new Vector2(0, 0);
-                // The handle is cleared only when a multiplier follows, so without one it keeps
-                // pointing at the finished coroutine, and ChangeDownCardPos would stop it and
-                // replay the reveal result once more.
+                // The handle is cleared once the reveal has finished, with or without a multiplier,
+                // so ChangeDownCardPos does not replay the reveal result once more.
+                baseCardShowCardCoroutine = null;
                 if (bcdesc != null && bcmulti != -1)
                 {
-                    baseCardShowCardCoroutine = null;
                     ShowBaseCardMultiInfo(bcdesc, bcmulti);
                 }
             };

@@ -732,6 +732,8 @@ namespace DDZ
         void BaseCardDown(string bcdesc, int bcmulti)
         {
             //到位后
+            // The show has finished, so ChangeDownCardPos must not replay it.
+            baseCardShowCardCoroutine = null;
             SwitchDownCardShow(true);
             ShowBaseCardMultiInfo(bcdesc, bcmulti);
         }

@@ -576,17 +576,17 @@ namespace DDZ
 
 		void BaseCardDown(string bcdesc, int bcmulti)
 		{
-			// The cards start 80 units above and slide to 0 over 0.5 seconds. The multiplier info
-			// is shown only when both a descriptor and a multiplier other than -1 were given, and
-			// only then is the coroutine handle cleared.
+			// The cards start 80 units above and slide to 0 over 0.5 seconds, and then the
+			// coroutine handle is cleared. The multiplier info is shown only when both a
+			// descriptor and a multiplier other than -1 were given.
 			this._downCardsTrans.localPosition = new Vector2(0, 80);
 			SwitchDownCardShow(true);
 			this._downCardsTrans.DOLocalMoveY(0, 0.5f).onComplete = delegate
 			{
 				this._downCardsTrans.localPosition = new Vector2(0, 0);
+				baseCardShowCardCoroutine = null;
 				if (bcdesc != null && bcmulti != -1)
 				{
-					baseCardShowCardCoroutine = null;
 					this.ShowBaseCardMultiInfo(bcdesc, bcmulti);
 				}
 			};

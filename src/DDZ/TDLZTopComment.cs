@@ -626,8 +626,7 @@ namespace DDZ
         }
         /// <summary>
         /// The cards start 80 units up and slide to 0 over 0.5 s. The coroutine handle is cleared
-        /// only when a multiplier is shown. With no multiplier it stays set, and a later
-        /// ChangeDownCardPos will replay the reveal end.
+        /// when they arrive, so a later ChangeDownCardPos does not replay the reveal end.
         /// </summary>
         private void BaseCardDown(string bcdesc, int bcmulti)
         {
@@ -636,9 +635,9 @@ namespace DDZ
             _downCardsTrans.DOLocalMoveY(0, 0.5f).onComplete = () =>
             {
                 _downCardsTrans.localPosition = new Vector2(0, 0);
+                baseCardShowCardCoroutine = null;
                 if (bcdesc != null && bcmulti != -1)
                 {
-                    baseCardShowCardCoroutine = null;
                     ShowBaseCardMultiInfo(bcdesc, bcmulti);
                 }
             };

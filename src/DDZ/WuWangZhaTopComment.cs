@@ -723,9 +723,9 @@ namespace DDZ
                 _downCardsTrans.localPosition = new Vector2(0, 0);
 
                 // 底牌描述
+                baseCardShowCardCoroutine = null;
                 if (bcdesc != null && bcmulti != -1)
                 {
-                    baseCardShowCardCoroutine = null;
                     ShowBaseCardMultiInfo(bcdesc, bcmulti);
                 }
             });
