@@ -220,9 +220,10 @@ namespace DDZ
                             this._imgNormalColorS.sprite = obj as Sprite;
                         }
 
+                        // Shown again even when the sprite is unchanged, since a long card hides it.
+                        this._imgNormalColorL.gameObject.SetActiveEx(true);
                         if (this._imgNormalColorL.sprite != (obj as Sprite))
                         {
-                            this._imgNormalColorL.gameObject.SetActiveEx(true);
                             this._imgNormalColorL.sprite = obj as Sprite;
                         }
 
