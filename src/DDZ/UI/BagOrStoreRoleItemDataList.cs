@@ -65,8 +65,8 @@ namespace DDZ.UI
         }
 
         /// <summary>
-        /// Reads StoreMgr whatever list built the row, and passes store-or-bag flag 0; an
-        /// out-of-range dataIndex hides the whole row.
+        /// Reads StoreMgr whatever list built the row, and passes the store flag 1 as SetStoreDate
+        /// does; an out-of-range dataIndex hides the whole row.
         /// </summary>
         public override void RefreshCellView()
         {
@@ -83,7 +83,7 @@ namespace DDZ.UI
                     if (i < tempitem.Count)
                     {
                         DecorationItemList[i].SetActive(true);
-                        DecorationItemInfoList[i].SetDate(tempitem[i], _isStoreOrBag: 0);
+                        DecorationItemInfoList[i].SetDate(tempitem[i], _isStoreOrBag: 1);
                     }
                     else
                     {
