@@ -504,11 +504,11 @@ namespace DDZ.UI
             }
             else if (name.Equals("DDZ_HundredFlower/DDZ_QKDS_Qikaidesheng/DDZ_7_QKDS_Qikaidesheng.prefab", StringComparison.OrdinalIgnoreCase))
             {
-                aniName = GameCommon.IsPadScreen() ? "DDZ_MaDaoChengGong_anii_ipad" : "DDZ_MaDaoChengGong_ani";
+                aniName = GameCommon.IsPadScreen() ? "DDZ_QKDS_Qikaidesheng_ipad" : "DDZ_QKDS_Qikaidesheng";
             }
             else if (name.Equals("DDZ_HundredFlower/DDZ_XL_MaDaoChengGong/DDZ_MaDaoChengGong.prefab", StringComparison.OrdinalIgnoreCase))
             {
-                aniName = GameCommon.IsPadScreen() ? "DDZ_QKDS_Qikaidesheng_ipad" : "DDZ_QKDS_Qikaidesheng";
+                aniName = GameCommon.IsPadScreen() ? "DDZ_MaDaoChengGong_anii_ipad" : "DDZ_MaDaoChengGong_ani";
             }
             else if (name.Equals("DDZ_HundredFlower/DDZ_Bagongbake/DDZ_Bagongbake.prefab", StringComparison.OrdinalIgnoreCase))
             {
