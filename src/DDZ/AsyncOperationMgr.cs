@@ -103,19 +103,15 @@ namespace DDZ
             {
                 res = ((ResourceRequest)asyncItem.asyncOpt).asset;
             }
-            // When the asset is null, no callback runs at all, so callers get no notice of the
-            // failure.
-            if (res != null)
+            // Every callback runs, with a null asset when the load failed, so no caller is left
+            // waiting. callback, param and listResName are parallel lists indexed together. Count
+            // is read on every pass, so a callback added for this path during the loop also runs.
+            for (var ix = 0; ix < asyncItem.callback.Count; ix++)
             {
-                // callback, param and listResName are parallel lists indexed together. Count is
-                // read on every pass, so a callback added for this path during the loop also runs.
-                for (var ix = 0; ix < asyncItem.callback.Count; ix++)
+                var item = asyncItem.callback[ix];
+                if (item != null)
                 {
-                    var item = asyncItem.callback[ix];
-                    if (item != null)
-                    {
-                        item(res, asyncItem.param[ix], asyncItem.listResName[ix]);
-                    }
+                    item(res, asyncItem.param[ix], asyncItem.listResName[ix]);
                 }
             }
 
