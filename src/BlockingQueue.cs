@@ -30,8 +30,8 @@ public   class BlockingQueue<ITEM>
 		lock (this.lockObject)
 		{
 			this.queue.Enqueue(item);
+			waitHandle.Set();
 		}
-		waitHandle.Set();
 	}
 
 	/// <summary>
