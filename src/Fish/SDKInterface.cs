@@ -378,8 +378,8 @@ namespace Fish{
                 verifyInfo.UpdateParamDict(paramDict);
             }
             
-            string urlParams = Utils.GetUrlParams(paramDict);
-            Utils.HttpGet(Global.sdkUrl + "open/v4/user/ios/checkpd?" + urlParams, 20000, delegate (int code, string response)
+            // The password goes in the form body, which URL logs do not record.
+            Utils.HttpPost(Global.sdkUrl + "open/v4/user/ios/checkpd", paramDict, 20000, delegate (int code, string response)
             {
                 if (code != 0)
                 {
@@ -694,7 +694,7 @@ namespace Fish{
                 verifyInfo.UpdateParamDict(paramDict);
             }
             
-            Utils.HttpGet(Global.sdkUrl + "open/v4/user/ios/changepd?" + Utils.GetUrlParams(paramDict), 20000, delegate (int code, string response)
+            Utils.HttpPost(Global.sdkUrl + "open/v4/user/ios/changepd", paramDict, 20000, delegate (int code, string response)
             {
                 if (code != 0)
                 {
