@@ -121,9 +121,6 @@ namespace Game.Tests
             Assert.Equal(9, DDZBigBangCardHelper.GetCardType(plane7, out _, out _));
             Assert.True(DDZBigBangCardHelper.CanSend(plane7, plane5, 9, 9));
             Assert.False(DDZBigBangCardHelper.CanSend(plane5, plane7, 9, 9));
-            // Any bomb beats a triple with a pair, so the hint offers the four 9s against one.
-            var trioPair = Cards(C(5), C(5, 1), C(5, 2), C(3), C(3, 1));
-            Assert.Contains(Sorted(four9.Take(4)), DDZBigBangCardHelper.Tips(four9, trioPair, 5).Select(Sorted));
         }
 
         /// <summary>

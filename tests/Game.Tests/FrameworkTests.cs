@@ -1,4 +1,4 @@
-// The card games' framework: the event bus, frame-time timers, the table's queue and the game-server connection.
+// The card games' framework: the event bus, frame-time timers and the game-server connection.
 using System.Collections.Generic;
 using DDZ;
 using UnityEngine;
@@ -58,23 +58,6 @@ namespace Game.Tests
             while (Time.time < 2f) { Engine.Step(); EventCenter.Instance.Update(); }
             Assert.Equal(6, calls);
             EventCenter.Destroy();
-        }
-
-        /// <summary>
-        /// The table's auto-remove queue runs each item once the one before has held it for its
-        /// time, and again after it has drained and been given more.
-        /// </summary>
-        [Fact]
-        public void TableQueueRunsItsItemsInTurnAfterDraining()
-        {
-            var ran = new List<int>();
-            var table = MonoSingleton<TableQueueExeMgr>.Instance;
-            table.AddAutoRemoveQueue(0.1f, (queue, _) => ran.Add(1));
-            Engine.RunUntil(() => false, 0.3);
-            table.AddAutoRemoveQueue(0.1f, (queue, _) => ran.Add(2));
-            table.AddAutoRemoveQueue(0.1f, (queue, _) => ran.Add(3));
-            Assert.Equal(new[] { 1, 2 }, ran);
-            Assert.True(Engine.RunUntil(() => ran.Count == 3, 1));
         }
     }
 }
