@@ -25,8 +25,8 @@ namespace DDZ.UI
                 Init();
             }
             
-            // Always deactivates this GameObject, after Init has run if jsBFBubble is still null.
-            this.gameObject.SetActive(false);
+            // Shows this GameObject only when asked to, after Init has run if jsBFBubble is still null.
+            this.gameObject.SetActive(showBubble);
         }
     }
 }
