@@ -239,6 +239,7 @@ namespace DDZ
             QMessageTools.RegisterNetType<BulletinActCDKEYRewardPackage>("act", "exchange");
             QMessageTools.RegisterNetType<BulletinBuyuRewardsInfoPackage>("act_wx", "newfish_login_info");
             QMessageTools.RegisterNetType<BulletinBuyuRewardsGetPackage>("act_wx", "newfish_login_reward");
+            QMessageTools.RegisterNetType<BulletinMajiangRewardsGetPackage>("act_wx", "newmj_login_reward");
             QMessageTools.RegisterNetType<BulletinBaoxiangPackage>("act_wx", "getProductCollectionInfos");
             QMessageTools.RegisterNetType<BulletinDuiHuanPackage>("act_wx", "ui_info");
             QMessageTools.RegisterNetType<BulletinEndGameMatchPackage>("act_wx", "endgame_match_info");

@@ -1329,9 +1329,7 @@ namespace DDZ.UI
         public void SendMsgGetLoginMajiangRewards(string getId, int isHigh, string actId)
         {
 
-            // The action name sent here differs from AN_GET_ACTIVITY_MAJIANG_REWAEDS_GET, which is
-            // the name the reply handler switches on.
-            BaseNetSendPackage package = QMessageTools.GetBaseSendPackage<ACTWXGetMajiangRewardsVo>("act_wx", "newmajiang_login_reward");
+            BaseNetSendPackage package = QMessageTools.GetBaseSendPackage<ACTWXGetMajiangRewardsVo>("act_wx", AN_GET_ACTIVITY_MAJIANG_REWAEDS_GET);
 
             ACTWXGetMajiangRewardsVo paramVo = (package.@params as ACTWXGetMajiangRewardsVo);
             paramVo.rewardId = getId; 
