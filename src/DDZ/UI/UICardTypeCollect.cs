@@ -153,6 +153,9 @@ namespace DDZ.UI
             }
 
             this.tabScrollView.gameObject.SetActiveEx(true);
+            // The tabs of an earlier refresh are removed before this one's load.
+            GameCommon.DestroyAllChild(this.tabScrollContent);
+            _topTabs.Clear();
 
             for (int i = 0; i < fanInfos.Count; i++)
             {
@@ -309,13 +312,13 @@ namespace DDZ.UI
             int width = Mathf.Max(1180, 220 * Mathf.CeilToInt(cacheFanInfoCount / 2f) + 45);
             float heigth = curScrollConent.GetComponent<RectTransform>().sizeDelta.y;
             curScrollConent.GetComponent<RectTransform>().sizeDelta = new Vector2(width, heigth);
+            // The cells of an earlier refresh are removed before this one's are instantiated.
+            GameCommon.DestroyAllChild(curScrollConent);
 
             for (int i = 0; i < cacheFanInfoCount; i++)
             {
                 int index = i;
 
-                // New cells are always instantiated here, and existing children are never reused
-                // or removed.
                 MonoSingleton<ResourceMgr>.Instance.LoadAsync(this.cellPath, typeof(GameObject), (obj) =>
                 {
                     if (obj == null)
@@ -370,6 +373,7 @@ namespace DDZ.UI
             }
             else
             {
+                GameCommon.DestroyAllChild(curScrollConent);
                 for (int i = 0; i < cacheFanInfoCount; i++)
                 {
                     int index = i;
