@@ -220,9 +220,9 @@ namespace DDZ.UI
                         
                         else if( MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableErdou>())
                         {
-                            if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UITableErdou>())
+                            if (MonoSingleton<DDZUIMgr>.Instance.GetWindowActive<UIJiesuanErDou>())
                             {
-                                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UITableErdou>();
+                                MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UIJiesuanErDou>();
                             }
                             MonoSingleton<ErDouManager>.Instance.StartGame();
                             EventCenter.Instance.SendEvent(EEventType.StartMatchTips);
