@@ -307,6 +307,7 @@ namespace DDZ.UI
                 vo.anchorList = peakMatchAnchorTodayRankList.anchorList;
                 vo.prePageCount = peakMatchAnchorTodayRankList.page * peakMatchAnchorTodayRankList.perPageCount;
                 vo.totalPage = peakMatchAnchorTodayRankList.totalPage;
+                vo.anchorType = PeakRaceAnchorType.My;
                 EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_UPDATE_ANCHOR, vo);
             }
             else
@@ -327,6 +328,7 @@ namespace DDZ.UI
                 vo.anchorList = peakMatchAnchorTodayRankList.anchorList;
                 vo.prePageCount = peakMatchAnchorTodayRankList.page * peakMatchAnchorTodayRankList.perPageCount;
                 vo.totalPage = peakMatchAnchorTodayRankList.totalPage;
+                vo.anchorType = PeakRaceAnchorType.All;
                 EventCenter.Instance.SendEvent(UIEventType.UI_PEAK_RACE_UPDATE_ANCHOR, vo);
             }
             else

@@ -16,6 +16,7 @@ namespace DDZ.UI
         public List<PeakRaceAnchorItem> anchorList;
         public int totalPage;
         public int prePageCount;
+        public PeakRaceAnchorType anchorType;
     }
 
     public class pre_anchor : DDZMonoBehaviour
@@ -239,8 +240,8 @@ namespace DDZ.UI
         private void UpdateAnchorList(object obj)
         {
             PeakRaceAnchorListData data = obj as PeakRaceAnchorListData;
-            // Replies that arrive while this view is inactive are ignored.
-            if(data == null || !gameObject.activeSelf) return;
+            // Replies that arrive while this view is inactive, or for a tab no longer shown, are ignored.
+            if(data == null || data.anchorType != curTabIndex || !gameObject.activeSelf) return;
             if (curTabIndex == PeakRaceAnchorType.My)
             {
                 if (data.anchorList == null || data.anchorList.Count == 0)
