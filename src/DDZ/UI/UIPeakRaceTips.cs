@@ -241,6 +241,11 @@ namespace DDZ.UI
                     else if (lisTips.Count <= 30) wait = 2.0f;
                     else wait = 1.67f;
                     txtName.text = lisTips[0].user;
+                    // The notice's gift id is the gift's place in imgGiftPath, as the gift buttons send it.
+                    MonoSingleton<ResourceMgr>.Instance.LoadAsync(imgGiftPath[lisTips[0].gift], typeof(Sprite), obj =>
+                    {
+                        if (obj && imgGift) imgGift.sprite = obj as Sprite;
+                    });
                     tipGroup.alpha = 1;
                     // The notice slides in from x=-350 to x=30 in 0.1s, then on exit moves up 35
                     // units while it fades out.
