@@ -65,7 +65,7 @@ namespace DDZ.UI
                 int.Parse(addressRecord.uProvince),
                 int.Parse(addressRecord.uCity),
                 int.Parse(addressRecord.uDistrict),
-                int.Parse(addressRecord.uDistrict),
+                int.Parse(addressRecord.uTown),
                 addressRecord.uProvinceName,
                 addressRecord.uCityName,
                 addressRecord.uDistrictName,
