@@ -567,11 +567,11 @@ namespace DDZ.UI
             }
             else if (Singleton<ReportMgr>.Instance.tableType == 13)
             {
-                AddReportedUsers(MonoSingleton<UIJiesuanMgr>.Instance.gameWinData.playUserIds);
-                Singleton<ReportMgr>.Instance.SendTableOverReport(MonoSingleton<UIJiesuanMgr>.Instance.tableInfo.tableId,
-                    MonoSingleton<UIJiesuanMgr>.Instance.tableInfo.roomId,
-                    MonoSingleton<UIJiesuanMgr>.Instance.gameWinData.gameNum,
-                    reportDatas[selectIndex].id, MonoSingleton<UIJiesuanMgr>.Instance.gameWinData.playUserIds,
+                AddReportedUsers(MonoSingleton<LWDManager>.Instance.gameWinData.playUserIds);
+                Singleton<ReportMgr>.Instance.SendTableOverReport(MonoSingleton<LWDManager>.Instance.tableInfo.tableId,
+                    MonoSingleton<LWDManager>.Instance.tableInfo.roomId,
+                    MonoSingleton<LWDManager>.Instance.gameWinData.gameNum,
+                    reportDatas[selectIndex].id, MonoSingleton<LWDManager>.Instance.gameWinData.playUserIds,
                     reportedUserIds, inputField.text);
             }
 
