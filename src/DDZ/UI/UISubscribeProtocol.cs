@@ -135,14 +135,14 @@ namespace DDZ.UI
                 case MButtonEventID.btn_vip_protocol:
                     {
                         GameCommon.ColorDebug("dev say 会员服务协议", null);
-                        NativeInterface.Instance.OpenUrl(appleUrl);
+                        NativeInterface.Instance.OpenUrl(protocolUrl);
                     }
                     break;
                 //自动付费协议
                 case MButtonEventID.btn_cost_protocol:
                     {
                         GameCommon.ColorDebug("dev say 自动付费协议", null);
-                        NativeInterface.Instance.OpenUrl(protocolUrl);
+                        NativeInterface.Instance.OpenUrl(appleUrl);
                     }
                     break;
             }
