@@ -362,8 +362,9 @@ namespace DDZ.UI
                     }
                 }
 
+                // If a repeat request already hid it, that request has already done the decrement.
                 yield return new WaitForSeconds(time);
-                if (name != BOMB_ARROW_PREFAB)
+                if (name != BOMB_ARROW_PREFAB && bbObj.activeSelf)
                 {
                     playingEffectCount--;
                     bbObj.SetActive(false);

@@ -773,8 +773,9 @@ namespace DDZ.UI
                 yield return new WaitForSeconds(time);
 
                 // The arrow is not hidden after the wait; it stays until this method is called
-                // again with its name.
-                if (name != UITableGDY_XL.BOMB_ARROW_PREFAB)
+                // again with its name. If a repeat request already hid the effect, that request
+                // has already done the decrement.
+                if (name != UITableGDY_XL.BOMB_ARROW_PREFAB && go.activeSelf)
                 {
                     playingEffectCount--;
                     go.SetActive(false);
