@@ -236,8 +236,8 @@ namespace DDZ.UI
 				GameObjectEx.SetActiveEx(m_goQuBtn,true);
 			}
 			
-			GameObjectEx.SetActiveEx(m_btn_jump.gameObject,false);
-			// The claim button is hidden while the snapshot reports isPlaying == 1.
+			// The jump and claim buttons are hidden while the snapshot reports isPlaying == 1.
+			GameObjectEx.SetActiveEx(m_btn_jump.gameObject,!(MonoSingleton<UITaskInTableMgr>.Instance.TaskInTableInfo.isPlaying==1));
 			GameObjectEx.SetActiveEx(m_btn_qu.gameObject,!(MonoSingleton<UITaskInTableMgr>.Instance.TaskInTableInfo.isPlaying==1));
 			if (taskItemInfo.todo == "")
 			{
