@@ -558,10 +558,11 @@ namespace DDZ.UI
                         {
                             // In continuous mode, the next request is sent right here with no
                             // pop-up. A Stop press recorded during the spin is sent as the stop
-                            // flag (1, 1) and then cleared, so it is sent only once.
+                            // flag (1, 1) and then cleared, so it is sent only once. A stopped
+                            // run sends nothing more and frees the buttons.
+                            isPlaying = false;
                             if (turntableReward.stop == 0)
                             {
-                                isPlaying = false;
                                 if (needStop)
                                 {
                                     Singleton<DualDanTurntableMgr>.Instance.ReqDualDanTurntableReward(1, 1);
