@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Fish
@@ -64,9 +65,8 @@ namespace Fish
         {
             if (inst._callbacks.Contains(cb))
             {
-                // Removes the top entry, not necessarily cb; callers must remove handlers in the
-                // reverse of the order they added them.
-                inst._callbacks.Pop();
+                // Removes cb wherever it stands; the others keep their order.
+                inst._callbacks = new Stack<Callback>(inst._callbacks.Where(c => !c.Equals(cb)).Reverse());
             }
         }
     }
