@@ -178,8 +178,9 @@ namespace DDZ
 
         public int GetMaxGameCount()
         {
-            // Takes the largest rewards[].level on the current tab, compared against the running
-            // maxGameCount. For levels 5, 10, 20 with the start value -1, the result is 20.
+            // Takes the largest rewards[].level on the current tab, starting again from -1 for each
+            // reply. For levels 5, 10, 20, the result is 20.
+            maxGameCount = -1;
             foreach (var AnPaiBattlePass in anPaiBattlePassPackageResult.battlePassList[(int)currentTab].rewards)
             {
                 maxGameCount = Math.Max(maxGameCount, AnPaiBattlePass.level);
