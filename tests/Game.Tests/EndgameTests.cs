@@ -72,6 +72,19 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != won, 10, paced: true));
             Assert.False(DDZCanjuTableTools.IsWin);
             Assert.Equal(3, canju.JiesuanInfo.playerStatus);
+
+            // A second loss shows the level's title where the first one did.
+            Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuJiesuan>(), 5, paced: true));
+            Transform title = DDZUIMgr.Instance.GetWindowView<DDZCanjuJiesuan>().transform.Find("textLevel");
+            Vector3 lostAt = title.localPosition;
+            var lost = canju.JiesuanInfo;
+            table.transform.Find("topLeftBtns/btnReplay").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => Hand(CanjuMgr.PlayerPos.Down).Count == 3 && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10, paced: true));
+            Play(play, 2);
+            Assert.True(Engine.RunUntil(() => !table.IsRobotTurn && Hand(CanjuMgr.PlayerPos.Up).Count == 1, 10, paced: true));
+            Play(play, 12);
+            Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != lost && DDZUIMgr.Instance.GetWindowActive<DDZCanjuJiesuan>(), 10, paced: true));
+            Assert.Equal(lostAt, title.localPosition);
         }
 
         /// <summary>

@@ -37,6 +37,7 @@ namespace DDZ.UI
         private int shareType;
         private float surpassV;
         private bool addLevel = false;
+        private Vector3? textLevelOriPos;
 
         private GameObject _failBtnHeartReduceObj;
         private GameObject _failBtnHeartTotalObj;
@@ -145,6 +146,8 @@ namespace DDZ.UI
             //特效
             winAnimObj.SetActive(DDZCanjuTableTools.IsWin);
             failAnimObj.SetActive(!DDZCanjuTableTools.IsWin);
+            if (textLevelOriPos == null) textLevelOriPos = textLevel.transform.localPosition;
+            textLevel.transform.localPosition = textLevelOriPos.Value;
             
             //底图、按钮
             infoBgWin.SetActive(DDZCanjuTableTools.IsWin);
@@ -311,15 +314,17 @@ namespace DDZ.UI
             // would point at the level just cleared.
             if (DDZCanjuTableTools.IsWin && !addLevel)
             {
-                // On the last level, progress is pushed one past MaxLevelNum before the selection
-                // is advanced, matching the path in GameContinue.
+                // On the last level, progress is pushed one past MaxLevelNum and the selection
+                // stays on that level, matching the path in GameContinue.
                 if (MonoSingleton<DDZCanjuMgr>.Instance.CurSelLevel ==
                     MonoSingleton<DDZCanjuMgr>.Instance.MaxLevelNum)
                 {
                     MonoSingleton<DDZCanjuMgr>.Instance.CurLevelId += 1;
                 }
-
-                MonoSingleton<DDZCanjuMgr>.Instance.CurSelLevel += 1;
+                else
+                {
+                    MonoSingleton<DDZCanjuMgr>.Instance.CurSelLevel += 1;
+                }
                 MonoSingleton<DDZCanjuMgr>.Instance.CurLevelId = Mathf.Max(MonoSingleton<DDZCanjuMgr>.Instance.CurLevelId ,
                     MonoSingleton<DDZCanjuMgr>.Instance.CurSelLevel);
             }

@@ -15,6 +15,7 @@ namespace DDZ.UI
     public class UICanjuJiesuan : UIBaseView
     {
         Text textLevel;
+        Vector3? textLevelOriPos;
 
         Text textSurpass;
         Text textPlaytime;
@@ -128,6 +129,8 @@ namespace DDZ.UI
             failAnimObj.SetActive(!CanjuTableTools.IsWin);
             infoBgWin.SetActive(CanjuTableTools.IsWin);
             infoBgFail.SetActive(!CanjuTableTools.IsWin);
+            if (textLevelOriPos == null) textLevelOriPos = textLevel.transform.localPosition;
+            textLevel.transform.localPosition = textLevelOriPos.Value;
             //关卡时长
             string timeInfo = CanjuTableTools.PlayTime.ToString() + "秒";
             // Times up to and including 60 seconds stay in seconds, so 60 shows as "60秒". Longer
@@ -160,9 +163,7 @@ namespace DDZ.UI
                 //输
                 textLevel.text = $"第 <color=#4978BE>{MonoSingleton<CanjuMgr>.Instance.CurSelLevel}</color> 关";
                 var pos = textLevel.transform.localPosition;
-                // This shifts the level title down by 15 units on a loss. Because it is relative
-                // to the current position, each time the window is enabled on a loss it moves the
-                // title down by another 15.
+                // This shifts the level title down by 15 units from its first position on a loss.
                 textLevel.transform.localPosition = new Vector3(pos.x,pos.y - 15f);
                 textSurpass.gameObject.SetActive(false);
                 textPlaytime.transform.localPosition = new Vector3(textPlaytime.transform.localPosition.x,infoBgFail.transform.localPosition.y,0);
@@ -252,7 +253,10 @@ namespace DDZ.UI
                     MonoSingleton<CanjuMgr>.Instance.CurLevelId += 1;
                 }
                 //设置并尝试刷新进度
-                MonoSingleton<CanjuMgr>.Instance.CurSelLevel++;
+                else
+                {
+                    MonoSingleton<CanjuMgr>.Instance.CurSelLevel++;
+                }
                 MonoSingleton<CanjuMgr>.Instance.CurLevelId = Mathf.Max(MonoSingleton<CanjuMgr>.Instance.CurLevelId, 
                     MonoSingleton<CanjuMgr>.Instance.CurSelLevel);
             }
