@@ -108,15 +108,16 @@ namespace DDZ
                     for (int i = 0; i < dividedList.Count; i++)
                     {
                         // The same stepping as above in the other direction: a real group at rank
-                        // 1 pushes the wildcards to 2, and one at 2 as well pushes them to 3.
+                        // 1 pushes the wildcards to 2, and one at 2 as well pushes them to 3. A
+                        // start already above the last play is kept.
                         if (dividedList[i].CardList[0].SortedNum == 1)
                         {
                             needKingJoker = true;
-                            tryLv = queenLessLv;
+                            tryLv = Mathf.Max(tryLv, queenLessLv);
                         }
                         if (needKingJoker && dividedList[i].CardList[0].SortedNum == 2)
                         {
-                            tryLv = foutyLessLv;
+                            tryLv = Mathf.Max(tryLv, foutyLessLv);
                         }
                     }
                     // A low candidate is kept only below the top level, since the high candidate

@@ -1597,6 +1597,7 @@ namespace DDZ
                 if (cardkeys[i] != CARDKEYE && cardkeys[i] > cardvalue
                     && i + count - 1 < cardkeys.Count
                     && cardkeys[i + count - 1] == cardkeys[i] + count - 1
+                    && cardkeys[i + count - 1] != CARDKEYE
                     )
                 {
                     bool isright = true;

@@ -79,6 +79,14 @@ namespace Game.Tests
             rooms.RoomToSessionStr[rooms.curRoomId = 5] = "combo_bomb_laizi";
             var groups = CardUtilGo.GetAllValidCardGroupList(Enumerable.Repeat(55, 8).Select(c => new CardInfoGo(c)).ToList(), null);
             Assert.Contains(groups, g => g.GroupType == CardGroupTypeGo.FOUR_WITH_TWO_PAIR);
+            // Four wild 2s with pairs of 3s and 4s against four 8s with two pairs (type 12): the wild 2s as the four beat the 8s.
+            List<CardInfoGo> GoCards(params int[] ids) => ids.Select(c => new CardInfoGo(c)).ToList();
+            var last = GoCards(C(8), C(8, 1), C(8, 2), C(8, 3), C(5), C(5, 1), C(10), C(10, 1));
+            Assert.Equal(CardGroupTypeGo.FOUR_WITH_TWO_PAIR, CardUtilGo.GetCardGroupGoType(last, 12, out int lastLv));
+            groups = CardUtilGo.GetAllValidCardGroupList(GoCards(55, 55, 55, 55, C(3), C(3, 1), C(4), C(4, 1)), last, 12);
+            var wildFours = groups.Where(g => g.CardList.Skip(4).Select(c => c.SortedNum).OrderBy(n => n).SequenceEqual(new[] { 1, 1, 2, 2 })).ToList();
+            Assert.Equal(2, wildFours.Count);
+            Assert.All(wildFours, g => Assert.True(g.GroupLv > lastLv));
         }
 
         [Fact]
@@ -121,6 +129,9 @@ namespace Game.Tests
             Assert.Equal(9, DDZBigBangCardHelper.GetCardType(plane7, out _, out _));
             Assert.True(DDZBigBangCardHelper.CanSend(plane7, plane5, 9, 9));
             Assert.False(DDZBigBangCardHelper.CanSend(plane5, plane7, 9, 9));
+            // Three As and three 2s against a plane of Qs and Ks: twos make no plane, so no plane is hinted.
+            var planeQ = Cards(C(12), C(12, 1), C(12, 2), C(13), C(13, 1), C(13, 2));
+            Assert.Empty(DDZBigBangCardHelper.Tips(Cards(C(14), C(14, 1), C(14, 2), C(15), C(15, 1), C(15, 2), C(3)), planeQ, DDZBigBangCardHelper.GetCardType(planeQ, out _, out _)));
         }
 
         /// <summary>
