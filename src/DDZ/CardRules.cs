@@ -9,13 +9,13 @@ namespace DDZ
     {
         protected override List<List<AllCardInfo>> GetValidTips()
         {
-            GetCardValue(topCards);
+            int topValue = GetCardValue(topCards);
             List<List<AllCardInfo>> result = new List<List<AllCardInfo>>();
             foreach (var item in myCardGroup.Keys)
             {
-                // A rank qualifies only with at least two cards and a value above the top card's
-                // rank, and only its first two cards are offered.
-                if (myCardGroup[item].Count >= 2 && CardTransfer.CARD_SCORE_MAP[item] > CardTransfer.CARD_SCORE_MAP[topCards[0].readableNum])
+                // A rank qualifies only with at least two cards and a value above the top pair's
+                // value (a wild card's assigned rank), and only its first two cards are offered.
+                if (myCardGroup[item].Count >= 2 && CardTransfer.CARD_SCORE_MAP[item] > topValue)
                 {
                     result.Add(new List<AllCardInfo> { myCardGroup[item][0], myCardGroup[item][1] });
                 }
@@ -84,10 +84,11 @@ namespace DDZ
     {
         protected override List<List<AllCardInfo>> GetValidTips()
         {
+            int topValue = GetCardValue(topCards);
             List<List<AllCardInfo>> result = new List<List<AllCardInfo>>();
             foreach (var item in myCardGroup.Keys)
             {
-                if (myCardGroup[item].Count >= 3 && CardTransfer.CARD_SCORE_MAP[item] > CardTransfer.CARD_SCORE_MAP[topCards[0].readableNum])
+                if (myCardGroup[item].Count >= 3 && CardTransfer.CARD_SCORE_MAP[item] > topValue)
                 {
                     result.Add(new List<AllCardInfo> { myCardGroup[item][0], myCardGroup[item][1], myCardGroup[item][2] });
                 }
