@@ -686,19 +686,7 @@ namespace DDZ
                     // Revealed cards are grayed at once, live plays stay in color.
                     component.SetGrayShow(islast == true);
 
-                    if (islast == false)
-                    {
-                        // An empty hand after this play marks the seat's last turn for the
-                        // out-card animation.
-                        bool isLastTurn = myCards.Count < 1;
-                        MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniTALVARIO(isLastTurn,
-                            (outCardType == (int)CardGroupType.ROCKET ||
-                             outCardType == (int)CardGroupType.BOMB_CARD),
-                            new Vector3(-61.5f, -57f, 0),
-                            outcardsTran, myoutCardEffTran,
-                            outcards, "leftSeat", false, outCardType, chu7_anim, false);
-                    }
-                    else
+                    if (islast)
                     {
                         // On the reveal each card is laid out in a grid by its index instead of
                         // flying in.
@@ -706,6 +694,19 @@ namespace DDZ
                     }
 
                     index++;
+                }
+                // The play's animation runs once, for the whole play.
+                if (islast == false)
+                {
+                    // An empty hand after this play marks the seat's last turn for the
+                    // out-card animation.
+                    bool isLastTurn = myCards.Count < 1;
+                    MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniTALVARIO(isLastTurn,
+                        (outCardType == (int)CardGroupType.ROCKET ||
+                         outCardType == (int)CardGroupType.BOMB_CARD),
+                        new Vector3(-61.5f, -57f, 0),
+                        outcardsTran, myoutCardEffTran,
+                        outcards, "leftSeat", false, outCardType, chu7_anim, false);
                 }
 
                 LayoutRebuilder.ForceRebuildLayoutImmediate(outcardsTran.GetComponent<RectTransform>());

@@ -611,17 +611,18 @@ namespace DDZ
                     cardCom.SetAnDizhuShow(false);
                     cardCom.SetGrayShow(islast);
 
-                    if (!islast)
-                    {
-                        // True when the list of my own cards is empty.
-                        bool hasNextMan = (myCards.Count < 1);
-                        MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniTALVARIO(hasNextMan, (int)CardGroupType.BOMB_CARD <= outCardType && outCardType <= (int)CardGroupType.ROCKET, new Vector3(-40, 5, 0), this.outcardsTran, myoutCardEffTran, outcards, "oppositeSeat", false, outCardType, chu7_anim);
-                    }
-                    else
+                    if (islast)
                     {
                         OneCardShowLastAni(index, newCardObj.transform.Find("Panel"), outcards.Count);
                     }
                     index++;
+                }
+                // The play's animation runs once, for the whole play.
+                if (!islast)
+                {
+                    // True when the list of my own cards is empty.
+                    bool hasNextMan = (myCards.Count < 1);
+                    MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniTALVARIO(hasNextMan, (int)CardGroupType.BOMB_CARD <= outCardType && outCardType <= (int)CardGroupType.ROCKET, new Vector3(-40, 5, 0), this.outcardsTran, myoutCardEffTran, outcards, "oppositeSeat", false, outCardType, chu7_anim);
                 }
 
                 // Force the layout now, so that tie markers and positions read from the last child

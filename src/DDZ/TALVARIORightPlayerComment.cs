@@ -617,19 +617,20 @@ namespace DDZ
                     // color.
                     card.SetGrayShow(islast);
 
-                    if (!islast)
-                    {
-                        // The play animation is told whether this seat has no cards left after
-                        // this play.
-                        var isLast = myCards.Count < 1;
-                        MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniTALVARIO(isLast, outCardType == (int)CardGroupType.BOMB_CARD || outCardType == (int)CardGroupType.ROCKET,
-                                new Vector3(61.5f, -57, 0), outcardsTran, myoutCardEffTran, outcards, "rightSeat", false, outCardType, chu7_anim, false);
-                    }
-                    else//最后发牌动画
+                    if (islast)//最后发牌动画
                     {
                         OneCardShowLastAni(index, card.transform.Find("Panel"), outcards.Count);
                     }
                     index++;
+                }
+                // The play's animation runs once, for the whole play.
+                if (!islast)
+                {
+                    // The play animation is told whether this seat has no cards left after
+                    // this play.
+                    var isLast = myCards.Count < 1;
+                    MonoSingleton<DDZTableCardEff>.Instance.ShowOutCardAniTALVARIO(isLast, outCardType == (int)CardGroupType.BOMB_CARD || outCardType == (int)CardGroupType.ROCKET,
+                            new Vector3(61.5f, -57, 0), outcardsTran, myoutCardEffTran, outcards, "rightSeat", false, outCardType, chu7_anim, false);
                 }
                 // The layout is rebuilt at once so the card positions are final before the tie
                 // marks or later effects read them.
