@@ -1294,10 +1294,10 @@ namespace DDZ
                     // Nicknames are cut to 6 characters after removing line breaks.
                     var shortLen = 6;
                     headName.text = GameCommon.ConvertLongStr2Short(name, shortLen);
+                    // 设置头像
+                    var grayVal = $"item:{dic[showInfoSeatId].headKindId}";
+                    GameCommon.SetHeadAvatar(heroImg, dic[showInfoSeatId].purl, grayVal,0.75f,true, gender => {});
                 }
-                // 设置头像
-                var grayVal = $"item:{dic[showInfoSeatId].headKindId}";
-                GameCommon.SetHeadAvatar(heroImg, dic[showInfoSeatId].purl, grayVal,0.75f,true, gender => {});
                 // 设置头像框
                 if (i == 0 && !MonoSingleton<GuideManager>.Instance.isGuide)
                 {

@@ -653,7 +653,8 @@ namespace DDZ
                 // 自己
                 if (i == 0)
                 {
-                    if (!showScoreboard)
+                    // A round without scoreboard data shows the fee, even on a view set up for one.
+                    if (!showScoreboard || gameWin.scoreRankingScoreUpDetail == null)
                     {
                         // The private-money note appears only outside scoreboard mode and only for
                         // a positive mendRoomFee.

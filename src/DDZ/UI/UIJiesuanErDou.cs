@@ -215,7 +215,8 @@ namespace DDZ.UI
         /// <summary>
         /// This runs only when the round carries scoreboard data. It moves the columns left to make
         /// room for the scoreboard column, and the scoreboard cell is shown only on row 0.
-        /// showScoreboard is set here in initView and is never reset.
+        /// showScoreboard is set here in initView and is never reset; a later round without the
+        /// data shows its fee in the scoreboard's place.
         /// </summary>
         private void ReSetPosWithScoreboard()
         {
@@ -666,7 +667,8 @@ namespace DDZ.UI
                 #region "计费"气泡
                 if (i == 0)
                 {
-                    if (!showScoreboard)
+                    // A round without scoreboard data shows the fee, even on a view set up for one.
+                    if (!showScoreboard || gameWin.scoreRankingScoreUpDetail == null)
                     {
         
                         if (gameWin.mendRoomFee > 0)
