@@ -163,21 +163,35 @@ namespace DDZ.UI
             tableSeatInfo   = Singleton<ReportMgr>.Instance.showSeatInfo;
             reportDatas     = Singleton<ReportMgr>.Instance.tableInfo.reportData;
 
-            // When the list is not empty, all six labels are filled from entries 0 to 5, so any
-            // non-empty reason list must hold at least six entries. An empty list leaves the
-            // labels as set in the prefab.
+            // Each of the six labels is filled from its entry when the list holds it; a label
+            // past the list's end is left as set in the prefab, as the submit skips it.
             if (reportDatas.Count > 0)
             {
                 offText1.text = reportDatas[0].name;
                 onText1.text  = reportDatas[0].name;
+            }
+            if (reportDatas.Count > 1)
+            {
                 offText2.text = reportDatas[1].name;
                 onText2.text  = reportDatas[1].name;
+            }
+            if (reportDatas.Count > 2)
+            {
                 offText3.text = reportDatas[2].name;
                 onText3.text  = reportDatas[2].name;
+            }
+            if (reportDatas.Count > 3)
+            {
                 offText4.text = reportDatas[3].name;
                 onText4.text  = reportDatas[3].name;
+            }
+            if (reportDatas.Count > 4)
+            {
                 offText5.text = reportDatas[4].name;
                 onText5.text  = reportDatas[4].name;
+            }
+            if (reportDatas.Count > 5)
+            {
                 offText6.text = reportDatas[5].name;
                 onText6.text  = reportDatas[5].name;
             }
