@@ -126,6 +126,11 @@ namespace DDZ
                         }
                     }
                     break;
+                case "userTitle_getLostMedals":
+                    {
+                        userTitleGetLoseMedals = (netpackage.registerObj as UserTitleGetLoseMedalsPackage).result;
+                    }
+                break;
                 case "titleFirstReachReward":
                     {
                         userTitleFirstReachRewardInfo = (netpackage.registerObj as UserTitleFirstReachRewardInfoPackage).result;
