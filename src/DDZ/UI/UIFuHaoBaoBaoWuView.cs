@@ -352,7 +352,7 @@ namespace DDZ.UI
                         // The lock is set before the response arrives, so repeated presses cannot
                         // send a second request.
                         _isAnimationPlaying = true;
-                        timeOutCoroutine = StartCoroutine(TimeOut());
+                        timeOutCoroutine = StartCoroutine(TimeOut("single"));
                     }
                     CloseGuide();
                     break;
@@ -373,7 +373,7 @@ namespace DDZ.UI
                         _isAnimationPlaying = true;
                         MonoSingleton<FeedMonkeyMgr>.Instance.SendReqGacha("continuous");
                         StopTimeOut();
-                        timeOutCoroutine = StartCoroutine(TimeOut());
+                        timeOutCoroutine = StartCoroutine(TimeOut("continuous"));
                     }
                     else
                     {
@@ -649,26 +649,31 @@ namespace DDZ.UI
 
         /// <summary>
         /// Safety net: when no draw response arrives within 10 real-time seconds (unaffected by
-        /// timeScale), the draw is ended locally.
+        /// timeScale), the draw is ended locally by the method of the request that got no reply.
         /// </summary>
-        IEnumerator TimeOut()
+        IEnumerator TimeOut(string method)
         {
             yield return new WaitForSecondsRealtime(10f);
-            StopGacha();
+            StopGacha(method);
         }
 
         /// <summary>
         /// Resets the run state. A single draw ends on the client by showing its stored reward. A
         /// continuous run asks the server to stop, and the "stop" response then finishes through
-        /// StopGachaAnimation.
+        /// StopGachaAnimation. A timed-out request is ended by its own method, since the stored
+        /// result is an earlier draw's: a single draw then shows no reward.
         /// </summary>
-        void StopGacha()
+        void StopGacha(string timedOutMethod = null)
         {
             _shouldContinue = true;
             _isAnimationPlaying = false;
             _isFirstShowAnimInMulti = true;
             m_RoleArea_InvisibleGraphic.raycastTarget = true;
-            if (string.Equals(MonoSingleton<FeedMonkeyMgr>.Instance.FeedMonkeyGachaGetPackageResult.method, "single"))
+            if (timedOutMethod == "single")
+            {
+                MonoSingleton<FeedMonkeyMgr>.Instance.SendBaseReq();
+            }
+            else if (timedOutMethod == null && string.Equals(MonoSingleton<FeedMonkeyMgr>.Instance.FeedMonkeyGachaGetPackageResult.method, "single"))
             {
                 MonoSingleton<FeedMonkeyMgr>.Instance.ShowRewardFeedMonkey(MonoSingleton<FeedMonkeyMgr>.Instance.FeedMonkeyGachaGetPackageResult.reward);
                 MonoSingleton<FeedMonkeyMgr>.Instance.SendBaseReq();
@@ -1150,7 +1155,7 @@ namespace DDZ.UI
                             {
                                 MonoSingleton<FeedMonkeyMgr>.Instance.SendReqGacha("continuous");
                                 StopTimeOut();
-                                timeOutCoroutine = StartCoroutine(TimeOut());
+                                timeOutCoroutine = StartCoroutine(TimeOut("continuous"));
                             });
                     }
                 }
