@@ -352,9 +352,8 @@ namespace DDZ.UI
             posX = CommonTools.MathMin(posX, 1);
             
             m_ItemRewardBig_GameObject.SetActive(true);
-            // firstOpen is forced to true just before it is checked, so the intro scroll always
-            // runs and the else branch never does. The null check comes after this dereference.
-            MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.firstOpen = true;
+            // The intro scroll runs on the first open only; later refreshes scroll to the
+            // claimable level.
             if (MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult != null 
                 && MonoSingleton<FireBattlePassMgr>.Instance.fireBattlePassRewardPackageResult.firstOpen)
             {
