@@ -435,7 +435,6 @@ namespace DDZ.UI
                 eff.gameObject.SetActiveEx(true);
                 eff.DOMove(scoreEff.transform.position, 0.3f).OnComplete(() =>
                 {
-                    eff.DestroySelf();
                     eff.position = start.position;
                     eff.gameObject.SetActiveEx(true);
                     eff.DOMove(scoreEff.transform.position, 1.0f)
@@ -449,6 +448,7 @@ namespace DDZ.UI
                                 this.SetTableScore(MonoSingleton<TALVARIOManager>.Instance.tableScore, false, (int) value);
                             }, 0f, tableScore, 0.4f);
                             eff.gameObject.SetActiveEx(false);
+                            eff.DestroySelf();
                         });
                 });
                 
