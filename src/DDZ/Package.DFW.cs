@@ -96,10 +96,7 @@ namespace DDZ
     public class EventInfo
     {
         public int gridType { set; get; }
-        /// <summary>
-        /// gridValue is an int here while board values are long, so very large values can overflow.
-        /// </summary>
-        public int gridValue { set; get; }
+        public long gridValue { set; get; }
         public int location { set; get; }
     }
 

@@ -7,11 +7,8 @@ namespace DDZ
 {
 	public class ZNDFWEventInfo
 	{
-		/// <summary>
-		/// gridValue is an int here, while the map's gridValueList holds longs.
-		/// </summary>
 		public int gridType{get;set; }
-		public int gridValue{get;set;}
+		public long gridValue{get;set;}
 		public int location{ get; set; }
 	}
 	//获取骰子道具信息
