@@ -101,11 +101,9 @@ namespace DDZ
 
         public static string getMemory(Object obj)
         {
-            // The pinned handle is freed before returning. Pinning
-            // throws for objects with non-blittable fields.
-            GCHandle handle = GCHandle.Alloc(obj, GCHandleType.Pinned);
-            System.IntPtr IntPtr = GCHandle.ToIntPtr(handle);
-            handle.Free();
+            // The reference's value is the object's address at the time of the call; the
+            // collector may move the object afterwards.
+            System.IntPtr IntPtr = System.Runtime.CompilerServices.Unsafe.As<Object, System.IntPtr>(ref obj);
             string memory = "0x" + IntPtr.ToString("X");
             return memory;
         }
