@@ -16,7 +16,9 @@ namespace Game.Tests
         /// <summary>
         /// From the card games' start, signed in: the endgame level list opens with the player's hearts, level 1 starts
         /// (a heart paid), the table refuses a play that is no card type, the landlord answers each play with the
-        /// solver's play, and the player's emptied hand wins the level, which the table settles at the server.
+        /// solver's play, and the player's emptied hand wins the level, which the table settles at the server. A loss's result
+        /// shows the level's title in the same place each time; from level 1 won again the result's next button leads through
+        /// levels 2 and 3, and leaving the last level's result keeps that level selected.
         /// </summary>
         [Fact]
         public void APuzzleLevelIsPlayedAgainstTheSolverAndSettled()
@@ -85,6 +87,35 @@ namespace Game.Tests
             Play(play, 12);
             Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != lost && DDZUIMgr.Instance.GetWindowActive<DDZCanjuJiesuan>(), 10, paced: true));
             Assert.Equal(lostAt, title.localPosition);
+
+            // Level 1 is won again; the result's next button then leads to level 2 (5 5 5 8, then the 10) and from its result
+            // to level 3 (the jokers, then the 7), the last; leaving the last level's result keeps it selected, not one past it.
+            lost = canju.JiesuanInfo;
+            table.transform.Find("topLeftBtns/btnReplay").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => Hand(CanjuMgr.PlayerPos.Down).Count == 3 && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10, paced: true));
+            Play(play, 12, 25);
+            Assert.True(Engine.RunUntil(() => !table.IsRobotTurn && table.transform.Find("operatePanel").gameObject.activeSelf, 10, paced: true));
+            Play(play, 2);
+            Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != lost && DDZUIMgr.Instance.GetWindowActive<DDZCanjuJiesuan>(), 10, paced: true));
+            void Win(int[] first, int last)
+            {
+                Assert.True(Engine.RunUntil(() => DDZUIMgr.Instance.GetWindowActive<DDZCanjuStartView>(), 5, paced: true));
+                DDZUIMgr.Instance.GetWindowView<DDZCanjuStartView>().transform.Find("ContentRoot/content/bottom/btn_start").GetComponent<Button>().onClick.Invoke();
+                Assert.True(Engine.RunUntil(() => Hand(CanjuMgr.PlayerPos.Down).Any(card => card.cardInfo.ServerNum == last), 10, paced: true));
+                var before = canju.JiesuanInfo;
+                Play(play, first);
+                Assert.True(Engine.RunUntil(() => !table.IsRobotTurn && Hand(CanjuMgr.PlayerPos.Down).Count == 1, 10, paced: true));
+                Play(play, last);
+                Assert.True(Engine.RunUntil(() => canju.JiesuanInfo != before && DDZUIMgr.Instance.GetWindowActive<DDZCanjuJiesuan>(), 10, paced: true));
+                Assert.True(DDZCanjuTableTools.IsWin);
+            }
+            FeatureShopTests.Press(DDZUIMgr.Instance.GetWindowView<DDZCanjuJiesuan>().transform, "btn_continue");
+            Win(new[] { 4, 17, 30, 7 }, 9);
+            FeatureShopTests.Press(DDZUIMgr.Instance.GetWindowView<DDZCanjuJiesuan>().transform, "btn_continue");
+            Win(new[] { 52, 53 }, 6);
+            Assert.Equal(canju.MaxLevelNum, canju.CurSelLevel);
+            FeatureShopTests.Press(DDZUIMgr.Instance.GetWindowView<DDZCanjuJiesuan>().transform, "btn_back");
+            Assert.Equal(canju.MaxLevelNum, canju.CurSelLevel);
         }
 
         /// <summary>
