@@ -252,9 +252,9 @@ namespace DDZ.UI
                 {
                     MonoSingleton<CanjuMgr>.Instance.CurLevelId += 1;
                 }
-                //设置并尝试刷新进度
                 else
                 {
+                    //设置并尝试刷新进度
                     MonoSingleton<CanjuMgr>.Instance.CurSelLevel++;
                 }
                 MonoSingleton<CanjuMgr>.Instance.CurLevelId = Mathf.Max(MonoSingleton<CanjuMgr>.Instance.CurLevelId, 
