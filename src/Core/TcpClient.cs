@@ -157,25 +157,28 @@ namespace Core
                     return;
                 }
 
-                if (length + _receiveEnd > BUFFER_SIZE)
+                lock (_receiveBuffer)
                 {
-                    var cachebuff = new byte[_receiveEnd - _receiveStart];
-                    for (int i = 0; i < cachebuff.Length; i++)
+                    if (length + _receiveEnd > BUFFER_SIZE)
                     {
-                        cachebuff[i] = _receiveBuffer[_receiveStart + i];
+                        var cachebuff = new byte[_receiveEnd - _receiveStart];
+                        for (int i = 0; i < cachebuff.Length; i++)
+                        {
+                            cachebuff[i] = _receiveBuffer[_receiveStart + i];
+                        }
+                        _receiveStart = 0;
+                        _receiveEnd = 0;
+                        for (int i = 0; i < cachebuff.Length; i++)
+                        {
+                            _receiveBuffer[i] = cachebuff[i];
+                            _receiveEnd++;
+                        }
                     }
-                    _receiveStart = 0;
-                    _receiveEnd = 0;
-                    for (int i = 0; i < cachebuff.Length; i++)
+                    for (int i = 0; i < length; i++)
                     {
-                        _receiveBuffer[i] = cachebuff[i];
+                        _receiveBuffer[_receiveEnd] = _tempBuffer[i];
                         _receiveEnd++;
                     }
-                }
-                for (int i = 0; i < length; i++)
-                {
-                    _receiveBuffer[_receiveEnd] = _tempBuffer[i];
-                    _receiveEnd++;
                 }
 
             }
