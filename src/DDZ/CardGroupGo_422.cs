@@ -146,8 +146,8 @@ namespace DDZ
 
             }
             List<CardInfoGo> laiziCopyList2 = CopyCardInfoGoList(laiziList);
-            // Eight wildcards make the whole play; the level is the larger of the first two
-            // distinct sorted numbers among them.
+            // Eight wildcards make the whole play; the level is that of the larger of the first
+            // two distinct sorted numbers among them.
             if (laiziCopyList2.Count == 8)
             {
                 List<int> tempSortedNumList = new List<int>();
@@ -167,8 +167,8 @@ namespace DDZ
                 resultList2.AddRange(laiziCopyList2);
 
                 // If all eight wildcards share one sorted number, only that one value is in the
-                // list and it is the level.
-                int tryLv1 = tempSortedNumList.Count < 2 || tempSortedNumList[0] > tempSortedNumList[1] ? tempSortedNumList[0] : tempSortedNumList[1] ;
+                // list and its level is the group's.
+                int tryLv1 = GetCardLvBySortedNum(tempSortedNumList.Count < 2 || tempSortedNumList[0] > tempSortedNumList[1] ? tempSortedNumList[0] : tempSortedNumList[1]);
                 if (playedCardGroup != null)
                 {
                     if (tryLv1 > playedCardGroup.GroupLv)

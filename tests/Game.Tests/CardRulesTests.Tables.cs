@@ -78,7 +78,9 @@ namespace Game.Tests
             rooms.sessionGoLaizi = new DDZ.UI.Sessions { playMode = "combo_bomb_laizi" };
             rooms.RoomToSessionStr[rooms.curRoomId = 5] = "combo_bomb_laizi";
             var groups = CardUtilGo.GetAllValidCardGroupList(Enumerable.Repeat(55, 8).Select(c => new CardInfoGo(c)).ToList(), null);
-            Assert.Contains(groups, g => g.GroupType == CardGroupTypeGo.FOUR_WITH_TWO_PAIR);
+            // The hint's level is the one the table reads from the same eight cards.
+            Assert.Equal(CardGroupTypeGo.FOUR_WITH_TWO_PAIR, CardUtilGo.GetCardGroupGoType(Enumerable.Repeat(55, 8).Select(c => new CardInfoGo(c)).ToList(), 12, out int eightLv));
+            Assert.Equal(eightLv, groups.Single(g => g.GroupType == CardGroupTypeGo.FOUR_WITH_TWO_PAIR).GroupLv);
             // Four wild 2s with pairs of 3s and 4s against four 8s with two pairs (type 12): the wild 2s as the four beat the 8s.
             List<CardInfoGo> GoCards(params int[] ids) => ids.Select(c => new CardInfoGo(c)).ToList();
             var last = GoCards(C(8), C(8, 1), C(8, 2), C(8, 3), C(5), C(5, 1), C(10), C(10, 1));
