@@ -18,7 +18,7 @@ namespace Game.Tests
         /// (a heart paid), the table refuses a play that is no card type, the landlord answers each play with the
         /// solver's play, and the player's emptied hand wins the level, which the table settles at the server. A loss's result
         /// shows the level's title in the same place each time; from level 1 won again the result's next button leads through
-        /// levels 2 and 3, and leaving the last level's result keeps that level selected.
+        /// levels 2 and 3, and leaving the last level's result keeps that level selected and progress one past it.
         /// </summary>
         [Fact]
         public void APuzzleLevelIsPlayedAgainstTheSolverAndSettled()
@@ -89,7 +89,8 @@ namespace Game.Tests
             Assert.Equal(lostAt, title.localPosition);
 
             // Level 1 is won again; the result's next button then leads to level 2 (5 5 5 8, then the 10) and from its result
-            // to level 3 (the jokers, then the 7), the last; leaving the last level's result keeps it selected, not one past it.
+            // to level 3 (the jokers, then the 7), the last; leaving the last level's result keeps it selected, not one past it,
+            // and progress one past it, where the result's refresh from the server put it.
             lost = canju.JiesuanInfo;
             table.transform.Find("topLeftBtns/btnReplay").GetComponent<Button>().onClick.Invoke();
             Assert.True(Engine.RunUntil(() => Hand(CanjuMgr.PlayerPos.Down).Count == 3 && Hand(CanjuMgr.PlayerPos.Up).Count == 2, 10, paced: true));
@@ -116,6 +117,7 @@ namespace Game.Tests
             Assert.Equal(canju.MaxLevelNum, canju.CurSelLevel);
             FeatureShopTests.Press(DDZUIMgr.Instance.GetWindowView<DDZCanjuJiesuan>().transform, "btn_back");
             Assert.Equal(canju.MaxLevelNum, canju.CurSelLevel);
+            Assert.Equal(canju.MaxLevelNum + 1, canju.CurLevelId);
         }
 
         /// <summary>

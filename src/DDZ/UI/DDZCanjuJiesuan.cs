@@ -267,7 +267,7 @@ namespace DDZ.UI
             {
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UICanjuJiesuan>(true);
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UITableCanju>();
-                MonoSingleton<DDZCanjuMgr>.Instance.CurLevelId += 1;
+                MonoSingleton<DDZCanjuMgr>.Instance.CurLevelId = MonoSingleton<DDZCanjuMgr>.Instance.MaxLevelNum + 1;
                 MonoSingleton<DDZCanjuMgr>.Instance.OpenLevelSelectWindow(true);
                 return;
 
@@ -319,7 +319,7 @@ namespace DDZ.UI
                 if (MonoSingleton<DDZCanjuMgr>.Instance.CurSelLevel ==
                     MonoSingleton<DDZCanjuMgr>.Instance.MaxLevelNum)
                 {
-                    MonoSingleton<DDZCanjuMgr>.Instance.CurLevelId += 1;
+                    MonoSingleton<DDZCanjuMgr>.Instance.CurLevelId = MonoSingleton<DDZCanjuMgr>.Instance.MaxLevelNum + 1;
                 }
                 else
                 {

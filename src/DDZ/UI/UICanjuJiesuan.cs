@@ -219,7 +219,7 @@ namespace DDZ.UI
                 MonoSingleton<DDZUIMgr>.Instance.CloseWindow<UITableCanju>(true);
                 // On the last level, CurLevelId is moved one past MaxLevelNum, which marks the
                 // whole set as cleared.
-                MonoSingleton<CanjuMgr>.Instance.CurLevelId += 1;
+                MonoSingleton<CanjuMgr>.Instance.CurLevelId = MonoSingleton<CanjuMgr>.Instance.MaxLevelNum + 1;
                 MonoSingleton<CanjuMgr>.Instance.OpenLevelSelectWindow(true);
                 return;
             }
@@ -250,7 +250,7 @@ namespace DDZ.UI
             {
                 if (MonoSingleton<CanjuMgr>.Instance.CurSelLevel == MonoSingleton<CanjuMgr>.Instance.MaxLevelNum)
                 {
-                    MonoSingleton<CanjuMgr>.Instance.CurLevelId += 1;
+                    MonoSingleton<CanjuMgr>.Instance.CurLevelId = MonoSingleton<CanjuMgr>.Instance.MaxLevelNum + 1;
                 }
                 else
                 {
