@@ -285,7 +285,7 @@ namespace DDZ
             
             // In the party match mode the long-press button is hidden. Its listeners are still
             // added below.
-            if (MonoSingleton<FansMatchManager310>.Instance.isFansMatchMode)
+            if (MonoSingleton<FansMatchManager310>.Instance.isFansMatchMode && longPressBtn != null)
             {
                 longPressBtn.gameObject.SetActiveEx(false);
             }
