@@ -296,7 +296,7 @@ namespace Fish
             }
             else
             {
-                return ((int)(number / 10000000000)).ToString() + "B";
+                return ((int)(number / 1000000000)).ToString() + "B";
             }
         }
         public static string AbbrWan(long n)
